@@ -1,0 +1,39 @@
+using System.Windows;
+using System.Windows.Controls;
+
+
+namespace EvraTo.Framework.Common.Module.Bookmark
+{
+    public partial class BookmarkTemplateSelector : DataTemplateSelector
+    {        
+        #region Public Methods 
+
+        /// <summary>
+        /// Sets the datatemplate based on the item passed
+        /// </summary>
+        public override DataTemplate SelectTemplate(object item, DependencyObject container)
+        {
+            // The base result is discarded; only BookmarkItem instances get a template.
+            base.SelectTemplate(item, container);
+            if (item is BookmarkItem)
+            {
+                BookmarkItem bookmarkItem = item as BookmarkItem;
+                if (bookmarkItem != null)
+                {
+                    if (bookmarkItem.IsTopNode)
+                    {
+                        return ParentBookmarkTemplate;
+                    }
+                    else
+                    {
+                        return ChildBookmarkTemplate;
+                    }
+                }
+            }
+            // Null lets the container fall back to its default template.
+            return null;
+        }
+
+        #endregion        
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows;
+using GalaSoft.MvvmLight.Command;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.Messaging;
+using EvraTo.Framework.Common.Module.Extensions;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Models;
+using EvraTo.Framework.Common.ViewModel;
+using GalaSoft.MvvmLight.Messaging;
+using System.Threading;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ViewModel.Menu;
+
+namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
+{
+    public abstract partial class SideListViewModel<T> : BaseScrollCollection<T>, INavigationChildCollection
+        where T : IScrollItem, new()
+    {
+        #region Fields
+
+        private object _parameter;
+        private string _title;
+
+        private EvraTo.Framework.Common.ViewModel.Menu.MenuItem _actions;
+
+        #endregion Fields
+
+        #region Properties
+
+        public MenuItem Actions
+        {
+            get { return _actions ?? (_actions = CreateActions()); }
+        }
+
+        #endregion Properties
+
+        #region Events / Messages
+
+        /// <summary>
+        /// A selection that is a dummy IScrollItem is neither sent nor passed to base handling, so
+        /// the detail keeps the last real item.
+        /// </summary>
+        protected override void OnSelectedItemChanged()
+        {
+            if (SelectedItem is IScrollItem)
+            {
+                var dummyItem = SelectedItem as IScrollItem;
+
+                if (dummyItem.IsDummy == false)
+                {
+                    Messenger.Default.Send(new SelectionMessage<T>(SelectedItem, NavigationContext.ID));
+                    base.OnSelectedItemChanged();
+                }
+            }
+            else
+            {
+                Messenger.Default.Send(new SelectionMessage<T>(SelectedItem, NavigationContext.ID));
+                base.OnSelectedItemChanged();
+            }
+
+        }
+
+        protected abstract Task<ScrollResult<List<T>>> GetItems(PagedRequest request, object parameter, System.Threading.CancellationToken token);
+
+        /// <summary>
+        /// Sealed so that every page request passes the side list's current Parameter to the
+        /// subclass overload.
+        /// </summary>
+        protected sealed override async Task<ScrollResult<List<T>>> GetItems(PagedRequest request, System.Threading.CancellationToken token)
+        {
+            return await GetItems(request, Parameter, token);
+        }
+
+        protected sealed override async Task<List<GroupedItemSummary>> GetGroups(GroupInfo item, System.Threading.CancellationToken token)
+        {
+            return await GetGroups(item, Parameter, token);
+        }
+
+        #endregion Events / Messages
+    }
+}

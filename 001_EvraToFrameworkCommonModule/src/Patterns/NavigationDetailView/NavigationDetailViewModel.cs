@@ -1,0 +1,56 @@
+using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Framework.Common.Messaging;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.Patterns.NavigationDetailView
+{
+    public abstract partial class NavigationDetailViewModel : BaseNavigationViewModel
+    {
+        private INavigationChild _detail;
+
+        protected abstract INavigationChild CreateDetail();
+
+        /// <summary>
+        /// The detail is created and initialised before base.Initialise, so it already exists when
+        /// the base initialisation runs.
+        /// </summary>
+        protected override void Initialise()
+        {
+            Detail = CreateDetail();
+
+            if (Detail != null)
+            {
+                Detail.Initialise();
+            }
+
+            base.Initialise();
+        }
+
+        /// <summary>
+        /// Passes the parameter to the detail; nothing happens if CreateDetail returned null.
+        /// </summary>
+        protected virtual void RefreshDetail(object parameter)
+        {
+            if (Detail != null)
+            {
+                Detail.Refresh(parameter);
+            }
+        }
+
+        /// <summary>
+        /// The detail is cleaned up before base cleanup and its reference is cleared, so a second
+        /// Cleanup call skips it.
+        /// </summary>
+        public override void Cleanup()
+        {
+            if (Detail != null)
+            {
+                Detail.Cleanup();
+                Detail = null;
+            }
+
+            base.Cleanup();
+        }
+    }
+}

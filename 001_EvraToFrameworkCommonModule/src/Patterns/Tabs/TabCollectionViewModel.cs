@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Messaging;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Module.ViewModel.Chat;
+using EvraTo.Framework.Common.ViewModel.Chat;
+using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
+
+namespace EvraTo.Framework.Common.Module.Patterns.Tabs
+{
+    public partial class TabCollectionViewModel : SpecialisedObservableCollection<TabItemViewModel>, INavigationChildCollection
+    {
+        private TabItemViewModel _selectedItem;
+        private bool _canChangeTabOnDirty;
+
+        /// <summary>
+        /// canChangeTabOnDirty is stored after the selection is set, so any setter logic that runs
+        /// during construction sees it as false.
+        /// </summary>
+        public TabCollectionViewModel(INavigationContext context, bool canChangeTabOnDirty, params TabItemViewModel[] items) : base(context)
+        {
+            foreach (var item in items)
+            {
+                Add(item);
+            }
+
+            if (items.Any())
+            {
+                // Starts on the first visible tab; First throws if every tab passed in is hidden.
+                SelectedItem = items.Where(x => x.IsVisible).First();
+            }
+
+            _canChangeTabOnDirty = canChangeTabOnDirty;
+        }
+
+        /// <summary>
+        /// Every tab receives the parameter, including hidden and unselected ones; each tab decides
+        /// for itself whether to reload now or later.
+        /// </summary>
+        public virtual void Refresh(object parameter)
+        {
+            foreach (var item in this)
+            {
+                item.NavigateRefresh(parameter);
+            }
+        }
+
+        /// <summary>
+        /// When the selected tab becomes hidden, selection moves to the first other visible tab. If
+        /// none is visible, no tab stays selected.
+        /// </summary>
+        private void ItemOnVisiblityChanged(object sender, EventArgs e)
+        {
+            var tab = (TabItemViewModel)sender;
+
+            if (tab.IsSelected && !tab.IsVisible)
+            {
+                var next = this.FirstOrDefault(x => !x.IsSelected && x.IsVisible);
+
+                tab.IsSelected = false;
+
+                if (next != null)
+                {
+                    next.IsSelected = true;
+                }
+            }
+        }
+    }
+}

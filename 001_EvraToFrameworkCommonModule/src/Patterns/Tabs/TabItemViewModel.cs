@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Framework.Common.Messaging;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.Module.ViewModel.Chat;
+using EvraTo.Framework.Common.ViewModel.Chat;
+using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.ViewModel;
+using System.Threading.Tasks;
+
+namespace EvraTo.Framework.Common.Module.Patterns.Tabs
+{
+    public abstract partial class TabItemViewModel : BaseViewModel, INavigationChild
+    {
+        #region Fields
+
+        private bool _requiresRefresh;
+
+        private bool _isInitialised;
+
+        private List<string> _propertiesToValidate;
+
+        private string _title;
+        private object _parameter;
+        private bool _isSelected;
+        private bool _isVisible;
+        private bool _canChangeTabOnDirty;
+        private VChatViewModel _chatDetails;
+        private RecordLevelChatViewModel _recordLevelNavigation;
+
+        #endregion Fields
+
+        #region Constructors
+
+        public event EventHandler VisiblityChanged = (a, b) => { };
+
+        /// <summary>
+        /// A tab can be selected while the context has no unsaved changes, or at any time when the
+        /// tab allows changing on dirty.
+        /// </summary>
+        public bool CanSelect
+        {
+            get
+            {
+                return (NavigationContext == null || !NavigationContext.IsDirty) || _canChangeTabOnDirty;
+            }
+        }
+
+        public event EventHandler SelectedChanged = (a, b) => { };
+
+        bool _isTabValid = true;
+
+        /// <summary>
+        /// Chains to the four-argument constructor, which already subscribes to IsDirtyChanged, so
+        /// this constructor adds a second subscription. Cleanup removes only one of them.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isSelected = false)
+            : this(navigationContext,title,false,isSelected)
+        {
+            _title = title;
+            _isSelected = isSelected;
+            _isVisible = true;
+            _isTabValid = true;
+            navigationContext.IsDirtyChanged += NavigationContextOnIsDirtyChanged;
+        }
+
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool canChangeTabOnDirty, bool isSelected = false)
+            : base(navigationContext)
+        {
+            _propertiesToValidate = new List<string>();
+            _title = title;
+            _isSelected = isSelected;
+            _isVisible = true;
+            _isTabValid = true;
+            _canChangeTabOnDirty = canChangeTabOnDirty;
+            navigationContext.IsDirtyChanged += NavigationContextOnIsDirtyChanged;
+        }
+
+        /// <summary>
+        /// Design-time constructor; it uses a design context and never subscribes to
+        /// IsDirtyChanged.
+        /// </summary>
+        protected TabItemViewModel()
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
+        {
+            _propertiesToValidate = new List<string>();
+            _title = "Design";
+            _isVisible = true;
+            _isTabValid = true;
+        }
+
+        #endregion Constructors
+
+        public virtual async Task InitialiseAsync()
+        {
+            await Task.FromResult<object>(null);
+        }
+
+        #region Navigation
+
+
+        /// <summary>
+        /// A parameter that arrived while the tab was hidden is applied on first selection, and the
+        /// flag is cleared first so it is used only once.
+        /// </summary>
+        protected virtual void OnSelected()
+        {
+            if (_requiresRefresh)
+            {
+                _requiresRefresh = false;
+                InternalRefresh();
+                SelectedChanged(this, EventArgs.Empty);
+            }
+        }
+
+        #endregion
+
+        #region IsDirty
+
+        /// <summary>
+        /// CanSelect and IsEnabled depend on the context's dirty state, so bindings must re-read
+        /// them whenever it changes.
+        /// </summary>
+        protected virtual void NavigationContextOnIsDirtyChanged(object sender, EventArgs e)
+        {
+            RaisePropertyChanged(() => CanSelect);
+            RaisePropertyChanged(() => IsEnabled);
+        }
+
+        #endregion
+
+        #region Events / Messages
+
+        #endregion Events / Messages
+
+        #region Helper Methods
+
+        /// <summary>
+        /// Once validation is active, changing a property that has a rule re-runs every rule before
+        /// the change notification goes out.
+        /// </summary>
+        protected override void RaisePropertyChanged<T>(Expression<Func<T>> propertyExpression)
+        {
+            if (IsValidated)
+            {
+                if (propertyExpression != null
+                    && ValidationRules != null
+                    && ValidationRules.ContainsKey(GetPropertyName(propertyExpression)))
+                {
+                    Validate();
+                }
+            }
+
+            base.RaisePropertyChanged(propertyExpression);
+        }
+
+        #endregion Helper Methods
+
+        /// <summary>
+        /// Initialisation runs only once, on the first selection, so tabs that are never opened
+        /// never load their data. A tab that is not selected does nothing here.
+        /// </summary>
+        private async Task InternalRefresh()
+        {
+            if (IsSelected)
+            {
+                if (!_isInitialised)
+                {
+                    Initialise();
+                    await InitialiseAsync();
+                    _isInitialised = true;
+                }
+
+                Refresh(Parameter);
+            }
+        }
+
+        /// <summary>
+        /// A selected tab reloads right away; otherwise the reload waits until OnSelected.
+        /// </summary>
+        private void OnParameterChanged()
+        {
+            if (IsSelected)
+            {
+                InternalRefresh();
+            }
+            else
+            {
+                _requiresRefresh = true;
+            }
+        }
+
+        /// <summary>
+        /// Chat is set up only when the chat security key grants permission; without it,
+        /// ChatDetails and RecordLevelNavigation stay unchanged.
+        /// </summary>
+        public void InitializeChatDetails(MessageCategoryEnum category, string recordIdentifiers,INavigationContext navigationContext)
+        {
+            if (VMService.ModuleService.GetSecurityKey(null, "33FCEC99-1DC4-4C0A-94C4-FCC59123C116").Permission)
+            {
+                ChatDetails = new VChatViewModel();
+                ChatDetails.Category = category;
+                ChatDetails.ReferenceIds = recordIdentifiers;
+                ChatDetails.OnLoad();
+                
+                // An existing navigation view model is reused but hidden, not recreated.
+                if (RecordLevelNavigation == null)
+                    RecordLevelNavigation = new RecordLevelChatViewModel(navigationContext) { IsEnabled = true };
+                else
+                    RecordLevelNavigation.IsVisible = false;
+
+                RecordLevelNavigation.SetNavigationRequestDetails(recordIdentifiers);
+            }
+        }
+
+        #region IDisaposable
+
+        public override void Cleanup()
+        {
+            if (NavigationContext != null)
+            {
+                NavigationContext.IsDirtyChanged -= NavigationContextOnIsDirtyChanged;
+            }
+
+            _parameter = null;
+            base.Cleanup();
+        }
+
+        #endregion IDisaposable
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace EvraTo.Framework.Common.Module.View.LandingPort
+{
+    /// <summary>
+    /// Interaction logic for AddPortCallView.xaml
+    /// </summary>
+    public partial class AddPortCallView : UserControl
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace EvraTo.Framework.Common.Module.View.Port
+{
+    public partial class AcknowledgeAlertTabView
+    {
+    }
+}

@@ -1,0 +1,29 @@
+using System.Windows;
+using System.Windows.Controls;
+using EvraTo.Framework.Resource.Controls;
+using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.ViewModel.Reports;
+using Telerik.Windows.Controls;
+using EvraTo.Framework.Common.Gateway;
+
+namespace EvraTo.Framework.Common.Module.View.Reports
+{
+    /// <summary>
+    /// Interaction logic for DisputedInvoiceReportView.xaml
+    /// </summary>
+    public partial class DisputedInvoiceReportView : UserControl
+    {
+        /// <summary>
+        /// Office and export format are the only inputs; the model view passed in supplies every
+        /// binding.
+        /// </summary>
+        public DisputedInvoiceReportView(DisputedInvoiceReportModelView disputedInvoiceReportModelView)
+        {
+            InitializeComponent();
+            base.DataContext = disputedInvoiceReportModelView;
+            // Dates and numbers in bindings follow the thread's current culture rather than the
+            // default en-US.
+            Language = System.Windows.Markup.XmlLanguage.GetLanguage(System.Threading.Thread.CurrentThread.CurrentCulture.ToString());
+        }
+    }
+}

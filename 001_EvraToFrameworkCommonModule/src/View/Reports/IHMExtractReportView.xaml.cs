@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using EvraTo.Framework.Resource.Controls;
+using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.ViewModel.Reports;
+using Telerik.Windows.Controls;
+using EvraTo.Framework.Common.Gateway;
+
+namespace EvraTo.Framework.Common.Module.View.Reports
+{
+    /// <summary>
+    /// Interaction logic for IHMExtractReportView.xaml
+    /// </summary>
+    public partial class IHMExtractReportView : UserControl
+    {
+        /// <summary>
+        /// Takes provider and date range for the hazardous-material extract from the given model
+        /// view.
+        /// </summary>
+        public IHMExtractReportView(IHMExtractReportModelView iHMExtractReportModelView)
+        {
+            InitializeComponent();
+            base.DataContext = iHMExtractReportModelView;
+            // Date pickers show and parse dates in the current thread culture.
+            Language = System.Windows.Markup.XmlLanguage.GetLanguage(System.Threading.Thread.CurrentThread.CurrentCulture.ToString());
+        }
+    }
+}

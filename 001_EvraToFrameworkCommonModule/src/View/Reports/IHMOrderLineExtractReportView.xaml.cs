@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using EvraTo.Framework.Resource.Controls;
+using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.ViewModel.Reports;
+using Telerik.Windows.Controls;
+using EvraTo.Framework.Common.Gateway;
+
+namespace EvraTo.Framework.Common.Module.View.Reports
+{
+    /// <summary>
+    /// Interaction logic for IHMOrderLineExtractReportView.xaml
+    /// </summary>
+    public partial class IHMOrderLineExtractReportView : UserControl
+    {
+        /// <summary>
+        /// Order-line variant of the extract; same provider and date inputs, bound to its own model
+        /// view.
+        /// </summary>
+        public IHMOrderLineExtractReportView(IHMOrderLineExtractReportModelView iHMOrderLineExtractReportModelView)
+        {
+            InitializeComponent();
+            base.DataContext = iHMOrderLineExtractReportModelView;
+            // Current thread culture governs how the date range is shown and read.
+            Language = System.Windows.Markup.XmlLanguage.GetLanguage(System.Threading.Thread.CurrentThread.CurrentCulture.ToString());
+        }
+    }
+}

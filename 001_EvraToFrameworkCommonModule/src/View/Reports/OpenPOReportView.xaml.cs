@@ -1,0 +1,29 @@
+using System.Windows;
+using System.Windows.Controls;
+using EvraTo.Framework.Resource.Controls;
+using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.ViewModel.Reports;
+using Telerik.Windows.Controls;
+using EvraTo.Framework.Common.Gateway;
+
+
+namespace EvraTo.Framework.Common.Module.View.Reports
+{
+    /// <summary>
+    /// Interaction logic for OpenPOReportView.xaml
+    /// </summary>
+    public partial class OpenPOReportView : UserControl
+    {
+        /// <summary>
+        /// Open purchase order screen; its vessel lookup columns keep the visibility set in markup,
+        /// unlike the declined quotes screen.
+        /// </summary>
+        public OpenPOReportView(OpenPOReportModelView openPOReportModelView)
+        {
+            InitializeComponent();
+            base.DataContext = openPOReportModelView;
+            // Binding formats follow the current thread culture.
+            Language = System.Windows.Markup.XmlLanguage.GetLanguage(System.Threading.Thread.CurrentThread.CurrentCulture.ToString());
+        }
+    }
+}

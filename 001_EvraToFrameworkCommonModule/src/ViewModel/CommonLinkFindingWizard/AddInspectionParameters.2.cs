@@ -1,0 +1,37 @@
+using System;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
+{
+    /// <summary>
+    /// Close action, inspection and vessel-mapping flag are fixed in the constructor. The two
+    /// summary flags can be set afterwards.
+    /// </summary>
+    public class AddInspectionParameters
+    {
+        private Action<Inspection> _closeAction;
+        private Inspection _inspection;
+        /// <summary>
+        /// Vessel mapping stays off unless the caller turns it on.
+        /// </summary>
+        private bool _vesselMappingEnabled = false;
+
+        public Action<Inspection> CloseAction => _closeAction;
+
+        public Inspection Inspection => _inspection;
+
+        public bool VesselMappingEnabled => _vesselMappingEnabled;
+
+        public bool IsFromSummary { get; set; }
+
+        public bool HasOverallSummary { get; set; }
+
+        public AddInspectionParameters(Inspection inspection, Action<Inspection> closeAction, bool vesselMappingEnabled = false)
+        {
+            _closeAction = closeAction;
+            _inspection = inspection;
+            _vesselMappingEnabled = vesselMappingEnabled;
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem
+{
+    /// <summary>
+    /// Holds the selected landing form and its items, shared between views.
+    /// </summary>
+    public class CommonMapLandingItemSharedData : BaseViewModel
+    {
+        private LandingFormDetailResponseViewModel _selectedLandingForm;
+        private List<LandingFormItemDetailViewModel> _selectedLandingItems;
+        private string _lfdId;
+        private List<string> _lfiIds;
+
+        /// <summary>
+        /// Cleans up owned child view models before dropping references, so their own resources are
+        /// released too; every field is null afterwards.
+        /// </summary>
+        public override void Cleanup()
+        {
+            if (_selectedLandingForm != null)
+            {
+                _selectedLandingForm.Cleanup();
+                _selectedLandingForm = null;
+            }
+            if (_selectedLandingItems != null)
+            {
+                _selectedLandingItems.ForEach(x => x.Cleanup());
+                _selectedLandingItems.Clear();
+                _selectedLandingItems = null;
+            }
+            if (_lfiIds != null)
+            {
+                _lfiIds.Clear();
+                _lfiIds = null;
+            }
+            base.Cleanup();
+        }
+    }
+}

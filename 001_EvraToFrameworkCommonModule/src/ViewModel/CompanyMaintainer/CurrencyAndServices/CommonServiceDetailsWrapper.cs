@@ -1,0 +1,163 @@
+using System;
+using System.Linq;
+using GalaSoft.MvvmLight;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
+using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAndServices
+{
+    public partial class CommonServiceDetailsWrapper : BaseViewModel
+    {
+        #region ::Variable Declaration::
+        private Action _raiseCommmandChanges;
+        
+        private DateTime? _startDate;
+        private DateTime? _endDate;
+        private VettingCategoryDetails _category;
+        private bool _isCreditControl;
+        private string _remarkNotes;
+        private SpecialisedObservableCollection<CommonServiceDetailsWrapper> _historyList;
+        private bool _canEditRecords;
+        private RelayCommand _showHistoryCommand;
+        #endregion
+
+        #region ::Constructor::
+        public CommonServiceDetailsWrapper(INavigationContext context, Action raiseCommmandChanges, bool isMarkDirty) : base(context)
+        {
+            _raiseCommmandChanges = raiseCommmandChanges;
+            IsMakeDirty = isMarkDirty;
+            CreateValidations();
+        }
+        #endregion
+
+        #region ::Commands::
+        public RelayCommand ShowHistoryCommand => _showHistoryCommand ?? (_showHistoryCommand = new RelayCommand(ShowHistory, CanShowHistory));
+        #endregion
+
+        #region ::Methods::
+        /// <summary>
+        /// This method is to set the Edit option
+        /// </summary>
+        public void SetCanEditData()
+        {
+            // Records carrying either a CssId or a CmsId are read-only here, and the validation
+            // rules below skip them for the same reason.
+            _canEditRecords = string.IsNullOrWhiteSpace(CssId) && string.IsNullOrWhiteSpace(CmsId);
+
+            // When vetting is required the flag is ANDed with true, so this branch never changes
+            // the result; editability rests only on the two ids.
+            if (IsVettingRequired)
+            {
+                _canEditRecords = _canEditRecords && IsVettingRequired;
+            }
+        }
+
+        private bool CanShowHistory()
+        {
+            // The history command stays disabled while the list is null or empty, so ShowHistory
+            // only runs with at least one entry.
+            return HistoryList != null && HistoryList.Any();
+        }
+
+        /// <summary>
+        /// Create validation rule for Date and Category
+        /// </summary>
+        private void CreateValidations()
+        {
+            //Date validation
+            if (!ValidationRules.ContainsKey(ObservableObject.GetPropertyName(() => StartDate)))
+                ValidationRules.Add(ObservableObject.GetPropertyName(() => StartDate), () =>
+                {
+                    // Start-date rules apply only to editable records, matching SetCanEditData;
+                    // records with a CssId or CmsId always pass.
+                    if (string.IsNullOrWhiteSpace(CssId) && string.IsNullOrWhiteSpace(CmsId))
+                    {
+                        if (StartDate is null)
+                        {
+                            return "Start date cannot be blank.";
+                        }
+                        else if (StartDate != null && EndDate != null && StartDate > EndDate)
+                        {
+                            return "Start date cannot be greater than end date.";
+                        }
+                        else
+                            return string.Empty;
+                    }
+                    else
+                    {
+                        return string.Empty;
+                    }
+                });
+
+            //Date validation
+            if (!ValidationRules.ContainsKey(ObservableObject.GetPropertyName(() => EndDate)))
+                ValidationRules.Add(ObservableObject.GetPropertyName(() => EndDate), () =>
+                {
+                    // The end-date rule mirrors the start-date check, so both fields show an error
+                    // when start is after end, but a blank end date is allowed.
+                    if (string.IsNullOrWhiteSpace(CssId) && string.IsNullOrWhiteSpace(CmsId))
+                    {
+                        if (StartDate != null && EndDate != null && StartDate > EndDate)
+                        {
+                            return "End date cannot be less than start date. ";
+                        }
+                        else
+                            return string.Empty;
+                    }
+                    else
+                    {
+                        return string.Empty;
+                    }
+                });
+
+            // Category validation
+            if (!ValidationRules.ContainsKey(ObservableObject.GetPropertyName(() => Category)))
+                ValidationRules.Add(ObservableObject.GetPropertyName(() => Category), () =>
+                {
+                    if (string.IsNullOrWhiteSpace(CssId) && string.IsNullOrWhiteSpace(CmsId))
+                    {
+                        // Category is required only when vetting is required; otherwise a null
+                        // category passes.
+                        if (IsVettingRequired && Category == null)
+                        {
+                            return "Vetting category cannot be blank.";
+                        }
+                        else
+                            return string.Empty;
+                    }
+                    else
+                    {
+                        return string.Empty;
+                    }
+                });
+        }
+
+
+        /// <summary>
+        /// Cleans up all the resources.
+        /// </summary>
+        public override void Cleanup()
+        {
+            // Lists are cleared before being dropped so bound views release their items as well as
+            // the reference.
+            if (HistoryList != null)
+            {
+                HistoryList.Clear();
+                HistoryList = null;
+            }
+            if (Categories != null)
+            {
+                Categories.Clear();
+                Categories = null;
+            }
+            Category = null;
+
+            _showHistoryCommand = null;
+
+            base.Cleanup();
+        }
+        #endregion
+    }
+}

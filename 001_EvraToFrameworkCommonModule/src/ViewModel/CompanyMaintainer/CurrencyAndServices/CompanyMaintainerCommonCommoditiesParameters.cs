@@ -1,0 +1,16 @@
+using System;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAndServices
+{
+    public partial class CompanyMaintainerCommonCommoditiesParameters
+    {
+        /// <summary>
+        /// Holds the close callback and the company whose commodities are edited.
+        /// </summary>
+        public CompanyMaintainerCommonCommoditiesParameters(Action<object> closeAction, string companyId)
+        {
+            CloseAction = closeAction;
+            CompanyId = companyId;
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using VSFW = EvraTo.Framework.Common;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.Crew
+{
+    public partial class ComplianceCoverageDocumentResponseTreeNode : BaseViewModel, ITreeNode<ComplianceCoverageDocumentResponseViewModel>, ISearchTreeNode
+    {
+        private ComplianceCoverageDocumentResponseViewModel _node;
+        private ObservableCollection<ITreeNode<ComplianceCoverageDocumentResponseViewModel>> _children;
+
+        private bool _isNodeExpandedViewModel;
+        private bool _isNodeExpandedView;
+
+        public string NodeDisplay
+        {
+            get
+            {
+                return _node != null && !string.IsNullOrWhiteSpace(_node.DocumentDescription) ? this._node.DocumentDescription : string.Empty;
+            }
+        }
+
+        public bool IsNodeExpandable
+        {
+            get
+            {
+                // Only the children-taking constructor shown here sets _children; a node created
+                // through the other constructor alone would throw here.
+                return _children.Any();
+            }
+
+            // The setter is empty because expandability follows purely from whether the node has
+            // children.
+            set
+            {
+            }
+        }
+
+        #region Constructors
+        public ComplianceCoverageDocumentResponseTreeNode(ComplianceCoverageDocumentResponseViewModel node, IEnumerable<ComplianceCoverageDocumentResponseTreeNode> children)
+            : this(node)
+        {
+            _children = new ObservableCollection<ITreeNode<ComplianceCoverageDocumentResponseViewModel>>();
+            var enumerator = children.GetEnumerator();
+            while (enumerator.MoveNext())
+            {
+                _children.Add(enumerator.Current);
+                // Each child is linked back to this node so the tree can be walked upward.
+                enumerator.Current.ParentNode = this;
+            }
+        }
+        #endregion
+
+        #region Cleanup
+
+        public override void Cleanup()
+        {
+            if (_children != null)
+            {
+                foreach (var child in _children)
+                {
+                    // Only each child's Node is cleaned up, not the child tree node, so
+                    // grandchildren are not reached from here.
+                    child.Node.Cleanup();
+                }
+
+                _children = null;
+            }
+
+            if (_node != null)
+            {
+                _node.Cleanup();
+                _node = null;
+            }
+
+            base.Cleanup();
+        }
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace EvraTo.Framework.Common.Module.ViewModel.Crew
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class Enumeration
+    {
+        public Enumeration() { }
+    }
+}

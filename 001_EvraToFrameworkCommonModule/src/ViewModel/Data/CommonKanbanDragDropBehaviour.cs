@@ -1,0 +1,50 @@
+using System.Linq;
+using Telerik.Windows.Controls.TaskBoard;
+using Telerik.Windows.DragDrop.Behaviors;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.Data
+{
+    /// <summary>
+    /// Custom DragDrop behaviour for RA&MT Kanban.
+    /// </summary>
+    /// <seealso cref="Telerik.Windows.Controls.TaskBoard.TaskBoardColumnDragDropBehavior" />
+    public class CommonKanbanDragDropBehaviour : TaskBoardColumnDragDropBehavior
+    {
+        /// <summary>
+        ///   <para>Determines whether the specified <see cref="T:Telerik.Windows.DragDrop.Behaviors.DragDropState" />  instance is valid for dragging.</para>
+        /// </summary>
+        /// <param name="state">The element that determines whether the drag operation can be started. Contains information about the  source of the drag and any custom  data of the operation.</param>
+        /// <returns>Whether the drag drop operation can be started. The Telerik framework will call  the  <mptcf>T:Telerik.Windows.DragDrop.Behaviors.IDragDropBehavior`1.StartDrag</mptcf> method of the  object that implements the interface if the value returned is true.</returns>
+        public override bool CanStartDrag(DragDropState state)
+        {
+            // The first dragged item is used only if it is itself a drag-drop behaviour. When it
+            // is, that item decides whether the drag may start, and the column's own rule is
+            // skipped.
+            var dragDropItem = this.GetDraggedItem(state);
+            if (dragDropItem != null)
+            {
+                return dragDropItem.CanStartDrag(state);
+            }
+
+            // No dragged item could be used, so the default column rule decides.
+            return base.CanStartDrag(state);
+        }
+
+        /// <summary>
+        /// Gets the dragged item.
+        /// </summary>
+        /// <param name="state">The state.</param>
+        /// <returns></returns>
+        private IDragDropBehavior<DragDropState> GetDraggedItem(DragDropState state)
+        {
+            // Cast throws an InvalidCastException when a dragged item is not a behaviour, so a
+            // board whose cards are plain data objects fails here rather than falling back.
+            if (state != null && state.DraggedItems != null && state.DraggedItems.Cast<IDragDropBehavior<DragDropState>>().Any())
+            {
+                return state.DraggedItems.Cast<IDragDropBehavior<DragDropState>>().FirstOrDefault();
+            }
+
+            return null;
+        }
+    }
+}

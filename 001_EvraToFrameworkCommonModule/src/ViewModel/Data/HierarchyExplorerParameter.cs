@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.ViewModel;
+using Sdt = EvraTo.DataServices.Shared.Enumerations;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.Data
+{
+    /// <summary>
+    /// Input for the hierarchy explorer: the vessel, the selection mode and the components already
+    /// chosen. ParentId and SelectType are fixed when the object is built.
+    /// </summary>
+    public class HierarchyExplorerParameter : BaseViewModel
+    {
+        #region Fields...
+        private string _parentId;
+        private string _vesselId;
+        private string _vesselName;
+        private HierarchySelection _selectType;
+
+        private List<HierarchyExplorerMappingDetailViewModel> _selectedComponents;
+        private string _sourceId;
+        private string _sourceReferenceId;
+        private bool _isDisableComponent;
+        #endregion
+
+        #region Properties...
+        public string ParentId { get { return _parentId; } }
+        public string VesselId { get { return _vesselId; } set { Set(() => VesselId, ref _vesselId, value); } }
+        public string VesselName { get { return _vesselName; } set { Set(() => VesselName, ref _vesselName, value); } }
+        public HierarchySelection SelectType { get { return _selectType; } }
+
+        public List<HierarchyExplorerMappingDetailViewModel> SelectedComponents { get { return _selectedComponents; } set { Set(() => SelectedComponents, ref _selectedComponents, value); } }
+
+        public string SourceId { get { return _sourceId; } set { Set(() => SourceId, ref _sourceId, value); } }
+        public string SourceReferenceId { get { return _sourceReferenceId; } set { Set(() => SourceReferenceId, ref _sourceReferenceId, value); } }
+        public bool IsDisableComponent { get { return _isDisableComponent; } set { Set(() => IsDisableComponent, ref _isDisableComponent, value); } }
+        #endregion
+
+        #region Constructors...
+        /// <summary>
+        /// A plain public field, so changing it raises no change notification and bindings will not
+        /// update.
+        /// </summary>
+        public bool IsVcalloutVisible = true; 
+
+        public HierarchyExplorerParameter(string vesselId, string vesselName, string parentId, HierarchySelection selectType)
+        {
+            // combine parentId + hireSelect to ensure unique id
+            _parentId = parentId + Sdt.EnumsHelper.GetDescription(selectType);
+            _vesselId = vesselId;
+            _vesselName = vesselName;
+            _selectType = selectType;
+        }
+        #endregion
+    }
+}

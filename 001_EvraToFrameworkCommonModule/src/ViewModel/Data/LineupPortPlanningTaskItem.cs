@@ -1,0 +1,41 @@
+using EvraTo.Framework.Common.Module.ViewModelBase;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.Data
+{
+    public class LineupPortPlanningTaskItem : CommonPortPlanningTaskItem
+    {
+        #region Local Member
+        private PortCrewChangeLineupDetailViewModel _lineup;
+        #endregion
+
+        #region Overrides
+
+        /// <summary>
+        /// Cleans up the lineup detail first so the base cleanup runs with nothing left referencing
+        /// it.
+        /// </summary>
+        public override void Cleanup()
+        {
+            if (_lineup != null)
+            {
+                _lineup.Cleanup();
+                _lineup = null;
+            }
+
+            base.Cleanup();
+        }
+        #endregion
+
+        /// <summary>
+        /// Navigates to crew change only while a lineup detail is held; after Cleanup it does
+        /// nothing.
+        /// </summary>
+        protected override void OpenLink()
+        {
+            if (_lineup != null)
+            {
+                _lineup.NavigateToCrewChange();
+            }
+        }
+    }
+}

@@ -1,0 +1,492 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.ComponentModel.DataAnnotations;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Contracts;
+using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.Data
+{
+    /// <summary>
+    /// ViewModel that will be using while binding the data from Vessel InventoryResponseViewModel.
+    /// </summary>
+    public partial class VesselInventoryResponseWrapper : VesselInventoryResponseViewModel
+    {
+        #region Public
+        /// <summary>
+        /// To be called when the item is deleted from view.
+        /// </summary>
+        public Action<VesselInventoryResponseWrapper> RaiseItemDeleted;
+        #endregion
+
+        #region Private
+        private KPI _robMinimum;
+
+        private bool _isDeleted = false;
+
+        private bool _isSelected = false;
+
+        private bool _isSorted;
+
+        private List<PendingOrderDetailResponseViewModel> _pendingOrderlist;
+
+        private decimal _supplierBaseCost;
+
+        private PartDetailViewModel _partDetail;
+
+        private bool _isCatalogItemMappedToInventory = false;
+
+        private bool _orderLineFromCatalog = false;
+
+        private bool _orderLineFromInventory = false;
+
+        private SpecialisedObservableCollection<SupplierGenericColumn> _columns;
+
+        private bool _isItemNotValidatedWithMarketPlace;
+
+        private bool _itemNotFoundInMarketPlace = false;
+        #endregion
+
+        #region Commands
+        private RelayCommand _getPendingOrderDetailCommand;
+        private RelayCommand<VesselInventoryResponseWrapper> _deleteItemCommand;
+        private RelayCommand _viewSpareCommand;
+        private RelayCommand<VesselInventoryResponseWrapper> _getDialogPendingOrderDetailCommand;
+        private RelayCommand _getVesselPartDetailCommand;
+        private RelayCommand _viewPartImageCommand;
+        #endregion
+
+        #region Properties
+
+        public KPI RobMinimum
+        {
+            get { return _robMinimum; }
+            set { Set(() => RobMinimum, ref _robMinimum, value); }
+        }
+
+        public bool IsDeleted
+        {
+            get
+            {
+                return _isDeleted;
+            }
+            set
+            {
+                Set(() => IsDeleted, ref _isDeleted, value);
+            }
+        }
+
+        public bool IsSelected
+        {
+            get
+            {
+                return _isSelected;
+            }
+            set
+            {
+                // Set returns true only when the value actually changes, so the owner is told to
+                // recount required quantities only on a real toggle.
+                if (Set(() => IsSelected, ref _isSelected, value))
+                {
+                    // The owner may leave this handler unset, so it is invoked conditionally.
+                    RaiseQuantityRequiredChanged?.Invoke();
+                }
+            }
+        }
+
+        public bool IsSorted
+        {
+            get { return _isSorted; }
+            set { Set(() => IsSorted, ref _isSorted, value); }
+        }
+
+        public List<PendingOrderDetailResponseViewModel> PendingOrderlist
+        {
+            get { return _pendingOrderlist; }
+            set { Set(() => PendingOrderlist, ref _pendingOrderlist, value); }
+        }
+
+        public bool IsPendingOrderCountZero { get { return PendingOrderCount > 0; } }
+
+        public int? OperationalMinimumQty { get { return OperationalMinimumQuantity; } }
+        public int? TechnicalMinimumQty { get { return MinimunStock; } }
+
+        public bool IsROBLessThanTechMin
+        {
+            get
+            {
+                // A null minimum makes this comparison false, so a part with no technical minimum
+                // is never flagged.
+                return QuantityROB < TechnicalMinimumQty;
+            }
+        }
+
+        public bool IsROBLessThanOprMin
+        {
+            get
+            {
+                return QuantityROB < OperationalMinimumQty;
+            }
+        }
+
+        public string ToolTipRobAsPerTechOprMin
+        {
+            get
+            {
+                // The combined case must be tested first, or a part below both minimums would only
+                // report the operational one.
+                if (IsROBLessThanTechMin && IsROBLessThanOprMin) { return "ROB is less than Tech Min and Opr Min."; }
+                else if (IsROBLessThanOprMin) { return "ROB is less than Opr Min."; }
+                else if (IsROBLessThanTechMin) { return "ROB is less than Tech Min."; }
+                else { return string.Empty; }
+            }
+        }
+
+        public KPI ReqQtyLessThanMinReorderLevel
+        {
+            get
+            {
+                // A null or zero reorder level means no lower limit applies. A blank required
+                // quantity also compares false and stays neutral. For example, a reorder level of
+                // 10 with 4 required gives red.
+                if (ReorderLevel != null && ReorderLevel > 0 && QuantityRequired < ReorderLevel) { return KPI.KPI_RED; }
+                return KPI.KPI_NEUTRAL;
+            }
+        }
+
+        public KPI ReqQtyMoreThanMaxReorderLevel
+        {
+            get
+            {
+                // A null or zero maximum means no upper limit applies. For example, a maximum of
+                // 20 with 25 required gives red, and 20 required stays neutral.
+                if (MaximumReorderLevel != null && MaximumReorderLevel > 0 && QuantityRequired > MaximumReorderLevel) { return KPI.KPI_RED; }
+                return KPI.KPI_NEUTRAL;
+            }
+        }
+
+        public decimal SupplierBaseCost
+        {
+            get
+            {
+                return _supplierBaseCost;
+            }
+            set
+            {
+                Set(() => SupplierBaseCost, ref _supplierBaseCost, value);
+            }
+        }
+
+        public PartDetailViewModel PartDetail
+        {
+            get
+            {
+                return _partDetail;
+            }
+            set
+            {
+                Set(() => PartDetail, ref _partDetail, value);
+            }
+        }
+
+        public bool IsCatalogItemMappedToInventory
+        {
+            get
+            {
+                return _isCatalogItemMappedToInventory;
+            }
+            set
+            {
+                Set(() => IsCatalogItemMappedToInventory, ref _isCatalogItemMappedToInventory, value);
+            }
+        }
+
+        public bool OrderLineFromCatalog
+        {
+            get
+            {
+                return _orderLineFromCatalog;
+            }
+            set
+            {
+                Set(() => OrderLineFromCatalog, ref _orderLineFromCatalog, value);
+            }
+        }
+
+        public bool OrderLineFromInventory
+        {
+            get
+            {
+                return _orderLineFromInventory;
+            }
+            set
+            {
+                Set(() => OrderLineFromInventory, ref _orderLineFromInventory, value);
+            }
+        }
+
+        public SpecialisedObservableCollection<SupplierGenericColumn> Columns
+        {
+            get
+            {
+                return _columns;
+            }
+            set
+            {
+                Set(() => Columns, ref _columns, value);
+            }
+        }
+
+        public bool IsItemNotValidatedWithMarketPlace
+        {
+            get { return _isItemNotValidatedWithMarketPlace; }
+            set { Set(() => IsItemNotValidatedWithMarketPlace, ref _isItemNotValidatedWithMarketPlace, value); }
+        }
+
+        public bool ItemNotFoundInMarketPlace
+        {
+            get { return _itemNotFoundInMarketPlace; }
+            set { Set(() => ItemNotFoundInMarketPlace, ref _itemNotFoundInMarketPlace, value); }
+        }
+
+        #endregion
+
+        #region ICommand
+
+        public RelayCommand GetPendingOrderDetailCommand => _getPendingOrderDetailCommand ?? (_getPendingOrderDetailCommand = new RelayCommand(GetPendingOrderDetail));
+
+        public RelayCommand<VesselInventoryResponseWrapper> DeleteItemCommand => _deleteItemCommand ?? (_deleteItemCommand = new RelayCommand<VesselInventoryResponseWrapper>(DeleteItem));
+
+        public RelayCommand ViewSpareCommand => _viewSpareCommand ?? (_viewSpareCommand = new RelayCommand(ViewSpares, CanViewSpares));
+
+        public RelayCommand<VesselInventoryResponseWrapper> GetDialogPendingOrderDetailCommand => _getDialogPendingOrderDetailCommand ?? (_getDialogPendingOrderDetailCommand = new RelayCommand<VesselInventoryResponseWrapper>(GetDialogPendingOrderDetail));
+
+        public RelayCommand GetVesselPartDetailCommand => _getVesselPartDetailCommand ?? (_getVesselPartDetailCommand = new RelayCommand(GetVesselPartDetail));
+
+        public RelayCommand ViewPartImageCommand => _viewPartImageCommand ?? (_viewPartImageCommand = new RelayCommand(ViewPartImage));
+
+        #endregion
+
+        #region Command Implementations Definitions.
+
+        private void GetDialogPendingOrderDetail(VesselInventoryResponseWrapper obj)
+        {
+            if (obj != null)
+            {
+                // A blank component id is passed as null rather than as an empty string.
+                VMService.ModuleNavigationService.PlannedMaintenance.NavigateToPendingOrdersView(NavigationContext, VesselInventoryId, SelectedVessel?.Identifier, !string.IsNullOrWhiteSpace(ComponentId) ? ComponentId : null);
+            }
+        }
+
+        private async Task GetPendingOrder()
+        {
+            List<PendingOrderDetailResponse> data = null;
+            // The previous token is released before a new one is created for this call.
+            ReleaseCurrentCancelationToken();
+            var token = CreateCurrentCancelationToken();
+
+            PendingOrderDetailRequest pendingOrderRequest = new PendingOrderDetailRequest
+            {
+                VivId = this.VesselInventoryId
+            };
+
+            // The list is fetched only once per wrapper, and an already loaded list is reused as
+            // is.
+            if (this.PendingOrderlist == null)
+            {
+                AddIsBusy();
+                try
+                {
+                    data = await VMService.DataService.PurchasingDataserviceAPI.GetPendingOrdersByInventoryId(pendingOrderRequest, token);
+                }
+                catch (OperationCanceledException)
+                {
+                }
+                finally
+                {
+                    // The busy count is decremented here so it always matches the increment above,
+                    // even on cancellation or error.
+                    RemoveIsBusy();
+                }
+            }
+
+            // An empty result leaves PendingOrderlist null, so the next call queries the service
+            // again.
+            if (data != null && data.Any())
+                PendingOrderlist = new List<PendingOrderDetailResponseViewModel>(data.Select(x => new PendingOrderDetailResponseViewModel(x, NavigationContext)));
+        }
+
+        #endregion
+
+        #region Private/Protected methods
+
+        private void CreateValidation()
+        {
+            // An empty message means the field is valid, so only a missing quantity raises an
+            // error.
+            this.AddPropertyValidation(() => this.QuantityRequired, () => !this.QuantityRequired.HasValue ? "Required quantity cannot be blank." : string.Empty);
+        }
+
+        private void DeleteItem(VesselInventoryResponseWrapper obj)
+        {
+            RaiseItemDeleted?.Invoke(obj);
+        }
+
+        private bool CanViewSpares()
+        {
+            // Viewing spares is disabled until the line has an inventory id.
+            return !string.IsNullOrWhiteSpace(this.VesselInventoryId);
+        }
+
+        private void ViewSpares()
+        {
+            VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext, SelectedVessel, VesselInventoryId, ComponentId, null, true);
+        }
+
+        private void ViewPartImage()
+        {
+            var pMSNavigationParameter = new PMSNavigationParameter
+            {
+                VesselId = SelectedVessel?.Identifier,
+                VivId = VesselInventoryId
+            };
+            VMService.ModuleNavigationService.Common.NavigateViewSpareImageView(NavigationContext, pMSNavigationParameter);
+        }
+
+        /// <summary>
+        /// The KPI and its matching boolean flag both derive from the required quantity and reorder
+        /// level, so they are raised together. Call this after either value changes.
+        /// </summary>
+        public void RaisePropertyChangedReqQtyLessThanMinReorderLevel()
+        {
+            RaisePropertyChanged(() => this.ReqQtyLessThanMinReorderLevel);
+            RaisePropertyChanged(() => this.IsQRLessThanMinimumReorderLevel);
+        }
+
+        /// <summary>
+        /// This is the counterpart for the maximum reorder level and should be called under the
+        /// same conditions.
+        /// </summary>
+        public void RaisePropertyChangedReqQtyMoreThanMaxReorderLevel()
+        {
+            RaisePropertyChanged(() => this.ReqQtyMoreThanMaxReorderLevel);
+            RaisePropertyChanged(() => this.IsQRMoreThanMaximumReorderLevel);
+        }
+
+        private void GetVesselPartDetail()
+        {
+            // Without an inventory id there is nothing to query, so no busy state or request is
+            // started.
+            if (string.IsNullOrWhiteSpace(VesselInventoryId))
+                return;
+            // The task is not awaited, so the command returns immediately and the result arrives
+            // later through PartDetail.
+            _ = GetVesselPartDetailAsync();
+        }
+
+        private async Task GetVesselPartDetailAsync()
+        {
+            AddIsBusy();
+            // The previous token is released before a new one is created for this request.
+            ReleaseCurrentCancelationToken();
+            var cancelToken = CreateCurrentCancelationToken();
+            PartDetail partdetails = null;
+            try
+            {
+                partdetails = await VMService.DataService.PurchasingDataserviceAPI.GetVesselPartDetail(new GetVesselPartDetailRequest
+                {
+                    VesselPartId = VesselInventoryId
+                }, cancelToken);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
+            // When the service returns null, the existing PartDetail is left as it was.
+            if (partdetails != null)
+            {
+                // The barcode text is the prefix "SPK" followed by the part id, so part "123"
+                // gives "SPK123".
+                PartDetail = new PartDetailViewModel(partdetails, NavigationContext)
+                {
+                    BarcodeText = "SPK" + (partdetails != null ? partdetails.VesselPartId : string.Empty)
+                };
+            }
+            else
+            {
+                partdetails = new PartDetail();
+            }
+        }
+
+        /// <summary>
+        /// This writes the entity field directly, bypassing the property setter, so the change
+        /// notification is raised by hand. It does not refresh the reorder-level KPIs.
+        /// </summary>
+        public void SetRequiredQuantity(int requiredQuantity)
+        {
+            this.Entity.QuantityRequired = requiredQuantity;
+            this.RaisePropertyChanged(() => this.QuantityRequired);
+        }
+
+        #endregion
+
+        #region Public Menthods
+
+        /// <summary>
+        /// Releases lists, child view models and commands so that bindings and handlers stop
+        /// holding this line alive.
+        /// </summary>
+        public override void Cleanup()
+        {
+            if (_pendingOrderlist != null)
+            {
+                _pendingOrderlist.Clear();
+                _pendingOrderlist = null;
+            }
+
+            if (RaiseItemDeleted != null)
+            {
+                // Dropping the owner's delegate lets the owning collection be collected
+                // independently of this item.
+                RaiseItemDeleted = null;
+            }
+
+            if (PartDetail != null)
+            {
+                // The child view model is cleaned up before the reference is dropped so its own
+                // resources are released.
+                PartDetail.Cleanup();
+                PartDetail = null;
+            }
+
+            if (_columns != null)
+            {
+                _columns.Cleanup();
+                _columns = null;
+            }
+
+            _deleteItemCommand = null;
+            _getPendingOrderDetailCommand = null;
+            _viewSpareCommand = null;
+            _getVesselPartDetailCommand = null;
+            _viewPartImageCommand = null;
+
+            // Base cleanup runs last, after this class's own references have been cleared.
+            base.Cleanup();
+        }
+        #endregion
+    }
+}

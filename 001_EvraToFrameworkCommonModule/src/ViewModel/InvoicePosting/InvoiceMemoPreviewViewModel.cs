@@ -1,0 +1,14 @@
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.Framework.Common.Services;
+using Const = EvraTo.Framework.Common.Module.ViewModelBase.Constants;
+namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
+{
+    /// <summary>
+    /// The memo response is handed straight to the base as the entity, so the preview edits that
+    /// instance.
+    /// </summary>
+    public class InvoiceMemoPreviewViewModel : ViewModelBase.BaseAddEditViewModel<InvoiceMemoResponse>
+    {
+        public InvoiceMemoPreviewViewModel(INavigationContext navigationContext,InvoiceMemoResponse response) : base(navigationContext: navigationContext, initialiseEntity: response) { }
+    }
+}

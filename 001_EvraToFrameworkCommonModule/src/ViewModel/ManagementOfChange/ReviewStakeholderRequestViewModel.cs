@@ -1,0 +1,124 @@
+using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
+{
+    public partial class ReviewStakeholderRequestViewModel : BaseEntityWrapper<ReviewStakeholderRequest>
+    {
+        #region Properties
+
+        public string MsaId
+        {
+            get => Entity?.MsaId;
+            set
+            {
+                if (Entity != null)
+                {
+                    OnMsaIdChanging(ref value);
+
+                    // Dirty marking and the changed hook run only on a real change; the
+                    // PropertyChanged notification below runs always.
+                    if (!Equals(Entity.MsaId, value))
+                    {
+                        Entity.MsaId = value;
+                        AddConditionalIsDirty();
+                        OnMsaIdChanged();
+                    }
+
+                    RaisePropertyChanged(() => MsaId);
+                }
+            }
+        }
+
+        public string ModId
+        {
+            get => Entity?.ModId;
+            set
+            {
+                if (Entity != null)
+                {
+                    OnModIdChanging(ref value);
+
+                    if (!Equals(Entity.ModId, value))
+                    {
+                        Entity.ModId = value;
+                        AddConditionalIsDirty();
+                        OnModIdChanged();
+                    }
+
+                    RaisePropertyChanged(() => ModId);
+                }
+            }
+        }
+
+        public string Comment
+        {
+            get => Entity?.Comment;
+            set
+            {
+                if (Entity != null)
+                {
+                    OnCommentChanging(ref value);
+
+                    // The record is marked dirty whenever a comment already exists, even if the
+                    // new value is the same. The first comment typed into an empty field does not
+                    // mark it dirty here.
+                    if (!string.IsNullOrWhiteSpace(Entity.Comment))
+                    {
+                        AddIsDirty();
+                    }
+
+                    // No AddConditionalIsDirty call here, so dirty marking for Comment depends
+                    // only on the check above.
+                    if (!Equals(Entity.Comment, value))
+                    {
+                        Entity.Comment = value;
+                        OnCommentChanged();
+                    }
+
+                    RaisePropertyChanged(() => Comment);
+                }
+            }
+        }
+
+        public string MoaIdStatus
+        {
+            get => Entity?.MoaIdStatus;
+            set
+            {
+                if (Entity != null)
+                {
+                    OnMoaIdStatusChanging(ref value);
+
+                    // Same rule as Comment: the record is marked dirty only when a status was
+                    // already set, whether or not it changes.
+                    if (!string.IsNullOrWhiteSpace(Entity.MoaIdStatus))
+                    {
+                        AddIsDirty();
+                    }
+
+                    if (!Equals(Entity.MoaIdStatus, value))
+                    {
+                        Entity.MoaIdStatus = value;
+                        OnMoaIdStatusChanged();
+                    }
+
+                    RaisePropertyChanged(() => MoaIdStatus);
+                }
+            }
+        }
+
+        #endregion Properties
+        #region Constructors
+
+        public ReviewStakeholderRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ReviewStakeholderRequest(), context, true, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
+        #endregion Constructors
+    }
+}

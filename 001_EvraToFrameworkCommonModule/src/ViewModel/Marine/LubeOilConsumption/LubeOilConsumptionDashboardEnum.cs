@@ -1,0 +1,52 @@
+using EvraTo.DataServices.Shared.DataAttributes;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
+{
+    /// <summary>
+    /// Each member's KeyValue equals its own name, so a rename must change the member and both
+    /// attribute strings together, or lookups by key text stop matching. Values are implicit 0 to 5
+    /// in declaration order, with MappedComponents at 4 between the previous-month totals, so
+    /// inserting or reordering members renumbers those after it.
+    /// </summary>
+    public enum LubeOilConsumptionDashboardEnum
+    {
+       
+        /// <summary>
+        /// This is a static value for PreviousMonthTotalGradesInUseByGradeCategory.
+        /// </summary>
+        [EnumValue(Name = "PreviousMonthTotalGradesInUseByGradeCategory", KeyValue = "PreviousMonthTotalGradesInUseByGradeCategory")]
+        PreviousMonthTotalGradesInUseByGradeCategory,
+        
+        /// <summary>
+        /// This is a static value for PreviousMonthTotalSupplyByGradeCategory.
+        /// </summary>
+        [EnumValue(Name = "PreviousMonthTotalSupplyByGradeCategory", KeyValue = "PreviousMonthTotalSupplyByGradeCategory")]
+        PreviousMonthTotalSupplyByGradeCategory,
+
+        /// <summary>
+        /// This is a static value for PreviousMonthTotalAdjustmentByGradeCategory.
+        /// </summary>
+        [EnumValue(Name = "PreviousMonthTotalAdjustmentByGradeCategory", KeyValue = "PreviousMonthTotalAdjustmentByGradeCategory")]
+        PreviousMonthTotalAdjustmentByGradeCategory,
+
+        /// <summary>
+        /// This is a static value for PreviousMonthTotalConsumptionByGradeCategory.
+        /// </summary>
+        [EnumValue(Name = "PreviousMonthTotalConsumptionByGradeCategory", KeyValue = "PreviousMonthTotalConsumptionByGradeCategory")]
+        PreviousMonthTotalConsumptionByGradeCategory,
+
+
+        /// <summary>
+        /// This is a static value for MappedComponents.
+        /// </summary>
+        [EnumValue(Name = "MappedComponents", KeyValue = "MappedComponents")]
+        MappedComponents,
+        
+          
+        /// <summary>
+        /// This is a static value for PreviousMonthTotalClosingStockByGradeCategory.
+        /// </summary>
+        [EnumValue(Name = "PreviousMonthTotalClosingStockByGradeCategory", KeyValue = "PreviousMonthTotalClosingStockByGradeCategory")]
+        PreviousMonthTotalClosingStockByGradeCategory,
+    }
+}

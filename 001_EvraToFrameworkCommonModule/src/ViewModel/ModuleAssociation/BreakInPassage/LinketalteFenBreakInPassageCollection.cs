@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.VoyageReporting;
+using EvraTo.DataServices.Shared.Filters;
+using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.ModuleNavigation.Common;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.BreakInPassage
+{
+    /// <summary>
+    /// Lists the voyage passage breaks linked to one source record. Unlike the defect list, it has
+    /// no local pending items.
+    /// </summary>
+    public class LinketalteFenBreakInPassageCollection : BaseEntityCollection<LinketalteFenBreakInPassageDetailViewModel>
+    {
+        public Action OnRefreshComplete;
+        private LinkVoyageBreakInPassageParameter _request;
+        private string _vesselId;
+        private LinkedModuleDetailRequest _linkedModuleRequest;
+
+        public LinketalteFenBreakInPassageCollection(INavigationContext context, string vesselId, LinkVoyageBreakInPassageParameter request)
+            : base(context)
+        {
+            this._vesselId = vesselId;
+            this._request = request;
+
+            if (this._request != null)
+            {
+                this._linkedModuleRequest = this._request.LinkedModuleRequest;
+            }
+        }
+
+        public LinketalteFenBreakInPassageCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
+        {
+            if (this.IsInDesignMode)
+            {
+                // Code runs in Blend --> create design time data.
+            }
+        }
+
+        protected override async Task Refresh(System.Threading.CancellationToken token)
+        {
+            await this.GetLinketalteFenBreakInPassages();
+        }
+
+        public async Task GetLinketalteFenBreakInPassages()
+        {
+            this.AddIsBusy();
+            ReleaseCurrentCancelationToken();
+            // A default token is never cancelled, so the catch below only handles cancellation
+            // raised by the service itself.
+            System.Threading.CancellationToken token = new System.Threading.CancellationToken();
+            List<LinketalteFenBreakInPassageDetail> breakInPassageDetail = null;
+
+            try
+            {
+                // With no request or no vessel id nothing is fetched and the list stays empty, but
+                // completion is still raised.
+                if (this._linkedModuleRequest != null && !string.IsNullOrWhiteSpace(this._linkedModuleRequest.VesselId))
+                {
+                    breakInPassageDetail = await this.VMService.DataService.VesselServiceCoreAPI.GetLinketalteFenBreakInPassage(this._linkedModuleRequest, token);
+                }
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
+
+            if (breakInPassageDetail != null && breakInPassageDetail.Any())
+            {
+                // Items are only appended; this relies on the base Refresh clearing the collection
+                // first.
+                this.AddRange(breakInPassageDetail.Select(x => new LinketalteFenBreakInPassageDetailViewModel(x, this.NavigationContext)
+                {
+                    AssociationTypeId = this._linkedModuleRequest.AssociationTypeId,
+                    IsFinalDelete = this._request.IsFinalDelete,
+                    ShowUnlinkButton = this._request.ShowUnlinkButton,
+                    ShowLinkTypeTag = this._request.ShowLinkTypeTag,
+                    TagText = this._request.TagText,
+                    OnVoyageBreakInPassageUnmapped = RefreshLinketalteFenBreakInPassages,
+                    OnDeletedChanged = RaiseOnRefreshComplete
+                }));
+            }
+
+            // Raised on every path, including an empty result, so listeners always see the final
+            // count.
+            this.RaiseOnRefreshComplete();
+        }
+
+        private void RaiseOnRefreshComplete()
+        {
+            if (this.OnRefreshComplete != null)
+            {
+                this.OnRefreshComplete();
+            }
+        }
+
+        private void RefreshLinketalteFenBreakInPassages(bool refresh)
+        {
+            if (refresh)
+            {
+                // The returned task is not awaited, so this returns before the reload finishes and
+                // its exceptions are not seen here.
+                this.Refresh();
+            }
+        }
+
+        public override void Cleanup()
+        {
+            if (this.OnRefreshComplete != null)
+            {
+                this.OnRefreshComplete = null;
+            }
+
+            if (this._request != null)
+            {
+                this._request = null;
+            }
+
+            // Unlike the defect list, this one does not register with Messenger, so there is
+            // nothing to unregister.
+            if (this._linkedModuleRequest != null)
+            {
+                this._linkedModuleRequest = null;
+            }
+
+            base.Cleanup();
+        }
+    }
+}

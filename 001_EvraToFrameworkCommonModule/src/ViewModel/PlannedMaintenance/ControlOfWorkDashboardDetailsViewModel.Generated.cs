@@ -1,0 +1,610 @@
+using System;
+using Telerik.Windows.Data;
+using Telerik.Windows.Controls.GridView;
+using RelayCommand = GalaSoft.MvvmLight.CommandWpf.RelayCommand;
+using GalaSoft.MvvmLight.Command;
+using EvraTo.Contracts.Entity.Operation;
+using EvraTo.Contracts.Entity.Statistics;
+using EvraTo.Contracts.Entity.Masters;
+using EvraTo.Contracts.Entity.Masters.FleetOwners;
+using EvraTo.Contracts.Entity.Masters.VesselLayouts;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Contracts.Entity.Masters.VesselEquipments;
+using EvraTo.Contracts.Entity.Masters.Equipments;
+using EvraTo.Contracts.Entity.Masters.Localisation;
+using EvraTo.Contracts.Entity.Task;
+using EvraTo.Contracts.Entity.Defect;
+using EvraTo.Contracts.Entity.Code;
+using EvraTo.Contracts.Entity.Approval;
+using EvraTo.Contracts.Entity.Document;
+using EvraTo.Contracts.Entity.FormVersion;
+using EvraTo.Contracts.Entity.Form;
+using EvraTo.Contracts.Entity.Permit;
+using EvraTo.Contracts.Entity.FormConfiguration;
+using EvraTo.Contracts.Entity.Masters.VesselEquipmentPartNumbers;
+using EvraTo.Contracts.Entity.Supplier;
+using EvraTo.Contracts.Entity.InspectionItem;
+using EvraTo.Contracts.Entity.InspectionItemAnswer;
+using EvraTo.Contracts.Entity.Inspection;
+using EvraTo.Contracts.Entity.Supplier.ServiceCatalog;
+using EvraTo.Contracts.Entity.Comments;
+using EvraTo.Contracts.Entity.InspectionItemTemplate;
+using EvraTo.Contracts.Entity.SpecialSurvey;
+using EvraTo.Contracts.Entity.WaveFFireFight;
+using EvraTo.Contracts.Entity.WaveFFireFightCabinPurpose;
+using EvraTo.Contracts.Entity.WaveFFireFightVesselCategory;
+using EvraTo.Contracts.Entity.InspectionForm;
+using EvraTo.Contracts.Entity.Masters.VesselEquipmentPartNumberComponents;
+using EvraTo.Contracts.Entity.Masters.ComponentPartNumbers;
+using EvraTo.Contracts.Entity.ServiceReport;
+using EvraTo.Contracts.Entity.Workflow;
+using EvraTo.Contracts.Entity.Workflow.WorkflowStatus;
+using EvraTo.Contracts.Entity.Workflow.WorkflowTimeLapse;
+using EvraTo.Contracts.Entity.Masters.Vessel;
+using EvraTo.Contracts.Entity.Masters.Compliances;
+using EvraTo.Contracts.Entity.Masters.VesselCompliance;
+using EvraTo.Contracts.Entity.Masters.VesselQualityCategory;
+using EvraTo.Contracts.Entity.Observation;
+using EvraTo.Contracts.Entity.Audit;
+using EvraTo.Contracts.Entity.InspectionPlan;
+using EvraTo.Contracts.Entity.FormPlan;
+using EvraTo.Contracts.Entity.Noon;
+using EvraTo.Contracts.Entity.Masters.DefectCategory;
+using EvraTo.Contracts.Entity.Schedules;
+using EvraTo.Contracts.Entity.InspectionSection;
+using EvraTo.Contracts.Entity.ProductCatalog;
+using EvraTo.Contracts.Entity.SyncChangeRecord;
+using EvraTo.Contracts.Entity.SupplierMaster;
+using EvraTo.Contracts.Entity.Mail;
+using EvraTo.Contracts.Entity.SAL;
+using EvraTo.Contracts.Entity.Template;
+using EvraTo.Contracts.Entity.PendingMail;
+using EvraTo.Contracts.Entity.Survey;
+using EvraTo.Contracts.Entity.Masters.VesselModel;
+using EvraTo.Contracts.Entity.Survey.DocumentTemplate;
+using EvraTo.Contracts.Entity.Survey.SpecialCategory;
+using EvraTo.Contracts.Entity.Survey.VesselCertificate;
+using EvraTo.Contracts.Entity.SpareItem;
+using EvraTo.Contracts.Entity.Documents;
+using EvraTo.Contracts.Entity.Documents.DocumentPackageFiles;
+using EvraTo.Contracts.Entity.ChangeOfManagement;
+using EvraTo.DataServices.Shared.Enumerations.Task;
+using EvraTo.Contracts.Entity.PublishingMaster;
+
+
+
+using EvraTo.Framework.Common.ViewModel.Data;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Extensions;
+using EvraTo.Framework.Common.Misc;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.DataServices.Shared.Extensions;
+using EvraTo.Contracts.Custom.PlannedMaintenance.PlanningTask;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+using EvraTo.Framework.Common.Module.Misc.Statistics;
+namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
+{
+	public partial class ControlOfWorkDashboardDetailsViewModel :EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.ControlOfWorkDashboardDetails>{
+	///<param name="context">The navigation context for this view model</param>
+	///<param name="isStartMarkingDirty">True to mark this view model as dirty, false otherwise.</param>
+			public ControlOfWorkDashboardDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+			: base(new EvraTo.Contracts.Custom.PlannedMaintenance.ControlOfWorkDashboardDetails(), context, true, isStartMarkingDirty, true)
+		{
+			// Partial hooks run after the base constructor has created the empty entity, so
+			// OnInitialised reads default values unless the base class fills the entity before
+			// this point.
+			OnCreated();
+						// OnInitialised derives IsWorkOrder and may overwrite WorkOrderStatusCode,
+						// so it must run after OnCreated has had its chance to set up the entity.
+						OnInitialised();
+		}
+			#region Properties
+		/// <summary>
+		/// Every property below follows one pattern: reads return the type's default when there is
+		/// no entity, and writes to a missing entity are dropped silently without raising a change
+		/// notification.
+		/// </summary>
+		public string PpwId
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.PpwId : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				// The Changing hook receives the value by reference, so a partial implementation
+				// can coerce or replace it before it is compared and stored.
+				OnPpwIdChanging(ref value);
+				// Equality uses object.Equals, so null and null count as equal and a repeated
+				// assignment neither marks the wrapper dirty nor runs the Changed hook.
+				if(!object.Equals(base.Entity.PpwId, value))
+				{				
+					base.Entity.PpwId = value;
+					// Dirty marking goes through the conditional helper, so whether a change
+					// counts depends on the isStartMarkingDirty flag passed to the constructor.
+					this.AddConditionalIsDirty();
+					OnPpwIdChanged();
+				}
+				// The notification is raised even when the value did not change, so bindings
+				// refresh on every successful set; only a missing entity suppresses it.
+				this.RaisePropertyChanged(()=>PpwId);
+			}
+		}
+		public string VesselId
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.VesselId : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnVesselIdChanging(ref value);
+				if(!object.Equals(base.Entity.VesselId, value))
+				{				
+					base.Entity.VesselId = value;
+					this.AddConditionalIsDirty();
+					OnVesselIdChanged();
+				}
+				this.RaisePropertyChanged(()=>VesselId);
+			}
+		}
+		public string VesselName
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.VesselName : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnVesselNameChanging(ref value);
+				if(!object.Equals(base.Entity.VesselName, value))
+				{				
+					base.Entity.VesselName = value;
+					this.AddConditionalIsDirty();
+					OnVesselNameChanged();
+				}
+				this.RaisePropertyChanged(()=>VesselName);
+			}
+		}
+		public string JobNumber
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.JobNumber : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnJobNumberChanging(ref value);
+				if(!object.Equals(base.Entity.JobNumber, value))
+				{				
+					base.Entity.JobNumber = value;
+					this.AddConditionalIsDirty();
+					OnJobNumberChanged();
+				}
+				this.RaisePropertyChanged(()=>JobNumber);
+			}
+		}
+		public string JobTitle
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.JobTitle : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnJobTitleChanging(ref value);
+				if(!object.Equals(base.Entity.JobTitle, value))
+				{				
+					base.Entity.JobTitle = value;
+					this.AddConditionalIsDirty();
+					OnJobTitleChanged();
+				}
+				this.RaisePropertyChanged(()=>JobTitle);
+			}
+		}
+		public string StatusId
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.StatusId : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnStatusIdChanging(ref value);
+				if(!object.Equals(base.Entity.StatusId, value))
+				{				
+					base.Entity.StatusId = value;
+					this.AddConditionalIsDirty();
+					OnStatusIdChanged();
+				}
+				this.RaisePropertyChanged(()=>StatusId);
+			}
+		}
+		/// <summary>
+		/// Compared in OnInitialised against the work-order source key to decide IsWorkOrder; a
+		/// change after construction does not recompute that flag.
+		/// </summary>
+		public string MLAID_Source_type
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.MLAID_Source_type : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnMLAID_Source_typeChanging(ref value);
+				if(!object.Equals(base.Entity.MLAID_Source_type, value))
+				{				
+					base.Entity.MLAID_Source_type = value;
+					this.AddConditionalIsDirty();
+					OnMLAID_Source_typeChanged();
+				}
+				this.RaisePropertyChanged(()=>MLAID_Source_type);
+			}
+		}
+		public string WorkOrderStatusId
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.WorkOrderStatusId : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnWorkOrderStatusIdChanging(ref value);
+				if(!object.Equals(base.Entity.WorkOrderStatusId, value))
+				{				
+					base.Entity.WorkOrderStatusId = value;
+					this.AddConditionalIsDirty();
+					OnWorkOrderStatusIdChanged();
+				}
+				this.RaisePropertyChanged(()=>WorkOrderStatusId);
+			}
+		}
+		/// <summary>
+		/// For rows that are not work orders this is replaced with "Adhoc" during initialisation,
+		/// so the stored value reflects the display label rather than the loaded code.
+		/// </summary>
+		public string WorkOrderStatusCode
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.WorkOrderStatusCode : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnWorkOrderStatusCodeChanging(ref value);
+				if(!object.Equals(base.Entity.WorkOrderStatusCode, value))
+				{				
+					base.Entity.WorkOrderStatusCode = value;
+					this.AddConditionalIsDirty();
+					OnWorkOrderStatusCodeChanged();
+				}
+				this.RaisePropertyChanged(()=>WorkOrderStatusCode);
+			}
+		}
+		/// <summary>
+		/// Nullable dates pass through unchanged; object.Equals compares them by value, so two
+		/// nulls or two equal dates skip the dirty marking.
+		/// </summary>
+		public DateTime? PlannedDate
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.PlannedDate : default(DateTime?);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnPlannedDateChanging(ref value);
+				if(!object.Equals(base.Entity.PlannedDate, value))
+				{				
+					base.Entity.PlannedDate = value;
+					this.AddConditionalIsDirty();
+					OnPlannedDateChanged();
+				}
+				this.RaisePropertyChanged(()=>PlannedDate);
+			}
+		}
+		public DateTime? DueDate
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.DueDate : default(DateTime?);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnDueDateChanging(ref value);
+				if(!object.Equals(base.Entity.DueDate, value))
+				{				
+					base.Entity.DueDate = value;
+					this.AddConditionalIsDirty();
+					OnDueDateChanged();
+				}
+				this.RaisePropertyChanged(()=>DueDate);
+			}
+		}
+		public string JobClassId
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.JobClassId : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnJobClassIdChanging(ref value);
+				if(!object.Equals(base.Entity.JobClassId, value))
+				{				
+					base.Entity.JobClassId = value;
+					this.AddConditionalIsDirty();
+					OnJobClassIdChanged();
+				}
+				this.RaisePropertyChanged(()=>JobClassId);
+			}
+		}
+		public string Type
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.Type : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnTypeChanging(ref value);
+				if(!object.Equals(base.Entity.Type, value))
+				{				
+					base.Entity.Type = value;
+					this.AddConditionalIsDirty();
+					OnTypeChanged();
+				}
+				this.RaisePropertyChanged(()=>Type);
+			}
+		}
+		public string JobClassDescription
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.JobClassDescription : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnJobClassDescriptionChanging(ref value);
+				if(!object.Equals(base.Entity.JobClassDescription, value))
+				{				
+					base.Entity.JobClassDescription = value;
+					this.AddConditionalIsDirty();
+					OnJobClassDescriptionChanged();
+				}
+				this.RaisePropertyChanged(()=>JobClassDescription);
+			}
+		}
+		/// <summary>
+		/// Forwarded as the single risk filter when navigating; an empty or null value means no
+		/// risk filter is applied.
+		/// </summary>
+		public string RiskFactorId
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.RiskFactorId : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnRiskFactorIdChanging(ref value);
+				if(!object.Equals(base.Entity.RiskFactorId, value))
+				{				
+					base.Entity.RiskFactorId = value;
+					this.AddConditionalIsDirty();
+					OnRiskFactorIdChanged();
+				}
+				this.RaisePropertyChanged(()=>RiskFactorId);
+			}
+		}
+		public string RiskFactorName
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.RiskFactorName : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnRiskFactorNameChanging(ref value);
+				if(!object.Equals(base.Entity.RiskFactorName, value))
+				{				
+					base.Entity.RiskFactorName = value;
+					this.AddConditionalIsDirty();
+					OnRiskFactorNameChanged();
+				}
+				this.RaisePropertyChanged(()=>RiskFactorName);
+			}
+		}
+		public string RiskColor
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.RiskColor : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnRiskColorChanging(ref value);
+				if(!object.Equals(base.Entity.RiskColor, value))
+				{				
+					base.Entity.RiskColor = value;
+					this.AddConditionalIsDirty();
+					OnRiskColorChanged();
+				}
+				this.RaisePropertyChanged(()=>RiskColor);
+			}
+		}
+		/// <summary>
+		/// Passed as the work order identifier on navigation, whatever kind of source the row has.
+		/// </summary>
+		public string SourceId
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.SourceId : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnSourceIdChanging(ref value);
+				if(!object.Equals(base.Entity.SourceId, value))
+				{				
+					base.Entity.SourceId = value;
+					this.AddConditionalIsDirty();
+					OnSourceIdChanged();
+				}
+				this.RaisePropertyChanged(()=>SourceId);
+			}
+		}
+		public string RiskDescription
+		{
+			get
+			{
+				return (base.Entity != null) ? base.Entity.RiskDescription : default(string);
+			}
+
+			set
+			{
+				if(base.Entity == null)
+				{
+					return ;
+				}
+
+				OnRiskDescriptionChanging(ref value);
+				if(!object.Equals(base.Entity.RiskDescription, value))
+				{				
+					base.Entity.RiskDescription = value;
+					this.AddConditionalIsDirty();
+					OnRiskDescriptionChanged();
+				}
+				this.RaisePropertyChanged(()=>RiskDescription);
+			}
+		}
+
+		#endregion
+	}
+
+}

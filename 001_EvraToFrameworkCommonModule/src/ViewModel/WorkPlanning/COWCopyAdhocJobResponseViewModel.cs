@@ -1,0 +1,812 @@
+using GalaSoft.MvvmLight.Command;
+using Newtonsoft.Json;
+using System;
+using Telerik.Windows.Controls;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Contracts.Custom;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Resource.I18n;
+using System.Runtime.CompilerServices;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
+{
+    public partial class COWCopyAdhocJobResponseViewModel : BaseEntityWrapper<COWCopyAdhocJobResponse>
+    {
+        #region Fields
+
+        private string _performanceAuthority;
+        private KPI _hseMaxRiskColor;
+        private string _riskColor;
+        private WorkPlanningCurrentUserDetail _userAuthorityDetail;
+
+        private RelayCommand _viewAdhocJobCommand;
+        private RelayCommand _addSafetyPrecautionsCommand;
+
+        #endregion Fields
+
+        #region Serializable Property
+
+        /// <summary>
+        /// Every entity-backed property below follows the same pattern. The getter returns null
+        /// when there is no entity. The setter does nothing at all without an entity, not even a
+        /// change notification.
+        /// </summary>
+        public string PpwId
+        {
+            get { return this.Entity != null ? this.Entity.PpwId : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                // The Changing hook receives the value by ref and may replace it. The comparison
+                // and the write below use the value as the hook left it.
+                OnPpwIdChanging(ref value);
+                // object.Equals compares the boxed values, so two nulls count as equal. The entity
+                // is written and marked dirty only on a real change.
+                if (!object.Equals((object)this.Entity.PpwId, (object)value))
+                {
+                    this.Entity.PpwId = value;
+                    this.AddConditionalIsDirty();
+                    OnPpwIdChanged();
+                }
+
+                // The change notification is raised even when the value did not change, so
+                // bindings are refreshed after every set on a live entity.
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PpwId));
+            }
+        }
+
+        public string VesId
+        {
+            get { return this.Entity != null ? this.Entity.VesId : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnVesIdChanging(ref value);
+                if (!object.Equals((object)this.Entity.VesId, (object)value))
+                {
+                    this.Entity.VesId = value;
+                    this.AddConditionalIsDirty();
+                    OnVesIdChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.VesId));
+            }
+        }
+
+        public string StatusId
+        {
+            get { return this.Entity != null ? this.Entity.StatusId : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnStatusIdChanging(ref value);
+                if (!object.Equals((object)this.Entity.StatusId, (object)value))
+                {
+                    this.Entity.StatusId = value;
+                    this.AddConditionalIsDirty();
+                    OnStatusIdChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.StatusId));
+            }
+        }
+
+        public string Status
+        {
+            get { return this.Entity != null ? this.Entity.Status : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnStatusChanging(ref value);
+                if (!object.Equals((object)this.Entity.Status, (object)value))
+                {
+                    this.Entity.Status = value;
+                    this.AddConditionalIsDirty();
+                    OnStatusChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.Status));
+            }
+        }
+
+        public string StatusColor
+        {
+            get { return this.Entity != null ? this.Entity.StatusColor : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnStatusColorChanging(ref value);
+                if (!object.Equals((object)this.Entity.StatusColor, (object)value))
+                {
+                    this.Entity.StatusColor = value;
+                    this.AddConditionalIsDirty();
+                    OnStatusColorChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.StatusColor));
+            }
+        }
+
+        public string JobNumber
+        {
+            get { return this.Entity != null ? this.Entity.JobNumber : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnJobNumberChanging(ref value);
+                if (!object.Equals((object)this.Entity.JobNumber, (object)value))
+                {
+                    this.Entity.JobNumber = value;
+                    this.AddConditionalIsDirty();
+                    OnJobNumberChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.JobNumber));
+            }
+        }
+
+        public string JobName
+        {
+            get { return this.Entity != null ? this.Entity.JobName : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnJobNameChanging(ref value);
+                if (!object.Equals((object)this.Entity.JobName, (object)value))
+                {
+                    this.Entity.JobName = value;
+                    this.AddConditionalIsDirty();
+                    OnJobNameChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.JobName));
+            }
+        }
+
+        /// <summary>
+        /// For nullable dates, a missing entity reads as an empty DateTime?, not as
+        /// DateTime.MinValue.
+        /// </summary>
+        public DateTime? PlannedDate
+        {
+            get { return this.Entity != null ? this.Entity.PlannedDate : new DateTime?(); }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnPlannedDateChanging(ref value);
+                // Equality on boxed DateTime? compares Ticks. Two dates at the same instant but
+                // with different Kind values count as equal and are not written.
+                if (!object.Equals((object)this.Entity.PlannedDate, (object)value))
+                {
+                    this.Entity.PlannedDate = value;
+                    this.AddConditionalIsDirty();
+                    OnPlannedDateChanged();
+                }
+
+                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.PlannedDate));
+            }
+        }
+
+        public DateTime? EstimatedCompletionDate
+        {
+            get { return this.Entity != null ? this.Entity.EstimatedCompletionDate : new DateTime?(); }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnEstimatedCompletionDateChanging(ref value);
+                if (!object.Equals((object)this.Entity.EstimatedCompletionDate, (object)value))
+                {
+                    this.Entity.EstimatedCompletionDate = value;
+                    this.AddConditionalIsDirty();
+                    OnEstimatedCompletionDateChanged();
+                }
+
+                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.EstimatedCompletionDate));
+            }
+        }
+
+        public string HseMaxRiskFactorRatId
+        {
+            get { return this.Entity != null ? this.Entity.HseMaxRiskFactorRatId : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnHseMaxRiskFactorRatIdChanging(ref value);
+                if (!object.Equals((object)this.Entity.HseMaxRiskFactorRatId, (object)value))
+                {
+                    this.Entity.HseMaxRiskFactorRatId = value;
+                    this.AddConditionalIsDirty();
+                    OnHseMaxRiskFactorRatIdChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.HseMaxRiskFactorRatId));
+            }
+        }
+
+        public string HseMaxRiskFactorDesc
+        {
+            get { return this.Entity != null ? this.Entity.HseMaxRiskFactorDesc : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnHseMaxRiskFactorDescChanging(ref value);
+                if (!object.Equals((object)this.Entity.HseMaxRiskFactorDesc, (object)value))
+                {
+                    this.Entity.HseMaxRiskFactorDesc = value;
+                    this.AddConditionalIsDirty();
+                    OnHseMaxRiskFactorDescChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.HseMaxRiskFactorDesc));
+            }
+        }
+
+        /// <summary>
+        /// Used only at construction to choose HseMaxRiskColor, and only when HseMaxRiskFactorRatId
+        /// is also non-blank.
+        /// </summary>
+        public int? HseMaxRiskFactor
+        {
+            get { return this.Entity != null ? this.Entity.HseMaxRiskFactor : new int?(); }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnHseMaxRiskFactorChanging(ref value);
+                if (!object.Equals((object)this.Entity.HseMaxRiskFactor, (object)value))
+                {
+                    this.Entity.HseMaxRiskFactor = value;
+                    this.AddConditionalIsDirty();
+                    OnHseMaxRiskFactorChanged();
+                }
+
+                this.RaisePropertyChanged<int?>((System.Linq.Expressions.Expression<Func<int?>>)(() => this.HseMaxRiskFactor));
+            }
+        }
+
+        public string MlaIdRiskFactor
+        {
+            get { return this.Entity != null ? this.Entity.MlaIdRiskFactor : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnMlaIdRiskFactorChanging(ref value);
+                if (!object.Equals((object)this.Entity.MlaIdRiskFactor, (object)value))
+                {
+                    this.Entity.MlaIdRiskFactor = value;
+                    this.AddConditionalIsDirty();
+                    OnMlaIdRiskFactorChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.MlaIdRiskFactor));
+            }
+        }
+
+        /// <summary>
+        /// Together with CowRiskFactorDetails, this decides at construction whether RiskColor is
+        /// read from the JSON details.
+        /// </summary>
+        public string CowRiskFactor
+        {
+            get { return this.Entity != null ? this.Entity.CowRiskFactor : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnCowRiskFactorChanging(ref value);
+                if (!object.Equals((object)this.Entity.CowRiskFactor, (object)value))
+                {
+                    this.Entity.CowRiskFactor = value;
+                    this.AddConditionalIsDirty();
+                    OnCowRiskFactorChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.CowRiskFactor));
+            }
+        }
+
+        public string CowRiskFactorDescription
+        {
+            get { return this.Entity != null ? this.Entity.CowRiskFactorDescription : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnCowRiskFactorDescriptionChanging(ref value);
+                if (!object.Equals((object)this.Entity.CowRiskFactorDescription, (object)value))
+                {
+                    this.Entity.CowRiskFactorDescription = value;
+                    this.AddConditionalIsDirty();
+                    OnCowRiskFactorDescriptionChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.CowRiskFactorDescription));
+            }
+        }
+
+        /// <summary>
+        /// Holds JSON text, not display text. The constructor parses it with Newtonsoft.Json to
+        /// obtain RiskColor.
+        /// </summary>
+        public string CowRiskFactorDetails
+        {
+            get { return this.Entity != null ? this.Entity.CowRiskFactorDetails : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnCowRiskFactorDetailsChanging(ref value);
+                if (!object.Equals((object)this.Entity.CowRiskFactorDetails, (object)value))
+                {
+                    this.Entity.CowRiskFactorDetails = value;
+                    this.AddConditionalIsDirty();
+                    OnCowRiskFactorDetailsChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.CowRiskFactorDetails));
+            }
+        }
+
+        public int? SafetyPrecautionCount
+        {
+            get { return this.Entity != null ? this.Entity.SafetyPrecautionCount : new int?(); }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnSafetyPrecautionCountChanging(ref value);
+                if (!object.Equals((object)this.Entity.SafetyPrecautionCount, (object)value))
+                {
+                    this.Entity.SafetyPrecautionCount = value;
+                    this.AddConditionalIsDirty();
+                    OnSafetyPrecautionCountChanged();
+                }
+
+                this.RaisePropertyChanged<int?>((System.Linq.Expressions.Expression<Func<int?>>)(() => this.SafetyPrecautionCount));
+            }
+        }
+
+        public string PerformingAuthorityCrwId
+        {
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityCrwId : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnPerformingAuthorityCrwIdChanging(ref value);
+                if (!object.Equals((object)this.Entity.PerformingAuthorityCrwId, (object)value))
+                {
+                    this.Entity.PerformingAuthorityCrwId = value;
+                    this.AddConditionalIsDirty();
+                    OnPerformingAuthorityCrwIdChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityCrwId));
+            }
+        }
+
+        public string PerformingAuthorityCrwIdTp
+        {
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityCrwIdTp : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnPerformingAuthorityCrwIdTpChanging(ref value);
+                if (!object.Equals((object)this.Entity.PerformingAuthorityCrwIdTp, (object)value))
+                {
+                    this.Entity.PerformingAuthorityCrwIdTp = value;
+                    this.AddConditionalIsDirty();
+                    OnPerformingAuthorityCrwIdTpChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityCrwIdTp));
+            }
+        }
+
+        /// <summary>
+        /// Forename and surname feed PerformanceAuthority once, at construction. Later changes here
+        /// do not update that property.
+        /// </summary>
+        public string PerformingAuthorityForename
+        {
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityForename : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnPerformingAuthorityForenameChanging(ref value);
+                if (!object.Equals((object)this.Entity.PerformingAuthorityForename, (object)value))
+                {
+                    this.Entity.PerformingAuthorityForename = value;
+                    this.AddConditionalIsDirty();
+                    OnPerformingAuthorityForenameChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityForename));
+            }
+        }
+
+        public string PerformingAuthorityMiddlename
+        {
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityMiddlename : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnPerformingAuthorityMiddlenameChanging(ref value);
+                if (!object.Equals((object)this.Entity.PerformingAuthorityMiddlename, (object)value))
+                {
+                    this.Entity.PerformingAuthorityMiddlename = value;
+                    this.AddConditionalIsDirty();
+                    OnPerformingAuthorityMiddlenameChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityMiddlename));
+            }
+        }
+
+        public string PerformingAuthoritySurname
+        {
+            get { return this.Entity != null ? this.Entity.PerformingAuthoritySurname : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnPerformingAuthoritySurnameChanging(ref value);
+                if (!object.Equals((object)this.Entity.PerformingAuthoritySurname, (object)value))
+                {
+                    this.Entity.PerformingAuthoritySurname = value;
+                    this.AddConditionalIsDirty();
+                    OnPerformingAuthoritySurnameChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthoritySurname));
+            }
+        }
+
+        public string PerformingAuthorityRnkId
+        {
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityRnkId : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnPerformingAuthorityRnkIdChanging(ref value);
+                if (!object.Equals((object)this.Entity.PerformingAuthorityRnkId, (object)value))
+                {
+                    this.Entity.PerformingAuthorityRnkId = value;
+                    this.AddConditionalIsDirty();
+                    OnPerformingAuthorityRnkIdChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityRnkId));
+            }
+        }
+
+        public string PerformingAuthorityRnkShortCode
+        {
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityRnkShortCode : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnPerformingAuthorityRnkShortCodeChanging(ref value);
+                if (!object.Equals((object)this.Entity.PerformingAuthorityRnkShortCode, (object)value))
+                {
+                    this.Entity.PerformingAuthorityRnkShortCode = value;
+                    this.AddConditionalIsDirty();
+                    OnPerformingAuthorityRnkShortCodeChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityRnkShortCode));
+            }
+        }
+
+        public string PerformingAuthorityRank
+        {
+            get { return this.Entity != null ? this.Entity.PerformingAuthorityRank : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnPerformingAuthorityRankChanging(ref value);
+                if (!object.Equals((object)this.Entity.PerformingAuthorityRank, (object)value))
+                {
+                    this.Entity.PerformingAuthorityRank = value;
+                    this.AddConditionalIsDirty();
+                    OnPerformingAuthorityRankChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.PerformingAuthorityRank));
+            }
+        }
+
+        public DateTime? ActualCompletionDate
+        {
+            get { return this.Entity != null ? this.Entity.ActualCompletionDate : new DateTime?(); }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnActualCompletionDateChanging(ref value);
+                if (!object.Equals((object)this.Entity.ActualCompletionDate, (object)value))
+                {
+                    this.Entity.ActualCompletionDate = value;
+                    this.AddConditionalIsDirty();
+                    OnActualCompletionDateChanged();
+                }
+
+                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.ActualCompletionDate));
+            }
+        }
+
+        public DateTime? ClosedDate
+        {
+            get { return this.Entity != null ? this.Entity.ClosedDate : new DateTime?(); }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnClosedDateChanging(ref value);
+                if (!object.Equals((object)this.Entity.ClosedDate, (object)value))
+                {
+                    this.Entity.ClosedDate = value;
+                    this.AddConditionalIsDirty();
+                    OnClosedDateChanged();
+                }
+
+                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => this.ClosedDate));
+            }
+        }
+
+        public string ClosedById
+        {
+            get { return this.Entity != null ? this.Entity.ClosedById : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnClosedByIdChanging(ref value);
+                if (!object.Equals((object)this.Entity.ClosedById, (object)value))
+                {
+                    this.Entity.ClosedById = value;
+                    this.AddConditionalIsDirty();
+                    OnClosedByIdChanged();
+                }
+
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.ClosedById));
+            }
+        }
+
+        public string ClosedBy
+        {
+            get { return this.Entity != null ? this.Entity.ClosedBy : (string)null; }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                OnClosedByChanging(ref value);
+                if (!object.Equals((object)this.Entity.ClosedBy, (object)value))
+                {
+                    this.Entity.ClosedBy = value;
+                    this.AddConditionalIsDirty();
+                    OnClosedByChanged();
+                }
+                this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => this.ClosedBy));
+            }
+        }
+
+        /// <summary>
+        /// Exposed read-only. It is composed in OnInitialised and is not recomputed afterwards.
+        /// </summary>
+        public string PerformanceAuthority => _performanceAuthority;
+
+        /// <summary>
+        /// This and the two properties after it live on the view model, not the entity. Setting
+        /// them raises a change notification only when the value differs, and it never marks the
+        /// record dirty.
+        /// </summary>
+        public KPI HseMaxRiskColor
+        {
+            get
+            {
+                return _hseMaxRiskColor;
+            }
+
+            set
+            {
+                Set(() => HseMaxRiskColor, ref _hseMaxRiskColor, value);
+            }
+        }
+
+        public string RiskColor
+        {
+            get
+            {
+                return _riskColor;
+            }
+
+            set
+            {
+                Set(() => RiskColor, ref _riskColor, value);
+            }
+        }
+
+        /// <summary>
+        /// Forwarded unchanged in the navigation parameter when the job is opened. It is null
+        /// unless assigned from outside.
+        /// </summary>
+        public WorkPlanningCurrentUserDetail UserAuthorityDetail
+        {
+            get
+            {
+                return _userAuthorityDetail;
+            }
+
+            set
+            {
+                Set(() => UserAuthorityDetail, ref _userAuthorityDetail, value);
+            }
+        }
+
+        #endregion Serializable Property
+
+        #region Commands
+
+        /// <summary>
+        /// Both commands are created lazily on first access and then reused, so every binding
+        /// shares one instance. They are created without a CanExecute predicate, so they are always
+        /// enabled.
+        /// </summary>
+        public RelayCommand ViewAdhocJobCommand => _viewAdhocJobCommand ?? (_viewAdhocJobCommand = new RelayCommand(ViewAdhocJoc));
+
+        public RelayCommand AddSafetyPrecautionsCommand => _addSafetyPrecautionsCommand ?? (_addSafetyPrecautionsCommand = new RelayCommand(AddSafetyPrecautions));
+
+        #endregion Commands
+
+        #region Constructor
+
+        /// <summary>
+        /// Always wraps a brand-new, empty COWCopyAdhocJobResponse with change tracking turned on.
+        /// isStartMarkingDirty decides whether edits made from the start count toward the dirty
+        /// state.
+        /// </summary>
+        public COWCopyAdhocJobResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+           : base(new COWCopyAdhocJobResponse(),
+                context,
+                isTrackChangesEnabled: true,
+                isStartMarkingDirty: isStartMarkingDirty,
+                isInitNew: true)
+        {
+            // OnCreated runs before OnInitialised, so anything it sets on the entity is already
+            // visible when the derived display values are built.
+            this.OnCreated();
+
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// Runs once, from the constructor, against whatever the entity holds at that moment.
+        /// PerformanceAuthority, HseMaxRiskColor and RiskColor are not recomputed when the name,
+        /// risk factor or details properties change later, so code that loads or replaces entity
+        /// values afterwards must refresh these itself.
+        /// </summary>
+        private void OnInitialised()
+        {
+            // The display name starts from the forename alone. It stays null when the forename is
+            // null and the surname is blank.
+            _performanceAuthority = PerformingAuthorityForename;
+
+            // The surname is appended only when it has visible text, so a blank surname never
+            // leaves a dangling ", ". For example, forename "Ann" with surname "Lee" gives "Ann,
+            // Lee", and "Ann" with surname "  " gives "Ann". A null forename with surname "Lee"
+            // gives ", Lee", because string concatenation treats null as empty.
+            if (!string.IsNullOrWhiteSpace(PerformingAuthoritySurname))
+            {
+                _performanceAuthority += ", " + PerformingAuthoritySurname;
+            }
+
+            // PerformanceAuthority is a read-only property over a private field, so nothing else
+            // raises its change notification. It has to be raised here for bindings to pick up the
+            // composed name.
+            RaisePropertyChanged(() => PerformanceAuthority);
+
+            // A colour is assigned only when both the rating id and the numeric factor are
+            // present. Otherwise HseMaxRiskColor keeps the default value of KPI.
+            if (!string.IsNullOrWhiteSpace(HseMaxRiskFactorRatId) && HseMaxRiskFactor.HasValue)
+            {
+                HseMaxRiskColor = GetHseMaxRiskColor(HseMaxRiskFactor.Value);
+            }
+
+            // CowRiskFactorDetails must hold a JSON object that maps to
+            // WorkPlanningRiskFactorDetails. Text that is not valid JSON makes JsonConvert throw
+            // here, and that exception propagates out of the constructor. Both strings must be
+            // non-blank before parsing is attempted; otherwise RiskColor stays null.
+            if (!string.IsNullOrWhiteSpace(CowRiskFactor) && !string.IsNullOrWhiteSpace(CowRiskFactorDetails))
+            {
+                WorkPlanningRiskFactorDetails html = JsonConvert.DeserializeObject<WorkPlanningRiskFactorDetails>(CowRiskFactorDetails);
+                // Only the colour is taken from the parsed details. The rest of the object is
+                // discarded.
+                RiskColor = html.RiskColor;
+            }
+        }
+
+        #endregion Constructor
+
+        #region Command Methods
+
+        /// <summary>
+        /// Maps the numeric HSE risk factor to a KPI colour band. For example, 1 and 2 give Yellow,
+        /// 3 and 4 give Orange, and 5 and 6 give Red.
+        /// </summary>
+        private KPI GetHseMaxRiskColor(int riskCount)
+        {
+            switch (riskCount)
+            {
+                case 1:
+                case 2:
+                    return KPI.Yellow;
+
+                case 3:
+                case 4:
+                    return KPI.Orange;
+
+                case 5:
+                case 6:
+                    return KPI.Red;
+
+                // Every value outside 1 to 6 falls back to Yellow, including 0, negative numbers
+                // and anything above 6. An out-of-range factor therefore looks the same as the
+                // lowest band.
+                default:
+                    return KPI.Yellow;
+            }
+        }
+
+        /// <summary>
+        /// Opens the ad hoc job screen for this record. IsInViewMode is always true, so the target
+        /// view is opened read-only.
+        /// </summary>
+        private void ViewAdhocJoc()
+        {
+            // ParentId is the wrapper's ID, while WorkPlanningId is PpwId; the two identifiers are
+            // passed separately. SourceTypeId comes from the AdhocJob member of
+            // WorkPlanningSource, so the target screen treats the record as an ad hoc job.
+            var adhocJobParameter = new PMSNavigationParameter
+            {
+                VesselId = VesId,
+                ParentId = ID,
+                UserAuthorityDetail = UserAuthorityDetail,
+                WorkPlanningId = PpwId,
+                StatusId = StatusId,
+                IsInViewMode = true,
+                SourceTypeId = EnumsHelper.GetKeyValue(WorkPlanningSource.AdhocJob),
+                JobName = JobName
+            };
+
+            // Navigation uses this view model's NavigationContext, which is the context passed to
+            // the constructor.
+            this.VMService.ModuleNavigationService.PlannedMaintenance.NavigateToAddEditAdhocJobView(NavigationContext, adhocJobParameter);
+        }
+        #endregion Command Methods
+    }
+}

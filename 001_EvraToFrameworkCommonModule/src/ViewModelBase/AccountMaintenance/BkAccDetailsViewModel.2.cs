@@ -1,0 +1,306 @@
+namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
+{
+    using System; 
+    using EvraTo.Framework.Common.Services;
+    using EvraTo.Framework.Common.ViewModel; 
+    using EvraTo.Framework.Common.Model.Finance;
+
+
+    /// <summary>
+    /// Binding wrapper over BkAccDetails: account identity, statement period and balances. It
+    /// follows the same write-through pattern as the other wrappers. With no entity, reads return
+    /// null and writes are ignored without raising any change.
+    /// </summary>
+    public class BkAccDetailsViewModel : BaseEntityWrapper<BkAccDetails>
+    {
+        public string BankAccNo
+        {
+            get
+            {
+                return Entity != null ? Entity.BankAccNo : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BankAccNo, value))
+                    {
+                        Entity.BankAccNo = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => BankAccNo);
+                }
+            }
+        }
+        public string BankName
+        {
+            get
+            {
+                return Entity != null ? Entity.BankName : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BankName, value))
+                    {
+                        Entity.BankName = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => BankName);
+                }
+            }
+        }
+        public string Currency
+        {
+            get
+            {
+                return Entity != null ? Entity.Currency : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Strings compare ordinally and case-sensitively. "gbp" over a stored "GBP"
+                    // counts as an edit and marks dirty, and so does "" over null.
+                    if (!object.Equals(Entity.Currency, value))
+                    {
+                        Entity.Currency = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Currency);
+                }
+            }
+        }
+        public DateTime? FromDate
+        {
+            get
+            {
+                return Entity != null ? Entity.FromDate : default(DateTime?);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Both dates are nullable. Null and null compare equal, so clearing an already
+                    // empty date leaves the dirty state alone but still raises the change.
+                    if (!object.Equals(Entity.FromDate, value))
+                    {
+                        Entity.FromDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FromDate);
+                }
+            }
+        }
+        public DateTime? ToDate
+        {
+            get
+            {
+                return Entity != null ? Entity.ToDate : default(DateTime?);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ToDate, value))
+                    {
+                        Entity.ToDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ToDate);
+                }
+            }
+        }
+        public decimal? OpeningBal
+        {
+            get
+            {
+                // default(decimal?) is null, so a missing entity reads as no balance rather than
+                // as zero.
+                return Entity != null ? Entity.OpeningBal : default(decimal?);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Boxed decimals compare by value, not by scale. Setting 100.00 over a stored
+                    // 100.0 is no change, so the stored 100.0 is kept and nothing is marked dirty.
+                    if (!object.Equals(Entity.OpeningBal, value))
+                    {
+                        Entity.OpeningBal = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OpeningBal);
+                }
+            }
+        }
+        public decimal? ClosingBal
+        {
+            get
+            {
+                return Entity != null ? Entity.ClosingBal : default(decimal?);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ClosingBal, value))
+                    {
+                        Entity.ClosingBal = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ClosingBal);
+                }
+            }
+        }
+        public string BenificiaryName
+        {
+            get
+            {
+                return Entity != null ? Entity.BenificiaryName : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BenificiaryName, value))
+                    {
+                        Entity.BenificiaryName = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => BenificiaryName);
+                }
+            }
+        }
+        public string SortCode
+        {
+            get
+            {
+                return Entity != null ? Entity.SortCode : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SortCode, value))
+                    {
+                        Entity.SortCode = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SortCode);
+                }
+            }
+        }
+        public string AccType
+        {
+            get
+            {
+                return Entity != null ? Entity.AccType : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AccType, value))
+                    {
+                        Entity.AccType = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => AccType);
+                }
+            }
+        }
+        public decimal? AccountBal
+        {
+            get
+            {
+                return Entity != null ? Entity.AccountBal : default(decimal?);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AccountBal, value))
+                    {
+                        Entity.AccountBal = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => AccountBal);
+                }
+            }
+        }
+        public decimal? BankBal
+        {
+            get
+            {
+                return Entity != null ? Entity.BankBal : default(decimal?);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BankBal, value))
+                    {
+                        Entity.BankBal = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => BankBal);
+                }
+            }
+        }
+        public string AccId
+        {
+            get
+            {
+                return Entity != null ? Entity.AccId : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AccId, value))
+                    {
+                        Entity.AccId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => AccId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The two-argument overloads default isStartMarkingDirty to true.
+        /// </summary>
+        public BkAccDetailsViewModel(BkAccDetails entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+        /// <summary>
+        /// Passes false for the base's third flag. The context-only overloads pass true.
+        /// </summary>
+        public BkAccDetailsViewModel(BkAccDetails entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty)
+        {
+            
+        }
+         
+        public BkAccDetailsViewModel(INavigationContext context) : this(context, true)
+        {
+            
+        }
+        /// <summary>
+        /// Builds a new BkAccDetails for the wrapper to edit, instead of taking one from the
+        /// caller.
+        /// </summary>
+        public BkAccDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new BkAccDetails(), context, true, isStartMarkingDirty)
+        {
+          
+        }
+
+        /// <summary>
+        /// Supplies no entity, so every getter returns its null default and every setter is
+        /// ignored.
+        /// </summary>
+        public BkAccDetailsViewModel()
+        { }
+    }
+}

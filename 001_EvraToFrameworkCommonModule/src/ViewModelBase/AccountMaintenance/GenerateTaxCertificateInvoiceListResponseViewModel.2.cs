@@ -1,0 +1,123 @@
+using System;
+using EvraTo.Framework.Common.ViewModel.ServiceListAtt;
+using EvraTo.Framework.Common.Model.Finance;
+using System.Reflection;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ServiceInterface;
+using EvraTo.Framework.Common.Module.ViewModel;
+using EvraTo.Framework.Resource;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.ViewModel.Payments;
+using EvraTo.Framework.Common.Controls;
+using EvraTo.DataServices.Shared.Enumerations.Finance;
+using EvraTo.Framework.Common.ModuleNavigation.Tasks;
+using EvraTo.Framework.Common.ModuleNavigation.Tasks.Constants;
+using EvraTo.Framework.Common.ModuleMessenger;
+using EvraTo.Framework.Common.ModuleNavigation.Payments.Constants;
+using EvraTo.Framework.Common.Services.DialogService;
+using EvraTo.Framework.Common.ModuleNavigation.AccountsReceivable;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
+{
+    /// <summary>
+    /// One supplier invoice row in the tax certificate invoice list, grouped by pay run and payment
+    /// date.
+    /// </summary>
+    public class GenerateTaxCertificateInvoiceListResponseViewModel : BaseEntityWrapper<GTCInvListResponse>
+    {
+        /// <summary>
+        /// The list owner subscribes here to react when a supplier row is ticked or unticked.
+        /// </summary>
+        public Action SelectionChanged;
+
+        #region Entity Properties
+        public bool IsSuplierSelected
+        {
+            get => Entity?.IsSuplierSelected ?? default;
+            set
+            {
+                if (Entity != null)
+                {
+                    // The callback fires only on a real change. It runs after the entity holds the
+                    // new value and is marked dirty, but before PropertyChanged.
+                    if (!object.Equals(Entity.IsSuplierSelected, value))
+                    {
+                        Entity.IsSuplierSelected = value;
+                        AddConditionalIsDirty();
+                        if (SelectionChanged != null)
+                        {
+                            SelectionChanged();
+                        }
+                    }
+                    RaisePropertyChanged(() => IsSuplierSelected);
+                }
+            }
+        }
+
+
+
+        #endregion Entity Properties
+
+        #region Other Properties
+        /// <summary>
+        /// Keeps the leading space. For example, pay run 12 gives " Pay Run 12".
+        /// </summary>
+        public string PayRunAgregateHeader => @" Pay Run " + Entity.PayRunNo;
+        /// <summary>
+        /// Formats the payment date with the application date format constant.
+        /// </summary>
+        public string PayDateAgregateHeader => @" Payment Date " + Entity.SelectedForPaymentDate.ToString(ModuleNavigation.AccountsReceivable.Constants.ApplicationDateFormat);
+
+        private decimal _currentPayRunInvTotal;
+
+        /// <summary>
+        /// Held on the view model, not the entity, so changing it never marks the record dirty.
+        /// </summary>
+        public decimal CurrentPayRunInvTotal
+        {
+            get => _currentPayRunInvTotal;
+            set => Set(() => CurrentPayRunInvTotal, ref _currentPayRunInvTotal, value);
+        }
+        #endregion Other Properties
+
+        #region Constructor
+        public GenerateTaxCertificateInvoiceListResponseViewModel(GTCInvListResponse entity, INavigationContext context)
+          : this(entity, context, true)
+        { }
+        public GenerateTaxCertificateInvoiceListResponseViewModel(GTCInvListResponse entity, INavigationContext context, bool isStartMarkingDirty)
+           : base(entity: entity, context: context, isNewItem: false, isStartMarkingDirty: isStartMarkingDirty, isCommented: true)
+        {
+        }
+
+        public GenerateTaxCertificateInvoiceListResponseViewModel(INavigationContext context)
+         : this(context, true)
+        { }
+
+        public GenerateTaxCertificateInvoiceListResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(entity: new GTCInvListResponse(), context: context, isNewItem: true, isStartMarkingDirty: isStartMarkingDirty, isCommented: true)
+        {
+
+        }
+
+        public GenerateTaxCertificateInvoiceListResponseViewModel()
+        {
+            //Backward compatibility - Where viewmodels is required in XAML
+        }
+        #endregion Constructor
+
+        #region Cleanup
+        /// <summary>
+        /// Clears the callback before base cleanup, so the row no longer calls the list owner and
+        /// does not keep it referenced.
+        /// </summary>
+        public override void Cleanup()
+        {
+            SelectionChanged = null;
+            base.Cleanup();
+        }
+        #endregion
+    }
+}

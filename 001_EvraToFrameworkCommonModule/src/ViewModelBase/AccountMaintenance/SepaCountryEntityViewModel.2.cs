@@ -1,0 +1,40 @@
+using System.Reflection;
+using System.Windows;
+using EvraTo.Framework.Common;
+using EvraTo.Framework.Common.Extensions;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Contracts;
+using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.Module.ViewModel.Setup.VesselManagement;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Contracts;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
+{
+    public class SepaCountryEntityViewModel : SepaCountryResponseViewModel
+    {
+        private bool _isCommitted;
+        public bool IsCommitted
+        {
+            get { return _isCommitted; }
+            // Set raises PropertyChanged only when the value actually changes.
+            set { Set(() => IsCommitted, ref _isCommitted, value); }
+        }
+        public SepaCountryEntityViewModel() { }
+
+        /// <summary>
+        /// Chains to the two-argument base constructor, so dirty marking starts on. IsCommitted is
+        /// set before validation is added.
+        /// </summary>
+        public SepaCountryEntityViewModel(SepaCountryResponse entity, bool isCommited, INavigationContext context) : base(entity, context)
+        {
+            IsCommitted = isCommited;
+            AddValidation();
+        }
+        private void AddValidation()
+        {
+            // A null, empty or whitespace CntId fails; an empty message means valid.
+            AddPropertyValidation(() => CntId, () => (string.IsNullOrWhiteSpace(CntId) ? "Country is missing." : string.Empty));
+        }
+    }
+}

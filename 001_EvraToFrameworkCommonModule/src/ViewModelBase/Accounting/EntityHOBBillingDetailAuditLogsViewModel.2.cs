@@ -1,0 +1,216 @@
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
+{
+    using GalaSoft.MvvmLight.Messaging;
+    using System;
+    using System.Linq.Expressions;
+    using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Common;
+    using EvraTo.Framework.Common.Model;
+    using EvraTo.Framework.Common.Model.Accounts;
+    using EvraTo.Framework.Common.Services;
+
+    /// <summary>
+    /// Screen wrapper for a billing detail audit log entry. It carries a required local timestamp
+    /// and an optional UTC one. The setters skip a missing entity, request dirty marking only on a
+    /// real change, and always notify.
+    /// </summary>
+    public class EntityHOBBillingDetailAuditLogsViewModel : BaseEntityWrapper<EntityHOBBillingDetailAuditLogs>
+    {
+        /// <summary>
+        /// With no entity, this reads as the DateTime default rather than null, because the type is
+        /// not nullable.
+        /// </summary>
+        public DateTime LogDateLocal
+        {
+            get
+            {
+                return this.Entity != null ? this.Entity.LogDateLocal : default(DateTime);
+            }
+
+            set
+            {
+                if (this.Entity != null)
+                {
+                    // DateTime.Equals compares ticks only, so a value that differs only in Kind
+                    // does not mark the record dirty.
+                    if (!this.Entity.LogDateLocal.Equals(value))
+                    {
+                        this.Entity.LogDateLocal = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    this.RaisePropertyChanged(() => this.LogDateLocal);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Null here can mean either that no entity is wrapped or that the entry has no UTC time.
+        /// Callers cannot tell these two cases apart.
+        /// </summary>
+        public DateTime? LogDateUTC
+        {
+            get
+            {
+                return this.Entity != null ? this.Entity.LogDateUTC : (Nullable<DateTime>)null;
+            }
+
+            set
+            {
+                if (this.Entity != null)
+                {
+                    // Nullable Equals treats two nulls as equal. A null on only one side counts as
+                    // a change.
+                    if (!this.Entity.LogDateUTC.Equals(value))
+                    {
+                        this.Entity.LogDateUTC = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    this.RaisePropertyChanged(() => this.LogDateUTC);
+                }
+            }
+        }
+
+        public string Event
+        {
+            get
+            {
+                return this.Entity != null ? this.Entity.Event : (string)null;
+            }
+
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals(this.Entity.Event, value))
+                    {
+                        this.Entity.Event = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    this.RaisePropertyChanged(() => this.Event);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Inside this class, the simple name Action refers to this property and hides the
+        /// System.Action delegate type.
+        /// </summary>
+        public string Action
+        {
+            get
+            {
+                return this.Entity != null ? this.Entity.Action : (string)null;
+            }
+
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals(this.Entity.Action, value))
+                    {
+                        this.Entity.Action = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    this.RaisePropertyChanged(() => this.Action);
+                }
+            }
+        }
+
+        public string UpdatedByName
+        {
+            get
+            {
+                return this.Entity != null ? this.Entity.UpdatedByName : (string)null;
+            }
+
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals(this.Entity.UpdatedByName, value))
+                    {
+                        this.Entity.UpdatedByName = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    this.RaisePropertyChanged(() => this.UpdatedByName);
+                }
+            }
+        }
+
+        public string UserRole
+        {
+            get
+            {
+                return this.Entity != null ? this.Entity.UserRole : (string)null;
+            }
+
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals(this.Entity.UserRole, value))
+                    {
+                        this.Entity.UserRole = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    this.RaisePropertyChanged(() => this.UserRole);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Design time instance.
+        /// </summary>
+        /// <param name="entity"></param>
+        /// <param name="context"></param>
+        public EntityHOBBillingDetailAuditLogsViewModel(EntityHOBBillingDetailAuditLogs entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Design time instance.
+        /// Allow to enable the entity marks as dirty in design time. For use in design time only.
+        /// </summary>
+        /// <param name="entity"></param>
+        /// <param name="context"></param>
+        /// <param name="isStartMarkingDirty"></param>
+        public EntityHOBBillingDetailAuditLogsViewModel(EntityHOBBillingDetailAuditLogs entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// Runtime instance.
+        /// </summary>
+        /// <param name="context"></param>
+        public EntityHOBBillingDetailAuditLogsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Runtime instance.
+        /// </summary>
+        /// <param name="context"></param>
+        /// <param name="isStartMarkingDirty">Allow to enable the entity marks as dirty in design time. For use in design time only.</param>
+        public EntityHOBBillingDetailAuditLogsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntityHOBBillingDetailAuditLogs(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// Constructor to enable MVVM view designer support.
+        /// </summary>
+        public EntityHOBBillingDetailAuditLogsViewModel()
+        {
+            /* NOTE: For view designer support only, never called by application at runtime. */
+        }
+    }
+}

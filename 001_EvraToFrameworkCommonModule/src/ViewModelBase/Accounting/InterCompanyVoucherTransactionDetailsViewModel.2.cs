@@ -1,0 +1,573 @@
+using System;
+
+using System.ComponentModel.Composition;
+using EvraTo.Framework.Common.Miscellaneous;
+
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
+{
+    /// <summary>
+    /// Wraps one inter-company voucher line for editing. Properties in the Model region read and
+    /// write through to Entity and mark the wrapper dirty only when the stored value actually
+    /// differs. Properties in the Properties region live only on this view model; their setters
+    /// never call AddConditionalIsDirty, so changing them does not mark the line as unsaved.
+    /// </summary>
+    public class InterCompanyVoucherTransactionDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.InterCompanyVoucherTransactionDetails>
+    {
+
+        #region Model
+        public int RecordNo
+        {
+            get
+            {
+                return (Entity != null) ? Entity.RecordNo : default(int);
+            }
+            set
+            {
+                // With no Entity the setter ignores the value and raises no notification, and the
+                // getter returns the type's default, such as 0 for RecordNo.
+                if (Entity != null)
+                {
+                    // object.Equals compares boxed values, so assigning 5 over 5 (or null over
+                    // null for nullable types) leaves the dirty state untouched.
+                    if (!object.Equals(Entity.RecordNo, value))
+                    {
+                        Entity.RecordNo = value;
+                        AddConditionalIsDirty();
+                    }
+                    // Raised on every assignment while Entity is set, even when the value did not
+                    // change.
+                    RaisePropertyChanged(() => RecordNo);
+                }
+            }
+        }
+
+
+        public DateTime? TransactionDate
+        {
+            get
+            {
+                return (Entity != null) ? Entity.TransactionDate : default(System.DateTime?);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Runs before the comparison, on every assignment, including one that repeats
+                    // the current date. The hook gets a copy, so it cannot alter the value that is
+                    // stored.
+                    OnTransactionDateChanging(ref value);
+
+                    if (!object.Equals(Entity.TransactionDate, value))
+                    {
+                        Entity.TransactionDate = value;
+                        AddConditionalIsDirty();
+
+                        // Runs only after a real change, once Entity holds the new date and dirty
+                        // has been marked, and before the property notification.
+                        OnTransactionDateChanged();
+                    }
+
+
+                    RaisePropertyChanged(() => TransactionDate);
+                }
+            }
+        }
+
+
+        public GeneralLedgerVoucherAccount DebitAccount
+        {
+            get
+            {
+                return (Entity != null) ? Entity.DebitAccount : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DebitAccount, value))
+                    {
+                        Entity.DebitAccount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DebitAccount);
+                }
+            }
+        }
+
+
+        public GeneralLedgerVoucherAccount CreditAccount
+        {
+            get
+            {
+                return (Entity != null) ? Entity.CreditAccount : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CreditAccount, value))
+                    {
+                        Entity.CreditAccount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CreditAccount);
+                }
+            }
+        }
+
+
+        public decimal? Amount
+        {
+            get
+            {
+                return (Entity != null) ? Entity.Amount : default(System.Decimal?);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Amount, value))
+                    {
+                        Entity.Amount = value;
+                        AddConditionalIsDirty();
+
+                        // Same order as TransactionDate: the hook fires only when the amount
+                        // changes and sees the updated Entity.
+                        OnAmountChanged();
+                    }
+                    RaisePropertyChanged(() => Amount);
+                }
+            }
+        }
+
+
+        public string CurrencyId
+        {
+            get
+            {
+                return (Entity != null) ? Entity.CurrencyId : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CurrencyId, value))
+                    {
+                        Entity.CurrencyId = value;
+                        AddConditionalIsDirty();
+
+                        // Fires only on a real change, after Entity.CurrencyId already holds the
+                        // new code.
+                        OnCurrencyIdChanged();
+                    }
+                    RaisePropertyChanged(() => CurrencyId);
+                }
+            }
+        }
+
+
+        public decimal? FuncAmount
+        {
+            get
+            {
+                return (Entity != null) ? Entity.FuncAmount : default(System.Decimal?);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FuncAmount, value))
+                    {
+                        Entity.FuncAmount = value;
+                        AddConditionalIsDirty();
+
+                        // Fires only on a real change, after Entity.FuncAmount already holds the
+                        // new value.
+                        OnFuncAmountChanged();
+                    }
+                    RaisePropertyChanged(() => FuncAmount);
+                }
+            }
+        }
+
+
+        public string Reference
+        {
+            get
+            {
+                return (Entity != null) ? Entity.Reference : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Reference, value))
+                    {
+                        Entity.Reference = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Reference);
+                }
+            }
+        }
+
+
+        public string Remarks
+        {
+            get
+            {
+                return (Entity != null) ? Entity.Remarks : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Remarks, value))
+                    {
+                        Entity.Remarks = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Remarks);
+                }
+            }
+        }
+
+
+        public string InterCoCoyId
+        {
+            get
+            {
+                return (Entity != null) ? Entity.InterCoCoyId : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.InterCoCoyId, value))
+                    {
+                        Entity.InterCoCoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => InterCoCoyId);
+                }
+            }
+        }
+
+
+        public GeneralLedgerVoucherAccount InterCoAccount
+        {
+            get
+            {
+                return (Entity != null) ? Entity.InterCoAccount : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.InterCoAccount, value))
+                    {
+                        Entity.InterCoAccount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => InterCoAccount);
+                }
+            }
+        }
+
+
+        public string MainCompanyAccount
+        {
+            get
+            {
+                return (Entity != null) ? Entity.MainCompanyAccount : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MainCompanyAccount, value))
+                    {
+                        Entity.MainCompanyAccount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MainCompanyAccount);
+                }
+            }
+        }
+
+
+        public string BalancingInterCo
+        {
+            get
+            {
+                return (Entity != null) ? Entity.BalancingInterCo : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BalancingInterCo, value))
+                    {
+                        Entity.BalancingInterCo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => BalancingInterCo);
+                }
+            }
+        }
+
+
+
+        #endregion
+
+        #region Properties
+        private string _intercoCoyName;
+
+        public string IntercoCoyName
+        {
+            get { return _intercoCoyName; }
+            set { Set(() => IntercoCoyName, ref _intercoCoyName, value); }
+        }
+
+
+        private string _voucherJournalType;
+
+        public string VoucherJournalType
+        {
+            get { return _voucherJournalType; }
+            set { Set(() => VoucherJournalType, ref _voucherJournalType, value); }
+        }
+
+
+        private string _geiId;
+
+        public string GeiId
+        {
+            get { return _geiId; }
+            set { Set(() => GeiId, ref _geiId, value); }
+        }
+
+
+        private string _gltId;
+
+        public string GltId
+        {
+            get { return _gltId; }
+            set { Set(() => GltId, ref _gltId, value); }
+        }
+
+
+        private string _gltStatus;
+
+        public string GltStatus
+        {
+            get { return _gltStatus; }
+            set { Set(() => GltStatus, ref _gltStatus, value); }
+        }
+
+
+        private string _gltVoucher;
+
+        public string GltVoucher
+        {
+            get { return _gltVoucher; }
+            set { Set(() => GltVoucher, ref _gltVoucher, value); }
+        }
+
+
+        private string _interCoGltId;
+
+        public string InterCoGltId
+        {
+            get { return _interCoGltId; }
+            set { Set(() => InterCoGltId, ref _interCoGltId, value); }
+        }
+
+
+        private decimal? _amountLocal;
+
+        public decimal? AmountLocal
+        {
+            get { return _amountLocal; }
+            set { Set(() => AmountLocal, ref _amountLocal, value); }
+        }
+
+
+        /// <summary>
+        /// Non-nullable, unlike AmountLocal, so an unset value reads as 0 rather than null.
+        /// </summary>
+        private decimal _amountUsd;
+
+        public decimal AmountUsd
+        {
+            get { return _amountUsd; }
+            set { Set(() => AmountUsd, ref _amountUsd, value); }
+        }
+
+
+        private decimal _amountEuro;
+
+        public decimal AmountEuro
+        {
+            get { return _amountEuro; }
+            set { Set(() => AmountEuro, ref _amountEuro, value); }
+        }
+
+
+        private string _interCoChhId;
+
+        public string InterCoChhId
+        {
+            get { return _interCoChhId; }
+            set { Set(() => InterCoChhId, ref _interCoChhId, value); }
+        }
+
+
+        private bool _isFromImport;
+
+        public bool IsFromImport
+        {
+            get { return _isFromImport; }
+            set { Set(() => IsFromImport, ref _isFromImport, value); }
+        }
+
+
+        private string _balancingInterCoDesc;
+
+        public string BalancingInterCoDesc
+        {
+            get { return _balancingInterCoDesc; }
+            set { Set(() => BalancingInterCoDesc, ref _balancingInterCoDesc, value); }
+        }
+
+        private string _interCoAccountCurrency;
+
+        public string InterCoAccountCurrency
+        {
+            get { return _interCoAccountCurrency; }
+            set { Set(() => InterCoAccountCurrency, ref _interCoAccountCurrency, value); }
+        }
+
+
+
+        #endregion
+
+
+        #region Custom
+        /// <summary>
+        /// Shorter overloads default isStartMarkingDirty to true. Overloads that take an existing
+        /// entity pass false as the third base argument; overloads that build a new empty entity
+        /// pass true.
+        /// </summary>
+        public InterCompanyVoucherTransactionDetailsViewModel(EvraTo.Framework.Common.Model.Finance.InterCompanyVoucherTransactionDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {            
+        }
+      
+        public InterCompanyVoucherTransactionDetailsViewModel(EvraTo.Framework.Common.Model.Finance.InterCompanyVoucherTransactionDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            
+        }
+   
+        public InterCompanyVoucherTransactionDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+
+        }
+        /// <summary>
+        /// Starts from a new, empty entity.
+        /// </summary>
+        public InterCompanyVoucherTransactionDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Framework.Common.Model.Finance.InterCompanyVoucherTransactionDetails(), context, true, isStartMarkingDirty, true)
+        {
+
+        }
+
+
+        /// <summary>
+        /// Leaves setup to the base class. If Entity remains null, every Model property reads its
+        /// default and ignores writes.
+        /// </summary>
+        public InterCompanyVoucherTransactionDetailsViewModel() : base()
+        {
+
+        }
+        #endregion
+
+        #region Method
+
+        /// <summary>
+        /// The ref value is passed on unchanged; nothing here replaces it.
+        /// </summary>
+        private void OnTransactionDateChanging(ref DateTime? value)
+        {
+            OnTransactionDateValueChanging(value);
+        }
+
+        private void OnTransactionDateChanged()
+        {
+            OnTransactionDateValueChanged();
+        }
+
+        private void OnAmountChanged()
+        {
+            OnAmountValueChanged();
+        }
+
+        private void OnCurrencyIdChanged()
+        {
+            OnCurrencyIdValueChanged();
+        }
+
+        private void OnFuncAmountChanged()
+        {
+            OnFuncAmountValueChanged();
+        }
+
+
+
+
+        #endregion
+
+        #region Partial Method
+
+        /// <summary>
+        /// Empty hooks. Override them to react after a value is stored; the base setters already
+        /// handle dirty marking and notification.
+        /// </summary>
+        protected virtual void OnAmountValueChanged()
+        {
+
+        }
+
+        public void OnFuncAmountValueChanged()
+        {
+
+        }
+
+        /// <summary>
+        /// Receives the incoming value before it is compared with the current one.
+        /// </summary>
+        protected virtual void OnTransactionDateValueChanging(DateTime? value)
+        {
+
+        }
+
+        protected virtual void OnTransactionDateValueChanged()
+        {
+
+        }
+
+        protected virtual void OnCurrencyIdValueChanged()
+        {
+
+        }
+
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,507 @@
+using System;
+using EvraTo.Contracts.Custom.Budget;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.DataServices.Data.Helper;
+using EvraTo.Contracts.Custom.Search;
+using EvraTo.Framework.Common.DAL.Helper;
+using Telerik.Windows.Controls.Data.DataForm;
+using EvraTo.DataServices.Helper;
+using System.Windows.Controls;
+using EvraTo.Framework.Common.DataSchema;
+using EvraTo.DataServices.Data.Helper.Grid;
+using EvraTo.DataServices.Data.Helper.DataService;
+using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.ViewModel.Common.Helper;
+using Telerik.Windows.Documents.Spreadsheet.Expressions.Functions;
+using Telerik.Windows.Data;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
+{
+    /// <summary>
+    /// Earlier form of the same row, with the same entity-backed properties. It has no CostChanged
+    /// or SummaryTotalAnnualChanged events, no IColumnCell, no IsDeleted and no MonthlyTotal.
+    /// Setting ContractLength also recomputes CrewMoves.
+    /// </summary>
+    public class CrewTravelFixedInvoiceCostSplitUpViewModel_old : BaseEntityWrapper<CrewTravelFixedInvoiceCostSplitUp>
+    {
+
+        /// <summary>
+        /// Wraps an existing entity with dirty marking switched on from the start.
+        /// </summary>
+        public CrewTravelFixedInvoiceCostSplitUpViewModel_old(CrewTravelFixedInvoiceCostSplitUp entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+
+
+        }
+
+        /// <summary>
+        /// Passes false where the entity-less constructors pass true. isStartMarkingDirty goes to
+        /// the base unchanged.
+        /// </summary>
+        public CrewTravelFixedInvoiceCostSplitUpViewModel_old(CrewTravelFixedInvoiceCostSplitUp entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+
+        }
+
+        /// <summary>
+        /// Creates a fresh entity with dirty marking switched on from the start.
+        /// </summary>
+        public CrewTravelFixedInvoiceCostSplitUpViewModel_old(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Builds a new, empty entity to wrap.
+        /// </summary>
+        public CrewTravelFixedInvoiceCostSplitUpViewModel_old(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CrewTravelFixedInvoiceCostSplitUp(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// Leaves Entity as the base class sets it. Until one is assigned, getters return defaults
+        /// and setters do nothing, including the CrewMoves recalculation.
+        /// </summary>
+        public CrewTravelFixedInvoiceCostSplitUpViewModel_old()
+        {
+        }
+
+        /// <summary>
+        /// Same setter pattern as the newer row. With no entity the value is dropped silently. An
+        /// unchanged value skips the dirty mark but still raises PropertyChanged.
+        /// </summary>
+        public System.Nullable<Int32> RankSortOrder
+        {
+            get
+            {
+                return Entity == null ? default(System.Nullable<Int32>) : Entity.RankSortOrder;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.RankSortOrder, value)))
+                    {
+                        Entity.RankSortOrder = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.RankSortOrder);
+                }
+            }
+        }
+        public System.String ChartTemplateId
+        {
+            get
+            {
+                return Entity != null ? Entity.ChartTemplateId : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.ChartTemplateId, value)))
+                    {
+                        Entity.ChartTemplateId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.ChartTemplateId);
+                }
+            }
+        }
+        public System.String RankDescription
+        {
+            get
+            {
+                return Entity != null ? Entity.RankDescription : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.RankDescription, value)))
+                    {
+                        Entity.RankDescription = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.RankDescription);
+                }
+            }
+        }
+        public System.String NationalityId
+        {
+            get
+            {
+                return Entity != null ? Entity.NationalityId : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.NationalityId, value)))
+                    {
+                        Entity.NationalityId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.NationalityId);
+                }
+            }
+        }
+        public System.String Nationality
+        {
+            get
+            {
+                return Entity != null ? Entity.Nationality : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.Nationality, value)))
+                    {
+                        Entity.Nationality = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.Nationality);
+                }
+            }
+        }
+        /// <summary>
+        /// Setting this also writes CrewMoves. The hook runs on every call while an entity exists,
+        /// even when the length is unchanged.
+        /// </summary>
+        public Int32 ContractLength
+        {
+            get
+            {
+                return Entity != null ? Entity.ContractLength : default(Int32);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Runs before the equality test. CrewMoves is therefore set, marked dirty and
+                    // announced before ContractLength raises its own PropertyChanged.
+                    this.OnContractLengthChanging(ref value);
+                    if (!(object.Equals(Entity.ContractLength, value)))
+                    {
+                        Entity.ContractLength = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.ContractLength);
+                }
+            }
+        }
+        public Int32 CrewComplement
+        {
+            get
+            {
+                return Entity != null ? Entity.CrewComplement : default(Int32);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.CrewComplement, value)))
+                    {
+                        Entity.CrewComplement = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.CrewComplement);
+                }
+            }
+        }
+        public System.String CostSplitupId
+        {
+            get
+            {
+                return Entity != null ? Entity.CostSplitupId : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.CostSplitupId, value)))
+                    {
+                        Entity.CostSplitupId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.CostSplitupId);
+                }
+            }
+        }
+        public System.String PostingDescription
+        {
+            get
+            {
+                return Entity != null ? Entity.PostingDescription : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.PostingDescription, value)))
+                    {
+                        Entity.PostingDescription = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.PostingDescription);
+                }
+            }
+        }
+        public System.String SplitUpDescription
+        {
+            get
+            {
+                return Entity != null ? Entity.SplitUpDescription : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.SplitUpDescription, value)))
+                    {
+                        Entity.SplitUpDescription = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.SplitUpDescription);
+                }
+            }
+        }
+        public Boolean IsPosting
+        {
+            get
+            {
+                return Entity != null ? Entity.IsPosting : default(Boolean);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.IsPosting, value)))
+                    {
+                        Entity.IsPosting = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.IsPosting);
+                }
+            }
+        }
+        public Boolean IsSplitUp
+        {
+            get
+            {
+                return Entity != null ? Entity.IsSplitUp : default(Boolean);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.IsSplitUp, value)))
+                    {
+                        Entity.IsSplitUp = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.IsSplitUp);
+                }
+            }
+        }
+        /// <summary>
+        /// Raises only PropertyChanged. This row has no cost event for a parent to total from.
+        /// </summary>
+        public System.Decimal Cost
+        {
+            get
+            {
+                return Entity != null ? Entity.Cost : default(System.Decimal);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.Cost, value)))
+                    {
+                        Entity.Cost = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.Cost);
+                }
+            }
+        }
+        public System.String Remarks
+        {
+            get
+            {
+                return Entity != null ? Entity.Remarks : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.Remarks, value)))
+                    {
+                        Entity.Remarks = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.Remarks);
+                }
+            }
+        }
+        /// <summary>
+        /// Decimal because the value derived from ContractLength can be fractional, e.g. 12 / 5 * 2
+        /// = 4.8.
+        /// </summary>
+        public System.Decimal CrewMoves
+        {
+            get
+            {
+                return Entity != null ? Entity.CrewMoves : default(System.Decimal);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.CrewMoves, value)))
+                    {
+                        Entity.CrewMoves = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.CrewMoves);
+                }
+            }
+        }
+        public System.String RankType
+        {
+            get
+            {
+                return Entity != null ? Entity.RankType : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.RankType, value)))
+                    {
+                        Entity.RankType = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.RankType);
+                }
+            }
+        }
+        public System.String AccountCodeId
+        {
+            get
+            {
+                return Entity != null ? Entity.AccountCodeId : default(System.String);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.AccountCodeId, value)))
+                    {
+                        Entity.AccountCodeId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.AccountCodeId);
+                }
+            }
+        }
+        public Boolean IsTemplateIncluded
+        {
+            get
+            {
+                return Entity != null ? Entity.IsTemplateIncluded : default(Boolean);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.IsTemplateIncluded, value)))
+                    {
+                        Entity.IsTemplateIncluded = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.IsTemplateIncluded);
+                }
+            }
+        }
+        public decimal OriginalCost
+        {
+            get
+            {
+                return Entity != null ? Entity.OriginalCost : default(decimal);
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.OriginalCost, value)))
+                    {
+                        Entity.OriginalCost = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.OriginalCost);
+                }
+            }
+        }
+        public System.Nullable<decimal> PercentageChange
+        {
+            get
+            {
+                return Entity == null ? default(System.Nullable<decimal>) : Entity.PercentageChange;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(object.Equals(Entity.PercentageChange, value)))
+                    {
+                        Entity.PercentageChange = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.PercentageChange);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Recomputes CrewMoves as 12 divided by ContractLength, times 2, when the incoming value
+        /// is zero or more. A negative value is still stored by the setter but leaves CrewMoves as
+        /// it was.
+        /// </summary>
+        private void OnContractLengthChanging(ref int value)
+        {
+            if (value >= 0)
+            {
+                // ContractLength here is the length the entity already holds; the setter stores
+                // the new one afterwards. A held length of 6 gives 12 / 6 * 2 = 4. The decimal
+                // cast keeps the fraction: a length of 5 gives 4.8, where integer division would
+                // give 12 / 5 = 2 and then 4.
+                CrewMoves = (12 / (decimal)ContractLength) * 2;
+            }
+        }
+
+        /// <summary>
+        /// Plain Set with no event and no dirty mark, so changing Total here notifies only bound
+        /// views.
+        /// </summary>
+        private decimal _total;
+        public decimal Total
+        {
+            get
+            {
+                return _total;
+            }
+
+            set
+            {
+                Set(() => Total, ref _total, value);
+            }
+        }
+    }
+}

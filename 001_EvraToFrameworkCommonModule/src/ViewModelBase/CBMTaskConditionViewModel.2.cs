@@ -1,0 +1,427 @@
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// View model for CBM Task Condition
+    /// </summary>
+    public class CBMTaskConditionViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.CBMTaskCondition>
+    {
+        /// <summary>
+        /// Delegate and handlers
+        /// </summary>
+        public System.Action OnSelected;
+
+        #region Private variables
+        private string _conditionId;
+        private System.Nullable<decimal> _formStandValue;
+        private System.Nullable<decimal> _toStandValue;
+        /// <summary>
+        /// Starts true, so a row is read-only until IsReadOnly is cleared.
+        /// </summary>
+        private bool _isReadOnly = true;
+        private bool _isSelected;
+        private string _value;
+        #endregion
+
+        #region Public properties
+        /// <summary>
+        /// Condition id
+        /// </summary>
+        public string ConditionId
+        {
+            get { return _conditionId; }
+            set { Set(() => ConditionId, ref _conditionId, value); }
+        }
+
+        /// <summary>
+        /// From Value for database
+        /// </summary>
+        public System.Nullable<decimal> FormStandValue
+        {
+            get { return _formStandValue; }
+            // A real change is copied into FromValue, so the entity and its dirty state follow the
+            // edit. Setting the same value again leaves the entity untouched.
+            set { if (Set(() => FormStandValue, ref _formStandValue, value)) { FromValue = value; } }
+        }
+
+        /// <summary>
+        /// To value for database
+        /// </summary>
+        public System.Nullable<decimal> ToStandValue
+        {
+            get { return _toStandValue; }
+            // A real change is copied into ToValue, as FormStandValue does for FromValue.
+            set { if (Set(() => ToStandValue, ref _toStandValue, value)) { ToValue = value; } }
+        }
+
+        /// <summary>
+        /// Read Only
+        /// </summary>
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set { Set(() => IsReadOnly, ref _isReadOnly, value); }
+        }
+
+        /// <summary>
+        /// Is Selected
+        /// </summary>
+        public bool IsSelected
+        {
+            get { return _isSelected; }
+            // OnSelected fires only on a real change, for selection and for deselection alike.
+            set { if (Set(() => IsSelected, ref _isSelected, value)) { OnConditionSelected(); } }
+        }
+
+        /// <summary>
+        /// Value
+        /// </summary>
+        public string Value
+        {
+            get { return _value; }
+            set { Set(() => Value, ref _value, value); }
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Set the From and To value
+        /// </summary>
+        /// <param name="fromValue">From value</param>
+        /// <param name="toValue">To value</param>
+        /// <param name="ttvId">Trigger type period row id for the trigger</param>
+        public void SetFromAndToValue(System.Nullable<decimal> fromValue, System.Nullable<decimal> toValue, string ttvId = null)
+        {
+            // The backing fields are written directly, so FromValue, ToValue and the entity keep
+            // their old values and nothing is marked dirty. Only the display of FormStandValue and
+            // ToStandValue is refreshed.
+            _formStandValue = fromValue;
+            _toStandValue = toValue;
+            // A null, empty or whitespace id keeps the current ConditionId.
+            if (!string.IsNullOrWhiteSpace(ttvId))
+            {
+                ConditionId = ttvId;
+            }
+            // Both notifications go out after both fields are set, so a listener on either one
+            // already sees the new pair.
+            RaisePropertyChanged(() => FormStandValue);
+            RaisePropertyChanged(() => ToStandValue);
+        }
+
+        /// <summary>
+        /// Raise condition selected
+        /// </summary>
+        private void OnConditionSelected()
+        {
+            if (OnSelected != null)
+            {
+                OnSelected();
+            }
+        }
+
+        /// <summary>
+        /// Cleanup
+        /// </summary>
+        public override void Cleanup()
+        {
+            // Dropping the handler stops this row from calling back into the host once it is
+            // cleaned up.
+            if (OnSelected != null)
+            {
+                OnSelected = null;
+            }
+            base.Cleanup();
+        }
+        #endregion
+
+        #region Entity binding
+
+        /// <summary>
+        /// ttv_id
+        /// </summary>
+        public string TtvId
+        {
+            get
+            {
+                return Entity?.TtvId;
+            }
+            set
+            {
+                // With no entity every entity-bound setter does nothing and raises no
+                // notification, and the getters return null.
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.TtvId, value))
+                    {
+                        Entity.TtvId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TtvId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// from_value
+        /// </summary>
+        public System.Nullable<decimal> FromValue
+        {
+            get
+            {
+                return Entity?.FromValue;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    // object.Equals compares the boxed decimals by value, so 1.0 against 1.00
+                    // counts as equal and does not mark the row dirty. The change notification is
+                    // still raised when nothing changed.
+                    if (!object.Equals(Entity.FromValue, value))
+                    {
+                        Entity.FromValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FromValue);
+                }
+            }
+        }
+
+        /// <summary>
+        /// to_value
+        /// </summary>
+        public System.Nullable<decimal> ToValue
+        {
+            get
+            {
+                return Entity?.ToValue;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ToValue, value))
+                    {
+                        Entity.ToValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ToValue);
+                }
+            }
+        }
+
+        /// <summary>
+        /// tcm_description
+        /// </summary>
+        public string TcmDescription
+        {
+            get
+            {
+                return Entity?.TcmDescription;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.TcmDescription, value))
+                    {
+                        Entity.TcmDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TcmDescription);
+                }
+            }
+        }
+
+        /// <summary>
+        /// tcm_id
+        /// </summary>
+        public string TcmId
+        {
+            get
+            {
+                return Entity?.TcmId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.TcmId, value))
+                    {
+                        Entity.TcmId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TcmId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// condition_color
+        /// </summary>
+        public string ConditionColor
+        {
+            get
+            {
+                return Entity?.ConditionColor;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ConditionColor, value))
+                    {
+                        Entity.ConditionColor = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ConditionColor);
+                }
+            }
+        }
+
+        /// <summary>
+        /// cjp_id
+        /// </summary>
+        public string CjpId
+        {
+            get
+            {
+                return Entity?.CjpId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CjpId, value))
+                    {
+                        Entity.CjpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CjpId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// ptt_id
+        /// </summary>
+        public string PttId
+        {
+            get
+            {
+                return Entity?.PttId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PttId, value))
+                    {
+                        Entity.PttId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PttId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// pst_id
+        /// </summary>
+        public string PstId
+        {
+            get
+            {
+                return Entity?.PstId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PstId, value))
+                    {
+                        Entity.PstId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PstId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// sort_order
+        /// </summary>
+        public System.Nullable<int> SortOrder
+        {
+            get
+            {
+                return Entity?.SortOrder;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SortOrder, value))
+                    {
+                        Entity.SortOrder = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SortOrder);
+                }
+            }
+        }
+
+        /// <summary>
+        /// is_deleted
+        /// </summary>
+        public bool IsDeleted
+        {
+            get
+            {
+                // Reads false when there is no entity.
+                return Entity?.IsDeleted ?? false;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsDeleted);
+                }
+            }
+        }
+        #endregion
+
+        #region Constructors
+        public CBMTaskConditionViewModel(EvraTo.Contracts.Custom.PlannedMaintenance.CBMTaskCondition entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        { }
+
+        public CBMTaskConditionViewModel(EvraTo.Contracts.Custom.PlannedMaintenance.CBMTaskCondition entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        { }
+
+        public CBMTaskConditionViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        { }
+
+        /// <summary>
+        /// Wraps a new CBMTaskCondition. Only the third base argument differs from the overload
+        /// that takes an existing entity.
+        /// </summary>
+        public CBMTaskConditionViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.PlannedMaintenance.CBMTaskCondition(), context, true, isStartMarkingDirty, true)
+        { }
+
+        /// <summary>
+        /// Passes nothing to the base. If Entity stays null, the entity-bound members read null,
+        /// IsDeleted reads false, and writes are ignored.
+        /// </summary>
+        public CBMTaskConditionViewModel()
+        { }
+        #endregion
+    }
+}

@@ -1,0 +1,447 @@
+using GalaSoft.MvvmLight.Command;
+using System;
+using System.Linq;
+using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Shipsure;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.DataServices.Shared.Enumerations.Document;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Msgs;
+using EvraTo.Framework.Resource;
+using Telerik.Windows.Controls;
+using EvraTo.Framework.Common.Module.ViewModel.Attachments;
+using EvraTo.Framework.Common.ModuleNavigation.Common;
+using EvraTo.Framework.Common.Module.ViewModelBase.Attachments;
+using EvraTo.Framework.Common;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps a CatalogueSectionDetail and also serves as a node in a section tree. The Sections*
+    /// fields, IsExpanded, IsRootNode and ChildSectionGroup live on the view model, not the entity,
+    /// so editing them never marks the record changed.
+    /// </summary>
+    public class CatalogueSectionDetailViewModel : BaseEntityWrapper<CatalogueSectionDetail>
+    {
+        #region For Catelogue Section
+
+        /// <summary>
+        /// Supplied by the tree-building constructor and invoked only after an attachment refresh
+        /// yields at least one attachment.
+        /// </summary>
+        private Action _onImageLoaded;
+
+        string _sectionsId;
+        public string SectionsId
+        {
+            get
+            {
+                return _sectionsId;
+            }
+            set
+            {
+                // MVVM Light's Set stores the value and raises PropertyChanged only when it
+                // differs from the current one.
+                Set(() => SectionsId, ref _sectionsId, value);
+            }
+        }
+
+        string _sectionsParentId;
+        public string SectionsParentId
+        {
+            get
+            {
+                return _sectionsParentId;
+            }
+            set
+            {
+                Set(() => SectionsParentId, ref _sectionsParentId, value);
+            }
+        }
+
+        string _sectionsName;
+        public string SectionsName
+        {
+            get
+            {
+
+                return _sectionsName;
+            }
+            set
+            {
+                Set(() => SectionsName, ref _sectionsName, value);
+            }
+        }
+
+        bool _isExpanded;
+        public bool IsExpanded
+        {
+            get
+            {
+                return _isExpanded;
+            }
+            set
+            {
+                Set(() => IsExpanded, ref _isExpanded, value);
+            }
+        }
+
+        /// <summary>
+        /// Created only by the constructor that takes onImageLoaded. Every other constructor leaves
+        /// it null, so check before adding children.
+        /// </summary>
+        SpecialisedObservableCollection<CatalogueSectionDetailViewModel> _childSectionGroup;
+        public SpecialisedObservableCollection<CatalogueSectionDetailViewModel> ChildSectionGroup
+        {
+            get { return _childSectionGroup; }
+            set
+            {
+                Set(() => ChildSectionGroup, ref _childSectionGroup, value);
+            }
+        }
+
+        bool _isRootNode;
+        public bool IsRootNode
+        {
+            get { return _isRootNode; }
+            set
+            {
+                Set(() => IsRootNode, ref _isRootNode, value);
+            }
+        }
+
+        #endregion
+
+        #region Attachment
+        DocumentDetailCollectionViewModel _attachments;
+        public DocumentDetailCollectionViewModel Attachments
+        {
+            get
+            {
+                return _attachments;
+            }
+            set
+            {
+                Set(() => Attachments, ref _attachments, value);
+            }
+        }
+
+        DocumentDetailViewModel _imageAttachment;
+        public DocumentDetailViewModel ImageAttachment
+        {
+            get
+            {
+                return _imageAttachment;
+            }
+            set
+            {
+                Set(() => ImageAttachment, ref _imageAttachment, value);
+            }
+        }
+
+        RelayCommand _viewAttachmentCommand;
+        public RelayCommand ViewAttachmentCommand
+        {
+            get
+            {
+                // Created on first read and reused after that. Cleanup drops it, so a later read
+                // builds a new command.
+                return _viewAttachmentCommand ?? (_viewAttachmentCommand = new RelayCommand(ViewAttachment));
+            }
+        }
+
+        private void ViewAttachment()
+        {
+            // Does nothing when there are no attachments. Otherwise only the first attachment is
+            // opened, however many exist.
+            if (Attachments != null && Attachments.Any())
+            {
+                DocumentDetailViewModel document = Attachments.FirstOrDefault();
+                document.ViewFile();
+            }
+        }
+        #endregion
+
+        #region Partial Codes
+
+        #region Constructors
+        /// <summary>Initializes a new instance of the <see cref="CatalogueSectionDetailViewModel"/> class.</summary>
+        /// <param name="entity">The source CatalogueSectionDetail.</param>
+        public CatalogueSectionDetailViewModel(CatalogueSectionDetail entity, INavigationContext context, Action onImageLoaded, string sectionsId)
+             : this(entity, context, false)
+        {
+            // This constructor chains with isStartMarkingDirty set to false before wiring the
+            // attachment list below.
+            _onImageLoaded = onImageLoaded;
+            // The list is scoped to the sectionsId argument, not to the entity's SectionId. It is
+            // limited to illustration documents of the catalogue submodule with inline editing
+            // off.
+            Attachments = new DocumentDetailCollectionViewModel(NavigationContext, new AttachmentParameters()
+            {
+                SourceId = sectionsId,
+                IsFinalSave = true,
+                Category = DocumentCategory.Illustration,
+                DocumentSubModule = SubModule.Catalouge,
+                IsInlineEditing = false,
+                EtxId = "GLAS00000117"
+            });
+            // The handler is attached after the collection is built. From then on, each finished
+            // refresh updates ImageAttachment.
+            Attachments.OnRefreshComplete = RefreshComplete;
+            ChildSectionGroup = new SpecialisedObservableCollection<CatalogueSectionDetailViewModel>();
+
+        }
+
+
+        private void RefreshComplete()
+        {
+            // With an empty result, the previous ImageAttachment is kept and the callback is not
+            // invoked.
+            if (Attachments.Any())
+            {
+                // The first attachment in the list is treated as the section's illustration.
+                ImageAttachment = Attachments.FirstOrDefault();
+                if (_onImageLoaded != null)
+                {
+                    _onImageLoaded.Invoke();
+                }
+            }
+
+        }
+
+        /// <summary>Initializes a new instance of the <see cref="CatalogueSectionDetailViewModel"/> class.</summary>
+        /// <param name="entity">The source CatalogueSectionDetail.</param>
+        public CatalogueSectionDetailViewModel(CatalogueSectionDetail entity, INavigationContext context)
+             : this(entity, context, true)
+        {
+
+        }
+
+        /// <summary>Initializes a new instance of the <see cref="CatalogueSectionDetailViewModel"/> class.</summary>
+        /// <param name="entity">The source CatalogueSectionDetail.</param>
+        public CatalogueSectionDetailViewModel(CatalogueSectionDetail entity, INavigationContext context, bool isStartMarkingDirty)
+             : base(entity, context, false, isStartMarkingDirty)
+        {
+
+        }
+
+        /// <summary>Initializes a new instance of the <see cref="CatalogueSectionDetailViewModel"/> class.</summary>
+        public CatalogueSectionDetailViewModel(INavigationContext context)
+             : this(context, true)
+        {
+
+        }
+
+        /// <summary>Initializes a new instance of the <see cref="CatalogueSectionDetailViewModel"/> class.</summary>
+        public CatalogueSectionDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+             : base(new CatalogueSectionDetail(), context, true, isStartMarkingDirty)
+        {
+
+        }
+
+        /// <summary>Initializes a new instance of the <see cref="CatalogueSectionDetailViewModel"/> class.</summary>
+        public CatalogueSectionDetailViewModel()
+        {
+        }
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The entity-backed properties here follow the same guarded pattern, without Changing or
+        /// Changed hooks: they mark the record changed only on a real difference and always notify.
+        /// </summary>
+        public string ParentSectionId
+        {
+            get
+            {
+                return Entity != null ? Entity.ParentSectionId : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParentSectionId, value))
+                    {
+                        Entity.ParentSectionId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ParentSectionId);
+                }
+            }
+        }
+
+        public string ParentSectionName
+        {
+            get
+            {
+                return Entity != null ? Entity.ParentSectionName : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParentSectionName, value))
+                    {
+                        Entity.ParentSectionName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ParentSectionName);
+                }
+            }
+        }
+
+        public string SectionId
+        {
+            get
+            {
+                return Entity != null ? Entity.SectionId : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SectionId, value))
+                    {
+                        Entity.SectionId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SectionId);
+                }
+            }
+        }
+
+        public string SectionName
+        {
+            get
+            {
+                return Entity != null ? Entity.SectionName : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SectionName, value))
+                    {
+                        Entity.SectionName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SectionName);
+                }
+            }
+        }
+
+        public string SectionDocumentId
+        {
+            get
+            {
+                return Entity != null ? Entity.SectionDocumentId : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SectionDocumentId, value))
+                    {
+                        Entity.SectionDocumentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SectionDocumentId);
+                }
+            }
+        }
+
+        public int? SectionCloudDocumentStatus
+        {
+            get
+            {
+                return Entity != null ? Entity.SectionCloudDocumentStatus : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SectionCloudDocumentStatus, value))
+                    {
+                        Entity.SectionCloudDocumentStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SectionCloudDocumentStatus);
+                }
+            }
+        }
+
+
+        #endregion
+
+        #region Validations
+
+        #endregion
+
+        #region Attachments
+
+        #endregion
+
+        #region Extra Codes
+
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// The attachment view models are cleaned and then released. The children list, the
+        /// callback and the command are only dropped. Base cleanup runs last, after this class's
+        /// own references are gone.
+        /// </summary>
+        public override void Cleanup()
+        {
+            if (_childSectionGroup != null)
+            {
+                _childSectionGroup = null;
+            }
+
+            if (_attachments != null)
+            {
+                // The collection is cleaned before the reference is cleared, so its own resources
+                // are released while it is still reachable.
+                _attachments.Cleanup();
+                _attachments = null;
+            }
+
+            if (_imageAttachment != null)
+            {
+                _imageAttachment.Cleanup();
+                _imageAttachment = null;
+            }
+
+            if (_onImageLoaded != null)
+            {
+                _onImageLoaded = null;
+            }
+
+            if (_viewAttachmentCommand != null)
+            {
+                _viewAttachmentCommand = null;
+            }
+
+            base.Cleanup();
+        }
+
+        #endregion
+
+        #region Life Cycle Methods
+
+        #endregion
+
+        #region Functionalities
+
+        #endregion
+
+        #region On Changed Methods
+
+        #endregion
+
+        #endregion
+    }
+}

@@ -1,0 +1,376 @@
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
+using Microsoft.Win32;
+using System;
+
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Enumerations;
+using EvraTo.Framework.Common.Helper;
+using EvraTo.Framework.Common.Messaging;
+using EvraTo.Framework.Common.Model.Marine.CertificateManager;
+using EvraTo.Framework.Common.Module.ModuleInterfaces;
+using EvraTo.Framework.Common.ModuleNavigation.CertificateManager;
+using EvraTo.Framework.Common.ModuleNavigation.Certificates;
+using EvraTo.Framework.Common.ModuleNavigation.Menu;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.DataService;
+using EvraTo.Framework.Common.Utilities;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
+using EvraTo.Framework.Common.ViewModel.Menu;
+using EvraTo.Framework.Common.ViewModel.Rob;
+using EvraTo.Framework.Resource;
+using System.Windows;
+using System.Windows.Threading;
+using EvraTo.Contracts.Custom.DefectManager;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps a CertificateSummaryItem. The range commands publish the chosen filter through
+    /// Messenger.Default, so other screens can react without a direct reference to this view model.
+    /// </summary>
+    public class CertificateSummaryItemViewModel : BaseEntityWrapper<CertificateSummaryItem>
+    {
+        public PortPlanningParamters PortParameters
+        {
+            get { return _portParameters; }
+            set { Set(() => PortParameters, ref _portParameters, value); }
+        }
+
+        public bool IsFromPortPlanning
+        {
+            get { return _isFromPortPlanning; }
+            set { Set(() => IsFromPortPlanning, ref _isFromPortPlanning, value); }
+        }
+
+        public bool IsFromVesselDashboard
+        {
+            get { return _isFromVesselDashboard; }
+            set { Set(() => IsFromVesselDashboard, ref _isFromVesselDashboard, value); }
+        }
+
+        public string DefaultSelectedVesselCertificateId
+        {
+            get
+            {
+                return _defaultSelectedVesselCertificateId;
+            }
+            set { Set(() => DefaultSelectedVesselCertificateId, ref _defaultSelectedVesselCertificateId, value); }
+        }
+
+        public SpecialisedObservableCollection<MenuItem> Actions
+        {
+            // Created on first read. After Cleanup sets the field to null, the next read returns a
+            // fresh, empty collection.
+            get { return _actions ?? (_actions = new SpecialisedObservableCollection<MenuItem>()); }
+        }
+
+        public bool IsSummary
+        {
+            get { return _isSummary; }
+            set { Set(() => IsSummary, ref _isSummary, value); }
+        }
+
+        public CertificateRangeType? SelectedRangeType
+        {
+            get { return _selectedRangeType; }
+            set { Set(() => SelectedRangeType, ref _selectedRangeType, value); }
+        }
+
+        /// <summary>
+        /// Plain setter with no PropertyChanged, so a binding does not refresh when this value is
+        /// replaced.
+        /// </summary>
+        public CertificatePreviewFilter CertificateFilter
+        {
+            get { return _certificateFilter; }
+            set { _certificateFilter = value; }
+        }
+
+        /// <summary>
+        /// Plain setter with no PropertyChanged, unlike SelectedRangeType, which notifies.
+        /// </summary>
+        public CertificateRangeType? CertificateStatus
+        {
+            get { return _certificateStatus; }
+            set { _certificateStatus = value; }
+        }
+
+        public string CertificateName
+        {
+            get { return _certificateName; }
+            set { Set(() => CertificateName, ref _certificateName, value); }
+        }
+
+        public bool? IsAllStatusSelected
+        {
+            get { return _isAllStatusSelected; }
+            set { Set(() => IsAllStatusSelected, ref _isAllStatusSelected, value); }
+        }
+
+        public string CertificateCode
+        {
+            get { return _certificateCode; }
+            set { Set(() => CertificateCode, ref _certificateCode, value); }
+        }
+        public string VesselCertificateId
+        {
+            get { return _vesselCertificateId; }
+            set { Set(() => VesselCertificateId, ref _vesselCertificateId, value); }
+        }
+
+        public string CertificateNumber
+        {
+            get { return _certificateNumber; }
+            set { Set(() => CertificateNumber, ref _certificateNumber, value); }
+        }
+        public bool IsFromOrders
+        {
+            get { return _isFromOrders; }
+            set { Set(() => IsFromOrders, ref _isFromOrders, value); }
+        }
+
+        public RelayCommand InRangeCommand
+        {
+            // Created on first read. After Cleanup sets the field to null, the next read builds a
+            // new command.
+            get { return _inRangeCommand ?? (_inRangeCommand = new RelayCommand(SelectInRange)); }
+        }
+
+        public RelayCommand DueCommand
+        {
+            get { return _dueCommand ?? (_dueCommand = new RelayCommand(SelectDue)); }
+        }
+
+        public RelayCommand OverDueCommand
+        {
+            get { return _overDueCommand ?? (_overDueCommand = new RelayCommand(SelectOverdue)); }
+        }
+
+        public RelayCommand SelectAllCommand
+        {
+            get { return _selectAllCommand ?? (_selectAllCommand = new RelayCommand(SelectAll)); }
+        }
+
+        public Action OnAllSelected;
+        public Action<CraftHeaderDetailsResponseViewModel> OnSelectedCraftChanged;
+        PortPlanningParamters _portParameters;
+        bool _isFromPortPlanning;
+        bool _isFromVesselDashboard;
+        string _defaultSelectedVesselCertificateId;
+        SpecialisedObservableCollection<MenuItem> _actions;
+        bool _isSummary = false;
+        CertificateRangeType? _selectedRangeType;
+        CertificatePreviewFilter _certificateFilter;
+        CertificateRangeType? _certificateStatus;
+        string _certificateName;
+        bool? _isAllStatusSelected;
+        string _certificateCode;
+        string _vesselCertificateId;
+        string _certificateNumber;
+        bool _isFromOrders;
+
+        RelayCommand _inRangeCommand, _dueCommand, _overDueCommand, _selectAllCommand;
+
+        /// <summary>
+        /// Chains to the three-argument constructor and then sets the field directly. No change
+        /// notification is raised for IsSummary during construction.
+        /// </summary>
+        public CertificateSummaryItemViewModel(CertificateSummaryItem entity, INavigationContext navigationContext, bool isSummary, bool isStartMarkingDirty)
+            : this(entity, navigationContext, isStartMarkingDirty)
+        {
+            this._isSummary = isSummary;
+        }
+
+        private void SelectDue()
+        {
+            // Writes the backing field, not the property, so no PropertyChanged is raised for
+            // SelectedRangeType. Other screens learn of the choice only from the message below.
+            _selectedRangeType = CertificateRangeType.Due;
+            // The message carries NavigationContext.ID with the range, tying the selection to this
+            // screen's context.
+            Messenger.Default.Send<SelectionMessage<CertificateRangeType?>>(new SelectionMessage<CertificateRangeType?>(_selectedRangeType, NavigationContext.ID));
+        }
+
+        private void SelectInRange()
+        {
+            _selectedRangeType = CertificateRangeType.InRange;
+            Messenger.Default.Send<SelectionMessage<CertificateRangeType?>>(new SelectionMessage<CertificateRangeType?>(_selectedRangeType, NavigationContext.ID));
+
+            // This runs after Send returns. MVVM Light's Messenger delivers synchronously, so
+            // message handlers have already run when OnAllSelected is invoked.
+            if (OnAllSelected != null)
+                OnAllSelected();
+        }
+
+        private void SelectOverdue()
+        {
+            _selectedRangeType = CertificateRangeType.OverDue;
+            Messenger.Default.Send<SelectionMessage<CertificateRangeType?>>(new SelectionMessage<CertificateRangeType?>(_selectedRangeType, NavigationContext.ID));
+
+            if (OnAllSelected != null)
+                OnAllSelected();
+        }
+
+        private void SelectAll()
+        {
+            // Null means no range filter is applied. Receivers get a SelectionMessage holding null
+            // rather than a range value.
+            _selectedRangeType = null;
+            Messenger.Default.Send<SelectionMessage<CertificateRangeType?>>(new SelectionMessage<CertificateRangeType?>(_selectedRangeType, NavigationContext.ID));
+
+            if (OnAllSelected != null)
+                OnAllSelected();
+        }
+
+        /// <summary>
+        /// Drops both callbacks so this view model no longer keeps its subscribers reachable.
+        /// base.Cleanup runs last, after all local state has been released.
+        /// </summary>
+        public override void Cleanup()
+        {
+            if (OnAllSelected != null)
+            {
+                OnAllSelected = null;
+            }
+
+            if (_actions != null)
+            {
+                // Items are cleaned up while still in the collection; once Clear runs they are no
+                // longer reachable through it.
+                _actions.CleanupItems();
+                _actions.Clear();
+                _actions.Cleanup();
+                _actions = null;
+            }
+
+            if (_inRangeCommand != null)
+            {
+                _inRangeCommand = null;
+            }
+
+            if (_dueCommand != null)
+            {
+                _dueCommand = null;
+            }
+            if (_overDueCommand != null)
+            {
+                _overDueCommand = null;
+            }
+            if (_selectAllCommand != null)
+            {
+                _selectAllCommand = null;
+            }
+
+            if (CertificateFilter != null)
+            {
+                CertificateFilter = null;
+            }
+
+            _portParameters = null;
+
+            if (OnSelectedCraftChanged != null)
+                OnSelectedCraftChanged = null;
+
+            base.Cleanup();
+        }
+
+        #region Property setter getter
+
+        /// <summary>
+        /// Entity-backed properties share one pattern. With no Entity, the getter returns default
+        /// and the setter does nothing, not even notify. Only a changed value marks the item dirty,
+        /// but PropertyChanged is raised on every set.
+        /// </summary>
+        public UserMenuItem MenuItem
+        {
+            get { return Entity is null ? default : Entity.MenuItem; }
+            set { if (Entity != null) { if (!Equals(Entity.MenuItem, value)) { Entity.MenuItem = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.MenuItem); } }
+        }
+        public string VesselId
+        {
+            get { return Entity is null ? default : Entity.VesselId; }
+            set { if (Entity != null) { if (!Equals(Entity.VesselId, value)) { Entity.VesselId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.VesselId); } }
+        }
+        public string VesselName
+        {
+            get { return Entity is null ? default : Entity.VesselName; }
+            set { if (Entity != null) { if (!Equals(Entity.VesselName, value)) { Entity.VesselName = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.VesselName); } }
+        }
+        public string VesseltypeId
+        {
+            get { return Entity is null ? default : Entity.VesseltypeId; }
+            set { if (Entity != null) { if (!Equals(Entity.VesseltypeId, value)) { Entity.VesseltypeId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.VesseltypeId); } }
+        }
+        public string VesselType
+        {
+            get { return Entity is null ? default : Entity.VesselType; }
+            set { if (Entity != null) { if (!Equals(Entity.VesselType, value)) { Entity.VesselType = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.VesselType); } }
+        }
+        public string VesselStatusId
+        {
+            get { return Entity is null ? default : Entity.VesselStatusId; }
+            set { if (Entity != null) { if (!Equals(Entity.VesselStatusId, value)) { Entity.VesselStatusId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.VesselStatusId); } }
+        }
+        public string VesselStatus
+        {
+            get { return Entity is null ? default : Entity.VesselStatus; }
+            set { if (Entity != null) { if (!Equals(Entity.VesselStatus, value)) { Entity.VesselStatus = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.VesselStatus); } }
+        }
+        /// <summary>
+        /// The counts are nullable. A missing count reads as null, not 0.
+        /// </summary>
+        public int? TotalCertificates
+        {
+            get { return Entity is null ? default : Entity.TotalCertificates; }
+            set { if (Entity != null) { if (!Equals(Entity.TotalCertificates, value)) { Entity.TotalCertificates = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.TotalCertificates); } }
+        }
+        public int? OverdueCertificates
+        {
+            get { return Entity is null ? default : Entity.OverdueCertificates; }
+            set { if (Entity != null) { if (!Equals(Entity.OverdueCertificates, value)) { Entity.OverdueCertificates = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.OverdueCertificates); } }
+        }
+        public int? InRangeCertificates
+        {
+            get { return Entity is null ? default : Entity.InRangeCertificates; }
+            set { if (Entity != null) { if (!Equals(Entity.InRangeCertificates, value)) { Entity.InRangeCertificates = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.InRangeCertificates); } }
+        }
+        public int? TotalRecords
+        {
+            get { return Entity is null ? default : Entity.TotalRecords; }
+            set { if (Entity != null) { if (!Equals(Entity.TotalRecords, value)) { Entity.TotalRecords = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.TotalRecords); } }
+        }
+        #endregion Property setter getter
+
+        #region Ctor(s)
+        /// <summary>
+        /// Defaults isStartMarkingDirty to true.
+        /// </summary>
+        public CertificateSummaryItemViewModel(CertificateSummaryItem entity, INavigationContext context)
+            : this(entity, context, true)
+        { }
+
+        public CertificateSummaryItemViewModel(CertificateSummaryItem entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        { }
+        public CertificateSummaryItemViewModel(INavigationContext context)
+            : this(context, true)
+        { }
+
+        /// <summary>
+        /// Starts from a new, empty CertificateSummaryItem. The third base argument is true here
+        /// and false when an entity is passed in.
+        /// </summary>
+        public CertificateSummaryItemViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CertificateSummaryItem(), context, true, isStartMarkingDirty, true)
+        { }
+
+        public CertificateSummaryItemViewModel()
+        { }
+        #endregion Ctor(s)
+    }
+}

@@ -1,0 +1,136 @@
+using System;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps one port served by a company; IDragData lets an instance be carried in drag-and-drop
+    /// between lists.
+    /// </summary>
+    public class CompanyPortsViewModel : BaseEntityWrapper<CompanyPorts>, IDragData
+    {
+        /// <summary>
+        /// All properties share one pattern: with no Entity, get returns null and set does nothing;
+        /// a real change marks the record dirty, and the notification fires on every set.
+        /// </summary>
+        public string CmpId
+        {
+            get
+            {
+                return this.Entity != null ? this.Entity.CmpId : (string)null;
+            }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                if (!object.Equals((object) this.Entity.CmpId, (object) value))
+                {
+                    this.Entity.CmpId = value;
+                    this.AddConditionalIsDirty();
+                }
+                this.RaisePropertyChanged<string>((() => this.CmpId));
+            }
+        }
+
+        public string CpoId
+        {
+            get
+            {
+                return this.Entity != null ? this.Entity.CpoId : (string)null;
+            }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                if (!object.Equals((object) this.Entity.CpoId, (object) value))
+                {
+                    this.Entity.CpoId = value;
+                    this.AddConditionalIsDirty();
+                }
+                this.RaisePropertyChanged<string>((() => this.CpoId));
+            }
+        }
+
+        /// <summary>
+        /// The description and country id are stored as separate values, so changing one never
+        /// updates the other; callers keep them in step.
+        /// </summary>
+        public string PortCountryDesc
+        {
+            get
+            {
+                return this.Entity != null ? this.Entity.PortCountryDesc : (string)null;
+            }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                if (!object.Equals((object) this.Entity.PortCountryDesc, (object) value))
+                {
+                    this.Entity.PortCountryDesc = value;
+                    this.AddConditionalIsDirty();
+                }
+                this.RaisePropertyChanged<string>((() => this.PortCountryDesc));
+            }
+        }
+
+        public string PortCountryId
+        {
+            get
+            {
+                return this.Entity != null ? this.Entity.PortCountryId : (string)null;
+            }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                if (!object.Equals((object) this.Entity.PortCountryId, (object) value))
+                {
+                    this.Entity.PortCountryId = value;
+                    this.AddConditionalIsDirty();
+                }
+                this.RaisePropertyChanged<string>((() => this.PortCountryId));
+            }
+        }
+
+        public string PortName
+        {
+            get
+            {
+                return this.Entity != null ? this.Entity.PortName : (string)null;
+            }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                if (!object.Equals((object) this.Entity.PortName, (object) value))
+                {
+                    this.Entity.PortName = value;
+                    this.AddConditionalIsDirty();
+                }
+                this.RaisePropertyChanged<string>((() => this.PortName));
+            }
+        }
+
+        public string PrtId
+        {
+            get
+            {
+                return this.Entity != null ? this.Entity.PrtId : (string)null;
+            }
+            set
+            {
+                if (this.Entity == null)
+                    return;
+                if (!object.Equals((object) this.Entity.PrtId, (object) value))
+                {
+                    this.Entity.PrtId = value;
+                    this.AddConditionalIsDirty();
+                }
+                this.RaisePropertyChanged<string>((() => this.PrtId));
+            }
+        }
+    }
+}

@@ -1,0 +1,571 @@
+using System;
+using System.Windows;
+using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel.Authentication;
+using Telerik.Windows.Controls.GridView;
+using GalaSoft.MvvmLight.CommandWpf;
+using EvraTo.DataServices.ShipSure.DAL;
+using EvraTo.Framework.Common.DAL;
+using EvraTo.Framework.Resources;
+using System.Linq.Expressions;
+using EvraTo.Framework.Common.Attachment;
+using EvraTo.Framework.Common.ViewModel.AppTables;
+using System.Reflection;
+using Spire.Doc;
+using Spire.Doc.Documents;
+using Spire.Pdf;
+using EvraTo.Framework.Common.Model.Management;
+using EvraTo.Framework.Common.Model.WeatherRoute;
+using EvraTo.Framework.Common.View;
+using XmlTranslationUtil;
+using EvraTo.Framework.Common.Model.Enums;
+using EvraTo.Framework.Common.Model.Vessel;
+using EvraTo.Framework.Common.Model.AppTables;
+namespace EvraTo.Framework.Common.Module.ViewModelBase 
+{
+	/// <summary>
+	/// Screen-side wrapper around a ContractSupplierTypeResponse. Each property reads through to
+	/// Entity. Each setter writes to Entity only when Entity exists, and marks the wrapper dirty
+	/// only when the value really differs.
+	/// </summary>
+	public  class ContractSupplierTypeResponseViewModel : BaseEntityWrapper<ContractSupplierTypeResponse>
+	{
+				  public  string CoyOrderNo
+		  {
+			get {
+				// Both parts must be non-blank, and whitespace-only counts as missing. For
+				// example, CoyId "A1" and OrderNo "77" give "A1-77", while a blank OrderNo gives
+				// null. The CoyId and OrderNo setters raise change only for themselves, not for
+				// this label.
+				return string.IsNullOrWhiteSpace(CoyId) || string.IsNullOrWhiteSpace(OrderNo) ? null : CoyId + "-" + OrderNo;
+			}
+		  }
+		  		  public  string ContractLengthPriod
+		  {
+			get {
+				// A missing length or a blank period name gives null. For example, 12 and "Months"
+				// give "12 Months". The ContractLength and ContractLengthPeriodName setters do not
+				// raise change for this label.
+				return !ContractLength.HasValue || string.IsNullOrWhiteSpace(ContractLengthPeriodName) ? null : ContractLength.ToString() + " " + ContractLengthPeriodName;
+			}
+		  }
+		  
+		  public bool Authorised
+		  {
+			  get
+			  {
+				  // A null IsAuthorised, or a missing Entity, reads as false, so bindings always
+				  // get a plain bool.
+				  return IsAuthorised == true;
+			  }
+		  }
+		  
+		  				  public string VesselId
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.VesselId;
+					}
+					
+					set
+					{
+						// With no Entity the assignment is dropped and no change is raised.
+						if (Entity != null)
+						{
+							// object.Equals compares by value, including for nulls. Assigning the
+							// same value leaves the dirty state alone.
+							if (!object.Equals(Entity.VesselId, value))
+							{
+																Entity.VesselId = value;
+								AddConditionalIsDirty();
+							}
+						  // This is raised even when the value did not change, so a binding that
+						  // pushed an equal value is still refreshed.
+						  RaisePropertyChanged(() => VesselId);
+						}
+					}
+				  }
+				  				  public string CstId
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.CstId;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.CstId, value))
+							{
+																Entity.CstId = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => CstId);
+						}
+					}
+				  }
+				  				  public string ContractSupplierType
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.ContractSupplierType;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.ContractSupplierType, value))
+							{
+																Entity.ContractSupplierType = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => ContractSupplierType);
+						}
+					}
+				  }
+				  				  public string Area
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.Area;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.Area, value))
+							{
+																Entity.Area = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => Area);
+						}
+					}
+				  }
+				  				  public string CmpId
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.CmpId;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.CmpId, value))
+							{
+																Entity.CmpId = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => CmpId);
+						}
+					}
+				  }
+				  				  public string CompanyName
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.CompanyName;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.CompanyName, value))
+							{
+																Entity.CompanyName = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => CompanyName);
+						}
+					}
+				  }
+				  				  public string VcsId
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.VcsId;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.VcsId, value))
+							{
+																Entity.VcsId = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => VcsId);
+						}
+					}
+				  }
+				  				  public DateTime? StartDate
+				  {
+					get
+					{
+						// The cast gives the conditional the type DateTime?, so a missing Entity
+						// can yield null.
+						return Entity == null ? (DateTime?)null : Entity.StartDate;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.StartDate, value))
+							{
+																Entity.StartDate = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => StartDate);
+						}
+					}
+				  }
+				  				  public DateTime? EndDate
+				  {
+					get
+					{
+						return Entity == null ? (DateTime?)null : Entity.EndDate;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.EndDate, value))
+							{
+																Entity.EndDate = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => EndDate);
+						}
+					}
+				  }
+				  				  public bool IsDeleted
+				  {
+					get
+					{
+						// With no Entity this reads as false rather than failing.
+						return Entity != null && Entity.IsDeleted;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.IsDeleted, value))
+							{
+																Entity.IsDeleted = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => IsDeleted);
+						}
+					}
+				  }
+				  				  public string Comment
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.Comment;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.Comment, value))
+							{
+																Entity.Comment = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => Comment);
+						}
+					}
+				  }
+				  				  public string AccId
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.AccId;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.AccId, value))
+							{
+																Entity.AccId = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => AccId);
+						}
+					}
+				  }
+				  				  public string AccountCodeDescription
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.AccountCodeDescription;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.AccountCodeDescription, value))
+							{
+																Entity.AccountCodeDescription = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => AccountCodeDescription);
+						}
+					}
+				  }
+				  				  public string CurrenyId
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.CurrenyId;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.CurrenyId, value))
+							{
+																Entity.CurrenyId = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => CurrenyId);
+						}
+					}
+				  }
+				  				  public int? AttachmentCount
+				  {
+					get
+					{
+						return Entity == null ? (int?)null : Entity.AttachmentCount;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.AttachmentCount, value))
+							{
+																Entity.AttachmentCount = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => AttachmentCount);
+						}
+					}
+				  }
+				  				  public int? ContractLength
+				  {
+					get
+					{
+						// With no Entity this is null, which makes ContractLengthPriod null too.
+						return Entity == null ? (int?)null : Entity.ContractLength;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.ContractLength, value))
+							{
+																Entity.ContractLength = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => ContractLength);
+						}
+					}
+				  }
+				  				  public bool? IsRollingPoRequired
+				  {
+					get
+					{
+						return Entity == null ? (bool?)null : Entity.IsRollingPoRequired;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.IsRollingPoRequired, value))
+							{
+																Entity.IsRollingPoRequired = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => IsRollingPoRequired);
+						}
+					}
+				  }
+				  				  public bool? SameAsContractValue
+				  {
+					get
+					{
+						return Entity == null ? (bool?)null : Entity.SameAsContractValue;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.SameAsContractValue, value))
+							{
+																Entity.SameAsContractValue = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => SameAsContractValue);
+						}
+					}
+				  }
+				  				  public string CoyId
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.CoyId;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.CoyId, value))
+							{
+																Entity.CoyId = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => CoyId);
+						}
+					}
+				  }
+				  				  public string OrderNo
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.OrderNo;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.OrderNo, value))
+							{
+																Entity.OrderNo = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => OrderNo);
+						}
+					}
+				  }
+				  				  public string ContractLengthPeriodName
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.ContractLengthPeriodName;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.ContractLengthPeriodName, value))
+							{
+																Entity.ContractLengthPeriodName = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => ContractLengthPeriodName);
+						}
+					}
+				  }
+				  				  public string ContractNo
+				  {
+					get
+					{
+						return Entity == null ? null : Entity.ContractNo;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.ContractNo, value))
+							{
+																Entity.ContractNo = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => ContractNo);
+						}
+					}
+				  }
+				  				  public bool? IsAuthorised
+				  {
+					get
+					{
+						return Entity == null ? (bool?)null : Entity.IsAuthorised;
+					}
+					
+					set
+					{
+						if (Entity != null)
+						{
+							if (!object.Equals(Entity.IsAuthorised, value))
+							{
+																Entity.IsAuthorised = value;
+								AddConditionalIsDirty();
+							}
+						  RaisePropertyChanged(() => IsAuthorised);
+						}
+					}
+				  }
+				  		
+		#region Constructors
+		/// <summary>
+		/// Wraps an existing entity and starts dirty-marking by default.
+		/// </summary>
+		public ContractSupplierTypeResponseViewModel(ContractSupplierTypeResponse entity, INavigationContext context) : this(entity, context, true)
+		{
+		}
+
+		/// <summary>
+		/// Passes false as the third base argument, where the context-only constructors pass true
+		/// for a freshly created entity.
+		/// </summary>
+		public ContractSupplierTypeResponseViewModel(ContractSupplierTypeResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true) 
+        {
+		}
+
+		public ContractSupplierTypeResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Creates an empty ContractSupplierTypeResponse to wrap, so every property starts at its
+        /// type default.
+        /// </summary>
+        public ContractSupplierTypeResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ContractSupplierTypeResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ContractSupplierTypeResponseViewModel() : base()
+        {
+        }	
+		#endregion
+	}
+}

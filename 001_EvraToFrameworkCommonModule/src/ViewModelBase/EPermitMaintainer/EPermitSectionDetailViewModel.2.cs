@@ -1,0 +1,464 @@
+using System;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Collections.Generic;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Threading;
+using Microsoft.Practices.ObjectBuilder2;
+using System.Windows;
+using Telerik.Windows.Controls;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
+{
+    /// <summary>
+    /// ViewModel for EPermitSectionDetail entity.
+    /// </summary>
+    public class EPermitSectionDetailViewModel : BaseEntityWrapper<EPermitSectionDetail>
+    {
+        private CommonEPermitRoleMappingCollection _roleList = default(CommonEPermitRoleMappingCollection);
+
+        /// <summary>
+        /// The Section Id of the entity.
+        /// </summary>
+        public string EspId
+        {
+            get { return Entity != null ? Entity.EspId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    OnEspIdChanging(ref value);
+                    if (!object.Equals(Entity.EspId, value))
+                    {
+                        Entity.EspId = value;
+                        AddConditionalIsDirty();
+                        OnEspIdChanged();
+                    }
+                    RaisePropertyChanged(() => EspId);
+                }
+            }
+        }
+        private void OnEspIdChanging(ref string value) { }
+
+        private void OnEspIdChanged() { }
+
+        /// <summary>
+        /// The Plan Id of the entity.
+        /// </summary>
+        public string EpmId
+        {
+            get { return Entity != null ? Entity.EpmId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    OnEpmIdChanging(ref value);
+                    if (!object.Equals(Entity.EpmId, value))
+                    {
+                        Entity.EpmId = value;
+                        AddConditionalIsDirty();
+                        OnEpmIdChanged();
+                    }
+                    RaisePropertyChanged(() => EpmId);
+                }
+            }
+        }
+        private void OnEpmIdChanging(ref string value) { }
+        private void OnEpmIdChanged() { }
+
+        /// <summary>
+        /// The MlaIdSection of the entity.
+        /// </summary>
+        public string MlaIdSection
+        {
+            get { return Entity != null ? Entity.MlaIdSection : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    OnMlaIdSectionChanging(ref value);
+                    if (!object.Equals(Entity.MlaIdSection, value))
+                    {
+                        Entity.MlaIdSection = value;
+                        AddConditionalIsDirty();
+                        OnMlaIdSectionChanged();
+                    }
+                    RaisePropertyChanged(() => MlaIdSection);
+                }
+            }
+        }
+        private void OnMlaIdSectionChanging(ref string value) { }
+        private void OnMlaIdSectionChanged() { }
+
+        /// <summary>
+        /// The Section Name of the entity.
+        /// </summary>
+        public string SectionName
+        {
+            get { return Entity != null ? Entity.SectionName : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    OnSectionNameChanging(ref value);
+                    if (!object.Equals(Entity.SectionName, value))
+                    {
+                        Entity.SectionName = value;
+                        AddConditionalIsDirty();
+                        OnSectionNameChanged();
+                    }
+                    RaisePropertyChanged(() => SectionName);
+                }
+            }
+        }
+        private void OnSectionNameChanging(ref string value) { }
+
+        private void OnSectionNameChanged() { }
+
+        /// <summary>
+        /// The Esp Html of the entity.
+        /// </summary>
+        public string EspHtml
+        {
+            get { return Entity != null ? Entity.EspHtml : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    OnEspHtmlChanging(ref value);
+                    if (!object.Equals(Entity.EspHtml, value))
+                    {
+                        Entity.EspHtml = value;
+                        AddConditionalIsDirty();
+                        OnEspHtmlChanged();
+                    }
+                    RaisePropertyChanged(() => EspHtml);
+                }
+            }
+        }
+        private void OnEspHtmlChanging(ref string value) { }
+
+        private void OnEspHtmlChanged()
+        {
+            // An HTML edit refreshes commands, which also invokes ExternalChanges and re-raises
+            // RoleNamesList.
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// The Is Deleted of the entity.
+        /// </summary>
+        public bool IsDeleted
+        {
+            get { return Entity != null ? Entity.IsDeleted : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    OnIsDeletedChanging(ref value);
+                    if (!object.Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                        OnIsDeletedChanged();
+                    }
+                    RaisePropertyChanged(() => IsDeleted);
+                }
+            }
+        }
+        private void OnIsDeletedChanging(ref bool value) { }
+
+        private void OnIsDeletedChanged() { }
+
+        /// <summary>
+        /// The Esp Sequence No of the entity.
+        /// </summary>
+        public int? EspSequenceNo
+        {
+            get { return Entity != null ? Entity.EspSequenceNo : default(int?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    OnEspSequenceNoChanging(ref value);
+                    if (!object.Equals(Entity.EspSequenceNo, value))
+                    {
+                        Entity.EspSequenceNo = value;
+                        AddConditionalIsDirty();
+                        OnEspSequenceNoChanged();
+                    }
+                    RaisePropertyChanged(() => EspSequenceNo);
+                }
+            }
+        }
+        private void OnEspSequenceNoChanging(ref int? value) { }
+
+        private void OnEspSequenceNoChanged() { }
+
+        /// <summary>
+        /// The SsmId of the entity.
+        /// </summary>
+        public string SsmId
+        {
+            get { return Entity != null ? Entity.SsmId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    OnSsmIdChanging(ref value);
+                    if (!object.Equals(Entity.SsmId, value))
+                    {
+                        Entity.SsmId = value;
+                        AddConditionalIsDirty();
+                        OnSsmIdChanged();
+                    }
+                    RaisePropertyChanged(() => SsmId);
+                }
+            }
+        }
+
+        private void OnSsmIdChanging(ref string value) { }
+
+        private void OnSsmIdChanged() { }
+
+        /// <summary>
+        /// The RoleList of the entity.
+        /// </summary>
+        public CommonEPermitRoleMappingCollection RoleList
+        {
+            get
+            {
+                return _roleList;
+            }
+            set
+            {
+                Set(() => RoleList, ref _roleList, value);
+            }
+        }
+
+        /// <summary>
+        /// Called on every RaiseCommandChanges and cleared by Cleanup; assigning replaces any
+        /// earlier handler.
+        /// </summary>
+        public Action ExternalChanges;
+
+        public string RoleNamesList
+        {
+            get
+            {
+                // Null when there is no list or every role is deleted; otherwise the names of
+                // roles not deleted, joined by ", ". For roles A (deleted), B and C this gives "B,
+                // C".
+                return RoleList == null || !RoleList.Any(x => !x.IsDeleted) ? null : string.Join(", ", RoleList.Where(x => !x.IsDeleted).Select(x => x.RoleName).ToList());
+            }
+        }
+
+        private bool _isInViewMode;
+        public bool IsInViewMode
+        {
+            get { return _isInViewMode; }
+            set { Set(() => IsInViewMode, ref _isInViewMode, value); }
+        }
+
+        private bool _isApplicableYes;
+        /// <summary>
+        /// Yes and No are separate flags; neither setter clears the other.
+        /// </summary>
+        public bool IsApplicableYes
+        {
+            get { return _isApplicableYes; }
+            set
+            {
+                // Set returns true only on a change, so dirty marking and command refresh happen
+                // only then.
+                if (Set(() => IsApplicableYes, ref _isApplicableYes, value))
+                {
+                    AddConditionalIsDirty();
+                    RaiseCommandChanges();
+                }
+            }
+        }
+
+        private bool _isApplicableNo;
+        public bool IsApplicableNo
+        {
+            get { return _isApplicableNo; }
+            set
+            {
+                if (Set(() => IsApplicableNo, ref _isApplicableNo, value))
+                {
+                    AddConditionalIsDirty();
+                    RaiseCommandChanges();
+                    // The section's own IsDeleted follows No in both directions.
+                    IsDeleted = _isApplicableNo;
+
+                    // Roles are only soft-deleted when No becomes true; clearing No later restores
+                    // the section but leaves its roles deleted.
+                    if (_isApplicableNo && RoleList != null && RoleList.Any())
+                    {
+                        RoleList.ForEach(x => x.IsDeleted = _isApplicableNo);
+                    }
+                }
+            }
+        }
+
+        public EPermitSectionDetailViewModel(EPermitSectionDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, markIsNewAsDirty: false, isStartMarkingDirty: isStartMarkingDirty, registerErrorNotification: true)
+        {
+            OnInitialised();
+        }
+
+        public EPermitSectionDetailViewModel(EPermitSectionDetail entity, INavigationContext context)
+            : this(entity, context, true) { }
+
+        public EPermitSectionDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EPermitSectionDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
+        public EPermitSectionDetailViewModel(INavigationContext context)
+            : this(new EPermitSectionDetail(), context, true) { }
+
+        /// <summary>
+        /// Creates no role list and no validation, so RoleNamesList stays null and UpdateRoles
+        /// cannot be used.
+        /// </summary>
+        public EPermitSectionDetailViewModel() : base() { }
+
+        private void OnCreated() { }
+
+        private void OnInitialised()
+        {
+            // The role list takes the EspId held at construction; later EspId changes are not
+            // copied to it.
+            InitialiseRoleList();
+            CreateValidations();
+        }
+
+        /// <summary>
+        /// Order is owner callback, then RoleNamesList, then base, so the owner is notified before
+        /// this model's commands are re-evaluated.
+        /// </summary>
+        protected override void RaiseCommandChanges()
+        {
+            if (ExternalChanges != null)
+            {
+                ExternalChanges();
+            }
+            RaisePropertyChanged(() => RoleNamesList);
+            base.RaiseCommandChanges();
+        }
+
+        private void CreateValidations()
+        {
+            // The error appears only while Yes is set and no role that is not deleted has a
+            // non-blank name list; with No set and Yes cleared, an empty list is accepted.
+            AddPropertyValidation(() => RoleNamesList, () =>
+            {
+                if (string.IsNullOrWhiteSpace(RoleNamesList) && IsApplicableYes)
+                {
+                    return "Atleast one role should be mapped against the step";
+                }
+                return null;
+            });
+        }
+
+        private void InitialiseRoleList()
+        {
+            // Guards against replacing the list and attaching the handler twice on a repeated
+            // call.
+            if (_roleList == null)
+            {
+                RoleList = new CommonEPermitRoleMappingCollection(NavigationContext)
+                {
+                    EspId = EspId
+                };
+                RoleList.CollectionChanged += RolesCollectionChanged;
+            }
+        }
+
+        /// <summary>
+        /// Only adds, removes and resets reach here; flipping IsDeleted on a role does not raise
+        /// CollectionChanged.
+        /// </summary>
+        private void RolesCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            RaisePropertyChanged(() => RoleNamesList);
+        }
+
+        private void AddRoleList()
+        {
+            // Appends without checking for existing items, so calling MapRoleList twice adds the
+            // same mapped roles twice.
+            if (_roleList != null && Entity != null && Entity.MappedRoleList != null && Entity.MappedRoleList.Any())
+            {
+                _roleList.AddRange(Entity.MappedRoleList.Select(mr => new EPermitRoleDetailViewModel(mr, NavigationContext)));
+            }
+        }
+
+        public void MapRoleList()
+        {
+            AddRoleList();
+            RaisePropertyChanged(() => RoleNamesList);
+        }
+
+        public void SetSave()
+        {
+            if (Entity != null)
+            {
+                // MappedRoleList is replaced on every call, so repeated saves never carry entries
+                // from an earlier call.
+                Entity.MappedRoleList = new List<EPermitRoleDetail>();
+            }
+
+            // Only changes are sent: roles not deleted and without an EsrId (new), and roles
+            // deleted that have an EsrId (removed). For roles saved-kept, saved-deleted, new-kept
+            // and new-deleted, two entries go out. Saved-kept roles need no write, and new-deleted
+            // roles were never stored.
+            if (_roleList != null && _roleList.Any(r => (!r.IsDeleted && string.IsNullOrWhiteSpace(r.EsrId))
+                                                        || (r.IsDeleted && !string.IsNullOrWhiteSpace(r.EsrId))))
+            {
+                Entity.MappedRoleList.AddRange(_roleList.Where(r => (!r.IsDeleted && string.IsNullOrWhiteSpace(r.EsrId))
+                                                        || (r.IsDeleted && !string.IsNullOrWhiteSpace(r.EsrId)))
+                                                        .Select(r => r.Entity));
+            }
+        }
+
+        /// <summary>
+        /// Needs the role list, which exists only after a constructor that runs OnInitialised and
+        /// before Cleanup. The section is marked dirty unconditionally, even if nothing changed.
+        /// </summary>
+        public void UpdateRoles(List<SecRoleResponse> roles)
+        {
+            _roleList.UpdateRoles(roles);
+            RaisePropertyChanged(() => RoleNamesList);
+            AddIsDirty();
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// The handler is detached before the list is cleaned up and dropped; ExternalChanges is
+        /// cleared so no later change reaches the owner.
+        /// </summary>
+        public override void Cleanup()
+        {
+            ExternalChanges = null;
+            if (_roleList != null)
+            {
+                RoleList.CollectionChanged -= RolesCollectionChanged;
+                _roleList.Cleanup();
+                _roleList = null;
+            }
+            base.Cleanup();
+        }
+    }
+}

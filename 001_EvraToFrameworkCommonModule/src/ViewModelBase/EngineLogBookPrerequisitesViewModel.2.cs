@@ -1,0 +1,76 @@
+using System;
+using System.Windows;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.ViewModelBase.DataEntry;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Values;
+using EvraTo.Contracts.Custom;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps an EngineLogBookPrerequisites record for editing. Every setter is a no-op while Entity
+    /// is null, and the getters then return null.
+    /// </summary>
+    public class EngineLogBookPrerequisitesViewModel : BaseEntityWrapper<EngineLogBookPrerequisites>
+    {
+        public LogbookSetupStatus? LogBookStatus
+        {
+            get => Entity?.LogBookStatus;
+            set
+            {
+                if (Entity != null)
+                {
+                    // The record is marked dirty only on a real change, but the change
+                    // notification below is raised on every assignment, even when the value is
+                    // equal.
+                    if (!object.Equals(Entity.LogBookStatus, value))
+                    {
+                        Entity.LogBookStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                	RaisePropertyChanged(() => this.LogBookStatus);
+
+                }
+            }
+        }
+
+        public DateTime? InitiatedDate
+        {
+            get => Entity?.InitiatedDate;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.InitiatedDate, value))
+                    {
+                        Entity.InitiatedDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.InitiatedDate);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A supplied record goes to the base with false as its third argument, and a newly created
+        /// one with true. Dirty marking starts on unless the caller says otherwise.
+        /// </summary>
+        public EngineLogBookPrerequisitesViewModel(EngineLogBookPrerequisites entity, INavigationContext context) : this(entity, context, true) { }
+
+        public EngineLogBookPrerequisitesViewModel(EngineLogBookPrerequisites entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true) { }
+
+        public EngineLogBookPrerequisitesViewModel(INavigationContext context) : this(context, true) { }
+
+        public EngineLogBookPrerequisitesViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EngineLogBookPrerequisites(), context, true, isStartMarkingDirty, true) { }
+
+        public EngineLogBookPrerequisitesViewModel()
+        {
+        }
+
+
+
+    }
+}

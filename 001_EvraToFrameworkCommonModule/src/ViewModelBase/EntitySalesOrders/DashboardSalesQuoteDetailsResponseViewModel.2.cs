@@ -1,0 +1,326 @@
+namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
+{
+    using System;
+    using EvraTo.Framework.Common.Model.Finance;
+    using Microsoft.Practices.Prism.Commands;
+    using System.ComponentModel.DataAnnotations;
+    using EvraTo.DataServices.Shared.Enumerations;
+    using EvraTo.DataServices.Shared.ServiceContracts.APIs;
+    using EvraTo.Framework.Common.SDIService;
+    using EvraTo.Framework.Common.Services;
+    using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Resource;
+    using EvraTo.Framework.Common.Module.ViewModelBase.PortalUser;
+    using EvraTo.Framework.Common.Model.V2;
+    using Model;
+    using EvraTo.DataServices.Shared;
+    using Telerik.Windows.Controls;
+    using EvraTo.Framework.UI.Common;
+    using System.Windows;
+    using EvraTo.Framework.Common.Module.Adapters;
+    using IMS = EvraTo.DataServices.Shared.Enumerations.IMS;
+    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using Newtonsoft.Json;
+    using Contracts.BusinessPartner;
+
+    /// <summary>
+    /// Wraps one dashboard sales quote detail row. The properties follow the same rule as the other
+    /// wrappers. With no entity, getters return a default and setters do nothing. With an entity,
+    /// notification fires on every assignment, but dirty marking happens only when object.Equals
+    /// sees a difference.
+    /// </summary>
+    public class DashboardSalesQuoteDetailsResponseViewModel : BaseEntityWrapper<DashboardSalesQuoteDetailsResponse>
+    {
+
+        #region Public properties 
+        public string CoyId
+        {
+            get { return Entity != null ? Entity.CoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CoyId, value))
+                    {
+                        Entity.CoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CoyId);
+                }
+            }
+        }
+
+        public string OrderNo
+        {
+            get { return Entity != null ? Entity.OrderNo : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrderNo, value))
+                    {
+                        Entity.OrderNo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OrderNo);
+                }
+            }
+        }
+
+        public string QuotationName
+        {
+            get { return Entity != null ? Entity.QuotationName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.QuotationName, value))
+                    {
+                        Entity.QuotationName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.QuotationName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// This property is not nullable. With no entity it reads DateTime.MinValue rather than
+        /// null, so a bound control shows that value instead of a blank.
+        /// </summary>
+        public DateTime QuoteCreationDate
+        {
+            get { return Entity != null ? Entity.QuoteCreationDate : default(DateTime); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.QuoteCreationDate, value))
+                    {
+                        Entity.QuoteCreationDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.QuoteCreationDate);
+                }
+            }
+        }
+
+        public string CustomerName
+        {
+            get { return Entity != null ? Entity.CustomerName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustomerName, value))
+                    {
+                        Entity.CustomerName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CustomerName);
+                }
+            }
+        }
+
+        public string CustomerReference
+        {
+            get { return Entity != null ? Entity.CustomerReference : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustomerReference, value))
+                    {
+                        Entity.CustomerReference = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CustomerReference);
+                }
+            }
+        }
+
+        public string CustomerCoyId
+        {
+            get { return Entity != null ? Entity.CustomerCoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustomerCoyId, value))
+                    {
+                        Entity.CustomerCoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CustomerCoyId);
+                }
+            }
+        }
+
+        public string CustomerOrderNo
+        {
+            get { return Entity != null ? Entity.CustomerOrderNo : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustomerOrderNo, value))
+                    {
+                        Entity.CustomerOrderNo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CustomerOrderNo);
+                }
+            }
+        }
+
+        public string Currency
+        {
+            get { return Entity != null ? Entity.Currency : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Currency, value))
+                    {
+                        Entity.Currency = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Currency);
+                }
+            }
+        }
+
+        /// <summary>
+        /// default(decimal) is converted to decimal?, so with no entity this reads 0m, not null.
+        /// HasValue is then true and a total of 0 is shown.
+        /// </summary>
+        public decimal? TotalAmount
+        {
+            get { return Entity != null ? Entity.TotalAmount : default(decimal); }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Boxed decimals compare by numeric value and ignore scale. So setting 1.00m
+                    // over 1.0m notifies but does not mark dirty. Going from null to 0m is a
+                    // change.
+                    if (!object.Equals(Entity.TotalAmount, value))
+                    {
+                        Entity.TotalAmount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.TotalAmount);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Like TotalAmount, no entity gives 0m. That reads the same as a quote whose USD total
+        /// really is zero.
+        /// </summary>
+        public decimal? TotalAmountUSD
+        {
+            get { return Entity != null ? Entity.TotalAmountUSD : default(decimal); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.TotalAmountUSD, value))
+                    {
+                        Entity.TotalAmountUSD = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.TotalAmountUSD);
+                }
+            }
+        }
+
+        public string SalesInvoiceAuthLevel
+        {
+            get { return Entity != null ? Entity.SalesInvoiceAuthLevel : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SalesInvoiceAuthLevel, value))
+                    {
+                        Entity.SalesInvoiceAuthLevel = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SalesInvoiceAuthLevel);
+                }
+            }
+        }
+
+        public string ProjectCode
+        {
+            get { return Entity != null ? Entity.ProjectCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ProjectCode, value))
+                    {
+                        Entity.ProjectCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ProjectCode);
+                }
+            }
+        }
+
+        public string ProjectDescription
+        {
+            get { return Entity != null ? Entity.ProjectDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ProjectDescription, value))
+                    {
+                        Entity.ProjectDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ProjectDescription);
+                }
+            }
+        }
+
+        #endregion
+        #region Constructors
+        /// <summary>
+        /// This is a shortcut for the next constructor with isStartMarkingDirty set to true.
+        /// </summary>
+        public DashboardSalesQuoteDetailsResponseViewModel(DashboardSalesQuoteDetailsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+        /// <summary>
+        /// This wraps an entity the caller supplies. The third base argument is false here and true
+        /// where the wrapper creates its own entity.
+        /// </summary>
+        public DashboardSalesQuoteDetailsResponseViewModel(DashboardSalesQuoteDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+        public DashboardSalesQuoteDetailsResponseViewModel(INavigationContext context)
+            : this(context, true)
+        { }
+        /// <summary>
+        /// This creates a new DashboardSalesQuoteDetailsResponse for the wrapper, passing true as
+        /// the third base argument.
+        /// </summary>
+        public DashboardSalesQuoteDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new DashboardSalesQuoteDetailsResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// No entity or context is passed to the base, so the properties rely on their null-entity
+        /// branches if Entity stays unset.
+        /// </summary>
+        public DashboardSalesQuoteDetailsResponseViewModel() { }
+        #endregion
+
+    }
+}

@@ -1,0 +1,575 @@
+using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
+using System;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Model.SalesOrder;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
+{
+    /// <summary>
+    /// Wraps an EntProjectSalesOrderResponse for the screen. Every facade property reads and writes
+    /// straight through to Entity, and none keeps its own copy of the value.
+    /// </summary>
+    public class EntProjectSalesOrderResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EntProjectSalesOrderResponse>
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Starts marking dirty straight away. Use the overload below to choose otherwise.
+        /// </summary>
+        public EntProjectSalesOrderResponseViewModel(EntProjectSalesOrderResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps an existing record, so the base gets false in the slot where the blank-record
+        /// overloads pass true. isStartMarkingDirty is forwarded unchanged.
+        /// </summary>
+        public EntProjectSalesOrderResponseViewModel(EntProjectSalesOrderResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EntProjectSalesOrderResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Creates a blank record to wrap. True goes in the slot that the existing-record overloads
+        /// fill with false.
+        /// </summary>
+        public EntProjectSalesOrderResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntProjectSalesOrderResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// Every property below copes with a null Entity. Reads return null or empty, and writes
+        /// are ignored.
+        /// </summary>
+        public EntProjectSalesOrderResponseViewModel()
+        {
+        }
+        #endregion //Constructors
+
+        #region Public Properties
+
+        /// <summary>
+        /// Display and filter label built from two record fields and recomputed on each read.
+        /// </summary>
+        public string CustCoyAndOrder
+        {
+            get
+            {
+                // Empty whenever CustCoyId is null, empty or whitespace, even if an order number
+                // exists. CustCoyId "C01" with CustOrderNumber "PO-7" gives "C01 - PO-7". A null
+                // order number gives "C01 - ".
+                return Entity != null && !string.IsNullOrWhiteSpace(Entity.CustCoyId) ? $"{Entity.CustCoyId} - {Entity.CustOrderNumber}" : string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Each *Filter property drops the time of day, so a filter on a date matches every record
+        /// from that day. For example, 14:30 becomes 00:00 on the same day, and the Kind is kept.
+        /// The result is null when there is no record or no value.
+        /// </summary>
+        public DateTime? QuoteCreatedOnFilter 
+        {
+            get
+            {
+                return Entity == null || Entity.QuoteCreatedOn == null ? null as DateTime? : Entity.QuoteCreatedOn.Value.Date;
+            }
+        }
+
+        public DateTime? ReqDeliveryDateFilter
+        {
+            get
+            {
+                return Entity == null || Entity.ReqDeliveryDate == null ? null as DateTime? : Entity.ReqDeliveryDate.Value.Date;
+            }
+        }
+
+        public DateTime? ReqShipDateFilter
+        {
+            get
+            {
+                return Entity == null || Entity.ReqShipDate == null ? null as DateTime? : Entity.ReqShipDate.Value.Date;
+            }
+        }
+
+        public DateTime? ExpiryDateFilter
+        {
+            get
+            {
+                return Entity == null || Entity.ExpiryDate == null ? null as DateTime? : Entity.ExpiryDate.Value.Date;
+            }
+        }
+
+        public DateTime? OrderDateFilter
+        {
+            get
+            {
+                return Entity == null || Entity.OrderDate == null ? null as DateTime? : Entity.OrderDate.Value.Date;
+            }
+        }
+        #endregion //Public Properties
+
+        #region Facade Properties
+
+        /// <summary>
+        /// Setter pattern shared by every facade property. While Entity is null, a write is ignored
+        /// and no notification is raised. The record is marked dirty only when the value really
+        /// differs. The notification is raised even for an equal value, so bindings re-read what is
+        /// stored.
+        /// </summary>
+        public DateTime? OrderDate
+        {
+            get { return (Entity == null ? (DateTime?)null : Entity.OrderDate); }
+            set
+            {
+                if (Entity != null)
+                {
+                    // object.Equals compares the boxed values. For DateTime only the ticks count,
+                    // so the same clock time with a different Kind counts as unchanged and is not
+                    // stored.
+                    if (!object.Equals(Entity.OrderDate, value))
+                    {
+                        Entity.OrderDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    // Raises OrderDate only. OrderDateFilter gets no notification from here.
+                    RaisePropertyChanged(() => OrderDate);
+                }
+            }
+        }
+
+        public string CustCmpName
+        {
+            get { return (Entity == null ? (string)null : Entity.CustCmpName); }
+            set
+            {
+                if (Entity != null)
+                {
+                    // String comparison is ordinal and case-sensitive. A change of letter case
+                    // alone marks the record dirty, and null and empty text count as different
+                    // values.
+                    if (!object.Equals(Entity.CustCmpName, value))
+                    {
+                        Entity.CustCmpName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CustCmpName);
+                }
+            }
+        }
+
+        public string ReqDeliveryLocation
+        {
+            get { return (Entity == null ? (string)null : Entity.ReqDeliveryLocation); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ReqDeliveryLocation, value))
+                    {
+                        Entity.ReqDeliveryLocation = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ReqDeliveryLocation);
+                }
+            }
+        }
+
+        public string SloId
+        {
+            get { return (Entity == null ? (string)null : Entity.SloId); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SloId, value))
+                    {
+                        Entity.SloId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SloId);
+                }
+            }
+        }
+
+        public string CoyId
+        {
+            get { return (Entity == null ? (string)null : Entity.CoyId); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CoyId, value))
+                    {
+                        Entity.CoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CoyId);
+                }
+            }
+        }
+
+        public string CoyName
+        {
+            get { return (Entity == null ? (string)null : Entity.CoyName); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CoyName, value))
+                    {
+                        Entity.CoyName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CoyName);
+                }
+            }
+        }
+
+        public string OrderNo
+        {
+            get { return (Entity == null ? (string)null : Entity.OrderNo); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrderNo, value))
+                    {
+                        Entity.OrderNo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrderNo);
+                }
+            }
+        }
+
+        public string OrderName
+        {
+            get { return (Entity == null ? (string)null : Entity.OrderName); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrderName, value))
+                    {
+                        Entity.OrderName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrderName);
+                }
+            }
+        }
+
+        public string StageDescription
+        {
+            get { return (Entity == null ? (string)null : Entity.StageDescription); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StageDescription, value))
+                    {
+                        Entity.StageDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => StageDescription);
+                }
+            }
+        }
+
+        public string StatusDescription
+        {
+            get { return (Entity == null ? (string)null : Entity.StatusDescription); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StatusDescription, value))
+                    {
+                        Entity.StatusDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => StatusDescription);
+                }
+            }
+        }
+
+        public string CurId
+        {
+            get { return (Entity == null ? (string)null : Entity.CurId); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CurId, value))
+                    {
+                        Entity.CurId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CurId);
+                }
+            }
+        }
+
+        public string BaseCurId
+        {
+            get { return (Entity == null ? (string)null : Entity.BaseCurId); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BaseCurId, value))
+                    {
+                        Entity.BaseCurId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => BaseCurId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Amounts are nullable. Clearing one to null is a real change and marks the record dirty.
+        /// </summary>
+        public decimal? TotalAmount
+        {
+            get { return (Entity == null ? (decimal?)null : Entity.TotalAmount); }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Decimal equality compares the numeric value, not the scale. Writing 1.00
+                    // over a stored 1.0 counts as no change, so the stored value keeps its old
+                    // scale and the record stays clean.
+                    if (!object.Equals(Entity.TotalAmount, value))
+                    {
+                        Entity.TotalAmount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TotalAmount);
+                }
+            }
+        }
+
+        public decimal? BaseAmount
+        {
+            get { return (Entity == null ? (decimal?)null : Entity.BaseAmount); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BaseAmount, value))
+                    {
+                        Entity.BaseAmount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => BaseAmount);
+                }
+            }
+        }
+
+        public string ProjectId
+        {
+            get { return (Entity == null ? (string)null : Entity.ProjectId); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ProjectId, value))
+                    {
+                        Entity.ProjectId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ProjectId);
+                }
+            }
+        }
+
+        public string ProjectCode
+        {
+            get { return (Entity == null ? (string)null : Entity.ProjectCode); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ProjectCode, value))
+                    {
+                        Entity.ProjectCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ProjectCode);
+                }
+            }
+        }
+
+        public string ProjectDesc
+        {
+            get { return (Entity == null ? (string)null : Entity.ProjectDesc); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ProjectDesc, value))
+                    {
+                        Entity.ProjectDesc = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ProjectDesc);
+                }
+            }
+        }
+
+        public string CustCmpId
+        {
+            get { return (Entity == null ? (string)null : Entity.CustCmpId); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustCmpId, value))
+                    {
+                        Entity.CustCmpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CustCmpId);
+                }
+            }
+        }
+
+        public string CustReference
+        {
+            get { return (Entity == null ? (string)null : Entity.CustReference); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustReference, value))
+                    {
+                        Entity.CustReference = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CustReference);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Feeds CustCoyAndOrder. This setter raises only CustCoyId, so the combined label updates
+        /// only when it is read again.
+        /// </summary>
+        public string CustCoyId
+        {
+            get { return (Entity == null ? (string)null : Entity.CustCoyId); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustCoyId, value))
+                    {
+                        Entity.CustCoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CustCoyId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Second half of CustCoyAndOrder. It is ignored there while CustCoyId is blank.
+        /// </summary>
+        public string CustOrderNumber
+        {
+            get { return (Entity == null ? (string)null : Entity.CustOrderNumber); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CustOrderNumber, value))
+                    {
+                        Entity.CustOrderNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CustOrderNumber);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The full value, time included, is stored. Only ReqDeliveryDateFilter drops the time.
+        /// </summary>
+        public DateTime? ReqDeliveryDate
+        {
+            get { return (Entity == null ? (DateTime?)null : Entity.ReqDeliveryDate); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ReqDeliveryDate, value))
+                    {
+                        Entity.ReqDeliveryDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ReqDeliveryDate);
+                }
+            }
+        }
+
+        public DateTime? ReqShipDate
+        {
+            get { return (Entity == null ? (DateTime?)null : Entity.ReqShipDate); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ReqShipDate, value))
+                    {
+                        Entity.ReqShipDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ReqShipDate);
+                }
+            }
+        }
+
+        public DateTime? ExpiryDate
+        {
+            get { return (Entity == null ? (DateTime?)null : Entity.ExpiryDate); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ExpiryDate, value))
+                    {
+                        Entity.ExpiryDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ExpiryDate);
+                }
+            }
+        }
+
+        public DateTime? QuoteCreatedOn
+        {
+            get { return (Entity == null ? (DateTime?)null : Entity.QuoteCreatedOn); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.QuoteCreatedOn, value))
+                    {
+                        Entity.QuoteCreatedOn = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => QuoteCreatedOn);
+                }
+            }
+        }
+        #endregion //Facade Properties
+    }
+}

@@ -1,0 +1,158 @@
+using GalaSoft.MvvmLight.Command;
+using System;
+using System.Reflection;
+using Telerik.Windows.Controls;
+using EvraTo.Framework.Common.Module.ViewModel.EntityPurchasing;
+using EvraTo.Framework.Common.ViewModel;
+using System.Linq.Expressions;
+using EvraTo.Framework.Common.Module.Service;
+using EvraTo.Framework.Common.Module.Views.EntitySalesOrders;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Helpers;
+using EvraTo.Framework.Resource;
+using EvraTo.Framework.Resource.Enumerations;
+using EvraTo.Contracts;
+using EvraTo.Contracts.Custom;
+using EvraTo.Contracts.Custom.Purchasing;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model.CriteriaModel.Sales;
+using EvraTo.Framework.Common.Model.CriteriaModel.Shared;
+using EvraTo.Contracts.SalesOrder;
+using EvraTo.Framework.Common.Module.ViewModel.Data.Sales;
+using EvraTo.Framework.Common.Module.ViewModel.EntitySales;
+using EvraTo.Framework.Common.Module.ViewModel.Search.SearchViewModels.DistributorAndCustomer;
+using EvraTo.Framework.Common.Module.ViewModel.Search.SearchViewModels.Part;
+using EvraTo.Framework.Common.Module.ViewModel.Search.SearchViewModels.ProjectMaintainer;
+using EvraTo.Framework.Common.Module.ViewModel.SearchContainer;
+using EvraTo.Framework.Common.Module.ViewModel.ShipsureMaintainer.PartMaintainer;
+using EvraTo.Framework.Common.Module.ViewModelBase.Commercial;
+using EvraTo.Framework.Common.Module.ViewModelBase.EntityPO;
+using EvraTo.Framework.Common.Module.ViewModelBase.EntitySales;
+using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
+using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing.PartMaintainer;
+using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing.PartMaintainer.Specification;
+using EvraTo.Framework.Common.DataServices.CoreAPI;
+using EvraTo.Framework.Common.DataServices.MaintainerAPI;
+using EvraTo.Framework.Common.Module.Shared.Controls.Message;
+using EvraTo.Framework.Common.DataServices.CoreAPI.Model.Sales;
+using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Model.Purchasing.PartMaintainer;
+using EvraTo.Framework.Common.Model.SalesOrder;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.PartMaintainer;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.PartMaintainer.SparePartSpecification;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.PartMaintainer.UdlCode;
+using EvraTo.Framework.Common.Module.Shared.Controls.DropDown;
+using EvraTo.Framework.Common.Module.ViewModel;
+using EvraTo.Framework.Common.Module.ViewModel.Commercial;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Common.Module.ViewModel.Data.EntityPurpose;
+using EvraTo.Framework.Common.Module.ViewModel.Data.Invoicing;
+using EvraTo.Framework.Common.Module.ViewModel.Data.Purchasing;
+using EvraTo.Framework.Common.Module.ViewModel.Data.ShipsureMaintainer.PartMaintainer;
+using EvraTo.Framework.Common.Module.ViewModel.Data.ShipsureMaintainer.PartMaintainer.UdlCode;
+using EvraTo.Framework.Common.Module.ViewModel.Navigation;
+using EvraTo.Framework.Common.Module.ViewModel.PartGroupMaintainer;
+using EvraTo.Framework.Common.Module.ViewModel.Search.SearchItems.Aggregator.Model;
+using EvraTo.Framework.Common.Module.ViewModel.Search.SearchItems;
+using EvraTo.Framework.Common.Module.ViewModel.Search.SearchItems.Model;
+using EvraTo.Framework.Common.Module.ViewModel.Search.SearchViewModels.Commercial;
+using EvraTo.Framework.Common.Module.ViewModel.Search.SearchViewModels.PurchaseOrder;
+using EvraTo.Framework.Common.Module.ViewModel.Search.SearchViewModels.SearchDataContainer;
+using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing.Equipment;
+using EvraTo.Framework.Common.DataServices.CoreAPI.Model.Search;
+using EvraTo.Framework.Common.Module.Controls;
+using Telerik.Windows.Data;
+using System.Reflection.Emit;
+using EvraTo.Framework.Common.Module.ViewModelBase.Invoicing;
+using EvraTo.Framework.Common.Model.Search;
+using EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer.PartMaintainer;
+using EvraTo.Framework.Common.DataServices.Helpers;
+using EvraTo.Framework.Common.Model.Invoicing;
+using EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer;
+using EvraTo.Framework.Resource.Enumerations.ShipsureMaintainer.PartMaintainer.UdlCode;
+using System.Net.Mail;
+using EvraTo.Framework.Common.Model.Company;
+using EvraTo.Framework.Resource.Enumerations.MasterData.Vessel;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.EventTriggerMaintainer;
+using EvraTo.Framework.Resource.Enumerations.ShipsureMaintainer.PartMaintainer;
+using EvraTo.Framework.Resource.Enumerations.Logistics;
+using EvraTo.Framework.Common.Model.Hrms;
+using EvraTo.Framework.Resource.Enumerations.Hrms;
+using EvraTo.Framework.Resource.Enumerations.Forms;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
+{
+    /// <summary>
+    /// To Handle the business logic for Sales Order Delivery Detail.
+    /// </summary>
+    public class SalesOrderDeliveryDetailViewModel : BaseEntityWrapper<SalesOrderDeliveryDetail>
+    {
+        #region Properties
+
+        /// <summary>
+        /// This property and the two date properties below follow the same wrapper pattern: writes
+        /// are ignored while Entity is null, and only real changes mark the view model dirty.
+        /// </summary>
+        public DateTime? ReqDeliveryDate
+        {
+            get { return Entity?.ReqDeliveryDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ReqDeliveryDate, value))
+                    {
+                        Entity.ReqDeliveryDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ReqDeliveryDate);
+                }
+            }
+        }
+
+        /// <summary>
+        /// This is a separate date from ReqDeliveryDate, and both are stored on the entity without
+        /// any ordering check between them.
+        /// </summary>
+        public DateTime? ReqShipDate
+        {
+            get { return Entity?.ReqShipDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ReqShipDate, value))
+                    {
+                        Entity.ReqShipDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ReqShipDate);
+                }
+            }
+        }
+
+        /// <summary>
+        /// No validation is registered here, so any date, including a past one, is accepted.
+        /// </summary>
+        public DateTime? ExpiryDate
+        {
+            get { return Entity?.ExpiryDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ExpiryDate, value))
+                    {
+                        Entity.ExpiryDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ExpiryDate);
+                }
+            }
+        }
+
+        #endregion
+    }
+}

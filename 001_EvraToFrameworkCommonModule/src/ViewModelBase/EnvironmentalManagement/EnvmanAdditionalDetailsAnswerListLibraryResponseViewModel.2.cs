@@ -1,0 +1,397 @@
+using System;
+using System.Linq.Expressions;
+using System.Threading.Tasks;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.EnvironmentalManagement;
+using EvraTo.DataServices.Shared.Contracts;
+using System.Threading;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
+{
+	/// <summary>
+	/// Wraps one entry of a user-defined answer list. Validation rules for name and sequence are
+	/// registered once at initialisation and read the current values each time they run.
+	/// </summary>
+	public class EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel : BaseEntityWrapper<EnvmanAdditionalDetailsAnswerListLibraryResponse>
+	{
+        /// <summary>
+        /// Set by the owner of the list, and return true when another entry shares this name or
+        /// sequence. Cleared again in Cleanup.
+        /// </summary>
+        public Func<EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel, bool> CheckForDuplicateName;
+        public Func<EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel, bool> CheckForDuplicateListSequence;
+        private bool _isChildListValue = false;
+
+        /// <summary>
+        /// With no checker assigned this reports true, so a child entry fails the name rule until
+        /// the owner supplies one.
+        /// </summary>
+        public bool IsNameRepeated
+        {
+            get { return CheckForDuplicateName == null || CheckForDuplicateName(this); }
+        }
+
+        /// <summary>
+        /// Same rule as IsNameRepeated: no checker means the sequence counts as repeated.
+        /// </summary>
+        public bool IsSequenceRepeated
+        {
+            get { return CheckForDuplicateListSequence == null || CheckForDuplicateListSequence(this); }
+        }
+
+        public bool IsChildListValue
+        {
+		    get { return this._isChildListValue;}
+		    set { this.Set(() =>this.IsChildListValue, ref this._isChildListValue,  value);}
+        }
+
+		/// <summary>
+		/// All entity-backed setters do nothing while Entity is null. They mark the entry dirty
+		/// only on a real change, but always raise the change notification.
+		/// </summary>
+		public string EllId
+		{		
+			get 
+			{ 
+				    return (Entity != null) ?Entity.EllId: default(string);
+			}
+			set 
+			{ 
+				if(Entity != null)
+				{
+					OnEllIdChanging(ref value);
+					if(!Equals(Entity.EllId, value))
+					{
+        				Entity.EllId = value;
+                        AddConditionalIsDirty();
+					    OnEllIdChanged();
+					}
+					RaisePropertyChanged(()=>EllId);
+				}
+            }
+		}
+
+		public string EllIdParent
+		{		
+			get 
+			{ 
+				    return (Entity != null) ?Entity.EllIdParent: default(string);
+			}
+			set 
+			{ 
+				if(Entity != null)
+				{
+					OnEllIdParentChanging(ref value);
+					if(!Equals(Entity.EllIdParent, value))
+					{
+        				Entity.EllIdParent = value;
+                        AddConditionalIsDirty();
+					    OnEllIdParentChanged();
+					}
+					RaisePropertyChanged(()=>EllIdParent);
+				}
+            }
+		}
+
+		public string EllName
+		{		
+			get 
+			{ 
+				    return (Entity != null) ?Entity.EllName: default(string);
+			}
+			set 
+			{ 
+				if(Entity != null)
+				{
+					OnEllNameChanging(ref value);
+					if(!Equals(Entity.EllName, value))
+					{
+        				Entity.EllName = value;
+                        AddConditionalIsDirty();
+					    OnEllNameChanged();
+					}
+					RaisePropertyChanged(()=>EllName);
+				}
+            }
+		}
+
+		public string EllDescription
+		{		
+			get 
+			{ 
+				    return (Entity != null) ?Entity.EllDescription: default(string);
+			}
+			set 
+			{ 
+				if(Entity != null)
+				{
+					OnEllDescriptionChanging(ref value);
+					if(!Equals(Entity.EllDescription, value))
+					{
+        				Entity.EllDescription = value;
+                        AddConditionalIsDirty();
+					    OnEllDescriptionChanged();
+					}
+					RaisePropertyChanged(()=>EllDescription);
+				}
+            }
+		}
+
+		public int? Sequence
+		{		
+			get 
+			{ 
+				    return (Entity != null) ?Entity.Sequence: default(int?);
+			}
+			set 
+			{ 
+				if(Entity != null)
+				{
+					OnSequenceChanging(ref value);
+					if(!Equals(Entity.Sequence, value))
+					{
+        				Entity.Sequence = value;
+                        AddConditionalIsDirty();
+					    OnSequenceChanged();
+					}
+					RaisePropertyChanged(()=>Sequence);
+				}
+            }
+		}
+
+		public bool  IsDeleted
+		{		
+			get 
+			{ 
+				    return (Entity != null) ?Entity.IsDeleted: default(bool);
+			}
+			set 
+			{ 
+				if(Entity != null)
+				{
+					OnIsDeletedChanging(ref value);
+					if(!Equals(Entity.IsDeleted, value))
+					{
+        				Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+					    OnIsDeletedChanged();
+					}
+					RaisePropertyChanged(()=>IsDeleted);
+				}
+            }
+		}
+
+		public int? TotalQuestionsMapped
+		{		
+			get 
+			{ 
+				    return (Entity != null) ?Entity.TotalQuestionsMapped: default(int?);
+			}
+			set 
+			{ 
+				if(Entity != null)
+				{
+					OnTotalQuestionsMappedChanging(ref value);
+					if(!Equals(Entity.TotalQuestionsMapped, value))
+					{
+        				Entity.TotalQuestionsMapped = value;
+                        AddConditionalIsDirty();
+					    OnTotalQuestionsMappedChanged();
+					}
+					RaisePropertyChanged(()=>TotalQuestionsMapped);
+				}
+            }
+		}
+
+		public bool  IsActive
+		{		
+			get 
+			{ 
+				    return (Entity != null) ?Entity.IsActive: default(bool);
+			}
+			set 
+			{ 
+				if(Entity != null)
+				{
+					OnIsActiveChanging(ref value);
+					if(!Equals(Entity.IsActive, value))
+					{
+        				Entity.IsActive = value;
+                        AddConditionalIsDirty();
+					    OnIsActiveChanged();
+					}
+					RaisePropertyChanged(()=>IsActive);
+				}
+            }
+		}
+
+        /// <summary>
+        /// Existing-entity constructors run OnInitialised only. The new-entity constructors also
+        /// run OnCreated. The parameterless one registers no validations.
+        /// </summary>
+        public EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel(EnvmanAdditionalDetailsAnswerListLibraryResponse entity,INavigationContext context)
+            : this(entity, context, true)
+        {
+
+        }
+
+        public EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel(EnvmanAdditionalDetailsAnswerListLibraryResponse entity, INavigationContext context, bool isStartMarkingDirty)
+			: base (entity, context, false,isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel(INavigationContext context) : this(context, true)
+        {
+
+        }        
+
+        public EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+			: base (new EnvmanAdditionalDetailsAnswerListLibraryResponse(), context,true,isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();            
+        }
+
+        public EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel()
+        {
+
+        }
+
+        private void OnCreated() { }
+        private void OnInitialised()
+        {
+            // The child flag is derived only when the entry already has an id. A new entry keeps
+            // whatever IsChildListValue was set from outside.
+            if(!string.IsNullOrWhiteSpace(EllId))
+            {
+                IsChildListValue = !string.IsNullOrWhiteSpace(EllIdParent);
+            }
+
+            CreateValidations();
+        }
+
+        private void OnEllIdChanging(ref string  value) { }
+        private void OnEllIdChanged() { }
+        private void OnEllIdParentChanging(ref string  value) { }
+        private void OnEllIdParentChanged() { }
+        private void OnEllNameChanging(ref string  value) { }
+        private void OnEllNameChanged() { }
+        private void OnEllDescriptionChanging(ref string  value) { }
+        private void OnEllDescriptionChanged() { }
+        private void OnSequenceChanging(ref int?  value) { }
+        private void OnSequenceChanged() { }
+        private void OnIsDeletedChanging(ref bool  value) { }
+        private void OnIsDeletedChanged() { }
+        private void OnTotalQuestionsMappedChanging(ref int?  value) { }
+        private void OnTotalQuestionsMappedChanged() { }
+        private void OnIsActiveChanging(ref bool  value) { }
+        private void OnIsActiveChanged() { }
+
+        protected override async Task<UpdateResponse<EnvmanAdditionalDetailsAnswerListLibraryResponse>> ExecuteSave(EnvmanAdditionalDetailsAnswerListLibraryResponse entity, CancellationToken token)
+        {
+            // Asks the service to refetch the entry after saving. The returned EllId is copied
+            // onto the live Entity so a newly created entry carries its assigned id.
+            var result = await VMService.DataService.VesselEnvManService.SaveUserDefinedList(new SaveEnvmanAdditionalDetailsAnswerListLibraryRequest { Request = entity, RefetchAfterSave = true }, token);
+            if (result != null && result.Result != null)
+            {
+                entity = result.Result;
+                Entity.EllId = result.Result.EllId;
+            }
+            // The service result is returned unchanged, including when it is null.
+            return result;
+        }
+
+        protected override string GetSuccessSaveMessage(EnvmanAdditionalDetailsAnswerListLibraryResponse entity)
+        {
+            return "User Defined list detail saved successfully.";
+        }        
+
+        protected override string GetSuccessCreateMessage(EnvmanAdditionalDetailsAnswerListLibraryResponse entity)
+        {
+            return "User Defined list detail saved successfully.";
+        }
+
+        protected override async Task<UpdateResponse<EnvmanAdditionalDetailsAnswerListLibraryResponse>> ExecuteDelete(EnvmanAdditionalDetailsAnswerListLibraryResponse entity, CancellationToken token)
+        {
+            // Only OperationSuccess is carried over; Result stays unset. If the service returns
+            // null, the response keeps its default values.
+            var result = await VMService.DataService.VesselEnvManService.DeleteUserDefinedList(entity.EllId, token);
+            var response = new UpdateResponse<EnvmanAdditionalDetailsAnswerListLibraryResponse>();
+            if (result != null)
+            {
+                response.OperationSuccess = result.OperationSuccess;
+            }
+            return response;
+        }
+
+        protected override string GetConfirmDeleteMessage(EnvmanAdditionalDetailsAnswerListLibraryResponse entity)
+        {
+            // Delete is presented to the user as a deactivation.
+            return "Are you sure you want to deactivate the selected user defined list?";
+        }
+
+        protected override string GetSuccessDeleteMessage(EnvmanAdditionalDetailsAnswerListLibraryResponse entity)
+        {
+            return "User Defined list deleted successfully.";
+        }
+
+        private void CreateValidations()
+        {
+            // The blank check comes first, so an empty name never reaches the repeat check. Only
+            // child entries are checked for repeats.
+            AddPropertyValidation(() => EllName, () =>
+            {
+                if (string.IsNullOrWhiteSpace(EllName))
+                {
+                    return "Value cannot be blank.";
+                }
+                else if (IsChildListValue && IsNameRepeated)
+                {
+                    return "Value cannot be repeated.";
+                }
+                return string.Empty;
+            });
+
+            // Top-level entries need no sequence. Child entries need one that is present and
+            // unique.
+            AddPropertyValidation(() => Sequence, () =>
+            {
+                if (IsChildListValue)
+                {
+                    if (!Sequence.HasValue)
+                    {
+                        return "Sequence number cannot be blank.";
+                    }
+                    else
+                    {
+                        if (IsSequenceRepeated)
+                        {
+                            return "Sequence cannot be repeated.";
+                        }
+                    }
+                }
+                return string.Empty;
+            });
+        }
+
+        /// <summary>
+        /// Dropping the owner's checker delegates releases this entry's references to the list that
+        /// assigned them.
+        /// </summary>
+        public override void Cleanup()
+        {
+            if (CheckForDuplicateName != null)
+            {
+                CheckForDuplicateName = null;
+            }
+
+            if (CheckForDuplicateListSequence != null)
+            {
+                CheckForDuplicateListSequence = null;
+            }
+            base.Cleanup();
+        }
+    }
+}

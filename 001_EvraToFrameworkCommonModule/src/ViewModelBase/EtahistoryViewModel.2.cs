@@ -1,0 +1,152 @@
+using System;
+using System.Windows;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModelBase.DataEntry;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Contracts.DtoClasses;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps one arrival-time history entry. Setters do nothing while Entity is null.
+    /// </summary>
+    public class EtahistoryViewModel : BaseEntityWrapper<Etahistory>
+    {
+        public DateTime PehDate
+        {
+            // With no record this reads as DateTime.MinValue rather than null, unlike
+            // PehUpdatedOn.
+            get => Entity?.PehDate ?? default(DateTime);
+            set
+            {
+                if (Entity != null)
+                {
+                    // The record is marked dirty only when the date really changes. The
+                    // notification below is raised even for an equal value.
+                    if (!object.Equals(Entity.PehDate, value))
+                    {
+                        Entity.PehDate = value;
+                        AddConditionalIsDirty();
+                    }
+                	RaisePropertyChanged(() => this.PehDate);
+
+                }
+            }
+        }
+
+        public string PehId
+        {
+            get => Entity?.PehId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PehId, value))
+                    {
+                        Entity.PehId = value;
+                        AddConditionalIsDirty();
+                    }
+                	RaisePropertyChanged(() => this.PehId);
+
+                }
+            }
+        }
+
+        public string PehUpdatedBy
+        {
+            get => Entity?.PehUpdatedBy;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PehUpdatedBy, value))
+                    {
+                        Entity.PehUpdatedBy = value;
+                        AddConditionalIsDirty();
+                    }
+                	RaisePropertyChanged(() => this.PehUpdatedBy);
+
+                }
+            }
+        }
+
+        public DateTime? PehUpdatedOn
+        {
+            get => Entity?.PehUpdatedOn;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PehUpdatedOn, value))
+                    {
+                        Entity.PehUpdatedOn = value;
+                        AddConditionalIsDirty();
+                    }
+                	RaisePropertyChanged(() => this.PehUpdatedOn);
+
+                }
+            }
+        }
+
+        public string PosId
+        {
+            get => Entity?.PosId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PosId, value))
+                    {
+                        Entity.PosId = value;
+                        AddConditionalIsDirty();
+                    }
+                	RaisePropertyChanged(() => this.PosId);
+
+                }
+            }
+        }
+
+        /// <summary>
+        /// Stored like any other field, so editing it marks the record dirty.
+        /// </summary>
+        public string UpdatedByDisplayName
+        {
+            get => Entity?.UpdatedByDisplayName;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.UpdatedByDisplayName, value))
+                    {
+                        Entity.UpdatedByDisplayName = value;
+                        AddConditionalIsDirty();
+                    }
+                	RaisePropertyChanged(() => this.UpdatedByDisplayName);
+
+                }
+            }
+        }
+
+        public EtahistoryViewModel(Etahistory entity, INavigationContext context) : this(entity, context, true) { }
+
+        public EtahistoryViewModel(Etahistory entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true) { }
+
+        public EtahistoryViewModel(INavigationContext context) : this(context, true) { }
+
+        public EtahistoryViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Etahistory(), context, true, isStartMarkingDirty, true) { }
+
+        public EtahistoryViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Identity is PehId alone, so two entries with null PehId compare equal. vm must not be
+        /// null.
+        /// </summary>
+        public bool Equals(EtahistoryViewModel vm)
+        {
+            return Object.Equals(vm.PehId, this.PehId);
+        }
+
+    }
+}

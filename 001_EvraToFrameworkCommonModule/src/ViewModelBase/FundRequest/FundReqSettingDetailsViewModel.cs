@@ -1,0 +1,305 @@
+using System;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
+{
+	public partial class FundReqSettingDetailsViewModel : BaseEntityWrapper<FundReqSettingDetails>
+	{
+		#region Private Members
+
+		private bool _isCurrMandatory;
+		private ChartDetailCurrencyType? _accountCodeCurrencyType;
+
+		#endregion
+
+		#region Properties
+
+		/// <summary>
+		/// Wraps the fund request settings entity. Setters mark the wrapper dirty only when the
+		/// value really changes, but always raise PropertyChanged while an entity is present.
+		/// </summary>
+		public decimal? FloatInc
+		{
+			get => Entity?.FloatInc;
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.FloatInc, value))
+					{
+						Entity.FloatInc = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => FloatInc);
+				}
+			}
+		}
+
+		public byte? PrepDay
+		{
+			get => Entity?.PrepDay;
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.PrepDay, value))
+					{
+						Entity.PrepDay = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => PrepDay);
+				}
+			}
+		}
+
+		public byte? StartPeriod
+		{
+			get => Entity?.StartPeriod;
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.StartPeriod, value))
+					{
+						Entity.StartPeriod = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => StartPeriod);
+				}
+			}
+		}
+
+		public byte? EndPeriod
+		{
+			get => Entity?.EndPeriod;
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.EndPeriod, value))
+					{
+						Entity.EndPeriod = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => EndPeriod);
+				}
+			}
+		}
+
+		public decimal? Recoverable
+		{
+			get => Entity?.Recoverable;
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.Recoverable, value))
+					{
+						Entity.Recoverable = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => Recoverable);
+				}
+			}
+		}
+
+		public DateTime? DueDate
+		{
+			// Unlike the other getters this reads Entity without a null check, and a default
+			// DateTime is shown as empty rather than as the minimum date.
+			get => Entity.DueDate != default(DateTime) ? Entity.DueDate : null;
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.DueDate, value))
+					{
+						Entity.DueDate = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => DueDate);
+				}
+			}
+		}
+
+		/// <summary>
+		/// This setter writes the entity but never calls AddConditionalIsDirty, so toggling
+		/// escalations alone does not mark the settings as changed.
+		/// </summary>
+		public bool? IsDisableEscalations
+		{
+			get => Entity?.IsDisableEscalations;
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.IsDisableEscalations, value))
+					{
+						Entity.IsDisableEscalations = value;
+					}
+					RaisePropertyChanged(() => IsDisableEscalations);
+				}
+			}
+		}
+
+		public string InterVessAsAtDate
+		{
+			get => Entity?.ExtraInfo.InterVessAsAtDate;
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.ExtraInfo.InterVessAsAtDate, value))
+					{
+						Entity.ExtraInfo.InterVessAsAtDate = value;
+						AddConditionalIsDirty();
+					}
+					// The notification is raised under the nested ExtraInfo member name, not under
+					// InterVessAsAtDate.
+					RaisePropertyChanged(() => ExtraInfo.InterVessAsAtDate);
+				}
+			}
+		}
+
+		public string OwnersAsAtDate
+		{
+			get => Entity?.ExtraInfo.OwnersAsAtDate;
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.ExtraInfo.OwnersAsAtDate, value))
+					{
+						Entity.ExtraInfo.OwnersAsAtDate = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => ExtraInfo.OwnersAsAtDate);
+				}
+			}
+		}
+		public bool? AllowBudgetRounding
+		{
+			get => Entity?.AllowBudgetRounding;
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.AllowBudgetRounding, value))
+					{
+						Entity.AllowBudgetRounding = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => AllowBudgetRounding);
+				}
+			}
+		}
+
+		public bool? ExcludeZeroBudgetItems
+		{
+			get => Entity?.ExcludeZeroBudgetItems;
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.ExcludeZeroBudgetItems, value))
+					{
+						Entity.ExcludeZeroBudgetItems = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => ExcludeZeroBudgetItems);
+				}
+			}
+		}
+
+		#endregion
+
+		#region Validation Rule
+
+		/// <summary>
+		/// Each rule returns an error message, or null when the value passes.
+		/// </summary>
+		private void AddValidationRules()
+		{
+			AddPropertyValidation(() => StartPeriod, () =>
+			{
+				// A zero or empty From period is only rejected when a To period is set, so both
+				// empty or both zero passes.
+				if ((StartPeriod == null || StartPeriod == 0) && EndPeriod != null && EndPeriod != 0)
+				{
+					return "From period cannot be 0.";
+				}
+				// Lifted comparison on int? is false when either side is null, so a missing bound
+				// never reports an ordering error. Equal periods pass.
+				if ((int?)StartPeriod > (int?)EndPeriod)
+				{
+					return "From period should be less than To period.";
+				}
+				return null;
+			});
+
+			AddPropertyValidation(() => EndPeriod, () =>
+			{
+				if ((EndPeriod == null || EndPeriod == 0) && StartPeriod != null && StartPeriod != 0)
+				{
+					return "To period cannot be 0.";
+				}
+				if ((int?)EndPeriod < (int?)StartPeriod)
+				{
+					return "To period should be greater than From period.";
+				}
+				return null;
+			});
+
+			AddPropertyValidation(() => CurId, () =>
+			{
+				if (string.IsNullOrEmpty(CurId) && IsCurrMandatory)
+				{
+					return "Currency is mandatory.";
+				}
+
+				return null;
+			});
+
+			AddPropertyValidation(() => MgmtOfficeDetailId, () =>
+			{
+				return string.IsNullOrWhiteSpace(MgmtOfficeDetailId) ? "Management office is missing." : null;
+			});
+
+			AddPropertyValidation(() => AccountCodeDetails, () =>
+			{
+				// The currency type check runs before the null check, so a non-base currency type
+				// gives the currency error even when no account code is selected.
+				if (AccountCodeCurrencyType != null && AccountCodeCurrencyType != ChartDetailCurrencyType.BaseCurrency)
+				{
+					return "Only Multi-Currency Account Code is allowed.";
+				}
+				return AccountCodeDetails == null ? "Fund Receive Account Code is missing." : null;
+			});
+			AddPropertyValidation(() => PrepDay, () =>
+			{
+				// The preparation day is only required while fund request automation is on.
+				if (PrepDay == null && IsFundReqAutomation)
+				{
+					return "Preparation date is missing.";
+				}
+				else if ((int?)PrepDay == 0 && IsFundReqAutomation)
+				{
+					return "Preparation date cannot be zero.";
+				}
+				return null;
+			});
+
+
+			AddPropertyValidation(() => BudgetSplitId, () =>
+			{
+				return BudgetSplitId == null ? "Budget Split is missing." : null;
+			});
+
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,88 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.HazardousOccurrences;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Messages;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps one initial finding. Saving also needs the vessel id, taken from _vesselId rather than
+    /// from the entity.
+    /// </summary>
+    public class HazOccInitialFindingViewModel : Framework.Common.ViewModel.BaseEntityWrapper<HazOccInitialFinding>
+    {
+
+        private string _vesselId;
+
+        /// <summary>
+        /// _vesselId is passed alongside the entity; whatever it holds at the moment of saving goes
+        /// to the service, and nothing in this class checks it.
+        /// </summary>
+        protected override async Task<DataServices.Shared.Contracts.UpdateResponse<HazOccInitialFinding>> ExecuteSave(HazOccInitialFinding entity,
+            CancellationToken token)
+        {
+            var result = await VMService.DataService.VesselHazoccService.SaveHazOccInitialFinding(_vesselId, entity, token);
+
+            return result;
+        }
+
+        /// <summary>
+        /// Same pattern as the other wrappers: it writes only while an entity exists and marks the
+        /// wrapper dirty only on a real change.
+        /// </summary>
+        public string ImrId
+        {
+            get => Entity?.ImrId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ImrId, value))
+                    {
+                        Entity.ImrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ImrId);
+                }
+            }
+        }
+
+        public string Analysis
+        {
+            get => Entity?.Analysis;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Analysis, value))
+                    {
+                        Entity.Analysis = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Analysis);
+                }
+            }
+        }
+
+        public string Risk
+        {
+            get => Entity?.Risk;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Risk, value))
+                    {
+                        Entity.Risk = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Risk);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,217 @@
+namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
+	using System;
+	using System.Collections.Generic;
+	using System.Linq;
+	using EvraTo.Contracts.Custom;
+	using EvraTo.Contracts.Custom.HotelDefectManager;
+	using EvraTo.Framework.Common.Module.Message;
+	using EvraTo.Framework.Common.Module.ViewModel.Data;
+	using EvraTo.Framework.Common.ViewModel;
+	using EvraTo.Framework.Resource;
+
+	/// <summary>
+	/// Backs one department tile: the entity fields plus a LandingPageDetails that the landing page
+	/// binds to and invokes.
+	/// </summary>
+	public class HotelDefectDepartmentViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.HotelDefectManager.HotelDefectDepartment> 
+	{
+		#region public properties
+
+		private string _vesselName;
+		private string _brushName;
+		private Dictionary<string, object> _paramters;
+
+		public string VesselId
+		{
+			get
+			{
+				return Entity != null ? Entity.VesselId : null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!object.Equals(Entity.VesselId, value))
+					{
+						Entity.VesselId = value; AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => this.VesselId);
+				}
+			}
+		}
+		public string DepartmentShortCode
+		{
+			get
+			{
+                return Entity != null ? Entity.DepartmentShortCode : null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!object.Equals(Entity.DepartmentShortCode, value))
+					{
+						Entity.DepartmentShortCode = value; AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => this.DepartmentShortCode);
+				}
+			}
+		}
+		public string DepartmentName
+		{
+			get
+			{
+				return Entity != null ? Entity.DepartmentName : null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!object.Equals(Entity.DepartmentName, value))
+					{
+						Entity.DepartmentName = value; AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => this.DepartmentName);
+				}
+			}
+		}
+		public int Count
+		{
+			get
+			{
+				return Entity != null ? Entity.Count : default(int);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!object.Equals(Entity.Count, value))
+					{
+						Entity.Count = value; AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => this.Count);
+				}
+			}
+		}
+
+		public string BrushName
+		{
+			get { return _brushName; }
+			set
+			{
+				Set(() => this.BrushName, ref this._brushName, value);
+			}
+		}
+
+		public LandingPageDetails DepartmentDetail { get; set; }
+
+		public Action<LandingPageDetails> ActionCommandMethod;
+
+		public Dictionary<string, object> Paramters
+		{
+			get
+			{
+				return _paramters;
+			}
+			set
+			{
+				Set(() => this.Paramters, ref this._paramters, value);
+			}
+		}
+		#endregion public properties
+
+		public HotelDefectDepartmentViewModel(EvraTo.Contracts.Custom.HotelDefectManager.HotelDefectDepartment entity, EvraTo.Framework.Common.Services.INavigationContext context)
+			: this(entity, context, true)
+		{ }
+
+		public HotelDefectDepartmentViewModel(EvraTo.Contracts.Custom.HotelDefectManager.HotelDefectDepartment entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty)
+		{
+			this.OnInitialised();
+		}
+
+		public HotelDefectDepartmentViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+			: this(context, true)
+		{ }
+
+        /// <summary>
+        /// OnInitialised runs twice on this path. The chained constructor already ran it while
+        /// _vesselName was still null, so this second call rebuilds Paramters and DepartmentDetail
+        /// with the name included.
+        /// </summary>
+        public HotelDefectDepartmentViewModel(EvraTo.Contracts.Custom.HotelDefectManager.HotelDefectDepartment entity, EvraTo.Framework.Common.Services.INavigationContext context, string vesselName): this(entity,context)
+        {
+            _vesselName = vesselName;
+            this.OnInitialised();
+        }
+
+		public HotelDefectDepartmentViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+			: base(new EvraTo.Contracts.Custom.HotelDefectManager.HotelDefectDepartment(), context, true, isStartMarkingDirty)
+		{
+			this.OnInitialised();
+		}
+
+		public HotelDefectDepartmentViewModel()
+		{
+		}
+
+		/// <summary>
+		/// Each call replaces Paramters and DepartmentDetail with new instances.
+		/// </summary>
+		private void OnInitialised()
+		{
+			Paramters = new Dictionary<string, object>();
+			// VesselId is read from Entity at this moment and is not kept in step with later
+			// changes.
+			Paramters.Add("VesselId", VesselId);
+            Paramters.Add("VesselName", _vesselName);
+            Paramters.Add("IsVesselClickedKey", true);
+			// ValueData and Description are taken at this point. Later changes to Count or
+			// DepartmentShortCode do not reach the tile unless OnInitialised runs again.
+			// CommandData points at ActionMethod rather than at ActionCommandMethod, so the
+			// handler may be assigned after construction.
+			DepartmentDetail = new LandingPageDetails()
+			                   	{
+			                   		CommandData = new Action<LandingPageDetails>(ActionMethod),
+			                   		ValueData = Count,
+						            Description = this.DepartmentShortCode,
+						            ParametersData = Paramters,
+						            Type = Enumerations.HotelDefectType.DepartmentType,
+			                   	};
+		}
+
+        /// <summary>
+        /// Does nothing while ActionCommandMethod is unset.
+        /// </summary>
+        public void ActionMethod(LandingPageDetails details)
+		{
+			if (ActionCommandMethod != null)
+			{
+				ActionCommandMethod(details);
+			}
+		}
+
+		/// <summary>
+		/// Drops the outside handler so this instance no longer holds a reference to its owner.
+		/// </summary>
+		public override void Cleanup()
+		{
+			if(ActionCommandMethod != null )
+			{
+				ActionCommandMethod = null;
+			}
+			if(DepartmentDetail != null )
+			{
+				DepartmentDetail.Cleanup();
+				DepartmentDetail = null;
+			}
+			if(Paramters != null )
+			{
+				// Clears the same dictionary that DepartmentDetail.ParametersData was given.
+				Paramters.Clear();
+				Paramters = null;
+			}
+			base.Cleanup();
+		}
+	}
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Linq.Expressions;
+using EvraTo.Contracts;
+using EvraTo.Contracts.Custom.Insurance;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Resource;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps one entry of an insurance claim log with its Date, Event and By fields. Each setter
+    /// writes through to the entity.
+    /// </summary>
+    public class InsuranceClaimLogsViewModel : BaseEntityWrapper<InsuranceClaimLogs>
+    {
+
+        #region Properties
+
+        public DateTime? Date
+        {
+            get
+            {
+                // Nullable: null means either there is no entity or the entity holds no date.
+                return Entity?.Date;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Equals on two DateTime? values compares the dates and treats two nulls as
+                    // equal. Clearing an already empty date does not mark the entity dirty.
+                    if (!Equals(Entity.Date, value))
+                    {
+                        Entity.Date = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Date);
+                }
+            }
+        }
+
+        public string Event
+        {
+            get
+            {
+                return Entity?.Event;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Event, value))
+                    {
+                        Entity.Event = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Event);
+                }
+            }
+        }
+
+        public string By
+        {
+            get
+            {
+                return Entity?.By;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.By, value))
+                    {
+                        Entity.By = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => By);
+                }
+            }
+        }
+
+
+        #endregion
+
+        #region Constructors
+
+        public InsuranceClaimLogsViewModel(InsuranceClaimLogs entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public InsuranceClaimLogsViewModel(InsuranceClaimLogs entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InsuranceClaimLogsViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Creates its own InsuranceClaimLogs. This is the only overload that passes true as the
+        /// third base argument.
+        /// </summary>
+        public InsuranceClaimLogsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new InsuranceClaimLogs(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public InsuranceClaimLogsViewModel() { }
+
+
+        #endregion
+    }
+}

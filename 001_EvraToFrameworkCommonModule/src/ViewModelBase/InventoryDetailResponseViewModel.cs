@@ -1,0 +1,613 @@
+using GalaSoft.MvvmLight.Command;
+using System;
+using System.Linq.Expressions;
+using System.Linq;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.ViewModel;
+using System.Reflection;
+using System.Windows;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+		public partial class InventoryDetailResponseViewModel : BaseEntityWrapper<InventoryDetailResponse>
+		{
+
+			/// <summary>
+			/// Invoked after the location total is recomputed so the host can refresh notifications
+			/// raised outside this wrapper; cleared in Cleanup.
+			/// </summary>
+			public Action PropertiesChanged;
+			public Action OnSelected;
+			/// <summary>
+			/// Stock values captured in OnInitialised; adjustments are measured against these, not
+			/// against the previous edit.
+			/// </summary>
+			private int? _originalNewStock;
+			private int? _originalReconditionedStock;
+			private int? _originalUsedStock;
+			/// <summary>
+			/// Location total at initialisation, null read as 0.
+			/// </summary>
+			private long _locationStock;
+			private bool _isValidateVesselStock;
+			private bool _isTotalSpareZero;
+			private bool _isCriticalTriangleVisible;
+			private bool _isLocationAvailable;
+			private bool _isStockReadOnly;
+			private string _criticalityMessage;
+			private bool _isSetToZero;
+			private bool _isSelected;
+			private bool _isLocationReadOnly;
+			private bool _isCommentsRequired;
+			private string _mlaIdComment;
+			private MaintenanceAttributeLookup _selectedCommentCategory;
+			private bool _isBatchProcessed;
+			private RelayCommand<string> _navigateStockDetailCommand;
+			public bool? IsTechnicalCritical
+			{
+				get
+			{
+				return Entity?.IsTechnicalCritical;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.IsTechnicalCritical, value))
+					{
+						Entity.IsTechnicalCritical = value;
+						// The setters write the entity, mark dirty only on a real change, and
+						// raise PropertyChanged even when the value is unchanged.
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => IsTechnicalCritical);
+				}
+			}
+			}
+			public bool? IsOperationalCritical
+			{
+				get
+			{
+				return Entity?.IsOperationalCritical;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.IsOperationalCritical, value))
+					{
+						Entity.IsOperationalCritical = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => IsOperationalCritical);
+				}
+			}
+			}
+			public int? MinimumStock
+			{
+				get
+			{
+				return Entity?.MinimumStock;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.MinimumStock, value))
+					{
+						Entity.MinimumStock = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => MinimumStock);
+				}
+			}
+			}
+			public int? TechnicalMinimumStock
+			{
+				get
+			{
+				return Entity?.TechnicalMinimumStock;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.TechnicalMinimumStock, value))
+					{
+						Entity.TechnicalMinimumStock = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => TechnicalMinimumStock);
+				}
+			}
+			}
+			public int? OperationalMinimumStock
+			{
+				get
+			{
+				return Entity?.OperationalMinimumStock;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.OperationalMinimumStock, value))
+					{
+						Entity.OperationalMinimumStock = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => OperationalMinimumStock);
+				}
+			}
+			}
+			public int? RecommendedROB
+			{
+				get
+			{
+				return Entity?.RecommendedROB;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.RecommendedROB, value))
+					{
+						Entity.RecommendedROB = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => RecommendedROB);
+				}
+			}
+			}
+			public int? RemainingOnBoard
+			{
+				get
+			{
+				return Entity?.RemainingOnBoard;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.RemainingOnBoard, value))
+					{
+						Entity.RemainingOnBoard = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => RemainingOnBoard);
+				}
+			}
+			}
+			public bool? IsCritical
+			{
+				get
+			{
+				return Entity?.IsCritical;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.IsCritical, value))
+					{
+						Entity.IsCritical = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => IsCritical);
+				}
+			}
+			}
+			public int? MinimumReorderLevel
+			{
+				get
+			{
+				return Entity?.MinimumReorderLevel;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.MinimumReorderLevel, value))
+					{
+						Entity.MinimumReorderLevel = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => MinimumReorderLevel);
+				}
+			}
+			}
+			public int? NewInventoryStock
+			{
+				get
+			{
+				return Entity?.NewInventoryStock;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.NewInventoryStock, value))
+					{
+						Entity.NewInventoryStock = value;
+						AddConditionalIsDirty();
+						// Runs only on a real change, after the entity holds the new value, so the
+						// adjustment and total use it.
+						OnNewInventoryStockChanged();
+					}
+					RaisePropertyChanged(() => NewInventoryStock);
+				}
+			}
+			}
+			public int? AdjustNewInventoryStock
+			{
+				get
+			{
+				return Entity?.AdjustNewInventoryStock;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.AdjustNewInventoryStock, value))
+					{
+						Entity.AdjustNewInventoryStock = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => AdjustNewInventoryStock);
+				}
+			}
+			}
+			public int? ReconditionedInventoryStock
+			{
+				get
+			{
+				return Entity?.ReconditionedInventoryStock;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.ReconditionedInventoryStock, value))
+					{
+						Entity.ReconditionedInventoryStock = value;
+						AddConditionalIsDirty();
+						OnReconditionedInventoryStockChanged();
+					}
+					RaisePropertyChanged(() => ReconditionedInventoryStock);
+				}
+			}
+			}
+			public int? AdjustReconditionedInventoryStock
+			{
+				get
+			{
+				return Entity?.AdjustReconditionedInventoryStock;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.AdjustReconditionedInventoryStock, value))
+					{
+						Entity.AdjustReconditionedInventoryStock = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => AdjustReconditionedInventoryStock);
+				}
+			}
+			}
+			public int? UsedInventoryStock
+			{
+				get
+			{
+				return Entity?.UsedInventoryStock;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.UsedInventoryStock, value))
+					{
+						Entity.UsedInventoryStock = value;
+						AddConditionalIsDirty();
+						OnUsedInventoryStockChanged();
+					}
+					RaisePropertyChanged(() => UsedInventoryStock);
+				}
+			}
+			}
+			public int? AdjustUsedInventoryStock
+			{
+				get
+			{
+				return Entity?.AdjustUsedInventoryStock;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.AdjustUsedInventoryStock, value))
+					{
+						Entity.AdjustUsedInventoryStock = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => AdjustUsedInventoryStock);
+				}
+			}
+			}
+			/// <summary>
+			/// Long so the vessel total can pass 999,999 and be caught by the limit check.
+			/// </summary>
+			public long? TotalQuantity
+			{
+				get
+			{
+				return Entity?.TotalQuantity;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.TotalQuantity, value))
+					{
+						Entity.TotalQuantity = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => TotalQuantity);
+				}
+			}
+			}
+			public long? TotalLocationStock
+			{
+				get
+			{
+				return Entity?.TotalLocationStock;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.TotalLocationStock, value))
+					{
+						Entity.TotalLocationStock = value;
+						AddConditionalIsDirty();
+						// Setting TotalLocationStock from SetNewTotalStock lands here again only
+						// if the sum differs.
+						OnTotalLocationStockChanged();
+					}
+					RaisePropertyChanged(() => TotalLocationStock);
+				}
+			}
+			}
+			public int? PendingOrders
+			{
+				get
+			{
+				return Entity?.PendingOrders;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.PendingOrders, value))
+					{
+						Entity.PendingOrders = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => PendingOrders);
+				}
+			}
+			}
+			private void OnInitialised()
+			{
+				// Null and zero total both count as no spare stock.
+				IsTotalSpareZero = TotalQuantity == 0 || TotalQuantity == null;
+				_originalNewStock = NewInventoryStock;
+				_originalReconditionedStock = ReconditionedInventoryStock;
+				_originalUsedStock = UsedInventoryStock;
+				_locationStock = TotalLocationStock ?? 0;
+				// Location is locked once any of the three stock kinds has a PilId.
+				IsLocationReadOnly = !string.IsNullOrWhiteSpace(PilId) || !string.IsNullOrWhiteSpace(ReconditionedPilId) || !string.IsNullOrWhiteSpace(UsedStockPilId);
+				// Validations are added after the original stock values are captured.
+				CreateValidations();
+			}
+			private void OnPltIdChanged()
+			{
+				RaisePropertyChanged(() => IsLocationAvailable);
+				RaisePropertyChanged(() => IsStockReadOnly);
+			}
+			/// <summary>
+			/// With a PilId the adjustment is the difference from the loaded value, e.g. loaded 5,
+			/// entered 8 gives +3; without one it is reset to 0 unless IsSetToZero is on, which
+			/// leaves the adjustment as it is.
+			/// </summary>
+			private void OnNewInventoryStockChanged()
+			{
+				if (!string.IsNullOrWhiteSpace(PilId))
+				{
+					AdjustNewInventoryStock = NewInventoryStock.GetValueOrDefault() - _originalNewStock.GetValueOrDefault();
+				}
+				else if (!IsSetToZero)
+				{
+					AdjustNewInventoryStock = 0;
+				}
+				// The total is always recomputed, whichever branch ran.
+				SetNewTotalStock();
+			}
+			private void OnReconditionedInventoryStockChanged()
+			{
+				if (!string.IsNullOrWhiteSpace(ReconditionedPilId))
+				{
+					AdjustReconditionedInventoryStock = ReconditionedInventoryStock.GetValueOrDefault() - _originalReconditionedStock.GetValueOrDefault();
+				}
+				else if (!IsSetToZero)
+				{
+					AdjustReconditionedInventoryStock = 0;
+				}
+				SetNewTotalStock();
+			}
+			private void OnUsedInventoryStockChanged()
+			{
+				if (!string.IsNullOrWhiteSpace(UsedStockPilId))
+				{
+					AdjustUsedInventoryStock = UsedInventoryStock.GetValueOrDefault() - _originalUsedStock.GetValueOrDefault();
+				}
+				else if (!IsSetToZero)
+				{
+					AdjustUsedInventoryStock = 0;
+				}
+				SetNewTotalStock();
+			}
+			public bool IsCriticalTriangleVisible
+			{
+				get
+			{
+				// Also true with no message when vessel-stock checking is on and the total exceeds
+				// 999,999; the getter refreshes the backing field on each read.
+				return _isCriticalTriangleVisible = (!string.IsNullOrWhiteSpace(CriticalityMessage)) || (_isValidateVesselStock && TotalQuantity > 999999);
+			}
+			}
+			/// <summary>
+			/// to check for PLT ID
+			/// used to enable and disable  Stock control textboxes
+			/// </summary>
+			public bool IsLocationAvailable
+			{
+				get
+			{
+				return _isLocationAvailable = !string.IsNullOrWhiteSpace(PltId);
+			}
+			}
+			public bool IsStockReadOnly
+			{
+				get
+			{
+				// Stock is read-only with no PltId, and also with a PltId while IsSetToZero is on.
+				return _isStockReadOnly = !IsLocationAvailable || IsLocationAvailable && IsSetToZero;
+			}
+			}
+			public RelayCommand<string> NavigateStockDetailCommand
+			{
+				get
+				{
+				// The command is created on first read and reused after.
+				return _navigateStockDetailCommand ?? (_navigateStockDetailCommand = new RelayCommand<string>(NavigateStockDetail));
+			}
+			}
+			private void SetNewTotalStock()
+			{
+				// Nulls count as 0, e.g. new 4, reconditioned null, used 2 gives 6.
+				TotalLocationStock = NewInventoryStock.GetValueOrDefault() + ReconditionedInventoryStock.GetValueOrDefault() + UsedInventoryStock.GetValueOrDefault();
+				RaisePropertiesChanged();
+			}
+			/// <summary>
+			/// used to raise propertychanged for notifications that are manually applied
+			/// </summary>
+			private void RaisePropertiesChanged()
+			{
+				if (PropertiesChanged != null)
+				{
+					PropertiesChanged();
+				}
+			}
+			private string GetCriticalMessage()
+			{
+				var message = string.Empty;
+				// Critical items are checked against technical and operational minimums, others
+				// against minimum stock and recommended ROB.
+				if (IsCritical.HasValue && IsCritical.Value)
+				{
+					// Both minimums must be set; being below the smaller of the two means below
+					// both, e.g. minimums 5 and 3 with ROB 2.
+					if (TechnicalMinimumStock != null && OperationalMinimumStock != null && RemainingOnBoard < Math.Min(OperationalMinimumStock.GetValueOrDefault(), TechnicalMinimumStock.GetValueOrDefault()))
+					{
+						message = "ROB below Technical Minimum and Operational Minimum.";
+					}
+					else if (TechnicalMinimumStock != null && RemainingOnBoard < TechnicalMinimumStock.GetValueOrDefault())
+					{
+						message = "ROB below Technical Minimum.";
+					}
+					else if (OperationalMinimumStock != null && RemainingOnBoard < OperationalMinimumStock.GetValueOrDefault())
+					{
+						message = "ROB below Operational Minimum.";
+					}
+					else if (_isValidateVesselStock && TotalQuantity > 999999)
+					{
+						message = "Vessel stock cannot be greater than 999,999.";
+					}
+				}
+				else
+				{
+					// Same order as the critical branch: both limits, then each alone, then the
+					// vessel limit.
+					if (MinimumStock != null && RecommendedROB != null && RemainingOnBoard < Math.Min(MinimumStock.GetValueOrDefault(), RecommendedROB.GetValueOrDefault()))
+					{
+						message = "ROB below Minimum in stock and Recommended ROB.";
+					}
+					else if (MinimumStock != null && RemainingOnBoard < MinimumStock.GetValueOrDefault())
+					{
+						message = "ROB below Minimum in stock.";
+					}
+					else if (RecommendedROB != null && RemainingOnBoard < RecommendedROB.GetValueOrDefault())
+					{
+						message = "ROB below Recommended ROB.";
+					}
+					else if (_isValidateVesselStock && TotalQuantity > 999999)
+					{
+						message = "Vessel stock cannot be greater than 999,999.";
+					}
+				}
+				return message;
+			}
+			private void CreateValidations()
+			{
+				// Both checks apply only while IsCommentsRequired is on; whitespace counts as
+				// blank.
+				AddPropertyValidation(() => MlaIdComment, () =>
+				{
+					if (IsCommentsRequired && string.IsNullOrWhiteSpace(MlaIdComment))
+					{
+						return "Please select reason for adjustment.";
+					}
+					return string.Empty;
+				});
+				AddPropertyValidation(() => AdjustComment, () =>
+				{
+					if (IsCommentsRequired && string.IsNullOrWhiteSpace(AdjustComment))
+					{
+						return "Please enter comments.";
+					}
+					return string.Empty;
+				});
+			}
+			/// <summary>
+			/// Used to validate Vessel stock
+			/// </summary>
+			public bool ValidateVesselStock()
+			{
+				// Without vessel-stock checking the result is always true.
+				bool valiationResult = true;
+				if (_isValidateVesselStock)
+				{
+					// True here means the total is over 999,999, not that it is within it.
+					valiationResult = TotalQuantity > 999999;
+				}
+				// Raised in every case so the bound message refreshes.
+				RaisePropertyChanged(() => CriticalityMessage);
+				return valiationResult;
+			}
+		public override void Cleanup()
+		{
+			// Dropping the callbacks stops the host being invoked after cleanup.
+			if (PropertiesChanged != null)
+			{
+				PropertiesChanged = null;
+			}
+			if (OnSelected != null)
+			{
+				OnSelected = null;
+			}
+			base.Cleanup();
+		}
+	}
+}

@@ -1,0 +1,299 @@
+using System.Linq.Expressions;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Permission;
+using EvraTo.DataServices.Shared.Contracts.Reporting;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps an InventoryDetail for binding. Every setter follows one pattern. With no entity, the
+    /// value is dropped and no event is raised. With an entity, the value is stored and
+    /// AddConditionalIsDirty is called only when the value differs, but property-changed is raised
+    /// either way.
+    /// </summary>
+    public class InventoryDetailViewModel : BaseEntityWrapper<InventoryDetail>
+    {
+        #region properties
+
+        public string VivId
+        {
+            // Getters fall back to null when there is no entity, so bindings see an empty field
+            // rather than an exception.
+            get => Entity?.VivId;
+            set
+            {
+                if (Entity != null)
+                {
+                    // Object Equals compares strings by value and treats null against null as
+                    // equal, so re-entering the same text never marks the item dirty.
+                    if (!Equals(Entity.VivId, value))
+                    {
+                        Entity.VivId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VivId);
+                }
+            }
+        }
+
+        public string VesselInventoryName
+        {
+            get => Entity?.VesselInventoryName;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselInventoryName, value))
+                    {
+                        Entity.VesselInventoryName = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselInventoryName);
+                }
+            }
+        }
+
+        public string MakerReferenceNumber
+        {
+            get => Entity?.MakerReferenceNumber;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.MakerReferenceNumber, value))
+                    {
+                        Entity.MakerReferenceNumber = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => MakerReferenceNumber);
+                }
+            }
+        }
+
+        public string DrawingPosition
+        {
+            get => Entity?.DrawingPosition;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.DrawingPosition, value))
+                    {
+                        Entity.DrawingPosition = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => DrawingPosition);
+                }
+            }
+        }
+
+        public string PlateSheetNumber
+        {
+            get => Entity?.PlateSheetNumber;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PlateSheetNumber, value))
+                    {
+                        Entity.PlateSheetNumber = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => PlateSheetNumber);
+                }
+            }
+        }
+
+        public string MeasurementUnit
+        {
+            get => Entity?.MeasurementUnit;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.MeasurementUnit, value))
+                    {
+                        Entity.MeasurementUnit = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => MeasurementUnit);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Three-state value. Null, whether from no entity or never set, stays distinct from false.
+        /// </summary>
+        public bool? IsCritical
+        {
+            get => Entity?.IsCritical;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsCritical, value))
+                    {
+                        Entity.IsCritical = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => IsCritical);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The stock levels accept any int or null here. This class enforces no range and no
+        /// ordering between minimum, operational, technical minimum, recommended and reorder
+        /// levels.
+        /// </summary>
+        public int? MinimumStock
+        {
+            get => Entity?.MinimumStock;
+            set
+            {
+                if (Entity != null)
+                {
+                    // Boxed nullable ints compare by value, so writing 5 over 5, or null over
+                    // null, does not mark the item dirty.
+                    if (!Equals(Entity.MinimumStock, value))
+                    {
+                        Entity.MinimumStock = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => MinimumStock);
+                }
+            }
+        }
+
+        public int? OperationalMinimumStock
+        {
+            get => Entity?.OperationalMinimumStock;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OperationalMinimumStock, value))
+                    {
+                        Entity.OperationalMinimumStock = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => OperationalMinimumStock);
+                }
+            }
+        }
+
+        public int? RecommendedRob
+        {
+            get => Entity?.RecommendedRob;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RecommendedRob, value))
+                    {
+                        Entity.RecommendedRob = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => RecommendedRob);
+                }
+            }
+        }
+
+        public int? TechnicalMinimumStock
+        {
+            get => Entity?.TechnicalMinimumStock;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TechnicalMinimumStock, value))
+                    {
+                        Entity.TechnicalMinimumStock = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => TechnicalMinimumStock);
+                }
+            }
+        }
+
+        public int? ReorderLevel
+        {
+            get => Entity?.ReorderLevel;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ReorderLevel, value))
+                    {
+                        Entity.ReorderLevel = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ReorderLevel);
+                }
+            }
+        }
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Wraps an existing entity with dirty marking started by default.
+        /// </summary>
+        public InventoryDetailViewModel(InventoryDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+
+        }
+
+        /// <summary>
+        /// Passes false as the third base argument for a supplied entity. The constructors that
+        /// build a new InventoryDetail pass true there instead.
+        /// </summary>
+        public InventoryDetailViewModel(InventoryDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+
+        }
+
+        public InventoryDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+
+        }
+
+        /// <summary>
+        /// Builds a fresh InventoryDetail, so Entity is never null on this path and every setter
+        /// stores its value.
+        /// </summary>
+        public InventoryDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new InventoryDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// Does no setup of its own. Entity and dirty tracking depend entirely on the base class's
+        /// parameterless constructor.
+        /// </summary>
+        public InventoryDetailViewModel()
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,365 @@
+using System;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing.EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
+{
+    /// <summary>
+    /// Wraps an RNRAndHOBSummaryResponse for one customer row. CoyId, ScheduleDayOfMonth and
+    /// CompanyLookup live only on this view model. The other properties go through Entity with the
+    /// same dirty and notification rules.
+    /// </summary>
+    public class BillInputsSalesInvResponseViewModel : global::EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<global::EvraTo.Framework.Common.Model.Finance.RNRAndHOBSummaryResponse>
+    {
+        /// <summary>
+        /// Held on the view model rather than the entity. Their setters never call
+        /// AddConditionalIsDirty.
+        /// </summary>
+        private string _coyId;
+        private int? _scheduleDayOfMonth;
+        private global::EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel _companyLookup;
+
+        public string CustomerCompanyId
+        {
+            get => this.Entity?.CustomerCompanyId;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.CustomerCompanyId, (object)value))
+                    {
+                        this.Entity.CustomerCompanyId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CustomerCompanyId));
+                }
+            }
+        }
+
+        public string CustomerCmpName
+        {
+            get => this.Entity?.CustomerCmpName;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.CustomerCmpName, (object)value))
+                    {
+                        this.Entity.CustomerCmpName = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CustomerCmpName));
+                }
+            }
+        }
+
+        public int? RnrlineCount
+        {
+            get => this.Entity?.RnrlineCount;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.RnrlineCount, (object)value))
+                    {
+                        this.Entity.RnrlineCount = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<int?>((System.Linq.Expressions.Expression<System.Func<int?>>)(() => this.RnrlineCount));
+                }
+            }
+        }
+
+        public int? HoblineCount
+        {
+            get => this.Entity?.HoblineCount;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.HoblineCount, (object)value))
+                    {
+                        this.Entity.HoblineCount = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<int?>((System.Linq.Expressions.Expression<System.Func<int?>>)(() => this.HoblineCount));
+                }
+            }
+        }
+
+        public string Errors
+        {
+            get => this.Entity?.Errors;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.Errors, (object)value))
+                    {
+                        this.Entity.Errors = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.Errors));
+                }
+            }
+        }
+
+        /// <summary>
+        /// True only when Errors holds non-whitespace text. Null, empty and whitespace-only all
+        /// read as no errors.
+        /// </summary>
+        public bool IsErrorVisible
+        {
+            get
+            {
+                if (string.IsNullOrWhiteSpace(this.Errors))
+                    return false;
+                return true;
+            }
+        }
+
+        public DateTime? ScheduleDate
+        {
+            get => this.Entity?.ScheduleDate;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.ScheduleDate, (object)value))
+                    {
+                        this.Entity.ScheduleDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => this.ScheduleDate));
+                }
+            }
+        }
+
+        public string CustomerType
+        {
+            get => this.Entity?.CustomerType;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.CustomerType, (object)value))
+                    {
+                        this.Entity.CustomerType = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CustomerType));
+                }
+            }
+        }
+
+        public string CustomerCoyId
+        {
+            get => this.Entity?.CustomerCoyId;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.CustomerCoyId, (object)value))
+                    {
+                        this.Entity.CustomerCoyId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CustomerCoyId));
+                }
+            }
+        }
+
+        public string CoyId
+        {
+            get => this._coyId;
+            set
+            {
+                // Set raises PropertyChanged only when the value actually changes, unlike the
+                // entity-backed setters.
+                this.Set<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CoyId), ref this._coyId, value);
+            }
+        }
+
+        public string HbsId
+        {
+            get => this.Entity?.HbsId;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.HbsId, (object)value))
+                    {
+                        this.Entity.HbsId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.HbsId));
+                }
+            }
+        }
+
+        public DateTime? HOBCutOffDate
+        {
+            get => this.Entity?.HOBCutOffDate;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.HOBCutOffDate, (object)value))
+                    {
+                        this.Entity.HOBCutOffDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => this.HOBCutOffDate));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The setter accepts any value, including out-of-range ones. The 1 to 31 range is enforced
+        /// only by the validation rule.
+        /// </summary>
+        public int? ScheduleDayOfMonth
+        {
+            get => this._scheduleDayOfMonth;
+            set
+            {
+                this.Set<int?>((System.Linq.Expressions.Expression<System.Func<int?>>)(() => this.ScheduleDayOfMonth), ref this._scheduleDayOfMonth, value);
+            }
+        }
+
+        public global::EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel CompanyLookup
+        {
+            get => this._companyLookup;
+            set
+            {
+                this.Set<global::EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel>((System.Linq.Expressions.Expression<System.Func<global::EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel>>)(() => this.CompanyLookup), ref this._companyLookup, value);
+            }
+        }
+
+        public bool? IsDefaultCustomer
+        {
+            get => this.Entity?.IsDefaultCustomer;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.IsDefaultCustomer, (object)value))
+                    {
+                        this.Entity.IsDefaultCustomer = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<bool?>((System.Linq.Expressions.Expression<System.Func<bool?>>)(() => this.IsDefaultCustomer));
+                }
+            }
+        }
+
+        public BillInputsSalesInvResponseViewModel(
+            global::EvraTo.Framework.Common.Model.Finance.RNRAndHOBSummaryResponse entity,
+            global::EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public BillInputsSalesInvResponseViewModel(
+            global::EvraTo.Framework.Common.Model.Finance.RNRAndHOBSummaryResponse entity,
+            global::EvraTo.Framework.Common.Services.INavigationContext context,
+            bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
+        public BillInputsSalesInvResponseViewModel(
+            global::EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public BillInputsSalesInvResponseViewModel(
+            global::EvraTo.Framework.Common.Services.INavigationContext context,
+            bool isStartMarkingDirty)
+            : base(new global::EvraTo.Framework.Common.Model.Finance.RNRAndHOBSummaryResponse(), context, true, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
+        /// <summary>
+        /// Runs no initialisation. CompanyLookup stays null and no validation rules are registered.
+        /// </summary>
+        public BillInputsSalesInvResponseViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Copies the chosen company onto the three customer fields together, or clears all three
+        /// together. A selection whose CompanyId is blank counts as no selection, so a name is
+        /// never kept without an id.
+        /// </summary>
+        private void CompanyLookup_SelectedItemChanged(
+          global::EvraTo.Framework.Common.ViewModel.BaseScrollItem<global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse> selectedItem)
+        {
+            if (selectedItem != null && ((global::EvraTo.Framework.Common.ViewModel.BaseWrapper<global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse>)selectedItem).Entity != null && !string.IsNullOrWhiteSpace(((global::EvraTo.Framework.Common.ViewModel.BaseWrapper<global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse>)selectedItem).Entity.CompanyId))
+            {
+                // CompanyName and AccountingCompanyId are copied as they stand, even when null.
+                CustomerCompanyId = ((global::EvraTo.Framework.Common.ViewModel.BaseWrapper<global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse>)selectedItem).Entity.CompanyId;
+                CustomerCmpName = ((global::EvraTo.Framework.Common.ViewModel.BaseWrapper<global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse>)selectedItem).Entity.CompanyName;
+                CustomerCoyId = ((global::EvraTo.Framework.Common.ViewModel.BaseWrapper<global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse>)selectedItem).Entity.AccountingCompanyId;
+            }
+            else
+            {
+                // Clearing goes through the setters. It marks dirty only where a value was set,
+                // and it raises change for each field.
+                CustomerCompanyId = null;
+                CustomerCmpName = null;
+                CustomerCoyId = null;
+            }
+        }
+
+        private void AddValidationRules()
+        {
+            // The rule is attached to CustomerCmpName but tests CustomerCompanyId. The message
+            // therefore shows on the name field whenever the id is blank, even if a name is
+            // present.
+            this.AddPropertyValidation<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CustomerCmpName), (System.Func<string>)(() => string.IsNullOrWhiteSpace(this.CustomerCompanyId) ? "Customer company cannot be blank." : null));
+            this.AddPropertyValidation<int?>((System.Linq.Expressions.Expression<System.Func<int?>>)(() => this.ScheduleDayOfMonth), (System.Func<string>)(() =>
+            {
+                if (!this.ScheduleDayOfMonth.HasValue)
+                    return "Schedule day of month cannot be blank.";
+                // No month-length check: 31 passes for every month. 0 and 32 fail with the range
+                // message, and null fails with the blank message above.
+                if (this.ScheduleDayOfMonth.Value < 1 || this.ScheduleDayOfMonth.Value > 31)
+                    return "Schedule day of month should have a value between 1 and 31.";
+                return null;
+            }));
+        }
+
+        /// <summary>
+        /// Builds the customer picker and then registers validation. The picker is limited to the
+        /// listed company types and to activated accounting companies, and it starts with an empty
+        /// selection.
+        /// </summary>
+        private void OnInitialised()
+        {
+            // Uses NavigationContext from the base, which the constructor chain has already set by
+            // the time this runs.
+            CompanyLookup = new global::EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel(base.NavigationContext, 
+                new global::EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.CompanyLookupParameters
+                {
+                    CompanyTypes = new System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum>
+                    { 
+                        global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum.CU, 
+                        global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum.EC,
+                        global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum.OW, 
+                        global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum.OA
+                    },
+                    FetchOnlyActivatedAccountingCompanies = true, ShowCredit = true,
+                    SelectedItem = new global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse()
+                    {
+                        CompanyId = null,
+                        CompanyName = null
+                    }
+                }, 
+                CompanyLookup_SelectedItemChanged, false);
+            // Runs once per construction. Constructors that skip OnInitialised get no rules.
+            AddValidationRules();
+        }
+    }
+}

@@ -1,0 +1,459 @@
+using System;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
+{
+    /// <summary>
+    /// Wraps a VesselCashAccountResponse for display. Every property except Period reads and writes
+    /// straight through to Entity, so the entity holds the values.
+    /// </summary>
+    public class VesselCashAccountResponseViewModel : global::EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<global::EvraTo.Framework.Common.Model.Finance.VesselCashAccountResponse>
+    {
+        public string VesselId
+        {
+            get => this.Entity?.VesselId;
+            // Setter pattern shared by every entity-backed property here. With no Entity the value
+            // is dropped and no change is raised. A different value is written and marks the
+            // wrapper dirty. An equal value skips the dirty mark but still raises PropertyChanged,
+            // so bindings refresh either way.
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.VesselId, (object)value))
+                    {
+                        this.Entity.VesselId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.VesselId));
+                }
+            }
+        }
+
+        public string VesselName
+        {
+            get => this.Entity?.VesselName;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.VesselName, (object)value))
+                    {
+                        this.Entity.VesselName = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.VesselName));
+                }
+            }
+        }
+
+        public string MonthDesc
+        {
+            get => this.Entity?.MonthDesc;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.MonthDesc, (object)value))
+                    {
+                        this.Entity.MonthDesc = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.MonthDesc));
+                }
+            }
+        }
+
+        public string YearDesc
+        {
+            get => this.Entity?.YearDesc;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.YearDesc, (object)value))
+                    {
+                        this.Entity.YearDesc = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.YearDesc));
+                }
+            }
+        }
+
+        public string AccountStatus
+        {
+            get => this.Entity?.AccountStatus;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.AccountStatus, (object)value))
+                    {
+                        this.Entity.AccountStatus = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.AccountStatus));
+                }
+            }
+        }
+
+        public string PayrollStatus
+        {
+            get => this.Entity?.PayrollStatus;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.PayrollStatus, (object)value))
+                    {
+                        this.Entity.PayrollStatus = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.PayrollStatus));
+                }
+            }
+        }
+
+        public decimal? OpeningBalance
+        {
+            get => this.Entity?.OpeningBalance;
+            // Equality is by decimal value, not scale. Replacing 1.0 with 1.00 counts as no change
+            // and does not mark dirty, and the stored value keeps its earlier scale.
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.OpeningBalance, (object)value))
+                    {
+                        this.Entity.OpeningBalance = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<decimal?>((System.Linq.Expressions.Expression<System.Func<decimal?>>)(() => this.OpeningBalance));
+                }
+            }
+        }
+
+        public decimal? ClosingBalance
+        {
+            get => this.Entity?.ClosingBalance;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.ClosingBalance, (object)value))
+                    {
+                        this.Entity.ClosingBalance = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<decimal?>((System.Linq.Expressions.Expression<System.Func<decimal?>>)(() => this.ClosingBalance));
+                }
+            }
+        }
+
+        public string CurrencyList
+        {
+            get => this.Entity?.CurrencyList;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.CurrencyList, (object)value))
+                    {
+                        this.Entity.CurrencyList = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CurrencyList));
+                }
+            }
+        }
+
+        public string PayId
+        {
+            get => this.Entity?.PayId;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.PayId, (object)value))
+                    {
+                        this.Entity.PayId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.PayId));
+                }
+            }
+        }
+
+        public DateTime? LastTransactionDate
+        {
+            get => this.Entity?.LastTransactionDate;
+            // DateTime equality compares ticks and ignores Kind. A value that differs from the
+            // stored one only in Kind is not written and does not mark dirty.
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.LastTransactionDate, (object)value))
+                    {
+                        this.Entity.LastTransactionDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => this.LastTransactionDate));
+                }
+            }
+        }
+
+        public DateTime? LastReplicationDate
+        {
+            get => this.Entity?.LastReplicationDate;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.LastReplicationDate, (object)value))
+                    {
+                        this.Entity.LastReplicationDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => this.LastReplicationDate));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Not backed by the entity and raises no change notification. It is assigned only in
+        /// OnInitialised, so later edits to MonthDesc or YearDesc do not update it.
+        /// </summary>
+        public string Period { get; set; }
+
+        public string CurrencyDescription
+        {
+            get => this.Entity?.CurrencyDescription;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.CurrencyDescription, (object)value))
+                    {
+                        this.Entity.CurrencyDescription = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CurrencyDescription));
+                }
+            }
+        }
+
+        public string AccountHeaderId
+        {
+            get => this.Entity?.AccountHeaderId;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.AccountHeaderId, (object)value))
+                    {
+                        this.Entity.AccountHeaderId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.AccountHeaderId));
+                }
+            }
+        }
+
+        public string VoucherNumber
+        {
+            get => this.Entity?.VoucherNumber;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.VoucherNumber, (object)value))
+                    {
+                        this.Entity.VoucherNumber = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.VoucherNumber));
+                }
+            }
+        }
+
+        public string ApprovalStatusId
+        {
+            get => this.Entity?.ApprovalStatusId;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.ApprovalStatusId, (object)value))
+                    {
+                        this.Entity.ApprovalStatusId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.ApprovalStatusId));
+                }
+            }
+        }
+
+        public string ApprovalStatusDesc
+        {
+            get => this.Entity?.ApprovalStatusDesc;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.ApprovalStatusDesc, (object)value))
+                    {
+                        this.Entity.ApprovalStatusDesc = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.ApprovalStatusDesc));
+                }
+            }
+        }
+
+        public string AccountApprovedBy
+        {
+            get => this.Entity?.AccountApprovedBy;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.AccountApprovedBy, (object)value))
+                    {
+                        this.Entity.AccountApprovedBy = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.AccountApprovedBy));
+                }
+            }
+        }
+
+        public DateTime? AccountApprovedOn
+        {
+            get => this.Entity?.AccountApprovedOn;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.AccountApprovedOn, (object)value))
+                    {
+                        this.Entity.AccountApprovedOn = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => this.AccountApprovedOn));
+                }
+            }
+        }
+
+        public string AccountingCompanyId
+        {
+            get => this.Entity?.AccountingCompanyId;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.AccountingCompanyId, (object)value))
+                    {
+                        this.Entity.AccountingCompanyId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.AccountingCompanyId));
+                }
+            }
+        }
+
+        public string AccountType
+        {
+            get => this.Entity?.AccountType;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.AccountType, (object)value))
+                    {
+                        this.Entity.AccountType = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.AccountType));
+                }
+            }
+        }
+
+        public string AccountTypeDesc
+        {
+            get => this.Entity?.AccountTypeDesc;
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object)this.Entity.AccountTypeDesc, (object)value))
+                    {
+                        this.Entity.AccountTypeDesc = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.AccountTypeDesc));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Wraps an existing entity with dirty marking on from the start.
+        /// </summary>
+        public VesselCashAccountResponseViewModel(
+            global::EvraTo.Framework.Common.Model.Finance.VesselCashAccountResponse entity,
+            global::EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Passes false where the new-entity constructor passes true; the other flags match. Period
+        /// is derived from the month and year the supplied entity holds at this point.
+        /// </summary>
+        public VesselCashAccountResponseViewModel(
+            global::EvraTo.Framework.Common.Model.Finance.VesselCashAccountResponse entity,
+            global::EvraTo.Framework.Common.Services.INavigationContext context,
+            bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
+        public VesselCashAccountResponseViewModel(
+            global::EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Creates its own entity instead of taking one in, then derives Period from it.
+        /// </summary>
+        public VesselCashAccountResponseViewModel(
+            global::EvraTo.Framework.Common.Services.INavigationContext context,
+            bool isStartMarkingDirty)
+            : base(new global::EvraTo.Framework.Common.Model.Finance.VesselCashAccountResponse(), context, true, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
+        /// <summary>
+        /// Does not run OnInitialised, so Period stays null.
+        /// </summary>
+        public VesselCashAccountResponseViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Derives the period label once. Blank means null, empty or whitespace-only. Values that
+        /// are not blank are used untrimmed.
+        /// </summary>
+        private void OnInitialised()
+        {
+            // Both set: "M" and "Y" give "M - Y". Only the month set gives "M", only the year
+            // gives "Y", and neither gives null. A month of " M" keeps its leading space.
+            Period = !(string.IsNullOrWhiteSpace(MonthDesc) || string.IsNullOrWhiteSpace(YearDesc)) ? MonthDesc + " - " + YearDesc :
+                !(string.IsNullOrWhiteSpace(MonthDesc) || !string.IsNullOrWhiteSpace(YearDesc)) ? MonthDesc :
+                !(!string.IsNullOrWhiteSpace(MonthDesc) || string.IsNullOrWhiteSpace(YearDesc)) ? YearDesc : null;
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+
+using EvraTo.Contracts.Custom.JobSafetyAnalysis;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    public class JSAComponentDetailViewModel : BaseEntityWrapper<JSAComponentDetail>
+    {
+        public bool? IsCritical
+        {
+            get { return this.Entity == null ? (bool?)null : this.Entity.IsCritical; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals(this.Entity.IsCritical, value))
+                    {
+                        this.Entity.IsCritical = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    this.RaisePropertyChanged(() => this.IsCritical);
+                }
+            }
+        }
+
+        public DateTime? ReportWorkDoneDate
+        {
+            get { return this.Entity == null ? (DateTime?)null : this.Entity.ReportWorkDoneDate; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals(this.Entity.ReportWorkDoneDate, value))
+                    {
+                        this.Entity.ReportWorkDoneDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    this.RaisePropertyChanged(() => this.ReportWorkDoneDate);
+                }
+            }
+        }
+    }
+}

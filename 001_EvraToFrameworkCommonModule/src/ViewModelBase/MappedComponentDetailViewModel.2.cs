@@ -1,0 +1,331 @@
+using System;
+using EvraTo.Contracts.Common;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.Constants;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Validations;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Module.Proxy;
+using System.Linq.Expressions;
+using GalaSoft.MvvmLight.CommandWpf;
+using GalaSoft.MvvmLight.Messaging;
+using Telerik.Windows.Controls.Navigation;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps a component mapped to equipment. Selection, deletion and enabled state are view-only
+    /// and never mark the entity dirty; only the entity-backed properties do.
+    /// </summary>
+    public class MappedComponentDetailViewModel : BaseEntityWrapper<MappedComponentDetail>
+    {
+        /// <summary>
+        /// Single callback invoked on every actual change of IsSelected. Cleanup clears it.
+        /// </summary>
+        public System.Action ExternalChanges;
+
+        #region *** Entity Properties ***
+
+        public string ComponentId
+        {
+            get
+            {
+                return Entity == null ? default(string) : Entity.ComponentId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (Entity.ComponentId != value)
+                    {
+                        Entity.ComponentId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ComponentId);
+                }
+            }
+        }
+
+        public string ComponentName
+        {
+            get
+            {
+                return Entity == null ? default(string) : Entity.ComponentName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (Entity.ComponentName != value)
+                    {
+                        Entity.ComponentName = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ComponentName);
+                }
+            }
+        }
+
+        public string SystemArea
+        {
+            get
+            {
+                return Entity == null ? default(string) : Entity.SystemArea;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (Entity.SystemArea != value)
+                    {
+                        Entity.SystemArea = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => SystemArea);
+                }
+            }
+        }
+
+        public string Position
+        {
+            get
+            {
+                return Entity == null ? default(string) : Entity.Position;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (Entity.Position != value)
+                    {
+                        Entity.Position = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Position);
+                }
+            }
+        }
+
+        public string ModelType
+        {
+            get
+            {
+                return Entity == null ? default(string) : Entity.ModelType;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (Entity.ModelType != value)
+                    {
+                        Entity.ModelType = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ModelType);
+                }
+            }
+        }
+
+        public string Designer
+        {
+            get
+            {
+                return Entity == null ? default(string) : Entity.Designer;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (Entity.Designer != value)
+                    {
+                        Entity.Designer = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Designer);
+                }
+            }
+        }
+
+        public string Maker
+        {
+            get
+            {
+                return Entity == null ? default(string) : Entity.Maker;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (Entity.Maker != value)
+                    {
+                        Entity.Maker = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Maker);
+                }
+            }
+        }
+
+        public string SystemAreaId
+        {
+            get
+            {
+                return Entity == null ? default(string) : Entity.SystemAreaId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (Entity.SystemAreaId != value)
+                    {
+                        Entity.SystemAreaId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => SystemAreaId);
+                }
+            }
+        }
+
+        #endregion
+
+        #region *** View Model Properties ***
+
+        private bool _isSelected;
+
+        public bool IsSelected
+        {
+            set
+            {
+                // Set returns true only when the value changed, so reassigning the same value runs
+                // no callback.
+                if (Set(() => IsSelected, ref _isSelected, value))
+                {
+                    OnIsSelectedChanged();
+                }
+            }
+
+            get => _isSelected;
+        }
+
+        /// <summary>
+        /// Held only in the view model. It is not written to the entity and not marked dirty.
+        /// </summary>
+        private bool _isDeleted;
+
+        public bool IsDeleted
+        {
+            set => Set(() => IsDeleted, ref _isDeleted, value);
+            get => _isDeleted;
+        }
+
+        /// <summary>
+        /// Starts true, so components can be selected until a caller disables them.
+        /// </summary>
+        private bool _isEnabled = true;
+
+        public bool IsEnabled
+        {
+            set => Set(() => IsEnabled, ref _isEnabled, value);
+            get => _isEnabled;
+        }
+
+        #endregion
+
+        #region *** Constructors ***
+
+        public MappedComponentDetailViewModel(MappedComponentDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MappedComponentDetailViewModel(MappedComponentDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public MappedComponentDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public MappedComponentDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new MappedComponentDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
+        #endregion
+
+        #region *** On Events ***
+
+        private void OnCreated()
+        {
+
+        }
+
+        private void OnInitialised()
+        {
+           
+        }
+
+        #region *** Private Methods (Events) ***
+
+        private void RaiseExternalChanges()
+        {
+            // With no handler attached, nothing happens. Cleanup also sets the callback to null.
+            if (ExternalChanges != null)
+            {
+                ExternalChanges();
+            }
+        }
+
+        #endregion
+
+        #endregion
+
+        #region *** OnChanged Methods ***
+
+        /// <summary>
+        /// No initialisation hook runs here. Only field initialisers apply, so IsEnabled is still
+        /// true.
+        /// </summary>
+        public MappedComponentDetailViewModel()
+        {
+        }
+
+        private void OnIsSelectedChanged()
+        {
+            // Selecting a disabled item re-enters the setter and reverts it to false. Setting true
+            // changes the value; this inner assignment changes it back and raises ExternalChanges
+            // once, then the outer call raises it again. Subscribers therefore run twice and see
+            // IsSelected false both times. Deselecting while disabled makes the inner assignment a
+            // no-op, so the callback runs once.
+            if (!_isEnabled)
+                IsSelected = false;
+
+            RaiseExternalChanges();
+        }
+
+        public override void Cleanup()
+        {
+            // Cleared before base.Cleanup so no handler runs during teardown, and this object no
+            // longer holds the delegate's subscriber.
+            ExternalChanges = null;
+            base.Cleanup();
+        }
+
+        #endregion
+
+
+    }
+}

@@ -1,0 +1,68 @@
+using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.Marketplace;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+
+using EvraTo.DataServices.Shared.Enumerations.ProductManagement;
+
+using EvraTo.Contracts.Custom.PurchaseOrder;
+
+using EvraTo.Contracts.Module.PlannedMaintenance;
+using EvraTo.DataServices.Shared.Contracts.SDoc;
+using EvraTo.DataServices.Shared.Contracts.Belvito;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ValidationRules;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Holds the vessel and component for a basket merge request. Both properties read null with no
+    /// entity, and their setters do nothing then.
+    /// </summary>
+    public class MergePurchaseBasketRequestViewModel : BaseEntityWrapper<MergePurchaseBasketRequest>
+    {
+        public string VesselId
+        {
+            get
+            {
+                return Entity == null ? null : Entity.VesselId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Dirty only on a real change, but PropertyChanged is raised on every set.
+                    if (!Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselId);
+                }
+            }
+        }
+        public string ComponentId
+        {
+            get
+            {
+                return Entity == null ? null : Entity.ComponentId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ComponentId, value))
+                    {
+                        Entity.ComponentId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ComponentId);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Holds no state or behaviour, only a parameterless constructor.
+    /// </summary>
+    public class NANAwaitingDetailsViewModel
+    {
+        public NANAwaitingDetailsViewModel()
+        {
+        }
+    }
+}

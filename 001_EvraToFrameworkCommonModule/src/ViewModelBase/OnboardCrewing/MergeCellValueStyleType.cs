@@ -1,0 +1,15 @@
+namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
+{
+    /// <summary>
+    /// Each value is a distinct power of two from 2 to 64, so members combine by bitwise OR.
+    /// </summary>
+    public enum MergeCellValueStyleType
+    {
+        Default = 2,
+        ReadOnly = 4,
+        Wrap = 8, 
+        SemiBoldFont = 16,
+        BoldFont = 32,
+        CharacterEllipsis = 64
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
+{
+    public partial class MergedCellValueViewModel : BaseViewModel
+    {
+        MergeCellValueStyleType _styleType;
+        object _value;
+        bool? _isExcluded;
+        string _id;
+
+        /// <summary>
+        /// Two cells are equal when Value, Id and StyleType match; _isExcluded is not compared.
+        /// GetHashCode is not overridden here.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var mergedObj = obj as MergedCellValueViewModel;
+
+            if (mergedObj != null)
+            {
+                return Object.Equals(this.Value, mergedObj.Value) &&
+                       Object.Equals(this.Id, mergedObj.Id) &&
+                       Object.Equals(this.StyleType, mergedObj.StyleType);
+            }
+
+            return (false);                  
+        }
+    }
+}

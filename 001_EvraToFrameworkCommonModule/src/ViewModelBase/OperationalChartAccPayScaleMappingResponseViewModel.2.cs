@@ -1,0 +1,272 @@
+using System.Windows;
+using EvraTo.Contracts.Custom.Budget;
+using EvraTo.Framework.Common.Enumerations;
+using Telerik.Windows.Documents.Core.Data;
+using Telerik.Windows.Documents.Media;
+using System;
+using System.Windows.Controls;
+using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.Services;
+using System.Linq.Expressions;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps one row linking a budget chart account to crew pay scales by rank and nationality.
+    /// Every property here keeps the same rule: without an entity, reads give the type default and
+    /// writes are dropped silently.
+    /// </summary>
+    public class OperationalChartAccPayScaleMappingResponseViewModel : BaseEntityWrapper<OperationalChartAccPayScaleMappingResponse>
+    {
+        public System.String CtdCtsMappingId
+        {
+            get { return Entity != null ? Entity.CtdCtsMappingId : default(System.String); }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Object.Equals compares strings by content. An equal string from another
+                    // source does not mark the record dirty, and null against null counts as
+                    // equal.
+                    if (!Object.Equals(Entity.CtdCtsMappingId, value))
+                    {
+                        Entity.CtdCtsMappingId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CtdCtsMappingId);
+                }
+            }
+        }
+        public System.String ChartHeaderId
+        {
+            get { return Entity != null ? Entity.ChartHeaderId : default(System.String); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.ChartHeaderId, value))
+                    {
+                        Entity.ChartHeaderId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ChartHeaderId);
+                }
+            }
+        }
+        public System.String AccountCode
+        {
+            get { return Entity != null ? Entity.AccountCode : default(System.String); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.AccountCode, value))
+                    {
+                        Entity.AccountCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => AccountCode);
+                }
+            }
+        }
+        public System.String CostSplitupId
+        {
+            get { return Entity != null ? Entity.CostSplitupId : default(System.String); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.CostSplitupId, value))
+                    {
+                        Entity.CostSplitupId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CostSplitupId);
+                }
+            }
+        }
+        /// <summary>
+        /// A nullable flag has three states. Object.Equals treats null and false as different, so
+        /// moving from false to null still marks the record dirty.
+        /// </summary>
+        public System.Boolean? IsAllRanksMarked
+        {
+            // default(bool?) is null, not false, so with no entity a bound checkbox sees an unset
+            // value rather than an unchecked one.
+            get { return Entity != null ? Entity.IsAllRanksMarked : default(System.Boolean ?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.IsAllRanksMarked, value))
+                    {
+                        Entity.IsAllRanksMarked = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsAllRanksMarked);
+                }
+            }
+        }
+        public System.Boolean? IsAllNationlitiesMarked
+        {
+            get { return Entity != null ? Entity.IsAllNationlitiesMarked : default(System.Boolean ?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.IsAllNationlitiesMarked, value))
+                    {
+                        Entity.IsAllNationlitiesMarked = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsAllNationlitiesMarked);
+                }
+            }
+        }
+        public System.String RankCategoryNatMappingId
+        {
+            get { return Entity != null ? Entity.RankCategoryNatMappingId : default(System.String); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.RankCategoryNatMappingId, value))
+                    {
+                        Entity.RankCategoryNatMappingId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RankCategoryNatMappingId);
+                }
+            }
+        }
+        public System.String RankCategoryId
+        {
+            get { return Entity != null ? Entity.RankCategoryId : default(System.String); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.RankCategoryId, value))
+                    {
+                        Entity.RankCategoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RankCategoryId);
+                }
+            }
+        }
+        public System.String RankId
+        {
+            get { return Entity != null ? Entity.RankId : default(System.String); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.RankId, value))
+                    {
+                        Entity.RankId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RankId);
+                }
+            }
+        }
+        public System.String NationalityId
+        {
+            get { return Entity != null ? Entity.NationalityId : default(System.String); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.NationalityId, value))
+                    {
+                        Entity.NationalityId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => NationalityId);
+                }
+            }
+        }
+        public System.Boolean? IsRankCategoryNatMappingActive
+        {
+            get { return Entity != null ? Entity.IsRankCategoryNatMappingActive : default(System.Boolean ?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.IsRankCategoryNatMappingActive, value))
+                    {
+                        Entity.IsRankCategoryNatMappingActive = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsRankCategoryNatMappingActive);
+                }
+            }
+        }
+        /// <summary>
+        /// Setting this only changes the flag and the dirty state. Nothing in this class removes
+        /// the row.
+        /// </summary>
+        public System.Boolean? IsMarkedForDelete
+        {
+            get { return Entity != null ? Entity.IsMarkedForDelete : default(System.Boolean ?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.IsMarkedForDelete, value))
+                    {
+                        Entity.IsMarkedForDelete = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsMarkedForDelete);
+                }
+            }
+        }
+        /// <summary>
+        /// Boxed decimals compare by numeric value and ignore trailing zeros. Entering 1.00 over a
+        /// stored 1.0 counts as equal, so nothing is marked dirty and the entity keeps 1.0.
+        /// </summary>
+        public System.Decimal? SequenceNumber
+        {
+            get { return Entity != null ? Entity.SequenceNumber : default(System.Decimal ?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    // When the value is equal, the assignment is skipped, so the entity keeps its
+                    // existing value and scale.
+                    if (!Object.Equals(Entity.SequenceNumber, value))
+                    {
+                        Entity.SequenceNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SequenceNumber);
+                }
+            }
+        }
+
+        public OperationalChartAccPayScaleMappingResponseViewModel(OperationalChartAccPayScaleMappingResponse entity, INavigationContext context)
+            : this(entity, context, true) { }
+        /// <summary>
+        /// The caller chooses whether edits start marking the record dirty. The two-argument
+        /// overload passes true.
+        /// </summary>
+        public OperationalChartAccPayScaleMappingResponseViewModel(OperationalChartAccPayScaleMappingResponse entity, INavigationContext context, System.Boolean isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true) { }
+        public OperationalChartAccPayScaleMappingResponseViewModel(INavigationContext context)
+            : this(context, true) { }
+        /// <summary>
+        /// Creates a fresh response entity. It is the only path that passes true as the third base
+        /// argument.
+        /// </summary>
+        public OperationalChartAccPayScaleMappingResponseViewModel(INavigationContext context, System.Boolean isStartMarkingDirty)
+            : base(new OperationalChartAccPayScaleMappingResponse(), context, true, isStartMarkingDirty, true) { }
+        /// <summary>
+        /// Passes nothing to the base. Until an entity is present, reads return defaults and writes
+        /// are ignored.
+        /// </summary>
+        public OperationalChartAccPayScaleMappingResponseViewModel() { }
+    }
+}

@@ -1,0 +1,103 @@
+using EvraTo.Contracts.Custom.PcInventory;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+using System.Linq.Expressions;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps a PcInventoryRequest for editing. Setters are ignored without an entity, mark dirty
+    /// only on a real change, and notify on every assignment.
+    /// </summary>
+    public class PcInventoryRequestViewModel : BaseEntityWrapper<PcInventoryRequest>
+    {
+
+        #region Public Properties
+public UserMenuItem UserMenuFilter
+        {
+            get
+            {
+                return Entity != null ? Entity.UserMenuFilter : default;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.UserMenuFilter, value))
+                    {
+                        Entity.UserMenuFilter = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => UserMenuFilter);
+                }
+            }
+        }public bool? IsDeleted
+        {
+            get
+            {
+                // Null both when the entity is missing and when the stored flag is unset, so a
+                // binding cannot tell the two apart.
+                return Entity?.IsDeleted;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsDeleted);
+                }
+            }
+        }public string PciName
+        {
+            get
+            {
+                return Entity != null ? Entity.PciName : default;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PciName, value))
+                    {
+                        Entity.PciName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PciName);
+                }
+            }
+        }
+        #endregion
+
+        #region Constructors
+public PcInventoryRequestViewModel(PcInventoryRequest entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Passes false as the third base argument because the caller supplies the entity. The
+        /// single-context overloads create a new entity and pass true.
+        /// </summary>
+        public PcInventoryRequestViewModel(PcInventoryRequest entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        public PcInventoryRequestViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public PcInventoryRequestViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new PcInventoryRequest(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public PcInventoryRequestViewModel()
+        {
+        }
+
+        #endregion
+    }
+}

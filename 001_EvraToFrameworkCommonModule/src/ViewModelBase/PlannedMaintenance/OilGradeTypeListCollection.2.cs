@@ -1,0 +1,134 @@
+using GalaSoft.MvvmLight.Command;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Enumerations.Master;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Core;
+using EvraTo.Framework.Common.DataAccess;
+using EvraTo.Framework.Common.Domain.Vessel;
+using EvraTo.Framework.Common.Helper;
+using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.ViewModelService;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
+{
+    /// <summary>
+    /// Loads oil grade types a page at a time. Rows whose GrdId is in the selected ids start
+    /// checked.
+    /// </summary>
+    public class OilGradeTypeListCollection : BaseScrollCollection<OilGradeTypeDetailViewModel>
+    {
+        #region Private Members
+        private string _searchText;
+        private List<OillGradeTypeSpecification> _oilGradeSpecificValues;       
+        private List<string> _selectedIds;
+        #endregion
+
+        #region Public Properties
+        public string SearchText
+        {
+            get { return _searchText; }
+            set { Set(() => SearchText, ref _searchText, value); }
+        }       
+
+        public List<OillGradeTypeSpecification> OilGradeSpecificValues
+        {
+            get { return _oilGradeSpecificValues; }
+            set { Set(() => OilGradeSpecificValues, ref _oilGradeSpecificValues, value); }
+        }
+        #endregion
+
+        public Action RaiseChanges;
+
+        #region Constructors
+        //Managing List of Entities
+        public OilGradeTypeListCollection(INavigationContext navigationContext, string searchText, List<string> selectedIds, Action raiseChanges)
+            : base(navigationContext, false)
+        {
+            //Search Parameters for the getEntities
+            this.SearchText = searchText;          
+            // Every search is limited to these three specification values. Cleanup clears and
+            // drops the list.
+            this.OilGradeSpecificValues = new List<OillGradeTypeSpecification>()
+            {
+                OillGradeTypeSpecification.LOO,
+                OillGradeTypeSpecification.FG,
+                OillGradeTypeSpecification.OG
+
+            };
+            // The caller's list is kept by reference, so ids added to it later affect the checked
+            // state of pages loaded afterwards. With a null list, no row is checked.
+            _selectedIds = selectedIds;
+            this.RaiseChanges = raiseChanges;
+        }        
+        #endregion
+
+        #region Methods
+
+        protected override async Task<ScrollResult<List<OilGradeTypeDetailViewModel>>> GetItems(PagedRequest request, CancellationToken token)
+        {
+
+            EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.PlannedMaintenance.OilGradeTypeDetail>> response = null;
+
+            var searchRequest = new GetOilGradeTypePagedServiceRequest()
+            {
+                searchText = this.SearchText,
+                oilGradeSpecificValues = this.OilGradeSpecificValues
+            };
+
+            AddIsBusy();
+            try
+            {
+                // The JSON round trip turns the base PagedRequest into the core request type. Only
+                // properties with matching names carry over. RequestEntity is set afterwards,
+                // because the source has none.
+                var pagedRequest = JsonConvert.DeserializeObject<CorePagedRequest<GetOilGradeTypePagedServiceRequest>>(JsonConvert.SerializeObject(request));
+                pagedRequest.RequestEntity = searchRequest;
+                response = await VMService.DataService.VesselPMSService.GetOilGradeTypePagedService(pagedRequest, token);
+            }
+            catch (OperationCanceledException) { }
+            finally { RemoveIsBusy(); }
+
+            if (response != null && response.Result != null)
+            {
+                // A row is checked only on an exact, case-sensitive string match of GrdId. Every
+                // row reports selection changes through the same RaiseChanges callback.
+                var data = response.Result.Select(x => new OilGradeTypeDetailViewModel(x, NavigationContext, false) { IsChecked = (_selectedIds != null && _selectedIds.Any(y => y == x.GrdId)), OnSelectedItemChange = RaiseChanges }).ToList();
+                return new ScrollResult<List<OilGradeTypeDetailViewModel>>(data, response.TotalPages, response.TotalRecords, response.PageSize, response.PageNumber);
+            }
+            else
+                return ScrollResult<List<OilGradeTypeDetailViewModel>>.EmptyResult();
+        }
+        #endregion
+        #region Event Methods
+
+        /// <summary>
+        /// Nothing happens here on selection; checked changes reach the owner through RaiseChanges
+        /// on each row.
+        /// </summary>
+        protected override void OnSelectedItemChanged()
+        {
+        }
+        #endregion
+
+        public override void Cleanup()
+        {
+            if (_oilGradeSpecificValues != null)
+            {
+                _oilGradeSpecificValues.Clear();
+                _oilGradeSpecificValues = null;
+            }
+            base.Cleanup();
+        }
+    }
+}

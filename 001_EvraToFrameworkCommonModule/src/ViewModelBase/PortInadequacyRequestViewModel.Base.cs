@@ -1,0 +1,333 @@
+using System;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// ViewModelBase for the <see cref="PortInadequacyRequest"/> class.
+    /// </summary>
+    public partial class PortInadequacyRequestViewModel : BaseEntityWrapper<PortInadequacyRequest>
+    {
+        #region Properties
+
+        #region Wrapper Properties
+
+        #region PortId
+
+        /// <summary>
+        /// The <see cref="PortId" /> property's name.
+        /// </summary>
+        public const string PortIdPropertyName = "PortId";
+
+        /// <summary>
+        /// This is written from the port lookup's selection in PortLookupOnSelectedItemChanged.
+        /// </summary>
+        public string PortId
+        {
+            get
+            {
+                return Entity?.PortId;
+            }
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortId, value))
+                    {
+                        Entity.PortId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => PortId);
+                }
+            }
+        }
+        #endregion
+
+        #region Location
+
+        /// <summary>
+        /// The <see cref="Location" /> property's name.
+        /// </summary>
+        public const string LocationPropertyName = "Location";
+
+        public string Location
+        {
+            get
+            {
+                return Entity?.Location;
+            }
+
+            set
+            {
+                if (Entity != null)
+                {
+                    // The value is normalised before the comparison, so blank input is stored as
+                    // null and " X " is stored as "X". Re-entering blanks over a null is therefore
+                    // not treated as a change.
+                    OnLocationChanging(ref value);
+
+                    if (!object.Equals(Entity.Location, value))
+                    {
+                        Entity.Location = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Location);
+                }
+            }
+        }
+        #endregion
+
+        #region ShowDeleted
+
+        /// <summary>
+        /// The <see cref="ShowDeleted" /> property's name.
+        /// </summary>
+        public const string ShowDeletedPropertyName = "ShowDeleted";
+
+        /// <summary>
+        /// This is a search filter flag on the request entity.
+        /// </summary>
+        public bool ShowDeleted
+        {
+            get
+            {
+                return Entity?.ShowDeleted ?? default(bool);
+            }
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ShowDeleted, value))
+                    {
+                        Entity.ShowDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ShowDeleted);
+                }
+            }
+        }
+        #endregion
+
+        #region StartDate
+
+        /// <summary>
+        /// The <see cref="StartDate" /> property's name.
+        /// </summary>
+        public const string StartDatePropertyName = "StartDate";
+
+        public DateTime? StartDate
+        {
+            get
+            {
+                return Entity?.StartDate;
+            }
+
+            set
+            {
+                if (Entity != null)
+                {
+                    // If the new start is later than the end, EndDate is moved first, to start
+                    // plus one month. For example, with start 1 Jan and end 10 Jan, setting start
+                    // to 20 Jan moves the end to 20 Feb. EndDate's own hook then compares against
+                    // the old start of 1 Jan and leaves the start alone.
+                    OnStartDateChanging(ref value);
+
+                    if (!object.Equals(Entity.StartDate, value))
+                    {
+                        Entity.StartDate = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => StartDate);
+                }
+            }
+        }
+        #endregion
+
+        #region EndDate
+
+        /// <summary>
+        /// The <see cref="EndDate" /> property's name.
+        /// </summary>
+        public const string EndDatePropertyName = "EndDate";
+
+        public DateTime? EndDate
+        {
+            get
+            {
+                return Entity?.EndDate;
+            }
+
+            set
+            {
+                if (Entity != null)
+                {
+                    // If the new end is earlier than the start, StartDate is moved first, to end
+                    // minus one month. For example, with start 10 Jan and end 20 Jan, setting end
+                    // to 5 Jan moves the start to 5 Dec. StartDate's hook then sees the old end of
+                    // 20 Jan and leaves the end alone.
+                    OnEndDateChanging(ref value);
+
+                    if (!object.Equals(Entity.EndDate, value))
+                    {
+                        Entity.EndDate = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => EndDate);
+                }
+            }
+        }
+        #endregion
+
+        #region VesselId
+
+        /// <summary>
+        /// The <see cref="VesselId" /> property's name.
+        /// </summary>
+        public const string VesselIdPropertyName = "VesselId";
+
+        public string VesselId
+        {
+            get
+            {
+                return Entity?.VesselId;
+            }
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselId);
+                }
+            }
+        }
+        #endregion
+
+        #region ShowPendingInadequacy
+
+        /// <summary>
+        /// The <see cref="ShowPendingInadequacy" /> property's name.
+        /// </summary>
+        public const string ShowPendingInadequacyPropertyName = "ShowPendingInadequacy";
+
+        /// <summary>
+        /// This is a search filter flag on the request entity.
+        /// </summary>
+        public bool ShowPendingInadequacy
+        {
+            get
+            {
+                return Entity?.ShowPendingInadequacy ?? default(bool);
+            }
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ShowPendingInadequacy, value))
+                    {
+                        Entity.ShowPendingInadequacy = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ShowPendingInadequacy);
+                }
+            }
+        }
+        #endregion
+
+        #region PortLookup
+
+        /// <summary>
+        /// The <see cref="PortLookup" /> property's name.
+        /// </summary>
+        public const string PortLookupPropertyName = "PortLookup";
+
+        /// <summary>
+        /// This view model owns the lookup, which is cleaned up and released in Cleanup.
+        /// </summary>
+        private PortLookupControlViewModel _portLookup = null;
+
+        public PortLookupControlViewModel PortLookup
+        {
+            get
+            {
+                return _portLookup;
+            }
+
+            set
+            {
+                Set(() => PortLookup, ref _portLookup, value);
+            }
+        }
+        #endregion
+
+        #endregion
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PortInadequacyRequestViewModel" /> class.
+        /// </summary>
+        /// <param name="entity">The entity that has to be wrapped.</param>
+        /// <param name="context">The data context.</param>
+        public PortInadequacyRequestViewModel(PortInadequacyRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PortInadequacyRequestViewModel" /> class.
+        /// </summary>
+        /// <param name="entity">The entity that has to be wrapped.</param>
+        /// <param name="context">The data context.</param>
+        /// <param name="isStartMarkingDirty">True, if the entity has to mark it's state as dirty in case of a property has changed, else false.</param>
+        public PortInadequacyRequestViewModel(PortInadequacyRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PortInadequacyRequestViewModel" /> class.
+        /// </summary>
+        /// <param name="context">The data context.</param>
+        public PortInadequacyRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PortInadequacyRequestViewModel" /> class.
+        /// </summary>
+        /// <param name="context">The data context.</param>
+        /// <param name="isStartMarkingDirty">True, if the entity has to mark it's state as dirty in case of a property has changed, else false.</param>
+        public PortInadequacyRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PortInadequacyRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PortInadequacyRequestViewModel" /> class.
+        /// </summary>
+        public PortInadequacyRequestViewModel()
+        {
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,404 @@
+using System;
+using System.Linq.Expressions;
+using Microsoft.Practices.Unity;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.EnvironmentalManagement;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Components;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Helper;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Screen model over a PortInadequacyResponse. Wrapped properties read and write straight
+    /// through to Entity. While Entity is null, getters return defaults and setters do nothing,
+    /// raising no change notification either.
+    /// </summary>
+    public class PortInadequacyResponseViewModel : BaseEntityWrapper<PortInadequacyResponse>
+    {
+        #region properties
+
+        #region calculated properties
+        /// <summary>
+        /// Derived from StatusCode. "A" maps to Green, "P", "AP" and "RO" map to Amber, and "D"
+        /// maps to Deleted. A null code (unrecognised status) also falls through to Green. Example:
+        /// a deleted row with Status Pending gives "D", so Deleted.
+        /// </summary>
+        public KPI StatusColorCode
+        {
+            get
+            {
+                // These codes must match the strings StatusCode returns. A new code added there
+                // needs a case here, or it shows as Green.
+                switch (this.StatusCode)
+                {
+                    case "A":
+                        return KPI.Green;
+                    case "P":
+                        return KPI.Amber;
+                    case "AP":
+                        return KPI.Amber;
+                    case "RO":
+                        return KPI.Amber;
+                    case "D":
+                        return KPI.Deleted;
+                }
+
+                return KPI.Green;
+            }
+        }
+
+        /// <summary>
+        /// IsDeleted is checked first, so deletion overrides every status. Any status not listed
+        /// gives null.
+        /// </summary>
+        public string StatusCode
+        {
+            get
+            {
+                // StatusCode, StatusDescription and StatusColorCode are recomputed on each read
+                // from IsDeleted and Status.
+                if (this.IsDeleted) return "D";
+                if (this.Status == EnvironmentalStatus.Pending) return "P";
+                if (this.Status == EnvironmentalStatus.Approve) return "AP";
+                if (this.Status == EnvironmentalStatus.ReOpen) return "RO";
+                if (this.Status == EnvironmentalStatus.Acknowledge) return "A";
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Keeps the same precedence as StatusCode: "Deleted" first, then the enum description.
+        /// Returns null for unlisted statuses.
+        /// </summary>
+        public string StatusDescription
+        {
+            get
+            {
+                if (this.IsDeleted) return "Deleted";
+                if (this.Status == EnvironmentalStatus.Pending) return EnumsHelper.GetDescription(EnvironmentalStatus.Pending);
+                if (this.Status == EnvironmentalStatus.Approve) return EnumsHelper.GetDescription(EnvironmentalStatus.Approve);
+                if (this.Status == EnvironmentalStatus.ReOpen) return EnumsHelper.GetDescription(EnvironmentalStatus.ReOpen);
+                if (this.Status == EnvironmentalStatus.Acknowledge) return EnumsHelper.GetDescription(EnvironmentalStatus.Acknowledge);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Builds "Fore Sur, Rank" from the parts that are not blank or whitespace. Never returns
+        /// null: all blank gives "". With a blank forename the result starts with a space, e.g. "
+        /// Sur, Rank". With only a rank it starts with ", ". Included parts are not trimmed.
+        /// </summary>
+        public string CertifiedByFullName
+        {
+            get
+            {
+                bool crewForeNameIsNotEmpty = !string.IsNullOrWhiteSpace(this.CrewForeName);
+                bool crewSurnameIsNotEmpty = !string.IsNullOrWhiteSpace(this.CrewSurname);
+                bool certifiedByRankDescriptionIsNotEmpty = !string.IsNullOrWhiteSpace(this.CertifiedByRankDescription);
+
+                var fullName = "";
+
+                if (crewForeNameIsNotEmpty)
+                {
+                    fullName = this.CrewForeName;
+                }
+
+                if (crewSurnameIsNotEmpty)
+                {
+                    fullName = fullName + " " + this.CrewSurname;
+                }
+                
+                if (certifiedByRankDescriptionIsNotEmpty)
+                {
+                    fullName = fullName + ", " + this.CertifiedByRankDescription;
+                }
+
+                return fullName;
+            }
+        }
+        #endregion
+
+        #region wrapped properties
+        public DateTime ArrivalDate
+        {
+            get { return this.Entity != null ? this.Entity.ArrivalDate : default(DateTime); }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    // The equality check keeps an unchanged value from marking the record dirty.
+                    // The same pattern holds for every wrapped setter below.
+                    if (!Equals(this.Entity.ArrivalDate, value))
+                    {
+                        this.Entity.ArrivalDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    // Raised even when the value did not change, as long as Entity exists.
+                    RaisePropertyChanged(() => ArrivalDate);
+                }
+            }
+        }
+        public string EnpId
+        {
+            get { return this.Entity != null ? this.Entity.EnpId : null; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.EnpId, value))
+                    {
+                        this.Entity.EnpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EnpId);
+                }
+            }
+        }
+        public string Location
+        {
+            get { return this.Entity != null ? this.Entity.Location : null; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.Location, value))
+                    {
+                        this.Entity.Location = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Location);
+                }
+            }
+        }
+        public string PortName
+        {
+            get { return this.Entity != null ? this.Entity.PortName : null; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.PortName, value))
+                    {
+                        this.Entity.PortName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PortName);
+                }
+            }
+        }
+        public string VesselName
+        {
+            get { return this.Entity != null ? this.Entity.VesselName : null; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.VesselName, value))
+                    {
+                        this.Entity.VesselName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselName);
+                }
+            }
+        }
+        public string CrewForeName
+        {
+            get { return this.Entity != null ? this.Entity.CrewForeName : null; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.CrewForeName, value))
+                    {
+                        this.Entity.CrewForeName = value;
+                        AddConditionalIsDirty();
+                        // Runs only on an actual change, after the entity already holds the new
+                        // value.
+                        OnCrewForeNameChanged();
+                    }
+                    RaisePropertyChanged(() => CrewForeName);
+                }
+            }
+        }
+        public string CrewSurname
+        {
+            get { return this.Entity != null ? this.Entity.CrewSurname : null; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.CrewSurname, value))
+                    {
+                        this.Entity.CrewSurname = value;
+                        AddConditionalIsDirty();
+                        // Runs only on an actual change, after the entity already holds the new
+                        // value.
+                        OnCrewSurnameChanged();
+                    }
+                    RaisePropertyChanged(() => CrewSurname);
+                }
+            }
+        }
+        public bool IsDeleted
+        {
+            get { return this.Entity != null ? this.Entity.IsDeleted : false; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.IsDeleted, value))
+                    {
+                        this.Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsDeleted);
+                }
+            }
+        }
+        public EnvironmentalStatus Status
+        {
+            get { return this.Entity != null ? this.Entity.Status : default(EnvironmentalStatus); }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.Status, value))
+                    {
+                        this.Entity.Status = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Status);
+                }
+            }
+        }
+        public string InitiatorRole
+        {
+            get { return this.Entity != null ? this.Entity.InitiatorRole : null; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.InitiatorRole, value))
+                    {
+                        this.Entity.InitiatorRole = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => InitiatorRole);
+                }
+            }
+        }
+        public DateTime CreatedDate
+        {
+            get { return this.Entity != null ? this.Entity.CreatedDate : default(DateTime); }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.CreatedDate, value))
+                    {
+                        this.Entity.CreatedDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CreatedDate);
+                }
+            }
+        }
+        public string VesId
+        {
+            get { return this.Entity != null ? this.Entity.VesId : null; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.VesId, value))
+                    {
+                        this.Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesId);
+                }
+            }
+        }
+        public string CertifiedByRankDescription
+        {
+            get { return this.Entity != null ? this.Entity.CertifiedByRankDescription : null; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.CertifiedByRankDescription, value))
+                    {
+                        this.Entity.CertifiedByRankDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CertifiedByRankDescription);
+                }
+            }
+        }
+        #endregion
+        #endregion
+
+        #region constructors
+        /// <summary>
+        /// Existing entity with dirty marking on by default.
+        /// </summary>
+        public PortInadequacyResponseViewModel(PortInadequacyResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// The third base argument is false here and true in the constructor that creates a new
+        /// entity. Everything else passed to base is the same.
+        /// </summary>
+        public PortInadequacyResponseViewModel(PortInadequacyResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
+        public PortInadequacyResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a freshly created PortInadequacyResponse, so the wrapped getters return that
+        /// entity's initial values.
+        /// </summary>
+        public PortInadequacyResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PortInadequacyResponse(), context, true, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
+        /// <summary>
+        /// Passes nothing to base and does not call OnInitialised.
+        /// </summary>
+        public PortInadequacyResponseViewModel()
+        {
+        }
+
+        #endregion
+
+        #region initialization
+        private void OnInitialised()
+        {
+        }
+        #endregion
+
+        #region event handlers
+        private void OnCrewForeNameChanged() { }
+
+        private void OnCrewSurnameChanged() { }
+
+        
+        #endregion
+    }
+}

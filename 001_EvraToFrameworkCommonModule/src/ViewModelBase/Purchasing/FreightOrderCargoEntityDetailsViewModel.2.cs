@@ -1,0 +1,421 @@
+using GalaSoft.MvvmLight;
+using EvraTo.DataServices.Shared.Enumerations.Purchasing;
+using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+using System;
+using System.Linq.Expressions;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
+{
+	/// <summary>
+	/// Wraps a freight order's cargo details. Entity-backed properties mark dirty only when the
+	/// value actually differs. OrderStatus and OrderPriority are held on the wrapper only and never
+	/// reach the entity.
+	/// </summary>
+	public class FreightOrderCargoEntityDetailsViewModel : BaseEntityWrapper<FreightOrderCargoEntityDetails>
+	{
+
+        /// <summary>
+        /// DateTime equality compares ticks only, so a value that differs only in Kind counts as
+        /// unchanged. It is not written, and the entity keeps its original Kind.
+        /// </summary>
+        public DateTime? OrdOrderDate
+        {
+            get
+            {
+                var value = (Entity == null) ? (DateTime?)null : Entity.OrdOrderDate;
+                return value;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrdOrderDate, value))
+                    {
+                        Entity.OrdOrderDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdOrderDate);
+                }
+            }
+        }
+        /// <summary>
+        /// Decimal equality ignores scale. Setting 1.00 over a stored 1.0 is no change, so nothing
+        /// is written or marked dirty and the entity keeps 1.0. The same applies to OrdWeight and
+        /// OrdTotalCbm.
+        /// </summary>
+        public decimal? OrdAmountBase
+        {
+            get
+            {
+                var value = (Entity == null) ? (decimal?)null : Entity.OrdAmountBase;
+                return value;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrdAmountBase, value))
+                    {
+                        Entity.OrdAmountBase = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdAmountBase);
+                }
+            }
+        }
+        public decimal? OrdWeight
+        {
+            get
+            {
+                var value = (Entity == null) ? (decimal?)null : Entity.OrdWeight;
+                return value;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrdWeight, value))
+                    {
+                        Entity.OrdWeight = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdWeight);
+                }
+            }
+        }
+        /// <summary>
+        /// Two nulls compare equal, so clearing an already empty count marks nothing.
+        /// PropertyChanged still fires while an entity exists.
+        /// </summary>
+        public int? OrdPieces
+        {
+            get
+            {
+                var value = (Entity == null) ? (int?)null : Entity.OrdPieces;
+                return value;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrdPieces, value))
+                    {
+                        Entity.OrdPieces = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdPieces);
+                }
+            }
+        }
+        public decimal? OrdTotalCbm
+        {
+            get
+            {
+                var value = (Entity == null) ? (decimal?)null : Entity.OrdTotalCbm;
+                return value;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrdTotalCbm, value))
+                    {
+                        Entity.OrdTotalCbm = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdTotalCbm);
+                }
+            }
+        }
+        public string OrdOrderName
+		{
+			get
+			{
+				bool flag = this.Entity != null;
+				string result;
+				if (flag)
+				{
+					result = this.Entity.OrdOrderName;
+				}
+				else
+				{
+					result = null;
+				}
+				return result;
+			}
+			set
+			{
+				bool flag = this.Entity != null;
+				if (flag)
+				{
+					bool flag2 = !object.Equals(this.Entity.OrdOrderName, value);
+					if (flag2)
+					{
+						this.Entity.OrdOrderName = value;
+                        base.AddConditionalIsDirty();
+					}
+					this.RaisePropertyChanged<string>(() => this.OrdOrderName);
+				}
+			}
+		}
+
+		public string AccId
+		{
+			get
+			{
+				bool flag = this.Entity != null;
+				string result;
+				if (flag)
+				{
+					result = this.Entity.AccId;
+				}
+				else
+				{
+					result = null;
+				}
+				return result;
+			}
+			set
+			{
+				bool flag = this.Entity != null;
+				if (flag)
+				{
+					bool flag2 = !object.Equals(this.Entity.AccId, value);
+					if (flag2)
+					{
+						this.Entity.AccId = value;
+                        base.AddConditionalIsDirty();
+					}
+					this.RaisePropertyChanged<string>(() => this.AccId);
+				}
+			}
+		}
+
+		public string BaseCurrency
+		{
+			get
+			{
+				bool flag = this.Entity != null;
+				string result;
+				if (flag)
+				{
+					result = this.Entity.BaseCurrency;
+				}
+				else
+				{
+					result = null;
+				}
+				return result;
+			}
+			set
+			{
+				bool flag = this.Entity != null;
+				if (flag)
+				{
+					bool flag2 = !object.Equals(this.Entity.BaseCurrency, value);
+					if (flag2)
+					{
+						this.Entity.BaseCurrency = value;
+                        base.AddConditionalIsDirty();
+					}
+					this.RaisePropertyChanged<string>(() => this.BaseCurrency);
+				}
+			}
+		}
+
+		public string AccountCodeDescription
+		{
+			get
+			{
+				bool flag = this.Entity != null;
+				string result;
+				if (flag)
+				{
+					result = this.Entity.AccountCodeDescription;
+				}
+				else
+				{
+					result = null;
+				}
+				return result;
+			}
+			set
+			{
+				bool flag = this.Entity != null;
+				if (flag)
+				{
+					bool flag2 = !object.Equals(this.Entity.AccountCodeDescription, value);
+					if (flag2)
+					{
+						this.Entity.AccountCodeDescription = value;
+                        base.AddConditionalIsDirty();
+					}
+					this.RaisePropertyChanged<string>(() => this.AccountCodeDescription);
+				}
+			}
+		}
+
+		public string CoyId
+		{
+			get
+			{
+				bool flag = this.Entity != null;
+				string result;
+				if (flag)
+				{
+					result = this.Entity.CoyId;
+				}
+				else
+				{
+					result = null;
+				}
+				return result;
+			}
+			set
+			{
+				bool flag = this.Entity != null;
+				if (flag)
+				{
+					bool flag2 = !object.Equals(this.Entity.CoyId, value);
+					if (flag2)
+					{
+						this.Entity.CoyId = value;
+                        base.AddConditionalIsDirty();
+					}
+					this.RaisePropertyChanged<string>(() => this.CoyId);
+				}
+			}
+		}
+
+		public string OrdOrderNo
+		{
+			get
+			{
+				bool flag = this.Entity != null;
+				string result;
+				if (flag)
+				{
+					result = this.Entity.OrdOrderNo;
+				}
+				else
+				{
+					result = null;
+				}
+				return result;
+			}
+			set
+			{
+				bool flag = this.Entity != null;
+				if (flag)
+				{
+					bool flag2 = !object.Equals(this.Entity.OrdOrderNo, value);
+					if (flag2)
+					{
+						this.Entity.OrdOrderNo = value;
+                        base.AddConditionalIsDirty();
+					}
+					this.RaisePropertyChanged<string>(() => this.OrdOrderNo);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Change detection uses CompanyInfoDetail's own Equals. Without an override, any different
+		/// instance counts as a change. Edits made inside the current Company object bypass this
+		/// setter and mark nothing dirty.
+		/// </summary>
+		public CompanyInfoDetail Company
+		{
+			get
+			{
+				bool flag = this.Entity != null;
+				CompanyInfoDetail result;
+				if (flag)
+				{
+					result = this.Entity.Company;
+				}
+				else
+				{
+					result = null;
+				}
+				return result;
+			}
+			set
+			{
+				bool flag = this.Entity != null;
+				if (flag)
+				{
+					bool flag2 = !object.Equals(this.Entity.Company, value);
+					if (flag2)
+					{
+						this.Entity.Company = value;
+                        base.AddConditionalIsDirty();
+					}
+					this.RaisePropertyChanged<CompanyInfoDetail>(() => this.Company);
+				}
+			}
+		}
+		/// <summary>
+		/// Set raises PropertyChanged only when the value differs and does not mark the wrapper
+		/// dirty.
+		/// </summary>
+		private PurchaseOrderStatus _orderStatus;
+
+		public PurchaseOrderStatus OrderStatus
+		{
+			get
+			{
+				return this._orderStatus;
+			}
+			set
+			{
+				this.Set<PurchaseOrderStatus>((Expression<Func<PurchaseOrderStatus>>)(() => this.OrderStatus), ref this._orderStatus, value);
+			}
+		}
+		private PurchaseOrderPriority _orderPriority;
+
+		public PurchaseOrderPriority OrderPriority
+		{
+			get
+			{
+				return this._orderPriority;
+			}
+			set
+			{
+				this.Set<PurchaseOrderPriority>((Expression<Func<PurchaseOrderPriority>>)(() => this.OrderPriority), ref this._orderPriority, value);
+			}
+		}
+		public FreightOrderCargoEntityDetailsViewModel(FreightOrderCargoEntityDetails entity, INavigationContext context)
+		: this(entity, context, true)
+		{
+		}
+
+		/// <summary>
+		/// Default dirty tracking comes from the two-argument overload, which passes true.
+		/// </summary>
+		public FreightOrderCargoEntityDetailsViewModel(FreightOrderCargoEntityDetails entity, INavigationContext context, bool isStartMarkingDirty)
+		: base(entity, context, false, isStartMarkingDirty)
+		{
+		}
+
+		public FreightOrderCargoEntityDetailsViewModel(INavigationContext context)
+		: this(context, true)
+		{
+		}
+
+		public FreightOrderCargoEntityDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+		: base(new FreightOrderCargoEntityDetails(), context, true, isStartMarkingDirty)
+		{
+		}
+
+		/// <summary>
+		/// Gives the base no entity or context. Entity-backed properties return null, and sets are
+		/// ignored, until the base has an entity.
+		/// </summary>
+		public FreightOrderCargoEntityDetailsViewModel()
+		{
+		}
+	}
+}

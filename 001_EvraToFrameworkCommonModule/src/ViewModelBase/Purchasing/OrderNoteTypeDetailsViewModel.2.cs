@@ -1,0 +1,125 @@
+using System;
+using GalaSoft.MvvmLight;
+using System.Linq.Expressions;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Localization.Resource;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Contracts.BusinessEntities.Common;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Common;
+using EvraTo.DataServices.Shared;
+//DataServiceProvider Namespace as per Dataservice reference
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Common.Sdcontracts;
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
+{
+    /// <summary>
+    /// Wraps OrderNoteTypeDetails. With no Entity, the getters return null and the setters ignore
+    /// the value. No validation rules are registered.
+    /// </summary>
+    public    class OrderNoteTypeDetailsViewModel :BaseEntityWrapper<OrderNoteTypeDetails>
+    {
+        #region Public Properties
+
+		public string OntId
+		{ 
+			get 
+			{
+			  if (Entity != null)
+				 return Entity.OntId;
+			   return null;
+			} 
+			set
+			{
+				if (Entity != null)
+				{
+				  if (!Object.Equals(Entity.OntId, value))
+				  {
+					Entity.OntId = value;
+					AddConditionalIsDirty();
+				  }
+				  RaisePropertyChanged(()=> OntId);
+				}  
+			}  
+		}
+
+
+		public string OntName
+		{ 
+			get 
+			{
+			  if (Entity != null)
+				 return Entity.OntName;
+			   return null;
+			} 
+			set
+			{
+				if (Entity != null)
+				{
+				  if (!Object.Equals(Entity.OntName, value))
+				  {
+					Entity.OntName = value;
+					AddConditionalIsDirty();
+				  }
+				  RaisePropertyChanged(()=> OntName);
+				}  
+			}  
+		}
+
+
+		/// <summary>
+		/// Nullable flag. Null is returned both for a missing Entity and for an unset value, so a
+		/// binding cannot tell the two apart.
+		/// </summary>
+		public int? OntReplyRequested
+		{ 
+			get 
+			{
+			  if (Entity != null)
+				 return Entity.OntReplyRequested;
+			   return default(int?);
+			} 
+			set
+			{
+				if (Entity != null)
+				{
+				  if (!Object.Equals(Entity.OntReplyRequested, value))
+				  {
+					Entity.OntReplyRequested = value;
+					AddConditionalIsDirty();
+				  }
+				  RaisePropertyChanged(()=> OntReplyRequested);
+				}  
+			}  
+		}
+
+
+        #endregion
+          
+        #region  Constructors
+
+
+		public OrderNoteTypeDetailsViewModel(OrderNoteTypeDetails entity, INavigationContext context) : this(entity, context, true)
+		{ }
+
+		/// <summary>
+		/// Wraps an existing entity and passes false as the base's third argument.
+		/// </summary>
+		public OrderNoteTypeDetailsViewModel(OrderNoteTypeDetails entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+		{ }
+
+		public OrderNoteTypeDetailsViewModel(INavigationContext context) : this(context, true)
+		{ }
+
+		/// <summary>
+		/// Creates a fresh OrderNoteTypeDetails and passes true as the base's third argument.
+		/// </summary>
+		public OrderNoteTypeDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new OrderNoteTypeDetails(), context, true, isStartMarkingDirty, true)
+		{ }
+
+		public OrderNoteTypeDetailsViewModel()
+		{ }
+
+        #endregion
+    }
+}

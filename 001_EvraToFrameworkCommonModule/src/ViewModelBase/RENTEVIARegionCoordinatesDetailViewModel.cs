@@ -1,0 +1,101 @@
+using System;
+using Telerik.Windows.Controls.Map;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    public partial class RENTEVIARegionCoordinatesDetailViewModel : BaseEntityWrapper<RENTEVIARegionCoordinatesDetail>
+    {
+        /// <summary>
+        /// Backing field for LocationValue, the Telerik map point built from the two coordinates.
+        /// </summary>
+        private Location _locationValue;
+        public string ErcId
+        {
+            get => Entity == null ? null : Entity.ErcId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ErcId, value))
+                    {
+                        Entity.ErcId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ErcId);
+                }
+            }
+        }
+        public string RegionName
+        {
+            get => Entity == null ? null : Entity.RegionName;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RegionName, value))
+                    {
+                        Entity.RegionName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RegionName);
+                }
+            }
+        }
+        /// <summary>
+        /// Nullable, so a record can exist with no coordinate; null reads back whenever there is no
+        /// Entity.
+        /// </summary>
+        public Decimal? LatitudeCoordinate
+        {
+            get => Entity == null ? null : Entity.LatitudeCoordinate;
+            set
+            {
+                if (Entity != null)
+                {
+                    // Nullable<decimal>.Equals compares numeric value, so 12.5 and 12.50 count as
+                    // unchanged.
+                    if (!Entity.LatitudeCoordinate.Equals(value))
+                    {
+                        Entity.LatitudeCoordinate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => LatitudeCoordinate);
+                }
+            }
+        }
+        public Decimal? LongitudeCoordinate
+        {
+            get => Entity == null ? null : Entity.LongitudeCoordinate;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Entity.LongitudeCoordinate.Equals(value))
+                    {
+                        Entity.LongitudeCoordinate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => LongitudeCoordinate);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Always wraps a new empty RENTEVIARegionCoordinatesDetail before calling OnInitialised.
+        /// </summary>
+        public RENTEVIARegionCoordinatesDetailViewModel(INavigationContext context, Boolean isStartMarkingDirty) : base(new RENTEVIARegionCoordinatesDetail(), context, true, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+        private void OnInitialised()
+        {
+            // .Value throws InvalidOperationException when a coordinate is null, so both must be
+            // set before this runs. The decimal to double cast may lose trailing precision, e.g.
+            // 12.3456789012345678 becomes about 12.345678901234567.
+            LocationValue = new Location((Double)LatitudeCoordinate.Value, (Double)LongitudeCoordinate.Value);
+        }
+    }
+}

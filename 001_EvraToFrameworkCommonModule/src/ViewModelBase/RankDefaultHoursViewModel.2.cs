@@ -1,0 +1,1727 @@
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Contracts.Custom.WorkAndRest;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using System;
+using EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Screen model for one rank's default working day. The entity-backed properties forward to
+    /// RankDefaultHours and mark it dirty on change. The 24 hour cells are screen state: they write
+    /// their half-hour codes back into HourCount1 to HourCount48 and drive the running totals.
+    /// </summary>
+    public class RankDefaultHoursViewModel : BaseEntityWrapper<RankDefaultHours>
+    {
+        public string RdhId
+        {
+            get => Entity?.RdhId;
+
+            // Nothing happens without an entity. With one, the entity is marked dirty only when
+            // the value differs, but PropertyChanged is raised on every assignment, even an equal
+            // one. The other entity-backed setters follow the same rule.
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RdhId, value))
+                    {
+                        Entity.RdhId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => RdhId);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get => Entity?.VesId;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesId);
+                }
+            }
+        }
+
+        public string RnkId
+        {
+            get => Entity?.RnkId;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RnkId, value))
+                    {
+                        Entity.RnkId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => RnkId);
+                }
+            }
+        }
+
+        public string RankShortCode
+        {
+            get => Entity?.RankShortCode;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RankShortCode, value))
+                    {
+                        Entity.RankShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => RankShortCode);
+                }
+            }
+        }
+
+        public string RankDescription
+        {
+            get => Entity?.RankDescription;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RankDescription, value))
+                    {
+                        Entity.RankDescription = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => RankDescription);
+                }
+            }
+        }
+
+        public bool RdhDeleted
+        {
+            // Reads false when there is no entity.
+            get => Entity?.RdhDeleted ?? default(bool);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RdhDeleted, value))
+                    {
+                        Entity.RdhDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => RdhDeleted);
+                }
+            }
+        }
+
+        public bool IsOnWatch
+        {
+            get => Entity?.IsOnWatch ?? default;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    // The owner is notified only for a real change, and only after the entity and
+                    // the dirty flag are updated.
+                    if (!Equals(Entity.IsOnWatch, value))
+                    {
+                        Entity.IsOnWatch = value;
+                        AddConditionalIsDirty();
+
+                        OnIsOnWatchChanged();
+                    }
+
+                    RaisePropertyChanged(() => IsOnWatch);
+                }
+            }
+        }
+
+        /// <summary>
+        /// This class writes slot values of 0 for rest, 1 for normal and 2 for overtime. HourCount1
+        /// is the first half of hour 00 and HourCount48 the second half of hour 23. Without an
+        /// entity the getter returns 0, which reads as rest.
+        /// </summary>
+        public byte HourCount1
+        {
+            get => Entity?.HourCount1 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount1, value))
+                    {
+                        Entity.HourCount1 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount1);
+                }
+            }
+        }
+
+        public byte HourCount2
+        {
+            get => Entity?.HourCount2 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount2, value))
+                    {
+                        Entity.HourCount2 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount2);
+                }
+            }
+        }
+
+        public byte HourCount3
+        {
+            get => Entity?.HourCount3 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount3, value))
+                    {
+                        Entity.HourCount3 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount3);
+                }
+            }
+        }
+
+        public byte HourCount4
+        {
+            get => Entity?.HourCount4 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount4, value))
+                    {
+                        Entity.HourCount4 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount4);
+                }
+            }
+        }
+
+        public byte HourCount5
+        {
+            get => Entity?.HourCount5 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount5, value))
+                    {
+                        Entity.HourCount5 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount5);
+                }
+            }
+        }
+
+        public byte HourCount6
+        {
+            get => Entity?.HourCount6 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount6, value))
+                    {
+                        Entity.HourCount6 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount6);
+                }
+            }
+        }
+
+        public byte HourCount7
+        {
+            get => Entity?.HourCount7 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount7, value))
+                    {
+                        Entity.HourCount7 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount7);
+                }
+            }
+        }
+
+        public byte HourCount8
+        {
+            get => Entity?.HourCount8 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount8, value))
+                    {
+                        Entity.HourCount8 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount8);
+                }
+            }
+        }
+
+        public byte HourCount9
+        {
+            get => Entity?.HourCount9 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount9, value))
+                    {
+                        Entity.HourCount9 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount9);
+                }
+            }
+        }
+
+        public byte HourCount10
+        {
+            get => Entity?.HourCount10 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount10, value))
+                    {
+                        Entity.HourCount10 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount10);
+                }
+            }
+        }
+
+        public byte HourCount11
+        {
+            get => Entity?.HourCount11 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount11, value))
+                    {
+                        Entity.HourCount11 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount11);
+                }
+            }
+        }
+
+        public byte HourCount12
+        {
+            get => Entity?.HourCount12 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount12, value))
+                    {
+                        Entity.HourCount12 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount12);
+                }
+            }
+        }
+
+        public byte HourCount13
+        {
+            get => Entity?.HourCount13 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount13, value))
+                    {
+                        Entity.HourCount13 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount13);
+                }
+            }
+        }
+
+        public byte HourCount14
+        {
+            get => Entity?.HourCount14 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount14, value))
+                    {
+                        Entity.HourCount14 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount14);
+                }
+            }
+        }
+
+        public byte HourCount15
+        {
+            get => Entity?.HourCount15 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount15, value))
+                    {
+                        Entity.HourCount15 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount15);
+                }
+            }
+        }
+
+        public byte HourCount16
+        {
+            get => Entity?.HourCount16 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount16, value))
+                    {
+                        Entity.HourCount16 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount16);
+                }
+            }
+        }
+
+        public byte HourCount17
+        {
+            get => Entity?.HourCount17 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount17, value))
+                    {
+                        Entity.HourCount17 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount17);
+                }
+            }
+        }
+
+        public byte HourCount18
+        {
+            get => Entity?.HourCount18 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount18, value))
+                    {
+                        Entity.HourCount18 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount18);
+                }
+            }
+        }
+
+        public byte HourCount19
+        {
+            get => Entity?.HourCount19 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount19, value))
+                    {
+                        Entity.HourCount19 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount19);
+                }
+            }
+        }
+
+        public byte HourCount20
+        {
+            get => Entity?.HourCount20 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount20, value))
+                    {
+                        Entity.HourCount20 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount20);
+                }
+            }
+        }
+
+        public byte HourCount21
+        {
+            get => Entity?.HourCount21 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount21, value))
+                    {
+                        Entity.HourCount21 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount21);
+                }
+            }
+        }
+
+        public byte HourCount22
+        {
+            get => Entity?.HourCount22 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount22, value))
+                    {
+                        Entity.HourCount22 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount22);
+                }
+            }
+        }
+
+        public byte HourCount23
+        {
+            get => Entity?.HourCount23 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount23, value))
+                    {
+                        Entity.HourCount23 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount23);
+                }
+            }
+        }
+
+        public byte HourCount24
+        {
+            get => Entity?.HourCount24 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount24, value))
+                    {
+                        Entity.HourCount24 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount24);
+                }
+            }
+        }
+
+        public byte HourCount25
+        {
+            get => Entity?.HourCount25 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount25, value))
+                    {
+                        Entity.HourCount25 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount25);
+                }
+            }
+        }
+
+        public byte HourCount26
+        {
+            get => Entity?.HourCount26 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount26, value))
+                    {
+                        Entity.HourCount26 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount26);
+                }
+            }
+        }
+
+        public byte HourCount27
+        {
+            get => Entity?.HourCount27 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount27, value))
+                    {
+                        Entity.HourCount27 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount27);
+                }
+            }
+        }
+
+        public byte HourCount28
+        {
+            get => Entity?.HourCount28 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount28, value))
+                    {
+                        Entity.HourCount28 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount28);
+                }
+            }
+        }
+
+        public byte HourCount29
+        {
+            get => Entity?.HourCount29 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount29, value))
+                    {
+                        Entity.HourCount29 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount29);
+                }
+            }
+        }
+
+        public byte HourCount30
+        {
+            get => Entity?.HourCount30 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount30, value))
+                    {
+                        Entity.HourCount30 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount30);
+                }
+            }
+        }
+
+        public byte HourCount31
+        {
+            get => Entity?.HourCount31 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount31, value))
+                    {
+                        Entity.HourCount31 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount31);
+                }
+            }
+        }
+
+        public byte HourCount32
+        {
+            get => Entity?.HourCount32 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount32, value))
+                    {
+                        Entity.HourCount32 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount32);
+                }
+            }
+        }
+
+        public byte HourCount33
+        {
+            get => Entity?.HourCount33 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount33, value))
+                    {
+                        Entity.HourCount33 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount33);
+                }
+            }
+        }
+
+        public byte HourCount34
+        {
+            get => Entity?.HourCount34 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount34, value))
+                    {
+                        Entity.HourCount34 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount34);
+                }
+            }
+        }
+
+        public byte HourCount35
+        {
+            get => Entity?.HourCount35 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount35, value))
+                    {
+                        Entity.HourCount35 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount35);
+                }
+            }
+        }
+
+        public byte HourCount36
+        {
+            get => Entity?.HourCount36 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount36, value))
+                    {
+                        Entity.HourCount36 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount36);
+                }
+            }
+        }
+
+        public byte HourCount37
+        {
+            get => Entity?.HourCount37 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount37, value))
+                    {
+                        Entity.HourCount37 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount37);
+                }
+            }
+        }
+
+        public byte HourCount38
+        {
+            get => Entity?.HourCount38 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount38, value))
+                    {
+                        Entity.HourCount38 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount38);
+                }
+            }
+        }
+
+        public byte HourCount39
+        {
+            get => Entity?.HourCount39 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount39, value))
+                    {
+                        Entity.HourCount39 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount39);
+                }
+            }
+        }
+
+        public byte HourCount40
+        {
+            get => Entity?.HourCount40 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount40, value))
+                    {
+                        Entity.HourCount40 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount40);
+                }
+            }
+        }
+
+        public byte HourCount41
+        {
+            get => Entity?.HourCount41 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount41, value))
+                    {
+                        Entity.HourCount41 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount41);
+                }
+            }
+        }
+
+        public byte HourCount42
+        {
+            get => Entity?.HourCount42 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount42, value))
+                    {
+                        Entity.HourCount42 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount42);
+                }
+            }
+        }
+
+        public byte HourCount43
+        {
+            get => Entity?.HourCount43 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount43, value))
+                    {
+                        Entity.HourCount43 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount43);
+                }
+            }
+        }
+
+        public byte HourCount44
+        {
+            get => Entity?.HourCount44 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount44, value))
+                    {
+                        Entity.HourCount44 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount44);
+                }
+            }
+        }
+
+        public byte HourCount45
+        {
+            get => Entity?.HourCount45 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount45, value))
+                    {
+                        Entity.HourCount45 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount45);
+                }
+            }
+        }
+
+        public byte HourCount46
+        {
+            get => Entity?.HourCount46 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount46, value))
+                    {
+                        Entity.HourCount46 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount46);
+                }
+            }
+        }
+
+        public byte HourCount47
+        {
+            get => Entity?.HourCount47 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount47, value))
+                    {
+                        Entity.HourCount47 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount47);
+                }
+            }
+        }
+
+        public byte HourCount48
+        {
+            get => Entity?.HourCount48 ?? default(byte);
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HourCount48, value))
+                    {
+                        Entity.HourCount48 = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HourCount48);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Owner callback invoked after each hour change and each IsOnWatch change. It is null
+        /// unless the callback constructor was used, and Cleanup clears it.
+        /// </summary>
+        private System.Action _onIsWorkAndRestRecordUpdated;
+
+        /// <summary>
+        /// Defaults isStartMarkingDirty to true.
+        /// </summary>
+        public RankDefaultHoursViewModel(RankDefaultHours entity, INavigationContext context)
+        : this(entity, context, true)
+        {
+            
+        }
+
+        /// <summary>
+        /// Wraps an existing entity. isStartMarkingDirty is passed straight to the base.
+        /// </summary>
+        public RankDefaultHoursViewModel(RankDefaultHours entity,
+            INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public RankDefaultHoursViewModel(INavigationContext context)
+            : this(context, true)
+        {
+
+        }
+
+        /// <summary>
+        /// Creates a fresh RankDefaultHours, so Entity is not null on this path and the property
+        /// setters take effect.
+        /// </summary>
+        public RankDefaultHoursViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new RankDefaultHours(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// This constructor skips OnInitialised, so Hour00 to Hour23 stay null and no hour cell can
+        /// report changes until something assigns them.
+        /// </summary>
+        public RankDefaultHoursViewModel()
+        {
+
+        }
+
+        /// <summary>
+        /// Called only by the two constructors that receive a context. The parameterless
+        /// constructor bypasses it.
+        /// </summary>
+        private void OnInitialised()
+        {
+            InitialiseHours();
+        }
+
+        /// <summary>
+        /// Raises the same owner callback as an hour edit, so the owner treats a watch change like
+        /// a record update.
+        /// </summary>
+        private void OnIsOnWatchChanged()
+        {
+            _onIsWorkAndRestRecordUpdated?.Invoke();
+        }
+
+
+
+        /// <summary>
+        /// IsChecked, Status and OverwritePlannedHours are held in this model, not in the entity.
+        /// Setting them raises PropertyChanged but does not mark the record dirty.
+        /// </summary>
+        private bool _isChecked;
+
+        public bool IsChecked
+        {
+            get => _isChecked;
+            set => Set(() => IsChecked, ref _isChecked, value);
+        }
+
+        private WorkAndRestStatus? _status;
+
+        public WorkAndRestStatus? Status
+        {
+            get => _status;
+            set => Set(() => Status, ref _status, value);
+        }
+
+        private bool _overwritePlannedHours;
+
+        public bool OverwritePlannedHours
+        {
+            get => _overwritePlannedHours;
+            set => Set(() => OverwritePlannedHours, ref _overwritePlannedHours, value);
+        }
+
+        /// <summary>
+        /// The vessel view may edit without a permission check. Otherwise the answer comes from the
+        /// module's WorkAndRest security key. The || short-circuits, so the lookup runs only
+        /// outside the vessel view. The value is not cached and this class raises no change
+        /// notification for it, so a binding sees a new answer only when it reads the property
+        /// again.
+        /// </summary>
+        public bool CanEditCrewHours
+        {
+            get
+            {
+                return IsVesselView || VMService.ModuleService
+                    .GetSecurityKey("WorkAndRest", "903FBB7F-5584-4075-B766-AEAB565E66EB").Permission;
+
+            }
+        }
+
+        /// <summary>
+        /// Running totals in hours, moving in steps of 0.5. They are held here, not in the entity,
+        /// and setting them does not mark the record dirty.
+        /// </summary>
+        private double _totalNormalHours;
+
+        public double TotalNormalHours
+        {
+            get => _totalNormalHours;
+            set => Set(() => TotalNormalHours, ref _totalNormalHours, value);
+        }
+
+        private double _totalOverTimeHours;
+
+        public double TotalOverTimeHours
+        {
+            get => _totalOverTimeHours;
+            set => Set(() => TotalOverTimeHours, ref _totalOverTimeHours, value);
+        }
+
+        private double _totalHours;
+
+        public double TotalHours
+        {
+            get => _totalHours;
+            set => Set(() => TotalHours, ref _totalHours, value);
+        }
+
+        private double _totalRestHours;
+
+        public double TotalRestHours
+        {
+            get => _totalRestHours;
+            set => Set(() => TotalRestHours, ref _totalRestHours, value);
+        }
+
+        /// <summary>
+        /// Hour00 to Hour23 hold one cell per clock hour. They are null until InitialiseHours runs
+        /// and again after Cleanup.
+        /// </summary>
+        private CrewHourStateViewModel _hour00;
+        public CrewHourStateViewModel Hour00
+        {
+            get => _hour00;
+            set => Set(() => Hour00, ref _hour00, value);
+        }
+
+        private CrewHourStateViewModel _hour01;
+        public CrewHourStateViewModel Hour01
+        {
+            get => _hour01;
+            set => Set(() => Hour01, ref _hour01, value);
+        }
+
+        private CrewHourStateViewModel _hour02;
+        public CrewHourStateViewModel Hour02
+        {
+            get => _hour02;
+            set => Set(() => Hour02, ref _hour02, value);
+        }
+
+        private CrewHourStateViewModel _hour03;
+        public CrewHourStateViewModel Hour03
+        {
+            get => _hour03;
+            set => Set(() => Hour03, ref _hour03, value);
+        }
+
+        private CrewHourStateViewModel _hour04;
+        public CrewHourStateViewModel Hour04
+        {
+            get => _hour04;
+            set => Set(() => Hour04, ref _hour04, value);
+        }
+
+        private CrewHourStateViewModel _hour05;
+        public CrewHourStateViewModel Hour05
+        {
+            get => _hour05;
+            set => Set(() => Hour05, ref _hour05, value);
+        }
+
+        private CrewHourStateViewModel _hour06;
+        public CrewHourStateViewModel Hour06
+        {
+            get => _hour06;
+            set => Set(() => Hour06, ref _hour06, value);
+        }
+
+        private CrewHourStateViewModel _hour07;
+        public CrewHourStateViewModel Hour07
+        {
+            get => _hour07;
+            set => Set(() => Hour07, ref _hour07, value);
+        }
+
+        private CrewHourStateViewModel _hour08;
+        public CrewHourStateViewModel Hour08
+        {
+            get => _hour08;
+            set => Set(() => Hour08, ref _hour08, value);
+        }
+
+        private CrewHourStateViewModel _hour09;
+        public CrewHourStateViewModel Hour09
+        {
+            get => _hour09;
+            set => Set(() => Hour09, ref _hour09, value);
+        }
+
+        private CrewHourStateViewModel _hour10;
+        public CrewHourStateViewModel Hour10
+        {
+            get => _hour10;
+            set => Set(() => Hour10, ref _hour10, value);
+        }
+
+        private CrewHourStateViewModel _hour11;
+        public CrewHourStateViewModel Hour11
+        {
+            get => _hour11;
+            set => Set(() => Hour11, ref _hour11, value);
+        }
+
+        private CrewHourStateViewModel _hour12;
+        public CrewHourStateViewModel Hour12
+        {
+            get => _hour12;
+            set => Set(() => Hour12, ref _hour12, value);
+        }
+
+        private CrewHourStateViewModel _hour13;
+        public CrewHourStateViewModel Hour13
+        {
+            get => _hour13;
+            set => Set(() => Hour13, ref _hour13, value);
+        }
+
+        private CrewHourStateViewModel _hour14;
+        public CrewHourStateViewModel Hour14
+        {
+            get => _hour14;
+            set => Set(() => Hour14, ref _hour14, value);
+        }
+
+        private CrewHourStateViewModel _hour15;
+        public CrewHourStateViewModel Hour15
+        {
+            get => _hour15;
+            set => Set(() => Hour15, ref _hour15, value);
+        }
+
+        private CrewHourStateViewModel _hour16;
+        public CrewHourStateViewModel Hour16
+        {
+            get => _hour16;
+            set => Set(() => Hour16, ref _hour16, value);
+        }
+
+        private CrewHourStateViewModel _hour17;
+        public CrewHourStateViewModel Hour17
+        {
+            get => _hour17;
+            set => Set(() => Hour17, ref _hour17, value);
+        }
+
+        private CrewHourStateViewModel _hour18;
+        public CrewHourStateViewModel Hour18
+        {
+            get => _hour18;
+            set => Set(() => Hour18, ref _hour18, value);
+        }
+
+        private CrewHourStateViewModel _hour19;
+        public CrewHourStateViewModel Hour19
+        {
+            get => _hour19;
+            set => Set(() => Hour19, ref _hour19, value);
+        }
+
+        private CrewHourStateViewModel _hour20;
+        public CrewHourStateViewModel Hour20
+        {
+            get => _hour20;
+            set => Set(() => Hour20, ref _hour20, value);
+        }
+
+        private CrewHourStateViewModel _hour21;
+        public CrewHourStateViewModel Hour21
+        {
+            get => _hour21;
+            set => Set(() => Hour21, ref _hour21, value);
+        }
+
+        private CrewHourStateViewModel _hour22;
+        public CrewHourStateViewModel Hour22
+        {
+            get => _hour22;
+            set => Set(() => Hour22, ref _hour22, value);
+        }
+
+        private CrewHourStateViewModel _hour23;
+        public CrewHourStateViewModel Hour23
+        {
+            get => _hour23;
+            set => Set(() => Hour23, ref _hour23, value);
+        }
+
+        /// <summary>
+        /// The callback is stored after the chained constructor has built the 24 hour cells, so it
+        /// is still null while they are created. Only this constructor sets it. Every other path
+        /// leaves it null, which is why each call site uses ?.Invoke.
+        /// </summary>
+        public RankDefaultHoursViewModel(RankDefaultHours entity,
+            INavigationContext context, System.Action onIsWorkAndRestRecordUpdated)
+            : this(entity, context)
+        {
+            _onIsWorkAndRestRecordUpdated = onIsWorkAndRestRecordUpdated;
+        }
+
+        /// <summary>
+        /// Creates one cell per clock hour, and each cell reports through OnHourStatusChange.
+        /// </summary>
+        private void InitialiseHours()
+        {
+            Hour00 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour01 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour02 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour03 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour04 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour05 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour06 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour07 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour08 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour09 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour10 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour11 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour12 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour13 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour14 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour15 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour16 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour17 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour18 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour19 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour20 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour21 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour22 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+            Hour23 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
+        }
+
+        /// <summary>
+        /// Writes the two half-hour slots for one hour. currentColumn must be a two-digit hour from
+        /// "00" to "23". Hour h maps to HourCount(2h+1) for the first half and HourCount(2h+2) for
+        /// the second, so "13" writes HourCount27 and HourCount28. Any other string, such as "0" or
+        /// "24", matches no case and is ignored without error, and the caller still adjusts the
+        /// totals.
+        /// </summary>
+        private void UpdateHours(string currentColumn, byte firstHalf, byte secondHalf)
+        {
+            // Each assignment goes through the public setter. A slot that actually changes marks
+            // the entity dirty, and every write raises PropertyChanged for that slot.
+            switch (currentColumn)
+            {
+                case "00":
+                    HourCount1 = firstHalf;
+                    HourCount2 = secondHalf;
+                    break;
+                case "01":
+                    HourCount3 = firstHalf;
+                    HourCount4 = secondHalf;
+                    break;
+                case "02":
+                    HourCount5 = firstHalf;
+                    HourCount6 = secondHalf;
+                    break;
+                case "03":
+                    HourCount7 = firstHalf;
+                    HourCount8 = secondHalf;
+                    break;
+                case "04":
+                    HourCount9 = firstHalf;
+                    HourCount10 = secondHalf;
+                    break;
+                case "05":
+                    HourCount11 = firstHalf;
+                    HourCount12 = secondHalf;
+                    break;
+                case "06":
+                    HourCount13 = firstHalf;
+                    HourCount14 = secondHalf;
+                    break;
+                case "07":
+                    HourCount15 = firstHalf;
+                    HourCount16 = secondHalf;
+                    break;
+                case "08":
+                    HourCount17 = firstHalf;
+                    HourCount18 = secondHalf;
+                    break;
+                case "09":
+                    HourCount19 = firstHalf;
+                    HourCount20 = secondHalf;
+                    break;
+                case "10":
+                    HourCount21 = firstHalf;
+                    HourCount22 = secondHalf;
+                    break;
+                case "11":
+                    HourCount23 = firstHalf;
+                    HourCount24 = secondHalf;
+                    break;
+                case "12":
+                    HourCount25 = firstHalf;
+                    HourCount26 = secondHalf;
+                    break;
+                case "13":
+                    HourCount27 = firstHalf;
+                    HourCount28 = secondHalf;
+                    break;
+                case "14":
+                    HourCount29 = firstHalf;
+                    HourCount30 = secondHalf;
+                    break;
+                case "15":
+                    HourCount31 = firstHalf;
+                    HourCount32 = secondHalf;
+                    break;
+                case "16":
+                    HourCount33 = firstHalf;
+                    HourCount34 = secondHalf;
+                    break;
+                case "17":
+                    HourCount35 = firstHalf;
+                    HourCount36 = secondHalf;
+                    break;
+                case "18":
+                    HourCount37 = firstHalf;
+                    HourCount38 = secondHalf;
+                    break;
+                case "19":
+                    HourCount39 = firstHalf;
+                    HourCount40 = secondHalf;
+                    break;
+                case "20":
+                    HourCount41 = firstHalf;
+                    HourCount42 = secondHalf;
+                    break;
+                case "21":
+                    HourCount43 = firstHalf;
+                    HourCount44 = secondHalf;
+                    break;
+                case "22":
+                    HourCount45 = firstHalf;
+                    HourCount46 = secondHalf;
+                    break;
+                case "23":
+                    HourCount47 = firstHalf;
+                    HourCount48 = secondHalf;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Keeps the four totals in step with a change to one hour cell. It first takes away what
+        /// previousState added and then adds what currentState adds, so the totals move only by the
+        /// difference. Example: going from NormalHour to OvertimeFirstHalfAndNormalSecondHalf takes
+        /// 1 off TotalNormalHours, then adds 0.5 normal and 0.5 overtime. TotalHours stays the same
+        /// and half an hour moves from normal to overtime. The totals are changed nowhere else in
+        /// this class and start at 0, so they reflect only changes reported through this method.
+        /// </summary>
+        private void OnHourStatusChange(WorkAndRestHourState previousState, WorkAndRestHourState currentState,
+            string currentColumn)
+        {
+
+            // Each ErrorTemplate state counts exactly like the plain state with the same name.
+            // RestHour, and any state not listed, takes nothing away.
+            switch (previousState)
+            {
+                case WorkAndRestHourState.RestHour:
+                    break;
+
+                // A half-hour state moves its total by 0.5. Values of 0.5 and 1 are exact in
+                // binary floating point, so repeated adds and subtracts here do not drift, and a
+                // total such as 7.5 compares exactly.
+                case WorkAndRestHourState.NormalSecondHalf:
+                case WorkAndRestHourState.NormalFirstHalf:
+                case WorkAndRestHourState.NormalSecondHalfErrorTemplate:
+                case WorkAndRestHourState.NormalFirstHalfErrorTemplate:
+                    TotalNormalHours -= 0.5;
+                    break;
+
+                case WorkAndRestHourState.OvertimeSecondHalf:
+                case WorkAndRestHourState.OvertimeFirstHalf:
+                case WorkAndRestHourState.OvertimeSecondHalfErrorTemplate:
+                case WorkAndRestHourState.OvertimeFirstHalfErrorTemplate:
+                    TotalOverTimeHours -= 0.5;
+                    break;
+
+                case WorkAndRestHourState.NormalHour:
+                case WorkAndRestHourState.NormalHourErrorTemplate:
+                    TotalNormalHours -= 1;
+                    break;
+
+                // Mixed states hold one normal half and one overtime half, whichever half is
+                // which, so each total loses 0.5.
+                case WorkAndRestHourState.NormalFirstHourAndOvertimeSecondHalf:
+                case WorkAndRestHourState.OvertimeFirstHalfAndNormalSecondHalf:
+                case WorkAndRestHourState.NormalFirstHourAndOvertimeSecondHalfErrorTemplate:
+                case WorkAndRestHourState.OvertimeFirstHalfAndNormalSecondHalfErrorTemplate:
+                    TotalNormalHours -= 0.5;
+                    TotalOverTimeHours -= 0.5;
+                    break;
+
+                case WorkAndRestHourState.OvertimeHour:
+                case WorkAndRestHourState.OvertimeHourErrorTemplate:
+                    TotalOverTimeHours -= 1;
+                    break;
+            }
+
+            // This switch adds the new state's share and also writes the slot codes through
+            // UpdateHours. The codes are 0 for rest, 1 for normal and 2 for overtime, first half
+            // then second half. For example, NormalFirstHourAndOvertimeSecondHalf writes 1 then 2.
+            // A state not listed here changes neither the totals nor the slots.
+            switch (currentState)
+            {
+                // Rest adds nothing to the totals but still writes 0 to both halves. A cell
+                // returned to rest therefore clears its stored slots and marks the record dirty if
+                // they were set.
+                case WorkAndRestHourState.RestHour:
+                    UpdateHours(currentColumn, 0, 0);
+                    break;
+
+                case WorkAndRestHourState.NormalSecondHalf:
+                case WorkAndRestHourState.NormalSecondHalfErrorTemplate:
+                    TotalNormalHours += 0.5;
+                    UpdateHours(currentColumn, 0, 1);
+                    break;
+
+                case WorkAndRestHourState.OvertimeSecondHalf:
+                case WorkAndRestHourState.OvertimeSecondHalfErrorTemplate:
+                    TotalOverTimeHours += 0.5;
+                    UpdateHours(currentColumn, 0, 2);
+                    break;
+
+                case WorkAndRestHourState.NormalFirstHalf:
+                case WorkAndRestHourState.NormalFirstHalfErrorTemplate:
+                    TotalNormalHours += 0.5;
+                    UpdateHours(currentColumn, 1, 0);
+                    break;
+
+                // In this case the slots are written before the total is raised, while the other
+                // cases raise the total first. UpdateHours reads no totals, so the order does not
+                // change the values.
+                case WorkAndRestHourState.NormalHour:
+                case WorkAndRestHourState.NormalHourErrorTemplate:
+                    UpdateHours(currentColumn, 1, 1);
+                    TotalNormalHours += 1;
+                    break;
+
+                case WorkAndRestHourState.NormalFirstHourAndOvertimeSecondHalf:
+                case WorkAndRestHourState.NormalFirstHourAndOvertimeSecondHalfErrorTemplate:
+                    TotalNormalHours += 0.5;
+                    TotalOverTimeHours += 0.5;
+                    UpdateHours(currentColumn, 1, 2);
+                    break;
+
+                case WorkAndRestHourState.OvertimeFirstHalf:
+                case WorkAndRestHourState.OvertimeFirstHalfErrorTemplate:
+                    TotalOverTimeHours += 0.5;
+                    UpdateHours(currentColumn, 2, 0);
+                    break;
+
+                case WorkAndRestHourState.OvertimeFirstHalfAndNormalSecondHalf:
+                case WorkAndRestHourState.OvertimeFirstHalfAndNormalSecondHalfErrorTemplate:
+                    TotalOverTimeHours += 0.5;
+                    TotalNormalHours += 0.5;
+                    UpdateHours(currentColumn, 2, 1);
+                    break;
+
+                case WorkAndRestHourState.OvertimeHour:
+                case WorkAndRestHourState.OvertimeHourErrorTemplate:
+                    TotalOverTimeHours += 1;
+                    UpdateHours(currentColumn, 2, 2);
+                    break;
+            }
+
+            // The derived totals are recomputed after both switches, so they match the current
+            // normal and overtime sums. Rest is what is left of a 24-hour day: 8 normal plus 2.5
+            // overtime gives TotalHours 10.5 and TotalRestHours 13.5.
+            TotalHours = TotalNormalHours + TotalOverTimeHours;
+            TotalRestHours = 24 - TotalHours;
+
+            // The owner is notified last, after the slots and all four totals are updated, so it
+            // reads a consistent state.
+            _onIsWorkAndRestRecordUpdated?.Invoke();
+        }
+
+        /// <summary>
+        /// Each cell is cleaned up and its field cleared directly rather than through the property,
+        /// so no PropertyChanged is raised during teardown. The owner callback is dropped, so a
+        /// later IsOnWatch change cannot reach the owner. Base cleanup runs last, after this class
+        /// has released its own references.
+        /// </summary>
+        public override void Cleanup()
+        {
+            _hour00?.Cleanup(); _hour00 = null;
+            _hour01?.Cleanup(); _hour01 = null;
+            _hour02?.Cleanup(); _hour02 = null;
+            _hour03?.Cleanup(); _hour03 = null;
+            _hour04?.Cleanup(); _hour04 = null;
+            _hour05?.Cleanup(); _hour05 = null;
+            _hour06?.Cleanup(); _hour06 = null;
+            _hour07?.Cleanup(); _hour07 = null;
+            _hour08?.Cleanup(); _hour08 = null;
+            _hour09?.Cleanup(); _hour09 = null;
+            _hour10?.Cleanup(); _hour10 = null;
+            _hour11?.Cleanup(); _hour11 = null;
+            _hour12?.Cleanup(); _hour12 = null;
+            _hour13?.Cleanup(); _hour13 = null;
+            _hour14?.Cleanup(); _hour14 = null;
+            _hour15?.Cleanup(); _hour15 = null;
+            _hour16?.Cleanup(); _hour16 = null;
+            _hour17?.Cleanup(); _hour17 = null;
+            _hour18?.Cleanup(); _hour18 = null;
+            _hour19?.Cleanup(); _hour19 = null;
+            _hour20?.Cleanup(); _hour20 = null;
+            _hour21?.Cleanup(); _hour21 = null;
+            _hour22?.Cleanup(); _hour22 = null;
+            _hour23?.Cleanup(); _hour23 = null;
+
+            _onIsWorkAndRestRecordUpdated = null;
+
+            base.Cleanup();
+        }
+    }
+}

@@ -1,0 +1,367 @@
+using System;
+using GalaSoft.MvvmLight.Command;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Linq;
+using Newtonsoft.Json;
+using EvraTo.Chemical.Model;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.Utility.Attributes;
+using EvraTo.Framework.Common.Model.VesselDetails;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase 
+{
+    /// <summary>
+    /// Wraps a ReportFormDetail for editing. Every entity property follows one rule: with no
+    /// Entity, the getter returns null or 0 and the setter does nothing. Otherwise the setter
+    /// writes through, marks the wrapper dirty only on a real change, and raises PropertyChanged
+    /// even when the value is unchanged.
+    /// </summary>
+    public class ReportFormDetailViewModel : BaseEntityWrapper<ReportFormDetail>
+    {
+        #region properties
+
+        public string FormId
+        {
+            get { return (Entity != null) ? Entity.FormId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Object.Equals treats null and null as equal, so assigning null over null
+                    // does not mark the wrapper dirty.
+                    if (!Object.Equals(Entity.FormId, value))
+                    {
+                        Entity.FormId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FormId);
+                }
+            }
+        }
+
+        public string PjlId
+        {
+            get { return (Entity != null) ? Entity.PjlId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.PjlId, value))
+                    {
+                        Entity.PjlId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PjlId);
+                }
+            }
+        }
+
+        public string FormName
+        {
+            get { return (Entity != null) ? Entity.FormName : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.FormName, value))
+                    {
+                        Entity.FormName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FormName);
+                }
+            }
+        }
+
+        public string PgrId
+        {
+            get { return (Entity != null) ? Entity.PgrId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.PgrId, value))
+                    {
+                        Entity.PgrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PgrId);
+                }
+            }
+        }
+
+        public int Count
+        {
+            get { return (Entity != null) ? Entity.Count : 0; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.Count, value))
+                    {
+                        Entity.Count = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Count);
+                }
+            }
+        }
+
+        public string SystemAreaName
+        {
+            get { return (Entity != null) ? Entity.SystemAreaName : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.SystemAreaName, value))
+                    {
+                        Entity.SystemAreaName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SystemAreaName);
+                }
+            }
+        }
+
+        public int MappedJobsCount
+        {
+            get { return (Entity != null) ? Entity.MappedJobsCount : 0; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.MappedJobsCount, value))
+                    {
+                        Entity.MappedJobsCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MappedJobsCount);
+                }
+            }
+        }
+        #endregion
+        #region Constructors
+        public ReportFormDetailViewModel(ReportFormDetail entity, INavigationContext context)
+                                         : this(entity, context, true)
+        {
+        }
+        /// <summary>
+        /// Wraps an existing entity and passes false as the third base argument, where the
+        /// new-entity overload passes true.
+        /// </summary>
+        public ReportFormDetailViewModel(ReportFormDetail entity, INavigationContext context, bool isStartMarkingDirty)
+                                         : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            // IsSelected is seeded here, before any caller can assign SelectionChanged, so this
+            // initial selection never invokes a handler.
+            OnInitialised();
+        }
+        public ReportFormDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+        public ReportFormDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+                                         : base(new ReportFormDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+        /// <summary>
+        /// This constructor skips OnInitialised, so IsSelected stays false whatever PgrId holds.
+        /// </summary>
+        public ReportFormDetailViewModel()
+        {
+        }
+        #endregion
+        #region Methods
+        private void OnInitialised()
+        {
+            // A non-blank PgrId starts the row selected. Null, empty and whitespace-only values
+            // all leave it unselected.
+            IsSelected = !string.IsNullOrWhiteSpace(this.PgrId);
+        }
+
+        private bool _isSelected;
+        public bool IsSelected
+        {
+            get => _isSelected;
+            set
+            {
+                // MvvmLight's Set returns true only when the stored value changes, so
+                // SelectionChanged fires once per real toggle and never on a repeated assignment.
+                if(Set(() => IsSelected, ref _isSelected, value))
+                {
+                    OnIsSelectedChanged();
+                }
+            }
+        }
+
+        private string _vesselId;
+
+        public string VesselId
+        {
+            get => _vesselId;
+            set
+            {
+                Set(() => VesselId, ref _vesselId, value);
+            }
+        }
+
+        private List<string> _systemAreaList;
+
+        public List<string> SystemAreaList
+        {
+            get => _systemAreaList;
+            set
+            {
+                Set(() => SystemAreaList, ref _systemAreaList, value);
+            }
+        }
+
+        private SpecialisedObservableCollection<JobDetailViewModel> _mappedJobs;
+        public SpecialisedObservableCollection<JobDetailViewModel> MappedJobs
+        {
+            get => _mappedJobs;
+            set
+            {
+                Set(() => MappedJobs, ref _mappedJobs, value);
+            }
+        }
+
+        /// <summary>
+        /// This is a public delegate field, not an event, so assigning it replaces any earlier
+        /// subscriber. Cleanup clears it.
+        /// </summary>
+        public System.Action SelectionChanged;
+
+        private RelayCommand _mappedSystemAreaShowCommand;
+        public RelayCommand MappedSystemAreaShowCommand
+        {
+            get
+            {
+                return _mappedSystemAreaShowCommand ?? (_mappedSystemAreaShowCommand = new RelayCommand(MappedSystemAreas));
+            }
+        }
+
+        private RelayCommand _showMappedJobsCommand;
+        public RelayCommand ShowMappedJobsCommand
+        {
+            get
+            {
+                return _showMappedJobsCommand ?? (_showMappedJobsCommand = new RelayCommand(ShowMappedJobs));
+            }
+        }
+
+        private void OnIsSelectedChanged()
+        {
+            SelectionChanged?.Invoke();
+        }
+
+        private void MappedSystemAreas()
+        {
+            // The returned task is discarded, so the command returns at once while the load runs.
+            _ = GetMappedSystemAreasAsync();
+        }
+
+        private void ShowMappedJobs()
+        {
+            _ = GetMappedJobs();
+        }
+
+        /// <summary>
+        /// Loads only while MappedJobs is null. Every path below leaves a non-null collection,
+        /// including an empty, failed-to-return or cancelled fetch, so later calls return without
+        /// fetching again.
+        /// </summary>
+        private async Task GetMappedJobs()
+        {
+            if (MappedJobs == null)
+            {
+                // The previous token is released before a new one is created, so this request runs
+                // under a fresh token.
+                ReleaseCurrentCancelationToken();
+                CancellationToken token = CreateCurrentCancelationToken();
+
+                List<JobDetail> jobs = null;
+
+                AddIsBusy();
+                try
+                {
+                    jobs = await this.VMService.DataService.VesselServiceCoreAPI.GetReportFormMappedJobs(PjlId, token);
+                }
+                catch (OperationCanceledException) { }
+                finally
+                {
+                    // Runs in finally so the busy count drops even when the request throws or is
+                    // cancelled.
+                    RemoveIsBusy();
+                }
+
+                // A null result from cancellation and an empty list both produce an empty
+                // collection, never a null MappedJobs.
+                if (jobs != null && jobs.Any())
+                {
+                    MappedJobs =
+                        new SpecialisedObservableCollection<JobDetailViewModel>(NavigationContext, jobs.Select(x => new JobDetailViewModel(x, NavigationContext)).ToList());
+                }
+                else
+                {
+                    MappedJobs = new SpecialisedObservableCollection<JobDetailViewModel>(NavigationContext);
+                }
+                
+            }
+        }
+
+        private async Task GetMappedSystemAreasAsync()
+        {
+            List<string> systemAreas = null;
+            // FormId is preferred. When it is null, PjlId is sent in the FormId slot and the
+            // vessel is sent blank. For example, FormId null and PjlId "P1" gives a request with
+            // FormId "P1" and VesselId "".
+            var formId = Entity.FormId != null ? Entity.FormId : Entity.PjlId;
+            var vesselId = Entity.FormId != null ? VesselId : "";
+
+            // Here the busy count is raised before the token swap, while GetMappedJobs swaps
+            // first. Both orders release the busy count in finally.
+            AddIsBusy();
+            ReleaseCurrentCancelationToken();
+            CancellationToken token = CreateCurrentCancelationToken();
+
+            try
+            {
+                GetSystemAreaForReportFormRequest request = new GetSystemAreaForReportFormRequest() { FormId = formId, VesselId = vesselId };
+                systemAreas = await this.VMService.DataService.VesselServiceCoreAPI.GetSystemAreaForReportForm(request, token);
+            }
+            catch (OperationCanceledException) { }
+            finally
+            {
+                RemoveIsBusy();
+            }
+
+            // Unlike MappedJobs, this runs on every command execution. An empty or cancelled
+            // result keeps the previous SystemAreaList instead of clearing it.
+            if (systemAreas != null && systemAreas.Any())
+            {
+                SystemAreaList = systemAreas;
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// SelectionChanged is cleared first, so the delegate stops holding the subscriber before
+        /// base cleanup runs.
+        /// </summary>
+        public override void Cleanup()
+        {
+            if(SelectionChanged != null)
+            {
+                SelectionChanged = null;
+            }
+
+            base.Cleanup();
+        }
+    }
+}

@@ -1,0 +1,91 @@
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
+{
+    using System;
+    using global::Framework.Common.Module.Localize;
+    using GalaSoft.MvvmLight.Command;
+    using EvraTo.Framework.Common.Module.Interface.DataService;
+    using EvraTo.Framework.Common.Module.ViewModel.Filters;
+    using EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data;
+    using EvraTo.Framework.Common.ViewModel;
+
+    public partial class ReportFleetTreeControlDialog : BaseNavigationViewModel
+    {
+        public Action<object> selectedItemChanged;
+        private FleetTreeListViewModel _listViewModel;
+        private VesselFilterItem _selectedItem;
+        private RelayCommand _selectCommand;
+        private RelayCommand _clearSelectedItemsCommand;
+
+        public RelayCommand SelectCommand
+        {
+            get { return this._selectCommand ?? (this._selectCommand = new RelayCommand(this.SelectVessel, this.CanSelectVessel)); }
+        }
+
+        public RelayCommand ClearSelectedItemsCommand
+        {
+            get { return this._clearSelectedItemsCommand ?? (this._clearSelectedItemsCommand = new RelayCommand(this.ClearSelectedItems, this.CanClearSelectedItems)); }
+        }
+
+        private void SelectVessel()
+        {
+            if (this.selectedItemChanged != null)
+            {
+                // The selected tree item is passed as is; the caller casts it to VesselFilterItem.
+                this.selectedItemChanged(this.ListViewModel.SelectedTreeItem);
+            }
+
+            this.CloseAfterSave();
+        }
+
+        private bool CanSelectVessel()
+        {
+            return this.ListViewModel != null && this.ListViewModel.SelectedTreeItem != null;
+        }
+
+        public override void RaiseCommandChanges()
+        {
+            if (this._selectCommand != null)
+            {
+                this._selectCommand.RaiseCanExecuteChanged();
+            }
+
+            if (this._clearSelectedItemsCommand != null)
+            {
+                this._clearSelectedItemsCommand.RaiseCanExecuteChanged();
+            }
+        }
+
+        private void ClearSelectedItems()
+        {
+            if (this.selectedItemChanged != null)
+            {
+                // Null tells the caller to clear the selection.
+                this.selectedItemChanged(null);
+            }
+
+            this.CloseAfterSave();
+        }
+
+        public override void Cleanup()
+        {
+            if (this._selectCommand != null)
+            {
+                this._selectCommand = null;
+            }
+
+            if (this.ListViewModel != null)
+            {
+                this.ListViewModel.Cleanup();
+                this.ListViewModel = null;
+            }
+
+            // The callback is dropped on cleanup so the closed dialog no longer holds the caller.
+            if (this.selectedItemChanged != null)
+            {
+                this.selectedItemChanged = null;
+            }
+
+            this._clearSelectedItemsCommand = null;
+        }
+    }
+}

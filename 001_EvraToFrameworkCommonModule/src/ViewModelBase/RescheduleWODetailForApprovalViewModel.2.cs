@@ -1,0 +1,487 @@
+using System;
+using System.Linq;
+using EvraTo.Contracts;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Module.ViewModel;
+using EvraTo.Framework.Common.Service;
+using GalaSoft.MvvmLight;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.EventHandler;
+using EvraTo.Framework.Common.LookupViewModel;
+using EvraTo.Contracts.Custom;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Binds one RescheduleWODetailForApproval record for the review screen. Every property reads
+    /// and writes straight through to Entity, so the record itself holds the state and this class
+    /// adds only change tracking and notification.
+    /// </summary>
+    public class RescheduleWODetailForApprovalViewModel : BaseEntityWrapper<RescheduleWODetailForApproval>
+    {
+        /// <summary>
+        /// Every property below follows the same pattern. It returns null (or false) while there is
+        /// no Entity, and its setter is a no-op in that case, with no notification either.
+        /// </summary>
+        public string VesId
+        {
+            get { return Entity==null ? null : Entity.VesId; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    // object.Equals handles null on either side and the boxed nullable values.
+                    // String comparison is case-sensitive, so "abc" to "ABC" counts as a change.
+                    if (!object.Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        // Dirty marking happens only on a real change. Assigning the current value
+                        // again leaves the dirty state untouched.
+                        AddConditionalIsDirty();
+                    }
+                    // Notification is raised even when the value was unchanged, as long as an
+                    // Entity exists. Bindings therefore refresh on every assignment.
+                    RaisePropertyChanged(() => VesId);
+                }
+            }
+        }
+        public string PwoId
+        {
+            get { return Entity==null ? null : Entity.PwoId; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.PwoId, value))
+                    {
+                        Entity.PwoId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PwoId);
+                }
+            }
+        }
+        public string PtrId
+        {
+            get { return Entity==null ? null : Entity.PtrId; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.PtrId, value))
+                    {
+                        Entity.PtrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PtrId);
+                }
+            }
+        }
+        public string PstId
+        {
+            get { return Entity==null ? null : Entity.PstId; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.PstId, value))
+                    {
+                        Entity.PstId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PstId);
+                }
+            }
+        }
+        public string PjbId
+        {
+            get { return Entity==null ? null : Entity.PjbId; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.PjbId, value))
+                    {
+                        Entity.PjbId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PjbId);
+                }
+            }
+        }
+        public string VesselName
+        {
+            get { return Entity==null ? null : Entity.VesselName; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.VesselName, value))
+                    {
+                        Entity.VesselName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselName);
+                }
+            }
+        }
+        public string JobName
+        {
+            get { return Entity==null ? null : Entity.JobName; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.JobName, value))
+                    {
+                        Entity.JobName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => JobName);
+                }
+            }
+        }
+        public string ComponentName
+        {
+            get { return Entity==null ? null : Entity.ComponentName; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.ComponentName, value))
+                    {
+                        Entity.ComponentName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ComponentName);
+                }
+            }
+        }
+        public string JobStatusId
+        {
+            get { return Entity==null ? null : Entity.JobStatusId; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.JobStatusId, value))
+                    {
+                        Entity.JobStatusId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => JobStatusId);
+                }
+            }
+        }
+        public DateTime? DueDate
+        {
+            // The cast gives both branches of the conditional the type DateTime?. Without it, null
+            // and DateTime? have no common type and the line does not compile.
+            get { return Entity==null ? (DateTime? )null : Entity.DueDate; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    // DateTime equality compares ticks only. A value that differs from the stored
+                    // one only in Kind is treated as unchanged and does not mark the record dirty.
+                    if (!object.Equals(Entity.DueDate, value))
+                    {
+                        Entity.DueDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DueDate);
+                }
+            }
+        }
+        public DateTime? NewDueDate
+        {
+            get { return Entity==null ? (DateTime? )null : Entity.NewDueDate; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.NewDueDate, value))
+                    {
+                        Entity.NewDueDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => NewDueDate);
+                }
+            }
+        }
+        public string Reason
+        {
+            get { return Entity==null ? null : Entity.Reason; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.Reason, value))
+                    {
+                        Entity.Reason = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Reason);
+                }
+            }
+        }
+        public string Comment
+        {
+            get { return Entity==null ? null : Entity.Comment; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.Comment, value))
+                    {
+                        Entity.Comment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Comment);
+                }
+            }
+        }
+        public int? RescheduleCount
+        {
+            get { return Entity==null ? (int? )null : Entity.RescheduleCount; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.RescheduleCount, value))
+                    {
+                        Entity.RescheduleCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RescheduleCount);
+                }
+            }
+        }
+        public string PorId
+        {
+            get { return Entity==null ? null : Entity.PorId; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.PorId, value))
+                    {
+                        Entity.PorId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PorId);
+                }
+            }
+        }
+        public string PorRequestId
+        {
+            get { return Entity==null ? null : Entity.PorRequestId; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.PorRequestId, value))
+                    {
+                        Entity.PorRequestId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PorRequestId);
+                }
+            }
+        }
+        public string PjiId
+        {
+            get { return Entity==null ? null : Entity.PjiId; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.PjiId, value))
+                    {
+                        Entity.PjiId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PjiId);
+                }
+            }
+        }
+        public string RescheduleStatusId
+        {
+            get { return Entity==null ? null : Entity.RescheduleStatusId; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.RescheduleStatusId, value))
+                    {
+                        Entity.RescheduleStatusId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RescheduleStatusId);
+                }
+            }
+        }
+        public string RescheduleRequestNumber
+        {
+            get { return Entity==null ? null : Entity.RescheduleRequestNumber; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.RescheduleRequestNumber, value))
+                    {
+                        Entity.RescheduleRequestNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RescheduleRequestNumber);
+                }
+            }
+        }
+        public decimal? RescheduleRequestSortIndex
+        {
+            get { return Entity==null ? (decimal? )null : Entity.RescheduleRequestSortIndex; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    // Decimal equality is numeric, so changing 1.0m to 1.00m counts as no change.
+                    // It is not marked dirty, although the stored scale differs.
+                    if (!object.Equals(Entity.RescheduleRequestSortIndex, value))
+                    {
+                        Entity.RescheduleRequestSortIndex = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RescheduleRequestSortIndex);
+                }
+            }
+        }
+        public int? FrequencyValue
+        {
+            get { return Entity==null ? (int? )null : Entity.FrequencyValue; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.FrequencyValue, value))
+                    {
+                        Entity.FrequencyValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FrequencyValue);
+                }
+            }
+        }
+        public string PgrId
+        {
+            get { return Entity==null ? null : Entity.PgrId; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.PgrId, value))
+                    {
+                        Entity.PgrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PgrId);
+                }
+            }
+        }
+        public bool IsCritical
+        {
+            // With no Entity this reports false, which a caller cannot tell apart from a record
+            // that is really not critical.
+            get { return Entity==null ? false : Entity.IsCritical; }
+            set
+            {
+                if (Entity!=null)
+                {
+                    if (!object.Equals(Entity.IsCritical, value))
+                    {
+                        Entity.IsCritical = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsCritical);
+                }
+            }
+        }
+		/// <summary>
+		/// Constructor that creates a ViewModel from an existing Model and with a navigation context
+		/// </summary>
+        public RescheduleWODetailForApprovalViewModel(RescheduleWODetailForApproval entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+		/// <summary>
+		/// Constructor that creates a ViewModel from an existing Model and with a navigation context
+		/// </summary>
+        public RescheduleWODetailForApprovalViewModel(RescheduleWODetailForApproval entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            // Called only after the base constructor has stored the entity, because the status
+            // check reads JobStatusId through Entity.
+            OnInitialised();
+		}
+		/// <summary>
+		/// Constructor that creates a new Model and the ViewModel with a navigation context
+		/// </summary>
+        public RescheduleWODetailForApprovalViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+		/// <summary>
+		/// Constructor that creates a new Model and the ViewModel with a navigation context
+		/// </summary>
+        public RescheduleWODetailForApprovalViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new RescheduleWODetailForApproval(), context, true, isStartMarkingDirty, true)
+        {
+            // The record here is newly created, so its JobStatusId is whatever a fresh
+            // RescheduleWODetailForApproval starts with. The label is set only if that matches the
+            // pending-reschedule status.
+            OnInitialised();
+		}
+		/// <summary>
+		/// Constructor that creates a ViewModel from nothing
+		/// </summary>
+        public RescheduleWODetailForApprovalViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Runs once, at construction, so ReviewType reflects the status the record had at that
+        /// moment. Changing JobStatusId later does not recompute it. The parameterless constructor
+        /// never calls this, so ReviewType stays null there.
+        /// </summary>
+        private void OnInitialised()
+        {
+            // JobStatusId is a string, so it is compared with the string key of the enum member
+            // and not with the enum itself. Any other status, or a null JobStatusId, leaves
+            // ReviewType unset.
+            if (JobStatusId == EnumsHelper.GetKeyValue(JobStatus.PendingApprovalReschedule))
+            {
+                // Only this status assigns a label. No other branch resets it, and it is never
+                // cleared afterwards.
+                ReviewType = "Approve Reschedule Work Order";
+            }
+        }
+
+        /// <summary>
+        /// Display-only state held on the view model, not on Entity, so setting it never marks the
+        /// record dirty.
+        /// </summary>
+        private string _reviewType = null;
+        public string ReviewType
+        {
+            get { return _reviewType; }
+            // Set raises PropertyChanged only when the value actually changes.
+            set { Set(() => ReviewType, ref _reviewType, value); }
+        }
+    }
+
+}

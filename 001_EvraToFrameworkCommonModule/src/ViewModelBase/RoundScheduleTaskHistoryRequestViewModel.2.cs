@@ -1,0 +1,121 @@
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using System;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Request for one job's round-schedule history on a vessel between FromDate and ToDate. It
+    /// follows the same pass-through, dirty and notification rules as
+    /// ResponsibleRankDetailViewModel.
+    /// </summary>
+    public class RoundScheduleTaskHistoryRequestViewModel : BaseEntityWrapper<RoundScheduleTaskHistoryRequest>
+    {
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselId);
+                }
+
+            }
+        }
+        public string JobId
+        {
+            get { return Entity != null ? Entity.JobId : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobId, value))
+                    {
+
+                        Entity.JobId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => JobId);
+                }
+
+            }
+        }
+        public DateTime? FromDate
+        {
+            // default(DateTime?) is null, so with no Entity the date reads as unset.
+            get { return Entity == null ? default(DateTime?) : Entity.FromDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    // object.Equals on boxed nullables treats null and null as equal. Two set
+                    // dates compare by ticks alone, so the same ticks with Utc versus Local Kind
+                    // count as unchanged and do not mark the wrapper dirty.
+                    if (!object.Equals(Entity.FromDate, value))
+                    {
+
+                        Entity.FromDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FromDate);
+                }
+
+            }
+        }
+        public DateTime? ToDate
+        {
+            get { return Entity == null ? default(DateTime?) : Entity.ToDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Nothing here requires ToDate to be on or after FromDate, and either date can
+                    // be set first.
+                    if (!object.Equals(Entity.ToDate, value))
+                    {
+
+                        Entity.ToDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ToDate);
+                }
+
+            }
+        }
+        public RoundScheduleTaskHistoryRequestViewModel(RoundScheduleTaskHistoryRequest entity, INavigationContext context) : this(entity, context, true)
+        {
+
+        }
+
+        public RoundScheduleTaskHistoryRequestViewModel(RoundScheduleTaskHistoryRequest entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+
+        }
+
+        public RoundScheduleTaskHistoryRequestViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Builds its own empty request. The entity-taking overloads pass false in the third base
+        /// position instead.
+        /// </summary>
+        public RoundScheduleTaskHistoryRequestViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new RoundScheduleTaskHistoryRequest(), context, true, isStartMarkingDirty, true)
+        {
+
+        }
+
+        public RoundScheduleTaskHistoryRequestViewModel()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps a SalesInvoiceHeaderDetail, following the same read-through, compare, mark-dirty and
+    /// notify pattern.
+    /// </summary>
+    public class SalesInvoiceHeaderDetailViewModel : BaseEntityWrapper<SalesInvoiceHeaderDetail>
+    {
+        #region Properties
+        /// <summary>
+        /// Object.Equals here uses the type's own Equals, which is reference equality unless that
+        /// type overrides it. Changing fields inside the current header object neither marks this
+        /// row dirty nor raises this notification. Only assigning a different instance does.
+        /// </summary>
+        public InvoiceHeaderTemporaryMain InvoiceTemporaryHeader { get { return this.Entity != null ? this.Entity.InvoiceTemporaryHeader : null; } set { if (this.Entity != null) { if (!Object.Equals(this.Entity.InvoiceTemporaryHeader, value)) { this.Entity.InvoiceTemporaryHeader = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.InvoiceTemporaryHeader); } } }
+        public bool IsCustomerAPEnabled { get { return this.Entity != null ? this.Entity.IsCustomerAPEnabled : default(bool); } set { if (this.Entity != null) { if (!Object.Equals(this.Entity.IsCustomerAPEnabled, value)) { this.Entity.IsCustomerAPEnabled = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.IsCustomerAPEnabled); } } }
+        #endregion
+    }
+}

@@ -1,0 +1,191 @@
+using System;
+using System.Linq.Expressions;
+using EvraTo.Contracts.Custom.VoyageReporting;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+	/// <summary>
+	/// Wraps a SeaPassageSummary. Getters return null and setters are ignored while there is no
+	/// record, so bindings made before a record exists neither throw nor write.
+	/// </summary>
+	public class SeaPassageSummaryViewModel : BaseEntityWrapper<SeaPassageSummary>
+	{
+		public string FromPortName
+		{
+			get
+			{
+				if (Entity != null) return Entity.FromPortName; else return null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					// String comparison here is ordinal and case-sensitive. Changing "abc" to
+					// "ABC" counts as a change, writes through and calls AddConditionalIsDirty.
+					if (!object.Equals(Entity.FromPortName, value))
+					{
+						Entity.FromPortName = value;
+						AddConditionalIsDirty();
+					}
+					// Raised on every set with a record, whether or not the value differed.
+					RaisePropertyChanged(() => FromPortName);
+				}
+			}
+		}
+		public string FromCountryCode
+		{
+			get
+			{
+				if (Entity != null) return Entity.FromCountryCode; else return null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!object.Equals(Entity.FromCountryCode, value))
+					{
+						Entity.FromCountryCode = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => FromCountryCode);
+				}
+			}
+		}
+		public string ToPortName
+		{
+			get
+			{
+				if (Entity != null) return Entity.ToPortName; else return null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!object.Equals(Entity.ToPortName, value))
+					{
+						Entity.ToPortName = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => ToPortName);
+				}
+			}
+		}
+		public string ToCountryCode
+		{
+			get
+			{
+				if (Entity != null) return Entity.ToCountryCode; else return null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!object.Equals(Entity.ToCountryCode, value))
+					{
+						Entity.ToCountryCode = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => ToCountryCode);
+				}
+			}
+		}
+		public DateTime? FromDate
+		{
+			get
+			{
+				if (Entity != null) return Entity.FromDate; else return null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					// DateTime equality ignores Kind. Two dates with equal ticks but different
+					// Kind are treated as the same value and the record keeps its original one.
+					if (!object.Equals(Entity.FromDate, value))
+					{
+						Entity.FromDate = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => FromDate);
+				}
+			}
+		}
+		public DateTime? ToDate
+		{
+			get
+			{
+				if (Entity != null) return Entity.ToDate; else return null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!object.Equals(Entity.ToDate, value))
+					{
+						Entity.ToDate = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => ToDate);
+				}
+			}
+		}
+		public decimal? TotalDistance
+		{
+			get
+			{
+				if (Entity != null) return Entity.TotalDistance; else return null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					// Boxed decimals compare by numeric value, not scale. 12.5 and 12.50 are
+					// equal, so re-entering a distance with extra trailing zeros does not replace
+					// the stored value or mark the record dirty.
+					if (!object.Equals(Entity.TotalDistance, value))
+					{
+						Entity.TotalDistance = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => TotalDistance);
+				}
+			}
+		}
+		public string VesselProfileType
+		{
+			get
+			{
+				if (Entity != null) return Entity.VesselProfileType; else return null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!object.Equals(Entity.VesselProfileType, value))
+					{
+						Entity.VesselProfileType = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => VesselProfileType);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Defaults isStartMarkingDirty to true.
+		/// </summary>
+		public SeaPassageSummaryViewModel(SeaPassageSummary entity, INavigationContext context) : this(entity, context, true) { }
+		/// <summary>
+		/// Passes false as the third base argument for a record the caller supplies. The
+		/// fresh-record constructor below passes true.
+		/// </summary>
+		public SeaPassageSummaryViewModel(SeaPassageSummary entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true) { }
+		public SeaPassageSummaryViewModel(INavigationContext context) : this(context, true) { }
+		public SeaPassageSummaryViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new SeaPassageSummary(), context, true, isStartMarkingDirty, true) { }
+		/// <summary>
+		/// Supplies no record to the base.
+		/// </summary>
+		public SeaPassageSummaryViewModel() { }
+	}
+}

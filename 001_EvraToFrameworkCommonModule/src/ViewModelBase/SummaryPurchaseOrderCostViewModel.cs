@@ -1,0 +1,335 @@
+using System;
+using System.Linq.Expressions;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+	/// <summary>
+	/// Wraps the cost figures of a purchase order. The amounts are nullable, and a null entity
+	/// reads as null, never as zero, so an unknown amount stays apart from a real zero.
+	/// </summary>
+	public class SummaryPurchaseOrderCostViewModel : BaseEntityWrapper<SummaryPurchaseOrderCost>
+	{
+		#region Properties
+
+		public string SupplierReference
+		{
+			get
+			{
+				return Entity != null ? Entity.SupplierReference : (string)null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					// The comparison is ordinal and case sensitive, so a change in letter case
+					// alone marks the record dirty.
+					if (!Object.Equals((object)Entity.SupplierReference, (object)value))
+					{
+						Entity.SupplierReference = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<string>((Expression<Func<string>>)(() => SupplierReference));
+				}
+			}
+		}
+
+		public string Currency
+		{
+			get
+			{
+				return Entity != null ? Entity.Currency : (string)null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.Currency, (object)value))
+					{
+						Entity.Currency = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<string>((Expression<Func<string>>)(() => Currency));
+				}
+			}
+		}
+
+		public decimal? DeliveryAmount
+		{
+			get
+			{
+				return Entity != null ? Entity.DeliveryAmount : default(decimal?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					// Boxing a null decimal? gives null, so null to null counts as no change, and
+					// null to 0 counts as a change.
+					if (!Object.Equals((object)Entity.DeliveryAmount, (object)value))
+					{
+						Entity.DeliveryAmount = value;
+						AddConditionalIsDirty();
+					}
+					// The notice is raised even when nothing changed.
+					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => DeliveryAmount));
+				}
+			}
+		}
+
+		public decimal? GoodsServiceAmount
+		{
+			get
+			{
+				return Entity != null ? Entity.GoodsServiceAmount : default(decimal?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.GoodsServiceAmount, (object)value))
+					{
+						Entity.GoodsServiceAmount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => GoodsServiceAmount));
+				}
+			}
+		}
+
+		public decimal? ProposedDeliveryAmount
+		{
+			get
+			{
+				return Entity != null ? Entity.ProposedDeliveryAmount : default(decimal?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.ProposedDeliveryAmount, (object)value))
+					{
+						Entity.ProposedDeliveryAmount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => ProposedDeliveryAmount));
+				}
+			}
+		}
+
+		public decimal? ProposedGoodsServiceAmount
+		{
+			get
+			{
+				return Entity != null ? Entity.ProposedGoodsServiceAmount : default(decimal?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.ProposedGoodsServiceAmount, (object)value))
+					{
+						Entity.ProposedGoodsServiceAmount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => ProposedGoodsServiceAmount));
+				}
+			}
+		}
+
+		public decimal? OutstandingGoodsServicesAmount
+		{
+			get
+			{
+				return Entity != null ? Entity.OutstandingGoodsServicesAmount : default(decimal?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.OutstandingGoodsServicesAmount, (object)value))
+					{
+						Entity.OutstandingGoodsServicesAmount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => OutstandingGoodsServicesAmount));
+				}
+			}
+		}
+
+		public decimal? OutstandingDeliveryAmount
+		{
+			get
+			{
+				return Entity != null ? Entity.OutstandingDeliveryAmount : default(decimal?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.OutstandingDeliveryAmount, (object)value))
+					{
+						Entity.OutstandingDeliveryAmount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => OutstandingDeliveryAmount));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Each total is stored as given. Setting an outstanding, proposed or component amount
+		/// never updates the totals here, so the caller has to keep them consistent. For example,
+		/// changing DeliveryAmount from 10 to 15 leaves TotalOrderAmount as it was.
+		/// </summary>
+		public decimal? TotalOrderAmount
+		{
+			get
+			{
+				return Entity != null ? Entity.TotalOrderAmount : default(decimal?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					// Decimal equality ignores trailing zeros, so writing 1.50 over 1.5 does not
+					// mark the record dirty.
+					if (!Object.Equals((object)Entity.TotalOrderAmount, (object)value))
+					{
+						Entity.TotalOrderAmount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => TotalOrderAmount));
+				}
+			}
+		}
+
+		public decimal? TotalOutstandingAmount
+		{
+			get
+			{
+				return Entity != null ? Entity.TotalOutstandingAmount : default(decimal?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.TotalOutstandingAmount, (object)value))
+					{
+						Entity.TotalOutstandingAmount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => TotalOutstandingAmount));
+				}
+			}
+		}
+
+		public decimal? TotalProposedAmount
+		{
+			get
+			{
+				return Entity != null ? Entity.TotalProposedAmount : default(decimal?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.TotalProposedAmount, (object)value))
+					{
+						Entity.TotalProposedAmount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => TotalProposedAmount));
+				}
+			}
+		}
+
+		/// <summary>
+		/// This is kept as plain text and compared like any other string. It is not appended to, so
+		/// a write replaces the whole log.
+		/// </summary>
+		public string LastPOCurrencyChangeLog
+		{
+			get
+			{
+				return Entity != null ? Entity.LastPOCurrencyChangeLog : (string)null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.LastPOCurrencyChangeLog, (object)value))
+					{
+						Entity.LastPOCurrencyChangeLog = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<string>((Expression<Func<string>>)(() => LastPOCurrencyChangeLog));
+				}
+			}
+		}
+
+		public decimal? PackagingAmount
+		{
+			get
+			{
+				return Entity != null ? Entity.PackagingAmount : default(decimal?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.PackagingAmount, (object)value))
+					{
+						Entity.PackagingAmount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => PackagingAmount));
+				}
+			}
+		}
+
+		public decimal? OutstandingPackagingAmount
+		{
+			get
+			{
+				return Entity != null ? Entity.OutstandingPackagingAmount : default(decimal?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.OutstandingPackagingAmount, (object)value))
+					{
+						Entity.OutstandingPackagingAmount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => OutstandingPackagingAmount));
+				}
+			}
+		}
+
+		public decimal? ProposedPackagingAmount
+		{
+			get
+			{
+				return Entity != null ? Entity.ProposedPackagingAmount : default(decimal?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.ProposedPackagingAmount, (object)value))
+					{
+						Entity.ProposedPackagingAmount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<decimal?>((Expression<Func<decimal?>>)(() => ProposedPackagingAmount));
+				}
+			}
+		}
+
+		#endregion
+
+	}
+}

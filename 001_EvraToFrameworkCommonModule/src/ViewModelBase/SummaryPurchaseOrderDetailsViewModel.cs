@@ -1,0 +1,405 @@
+using System;
+using System.Linq.Expressions;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+	/// <summary>
+	/// Wraps the general details of a purchase order. Counts and plain bools read as 0 or false
+	/// while Entity is null, and the nullable bools and date read as null.
+	/// </summary>
+	public class SummaryPurchaseOrderDetailsViewModel : BaseEntityWrapper<SummaryPurchaseOrderDetails>
+	{
+
+		#region Properties
+
+		public int ItemsCount
+		{
+			get
+			{
+				// With no entity the count reads as 0, which looks the same as a loaded order with
+				// no items.
+				return Entity != null ? Entity.ItemsCount : 0;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					// Both ints are boxed, so this is a value comparison.
+					if (!Object.Equals((object)Entity.ItemsCount, (object)value))
+					{
+						Entity.ItemsCount = value;
+						AddConditionalIsDirty();
+					}
+					// The notice is raised even when the count was unchanged.
+					RaisePropertyChanged<int>((Expression<Func<int>>)(() => ItemsCount));
+				}
+			}
+		}
+
+		/// <summary>
+		/// This flag is stored separately from MemoCount and is not derived from it, so setting one
+		/// never updates the other.
+		/// </summary>
+		public bool HasNotes
+		{
+			get
+			{
+				return Entity != null && Entity.HasNotes;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.HasNotes, (object)value))
+					{
+						Entity.HasNotes = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<bool>((Expression<Func<bool>>)(() => HasNotes));
+				}
+			}
+		}
+
+		public int MemoCount
+		{
+			get
+			{
+				return Entity != null ? Entity.MemoCount : 0;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.MemoCount, (object)value))
+					{
+						Entity.MemoCount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<int>((Expression<Func<int>>)(() => MemoCount));
+				}
+			}
+		}
+
+		public int AttachmentCount
+		{
+			get
+			{
+				return Entity != null ? Entity.AttachmentCount : 0;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.AttachmentCount, (object)value))
+					{
+						Entity.AttachmentCount = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<int>((Expression<Func<int>>)(() => AttachmentCount));
+				}
+			}
+		}
+
+		/// <summary>
+		/// This is a three-state value. Null means unknown, and it is a different value from false,
+		/// so switching between them marks the record dirty.
+		/// </summary>
+		public bool? HasFlightDetails
+		{
+			get
+			{
+				return Entity != null ? Entity.HasFlightDetails : default(bool?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.HasFlightDetails, (object)value))
+					{
+						Entity.HasFlightDetails = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<bool?>((Expression<Func<bool?>>)(() => HasFlightDetails));
+				}
+			}
+		}
+
+		public string PortName
+		{
+			get
+			{
+				return Entity != null ? Entity.PortName : (string)null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.PortName, (object)value))
+					{
+						Entity.PortName = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<string>((Expression<Func<string>>)(() => PortName));
+				}
+			}
+		}
+
+		public DateTime? ExpectedDate
+		{
+			get
+			{
+				return Entity != null ? Entity.ExpectedDate : default(DateTime?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					// DateTime equality compares ticks only and ignores Kind, so the same ticks
+					// with a different Kind are not treated as a change.
+					if (!Object.Equals((object)Entity.ExpectedDate, (object)value))
+					{
+						Entity.ExpectedDate = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<DateTime?>((Expression<Func<DateTime?>>)(() => ExpectedDate));
+				}
+			}
+		}
+
+		public bool HasMaterialDeclarationReceived
+		{
+			get
+			{
+				return Entity != null && Entity.HasMaterialDeclarationReceived;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.HasMaterialDeclarationReceived, (object)value))
+					{
+						Entity.HasMaterialDeclarationReceived = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<bool>((Expression<Func<bool>>)(() => HasMaterialDeclarationReceived));
+				}
+			}
+		}
+
+		public bool IsHazardousOrder
+		{
+			get
+			{
+				return Entity != null && Entity.IsHazardousOrder;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.IsHazardousOrder, (object)value))
+					{
+						Entity.IsHazardousOrder = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<bool>((Expression<Func<bool>>)(() => IsHazardousOrder));
+				}
+			}
+		}
+
+		/// <summary>
+		/// ItsId and ItsCode are set independently, so nothing here keeps the two in step.
+		/// </summary>
+		public string ItsId
+		{
+			get
+			{
+				return Entity != null ? Entity.ItsId : (string)null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.ItsId, (object)value))
+					{
+						Entity.ItsId = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<string>((Expression<Func<string>>)(() => ItsId));
+				}
+			}
+		}
+
+		public string ItsCode
+		{
+			get
+			{
+				return Entity != null ? Entity.ItsCode : (string)null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.ItsCode, (object)value))
+					{
+						Entity.ItsCode = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<string>((Expression<Func<string>>)(() => ItsCode));
+				}
+			}
+		}
+
+		public bool? ApplicableForDryDock
+		{
+			get
+			{
+				return Entity != null ? Entity.ApplicableForDryDock : default(bool?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.ApplicableForDryDock, (object)value))
+					{
+						Entity.ApplicableForDryDock = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<bool?>((Expression<Func<bool?>>)(() => ApplicableForDryDock));
+				}
+			}
+		}
+
+		public string ProjectDescription
+		{
+			get
+			{
+				return Entity != null ? Entity.ProjectDescription : (string)null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.ProjectDescription, (object)value))
+					{
+						Entity.ProjectDescription = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<string>((Expression<Func<string>>)(() => ProjectDescription));
+				}
+			}
+		}
+
+		/// <summary>
+		/// The priority text fields are each written on their own, and none is checked against the
+		/// short code.
+		/// </summary>
+		public string PatIdPriorityReason
+		{
+			get
+			{
+				return Entity != null ? Entity.PatIdPriorityReason : (string)null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.PatIdPriorityReason, (object)value))
+					{
+						Entity.PatIdPriorityReason = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<string>((Expression<Func<string>>)(() => PatIdPriorityReason));
+				}
+			}
+		}
+
+		public string PriorityReasonShortCode
+		{
+			get
+			{
+				return Entity != null ? Entity.PriorityReasonShortCode : (string)null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.PriorityReasonShortCode, (object)value))
+					{
+						Entity.PriorityReasonShortCode = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<string>((Expression<Func<string>>)(() => PriorityReasonShortCode));
+				}
+			}
+		}
+
+		public string PriorityReasonDescription
+		{
+			get
+			{
+				return Entity != null ? Entity.PriorityReasonDescription : (string)null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.PriorityReasonDescription, (object)value))
+					{
+						Entity.PriorityReasonDescription = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<string>((Expression<Func<string>>)(() => PriorityReasonDescription));
+				}
+			}
+		}
+
+		public string PriorityJustification
+		{
+			get
+			{
+				return Entity != null ? Entity.PriorityJustification : (string)null;
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.PriorityJustification, (object)value))
+					{
+						Entity.PriorityJustification = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<string>((Expression<Func<string>>)(() => PriorityJustification));
+				}
+			}
+		}
+
+		/// <summary>
+		/// This is a three-state value like the other nullable bools, where null is neither rolling
+		/// nor not rolling.
+		/// </summary>
+		public bool? IsRollingPO
+		{
+			get
+			{
+				return Entity != null ? Entity.IsRollingPO : default(bool?);
+			}
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals((object)Entity.IsRollingPO, (object)value))
+					{
+						Entity.IsRollingPO = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged<bool?>((Expression<Func<bool?>>)(() => IsRollingPO));
+				}
+			}
+		}
+
+		#endregion
+
+	}
+}

@@ -1,0 +1,238 @@
+using System;
+using EvraTo.Contracts.Custom.DefectManager;
+using EvraTo.DataServices.Shared.Contracts.Crew;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.Basic;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.PlannedMaintenance;
+using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
+{
+  public partial class DefectReportWorkOrderHSEViewModel : BaseEntityWrapper<DefectReportWorkOrderHSE>
+  {
+    private int _riskLevel;
+    private KPI _riskColor;
+    private string _riskLevelDescription;
+    private RankLookupControlViewModel _rankLookup;
+    private string _pstId;
+
+    public int? HSENumber
+    {
+      get { return Entity?.HSENumber;  }
+      set
+      {
+
+        if (Entity != null)
+        {
+          OnHSENumberChanging(ref value);
+
+          if (!object.Equals(Entity.HSENumber, value))
+          {
+            Entity.HSENumber = value;
+            AddConditionalIsDirty();
+
+            OnHSENumberChanged();
+          }
+          RaisePropertyChanged(() => HSENumber);
+        }
+      }
+    }
+
+    public DateTime? AssessmentDate
+    {
+      get { return Entity?.AssessmentDate; }
+      set
+      {
+
+        if (Entity != null)
+        {
+          OnAssessmentDateChanging(ref value);
+
+          if (!object.Equals(Entity.AssessmentDate, value))
+          {
+            Entity.AssessmentDate = value;
+            AddConditionalIsDirty();
+
+            OnAssessmentDateChanged();
+          }
+          RaisePropertyChanged(() => AssessmentDate);
+        }
+      }
+    }
+
+    /// <summary>
+    /// Order matters: the rank lookup is built and seeded from the stored rank first, then the risk
+    /// level is derived, then validation rules are registered.
+    /// </summary>
+    private void OnInitialised()
+    {
+      RankLookup = new RankLookupControlViewModel(NavigationContext, selectedRankChanged);
+
+      // The selected item is rebuilt from the stored rank id and Responsibility text, so the
+      // lookup shows the saved rank without a search.
+      if (RankLookup != null && !string.IsNullOrWhiteSpace(RnkId))        
+        RankLookup.SelectedItem = new BaseScrollItem<SearchCrewRankResponse>(new SearchCrewRankResponse() { RankId = RnkId, RankDescription = Responsibility });
+
+      SetRiskLevel();
+      CreateValidation();
+    }
+
+    /// <summary>
+    /// A cleared selection, or one without an entity, empties both the rank id and its description
+    /// together, so they never disagree.
+    /// </summary>
+    private void selectedRankChanged(BaseScrollItem<SearchCrewRankResponse> rankChanged)
+    {
+      if (rankChanged != null && rankChanged.Entity != null)
+      {
+        RnkId = rankChanged.Entity.RankId;
+        Responsibility = rankChanged.Entity.RankDescription;
+      }
+      else
+      {
+        RnkId = null;
+        Responsibility = null;
+      }
+    }
+
+    /// <summary>
+    /// Maps impact × likelihood onto a 1–5 scale, symmetric in both inputs; for example Low impact
+    /// with High likelihood and High with Low both give 3.
+    /// </summary>
+    private void SetRiskLevel()
+    {
+      // If either input is blank nothing is recalculated, so the previous level, description and
+      // colour stay as they were.
+      if (!string.IsNullOrWhiteSpace(HSEImpactId) && !string.IsNullOrWhiteSpace(HSELikelihoodId))
+      {
+        if (HSEImpactId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.Low) && HSELikelihoodId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.Low))
+        {
+          RiskLevelDescription = "1. Low Risk : Acceptable";
+          RiskLevel = 1;
+        }
+
+        if (HSEImpactId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.Low) && HSELikelihoodId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.Medium))
+        {
+          RiskLevelDescription = "2. Low to Medium : Acceptable - Action should be considered";
+          RiskLevel = 2;
+        }
+
+        if (HSEImpactId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.Low) && HSELikelihoodId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.High))
+        {
+          RiskLevelDescription = "3. Medium Risk : Action required";
+          RiskLevel = 3;
+        }
+
+        if (HSEImpactId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.Medium) && HSELikelihoodId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.Low))
+        {
+          RiskLevelDescription = "2. Low to Medium : Acceptable - Action should be considered";
+          RiskLevel = 2;
+        }
+
+        if (HSEImpactId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.Medium) && HSELikelihoodId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.Medium))
+        {
+          RiskLevelDescription = "3. Medium Risk : Action required";
+          RiskLevel = 3;
+        }
+
+        if (HSEImpactId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.Medium) && HSELikelihoodId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.High))
+        {
+          RiskLevelDescription = "4. Medium to High : Action required";
+          RiskLevel = 4;
+        }
+
+        if (HSEImpactId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.High) && HSELikelihoodId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.Low))
+        {
+          RiskLevelDescription = "3. Medium Risk : Action required";
+          RiskLevel = 3;
+        }
+
+        if (HSEImpactId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.High) && HSELikelihoodId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.Medium))
+        {
+          RiskLevelDescription = "4. Medium to High : Action required";
+          RiskLevel = 4;
+        }
+
+        if (HSEImpactId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.High) && HSELikelihoodId == EnumsHelper.GetKeyValue(HSEImpactAndLiklihoodType.High))
+        {
+          RiskLevelDescription = "5. High Risk : Unacceptable";
+          RiskLevel = 5;
+        }
+
+        // The colour is derived from RiskLevel, so it must be set after the level is assigned
+        // above.
+        RiskColor = GetRiskColor();
+      }
+    }
+
+    private KPI GetRiskColor()
+    {
+      // Levels 3 and 4 share one colour; any level outside 1–5, including an unset 0, falls back
+      // to AMBER.
+      switch (RiskLevel)
+      {
+        case 1:
+          return KPI.ON;
+        case 2:
+          return KPI.AMBER;
+        case 3:
+          return KPI.AMBER2;
+        case 4:
+          return KPI.AMBER2;
+        case 5:
+          return KPI.ALARM;
+        default:
+          return KPI.AMBER;
+      }
+    }
+
+    private void CreateValidation()
+    {
+      AddPropertyValidation(() => RnkId, () => String.IsNullOrWhiteSpace(RnkId) ? "Please enter rank; this field cannot be left blank." : string.Empty);
+      AddPropertyValidation(() => HSELikelihoodId, () => string.IsNullOrWhiteSpace(HSELikelihoodId) ? "Likelihood cannot be blank." : string.Empty);
+      AddPropertyValidation(() => HSEImpactId, () => string.IsNullOrWhiteSpace(HSEImpactId) ? "Impact cannot be blank." : string.Empty);
+    }
+
+    /// <summary>
+    /// The name is refreshed only for a non-blank id, so clearing the id keeps the old HSEImpact
+    /// name while the level also stays put.
+    /// </summary>
+    private void OnHSEImpactIdChanged()
+    {
+      if (!string.IsNullOrWhiteSpace(HSEImpactId))
+      {
+        HSEImpact = EnumsHelper.GetEnumNameFromKeyValue(typeof(HSEImpactAndLiklihoodType), HSEImpactId);
+      }
+
+      SetRiskLevel();
+    }
+
+    private void OnHSELikelihoodIdChanged()
+    {
+      if (!string.IsNullOrWhiteSpace(HSELikelihoodId))
+      {
+        HSELikelihood = EnumsHelper.GetEnumNameFromKeyValue(typeof(HSEImpactAndLiklihoodType), HSELikelihoodId);
+      }
+
+      SetRiskLevel();
+    }
+
+    /// <summary>
+    /// The lookup is cleaned up and released before the base cleanup so its rank callback into this
+    /// object no longer fires.
+    /// </summary>
+    public override void Cleanup()
+    {
+      if (RankLookup != null)
+      {
+        RankLookup.Cleanup();
+        RankLookup = null;
+      }
+
+      base.Cleanup();
+    }
+  }
+}

@@ -1,0 +1,322 @@
+using GalaSoft.MvvmLight;
+using System;
+
+using System.Collections.Generic;
+
+using Telerik.Windows.Data;
+
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
+
+using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
+using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
+using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
+using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Class;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
+{
+	/// <summary>
+	/// Wraps a VesselOfficeServiceEntity for binding. Each setter does nothing while Entity is
+	/// null. Otherwise it runs the Changing hook, which may replace the value by ref, before
+	/// comparing. It writes and marks dirty only when the value differs, but raises PropertyChanged
+	/// even when nothing changed.
+	/// </summary>
+	public class VesselOfficeServiceEntityViewModel : BaseEntityWrapper<VesselOfficeServiceEntity>
+    {
+
+		public string CmpId
+		{
+			get { return Entity == null ? null : Entity.CmpId; }
+			// CmpId is also written by the company lookup callback, so the duplicate check sees
+			// this value.
+			set { if(Entity != null) { OnCmpIdChanging(ref value); if(!Object.Equals(Entity.CmpId, value)) { Entity.CmpId = value; AddIsDirty(); OnCmpIdChanged(); } RaisePropertyChanged(() => CmpId); } }                                
+		}
+		public Guid Rowguid
+		{
+			get { return Entity == null ? default(Guid) : Entity.Rowguid; }
+			set { if(Entity != null) { OnRowguidChanging(ref value); if(!Object.Equals(Entity.Rowguid, value)) { Entity.Rowguid = value; AddIsDirty(); OnRowguidChanged(); } RaisePropertyChanged(() => Rowguid); } }                                
+		}
+		public string WelnerenId
+		{
+			get { return Entity == null ? null : Entity.WelnerenId; }
+			set { if(Entity != null) { OnWelnerenIdChanging(ref value); if(!Object.Equals(Entity.WelnerenId, value)) { Entity.WelnerenId = value; AddIsDirty(); OnWelnerenIdChanged(); } RaisePropertyChanged(() => WelnerenId); } }                                
+		}
+		public bool? VosDeleted
+		{
+			get { return Entity == null ? default(bool?) : Entity.VosDeleted; }
+			set { if(Entity != null) { OnVosDeletedChanging(ref value); if(!Object.Equals(Entity.VosDeleted, value)) { Entity.VosDeleted = value; AddIsDirty(); OnVosDeletedChanged(); } RaisePropertyChanged(() => VosDeleted); } }                                
+		}
+		public string VosId
+		{
+			get { return Entity == null ? null : Entity.VosId; }
+			set { if(Entity != null) { OnVosIdChanging(ref value); if(!Object.Equals(Entity.VosId, value)) { Entity.VosId = value; AddIsDirty(); OnVosIdChanged(); } RaisePropertyChanged(() => VosId); } }                                
+		}
+		public int? VosPrimary
+		{
+			get { return Entity == null ? default(int?) : Entity.VosPrimary; }
+			set { if(Entity != null) { OnVosPrimaryChanging(ref value); if(!Object.Equals(Entity.VosPrimary, value)) { Entity.VosPrimary = value; AddIsDirty(); OnVosPrimaryChanged(); } RaisePropertyChanged(() => VosPrimary); } }                                
+		}
+		public string VosUpdatedBy
+		{
+			get { return Entity == null ? null : Entity.VosUpdatedBy; }
+			set { if(Entity != null) { OnVosUpdatedByChanging(ref value); if(!Object.Equals(Entity.VosUpdatedBy, value)) { Entity.VosUpdatedBy = value; AddIsDirty(); OnVosUpdatedByChanged(); } RaisePropertyChanged(() => VosUpdatedBy); } }                                
+		}
+		public DateTime VosUpdatedOn
+		{
+			get { return Entity == null ? default(DateTime) : Entity.VosUpdatedOn; }
+			set { if(Entity != null) { OnVosUpdatedOnChanging(ref value); if(!Object.Equals(Entity.VosUpdatedOn, value)) { Entity.VosUpdatedOn = value; AddIsDirty(); OnVosUpdatedOnChanged(); } RaisePropertyChanged(() => VosUpdatedOn); } }                                
+		}
+		public string VotId
+		{
+			get { return Entity == null ? null : Entity.VotId; }
+			set { if(Entity != null) { OnVotIdChanging(ref value); if(!Object.Equals(Entity.VotId, value)) { Entity.VotId = value; AddIsDirty(); OnVotIdChanged(); } RaisePropertyChanged(() => VotId); } }                                
+		}
+
+		#region Navigator Properties
+
+		public CompanyEntity Company
+		{
+			get { return Entity == null ? null : Entity.Company; }
+			set { if(Entity != null) { OnCompanyChanging(ref value); if(!Object.Equals(Entity.Company, value)) {	Entity.Company = value; AddIsDirty(); OnCompanyChanged(); } RaisePropertyChanged(() => Company); } }
+		}
+		public VesselManagementDetailEntity VesselManagementDetail
+		{
+			get { return Entity == null ? null : Entity.VesselManagementDetail; }
+			set { if(Entity != null) { OnVesselManagementDetailChanging(ref value); if(!Object.Equals(Entity.VesselManagementDetail, value)) {	Entity.VesselManagementDetail = value; AddIsDirty(); OnVesselManagementDetailChanged(); } RaisePropertyChanged(() => VesselManagementDetail); } }
+		}
+		public VesselOfficeTypeEntity VesselOfficeType
+		{
+			get { return Entity == null ? null : Entity.VesselOfficeType; }
+			set { if(Entity != null) { OnVesselOfficeTypeChanging(ref value); if(!Object.Equals(Entity.VesselOfficeType, value)) {	Entity.VesselOfficeType = value; AddIsDirty(); OnVesselOfficeTypeChanged(); } RaisePropertyChanged(() => VesselOfficeType); } }
+		}
+		#endregion
+
+		#region Special
+		public bool ByPassAutoAuditing
+		{
+			get { return Entity == null ? false : Entity.ByPassAutoAuditing; }
+			set { if(Entity != null) { OnByPassAutoAuditingChanging(ref value); if(!Object.Equals(Entity.ByPassAutoAuditing, value)) { Entity.ByPassAutoAuditing = value; AddIsDirty(); OnByPassAutoAuditingChanged(); } RaisePropertyChanged(() => ByPassAutoAuditing); } }
+		}
+		#endregion
+
+		#region Custom Properties
+		private string _serviceName;
+		private bool? _isPrimary;
+
+		/// <summary>
+		/// ServiceName and IsPrimary are copied from VesselOfficeType in OnInitialised. Assigning
+		/// VesselOfficeType through this class does not refresh them.
+		/// </summary>
+		public string ServiceName { get { return _serviceName; } set { Set(() => ServiceName, ref _serviceName, value); } }
+		public bool? IsPrimary { get { return _isPrimary; } set { Set(() => IsPrimary, ref _isPrimary, value); } }
+		
+		//List boxes
+		private CompanyLookupControlViewModel _companyLookup;
+		public CompanyLookupControlViewModel CompanyLookup { get { return _companyLookup; } set { Set(() => CompanyLookup, ref _companyLookup, value); } }
+		private string _selectedCompanyId = null;
+		/// <summary>
+		/// Captured once in OnInitialised. Later CmpId edits, including those from the lookup, do
+		/// not update it.
+		/// </summary>
+		public string SelectedCompanyId
+		{
+			get { return _selectedCompanyId; }
+		}
+		#endregion
+
+
+		public VesselOfficeServiceEntityViewModel(VesselOfficeServiceEntity entity, INavigationContext context) : base(entity, context, false, true)
+		{
+			this.OnInitialised();
+		}
+
+		/// <summary>
+		/// Creates a fresh entity and runs OnCreated before OnInitialised.
+		/// </summary>
+		public VesselOfficeServiceEntityViewModel(INavigationContext context) : base(new VesselOfficeServiceEntity(), context, true, true)
+		{
+			this.OnCreated();
+			this.OnInitialised();
+		}
+
+		/// <summary>
+		/// Runs neither OnCreated nor OnInitialised, so CompanyLookup stays null until assigned.
+		/// </summary>
+		public VesselOfficeServiceEntityViewModel() { }
+
+		public void OnCreated()
+		{
+		}
+
+		/// <summary>
+		/// Needs a non-null Entity, because the first line reads Entity.CmpId without a check. The
+		/// lookup is built last so it can preselect Entity.Company.
+		/// </summary>
+		public void OnInitialised()
+		{
+			//Dynamic changes
+			_selectedCompanyId = this.Entity.CmpId;
+			this.ServiceName = Entity?.VesselOfficeType?.VotDesc;
+			this.IsPrimary = Entity?.VesselOfficeType?.VotPrimary;
+			this.CompanyLookup = this.BindCompanyLookup();
+		}
+
+		public void OnCmpIdChanging(ref string value)
+		{
+		}
+		public void OnCmpIdChanged()
+		{
+		}
+		public void OnRowguidChanging(ref System.Guid value)
+		{
+		}
+		public void OnRowguidChanged()
+		{
+		}
+		public void OnWelnerenIdChanging(ref string value)
+		{
+		}
+		public void OnWelnerenIdChanged()
+		{
+		}
+		public void OnVosDeletedChanging(ref System.Nullable<bool> value)
+		{
+		}
+		public void OnVosDeletedChanged()
+		{
+		}
+		public void OnVosIdChanging(ref string value)
+		{
+		}
+		public void OnVosIdChanged()
+		{
+		}
+		public void OnVosPrimaryChanging(ref System.Nullable<int> value)
+		{
+		}
+		public void OnVosPrimaryChanged()
+		{
+		}
+		public void OnVosUpdatedByChanging(ref string value)
+		{
+		}
+		public void OnVosUpdatedByChanged()
+		{
+		}
+		public void OnVosUpdatedOnChanging(ref System.DateTime value)
+		{
+		}
+		public void OnVosUpdatedOnChanged()
+		{
+		}
+		public void OnVotIdChanging(ref string value)
+		{
+		}
+		public void OnVotIdChanged()
+		{
+		}
+		
+		#region Navigators Events
+		public void OnCompanyChanging(ref CompanyEntity value)
+		{
+		}
+		public void OnCompanyChanged() { }
+		public void OnVesselManagementDetailChanging(ref VesselManagementDetailEntity value)
+		{
+		}
+		public void OnVesselManagementDetailChanged() { }
+		public void OnVesselOfficeTypeChanging(ref VesselOfficeTypeEntity value)
+		{
+			
+		}
+		public void OnVesselOfficeTypeChanged() { }
+		
+		#endregion
+
+		#region Special Events
+		public void OnByPassAutoAuditingChanging(ref bool value)
+		{
+		}
+		public void OnByPassAutoAuditingChanged() { }
+
+		#endregion
+		/// <summary>
+		/// Builds a lookup limited to technical and operation managers, using full-text search. The
+		/// current Company is preselected when there is one; otherwise nothing is selected.
+		/// </summary>
+		private CompanyLookupControlViewModel BindCompanyLookup()
+		{
+			CompanySearchResponse companyItem = null;
+			if (Entity != null  && Entity.Company != null)
+            {
+				companyItem = new CompanySearchResponse() { CompanyId = this.Entity.Company.CmpId , CompanyName = this.Entity.Company.CmpName};
+			}
+
+			var companyLookup = new CompanyLookupParameters
+			{
+                CompanyTypes = new List<CompanyTypeEnum> { CompanyTypeEnum.TechnicalManager , CompanyTypeEnum.OperationManager },
+				SelectedItem = companyItem,
+				IsFullTextSearch = true,
+			};
+			var lookupCtrl = new CompanyLookupControlViewModel(NavigationContext, companyLookup, CompanyLookupSelectionChanged, false);
+			return lookupCtrl;
+		}
+
+		/// <summary>
+		/// CmpId is set before the duplicate check so the check sees the new service/company pair.
+		/// A rejected pair clears both the lookup selection and CmpId. A null selection or a blank
+		/// company id also clears CmpId.
+		/// </summary>
+		private void CompanyLookupSelectionChanged(BaseScrollItem<CompanySearchResponse> selectedItem)
+		{
+			if (selectedItem != null && selectedItem.Entity != null && !String.IsNullOrWhiteSpace(selectedItem.Entity.CompanyId))
+			{
+				CmpId = selectedItem.Entity.CompanyId;
+
+				// With no subscriber, any company is accepted.
+				if (OnChangeCheckServiceValue != null)
+				{
+					// True means the combination already exists.
+					var result = OnChangeCheckServiceValue(this);
+					if (result)
+					{
+						this.VMService.DialogService.AlertOnUI(MessageType.Warning, "Service and company combination is already exists.");
+                        this.CompanyLookup.SelectedItem = null;
+                        this.CmpId = null;
+					}
+				}
+			}
+			else
+			{
+				CmpId = null;
+			}
+		}
+
+        /// <summary>
+        /// Cleans up the lookup before dropping the reference. The check delegate is cleared so
+        /// this instance no longer references the owner's handler.
+        /// </summary>
+        public override void Cleanup()
+        {
+            if (CompanyLookup != null)
+                CompanyLookup.Cleanup();
+
+            CompanyLookup = null;
+            
+            if (OnChangeCheckServiceValue != null)
+                OnChangeCheckServiceValue = null;
+            base.Cleanup();
+        }
+        /// <summary>
+        /// Set by the owner. It receives this instance after CmpId has changed and returns true to
+        /// reject the pair.
+        /// </summary>
+        public Func<VesselOfficeServiceEntityViewModel, bool> OnChangeCheckServiceValue;
+    }
+} 

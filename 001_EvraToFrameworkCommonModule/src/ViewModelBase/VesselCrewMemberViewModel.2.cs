@@ -1,0 +1,872 @@
+using GalaSoft.MvvmLight.Command;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using EvraTo.Contracts.Custom.WorkAndRest;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps a VesselCrewMember for editing. Each property writes through to Entity, calls
+    /// AddConditionalIsDirty only when the value actually differs, and raises PropertyChanged on
+    /// every assignment. With no Entity, getters return null or false and setters do nothing.
+    /// </summary>
+    public class VesselCrewMemberViewModel : BaseEntityWrapper<VesselCrewMember>
+    {
+        #region ViewModel Properties
+
+        public string WrkId
+        {
+            get => Entity?.WrkId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.WrkId, value))
+                    {
+                        Entity.WrkId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WrkId);
+                }
+            }
+        }
+        public string CrewId
+        {
+            get => Entity?.CrewId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CrewId, value))
+                    {
+                        Entity.CrewId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CrewId);
+                }
+            }
+        }
+        public string CrewPersonalDetailId
+        {
+            get => Entity?.CrewPersonalDetailId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CrewPersonalDetailId, value))
+                    {
+                        Entity.CrewPersonalDetailId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CrewPersonalDetailId);
+                }
+            }
+        }
+        public string RnkId
+        {
+            get => Entity?.RnkId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RnkId, value))
+                    {
+                        Entity.RnkId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RnkId);
+                }
+            }
+        }
+        public string RankDescription
+        {
+            get => Entity?.RankDescription;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RankDescription, value))
+                    {
+                        Entity.RankDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RankDescription);
+                }
+            }
+        }
+        public string DepId
+        {
+            get => Entity?.DepId;
+            set
+            {
+                if (Entity != null)
+                {
+                    // Runs before the equality check, so the rank lookup's read-only state is
+                    // refreshed even when the same department is assigned again.
+                    OnDepIdChanging(ref value);
+                    // Department side effects run only on a real change, so re-assigning the
+                    // current department keeps the selected rank.
+                    if (!Equals(Entity.DepId, value))
+                    {
+                        Entity.DepId = value;
+                        AddConditionalIsDirty();
+                        // Called after Entity.DepId is written, because OnDepIdChanged reads DepId
+                        // back through the getter.
+                        OnDepIdChanged();
+                    }
+                    RaisePropertyChanged(() => DepId);
+                }
+            }
+        }
+        public string RgmId
+        {
+            get => Entity?.RgmId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RgmId, value))
+                    {
+                        Entity.RgmId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RgmId);
+                }
+            }
+        }
+        public string NatId
+        {
+            get => Entity?.NatId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.NatId, value))
+                    {
+                        Entity.NatId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => NatId);
+                }
+            }
+        }
+        public string NationDescription
+        {
+            get => Entity?.NationDescription;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.NationDescription, value))
+                    {
+                        Entity.NationDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => NationDescription);
+                }
+            }
+        }
+        public string RegimeName
+        {
+            get => Entity?.RegimeName;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RegimeName, value))
+                    {
+                        Entity.RegimeName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RegimeName);
+                }
+            }
+        }
+        public string Designation
+        {
+            get => Entity?.Designation;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Designation, value))
+                    {
+                        Entity.Designation = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Designation);
+                }
+            }
+        }
+        public bool WatchKeeping
+        {
+            get => Entity != null && Entity.WatchKeeping;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.WatchKeeping, value))
+                    {
+                        Entity.WatchKeeping = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WatchKeeping);
+                }
+            }
+        }
+        public string FirstName
+        {
+            get => Entity?.FirstName;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.FirstName, value))
+                    {
+                        Entity.FirstName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FirstName);
+                }
+            }
+        }
+        public string MiddleName
+        {
+            get => Entity?.MiddleName;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.MiddleName, value))
+                    {
+                        Entity.MiddleName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MiddleName);
+                }
+            }
+        }
+        public string Surname
+        {
+            get => Entity?.Surname;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Surname, value))
+                    {
+                        Entity.Surname = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Surname);
+                }
+            }
+        }
+        public string Gender
+        {
+            get => Entity?.Gender;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Gender, value))
+                    {
+                        Entity.Gender = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Gender);
+                }
+            }
+        }
+        public DateTime? DateOfBirth
+        {
+            get => Entity == null ? (DateTime?)null : Entity.DateOfBirth;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.DateOfBirth, value))
+                    {
+                        Entity.DateOfBirth = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DateOfBirth);
+                }
+            }
+        }
+        public string DepartmentName
+        {
+            get => Entity?.DepartmentName;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.DepartmentName, value))
+                    {
+                        Entity.DepartmentName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DepartmentName);
+                }
+            }
+        }
+        public DateTime? StartDate
+        {
+            get => Entity == null ? (DateTime?)null : Entity.StartDate;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.StartDate, value))
+                    {
+                        Entity.StartDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => StartDate);
+                }
+            }
+        }
+        public DateTime? EndDate
+        {
+            get => Entity == null ? (DateTime?)null : Entity.EndDate;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EndDate, value))
+                    {
+                        Entity.EndDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EndDate);
+                }
+            }
+        }
+        public bool IsSyncedCrewMember
+        {
+            get => Entity != null && Entity.IsSyncedCrewMember;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsSyncedCrewMember, value))
+                    {
+                        Entity.IsSyncedCrewMember = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsSyncedCrewMember);
+                }
+            }
+        }
+        public string PCNNumber
+        {
+            get => Entity?.PCNNumber;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PCNNumber, value))
+                    {
+                        Entity.PCNNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PCNNumber);
+                }
+            }
+        }
+        public string Address
+        {
+            get => Entity?.Address;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Address, value))
+                    {
+                        Entity.Address = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Address);
+                }
+            }
+        }
+        public string PassPortNo
+        {
+            get => Entity?.PassPortNo;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PassPortNo, value))
+                    {
+                        Entity.PassPortNo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PassPortNo);
+                }
+            }
+        }
+        public bool IsActive
+        {
+            get => Entity != null && Entity.IsActive;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsActive, value))
+                    {
+                        Entity.IsActive = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsActive);
+                }
+            }
+        }
+        public string CrwIdTp
+        {
+            get => Entity?.CrwIdTp;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CrwIdTp, value))
+                    {
+                        Entity.CrwIdTp = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CrwIdTp);
+                }
+            }
+        }
+        public string MaritalStatus
+        {
+            get => Entity?.MaritalStatus;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.MaritalStatus, value))
+                    {
+                        Entity.MaritalStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MaritalStatus);
+                }
+            }
+        }
+        public string RankChangeMessage
+        {
+            get => Entity?.RankChangeMessage;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RankChangeMessage, value))
+                    {
+                        Entity.RankChangeMessage = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RankChangeMessage);
+                }
+            }
+        }
+
+        public string SetId
+        {
+            get => Entity?.SetId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SetId, value))
+                    {
+                        Entity.SetId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SetId);
+                }
+            }
+        }
+
+        public string SvlId
+        {
+            get => Entity?.SvlId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SvlId, value))
+                    {
+                        Entity.SvlId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SvlId);
+                }
+            }
+        }
+
+        public string TeamName
+        {
+            get => Entity?.TeamName;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TeamName, value))
+                    {
+                        Entity.TeamName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TeamName);
+                }
+            }
+        }
+
+        #endregion
+        #region ViewModel Methods
+        public VesselCrewMemberViewModel(VesselCrewMember entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+        /// <summary>
+        /// Differs from the no-entity constructor only in the third base argument, which is false
+        /// here.
+        /// </summary>
+        public VesselCrewMemberViewModel(VesselCrewMember entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+        public VesselCrewMemberViewModel(INavigationContext context) : this(context, true)
+        {
+
+        }
+        public VesselCrewMemberViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselCrewMember(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+        /// <summary>
+        /// Skips OnInitialised, so RankLookup and Status stay null and the rank and department
+        /// hooks do nothing.
+        /// </summary>
+        public VesselCrewMemberViewModel()
+        {
+
+        }
+        /// <summary>
+        /// The lookup reports picks through SelectedRankChanged. Status is computed here once; the
+        /// IsActive setter does not recompute it.
+        /// </summary>
+        private void OnInitialised()
+        {
+            RankLookup = new RankLookupControlViewModel(NavigationContext, SelectedRankChanged);
+            SetStatus();
+        }
+        private void OnDepIdChanging(ref string value)
+        {
+            // Blank or whitespace-only departments lock the rank lookup, because ranks are
+            // filtered by department.
+            IsRankLookupReadOnly = string.IsNullOrWhiteSpace(value);
+        }
+        private void OnDepIdChanged()
+        {
+            // Null when the parameterless constructor was used or after Cleanup.
+            if (RankLookup != null)
+            {
+                // Scopes rank choices to the new department and drops the previous pick, which may
+                // not belong to it.
+                RankLookup.DepartmentId = DepId;
+                RankLookup.SelectedItem = null;
+            }
+            if (DepartmentList != null)
+            {
+                // Goes through the DepartmentName setter, so the derived name also marks the
+                // record dirty. An unknown department gives a null name.
+                DepartmentName = DepartmentList.Where(x => x.Identifier == DepId).FirstOrDefault()?.Description;
+            }
+        }
+        #endregion
+
+        #region Planning Module
+
+        private DateTime _mininumFromdate;
+        public DateTime MininumFromdate
+        {
+            get { return _mininumFromdate; }
+            set { Set(() => MininumFromdate, ref _mininumFromdate, value); }
+        }
+
+        private DateTime? _selectedFromDate;
+        public DateTime? SelectedFromDate
+        {
+            get { return _selectedFromDate; }
+            set
+            {
+                // The result of Set is ignored, so AddConditionalIsDirty runs even when the same
+                // date is assigned again.
+                Set(() => SelectedFromDate, ref _selectedFromDate, value);
+                AddConditionalIsDirty();
+            }
+        }
+
+        private DateTime? _selectedToDate;
+        public DateTime? SelectedToDate
+        {
+            get { return _selectedToDate; }
+            set
+            {
+                Set(() => SelectedToDate, ref _selectedToDate, value);
+                AddConditionalIsDirty();
+            }
+        }
+
+        private bool _isOnWatch;
+        public bool IsOnWatch
+        {
+            get { return _isOnWatch; }
+            set
+            {
+                Set(() => IsOnWatch, ref _isOnWatch, value);
+                AddConditionalIsDirty();
+            }
+        }
+
+        private RankLookupControlViewModel _rankLookup;
+        public RankLookupControlViewModel RankLookup
+        {
+            get { return _rankLookup; }
+            set
+            {
+                Set(() => RankLookup, ref _rankLookup, value);
+            }
+        }
+
+        private bool _isRankLookupReadOnly;
+        public bool IsRankLookupReadOnly
+        {
+            get { return _isRankLookupReadOnly; }
+            set
+            {
+                Set(() => IsRankLookupReadOnly, ref _isRankLookupReadOnly, value);
+            }
+        }
+
+        private List<DataServices.Shared.Contracts.Common.Lookup> _departmentList;
+        public List<DataServices.Shared.Contracts.Common.Lookup> DepartmentList
+        {
+            get { return _departmentList; }
+            set
+            {
+                Set(() => DepartmentList, ref _departmentList, value);
+            }
+        }
+
+        private string _status;
+        public string Status
+        {
+            get { return _status; }
+            set
+            {
+                Set(() => Status, ref _status, value);
+            }
+        }
+
+        /// <summary>
+        /// Lets the owner re-evaluate its own commands whenever this item's commands are
+        /// re-evaluated.
+        /// </summary>
+        public Action ExternalRaiseCommand;
+        protected override void RaiseCommandChanges()
+        {
+            // The owner's callback runs before the base class raises its own command changes.
+            ExternalRaiseCommand?.Invoke();
+
+            base.RaiseCommandChanges();
+        }
+
+        private void SetStatus()
+        {
+            // Fixed display text, taken from IsActive as it is at the time of the call.
+            this.Status = this.IsActive ? "Active" : "Inactive";
+        }
+
+        /// <summary>
+        /// Callback from the rank lookup. A null selection clears both RnkId and Designation, which
+        /// then fails the rank check in the edit-crew rules.
+        /// </summary>
+        private void SelectedRankChanged(BaseScrollItem<DataServices.Shared.Contracts.Crew.SearchCrewRankResponse> selectedRank)
+        {
+            this.RankLookup.SelectedItem = selectedRank;
+            this.RnkId = selectedRank?.Entity?.RankId;
+            // Designation takes the rank's description. RankDescription is left unchanged.
+            this.Designation = selectedRank?.Entity?.RankDescription;
+        }
+
+        /// <summary>
+        /// Schedule rules, added only by InitialiseCrewScheduleDetails. Each rule returns the first
+        /// message that applies, or an empty string when the value is valid.
+        /// </summary>
+        private void CreateValidationRules()
+        {
+            AddPropertyValidation(() => SelectedFromDate, () =>
+            {
+                var validationMsg = string.Empty;
+                if (!SelectedFromDate.HasValue)
+                {
+                    validationMsg = "From date cannot be blank.";
+                }
+                else
+                {
+                    // Lifted comparison on nullable dates: with no sign-on date this is false, so
+                    // any From date passes this check. Equal dates also pass.
+                    if (SelectedFromDate < StartDate)
+                    {
+                        return "From date should be greater than sign on date.";
+                    }
+                    // False while To date is empty, so the blank To date is reported only on its
+                    // own field.
+                    if (SelectedFromDate > SelectedToDate)
+                    {
+                        return "From date cannot be greater than To Date.";
+                    }
+                }
+                return validationMsg;
+            });
+            AddPropertyValidation(() => SelectedToDate, () =>
+            {
+                var validationMsg = string.Empty;
+                if (!SelectedToDate.HasValue)
+                {
+                    validationMsg = "To date cannot be blank.";
+                }
+                else
+                {
+                    // Equal From and To dates are accepted, so a single-day range is valid.
+                    if (SelectedFromDate > SelectedToDate)
+                    {
+                        return "To date cannot be less than From date.";
+                    }
+                }
+                return validationMsg;
+            });
+        }
+
+        #endregion
+
+        #region EditCrew Module
+
+        /// <summary>
+        /// Edit-crew rules, added only by InitialiseEditCrewDetails. These use sign-on and sign-off
+        /// dates, not the schedule dates.
+        /// </summary>
+        private void EditCrewValidations()
+        {
+            AddPropertyValidation(() => FirstName, () => string.IsNullOrWhiteSpace(FirstName) ? "First name cannot be blank." : string.Empty);
+            AddPropertyValidation(() => Surname, () => string.IsNullOrWhiteSpace(Surname) ? "Last name cannot be blank." : string.Empty);
+            AddPropertyValidation(() => DateOfBirth, () => !DateOfBirth.HasValue ? "Date of birth cannot be blank." : string.Empty);
+            // The message is worded differently from the other required-field messages.
+            AddPropertyValidation(() => RnkId, () => string.IsNullOrWhiteSpace(RnkId) ? "Please enter rank; this field cannot be left blank." : string.Empty);
+            AddPropertyValidation(() => DepId, () => string.IsNullOrWhiteSpace(DepId) ? "Department cannot be blank." : string.Empty);
+            AddPropertyValidation(() => NatId, () => string.IsNullOrWhiteSpace(NatId) ? "Nationality cannot be blank." : string.Empty);
+            AddPropertyValidation(() => StartDate, () =>
+            {
+                var validationMsg = string.Empty;
+                if (!StartDate.HasValue)
+                {
+                    validationMsg = "Sign on date cannot be blank.";
+                }
+                else
+                {
+                    // Equal sign-on and sign-off dates pass. A missing sign-off date is reported
+                    // by the EndDate rule, not here.
+                    if (EndDate.HasValue && StartDate > EndDate)
+                    {
+                        return "Sign on date cannot be greater than the sign off date.";
+                    }
+                }
+                return validationMsg;
+            });
+            AddPropertyValidation(() => EndDate, () =>
+            {
+                var validationMsg = string.Empty;
+                if (!EndDate.HasValue)
+                {
+                    validationMsg = "Sign off date cannot be blank.";
+                }
+                else
+                {
+                    // Mirrors the StartDate rule, so an inverted pair shows an error on both
+                    // fields.
+                    if (StartDate.HasValue && EndDate < StartDate)
+                    {
+                        return "Sign off date cannot be lesser than the sign on date.";
+                    }
+                }
+                return validationMsg;
+            });
+        }
+
+        /// <summary>
+        /// Call once on an instance used for crew editing, before its validation results are read.
+        /// </summary>
+        public void InitialiseEditCrewDetails()
+        {
+            EditCrewValidations();
+        }
+
+        #endregion
+
+        #region CrewSchedule Module
+
+        /// <summary>
+        /// Call once on an instance used for crew scheduling, before its validation results are
+        /// read.
+        /// </summary>
+        public void InitialiseCrewScheduleDetails()
+        {
+            CreateValidationRules();
+        }
+
+        #endregion
+
+        #region IDisposable Support
+
+        public override void Cleanup()
+        {
+            // Dropping the callback stops later command refreshes from reaching the owner.
+            if (ExternalRaiseCommand != null)
+            {
+                ExternalRaiseCommand = null;
+            }
+
+            if (RankLookup != null)
+            {
+                // Item cleanup, clearing and the lookup's own cleanup run before the reference is
+                // dropped. After this, OnDepIdChanged skips the lookup.
+                RankLookup.CleanupItems();
+                RankLookup.Clear();
+                RankLookup.Cleanup();
+                RankLookup = null;
+            }            
+            
+            if (_departmentList != null)
+            {
+                // Empties the list instance itself, so any other holder of the list assigned to
+                // DepartmentList sees it empty too. Writing the field directly raises no
+                // PropertyChanged.
+                _departmentList.Clear();
+                _departmentList = null;
+            }
+
+            // Runs last, after this class's own references are released.
+            base.Cleanup();
+        }
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,215 @@
+using System;
+using System.Linq.Expressions;
+
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps the filter for a discharge-details query. The setters write through only when an
+    /// entity exists, mark dirty only on a real change, and notify the screen either way. When the
+    /// entity is null, assignments are lost silently.
+    /// </summary>
+    public class VesselDischargeDetailsRequestViewModel :BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.VesselDischargeDetailsRequest>
+    {
+        
+
+
+        #region Model
+        public System.String VesselId
+        {
+            get { return this.Entity == null ? null : this.Entity.VesselId; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.VesselId, value))
+                    {
+                        this.Entity.VesselId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.VesselId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Without an entity this returns DateTime.MinValue, which binds as a real date rather than
+        /// an empty field. The type is non-nullable, so the request cannot hold "no start date".
+        /// </summary>
+        public System.DateTime StartDate
+        {
+            get { return this.Entity == null ? default(System.DateTime) :  this.Entity.StartDate; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    // DateTime equality compares ticks and ignores Kind. The same clock time given
+                    // as Utc after Local is therefore no change, and the stored Kind stays as it
+                    // was.
+                    if (!Equals(this.Entity.StartDate, value))
+                    {
+                        this.Entity.StartDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.StartDate);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Set independently of StartDate. Nothing here keeps EndDate at or after StartDate.
+        /// </summary>
+        public System.DateTime EndDate
+        {
+            get { return this.Entity == null ? default(System.DateTime) :  this.Entity.EndDate; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.EndDate, value))
+                    {
+                        this.Entity.EndDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.EndDate);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Null means no method is chosen, and moving from null to any member is a change. Enum
+        /// members compare by their underlying value.
+        /// </summary>
+        public Nullable<EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeMethod> DischargeMethod
+        {
+            get { return this.Entity == null ? default(Nullable<EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeMethod>) : this.Entity.DischargeMethod; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.DischargeMethod, value))
+                    {
+                        this.Entity.DischargeMethod = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.DischargeMethod);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Null, false and true are distinct. Only a move between them marks the request dirty.
+        /// </summary>
+        public Nullable<System.Boolean> Inactive
+        {
+            get { return this.Entity == null ? default(Nullable<System.Boolean>) : this.Entity.Inactive; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.Inactive, value))
+                    {
+                        this.Entity.Inactive = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.Inactive);
+                }
+            }
+        }
+
+        public System.String LogbookTypeId
+        {
+            get { return this.Entity == null ? null : this.Entity.LogbookTypeId; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    // Ids compare ordinally and case-sensitively, so a change in letter case alone
+                    // marks the request dirty.
+                    if (!Equals(this.Entity.LogbookTypeId, value))
+                    {
+                        this.Entity.LogbookTypeId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.LogbookTypeId);
+                }
+            }
+        }
+
+        public System.String AnnexureId
+        {
+            get { return this.Entity == null ? null : this.Entity.AnnexureId; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.AnnexureId, value))
+                    {
+                        this.Entity.AnnexureId = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.AnnexureId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Non-nullable, so with no entity the getter returns false. An unset flag and a missing
+        /// request look the same on screen.
+        /// </summary>
+        public System.Boolean AttachmentRequired
+        {
+            get { return this.Entity == null ? default(System.Boolean) :  this.Entity.AttachmentRequired; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.AttachmentRequired, value))
+                    {
+                        this.Entity.AttachmentRequired = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => this.AttachmentRequired);
+                }
+            }
+        }
+
+        #endregion
+
+
+        #region Constructors
+
+        /// <summary>
+        /// Passes false to the base for a supplied request. Dirty marking starts on by default.
+        /// </summary>
+        public VesselDischargeDetailsRequestViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.VesselDischargeDetailsRequest entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselDischargeDetailsRequestViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.VesselDischargeDetailsRequest entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        public VesselDischargeDetailsRequestViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Creates an empty request and passes true to the base. Its dates start at
+        /// DateTime.MinValue until set.
+        /// </summary>
+        public VesselDischargeDetailsRequestViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Contracts.Custom.EnvironmentalManagement.VesselDischargeDetailsRequest(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public VesselDischargeDetailsRequestViewModel() { }
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    public partial class VesselExtraInfoViewModel : BaseEntityWrapper<VesselExtraInfo>
+    {
+        #region Public Properties
+
+        public Nullable<int> AverageComplement
+        {
+            get
+            {
+                return this.Entity == null ? (Nullable<int>) null : this.Entity.AverageComplement;
+            }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals((object) this.Entity.AverageComplement, (object) value))
+                    {
+                        this.Entity.AverageComplement = value;
+                        this.AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged<Nullable<int>>((System.Linq.Expressions.Expression<Func<Nullable<int>>>) (() => this.AverageComplement));
+                }
+            }
+        }
+
+        /// <summary>
+        /// This is false while the global settings are not loaded, so the alternative ID is then
+        /// optional.
+        /// </summary>
+        public bool IsVesselAlternateIdMandatory
+        {
+            get
+            {
+                return VMService.ModuleService.GlobalSettings != null &&
+                       VMService.ModuleService.GlobalSettings.IsVesselAlternateIdMandatory;
+            }
+        }
+        #endregion
+
+        #region Private Methods
+
+        private void CreateValidations()
+        {
+            AddPropertyValidation(() => AverageComplement,
+                () =>
+                    (AverageComplement > 2000) ? "Average Complement cannot be greater than 2000."
+                        : String.Empty);
+
+            AddPropertyValidation(() => AlternativeVesselId,
+                () =>
+                    (IsVesselAlternateIdMandatory && string.IsNullOrEmpty(AlternativeVesselId)) ? "Alternative Vessel ID cannot be blank."
+                        : String.Empty);
+        }
+
+        #endregion
+    }
+}

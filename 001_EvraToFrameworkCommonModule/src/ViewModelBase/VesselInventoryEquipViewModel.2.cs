@@ -1,0 +1,463 @@
+using System;
+using System.Linq.Expressions;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps a VesselInventoryEquip row and adds selection, a fitted-count check and error flags.
+    /// Owners listen through the SelectionChanged and ValuesChanged delegates.
+    /// </summary>
+    public class VesselInventoryEquipViewModel : BaseEntityWrapper<VesselInventoryEquip>
+    {
+        #region Section - Events
+
+        /// <summary>
+        /// This is a public delegate field, not an event. Assigning it replaces any earlier
+        /// handler, and it is invoked with no arguments.
+        /// </summary>
+        public Action SelectionChanged;
+
+        /// <summary>
+        /// Called only when NumberFitted actually changes, not for any other property.
+        /// </summary>
+        public Action ValuesChanged;
+
+        #endregion - Events
+
+        #region Section - Fields
+
+        private bool _isSelected;
+        private bool _isErrorTriangleVisible;
+        private string _errorMessage;
+
+        #endregion - Fields
+
+        #region Section - Properties
+
+        #region Section - VesselInventoryEquip
+
+        public string VaiId
+        {
+            get { return Entity?.VaiId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VaiId, value))
+                    {
+                        Entity.VaiId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VaiId);
+                }
+            }
+        }
+
+        public string ParId
+        {
+            get { return Entity?.ParId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ParId, value))
+                    {
+                        Entity.ParId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ParId);
+                }
+            }
+        }
+
+        public string PtrId
+        {
+            get { return Entity?.PtrId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PtrId, value))
+                    {
+                        Entity.PtrId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => PtrId);
+                }
+            }
+        }
+
+        public string VivId
+        {
+            get { return Entity?.VivId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VivId, value))
+                    {
+                        Entity.VivId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VivId);
+                }
+            }
+        }
+
+        public string ComponentName
+        {
+            get { return Entity?.ComponentName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ComponentName, value))
+                    {
+                        Entity.ComponentName = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ComponentName);
+                }
+            }
+        }
+
+        public string SystemAreaName
+        {
+            get { return Entity?.SystemAreaName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SystemAreaName, value))
+                    {
+                        Entity.SystemAreaName = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => SystemAreaName);
+                }
+            }
+        }
+
+        public string ComponentPosition
+        {
+            get { return Entity?.ComponentPosition; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ComponentPosition, value))
+                    {
+                        Entity.ComponentPosition = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ComponentPosition);
+                }
+            }
+        }
+
+        public string ComponentType
+        {
+            get { return Entity?.ComponentType; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ComponentType, value))
+                    {
+                        Entity.ComponentType = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ComponentType);
+                }
+            }
+        }
+
+        public int? NumberFitted
+        {
+            get { return Entity?.NumberFitted; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.NumberFitted, value))
+                    {
+                        Entity.NumberFitted = value;
+                        AddConditionalIsDirty();
+                        // Runs before the NumberFitted PropertyChanged notification. A
+                        // ValuesChanged handler therefore sees the new value in Entity before
+                        // bound views have refreshed.
+                        OnNumberFittedChanged();
+                    }
+
+                    RaisePropertyChanged(() => NumberFitted);
+                }
+            }
+        }
+
+        public bool Deleted
+        {
+            get { return Entity != null && Entity.Deleted; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Deleted, value))
+                    {
+                        Entity.Deleted = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Deleted);
+                }
+            }
+        }
+
+        public string ComponentMaker
+        {
+            get { return Entity?.ComponentMaker; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ComponentMaker, value))
+                    {
+                        Entity.ComponentMaker = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ComponentMaker);
+                }
+            }
+        }
+
+        public string ComponentClassCode
+        {
+            get { return Entity?.ComponentClassCode; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ComponentClassCode, value))
+                    {
+                        Entity.ComponentClassCode = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ComponentClassCode);
+                }
+            }
+        }
+
+        #endregion - VesselInventoryEquip
+
+        #endregion - Properties
+
+        #region Section - Constructors
+
+        /// <summary>
+        /// Starts true, so every row is selectable until an owner turns it off.
+        /// </summary>
+        private bool _isComponentSelectable = true;
+
+        public VesselInventoryEquipViewModel(VesselInventoryEquip entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Registers the NumberFitted rule once the base constructor has run.
+        /// </summary>
+        public VesselInventoryEquipViewModel(VesselInventoryEquip entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VesselInventoryEquipViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselInventoryEquipViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselInventoryEquip(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// Skips OnInitialised, so instances built this way carry no NumberFitted property rule.
+        /// </summary>
+        public VesselInventoryEquipViewModel()
+        {
+        }
+
+        #endregion - Constructors
+
+        #region Initialisation
+
+        private void OnInitialised()
+        {
+            CreateValidations();
+        }
+
+        #endregion
+
+        #region Section - Event Handlers
+
+        private void OnNumberFittedChanged()
+        {
+            RaiseValuesChanged();
+        }
+
+        #endregion - Event Handlers
+
+        #region Section - Local Properties
+
+        public bool IsComponentSelectable
+        {
+            get
+            {
+                return _isComponentSelectable;
+            }
+            set
+            {
+                Set(() => IsComponentSelectable, ref _isComponentSelectable, value);
+            }
+        }
+
+        public bool IsSelected
+        {
+            get
+            {
+                return _isSelected;
+            }
+            set
+            {
+                // Set returns true only on a real change, so assigning the same value does not
+                // call SelectionChanged.
+                if (Set(() => IsSelected, ref _isSelected, value))
+                {
+                    RaiseSelectionChanged();
+                }
+            }
+        }
+
+        public bool IsErrorTriangleVisible
+        {
+            get
+            {
+                return _isErrorTriangleVisible;
+            }
+            set
+            {
+                Set(() => IsErrorTriangleVisible, ref _isErrorTriangleVisible, value);
+            }
+        }
+
+        public string ErrorMessage
+        {
+            get
+            {
+                return _errorMessage;
+            }
+            set
+            {
+                Set(() => ErrorMessage, ref _errorMessage, value);
+            }
+        }
+
+        #endregion - Local Properties
+
+        #region Section - Constructors
+
+        /// <summary>
+        /// Chains through the two-argument constructor, so validations exist before the callback is
+        /// stored. The callback is not called for the initial IsSelected value.
+        /// </summary>
+        public VesselInventoryEquipViewModel(VesselInventoryEquip entity, INavigationContext context, Action selectionChanged) : this(entity, context)
+        {
+            SelectionChanged = selectionChanged;
+        }
+
+        public VesselInventoryEquipViewModel(INavigationContext context, Action selectionChanged) : this(context)
+        {
+            SelectionChanged = selectionChanged;
+        }
+
+        #endregion - Constructors
+
+        #region Private Methods
+
+        private void RaiseSelectionChanged()
+        {
+            // Rows built without a callback leave this null.
+            if (SelectionChanged != null)
+            {
+                SelectionChanged();
+            }
+        }
+
+        private void RaiseValuesChanged()
+        {
+            if (ValuesChanged != null)
+            {
+                ValuesChanged();
+            }
+        }
+
+        #endregion - Private Methods
+
+        #region Validation
+
+        private void CreateValidations()
+        {
+            // The message is chosen in order. Null gives the blank message. Anything below 1, such
+            // as 0 or -3, gives the greater-than-zero message. A value of 1 or more gives an empty
+            // string, meaning valid.
+            AddPropertyValidation(() => NumberFitted,
+                () => NumberFitted == null ? "Number fitted cannot be blank."
+                     : NumberFitted < 1 ? "Number fitted should be greater than zero." : string.Empty);
+        }
+
+        /// <summary>
+        /// Repeats the NumberFitted rule to drive ErrorMessage and the error triangle, then returns
+        /// whatever base.Validate reports. The flags are reset on every call, so a corrected value
+        /// clears them. For example, 0 shows the triangle with the greater-than-zero text, and
+        /// validating again after changing it to 2 hides it. Keep these messages identical to the
+        /// ones in CreateValidations so both texts match.
+        /// </summary>
+        public override bool Validate()
+        {
+            if (this.NumberFitted == null)
+            {
+                this.ErrorMessage = "Number fitted cannot be blank.";
+                this.IsErrorTriangleVisible = true;
+            }
+            else if (this.NumberFitted < 1)
+            {
+                this.ErrorMessage = "Number fitted should be greater than zero.";
+                this.IsErrorTriangleVisible = true;
+            }
+            else
+            {
+                this.ErrorMessage = string.Empty;
+                this.IsErrorTriangleVisible = false;
+            }
+
+            return base.Validate();
+        }
+
+        #endregion - Validation
+    }
+}

@@ -1,0 +1,499 @@
+using GalaSoft.MvvmLight.Command;
+using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Linq.Expressions;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    public partial class VesselManagementDetailViewModel : BaseEntityWrapper<VesselManagementDetail>
+    {
+        bool _isInitialised;
+        bool _fundingAvailable;
+        bool _fundingAvailableYes;
+        bool _fundingAvailableNo;
+        SpecialisedObservableCollection<VesselResponsibilityServiceDetailViewModel> _vesselResponsibilities;
+        SpecialisedObservableCollection<VesselOfficeServiceDetailViewModel> _vesselServices;
+        CompanyEntityDetailsViewModel _ownerDetail;
+        CompanyEntityDetailsViewModel _beneficiaryOwnerDetail;
+        CompanyEntityDetailsViewModel _registeredOwnerDetail;
+        CompanyEntityDetailsViewModel _effectiveGroupClientDetail;
+        bool _showEffectiveGroupClient;
+        bool _isShowCrewCellMaintainer;
+        RelayCommand<string> _getCompanyDetailCommand;
+
+        public DateTime? VesselManagemetEndDate
+        {
+            get => Entity?.VesselManagemetEndDate;
+            set
+            {
+                if (Entity != null)
+                {
+                    // Equals handles nulls on both sides, so clearing an already null date does
+                    // not mark the entity dirty. The change notification is still raised either
+                    // way. When Entity is null, the setter does nothing.
+                    if (!Equals(Entity.VesselManagemetEndDate, value))
+                    {
+                        Entity.VesselManagemetEndDate = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselManagemetEndDate);
+                }
+            }
+        }
+
+        public DateTime? VesselManagemetStartDate
+        {
+            get => Entity?.VesselManagemetStartDate;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselManagemetStartDate, value))
+                    {
+                        Entity.VesselManagemetStartDate = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselManagemetStartDate);
+                }
+            }
+        }
+
+        public decimal? VesselLimit
+        {
+            get => Entity?.VesselLimit;
+            set
+            {
+                if (Entity != null)
+                {
+                    // Limits use the same pattern: the entity is marked dirty only on a real value
+                    // change.
+                    if (!Equals(Entity.VesselLimit, value))
+                    {
+                        Entity.VesselLimit = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselLimit);
+                }
+            }
+        }
+
+        public decimal? OfficeLimit
+        {
+            get => Entity?.OfficeLimit;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OfficeLimit, value))
+                    {
+                        Entity.OfficeLimit = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => OfficeLimit);
+                }
+            }
+        }
+
+        public decimal? Level1Limit
+        {
+            get => Entity?.Level1Limit;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Level1Limit, value))
+                    {
+                        Entity.Level1Limit = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Level1Limit);
+                }
+            }
+        }
+
+        public decimal? Level2Limit
+        {
+            get => Entity?.Level2Limit;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Level2Limit, value))
+                    {
+                        Entity.Level2Limit = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Level2Limit);
+                }
+            }
+        }
+
+        public decimal? Level3Limit
+        {
+            get => Entity?.Level3Limit;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Level3Limit, value))
+                    {
+                        Entity.Level3Limit = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Level3Limit);
+                }
+            }
+        }
+
+        public decimal? ClientLimit
+        {
+            get => Entity?.ClientLimit;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ClientLimit, value))
+                    {
+                        Entity.ClientLimit = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ClientLimit);
+                }
+            }
+        }
+
+        public DateTime? EstimatedManagementStartDate
+        {
+            get => Entity?.EstimatedManagementStartDate;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EstimatedManagementStartDate, value))
+                    {
+                        Entity.EstimatedManagementStartDate = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => EstimatedManagementStartDate);
+                }
+            }
+        }
+
+        public DateTime? EstimatedManagementEndDate
+        {
+            get => Entity?.EstimatedManagementEndDate;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EstimatedManagementEndDate, value))
+                    {
+                        Entity.EstimatedManagementEndDate = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => EstimatedManagementEndDate);
+                }
+            }
+        }
+
+        public DateTime? VesselProcurementEndDate
+        {
+            get => Entity?.VesselProcurementEndDate;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselProcurementEndDate, value))
+                    {
+                        Entity.VesselProcurementEndDate = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselProcurementEndDate);
+                }
+            }
+        }
+
+        public DateTime? VesselProcurementStartDate
+        {
+            get => Entity?.VesselProcurementStartDate;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselProcurementStartDate, value))
+                    {
+                        Entity.VesselProcurementStartDate = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselProcurementStartDate);
+                }
+            }
+        }
+
+        public DateTime? AccountEndDate
+        {
+            get => Entity?.AccountEndDate;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.AccountEndDate, value))
+                    {
+                        Entity.AccountEndDate = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => AccountEndDate);
+                }
+            }
+        }
+
+        public bool? FundingRequired
+        {
+            get => Entity?.FundingRequired;
+            set
+            {
+                if (Entity != null)
+                {
+                    // FundingRequired is tri-state here. Null and false are stored separately,
+                    // even though OnInitialised shows both as "no".
+                    if (!Equals(Entity.FundingRequired, value))
+                    {
+                        Entity.FundingRequired = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => FundingRequired);
+                }
+            }
+        }
+
+        public decimal? FreightLimit
+        {
+            get => Entity?.FreightLimit;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.FreightLimit, value))
+                    {
+                        Entity.FreightLimit = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => FreightLimit);
+                }
+            }
+        }
+
+        private void OnInitialised()
+        {
+            // This flag is true only while OnInitialised runs and is reset at the end. Code that
+            // reads it can tell loading from a user edit.
+            _isInitialised = true;
+
+            // Convert.ToBoolean turns a null FundingRequired into false, so an unset value shows
+            // as "no funding".
+            _fundingAvailable = Convert.ToBoolean(FundingRequired);
+            RaisePropertyChanged(() => FundingAvailable);
+
+            // Only one of the Yes/No backing fields is set to true here. The other keeps whatever
+            // value it already had.
+            if (Convert.ToBoolean(FundingRequired))
+            {
+                _fundingAvailableYes = true;
+                RaisePropertyChanged(() => FundingAvailableYes);
+            }
+            else
+            {
+                _fundingAvailableNo = true;
+                RaisePropertyChanged(() => FundingAvailableNo);
+            }
+
+            CheckSecurityControls();
+
+            if (Entity != null)
+            {
+                // The collections are rebuilt only when the entity has items. With a null or empty
+                // list, the existing VesselServices is left untouched, including any items already
+                // in it.
+                if (Entity.Services != null && Entity.Services.Any())
+                {
+                    if (VesselServices == null)
+                    {
+                        VesselServices = new SpecialisedObservableCollection<VesselOfficeServiceDetailViewModel>();
+                    }
+
+                    // CleanupItems runs before Clear so the old item view models are cleaned up
+                    // while they are still reachable. After Clear they would be dropped without
+                    // cleanup.
+                    VesselServices.CleanupItems();
+                    VesselServices.Clear();
+                    // Every item view model shares this view model's NavigationContext.
+                    VesselServices.AddRange(Entity.Services.Select(x => new VesselOfficeServiceDetailViewModel(x, NavigationContext)).ToList());
+                }
+
+                if (Entity.Responsibilities != null && Entity.Responsibilities.Any())
+                {
+                    if (VesselResponsibilities == null)
+                    {
+                        VesselResponsibilities = new SpecialisedObservableCollection<VesselResponsibilityServiceDetailViewModel>();
+                    }
+
+                    // This follows the same CleanupItems-then-Clear order as the services list.
+                    VesselResponsibilities.CleanupItems();
+                    VesselResponsibilities.Clear();
+                    VesselResponsibilities.AddRange(Entity.Responsibilities.Select(x => new VesselResponsibilityServiceDetailViewModel(x, NavigationContext)).ToList());
+                }
+
+            }
+            _isInitialised = false;
+        }
+
+        public RelayCommand<string> GetCompanyDetailCommand
+        {
+            // The command is created lazily on first access and then reused.
+            get { return _getCompanyDetailCommand ?? (_getCompanyDetailCommand = new RelayCommand<string>(GetCompanyDetail)); }
+        }
+
+        private void CheckSecurityControls()
+        {
+            // Both permissions are read once on each initialisation, not on every access. A
+            // permission change shows only after OnInitialised runs again.
+            _showEffectiveGroupClient = VMService.ModuleService.GetSecurityKey("Vessel", "AF709949-1479-424C-85C7-3D44FD2251CA").Permission;
+            RaisePropertyChanged(() => ShowEffectiveGroupClient);
+            // This goes through the property setter, while the group client flag above writes the
+            // field and raises the change itself.
+            IsShowCrewCellMaintainer = VMService.ModuleService.GetSecurityKey("Vessel", "00CADE36-F09A-4982-B7E4-41CA415CA152").Permission;
+        }
+
+        private void GetCompanyDetail(string selectedOwnerType)
+        {
+            if (!string.IsNullOrWhiteSpace(selectedOwnerType))
+            {
+                // && binds tighter than ||, so each line pairs an owner type with its own null
+                // check. A lookup starts only for a recognised type whose detail is not loaded
+                // yet, so a loaded detail is cached. An unknown string does nothing.
+                if (selectedOwnerType.Equals("Owner") && OwnerDetail == null ||
+                    selectedOwnerType.Equals("Beneficiary Owner") && BeneficiaryOwnerDetail == null ||
+                    selectedOwnerType.Equals("Registered Owner") && RegisteredOwnerDetail == null ||
+                    selectedOwnerType.Equals("Effective Group Client") && EffectiveGroupClientDetail == null)
+                {
+                    // The task is started but not awaited, so the command returns at once and the
+                    // detail arrives later through the property setter.
+                    Task task = GetCompanyDetailById(selectedOwnerType);
+                }
+            }
+        }
+
+        private async Task GetCompanyDetailById(string selectedOwnerType)
+        {
+            // Busy is added here and removed at the end of the method. A cancelled lookup still
+            // reaches RemoveIsBusy because the cancellation is caught.
+            AddIsBusy();
+
+            string companyId = null;
+
+
+            Model.Accounts.CompanyEntityDetails company = null;
+            // The owner type strings must match those tested in GetCompanyDetail exactly, since
+            // Equals here is case-sensitive.
+            if (selectedOwnerType.Equals("Owner"))
+            {
+                companyId = OwnerId;
+            }
+            else if (selectedOwnerType.Equals("Beneficiary Owner"))
+            {
+                companyId = BeneficiaryOwnerId;
+            }
+            else if (selectedOwnerType.Equals("Registered Owner"))
+            {
+                companyId = RegisteredOwnerId;
+            }
+            else if (selectedOwnerType.Equals("Effective Group Client"))
+            {
+                companyId = EffectiveGroupClientId;
+            }
+            try
+            {
+                // Releasing the current token before creating a new one means that starting a
+                // lookup for one owner type can cancel a lookup still running for another type.
+                ReleaseCurrentCancelationToken();
+                CancellationToken cancelToken = CreateCurrentCancelationToken();
+
+                // The companyId passed here comes from the matching Id property and may be null if
+                // that property is unset.
+                company = await VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(companyId, cancelToken);
+            }
+            catch (OperationCanceledException)
+            {
+
+            }
+
+
+            // When the call was cancelled or returned nothing, the detail stays null. The
+            // GetCompanyDetail check then lets the same owner type be requested again.
+            if (company != null)
+            {
+                if (selectedOwnerType.Equals("Owner"))
+                {
+                    OwnerDetail = new CompanyEntityDetailsViewModel(company, NavigationContext);
+                }
+                else if (selectedOwnerType.Equals("Beneficiary Owner"))
+                {
+                    BeneficiaryOwnerDetail = new CompanyEntityDetailsViewModel(company, NavigationContext);
+                }
+                else if (selectedOwnerType.Equals("Registered Owner"))
+                {
+                    RegisteredOwnerDetail = new CompanyEntityDetailsViewModel(company, NavigationContext);
+                }
+                else if (selectedOwnerType.Equals("Effective Group Client"))
+                {
+                    EffectiveGroupClientDetail = new CompanyEntityDetailsViewModel(company, NavigationContext);
+                }
+            }
+
+            RemoveIsBusy();
+        }
+
+        public override void Cleanup()
+        {
+            // Order matters: the item view models are cleaned up, then the list is emptied, then
+            // the collection itself is cleaned up and released. Calling base.Cleanup last keeps
+            // the base state available while the collections are torn down.
+            if (VesselServices != null)
+            {
+                VesselServices.CleanupItems();
+                VesselServices.Clear();
+                VesselServices.Cleanup();
+                VesselServices = null;
+            }
+
+            // This follows the same teardown order as VesselServices.
+            if (VesselResponsibilities != null)
+            {
+                VesselResponsibilities.CleanupItems();
+                VesselResponsibilities.Clear();
+                VesselResponsibilities.Cleanup();
+                VesselResponsibilities = null;
+            }
+            base.Cleanup();
+        }
+    }
+}

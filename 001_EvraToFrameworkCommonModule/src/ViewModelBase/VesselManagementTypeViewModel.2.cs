@@ -1,0 +1,246 @@
+using System.Diagnostics.CodeAnalysis;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ValidationManager;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Contracts.Custom.Vessel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps a VesselManagementType and adds IsManagementTypeEnabled, derived from
+    /// NeedElevatedAccess and the elevated security key.
+    /// </summary>
+    public class VesselManagementTypeViewModel
+        : BaseEntityWrapper<VesselManagementType>
+    {
+        #region Fields
+
+        #region Private Variables
+        private bool _isManagementTypeEnabled;
+        #endregion
+
+        #endregion
+
+        #region Properties
+
+        #region Shadow Properties
+
+        /// <summary>
+        /// With no Entity the value is dropped. Dirty marking happens only on a real change, and
+        /// PropertyChanged is raised every time.
+        /// </summary>
+        public string ManagementTypeId
+        {
+            get => Entity?.ManagementTypeId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ManagementTypeId, value))
+                    {
+                        Entity.ManagementTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ManagementTypeId);
+                }
+            }
+        }
+
+        public string ManagementType
+        {
+            get => Entity?.ManagementType;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ManagementType, value))
+                    {
+                        Entity.ManagementType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ManagementType);
+                }
+            }
+        }
+
+        public int? Sequence
+        {
+            get => Entity?.Sequence;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Sequence, value))
+                    {
+                        Entity.Sequence = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Sequence);
+                }
+            }
+        }
+
+        public bool ApplicableForGeneratingCompany
+        {
+            get => Entity?.ApplicableForGeneratingCompany ?? default(bool);
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ApplicableForGeneratingCompany, value))
+                    {
+                        Entity.ApplicableForGeneratingCompany = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ApplicableForGeneratingCompany);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Changing this flag does not update IsManagementTypeEnabled, which is derived only in
+        /// OnInitialised.
+        /// </summary>
+        public bool NeedElevatedAccess
+        {
+            get => Entity?.NeedElevatedAccess ?? default(bool);
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.NeedElevatedAccess, value))
+                    {
+                        Entity.NeedElevatedAccess = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => NeedElevatedAccess);
+                }
+            }
+        }
+
+        /// <summary>
+        /// With no Entity, these nullable flags read null, while the bool flags above read false.
+        /// </summary>
+        public bool? ClientDetailsMandatory
+        {
+            get => Entity?.ClientDetailsMandatory ?? default(bool?);
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ClientDetailsMandatory, value))
+                    {
+                        Entity.ClientDetailsMandatory = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ClientDetailsMandatory);
+                }
+            }
+        }
+
+        public bool? TechOffMandatory
+        {
+            get => Entity?.TechOffMandatory ?? default(bool?);
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TechOffMandatory, value))
+                    {
+                        Entity.TechOffMandatory = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TechOffMandatory);
+                }
+            }
+        }
+
+        public bool? TechFleetMandatory
+        {
+            get => Entity?.TechFleetMandatory ?? default(bool?);
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TechFleetMandatory, value))
+                    {
+                        Entity.TechFleetMandatory = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TechFleetMandatory);
+                }
+            }
+        }
+        #endregion
+        #endregion
+        #region Constructors
+
+        public VesselManagementTypeViewModel(VesselManagementType entity, INavigationContext context)
+            : this(entity, context, true)
+        { }
+
+        public VesselManagementTypeViewModel(VesselManagementType entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            // The enabled state is computed once, at construction.
+            OnInitialised();
+        }
+
+        public VesselManagementTypeViewModel(INavigationContext context)
+            : this(context, true)
+        { }
+
+        /// <summary>
+        /// Builds a new VesselManagementType and passes true as the third base argument. The entity
+        /// overloads pass false.
+        /// </summary>
+        public VesselManagementTypeViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselManagementType()
+                   , context
+                   , true
+                   , isStartMarkingDirty
+                   , true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// This constructor skips OnInitialised, so IsManagementTypeEnabled stays false until it is
+        /// set.
+        /// </summary>
+        public VesselManagementTypeViewModel()
+        {
+        }
+
+        /// <summary>
+        /// on intialised function
+        /// </summary>
+        private void OnInitialised()
+        {
+            // Entity must be non-null here. The type is enabled when NeedElevatedAccess is false,
+            // or when it is true and the user holds the key. For example, true without the key
+            // gives false, and false gives true whatever the key. The key is only read when
+            // NeedElevatedAccess is true.
+            if (Entity.NeedElevatedAccess == true && VMService.ModuleService.GetSecurityKey("Vessel", "395FA9B4-197E-4A96-812C-01A375FAADE8").Permission)
+                IsManagementTypeEnabled = true;
+            else
+                IsManagementTypeEnabled = Entity.NeedElevatedAccess == false;
+        }
+
+        /// <summary>
+        /// if management type is to be enabled. To be enabled for any user who is having Elevated security permission and NeedElevatedAccess is true. IsManagementTypeEnabled is always true if NeedElevatedAccess checkbox is false.
+        /// </summary>
+        public bool IsManagementTypeEnabled
+        {
+            get
+            {
+                return _isManagementTypeEnabled;
+            }
+            set
+            {
+                Set(() => IsManagementTypeEnabled, ref _isManagementTypeEnabled, value);
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,492 @@
+using System;
+using System.Dynamic;
+using System.Runtime.InteropServices.ComTypes;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Commands;
+using EvraTo.Framework.Common.Module.View.Segment;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+using static EvraTo.DataServices.Shared.Helper.Constants;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps a VesselNonTradingPeriodDetail for editing. Every setter does nothing when there is no
+    /// Entity. It marks the wrapper dirty only when the value really changes, but raises the change
+    /// notification on every write.
+    /// </summary>
+    public class VesselNonTradingPeriodDetailViewModel : BaseEntityWrapper<VesselNonTradingPeriodDetail>
+    {
+        private string _status;
+        /// <summary>
+        /// Switches the validation rules between editing a period and deactivating it.
+        /// </summary>
+        private bool _isDeactivateAndClose = default;
+
+        #region Properties
+        public string VdiId
+        {
+            get
+            {
+                return Entity?.VdiId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VdiId, value))
+                    {
+                        Entity.VdiId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VdiId);
+                }
+            }
+        }
+
+        public string VesselId
+        {
+            get
+            {
+                return Entity?.VesselId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselId);
+                }
+            }
+        }
+
+        public string VlkId
+        {
+            get
+            {
+                return Entity?.VlkId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VlkId, value))
+                    {
+                        Entity.VlkId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VlkId);
+                }
+            }
+        }
+
+        public DateTime? EstimatedStartDate
+        {
+            get
+            {
+                return Entity?.EstimatedStartDate;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    // The value is normalised before the equality check. So picking the same local
+                    // day again at another time does not mark the entity dirty.
+                    OnEstimatedStartDateChanging(ref value);
+                    if (!Equals(Entity.EstimatedStartDate, value))
+                    {
+                        Entity.EstimatedStartDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EstimatedStartDate);
+                }
+            }
+        }
+
+        public DateTime? EstimatedEndDate
+        {
+            get
+            {
+                return Entity?.EstimatedEndDate;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Same order as the start date: normalise first, then compare, so a time-only
+                    // change on a local value is not a change.
+                    OnEstimatedEndDateChanging(ref value);
+                    if (!Equals(Entity.EstimatedEndDate, value))
+                    {
+                        Entity.EstimatedEndDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EstimatedEndDate);
+                }
+            }
+        }
+
+        public int? MaxPostponementDays
+        {
+            get
+            {
+                return Entity?.MaxPostponementDays;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.MaxPostponementDays, value))
+                    {
+                        Entity.MaxPostponementDays = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MaxPostponementDays);
+                }
+            }
+        }
+
+        public bool IsActive
+        {
+            get
+            {
+                // Reports false when there is no Entity, because a plain bool cannot carry null.
+                return Entity != null ? Entity.IsActive : false;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsActive, value))
+                    {
+                        Entity.IsActive = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsActive);
+                }
+            }
+        }
+
+        public string UpdatedBy
+        {
+            get
+            {
+                return Entity?.UpdatedBy;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.UpdatedBy, value))
+                    {
+                        Entity.UpdatedBy = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.UpdatedBy);
+                }
+            }
+        }
+
+        public DateTime? UpdatedOn
+        {
+            get
+            {
+                return Entity?.UpdatedOn;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.UpdatedOn, value))
+                    {
+                        Entity.UpdatedOn = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.UpdatedOn);
+                }
+            }
+        }
+
+        public string Remarks
+        {
+            get
+            {
+                return Entity?.Remarks;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Remarks, value))
+                    {
+                        Entity.Remarks = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Remarks);
+                }
+            }
+        }
+
+        public string PortId
+        {
+            get
+            {
+                return Entity?.PortId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PortId, value))
+                    {
+                        Entity.PortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortId);
+                }
+            }
+        }
+
+        public string PortName
+        {
+            get
+            {
+                return Entity?.PortName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PortName, value))
+                    {
+                        Entity.PortName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortName);
+                }
+            }
+        }
+
+        public string CountryCode
+        {
+            get
+            {
+                return Entity?.CountryCode;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CountryCode, value))
+                    {
+                        Entity.CountryCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CountryCode);
+                }
+            }
+        }
+
+        public bool IsDeleted
+        {
+            get
+            {
+                // Reports false when there is no Entity, in the same way as IsActive.
+                return Entity != null ? Entity.IsDeleted : false;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsDeleted);
+                }
+            }
+        }
+        #endregion
+
+        #region contructor 
+        /// <summary>Initializes a new instance of the VesselNonTradingPeriodDetailViewModel class.  Wraps the specified VesselNonTradingPeriodDetail entity
+        /// within this view model base.</summary>
+        /// <param name="entity">The VesselNonTradingPeriodDetail entity to wrap within this view model base.</param>
+        /// <param name="context">The navigation context that sits between the code behind of a view and view model base.</param>
+        public VesselNonTradingPeriodDetailViewModel(VesselNonTradingPeriodDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+        /// <summary>Initializes a new instance of the VesselNonTradingPeriodDetailViewModel class.  Wraps the specified VesselNonTradingPeriodDetail entity
+        /// within this view model base.</summary>
+        /// <param name="entity">The VesselNonTradingPeriodDetail entity to wrap within this view model base.</param>
+        /// <param name="context">The navigation context that sits between the code behind of a view and view model base.</param>
+        /// <param name="isStartMarkingDirty">Indicates if the entity will start being monitored as dirty after initialized.</param>
+        public VesselNonTradingPeriodDetailViewModel(VesselNonTradingPeriodDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Initializes a new instance of the VesselNonTradingPeriodDetailViewModel class.  Wraps a new VesselNonTradingPeriodDetail entity
+        /// within this view model base.</summary>
+        /// <param name="context">The navigation context that sits between the code behind of a view and view model base.</param>
+        public VesselNonTradingPeriodDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+        /// <summary>
+        /// Wraps a fresh entity and passes true as the third base argument, where the constructors
+        /// that take an existing entity pass false.
+        /// </summary>
+        public VesselNonTradingPeriodDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselNonTradingPeriodDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// Neither OnInitialised nor a base constructor with an entity is called here. Status stays
+        /// null and no validation rules are registered.
+        /// </summary>
+        public VesselNonTradingPeriodDetailViewModel()
+        {}
+
+        private void OnInitialised()
+        {
+            // Status is set here from IsActive only when the object is built. The IsActive setter
+            // does not refresh it.
+            Status = Entity.IsActive ? "Activated" : "Deactivated";
+            // Runs after the base constructor, so the rules read an Entity that is already
+            // wrapped.
+            CreateValidations();
+        }
+        #endregion
+
+        #region mutator
+        /// <summary>
+        /// Only Local-kind values are changed: the time of day is dropped and the kind becomes
+        /// Unspecified, so 14:30 local becomes midnight of the same day. Utc and Unspecified values
+        /// pass through with their time intact.
+        /// </summary>
+        private void OnEstimatedStartDateChanging(ref DateTime? value)
+        {
+            if (value.HasValue)
+            {
+                if (value.Value.Kind == DateTimeKind.Local)
+                    value = DateTime.SpecifyKind(value.Value.Date, DateTimeKind.Unspecified);
+            }
+        }
+
+        private void OnEstimatedEndDateChanging(ref DateTime? value)
+        {
+            if (value.HasValue)
+            {
+                if (value.Value.Kind == DateTimeKind.Local)
+                    value = DateTime.SpecifyKind(value.Value.Date, DateTimeKind.Unspecified);
+            }
+        }
+        #endregion
+
+        #region Public Members
+
+        public string Status
+        {
+            get
+            {
+                return _status;
+            }
+            set
+            {
+                Set(() => Status, ref _status, value);
+            }
+        }
+
+        public bool IsDeactivateAndClose
+        {
+            get
+            {
+                return _isDeactivateAndClose;
+            }
+            set
+            {
+                Set(() => IsDeactivateAndClose, ref _isDeactivateAndClose, value);
+            }
+        }
+
+        /// <summary>Asynchronously saves the specified entity.</summary>
+        /// <param name="entity">The entity to save.</param>
+        /// <param name="token">The cancellation token.</param>
+        protected async override Task<UpdateResponse<VesselNonTradingPeriodDetail>> ExecuteSave(VesselNonTradingPeriodDetail entity, CancellationToken token)
+        {
+            // The service response is returned unchanged, so the base class decides how to report
+            // success or failure.
+            UpdateResponse<VesselNonTradingPeriodDetail> status = await VMService.DataService.VesselServiceCoreAPI.SaveVesselNonTradingPeriodDetail(entity, true, token);
+            return status;
+        }
+
+        /// <summary>
+        /// Shown after a newly created period is saved. GetSuccessSaveMessage covers updates to an
+        /// existing one.
+        /// </summary>
+        protected override string GetSuccessCreateMessage(VesselNonTradingPeriodDetail entity)
+        {
+            return EvraTo.Framework.Common.LangResources.Messages.NonTradingPeriodSaveMessage;
+        }
+
+        protected override string GetSuccessSaveMessage(VesselNonTradingPeriodDetail entity)
+        {
+            return EvraTo.Framework.Common.LangResources.Messages.NonTradingPeriodUpdateMessage;
+        }
+
+        /// <summary>
+        /// Which fields are required depends on IsDeactivateAndClose. When it is false, the start
+        /// date and max postponement days are required. When it is true, only the end date is
+        /// checked. An empty string means the rule passes.
+        /// </summary>
+        private void CreateValidations()
+        {
+            AddPropertyValidation(() => this.EstimatedStartDate, () => 
+            {
+                if (!IsDeactivateAndClose)
+                {
+                    if (EstimatedStartDate == null )
+                        return Messages.PostponeStartDateBlankMessage;
+                }
+                return string.Empty;
+            });
+            AddPropertyValidation(() => this.EstimatedEndDate, () => 
+            {
+                if (IsDeactivateAndClose)
+                {
+                    if (EstimatedEndDate == null)
+                        return Messages.PostponeEndDateBlankMessage;
+
+                    // If EstimatedStartDate is null, the lifted comparison is false and no
+                    // ordering error is raised. An end date equal to the start date passes.
+                    if(EstimatedEndDate < EstimatedStartDate)
+                        return Messages.PostponeEndDateBeforeStartDateMessage;
+                }
+                return string.Empty;
+            });
+            AddPropertyValidation(() => this.MaxPostponementDays, () => 
+            {
+                if (!IsDeactivateAndClose)
+                {
+                    if (MaxPostponementDays == null)
+                        return Messages.MaxPostponeDaysBlankMessage;
+                }
+                return string.Empty;
+            });
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,68 @@
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Framework.Common.ViewModel;
+using System;
+
+using System.Linq.Expressions;
+using System.Reflection;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wrapper exposing a part design record for binding; every setter writes straight through to
+    /// the wrapped entity.
+    /// </summary>
+    public class VesselPartDesignDetailViewModel : BaseEntityWrapper<VesselPartDesignDetail>
+    {
+        #region New Instance Properties
+
+        /// <summary>
+        /// Declared but not read or written by any member of this class.
+        /// </summary>
+        private string _modelId;
+
+        #endregion
+
+        #region Wrapper properties
+
+        public string VesselPartDesignTypeId
+        {
+            get { return this.Entity?.VesselPartDesignTypeId; }
+            set
+            {
+                // With no entity attached the assignment is dropped silently and no change
+                // notification is raised.
+                if (this.Entity != null)
+                {
+                    if (!Object.Equals(this.Entity.VesselPartDesignTypeId, value))
+                    {
+                        this.Entity.VesselPartDesignTypeId = value;
+                        // Only a real change marks the wrapper dirty; assigning the current value
+                        // leaves the dirty state as it was.
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselPartDesignTypeId);
+                }
+            }
+        }
+
+        public string VesselPartDesignTypeDescription
+        {
+            get { return this.Entity?.VesselPartDesignTypeDescription; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Object.Equals(this.Entity.VesselPartDesignTypeDescription, value))
+                    {
+                        this.Entity.VesselPartDesignTypeDescription = value;   
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselPartDesignTypeDescription);
+                }
+            }
+        }
+       
+        #endregion
+
+    }
+}

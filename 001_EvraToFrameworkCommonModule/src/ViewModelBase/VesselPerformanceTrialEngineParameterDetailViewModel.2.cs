@@ -1,0 +1,166 @@
+using EvraTo.Contracts.DtoClasses.VesselPerformanceTrialTypes.VesselPerformanceTrialLoadPointDetailTypes;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps a DTO rather than an entity. The setters have no Changing or Changed hooks, so a value
+    /// is stored exactly as given. With no DTO attached, reads return defaults and writes do
+    /// nothing.
+    /// </summary>
+    public class VesselPerformanceTrialEngineParameterDetailViewModel : BaseEntityWrapper<VesselPerformanceTrialEngineParameterDetail>
+    {
+        #region Properties
+        /// <summary>
+        /// object.Equals treats null and null as equal, so re-setting an unset flag does not mark
+        /// the row dirty.
+        /// </summary>
+        public bool? Deleted
+        {
+            get { return Entity != null ? Entity.Deleted : default(bool?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Deleted, value))
+                    {
+                        Entity.Deleted = value;
+                        AddIsDirty();
+                    }
+                    RaisePropertyChanged(() => Deleted);
+                }
+            }
+        }
+
+        public string EpdId
+        {
+            get { return Entity != null ? Entity.EpdId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EpdId, value))
+                    {
+                        Entity.EpdId = value;
+                        AddIsDirty();
+                    }
+                    RaisePropertyChanged(() => EpdId);
+                }
+            }
+        }
+
+        public string LpdId
+        {
+            get { return Entity != null ? Entity.LpdId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LpdId, value))
+                    {
+                        Entity.LpdId = value;
+                        AddIsDirty();
+                    }
+                    RaisePropertyChanged(() => LpdId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Null and 0 are different values here: setting 0 over null counts as a change and marks
+        /// the row dirty.
+        /// </summary>
+        public int? ParameterCount
+        {
+            get { return Entity != null ? Entity.ParameterCount : default(int?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParameterCount, value))
+                    {
+                        Entity.ParameterCount = value;
+                        AddIsDirty();
+                    }
+                    RaisePropertyChanged(() => ParameterCount);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Boxed decimals compare by numeric value, so setting 1.00 over a stored 1.0 counts as no
+        /// change and leaves the row clean.
+        /// </summary>
+        public decimal? ParameterValue
+        {
+            get { return Entity != null ? Entity.ParameterValue : default(decimal?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParameterValue, value))
+                    {
+                        Entity.ParameterValue = value;
+                        AddIsDirty();
+                    }
+                    RaisePropertyChanged(() => ParameterValue);
+                }
+            }
+        }
+
+        public string PtrId
+        {
+            get { return Entity != null ? Entity.PtrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PtrId, value))
+                    {
+                        Entity.PtrId = value;
+                        AddIsDirty();
+                    }
+                    RaisePropertyChanged(() => PtrId);
+                }
+            }
+        }
+
+        public string TalIdEngineParameter
+        {
+            get { return Entity != null ? Entity.TalIdEngineParameter : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.TalIdEngineParameter, value))
+                    {
+                        Entity.TalIdEngineParameter = value;
+                        AddIsDirty();
+                    }
+                    RaisePropertyChanged(() => TalIdEngineParameter);
+                }
+            }
+        }
+        #endregion
+
+        #region Constructors
+        public VesselPerformanceTrialEngineParameterDetailViewModel(VesselPerformanceTrialEngineParameterDetail entity, INavigationContext context)
+            : base(entity, context, false, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new empty DTO. The flag passed is true here and false for an existing one.
+        /// </summary>
+        public VesselPerformanceTrialEngineParameterDetailViewModel(INavigationContext context)
+            : base(new VesselPerformanceTrialEngineParameterDetail(), context, true, true)
+        {
+        }
+
+        public VesselPerformanceTrialEngineParameterDetailViewModel()
+        {
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,622 @@
+using GalaSoft.MvvmLight.Command;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.Contracts.Custom.VoyageReporting;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Contracts.VoyageReporting;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.PositionList;
+using EvraTo.DataServices.Shared.Interfaces.Core.VoyageReporting;
+using EvraTo.DataServices.Shared.Interfaces.VoyageReporting;
+using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+	/// <summary>
+	/// Generated helper view model for the <see cref="EvraTo.Contracts.Custom.Vessel.VesselPositionLookup"/> entity.
+	/// </summary>
+	public class VesselPositionLookupViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.Vessel.VesselPositionLookup>
+	{
+		#region ViewModelPropertiesHelpers
+
+		/// <summary>
+		/// Every wrapped property below follows this pattern. Without an Entity, the getter returns
+		/// the type's default and the setter does nothing. The entity is written and marked dirty
+		/// only when Object.Equals reports a change, but PropertyChanged is raised on every set.
+		/// </summary>
+		public string CountryCode
+		{
+			get { return Entity != null ? Entity.CountryCode : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.CountryCode, value))
+					{
+						Entity.CountryCode = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => CountryCode);
+				}
+			}
+		}
+
+		public string Port
+		{
+			get { return Entity != null ? Entity.Port : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.Port, value))
+					{
+						Entity.Port = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => Port);
+				}
+			}
+		}
+
+		public string PortId
+		{
+			get { return Entity != null ? Entity.PortId : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.PortId, value))
+					{
+						Entity.PortId = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => PortId);
+				}
+			}
+		}
+
+		public DateTime PositionDate
+		{
+			get { return Entity != null ? Entity.PositionDate : default(DateTime); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.PositionDate, value))
+					{
+						Entity.PositionDate = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => PositionDate);
+				}
+			}
+		}
+
+		public string PosId
+		{
+			get { return Entity != null ? Entity.PosId : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.PosId, value))
+					{
+						Entity.PosId = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => PosId);
+				}
+			}
+		}
+
+		public string UNLocode
+		{
+			get { return Entity != null ? Entity.UNLocode : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.UNLocode, value))
+					{
+						Entity.UNLocode = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => UNLocode);
+				}
+			}
+		}
+
+		public string ActivityName
+		{
+			get { return Entity != null ? Entity.ActivityName : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.ActivityName, value))
+					{
+						Entity.ActivityName = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => ActivityName);
+				}
+			}
+		}
+
+		public string FromStatus
+		{
+			get { return Entity != null ? Entity.FromStatus : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.FromStatus, value))
+					{
+						Entity.FromStatus = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => FromStatus);
+				}
+			}
+		}
+
+		public DateTime? FromDate
+		{
+			get { return Entity != null ? Entity.FromDate : default(DateTime?); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.FromDate, value))
+					{
+						Entity.FromDate = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => FromDate);
+				}
+			}
+		}
+
+		public bool HasPortAlert
+		{
+			get { return Entity != null ? Entity.HasPortAlert : default(bool); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.HasPortAlert, value))
+					{
+						Entity.HasPortAlert = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => HasPortAlert);
+				}
+			}
+		}
+
+		public string ToStatus
+		{
+			get { return Entity != null ? Entity.ToStatus : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.ToStatus, value))
+					{
+						Entity.ToStatus = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => ToStatus);
+				}
+			}
+		}
+
+		public DateTime? ToDate
+		{
+			get { return Entity != null ? Entity.ToDate : default(DateTime?); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.ToDate, value))
+					{
+						Entity.ToDate = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => ToDate);
+				}
+			}
+		}
+
+		public bool HasPortAgent
+		{
+			get { return Entity != null ? Entity.HasPortAgent : default(bool); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.HasPortAgent, value))
+					{
+						Entity.HasPortAgent = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => HasPortAgent);
+				}
+			}
+		}
+
+		public string PlkIdActivityStatus
+		{
+			get { return Entity != null ? Entity.PlkIdActivityStatus : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.PlkIdActivityStatus, value))
+					{
+						Entity.PlkIdActivityStatus = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => PlkIdActivityStatus);
+				}
+			}
+		}
+
+		public string PlaId
+		{
+			get { return Entity != null ? Entity.PlaId : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.PlaId, value))
+					{
+						Entity.PlaId = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => PlaId);
+				}
+			}
+		}
+
+		public string VesId
+		{
+			get { return Entity != null ? Entity.VesId : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.VesId, value))
+					{
+						Entity.VesId = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => VesId);
+				}
+			}
+		}
+
+		public string ActivityStatusName
+		{
+			get { return Entity != null ? Entity.ActivityStatusName : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.ActivityStatusName, value))
+					{
+						Entity.ActivityStatusName = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => ActivityStatusName);
+				}
+			}
+		}
+
+		#endregion ViewModelPropertiesHelpers
+
+		#region Constructors
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="VesselPositionLookupViewModel"/> class
+		/// based on an existing <see cref="EvraTo.Contracts.Custom.Vessel.VesselPositionLookup"/> instance.
+		/// </summary>
+		/// <param name="entity">The entity to base this view model instance on.</param>
+		/// <param name="context">The navigation context.</param>
+		public VesselPositionLookupViewModel(EvraTo.Contracts.Custom.Vessel.VesselPositionLookup entity, INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
+		/// <summary>
+		/// OnInitialised runs after the base constructor, so it sees the supplied entity. The
+		/// parameterless constructor skips it, which leaves the default labels and a hidden
+		/// activity status.
+		/// </summary>
+		public VesselPositionLookupViewModel(EvraTo.Contracts.Custom.Vessel.VesselPositionLookup entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
+
+		/// <summary>
+		/// These label defaults stay in place when the entity has no events, because SetDateLabels
+		/// then assigns nothing.
+		/// </summary>
+		private bool _isActivityStatusVisible;
+		private string _startDateLabel = "E.O.S.P.";
+		private string _endDateLabel = "ETS";
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="VesselPositionLookupViewModel"/> class
+		/// based on a new <see cref="EvraTo.Contracts.Custom.Vessel.VesselPositionLookup"/> instance.
+		/// </summary>
+		/// <param name="context">The navigation context.</param>
+		public VesselPositionLookupViewModel(INavigationContext context)
+			: this(context, true)
+		{
+		}
+
+		public VesselPositionLookupViewModel(INavigationContext context, bool isStartMarkingDirty)
+			: base(new EvraTo.Contracts.Custom.Vessel.VesselPositionLookup(), context, true, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="VesselPositionLookupViewModel"/> class.
+		/// </summary>
+		public VesselPositionLookupViewModel()
+		{
+		}
+
+		#endregion Constructors
+
+		#region Commands
+
+		private RelayCommand _openVoyageReportingCommand;
+		private RelayCommand _openPortServicesCommand;
+		private RelayCommand _showAgentInformationCommand;
+
+		#endregion Commands
+
+		/// <summary>
+		/// Visibility is worked out once, here. A later change to PlkIdActivityStatus does not
+		/// update it.
+		/// </summary>
+		private void OnInitialised()
+		{
+			IsActivityStatusVisible = PlkIdActivityStatus == EnumsHelper.GetKeyValue(POSActivityStatus.Proposed);
+			RaisePropertyChanged(() => ActivityStatusName);
+			SetDateLabels();
+		}
+
+		/// <summary>
+		/// The separator is always included. A CountryCode of "GB" with no Port gives "GB - ", and
+		/// neither part set gives " - ". The CountryCode and Port setters raise no change for this
+		/// property or FullPortName.
+		/// </summary>
+		public string CountryPortName
+		{
+			get
+			{
+				return $"{CountryCode} - {Port}";
+			}
+		}
+
+		public string StartDateLabel
+		{
+			get { return _startDateLabel; }
+			set { Set(() => StartDateLabel, ref _startDateLabel, value); }
+		}
+
+		public string EndDateLabel
+		{
+			get { return _endDateLabel; }
+			set { Set(() => EndDateLabel, ref _endDateLabel, value); }
+		}
+
+		public string FullPortName
+		{
+			get { return GetFullPortName(); }
+		}
+
+		public bool IsActivityStatusVisible
+		{
+			get { return _isActivityStatusVisible; }
+			set { Set(() => IsActivityStatusVisible, ref _isActivityStatusVisible, value); }
+		}
+
+		public RelayCommand OpenVoyageReportingCommand
+		{
+			get
+			{
+				// The command is created on first read and cached, so bindings share one instance
+				// until Cleanup clears it.
+				return _openVoyageReportingCommand
+					?? (_openVoyageReportingCommand = new RelayCommand(OpenVoyageReporting, CanOpenVoyageReporting));
+			}
+		}
+
+		public RelayCommand OpenPortServicesCommand
+		{
+			get
+			{
+				return _openPortServicesCommand
+					?? (_openPortServicesCommand = new RelayCommand(OpenPortServices, CanOpenPortServices));
+			}
+		}
+
+		public RelayCommand ShowAgentInformationCommand
+		{
+			get
+			{
+				return _showAgentInformationCommand
+					?? (_showAgentInformationCommand = new RelayCommand(ShowAgentInformation));
+			}
+		}
+
+		/// <summary>
+		/// Blank or whitespace-only parts are dropped, and the separator appears only when both
+		/// parts are present. "GB" and "London" give "GB - London", only "London" gives "London",
+		/// and neither gives an empty string.
+		/// </summary>
+		private string GetFullPortName()
+		{
+			var portname = string.Empty;
+			if (!string.IsNullOrWhiteSpace(CountryCode))
+			{
+				portname += CountryCode;
+			}
+
+			if (!string.IsNullOrWhiteSpace(CountryCode) && !string.IsNullOrWhiteSpace(Port))
+			{
+				portname += " - ";
+			}
+
+			if (!string.IsNullOrWhiteSpace(Port))
+			{
+				portname += Port;
+			}
+
+			return portname;
+		}
+
+		private bool CanOpenVoyageReporting()
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// The filter spans three months. With a FromDate it starts at midnight of that day.
+		/// Without one it starts at the current time, including the time of day. AddMonths clamps
+		/// to the last day of the month, so a start on 30 November ends on the last day of
+		/// February.
+		/// </summary>
+		private void OpenVoyageReporting()
+		{
+			var listParam = new VoyageListParameter
+			{
+				FilterStartDate = FromDate != null ? FromDate.Value.Date : DateTime.Now,
+				FilterEndDate = FromDate != null ? FromDate.Value.Date.AddMonths(3) : DateTime.Now.AddMonths(3),
+				VesselDetail = new VesselPreview()
+				{
+					Id = VesId
+				},
+				VesselId = VesId,
+				PosId = PosId,
+				PlaId = PlaId,
+				IsAutoViewOpen = true
+			};
+
+			VMService.ModuleNavigationService.VoyageReporting.NavigateStart(listParam);
+		}
+
+		/// <summary>
+		/// The first event labels the start date and the last event labels the end date. With a
+		/// single event, both labels come from it.
+		/// </summary>
+		private void SetDateLabels()
+		{
+			if (Entity != null && Entity.Events != null && Entity.Events.Any())
+			{
+				StartDateLabel = GetStatus(Entity.Events.FirstOrDefault());
+				EndDateLabel = GetStatus(Entity.Events.LastOrDefault());
+			}
+		}
+
+		/// <summary>
+		/// Each status maps to a pair of labels, and an estimated event date picks the first of the
+		/// pair. A null event gives "ETA". A status outside the four cases gives null, which blanks
+		/// the label.
+		/// </summary>
+		private string GetStatus(PositionListPreviewEvent reportEvent)
+		{
+			if (reportEvent != null)
+			{
+				switch (reportEvent.Status)
+				{
+					case PositionListEventStatus.CurrentPort:
+						return reportEvent.IsEstimatedEventDate ? "ETA" : "E.O.S.P.";
+
+					case PositionListEventStatus.FuturePort:
+						return reportEvent.IsEstimatedEventDate ? "ETS" : "F.A.O.P.";
+
+					case PositionListEventStatus.Anchorage:
+						return reportEvent.IsEstimatedEventDate ? "ETB" : "BTHD";
+
+					case PositionListEventStatus.Berth:
+						return reportEvent.IsEstimatedEventDate ? "ETD BRTH" : "UNBTHD";
+				}
+			}
+
+			return reportEvent != null ? null : "ETA";
+		}
+
+		private bool CanOpenPortServices()
+		{
+			return true;
+		}
+
+		private void OpenPortServices()
+		{
+			VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(NavigationContext, GetPortServicesDialog());
+		}
+
+		/// <summary>
+		/// The dialog reads these values by their string keys, so renaming a key breaks the lookup.
+		/// StartDate may be null. PosIdList always holds exactly one entry, even when PosId is
+		/// null.
+		/// </summary>
+		private Dictionary<string, object> GetPortServicesDialog()
+		{
+			return new Dictionary<string, object>()
+			{
+				{ "ParentId", ID },
+				{ "VesselId", VesId },
+				{ "PortId", PortId },
+				{ "HasAlertTab", true },
+				{ "HasCompaniesTab", true },
+				{ "HasAgentTab", true },
+				{ "HasServiceTab", true },
+				{"IsVesselView", IsVesselView },
+				{"PosIdList", new List<string> { PosId } },
+				{"StartDate", FromDate }
+			};
+		}
+
+		private void ShowAgentInformation()
+		{
+			VMService.ModuleNavigationService.Common.NavigateToPortCallAgentsDetails(NavigationContext, GetAgentPortCallParameter());
+		}
+
+		private VoyageListParameter GetAgentPortCallParameter()
+		{
+			VoyageListParameter param = new VoyageListParameter
+			{
+				PosId = PosId,
+				VesselId = VesId
+			};
+
+			return param;
+		}
+
+		/// <summary>
+		/// Dropping the cached commands means a later read of a command property builds a new
+		/// instance.
+		/// </summary>
+		public override void Cleanup()
+		{
+			_openPortServicesCommand = null;
+			_openVoyageReportingCommand = null;
+			_showAgentInformationCommand = null;
+
+			base.Cleanup();
+		}
+	}
+}

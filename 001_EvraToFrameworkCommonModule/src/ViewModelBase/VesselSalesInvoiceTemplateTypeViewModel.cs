@@ -1,0 +1,60 @@
+using System;
+using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Wraps a VesselSalesInvoiceTemplateType so an invoice template choice can be bound; with no
+    /// Entity both properties read null and ignore writes.
+    /// </summary>
+    public class VesselSalesInvoiceTemplateTypeViewModel : BaseEntityWrapper<VesselSalesInvoiceTemplateType>
+    {
+        #region Invoice Header Template ID
+        public string InvoiceTemplateID
+        {
+            get { return Entity != null ? Entity.InvoiceTemplateID : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    // Only a value that differs by Object.Equals, case included, marks the record
+                    // edited.
+                    if (!Object.Equals(Entity.InvoiceTemplateID, value))
+                    {
+                        Entity.InvoiceTemplateID = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.InvoiceTemplateID);
+                }
+            }
+        }
+        #endregion
+
+        #region InvoiceHeader Template Description
+        public string InvoiceTemplateDescription
+        {
+            get
+            {
+                return Entity != null ? Entity.InvoiceTemplateDescription : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    // The description is stored independently of InvoiceTemplateID, so replacing
+                    // one does not update the other.
+                    if (!Object.Equals(Entity.InvoiceTemplateDescription, value))
+                    {
+                        Entity.InvoiceTemplateDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    // Raised whether or not the description changed, so the view always re-reads
+                    // the value held by the entity.
+                    RaisePropertyChanged(() => this.InvoiceTemplateDescription);
+                }
+            }
+        }
+        #endregion
+    }
+}

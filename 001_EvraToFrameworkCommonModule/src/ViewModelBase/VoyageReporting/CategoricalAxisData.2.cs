@@ -1,0 +1,72 @@
+using System;
+using System.Text;
+using Newtonsoft.Json;
+using EvraTo.Framework.Common.MessageContracts.RequestMessages.Custom.VoyageReporting;
+using EvraTo.Framework.Common.MessageContracts.ResponseMessages.Custom.VoyageReporting;
+using EvraTo.DataServices.Shared.SharedInterfaces.Vessel;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.DataServiceContracts.Custom;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Resource.Resource.Common.Alert;
+using EvraTo.Framework.Resource.Resource.Module.Framework;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
+using EvraTo.Framework.Common.DataServiceContracts.Core;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.DataServices.Shared.Enumerations;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
+{
+    /// <summary>
+    /// A chart category value that can carry its own visibility flag. Its string form is the whole
+    /// object as Base64-encoded JSON, which lets it round-trip through string-only chart labels.
+    /// </summary>
+    [Serializable()]
+    public class CategoricalAxisData<T>
+    {
+        public T Data
+        {
+            get;
+            private set;
+        }
+
+        public Boolean IsVisible
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Json.NET builds this type through this constructor because it has no parameterless one.
+        /// It matches the parameter names data and isVisible to the JSON properties, so renaming
+        /// them breaks deserialization.
+        /// </summary>
+        public CategoricalAxisData(T data, Boolean isVisible)
+        {
+            Data = data;
+            IsVisible = isVisible;
+        }
+
+        public String GetObjectInstanceAsBase64String()
+        {
+            // This produces JSON such as {"Data":5,"IsVisible":true} before encoding it as UTF-8
+            // Base64.
+            String serialized = JsonConvert.SerializeObject(this);
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(serialized));
+        }
+
+        public static CategoricalAxisData<T> GetObjectInstanceFromBase64String(String objectInstanceAsBase64String)
+        {
+            // Input that is null or not valid Base64 throws here, before any JSON is read.
+            Byte[] decodedBytes = Convert.FromBase64String(objectInstanceAsBase64String);
+            String serialized = Encoding.UTF8.GetString(decodedBytes);
+            return JsonConvert.DeserializeObject<CategoricalAxisData<T>>(serialized);
+        }
+
+        public override String ToString()
+        {
+            // Any code that shows or compares ToString gets the encoded form, never Data itself.
+            return GetObjectInstanceAsBase64String();
+        }
+    }
+}

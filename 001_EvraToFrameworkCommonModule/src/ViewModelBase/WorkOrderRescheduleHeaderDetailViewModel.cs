@@ -1,0 +1,159 @@
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    public partial class WorkOrderRescheduleHeaderDetailViewModel : BaseEntityWrapper<WorkOrderRescheduleHeaderDetail>
+    {
+        #region Fields
+        private string _interval;
+        private KPI _rescheduleStatusKPI;
+        private bool _isRunningHoursRange;
+        private bool _isCalendarRange;
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Every setter ignores edits while no entity is attached and raises the change notice even
+        /// when the value is equal.
+        /// </summary>
+        public int? IntervalValue
+        {
+            get { return Entity == null ? null : Entity.IntervalValue; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IntervalValue, value))
+                    {
+                        Entity.IntervalValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IntervalValue);
+                }
+            }
+        }
+        public System.DateTime? DueDate
+        {
+            get { return Entity == null ? null : Entity.DueDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.DueDate, value))
+                    {
+                        Entity.DueDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DueDate);
+                }
+            }
+        }
+        public int? IntervalToValue
+        {
+            get { return Entity == null ? null : Entity.IntervalToValue; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IntervalToValue, value))
+                    {
+                        Entity.IntervalToValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IntervalToValue);
+                }
+            }
+        }
+        public int? RescheduleCount
+        {
+            get { return Entity == null ? null : Entity.RescheduleCount; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RescheduleCount, value))
+                    {
+                        Entity.RescheduleCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RescheduleCount);
+                }
+            }
+        }
+        public bool? IsCritical
+        {
+            get { return Entity == null ? null : Entity.IsCritical; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsCritical, value))
+                    {
+                        Entity.IsCritical = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsCritical);
+                }
+            }
+        }
+        #endregion
+        #region Method Implementations
+        /// <summary>
+        /// Sets the range flags before the interval text because the text format depends on them.
+        /// </summary>
+        private void OnInitialised()
+        {
+            this._isRunningHoursRange = this.JobIntervalType == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHourRange);
+            this.RaisePropertyChanged(() => this.IsRunningHoursRange);
+
+            this._isCalendarRange = this.JobIntervalType == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Calendarfrom_to);
+            this.RaisePropertyChanged(() => this.IsCalendarRange);
+
+            // With no short name or no interval value, Interval keeps its earlier text.
+            if (!string.IsNullOrWhiteSpace(this.IntervalTypeShortName) && this.IntervalValue.HasValue)
+            {
+                // For range types the text reads "500 to 750 hrs"; otherwise it reads "500 hrs". A
+                // missing end value leaves a blank before the unit, as in "500 to  hrs".
+                this.Interval = (this.IsRunningHoursRange || this.IsCalendarRange) ? this.IntervalValue.ToString() + " to " + this.IntervalToValue.ToString() + " " + this.IntervalTypeShortName.Trim() : this.IntervalValue.ToString() + " " + this.IntervalTypeShortName.Trim();
+            }
+
+            this._rescheduleStatusKPI = this.SetRescheduleStatus();
+            this.RaisePropertyChanged(() => this.RescheduleStatusKPI);
+        }
+
+        /// <summary>
+        /// Maps the reschedule status key to a colour: pending and update give amber, accept blue,
+        /// will-not-be-accepted purple, and reject red.
+        /// </summary>
+        private KPI SetRescheduleStatus()
+        {
+            if (!string.IsNullOrWhiteSpace(this.RescheduleStatusId))
+            {
+                if (this.RescheduleStatusId == EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.Pending) || this.RescheduleStatusId == EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.Update))
+                {
+                    return KPI.Amber;
+                }
+                else if (this.RescheduleStatusId == EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.Accept))
+                {
+                    return KPI.Blue;
+                }
+                else if (this.RescheduleStatusId == EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.WillNotBeAccepted))
+                {
+                    return KPI.Purple;
+                }
+                else if (this.RescheduleStatusId == EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.Reject))
+                {
+                    return KPI.Red;
+                }
+            }
+
+            // An empty or unknown status key is shown as amber, the same as pending.
+            return KPI.Amber;
+        }
+        #endregion
+    }
+}

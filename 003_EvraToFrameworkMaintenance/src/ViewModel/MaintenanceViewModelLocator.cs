@@ -1,0 +1,35 @@
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.DataServices;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Controls.Validation;
+using EvraTo.Framework.Common.Model.Icons;
+using EvraTo.Framework.Common.Extensions;
+using EvraTo.Framework.Common.Model.DialogHelper;
+
+namespace EvraTo.Framework.Maintenance.ViewModel
+{
+    public class MaintenanceViewModelLocator
+    {
+        private static Microsoft.Practices.Unity.IUnityContainer _container;
+
+        /// <summary>
+        /// Design-time services are registered once per app domain, before the container is first
+        /// read.
+        /// </summary>
+        static MaintenanceViewModelLocator()
+        {
+            ServiceRegistry.RegisterDesignTimeServices();
+        }
+
+        private static Microsoft.Practices.Unity.IUnityContainer Container
+        {
+            get
+            {
+                // Resolved lazily on first use and cached; ServiceLocator.Current must be set by
+                // then, and concurrent first calls may each resolve.
+                return _container ?? (_container = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Microsoft.Practices.Unity.IUnityContainer>());
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Windows.Controls;
+using EvraTo.Framework.Inspection.ViewModel.InspectionStart;
+
+namespace EvraTo.Framework.Inspection.View.Start.AddInspections
+{
+    public partial class AddInspectionView : UserControl
+    {
+        private bool _viewInitialised;
+
+        public AddInspectionView()
+        {
+            // InitializeComponent builds the XAML controls; named fields stay null until it has
+            // run.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+using EvraTo.Framework.Common.Common.WorkAndRest;
+
+namespace EvraTo.Framework.WorkAndRest.View.Start.WorkAndRestAdmin
+{
+    public partial class CombineConfirmationDialogView : UserControl
+    {
+        /// <summary>
+        /// The layout shows unsynced and new crew details stacked above the Yes and No buttons.
+        /// </summary>
+        public CombineConfirmationDialogView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Telerik.Windows.Controls;
+using EvraTo.Framework.WorkAndRest.ViewModel;
+using EvraTo.Framework.Resource;
+using System.Windows;
+using Microsoft.Practices.ServiceLocation;
+
+namespace EvraTo.Framework.WorkAndRest.View.Start.WorkAndRestAdmin
+{
+    /// <summary>
+    /// Interaction logic for ReportIndividualMonthlyHoursExcelView.xaml
+    /// </summary>
+    public partial class ReportIndividualMonthlyHoursExcelView
+    {
+        /// <summary>
+        /// The constructor only loads the XAML; the form binds DepartmentList, SourceRanks and
+        /// CrewMemberList from a DataContext supplied by the caller.
+        /// </summary>
+        public ReportIndividualMonthlyHoursExcelView()
+        {
+            // InitializeComponent must run first, since named controls such as DatePickerToDate
+            // are null until the XAML is loaded.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,53 @@
+namespace EvraTo.Framework.GrossPayroll.MultipleVessel.View.Payroll
+{
+    using Microsoft.Practices.Unity;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using Telerik.Windows.Controls;
+    using Telerik.Windows.Controls.GridView;
+    using EvraTo.Framework.Common.Adapters;
+    using EvraTo.Framework.Common.Events;
+    using EvraTo.Framework.Common.Module.Controllers;
+    using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Resource;
+    using EvraTo.Framework.Resource.Events;
+    using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll;
+    using static EvraTo.Framework.GrossPayroll.MultipleVessel.Data.PayrollData;
+    using Microsoft.Practices.ServiceLocation;
+    using EvraTo.Framework.Common.Module.Gross_Vars;
+    using EvraTo.Framework.GrossPayroll.View.Payroll;
+    using EvraTo.Framework.GrossPayroll.OTP;
+    using EvraTo.Framework.Resource.Controls;
+    using Telerik.Windows.Controls.Docking;
+    using EvraTo.Framework.Resource.Dialogs;
+    using EvraTo.Framework.Common;
+    using EvraTo.PCNService.DataLayer;
+    using Telerik.Windows.Controls.GridView.Implementation;
+    using EvraTo.Framework.GrossPayroll.MultipleVessel.Interface;
+    using EvraTo.Framework.GrossPayroll.MultipleVessel.Services;
+    using EvraTo.Framework.GrossPayroll.MultipleVessel.Pages.ViewModel;
+    using EvraTo.Framework.GrossPayroll.OTP.Pages.ViewModels;
+    using EvraTo.Framework.Common.Module.Data;
+    using EvraTo.Framework.Common.Module.ReusableCode;
+    using GalaSoft.MvvmLight.Messaging;
+
+    /// <summary>
+    /// Interaction logic for ExtraCrewSummaryStartView_MV.xaml
+    /// </summary>
+    public partial class ExtraCrewSummaryStartView_MV : UserControl
+    {
+        /// <summary>
+        /// This constructor sets no DataContext and wires no handlers. The header values, grid rows
+        /// and button actions therefore depend on whatever the hosting code assigns to this
+        /// control.
+        /// </summary>
+        public ExtraCrewSummaryStartView_MV()
+        {
+            // InitializeComponent loads the XAML and assigns every x:Name field, such as the
+            // grids, ribbon buttons and header text blocks. Those fields stay null until this call
+            // returns, so any code that reads them must come after it in this constructor.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+#region << Using >>
+using System.Windows.Controls;
+using EvraTo.Framework.Resource;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.CreateSalesInvoiceWizardViews;
+#endregion
+namespace EvraTo.Framework.SalesInvoicing.View.Start.InvoiceOperations.CreateSalesInvoiceWizardViews
+{
+    /// <summary>
+    /// View for Attachments step in the SalesInvoice Creation wizard
+    /// </summary>
+    public partial class AttachmentsStepView : UserControl
+    {                        
+        public AttachmentsStepView()
+        {
+            // Builds the toolbar buttons, the document grid and its context menu from the XAML.
+            // These named elements can only be used after this call.
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace EvraTo.Framework.SalesInvoicing.View.Start.ProjectCodeAnalysis
+{
+    public partial class EntProjectCodeInvoiceTabView : UserControl
+    {
+        /// <summary>
+        /// Named elements from the XAML are null until InitializeComponent runs.
+        /// </summary>
+        public EntProjectCodeInvoiceTabView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,235 @@
+using System;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common;
+
+
+using System.Linq.Expressions;
+using System.ComponentModel.DataAnnotations;
+using EvraTo.Framework.Common.Model.Crew;
+
+namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
+{
+    /// <summary>
+    /// Editable wrapper for a crew form template; Description and FttId must be filled before the
+    /// form counts as valid.
+    /// </summary>
+    public class CrewFormTemplateDetailViewModel:BaseEntityWrapper<CrewFormTemplateDetail>
+    {
+        #region -- Methods --
+      private void CreateValidationRules()
+      {
+        // Only null is rejected; an empty or whitespace description passes, and returning an empty
+        // string means no error.
+        this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.Description), (Func<string>) (() =>
+        {
+          if (this.Description == null)
+            return "Description cannot be blank.";
+          return string.Empty;
+        }));
+        // FttId holds the chosen template type, which is why its message speaks of "Type".
+        this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.FttId), (Func<string>) (() =>
+        {
+          if (this.FttId == null)
+            return "Type cannot be blank.";
+          return string.Empty;
+        }));
+      }
+        #endregion
+
+        #region -- Constructors --
+    public CrewFormTemplateDetailViewModel(CrewFormTemplateDetail entity, INavigationContext context)
+      : this(entity, context, true)
+    {
+    }
+
+    /// <summary>
+    /// Validation rules are registered only by the constructors that receive a navigation context;
+    /// the parameterless one registers none.
+    /// </summary>
+    public CrewFormTemplateDetailViewModel(CrewFormTemplateDetail entity, INavigationContext context, bool isStartMarkingDirty)
+      : base(entity, context, false, isStartMarkingDirty, true)
+    {
+      this.OnInitialised();
+    }
+
+    public CrewFormTemplateDetailViewModel(INavigationContext context)
+      : this(context, true)
+    {
+    }
+
+    public CrewFormTemplateDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+      : base(new CrewFormTemplateDetail(), context, true, isStartMarkingDirty, true)
+    {
+      this.OnInitialised();
+    }
+
+    /// <summary>
+    /// No entity and no validation rules are set up here, so this instance reports no
+    /// required-field errors.
+    /// </summary>
+    public CrewFormTemplateDetailViewModel()
+    {
+    }
+
+    /// <summary>
+    /// Kept as a separate step so both context-taking constructor paths register the same rules
+    /// once, after the base wrapper is built.
+    /// </summary>
+    private void OnInitialised()
+    {
+      this.CreateValidationRules();
+    }
+
+    #endregion
+
+        #region -- Properties --
+
+    public string CftId
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateDetail) null ? this.Entity.CftId : (string) null;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateDetail) null)
+        {
+          // object.Equals treats two nulls as equal, so clearing an already empty field does not
+          // mark the record dirty.
+          if (!object.Equals((object) this.Entity.CftId, (object) value))
+          {
+            this.Entity.CftId = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.CftId));
+        }
+      }
+    }
+
+    public string EmtId
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateDetail) null ? this.Entity.EmtId : (string) null;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateDetail) null)
+        {
+          if (!object.Equals((object) this.Entity.EmtId, (object) value))
+          {
+            this.Entity.EmtId = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.EmtId));
+        }
+      }
+    }
+
+    public string FttId
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateDetail) null ? this.Entity.FttId : (string) null;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateDetail) null)
+        {
+          if (!object.Equals((object) this.Entity.FttId, (object) value))
+          {
+            this.Entity.FttId = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.FttId));
+        }
+      }
+    }
+
+    public string Description
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateDetail) null ? this.Entity.Description : (string) null;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateDetail) null)
+        {
+          if (!object.Equals((object) this.Entity.Description, (object) value))
+          {
+            this.Entity.Description = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.Description));
+        }
+      }
+    }
+
+    public string FileName
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateDetail) null ? this.Entity.FileName : (string) null;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateDetail) null)
+        {
+          if (!object.Equals((object) this.Entity.FileName, (object) value))
+          {
+            this.Entity.FileName = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.FileName));
+        }
+      }
+    }
+
+    public bool IsActive
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateDetail) null && this.Entity.IsActive;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateDetail) null)
+        {
+          if (!object.Equals((object) this.Entity.IsActive, (object) value))
+          {
+            this.Entity.IsActive = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.IsActive));
+        }
+      }
+    }
+
+    /// <summary>
+    /// Stored on the entity like any other field; changing it marks the wrapper dirty the same way
+    /// as the other properties do.
+    /// </summary>
+    public bool ModifyOnlyIsActive
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateDetail) null && this.Entity.ModifyOnlyIsActive;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateDetail) null)
+        {
+          if (!object.Equals((object) this.Entity.ModifyOnlyIsActive, (object) value))
+          {
+            this.Entity.ModifyOnlyIsActive = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.ModifyOnlyIsActive));
+        }
+      }
+    }
+        #endregion
+    }
+}

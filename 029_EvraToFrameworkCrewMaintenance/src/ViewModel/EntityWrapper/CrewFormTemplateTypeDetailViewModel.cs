@@ -1,0 +1,243 @@
+using System;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common;
+
+using System.Linq.Expressions;
+using System.ComponentModel.DataAnnotations;
+using EvraTo.Framework.Common.Model.Crew;
+
+namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
+{
+    /// <summary>
+    /// Editable wrapper for a crew form template type; ShortCode, Description and DsgId are
+    /// required.
+    /// </summary>
+    public class CrewFormTemplateTypeDetailViewModel:BaseEntityWrapper<CrewFormTemplateTypeDetail>
+    {
+        #region -- Methods --
+      private void CreateValidationRules()
+      {
+        // Each rule returns an empty string when satisfied; only a null value fails, so an empty
+        // string entered by the user is accepted.
+        this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.ShortCode), (Func<string>) (() =>
+        {
+          if (this.ShortCode == null)
+            return "Short Code cannot be blank.";
+          return string.Empty;
+        }));
+        this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.Description), (Func<string>) (() =>
+        {
+          if (this.Description == null)
+            return "Description cannot be blank.";
+          return string.Empty;
+        }));
+        // DsgId is shown to the user as the document group, hence the wording of this message.
+        this.AddPropertyValidation<string>((Expression<Func<string>>) (() => this.DsgId), (Func<string>) (() =>
+        {
+          if (this.DsgId == null)
+            return "Document Group cannot be blank.";
+          return string.Empty;
+        }));
+      }
+        #endregion
+
+        #region -- Constructors --
+
+    public CrewFormTemplateTypeDetailViewModel(CrewFormTemplateTypeDetail entity, INavigationContext context)
+      : this(entity, context, true)
+    {
+    }
+
+    /// <summary>
+    /// Wrapping an existing type passes false to the base, while creating a new one below passes
+    /// true; both then add validation rules.
+    /// </summary>
+    public CrewFormTemplateTypeDetailViewModel(CrewFormTemplateTypeDetail entity, INavigationContext context, bool isStartMarkingDirty)
+      : base(entity, context, false, isStartMarkingDirty, true)
+    {
+      this.OnInitialised();
+    }
+
+    public CrewFormTemplateTypeDetailViewModel(INavigationContext context)
+      : this(context, true)
+    {
+    }
+
+    /// <summary>
+    /// Builds a new empty type, so all three required fields start null and fail validation until
+    /// they are filled.
+    /// </summary>
+    public CrewFormTemplateTypeDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+      : base(new CrewFormTemplateTypeDetail(), context, true, isStartMarkingDirty, true)
+    {
+      this.OnInitialised();
+    }
+
+    /// <summary>
+    /// Leaves Entity and validation unset; property reads return null or false and writes are
+    /// ignored.
+    /// </summary>
+    public CrewFormTemplateTypeDetailViewModel()
+    {
+    }
+
+    private void OnInitialised()
+    {
+      this.CreateValidationRules();
+    }
+
+    #endregion
+
+        #region -- Properties --
+
+    public string FttId
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateTypeDetail) null ? this.Entity.FttId : (string) null;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        {
+          // Changes go straight to the wrapped entity, so anything else holding that same entity
+          // sees them before any save.
+          if (!object.Equals((object) this.Entity.FttId, (object) value))
+          {
+            this.Entity.FttId = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.FttId));
+        }
+      }
+    }
+
+    public string DsgId
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateTypeDetail) null ? this.Entity.DsgId : (string) null;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        {
+          if (!object.Equals((object) this.Entity.DsgId, (object) value))
+          {
+            this.Entity.DsgId = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.DsgId));
+        }
+      }
+    }
+
+    public string Description
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateTypeDetail) null ? this.Entity.Description : (string) null;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        {
+          if (!object.Equals((object) this.Entity.Description, (object) value))
+          {
+            this.Entity.Description = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.Description));
+        }
+      }
+    }
+
+    public string ShortCode
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateTypeDetail) null ? this.Entity.ShortCode : (string) null;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        {
+          if (!object.Equals((object) this.Entity.ShortCode, (object) value))
+          {
+            this.Entity.ShortCode = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.ShortCode));
+        }
+      }
+    }
+
+    /// <summary>
+    /// SPName is copied through and marked dirty like the other fields; it has no validation rule.
+    /// </summary>
+    public string SPName
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateTypeDetail) null ? this.Entity.SPName : (string) null;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        {
+          if (!object.Equals((object) this.Entity.SPName, (object) value))
+          {
+            this.Entity.SPName = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<string>((Expression<Func<string>>) (() => this.SPName));
+        }
+      }
+    }
+
+    /// <summary>
+    /// Returns false, not an error, when no entity is wrapped.
+    /// </summary>
+    public bool IsActive
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateTypeDetail) null && this.Entity.IsActive;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        {
+          if (!object.Equals((object) this.Entity.IsActive, (object) value))
+          {
+            this.Entity.IsActive = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.IsActive));
+        }
+      }
+    }
+
+    public bool ModifyOnlyIsActive
+    {
+      get
+      {
+        return this.Entity != (CrewFormTemplateTypeDetail) null && this.Entity.ModifyOnlyIsActive;
+      }
+      set
+      {
+        if (this.Entity != (CrewFormTemplateTypeDetail) null)
+        {
+          if (!object.Equals((object) this.Entity.ModifyOnlyIsActive, (object) value))
+          {
+            this.Entity.ModifyOnlyIsActive = value;
+            this.AddConditionalIsDirty();
+          }
+          this.RaisePropertyChanged<bool>((Expression<Func<bool>>) (() => this.ModifyOnlyIsActive));
+        }
+      }
+    }
+        #endregion
+    }
+}

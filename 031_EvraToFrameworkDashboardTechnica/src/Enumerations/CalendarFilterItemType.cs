@@ -1,0 +1,10 @@
+namespace EvraTo.Framework.Dashboard.TechnicalManager.Enumerations
+{
+    public enum CalendarFilterItemType
+    {
+        Daily,
+        Weekly,
+        BiWeekly,
+        Monthly
+    }
+}

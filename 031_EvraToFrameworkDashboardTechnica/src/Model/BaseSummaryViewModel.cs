@@ -1,0 +1,52 @@
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Dashboard.TechnicalManager.Model
+{
+    /// <summary>
+    /// Summary item: a vessel count, a display text and the view key to open when selected.
+    /// </summary>
+    public class BaseSummaryViewModel : BaseViewModel
+    {
+        private string _viewToNavigate;
+
+        private int _vesselCount;
+
+        private string _displayText;
+
+        public string ViewToNavigate
+        {
+            get
+            {
+                return _viewToNavigate;
+            }
+            set
+            {
+                Set(() => ViewToNavigate, ref _viewToNavigate, value);
+            }
+        }
+
+        public int VesselCount
+        {
+            get
+            {
+                return _vesselCount;
+            }
+            set
+            {
+                Set(() => VesselCount, ref _vesselCount, value);
+            }
+        }
+
+        public string DisplayText
+        {
+            get
+            {
+                return _displayText;
+            }
+            set
+            {
+                Set(() => DisplayText, ref _displayText, value);
+            }
+        }
+    }
+}

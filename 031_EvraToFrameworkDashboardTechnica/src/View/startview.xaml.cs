@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Practices.Unity;
+using GalaSoft.MvvmLight;
+using Microsoft.Practices.ServiceLocation;
+using Microsoft.Win32;
+using Telerik.Windows.Controls;
+using EvraTo.Framework.Common;
+using EvraTo.Framework.Common.Domain;
+using EvraTo.Framework.Dashboard.TechnicalManager.ViewModel;
+using EvraTo.Framework.Resource;
+using EvraTo.Framework.Services.Common;
+using EvraTo.Framework.Dashboard.TechnicalManager.View.Overview;
+using EvraTo.Framework.Resource.Controls;
+using EvraTo.MessageService.Contracts;
+
+namespace EvraTo.Framework.Dashboard.TechnicalManager.View
+{
+    public partial class StartView : UserControl
+    {        
+        public StartView()
+        {
+            // Builds the start page's tiles from XAML; named elements and bindings are null until
+            // this call returns.
+            InitializeComponent();
+        }
+    }
+}

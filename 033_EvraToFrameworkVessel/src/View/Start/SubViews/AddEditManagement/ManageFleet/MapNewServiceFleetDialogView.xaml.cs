@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using Telerik.Windows.Controls.GridView;
+using EvraTo.Framework.Resource.BaseClasses;
+using EvraTo.Framework.Vessel.ViewModel.Start.SubViewModels.AddEditManagement.ManageFleet;
+
+namespace EvraTo.Framework.Vessel.View.Start.SubViews.AddEditManagement.ManageFleet
+{
+    /// <summary>
+    /// Interaction logic for MapNewServiceFleetDialogView.xaml
+    /// </summary>
+    public partial class MapNewServiceFleetDialogView
+    {
+        /// <summary>
+        /// Builds the available-fleet grid and the Save and Cancel buttons. Selection and saving
+        /// are handled by whatever DataContext the view receives.
+        /// </summary>
+        public MapNewServiceFleetDialogView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,38 @@
+#region Imports
+
+using System.Windows;
+using System.Windows.Controls;
+using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.GridView;
+using EvraTo.Framework.Common.Base.Constant;
+using EvraTo.Framework.Resource;
+using EvraTo.Framework.Resource.Controls;
+using EvraTo.Framework.Vessel.Base.Constant;
+using EvraTo.Framework.Vessel.View.Start.Entities;
+using EvraTo.Framework.Vessel.ViewModel.Start.SubViews.Insurance;
+using TelerikUtil = EvraTo.Framework.Common.Base.Utility.TelerikUtil;
+
+#endregion
+
+namespace EvraTo.Framework.Vessel.View.Start.SubViews.Insurance
+{
+    /// <summary>
+    /// Interaction logic for InsuranceTabView.xaml
+    /// </summary>
+    public partial class InsuranceTabView : UserControl
+    {
+        #region Constructor
+
+        /// <summary>
+        /// Default Constructor
+        /// </summary>
+        public InsuranceTabView()
+        {
+            // Initialize Control
+            this.InitializeComponent();
+        }
+
+        #endregion
+        
+    }
+}

@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using EvraTo.Framework.Vessel.ViewModel.Management;
+
+namespace EvraTo.Framework.Vessel.View.Start.SubViews.Management
+{
+    public partial class ManagementAuthorizationView : UserControl
+    {
+        /// <summary>
+        /// The limits are edited through numeric up-down controls.
+        /// </summary>
+        public ManagementAuthorizationView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Controls;
+using EvraTo.Framework.Vessel.ViewModel.Management;
+
+namespace EvraTo.Framework.Vessel.View.Start.SubViews.Management
+{
+    public partial class ManagementServiceDetailsView : UserControl
+    {
+        /// <summary>
+        /// Code-behind holds only construction; the mapped-services and history grids it loads get
+        /// their rows and columns from a data context set from outside.
+        /// </summary>
+        public ManagementServiceDetailsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

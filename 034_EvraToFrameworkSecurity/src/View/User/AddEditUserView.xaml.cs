@@ -1,0 +1,16 @@
+namespace EvraTo.Framework.Security.View.User {
+    using System.Windows.Controls;
+
+    /// <summary>
+    ///     AddEditUserView.xaml 的交互逻辑
+    /// </summary>
+    public partial class AddEditUserView : UserControl {
+        /// <summary>
+        ///     用户
+        /// </summary>
+        public AddEditUserView() {
+            // Builds the form from XAML, so the named fields are set only after this call.
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Microsoft.Practices.Unity;
+using System.Windows;
+using System.Windows.Controls;
+using EvraTo.Framework.Invoicing.View.Start.InvoiceComparator.ViewModel;
+
+namespace EvraTo.Framework.Invoicing.View.Start.EntityInvoiceComparator
+{
+    /// <summary>
+    /// Interaction logic for EntityInvoiceComparatorNavigationView.xaml
+    /// </summary>
+    public partial class EntityInvoiceComparatorNavigationView : UserControl
+    {
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public EntityInvoiceComparatorNavigationView()
+        {
+            // InitializeComponent must run first in the constructor; the named ribbon, side-view
+            // presenter and header text blocks are null until it has built the XAML tree.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.Commitments {
+    
+    
+    /// <summary>
+    /// CommitmentsTabView
+    /// </summary>
+    public partial class CommitmentsTabView : System.Windows.Controls.UserControl {
+        
+        public CommitmentsTabView() {
+            InitializeComponent();
+        }
+    }
+}

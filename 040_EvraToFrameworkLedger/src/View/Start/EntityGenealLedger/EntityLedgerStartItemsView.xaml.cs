@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace EvraTo.Framework.Ledger.View.Start.EntityGenealLedger
+{
+    public partial class EntityLedgerStartItemsView : UserControl
+    {
+        public EntityLedgerStartItemsView()
+        {
+            // Loads the XAML first; named elements stay null until this call returns.
+            InitializeComponent();
+        }
+
+    }
+}

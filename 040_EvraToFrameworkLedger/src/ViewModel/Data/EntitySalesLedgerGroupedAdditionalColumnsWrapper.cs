@@ -1,0 +1,34 @@
+using GalaSoft.MvvmLight;
+
+namespace EvraTo.Framework.Ledger.ViewModel.Data
+{
+
+
+    public class EntitySalesLedgerGroupedAdditionalColumnsWrapper : ObservableObject
+    {
+        #region Property
+
+        private bool _isSelected;
+        private Enumerations.EntitySalesLedgerGroupedAdditionalColumnsEnum _additionalColumn;
+
+        public bool IsSelected
+        {
+            get { return _isSelected; }
+            set
+            {
+                Set(() => IsSelected, ref _isSelected, value);
+            }
+        }
+
+        public Enumerations.EntitySalesLedgerGroupedAdditionalColumnsEnum AdditionalColumn
+        {
+            get { return _additionalColumn; }
+            set
+            {
+                Set(() => AdditionalColumn, ref _additionalColumn, value);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,40 @@
+using Microsoft.Practices.Prism.PubSubEvents;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel.Data;
+using EvraTo.Framework.Dashboard.HSEQSuperintendent.Model;
+using Microsoft.Practices.ServiceLocation;
+using System.Collections.Generic;
+
+namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.Events
+{
+    /// <summary>
+    /// Event that requests a full refresh with DashboardContentParameters; handlers are cleared by
+    /// view model name.
+    /// </summary>
+    public class RefreshAllRequestEvent : PubSubEvent<DashboardContentParameters>
+    {
+        public void ClearAllSubscriptions(string VMName)
+        {
+            if (this.Subscriptions.Count > 0)
+            {
+                // subscriptions will be modified in the unsubcribe so we create our own list of subscribers
+                var subscribers = new List<IEventSubscription>(Subscriptions);
+
+                //get all evenaggregator details for this event and for this VMName
+                INavigationService _navigationService = ServiceLocator.Current.GetInstance<INavigationService>();
+                // Removes only recorded subscriptions for this event and name, then drops their
+                // records.
+                var eventList = _navigationService.GetEventArrregatorDataByTypeAndVM(EventName.RefreshAllRequestEvent, VMName);
+                if(eventList != null)
+                {
+                    foreach (var eventSubscription in eventList)
+                    {
+                        var token = eventSubscription.Token as Microsoft.Practices.Prism.PubSubEvents.SubscriptionToken;
+                        this.Unsubscribe(token);
+                        _navigationService.RemoveEventData(eventSubscription);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using Microsoft.Practices.Prism.PubSubEvents;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel.Data;
+using EvraTo.Framework.Dashboard.HSEQSuperintendent.Model;
+using Microsoft.Practices.ServiceLocation;
+using System.Collections.Generic;
+
+namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.Events
+{
+    /// <summary>
+    /// Refresh broadcast that tiles subscribe to in BaseTileViewModel; cleared per tile type name
+    /// before each new subscription.
+    /// </summary>
+    public class RefreshDashboardContentEvent : PubSubEvent<DashboardContentParameters>
+    {
+        public void ClearAllSubscriptions(string VMName)
+        {
+            if (this.Subscriptions.Count > 0)
+            {
+                // subscriptions will be modified in the unsubcribe so we create our own list of subscribers
+                var subscribers = new List<IEventSubscription>(Subscriptions);
+
+                //get all evenaggregator details for this event and for this VMName
+                INavigationService _navigationService = ServiceLocator.Current.GetInstance<INavigationService>();
+                // Tile type names are the key here, so every subscription from earlier instances
+                // of that type is dropped.
+                var eventList = _navigationService.GetEventArrregatorDataByTypeAndVM(EventName.RefreshDashboardContentEvent, VMName);
+                if(eventList != null)
+                {
+                    foreach (var eventSubscription in eventList)
+                    {
+                        var token = eventSubscription.Token as Microsoft.Practices.Prism.PubSubEvents.SubscriptionToken;
+                        this.Unsubscribe(token);
+                        _navigationService.RemoveEventData(eventSubscription);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Windows.Controls;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.Admin;
+using EvraTo.Framework.PlannedMaintenance.View.Start.AddEditJob.Admin;
+using EvraTo.Framework.Resource.Controls;
+using System.Windows;
+using Telerik.Windows.Controls;
+using EvraTo.Framework.PlannedMaintenance.BusinessWorks;
+using EvraTo.Framework.PlannedMaintenance.DataAccess.Start.LibraryJob.Admin;
+
+
+namespace EvraTo.Framework.PlannedMaintenance.View.Start.AddEditComponent
+{
+    /// <summary>
+    /// Interaction logic for AttachmentsAndLinksTabView.xaml
+    /// </summary>
+    public partial class AttachmentsAndLinksTabView : UserControl
+    {
+        /// <summary>
+        /// Only the XAML is loaded here. The many usings are not needed by this constructor, so
+        /// removing them changes nothing at run time.
+        /// </summary>
+        public AttachmentsAndLinksTabView()
+        {
+            // Named elements exist only after InitializeComponent returns.
+            InitializeComponent();
+            
+        }
+    }
+}

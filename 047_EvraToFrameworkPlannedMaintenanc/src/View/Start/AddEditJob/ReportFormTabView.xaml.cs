@@ -1,0 +1,37 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interop;
+using Telerik.Windows.Documents.Fixed.Model;
+using Telerik.Windows.Documents.Fixed.UI;
+using Telerik.Windows.Documents.FormatProviders.Xaml;
+using Telerik.Windows.Documents.Model;
+using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.Services;
+using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.Views;
+using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.Views.Interfaces;
+using EvraTo.Framework.PlannedMaintenance.Enum;
+using EvraTo.Framework.PlannedMaintenance.Service;
+using EvraTo.Framework.PlannedMaintenance.ServiceInterfaces;
+using EvraTo.Framework.Resource.Common;
+
+
+namespace EvraTo.Framework.PlannedMaintenance.View.Start.AddEditJob
+{
+    /// <summary>
+    /// ReportFormTabView.xaml の相互作用ロジック
+    /// </summary>
+    public partial class ReportFormTabView : UserControl
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Primary constructor
+        /// </summary>
+        public ReportFormTabView()
+        {
+            // Builds the report form preview declared in the XAML; this constructor adds no logic
+            // of its own.
+            InitializeComponent();
+        }
+        #endregion Constructors
+    }
+}

@@ -1,0 +1,27 @@
+using System.Windows;
+using System.Windows.Controls;
+using SD.LLBLGen.Pro.ORMSupportClasses;
+using Telerik.Windows.Controls.GridView;
+using EvraTo.Framework.Common.Helpers.Events;
+using EvraTo.Framework.Common.Helpers.WPF;
+using EvraTo.Framework.Resource.Helpers.View;
+using EvraTo.Framework.PlannedMaintenance.ViewModels.Start.MapJob;
+using EntitySortExpression = SD.LLBLGen.Pro.ORMSupportClasses.SortExpression;
+
+namespace EvraTo.Framework.PlannedMaintenance.View.Start.MapJob
+{
+    /// <summary>
+    /// Interaction logic for MapJobResourceDetailView.xaml
+    /// </summary>
+    public partial class MapJobResourceDetailView : UserControl
+    {
+        /// <summary>
+        /// Builds the staff-required form, the completion counters and the available and mapped
+        /// staff grids declared in the markup; the code-behind adds no logic of its own.
+        /// </summary>
+        public MapJobResourceDetailView()
+        {
+            InitializeComponent();
+        }
+    }
+}

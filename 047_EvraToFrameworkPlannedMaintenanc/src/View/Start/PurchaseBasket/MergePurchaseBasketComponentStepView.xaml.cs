@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+using EvraTo.Framework.PlannedMaintenance.ViewModels.Start.PurchaseBasket;
+
+namespace EvraTo.Framework.PlannedMaintenance.View.Start.PurchaseBasket
+{
+    public partial class MergePurchaseBasketComponentStepView : UserControl
+    {
+        public MergePurchaseBasketComponentStepView()
+        {
+            // InitializeComponent must run first, before any code touches the named elements
+            // declared in the XAML.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using Microsoft.Practices.Unity;
+using System.Windows;
+using System.Windows.Controls;
+using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.GridView;
+using EvraTo.Framework.Common.Behaviours;
+using EvraTo.Framework.Common.Constant;
+using EvraTo.Framework.Common.Events;
+using EvraTo.Framework.Common.Util;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone;
+using EvraTo.Framework.Resource.Controls;
+using EvraTo.Framework.Resource.Util;
+
+namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportWorkDone
+{
+	/// <summary>
+	/// Interaction logic for AddPartView.xaml
+	/// </summary>
+	public partial class AddPartView : UserControl
+	{
+		/// <summary>
+		/// Part search dialog: filter fields and Search/Clear on top, the result grid in the
+		/// middle, and Save/Cancel at the bottom.
+		/// </summary>
+		public AddPartView()
+		{
+			// Builds the search fields and GridViewParts from the XAML; the code-behind adds
+			// nothing else.
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+namespace EvraTo.Framework.PlannedMaintenance.View.Start.WorkPlanning
+{
+    /// <summary>
+    /// Interaction logic for WorkPlanningTrackerView.xaml
+    /// </summary>
+    public partial class WorkPlanningTrackerView : UserControl
+    {
+        /// <summary>
+        /// Named elements in the XAML are only assigned once InitializeComponent runs, so access
+        /// them after this call.
+        /// </summary>
+        public WorkPlanningTrackerView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using Telerik.Windows.Controls;
+
+using EvraTo.Framework.EnvironmentalManagement.Shared;
+using EvraTo.Framework.EnvironmentalManagement.Constants;
+using EvraTo.Framework.EnvironmentalManagement.Shared.ViewModel;
+
+namespace EvraTo.Framework.EnvironmentalManagement.View.Summary
+{
+    /// <summary>
+    /// Interaction logic for GarbageDischargeSummaryView.xaml
+    /// </summary>
+    public partial class GarbageDischargeSummaryView : UserControl
+    {
+        /// <summary>
+        /// This view adds no behaviour of its own. All content comes from bindings declared in the
+        /// XAML.
+        /// </summary>
+        public GarbageDischargeSummaryView()
+        {
+            // Without this call the XAML tree is never loaded.
+            InitializeComponent();
+        }
+    }
+}

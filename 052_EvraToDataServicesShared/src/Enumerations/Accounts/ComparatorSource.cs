@@ -1,0 +1,17 @@
+using EvraTo.DataServices.Shared.DataAttributes;
+
+namespace EvraTo.DataServices.Shared.Enumerations.Accounts
+{
+#pragma warning disable CS1591 // Missing XML comment for publicly visible type or member
+    /// <summary>
+    /// The two keys follow different casing styles, so compare them exactly as written.
+    /// </summary>
+    public enum ComparatorSource
+    {
+        [EnumValueData(Name = "PURCHASING", KeyValue = "PURCHASING")]
+        Purchasing = 0,
+        [EnumValueData(Name = "Invoice Approval", KeyValue = "InvAppr")]
+        InvoiceApproval = 1,
+    }
+#pragma warning restore CS1591 // Missing XML comment for publicly visible type or member
+}

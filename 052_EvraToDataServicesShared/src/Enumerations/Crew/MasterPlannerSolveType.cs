@@ -1,0 +1,17 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Crew
+{
+    /// <summary>
+    /// The keys are offset by one from the values, for example WhatIfScenario = 2 is stored as "3".
+    /// </summary>
+    public enum MasterPlannerSolveType : int
+    {
+        [DataAttributes.EnumValueData(Name = "Standard", KeyValue = "1")]
+        Standard = 0,
+
+        [DataAttributes.EnumValueData(Name = "Critical Berth", KeyValue = "2")]
+        CriticalBerth = 1,
+
+        [DataAttributes.EnumValueData(Name = "What If Scenario", KeyValue = "3")]
+        WhatIfScenario = 2,
+    }
+}

@@ -1,0 +1,22 @@
+using EvraTo.DataServices.Shared.DataAttributes;
+
+namespace EvraTo.DataServices.Shared.Enumerations.Crew
+{
+    /// <summary>
+    /// Service Note Type enum
+    /// </summary>
+    public enum ServiceNoteType
+    {
+        /// <summary>
+        /// Onboard Note
+        /// </summary>
+        [EnumValueData(Name = "Onboard", KeyValue = "1")]
+        Onboard = 0,
+
+        /// <summary>
+        /// Planning Note
+        /// </summary>
+        [EnumValueData(Name = "Planning", KeyValue = "2")]
+        Planning = 1
+    }
+}

@@ -1,0 +1,24 @@
+namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
+{
+    using EvraTo.DataServices.Shared.DataAttributes;
+
+    /// <summary>
+    /// Attribute definition table names, used as lookup keys. Each name must match its table name
+    /// exactly, including case.
+    /// </summary>
+    public enum PrlAttributeDefTableName
+    {
+        [EnumValueData(Name = "CRWPayScaleItemNamesEARN", KeyValue = "CRWPayScaleItemNamesEARN")]
+        CRWPayScaleItemNamesEARN = 0,
+        [EnumValueData(Name = "PayPeriodClosureBehaviour", KeyValue = "PayPeriodClosureBehaviour")]
+        PayPeriodClosureBehaviour = 1,
+        [EnumValueData(Name = "PayslipReport", KeyValue = "PayslipReport")]
+        PayslipReport = 2,
+        [EnumValueData(Name = "CRWPayScaleItemNamesAvlbl", KeyValue = "CRWPayScaleItemNamesAvlbl")]
+        CRWPayScaleItemNamesAvlbl = 3,
+        [EnumValueData(Name = "AllotmentFileOption", KeyValue = "AllotmentFileOption")]
+        AllotmentFileOption = 4,
+        [EnumValueData(Name = "ZENNOZA_FlightType", KeyValue = "ZENNOZA_FlightType")]
+        ZENNOZAFlightType = 5,
+    }
+}

@@ -1,0 +1,38 @@
+using EvraTo.DataServices.Shared.DataAttributes;
+
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    /// <summary>
+    /// Keys are the display names without spaces and symbols; several values combine others, such
+    /// as in range plus overdue.
+    /// </summary>
+    public enum CertificateRangeType
+    {
+        [EnumValueData(Name = "Overdue", KeyValue = "Overdue")]
+        OverDue = 0,
+
+        [EnumValueData(Name = "Due", KeyValue = "Due")]
+        IsDue = 1,
+
+        [EnumValueData(Name = "In Range", KeyValue = "InRange")]
+        IsInRange = 2,
+
+        [EnumValueData(Name = "All Due", KeyValue = "AllDue")]
+        AllDue = 3,
+
+        [EnumValueData(Name = "In Range & Overdue", KeyValue = "InRangeAndOverdue")]
+        InRangeAndOverdue = 4,
+
+        [EnumValueData(Name = "Due Now", KeyValue = "DueNow")]
+        DueNow = 5,
+
+        [EnumValueData(Name = "Within Survey Range", KeyValue = "WithinSurveyRange")]
+        WithinSurveyRange = 6,
+
+        [EnumValueData(Name = "Total", KeyValue = "Total")]
+        Total = 7,
+
+        [EnumValueData(Name = "Unsynced", KeyValue = "Unsynced")]
+        Unsynced = 8
+    }
+}

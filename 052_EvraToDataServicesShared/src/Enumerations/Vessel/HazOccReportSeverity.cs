@@ -1,0 +1,38 @@
+using EvraTo.DataServices.Shared.DataAttributes;
+
+
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    /// <summary>
+    /// Numbering starts at 1, and the enum numbers do not follow severity or key order.
+    /// </summary>
+    public enum HazOccReportSeverity
+    {
+        #region Lookup SeverityLevel
+
+        [EnumValueData(Name = "Major", KeyValue = "INCMAN000003")]
+        VS = 1,
+        [EnumValueData(Name = "Severe", KeyValue = "INCMAN000004")]
+        SR = 2,
+        [EnumValueData(Name = "Moderate", KeyValue = "INCMAN000005")]
+        MS = 3,
+        [EnumValueData(Name = "Minor", KeyValue = "INCMAN000006")]
+        MN = 4,
+        [EnumValueData(Name = "Disastrous", KeyValue = "INCMAN000001")]
+        DS = 5,
+        [EnumValueData(Name = "Critical", KeyValue = "INCMAN000002")]
+        CR = 6,
+        [EnumValueData(Name = "Low", KeyValue = "INCMAN000009")]
+        LW = 7,
+        [EnumValueData(Name = "Medium", KeyValue = "INCMAN000008")]
+        MD = 8,
+        [EnumValueData(Name = "High", KeyValue = "INCMAN000007")]
+        HI = 9,
+        /// <summary>
+        /// Uses the same key as Critical, so looking up a member by this key can return either one.
+        /// </summary>
+        [EnumValueData(Name = "Very Serious", KeyValue = "INCMAN000002")]
+        SS = 10
+        #endregion
+    }
+}

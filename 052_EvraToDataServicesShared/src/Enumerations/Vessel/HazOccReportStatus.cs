@@ -1,0 +1,24 @@
+using System;
+using EvraTo.DataServices.Shared.DataAttributes;
+
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    /// <summary>
+    /// Numeric values run 1 to 5 with no zero member, so a default-initialised field holds no named
+    /// status. Key values are not in numeric order; for example IR maps to INCMAN000003 and AIP to
+    /// INCMAN000002.
+    /// </summary>
+    public enum HazOccReportStatus
+    {
+        [EnumValueData(Name = "Draft", KeyValue = "INCMAN000001")]
+        DR = 1,
+        [EnumValueData(Name = "In Review", KeyValue = "INCMAN000003")]
+        IR = 2,
+        [EnumValueData(Name = "Actions In Progress", KeyValue = "INCMAN000002")]
+        AIP = 3,
+        [EnumValueData(Name = "Actions Signed Off", KeyValue = "INCMAN000005")]
+        ASO = 4,
+        [EnumValueData(Name = "Closed", KeyValue = "INCMAN000004")]
+        Cl = 5,
+    }
+}

@@ -1,0 +1,58 @@
+using EvraTo.DataServices.Shared.DataAttributes;
+
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    /// <summary>
+    /// Numeric values are not in declaration order. Planned = 0 is declared near the end, and 2 is
+    /// unused. A default value therefore reads as Planned, not RequestforChange.
+    /// </summary>
+    public enum MOCStatus
+    {
+        /// <summary>
+        /// GLAS00000001 is also the key of JobStatus.ScheduledJob and other statuses, so the key
+        /// alone does not identify the enum.
+        /// </summary>
+        [EnumValueData(Name = "Request for Change", KeyValue = "GLAS00000001")]
+        RequestforChange = 1,
+        [EnumValueData(Name = "Approval Pending", KeyValue = "GLAS00000188")]
+        ApprovalPending = 3,
+        [EnumValueData(Name = "Office Approval Pending", KeyValue = "GLAS00000189")]
+        OfficeApprovalPending = 4,
+        /// <summary>
+        /// The display name "ChangeApproved" has no space, unlike its neighbours.
+        /// </summary>
+        [EnumValueData(Name = "ChangeApproved", KeyValue = "GLAS00000190")]
+        ChangeApproved = 5,
+        [EnumValueData(Name = "Rejected", KeyValue = "GLAS00000008")]
+        Rejected = 6,
+        /// <summary>
+        /// Keys do not track numeric order. RAMapped = 7 has GLAS00000003, while
+        /// FinalChangeApproved = 11 has GLAS00000002.
+        /// </summary>
+        [EnumValueData(Name = "RA Mapped", KeyValue = "GLAS00000003")]
+        RAMapped = 7,
+        [EnumValueData(Name = "Reopen", KeyValue = "GLAS00000009")]
+        Reopen = 8,
+        [EnumValueData(Name = "Escalated", KeyValue = "GLAS00000191")]
+        Escalated = 9,
+        [EnumValueData(Name = "Final Approval Pending", KeyValue = "GLAS00000033")]
+        FinalApprovalPending = 10,
+        [EnumValueData(Name = "Final Change Approved", KeyValue = "GLAS00000002")]
+        FinalChangeApproved = 11,
+        [EnumValueData(Name = "Cancelled", KeyValue = "GLAS00000034")]
+        Cancelled = 12,
+        [EnumValueData(Name = "Implementation Recorded", KeyValue = "GLAS00000028")]
+        ImplementationRecorded = 13,
+        [EnumValueData(Name = "Change Implemented", KeyValue = "GLAS00000006")]
+        ChangeImplemented = 14,
+        [EnumValueData(Name = "Closed", KeyValue = "GLAS00000007")]
+        Closed = 15,
+        /// <summary>
+        /// Planned is declared here, but its value 0 sorts it first numerically.
+        /// </summary>
+        [EnumValueData(Name = "Planned", KeyValue = "GLAS00000195")]
+        Planned = 0,
+        [EnumValueData(Name = "Deleted", KeyValue = "GLAS00000211")]
+        Deleted = 16,
+    }
+}

@@ -1,0 +1,23 @@
+using EvraTo.DataServices.Shared.DataAttributes;
+
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    /// <summary>
+    /// Keys run 189 to 192 in the same order as the values 0 to 3.
+    /// </summary>
+    public enum SpareSerialNoStatus
+    {
+        [EnumValueData(Name = "Available", KeyValue = "SYST00000189")]
+        Available = 0,
+
+        [EnumValueData(Name = "Damaged", KeyValue = "SYST00000190")]
+        Damaged = 1,
+
+        [EnumValueData(Name = "Landed", KeyValue = "SYST00000191")]
+        Landed = 2,
+
+        [EnumValueData(Name = "Fitted", KeyValue = "SYST00000192")]
+        Fitted = 3,
+
+    }
+}
