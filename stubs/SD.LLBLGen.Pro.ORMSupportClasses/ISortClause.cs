@@ -1,0 +1,7 @@
+// Stand-in for LLBLGen Pro's ISortClause: one sort instruction of a paged request, as this tree uses it.
+namespace SD.LLBLGen.Pro.ORMSupportClasses
+{
+    public interface ISortClause
+    {
+    }
+}
