@@ -42,7 +42,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using EvraTo.DataServices.Shared.Contracts.Administration;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.MarineManagement.VoyageReporting;
 using EvraTo.DataServices.Shared.Enumerations;

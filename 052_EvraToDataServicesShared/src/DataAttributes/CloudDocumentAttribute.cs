@@ -1,5 +1,5 @@
 using System;
-using EvraTo.DataServices.Shared.Enumerations.Document;
+using EvraTo.DataServices.Shared.Enumerations.Storage;
 
 namespace EvraTo.DataServices.Shared.DataAttributes
 {

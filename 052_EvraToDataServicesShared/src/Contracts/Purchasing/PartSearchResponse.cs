@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using System.Web;
-using EvraTo.DataServices.Shared.Contracts.Administration;
 
 namespace EvraTo.DataServices.Shared.Contracts.Purchasing
 {

@@ -1,6 +1,6 @@
 using EvraTo.DataServices.Shared.DataAttributes;
 
-namespace EvraTo.DataServices.Shared.Enumerations.Document
+namespace EvraTo.DataServices.Shared.Enumerations.Storage
 {
     /// <summary>
     /// KeyValue is used outside live and LiveKeyValue is used in live. The two differ in case or in

@@ -1,0 +1,36 @@
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+
+namespace EvraTo.DataServices.Shared.Contracts.Purchasing
+{
+    [DataContract]
+    public class CompanyDetails
+    {
+        [DataMember]
+        public string CompanyId { get; set; }
+
+        [DataMember]
+        public string CompanyName { get; set; }
+
+        [DataMember]
+        public CompanyTypeEnum? CompanyType { get; set; }
+
+        [DataMember]
+        public string Address { get; set; }
+
+        [DataMember]
+        public string State { get; set; }
+
+        [DataMember]
+        public string PostalCode { get; set; }
+
+        [DataMember]
+        public string Fax { get; set; }
+
+        [DataMember]
+        public string Email { get; set; }
+
+        [DataMember]
+        public SupplierRating? SupplierRating { get; set; }
+    }
+}

@@ -1,0 +1,38 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Accounts
+{
+    public enum GLVoucherStatus
+    {
+        Approved,
+        Rejected,
+        Draft,
+        Posted,
+        Submitted,
+        Open,
+        Pending,
+        Authorized,
+        AwaitingForApproval,
+        Approve,
+        Finalized,
+        Active,
+        ApprovedAndPosted,
+        Cancelled,
+        DRAFT,
+        Deleted,
+        Entered,
+        POSTED,
+        Saved,
+        Submit,
+        AwaitingApproval,
+        C,
+        EXPORTED,
+        FinalPosted,
+        IN_CORRECTION,
+        IN_PROGRESS,
+        IN_REVIEW,
+        Locked,
+        PendingApproval,
+        PendingForApproval,
+        Quoted,
+        UnConfirmed
+    }
+}

@@ -1,0 +1,11 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Accounts
+{
+    public enum InvoiceComparatorDynamicColumn
+    {
+        AccountCode,
+        InvSupplier,
+        JournalType,
+        OrderTitle,
+        POSupplier
+    }
+}

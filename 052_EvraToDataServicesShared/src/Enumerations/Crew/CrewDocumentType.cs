@@ -1,0 +1,12 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Crew
+{
+    public enum CrewDocumentType
+    {
+        Passport,
+        SeamansBook,
+        CrewPassport,
+        CrewSeamanBook,
+        PassportNumber,
+        SeamansBookNumber
+    }
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using EvraTo.DataServices.Shared.DataAttributes;
+
+namespace EvraTo.DataServices.Shared.Enumerations
+{
+    /// <summary>
+    /// Reads the <see cref="EnumValueDataAttribute"/> metadata of enumeration members: the stored key
+    /// (KeyValue) and the display name (Name, returned as the description). A member without the attribute
+    /// answers with its own name for both.
+    /// </summary>
+    public static class EnumsHelper
+    {
+        public static TAttribute GetEnumMetadata<TEnum, TAttribute>(TEnum value) where TAttribute : Attribute
+        {
+            var member = typeof(TEnum).IsEnum || Nullable.GetUnderlyingType(typeof(TEnum)) != null
+                ? value.GetType().GetField(value.ToString())
+                : null;
+            return member == null ? null : member.GetCustomAttribute<TAttribute>(false);
+        }
+
+        public static string GetKeyValue(this Enum value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+
+            var data = GetValueData(value.GetType(), value.ToString());
+            return data != null && data.KeyValue != null ? data.KeyValue : value.ToString();
+        }
+
+        public static string GetKeyValue<T>(this T value)
+        {
+            return value == null ? null : GetKeyValue((Enum)(object)value);
+        }
+
+        public static string GetDescription(this Enum value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+
+            var data = GetValueData(value.GetType(), value.ToString());
+            return data != null && data.Name != null ? data.Name : value.ToString();
+        }
+
+        public static string GetDescription<T>(this T value)
+        {
+            return value == null ? null : GetDescription((Enum)(object)value);
+        }
+
+        public static int GetIntValue<T>(T value)
+        {
+            return Convert.ToInt32(value);
+        }
+
+        public static IEnumerable<T> GetValues<T>()
+        {
+            return Enum.GetValues(typeof(T)).Cast<T>();
+        }
+
+        public static IEnumerable<KeyValuePair<T, string>> GetEnumDataSource<T>()
+        {
+            return GetValues<T>().Select(x => new KeyValuePair<T, string>(x, GetDescription(x))).ToList();
+        }
+
+        /// <summary>
+        /// Returns the member name whose key is <paramref name="keyValue"/>, or null when none has it.
+        /// </summary>
+        public static string GetEnumItemFromKeyValue(Type enumType, string keyValue)
+        {
+            return Enum.GetNames(enumType).FirstOrDefault(x => string.Equals(GetKey(enumType, x), keyValue, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public static string GetEnumNameFromKeyValue(Type enumType, string keyValue)
+        {
+            return GetEnumItemFromKeyValue(enumType, keyValue);
+        }
+
+        /// <summary>
+        /// Returns the member name whose description is <paramref name="description"/>, or null when none has it.
+        /// </summary>
+        public static string GetEnumItemFromDescription(Type enumType, string description)
+        {
+            return Enum.GetNames(enumType).FirstOrDefault(x =>
+            {
+                var data = GetValueData(enumType, x);
+                return string.Equals(data != null && data.Name != null ? data.Name : x, description, StringComparison.OrdinalIgnoreCase);
+            });
+        }
+
+        /// <summary>
+        /// Returns the member whose key is <paramref name="id"/>; throws ArgumentException when none has it.
+        /// </summary>
+        public static T GetEnumById<T>(string id)
+        {
+            var name = GetEnumItemFromKeyValue(typeof(T), id);
+            if (name == null)
+            {
+                throw new ArgumentException(string.Format("No {0} has the key '{1}'.", typeof(T).Name, id), "id");
+            }
+
+            return (T)Enum.Parse(typeof(T), name);
+        }
+
+        public static bool HasValidEnumById<T>(string id)
+        {
+            return GetEnumItemFromKeyValue(typeof(T), id) != null;
+        }
+
+        public static T? TryGetEnumById<T>(string id) where T : struct
+        {
+            var name = GetEnumItemFromKeyValue(typeof(T), id);
+            return name == null ? (T?)null : (T)Enum.Parse(typeof(T), name);
+        }
+
+        private static string GetKey(Type enumType, string name)
+        {
+            var data = GetValueData(enumType, name);
+            return data != null && data.KeyValue != null ? data.KeyValue : name;
+        }
+
+        private static EnumValueDataAttribute GetValueData(Type enumType, string name)
+        {
+            var field = enumType.GetField(name, BindingFlags.Public | BindingFlags.Static);
+            return field == null ? null : field.GetCustomAttribute<EnumValueDataAttribute>(false);
+        }
+    }
+}
