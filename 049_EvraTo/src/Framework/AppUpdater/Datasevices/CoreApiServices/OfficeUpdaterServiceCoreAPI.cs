@@ -10,7 +10,7 @@ namespace EvraTo.Framework.AppUpdater.Datasevices.CoreApiServices
 {
     public class OfficeUpdaterServiceCoreAPI : WebApiService, IOfficeUpdaterServiceCoreAPI
     {
-		public OfficeUpdaterServiceCoreAPI(LogMonitoring logger) : base(ConfigurationManager.AppSettings["OfficeUpdaterServiceCoreAPI"], isResourceRequired: true, UserDetails._token, logger)
+		public OfficeUpdaterServiceCoreAPI(LogMonitoring logger) : base(ConfigurationManager.AppSettings["OfficeUpdaterServiceCoreAPI"], requiresToken: true, UserDetails._token, logger)
 		{
 		}
 		public Task<AvailableUpdateDetails> GetAvailableUpdateDetails(DownloadRequest request)
