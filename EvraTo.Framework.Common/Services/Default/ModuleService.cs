@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Linq;
+using System.Reflection;
+using EvraTo.Framework.Common.Model;
+using Unity;
+using Unity.Injection;
+using Unity.Resolution;
+
+namespace EvraTo.Framework.Common.Services.Default
+{
+    /// <summary>
+    /// The default module service: modules and views are kept by name (ignoring case) and created
+    /// through the Unity container, so that their constructors get registered services.
+    /// </summary>
+    public partial class ModuleService : IModuleService
+    {
+        private readonly IUnityContainer _container;
+        private readonly List<ModuleInfo> _modules = new List<ModuleInfo>();
+        private readonly List<ViewRegistration> _views = new List<ViewRegistration>();
+        private readonly Dictionary<string, ViewRegistration> _viewsByKey = new Dictionary<string, ViewRegistration>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// Creates the service over <paramref name="container"/>.
+        /// </summary>
+        public ModuleService(IUnityContainer container)
+        {
+            _container = container ?? throw new ArgumentNullException(nameof(container));
+        }
+
+        /// <inheritdoc />
+        public string DesktopVersion
+        {
+            get
+            {
+                var configured = ConfigurationManager.AppSettings["DesktopVersion"];
+                if (!string.IsNullOrWhiteSpace(configured))
+                {
+                    return configured;
+                }
+
+                var assembly = Assembly.GetEntryAssembly() ?? typeof(ModuleService).Assembly;
+                return assembly.GetName().Version.ToString();
+            }
+        }
+
+        /// <inheritdoc />
+        public IEnumerable<ModuleInfo> Modules
+        {
+            get
+            {
+                lock (_modules)
+                {
+                    return _modules.ToList();
+                }
+            }
+        }
+
+        /// <inheritdoc />
+        public void RegisterModule(ModuleInfo module)
+        {
+            if (module == null)
+            {
+                throw new ArgumentNullException(nameof(module));
+            }
+
+            lock (_modules)
+            {
+                _modules.RemoveAll(m => string.Equals(m.Name, module.Name, StringComparison.OrdinalIgnoreCase));
+                _modules.Add(module);
+            }
+        }
+
+        /// <inheritdoc />
+        public ModuleInfo GetModule(string moduleName)
+        {
+            lock (_modules)
+            {
+                return _modules.FirstOrDefault(m => string.Equals(m.Name, moduleName, StringComparison.OrdinalIgnoreCase));
+            }
+        }
+
+        /// <inheritdoc />
+        public void RegisterView<TView>(string modulePath, string viewName) where TView : class
+        {
+            AddRegistration(new ViewRegistration(modulePath, viewName, typeof(TView), null));
+        }
+
+        /// <inheritdoc />
+        public void RegisterView<TView, TViewModel>(string modulePath, string viewName, params InjectionMember[] injectionMembers)
+            where TView : class
+            where TViewModel : class
+        {
+            if (injectionMembers != null && injectionMembers.Length > 0)
+            {
+                _container.RegisterType<TViewModel>(Key(modulePath, viewName), injectionMembers);
+            }
+
+            AddRegistration(new ViewRegistration(modulePath, viewName, typeof(TView), typeof(TViewModel)));
+        }
+
+        /// <inheritdoc />
+        public bool HasView(string modulePath, string viewName)
+        {
+            return GetViewRegistration(modulePath, viewName) != null;
+        }
+
+        /// <inheritdoc />
+        public ViewRegistration GetViewRegistration(string modulePath, string viewName)
+        {
+            lock (_views)
+            {
+                return _viewsByKey.TryGetValue(Key(modulePath, viewName), out var registration) ? registration : null;
+            }
+        }
+
+        /// <inheritdoc />
+        public IEnumerable<ViewRegistration> GetViewRegistrations(string modulePath)
+        {
+            lock (_views)
+            {
+                return _views.Where(v => string.Equals(v.ModuleName, modulePath, StringComparison.OrdinalIgnoreCase)).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Gets the name of the view that opens a module: the name set on the module, else the first
+        /// registered view whose name ends with "StartView", else the first registered view.
+        /// </summary>
+        public string GetStartViewName(string modulePath)
+        {
+            var module = GetModule(modulePath);
+            if (!string.IsNullOrEmpty(module?.StartViewName))
+            {
+                return module.StartViewName;
+            }
+
+            var views = GetViewRegistrations(modulePath).ToList();
+            var start = views.FirstOrDefault(v => v.ViewName.EndsWith("StartView", StringComparison.OrdinalIgnoreCase)) ?? views.FirstOrDefault();
+            return start?.ViewName;
+        }
+
+        /// <inheritdoc />
+        public object CreateViewModel(string modulePath, string viewName, INavigationContext navigationContext, object parameter, params ResolverOverride[] overrides)
+        {
+            var registration = GetRegistrationOrThrow(modulePath, viewName);
+            if (registration.ViewModelType == null)
+            {
+                return null;
+            }
+
+            var key = Key(modulePath, viewName);
+            var viewModel = _container.IsRegistered(registration.ViewModelType, key)
+                ? _container.Resolve(registration.ViewModelType, key, overrides ?? new ResolverOverride[0])
+                : _container.Resolve(registration.ViewModelType, overrides ?? new ResolverOverride[0]);
+            ViewModelBinder.Attach(viewModel, navigationContext, parameter);
+            return viewModel;
+        }
+
+        /// <inheritdoc />
+        public object CreateView(string modulePath, string viewName, INavigationContext navigationContext, object parameter, params ResolverOverride[] overrides)
+        {
+            var registration = GetRegistrationOrThrow(modulePath, viewName);
+            var viewModel = CreateViewModel(modulePath, viewName, navigationContext, parameter, overrides);
+            var view = _container.Resolve(registration.ViewType);
+            if (viewModel != null)
+            {
+                ViewModelBinder.SetDataContext(view, viewModel);
+            }
+            else
+            {
+                ViewModelBinder.Attach(ViewModelBinder.GetDataContext(view), navigationContext, parameter);
+            }
+
+            navigationContext?.NavigateTo(new NavigationInfo(registration.ModuleName, registration.ViewName, parameter) { View = view, ViewModel = viewModel });
+            return view;
+        }
+
+        private static string Key(string modulePath, string viewName)
+        {
+            return (modulePath ?? string.Empty) + "/" + (viewName ?? string.Empty);
+        }
+
+        private void AddRegistration(ViewRegistration registration)
+        {
+            lock (_views)
+            {
+                var key = Key(registration.ModuleName, registration.ViewName);
+                if (_viewsByKey.TryGetValue(key, out var existing))
+                {
+                    _views.Remove(existing);
+                }
+
+                _viewsByKey[key] = registration;
+                _views.Add(registration);
+            }
+        }
+
+        private ViewRegistration GetRegistrationOrThrow(string modulePath, string viewName)
+        {
+            var registration = GetViewRegistration(modulePath, viewName);
+            if (registration == null)
+            {
+                throw new InvalidOperationException("No view '" + viewName + "' is registered for module '" + modulePath + "'.");
+            }
+
+            return registration;
+        }
+    }
+}
