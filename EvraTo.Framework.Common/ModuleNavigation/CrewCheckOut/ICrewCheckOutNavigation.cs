@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.ModuleNavigation.CrewCheckOut
+{
+    /// <summary>
+    /// Opens the views of the CrewCheckOut area.
+    /// </summary>
+    public partial interface ICrewCheckOutNavigation
+    {
+    }
+}

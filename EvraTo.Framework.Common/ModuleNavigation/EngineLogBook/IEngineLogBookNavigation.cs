@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
+{
+    /// <summary>
+    /// Opens the views of the EngineLogBook area.
+    /// </summary>
+    public partial interface IEngineLogBookNavigation
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.ModuleNavigation.PcInventory
+{
+    /// <summary>
+    /// Opens the views of the PcInventory area.
+    /// </summary>
+    public partial interface IPcInventoryNavigation
+    {
+    }
+}

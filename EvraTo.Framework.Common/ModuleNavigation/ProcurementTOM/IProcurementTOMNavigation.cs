@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementTOM
+{
+    /// <summary>
+    /// Opens the views of the ProcurementTOM area.
+    /// </summary>
+    public partial interface IProcurementTOMNavigation
+    {
+    }
+}

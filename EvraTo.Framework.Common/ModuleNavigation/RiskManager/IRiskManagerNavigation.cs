@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.ModuleNavigation.RiskManager
+{
+    /// <summary>
+    /// Opens the views of the RiskManager area.
+    /// </summary>
+    public partial interface IRiskManagerNavigation
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.ModuleNavigation.WeeklyMinutes
+{
+    /// <summary>
+    /// Opens the views of the WeeklyMinutes area.
+    /// </summary>
+    public partial interface IWeeklyMinutesNavigation
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.Services
+{
+    /// <summary>
+    /// Gives inspection analysis figures.
+    /// </summary>
+    public partial interface IAnalysisInfoService
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.Services
+{
+    /// <summary>
+    /// Reads and stores user settings.
+    /// </summary>
+    public partial interface IConfigurationService
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.Services
+{
+    /// <summary>
+    /// INavigationService.
+    /// </summary>
+    public partial interface INavigationService
+    {
+    }
+}

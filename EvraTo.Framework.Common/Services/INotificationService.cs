@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.Services
+{
+    /// <summary>
+    /// INotificationService.
+    /// </summary>
+    public partial interface INotificationService
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.Services
+{
+    /// <summary>
+    /// Makes thumbnails of files.
+    /// </summary>
+    public partial interface IThumbnailService
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.Services
+{
+    /// <summary>
+    /// Gives vessel positions, images and weather.
+    /// </summary>
+    public partial interface IVesselInfoService
+    {
+    }
+}
