@@ -3,7 +3,7 @@ namespace EvraTo.Framework.Common.Services
     /// <summary>
     /// Gives inspection analysis figures.
     /// </summary>
-    public partial interface IAnalysisInfoService
+    public interface IAnalysisInfoService
     {
     }
 }

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Model;
 using Unity.Injection;
 using Unity.Resolution;
@@ -15,6 +18,31 @@ namespace EvraTo.Framework.Common.Services
         /// Gets the version of the desktop application.
         /// </summary>
         string DesktopVersion { get; }
+
+        /// <summary>
+        /// Gets or sets the global settings of the installation.
+        /// </summary>
+        GlobalSettings GlobalSettings { get; set; }
+
+        /// <summary>
+        /// Gets or sets the vessel the application runs for (its id is empty in the office).
+        /// </summary>
+        VesselDetails VesselDetails { get; set; }
+
+        /// <summary>
+        /// Gets the permission of the control <paramref name="securityKey"/> in <paramref name="moduleName"/>.
+        /// </summary>
+        ControlPermission GetSecurityKey(string moduleName, string securityKey);
+
+        /// <summary>
+        /// Replaces the permissions of the signed-in user.
+        /// </summary>
+        void SetPermissions(IEnumerable<ControlPermission> permissions);
+
+        /// <summary>
+        /// Gets the modules available to the user, as the module list shows them.
+        /// </summary>
+        Task<List<Module>> GetModules();
 
         /// <summary>
         /// Gets the modules in the order they were registered.

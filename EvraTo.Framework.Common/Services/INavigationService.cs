@@ -1,9 +1,26 @@
+using System.Collections.Generic;
+
 namespace EvraTo.Framework.Common.Services
 {
     /// <summary>
-    /// INavigationService.
+    /// Keeps the event-aggregator subscriptions that view models made, so that an event can drop those
+    /// of one view model.
     /// </summary>
-    public partial interface INavigationService
+    public interface INavigationService
     {
+        /// <summary>
+        /// Records a subscription.
+        /// </summary>
+        void AddEventData(EventAggregatorData eventData);
+
+        /// <summary>
+        /// Gets the subscriptions recorded for <paramref name="eventName"/> by <paramref name="viewModelName"/>.
+        /// </summary>
+        List<EventAggregatorData> GetEventArrregatorDataByTypeAndVM(string eventName, string viewModelName);
+
+        /// <summary>
+        /// Removes a recorded subscription.
+        /// </summary>
+        void RemoveEventData(EventAggregatorData eventData);
     }
 }

@@ -1,9 +1,21 @@
+using System;
+using EvraTo.Framework.Common.Model;
+
 namespace EvraTo.Framework.Common.Services
 {
     /// <summary>
-    /// INotificationService.
+    /// Delivers the answers of queued requests.
     /// </summary>
-    public partial interface INotificationService
+    public interface INotificationService
     {
+        /// <summary>
+        /// Raised when the answer of a queued request arrives.
+        /// </summary>
+        event EventHandler<CustomQueueResponse> OnQueueResponseReceived;
+
+        /// <summary>
+        /// Delivers <paramref name="response"/> to the subscribers.
+        /// </summary>
+        void PublishQueueResponse(CustomQueueResponse response);
     }
 }

@@ -1,9 +1,21 @@
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.Services
 {
     /// <summary>
     /// Gives the signed-in user and the session's settings.
     /// </summary>
-    public partial interface IUserSessionDataService
+    public interface IUserSessionDataService
     {
+        /// <summary>
+        /// Gets the signed-in user.
+        /// </summary>
+        Task<User> GetCurrentUser();
+
+        /// <summary>
+        /// Gets the global settings of the installation.
+        /// </summary>
+        Task<GlobalSettings> GetGlobalSettings();
     }
 }

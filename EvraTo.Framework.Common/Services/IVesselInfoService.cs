@@ -3,7 +3,7 @@ namespace EvraTo.Framework.Common.Services
     /// <summary>
     /// Gives vessel positions, images and weather.
     /// </summary>
-    public partial interface IVesselInfoService
+    public interface IVesselInfoService
     {
     }
 }

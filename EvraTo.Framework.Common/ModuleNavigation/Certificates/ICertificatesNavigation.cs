@@ -3,7 +3,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
     /// <summary>
     /// Opens the views of the Certificates area.
     /// </summary>
-    public partial interface ICertificatesNavigation
+    public interface ICertificatesNavigation
     {
+        /// <summary>
+        /// Opens the view NavigateLinkRequisition stands for.
+        /// </summary>
+        void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToPlanningDetails stands for.
+        /// </summary>
+        void NavigateToPlanningDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter certificatesStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToViewLinkRequisition stands for.
+        /// </summary>
+        void NavigateToViewLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateVesselCertificates stands for.
+        /// </summary>
+        void NavigateVesselCertificates(EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter certificatesStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigatetoLandingPage stands for.
+        /// </summary>
+        void NavigatetoLandingPage();
     }
 }

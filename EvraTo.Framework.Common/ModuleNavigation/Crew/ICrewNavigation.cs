@@ -3,7 +3,161 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
     /// <summary>
     /// Opens the views of the Crew area.
     /// </summary>
-    public partial interface ICrewNavigation
+    public interface ICrewNavigation
     {
+        /// <summary>
+        /// Opens the view CrewListStartView stands for.
+        /// </summary>
+        void CrewListStartView(string text = default, string text2 = default, bool flag = default);
+
+        /// <summary>
+        /// Opens the view CrewNavigateCrewSearch stands for.
+        /// </summary>
+        void CrewNavigateCrewSearch(string text, string text2, bool flag);
+
+        /// <summary>
+        /// Opens the view CrewNavigateCrewSummary stands for.
+        /// </summary>
+        void CrewNavigateCrewSummary(object value, string text, EvraTo.Framework.Common.Services.INavigationContext navigationContext = default, bool isNavigatedFromDebriefOutstanding = default);
+
+        /// <summary>
+        /// Opens the view CrewNavigateWorkingLists stands for.
+        /// </summary>
+        void CrewNavigateWorkingLists(EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam crewNavParam);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddContactedDetail stands for.
+        /// </summary>
+        void CrewingNavigateAddContactedDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, object value2);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddCrewDocumentGroupFilterDialogView stands for.
+        /// </summary>
+        void CrewingNavigateAddCrewDocumentGroupFilterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddCrewRankGroupFilterDialogView stands for.
+        /// </summary>
+        void CrewingNavigateAddCrewRankGroupFilterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback, bool isMultiSelect);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddEditLOIDialogView stands for.
+        /// </summary>
+        void CrewingNavigateAddEditLOIDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, bool flag2, object isShowResendNan, System.Delegate callbackAction = default);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddEditScheduledContact stands for.
+        /// </summary>
+        void CrewingNavigateAddEditScheduledContact(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationScheduledContractOverDueStatus? mobilisationScheduledContractOverDueStatus);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddEditTravelDialogView stands for.
+        /// </summary>
+        void CrewingNavigateAddEditTravelDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, bool flag2, object value3, object value4 = default);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddMobilisationCellDialogView stands for.
+        /// </summary>
+        void CrewingNavigateAddMobilisationCellDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text = default, System.Delegate callback = default);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddRecruitementCancelNotesDialogView stands for.
+        /// </summary>
+        void CrewingNavigateAddRecruitementCancelNotesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, bool flag);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateContractStartView stands for.
+        /// </summary>
+        void CrewingNavigateContractStartView(string text, string text2, string text3, string text4, object value, bool flag, object value2, object value3 = default);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateCrewComplianceDialogView stands for.
+        /// </summary>
+        void CrewingNavigateCrewComplianceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateLineUpStartView stands for.
+        /// </summary>
+        void CrewingNavigateLineUpStartView(System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateLineup stands for.
+        /// </summary>
+        void CrewingNavigateLineup(object value);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateOverlapServiceRecord stands for.
+        /// </summary>
+        void CrewingNavigateOverlapServiceRecord(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag, System.Delegate callback, System.DateTime dateTime, object value2, bool flag2);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateTrainingBookingServiceDetailsView stands for.
+        /// </summary>
+        void CrewingNavigateTrainingBookingServiceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.DateTime dateTime);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateTrainingBookingStartView stands for.
+        /// </summary>
+        void CrewingNavigateTrainingBookingStartView(string text, int number);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateTravelTragetCostDialogView stands for.
+        /// </summary>
+        void CrewingNavigateTravelTragetCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateUserNotesDialogView stands for.
+        /// </summary>
+        void CrewingNavigateUserNotesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateVerifyCrewTaskDocumentsView stands for.
+        /// </summary>
+        void CrewingNavigateVerifyCrewTaskDocumentsView(string text);
+
+        /// <summary>
+        /// Opens the view NavigateCrewContractWagesDialogView stands for.
+        /// </summary>
+        void NavigateCrewContractWagesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateObjectiveHistoryView stands for.
+        /// </summary>
+        void NavigateObjectiveHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditCentralisedRequestViewDialogView stands for.
+        /// </summary>
+        void NavigateToAddEditCentralisedRequestViewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam crewNavParam);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditDeBriefingView stands for.
+        /// </summary>
+        void NavigateToAddEditDeBriefingView(object value, EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateToCrewBackDatePayDetailsDialogView stands for.
+        /// </summary>
+        void NavigateToCrewBackDatePayDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToCrewLogDetailsView stands for.
+        /// </summary>
+        void NavigateToCrewLogDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object request, bool isFromChecklist);
+
+        /// <summary>
+        /// Opens the view NavigateToCrewlistLineupTab stands for.
+        /// </summary>
+        void NavigateToCrewlistLineupTab(string text, string text2, string text3, object value = default);
+
+        /// <summary>
+        /// Opens the view NavigateToEditCrewRecruitmentStatusDialogView stands for.
+        /// </summary>
+        void NavigateToEditCrewRecruitmentStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToUpdateRequirementStatus stands for.
+        /// </summary>
+        void NavigateToUpdateRequirementStatus(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag);
     }
 }

@@ -3,7 +3,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewCheckOut
     /// <summary>
     /// Opens the views of the CrewCheckOut area.
     /// </summary>
-    public partial interface ICrewCheckOutNavigation
+    public interface ICrewCheckOutNavigation
     {
+
     }
 }

@@ -3,7 +3,161 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
     /// <summary>
     /// Opens the views of the CrewMaintenance area.
     /// </summary>
-    public partial interface ICrewMaintenanceNavigation
+    public interface ICrewMaintenanceNavigation
     {
+        /// <summary>
+        /// Opens the view CrewMaintainanceNavigateDocumentMaintainer stands for.
+        /// </summary>
+        void CrewMaintainanceNavigateDocumentMaintainer();
+
+        /// <summary>
+        /// Opens the view CrewMaintainanceNavigateRankMaintainer stands for.
+        /// </summary>
+        void CrewMaintainanceNavigateRankMaintainer();
+
+        /// <summary>
+        /// Opens the view CrewingNavigateCrewPoolVesselConfiguration stands for.
+        /// </summary>
+        void CrewingNavigateCrewPoolVesselConfiguration(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateAddAttachment stands for.
+        /// </summary>
+        void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, object value, System.Delegate callback, System.Delegate callback2 = default, object value2 = default);
+
+        /// <summary>
+        /// Opens the view NavigateAddCrewExpenseAttachments stands for.
+        /// </summary>
+        void NavigateAddCrewExpenseAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters attachmentParameters, System.Collections.Generic.IEnumerable<string> iEnumerable, object value, object value2, int number, int number2);
+
+        /// <summary>
+        /// Opens the view NavigateAddCrewExpenseDetailsDialogView stands for.
+        /// </summary>
+        void NavigateAddCrewExpenseDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number = default, object value = default);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditAppraisalAnswerListView stands for.
+        /// </summary>
+        void NavigateAddEditAppraisalAnswerListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditAppraisalQuestionView stands for.
+        /// </summary>
+        void NavigateAddEditAppraisalQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditComplianceTemplateMappingItemDetailView stands for.
+        /// </summary>
+        void NavigateAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditExpenseCategoryMappingDetailsDailogView stands for.
+        /// </summary>
+        void NavigateAddEditExpenseCategoryMappingDetailsDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateAppraisalQuestionLibraryView stands for.
+        /// </summary>
+        void NavigateAppraisalQuestionLibraryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateCrewExpenseCategoryMappingDetailsDialogView stands for.
+        /// </summary>
+        void NavigateCrewExpenseCategoryMappingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateCrewExpenseUserAssignedCoysDialogView stands for.
+        /// </summary>
+        void NavigateCrewExpenseUserAssignedCoysDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateDownloadAttachmentsView stands for.
+        /// </summary>
+        void NavigateDownloadAttachmentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateEditAppraisalScale stands for.
+        /// </summary>
+        void NavigateEditAppraisalScale(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateExpenseLineItemRejectView stands for.
+        /// </summary>
+        void NavigateExpenseLineItemRejectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Collections.Generic.List<string> list, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateExpensePayRunIdDialogView stands for.
+        /// </summary>
+        void NavigateExpensePayRunIdDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<int> list, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateLetterMaintainerAddEditTypeView stands for.
+        /// </summary>
+        void NavigateLetterMaintainerAddEditTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateNewAddEditComplianceTemplateMappingItemDetailView stands for.
+        /// </summary>
+        void NavigateNewAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateToAddAppraisalForm stands for.
+        /// </summary>
+        void NavigateToAddAppraisalForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditPortAirportMappedDialogView stands for.
+        /// </summary>
+        void NavigateToAddEditPortAirportMappedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditSectionView stands for.
+        /// </summary>
+        void NavigateToAddEditSectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter crewMaintenanceStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditTravelCostDialogView stands for.
+        /// </summary>
+        void NavigateToAddEditTravelCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateToAddSubSection stands for.
+        /// </summary>
+        void NavigateToAddSubSection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> list, object value, object value2, object value3, object value4, string text, bool flag = default);
+
+        /// <summary>
+        /// Opens the view NavigateToAppraisalSystem stands for.
+        /// </summary>
+        void NavigateToAppraisalSystem(object value, bool flag, bool flag2, bool flag3);
+
+        /// <summary>
+        /// Opens the view NavigateToFormPreview stands for.
+        /// </summary>
+        void NavigateToFormPreview(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateToLineDetailsLogsDialogView stands for.
+        /// </summary>
+        void NavigateToLineDetailsLogsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToMapAppraisalQuestionsView stands for.
+        /// </summary>
+        void NavigateToMapAppraisalQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter crewMaintenanceStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToMapClientView stands for.
+        /// </summary>
+        void NavigateToMapClientView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateToMapRank stands for.
+        /// </summary>
+        void NavigateToMapRank(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateToMappedQuestionToAnswerView stands for.
+        /// </summary>
+        void NavigateToMappedQuestionToAnswerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter crewMaintenanceStartParameter);
     }
 }

@@ -3,7 +3,36 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
     /// <summary>
     /// Opens the views of the CrewRiskAssessment area.
     /// </summary>
-    public partial interface ICrewRiskAssessmentNavigation
+    public interface ICrewRiskAssessmentNavigation
     {
+        /// <summary>
+        /// Opens the view NavigateMapRiskAssessmentView stands for.
+        /// </summary>
+        void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditCrewAnswerDetailsDialogViewModel stands for.
+        /// </summary>
+        void NavigateToAddEditCrewAnswerDetailsDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditTORVALIXAdditionalHazardsDialogView stands for.
+        /// </summary>
+        void NavigateToAddEditTORVALIXAdditionalHazardsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToTORVALIXStartView stands for.
+        /// </summary>
+        void NavigateToTORVALIXStartView(EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter = default);
+
+        /// <summary>
+        /// Opens the view NavigateToViewCrewHazardAnswerDetailsDialogView stands for.
+        /// </summary>
+        void NavigateToViewCrewHazardAnswerDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter);
+
+        /// <summary>
+        /// Opens the view TORVALIXNavigateAddAttachmentEditableDialogView stands for.
+        /// </summary>
+        void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, object value, object value2, bool flag, object value3);
     }
 }

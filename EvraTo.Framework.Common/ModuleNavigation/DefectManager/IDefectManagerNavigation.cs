@@ -3,7 +3,171 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
     /// <summary>
     /// Opens the views of the DefectManager area.
     /// </summary>
-    public partial interface IDefectManagerNavigation
+    public interface IDefectManagerNavigation
     {
+        /// <summary>
+        /// Opens the view NavigateAddDefectAttachments stands for.
+        /// </summary>
+        void NavigateAddDefectAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> iEnumerable, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditAction stands for.
+        /// </summary>
+        void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime? dateTime);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditDefect stands for.
+        /// </summary>
+        void NavigateAddEditDefect(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentID, string pgrId, string ptrId, string vesselId, string vesselName, string defectId, string closeTabNavigationDetail, object isNew = default, bool isDetails = default, bool flag = default, object value = default, object value2 = default, bool flag2 = default, bool flag3 = default, bool flag4 = default);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditDefectFromInspection stands for.
+        /// </summary>
+        void NavigateAddEditDefectFromInspection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, string text, object value4, string text2, object value5, bool flag, object value6, object value7, object value8, object value9, object value10, object value11, object value12, string text3, object value13 = default);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditDefects stands for.
+        /// </summary>
+        void NavigateAddEditDefects(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object hdmPlanninJobId, object dwoId, string ptrId, string vesselId, string taskGuid, string technicalDefectDwoId, string damageFormLabel, object buttonLabel, bool isDocNameRequired, bool isFromTechnicalManager, string hdwId, object value = default, object value2 = default, bool flag = default);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditHSE stands for.
+        /// </summary>
+        void NavigateAddEditHSE(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditTask stands for.
+        /// </summary>
+        void NavigateAddEditTask(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default, object value3 = default);
+
+        /// <summary>
+        /// Opens the view NavigateCheckSpares stands for.
+        /// </summary>
+        void NavigateCheckSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateDefectApproveReschedule stands for.
+        /// </summary>
+        void NavigateDefectApproveReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2, string text3, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateDefectHistory stands for.
+        /// </summary>
+        void NavigateDefectHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateDefectReportWorkOrder stands for.
+        /// </summary>
+        void NavigateDefectReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateDefectReschedule stands for.
+        /// </summary>
+        void NavigateDefectReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateDefectRescheduleHistory stands for.
+        /// </summary>
+        void NavigateDefectRescheduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateDefectTaskMapping stands for.
+        /// </summary>
+        void NavigateDefectTaskMapping(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+
+        /// <summary>
+        /// Opens the view NavigateGuaranteeClaimApproval stands for.
+        /// </summary>
+        void NavigateGuaranteeClaimApproval(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateGuaranteeClaimReportWorkOrder stands for.
+        /// </summary>
+        void NavigateGuaranteeClaimReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateLinkRequisition stands for.
+        /// </summary>
+        void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateMapAdditionalJob stands for.
+        /// </summary>
+        void NavigateMapAdditionalJob(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateReopenDefectWorkOrderView stands for.
+        /// </summary>
+        void NavigateReopenDefectWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateRequireCOCRequestNavigationView stands for.
+        /// </summary>
+        void NavigateRequireCOCRequestNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateRequisition stands for.
+        /// </summary>
+        void NavigateRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditDefectCorrectiveActionDialogView stands for.
+        /// </summary>
+        void NavigateToAddEditDefectCorrectiveActionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditDefectDialog stands for.
+        /// </summary>
+        void NavigateToAddEditDefectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.AddDefectNavigationViewParameters addDefectNavigationViewParameters);
+
+        /// <summary>
+        /// Opens the view NavigateToDefectCorrectiveActionViewLiksView stands for.
+        /// </summary>
+        void NavigateToDefectCorrectiveActionViewLiksView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToDefectManager stands for.
+        /// </summary>
+        void NavigateToDefectManager(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object filterCriteria, string defectId = default, bool flag = default, bool flag2 = default, bool flag3 = default);
+
+        /// <summary>
+        /// Opens the view NavigateToDefectManagerPlanning stands for.
+        /// </summary>
+        void NavigateToDefectManagerPlanning(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToDefectManagerRelatedEquipmentSpareView stands for.
+        /// </summary>
+        void NavigateToDefectManagerRelatedEquipmentSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToDefectOpenActionsDialogView stands for.
+        /// </summary>
+        void NavigateToDefectOpenActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToDefectOpenOrdersDialogView stands for.
+        /// </summary>
+        void NavigateToDefectOpenOrdersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToRejectDefectView stands for.
+        /// </summary>
+        void NavigateToRejectDefectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text);
+
+        /// <summary>
+        /// Opens the view NavigateUpdateDefectCOC stands for.
+        /// </summary>
+        void NavigateUpdateDefectCOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateUpdateDefectDueDate stands for.
+        /// </summary>
+        void NavigateUpdateDefectDueDate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, string text3);
+
+        /// <summary>
+        /// Opens the view NavigateViewDefectHSEAssessment stands for.
+        /// </summary>
+        void NavigateViewDefectHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object pstId);
     }
 }

@@ -3,7 +3,46 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
     /// <summary>
     /// Opens the views of the EngineLogBook area.
     /// </summary>
-    public partial interface IEngineLogBookNavigation
+    public interface IEngineLogBookNavigation
     {
+        /// <summary>
+        /// Opens the view EngineLogBookNavigateEngineCondition stands for.
+        /// </summary>
+        void EngineLogBookNavigateEngineCondition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateSetupEngineLogBook stands for.
+        /// </summary>
+        void NavigateSetupEngineLogBook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditTestDialog stands for.
+        /// </summary>
+        void NavigateToAddEditTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToMapDrillAndCampaignDialog stands for.
+        /// </summary>
+        void NavigateToMapDrillAndCampaignDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToMapEnvironmentSludgeBilgeEventDialog stands for.
+        /// </summary>
+        void NavigateToMapEnvironmentSludgeBilgeEventDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToNotedConditionDialog stands for.
+        /// </summary>
+        void NavigateToNotedConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToReportedTestDialog stands for.
+        /// </summary>
+        void NavigateToReportedTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToUpdateCommentView stands for.
+        /// </summary>
+        void NavigateToUpdateCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
     }
 }

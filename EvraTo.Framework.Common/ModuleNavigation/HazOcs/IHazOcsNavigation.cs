@@ -3,7 +3,121 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
     /// <summary>
     /// Opens the views of the HazOcs area.
     /// </summary>
-    public partial interface IHazOcsNavigation
+    public interface IHazOcsNavigation
     {
+        /// <summary>
+        /// Opens the view NavigateAddAccidentReportDialog stands for.
+        /// </summary>
+        void NavigateAddAccidentReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateAddHazOccDialog stands for.
+        /// </summary>
+        void NavigateAddHazOccDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateAddIllnessDialog stands for.
+        /// </summary>
+        void NavigateAddIllnessDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+
+        /// <summary>
+        /// Opens the view NavigateAddIncidentReportDialog stands for.
+        /// </summary>
+        void NavigateAddIncidentReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateAddNearMissDialog stands for.
+        /// </summary>
+        void NavigateAddNearMissDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateAddSafeActDialog stands for.
+        /// </summary>
+        void NavigateAddSafeActDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateAddSafeConditionDialog stands for.
+        /// </summary>
+        void NavigateAddSafeConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+
+        /// <summary>
+        /// Opens the view NavigateAddUnsafeActDialog stands for.
+        /// </summary>
+        void NavigateAddUnsafeActDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateAddUnsafeConditionDialog stands for.
+        /// </summary>
+        void NavigateAddUnsafeConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateAnalysis stands for.
+        /// </summary>
+        void NavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateCloseAction stands for.
+        /// </summary>
+        void NavigateCloseAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateCopyToChildView stands for.
+        /// </summary>
+        void NavigateCopyToChildView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateDetail stands for.
+        /// </summary>
+        void NavigateDetail(EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateLandingPage stands for.
+        /// </summary>
+        void NavigateLandingPage();
+
+        /// <summary>
+        /// Opens the view NavigateManagerCommentsView stands for.
+        /// </summary>
+        void NavigateManagerCommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditHazoccActionView stands for.
+        /// </summary>
+        void NavigateToAddEditHazoccActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToNotificationEdit stands for.
+        /// </summary>
+        void NavigateToNotificationEdit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToStatementDetails stands for.
+        /// </summary>
+        void NavigateToStatementDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToWitnessDetails stands for.
+        /// </summary>
+        void NavigateToWitnessDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateVesselStartExisting stands for.
+        /// </summary>
+        void NavigateVesselStartExisting(EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateViewDescriptionAndCommentView stands for.
+        /// </summary>
+        void NavigateViewDescriptionAndCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateViewPendingActionsView stands for.
+        /// </summary>
+        void NavigateViewPendingActionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+
+        /// <summary>
+        /// Opens the view NavigateViewRelatedEventsView stands for.
+        /// </summary>
+        void NavigateViewRelatedEventsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
     }
 }

@@ -3,7 +3,221 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
     /// <summary>
     /// Opens the views of the HotelDefectManager area.
     /// </summary>
-    public partial interface IHotelDefectManagerNavigation
+    public interface IHotelDefectManagerNavigation
     {
+        /// <summary>
+        /// Opens the view NavigateAddEditHotelDefectMapSparesNavigationView stands for.
+        /// </summary>
+        void NavigateAddEditHotelDefectMapSparesNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> list, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditHotelDefectNavigationView stands for.
+        /// </summary>
+        void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter hotelDefectManagerStartParameter, bool flag = default, bool flag2 = default);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditJobs stands for.
+        /// </summary>
+        void NavigateAddEditJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, string text, bool flag = default, bool flag2 = default);
+
+        /// <summary>
+        /// Opens the view NavigateAddInventoryLocation stands for.
+        /// </summary>
+        void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateAddOrEditComponent stands for.
+        /// </summary>
+        void NavigateAddOrEditComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3, bool isReadOnly = default, bool isChildToSystemArea = default, bool isEditMode = default);
+
+        /// <summary>
+        /// Opens the view NavigateAssignMultipleResponsibilityView stands for.
+        /// </summary>
+        void NavigateAssignMultipleResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateAssignResponsibilityView stands for.
+        /// </summary>
+        void NavigateAssignResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateCloneResource stands for.
+        /// </summary>
+        void NavigateCloneResource(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3);
+
+        /// <summary>
+        /// Opens the view NavigateCommonCounterNotUpdatedDialog stands for.
+        /// </summary>
+        void NavigateCommonCounterNotUpdatedDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateComponentCategorySystemAreaTree stands for.
+        /// </summary>
+        void NavigateComponentCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, bool flag, object value4, bool isEdit, bool flag2 = default, bool flag3 = default);
+
+        /// <summary>
+        /// Opens the view NavigateCopyComponent stands for.
+        /// </summary>
+        void NavigateCopyComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateCopyComponentsAcrossCabinAreaDialog stands for.
+        /// </summary>
+        void NavigateCopyComponentsAcrossCabinAreaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2);
+
+        /// <summary>
+        /// Opens the view NavigateEditReportWorkDone stands for.
+        /// </summary>
+        void NavigateEditReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2, bool ShowCloseOutCommentsOnly = default);
+
+        /// <summary>
+        /// Opens the view NavigateEditRoundReportWorkDone stands for.
+        /// </summary>
+        void NavigateEditRoundReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value2, object value3, object value4);
+
+        /// <summary>
+        /// Opens the view NavigateHDMStandingWODialog stands for.
+        /// </summary>
+        void NavigateHDMStandingWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateHdmHistoryWODetail stands for.
+        /// </summary>
+        void NavigateHdmHistoryWODetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, object value4, object value5);
+
+        /// <summary>
+        /// Opens the view NavigateHdmJobs stands for.
+        /// </summary>
+        void NavigateHdmJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateHmmChangeResponsibility stands for.
+        /// </summary>
+        void NavigateHmmChangeResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2);
+
+        /// <summary>
+        /// Opens the view NavigateHmmCloseWorkOrderDialog stands for.
+        /// </summary>
+        void NavigateHmmCloseWorkOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateHotelDefectApproveReschedule stands for.
+        /// </summary>
+        void NavigateHotelDefectApproveReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.DateTime? dateTime, object value, string text4, int? number);
+
+        /// <summary>
+        /// Opens the view NavigateHotelDefectReportWorkDone stands for.
+        /// </summary>
+        void NavigateHotelDefectReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateHotelDefectReschedule stands for.
+        /// </summary>
+        void NavigateHotelDefectReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateMapComponentDialog stands for.
+        /// </summary>
+        void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateReportWorkDone stands for.
+        /// </summary>
+        void NavigateReportWorkDone(object value, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3 = default, bool fromDashBoard = default);
+
+        /// <summary>
+        /// Opens the view NavigateReschduleHistory stands for.
+        /// </summary>
+        void NavigateReschduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateRoundsReportWorkOrder stands for.
+        /// </summary>
+        void NavigateRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2);
+
+        /// <summary>
+        /// Opens the view NavigateSearchDefectsDialog stands for.
+        /// </summary>
+        void NavigateSearchDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+
+        /// <summary>
+        /// Opens the view NavigateSelectCrewDialog stands for.
+        /// </summary>
+        void NavigateSelectCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToComponentView stands for.
+        /// </summary>
+        void NavigateToComponentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateToCopyMultipleComponentsWizardDialog stands for.
+        /// </summary>
+        void NavigateToCopyMultipleComponentsWizardDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, object value4);
+
+        /// <summary>
+        /// Opens the view NavigateToHeadOfDepartmentView stands for.
+        /// </summary>
+        void NavigateToHeadOfDepartmentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter hotelDefectManagerStartParameter, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateToHotelDefectCrewTaskView stands for.
+        /// </summary>
+        void NavigateToHotelDefectCrewTaskView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateToHotelDefectMaintenanceHistory stands for.
+        /// </summary>
+        void NavigateToHotelDefectMaintenanceHistory(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateToManageHierarchyView stands for.
+        /// </summary>
+        void NavigateToManageHierarchyView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateToMapJobDialog stands for.
+        /// </summary>
+        void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToRemoveComponentAcrossCabinDialogView stands for.
+        /// </summary>
+        void NavigateToRemoveComponentAcrossCabinDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateToRetrieveComponentView stands for.
+        /// </summary>
+        void NavigateToRetrieveComponentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToRetrieveJobView stands for.
+        /// </summary>
+        void NavigateToRetrieveJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value);
+
+        /// <summary>
+        /// Opens the view NavigateUpdateWorkOrderDescription stands for.
+        /// </summary>
+        void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateViewRoundsReportWorkOrder stands for.
+        /// </summary>
+        void NavigateViewRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3);
+
+        /// <summary>
+        /// Opens the view NavigateWorkOrder stands for.
+        /// </summary>
+        void NavigateWorkOrder(object value);
+
+        /// <summary>
+        /// Opens the view NavigateWorkOrderJobDescription stands for.
+        /// </summary>
+        void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateWorkOrderSpareDetails stands for.
+        /// </summary>
+        void NavigateWorkOrderSpareDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
     }
 }

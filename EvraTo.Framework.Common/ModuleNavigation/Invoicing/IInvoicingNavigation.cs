@@ -3,7 +3,221 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
     /// <summary>
     /// Opens the views of the Invoicing area.
     /// </summary>
-    public partial interface IInvoicingNavigation
+    public interface IInvoicingNavigation
     {
+        /// <summary>
+        /// Opens the view AddEditRecoveryLinesDialogView stands for.
+        /// </summary>
+        void AddEditRecoveryLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5, string text, object value6, object value7);
+
+        /// <summary>
+        /// Opens the view AgentAdvancesLookupView stands for.
+        /// </summary>
+        void AgentAdvancesLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback, object value, object value2);
+
+        /// <summary>
+        /// Opens the view EntityAddEditRechargeLinesDialogView stands for.
+        /// </summary>
+        void EntityAddEditRechargeLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, string text3);
+
+        /// <summary>
+        /// Opens the view EntityAddEditRecoveryLinesDialogView stands for.
+        /// </summary>
+        void EntityAddEditRecoveryLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5, object value6, string text, object value7, object value8, System.Delegate callback, object value9, object value10, object value11);
+
+        /// <summary>
+        /// Opens the view EntityAllocateAccountDialogView stands for.
+        /// </summary>
+        void EntityAllocateAccountDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5);
+
+        /// <summary>
+        /// Opens the view EntityDisputeNonPOInvoiceDialogView stands for.
+        /// </summary>
+        void EntityDisputeNonPOInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text, string text2, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view EntityInvoicingApproveInvoice stands for.
+        /// </summary>
+        void EntityInvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, int number2);
+
+        /// <summary>
+        /// Opens the view EntityInvoicingNavigateChangeRouting stands for.
+        /// </summary>
+        void EntityInvoicingNavigateChangeRouting(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view EntityInvoicingNavigateEditInvoice stands for.
+        /// </summary>
+        void EntityInvoicingNavigateEditInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, bool flag, bool flag2);
+
+        /// <summary>
+        /// Opens the view EntityInvoicingNavigateRegisterInvoice stands for.
+        /// </summary>
+        void EntityInvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+
+        /// <summary>
+        /// Opens the view EntityInvoicingViewInvoiceOrderDetail stands for.
+        /// </summary>
+        void EntityInvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view EntityReplaceAccountCodesDialogViewModel stands for.
+        /// </summary>
+        void EntityReplaceAccountCodesDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view EntityUnmatchedViewOrderDialogView stands for.
+        /// </summary>
+        void EntityUnmatchedViewOrderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view InvoicingApproveInvoice stands for.
+        /// </summary>
+        void InvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view InvoicingApproveInvoiceForNonPO stands for.
+        /// </summary>
+        void InvoicingApproveInvoiceForNonPO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+
+        /// <summary>
+        /// Opens the view InvoicingNavigateChangeRouting stands for.
+        /// </summary>
+        void InvoicingNavigateChangeRouting(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view InvoicingNavigateDisputeInvoice stands for.
+        /// </summary>
+        void InvoicingNavigateDisputeInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text, string text2, bool flag2, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view InvoicingNavigateEditInvoice stands for.
+        /// </summary>
+        void InvoicingNavigateEditInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, bool flag, object value5, object value6, object value7 = default, bool flag2 = default);
+
+        /// <summary>
+        /// Opens the view InvoicingNavigateEntityInvoiceManagement stands for.
+        /// </summary>
+        void InvoicingNavigateEntityInvoiceManagement(System.Collections.Generic.Dictionary<string, object> dictionary = default);
+
+        /// <summary>
+        /// Opens the view InvoicingNavigateInvoiceManagement stands for.
+        /// </summary>
+        void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum = default, object value4 = default);
+
+        /// <summary>
+        /// Opens the view InvoicingNavigateInvoiceSearch stands for.
+        /// </summary>
+        void InvoicingNavigateInvoiceSearch();
+
+        /// <summary>
+        /// Opens the view InvoicingNavigateRegisterInvoice stands for.
+        /// </summary>
+        void InvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, object value = default, bool flag2 = default);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditCommitmentsDialogView stands for.
+        /// </summary>
+        void NavigateAddEditCommitmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateAllocateAccount stands for.
+        /// </summary>
+        void NavigateAllocateAccount(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5, object value6);
+
+        /// <summary>
+        /// Opens the view NavigateCashAccountApprovedLogDetailsDialogView stands for.
+        /// </summary>
+        void NavigateCashAccountApprovedLogDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateDisputedIncoicesView stands for.
+        /// </summary>
+        void NavigateDisputedIncoicesView();
+
+        /// <summary>
+        /// Opens the view NavigateEntityAddNonPoDocument stands for.
+        /// </summary>
+        void NavigateEntityAddNonPoDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateEntityAuthoriseDisputeComparator stands for.
+        /// </summary>
+        void NavigateEntityAuthoriseDisputeComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateEntityEditUnmatchedInvoiceView stands for.
+        /// </summary>
+        void NavigateEntityEditUnmatchedInvoiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateEntityInvoiceSearchView stands for.
+        /// </summary>
+        void NavigateEntityInvoiceSearchView();
+
+        /// <summary>
+        /// Opens the view NavigateInvoiceComparator stands for.
+        /// </summary>
+        void NavigateInvoiceComparator(object value = default);
+
+        /// <summary>
+        /// Opens the view NavigateInvoiceComparatorAnalysisView stands for.
+        /// </summary>
+        void NavigateInvoiceComparatorAnalysisView();
+
+        /// <summary>
+        /// Opens the view NavigateMultiAllocateAccount stands for.
+        /// </summary>
+        void NavigateMultiAllocateAccount(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigatePurchasingInvoiceAnalysisView stands for.
+        /// </summary>
+        void NavigatePurchasingInvoiceAnalysisView();
+
+        /// <summary>
+        /// Opens the view NavigateReviewSubmittedVcaDialog stands for.
+        /// </summary>
+        void NavigateReviewSubmittedVcaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.DateTime? dateTime, object value4, System.Action<string> action);
+
+        /// <summary>
+        /// Opens the view NavigateSaveSeafarerRecoverySummary stands for.
+        /// </summary>
+        void NavigateSaveSeafarerRecoverySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> dictionary, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateSeafarerRecoveriesDialog stands for.
+        /// </summary>
+        void NavigateSeafarerRecoveriesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateSeafarerRecoveryAuditLogsDialog stands for.
+        /// </summary>
+        void NavigateSeafarerRecoveryAuditLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateSeafarerRecoveryDuplicatesDialog stands for.
+        /// </summary>
+        void NavigateSeafarerRecoveryDuplicatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateSeafarerRecoveryLinkInvoiceDetailDialog stands for.
+        /// </summary>
+        void NavigateSeafarerRecoveryLinkInvoiceDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<System.Tuple<string, string>> list);
+
+        /// <summary>
+        /// Opens the view NavigateToAgentAdvances stands for.
+        /// </summary>
+        void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToEditEntityComparatorInvoice stands for.
+        /// </summary>
+        void NavigateToEditEntityComparatorInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Action<string> action);
+
+        /// <summary>
+        /// Opens the view ReplaceAccountCodesDialogView stands for.
+        /// </summary>
+        void ReplaceAccountCodesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
     }
 }

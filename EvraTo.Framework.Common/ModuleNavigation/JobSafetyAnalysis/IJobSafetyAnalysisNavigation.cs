@@ -3,7 +3,111 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
     /// <summary>
     /// Opens the views of the JobSafetyAnalysis area.
     /// </summary>
-    public partial interface IJobSafetyAnalysisNavigation
+    public interface IJobSafetyAnalysisNavigation
     {
+        /// <summary>
+        /// Opens the view JSAPendingWOReportDialog stands for.
+        /// </summary>
+        void JSAPendingWOReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateAddCrew stands for.
+        /// </summary>
+        void NavigateAddCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateCancelJobSafetyAnalysis stands for.
+        /// </summary>
+        void NavigateCancelJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateCreateJobWizardView stands for.
+        /// </summary>
+        void NavigateCreateJobWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateEditJSACommentsView stands for.
+        /// </summary>
+        void NavigateEditJSACommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateEditJobSafetyAnalysis stands for.
+        /// </summary>
+        void NavigateEditJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateFileAttachments stands for.
+        /// </summary>
+        void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable, object value, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateJobSafetyAnalysisView stands for.
+        /// </summary>
+        void NavigateJobSafetyAnalysisView(object value);
+
+        /// <summary>
+        /// Opens the view NavigateLandingPage stands for.
+        /// </summary>
+        void NavigateLandingPage();
+
+        /// <summary>
+        /// Opens the view NavigateMapComponent stands for.
+        /// </summary>
+        void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.List<string> list, object value, string text3);
+
+        /// <summary>
+        /// Opens the view NavigateMapRiskAssessmentView stands for.
+        /// </summary>
+        void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateSimultaneousJobsDialog stands for.
+        /// </summary>
+        void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToAcknowledgeCrewDetailsViewDialog stands for.
+        /// </summary>
+        void NavigateToAcknowledgeCrewDetailsViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToAcknowledgeToolBoxTalkDialogView stands for.
+        /// </summary>
+        void NavigateToAcknowledgeToolBoxTalkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToAcknowledgeToolBoxTalkLoginDialogView stands for.
+        /// </summary>
+        void NavigateToAcknowledgeToolBoxTalkLoginDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToCompleteTaskDialogView stands for.
+        /// </summary>
+        void NavigateToCompleteTaskDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToCreateJsaFromLibraryDialog stands for.
+        /// </summary>
+        void NavigateToCreateJsaFromLibraryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToLinkedComponentDetailsDialog stands for.
+        /// </summary>
+        void NavigateToLinkedComponentDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigationAddEditHazard stands for.
+        /// </summary>
+        void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, string text3);
+
+        /// <summary>
+        /// Opens the view NavigationAddFCMDialog stands for.
+        /// </summary>
+        void NavigationAddFCMDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, int number, string text2);
+
+        /// <summary>
+        /// Opens the view NavigationHazardsIdentification stands for.
+        /// </summary>
+        void NavigationHazardsIdentification(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
     }
 }

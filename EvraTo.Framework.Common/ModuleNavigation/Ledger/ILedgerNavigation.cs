@@ -3,7 +3,326 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
     /// <summary>
     /// Opens the views of the Ledger area.
     /// </summary>
-    public partial interface ILedgerNavigation
+    public interface ILedgerNavigation
     {
+        /// <summary>
+        /// Opens the view AddAttachmentLedgerNavigation stands for.
+        /// </summary>
+        void AddAttachmentLedgerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> iEnumerable);
+
+        /// <summary>
+        /// Opens the view AddEditEntityLedgerRecoveryDialogView stands for.
+        /// </summary>
+        void AddEditEntityLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2, object value4, object value5, bool flag, bool flag2);
+
+        /// <summary>
+        /// Opens the view AddEditLedgerRecoveryDialogView stands for.
+        /// </summary>
+        void AddEditLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2, object value4);
+
+        /// <summary>
+        /// Opens the view AddEditStatementGroupDialogView stands for.
+        /// </summary>
+        void AddEditStatementGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view AddVoucherHeaderDocumentView stands for.
+        /// </summary>
+        void AddVoucherHeaderDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, object value2 = default);
+
+        /// <summary>
+        /// Opens the view AuxAccountBalanceDialogView stands for.
+        /// </summary>
+        void AuxAccountBalanceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text, object value, object value2, string text2, object value3, object value4);
+
+        /// <summary>
+        /// Opens the view ConsolidatedGLCoyListingDialogView stands for.
+        /// </summary>
+        void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view ConsolidatedVoucherActionsDialogView stands for.
+        /// </summary>
+        void ConsolidatedVoucherActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text);
+
+        /// <summary>
+        /// Opens the view CopyEditTransactionDialogView stands for.
+        /// </summary>
+        void CopyEditTransactionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text);
+
+        /// <summary>
+        /// Opens the view CreateBankVoucher stands for.
+        /// </summary>
+        void CreateBankVoucher(object value, object value2 = default);
+
+        /// <summary>
+        /// Opens the view CreateLedgerMemoNavigation stands for.
+        /// </summary>
+        void CreateLedgerMemoNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, bool flag, bool flag2, string text3);
+
+        /// <summary>
+        /// Opens the view CreateReversalAccountConsolidatedLedger stands for.
+        /// </summary>
+        void CreateReversalAccountConsolidatedLedger(object value);
+
+        /// <summary>
+        /// Opens the view CreateReversalAccountLedger stands for.
+        /// </summary>
+        void CreateReversalAccountLedger(object value, object value2 = default);
+
+        /// <summary>
+        /// Opens the view CreateVesselAccountConsolidatedLedger stands for.
+        /// </summary>
+        void CreateVesselAccountConsolidatedLedger(object value);
+
+        /// <summary>
+        /// Opens the view CreateVesselAccountLedger stands for.
+        /// </summary>
+        void CreateVesselAccountLedger(object value, string key = default);
+
+        /// <summary>
+        /// Opens the view CreateVesselPreviousYearJournalLedger stands for.
+        /// </summary>
+        void CreateVesselPreviousYearJournalLedger(object value, object value2 = default);
+
+        /// <summary>
+        /// Opens the view CreateVesselPreviousYearReversalLedger stands for.
+        /// </summary>
+        void CreateVesselPreviousYearReversalLedger(object value, object value2 = default);
+
+        /// <summary>
+        /// Opens the view CustomerStatementReportConsolidatedDialogView stands for.
+        /// </summary>
+        void CustomerStatementReportConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view CustomerStatementReportDialogView stands for.
+        /// </summary>
+        void CustomerStatementReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view EntityLedgerEntryEditDateView stands for.
+        /// </summary>
+        void EntityLedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view EntityLedgerEntrySplitView stands for.
+        /// </summary>
+        void EntityLedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3 = default);
+
+        /// <summary>
+        /// Opens the view EntityPurchaseLedgerInvoicesListDialogView stands for.
+        /// </summary>
+        void EntityPurchaseLedgerInvoicesListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view EntityTransactionEditDialogView stands for.
+        /// </summary>
+        void EntityTransactionEditDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, bool flag2, object value2);
+
+        /// <summary>
+        /// Opens the view EntityTransactionListDialogView stands for.
+        /// </summary>
+        void EntityTransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text, string text2);
+
+        /// <summary>
+        /// Opens the view FundRequestJournalDialog stands for.
+        /// </summary>
+        void FundRequestJournalDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view GeneralLedgerReportView stands for.
+        /// </summary>
+        void GeneralLedgerReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, bool flag);
+
+        /// <summary>
+        /// Opens the view GenerateConsolidatedPrepamentDialog stands for.
+        /// </summary>
+        void GenerateConsolidatedPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view JournalLedgerNavigation stands for.
+        /// </summary>
+        void JournalLedgerNavigation(string text, string text2, object value);
+
+        /// <summary>
+        /// Opens the view LedgerEntryAlternativeRatesView stands for.
+        /// </summary>
+        void LedgerEntryAlternativeRatesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view LedgerEntryEditDateView stands for.
+        /// </summary>
+        void LedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, object value2, bool flag = default);
+
+        /// <summary>
+        /// Opens the view LedgerEntrySplitView stands for.
+        /// </summary>
+        void LedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3 = default);
+
+        /// <summary>
+        /// Opens the view LedgerNavigationRecentVouchers stands for.
+        /// </summary>
+        void LedgerNavigationRecentVouchers(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NRSGeneralLedgerReportView stands for.
+        /// </summary>
+        void NRSGeneralLedgerReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateBankFileDetailDialogView stands for.
+        /// </summary>
+        void NavigateBankFileDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateCreateRecurringJournalsDialog stands for.
+        /// </summary>
+        void NavigateCreateRecurringJournalsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateDialogByViewName stands for.
+        /// </summary>
+        void NavigateDialogByViewName(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+
+        /// <summary>
+        /// Opens the view NavigateEntityGLTransactionModifyAllAuxDialog stands for.
+        /// </summary>
+        void NavigateEntityGLTransactionModifyAllAuxDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, string text2);
+
+        /// <summary>
+        /// Opens the view NavigateEntitySalesLedger stands for.
+        /// </summary>
+        void NavigateEntitySalesLedger(object value);
+
+        /// <summary>
+        /// Opens the view NavigateGenerateEntityPrepamentDialog stands for.
+        /// </summary>
+        void NavigateGenerateEntityPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigatePostToLedgerDialogView stands for.
+        /// </summary>
+        void NavigatePostToLedgerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateVesselAddPromiseDateDialog stands for.
+        /// </summary>
+        void NavigateVesselAddPromiseDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view OpenEntityPurchaseLedger stands for.
+        /// </summary>
+        void OpenEntityPurchaseLedger();
+
+        /// <summary>
+        /// Opens the view OpenEntitySalesLedger stands for.
+        /// </summary>
+        void OpenEntitySalesLedger();
+
+        /// <summary>
+        /// Opens the view OpenSearchVoucherTransactionDetail stands for.
+        /// </summary>
+        void OpenSearchVoucherTransactionDetail(object value, bool flag);
+
+        /// <summary>
+        /// Opens the view OpenVesselAccountLedger stands for.
+        /// </summary>
+        void OpenVesselAccountLedger();
+
+        /// <summary>
+        /// Opens the view OpenVesselPurchaseLedger stands for.
+        /// </summary>
+        void OpenVesselPurchaseLedger();
+
+        /// <summary>
+        /// Opens the view PrepamentsConsolidatedDialogView stands for.
+        /// </summary>
+        void PrepamentsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view SalesLedgerConsolidatedInvListDailogView stands for.
+        /// </summary>
+        void SalesLedgerConsolidatedInvListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view SalesLedgerInvoicesListDailogView stands for.
+        /// </summary>
+        void SalesLedgerInvoicesListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view SaveDataEntry stands for.
+        /// </summary>
+        void SaveDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, System.Delegate callback2);
+
+        /// <summary>
+        /// Opens the view SaveInterCoDataEntry stands for.
+        /// </summary>
+        void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? gLVoucherStatus, System.Delegate callback, System.Delegate callback2);
+
+        /// <summary>
+        /// Opens the view SearchVoucherConsoTransactionDetail stands for.
+        /// </summary>
+        void SearchVoucherConsoTransactionDetail(object value);
+
+        /// <summary>
+        /// Opens the view ShowIntercoVouchersSummaryDailogView stands for.
+        /// </summary>
+        void ShowIntercoVouchersSummaryDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view StatementGroupMaintainerDailogView stands for.
+        /// </summary>
+        void StatementGroupMaintainerDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view TransactionEditDialogueView stands for.
+        /// </summary>
+        void TransactionEditDialogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, bool flag2, object value2);
+
+        /// <summary>
+        /// Opens the view TransactionEntityAccountLedgerNavigation stands for.
+        /// </summary>
+        void TransactionEntityAccountLedgerNavigation(object value = default);
+
+        /// <summary>
+        /// Opens the view TransactionListDialogView stands for.
+        /// </summary>
+        void TransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text);
+
+        /// <summary>
+        /// Opens the view TransactionVesselAccountLedgerNavigation stands for.
+        /// </summary>
+        void TransactionVesselAccountLedgerNavigation(System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view VesPurchaseLedgerConsInvoiceListDialogView stands for.
+        /// </summary>
+        void VesPurchaseLedgerConsInvoiceListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view ViewInvoiceConsolidatedDialogView stands for.
+        /// </summary>
+        void ViewInvoiceConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view ViewPaymentHistoryDialogView stands for.
+        /// </summary>
+        void ViewPaymentHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view ViewSalesInvoiceDialogView stands for.
+        /// </summary>
+        void ViewSalesInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view VoyageCostCenterDialogView stands for.
+        /// </summary>
+        void VoyageCostCenterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view VoyageTransListView stands for.
+        /// </summary>
+        void VoyageTransListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
     }
 }

@@ -3,7 +3,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MasterPlanner
     /// <summary>
     /// Opens the views of the MasterPlanner area.
     /// </summary>
-    public partial interface IMasterPlannerNavigation
+    public interface IMasterPlannerNavigation
     {
+        /// <summary>
+        /// Opens the view NavigatesToSolvedBerthDetailDialogView stands for.
+        /// </summary>
+        void NavigatesToSolvedBerthDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2);
     }
 }

@@ -3,7 +3,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MobilisationOverview
     /// <summary>
     /// Opens the views of the MobilisationOverview area.
     /// </summary>
-    public partial interface IMobilisationOverviewNavigation
+    public interface IMobilisationOverviewNavigation
     {
+        /// <summary>
+        /// Opens the view MobilisationOverviewNavigateCrewPoolVesselDetailsDialogView stands for.
+        /// </summary>
+        void MobilisationOverviewNavigateCrewPoolVesselDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view MobilisationOverviewNavigateReleasedCrewView stands for.
+        /// </summary>
+        void MobilisationOverviewNavigateReleasedCrewView(EvraTo.DataServices.Shared.Contracts.Common.Lookup lookup);
+
+        /// <summary>
+        /// Opens the view MobilisationOverviewNavigationCrewScheduleActivityView stands for.
+        /// </summary>
+        void MobilisationOverviewNavigationCrewScheduleActivityView(System.Collections.Generic.Dictionary<string, object> dictionary);
     }
 }

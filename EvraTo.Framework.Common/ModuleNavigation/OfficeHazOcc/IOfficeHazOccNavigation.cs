@@ -3,7 +3,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OfficeHazOcc
     /// <summary>
     /// Opens the views of the OfficeHazOcc area.
     /// </summary>
-    public partial interface IOfficeHazOccNavigation
+    public interface IOfficeHazOccNavigation
     {
+        /// <summary>
+        /// Opens the view NavigateToOfficeHazOccSafeActNaivigationView stands for.
+        /// </summary>
+        void NavigateToOfficeHazOccSafeActNaivigationView(object value);
+
+        /// <summary>
+        /// Opens the view NavigateToOfficeStartExisting stands for.
+        /// </summary>
+        void NavigateToOfficeStartExisting(object value);
     }
 }

@@ -3,7 +3,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OfficeInspection
     /// <summary>
     /// Opens the views of the OfficeInspection area.
     /// </summary>
-    public partial interface IOfficeInspectionNavigation
+    public interface IOfficeInspectionNavigation
     {
+        /// <summary>
+        /// Opens the view InspectionNavigateStartExisting stands for.
+        /// </summary>
+        void InspectionNavigateStartExisting(object value);
+
+        /// <summary>
+        /// Opens the view NavigateInspectionDashboard stands for.
+        /// </summary>
+        void NavigateInspectionDashboard();
     }
 }

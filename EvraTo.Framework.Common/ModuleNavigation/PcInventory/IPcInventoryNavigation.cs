@@ -3,7 +3,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PcInventory
     /// <summary>
     /// Opens the views of the PcInventory area.
     /// </summary>
-    public partial interface IPcInventoryNavigation
+    public interface IPcInventoryNavigation
     {
+
     }
 }

@@ -3,7 +3,1116 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
     /// <summary>
     /// Opens the views of the PlannedMaintenance area.
     /// </summary>
-    public partial interface IPlannedMaintenanceNavigation
+    public interface IPlannedMaintenanceNavigation
     {
+        /// <summary>
+        /// Opens the view ConsumptionApprovalConfirmationDialog stands for.
+        /// </summary>
+        void ConsumptionApprovalConfirmationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter lubeOilNavigationParameter);
+
+        /// <summary>
+        /// Opens the view LubeOilMappedConsumablesDialog stands for.
+        /// </summary>
+        void LubeOilMappedConsumablesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NaviagteFileAttachments stands for.
+        /// </summary>
+        void NaviagteFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, int? number, int number2);
+
+        /// <summary>
+        /// Opens the view NaviagtePlannedMaintenanceAttachments stands for.
+        /// </summary>
+        void NaviagtePlannedMaintenanceAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory);
+
+        /// <summary>
+        /// Opens the view NaviagteSupportingDocumentsAddEditView stands for.
+        /// </summary>
+        void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> list, string text, object value, string text2, string text3, object value2, object value3, string text4, object value4, string text5);
+
+        /// <summary>
+        /// Opens the view NavigateAddComponentRotation stands for.
+        /// </summary>
+        void NavigateAddComponentRotation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+
+        /// <summary>
+        /// Opens the view NavigateAddComponentToLandingBasketDialog stands for.
+        /// </summary>
+        void NavigateAddComponentToLandingBasketDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditJob stands for.
+        /// </summary>
+        void NavigateAddEditJob(string text, string text2, string text3, string text4, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag3 = default, bool flag4 = default, bool flag5 = default, bool flag6 = default);
+
+        /// <summary>
+        /// Opens the view NavigateAddFromCatalogueView stands for.
+        /// </summary>
+        void NavigateAddFromCatalogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateAddGoodsReceipt stands for.
+        /// </summary>
+        void NavigateAddGoodsReceipt(object value);
+
+        /// <summary>
+        /// Opens the view NavigateAddInventoryLocation stands for.
+        /// </summary>
+        void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+
+        /// <summary>
+        /// Opens the view NavigateAddInventoryStockSearchView stands for.
+        /// </summary>
+        void NavigateAddInventoryStockSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateAddMultipleLocations stands for.
+        /// </summary>
+        void NavigateAddMultipleLocations(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+
+        /// <summary>
+        /// Opens the view NavigateAddNewPart stands for.
+        /// </summary>
+        void NavigateAddNewPart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateAddNewService stands for.
+        /// </summary>
+        void NavigateAddNewService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateAddOrEditComponent stands for.
+        /// </summary>
+        void NavigateAddOrEditComponent(object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3 = default, bool flag = default, bool flag2 = default, bool flag3 = default, object value4 = default, bool flag4 = default);
+
+        /// <summary>
+        /// Opens the view NavigateAddOrEditSpares stands for.
+        /// </summary>
+        void NavigateAddOrEditSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2 = default, object isScreenHavingMaintenanceGridView = default, bool flag = default);
+
+        /// <summary>
+        /// Opens the view NavigateAddPartToLocation stands for.
+        /// </summary>
+        void NavigateAddPartToLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateAddToPurchaseBasket stands for.
+        /// </summary>
+        void NavigateAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateAddVesselEPermitDetail stands for.
+        /// </summary>
+        void NavigateAddVesselEPermitDetail(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateAddVesselEPermitDialog stands for.
+        /// </summary>
+        void NavigateAddVesselEPermitDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateAdjustStock stands for.
+        /// </summary>
+        void NavigateAdjustStock(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateApproveRescheduleWorkOrder stands for.
+        /// </summary>
+        void NavigateApproveRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateAwaitingApprovalPopup stands for.
+        /// </summary>
+        void NavigateAwaitingApprovalPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateBulkImport stands for.
+        /// </summary>
+        void NavigateBulkImport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateBulkImportSummaryView stands for.
+        /// </summary>
+        void NavigateBulkImportSummaryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateBulkSpareImportBeyondMaxLengthView stands for.
+        /// </summary>
+        void NavigateBulkSpareImportBeyondMaxLengthView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateCatalogueMappedComponentDetailsView stands for.
+        /// </summary>
+        void NavigateCatalogueMappedComponentDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateCertificatesHistoryDialog stands for.
+        /// </summary>
+        void NavigateCertificatesHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5);
+
+        /// <summary>
+        /// Opens the view NavigateCertificatesReportWorkOrder stands for.
+        /// </summary>
+        void NavigateCertificatesReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3 = default);
+
+        /// <summary>
+        /// Opens the view NavigateChangeResponsibility stands for.
+        /// </summary>
+        void NavigateChangeResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2);
+
+        /// <summary>
+        /// Opens the view NavigateCloneResource stands for.
+        /// </summary>
+        void NavigateCloneResource(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3);
+
+        /// <summary>
+        /// Opens the view NavigateCloseOrderWizardViewDialog stands for.
+        /// </summary>
+        void NavigateCloseOrderWizardViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateCloseWorkOrderDialog stands for.
+        /// </summary>
+        void NavigateCloseWorkOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateComponent stands for.
+        /// </summary>
+        void NavigateComponent(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateComponentCounter stands for.
+        /// </summary>
+        void NavigateComponentCounter(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateComponentCounterEditRunningHourDetails stands for.
+        /// </summary>
+        void NavigateComponentCounterEditRunningHourDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, bool flag = default);
+
+        /// <summary>
+        /// Opens the view NavigateComponentCounterUpdateReadings stands for.
+        /// </summary>
+        void NavigateComponentCounterUpdateReadings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value);
+
+        /// <summary>
+        /// Opens the view NavigateComponentGroup stands for.
+        /// </summary>
+        void NavigateComponentGroup(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateComponentRotation stands for.
+        /// </summary>
+        void NavigateComponentRotation(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateConditionalTriggerDailogue stands for.
+        /// </summary>
+        void NavigateConditionalTriggerDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object baseID, object componentId, object pstId);
+
+        /// <summary>
+        /// Opens the view NavigateControlOfWorkDashboardOverview stands for.
+        /// </summary>
+        void NavigateControlOfWorkDashboardOverview();
+
+        /// <summary>
+        /// Opens the view NavigateCopyDescriptionDialog stands for.
+        /// </summary>
+        void NavigateCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3 = default, bool flag = default);
+
+        /// <summary>
+        /// Opens the view NavigateCopySparesDialog stands for.
+        /// </summary>
+        void NavigateCopySparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateCreateRequisition stands for.
+        /// </summary>
+        void NavigateCreateRequisition(object value);
+
+        /// <summary>
+        /// Opens the view NavigateEPermitLinkedDetailsDialogView stands for.
+        /// </summary>
+        void NavigateEPermitLinkedDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateEditCBMStandards stands for.
+        /// </summary>
+        void NavigateEditCBMStandards(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+
+        /// <summary>
+        /// Opens the view NavigateEditInventoryLocation stands for.
+        /// </summary>
+        void NavigateEditInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+
+        /// <summary>
+        /// Opens the view NavigateEditJobDialog stands for.
+        /// </summary>
+        void NavigateEditJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateFindSpare stands for.
+        /// </summary>
+        void NavigateFindSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateFreightMemo stands for.
+        /// </summary>
+        void NavigateFreightMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3);
+
+        /// <summary>
+        /// Opens the view NavigateFreightOrder stands for.
+        /// </summary>
+        void NavigateFreightOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3);
+
+        /// <summary>
+        /// Opens the view NavigateGlobalPartsSearchDialog stands for.
+        /// </summary>
+        void NavigateGlobalPartsSearchDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateHazardousGoodsReport stands for.
+        /// </summary>
+        void NavigateHazardousGoodsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateHseAssessment stands for.
+        /// </summary>
+        void NavigateHseAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateImageEditorView stands for.
+        /// </summary>
+        void NavigateImageEditorView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateImageViewer stands for.
+        /// </summary>
+        void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text);
+
+        /// <summary>
+        /// Opens the view NavigateInsufficientSparesWorkOrderView stands for.
+        /// </summary>
+        void NavigateInsufficientSparesWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateInventoryByComponentReport stands for.
+        /// </summary>
+        void NavigateInventoryByComponentReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateInventoryByLocationReport stands for.
+        /// </summary>
+        void NavigateInventoryByLocationReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateInventoryUpdateByComponent stands for.
+        /// </summary>
+        void NavigateInventoryUpdateByComponent(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, bool flag, object value4);
+
+        /// <summary>
+        /// Opens the view NavigateInventoryUpdateSelectComponent stands for.
+        /// </summary>
+        void NavigateInventoryUpdateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, string text);
+
+        /// <summary>
+        /// Opens the view NavigateInventoryValueReport stands for.
+        /// </summary>
+        void NavigateInventoryValueReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateJobs stands for.
+        /// </summary>
+        void NavigateJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateLinkSpare stands for.
+        /// </summary>
+        void NavigateLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> list, bool flag = default, bool flag2 = default);
+
+        /// <summary>
+        /// Opens the view NavigateManageBarcodeDialog stands for.
+        /// </summary>
+        void NavigateManageBarcodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateManifestReport stands for.
+        /// </summary>
+        void NavigateManifestReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateMapComponent stands for.
+        /// </summary>
+        void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateMapComponentDialog stands for.
+        /// </summary>
+        void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateMapFormMasterSystemTree stands for.
+        /// </summary>
+        void NavigateMapFormMasterSystemTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3);
+
+        /// <summary>
+        /// Opens the view NavigateMapInventoryLocation stands for.
+        /// </summary>
+        void NavigateMapInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateMapJsaDialog stands for.
+        /// </summary>
+        void NavigateMapJsaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateMapLocation stands for.
+        /// </summary>
+        void NavigateMapLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateMoveSparesPartialQuantityDialogView stands for.
+        /// </summary>
+        void NavigateMoveSparesPartialQuantityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateMoveSparesView stands for.
+        /// </summary>
+        void NavigateMoveSparesView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateOrderLinesDialog stands for.
+        /// </summary>
+        void NavigateOrderLinesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateOrdersForVesselView stands for.
+        /// </summary>
+        void NavigateOrdersForVesselView();
+
+        /// <summary>
+        /// Opens the view NavigateParameterPerformanceDialog stands for.
+        /// </summary>
+        void NavigateParameterPerformanceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigatePendingComponentDialog stands for.
+        /// </summary>
+        void NavigatePendingComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigatePendingFreightOrders stands for.
+        /// </summary>
+        void NavigatePendingFreightOrders(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigatePendingJobDialog stands for.
+        /// </summary>
+        void NavigatePendingJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem = default);
+
+        /// <summary>
+        /// Opens the view NavigatePendingRequestPopup stands for.
+        /// </summary>
+        void NavigatePendingRequestPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigatePmsOverviewReport stands for.
+        /// </summary>
+        void NavigatePmsOverviewReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigatePurchaseBasket stands for.
+        /// </summary>
+        void NavigatePurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = default);
+
+        /// <summary>
+        /// Opens the view NavigateQrCodeView stands for.
+        /// </summary>
+        void NavigateQrCodeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text);
+
+        /// <summary>
+        /// Opens the view NavigateReassignReportFormsView stands for.
+        /// </summary>
+        void NavigateReassignReportFormsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3);
+
+        /// <summary>
+        /// Opens the view NavigateRejectComponentDialog stands for.
+        /// </summary>
+        void NavigateRejectComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateRejectJobDialog stands for.
+        /// </summary>
+        void NavigateRejectJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateReopenReschedule stands for.
+        /// </summary>
+        void NavigateReopenReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string text, string text2, object value);
+
+        /// <summary>
+        /// Opens the view NavigateReopenRescheduleWorkOrder stands for.
+        /// </summary>
+        void NavigateReopenRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+
+        /// <summary>
+        /// Opens the view NavigateReportForm stands for.
+        /// </summary>
+        void NavigateReportForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateReportFormMapForm stands for.
+        /// </summary>
+        void NavigateReportFormMapForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+
+        /// <summary>
+        /// Opens the view NavigateReportForms stands for.
+        /// </summary>
+        void NavigateReportForms(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateReportPerformanceRangeWO stands for.
+        /// </summary>
+        void NavigateReportPerformanceRangeWO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateReportWorkDone stands for.
+        /// </summary>
+        void NavigateReportWorkDone(object value);
+
+        /// <summary>
+        /// Opens the view NavigateRescheduleWorkOrder stands for.
+        /// </summary>
+        void NavigateRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateRescheduleWorkOrderPopup stands for.
+        /// </summary>
+        void NavigateRescheduleWorkOrderPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateRevisitRescheduleHistory stands for.
+        /// </summary>
+        void NavigateRevisitRescheduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateRoundsHistoryDialog stands for.
+        /// </summary>
+        void NavigateRoundsHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5 = default);
+
+        /// <summary>
+        /// Opens the view NavigateRoundsReportWorkDoneDialog stands for.
+        /// </summary>
+        void NavigateRoundsReportWorkDoneDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5);
+
+        /// <summary>
+        /// Opens the view NavigateRoundsReportWorkOrder stands for.
+        /// </summary>
+        void NavigateRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateSearchSpareComponentTreeDialogView stands for.
+        /// </summary>
+        void NavigateSearchSpareComponentTreeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateSelectCatalogueView stands for.
+        /// </summary>
+        void NavigateSelectCatalogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateSelectComponent stands for.
+        /// </summary>
+        void NavigateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, string text5 = default);
+
+        /// <summary>
+        /// Opens the view NavigateSpareDetailsAddToPurchaseBasket stands for.
+        /// </summary>
+        void NavigateSpareDetailsAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateSpares stands for.
+        /// </summary>
+        void NavigateSpares(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default, object value2 = default);
+
+        /// <summary>
+        /// Opens the view NavigateSparesCategorySystemAreaTree stands for.
+        /// </summary>
+        void NavigateSparesCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateStandingWODialog stands for.
+        /// </summary>
+        void NavigateStandingWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateStart stands for.
+        /// </summary>
+        void NavigateStart();
+
+        /// <summary>
+        /// Opens the view NavigateStockAgeingReport stands for.
+        /// </summary>
+        void NavigateStockAgeingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateStockLocationDetails stands for.
+        /// </summary>
+        void NavigateStockLocationDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+
+        /// <summary>
+        /// Opens the view NavigateSuggestedOrderLine stands for.
+        /// </summary>
+        void NavigateSuggestedOrderLine(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateSupplierPreferredReasonView stands for.
+        /// </summary>
+        void NavigateSupplierPreferredReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateSurveyScheduleView stands for.
+        /// </summary>
+        void NavigateSurveyScheduleView(string text, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateSystemAreaTreeDialog stands for.
+        /// </summary>
+        void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, bool flag, string text, string text2, bool flag2, string text3);
+
+        /// <summary>
+        /// Opens the view NavigateToAcknowledgeCrewDetailsViewDialog stands for.
+        /// </summary>
+        void NavigateToAcknowledgeCrewDetailsViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditAdhocJobNavigationViewDialog stands for.
+        /// </summary>
+        void NavigateToAddEditAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditAdhocJobView stands for.
+        /// </summary>
+        void NavigateToAddEditAdhocJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditStaff stands for.
+        /// </summary>
+        void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToAddThirdParty stands for.
+        /// </summary>
+        void NavigateToAddThirdParty(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAdhocjobsForCopyDialogView stands for.
+        /// </summary>
+        void NavigateToAdhocjobsForCopyDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAwaitingApprovalJobDescriptionDialogView stands for.
+        /// </summary>
+        void NavigateToAwaitingApprovalJobDescriptionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAwaitingApprovalReviewCommentDialogView stands for.
+        /// </summary>
+        void NavigateToAwaitingApprovalReviewCommentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToCancelWorkPlanningJobDialogView stands for.
+        /// </summary>
+        void NavigateToCancelWorkPlanningJobDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToChangePerformingAuthorityDialog stands for.
+        /// </summary>
+        void NavigateToChangePerformingAuthorityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToCompleteAdhocJobNavigationViewDialog stands for.
+        /// </summary>
+        void NavigateToCompleteAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToCompleteFluidAnalysisWorkOrderView stands for.
+        /// </summary>
+        void NavigateToCompleteFluidAnalysisWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToComponentCounterReport stands for.
+        /// </summary>
+        void NavigateToComponentCounterReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToComponentCounterResetMeter stands for.
+        /// </summary>
+        void NavigateToComponentCounterResetMeter(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToConfirmMapCatalogueItemToInventoryView stands for.
+        /// </summary>
+        void NavigateToConfirmMapCatalogueItemToInventoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToCrewMeetingGuidelinesDialogView stands for.
+        /// </summary>
+        void NavigateToCrewMeetingGuidelinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateToDailyPlanningReportDialog stands for.
+        /// </summary>
+        void NavigateToDailyPlanningReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToDeleteWorkOrder stands for.
+        /// </summary>
+        void NavigateToDeleteWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToEditComponentDialogView stands for.
+        /// </summary>
+        void NavigateToEditComponentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToFluidAnalysisReportWorkDoneView stands for.
+        /// </summary>
+        void NavigateToFluidAnalysisReportWorkDoneView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToImportJobView stands for.
+        /// </summary>
+        void NavigateToImportJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToInactiveComponentWorkOrdersView stands for.
+        /// </summary>
+        void NavigateToInactiveComponentWorkOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToLinkOrderLinesWizardDialogView stands for.
+        /// </summary>
+        void NavigateToLinkOrderLinesWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter lubeOilNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToLubeOilConsumptionStartView stands for.
+        /// </summary>
+        void NavigateToLubeOilConsumptionStartView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToLubeOilMapGradesWizardViewDialog stands for.
+        /// </summary>
+        void NavigateToLubeOilMapGradesWizardViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToLubeOilOpeningStockView stands for.
+        /// </summary>
+        void NavigateToLubeOilOpeningStockView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter lubeOilNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToLubeOilSetupMapGradesDialogView stands for.
+        /// </summary>
+        void NavigateToLubeOilSetupMapGradesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToLubeOilVesselSetup stands for.
+        /// </summary>
+        void NavigateToLubeOilVesselSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToLubeOilViewGradesDialog stands for.
+        /// </summary>
+        void NavigateToLubeOilViewGradesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToManageParameters stands for.
+        /// </summary>
+        void NavigateToManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToMapAuthoritiesDialogView stands for.
+        /// </summary>
+        void NavigateToMapAuthoritiesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToMapComponentsToJobsWizard stands for.
+        /// </summary>
+        void NavigateToMapComponentsToJobsWizard(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToMapJobDialog stands for.
+        /// </summary>
+        void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToMapToInventory stands for.
+        /// </summary>
+        void NavigateToMapToInventory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToMappedCertificatesDialog stands for.
+        /// </summary>
+        void NavigateToMappedCertificatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToMappedCrewListDialogView stands for.
+        /// </summary>
+        void NavigateToMappedCrewListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToMappedCrewWithoutCertificateDialogView stands for.
+        /// </summary>
+        void NavigateToMappedCrewWithoutCertificateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToMappedToolsAndJigsDialog stands for.
+        /// </summary>
+        void NavigateToMappedToolsAndJigsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToMeasurementStandardPopup stands for.
+        /// </summary>
+        void NavigateToMeasurementStandardPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToMergePurchaseBasketItemView stands for.
+        /// </summary>
+        void NavigateToMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToOfficeJobDescription stands for.
+        /// </summary>
+        void NavigateToOfficeJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateToOpenViewSSLinkDialog stands for.
+        /// </summary>
+        void NavigateToOpenViewSSLinkDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToOrderDetailsReport stands for.
+        /// </summary>
+        void NavigateToOrderDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+
+        /// <summary>
+        /// Opens the view NavigateToPendingOfficeApprovalDialogView stands for.
+        /// </summary>
+        void NavigateToPendingOfficeApprovalDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToPendingOrdersView stands for.
+        /// </summary>
+        void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3);
+
+        /// <summary>
+        /// Opens the view NavigateToPlanCOWDialogView stands for.
+        /// </summary>
+        void NavigateToPlanCOWDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToPlannedForWorkOrder stands for.
+        /// </summary>
+        void NavigateToPlannedForWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToPostponeWorkOrder stands for.
+        /// </summary>
+        void NavigateToPostponeWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToPreviouslyServicedView stands for.
+        /// </summary>
+        void NavigateToPreviouslyServicedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateToPrintVesselEPermitDialogView stands for.
+        /// </summary>
+        void NavigateToPrintVesselEPermitDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToReactivationWODialog stands for.
+        /// </summary>
+        void NavigateToReactivationWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToRejectedRWDDialogView stands for.
+        /// </summary>
+        void NavigateToRejectedRWDDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToRescheduleDetail stands for.
+        /// </summary>
+        void NavigateToRescheduleDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string workOrderId, object pwhId, bool isFromReport = default, bool isReadOnly = default, string text = default);
+
+        /// <summary>
+        /// Opens the view NavigateToRescheduleViaMOC stands for.
+        /// </summary>
+        void NavigateToRescheduleViaMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToRetrieveComponentView stands for.
+        /// </summary>
+        void NavigateToRetrieveComponentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToRetrieveJobView stands for.
+        /// </summary>
+        void NavigateToRetrieveJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToRetrieveSparesView stands for.
+        /// </summary>
+        void NavigateToRetrieveSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToReviewWorkOrderDetailsView stands for.
+        /// </summary>
+        void NavigateToReviewWorkOrderDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToRoundWOPlannedForDialog stands for.
+        /// </summary>
+        void NavigateToRoundWOPlannedForDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToRoundsPostponeDialog stands for.
+        /// </summary>
+        void NavigateToRoundsPostponeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToSelectRelatedJobsDialog stands for.
+        /// </summary>
+        void NavigateToSelectRelatedJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToShipWorkOrderRWDDialogView stands for.
+        /// </summary>
+        void NavigateToShipWorkOrderRWDDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToSimultaneousOperationsDialog stands for.
+        /// </summary>
+        void NavigateToSimultaneousOperationsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToSpareForecastView stands for.
+        /// </summary>
+        void NavigateToSpareForecastView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToSpareUsageListReportView stands for.
+        /// </summary>
+        void NavigateToSpareUsageListReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToSpareUsedListReportDialogView stands for.
+        /// </summary>
+        void NavigateToSpareUsedListReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToStartAdhocJobNavigationViewDialog stands for.
+        /// </summary>
+        void NavigateToStartAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToStopAdhocJobNavigationViewDialog stands for.
+        /// </summary>
+        void NavigateToStopAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToSupportingWorkOrder stands for.
+        /// </summary>
+        void NavigateToSupportingWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToUnlinkRelatedJobsDialogView stands for.
+        /// </summary>
+        void NavigateToUnlinkRelatedJobsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToUpdatePreviousReadingView stands for.
+        /// </summary>
+        void NavigateToUpdatePreviousReadingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToViewCounterMeterBrokenDetail stands for.
+        /// </summary>
+        void NavigateToViewCounterMeterBrokenDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToViewCounterMeterCalibrationDetail stands for.
+        /// </summary>
+        void NavigateToViewCounterMeterCalibrationDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToViewHSEAssessment stands for.
+        /// </summary>
+        void NavigateToViewHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToViewJobDescription stands for.
+        /// </summary>
+        void NavigateToViewJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToViewLubeOilSupplyOrderLinesDialogView stands for.
+        /// </summary>
+        void NavigateToViewLubeOilSupplyOrderLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter lubeOilNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToViewReportEform stands for.
+        /// </summary>
+        void NavigateToViewReportEform(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.EformNavigationParameter eformNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToViewWorkHistoryDetail stands for.
+        /// </summary>
+        void NavigateToViewWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToWorkBasketAwaitingApprovalView stands for.
+        /// </summary>
+        void NavigateToWorkBasketAwaitingApprovalView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToWorkPlanningHistoryView stands for.
+        /// </summary>
+        void NavigateToWorkPlanningHistoryView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToWorkPlanningLinksNavigationView stands for.
+        /// </summary>
+        void NavigateToWorkPlanningLinksNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToWorkPlanningStartView stands for.
+        /// </summary>
+        void NavigateToWorkPlanningStartView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateToWorkPlanningView stands for.
+        /// </summary>
+        void NavigateToWorkPlanningView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter);
+
+        /// <summary>
+        /// Opens the view NavigateUnassignedSparesView stands for.
+        /// </summary>
+        void NavigateUnassignedSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateUnmapComponentFromVesselDialog stands for.
+        /// </summary>
+        void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateUnplannedWorkOrder stands for.
+        /// </summary>
+        void NavigateUnplannedWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateUpdateCertificate stands for.
+        /// </summary>
+        void NavigateUpdateCertificate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateUpdateInventoryByLocationView stands for.
+        /// </summary>
+        void NavigateUpdateInventoryByLocationView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateUpdateWorkOrderDescription stands for.
+        /// </summary>
+        void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool isVesselJobDescription = default);
+
+        /// <summary>
+        /// Opens the view NavigateUsageHistory stands for.
+        /// </summary>
+        void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateValidateFromMarketPlaceView stands for.
+        /// </summary>
+        void NavigateValidateFromMarketPlaceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateValidateSparesView stands for.
+        /// </summary>
+        void NavigateValidateSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag = default, bool flag2 = default, object value3 = default, bool flag3 = default, bool flag4 = default, bool flag5 = default);
+
+        /// <summary>
+        /// Opens the view NavigateVesselOrders stands for.
+        /// </summary>
+        void NavigateVesselOrders(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default);
+
+        /// <summary>
+        /// Opens the view NavigateVesselServiceListingView stands for.
+        /// </summary>
+        void NavigateVesselServiceListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateViewHSEAssessment stands for.
+        /// </summary>
+        void NavigateViewHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object wpoId, string pstId, object jobName = default, object model = default);
+
+        /// <summary>
+        /// Opens the view NavigateViewOrderHistory stands for.
+        /// </summary>
+        void NavigateViewOrderHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2);
+
+        /// <summary>
+        /// Opens the view NavigateViewUniqueIdentifierDialog stands for.
+        /// </summary>
+        void NavigateViewUniqueIdentifierDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateViewVesselOrderDetails stands for.
+        /// </summary>
+        void NavigateViewVesselOrderDetails(string text, string text2, string text3, object value, string text4, string text5);
+
+        /// <summary>
+        /// Opens the view NavigateViewVesselOrderMemo stands for.
+        /// </summary>
+        void NavigateViewVesselOrderMemo(string text, string text2, string text3, object value, string text4, string text5);
+
+        /// <summary>
+        /// Opens the view NavigateWorkBasket stands for.
+        /// </summary>
+        void NavigateWorkBasket(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default, string text = default, bool flag = default, bool flag2 = default);
+
+        /// <summary>
+        /// Opens the view NavigateWorkHistory stands for.
+        /// </summary>
+        void NavigateWorkHistory(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default);
+
+        /// <summary>
+        /// Opens the view NavigateWorkHistoryDetail stands for.
+        /// </summary>
+        void NavigateWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, string text3, string text4, string text5 = default, bool flag = default, string text6 = default, bool flag2 = default, bool flag3 = default);
+
+        /// <summary>
+        /// Opens the view NavigateWorkOrder stands for.
+        /// </summary>
+        void NavigateWorkOrder(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view NavigateWorkOrderJobDescription stands for.
+        /// </summary>
+        void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateWorkOrderPlannerView stands for.
+        /// </summary>
+        void NavigateWorkOrderPlannerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateWorkOrderRequiredSpares stands for.
+        /// </summary>
+        void NavigateWorkOrderRequiredSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+
+        /// <summary>
+        /// Opens the view ReportWorkDoneNavigateAddAttachments stands for.
+        /// </summary>
+        void ReportWorkDoneNavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable);
     }
 }

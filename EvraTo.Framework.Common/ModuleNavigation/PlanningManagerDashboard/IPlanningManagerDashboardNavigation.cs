@@ -3,7 +3,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlanningManagerDashboard
     /// <summary>
     /// Opens the views of the PlanningManagerDashboard area.
     /// </summary>
-    public partial interface IPlanningManagerDashboardNavigation
+    public interface IPlanningManagerDashboardNavigation
     {
+        /// <summary>
+        /// Opens the view NavigatesToPlanningManagerView stands for.
+        /// </summary>
+        void NavigatesToPlanningManagerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
     }
 }

@@ -3,7 +3,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PositionList
     /// <summary>
     /// Opens the views of the PositionList area.
     /// </summary>
-    public partial interface IPositionListNavigation
+    public interface IPositionListNavigation
     {
+        /// <summary>
+        /// Opens the view NavigateVesselPosition stands for.
+        /// </summary>
+        void NavigateVesselPosition(string text, string text2);
     }
 }

@@ -3,7 +3,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementTOM
     /// <summary>
     /// Opens the views of the ProcurementTOM area.
     /// </summary>
-    public partial interface IProcurementTOMNavigation
+    public interface IProcurementTOMNavigation
     {
+
     }
 }

@@ -3,7 +3,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.RiskManager
     /// <summary>
     /// Opens the views of the RiskManager area.
     /// </summary>
-    public partial interface IRiskManagerNavigation
+    public interface IRiskManagerNavigation
     {
+
     }
 }

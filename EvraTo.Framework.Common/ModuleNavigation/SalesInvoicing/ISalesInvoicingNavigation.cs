@@ -3,7 +3,301 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
     /// <summary>
     /// Opens the views of the SalesInvoicing area.
     /// </summary>
-    public partial interface ISalesInvoicingNavigation
+    public interface ISalesInvoicingNavigation
     {
+        /// <summary>
+        /// Opens the view AddCustGroupMaintainerDialogView stands for.
+        /// </summary>
+        void AddCustGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view AddEditCopyBasicLineItemsDialog stands for.
+        /// </summary>
+        void AddEditCopyBasicLineItemsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3, object value4);
+
+        /// <summary>
+        /// Opens the view AddEditVesselSaleTemplateDialogView stands for.
+        /// </summary>
+        void AddEditVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view AddInvoiceRateScheduleDetailDialogView stands for.
+        /// </summary>
+        void AddInvoiceRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, object value3, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list, object value4);
+
+        /// <summary>
+        /// Opens the view AddInvoiceRateScheduleDetailForHOBRatesDialogView stands for.
+        /// </summary>
+        void AddInvoiceRateScheduleDetailForHOBRatesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list, object value5);
+
+        /// <summary>
+        /// Opens the view AddPeriodDescGroupMaintainerDialogView stands for.
+        /// </summary>
+        void AddPeriodDescGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view AddRateScheduleDetailDialogView stands for.
+        /// </summary>
+        void AddRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, bool flag, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list, object value5);
+
+        /// <summary>
+        /// Opens the view AddRateScheduleDialogView stands for.
+        /// </summary>
+        void AddRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list);
+
+        /// <summary>
+        /// Opens the view AddSupplierDetailsDialogView stands for.
+        /// </summary>
+        void AddSupplierDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, object value, object value2, object value3);
+
+        /// <summary>
+        /// Opens the view AllEntityProjectCodeLookupDialogView stands for.
+        /// </summary>
+        void AllEntityProjectCodeLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+
+        /// <summary>
+        /// Opens the view AttachToEmailDialogView stands for.
+        /// </summary>
+        void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> list, string text);
+
+        /// <summary>
+        /// Opens the view CompleteAuxCodeDialog stands for.
+        /// </summary>
+        void CompleteAuxCodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view CopyCustGroupMaintainerDialogView stands for.
+        /// </summary>
+        void CopyCustGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view CopyRateScheduleDialogView stands for.
+        /// </summary>
+        void CopyRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list);
+
+        /// <summary>
+        /// Opens the view CopyVesselSalesInvoiceWithAuxiliaryDialogView stands for.
+        /// </summary>
+        void CopyVesselSalesInvoiceWithAuxiliaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view CreateAdministrativeTools stands for.
+        /// </summary>
+        void CreateAdministrativeTools();
+
+        /// <summary>
+        /// Opens the view CreateFromMasterVesselDialogView stands for.
+        /// </summary>
+        void CreateFromMasterVesselDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view CreateInvoiceOperations stands for.
+        /// </summary>
+        void CreateInvoiceOperations();
+
+        /// <summary>
+        /// Opens the view CreateSalesInvoiceWizard stands for.
+        /// </summary>
+        void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, bool flag, bool flag2, bool flag3 = default);
+
+        /// <summary>
+        /// Opens the view CreateVesselSalesInvoiceConsolidatedView stands for.
+        /// </summary>
+        void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view CreateVesselSalesInvoiceView stands for.
+        /// </summary>
+        void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> dictionary, object value);
+
+        /// <summary>
+        /// Opens the view CustomerGroupAccValidationView stands for.
+        /// </summary>
+        void CustomerGroupAccValidationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view EntViewProjectForEntityView stands for.
+        /// </summary>
+        void EntViewProjectForEntityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view EntityProjectCodeLookupDialogView stands for.
+        /// </summary>
+        void EntityProjectCodeLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+
+        /// <summary>
+        /// Opens the view EntitySalesInvoiceDetailsDialog stands for.
+        /// </summary>
+        void EntitySalesInvoiceDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag);
+
+        /// <summary>
+        /// Opens the view EntitySalesOrderNavItemView stands for.
+        /// </summary>
+        void EntitySalesOrderNavItemView(System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view EntitySalesQuoteApproveWizardDialogView stands for.
+        /// </summary>
+        void EntitySalesQuoteApproveWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view EntitySalesQuoteCloseReasonDialogView stands for.
+        /// </summary>
+        void EntitySalesQuoteCloseReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view EntitySalesQuoteEmailView stands for.
+        /// </summary>
+        void EntitySalesQuoteEmailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view EntitySalesQuoteRejectReasonDialogView stands for.
+        /// </summary>
+        void EntitySalesQuoteRejectReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view EntitySalesQuoteWonDialogView stands for.
+        /// </summary>
+        void EntitySalesQuoteWonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view GenerateInvoiceSummaryDialog stands for.
+        /// </summary>
+        void GenerateInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view IssueInvoiceSummaryDialog stands for.
+        /// </summary>
+        void IssueInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view ManageScheduleDialog stands for.
+        /// </summary>
+        void ManageScheduleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateCreateSalesOrderEntityMemo stands for.
+        /// </summary>
+        void NavigateCreateSalesOrderEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateEntityConfirmShipment stands for.
+        /// </summary>
+        void NavigateEntityConfirmShipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateEntityEditPoDialogView stands for.
+        /// </summary>
+        void NavigateEntityEditPoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateEntitySalesOrderCreatePart stands for.
+        /// </summary>
+        void NavigateEntitySalesOrderCreatePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateSalesShipmentDetailView stands for.
+        /// </summary>
+        void NavigateSalesShipmentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateStatusChangeSummaryDialogView stands for.
+        /// </summary>
+        void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditAttachmentDialog stands for.
+        /// </summary>
+        void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToCopyInvoiceTab stands for.
+        /// </summary>
+        void NavigateToCopyInvoiceTab(string text, object value, bool flag, string text2, object value2, bool flag2);
+
+        /// <summary>
+        /// Opens the view NavigateToEditInvoiceTab stands for.
+        /// </summary>
+        void NavigateToEditInvoiceTab(object value, object value2, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view NavigateToEntityPreviewQuoteDocumentView stands for.
+        /// </summary>
+        void NavigateToEntityPreviewQuoteDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateToEntityPrintQuoteDialogView stands for.
+        /// </summary>
+        void NavigateToEntityPrintQuoteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateToInvoiceOperationsView stands for.
+        /// </summary>
+        void NavigateToInvoiceOperationsView(object value);
+
+        /// <summary>
+        /// Opens the view NavigateToSalesQuotesAndOrder stands for.
+        /// </summary>
+        void NavigateToSalesQuotesAndOrder(object value);
+
+        /// <summary>
+        /// Opens the view OpenCreateEntityQuotation stands for.
+        /// </summary>
+        void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback, object value);
+
+        /// <summary>
+        /// Opens the view OpenVesselAddEditCopyBasicLineItemDialogView stands for.
+        /// </summary>
+        void OpenVesselAddEditCopyBasicLineItemDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view SalesInvoicePreviewDocumentView stands for.
+        /// </summary>
+        void SalesInvoicePreviewDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view SalesInvoicingDocumentsAddEditConsolidatedView stands for.
+        /// </summary>
+        void SalesInvoicingDocumentsAddEditConsolidatedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view SalesOrderNavigateCopyOrder stands for.
+        /// </summary>
+        void SalesOrderNavigateCopyOrder(System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view SalesOrderNavigateInvoiceSearch stands for.
+        /// </summary>
+        void SalesOrderNavigateInvoiceSearch();
+
+        /// <summary>
+        /// Opens the view VesselBasicLineItemsConsolidatedDialogView stands for.
+        /// </summary>
+        void VesselBasicLineItemsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view VesselBasicLineItemsDialogView stands for.
+        /// </summary>
+        void VesselBasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view VesselIssueInvoiceSummaryDialog stands for.
+        /// </summary>
+        void VesselIssueInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view VesselSalesInvoicingAddDocumentConsolidatedDialogView stands for.
+        /// </summary>
+        void VesselSalesInvoicingAddDocumentConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag);
+
+        /// <summary>
+        /// Opens the view VesselSalesInvoicingAddDocumentDialogView stands for.
+        /// </summary>
+        void VesselSalesInvoicingAddDocumentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag);
+
+        /// <summary>
+        /// Opens the view VesselSalesInvoicingDocumentsAddEditView stands for.
+        /// </summary>
+        void VesselSalesInvoicingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable, double doubleValue);
     }
 }

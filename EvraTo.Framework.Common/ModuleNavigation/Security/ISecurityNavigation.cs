@@ -3,7 +3,96 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
     /// <summary>
     /// Opens the views of the Security area.
     /// </summary>
-    public partial interface ISecurityNavigation
+    public interface ISecurityNavigation
     {
+        /// <summary>
+        /// Opens the view NavigateAddEditUserNavigationView stands for.
+        /// </summary>
+        void NavigateAddEditUserNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateMapAccessView stands for.
+        /// </summary>
+        void NavigateMapAccessView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+
+        /// <summary>
+        /// Opens the view NavigateMapVettingCategory stands for.
+        /// </summary>
+        void NavigateMapVettingCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateRolePermissionsReportNavigationView stands for.
+        /// </summary>
+        void NavigateRolePermissionsReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateUserPermissionsReportNavigationView stands for.
+        /// </summary>
+        void NavigateUserPermissionsReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateAddEditUserDetail stands for.
+        /// </summary>
+        void SecurityNavigateAddEditUserDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateApplicationModule stands for.
+        /// </summary>
+        void SecurityNavigateApplicationModule(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateControlList stands for.
+        /// </summary>
+        void SecurityNavigateControlList(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateEditUserPcnNumber stands for.
+        /// </summary>
+        void SecurityNavigateEditUserPcnNumber(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateEditUserSiteDetail stands for.
+        /// </summary>
+        void SecurityNavigateEditUserSiteDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateFleetList stands for.
+        /// </summary>
+        void SecurityNavigateFleetList(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateMapModules stands for.
+        /// </summary>
+        void SecurityNavigateMapModules(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateMapRoleAccessToControl stands for.
+        /// </summary>
+        void SecurityNavigateMapRoleAccessToControl(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateMapRoleRights stands for.
+        /// </summary>
+        void SecurityNavigateMapRoleRights(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateMapRolesToUser stands for.
+        /// </summary>
+        void SecurityNavigateMapRolesToUser(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateMapUserToFleet stands for.
+        /// </summary>
+        void SecurityNavigateMapUserToFleet(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateRoleList stands for.
+        /// </summary>
+        void SecurityNavigateRoleList(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view SecurityNavigateUserList stands for.
+        /// </summary>
+        void SecurityNavigateUserList(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
     }
 }

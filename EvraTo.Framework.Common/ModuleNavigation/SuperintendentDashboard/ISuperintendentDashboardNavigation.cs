@@ -3,7 +3,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
     /// <summary>
     /// Opens the views of the SuperintendentDashboard area.
     /// </summary>
-    public partial interface ISuperintendentDashboardNavigation
+    public interface ISuperintendentDashboardNavigation
     {
+        /// <summary>
+        /// Opens the view NavigateIncidentReport stands for.
+        /// </summary>
+        void NavigateIncidentReport(object value, object value2, object value3, System.DateTime dateTime);
+
+        /// <summary>
+        /// Opens the view NavigateInspections stands for.
+        /// </summary>
+        void NavigateInspections(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters inspectionsStartParameters);
+
+        /// <summary>
+        /// Opens the view NavigateToModule stands for.
+        /// </summary>
+        void NavigateToModule(string text, string text2);
     }
 }

@@ -3,7 +3,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.TechnicalManagerDashboard
     /// <summary>
     /// Opens the views of the TechnicalManagerDashboard area.
     /// </summary>
-    public partial interface ITechnicalManagerDashboardNavigation
+    public interface ITechnicalManagerDashboardNavigation
     {
+        /// <summary>
+        /// Opens the view NavigateHazoccLandingPage stands for.
+        /// </summary>
+        void NavigateHazoccLandingPage(System.Collections.Generic.Dictionary<string, object> dictionary);
+
+        /// <summary>
+        /// Opens the view OpenEnvironmentalManagementLandingPage stands for.
+        /// </summary>
+        void OpenEnvironmentalManagementLandingPage(object value);
+
+        /// <summary>
+        /// Opens the view OpenVoyageReportingLandingPage stands for.
+        /// </summary>
+        void OpenVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> dictionary);
     }
 }

@@ -3,7 +3,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WeeklyMinutes
     /// <summary>
     /// Opens the views of the WeeklyMinutes area.
     /// </summary>
-    public partial interface IWeeklyMinutesNavigation
+    public interface IWeeklyMinutesNavigation
     {
+
     }
 }

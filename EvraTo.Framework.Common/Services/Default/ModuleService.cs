@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
 using System.Reflection;
+using Module = EvraTo.DataServices.Shared.Contracts.Common.Module;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Model;
 using Unity;
 using Unity.Injection;
@@ -20,6 +24,7 @@ namespace EvraTo.Framework.Common.Services.Default
         private readonly List<ModuleInfo> _modules = new List<ModuleInfo>();
         private readonly List<ViewRegistration> _views = new List<ViewRegistration>();
         private readonly Dictionary<string, ViewRegistration> _viewsByKey = new Dictionary<string, ViewRegistration>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<Guid, bool> _permissions = new Dictionary<Guid, bool>();
 
         /// <summary>
         /// Creates the service over <paramref name="container"/>.
@@ -43,6 +48,57 @@ namespace EvraTo.Framework.Common.Services.Default
                 var assembly = Assembly.GetEntryAssembly() ?? typeof(ModuleService).Assembly;
                 return assembly.GetName().Version.ToString();
             }
+        }
+
+        /// <inheritdoc />
+        public GlobalSettings GlobalSettings { get; set; } = new GlobalSettings();
+
+        /// <inheritdoc />
+        public VesselDetails VesselDetails { get; set; } = CreateConfiguredVessel();
+
+        /// <inheritdoc />
+        public ControlPermission GetSecurityKey(string moduleName, string securityKey)
+        {
+            Guid.TryParse(securityKey, out var controlId);
+            bool permission;
+            lock (_permissions)
+            {
+                if (!_permissions.TryGetValue(controlId, out permission))
+                {
+                    // Keys the user's permission list does not name follow the configured default,
+                    // which is to allow (an installation without a security server has no list).
+                    permission = !string.Equals(ConfigurationManager.AppSettings["DefaultPermission"], "false", StringComparison.OrdinalIgnoreCase);
+                }
+            }
+
+            return new ControlPermission { ControlId = controlId, Permission = permission };
+        }
+
+        /// <inheritdoc />
+        public void SetPermissions(IEnumerable<ControlPermission> permissions)
+        {
+            lock (_permissions)
+            {
+                _permissions.Clear();
+                foreach (var permission in permissions ?? Enumerable.Empty<ControlPermission>())
+                {
+                    _permissions[permission.ControlId] = permission.Permission;
+                }
+            }
+        }
+
+        /// <inheritdoc />
+        public Task<List<Module>> GetModules()
+        {
+            var modules = Modules.Select(m => new Module
+            {
+                ModuleName = m.Name,
+                DefaultView = GetStartViewName(m.Name),
+                NavigatorText = m.Name,
+                IsAvailable = true,
+                IsShown = true
+            }).ToList();
+            return Task.FromResult(modules);
         }
 
         /// <inheritdoc />
@@ -175,6 +231,11 @@ namespace EvraTo.Framework.Common.Services.Default
 
             navigationContext?.NavigateTo(new NavigationInfo(registration.ModuleName, registration.ViewName, parameter) { View = view, ViewModel = viewModel });
             return view;
+        }
+
+        private static VesselDetails CreateConfiguredVessel()
+        {
+            return new VesselDetails { VesselId = ConfigurationManager.AppSettings["VesselId"] };
         }
 
         private static string Key(string modulePath, string viewName)

@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using CommonServiceLocator;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation
+{
+    /// <summary>
+    /// Base of the navigation of one module area. A navigation method opens the registered view its
+    /// name stands for: "NavigateToPlanCOWDialogView" opens the view registered as "PlanCOWDialogView"
+    /// (else one whose name contains "PlanCOW"), preferring the modules of the area. With a navigation
+    /// context among the arguments the view opens as a dialog from that context; otherwise it opens as
+    /// a top-level view of the shell. The other arguments become the view model's parameter: the one
+    /// argument itself, or all of them as an array.
+    /// </summary>
+    public abstract class BaseModuleNavigation
+    {
+        private static readonly Regex Prefix = new Regex("^(NavigateTo|Navigate|Navigation|OpenView|Open|ShowView|Show)", RegexOptions.Compiled);
+        private static readonly Regex Suffix = new Regex("(DialogView|NavigationView|View|Dialog|Navigation|Popup|Window)$", RegexOptions.Compiled);
+        private readonly IModuleService _moduleService;
+
+        /// <summary>
+        /// Creates the navigation of <paramref name="area"/>.
+        /// </summary>
+        protected BaseModuleNavigation(string area, IModuleService moduleService)
+        {
+            Area = area;
+            _moduleService = moduleService ?? throw new ArgumentNullException(nameof(moduleService));
+        }
+
+        /// <summary>
+        /// Gets the module area.
+        /// </summary>
+        public string Area { get; private set; }
+
+        /// <summary>
+        /// Finds the registered view that <paramref name="navigationName"/> opens, or null.
+        /// </summary>
+        public ViewRegistration FindView(string navigationName)
+        {
+            var stem = Stem(navigationName);
+            var views = _moduleService.Modules.SelectMany(m => _moduleService.GetViewRegistrations(m.Name))
+                .OrderByDescending(v => Normalise(v.ModuleName).Contains(Normalise(Area)))
+                .ToList();
+            return views.FirstOrDefault(v => string.Equals(Stem(v.ViewName), stem, StringComparison.OrdinalIgnoreCase))
+                ?? views.FirstOrDefault(v => v.ViewName.IndexOf(stem, StringComparison.OrdinalIgnoreCase) >= 0)
+                ?? views.FirstOrDefault(v => Stem(v.ViewName).Length > 3 && stem.IndexOf(Stem(v.ViewName), StringComparison.OrdinalIgnoreCase) >= 0);
+        }
+
+        /// <summary>
+        /// Opens the view that <paramref name="navigationName"/> stands for; returns whether one was found.
+        /// </summary>
+        protected bool Navigate(string navigationName, params object[] arguments)
+        {
+            var view = FindView(navigationName);
+            if (view == null)
+            {
+                Report(navigationName);
+                return false;
+            }
+
+            var all = arguments ?? new object[0];
+            var context = all.OfType<INavigationContext>().FirstOrDefault();
+            var others = all.Where(a => !(a is INavigationContext)).ToArray();
+            var parameter = others.Length == 0 ? null : others.Length == 1 ? others[0] : others;
+            if (context != null)
+            {
+                Resolve<IDialogService>()?.ShowInContext(view.ModuleName, view.ViewName, parameter, context);
+            }
+            else
+            {
+                var shell = Resolve<IShellNavigation>();
+                if (shell == null)
+                {
+                    Report(navigationName);
+                    return false;
+                }
+
+                shell.OpenView(view.ModuleName, view.ViewName, parameter);
+            }
+
+            return true;
+        }
+
+        private static string Stem(string name)
+        {
+            var stem = Prefix.Replace(name ?? string.Empty, string.Empty);
+            return Suffix.Replace(stem, string.Empty);
+        }
+
+        private static string Normalise(string name)
+        {
+            return new string((name ?? string.Empty).Where(char.IsLetterOrDigit).ToArray()).ToLowerInvariant();
+        }
+
+        private static T Resolve<T>() where T : class
+        {
+            if (!ServiceLocator.IsLocationProviderSet)
+            {
+                return null;
+            }
+
+            try
+            {
+                return ServiceLocator.Current.GetInstance<T>();
+            }
+            catch (ActivationException)
+            {
+                return null;
+            }
+        }
+
+        private void Report(string navigationName)
+        {
+            var message = "No view is registered for " + Area + "." + navigationName + ".";
+            Resolve<ILoggerService>()?.ErrorWithoutAlert(message);
+            Resolve<IDialogService>()?.AlertOnUI(MessageType.Warning, message);
+        }
+    }
+}

@@ -1,0 +1,1416 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.Common
+{
+    /// <summary>
+    /// The navigation of the Common area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class CommonNavigation : BaseModuleNavigation, ICommonNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public CommonNavigation(IModuleService moduleService)
+            : base("Common", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void AddEditRechargeLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, object value)
+        {
+            Navigate(nameof(AddEditRechargeLinesDialogView), navigationContext, text, text2, flag, value);
+        }
+
+        /// <inheritdoc />
+        public void AuxiliaryListLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary auxiliary, string text, object value, object value2, bool flag = default)
+        {
+            Navigate(nameof(AuxiliaryListLookupView), navigationContext, auxiliary, text, value, value2, flag);
+        }
+
+        /// <inheritdoc />
+        public void CancelServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback)
+        {
+            Navigate(nameof(CancelServiceDialogView), navigationContext, dictionary, callback);
+        }
+
+        /// <inheritdoc />
+        public void CloseServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback)
+        {
+            Navigate(nameof(CloseServiceDialogView), navigationContext, dictionary, callback);
+        }
+
+        /// <inheritdoc />
+        public void CommonNavigationMapCompanyPorts(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(CommonNavigationMapCompanyPorts), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void CompanyMaintainerInvEmailCompanyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails companyDetails)
+        {
+            Navigate(nameof(CompanyMaintainerInvEmailCompanyView), navigationContext, companyDetails);
+        }
+
+        /// <inheritdoc />
+        public void CompanyMaintainerNavigateAddEditBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, object value)
+        {
+            Navigate(nameof(CompanyMaintainerNavigateAddEditBankDetailsView), navigationContext, dictionary, value);
+        }
+
+        /// <inheritdoc />
+        public void CompanyMaintainerNavigateAddEditContactView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
+        {
+            Navigate(nameof(CompanyMaintainerNavigateAddEditContactView), navigationContext, value, text, value2);
+        }
+
+        /// <inheritdoc />
+        public void CompanyMaintainerNavigateAssociateSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(CompanyMaintainerNavigateAssociateSupplierView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void CompanyMaintainerNavigateBankDetailsChangeHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(CompanyMaintainerNavigateBankDetailsChangeHistoryView), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void CompanyMaintainerNavigateBankDetailsIbanView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback, bool flag = default)
+        {
+            Navigate(nameof(CompanyMaintainerNavigateBankDetailsIbanView), navigationContext, text, callback, flag);
+        }
+
+        /// <inheritdoc />
+        public void CompanyMaintainerNavigateCommodityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(CompanyMaintainerNavigateCommodityView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void CompanyMaintainerNavigateContractView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(CompanyMaintainerNavigateContractView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void CompanyMaintainerNavigateCurrencyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(CompanyMaintainerNavigateCurrencyView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void CompanyMaintainerNavigateServiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(CompanyMaintainerNavigateServiceView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void CompanyMaintainerNavigateViewBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(CompanyMaintainerNavigateViewBankDetailsView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void CrewingHOBGroupVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(CrewingHOBGroupVesselLookupViewNavigate), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void CrewingUserVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag)
+        {
+            Navigate(nameof(CrewingUserVesselLookupViewNavigate), navigationContext, value, callback, flag);
+        }
+
+        /// <inheritdoc />
+        public void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
+        {
+            Navigate(nameof(EntityARInvoiceMainDialogView), navigationContext, text, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void EntityInvoiceCreateMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader entityInvoiceHeader)
+        {
+            Navigate(nameof(EntityInvoiceCreateMemoDialog), navigationContext, entityInvoiceHeader);
+        }
+
+        /// <inheritdoc />
+        public void EntityInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text = default, object value2 = default)
+        {
+            Navigate(nameof(EntityInvoiceMainDialogView), navigationContext, value, text, value2);
+        }
+
+        /// <inheritdoc />
+        public void FinanceBatchDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(FinanceBatchDetailDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void FixedAssetProjectLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(FixedAssetProjectLookupView), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void GeneralParameterValueMultiSelectDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, System.Delegate callback, object value3)
+        {
+            Navigate(nameof(GeneralParameterValueMultiSelectDialogNavigate), navigationContext, value, value2, text, callback, value3);
+        }
+
+        /// <inheritdoc />
+        public void InvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag = default, bool flag2 = default, object value = default, bool flag3 = default)
+        {
+            Navigate(nameof(InvoiceMainDialogView), navigationContext, text, text2, text3, flag, flag2, value, flag3);
+        }
+
+        /// <inheritdoc />
+        public void InvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
+        {
+            Navigate(nameof(InvoicingViewInvoiceOrderDetail), navigationContext, value, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigatToVesselLocationMapView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigatToVesselLocationMapView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAccountCodeLookup), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAccountLibraryCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateAccountLibraryCodeLookup), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateAccountingCompanyLookup), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters attachmentParameters, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, object value)
+        {
+            Navigate(nameof(NavigateAddAttachments), navigationContext, attachmentParameters, iEnumerable, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditAlertMaintainerQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddEditAlertMaintainerQuestionView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditAlertMaintainerUserDefinedListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddEditAlertMaintainerUserDefinedListView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateAddEditDocument), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddEditQuestionView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditUserDefinedListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddEditUserDefinedListView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(NavigateAddInventoryLocation), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddInvoiceOrderLineTaxDeliveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateAddInvoiceOrderLineTaxDeliveryDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddLink(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters attachmentParameters, object value, string text, object value2, object value3)
+        {
+            Navigate(nameof(NavigateAddLink), navigationContext, attachmentParameters, value, text, value2, value3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddPortCallActivityAgainstInspectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateAddPortCallActivityAgainstInspectionView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddPortCallView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateAddPortCallView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddSupportingDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateAddSupportingDocument), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAdjustInventoryStock(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAdjustInventoryStock), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAllPostingAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateAllPostingAccountCodeLookup), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAlphanumericTaxCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateAlphanumericTaxCodeLookup), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAuthorisationOrderTrackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateAuthorisationOrderTrackDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateBankDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        {
+            Navigate(nameof(NavigateBankDetailView), navigationContext, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateBotTemplateUploadStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateBotTemplateUploadStatusDialogView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCategoryLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool? flag, int? number, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateCategoryLookupView), navigationContext, flag, number, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateChartDetailAccountLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateChartDetailAccountLookup), navigationContext, value, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateClientMappingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateClientMappingDialog), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCloseDefectWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value)
+        {
+            Navigate(nameof(NavigateCloseDefectWorkOrder), navigationContext, text, text2, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCommonAddCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateCommonAddCrewDialog), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCommonAssignedStakeholderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameterPayload)
+        {
+            Navigate(nameof(NavigateCommonAssignedStakeholderDialog), navigationContext, parameterPayload);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCommonAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCommonAttachmentsDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCommonLinkFindingWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCommonLinkFindingWizardView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCommonLinkJobMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateCommonLinkJobMaintainerDialogView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCommonLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> list, bool isStorePartLink = default)
+        {
+            Navigate(nameof(NavigateCommonLinkSpare), navigationContext, text, text2, value, list, isStorePartLink);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCommonMapUserDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateCommonMapUserDialog), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCommonVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCommonVesselLookup), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCompanyChildMappingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCompanyChildMappingView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCompanyLookupView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCreateEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCreateEntityMemo), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCreateMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCreateMemo), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCreateOrderMemoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCreateOrderMemoView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCrewExpenseAllVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateCrewExpenseAllVesselLookup), navigationContext, flag, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Crew.CrewSearchRequest crewSearchRequest)
+        {
+            Navigate(nameof(NavigateCrewLookupView), navigationContext, crewSearchRequest);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCrewTeamHierarchyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateCrewTeamHierarchyDialog), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDesignerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateDesignerLookup), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDocumentHistoryRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateDocumentHistoryRequest), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDuplicateSpareDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateDuplicateSpareDetail), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<string> list)
+        {
+            Navigate(nameof(NavigateEmailDialog), navigationContext, text, list);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntStockAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateEntStockAddToPurchaseBasket), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityAdditionalDocumentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateEntityAdditionalDocumentsDialogView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityPOAddEditRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateEntityPOAddEditRecoveryDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityPOEditRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateEntityPOEditRechargeDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityRecoveryLinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2 = default)
+        {
+            Navigate(nameof(NavigateEntityRecoveryLinesView), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateEntityServiceLookupView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateGenericScheduleTaskAddThirdPartyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateGenericScheduleTaskAddThirdPartyDialog), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateGlobalSearch(string text, string text2, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, bool flag2, string text3)
+        {
+            Navigate(nameof(NavigateGlobalSearch), text, text2, navigationContext, flag, flag2, text3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHDMCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateHDMCrewLookupView), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHazOccLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.DateTime dateTime, string text2)
+        {
+            Navigate(nameof(NavigateHazOccLookup), navigationContext, text, dateTime, text2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHazOcsToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> list, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateHazOcsToExportToPdfAndExcelView), navigationContext, text, list, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHierarchyExplorer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateHierarchyExplorer), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHierarchySystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateHierarchySystemArea), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateImageEditorDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInspectionRefNoLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateInspectionRefNoLookup), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInvoiceComparator(object value)
+        {
+            Navigate(nameof(NavigateInvoiceComparator), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateJsaLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateJsaLookup), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkCompanyContactDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateLinkCompanyContactDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkDrillsAndCampaignsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateLinkDrillsAndCampaignsDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkGenericSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateLinkGenericSparesDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkHazoccDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateLinkHazoccDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkJSADialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateLinkJSADialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkLandingPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        {
+            Navigate(nameof(NavigateLinkLandingPortDialog), navigationContext, landingFormNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateLinkVesselDefectsDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateLinkVesselRequisitionDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkWorkOrderHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateLinkWorkOrderHistoryDialog), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkWorkOrderHistoryNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateLinkWorkOrderHistoryNavigationView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkWorkOrdersDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateLinkWorkOrdersDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkedComponentDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateLinkedComponentDetailsDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkedVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateLinkedVesselDefectsDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkedVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateLinkedVesselRequisitionDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMakerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateMakerLookup), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> list, bool flag, bool flag2, bool flag3, bool flag4, string text3, bool flag5)
+        {
+            Navigate(nameof(NavigateMapComponent), navigationContext, text, text2, value, list, flag, flag2, flag3, flag4, text3, flag5);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapGenericRanksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateMapGenericRanksDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateMapQuestionsView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters riskAssessmentParameters)
+        {
+            Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, riskAssessmentParameters);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateMapSparesDailogue), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, System.Collections.Generic.List<object> list)
+        {
+            Navigate(nameof(NavigateMapSparesDialog), navigationContext, text, value, text2, list);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMarineProjectLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateMarineProjectLookupDialogView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMarineRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateMarineRankLookupView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMexpHrsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        {
+            Navigate(nameof(NavigateMexpHrsView), navigationContext, hazOcsParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMocLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateMocLookup), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateModelLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateModelLookup), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMultipleFleetSelectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateMultipleFleetSelectionDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOilGradeTypeListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> list, bool flag)
+        {
+            Navigate(nameof(NavigateOilGradeTypeListView), navigationContext, value, list, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOilGradeTypeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateOilGradeTypeLookup), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOnBoardCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
+        {
+            Navigate(nameof(NavigateOnBoardCrewLookupView), navigationContext, value, value2, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOrderSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default)
+        {
+            Navigate(nameof(NavigateOrderSearch), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOutstandingDeliveryInformationReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateOutstandingDeliveryInformationReport), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOutstandingOrderByAccountReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateOutstandingOrderByAccountReport), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePFVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string text, object value, bool flag, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
+        {
+            Navigate(nameof(NavigatePFVoyageLookup), navigationContext, callback, text, value, flag, navigationContext2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateParentAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateParentAccountingCompanyLookup), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePayrollClientVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, System.Delegate callback)
+        {
+            Navigate(nameof(NavigatePayrollClientVesselLookupView), navigationContext, text, flag, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePreviewDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigatePreviewDocument), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateRankLookupView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRelatedAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag)
+        {
+            Navigate(nameof(NavigateRelatedAccountingCompanyLookup), navigationContext, value, text, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRelatedCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateRelatedCompanyLookupView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReportCrewMultiSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value, string text)
+        {
+            Navigate(nameof(NavigateReportCrewMultiSelectDialog), navigationContext, callback, value, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReportCrewSingleSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value)
+        {
+            Navigate(nameof(NavigateReportCrewSingleSelectDialog), navigationContext, callback, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateResetTemporaryPinDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateResetTemporaryPinDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSearchLocationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateSearchLocationDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateShipyardCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateShipyardCompanyLookupView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSiteLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateSiteLookupView), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSupplierVesselDeliveryFeedback(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateSupplierVesselDeliveryFeedback), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSystemAreaComponentTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateSystemAreaComponentTreeView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateTOMSystemAreaLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateTOMSystemAreaLookupView), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateTechnicalVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateTechnicalVesselLookup), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddAttachmentGuidanceDocDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToAddAttachmentGuidanceDocDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddCrewAdministrationSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToAddCrewAdministrationSupplierView), navigationContext, value, value2, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddDisputeMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam crewNavParam)
+        {
+            Navigate(nameof(NavigateToAddDisputeMemoDialog), navigationContext, crewNavParam);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditGuidanceDocumentLinkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToAddEditGuidanceDocumentLinkDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditMaintainerAdditionalHazardDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditMaintainerAdditionalHazardDialog), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag)
+        {
+            Navigate(nameof(NavigateToAddEditManageDiscountsDialogView), navigationContext, value, callback, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToAddEditStaff), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditSurveyServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        {
+            Navigate(nameof(NavigateToAddEditSurveyServicesDialog), navigationContext, vesselListParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddFurterControlMeasureView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters riskAssessmentParameters)
+        {
+            Navigate(nameof(NavigateToAddFurterControlMeasureView), navigationContext, riskAssessmentParameters);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddLinkGuidanceDocDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToAddLinkGuidanceDocDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddMaintainerEPermitsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddMaintainerEPermitsDialog), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddMaintainerFcmDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddMaintainerFcmDetailsDialog), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddNewLandingBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter landingBasketNavigationParameter)
+        {
+            Navigate(nameof(NavigateToAddNewLandingBasketItemView), navigationContext, landingBasketNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddStakeholderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateToAddStakeholderDialogView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddToLandingBasketView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter landingBasketNavigationParameter)
+        {
+            Navigate(nameof(NavigateToAddToLandingBasketView), navigationContext, landingBasketNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAllocateSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToAllocateSpareView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAllocatedSpareDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToAllocatedSpareDetailView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCIIWithCorrectionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        {
+            Navigate(nameof(NavigateToCIIWithCorrectionDialogView), navigationContext, voyageListParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCommonAddPortCallActivityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateToCommonAddPortCallActivityDialog), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCommonAttachSupplierNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateToCommonAttachSupplierNavigationView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCommonMapLandingItemWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateToCommonMapLandingItemWizardView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCommonMappedLandingFormItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateToCommonMappedLandingFormItemDialog), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCommonPostponeToNextPortCallDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateToCommonPostponeToNextPortCallDialog), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCommonSearchSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToCommonSearchSpareView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToComponentAdvanceLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.ComponentLookupNavigationParameter componentLookupNavigationParameter)
+        {
+            Navigate(nameof(NavigateToComponentAdvanceLookup), navigationContext, componentLookupNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCopyAgentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateToCopyAgentDetailView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDefectRequiredSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToDefectRequiredSparesView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDefectWorkOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateToDefectWorkOrdersView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDocManSubFolderMissingRolesAlertDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToDocManSubFolderMissingRolesAlertDialog), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDocumentHierarchyExplorerDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToDocumentHierarchyExplorerDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDocumentHierarchyExplorerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToDocumentHierarchyExplorerDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDocumentPreviewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToDocumentPreviewView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEntityOrderSearchDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary = default)
+        {
+            Navigate(nameof(NavigateToEntityOrderSearchDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEntityPOOrderLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToEntityPOOrderLookupDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> list, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToExportToPdfAndExcelView), navigationContext, text, list, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToGetWorkingListTypeFromUserView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToGetWorkingListTypeFromUserView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToInsuranceClaimLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToInsuranceClaimLookup), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToJsaLibraryTaskBreakdownDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToJsaLibraryTaskBreakdownDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLandingBasketView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter landingBasketNavigationParameter)
+        {
+            Navigate(nameof(NavigateToLandingBasketView), navigationContext, landingBasketNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLinkCertificateDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CertificateDocumentNavigationParameter certificateDocumentNavigationParameter)
+        {
+            Navigate(nameof(NavigateToLinkCertificateDocument), navigationContext, certificateDocumentNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLinkEFormDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToLinkEFormDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLinkHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToLinkHSEAssessment), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLinkInsuranceClaimDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkInsuranceClaimParameter linkInsuranceClaimParameter)
+        {
+            Navigate(nameof(NavigateToLinkInsuranceClaimDialogView), navigationContext, linkInsuranceClaimParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLinkSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToLinkSpareView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLinkVesselEPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkEPermitNavigationParameter linkEPermitNavigationParameter)
+        {
+            Navigate(nameof(NavigateToLinkVesselEPermitView), navigationContext, linkEPermitNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkRequisitionParameter linkRequisitionParameter)
+        {
+            Navigate(nameof(NavigateToLinkVesselRequisitionDialog), navigationContext, linkRequisitionParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMaintainerComponentLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateToMaintainerComponentLookup), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMakerDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateToMakerDetailsView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToMapAssociatedJobs), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapCompanyAccountPayableGroupDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToMapCompanyAccountPayableGroupDialogViewModel), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapOdsGasLandedItemsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        {
+            Navigate(nameof(NavigateToMapOdsGasLandedItemsView), navigationContext, environmentalManagementParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapRiskAssessmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToMapRiskAssessmentDialog), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapUnmapRolesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToMapUnmapRolesDialog), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMaximiseVChat(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToMaximiseVChat), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToOrderDeliveriesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateToOrderDeliveriesView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPayrollVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToPayrollVesselLookupView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPortAlertLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToPortAlertLogsDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPortCallAgentsDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        {
+            Navigate(nameof(NavigateToPortCallAgentsDetails), navigationContext, voyageListParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPortServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToPortServicesDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRejectLandingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter landingBasketNavigationParameter)
+        {
+            Navigate(nameof(NavigateToRejectLandingView), navigationContext, landingBasketNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSearchInventoryWithSerialNumberView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToSearchInventoryWithSerialNumberView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSelectedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, bool flag2, string text)
+        {
+            Navigate(nameof(NavigateToSelectedView), navigationContext, value, value2, flag, flag2, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToUploadGuidanceDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToUploadGuidanceDocumentView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToUploadPurchGuidanceDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToUploadPurchGuidanceDocumentView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToVNotificationHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToVNotificationHistoryDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToVesselLookupForCraftDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToVesselLookupForCraftDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToVesselLookupForInsuranceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToVesselLookupForInsuranceView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewAccidentReportsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToViewAccidentReportsDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToViewManageDiscountsDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToYardDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToYardDetailsDialog), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateTypeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateTypeLookupView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUpdateJobDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateUpdateJobDescriptionDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateUsageHistory), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselCompaniesLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateVesselCompaniesLookup), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselInspectionListReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateVesselInspectionListReport), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselInspectionNeverDoneView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters inspectionsStartParameters)
+        {
+            Navigate(nameof(NavigateVesselInspectionNeverDoneView), navigationContext, inspectionsStartParameters);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateVesselLookup), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselOperationalIndexDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateVesselOperationalIndexDetailsDialogView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselOperationalIndexDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateVesselOperationalIndexDialogView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselOrderStatusReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateVesselOrderStatusReport), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselSentinelRatingDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter sentinelDashboardNavigationParameter)
+        {
+            Navigate(nameof(NavigateVesselSentinelRatingDetailView), navigationContext, sentinelDashboardNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateVesselServiceLookupView), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselStoredOrdersReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateVesselStoredOrdersReport), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateViewAttachmentsDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewLinkedServiceRequisitionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateViewLinkedServiceRequisitionDialogView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewSpareImageView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateViewSpareImageView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewVOIRatingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(NavigateViewVOIRatingDetailsDialogView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string text, object value, bool flag, bool flag2, bool flag3, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
+        {
+            Navigate(nameof(NavigateVoyageLookup), navigationContext, callback, text, value, flag, flag2, flag3, navigationContext2);
+        }
+
+        /// <inheritdoc />
+        public void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters riskAssessmentParameters)
+        {
+            Navigate(nameof(NavigationAddEditHazard), navigationContext, riskAssessmentParameters);
+        }
+
+        /// <inheritdoc />
+        public void ReportFleetTreeDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value, object value2)
+        {
+            Navigate(nameof(ReportFleetTreeDialogNavigate), navigationContext, callback, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void UploadCloudDocuments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> list, string text, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, object value)
+        {
+            Navigate(nameof(UploadCloudDocuments), navigationContext, list, text, documentCategory, value);
+        }
+
+        /// <inheritdoc />
+        public void VesselConsolidatedARInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(VesselConsolidatedARInvoiceDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void VesselNavigationAuthorizeContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(VesselNavigationAuthorizeContractSupplier), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void VesselOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(VesselOrderCreateInvoiceManually), navigationContext, dictionary);
+        }
+    }
+}

@@ -1,0 +1,98 @@
+namespace EvraTo.Framework.Common.ModuleNavigation.Common
+{
+    /// <summary>
+    /// The values a view of the Common area is opened with.
+    /// </summary>
+    public class LinkInspectionFindingModuleParameter
+    {
+        /// <summary>
+        /// Gets or sets ShowUnlinkButton.
+        /// </summary>
+        public bool ShowUnlinkButton { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowLinkTypeTag.
+        /// </summary>
+        public bool ShowLinkTypeTag { get; set; }
+
+        /// <summary>
+        /// Gets or sets VesselId.
+        /// </summary>
+        public string VesselId { get; set; }
+
+        /// <summary>
+        /// Gets or sets LinkedModuleRequest.
+        /// </summary>
+        public object LinkedModuleRequest { get; set; }
+
+        /// <summary>
+        /// Gets or sets TagText.
+        /// </summary>
+        public string TagText { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowActionTitle.
+        /// </summary>
+        public bool ShowActionTitle { get; set; }
+
+        /// <summary>
+        /// Gets or sets ActionTitle.
+        /// </summary>
+        public object ActionTitle { get; set; }
+
+        /// <summary>
+        /// Gets or sets InspectionFindingIds.
+        /// </summary>
+        public System.Collections.Generic.List<string> InspectionFindingIds { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsFinalDelete.
+        /// </summary>
+        public bool IsFinalDelete { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsFinalSave.
+        /// </summary>
+        public bool IsFinalSave { get; set; }
+
+        /// <summary>
+        /// Gets or sets OnInspectionFindingsMappingSaved.
+        /// </summary>
+        public System.Action<bool> OnInspectionFindingsMappingSaved { get; set; }
+
+        /// <summary>
+        /// Gets or sets OnInspectionFindingsSelected.
+        /// </summary>
+        public System.Action<object> OnInspectionFindingsSelected { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowClearedFindings.
+        /// </summary>
+        public bool ShowClearedFindings { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowClosedInspections.
+        /// </summary>
+        public bool ShowClosedInspections { get; set; }
+
+        /// <summary>
+        /// Gets or sets VesselName.
+        /// </summary>
+        public string VesselName { get; set; }
+
+        /// <summary>
+        /// Gets or sets ComponentId.
+        /// </summary>
+        public string ComponentId { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsMultiSelect.
+        /// </summary>
+        public bool IsMultiSelect { get; set; }
+
+        /// <summary>
+        /// Gets or sets SystemAreaId.
+        /// </summary>
+        public string SystemAreaId { get; set; }
+    }
+}

@@ -1,0 +1,63 @@
+namespace EvraTo.Framework.Common.ModuleNavigation.Common
+{
+    /// <summary>
+    /// The values a view of the Common area is opened with.
+    /// </summary>
+    public class LinkInsuranceClaimParameter
+    {
+        /// <summary>
+        /// Gets or sets LinkedModuleRequest.
+        /// </summary>
+        public object LinkedModuleRequest { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsFinalSave.
+        /// </summary>
+        public bool IsFinalSave { get; set; }
+
+        /// <summary>
+        /// Gets or sets ClaimIds.
+        /// </summary>
+        public System.Collections.Generic.List<string> ClaimIds { get; set; }
+
+        /// <summary>
+        /// Gets or sets OnInsuranceClaimMappingSaved.
+        /// </summary>
+        public System.Action<bool> OnInsuranceClaimMappingSaved { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowLinkTypeTag.
+        /// </summary>
+        public bool ShowLinkTypeTag { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowUnlinkButton.
+        /// </summary>
+        public bool ShowUnlinkButton { get; set; }
+
+        /// <summary>
+        /// Gets or sets ActionTitle.
+        /// </summary>
+        public object ActionTitle { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsFinalDelete.
+        /// </summary>
+        public bool IsFinalDelete { get; set; }
+
+        /// <summary>
+        /// Gets or sets OnInsuranceClaimsSelected.
+        /// </summary>
+        public System.Action<object> OnInsuranceClaimsSelected { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowActionTitle.
+        /// </summary>
+        public object ShowActionTitle { get; set; }
+
+        /// <summary>
+        /// Gets or sets TagText.
+        /// </summary>
+        public object TagText { get; set; }
+    }
+}

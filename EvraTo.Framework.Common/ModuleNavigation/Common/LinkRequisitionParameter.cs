@@ -1,0 +1,93 @@
+namespace EvraTo.Framework.Common.ModuleNavigation.Common
+{
+    /// <summary>
+    /// The values a view of the Common area is opened with.
+    /// </summary>
+    public class LinkRequisitionParameter
+    {
+        /// <summary>
+        /// Gets or sets VesselId.
+        /// </summary>
+        public string VesselId { get; set; }
+
+        /// <summary>
+        /// Gets or sets LinkedModuleRequest.
+        /// </summary>
+        public object LinkedModuleRequest { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowUnlinkButton.
+        /// </summary>
+        public bool ShowUnlinkButton { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowLinkTypeTag.
+        /// </summary>
+        public bool ShowLinkTypeTag { get; set; }
+
+        /// <summary>
+        /// Gets or sets TagText.
+        /// </summary>
+        public string TagText { get; set; }
+
+        /// <summary>
+        /// Gets or sets VesselName.
+        /// </summary>
+        public string VesselName { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsFinalSave.
+        /// </summary>
+        public bool IsFinalSave { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsSingleSelect.
+        /// </summary>
+        public bool IsSingleSelect { get; set; }
+
+        /// <summary>
+        /// Gets or sets OnRequisitionMappingSaved.
+        /// </summary>
+        public System.Action<bool> OnRequisitionMappingSaved { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowActionTitle.
+        /// </summary>
+        public bool ShowActionTitle { get; set; }
+
+        /// <summary>
+        /// Gets or sets ComponentId.
+        /// </summary>
+        public string ComponentId { get; set; }
+
+        /// <summary>
+        /// Gets or sets OrderIds.
+        /// </summary>
+        public System.Collections.Generic.List<string> OrderIds { get; set; }
+
+        /// <summary>
+        /// Gets or sets OrderType.
+        /// </summary>
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType? OrderType { get; set; }
+
+        /// <summary>
+        /// Gets or sets PgrId.
+        /// </summary>
+        public string PgrId { get; set; }
+
+        /// <summary>
+        /// Gets or sets ActionTitle.
+        /// </summary>
+        public object ActionTitle { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsFinalDelete.
+        /// </summary>
+        public bool IsFinalDelete { get; set; }
+
+        /// <summary>
+        /// Gets or sets OnOrdersSelected.
+        /// </summary>
+        public System.Action<object> OnOrdersSelected { get; set; }
+    }
+}

@@ -1,0 +1,204 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.Crew
+{
+    /// <summary>
+    /// The navigation of the Crew area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class CrewNavigation : BaseModuleNavigation, ICrewNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public CrewNavigation(IModuleService moduleService)
+            : base("Crew", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void CrewListStartView(string text = default, string text2 = default, bool flag = default)
+        {
+            Navigate(nameof(CrewListStartView), text, text2, flag);
+        }
+
+        /// <inheritdoc />
+        public void CrewNavigateCrewSearch(string text, string text2, bool flag)
+        {
+            Navigate(nameof(CrewNavigateCrewSearch), text, text2, flag);
+        }
+
+        /// <inheritdoc />
+        public void CrewNavigateCrewSummary(object value, string text, EvraTo.Framework.Common.Services.INavigationContext navigationContext = default, bool isNavigatedFromDebriefOutstanding = default)
+        {
+            Navigate(nameof(CrewNavigateCrewSummary), value, text, navigationContext, isNavigatedFromDebriefOutstanding);
+        }
+
+        /// <inheritdoc />
+        public void CrewNavigateWorkingLists(EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam crewNavParam)
+        {
+            Navigate(nameof(CrewNavigateWorkingLists), crewNavParam);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddContactedDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, object value2)
+        {
+            Navigate(nameof(CrewingNavigateAddContactedDetail), navigationContext, value, callback, flag, value2);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddCrewDocumentGroupFilterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback)
+        {
+            Navigate(nameof(CrewingNavigateAddCrewDocumentGroupFilterDialogView), navigationContext, value, value2, value3, callback);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddCrewRankGroupFilterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback, bool isMultiSelect)
+        {
+            Navigate(nameof(CrewingNavigateAddCrewRankGroupFilterDialogView), navigationContext, value, value2, callback, isMultiSelect);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddEditLOIDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, bool flag2, object isShowResendNan, System.Delegate callbackAction = default)
+        {
+            Navigate(nameof(CrewingNavigateAddEditLOIDialogView), navigationContext, text, text2, text3, text4, flag, flag2, isShowResendNan, callbackAction);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddEditScheduledContact(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationScheduledContractOverDueStatus? mobilisationScheduledContractOverDueStatus)
+        {
+            Navigate(nameof(CrewingNavigateAddEditScheduledContact), navigationContext, value, value2, flag, mobilisationScheduledContractOverDueStatus);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddEditTravelDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, bool flag2, object value3, object value4 = default)
+        {
+            Navigate(nameof(CrewingNavigateAddEditTravelDialogView), navigationContext, value, value2, flag, flag2, value3, value4);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddMobilisationCellDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text = default, System.Delegate callback = default)
+        {
+            Navigate(nameof(CrewingNavigateAddMobilisationCellDialogView), navigationContext, value, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddRecruitementCancelNotesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, bool flag)
+        {
+            Navigate(nameof(CrewingNavigateAddRecruitementCancelNotesDialogView), navigationContext, callback, flag);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateContractStartView(string text, string text2, string text3, string text4, object value, bool flag, object value2, object value3 = default)
+        {
+            Navigate(nameof(CrewingNavigateContractStartView), text, text2, text3, text4, value, flag, value2, value3);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateCrewComplianceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(CrewingNavigateCrewComplianceDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateLineUpStartView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(CrewingNavigateLineUpStartView), dictionary);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateLineup(object value)
+        {
+            Navigate(nameof(CrewingNavigateLineup), value);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateOverlapServiceRecord(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag, System.Delegate callback, System.DateTime dateTime, object value2, bool flag2)
+        {
+            Navigate(nameof(CrewingNavigateOverlapServiceRecord), navigationContext, value, text, flag, callback, dateTime, value2, flag2);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateTrainingBookingServiceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.DateTime dateTime)
+        {
+            Navigate(nameof(CrewingNavigateTrainingBookingServiceDetailsView), navigationContext, value, flag, dateTime);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateTrainingBookingStartView(string text, int number)
+        {
+            Navigate(nameof(CrewingNavigateTrainingBookingStartView), text, number);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateTravelTragetCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
+        {
+            Navigate(nameof(CrewingNavigateTravelTragetCostDialogView), navigationContext, text, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateUserNotesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(CrewingNavigateUserNotesDialogView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateVerifyCrewTaskDocumentsView(string text)
+        {
+            Navigate(nameof(CrewingNavigateVerifyCrewTaskDocumentsView), text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCrewContractWagesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCrewContractWagesDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateObjectiveHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        {
+            Navigate(nameof(NavigateObjectiveHistoryView), navigationContext, text, text2, text3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditCentralisedRequestViewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam crewNavParam)
+        {
+            Navigate(nameof(NavigateToAddEditCentralisedRequestViewDialogView), navigationContext, crewNavParam);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditDeBriefingView(object value, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateToAddEditDeBriefingView), value, navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCrewBackDatePayDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToCrewBackDatePayDetailsDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCrewLogDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object request, bool isFromChecklist)
+        {
+            Navigate(nameof(NavigateToCrewLogDetailsView), navigationContext, request, isFromChecklist);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCrewlistLineupTab(string text, string text2, string text3, object value = default)
+        {
+            Navigate(nameof(NavigateToCrewlistLineupTab), text, text2, text3, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEditCrewRecruitmentStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToEditCrewRecruitmentStatusDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToUpdateRequirementStatus(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
+        {
+            Navigate(nameof(NavigateToUpdateRequirementStatus), navigationContext, text, flag);
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
+{
+    /// <summary>
+    /// The navigation of the CrewHOB area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class CrewHOBNavigation : BaseModuleNavigation, ICrewHOBNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public CrewHOBNavigation(IModuleService moduleService)
+            : base("CrewHOB", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditHOBManageRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddEditHOBManageRulesDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditHOBReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Action<string, string> action)
+        {
+            Navigate(nameof(NavigateAddEditHOBReportDialogView), navigationContext, value, value2, action);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapHOBGroupVesselRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateMapHOBGroupVesselRulesDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRemoveVesselFromActiveHobReportConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateRemoveVesselFromActiveHobReportConfirmationView), navigationContext, value, value2, value3, callback);
+        }
+    }
+}

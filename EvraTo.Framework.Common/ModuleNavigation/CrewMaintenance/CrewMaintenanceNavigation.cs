@@ -1,0 +1,204 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
+{
+    /// <summary>
+    /// The navigation of the CrewMaintenance area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class CrewMaintenanceNavigation : BaseModuleNavigation, ICrewMaintenanceNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public CrewMaintenanceNavigation(IModuleService moduleService)
+            : base("CrewMaintenance", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void CrewMaintainanceNavigateDocumentMaintainer()
+        {
+            Navigate(nameof(CrewMaintainanceNavigateDocumentMaintainer));
+        }
+
+        /// <inheritdoc />
+        public void CrewMaintainanceNavigateRankMaintainer()
+        {
+            Navigate(nameof(CrewMaintainanceNavigateRankMaintainer));
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateCrewPoolVesselConfiguration(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(CrewingNavigateCrewPoolVesselConfiguration), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, object value, System.Delegate callback, System.Delegate callback2 = default, object value2 = default)
+        {
+            Navigate(nameof(NavigateAddAttachment), navigationContext, iEnumerable, value, callback, callback2, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddCrewExpenseAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters attachmentParameters, System.Collections.Generic.IEnumerable<string> iEnumerable, object value, object value2, int number, int number2)
+        {
+            Navigate(nameof(NavigateAddCrewExpenseAttachments), navigationContext, attachmentParameters, iEnumerable, value, value2, number, number2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddCrewExpenseDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number = default, object value = default)
+        {
+            Navigate(nameof(NavigateAddCrewExpenseDetailsDialogView), navigationContext, number, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditAppraisalAnswerListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateAddEditAppraisalAnswerListView), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditAppraisalQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag)
+        {
+            Navigate(nameof(NavigateAddEditAppraisalQuestionView), navigationContext, value, text, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateAddEditComplianceTemplateMappingItemDetailView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditExpenseCategoryMappingDetailsDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateAddEditExpenseCategoryMappingDetailsDailogView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAppraisalQuestionLibraryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAppraisalQuestionLibraryView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCrewExpenseCategoryMappingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateCrewExpenseCategoryMappingDetailsDialogView), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCrewExpenseUserAssignedCoysDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateCrewExpenseUserAssignedCoysDialogView), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDownloadAttachmentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateDownloadAttachmentsView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEditAppraisalScale(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateEditAppraisalScale), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateExpenseLineItemRejectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Collections.Generic.List<string> list, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateExpenseLineItemRejectView), navigationContext, value, flag, list, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateExpensePayRunIdDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<int> list, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateExpensePayRunIdDialogView), navigationContext, list, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLetterMaintainerAddEditTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateLetterMaintainerAddEditTypeView), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateNewAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateNewAddEditComplianceTemplateMappingItemDetailView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddAppraisalForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag)
+        {
+            Navigate(nameof(NavigateToAddAppraisalForm), navigationContext, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditPortAirportMappedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToAddEditPortAirportMappedDialogView), navigationContext, value, value2, value3, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditSectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter crewMaintenanceStartParameter)
+        {
+            Navigate(nameof(NavigateToAddEditSectionView), navigationContext, crewMaintenanceStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditTravelCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToAddEditTravelCostDialogView), navigationContext, dictionary, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddSubSection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> list, object value, object value2, object value3, object value4, string text, bool flag = default)
+        {
+            Navigate(nameof(NavigateToAddSubSection), navigationContext, list, value, value2, value3, value4, text, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAppraisalSystem(object value, bool flag, bool flag2, bool flag3)
+        {
+            Navigate(nameof(NavigateToAppraisalSystem), value, flag, flag2, flag3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToFormPreview(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateToFormPreview), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLineDetailsLogsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToLineDetailsLogsDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapAppraisalQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter crewMaintenanceStartParameter)
+        {
+            Navigate(nameof(NavigateToMapAppraisalQuestionsView), navigationContext, crewMaintenanceStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapClientView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
+        {
+            Navigate(nameof(NavigateToMapClientView), navigationContext, value, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapRank(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateToMapRank), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMappedQuestionToAnswerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter crewMaintenanceStartParameter)
+        {
+            Navigate(nameof(NavigateToMappedQuestionToAnswerView), navigationContext, crewMaintenanceStartParameter);
+        }
+    }
+}

@@ -1,0 +1,216 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
+{
+    /// <summary>
+    /// The navigation of the DefectManager area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class DefectManagerNavigation : BaseModuleNavigation, IDefectManagerNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public DefectManagerNavigation(IModuleService moduleService)
+            : base("DefectManager", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddDefectAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> iEnumerable, object value2)
+        {
+            Navigate(nameof(NavigateAddDefectAttachments), navigationContext, text, text2, value, iEnumerable, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime? dateTime)
+        {
+            Navigate(nameof(NavigateAddEditAction), navigationContext, value, dateTime);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditDefect(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentID, string pgrId, string ptrId, string vesselId, string vesselName, string defectId, string closeTabNavigationDetail, object isNew = default, bool isDetails = default, bool flag = default, object value = default, object value2 = default, bool flag2 = default, bool flag3 = default, bool flag4 = default)
+        {
+            Navigate(nameof(NavigateAddEditDefect), navigationContext, parentID, pgrId, ptrId, vesselId, vesselName, defectId, closeTabNavigationDetail, isNew, isDetails, flag, value, value2, flag2, flag3, flag4);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditDefectFromInspection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, string text, object value4, string text2, object value5, bool flag, object value6, object value7, object value8, object value9, object value10, object value11, object value12, string text3, object value13 = default)
+        {
+            Navigate(nameof(NavigateAddEditDefectFromInspection), navigationContext, value, value2, value3, text, value4, text2, value5, flag, value6, value7, value8, value9, value10, value11, value12, text3, value13);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditDefects(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object hdmPlanninJobId, object dwoId, string ptrId, string vesselId, string taskGuid, string technicalDefectDwoId, string damageFormLabel, object buttonLabel, bool isDocNameRequired, bool isFromTechnicalManager, string hdwId, object value = default, object value2 = default, bool flag = default)
+        {
+            Navigate(nameof(NavigateAddEditDefects), navigationContext, hdmPlanninJobId, dwoId, ptrId, vesselId, taskGuid, technicalDefectDwoId, damageFormLabel, buttonLabel, isDocNameRequired, isFromTechnicalManager, hdwId, value, value2, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditHSE(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text)
+        {
+            Navigate(nameof(NavigateAddEditHSE), navigationContext, value, flag, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditTask(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default, object value3 = default)
+        {
+            Navigate(nameof(NavigateAddEditTask), navigationContext, text, value, value2, value3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCheckSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> dictionary)
+        {
+            Navigate(nameof(NavigateCheckSpares), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDefectApproveReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2, string text3, bool flag)
+        {
+            Navigate(nameof(NavigateDefectApproveReschedule), navigationContext, text, text2, value, value2, text3, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDefectHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag)
+        {
+            Navigate(nameof(NavigateDefectHistory), navigationContext, text, text2, text3, text4, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDefectReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateDefectReportWorkOrder), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDefectReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag)
+        {
+            Navigate(nameof(NavigateDefectReschedule), navigationContext, text, text2, text3, text4, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDefectRescheduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateDefectRescheduleHistory), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDefectTaskMapping(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(NavigateDefectTaskMapping), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateGuaranteeClaimApproval(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
+        {
+            Navigate(nameof(NavigateGuaranteeClaimApproval), navigationContext, value, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateGuaranteeClaimReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateGuaranteeClaimReportWorkOrder), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateLinkRequisition), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapAdditionalJob(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateMapAdditionalJob), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReopenDefectWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        {
+            Navigate(nameof(NavigateReopenDefectWorkOrderView), navigationContext, defectManagerStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRequireCOCRequestNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        {
+            Navigate(nameof(NavigateRequireCOCRequestNavigationView), navigationContext, defectManagerStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        {
+            Navigate(nameof(NavigateRequisition), navigationContext, value, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditDefectCorrectiveActionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        {
+            Navigate(nameof(NavigateToAddEditDefectCorrectiveActionDialogView), navigationContext, defectManagerStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditDefectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.AddDefectNavigationViewParameters addDefectNavigationViewParameters)
+        {
+            Navigate(nameof(NavigateToAddEditDefectDialog), navigationContext, addDefectNavigationViewParameters);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDefectCorrectiveActionViewLiksView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        {
+            Navigate(nameof(NavigateToDefectCorrectiveActionViewLiksView), navigationContext, defectManagerStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDefectManager(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object filterCriteria, string defectId = default, bool flag = default, bool flag2 = default, bool flag3 = default)
+        {
+            Navigate(nameof(NavigateToDefectManager), userMenuItem, filterCriteria, defectId, flag, flag2, flag3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDefectManagerPlanning(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        {
+            Navigate(nameof(NavigateToDefectManagerPlanning), navigationContext, defectManagerStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDefectManagerRelatedEquipmentSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        {
+            Navigate(nameof(NavigateToDefectManagerRelatedEquipmentSpareView), navigationContext, defectManagerStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDefectOpenActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        {
+            Navigate(nameof(NavigateToDefectOpenActionsDialogView), navigationContext, defectManagerStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDefectOpenOrdersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        {
+            Navigate(nameof(NavigateToDefectOpenOrdersDialogView), navigationContext, defectManagerStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRejectDefectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
+        {
+            Navigate(nameof(NavigateToRejectDefectView), navigationContext, value, value2, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUpdateDefectCOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateUpdateDefectCOC), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUpdateDefectDueDate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, string text3)
+        {
+            Navigate(nameof(NavigateUpdateDefectDueDate), navigationContext, text, value, text2, text3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewDefectHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object pstId)
+        {
+            Navigate(nameof(NavigateViewDefectHSEAssessment), navigationContext, pstId);
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns
+{
+    /// <summary>
+    /// The navigation of the DrillsAndCampaigns area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class DrillsAndCampaignsNavigation : BaseModuleNavigation, IDrillsAndCampaignsNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public DrillsAndCampaignsNavigation(IModuleService moduleService)
+            : base("DrillsAndCampaigns", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void NavigateDrillHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter drillsAndCampaignsParameter)
+        {
+            Navigate(nameof(NavigateDrillHistoryDialog), navigationContext, drillsAndCampaignsParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDrillMaintainerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateDrillMaintainerView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditDrills(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter drillsAndCampaignsParameter)
+        {
+            Navigate(nameof(NavigateToAddEditDrills), navigationContext, drillsAndCampaignsParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToBrowsePage(EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter drillsAndCampaignsParameter)
+        {
+            Navigate(nameof(NavigateToBrowsePage), drillsAndCampaignsParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDrillAndCampignOverviewPage(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateToDrillAndCampignOverviewPage), navigationContext);
+        }
+    }
+}

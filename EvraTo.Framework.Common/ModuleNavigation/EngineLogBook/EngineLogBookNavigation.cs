@@ -1,0 +1,66 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
+{
+    /// <summary>
+    /// The navigation of the EngineLogBook area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class EngineLogBookNavigation : BaseModuleNavigation, IEngineLogBookNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public EngineLogBookNavigation(IModuleService moduleService)
+            : base("EngineLogBook", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void EngineLogBookNavigateEngineCondition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(EngineLogBookNavigateEngineCondition), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSetupEngineLogBook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateSetupEngineLogBook), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToAddEditTestDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapDrillAndCampaignDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToMapDrillAndCampaignDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapEnvironmentSludgeBilgeEventDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToMapEnvironmentSludgeBilgeEventDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToNotedConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToNotedConditionDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToReportedTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToReportedTestDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToUpdateCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToUpdateCommentView), navigationContext, dictionary);
+        }
+    }
+}

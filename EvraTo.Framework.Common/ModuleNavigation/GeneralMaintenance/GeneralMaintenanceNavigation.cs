@@ -1,0 +1,90 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
+{
+    /// <summary>
+    /// The navigation of the GeneralMaintenance area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class GeneralMaintenanceNavigation : BaseModuleNavigation, IGeneralMaintenanceNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public GeneralMaintenanceNavigation(IModuleService moduleService)
+            : base("GeneralMaintenance", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void AddEditReportNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
+        {
+            Navigate(nameof(AddEditReportNavigate), navigationContext, text, flag);
+        }
+
+        /// <inheritdoc />
+        public void AddReportGoupNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(AddReportGoupNavigate), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void CreateGlobalSettingsMaintenance()
+        {
+            Navigate(nameof(CreateGlobalSettingsMaintenance));
+        }
+
+        /// <inheritdoc />
+        public void InvoicePaygroupAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(InvoicePaygroupAddEditView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditReportParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToAddEditReportParameterView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddStakeholdersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToAddStakeholdersDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapModuleDialoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateToMapModuleDialoView), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapReportFilesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateToMapReportFilesDialogView), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapRoleDialoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateToMapRoleDialoView), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPackageSplitter(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateToPackageSplitter), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToReportLogDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateToReportLogDialogView), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void OpenMapParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(OpenMapParameters), navigationContext, value, value2);
+        }
+    }
+}

@@ -1,0 +1,276 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
+{
+    /// <summary>
+    /// The navigation of the HotelDefectManager area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class HotelDefectManagerNavigation : BaseModuleNavigation, IHotelDefectManagerNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public HotelDefectManagerNavigation(IModuleService moduleService)
+            : base("HotelDefectManager", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditHotelDefectMapSparesNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> list, bool flag)
+        {
+            Navigate(nameof(NavigateAddEditHotelDefectMapSparesNavigationView), navigationContext, text, text2, text3, list, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter hotelDefectManagerStartParameter, bool flag = default, bool flag2 = default)
+        {
+            Navigate(nameof(NavigateAddEditHotelDefectNavigationView), navigationContext, text, value, text2, hotelDefectManagerStartParameter, flag, flag2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, string text, bool flag = default, bool flag2 = default)
+        {
+            Navigate(nameof(NavigateAddEditJobs), userMenuItem, value, value2, text, flag, flag2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateAddInventoryLocation), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddOrEditComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3, bool isReadOnly = default, bool isChildToSystemArea = default, bool isEditMode = default)
+        {
+            Navigate(nameof(NavigateAddOrEditComponent), navigationContext, value, text, text2, value2, userMenuItem, value3, isReadOnly, isChildToSystemArea, isEditMode);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAssignMultipleResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
+        {
+            Navigate(nameof(NavigateAssignMultipleResponsibilityView), navigationContext, value, text, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAssignResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
+        {
+            Navigate(nameof(NavigateAssignResponsibilityView), navigationContext, value, text, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCloneResource(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3)
+        {
+            Navigate(nameof(NavigateCloneResource), navigationContext, value, value2, value3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCommonCounterNotUpdatedDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCommonCounterNotUpdatedDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateComponentCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, bool flag, object value4, bool isEdit, bool flag2 = default, bool flag3 = default)
+        {
+            Navigate(nameof(NavigateComponentCategorySystemAreaTree), navigationContext, userMenuItem, value, value2, value3, flag, value4, isEdit, flag2, flag3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCopyComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateCopyComponent), navigationContext, value, value2, userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCopyComponentsAcrossCabinAreaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
+        {
+            Navigate(nameof(NavigateCopyComponentsAcrossCabinAreaDialog), navigationContext, value, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEditReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2, bool ShowCloseOutCommentsOnly = default)
+        {
+            Navigate(nameof(NavigateEditReportWorkDone), navigationContext, text, text2, value, value2, ShowCloseOutCommentsOnly);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEditRoundReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value2, object value3, object value4)
+        {
+            Navigate(nameof(NavigateEditRoundReportWorkDone), navigationContext, value, userMenuItem, value2, value3, value4);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHDMStandingWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateHDMStandingWODialog), navigationContext, userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHdmHistoryWODetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, object value4, object value5)
+        {
+            Navigate(nameof(NavigateHdmHistoryWODetail), navigationContext, userMenuItem, value, value2, value3, value4, value5);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHdmJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateHdmJobs), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHmmChangeResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
+        {
+            Navigate(nameof(NavigateHmmChangeResponsibility), navigationContext, value, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHmmCloseWorkOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateHmmCloseWorkOrderDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHotelDefectApproveReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.DateTime? dateTime, object value, string text4, int? number)
+        {
+            Navigate(nameof(NavigateHotelDefectApproveReschedule), navigationContext, text, text2, text3, dateTime, value, text4, number);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHotelDefectReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateHotelDefectReportWorkDone), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHotelDefectReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
+        {
+            Navigate(nameof(NavigateHotelDefectReschedule), navigationContext, value, text, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateMapComponentDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReportWorkDone(object value, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3 = default, bool fromDashBoard = default)
+        {
+            Navigate(nameof(NavigateReportWorkDone), value, value2, userMenuItem, value3, fromDashBoard);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReschduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
+        {
+            Navigate(nameof(NavigateReschduleHistory), navigationContext, value, value2, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
+        {
+            Navigate(nameof(NavigateRoundsReportWorkOrder), navigationContext, value, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSearchDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(NavigateSearchDefectsDialog), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSelectCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(NavigateSelectCrewDialog), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToComponentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateToComponentView), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCopyMultipleComponentsWizardDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, object value4)
+        {
+            Navigate(nameof(NavigateToCopyMultipleComponentsWizardDialog), navigationContext, text, value, value2, value3, value4);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToHeadOfDepartmentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter hotelDefectManagerStartParameter, bool flag)
+        {
+            Navigate(nameof(NavigateToHeadOfDepartmentView), userMenuItem, hotelDefectManagerStartParameter, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToHotelDefectCrewTaskView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, bool flag)
+        {
+            Navigate(nameof(NavigateToHotelDefectCrewTaskView), userMenuItem, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToHotelDefectMaintenanceHistory(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, bool flag)
+        {
+            Navigate(nameof(NavigateToHotelDefectMaintenanceHistory), userMenuItem, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToManageHierarchyView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateToManageHierarchyView), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToMapJobDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRemoveComponentAcrossCabinDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
+        {
+            Navigate(nameof(NavigateToRemoveComponentAcrossCabinDialogView), navigationContext, text, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRetrieveComponentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
+        {
+            Navigate(nameof(NavigateToRetrieveComponentView), navigationContext, userMenuItem, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRetrieveJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
+        {
+            Navigate(nameof(NavigateToRetrieveJobView), navigationContext, userMenuItem, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool flag)
+        {
+            Navigate(nameof(NavigateUpdateWorkOrderDescription), navigationContext, value, text, text2, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3)
+        {
+            Navigate(nameof(NavigateViewRoundsReportWorkOrder), navigationContext, userMenuItem, value, value2, value3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateWorkOrder(object value)
+        {
+            Navigate(nameof(NavigateWorkOrder), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateWorkOrderJobDescription), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateWorkOrderSpareDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateWorkOrderSpareDetails), navigationContext, value);
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
+{
+    /// <summary>
+    /// The navigation of the Insurance area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class InsuranceNavigation : BaseModuleNavigation, IInsuranceNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public InsuranceNavigation(IModuleService moduleService)
+            : base("Insurance", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void AddEditInsuranceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, bool flag3)
+        {
+            Navigate(nameof(AddEditInsuranceDetailsView), navigationContext, text, flag, flag2, flag3);
+        }
+
+        /// <inheritdoc />
+        public void CopyInsuranceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(CopyInsuranceDetailsView), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void InsuranceMaintainerStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(InsuranceMaintainerStartView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        {
+            Navigate(nameof(NavigateAddEditAction), navigationContext, value, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditClaim(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4)
+        {
+            Navigate(nameof(NavigateAddEditClaim), navigationContext, value, value2, value3, value4);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditSurveys(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddEditSurveys), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInsuranceClaimsView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateInsuranceClaimsView), dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToInsuranceFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToInsuranceFileAttachments), navigationContext, dictionary);
+        }
+    }
+}

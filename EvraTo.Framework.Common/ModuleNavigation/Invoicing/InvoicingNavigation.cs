@@ -1,0 +1,276 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
+{
+    /// <summary>
+    /// The navigation of the Invoicing area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class InvoicingNavigation : BaseModuleNavigation, IInvoicingNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public InvoicingNavigation(IModuleService moduleService)
+            : base("Invoicing", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void AddEditRecoveryLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5, string text, object value6, object value7)
+        {
+            Navigate(nameof(AddEditRecoveryLinesDialogView), navigationContext, value, value2, value3, value4, value5, text, value6, value7);
+        }
+
+        /// <inheritdoc />
+        public void AgentAdvancesLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback, object value, object value2)
+        {
+            Navigate(nameof(AgentAdvancesLookupView), navigationContext, text, callback, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void EntityAddEditRechargeLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, string text3)
+        {
+            Navigate(nameof(EntityAddEditRechargeLinesDialogView), navigationContext, text, text2, flag, text3);
+        }
+
+        /// <inheritdoc />
+        public void EntityAddEditRecoveryLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5, object value6, string text, object value7, object value8, System.Delegate callback, object value9, object value10, object value11)
+        {
+            Navigate(nameof(EntityAddEditRecoveryLinesDialogView), navigationContext, value, value2, value3, value4, value5, value6, text, value7, value8, callback, value9, value10, value11);
+        }
+
+        /// <inheritdoc />
+        public void EntityAllocateAccountDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5)
+        {
+            Navigate(nameof(EntityAllocateAccountDialogView), navigationContext, value, value2, value3, value4, value5);
+        }
+
+        /// <inheritdoc />
+        public void EntityDisputeNonPOInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text, string text2, System.Delegate callback)
+        {
+            Navigate(nameof(EntityDisputeNonPOInvoiceDialogView), navigationContext, value, flag, text, text2, callback);
+        }
+
+        /// <inheritdoc />
+        public void EntityInvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, int number2)
+        {
+            Navigate(nameof(EntityInvoicingApproveInvoice), navigationContext, value, value2, number, number2);
+        }
+
+        /// <inheritdoc />
+        public void EntityInvoicingNavigateChangeRouting(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(EntityInvoicingNavigateChangeRouting), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void EntityInvoicingNavigateEditInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, bool flag, bool flag2)
+        {
+            Navigate(nameof(EntityInvoicingNavigateEditInvoice), navigationContext, value, value2, value3, value4, flag, flag2);
+        }
+
+        /// <inheritdoc />
+        public void EntityInvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(EntityInvoicingNavigateRegisterInvoice), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void EntityInvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(EntityInvoicingViewInvoiceOrderDetail), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void EntityReplaceAccountCodesDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(EntityReplaceAccountCodesDialogViewModel), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void EntityUnmatchedViewOrderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(EntityUnmatchedViewOrderDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void InvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(InvoicingApproveInvoice), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void InvoicingApproveInvoiceForNonPO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(InvoicingApproveInvoiceForNonPO), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void InvoicingNavigateChangeRouting(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(InvoicingNavigateChangeRouting), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void InvoicingNavigateDisputeInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text, string text2, bool flag2, System.Delegate callback)
+        {
+            Navigate(nameof(InvoicingNavigateDisputeInvoice), navigationContext, value, flag, text, text2, flag2, callback);
+        }
+
+        /// <inheritdoc />
+        public void InvoicingNavigateEditInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, bool flag, object value5, object value6, object value7 = default, bool flag2 = default)
+        {
+            Navigate(nameof(InvoicingNavigateEditInvoice), navigationContext, value, value2, value3, value4, flag, value5, value6, value7, flag2);
+        }
+
+        /// <inheritdoc />
+        public void InvoicingNavigateEntityInvoiceManagement(System.Collections.Generic.Dictionary<string, object> dictionary = default)
+        {
+            Navigate(nameof(InvoicingNavigateEntityInvoiceManagement), dictionary);
+        }
+
+        /// <inheritdoc />
+        public void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum = default, object value4 = default)
+        {
+            Navigate(nameof(InvoicingNavigateInvoiceManagement), value, value2, value3, flag, flag2, awaitingApprovalInvoiceTypeEnum, value4);
+        }
+
+        /// <inheritdoc />
+        public void InvoicingNavigateInvoiceSearch()
+        {
+            Navigate(nameof(InvoicingNavigateInvoiceSearch));
+        }
+
+        /// <inheritdoc />
+        public void InvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, object value = default, bool flag2 = default)
+        {
+            Navigate(nameof(InvoicingNavigateRegisterInvoice), navigationContext, text, flag, value, flag2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditCommitmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateAddEditCommitmentsDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAllocateAccount(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5, object value6)
+        {
+            Navigate(nameof(NavigateAllocateAccount), navigationContext, value, value2, value3, value4, value5, value6);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCashAccountApprovedLogDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateCashAccountApprovedLogDetailsDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDisputedIncoicesView()
+        {
+            Navigate(nameof(NavigateDisputedIncoicesView));
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityAddNonPoDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateEntityAddNonPoDocument), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityAuthoriseDisputeComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateEntityAuthoriseDisputeComparator), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityEditUnmatchedInvoiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateEntityEditUnmatchedInvoiceView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityInvoiceSearchView()
+        {
+            Navigate(nameof(NavigateEntityInvoiceSearchView));
+        }
+
+        /// <inheritdoc />
+        public void NavigateInvoiceComparator(object value = default)
+        {
+            Navigate(nameof(NavigateInvoiceComparator), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInvoiceComparatorAnalysisView()
+        {
+            Navigate(nameof(NavigateInvoiceComparatorAnalysisView));
+        }
+
+        /// <inheritdoc />
+        public void NavigateMultiAllocateAccount(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateMultiAllocateAccount), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePurchasingInvoiceAnalysisView()
+        {
+            Navigate(nameof(NavigatePurchasingInvoiceAnalysisView));
+        }
+
+        /// <inheritdoc />
+        public void NavigateReviewSubmittedVcaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.DateTime? dateTime, object value4, System.Action<string> action)
+        {
+            Navigate(nameof(NavigateReviewSubmittedVcaDialog), navigationContext, value, value2, value3, dateTime, value4, action);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSaveSeafarerRecoverySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> dictionary, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateSaveSeafarerRecoverySummary), navigationContext, dictionary, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSeafarerRecoveriesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback, bool flag)
+        {
+            Navigate(nameof(NavigateSeafarerRecoveriesDialog), navigationContext, value, value2, callback, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSeafarerRecoveryAuditLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateSeafarerRecoveryAuditLogsDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSeafarerRecoveryDuplicatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateSeafarerRecoveryDuplicatesDialog), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSeafarerRecoveryLinkInvoiceDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<System.Tuple<string, string>> list)
+        {
+            Navigate(nameof(NavigateSeafarerRecoveryLinkInvoiceDetailDialog), navigationContext, value, value2, list);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToAgentAdvances), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEditEntityComparatorInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Action<string> action)
+        {
+            Navigate(nameof(NavigateToEditEntityComparatorInvoice), navigationContext, value, value2, action);
+        }
+
+        /// <inheritdoc />
+        public void ReplaceAccountCodesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(ReplaceAccountCodesDialogView), navigationContext, dictionary);
+        }
+    }
+}

@@ -1,0 +1,144 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
+{
+    /// <summary>
+    /// The navigation of the JobSafetyAnalysis area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class JobSafetyAnalysisNavigation : BaseModuleNavigation, IJobSafetyAnalysisNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public JobSafetyAnalysisNavigation(IModuleService moduleService)
+            : base("JobSafetyAnalysis", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void JSAPendingWOReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(JSAPendingWOReportDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddCrew), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCancelJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCancelJobSafetyAnalysis), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCreateJobWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCreateJobWizardView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEditJSACommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateEditJSACommentsView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEditJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateEditJobSafetyAnalysis), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable, object value, bool flag)
+        {
+            Navigate(nameof(NavigateFileAttachments), navigationContext, text, text2, iEnumerable, value, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateJobSafetyAnalysisView(object value)
+        {
+            Navigate(nameof(NavigateJobSafetyAnalysisView), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLandingPage()
+        {
+            Navigate(nameof(NavigateLandingPage));
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.List<string> list, object value, string text3)
+        {
+            Navigate(nameof(NavigateMapComponent), navigationContext, text, text2, list, value, text3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateSimultaneousJobsDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAcknowledgeCrewDetailsViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToAcknowledgeCrewDetailsViewDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAcknowledgeToolBoxTalkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToAcknowledgeToolBoxTalkDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAcknowledgeToolBoxTalkLoginDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToAcknowledgeToolBoxTalkLoginDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCompleteTaskDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToCompleteTaskDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCreateJsaFromLibraryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToCreateJsaFromLibraryDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLinkedComponentDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToLinkedComponentDetailsDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, string text3)
+        {
+            Navigate(nameof(NavigationAddEditHazard), navigationContext, text, text2, value, text3);
+        }
+
+        /// <inheritdoc />
+        public void NavigationAddFCMDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, int number, string text2)
+        {
+            Navigate(nameof(NavigationAddFCMDialog), navigationContext, text, value, value2, number, text2);
+        }
+
+        /// <inheritdoc />
+        public void NavigationHazardsIdentification(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigationHazardsIdentification), navigationContext);
+        }
+    }
+}

@@ -1,0 +1,402 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
+{
+    /// <summary>
+    /// The navigation of the Ledger area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class LedgerNavigation : BaseModuleNavigation, ILedgerNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public LedgerNavigation(IModuleService moduleService)
+            : base("Ledger", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void AddAttachmentLedgerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> iEnumerable)
+        {
+            Navigate(nameof(AddAttachmentLedgerNavigation), navigationContext, text, text2, value, iEnumerable);
+        }
+
+        /// <inheritdoc />
+        public void AddEditEntityLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2, object value4, object value5, bool flag, bool flag2)
+        {
+            Navigate(nameof(AddEditEntityLedgerRecoveryDialogView), navigationContext, text, value, value2, value3, text2, value4, value5, flag, flag2);
+        }
+
+        /// <inheritdoc />
+        public void AddEditLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2, object value4)
+        {
+            Navigate(nameof(AddEditLedgerRecoveryDialogView), navigationContext, text, value, value2, value3, text2, value4);
+        }
+
+        /// <inheritdoc />
+        public void AddEditStatementGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(AddEditStatementGroupDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void AddVoucherHeaderDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, object value2 = default)
+        {
+            Navigate(nameof(AddVoucherHeaderDocumentView), navigationContext, value, accountingCompanyType, value2);
+        }
+
+        /// <inheritdoc />
+        public void AuxAccountBalanceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text, object value, object value2, string text2, object value3, object value4)
+        {
+            Navigate(nameof(AuxAccountBalanceDialogView), navigationContext, auxDetailRequest, text, value, value2, text2, value3, value4);
+        }
+
+        /// <inheritdoc />
+        public void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(ConsolidatedGLCoyListingDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void ConsolidatedVoucherActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
+        {
+            Navigate(nameof(ConsolidatedVoucherActionsDialogView), navigationContext, value, value2, text);
+        }
+
+        /// <inheritdoc />
+        public void CopyEditTransactionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
+        {
+            Navigate(nameof(CopyEditTransactionDialogView), navigationContext, value, value2, text);
+        }
+
+        /// <inheritdoc />
+        public void CreateBankVoucher(object value, object value2 = default)
+        {
+            Navigate(nameof(CreateBankVoucher), value, value2);
+        }
+
+        /// <inheritdoc />
+        public void CreateLedgerMemoNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, bool flag, bool flag2, string text3)
+        {
+            Navigate(nameof(CreateLedgerMemoNavigation), navigationContext, text, text2, value, flag, flag2, text3);
+        }
+
+        /// <inheritdoc />
+        public void CreateReversalAccountConsolidatedLedger(object value)
+        {
+            Navigate(nameof(CreateReversalAccountConsolidatedLedger), value);
+        }
+
+        /// <inheritdoc />
+        public void CreateReversalAccountLedger(object value, object value2 = default)
+        {
+            Navigate(nameof(CreateReversalAccountLedger), value, value2);
+        }
+
+        /// <inheritdoc />
+        public void CreateVesselAccountConsolidatedLedger(object value)
+        {
+            Navigate(nameof(CreateVesselAccountConsolidatedLedger), value);
+        }
+
+        /// <inheritdoc />
+        public void CreateVesselAccountLedger(object value, string key = default)
+        {
+            Navigate(nameof(CreateVesselAccountLedger), value, key);
+        }
+
+        /// <inheritdoc />
+        public void CreateVesselPreviousYearJournalLedger(object value, object value2 = default)
+        {
+            Navigate(nameof(CreateVesselPreviousYearJournalLedger), value, value2);
+        }
+
+        /// <inheritdoc />
+        public void CreateVesselPreviousYearReversalLedger(object value, object value2 = default)
+        {
+            Navigate(nameof(CreateVesselPreviousYearReversalLedger), value, value2);
+        }
+
+        /// <inheritdoc />
+        public void CustomerStatementReportConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(CustomerStatementReportConsolidatedDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void CustomerStatementReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(CustomerStatementReportDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void EntityLedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback)
+        {
+            Navigate(nameof(EntityLedgerEntryEditDateView), navigationContext, dictionary, callback);
+        }
+
+        /// <inheritdoc />
+        public void EntityLedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3 = default)
+        {
+            Navigate(nameof(EntityLedgerEntrySplitView), navigationContext, value, value2, text, value3);
+        }
+
+        /// <inheritdoc />
+        public void EntityPurchaseLedgerInvoicesListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(EntityPurchaseLedgerInvoicesListDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void EntityTransactionEditDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, bool flag2, object value2)
+        {
+            Navigate(nameof(EntityTransactionEditDialogView), navigationContext, value, callback, flag, flag2, value2);
+        }
+
+        /// <inheritdoc />
+        public void EntityTransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text, string text2)
+        {
+            Navigate(nameof(EntityTransactionListDialogView), navigationContext, value, auxDetailRequest, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void FundRequestJournalDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(FundRequestJournalDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void GeneralLedgerReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, bool flag)
+        {
+            Navigate(nameof(GeneralLedgerReportView), navigationContext, value, text, value2, flag);
+        }
+
+        /// <inheritdoc />
+        public void GenerateConsolidatedPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(GenerateConsolidatedPrepamentDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void JournalLedgerNavigation(string text, string text2, object value)
+        {
+            Navigate(nameof(JournalLedgerNavigation), text, text2, value);
+        }
+
+        /// <inheritdoc />
+        public void LedgerEntryAlternativeRatesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
+        {
+            Navigate(nameof(LedgerEntryAlternativeRatesView), navigationContext, value, value2, callback);
+        }
+
+        /// <inheritdoc />
+        public void LedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, object value2, bool flag = default)
+        {
+            Navigate(nameof(LedgerEntryEditDateView), navigationContext, value, callback, value2, flag);
+        }
+
+        /// <inheritdoc />
+        public void LedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3 = default)
+        {
+            Navigate(nameof(LedgerEntrySplitView), navigationContext, value, value2, text, value3);
+        }
+
+        /// <inheritdoc />
+        public void LedgerNavigationRecentVouchers(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(LedgerNavigationRecentVouchers), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NRSGeneralLedgerReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NRSGeneralLedgerReportView), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateBankFileDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateBankFileDetailDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCreateRecurringJournalsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCreateRecurringJournalsDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDialogByViewName(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        {
+            Navigate(nameof(NavigateDialogByViewName), navigationContext, value, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityGLTransactionModifyAllAuxDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, string text2)
+        {
+            Navigate(nameof(NavigateEntityGLTransactionModifyAllAuxDialog), navigationContext, value, value2, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntitySalesLedger(object value)
+        {
+            Navigate(nameof(NavigateEntitySalesLedger), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateGenerateEntityPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateGenerateEntityPrepamentDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePostToLedgerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(NavigatePostToLedgerDialogView), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselAddPromiseDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateVesselAddPromiseDateDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void OpenEntityPurchaseLedger()
+        {
+            Navigate(nameof(OpenEntityPurchaseLedger));
+        }
+
+        /// <inheritdoc />
+        public void OpenEntitySalesLedger()
+        {
+            Navigate(nameof(OpenEntitySalesLedger));
+        }
+
+        /// <inheritdoc />
+        public void OpenSearchVoucherTransactionDetail(object value, bool flag)
+        {
+            Navigate(nameof(OpenSearchVoucherTransactionDetail), value, flag);
+        }
+
+        /// <inheritdoc />
+        public void OpenVesselAccountLedger()
+        {
+            Navigate(nameof(OpenVesselAccountLedger));
+        }
+
+        /// <inheritdoc />
+        public void OpenVesselPurchaseLedger()
+        {
+            Navigate(nameof(OpenVesselPurchaseLedger));
+        }
+
+        /// <inheritdoc />
+        public void PrepamentsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(PrepamentsConsolidatedDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void SalesLedgerConsolidatedInvListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(SalesLedgerConsolidatedInvListDailogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void SalesLedgerInvoicesListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(SalesLedgerInvoicesListDailogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void SaveDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, System.Delegate callback2)
+        {
+            Navigate(nameof(SaveDataEntry), navigationContext, value, callback, callback2);
+        }
+
+        /// <inheritdoc />
+        public void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? gLVoucherStatus, System.Delegate callback, System.Delegate callback2)
+        {
+            Navigate(nameof(SaveInterCoDataEntry), navigationContext, value, value2, number, gLVoucherStatus, callback, callback2);
+        }
+
+        /// <inheritdoc />
+        public void SearchVoucherConsoTransactionDetail(object value)
+        {
+            Navigate(nameof(SearchVoucherConsoTransactionDetail), value);
+        }
+
+        /// <inheritdoc />
+        public void ShowIntercoVouchersSummaryDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(ShowIntercoVouchersSummaryDailogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void StatementGroupMaintainerDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(StatementGroupMaintainerDailogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void TransactionEditDialogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, bool flag2, object value2)
+        {
+            Navigate(nameof(TransactionEditDialogueView), navigationContext, value, callback, flag, accountingCompanyType, flag2, value2);
+        }
+
+        /// <inheritdoc />
+        public void TransactionEntityAccountLedgerNavigation(object value = default)
+        {
+            Navigate(nameof(TransactionEntityAccountLedgerNavigation), value);
+        }
+
+        /// <inheritdoc />
+        public void TransactionListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text)
+        {
+            Navigate(nameof(TransactionListDialogView), navigationContext, value, auxDetailRequest, text);
+        }
+
+        /// <inheritdoc />
+        public void TransactionVesselAccountLedgerNavigation(System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(TransactionVesselAccountLedgerNavigation), dictionary);
+        }
+
+        /// <inheritdoc />
+        public void VesPurchaseLedgerConsInvoiceListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(VesPurchaseLedgerConsInvoiceListDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void ViewInvoiceConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(ViewInvoiceConsolidatedDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void ViewPaymentHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(ViewPaymentHistoryDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void ViewSalesInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(ViewSalesInvoiceDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void VoyageCostCenterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(VoyageCostCenterDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void VoyageTransListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(VoyageTransListView), navigationContext, value);
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange
+{
+    /// <summary>
+    /// The navigation of the ManagementOfChange area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class ManagementOfChangeNavigation : BaseModuleNavigation, IManagementOfChangeNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public ManagementOfChangeNavigation(IModuleService moduleService)
+            : base("ManagementOfChange", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void ManagementOfChangeNavigationAddMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(ManagementOfChangeNavigationAddMOC), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void ManagementOfChangeNavigationAddNewMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(ManagementOfChangeNavigationAddNewMOC), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void ManagementOfChangeNavigationEscalate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(ManagementOfChangeNavigationEscalate), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void ManagementOfChangeNavigationMOC(System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(ManagementOfChangeNavigationMOC), dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditTaskPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateAddEditTaskPermitView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateChecklistDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateCompleteTaskDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateManageActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateManageActionView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateStart()
+        {
+            Navigate(nameof(NavigateStart));
+        }
+    }
+}

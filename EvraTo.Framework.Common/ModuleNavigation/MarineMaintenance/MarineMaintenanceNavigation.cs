@@ -1,0 +1,252 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
+{
+    /// <summary>
+    /// The navigation of the MarineMaintenance area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class MarineMaintenanceNavigation : BaseModuleNavigation, IMarineMaintenanceNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public MarineMaintenanceNavigation(IModuleService moduleService)
+            : base("MarineMaintenance", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void MOCLTaskAddEditPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(MOCLTaskAddEditPermitView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditComponent(object value)
+        {
+            Navigate(nameof(NavigateAddEditComponent), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditInspectionType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateAddEditInspectionType), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditJobsMaintainer(string text, string text2, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateAddEditJobsMaintainer), text, text2, value, flag, flag2, navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditSpare(object value)
+        {
+            Navigate(nameof(NavigateAddEditSpare), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateGenericCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateGenericCopyDescriptionDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInspectionMappedVesselTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateInspectionMappedVesselTypeView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateJobsMaintainer(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateJobsMaintainer), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMOCLChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateMOCLChecklistDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapComponentToJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateMapComponentToJobDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMultiSelectHierarchyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateMultiSelectHierarchyView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditCIICorrectionSetupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditCIICorrectionSetupDialogView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditEnvironmentalManagementWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditEnvironmentalManagementWorkflowView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditHazOccWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditHazOccWorkflowView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditInspectionTemplateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditInspectionTemplateView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditInspectionWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditInspectionWorkflowView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditJSAWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditJSAWorkflowView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditMOCWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditMOCWorkflowView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditOfficeHazOccWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditOfficeHazOccWorkflowView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditOfficeMOCWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditOfficeMOCWorkflowView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditPurchasingWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditPurchasingWorkflowView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditSEEMPWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditSEEMPWorkflowView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditVoyageReportingWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditVoyageReportingWorkflowView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditWeeklyMinutesWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditWeeklyMinutesWorkflowView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditYardBerthDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddEditYardBerthDetailView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddProjectDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToAddProjectDialogView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToComponentExplorerSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToComponentExplorerSearchView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCreateJSALibraryWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToCreateJSALibraryWizardView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEditEPermitDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToEditEPermitDialog), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToInspectionTypeMappedRolesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToInspectionTypeMappedRolesDialog), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLinkedOrderDefectNavigateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToLinkedOrderDefectNavigateView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMakerModelUsageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToMakerModelUsageDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapAddtionalDetailsWithAnswerTypeDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToMapAddtionalDetailsWithAnswerTypeDetailsDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapResponsibleOfficeNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateToMapResponsibleOfficeNavigationView), navigationContext, marineMaintenanceParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMappedAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToMappedAdditionalDetailsDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMappedEventsWithAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToMappedEventsWithAdditionalDetailsDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToUpdateCrewMeetingGuidelinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToUpdateCrewMeetingGuidelinesView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
+        {
+            Navigate(nameof(NavigateUnmapComponentFromVesselDialog), navigationContext, value, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewMappedQuestionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        {
+            Navigate(nameof(NavigateViewMappedQuestionsDialogView), navigationContext, marineMaintenanceParameter);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.MasterPlanner
+{
+    /// <summary>
+    /// The navigation of the MasterPlanner area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class MasterPlannerNavigation : BaseModuleNavigation, IMasterPlannerNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public MasterPlannerNavigation(IModuleService moduleService)
+            : base("MasterPlanner", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void NavigatesToSolvedBerthDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
+        {
+            Navigate(nameof(NavigatesToSolvedBerthDetailDialogView), navigationContext, text, value, value2);
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.MobilisationOverview
+{
+    /// <summary>
+    /// The navigation of the MobilisationOverview area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class MobilisationOverviewNavigation : BaseModuleNavigation, IMobilisationOverviewNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public MobilisationOverviewNavigation(IModuleService moduleService)
+            : base("MobilisationOverview", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void MobilisationOverviewNavigateCrewPoolVesselDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(MobilisationOverviewNavigateCrewPoolVesselDetailsDialogView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void MobilisationOverviewNavigateReleasedCrewView(EvraTo.DataServices.Shared.Contracts.Common.Lookup lookup)
+        {
+            Navigate(nameof(MobilisationOverviewNavigateReleasedCrewView), lookup);
+        }
+
+        /// <inheritdoc />
+        public void MobilisationOverviewNavigationCrewScheduleActivityView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(MobilisationOverviewNavigationCrewScheduleActivityView), dictionary);
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
+{
+    /// <summary>
+    /// The navigation of the OnboardCrewing area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class OnboardCrewingNavigation : BaseModuleNavigation, IOnboardCrewingNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public OnboardCrewingNavigation(IModuleService moduleService)
+            : base("OnboardCrewing", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void AttachmentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value)
+        {
+            Navigate(nameof(AttachmentsNavigationView), navigationContext, text, text2, value);
+        }
+
+        /// <inheritdoc />
+        public void CrewChangeNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        {
+            Navigate(nameof(CrewChangeNavigation), navigationContext, onboardCrewingStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void CrewDetailsNavigation(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        {
+            Navigate(nameof(CrewDetailsNavigation), onboardCrewingStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void EditCrewNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        {
+            Navigate(nameof(EditCrewNavigation), navigationContext, onboardCrewingStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void ManageCrewDocumentNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        {
+            Navigate(nameof(ManageCrewDocumentNavigation), navigationContext, onboardCrewingStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCrewAppraisalListing(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        {
+            Navigate(nameof(NavigateCrewAppraisalListing), navigationContext, onboardCrewingStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateObjectiveHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        {
+            Navigate(nameof(NavigateObjectiveHistoryView), navigationContext, text, text2, text3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOnboardAlertCrewChangeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        {
+            Navigate(nameof(NavigateOnboardAlertCrewChangeView), navigationContext, onboardCrewingStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddObjective(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
+        {
+            Navigate(nameof(NavigateToAddObjective), navigationContext, value, value2, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddTrainingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter Parameter)
+        {
+            Navigate(nameof(NavigateToAddTrainingView), navigationContext, value, Parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCrewManagement(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToCrewManagement), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToOnboardCrewPersonalDetailView(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        {
+            Navigate(nameof(NavigateToOnboardCrewPersonalDetailView), onboardCrewingStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselCashAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateVesselCashAccountView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewTeamResponsibilityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        {
+            Navigate(nameof(NavigateViewTeamResponsibilityDialog), navigationContext, onboardCrewingStartParameter);
+        }
+    }
+}

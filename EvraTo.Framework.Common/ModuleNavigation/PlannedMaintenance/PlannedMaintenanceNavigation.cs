@@ -1,0 +1,1350 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
+{
+    /// <summary>
+    /// The navigation of the PlannedMaintenance area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class PlannedMaintenanceNavigation : BaseModuleNavigation, IPlannedMaintenanceNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public PlannedMaintenanceNavigation(IModuleService moduleService)
+            : base("PlannedMaintenance", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void ConsumptionApprovalConfirmationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter lubeOilNavigationParameter)
+        {
+            Navigate(nameof(ConsumptionApprovalConfirmationDialog), navigationContext, lubeOilNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void LubeOilMappedConsumablesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(LubeOilMappedConsumablesDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NaviagteFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, int? number, int number2)
+        {
+            Navigate(nameof(NaviagteFileAttachments), navigationContext, iEnumerable, text, number, number2);
+        }
+
+        /// <inheritdoc />
+        public void NaviagtePlannedMaintenanceAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory)
+        {
+            Navigate(nameof(NaviagtePlannedMaintenanceAttachments), navigationContext, iEnumerable, text, number, number2, documentCategory);
+        }
+
+        /// <inheritdoc />
+        public void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> list, string text, object value, string text2, string text3, object value2, object value3, string text4, object value4, string text5)
+        {
+            Navigate(nameof(NaviagteSupportingDocumentsAddEditView), navigationContext, list, text, value, text2, text3, value2, value3, text4, value4, text5);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddComponentRotation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(NavigateAddComponentRotation), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddComponentToLandingBasketDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateAddComponentToLandingBasketDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditJob(string text, string text2, string text3, string text4, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag3 = default, bool flag4 = default, bool flag5 = default, bool flag6 = default)
+        {
+            Navigate(nameof(NavigateAddEditJob), text, text2, text3, text4, value, flag, flag2, navigationContext, flag3, flag4, flag5, flag6);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddFromCatalogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddFromCatalogueView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddGoodsReceipt(object value)
+        {
+            Navigate(nameof(NavigateAddGoodsReceipt), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(NavigateAddInventoryLocation), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddInventoryStockSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2)
+        {
+            Navigate(nameof(NavigateAddInventoryStockSearchView), navigationContext, text, text2, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddMultipleLocations(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(NavigateAddMultipleLocations), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddNewPart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddNewPart), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddNewService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddNewService), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddOrEditComponent(object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3 = default, bool flag = default, bool flag2 = default, bool flag3 = default, object value4 = default, bool flag4 = default)
+        {
+            Navigate(nameof(NavigateAddOrEditComponent), value, text, text2, value2, userMenuItem, value3, flag, flag2, flag3, value4, flag4);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddOrEditSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2 = default, object isScreenHavingMaintenanceGridView = default, bool flag = default)
+        {
+            Navigate(nameof(NavigateAddOrEditSpares), navigationContext, userMenuItem, text, text2, isScreenHavingMaintenanceGridView, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddPartToLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
+        {
+            Navigate(nameof(NavigateAddPartToLocation), navigationContext, value, text, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddToPurchaseBasket), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddVesselEPermitDetail(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateAddVesselEPermitDetail), pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddVesselEPermitDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateAddVesselEPermitDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAdjustStock(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateAdjustStock), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateApproveRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateApproveRescheduleWorkOrder), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAwaitingApprovalPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateAwaitingApprovalPopup), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateBulkImport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateBulkImport), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateBulkImportSummaryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateBulkImportSummaryView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateBulkSpareImportBeyondMaxLengthView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateBulkSpareImportBeyondMaxLengthView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCatalogueMappedComponentDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCatalogueMappedComponentDetailsView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCertificatesHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5)
+        {
+            Navigate(nameof(NavigateCertificatesHistoryDialog), navigationContext, userMenuItem, text, text2, text3, text4, text5);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCertificatesReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3 = default)
+        {
+            Navigate(nameof(NavigateCertificatesReportWorkOrder), navigationContext, value, userMenuItem, text, text2, text3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateChangeResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
+        {
+            Navigate(nameof(NavigateChangeResponsibility), navigationContext, value, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCloneResource(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3)
+        {
+            Navigate(nameof(NavigateCloneResource), navigationContext, value, value2, value3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCloseOrderWizardViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCloseOrderWizardViewDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCloseWorkOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateCloseWorkOrderDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateComponent(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateComponent), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateComponentCounter(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateComponentCounter), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateComponentCounterEditRunningHourDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, bool flag = default)
+        {
+            Navigate(nameof(NavigateComponentCounterEditRunningHourDetails), navigationContext, text, value, value2, value3, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateComponentCounterUpdateReadings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value)
+        {
+            Navigate(nameof(NavigateComponentCounterUpdateReadings), navigationContext, text, text2, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateComponentGroup(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateComponentGroup), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateComponentRotation(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateComponentRotation), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateConditionalTriggerDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object baseID, object componentId, object pstId)
+        {
+            Navigate(nameof(NavigateConditionalTriggerDailogue), navigationContext, baseID, componentId, pstId);
+        }
+
+        /// <inheritdoc />
+        public void NavigateControlOfWorkDashboardOverview()
+        {
+            Navigate(nameof(NavigateControlOfWorkDashboardOverview));
+        }
+
+        /// <inheritdoc />
+        public void NavigateCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3 = default, bool flag = default)
+        {
+            Navigate(nameof(NavigateCopyDescriptionDialog), navigationContext, text, value, value2, value3, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCopySparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateCopySparesDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCreateRequisition(object value)
+        {
+            Navigate(nameof(NavigateCreateRequisition), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEPermitLinkedDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateEPermitLinkedDetailsDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEditCBMStandards(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(NavigateEditCBMStandards), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEditInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(NavigateEditInventoryLocation), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEditJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateEditJobDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateFindSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateFindSpare), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateFreightMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        {
+            Navigate(nameof(NavigateFreightMemo), navigationContext, text, text2, text3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateFreightOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        {
+            Navigate(nameof(NavigateFreightOrder), navigationContext, text, text2, text3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateGlobalPartsSearchDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateGlobalPartsSearchDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHazardousGoodsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateHazardousGoodsReport), navigationContext, userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateHseAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateHseAssessment), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateImageEditorView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool flag)
+        {
+            Navigate(nameof(NavigateImageEditorView), navigationContext, value, text, text2, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text)
+        {
+            Navigate(nameof(NavigateImageViewer), navigationContext, value, flag, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInsufficientSparesWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateInsufficientSparesWorkOrderView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInventoryByComponentReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateInventoryByComponentReport), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInventoryByLocationReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateInventoryByLocationReport), navigationContext, userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInventoryUpdateByComponent(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, bool flag, object value4)
+        {
+            Navigate(nameof(NavigateInventoryUpdateByComponent), userMenuItem, value, value2, value3, flag, value4);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInventoryUpdateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, string text)
+        {
+            Navigate(nameof(NavigateInventoryUpdateSelectComponent), navigationContext, userMenuItem, value, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInventoryValueReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateInventoryValueReport), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateJobs), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> list, bool flag = default, bool flag2 = default)
+        {
+            Navigate(nameof(NavigateLinkSpare), navigationContext, text, text2, text3, list, flag, flag2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateManageBarcodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateManageBarcodeDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateManifestReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateManifestReport), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateMapComponent), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateMapComponentDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapFormMasterSystemTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3)
+        {
+            Navigate(nameof(NavigateMapFormMasterSystemTree), navigationContext, userMenuItem, value, value2, value3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapInventoryLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, object value2)
+        {
+            Navigate(nameof(NavigateMapInventoryLocation), navigationContext, text, text2, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapJsaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateMapJsaDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateMapLocation), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMoveSparesPartialQuantityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateMoveSparesPartialQuantityDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMoveSparesView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateMoveSparesView), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOrderLinesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateOrderLinesDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOrdersForVesselView()
+        {
+            Navigate(nameof(NavigateOrdersForVesselView));
+        }
+
+        /// <inheritdoc />
+        public void NavigateParameterPerformanceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateParameterPerformanceDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePendingComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigatePendingComponentDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePendingFreightOrders(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigatePendingFreightOrders), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePendingJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem = default)
+        {
+            Navigate(nameof(NavigatePendingJobDialog), navigationContext, value, userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePendingRequestPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigatePendingRequestPopup), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePmsOverviewReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigatePmsOverviewReport), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = default)
+        {
+            Navigate(nameof(NavigatePurchaseBasket), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateQrCodeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
+        {
+            Navigate(nameof(NavigateQrCodeView), navigationContext, value, value2, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReassignReportFormsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3)
+        {
+            Navigate(nameof(NavigateReassignReportFormsView), navigationContext, userMenuItem, value, value2, value3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRejectComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateRejectComponentDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRejectJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateRejectJobDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReopenReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string text, string text2, object value)
+        {
+            Navigate(nameof(NavigateReopenReschedule), navigationContext, callback, text, text2, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReopenRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        {
+            Navigate(nameof(NavigateReopenRescheduleWorkOrder), navigationContext, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReportForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateReportForm), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReportFormMapForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        {
+            Navigate(nameof(NavigateReportFormMapForm), navigationContext, value, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReportForms(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateReportForms), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReportPerformanceRangeWO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateReportPerformanceRangeWO), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReportWorkDone(object value)
+        {
+            Navigate(nameof(NavigateReportWorkDone), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRescheduleWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateRescheduleWorkOrder), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRescheduleWorkOrderPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateRescheduleWorkOrderPopup), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRevisitRescheduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateRevisitRescheduleHistory), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRoundsHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5 = default)
+        {
+            Navigate(nameof(NavigateRoundsHistoryDialog), navigationContext, userMenuItem, text, text2, text3, text4, text5);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRoundsReportWorkDoneDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, string text3, string text4, string text5)
+        {
+            Navigate(nameof(NavigateRoundsReportWorkDoneDialog), navigationContext, userMenuItem, text, text2, text3, text4, text5);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateRoundsReportWorkOrder), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSearchSpareComponentTreeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateSearchSpareComponentTreeDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSelectCatalogueView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateSelectCatalogueView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, string text5 = default)
+        {
+            Navigate(nameof(NavigateSelectComponent), navigationContext, text, text2, text3, text4, flag, text5);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSpareDetailsAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateSpareDetailsAddToPurchaseBasket), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSpares(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default, object value2 = default)
+        {
+            Navigate(nameof(NavigateSpares), userMenuItem, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSparesCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateSparesCategorySystemAreaTree), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateStandingWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateStandingWODialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateStart()
+        {
+            Navigate(nameof(NavigateStart));
+        }
+
+        /// <inheritdoc />
+        public void NavigateStockAgeingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateStockAgeingReport), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateStockLocationDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(NavigateStockLocationDetails), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSuggestedOrderLine(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateSuggestedOrderLine), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSupplierPreferredReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateSupplierPreferredReasonView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSurveyScheduleView(string text, bool flag)
+        {
+            Navigate(nameof(NavigateSurveyScheduleView), text, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, bool flag, string text, string text2, bool flag2, string text3)
+        {
+            Navigate(nameof(NavigateSystemAreaTreeDialog), navigationContext, userMenuItem, value, value2, flag, text, text2, flag2, text3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAcknowledgeCrewDetailsViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToAcknowledgeCrewDetailsViewDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToAddEditAdhocJobNavigationViewDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditAdhocJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToAddEditAdhocJobView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToAddEditStaff), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddThirdParty(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToAddThirdParty), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAdhocjobsForCopyDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToAdhocjobsForCopyDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAwaitingApprovalJobDescriptionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToAwaitingApprovalJobDescriptionDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAwaitingApprovalReviewCommentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToAwaitingApprovalReviewCommentDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCancelWorkPlanningJobDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToCancelWorkPlanningJobDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToChangePerformingAuthorityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToChangePerformingAuthorityDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCompleteAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToCompleteAdhocJobNavigationViewDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCompleteFluidAnalysisWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToCompleteFluidAnalysisWorkOrderView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToComponentCounterReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToComponentCounterReport), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToComponentCounterResetMeter(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToComponentCounterResetMeter), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToConfirmMapCatalogueItemToInventoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToConfirmMapCatalogueItemToInventoryView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCrewMeetingGuidelinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateToCrewMeetingGuidelinesDialogView), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDailyPlanningReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToDailyPlanningReportDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDeleteWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToDeleteWorkOrder), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEditComponentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToEditComponentDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToFluidAnalysisReportWorkDoneView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToFluidAnalysisReportWorkDoneView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToImportJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToImportJobView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToInactiveComponentWorkOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToInactiveComponentWorkOrdersView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLinkOrderLinesWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter lubeOilNavigationParameter)
+        {
+            Navigate(nameof(NavigateToLinkOrderLinesWizardDialogView), navigationContext, lubeOilNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLubeOilConsumptionStartView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        {
+            Navigate(nameof(NavigateToLubeOilConsumptionStartView), plannedMaintenanceStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLubeOilMapGradesWizardViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToLubeOilMapGradesWizardViewDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLubeOilOpeningStockView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter lubeOilNavigationParameter)
+        {
+            Navigate(nameof(NavigateToLubeOilOpeningStockView), lubeOilNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLubeOilSetupMapGradesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToLubeOilSetupMapGradesDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLubeOilVesselSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToLubeOilVesselSetup), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLubeOilViewGradesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToLubeOilViewGradesDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToManageParameters), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapAuthoritiesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        {
+            Navigate(nameof(NavigateToMapAuthoritiesDialogView), navigationContext, plannedMaintenanceStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapComponentsToJobsWizard(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToMapComponentsToJobsWizard), pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToMapJobDialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapToInventory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToMapToInventory), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMappedCertificatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToMappedCertificatesDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMappedCrewListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        {
+            Navigate(nameof(NavigateToMappedCrewListDialogView), navigationContext, plannedMaintenanceStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMappedCrewWithoutCertificateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        {
+            Navigate(nameof(NavigateToMappedCrewWithoutCertificateDialogView), navigationContext, plannedMaintenanceStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMappedToolsAndJigsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToMappedToolsAndJigsDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMeasurementStandardPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(NavigateToMeasurementStandardPopup), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToMergePurchaseBasketItemView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToOfficeJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateToOfficeJobDescription), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToOpenViewSSLinkDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToOpenViewSSLinkDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToOrderDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        {
+            Navigate(nameof(NavigateToOrderDetailsReport), navigationContext, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPendingOfficeApprovalDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToPendingOfficeApprovalDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPendingOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        {
+            Navigate(nameof(NavigateToPendingOrdersView), navigationContext, text, text2, text3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPlanCOWDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToPlanCOWDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPlannedForWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToPlannedForWorkOrder), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPostponeWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToPostponeWorkOrder), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPreviouslyServicedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateToPreviouslyServicedView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPrintVesselEPermitDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToPrintVesselEPermitDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToReactivationWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToReactivationWODialog), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRejectedRWDDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToRejectedRWDDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRescheduleDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string workOrderId, object pwhId, bool isFromReport = default, bool isReadOnly = default, string text = default)
+        {
+            Navigate(nameof(NavigateToRescheduleDetail), navigationContext, workOrderId, pwhId, isFromReport, isReadOnly, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRescheduleViaMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToRescheduleViaMOC), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRetrieveComponentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
+        {
+            Navigate(nameof(NavigateToRetrieveComponentView), navigationContext, userMenuItem, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRetrieveJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
+        {
+            Navigate(nameof(NavigateToRetrieveJobView), navigationContext, userMenuItem, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRetrieveSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value)
+        {
+            Navigate(nameof(NavigateToRetrieveSparesView), navigationContext, userMenuItem, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToReviewWorkOrderDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToReviewWorkOrderDetailsView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRoundWOPlannedForDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToRoundWOPlannedForDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRoundsPostponeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToRoundsPostponeDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSelectRelatedJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToSelectRelatedJobsDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToShipWorkOrderRWDDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToShipWorkOrderRWDDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSimultaneousOperationsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToSimultaneousOperationsDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSpareForecastView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToSpareForecastView), pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSpareUsageListReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToSpareUsageListReportView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSpareUsedListReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToSpareUsedListReportDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToStartAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToStartAdhocJobNavigationViewDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToStopAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToStopAdhocJobNavigationViewDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSupportingWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToSupportingWorkOrder), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToUnlinkRelatedJobsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToUnlinkRelatedJobsDialogView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToUpdatePreviousReadingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToUpdatePreviousReadingView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewCounterMeterBrokenDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToViewCounterMeterBrokenDetail), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewCounterMeterCalibrationDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToViewCounterMeterCalibrationDetail), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToViewHSEAssessment), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToViewJobDescription), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewLubeOilSupplyOrderLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter lubeOilNavigationParameter)
+        {
+            Navigate(nameof(NavigateToViewLubeOilSupplyOrderLinesDialogView), navigationContext, lubeOilNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewReportEform(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.EformNavigationParameter eformNavigationParameter)
+        {
+            Navigate(nameof(NavigateToViewReportEform), navigationContext, eformNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToViewWorkHistoryDetail), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToWorkBasketAwaitingApprovalView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToWorkBasketAwaitingApprovalView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToWorkPlanningHistoryView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        {
+            Navigate(nameof(NavigateToWorkPlanningHistoryView), plannedMaintenanceStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToWorkPlanningLinksNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateToWorkPlanningLinksNavigationView), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToWorkPlanningStartView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        {
+            Navigate(nameof(NavigateToWorkPlanningStartView), plannedMaintenanceStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToWorkPlanningView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        {
+            Navigate(nameof(NavigateToWorkPlanningView), plannedMaintenanceStartParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUnassignedSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateUnassignedSparesView), navigationContext, userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUnmapComponentFromVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
+        {
+            Navigate(nameof(NavigateUnmapComponentFromVesselDialog), navigationContext, value, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUnplannedWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateUnplannedWorkOrder), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUpdateCertificate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateUpdateCertificate), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUpdateInventoryByLocationView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2)
+        {
+            Navigate(nameof(NavigateUpdateInventoryByLocationView), userMenuItem, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool isVesselJobDescription = default)
+        {
+            Navigate(nameof(NavigateUpdateWorkOrderDescription), navigationContext, value, text, text2, isVesselJobDescription);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateUsageHistory), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateValidateFromMarketPlaceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateValidateFromMarketPlaceView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateValidateSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag = default, bool flag2 = default, object value3 = default, bool flag3 = default, bool flag4 = default, bool flag5 = default)
+        {
+            Navigate(nameof(NavigateValidateSparesView), navigationContext, value, value2, flag, flag2, value3, flag3, flag4, flag5);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselOrders(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default)
+        {
+            Navigate(nameof(NavigateVesselOrders), userMenuItem, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselServiceListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateVesselServiceListingView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object wpoId, string pstId, object jobName = default, object model = default)
+        {
+            Navigate(nameof(NavigateViewHSEAssessment), navigationContext, wpoId, pstId, jobName, model);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewOrderHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
+        {
+            Navigate(nameof(NavigateViewOrderHistory), navigationContext, value, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewUniqueIdentifierDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateViewUniqueIdentifierDialog), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewVesselOrderDetails(string text, string text2, string text3, object value, string text4, string text5)
+        {
+            Navigate(nameof(NavigateViewVesselOrderDetails), text, text2, text3, value, text4, text5);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewVesselOrderMemo(string text, string text2, string text3, object value, string text4, string text5)
+        {
+            Navigate(nameof(NavigateViewVesselOrderMemo), text, text2, text3, value, text4, text5);
+        }
+
+        /// <inheritdoc />
+        public void NavigateWorkBasket(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default, string text = default, bool flag = default, bool flag2 = default)
+        {
+            Navigate(nameof(NavigateWorkBasket), userMenuItem, value, text, flag, flag2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateWorkHistory(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default)
+        {
+            Navigate(nameof(NavigateWorkHistory), userMenuItem, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, string text3, string text4, string text5 = default, bool flag = default, string text6 = default, bool flag2 = default, bool flag3 = default)
+        {
+            Navigate(nameof(NavigateWorkHistoryDetail), navigationContext, value, text, text2, text3, text4, text5, flag, text6, flag2, flag3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateWorkOrder(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateWorkOrder), pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateWorkOrderJobDescription), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateWorkOrderPlannerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateWorkOrderPlannerView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateWorkOrderRequiredSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        {
+            Navigate(nameof(NavigateWorkOrderRequiredSpares), navigationContext, pMSNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void ReportWorkDoneNavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable)
+        {
+            Navigate(nameof(ReportWorkDoneNavigateAddAttachments), navigationContext, text, text2, iEnumerable);
+        }
+    }
+}

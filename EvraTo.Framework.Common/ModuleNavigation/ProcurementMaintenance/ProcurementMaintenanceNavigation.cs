@@ -1,0 +1,48 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementMaintenance
+{
+    /// <summary>
+    /// The navigation of the ProcurementMaintenance area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class ProcurementMaintenanceNavigation : BaseModuleNavigation, IProcurementMaintenanceNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public ProcurementMaintenanceNavigation(IModuleService moduleService)
+            : base("ProcurementMaintenance", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCatalogueItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToCatalogueItemDetailView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToManageDiscountsDialogView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void ProcurementMaintenanceNavigateVesselResponsibility()
+        {
+            Navigate(nameof(ProcurementMaintenanceNavigateVesselResponsibility));
+        }
+
+        /// <inheritdoc />
+        public void ProcurementMaintenanceNavigationChangeVesselResponsibility(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(ProcurementMaintenanceNavigationChangeVesselResponsibility), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void ProcurementMaintenanceNavigationNavItem(string text)
+        {
+            Navigate(nameof(ProcurementMaintenanceNavigationNavItem), text);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.PurchasingInterfaceMonitoring
+{
+    /// <summary>
+    /// The navigation of the PurchasingInterfaceMonitoring area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class PurchasingInterfaceMonitoringNavigation : BaseModuleNavigation, IPurchasingInterfaceMonitoringNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public PurchasingInterfaceMonitoringNavigation(IModuleService moduleService)
+            : base("PurchasingInterfaceMonitoring", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void FileContentsNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(FileContentsNavigation), navigationContext, text);
+        }
+    }
+}

@@ -1,0 +1,372 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
+{
+    /// <summary>
+    /// The navigation of the SalesInvoicing area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class SalesInvoicingNavigation : BaseModuleNavigation, ISalesInvoicingNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public SalesInvoicingNavigation(IModuleService moduleService)
+            : base("SalesInvoicing", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void AddCustGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(AddCustGroupMaintainerDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void AddEditCopyBasicLineItemsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3, object value4)
+        {
+            Navigate(nameof(AddEditCopyBasicLineItemsDialog), navigationContext, value, value2, text, value3, value4);
+        }
+
+        /// <inheritdoc />
+        public void AddEditVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(AddEditVesselSaleTemplateDialogView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void AddInvoiceRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, object value3, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list, object value4)
+        {
+            Navigate(nameof(AddInvoiceRateScheduleDetailDialogView), navigationContext, value, value2, flag, value3, list, value4);
+        }
+
+        /// <inheritdoc />
+        public void AddInvoiceRateScheduleDetailForHOBRatesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list, object value5)
+        {
+            Navigate(nameof(AddInvoiceRateScheduleDetailForHOBRatesDialogView), navigationContext, value, value2, value3, value4, list, value5);
+        }
+
+        /// <inheritdoc />
+        public void AddPeriodDescGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(AddPeriodDescGroupMaintainerDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void AddRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, bool flag, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list, object value5)
+        {
+            Navigate(nameof(AddRateScheduleDetailDialogView), navigationContext, value, value2, value3, flag, value4, list, value5);
+        }
+
+        /// <inheritdoc />
+        public void AddRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list)
+        {
+            Navigate(nameof(AddRateScheduleDialogView), navigationContext, value, value2, list);
+        }
+
+        /// <inheritdoc />
+        public void AddSupplierDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, object value, object value2, object value3)
+        {
+            Navigate(nameof(AddSupplierDetailsDialogView), navigationContext, flag, value, value2, value3);
+        }
+
+        /// <inheritdoc />
+        public void AllEntityProjectCodeLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(AllEntityProjectCodeLookupDialogView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> list, string text)
+        {
+            Navigate(nameof(AttachToEmailDialogView), navigationContext, list, text);
+        }
+
+        /// <inheritdoc />
+        public void CompleteAuxCodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(CompleteAuxCodeDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void CopyCustGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(CopyCustGroupMaintainerDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void CopyRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list)
+        {
+            Navigate(nameof(CopyRateScheduleDialogView), navigationContext, value, list);
+        }
+
+        /// <inheritdoc />
+        public void CopyVesselSalesInvoiceWithAuxiliaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(CopyVesselSalesInvoiceWithAuxiliaryDialogView), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void CreateAdministrativeTools()
+        {
+            Navigate(nameof(CreateAdministrativeTools));
+        }
+
+        /// <inheritdoc />
+        public void CreateFromMasterVesselDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(CreateFromMasterVesselDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void CreateInvoiceOperations()
+        {
+            Navigate(nameof(CreateInvoiceOperations));
+        }
+
+        /// <inheritdoc />
+        public void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, bool flag, bool flag2, bool flag3 = default)
+        {
+            Navigate(nameof(CreateSalesInvoiceWizard), navigationContext, text, text2, text3, text4, text5, text6, flag, flag2, flag3);
+        }
+
+        /// <inheritdoc />
+        public void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(CreateVesselSalesInvoiceConsolidatedView), dictionary);
+        }
+
+        /// <inheritdoc />
+        public void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> dictionary, object value)
+        {
+            Navigate(nameof(CreateVesselSalesInvoiceView), dictionary, value);
+        }
+
+        /// <inheritdoc />
+        public void CustomerGroupAccValidationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(CustomerGroupAccValidationView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void EntViewProjectForEntityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(EntViewProjectForEntityView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void EntityProjectCodeLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        {
+            Navigate(nameof(EntityProjectCodeLookupDialogView), navigationContext, commonViewNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void EntitySalesInvoiceDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag)
+        {
+            Navigate(nameof(EntitySalesInvoiceDetailsDialog), navigationContext, text, text2, flag);
+        }
+
+        /// <inheritdoc />
+        public void EntitySalesOrderNavItemView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(EntitySalesOrderNavItemView), dictionary);
+        }
+
+        /// <inheritdoc />
+        public void EntitySalesQuoteApproveWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(EntitySalesQuoteApproveWizardDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void EntitySalesQuoteCloseReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(EntitySalesQuoteCloseReasonDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void EntitySalesQuoteEmailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(EntitySalesQuoteEmailView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void EntitySalesQuoteRejectReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(EntitySalesQuoteRejectReasonDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void EntitySalesQuoteWonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(EntitySalesQuoteWonDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void GenerateInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(GenerateInvoiceSummaryDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void IssueInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(IssueInvoiceSummaryDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void ManageScheduleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(ManageScheduleDialog), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCreateSalesOrderEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateCreateSalesOrderEntityMemo), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityConfirmShipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateEntityConfirmShipment), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityEditPoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateEntityEditPoDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntitySalesOrderCreatePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateEntitySalesOrderCreatePart), navigationContext, text, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSalesShipmentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateSalesShipmentDetailView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateStatusChangeSummaryDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable, object value)
+        {
+            Navigate(nameof(NavigateToAddEditAttachmentDialog), navigationContext, text, text2, iEnumerable, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCopyInvoiceTab(string text, object value, bool flag, string text2, object value2, bool flag2)
+        {
+            Navigate(nameof(NavigateToCopyInvoiceTab), text, value, flag, text2, value2, flag2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEditInvoiceTab(object value, object value2, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateToEditInvoiceTab), value, value2, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEntityPreviewQuoteDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateToEntityPreviewQuoteDocumentView), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEntityPrintQuoteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToEntityPrintQuoteDialogView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToInvoiceOperationsView(object value)
+        {
+            Navigate(nameof(NavigateToInvoiceOperationsView), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSalesQuotesAndOrder(object value)
+        {
+            Navigate(nameof(NavigateToSalesQuotesAndOrder), value);
+        }
+
+        /// <inheritdoc />
+        public void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback, object value)
+        {
+            Navigate(nameof(OpenCreateEntityQuotation), dictionary, callback, value);
+        }
+
+        /// <inheritdoc />
+        public void OpenVesselAddEditCopyBasicLineItemDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(OpenVesselAddEditCopyBasicLineItemDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void SalesInvoicePreviewDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(SalesInvoicePreviewDocumentView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void SalesInvoicingDocumentsAddEditConsolidatedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(SalesInvoicingDocumentsAddEditConsolidatedView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void SalesOrderNavigateCopyOrder(System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(SalesOrderNavigateCopyOrder), dictionary);
+        }
+
+        /// <inheritdoc />
+        public void SalesOrderNavigateInvoiceSearch()
+        {
+            Navigate(nameof(SalesOrderNavigateInvoiceSearch));
+        }
+
+        /// <inheritdoc />
+        public void VesselBasicLineItemsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(VesselBasicLineItemsConsolidatedDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void VesselBasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(VesselBasicLineItemsDialogView), navigationContext, dictionary);
+        }
+
+        /// <inheritdoc />
+        public void VesselIssueInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(VesselIssueInvoiceSummaryDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void VesselSalesInvoicingAddDocumentConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag)
+        {
+            Navigate(nameof(VesselSalesInvoicingAddDocumentConsolidatedDialogView), navigationContext, value, callback, flag);
+        }
+
+        /// <inheritdoc />
+        public void VesselSalesInvoicingAddDocumentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag)
+        {
+            Navigate(nameof(VesselSalesInvoicingAddDocumentDialogView), navigationContext, value, callback, flag);
+        }
+
+        /// <inheritdoc />
+        public void VesselSalesInvoicingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable, double doubleValue)
+        {
+            Navigate(nameof(VesselSalesInvoicingDocumentsAddEditView), navigationContext, text, text2, iEnumerable, doubleValue);
+        }
+    }
+}

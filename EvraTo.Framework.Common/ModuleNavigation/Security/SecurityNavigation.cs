@@ -1,0 +1,126 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.Security
+{
+    /// <summary>
+    /// The navigation of the Security area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class SecurityNavigation : BaseModuleNavigation, ISecurityNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public SecurityNavigation(IModuleService moduleService)
+            : base("Security", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditUserNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateAddEditUserNavigationView), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapAccessView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateMapAccessView), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapVettingCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateMapVettingCategory), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRolePermissionsReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateRolePermissionsReportNavigationView), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateUserPermissionsReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateUserPermissionsReportNavigationView), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateAddEditUserDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(SecurityNavigateAddEditUserDetail), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateApplicationModule(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(SecurityNavigateApplicationModule), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateControlList(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(SecurityNavigateControlList), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateEditUserPcnNumber(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(SecurityNavigateEditUserPcnNumber), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateEditUserSiteDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(SecurityNavigateEditUserSiteDetail), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateFleetList(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(SecurityNavigateFleetList), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateMapModules(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(SecurityNavigateMapModules), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateMapRoleAccessToControl(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(SecurityNavigateMapRoleAccessToControl), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateMapRoleRights(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(SecurityNavigateMapRoleRights), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateMapRolesToUser(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
+        {
+            Navigate(nameof(SecurityNavigateMapRolesToUser), navigationContext, value, value2, callback);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateMapUserToFleet(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3)
+        {
+            Navigate(nameof(SecurityNavigateMapUserToFleet), navigationContext, value, value2, value3);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateRoleList(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(SecurityNavigateRoleList), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void SecurityNavigateUserList(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(SecurityNavigateUserList), navigationContext);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard
+{
+    /// <summary>
+    /// The navigation of the SentinelDashboard area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class SentinelDashboardNavigation : BaseModuleNavigation, ISentinelDashboardNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public SentinelDashboardNavigation(IModuleService moduleService)
+            : base("SentinelDashboard", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void NavigateActiveOverrideDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter sentinelDashboardNavigationParameter)
+        {
+            Navigate(nameof(NavigateActiveOverrideDetails), navigationContext, sentinelDashboardNavigationParameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSentinelDashboardStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter sentinelDashboardNavigationParameter)
+        {
+            Navigate(nameof(NavigateSentinelDashboardStartView), navigationContext, sentinelDashboardNavigationParameter);
+        }
+    }
+}

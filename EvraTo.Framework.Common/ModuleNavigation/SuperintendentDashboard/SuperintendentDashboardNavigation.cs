@@ -1,0 +1,36 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
+{
+    /// <summary>
+    /// The navigation of the SuperintendentDashboard area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class SuperintendentDashboardNavigation : BaseModuleNavigation, ISuperintendentDashboardNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public SuperintendentDashboardNavigation(IModuleService moduleService)
+            : base("SuperintendentDashboard", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void NavigateIncidentReport(object value, object value2, object value3, System.DateTime dateTime)
+        {
+            Navigate(nameof(NavigateIncidentReport), value, value2, value3, dateTime);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInspections(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters inspectionsStartParameters)
+        {
+            Navigate(nameof(NavigateInspections), inspectionsStartParameters);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToModule(string text, string text2)
+        {
+            Navigate(nameof(NavigateToModule), text, text2);
+        }
+    }
+}

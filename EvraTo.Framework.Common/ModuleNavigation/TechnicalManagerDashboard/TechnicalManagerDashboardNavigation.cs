@@ -1,0 +1,36 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.TechnicalManagerDashboard
+{
+    /// <summary>
+    /// The navigation of the TechnicalManagerDashboard area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class TechnicalManagerDashboardNavigation : BaseModuleNavigation, ITechnicalManagerDashboardNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public TechnicalManagerDashboardNavigation(IModuleService moduleService)
+            : base("TechnicalManagerDashboard", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void NavigateHazoccLandingPage(System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(NavigateHazoccLandingPage), dictionary);
+        }
+
+        /// <inheritdoc />
+        public void OpenEnvironmentalManagementLandingPage(object value)
+        {
+            Navigate(nameof(OpenEnvironmentalManagementLandingPage), value);
+        }
+
+        /// <inheritdoc />
+        public void OpenVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> dictionary)
+        {
+            Navigate(nameof(OpenVoyageReportingLandingPage), dictionary);
+        }
+    }
+}

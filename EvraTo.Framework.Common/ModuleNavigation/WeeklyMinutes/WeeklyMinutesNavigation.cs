@@ -1,0 +1,19 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.WeeklyMinutes
+{
+    /// <summary>
+    /// The navigation of the WeeklyMinutes area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class WeeklyMinutesNavigation : BaseModuleNavigation, IWeeklyMinutesNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public WeeklyMinutesNavigation(IModuleService moduleService)
+            : base("WeeklyMinutes", moduleService)
+        {
+        }
+
+    }
+}

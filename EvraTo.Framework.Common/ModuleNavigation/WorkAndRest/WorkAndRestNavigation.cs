@@ -1,0 +1,210 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
+{
+    /// <summary>
+    /// The navigation of the WorkAndRest area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class WorkAndRestNavigation : BaseModuleNavigation, IWorkAndRestNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public WorkAndRestNavigation(IModuleService moduleService)
+            : base("WorkAndRest", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void NavigatToSetDefaultHoursView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.DateTime dateTime)
+        {
+            Navigate(nameof(NavigatToSetDefaultHoursView), navigationContext, value, value2, dateTime);
+        }
+
+        /// <inheritdoc />
+        public void NavigatToWatchHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigatToWatchHours), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAdminCrewILOReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
+        {
+            Navigate(nameof(NavigateAdminCrewILOReportView), navigationContext, text, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMedicalLeaveDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters restAndWorkStartParameters)
+        {
+            Navigate(nameof(NavigateMedicalLeaveDialog), navigationContext, restAndWorkStartParameters);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCrewClearHoursAfterSignOff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters restAndWorkStartParameters)
+        {
+            Navigate(nameof(NavigateToCrewClearHoursAfterSignOff), navigationContext, restAndWorkStartParameters);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRemoveDrillHoursDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters restAndWorkStartParameters)
+        {
+            Navigate(nameof(NavigateToRemoveDrillHoursDialogView), navigationContext, restAndWorkStartParameters);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestAddDeleteComments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime dateTime, string text, string text2)
+        {
+            Navigate(nameof(WorkAndRestAddDeleteComments), navigationContext, value, dateTime, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestAdminReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(WorkAndRestAdminReport), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestAdminView()
+        {
+            Navigate(nameof(WorkAndRestAdminView));
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestChangeRegime(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(WorkAndRestChangeRegime), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestCrewAddComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag)
+        {
+            Navigate(nameof(WorkAndRestCrewAddComment), navigationContext, text, value, flag);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestCrewCombine(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(WorkAndRestCrewCombine), navigationContext, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestCrewCombineConfirmation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
+        {
+            Navigate(nameof(WorkAndRestCrewCombineConfirmation), navigationContext, value, value2, flag);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestCrewMonthlySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(WorkAndRestCrewMonthlySummary), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestCrewMonthlySummaryExcel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(WorkAndRestCrewMonthlySummaryExcel), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestCrewSchedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
+        {
+            Navigate(nameof(WorkAndRestCrewSchedule), navigationContext, value, value2, callback);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestCrewSignOff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(WorkAndRestCrewSignOff), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestCrewSignOn(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(WorkAndRestCrewSignOn), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestCrewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3 = default)
+        {
+            Navigate(nameof(WorkAndRestCrewView), navigationContext, value, value2, value3);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestDailyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime dateTime, System.DateTime dateTime2)
+        {
+            Navigate(nameof(WorkAndRestDailyHours), navigationContext, value, dateTime, dateTime2);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestEditCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(WorkAndRestEditCrew), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestHoursVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        {
+            Navigate(nameof(WorkAndRestHoursVarianceReport), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestImportDrill(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(WorkAndRestImportDrill), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestLoginView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(WorkAndRestLoginView), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestMonthlyHoursView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.DateTime dateTime, object value3)
+        {
+            Navigate(nameof(WorkAndRestMonthlyHoursView), navigationContext, value, value2, dateTime, value3);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestReportCrewDailyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(WorkAndRestReportCrewDailyHours), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestReportIndividualMonthlyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(WorkAndRestReportIndividualMonthlyHours), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestReportIndividualMonthlyHoursExcel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(WorkAndRestReportIndividualMonthlyHoursExcel), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestReportMonthlyBlankTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(WorkAndRestReportMonthlyBlankTemplate), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2 = default)
+        {
+            Navigate(nameof(WorkAndRestVarianceReport), navigationContext, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestViewCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(WorkAndRestViewCrew), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void WorkAndRestViewRegimes(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(WorkAndRestViewRegimes), navigationContext, text);
+        }
+    }
+}
