@@ -184,5 +184,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// Gets or sets IsVesselView.
         /// </summary>
         public bool IsVesselView { get; set; }
+
+        /// <summary>
+        /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.
+        /// </summary>
+        public void Cleanup()
+        {
+            DocumentSubModule = null;
+            CloudEntityExtensionDetails = null;
+            SearchTag = null;
+            DocumentSourceIds = null;
+        }
     }
 }

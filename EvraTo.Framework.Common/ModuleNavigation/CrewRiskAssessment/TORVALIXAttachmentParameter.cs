@@ -24,5 +24,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         /// Gets or sets DocumentCategoryType.
         /// </summary>
         public object DocumentCategoryType { get; set; }
+
+        /// <summary>
+        /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.
+        /// </summary>
+        public void Cleanup()
+        {
+            DocumentCategoryType = null;
+        }
     }
 }

@@ -209,5 +209,35 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// Gets or sets voyageListParameter.
         /// </summary>
         public object voyageListParameter { get; set; }
+
+        /// <summary>
+        /// Creates an empty parameter.
+        /// </summary>
+        public AddDefectNavigationViewParameters()
+        {
+        }
+
+        /// <summary>
+        /// Creates the parameter of a defect raised from another record (a report, an inspection finding).
+        /// </summary>
+        public AddDefectNavigationViewParameters(string systemAreaId, string componentId, string vesselId, string vesselName, string defectWorkOrderId, string damageFormLabel, string parentComponentIdKey, bool isViewMode, string description, string rank, string rankId, object assignedTo, object dateIssued, object dateDue, string findingsId, string parentId)
+        {
+            SystemAreaId = systemAreaId;
+            ComponentId = componentId;
+            VesselId = vesselId;
+            VesselName = vesselName;
+            DefectWorkOrderId = defectWorkOrderId;
+            DamageFormLabel = damageFormLabel;
+            ParentComponentIdKey = parentComponentIdKey;
+            IsViewMode = isViewMode;
+            Description = description;
+            Rank = rank;
+            RankId = rankId;
+            AssignedTo = assignedTo;
+            DateIssued = dateIssued;
+            DateDue = dateDue;
+            FindingsId = findingsId;
+            ParentId = parentId;
+        }
     }
 }

@@ -224,5 +224,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// Gets or sets VoiRatingIds.
         /// </summary>
         public System.Collections.Generic.List<string> VoiRatingIds { get; set; }
+
+        /// <summary>
+        /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.
+        /// </summary>
+        public void Cleanup()
+        {
+            MarineCorrectiveAction = null;
+            OnSaveChanged = null;
+            OnSaveContinueChanged = null;
+            IsSelectAllStatus = null;
+            RaiseFilterChanged = null;
+        }
+
+        /// <summary>
+        /// Sets the period shown; a missing date keeps the current one.
+        /// </summary>
+        public void SetDates(System.DateTime? startDate, System.DateTime? endDate)
+        {
+            if (startDate.HasValue)
+            {
+                StartDate = startDate.Value;
+            }
+
+            if (endDate.HasValue)
+            {
+                EndDate = endDate.Value;
+            }
+        }
     }
 }

@@ -314,5 +314,34 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// Gets or sets PosId.
         /// </summary>
         public string PosId { get; set; }
+
+        /// <summary>
+        /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.
+        /// </summary>
+        public void Cleanup()
+        {
+            DischargedType = null;
+            SharedObject = null;
+            RequisitionDetail = null;
+            OnMapLandedItemsSelect = null;
+            OnSearchAndLinkAddItemsSelect = null;
+            SelectedEquipment = null;
+            FuncToBeExecutedOnSave = null;
+            LogbookTypeName = null;
+            NavigateEnvManDetail = null;
+        }
+
+        /// <summary>
+        /// Gets whether the parameter was changed since it was last cleared.
+        /// </summary>
+        public bool IsDirty { get; private set; }
+
+        /// <summary>
+        /// Marks the parameter unchanged.
+        /// </summary>
+        public void ClearIsDirty()
+        {
+            IsDirty = false;
+        }
     }
 }

@@ -124,5 +124,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// Gets or sets RaiseFilterChanged.
         /// </summary>
         public object RaiseFilterChanged { get; set; }
+
+        /// <summary>
+        /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.
+        /// </summary>
+        public void Cleanup()
+        {
+            DefectCategories = null;
+            ComponentHierarchy = null;
+            DefectDescription = null;
+            HotelDefectNumber = null;
+            RaiseFilterChanged = null;
+        }
+
+        /// <summary>
+        /// Sets the period shown; a missing date keeps the current one.
+        /// </summary>
+        public void SetDates(System.DateTime? startDate, System.DateTime? endDate)
+        {
+            if (startDate.HasValue)
+            {
+                StartDate = startDate.Value;
+            }
+
+            if (endDate.HasValue)
+            {
+                EndDate = endDate.Value;
+            }
+        }
     }
 }

@@ -209,5 +209,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// Gets or sets showUtc.
         /// </summary>
         public bool showUtc { get; set; }
+
+        /// <summary>
+        /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.
+        /// </summary>
+        public void Cleanup()
+        {
+            IsInspectionDeleted = null;
+            OMAId = null;
+            ActionCode = null;
+            InspectionDate = null;
+            TechOfficeId = null;
+        }
+
+        /// <summary>
+        /// Creates an empty parameter.
+        /// </summary>
+        public InspectionsStartParameters()
+        {
+        }
+
+        /// <summary>
+        /// Creates the parameter of a period, a vessel and (optionally) an inspection.
+        /// </summary>
+        public InspectionsStartParameters(System.DateTime? fromDate, System.DateTime? toDate, string vesselId, string inspectionId, EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionsFilter? inspectionFilter, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem filter, string menuType = null, string selectedTab = null)
+        {
+            FromDate = fromDate;
+            ToDate = toDate;
+            VesselId = vesselId;
+            InspectionId = inspectionId;
+            InspectionFilter = inspectionFilter.GetValueOrDefault();
+            Filter = filter;
+            MenuType = menuType;
+            SelectedTab = selectedTab;
+        }
     }
 }

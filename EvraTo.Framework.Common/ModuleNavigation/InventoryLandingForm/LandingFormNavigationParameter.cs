@@ -259,5 +259,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// Gets or sets SelectedPortName.
         /// </summary>
         public string SelectedPortName { get; set; }
+
+        /// <summary>
+        /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.
+        /// </summary>
+        public void Cleanup()
+        {
+            LandingItems = null;
+            AddedSpares = null;
+            LandingFormItem = null;
+            OnPortCallSelected = null;
+            FilterChanged = null;
+            ReceiveItems = null;
+            LandingPortDetails = null;
+            AddedComponents = null;
+            AddedDamagedGoods = null;
+            AddedIncorrectItems = null;
+            LocationDetails = null;
+            ComponentAction = null;
+        }
     }
 }

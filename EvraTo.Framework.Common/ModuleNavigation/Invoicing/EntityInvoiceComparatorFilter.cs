@@ -19,5 +19,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// Gets or sets AccountingCompanyName.
         /// </summary>
         public string AccountingCompanyName { get; set; }
+
+        /// <summary>
+        /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.
+        /// </summary>
+        public void Cleanup()
+        {
+            // Nothing to release.
+        }
     }
 }

@@ -194,5 +194,23 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// Gets or sets PtrId.
         /// </summary>
         public string PtrId { get; set; }
+
+        /// <summary>
+        /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.
+        /// </summary>
+        public void Cleanup()
+        {
+            JobTypeIds = null;
+            RaiseFilterChanged = null;
+            WorkOrderIds = null;
+        }
+
+        /// <summary>
+        /// Sets the vessel (or fleet) the view is opened for.
+        /// </summary>
+        public void SetUserMenuItem(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem menuItem)
+        {
+            MenuItem = menuItem;
+        }
     }
 }

@@ -14,5 +14,44 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         /// Gets or sets SelectedVesselInLookup.
         /// </summary>
         public bool SelectedVesselInLookup { get; set; }
+
+        /// <summary>
+        /// Gets the order status shown.
+        /// </summary>
+        public object Status { get; private set; }
+
+        /// <summary>
+        /// Gets the vessel shown.
+        /// </summary>
+        public string VesselId { get; private set; }
+
+        /// <summary>
+        /// Gets the urgency shown.
+        /// </summary>
+        public object Urgency { get; private set; }
+
+        /// <summary>
+        /// Sets the order status shown.
+        /// </summary>
+        public void SetStatus(object status)
+        {
+            Status = status;
+        }
+
+        /// <summary>
+        /// Sets the vessel shown.
+        /// </summary>
+        public void SetVesselId(string vesselId)
+        {
+            VesselId = vesselId;
+        }
+
+        /// <summary>
+        /// Sets the urgency shown.
+        /// </summary>
+        public void SetUrgency(object urgency)
+        {
+            Urgency = urgency;
+        }
     }
 }

@@ -234,5 +234,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// Gets or sets VlkIdMaintenanceType.
         /// </summary>
         public string VlkIdMaintenanceType { get; set; }
+
+        /// <summary>
+        /// Creates an empty parameter.
+        /// </summary>
+        public VesselListParameter()
+        {
+        }
+
+        /// <summary>
+        /// Creates the parameter of a vessel.
+        /// </summary>
+        public VesselListParameter(string parentId, string vesselId)
+        {
+            ParentId = parentId;
+            VesselId = vesselId;
+        }
     }
 }

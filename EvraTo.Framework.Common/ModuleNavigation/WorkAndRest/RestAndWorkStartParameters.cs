@@ -59,5 +59,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// Gets or sets RaiseFilterChanged.
         /// </summary>
         public object RaiseFilterChanged { get; set; }
+
+        /// <summary>
+        /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.
+        /// </summary>
+        public void Cleanup()
+        {
+            CrewMemberDetail = null;
+            SharedObject = null;
+            CrewSignOffDate = null;
+            RaiseFilterChanged = null;
+        }
     }
 }
