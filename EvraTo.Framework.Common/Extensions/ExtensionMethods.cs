@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+
+namespace EvraTo.Framework.Common.Extensions
+{
+    /// <summary>
+    /// Small conversions and helpers over framework types.
+    /// </summary>
+    public static class ExtensionMethods
+    {
+        /// <summary>
+        /// Converts <paramref name="value"/> to an int; 0 when it is null or not a number.
+        /// </summary>
+        public static int ToInt(object value)
+        {
+            if (value == null)
+            {
+                return 0;
+            }
+
+            return int.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : 0;
+        }
+
+        /// <summary>
+        /// Parses the text as an int; null when it is not one.
+        /// </summary>
+        public static int? ToIntSafe(this string value)
+        {
+            return int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : (int?)null;
+        }
+
+        /// <summary>
+        /// Parses the text as a date; null when it is not one.
+        /// </summary>
+        public static DateTime? ToDateTime(this string value)
+        {
+            return DateTime.TryParse(value, CultureInfo.CurrentCulture, DateTimeStyles.None, out var result) ? result : (DateTime?)null;
+        }
+
+        /// <summary>
+        /// Gets the value stored under <paramref name="key"/>, or null.
+        /// </summary>
+        public static string TryGetValueCustom(this Dictionary<string, string> dictionary, string key)
+        {
+            if (dictionary == null || key == null)
+            {
+                return null;
+            }
+
+            return dictionary.TryGetValue(key, out var value) ? value : null;
+        }
+
+        /// <summary>
+        /// Copies the list and its items (through JSON), so that changing the copy leaves the original alone.
+        /// </summary>
+        public static List<T> GetClone<T>(this List<T> list)
+        {
+            if (list == null)
+            {
+                return null;
+            }
+
+            return JsonConvert.DeserializeObject<List<T>>(JsonConvert.SerializeObject(list));
+        }
+
+        /// <summary>
+        /// Reads the public property <paramref name="propertyName"/> of <paramref name="source"/>.
+        /// </summary>
+        public static T GetPropValue<T>(this object source, string propertyName)
+        {
+            var property = source?.GetType().GetProperty(propertyName, BindingFlags.Instance | BindingFlags.Public);
+            var value = property?.GetValue(source);
+            return value is T typed ? typed : default(T);
+        }
+
+        /// <summary>
+        /// Adds every item of <paramref name="items"/>.
+        /// </summary>
+        public static void AddRange<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
+        {
+            if (collection == null)
+            {
+                throw new ArgumentNullException(nameof(collection));
+            }
+
+            foreach (var item in items ?? Enumerable.Empty<T>())
+            {
+                collection.Add(item);
+            }
+        }
+
+        /// <summary>
+        /// Removes the items <paramref name="match"/> accepts and returns how many were removed.
+        /// </summary>
+        public static int RemoveAll<T>(this IList<T> list, Predicate<T> match)
+        {
+            var removed = 0;
+            for (var i = list.Count - 1; i >= 0; i--)
+            {
+                if (match(list[i]))
+                {
+                    list.RemoveAt(i);
+                    removed++;
+                }
+            }
+
+            return removed;
+        }
+
+        /// <summary>
+        /// Joins the texts with <paramref name="separator"/>.
+        /// </summary>
+        public static string JoinStrings(this IEnumerable<string> values, string separator)
+        {
+            return values == null ? string.Empty : string.Join(separator, values);
+        }
+
+        /// <summary>
+        /// The same date and time with an unspecified kind (neither local nor UTC).
+        /// </summary>
+        public static DateTime WithoutKind(this DateTime value)
+        {
+            return DateTime.SpecifyKind(value, DateTimeKind.Unspecified);
+        }
+
+        /// <summary>
+        /// The date of the first day of the week that contains <paramref name="value"/>.
+        /// </summary>
+        public static DateTime StartOfWeek(this DateTime value, DayOfWeek startOfWeek)
+        {
+            var difference = (7 + (value.DayOfWeek - startOfWeek)) % 7;
+            return value.AddDays(-difference).Date;
+        }
+
+        /// <summary>
+        /// Awaits the task, treating its cancellation as completion.
+        /// </summary>
+        public static async Task WithCatchCancellation(this Task task)
+        {
+            try
+            {
+                await task.ConfigureAwait(false);
+            }
+            catch (OperationCanceledException)
+            {
+                // A cancelled load is not an error.
+            }
+        }
+
+        /// <summary>
+        /// Lets the task run without awaiting it; its failure is observed so it cannot end the process.
+        /// </summary>
+        public static void RunAndForget(this Task task)
+        {
+            task?.ContinueWith(t => GC.KeepAlive(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
+        }
+
+        /// <summary>
+        /// Lets the task run without awaiting it; a failure goes to <paramref name="onException"/>.
+        /// </summary>
+        public static async void FireAndForgetSafeAsync(this Task task, Action<Exception> onException = null)
+        {
+            try
+            {
+                await task.ConfigureAwait(false);
+            }
+            catch (Exception ex)
+            {
+                onException?.Invoke(ex);
+            }
+        }
+    }
+}
