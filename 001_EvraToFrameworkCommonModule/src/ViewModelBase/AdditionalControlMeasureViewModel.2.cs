@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps an AdditionalControlMeasure. It validates that FurtherRisk is not blank and offers
 	/// Changing/Changed hooks around every entity-backed setter.
 	/// </summary>
-	public class AdditionalControlMeasureViewModel : BaseEntityWrapper<AdditionalControlMeasure>
+	public partial class AdditionalControlMeasureViewModel : BaseEntityWrapper<AdditionalControlMeasure>
 	{
 		#region Properties
 
@@ -181,58 +181,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
-
-		/// <summary>
-		/// Sets and gets the ReviewDate property.
-		/// </summary>
-		public DateTime ReviewDate
-		{
-			// Without an entity this reads as DateTime.MinValue, not null, because the type is
-			// non-nullable.
-			get { return Entity != null ? Entity.ReviewDate : default(DateTime); }
-			set
-			{
-				if (Entity != null)
-				{
-					OnReviewDateChanging(ref value);
-					if (!object.Equals(Entity.ReviewDate, value))
-					{
-						Entity.ReviewDate = value;
-						AddIsDirty();
-						OnReviewDateChanged();
-					}
-					RaisePropertyChanged(() => ReviewDate);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Sets and gets the ActionDate property.
-		/// </summary>
-		public DateTime ActionDate
-		{
-			get { return Entity != null ? Entity.ActionDate : default(DateTime); }
-			set
-			{
-				if (Entity != null)
-				{
-					OnActionDateChanging(ref value);
-					if (!object.Equals(Entity.ActionDate, value))
-					{
-						Entity.ActionDate = value;
-						AddIsDirty();
-						OnActionDateChanged();
-					}
-					RaisePropertyChanged(() => ActionDate);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Held only in the view model, not in the entity. Changing it never marks the record
-		/// dirty, and it is not carried by the entity.
-		/// </summary>
-		private string _decimalSerialNumber;
 		/// <summary>
 		/// Sets and gets the DecimalSerialNumber property.
 		/// </summary>
@@ -303,16 +251,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		private void OnActionDateChanged() { }
 		private void OnActionDateChanging(ref DateTime value) { }
+
 		#endregion
-
 		#region Validation
-
-		private void CreateValidation()
-		{
-			// Null, empty or whitespace-only text fails with this message. An empty string means
-			// valid. FurtherRisk is the only property validated here.
-			AddPropertyValidation(() => FurtherRisk, () => (string.IsNullOrWhiteSpace(FurtherRisk) ? "Further control measure cannot be blank." : string.Empty));
-		}
 
 		#endregion
 	}

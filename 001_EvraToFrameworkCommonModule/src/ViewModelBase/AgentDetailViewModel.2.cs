@@ -17,13 +17,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// mark it dirty. AddressTrim, AgentTypeList and the owner's-agent lookup live only on this
     /// screen model.
     /// </summary>
-    public class AgentDetailViewModel : BaseEntityWrapper<Contracts.Custom.VoyageReporting.AgentDetail>
+    public partial class AgentDetailViewModel : BaseEntityWrapper<Contracts.Custom.VoyageReporting.AgentDetail>
     {
-        #region Custom Properties
 
-        private SpecialisedObservableCollection<VesselAgentType> _agentTypeList;
-        private CompanyLookupControlViewModel _ownersAgentLookupControl;
-        private string _adressTrim;
+        #region Custom Properties
 
         #endregion Custom Properties
 
@@ -48,27 +45,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => AgentId);
-                }
-            }
-        }
-
-        public VesselAgentType? AgentType
-        {
-            get => Entity?.AgentType;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.AgentType, value))
-                    {
-                        Entity.AgentType = value;
-                        AddConditionalIsDirty();
-                        // Of the entity setters, only the agent type raises ValuesChanged
-                        // directly. The lookup callback raises it once, after it has set all four
-                        // fields.
-                        OnAgentTypeChanged();
-                    }
-                    RaisePropertyChanged(() => AgentType);
                 }
             }
         }
@@ -162,19 +138,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region Initialise
-        private void OnInitialised()
-        {
-            if (!string.IsNullOrWhiteSpace(AgentAddress))
-            {
-                // Only Environment.NewLine is removed, with no separator put in its place, so
-                // "Quay 4\r\nRotterdam" becomes "Quay 4Rotterdam" on Windows. A lone "\n" stays.
-                AddressTrim = AgentAddress.Replace(Environment.NewLine, "");
-            }
-
-            AddPropertyValidation();
-        }
 
         #endregion
 
@@ -182,14 +146,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnAgentTypeChanged()
         {
             RaiseValueChanged();
-        }
-
-        private void OnAgentAddressChanging(ref string value)
-        {
-            if (value != null)
-            {
-                AddressTrim = value.Replace(Environment.NewLine, "");
-            }
         }
 
         #endregion Events
@@ -214,89 +170,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion CustomProperties
-
-        /// <summary>
-        /// A call with just an entity and a context binds to the overload without optional
-        /// parameters. The lookup control and the agent type list are built only when this overload
-        /// is chosen.
-        /// </summary>
-        public AgentDetailViewModel(AgentDetail entity, INavigationContext navigationContext, CompanySearchResponse selectedCompany = null, bool isStartMarkingDirty = true) : this(entity, navigationContext, isStartMarkingDirty)
-        {
-            // The lookup is limited to Client companies. Picking one copies its id, name, address
-            // and telephone into this record.
-            OwnersAgentLookupControl = new CompanyLookupControlViewModel(NavigationContext, new CompanyLookupParameters() { SelectedItem = selectedCompany, CompanyTypes = new System.Collections.Generic.List<CompanyTypeEnum>(){ CompanyTypeEnum.Client } }, OwnerLookupControl_SelectedItemChanged, false);
-            InitialiseAgentType();
-        }
-
-        private void AddPropertyValidation()
-        {
-            AddPropertyValidation(() => AgentId, () => !string.IsNullOrWhiteSpace(AgentId) ? null : "Agent name cannot be blank.");
-            AddPropertyValidation(() => AgentType, () => AgentType.HasValue ? null : "Agent type cannot be blank.");
-        }
-        private void InitialiseAgentType()
-        {
-            if (AgentTypeList == null)
-            {
-                AgentTypeList = new SpecialisedObservableCollection<VesselAgentType>();
-            }
-            // The list is cleared before filling, so a repeated call never duplicates the two
-            // offered types.
-            AgentTypeList.Clear();
-            AgentTypeList.Add(VesselAgentType.LocalAgent);
-            AgentTypeList.Add(VesselAgentType.General);
-        }
-
-        private void OwnerLookupControl_SelectedItemChanged(BaseScrollItem<CompanySearchResponse> selectedAgent)
-        {
-            if (selectedAgent != null && selectedAgent.Entity != null)
-            {
-                AgentId = selectedAgent.Entity.CompanyId;
-                AgentName = selectedAgent.Entity.CompanyName;
-                AgentAddress = selectedAgent.Entity.Address;
-                Telephone = selectedAgent.Entity.Telephone;
-            }
-            else
-            {
-                AgentId = null;
-                AgentName = null;
-                AgentAddress = null;
-                Telephone = null;
-            }
-
-            RaiseValueChanged();
-        }
-
-        public Action ValuesChanged;
-        private void RaiseValueChanged()
-        {
-            if (ValuesChanged != null)
-                ValuesChanged();
-        }
-
-        /// <summary>
-        /// Children are cleaned up before base.Cleanup. Setting ValuesChanged to null releases any
-        /// subscriber the owning screen attached.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (AgentTypeList != null)
-            {
-                AgentTypeList.Cleanup();
-                AgentTypeList = null;
-            }
-
-            if (OwnersAgentLookupControl != null)
-            {
-                OwnersAgentLookupControl.Cleanup();
-                OwnersAgentLookupControl = null;
-            }
-
-            if (ValuesChanged != null)
-            {
-                ValuesChanged = null;
-            }
-
-            base.Cleanup();
-        }
     }
 }

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps an AlternativePartNumber. It validates that the part type and value are not blank and
 	/// shows a duplicate message for the part type.
 	/// </summary>
-	public class AlternativePartNumberViewModel : BaseEntityWrapper<AlternativePartNumber>
+	public partial class AlternativePartNumberViewModel : BaseEntityWrapper<AlternativePartNumber>
 	{
 		#region Properties
 
@@ -106,26 +106,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		/// <summary>
-		/// Sets and gets the IsDeleted property.
-		/// </summary>
-		public Boolean? IsDeleted
-		{
-			get { return Entity != null ? Entity.IsDeleted : default(Boolean?); }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.IsDeleted, value))
-					{
-						Entity.IsDeleted = value;
-						AddIsDirty();
-					}
-					RaisePropertyChanged(() => IsDeleted);
-				}
-			}
-		}
-
-		/// <summary>
 		/// Sets and gets the MlaName property.
 		/// </summary>
 		public String MlaName
@@ -144,11 +124,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
-		/// <summary>
-		/// This class only ever clears the flag. A true value must be set from outside, and setting
-		/// it does not itself call Validate here.
-		/// </summary>
-		private bool _isDuplicate;
 
 		public bool IsDuplicate
 		{
@@ -207,16 +182,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		#endregion
-
 		#region Validation
-
-		private void CreateValidations()
-		{
-			// The blank check wins over the duplicate check. A whitespace MlaId with IsDuplicate
-			// true reports "cannot be blank".
-			AddPropertyValidation(() => MlaId, () => (string.IsNullOrWhiteSpace(MlaId) ? "Alternative part type cannot be blank." : (IsDuplicate ? "Alternate part type already exists." : string.Empty)));
-			AddPropertyValidation(() => ApnValue, () => (string.IsNullOrWhiteSpace(ApnValue) ? "Alternative part value cannot be blank." : string.Empty));
-		}
 		#endregion
 	}
 

@@ -21,10 +21,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps a BookmarkDetail. Its checkbox states are broadcast through the default Messenger
 	/// under fixed tokens, and it opens the bookmarked document URL.
 	/// </summary>
-	public class BookmarkDetailViewModel : BaseEntityWrapper<BookmarkDetail>
+	public partial class BookmarkDetailViewModel : BaseEntityWrapper<BookmarkDetail>
 	{
+
 		#region Properties
-		private bool _isSEPVisible;
 		/// <summary>
 		/// Sets and gets the IsSEPVisible property.
 		/// </summary>
@@ -33,8 +33,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			get { return _isSEPVisible; }
 			set { Set(() => IsSEPVisible, ref _isSEPVisible, value); }
 		}
-
-		private bool _isSEPRemoveCheck;
 		/// <summary>
 		/// Sets and gets the IsSEPRemoveCheck property.
 		/// </summary>
@@ -51,8 +49,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
-
-		private bool _isAvailableSEPChecked;
 		public bool IsAvailableSEPChecked
 		{
 			get { return _isAvailableSEPChecked; }
@@ -64,7 +60,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
-		private bool _isOperationalManualChecked;
 		public bool IsOperationalManualChecked
 		{
 			get { return _isOperationalManualChecked; }
@@ -90,7 +85,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
-		private bool _isSafetyCardsChecked;
 		public bool IsSafetyCardsChecked
 		{
 			get { return _isSafetyCardsChecked; }
@@ -116,8 +110,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// not treated as a user edit.
 		/// </summary>
 		private bool _isInitialOperationalManualLoad = true;
-
-		private bool _isBookMarkOperationalManualExist;
 		public bool IsBookMarkOperationalManualExist
 		{
 			get { return _isBookMarkOperationalManualExist; }
@@ -134,7 +126,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		private bool _isInitialSafetyCardLoad = true;
-		private bool _isBookmarkSafetyCardExist;
 		public bool IsBookmarkSafetyCardExist
 		{
 			get { return _isBookmarkSafetyCardExist; }
@@ -258,18 +249,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
-		#endregion
 
-		private RelayCommand _viewAttachment;
-		public RelayCommand ViewAttachment
-		{
-			get
-			{
-				// Created on first access. Cleanup drops it, so an access after Cleanup builds a
-				// new command.
-				return _viewAttachment ?? (_viewAttachment = new RelayCommand(ViewSelectedAttachment));
-			}
-		}
+		#endregion
 		private void ViewSelectedAttachment()
 		{
 			Uri documentUri;
@@ -282,17 +263,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				// opens it with the default handler.
 				Process.Start(documentUri.AbsoluteUri);
 			}
-		}
-
-		public override void Cleanup()
-		{
-			if (_viewAttachment != null)
-			{
-				_viewAttachment = null;
-			}
-
-			// The command is released before base teardown runs.
-			base.Cleanup();
 		}
 
 		#region Constructors

@@ -14,17 +14,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a BreaksAndBadWeatherDetail record: maximum and charter sea-passage limits for wind
     /// force and swell length, plus its breaks as delay view models.
     /// </summary>
-    public class BreaksAndBadWeatherDetailViewModel : BaseEntityWrapper<Contracts.Custom.VoyageReporting.BreaksAndBadWeatherDetail>
+    public partial class BreaksAndBadWeatherDetailViewModel : BaseEntityWrapper<Contracts.Custom.VoyageReporting.BreaksAndBadWeatherDetail>
     {
-        #region Entity Properties
 
-        /// <summary>
-        /// SetCalloutClose hands this action to every break, so assign it before that call.
-        /// </summary>
-        public Action CloseCalloutAction;
-        private SpecialisedObservableCollection<VoyageActivityDelayViewModel> _listOfBreaks;
-        private List<BadWeatherDetailViewModel> _badWeatherDetails;
-        private string _vesId;
+        #region Entity Properties
         /// <summary>
         /// Like every entity setter here, this is ignored while Entity is null. The record is
         /// marked dirty only on a real change, and PropertyChanged fires on every assignment.
@@ -43,24 +36,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => SpaId);
-                }
-            }
-        }
-
-        public int? MaxSeaPassageWindForceScale
-        {
-            get => Entity?.MaxSeaPassageWindForceScale;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.MaxSeaPassageWindForceScale, value))
-                    {
-                        Entity.MaxSeaPassageWindForceScale = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => MaxSeaPassageWindForceScale);
                 }
             }
         }
@@ -119,24 +94,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int? CharterSeaPassageWindForceScale
-        {
-            get => Entity?.CharterSeaPassageWindForceScale;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.CharterSeaPassageWindForceScale, value))
-                    {
-                        Entity.CharterSeaPassageWindForceScale = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => CharterSeaPassageWindForceScale);
-                }
-            }
-        }
-
         public string CharterSeaPassageWindForce
         {
             get => Entity?.CharterSeaPassageWindForce;
@@ -191,24 +148,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime? SpaDate
-        {
-            get => Entity?.SpaDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.SpaDate, value))
-                    {
-                        Entity.SpaDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => SpaDate);
-                }
-            }
-        }
-
         #endregion Entity Properties
 
         #region Constructors
@@ -240,41 +179,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Constructors
-
         #region Initialise
-
-        private void OnInitialised()
-        {
-            // When the record has no list, ListOfBreaks stays null rather than empty, so consumers
-            // must check for null.
-            if (Entity != null && Entity.ListOfBreaks != null)
-            {
-                ListOfBreaks = new SpecialisedObservableCollection<VoyageActivityDelayViewModel>(NavigationContext, 
-                    Entity.ListOfBreaks.Select(x => new VoyageActivityDelayViewModel(x, NavigationContext, false)));
-
-                // ToList copies the collection, but the items are the same view models, so
-                // durations set here land on the breaks themselves.
-                ListOfBreaks.ToList().ForEach(obj =>
-                {
-                    // Duration is DateTo minus DateFrom, e.g. 08:00 to 14:30 gives 6:30. It is
-                    // null if either end is missing and negative if DateTo is earlier. It is
-                    // computed once here, and this class does not recompute it when the dates are
-                    // edited later.
-                    obj.DelayDuration =
-                        (obj.DateTo != null && obj.DateFrom != null)
-                            ? (obj.DateTo.Value - obj.DateFrom.Value)
-                            : (TimeSpan?)null;
-                });
-            }
-
-            // Rows copy the current values once, so later changes to the charter or maximum
-            // properties do not update them. Swell uses the description fields and wind uses the
-            // force text; the numeric scales are not shown.
-            BadWeatherDetails = new List<BadWeatherDetailViewModel>() {
-                new BadWeatherDetailViewModel() { BadWeatherDetailDescription = "Swell Length", CharterValue = CharterSeaPassageSwellLengthDescription, MaxValue = MaxSeaPassageSwellLengthDescription },
-                new BadWeatherDetailViewModel() { BadWeatherDetailDescription = "Wind Force", CharterValue = CharterSeaPassageWindForce, MaxValue = MaxSeaPassageWindForce }
-            };
-        }
 
         #endregion
 
@@ -300,20 +205,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get => _vesId;
             set => Set(() => VesId, ref _vesId, value);
         }
+
         #endregion
-
-
-        /// <summary>
-        /// Only breaks present at call time get the action, so call this again after rebuilding
-        /// ListOfBreaks. Nothing happens if the list is empty or no action is set.
-        /// </summary>
-        public void SetCalloutClose()
-        {
-            if (ListOfBreaks != null && ListOfBreaks.Any() && CloseCalloutAction != null)
-            {
-                // This ForEach is the ObjectBuilder2 extension over IEnumerable, not List.ForEach.
-                this.ListOfBreaks.ForEach(x => x.CloseCalloutAction = CloseCalloutAction);
-            }
-        }
     }
 }

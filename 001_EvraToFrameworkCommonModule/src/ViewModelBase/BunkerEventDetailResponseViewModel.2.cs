@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 /// Wraps one returned fuel detail. Every property reads null while Entity is null and ignores
 /// writes until one is set.
 /// </summary>
-public class BunkerEventDetailResponseViewModel: BaseEntityWrapper<BunkerEventDetailResponse>
+public partial class BunkerEventDetailResponseViewModel: BaseEntityWrapper<BunkerEventDetailResponse>
 {
 #region Properties
 
@@ -200,55 +200,11 @@ public System.String PlkIdBunkerActivtyType
         }
     }
 }
-#endregion
 
+#endregion
 #region Value
-
-public System.Nullable<System.Decimal> Value
-{
-    get
-    {
-       return (Entity != null)? Entity.Value : default(System.Nullable<System.Decimal>);
-    }
-    set
-    {
-        if (Entity!=null)
-        {
-            // Decimals compare by value, not scale: setting 2.50 over a stored 2.5 counts as
-            // equal, so Entity keeps 2.5 and nothing is marked dirty.
-            if(!Equals(Entity.Value,value))
-            {
-                Entity.Value = value;
-                AddConditionalIsDirty();
-            }
-            RaisePropertyChanged(()=> Value);
-        }
-    }
-}
 #endregion
-
 #region IsHighSulphurOilGradeType
-
-public System.Nullable<System.Boolean> IsHighSulphurOilGradeType
-{
-    get
-    {
-       return (Entity != null)? Entity.IsHighSulphurOilGradeType : default(System.Nullable<System.Boolean>);
-    }
-    set
-    {
-        if (Entity!=null)
-        {
-            // Null and false differ here, so clearing the flag to null is an edit.
-            if(!Equals(Entity.IsHighSulphurOilGradeType,value))
-            {
-                Entity.IsHighSulphurOilGradeType = value;
-                AddConditionalIsDirty();
-            }
-            RaisePropertyChanged(()=> IsHighSulphurOilGradeType);
-        }
-    }
-}
 #endregion
 
 #endregion

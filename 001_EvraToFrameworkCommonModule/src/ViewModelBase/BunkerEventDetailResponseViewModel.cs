@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a bunker event entity for editing; every property reads and writes straight through to
     /// Entity and does nothing while Entity is null.
     /// </summary>
-    public class BunkerEventDetailResponseViewModel : BaseEntityWrapper<BunkerEventDetailResponse>
+    public partial class BunkerEventDetailResponseViewModel : BaseEntityWrapper<BunkerEventDetailResponse>
     {
         public decimal? Value
         {

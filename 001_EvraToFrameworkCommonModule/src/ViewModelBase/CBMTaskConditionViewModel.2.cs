@@ -3,23 +3,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// View model for CBM Task Condition
     /// </summary>
-    public class CBMTaskConditionViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.CBMTaskCondition>
+    public partial class CBMTaskConditionViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.CBMTaskCondition>
     {
-        /// <summary>
-        /// Delegate and handlers
-        /// </summary>
-        public System.Action OnSelected;
 
         #region Private variables
-        private string _conditionId;
-        private System.Nullable<decimal> _formStandValue;
-        private System.Nullable<decimal> _toStandValue;
         /// <summary>
         /// Starts true, so a row is read-only until IsReadOnly is cleared.
         /// </summary>
         private bool _isReadOnly = true;
-        private bool _isSelected;
-        private string _value;
         #endregion
 
         #region Public properties
@@ -106,31 +97,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => FormStandValue);
             RaisePropertyChanged(() => ToStandValue);
         }
-
-        /// <summary>
-        /// Raise condition selected
-        /// </summary>
-        private void OnConditionSelected()
-        {
-            if (OnSelected != null)
-            {
-                OnSelected();
-            }
-        }
-
-        /// <summary>
-        /// Cleanup
-        /// </summary>
-        public override void Cleanup()
-        {
-            // Dropping the handler stops this row from calling back into the host once it is
-            // cleaned up.
-            if (OnSelected != null)
-            {
-                OnSelected = null;
-            }
-            base.Cleanup();
-        }
         #endregion
 
         #region Entity binding
@@ -156,55 +122,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => TtvId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// from_value
-        /// </summary>
-        public System.Nullable<decimal> FromValue
-        {
-            get
-            {
-                return Entity?.FromValue;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // object.Equals compares the boxed decimals by value, so 1.0 against 1.00
-                    // counts as equal and does not mark the row dirty. The change notification is
-                    // still raised when nothing changed.
-                    if (!object.Equals(Entity.FromValue, value))
-                    {
-                        Entity.FromValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FromValue);
-                }
-            }
-        }
-
-        /// <summary>
-        /// to_value
-        /// </summary>
-        public System.Nullable<decimal> ToValue
-        {
-            get
-            {
-                return Entity?.ToValue;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ToValue, value))
-                    {
-                        Entity.ToValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ToValue);
                 }
             }
         }
@@ -343,29 +260,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PstId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// sort_order
-        /// </summary>
-        public System.Nullable<int> SortOrder
-        {
-            get
-            {
-                return Entity?.SortOrder;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.SortOrder, value))
-                    {
-                        Entity.SortOrder = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SortOrder);
                 }
             }
         }

@@ -3,39 +3,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// View model for CBM Task Parameter Value
     /// </summary>
-    public class CBMTaskParameterValueViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.CBMTaskParameterValue>
+    public partial class CBMTaskParameterValueViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.CBMTaskParameterValue>
     {
-        /// <summary>
-        /// Delegate and handlers
-        /// </summary>
-        public System.Action SelectionChanged;
-        public System.Action<string> ParamterValuesChanged;
-        public System.Action ParamterCheckedValuesChanged;
-        public System.Action FuelOilParamterCheckedValuesChanged;
 
         #region Private variables
-        private bool _isInitialLoad;
-        private bool _isReportWorkDone;
-        private bool _isUserDefined;
-        private bool _isFuelOil;
         /// <summary>
         /// Starts true, so a new row is enabled until IsEnabled is cleared.
         /// </summary>
         private bool _isEnabled = true;
-        private bool _isSelected;
-        private EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters _paramterType;
-        private decimal? _parameterValue;
-        private bool _isParameterEnable;
-        private bool _isParamterChecked;
-        private string _velocityVibrationColour;
-        private System.Nullable<decimal> _secondLastHistoricalReading;
-        private System.Nullable<decimal> _lastHistoricalReading;
-        private System.Nullable<decimal> _currentReading;
-        private string _conditionColor;
-        private string _lastReadingConditionColor;
-        private string _secondLastReadingConditionColor;
-        private System.Nullable<int> _sortOrder;
-        private bool _isReadingReadOnly;
         #endregion
 
         #region Public properties
@@ -228,114 +203,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _isReadingReadOnly; }
         }
+
         #endregion
-
         #region Methods
-        /// <summary>
-        /// Method to add validation for fuel oil ranges
-        /// </summary>
-        private void AddFuelOilValidations()
-        {
-            // Both bounds report an error when both are set and max is not above min. For example,
-            // min 5 with max 5 fails, min 5 with max 6 passes, and a missing bound never fails.
-            AddPropertyValidation(() => MaximumRange, () => (MaximumRange.HasValue && MinimumRange.HasValue && MaximumRange <= MinimumRange) ? "Max value cannot be less than or equal to min value." : string.Empty);
-            AddPropertyValidation(() => MinimumRange, () => (MaximumRange.HasValue && MinimumRange.HasValue && MaximumRange <= MinimumRange) ? "Min value cannot be greater or equal to than max value." : string.Empty);
-        }
-
-        /// <summary>
-        /// Raise the event for selection changed
-        /// </summary>
-        private void RaiseSelectionChanged()
-        {
-            if (SelectionChanged != null)
-            {
-                SelectionChanged();
-            }
-        }
-
-        /// <summary>
-        /// Raise the event for parameter checked values changed
-        /// </summary>
-        private void RaiseParameterCheckedValuesChanged()
-        {
-            if (ParamterCheckedValuesChanged != null)
-            {
-                ParamterCheckedValuesChanged();
-            }
-        }
-
-        /// <summary>
-        /// Raise parameters value changed
-        /// </summary>
-        private void RaiseParameterValuesChanged()
-        {
-            if (ParamterValuesChanged != null)
-            {
-                ParamterValuesChanged(CjpId);
-            }
-        }
-
-        /// <summary>
-        /// Raise fuel oil parameter checked changed
-        /// </summary>
-        private void RaiseFuelOilParamterCheckedValuesChanged()
-        {
-            if (FuelOilParamterCheckedValuesChanged != null)
-            {
-                FuelOilParamterCheckedValuesChanged();
-            }
-        }
-
-        /// <summary>
-        /// Create Common Validation
-        /// </summary>
-        private void CreateValidation()
-        {
-            // Blank is an error only in report-work-done mode and only for a checked parameter. An
-            // unchecked parameter may stay empty, and so may any parameter outside that mode.
-            AddPropertyValidation(() => ParameterValue, () => (_isReportWorkDone && IsParamterChecked && !ParameterValue.HasValue) ? "Value cannot be blank." : string.Empty);
-        }
-
-        /// <summary>
-        /// Set reading readonly
-        /// </summary>
-        /// <param name="isReadOnly">Read only status</param>
-        public void SetReadingReadOnly(bool isReadOnly)
-        {
-            // This is the only way to change IsReadingReadOnly, since the property has no setter.
-            _isReadingReadOnly = isReadOnly;
-            RaisePropertyChanged(() => IsReadingReadOnly);
-        }
-
-        /// <summary>
-        /// Cleanup
-        /// </summary>
-        public override void Cleanup()
-        {
-            // Clearing all four handlers stops this row from calling back into the host once it is
-            // cleaned up.
-            if (SelectionChanged != null)
-            {
-                SelectionChanged = null;
-            }
-
-            if (ParamterValuesChanged != null)
-            {
-                ParamterValuesChanged = null;
-            }
-
-            if (ParamterCheckedValuesChanged != null)
-            {
-                ParamterCheckedValuesChanged = null;
-            }
-
-            if (FuelOilParamterCheckedValuesChanged != null)
-            {
-                FuelOilParamterCheckedValuesChanged = null;
-            }
-
-            base.Cleanup();
-        }
         #endregion
 
         #region Entity binding
@@ -510,60 +380,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// minimum_range
-        /// </summary>
-        public System.Nullable<decimal> MinimumRange
-        {
-            get
-            {
-                return Entity?.MinimumRange;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Compared by value, so 10 and 10.0 count as the same bound and raise no
-                    // fuel-oil event.
-                    if (!object.Equals(Entity.MinimumRange, value))
-                    {
-                        Entity.MinimumRange = value;
-                        AddConditionalIsDirty();
-                        // Raised after the entity holds the new bound, so a fuel-oil host checking
-                        // the range sees the updated minimum.
-                        OnMinimumRangeChanged();
-                    }
-                    RaisePropertyChanged(() => MinimumRange);
-                }
-            }
-        }
-
-        /// <summary>
-        /// maximum_range
-        /// </summary>
-        public System.Nullable<decimal> MaximumRange
-        {
-            get
-            {
-                return Entity?.MaximumRange;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.MaximumRange, value))
-                    {
-                        Entity.MaximumRange = value;
-                        AddConditionalIsDirty();
-                        // Raised after the entity holds the new bound, so a fuel-oil host checking
-                        // the range sees the updated maximum.
-                        OnMaximumRangeChanged();
-                    }
-                    RaisePropertyChanged(() => MaximumRange);
-                }
-            }
-        }
-
-        /// <summary>
         /// is_deleted
         /// </summary>
         public bool IsDeleted
@@ -583,29 +399,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsDeleted);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Accept_user_input
-        /// </summary>
-        public System.Nullable<bool> AcceptUserInput
-        {
-            get
-            {
-                return Entity?.AcceptUserInput;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AcceptUserInput, value))
-                    {
-                        Entity.AcceptUserInput = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => AcceptUserInput);
                 }
             }
         }
@@ -702,23 +495,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new EvraTo.Contracts.Custom.PlannedMaintenance.CBMTaskParameterValue(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();
-        }
-
-        /// <summary>
-        /// On initialized
-        /// </summary>
-        private void OnInitialised()
-        {
-            if (!_isInitialLoad)
-            {
-                // Convert.ToBoolean gives false for a null AcceptUserInput. The field is written
-                // directly, so ParamterCheckedValuesChanged does not fire during construction.
-                // Only the property notification goes out.
-                _isParamterChecked = System.Convert.ToBoolean(AcceptUserInput);
-                RaisePropertyChanged(() => IsParamterChecked);
-            }
-
-            CreateValidation();
         }
 
         private void OnSectionNumberChanged()

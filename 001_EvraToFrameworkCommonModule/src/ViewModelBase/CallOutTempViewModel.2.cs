@@ -8,23 +8,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// parties and the letter of protest reach the PropertyChanged callback; the two name
     /// properties notify bindings only.
     /// </summary>
-    public class CallOutTempViewModel : BaseViewModel
+    public partial class CallOutTempViewModel : BaseViewModel
     {
-        /// <summary>
-        /// This is a single callback field, not an event, so assigning it replaces any earlier
-        /// listener. It runs only when Set reports a real change.
-        /// </summary>
-        public Action PropertyChanged;
 
         #region Private Properties
-        private string _chartererId;
-        private string _chartererName;
-        private string _consignee;
-        private string _receiver;
-        private string _shipper;
-        private string _destinationPortId;
-        private string _destinationPortName;
-        private string _letterOfProtest;
         #endregion
 
         #region Public Properties
@@ -121,18 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region Public Interface Methods
-        public override void Cleanup()
-        {
-            // The callback is dropped before base cleanup so that later setter calls cannot reach
-            // a listener that has gone away.
-            if (PropertyChanged != null)
-            {
-                PropertyChanged = null;
-            }
-            base.Cleanup();
-        }
         #endregion
     }
 }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Working copy of the cargo pop-up fields, edited apart from the row until it is saved or
     /// cancelled.
     /// </summary>
-    public class CallOutTempViewModel : BaseViewModel
+    public partial class CallOutTempViewModel : BaseViewModel
     {
         /// <summary>
         /// A plain Action delegate, separate from the INotifyPropertyChanged event. Cleanup clears

@@ -17,25 +17,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a CargoDischargeDetail together with three child view models (waste discharge, oil
     /// record, internal waste discharge), which are validated and saved as one record.
     /// </summary>
-    public class CargoDischargeDetailViewModel : BaseEntityWrapper<CargoDischargeDetail>
+    public partial class CargoDischargeDetailViewModel : BaseEntityWrapper<CargoDischargeDetail>
     {
-        #region Public Properties
 
-        private WasteDischargeDetailViewModel _wasteDischarge;
+        #region Public Properties
         public WasteDischargeDetailViewModel WasteDischarge
         {
             get { return _wasteDischarge; }
             set { Set(() => WasteDischarge, ref _wasteDischarge, value); }
         }
-
-        private OilRecordViewModel _oilRecordDetail;
         public OilRecordViewModel OilRecordDetail
         {
             get { return _oilRecordDetail; }
             set { Set(() => OilRecordDetail, ref _oilRecordDetail, value); }
         }
-
-        private InternalWasteDischargeViewModel _internalWasteDetail;
         public InternalWasteDischargeViewModel InternalWasteDetail
         {
             get { return _internalWasteDetail; }
@@ -53,27 +48,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
         #endregion
-
         #region override method
-        public override bool Validate()
-        {
-            var isValidData = true;
-            // The compound &= always evaluates its right side, so every child runs its own
-            // validation even after an earlier failure. A missing child counts as invalid.
-            isValidData &= (WasteDischarge != null && WasteDischarge.Validate());
-            isValidData &= (OilRecordDetail != null && OilRecordDetail.Validate());
-
-            // The internal waste detail is checked only for internal discharges. Otherwise its
-            // contents do not affect validity.
-            if (IsInternal)
-            {
-                isValidData &= (InternalWasteDetail != null && InternalWasteDetail.Validate());
-            }
-            // base.Validate() is called first, so the wrapper's own property errors are always
-            // evaluated too.
-            return base.Validate() && isValidData;
-        }
         protected override Task<UpdateResponse<CargoDischargeDetail>> ExecuteSave(CargoDischargeDetail entity, CancellationToken token)
         {
             InternalWasteDischarge internalWasteDetails = null;
@@ -120,62 +97,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// Each child wraps the linked entity if one exists, or a new blank one otherwise. After
-        /// this runs, none of the three children is null.
-        /// </summary>
-        private void InitialisedWasteDischarge()
-        {
-            WasteDischarge = (WasteDischargeDetail != null) ? new WasteDischargeDetailViewModel(WasteDischargeDetail, NavigationContext, IsMarkDirty) : new WasteDischargeDetailViewModel(NavigationContext, IsMarkDirty);
-            // Only an oil record that already exists gets AddDischargeQty, and it is true only for
-            // waste type codes "E" and "F".
-            OilRecordDetail = OilRecord != null ? new OilRecordViewModel(OilRecord, NavigationContext, IsMarkDirty)
-            {
-                AddDischargeQty = () => { return OilRecord != null && (OilRecord.WasteTypeCode == "E" || OilRecord.WasteTypeCode == "F"); }
-            } : new OilRecordViewModel(NavigationContext, IsMarkDirty);
-            InternalWasteDetail = (InternalWasteDischarge != null) ? new InternalWasteDischargeViewModel(InternalWasteDischarge, NavigationContext, IsMarkDirty) : new InternalWasteDischargeViewModel(NavigationContext, IsMarkDirty);
-
-            // If entity is null and the discharge type is OIL then CargoDischargeDetail doesnt get assigned because in internal property it checks entity is null or not before setting any value
-            // Now The CargoDischarge detail from the other models is getting woven in the main model.
-            if (WasteDischargeDetail == null && WasteDischarge != null)
-            {
-                WasteDischargeDetail = WasteDischarge.Entity;
-            }
-            // OilRecordDetail was always created above, so it needs no null check here.
-            if (OilRecord == null)
-            {
-                OilRecord = OilRecordDetail.Entity;
-            }
-            if (InternalWasteDischarge == null && InternalWasteDetail != null)
-            {
-                InternalWasteDischarge = InternalWasteDetail.Entity;
-            }
-        }
         #endregion
-
         #region override Region
-        /// <summary>
-        /// Children are cleaned up and released before the base cleanup.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (WasteDischarge != null)
-            {
-                WasteDischarge.Cleanup();
-                WasteDischarge = null;
-            }
-            if (OilRecordDetail != null)
-            {
-                OilRecordDetail.Cleanup();
-                OilRecordDetail = null;
-            }
-            if (InternalWasteDetail != null)
-            {
-                InternalWasteDetail.Cleanup();
-                InternalWasteDetail = null;
-            }
-            base.Cleanup();
-        }
 
         #endregion  
         #region Custom Region

@@ -23,17 +23,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// fields, IsExpanded, IsRootNode and ChildSectionGroup live on the view model, not the entity,
     /// so editing them never marks the record changed.
     /// </summary>
-    public class CatalogueSectionDetailViewModel : BaseEntityWrapper<CatalogueSectionDetail>
+    public partial class CatalogueSectionDetailViewModel : BaseEntityWrapper<CatalogueSectionDetail>
     {
+
         #region For Catelogue Section
-
-        /// <summary>
-        /// Supplied by the tree-building constructor and invoked only after an attachment refresh
-        /// yields at least one attachment.
-        /// </summary>
-        private Action _onImageLoaded;
-
-        string _sectionsId;
         public string SectionsId
         {
             get
@@ -47,8 +40,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => SectionsId, ref _sectionsId, value);
             }
         }
-
-        string _sectionsParentId;
         public string SectionsParentId
         {
             get
@@ -60,8 +51,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => SectionsParentId, ref _sectionsParentId, value);
             }
         }
-
-        string _sectionsName;
         public string SectionsName
         {
             get
@@ -74,8 +63,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => SectionsName, ref _sectionsName, value);
             }
         }
-
-        bool _isExpanded;
         public bool IsExpanded
         {
             get
@@ -87,12 +74,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsExpanded, ref _isExpanded, value);
             }
         }
-
-        /// <summary>
-        /// Created only by the constructor that takes onImageLoaded. Every other constructor leaves
-        /// it null, so check before adding children.
-        /// </summary>
-        SpecialisedObservableCollection<CatalogueSectionDetailViewModel> _childSectionGroup;
         public SpecialisedObservableCollection<CatalogueSectionDetailViewModel> ChildSectionGroup
         {
             get { return _childSectionGroup; }
@@ -101,8 +82,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => ChildSectionGroup, ref _childSectionGroup, value);
             }
         }
-
-        bool _isRootNode;
         public bool IsRootNode
         {
             get { return _isRootNode; }
@@ -113,9 +92,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region Attachment
-        DocumentDetailCollectionViewModel _attachments;
         public DocumentDetailCollectionViewModel Attachments
         {
             get
@@ -127,8 +104,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => Attachments, ref _attachments, value);
             }
         }
-
-        DocumentDetailViewModel _imageAttachment;
         public DocumentDetailViewModel ImageAttachment
         {
             get
@@ -138,28 +113,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 Set(() => ImageAttachment, ref _imageAttachment, value);
-            }
-        }
-
-        RelayCommand _viewAttachmentCommand;
-        public RelayCommand ViewAttachmentCommand
-        {
-            get
-            {
-                // Created on first read and reused after that. Cleanup drops it, so a later read
-                // builds a new command.
-                return _viewAttachmentCommand ?? (_viewAttachmentCommand = new RelayCommand(ViewAttachment));
-            }
-        }
-
-        private void ViewAttachment()
-        {
-            // Does nothing when there are no attachments. Otherwise only the first attachment is
-            // opened, however many exist.
-            if (Attachments != null && Attachments.Any())
-            {
-                DocumentDetailViewModel document = Attachments.FirstOrDefault();
-                document.ViewFile();
             }
         }
         #endregion
@@ -191,23 +144,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // refresh updates ImageAttachment.
             Attachments.OnRefreshComplete = RefreshComplete;
             ChildSectionGroup = new SpecialisedObservableCollection<CatalogueSectionDetailViewModel>();
-
-        }
-
-
-        private void RefreshComplete()
-        {
-            // With an empty result, the previous ImageAttachment is kept and the callback is not
-            // invoked.
-            if (Attachments.Any())
-            {
-                // The first attachment in the list is treated as the section's illustration.
-                ImageAttachment = Attachments.FirstOrDefault();
-                if (_onImageLoaded != null)
-                {
-                    _onImageLoaded.Invoke();
-                }
-            }
 
         }
 
@@ -353,80 +289,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int? SectionCloudDocumentStatus
-        {
-            get
-            {
-                return Entity != null ? Entity.SectionCloudDocumentStatus : null;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.SectionCloudDocumentStatus, value))
-                    {
-                        Entity.SectionCloudDocumentStatus = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SectionCloudDocumentStatus);
-                }
-            }
-        }
-
-
         #endregion
-
         #region Validations
-
         #endregion
-
         #region Attachments
-
         #endregion
-
         #region Extra Codes
-
         #endregion
-
         #region Methods
-        /// <summary>
-        /// The attachment view models are cleaned and then released. The children list, the
-        /// callback and the command are only dropped. Base cleanup runs last, after this class's
-        /// own references are gone.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_childSectionGroup != null)
-            {
-                _childSectionGroup = null;
-            }
-
-            if (_attachments != null)
-            {
-                // The collection is cleaned before the reference is cleared, so its own resources
-                // are released while it is still reachable.
-                _attachments.Cleanup();
-                _attachments = null;
-            }
-
-            if (_imageAttachment != null)
-            {
-                _imageAttachment.Cleanup();
-                _imageAttachment = null;
-            }
-
-            if (_onImageLoaded != null)
-            {
-                _onImageLoaded = null;
-            }
-
-            if (_viewAttachmentCommand != null)
-            {
-                _viewAttachmentCommand = null;
-            }
-
-            base.Cleanup();
-        }
 
         #endregion
 

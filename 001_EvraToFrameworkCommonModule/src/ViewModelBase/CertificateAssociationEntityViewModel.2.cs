@@ -13,18 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// CertificateAssociationEntity ViewModel Wrapper.
     /// </summary>
-    public class CertificateAssociationEntityViewModel : BaseEntityWrapper<CertificateAssociationEntity>
+    public partial class CertificateAssociationEntityViewModel : BaseEntityWrapper<CertificateAssociationEntity>
     {
-        #region Fields
 
-        /// <summary>
-        /// These fields are view-model state only. None of them reaches the entity except
-        /// AssociationNumber, which copies its value into CraNumber.
-        /// </summary>
-        private bool _isDuplicate = default(Boolean);
-        private bool? _isSire;
-        private string _associationNumber;
-        private int? _assocNumber;
+        #region Fields
 
         #endregion
 
@@ -114,28 +106,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Gets or sets the CraDeleted for the current entity.
-        ///</summary>
-        public System.Boolean? CraDeleted
-        {
-            get { return (Entity != null) ? Entity.CraDeleted : default(Boolean?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnCraDeletedChanging(ref value);
-                    if (!object.Equals(Entity.CraDeleted, value))
-                    {
-                        Entity.CraDeleted = value;
-                        AddIsDirty();
-                        OnCraDeletedChanged();
-                    }
-                    RaisePropertyChanged(() => CraDeleted);
-                }
-            }
-        }
-
-        /// <summary>
         /// Gets or sets the CraId for the current entity.
         ///</summary>
         public System.String CraId
@@ -202,28 +172,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Gets or sets the CraUpdatedOn for the current entity.
-        ///</summary>
-        public System.DateTime CraUpdatedOn
-        {
-            get { return (Entity != null) ? Entity.CraUpdatedOn : default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnCraUpdatedOnChanging(ref value);
-                    if (!object.Equals(Entity.CraUpdatedOn, value))
-                    {
-                        Entity.CraUpdatedOn = value;
-                        AddIsDirty();
-                        OnCraUpdatedOnChanged();
-                    }
-                    RaisePropertyChanged(() => CraUpdatedOn);
-                }
-            }
-        }
-
-        /// <summary>
         /// Gets or sets the CrtId for the current entity.
         ///</summary>
         public System.String CrtId
@@ -241,28 +189,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         OnCrtIdChanged();
                     }
                     RaisePropertyChanged(() => CrtId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the Rowguid for the current entity.
-        ///</summary>
-        public System.Guid Rowguid
-        {
-            get { return (Entity != null) ? Entity.Rowguid : default(Guid); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnRowguidChanging(ref value);
-                    if (!object.Equals(Entity.Rowguid, value))
-                    {
-                        Entity.Rowguid = value;
-                        AddIsDirty();
-                        OnRowguidChanged();
-                    }
-                    RaisePropertyChanged(() => Rowguid);
                 }
             }
         }
@@ -361,32 +287,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
 
-        /// <summary>
-        /// On Initialised
-        /// </summary>
-        private void OnInitialised()
-        {
-            // This assigns the field rather than the property, so loading neither copies the
-            // number back into CraNumber nor marks the entity dirty.
-            _associationNumber = CraNumber;
-            // This goes through the property so that a notification is raised. A blank CatId gives
-            // null, not false.
-            IsSire = !string.IsNullOrWhiteSpace(CatId) ? CatId == CertificateAssociationTypes.Sire.GetKeyValue() : default(bool?);
-            // The number is parsed only when the type is known, because without a type there is no
-            // prefix to strip.
-            if (IsSire != null && !string.IsNullOrWhiteSpace(CraNumber))
-            {
-                // Skips the four-character prefix "1.1." or "2.1.", so "2.1.12" gives 12. The
-                // stored number must have that prefix followed by an integer. A shorter or
-                // non-numeric value makes Substring or Convert.ToInt32 throw.
-                _assocNumber = Convert.ToInt32(CraNumber.Substring(4));
-            }
-            // The field was set directly above, so the notification has to be raised here.
-            RaisePropertyChanged(() => AssocNumber);
-            // Validations are added last, once IsSire and AssocNumber hold their loaded values.
-            CreateValidations();
-        }
-
         #region Handlers
 
         /// <summary>
@@ -396,37 +296,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnCatIdChanging(ref String value)
         {
 
-        }
-
-        /// <summary>
-        /// On CatId Changed.
-        /// </summary>
-        private void OnCatIdChanged()
-        {
-            // IsSire must be updated before SetAssociationNumber, which reads it to choose the
-            // prefix. Changing the type therefore rewrites the stored number. For example,
-            // AssocNumber 3 switched to Sire becomes "2.1.3".
-            IsSire = !string.IsNullOrWhiteSpace(CatId) ? CatId == CertificateAssociationTypes.Sire.GetKeyValue() : default(bool?);
-            SetAssociationNumber();
-        }
-
-        /// <summary>
-        /// Sets the association number.
-        /// </summary>
-        private void SetAssociationNumber()
-        {
-            // Without a type no number can be built, so AssociationNumber is cleared, and that
-            // also clears CraNumber.
-            if (IsSire != null)
-            {
-                // A null AssocNumber formats as an empty string, which leaves only the prefix,
-                // such as "1.1.". The AssocNumber rule still reports it as blank.
-                AssociationNumber = string.Concat(IsSire == true ? "2.1." : "1.1.", AssocNumber.ToString());
-            }
-            else
-            {
-                AssociationNumber = null;
-            }
         }
 
         /// <summary>
@@ -583,78 +452,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region Validation
-
-        /// <summary>
-        /// Creates the Validations.
-        /// </summary>
-        private void CreateValidations()
-        {
-            // An empty string means the property is valid. The blank check comes first, so a blank
-            // type is never reported as a duplicate.
-            AddPropertyValidation(() => CatId, () => (string.IsNullOrWhiteSpace(CatId) ? "Association type cannot be blank." :
-                IsDuplicate == true ? "Association type already exist." :
-                string.Empty));
-            // Only presence is checked, so zero and negative numbers pass.
-            AddPropertyValidation(() => AssocNumber, () => (!AssocNumber.HasValue ? "Association number cannot be blank." : string.Empty));
-        }
-
-        /// <summary>
-        /// Determines whether [is valid association number].
-        /// </summary>
-        private bool IsValidAssociationNumber()
-        {
-            // Association number should be in the 1.1.1 version format.
-            if (!string.IsNullOrWhiteSpace(AssociationNumber))
-            {
-                string associationNumberValue = AssociationNumber;
-                string tempValue = null;
-                // if number end wasnt given, add 0 to it.
-                associationNumberValue = associationNumberValue.Trim();
-                if (associationNumberValue.IndexOf('.') == -1)
-                {
-                    associationNumberValue = associationNumberValue + "." + "0";
-                }
-                string[] strArr = associationNumberValue.Split('.');
-                if (strArr.Count() >= 3)
-                {
-                    foreach (var val in strArr)
-                    {
-                        if (!string.IsNullOrWhiteSpace(val))
-                        {
-                            int temp = 0;
-                            if (!int.TryParse(val, out temp))
-                            {
-                                return false;
-                            }
-                            if (int.TryParse(val, out temp) && int.Parse(val) < 0)
-                            {
-                                return false;
-                            }
-                            if (!string.IsNullOrWhiteSpace(tempValue))
-                            {
-                                tempValue += ".";
-                            }
-
-                            tempValue += val;
-                        }
-                        else
-                        {
-                            return false;
-                        }
-                    }
-                }
-                else
-                {
-                    return false;
-                }
-
-                //Apply the updated value to the CraNumber.
-                CraNumber = tempValue;
-            }
-            return true;
-        }
         #endregion
 
         #endregion

@@ -11,36 +11,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// CertificateAssociationTypeEntity ViewModel Wrapper.
     /// </summary>
-    public class CertificateAssociationTypeEntityViewModel : BaseEntityWrapper<CertificateAssociationTypeEntity>
+    public partial class CertificateAssociationTypeEntityViewModel : BaseEntityWrapper<CertificateAssociationTypeEntity>
     {
+
         #region Fields
         #endregion
-
         #region Properties       
-
-        /// <summary>
-        /// Gets or sets the CatDeleted for the current entity.
-        ///</summary>
-        public System.Boolean? CatDeleted
-        {
-            // With no entity, reads return null or Guid.Empty and writes are dropped. This holds
-            // for every property in this wrapper.
-            get { return (Entity != null) ? Entity.CatDeleted : default(Boolean?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Dirty is marked only on a real change, but the notification below is raised
-                    // on every set, including an unchanged one.
-                    if (!object.Equals(Entity.CatDeleted, value))
-                    {
-                        Entity.CatDeleted = value;
-                        AddIsDirty();
-                    }
-                    RaisePropertyChanged(() => CatDeleted);
-                }
-            }
-        }
 
         /// <summary>
         /// Gets or sets the CatId for the current entity.
@@ -80,26 +56,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddIsDirty();
                     }
                     RaisePropertyChanged(() => CatTypeName);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the Rowguid for the current entity.
-        ///</summary>
-        public System.Guid Rowguid
-        {
-            get { return (Entity != null) ? Entity.Rowguid : default(Guid); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Rowguid, value))
-                    {
-                        Entity.Rowguid = value;
-                        AddIsDirty();
-                    }
-                    RaisePropertyChanged(() => Rowguid);
                 }
             }
         }

@@ -12,16 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// <summary>
 	/// Certificate Detail ViewModel Wrapper.
 	/// </summary>
-	public class CertificateDetailViewModel : BaseEntityWrapper<CertificateDetail>
+	public partial class CertificateDetailViewModel : BaseEntityWrapper<CertificateDetail>
 	{
+
 		#region Fields
-
-
-
-		/// <summary>
-		/// Display text held only in the view model. It is never written to CertificateDetail.
-		/// </summary>
-		private string _certificateAppenedName;
 		#endregion
 
 		#region Properties
@@ -182,28 +176,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		/// <summary>
-		/// Gets or sets the ExtendedNumber for the current entity.
-		///</summary>
-		public System.Int32? ExtendedNumber
-		{
-			// The numbers and dates in this class are nullable. Null is returned both for an empty
-			// field and when there is no entity.
-			get { return (Entity != null) ? Entity.ExtendedNumber : default(Int32?); }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.ExtendedNumber, value))
-					{
-						Entity.ExtendedNumber = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => ExtendedNumber);
-				}
-			}
-		}
-
-		/// <summary>
 		/// Gets or sets the IssuedBy for the current entity.
 		///</summary>
 		public System.String IssuedBy
@@ -219,106 +191,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => IssuedBy);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Gets or sets the IssueDate for the current entity.
-		///</summary>
-		public System.DateTime? IssueDate
-		{
-			get { return (Entity != null) ? Entity.IssueDate : default(DateTime?); }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.IssueDate, value))
-					{
-						Entity.IssueDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => IssueDate);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Gets or sets the ExpiryDate for the current entity.
-		///</summary>
-		public System.DateTime? ExpiryDate
-		{
-			get { return (Entity != null) ? Entity.ExpiryDate : default(DateTime?); }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.ExpiryDate, value))
-					{
-						Entity.ExpiryDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => ExpiryDate);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Gets or sets the EndOfWindowDate for the current entity.
-		///</summary>
-		public System.DateTime? EndOfWindowDate
-		{
-			get { return (Entity != null) ? Entity.EndOfWindowDate : default(DateTime?); }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.EndOfWindowDate, value))
-					{
-						Entity.EndOfWindowDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => EndOfWindowDate);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Gets or sets the WindowBeforeExpiry for the current entity.
-		///</summary>
-		public System.Int32? WindowBeforeExpiry
-		{
-			get { return (Entity != null) ? Entity.WindowBeforeExpiry : default(Int32?); }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.WindowBeforeExpiry, value))
-					{
-						Entity.WindowBeforeExpiry = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => WindowBeforeExpiry);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Gets or sets the WindowAfterExpiry for the current entity.
-		///</summary>
-		public System.Int32? WindowAfterExpiry
-		{
-			get { return (Entity != null) ? Entity.WindowAfterExpiry : default(Int32?); }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.WindowAfterExpiry, value))
-					{
-						Entity.WindowAfterExpiry = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => WindowAfterExpiry);
 				}
 			}
 		}
@@ -455,17 +327,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		#endregion
-
 		#region Methods
-
-
-		private void OnInitialised()
-		{
-			// A whitespace-only Annotation counts as absent. "Load Line" with "Interim" gives
-			// "Load Line - Interim", and with no annotation just "Load Line". A null
-			// CertificateName with an annotation gives " - Interim".
-			CertificateAppenedName = !string.IsNullOrWhiteSpace(Annotation) ? CertificateName + " - " + Annotation : CertificateName;
-		}
 
 
 		#endregion

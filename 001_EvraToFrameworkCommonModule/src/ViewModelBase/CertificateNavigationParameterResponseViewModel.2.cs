@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// View Model class for CertificateNavigationParameterResponse entity
     /// </summary>
-    public class CertificateNavigationParameterResponseViewModel : BaseEntityWrapper<CertificateNavigationParameterResponse>
+    public partial class CertificateNavigationParameterResponseViewModel : BaseEntityWrapper<CertificateNavigationParameterResponse>
     {
         #region Public Properties
         /// <summary>
@@ -83,37 +83,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => this.VesselName);
-            }
-        }
-        public DateTime? IssueDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.IssueDate; }
-            set
-            {
-                if (Entity == null) return;
-                // Nullable dates box to null or to a DateTime, so two nulls are equal and a
-                // cleared date counts as a change. DateTime equality compares ticks only, so the
-                // same instant with a different Kind is not treated as a change.
-                if (!object.Equals(Entity.IssueDate, value))
-                {
-                    Entity.IssueDate = value;
-                    AddConditionalIsDirty();
-                }
-                RaisePropertyChanged(() => this.IssueDate);
-            }
-        }
-        public DateTime? ExpiryDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.ExpiryDate; }
-            set
-            {
-                if (Entity == null) return;
-                if (!object.Equals(Entity.ExpiryDate, value))
-                {
-                    Entity.ExpiryDate = value;
-                    AddConditionalIsDirty();
-                }
-                RaisePropertyChanged(() => this.ExpiryDate);
             }
         }
         public bool IsDeleted

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps certificate dates for editing; reads give null and writes are dropped while Entity is
     /// null.
     /// </summary>
-    public class CertificateNavigationParameterResponseViewModel : BaseEntityWrapper<CertificateNavigationParameterResponse>
+    public partial class CertificateNavigationParameterResponseViewModel : BaseEntityWrapper<CertificateNavigationParameterResponse>
     {
         public DateTime? IssueDate
         {

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a CertificateSummaryItem. The range commands publish the chosen filter through
     /// Messenger.Default, so other screens can react without a direct reference to this view model.
     /// </summary>
-    public class CertificateSummaryItemViewModel : BaseEntityWrapper<CertificateSummaryItem>
+    public partial class CertificateSummaryItemViewModel : BaseEntityWrapper<CertificateSummaryItem>
     {
         public PortPlanningParamters PortParameters
         {
@@ -60,13 +60,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return _defaultSelectedVesselCertificateId;
             }
             set { Set(() => DefaultSelectedVesselCertificateId, ref _defaultSelectedVesselCertificateId, value); }
-        }
-
-        public SpecialisedObservableCollection<MenuItem> Actions
-        {
-            // Created on first read. After Cleanup sets the field to null, the next read returns a
-            // fresh, empty collection.
-            get { return _actions ?? (_actions = new SpecialisedObservableCollection<MenuItem>()); }
         }
 
         public bool IsSummary
@@ -133,48 +126,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isFromOrders; }
             set { Set(() => IsFromOrders, ref _isFromOrders, value); }
         }
-
-        public RelayCommand InRangeCommand
-        {
-            // Created on first read. After Cleanup sets the field to null, the next read builds a
-            // new command.
-            get { return _inRangeCommand ?? (_inRangeCommand = new RelayCommand(SelectInRange)); }
-        }
-
-        public RelayCommand DueCommand
-        {
-            get { return _dueCommand ?? (_dueCommand = new RelayCommand(SelectDue)); }
-        }
-
-        public RelayCommand OverDueCommand
-        {
-            get { return _overDueCommand ?? (_overDueCommand = new RelayCommand(SelectOverdue)); }
-        }
-
-        public RelayCommand SelectAllCommand
-        {
-            get { return _selectAllCommand ?? (_selectAllCommand = new RelayCommand(SelectAll)); }
-        }
-
-        public Action OnAllSelected;
-        public Action<CraftHeaderDetailsResponseViewModel> OnSelectedCraftChanged;
-        PortPlanningParamters _portParameters;
-        bool _isFromPortPlanning;
-        bool _isFromVesselDashboard;
-        string _defaultSelectedVesselCertificateId;
-        SpecialisedObservableCollection<MenuItem> _actions;
         bool _isSummary = false;
-        CertificateRangeType? _selectedRangeType;
-        CertificatePreviewFilter _certificateFilter;
-        CertificateRangeType? _certificateStatus;
-        string _certificateName;
-        bool? _isAllStatusSelected;
-        string _certificateCode;
-        string _vesselCertificateId;
-        string _certificateNumber;
-        bool _isFromOrders;
-
-        RelayCommand _inRangeCommand, _dueCommand, _overDueCommand, _selectAllCommand;
 
         /// <summary>
         /// Chains to the three-argument constructor and then sets the field directly. No change
@@ -184,99 +136,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : this(entity, navigationContext, isStartMarkingDirty)
         {
             this._isSummary = isSummary;
-        }
-
-        private void SelectDue()
-        {
-            // Writes the backing field, not the property, so no PropertyChanged is raised for
-            // SelectedRangeType. Other screens learn of the choice only from the message below.
-            _selectedRangeType = CertificateRangeType.Due;
-            // The message carries NavigationContext.ID with the range, tying the selection to this
-            // screen's context.
-            Messenger.Default.Send<SelectionMessage<CertificateRangeType?>>(new SelectionMessage<CertificateRangeType?>(_selectedRangeType, NavigationContext.ID));
-        }
-
-        private void SelectInRange()
-        {
-            _selectedRangeType = CertificateRangeType.InRange;
-            Messenger.Default.Send<SelectionMessage<CertificateRangeType?>>(new SelectionMessage<CertificateRangeType?>(_selectedRangeType, NavigationContext.ID));
-
-            // This runs after Send returns. MVVM Light's Messenger delivers synchronously, so
-            // message handlers have already run when OnAllSelected is invoked.
-            if (OnAllSelected != null)
-                OnAllSelected();
-        }
-
-        private void SelectOverdue()
-        {
-            _selectedRangeType = CertificateRangeType.OverDue;
-            Messenger.Default.Send<SelectionMessage<CertificateRangeType?>>(new SelectionMessage<CertificateRangeType?>(_selectedRangeType, NavigationContext.ID));
-
-            if (OnAllSelected != null)
-                OnAllSelected();
-        }
-
-        private void SelectAll()
-        {
-            // Null means no range filter is applied. Receivers get a SelectionMessage holding null
-            // rather than a range value.
-            _selectedRangeType = null;
-            Messenger.Default.Send<SelectionMessage<CertificateRangeType?>>(new SelectionMessage<CertificateRangeType?>(_selectedRangeType, NavigationContext.ID));
-
-            if (OnAllSelected != null)
-                OnAllSelected();
-        }
-
-        /// <summary>
-        /// Drops both callbacks so this view model no longer keeps its subscribers reachable.
-        /// base.Cleanup runs last, after all local state has been released.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (OnAllSelected != null)
-            {
-                OnAllSelected = null;
-            }
-
-            if (_actions != null)
-            {
-                // Items are cleaned up while still in the collection; once Clear runs they are no
-                // longer reachable through it.
-                _actions.CleanupItems();
-                _actions.Clear();
-                _actions.Cleanup();
-                _actions = null;
-            }
-
-            if (_inRangeCommand != null)
-            {
-                _inRangeCommand = null;
-            }
-
-            if (_dueCommand != null)
-            {
-                _dueCommand = null;
-            }
-            if (_overDueCommand != null)
-            {
-                _overDueCommand = null;
-            }
-            if (_selectAllCommand != null)
-            {
-                _selectAllCommand = null;
-            }
-
-            if (CertificateFilter != null)
-            {
-                CertificateFilter = null;
-            }
-
-            _portParameters = null;
-
-            if (OnSelectedCraftChanged != null)
-                OnSelectedCraftChanged = null;
-
-            base.Cleanup();
         }
 
         #region Property setter getter
@@ -320,29 +179,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return Entity is null ? default : Entity.VesselStatus; }
             set { if (Entity != null) { if (!Equals(Entity.VesselStatus, value)) { Entity.VesselStatus = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.VesselStatus); } }
-        }
-        /// <summary>
-        /// The counts are nullable. A missing count reads as null, not 0.
-        /// </summary>
-        public int? TotalCertificates
-        {
-            get { return Entity is null ? default : Entity.TotalCertificates; }
-            set { if (Entity != null) { if (!Equals(Entity.TotalCertificates, value)) { Entity.TotalCertificates = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.TotalCertificates); } }
-        }
-        public int? OverdueCertificates
-        {
-            get { return Entity is null ? default : Entity.OverdueCertificates; }
-            set { if (Entity != null) { if (!Equals(Entity.OverdueCertificates, value)) { Entity.OverdueCertificates = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.OverdueCertificates); } }
-        }
-        public int? InRangeCertificates
-        {
-            get { return Entity is null ? default : Entity.InRangeCertificates; }
-            set { if (Entity != null) { if (!Equals(Entity.InRangeCertificates, value)) { Entity.InRangeCertificates = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.InRangeCertificates); } }
-        }
-        public int? TotalRecords
-        {
-            get { return Entity is null ? default : Entity.TotalRecords; }
-            set { if (Entity != null) { if (!Equals(Entity.TotalRecords, value)) { Entity.TotalRecords = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.TotalRecords); } }
         }
         #endregion Property setter getter
 

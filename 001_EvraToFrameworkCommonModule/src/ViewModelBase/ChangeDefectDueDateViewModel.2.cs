@@ -14,16 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Collects a new due date, a reason (PwrId) and a comment for a defect. It validates them and
     /// saves through UpdateDefectDueDate.
     /// </summary>
-    public class ChangeDefectDueDateViewModel : BaseEntityWrapper<ChangeDefectDueDate>
+    public partial class ChangeDefectDueDateViewModel : BaseEntityWrapper<ChangeDefectDueDate>
     {
-        private void CreateValidation()
-        {
-            // A rule reports valid by returning an empty string. Whitespace-only text in the
-            // reason or comment fails just as null does.
-            AddPropertyValidation(() => this.NewDueDate, () => !this.NewDueDate.HasValue ? "New due date cannot be blank." : string.Empty);
-            AddPropertyValidation(() => this.PwrId, () => string.IsNullOrWhiteSpace(this.PwrId) ? "Reason cannot be blank." : string.Empty);
-            AddPropertyValidation(() => this.ApproverComment, () => string.IsNullOrWhiteSpace(this.ApproverComment) ? "Comment cannot be blank." : string.Empty);
-        }
 
         protected override Task<UpdateResponse<ChangeDefectDueDate>> ExecuteSave(ChangeDefectDueDate entity, CancellationToken token)
         {
@@ -43,15 +35,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string DwoId { get { return this.Entity == null ? default : this.Entity.DwoId; } set { if (this.Entity != null) { if (!Equals(this.Entity.DwoId, value)) { this.Entity.DwoId = value; this.AddConditionalIsDirty(); } RaisePropertyChanged(() => this.DwoId); } } }
         public string PwrId { get { return this.Entity == null ? default : this.Entity.PwrId; } set { if (this.Entity != null) { if (!Equals(this.Entity.PwrId, value)) { this.Entity.PwrId = value; this.AddConditionalIsDirty(); } RaisePropertyChanged(() => this.PwrId); } } }
         public string ApproverComment { get { return this.Entity == null ? default : this.Entity.ApproverComment; } set { if (this.Entity != null) { if (!Equals(this.Entity.ApproverComment, value)) { this.Entity.ApproverComment = value; this.AddConditionalIsDirty(); } RaisePropertyChanged(() => this.ApproverComment); } } }
-        /// <summary>
-        /// Equals on DateTime? compares values. Setting the same date again does not mark the item
-        /// dirty.
-        /// </summary>
-        public DateTime? NewDueDate { get { return this.Entity == null ? default : this.Entity.NewDueDate; } set { if (this.Entity != null) { if (!Equals(this.Entity.NewDueDate, value)) { this.Entity.NewDueDate = value; this.AddConditionalIsDirty(); } RaisePropertyChanged(() => this.NewDueDate); } } }
-        /// <summary>
-        /// Non-nullable, so with no Entity the getter returns DateTime.MinValue.
-        /// </summary>
-        public DateTime PreviousDueDate { get { return this.Entity == null ? default : this.Entity.PreviousDueDate; } set { if (this.Entity != null) { if (!Equals(this.Entity.PreviousDueDate, value)) { this.Entity.PreviousDueDate = value; this.AddConditionalIsDirty(); } RaisePropertyChanged(() => this.PreviousDueDate); } } }
 
         #endregion Property setter getter
         #region Ctor(s)

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Request to change or reopen a notification's status. A non-blank ReopenRemark is required.
     /// </summary>
-    public class ChangeEnvNotificationStatusRequestViewModel : BaseEntityWrapper<ChangeEnvNotificationStatusRequest>
+    public partial class ChangeEnvNotificationStatusRequestViewModel : BaseEntityWrapper<ChangeEnvNotificationStatusRequest>
     {
         #region Custom Region
         /// <summary>
@@ -136,14 +136,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// this will not initialize VMService hence Don't perform any DB operation with this.
         /// </remarks> 
         public ChangeEnvNotificationStatusRequestViewModel() { }
+
         #endregion
         #region OnIntialised
-        private void OnInitialised()
-        {
-            // Null, empty or whitespace-only remarks fail with "Comments cannot be blank". An
-            // empty string from the rule means the remark is valid.
-            AddPropertyValidation(() => ReopenRemark, () => (!string.IsNullOrWhiteSpace(ReopenRemark)) ? string.Empty : "Comments cannot be blank");
-        }
         #endregion   
     }
 }

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Request to change a waste discharge's status. A non-blank Remark is required.
     /// </summary>
-    public class ChangeWasteDischargeStatusRequestViewModel : BaseEntityWrapper<ChangeWasteDischargeStatusRequest>
+    public partial class ChangeWasteDischargeStatusRequestViewModel : BaseEntityWrapper<ChangeWasteDischargeStatusRequest>
     {
         #region Custom Region
         /// <summary>
@@ -135,14 +135,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// this will not initialize VMService hence Don't perform any DB operation with this.
         /// </remarks> 
         public ChangeWasteDischargeStatusRequestViewModel() { }
+
         #endregion
         #region OnIntialised
-        private void OnInitialised()
-        {
-            // Null, empty or whitespace-only remarks fail with "Comments cannot be blank". An
-            // empty string from the rule means the remark is valid.
-            AddPropertyValidation(() => Remark, () => (!string.IsNullOrWhiteSpace(Remark)) ? string.Empty : "Comments cannot be blank");
-        }
         #endregion  
     }
 }

@@ -12,12 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps a CharterDetailLookup for binding. Besides the entity fields it exposes
 	/// AppendedCharterNumber, a display string built once when the view model is constructed.
 	/// </summary>
-	public class CharterDetailLookupViewModel : Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.VoyageReporting.CharterDetailLookup>	{
-		/// <summary>
-		/// Written only through AppendedCharterNumber. It stays null when the parameterless
-		/// constructor is used.
-		/// </summary>
-		private string _apppendedCharterNumber;
+	public partial class CharterDetailLookupViewModel : Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.VoyageReporting.CharterDetailLookup>	{
 		
 		/// <summary>
 		/// Every setter here follows the same rules. With no Entity the value is dropped and no
@@ -126,61 +121,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 		
-		/// <summary>
-		/// Nullable: a null voyage is left out of AppendedCharterNumber entirely, rather than shown
-		/// as 0.
-		/// </summary>
-		public int? CharterVoyage
-		{
-			get { return Entity?.CharterVoyage; }
-			set
-			{
-				if (Entity != null)
-                {
-					if (!Equals(Entity.CharterVoyage, value))
-                    {
-						Entity.CharterVoyage = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => CharterVoyage);
-				}
-			}
-		}
-		
-		public DateTime? CharterStartDate
-		{
-			get { return Entity?.CharterStartDate; }
-			set
-			{
-				if (Entity != null)
-                {
-					if (!Equals(Entity.CharterStartDate, value))
-                    {
-						Entity.CharterStartDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => CharterStartDate);
-				}
-			}
-		}
-		
-		public DateTime? CharterEndDate
-		{
-			get { return Entity?.CharterEndDate; }
-			set
-			{
-				if (Entity != null)
-                {
-					if (!Equals(Entity.CharterEndDate, value))
-                    {
-						Entity.CharterEndDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => CharterEndDate);
-				}
-			}
-		}
-		
 		public string StartPort
 		{
 			get { return Entity?.StartPort; }
@@ -211,91 +151,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => EndPort);
-				}
-			}
-		}
-		
-		public DateTime? CpDate
-		{
-			get { return Entity?.CpDate; }
-			set
-			{
-				if (Entity != null)
-                {
-					if (!Equals(Entity.CpDate, value))
-                    {
-						Entity.CpDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => CpDate);
-				}
-			}
-		}
-		
-		public int? CrewCount
-		{
-			get { return Entity?.CrewCount; }
-			set
-			{
-				if (Entity != null)
-                {
-					if (!Equals(Entity.CrewCount, value))
-                    {
-						Entity.CrewCount = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => CrewCount);
-				}
-			}
-		}
-		
-		public int? PassengerCount
-		{
-			get { return Entity?.PassengerCount; }
-			set
-			{
-				if (Entity != null)
-                {
-					if (!Equals(Entity.PassengerCount, value))
-                    {
-						Entity.PassengerCount = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => PassengerCount);
-				}
-			}
-		}
-		
-		public int? SuperNumaries
-		{
-			get { return Entity?.SuperNumaries; }
-			set
-			{
-				if (Entity != null)
-                {
-					if (!Equals(Entity.SuperNumaries, value))
-                    {
-						Entity.SuperNumaries = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => SuperNumaries);
-				}
-			}
-		}
-		
-		public decimal? TotalDistance
-		{
-			get { return Entity?.TotalDistance; }
-			set
-			{
-				if (Entity != null)
-                {
-					if (!Equals(Entity.TotalDistance, value))
-                    {
-						Entity.TotalDistance = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => TotalDistance);
 				}
 			}
 		}
@@ -389,23 +244,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 
-		public int? ProjectCrewCount
-		{
-			get { return Entity?.ProjectCrewCount; }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!Equals(Entity.ProjectCrewCount, value))
-					{
-						Entity.ProjectCrewCount = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => ProjectCrewCount);
-				}
-			}
-		}
-
 		/// <summary>
 		/// Shorthand for the overload below with isStartMarkingDirty set to true.
 		/// </summary>
@@ -439,28 +277,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// assigned.
 		/// </summary>
 		public CharterDetailLookupViewModel() { }
-
-		/// <summary>
-		/// Runs once per construction. Later edits to CoyId, CharterVessel, CharterType,
-		/// CharterNumber, CharterVoyage or CharterRefNumber do not refresh AppendedCharterNumber.
-		/// </summary>
-		private void OnInitialised()
-        {
-			// Whitespace-only counts as absent, so such a reference falls through to the composed
-			// form.
-			if (!string.IsNullOrWhiteSpace(CharterRefNumber))
-			{
-				AppendedCharterNumber = CharterRefNumber;
-			}
-			else
-            {
-				// Blank parts are skipped along with their slash. CoyId "C1", CharterVessel "V2",
-				// blank CharterType, CharterNumber "7" and voyage 3 give "C1/V2/7/3". CoyId is
-				// added unchecked: null contributes nothing, so the result then starts with "/".
-				AppendedCharterNumber =(CoyId + (!string.IsNullOrWhiteSpace(CharterVessel) ? "/" + CharterVessel : "") + (!string.IsNullOrWhiteSpace(CharterType) ? "/" + CharterType : "")
-					+ (!string.IsNullOrWhiteSpace(CharterNumber) ? "/" + CharterNumber : "") + (CharterVoyage.HasValue ? "/" + CharterVoyage.ToString() : ""));
-			}				
-        }
 		/// <summary>
 		/// Not stored on the entity and never marks the record dirty. MVVM Light's Set raises
 		/// PropertyChanged only when the value actually differs.

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps a ChartererDetail for binding. The speed and consumption figures are non-nullable
 	/// doubles, and they read as 0 when no entity is attached.
 	/// </summary>
-	public class ChartererDetailViewModel : Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Common.ChartererDetail>	{
+	public partial class ChartererDetailViewModel : Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Common.ChartererDetail>	{
 		
 		/// <summary>
 		/// Every setter here follows the same rules. With no Entity the value is dropped and no
@@ -115,80 +115,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => ChtCharterer);
-				}
-			}
-		}
-		
-		/// <summary>
-		/// Without an entity this reads 0, which a screen cannot tell apart from a real zero speed.
-		/// </summary>
-		public double CharterSpeedLoaded
-		{
-			get { return Entity?.CharterSpeedLoaded ?? 0; }
-			set
-			{
-				if (Entity != null)
-                {
-					// Equals(object, object) compares the boxed doubles with Double.Equals. That
-					// treats NaN as equal to NaN, so assigning NaN over NaN does not mark the
-					// record dirty.
-					if (!Equals(Entity.CharterSpeedLoaded, value))
-                    {
-						Entity.CharterSpeedLoaded = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => CharterSpeedLoaded);
-				}
-			}
-		}
-		
-		public double CharterSpeedBallast
-		{
-			get { return Entity?.CharterSpeedBallast ?? 0; }
-			set
-			{
-				if (Entity != null)
-                {
-					if (!Equals(Entity.CharterSpeedBallast, value))
-                    {
-						Entity.CharterSpeedBallast = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => CharterSpeedBallast);
-				}
-			}
-		}
-		
-		public double CharterConsumptionLoaded
-		{
-			get { return Entity?.CharterConsumptionLoaded ?? 0; }
-			set
-			{
-				if (Entity != null)
-                {
-					if (!Equals(Entity.CharterConsumptionLoaded, value))
-                    {
-						Entity.CharterConsumptionLoaded = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => CharterConsumptionLoaded);
-				}
-			}
-		}
-		
-		public double CharterConsumptionBallast
-		{
-			get { return Entity?.CharterConsumptionBallast ?? 0; }
-			set
-			{
-				if (Entity != null)
-                {
-					if (!Equals(Entity.CharterConsumptionBallast, value))
-                    {
-						Entity.CharterConsumptionBallast = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => CharterConsumptionBallast);
 				}
 			}
 		}

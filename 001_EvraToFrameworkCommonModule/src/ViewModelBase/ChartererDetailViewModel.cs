@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Unlike the other wrappers, these values are non-nullable doubles: a missing entity reads as
 	/// 0, so "no record" cannot be told apart from a real zero speed or consumption.
 	/// </summary>
-	public class ChartererDetailViewModel : BaseEntityWrapper<ChartererDetail>
+	public partial class ChartererDetailViewModel : BaseEntityWrapper<ChartererDetail>
     { 
         
         

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps a CheckForCargoAndBunkerEvent: one position list id plus two three-state flags for
 	/// whether cargo and bunker details are required.
 	/// </summary>
-	public class CheckForCargoAndBunkerEventViewModel : Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.VoyageReporting.CheckForCargoAndBunkerEvent>	{
+	public partial class CheckForCargoAndBunkerEventViewModel : Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.VoyageReporting.CheckForCargoAndBunkerEvent>	{
 		
 		/// <summary>
 		/// Every setter here follows the same rules. With no Entity the value is dropped and no
@@ -30,46 +30,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => PositionListId);
-				}
-			}
-		}
-		
-		/// <summary>
-		/// Three states: null stays distinct from false and is passed through as is. Null is also
-		/// what reads back when no entity is attached.
-		/// </summary>
-		public bool? CheckCargoDetailRequired
-		{
-			get { return Entity?.CheckCargoDetailRequired; }
-			set
-			{
-				if (Entity != null)
-                {
-					// Equals(null, null) is true, so clearing an already-null flag does not mark
-					// the record dirty.
-					if (!Equals(Entity.CheckCargoDetailRequired, value))
-                    {
-						Entity.CheckCargoDetailRequired = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => CheckCargoDetailRequired);
-				}
-			}
-		}
-		
-		public bool? CheckBunkerDetailRequired
-		{
-			get { return Entity?.CheckBunkerDetailRequired; }
-			set
-			{
-				if (Entity != null)
-                {
-					if (!Equals(Entity.CheckBunkerDetailRequired, value))
-                    {
-						Entity.CheckBunkerDetailRequired = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => CheckBunkerDetailRequired);
 				}
 			}
 		}

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Two tri-state flags; null means unset and counts as different from false when dirty tracking
 	/// checks for a change.
 	/// </summary>
-	public class CheckForCargoAndBunkerEventViewModel : BaseEntityWrapper<CheckForCargoAndBunkerEvent>
+	public partial class CheckForCargoAndBunkerEventViewModel : BaseEntityWrapper<CheckForCargoAndBunkerEvent>
     {
         
         public bool? CheckCargoDetailRequired 

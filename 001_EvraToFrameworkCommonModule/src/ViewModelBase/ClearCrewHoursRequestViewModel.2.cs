@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
     /// Wraps a ClearCrewHoursRequest for binding. Every property reads through Entity and returns
     /// the type default while no entity is attached.
     /// </summary>
-    public class ClearCrewHoursRequestViewModel : BaseEntityWrapper<ClearCrewHoursRequest> {
+    public partial class ClearCrewHoursRequestViewModel : BaseEntityWrapper<ClearCrewHoursRequest> {
         
         public string VesselId {
             get { return this.Entity == null ? default(string) : this.Entity.VesselId; }
@@ -67,21 +67,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
                         base.AddConditionalIsDirty();
                     }
                     RaisePropertyChanged<string>(() => CrewIdTemp);
-                }
-            }
-        }
-        
-        public Nullable<System.DateTime> SignOffDate {
-            get { return this.Entity == null ? default(Nullable<System.DateTime>) : this.Entity.SignOffDate; }
-            set {
-                if(this.Entity != null) {
-                    // object.Equals on two DateTime values compares ticks only, so the same time
-                    // with a different Kind is not treated as a change.
-                    if (!object.Equals(this.Entity.SignOffDate, value)) {
-                        this.Entity.SignOffDate = value;
-                        base.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged<Nullable<System.DateTime>>(() => SignOffDate);
                 }
             }
         }

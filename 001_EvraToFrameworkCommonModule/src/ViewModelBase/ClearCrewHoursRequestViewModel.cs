@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps one nullable date; when no entity is wrapped, assignments are ignored and the getter
 	/// returns null.
 	/// </summary>
-	public class ClearCrewHoursRequestViewModel : BaseEntityWrapper<ClearCrewHoursRequest>
+	public partial class ClearCrewHoursRequestViewModel : BaseEntityWrapper<ClearCrewHoursRequest>
     {
         
         

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
     /// Wraps a ClearCrewHoursResponse and adds rules for the from and to dates. The rules exist
     /// only when the wrapper is built through a constructor that calls OnInitialised.
     /// </summary>
-    public class ClearCrewHoursResponseViewModel : BaseEntityWrapper<ClearCrewHoursResponse> {
+    public partial class ClearCrewHoursResponseViewModel : BaseEntityWrapper<ClearCrewHoursResponse> {
         
         public string WrkId {
             get { return this.Entity == null ? default(string) : this.Entity.WrkId; }
@@ -24,32 +24,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
                         base.AddConditionalIsDirty();
                     }
                     RaisePropertyChanged<string>(() => WrkId);
-                }
-            }
-        }
-        
-        public Nullable<System.DateTime> StartDate {
-            get { return this.Entity == null ? default(Nullable<System.DateTime>) : this.Entity.StartDate; }
-            set {
-                if(this.Entity != null) {
-                    if (!object.Equals(this.Entity.StartDate, value)) {
-                        this.Entity.StartDate = value;
-                        base.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged<Nullable<System.DateTime>>(() => StartDate);
-                }
-            }
-        }
-        
-        public Nullable<System.DateTime> EndDate {
-            get { return this.Entity == null ? default(Nullable<System.DateTime>) : this.Entity.EndDate; }
-            set {
-                if(this.Entity != null) {
-                    if (!object.Equals(this.Entity.EndDate, value)) {
-                        this.Entity.EndDate = value;
-                        base.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged<Nullable<System.DateTime>>(() => EndDate);
                 }
             }
         }
@@ -77,38 +51,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
         
         private void OnInitialised() {
             this.AddValidation();
-        }
-        
-        private void AddValidation() {
-            // The from date must be set and must not be after the to date. A lifted comparison
-            // with a null EndDate is false, so an empty to date never triggers the ordering
-            // message here.
-            this.AddPropertyValidation<System.Nullable<System.DateTime>>(() => StartDate, () => {
-            if (this.StartDate == null)
-            {
-                return "From date cannot be blank.";
-            }
-            // The test is strict, so equal dates pass. A range of 10 March to 5 March fails.
-            if (this.EndDate.HasValue && this.StartDate > this.EndDate)
-            {
-                return "From date cannot be greater than to date.";
-            }
-            return string.Empty;
-        });
-            // Mirrors the StartDate rule so both fields can report the ordering problem. For
-            // example, 10 March to 5 March is flagged on each side.
-            this.AddPropertyValidation<System.Nullable<System.DateTime>>(() => EndDate, () => {
-            if (this.EndDate == null)
-            {
-                return "To date cannot be blank.";
-            }
-            // Same-day ranges are valid because the comparison is strict.
-            if (this.StartDate != null && this.EndDate < this.StartDate)
-            {
-                return "To date cannot be less than from date.";
-            }
-            return string.Empty;
-        });
         }
     }
 }

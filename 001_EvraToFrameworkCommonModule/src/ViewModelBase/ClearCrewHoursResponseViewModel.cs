@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a rest-hour clearing request so a view can edit its date range, with the dirty mark
     /// and change notice handled in each setter.
     /// </summary>
-    public class ClearCrewHoursResponseViewModel:BaseEntityWrapper<ClearCrewHoursResponse>
+    public partial class ClearCrewHoursResponseViewModel:BaseEntityWrapper<ClearCrewHoursResponse>
     {
         public DateTime? StartDate {
             get => Entity?.StartDate;

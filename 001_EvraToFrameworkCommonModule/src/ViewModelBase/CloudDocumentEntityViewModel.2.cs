@@ -14,14 +14,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// and writes back to it. Thumbnail and FilePath are held only in this view model, so they are
     /// never written to the entity and never mark it dirty.
     /// </summary>
-    public class CloudDocumentEntityViewModel : BaseEntityWrapper<CloudDocumentEntity>
+    public partial class CloudDocumentEntityViewModel : BaseEntityWrapper<CloudDocumentEntity>
     {      
+
         #region Base Code Properties
-        /// <summary>
-        /// Held here rather than on the entity, so it keeps its value even when Entity is null.
-        /// </summary>
-        private EvraTo.Framework.Common.ViewModel.BaseImageViewModel _thumbnail;
-        private string _filePath;
                 
         /// <summary>
         /// Sets and gets the Thumbnail property. Changes to that property's value raise the PropertyChanged event. 
@@ -114,33 +110,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(()=> CloudFolder);
-                }
-            }
-         }
-
-        /// <summary>
-        /// Sets and gets the CloudStatus property. Changes to that property's value raise the PropertyChanged event. 
-        /// </summary>
-        public EvraTo.DataServices.Shared.Enumerations.Document.CloudUploadStatus? CloudStatus 
-        {
-            get
-            {
-                // This is null both when there is no Entity and when the entity holds no status.
-                // Callers cannot tell the two cases apart from this property.
-                return Entity == null ? default(EvraTo.DataServices.Shared.Enumerations.Document.CloudUploadStatus?) : Entity.CloudStatus;
-            }
-            set
-            {
-                if(Entity != null)
-                {
-                    // A nullable enum boxes to null when empty. Null to null counts as unchanged,
-                    // and null to any status counts as a change.
-                    if(!object .Equals(Entity.CloudStatus, value))
-                    {
-                        Entity.CloudStatus = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(()=> CloudStatus);
                 }
             }
          }
@@ -290,34 +259,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
          }
-
-        /// <summary>
-        /// Sets and gets the EttCreatedOn property. Changes to that property's value raise the PropertyChanged event. 
-        /// </summary>
-        public System.DateTime EttCreatedOn 
-        {
-            get
-            {
-                // Without an Entity this returns default(DateTime), never null. Any code that
-                // treats that default as "no date" also catches the no-entity case.
-                return Entity == null ? default(System.DateTime) : Entity.EttCreatedOn;
-            }
-            set
-            {
-                if(Entity != null)
-                {
-                    // DateTime equality compares ticks only and ignores DateTimeKind. A value that
-                    // differs only in Kind therefore counts as unchanged: it is not written to the
-                    // entity and does not mark the record dirty.
-                    if(!object .Equals(Entity.EttCreatedOn, value))
-                    {
-                        Entity.EttCreatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(()=> EttCreatedOn);
-                }
-            }
-         }
         
         
         /// <summary>
@@ -414,54 +355,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
          }
-
-        /// <summary>
-        /// Sets and gets the EttOcrvalidationDate property. Changes to that property's value raise the PropertyChanged event. 
-        /// </summary>
-        public System.DateTime? EttOcrvalidationDate 
-        {
-            get
-            {
-                return Entity == null ? default(System.DateTime?) : Entity.EttOcrvalidationDate;
-            }
-            set
-            {
-                if(Entity != null)
-                {
-                    // The same tick-only comparison as for DateTime applies once both sides hold a
-                    // value. Moving between null and a date is always a change.
-                    if(!object .Equals(Entity.EttOcrvalidationDate, value))
-                    {
-                        Entity.EttOcrvalidationDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(()=> EttOcrvalidationDate);
-                }
-            }
-         }
-
-        /// <summary>
-        /// Sets and gets the EttOcrvalidationStatus property. Changes to that property's value raise the PropertyChanged event. 
-        /// </summary>
-        public int? EttOcrvalidationStatus 
-        {
-            get
-            {
-                return Entity == null ? default(int?) : Entity.EttOcrvalidationStatus;
-            }
-            set
-            {
-                if(Entity != null)
-                {
-                    if(!object .Equals(Entity.EttOcrvalidationStatus, value))
-                    {
-                        Entity.EttOcrvalidationStatus = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(()=> EttOcrvalidationStatus);
-                }
-            }
-         }
         
         
         /// <summary>
@@ -555,31 +448,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(()=> EttReference4);
-                }
-            }
-         }
-
-        /// <summary>
-        /// Sets and gets the EttReplicateToVessel property. Changes to that property's value raise the PropertyChanged event. 
-        /// </summary>
-        public System.Boolean? EttReplicateToVessel 
-        {
-            get
-            {
-                return Entity == null ? default(System.Boolean?) : Entity.EttReplicateToVessel;
-            }
-            set
-            {
-                if(Entity != null)
-                {
-                    // Null and false are distinct for this three-state flag, so switching between
-                    // them marks the record dirty.
-                    if(!object .Equals(Entity.EttReplicateToVessel, value))
-                    {
-                        Entity.EttReplicateToVessel = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(()=> EttReplicateToVessel);
                 }
             }
          }
@@ -680,29 +548,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
          }
-
-        /// <summary>
-        /// Sets and gets the EttUpdatedOn property. Changes to that property's value raise the PropertyChanged event. 
-        /// </summary>
-        public System.DateTime EttUpdatedOn 
-        {
-            get
-            {
-                return Entity == null ? default(System.DateTime) : Entity.EttUpdatedOn;
-            }
-            set
-            {
-                if(Entity != null)
-                {
-                    if(!object .Equals(Entity.EttUpdatedOn, value))
-                    {
-                        Entity.EttUpdatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(()=> EttUpdatedOn);
-                }
-            }
-         }
         
         
         /// <summary>
@@ -779,29 +624,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
          }
-
-        /// <summary>
-        /// Sets and gets the IsDestSync property. Changes to that property's value raise the PropertyChanged event. 
-        /// </summary>
-        public System.Boolean? IsDestSync 
-        {
-            get
-            {
-                return Entity == null ? default(System.Boolean?) : Entity.IsDestSync;
-            }
-            set
-            {
-                if(Entity != null)
-                {
-                    if(!object .Equals(Entity.IsDestSync, value))
-                    {
-                        Entity.IsDestSync = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(()=> IsDestSync);
-                }
-            }
-         }
         
         
         /// <summary>
@@ -825,54 +647,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(()=> IsFileSync);
-                }
-            }
-         }
-
-        /// <summary>
-        /// Sets and gets the MigrationStatus property. Changes to that property's value raise the PropertyChanged event. 
-        /// </summary>
-        public int? MigrationStatus 
-        {
-            get
-            {
-                return Entity == null ? default(int?) : Entity.MigrationStatus;
-            }
-            set
-            {
-                if(Entity != null)
-                {
-                    if(!object .Equals(Entity.MigrationStatus, value))
-                    {
-                        Entity.MigrationStatus = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(()=> MigrationStatus);
-                }
-            }
-         }
-
-        /// <summary>
-        /// Sets and gets the Rowguid property. Changes to that property's value raise the PropertyChanged event. 
-        /// </summary>
-        public System.Guid Rowguid 
-        {
-            get
-            {
-                return Entity == null ? default(System.Guid) : Entity.Rowguid;
-            }
-            set
-            {
-                if(Entity != null)
-                {
-                    // Guids compare by value, so assigning an equal Guid leaves the dirty state
-                    // unchanged.
-                    if(!object .Equals(Entity.Rowguid, value))
-                    {
-                        Entity.Rowguid = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(()=> Rowguid);
                 }
             }
          }

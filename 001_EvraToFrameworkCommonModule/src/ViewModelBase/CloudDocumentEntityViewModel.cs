@@ -5,7 +5,7 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class CloudDocumentEntityViewModel : BaseEntityWrapper<CloudDocumentEntity>
+    public partial class CloudDocumentEntityViewModel : BaseEntityWrapper<CloudDocumentEntity>
     {
 
         EvraTo.Framework.Common.ViewModel.BaseImageViewModel _thumbnail;

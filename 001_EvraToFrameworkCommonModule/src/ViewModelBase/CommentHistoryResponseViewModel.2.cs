@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
     /// Wraps a CommentHistoryResponse. Without an entity, value-type members fall back to false or
     /// null, so a detached row reads as having no status and neither flag set.
     /// </summary>
-    public class CommentHistoryResponseViewModel : BaseEntityWrapper<CommentHistoryResponse> {
+    public partial class CommentHistoryResponseViewModel : BaseEntityWrapper<CommentHistoryResponse> {
         
         public string WktId {
             get { return this.Entity == null ? default(string) : this.Entity.WktId; }
@@ -23,36 +23,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
                         base.AddConditionalIsDirty();
                     }
                     RaisePropertyChanged<string>(() => WktId);
-                }
-            }
-        }
-        
-        public Nullable<System.DateTime> TransactionDate {
-            get { return this.Entity == null ? default(Nullable<System.DateTime>) : this.Entity.TransactionDate; }
-            set {
-                if(this.Entity != null) {
-                    if (!object.Equals(this.Entity.TransactionDate, value)) {
-                        this.Entity.TransactionDate = value;
-                        base.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged<Nullable<System.DateTime>>(() => TransactionDate);
-                }
-            }
-        }
-        
-        /// <summary>
-        /// A nullable status, where null means the entity has no status. object.Equals compares the
-        /// boxed enum values, so setting the same status is not a change.
-        /// </summary>
-        public Nullable<WorkAndRestStatus> Status {
-            get { return this.Entity == null ? default(Nullable<WorkAndRestStatus>) : this.Entity.Status; }
-            set {
-                if(this.Entity != null) {
-                    if (!object.Equals(this.Entity.Status, value)) {
-                        this.Entity.Status = value;
-                        base.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged<Nullable<WorkAndRestStatus>>(() => Status);
                 }
             }
         }

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps one comment history entry; changes go straight to the wrapped entity.
     /// </summary>
-    public class CommentHistoryResponseViewModel:BaseEntityWrapper<CommentHistoryResponse>
+    public partial class CommentHistoryResponseViewModel:BaseEntityWrapper<CommentHistoryResponse>
     {
         public DateTime? TransactionDate
         {

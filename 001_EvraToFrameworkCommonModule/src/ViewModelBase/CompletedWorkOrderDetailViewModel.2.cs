@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
     /// Wraps a CompletedWorkOrderDetail: five ids, vessel, job and component names, a status id and
     /// the completion date. No rules are registered.
     /// </summary>
-    public class CompletedWorkOrderDetailViewModel : BaseEntityWrapper<CompletedWorkOrderDetail> {
+    public partial class CompletedWorkOrderDetailViewModel : BaseEntityWrapper<CompletedWorkOrderDetail> {
         
         public string VesId {
             get { return this.Entity == null ? default(string) : this.Entity.VesId; }
@@ -138,26 +138,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
                         base.AddConditionalIsDirty();
                     }
                     RaisePropertyChanged<string>(() => JobStatusId);
-                }
-            }
-        }
-        
-        /// <summary>
-        /// Not nullable. With no entity the getter returns DateTime.MinValue, which a view shows as
-        /// a real date rather than a blank.
-        /// </summary>
-        public System.DateTime CompletedDate {
-            get { return this.Entity == null ? default(System.DateTime) : this.Entity.CompletedDate; }
-            set {
-                if(this.Entity != null) {
-                    // Compares ticks only and ignores Kind. Re-setting the same instant as Utc or
-                    // Local does not mark the wrapper dirty.
-                    if (!object.Equals(this.Entity.CompletedDate, value)) {
-                        this.Entity.CompletedDate = value;
-                        base.AddConditionalIsDirty();
-                    }
-                    // Raised even when the date is unchanged.
-                    RaisePropertyChanged<System.DateTime>(() => CompletedDate);
                 }
             }
         }

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps a completed work order; only the completion date is editable here.
     /// </summary>
-    public class CompletedWorkOrderDetailViewModel:BaseEntityWrapper<CompletedWorkOrderDetail>
+    public partial class CompletedWorkOrderDetailViewModel:BaseEntityWrapper<CompletedWorkOrderDetail>
     {
         public DateTime CompletedDate {
             // Shows default(DateTime) when no entity is attached, so the view sees the minimum

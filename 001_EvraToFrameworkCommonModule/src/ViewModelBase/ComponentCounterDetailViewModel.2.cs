@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// an entity. When a value is set, it writes the value and calls AddConditionalIsDirty only if
     /// Object.Equals reports a difference, and it raises PropertyChanged either way.
     /// </summary>
-    public class ComponentCounterDetailViewModel : BaseEntityWrapper<ComponentCounterDetail>
+    public partial class ComponentCounterDetailViewModel : BaseEntityWrapper<ComponentCounterDetail>
     {
         public string ComponentRunTimeId
         {
@@ -148,72 +148,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
                       
-        public int? ParentAverage
-        {
-            get
-            {
-                return this.Entity?.ParentAverage;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // For int? fields Object.Equals compares the boxed values. Setting 5 over 5 is
-                    // no change, but 0 against null is, so typing 0 into an empty field marks the
-                    // wrapper dirty.
-                    if (Object.Equals(this.Entity.ParentAverage, value) == false)
-                    {
-                        this.Entity.ParentAverage = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.ParentAverage);
-                }
-            }
-        }
-                      
-        public int? ParentTotalReading
-        {
-            get
-            {
-                return this.Entity?.ParentTotalReading;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (Object.Equals(this.Entity.ParentTotalReading, value) == false)
-                    {
-                        this.Entity.ParentTotalReading = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.ParentTotalReading);
-                }
-            }
-        }
-                      
-        public DateTime? ParentReadingDate
-        {
-            get
-            {
-                return this.Entity?.ParentReadingDate;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // DateTime equality compares ticks only and ignores Kind. 08:00 Utc against
-                    // 08:00 Local counts as equal, so the entity keeps its old Kind and nothing is
-                    // marked dirty. The same holds for every DateTime? field here.
-                    if (Object.Equals(this.Entity.ParentReadingDate, value) == false)
-                    {
-                        this.Entity.ParentReadingDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.ParentReadingDate);
-                }
-            }
-        }
-                      
         public string ComponentHeirarchy
         {
             get
@@ -274,146 +208,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
                       
-        public DateTime? StartDate
-        {
-            get
-            {
-                return this.Entity?.StartDate;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (Object.Equals(this.Entity.StartDate, value) == false)
-                    {
-                        this.Entity.StartDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StartDate);
-                }
-            }
-        }
-                      
-        public int? StartRunTime
-        {
-            get
-            {
-                return this.Entity?.StartRunTime;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (Object.Equals(this.Entity.StartRunTime, value) == false)
-                    {
-                        this.Entity.StartRunTime = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StartRunTime);
-                }
-            }
-        }
-                      
-        public int? ForecastAverage
-        {
-            get
-            {
-                return this.Entity?.ForecastAverage;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (Object.Equals(this.Entity.ForecastAverage, value) == false)
-                    {
-                        this.Entity.ForecastAverage = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.ForecastAverage);
-                }
-            }
-        }
-                      
-        public DateTime? ReadingDate
-        {
-            get
-            {
-                return this.Entity?.ReadingDate;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (Object.Equals(this.Entity.ReadingDate, value) == false)
-                    {
-                        this.Entity.ReadingDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.ReadingDate);
-                }
-            }
-        }
-                      
-        public int? RunningHours
-        {
-            get
-            {
-                return this.Entity?.RunningHours;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (Object.Equals(this.Entity.RunningHours, value) == false)
-                    {
-                        this.Entity.RunningHours = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.RunningHours);
-                }
-            }
-        }
-                      
-        public int? TotalRunningHours
-        {
-            get
-            {
-                return this.Entity?.TotalRunningHours;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (Object.Equals(this.Entity.TotalRunningHours, value) == false)
-                    {
-                        this.Entity.TotalRunningHours = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.TotalRunningHours);
-                }
-            }
-        }
-                      
-        public int? ActualAverage
-        {
-            get
-            {
-                return this.Entity?.ActualAverage;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (Object.Equals(this.Entity.ActualAverage, value) == false)
-                    {
-                        this.Entity.ActualAverage = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.ActualAverage);
-                }
-            }
-        }
-                      
         public string ComponentHistoryId
         {
             get
@@ -450,26 +244,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.UpdateRemarks);
-                }
-            }
-        }
-                      
-        public int? TotalMeterReading
-        {
-            get
-            {
-                return this.Entity?.TotalMeterReading;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (Object.Equals(this.Entity.TotalMeterReading, value) == false)
-                    {
-                        this.Entity.TotalMeterReading = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.TotalMeterReading);
                 }
             }
         }

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a component counter row holding the parent's readings next to the component's own;
     /// every value is nullable, and null means not recorded.
     /// </summary>
-    public class ComponentCounterDetailViewModel:BaseEntityWrapper<ComponentCounterDetail>
+    public partial class ComponentCounterDetailViewModel:BaseEntityWrapper<ComponentCounterDetail>
     {
         /// <summary>
         /// Stored as given; nothing here recalculates it from the readings or dates.

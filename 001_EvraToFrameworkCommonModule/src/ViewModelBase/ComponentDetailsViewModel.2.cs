@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Entity, and each setter is ignored without one. A setter marks the wrapper dirty only when
     /// Object.Equals finds a difference, and it notifies the screen on every accepted set.
     /// </summary>
-    public class ComponentDetailsViewModel : BaseEntityWrapper<ComponentDetails>
+    public partial class ComponentDetailsViewModel : BaseEntityWrapper<ComponentDetails>
     {
         public string ComponentName
         {
@@ -54,48 +54,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.Type);
-                }
-            }
-        }
-                      
-        public int? ComponentCounterTotalReading
-        {
-            get
-            {
-                return this.Entity?.ComponentCounterTotalReading;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Boxed int? comparison: setting 0 over a null reading is a change and marks
-                    // the wrapper dirty, while setting 1200 over 1200 only notifies.
-                    if (Object.Equals(this.Entity.ComponentCounterTotalReading, value) == false)
-                    {
-                        this.Entity.ComponentCounterTotalReading = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.ComponentCounterTotalReading);
-                }
-            }
-        }
-                      
-        public DateTime? LastReadingDate
-        {
-            get
-            {
-                return this.Entity?.LastReadingDate;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (Object.Equals(this.Entity.LastReadingDate, value) == false)
-                    {
-                        this.Entity.LastReadingDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.LastReadingDate);
                 }
             }
         }
@@ -262,26 +220,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
                       
-        public DateTime? ReadingDate
-        {
-            get
-            {
-                return this.Entity?.ReadingDate;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (Object.Equals(this.Entity.ReadingDate, value) == false)
-                    {
-                        this.Entity.ReadingDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.ReadingDate);
-                }
-            }
-        }
-                      
         public int CumulativeRunningHours
         {
             get
@@ -300,49 +238,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.CumulativeRunningHours);
-                }
-            }
-        }
-                      
-        public DateTime? LandingDate
-        {
-            get
-            {
-                return this.Entity?.LandingDate;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // DateTime equality ignores Kind. A landing date re-set with the same ticks
-                    // but a different Kind is treated as unchanged and keeps its old Kind. The
-                    // same applies to ReceivedDate and the reading dates.
-                    if (Object.Equals(this.Entity.LandingDate, value) == false)
-                    {
-                        this.Entity.LandingDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.LandingDate);
-                }
-            }
-        }
-                      
-        public DateTime? ReceivedDate
-        {
-            get
-            {
-                return this.Entity?.ReceivedDate;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (Object.Equals(this.Entity.ReceivedDate, value) == false)
-                    {
-                        this.Entity.ReceivedDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.ReceivedDate);
                 }
             }
         }

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a component record with counter and date fields; no validation rules are registered,
     /// so any combination of dates is accepted.
     /// </summary>
-    public class ComponentDetailsViewModel:BaseEntityWrapper<ComponentDetails>
+    public partial class ComponentDetailsViewModel:BaseEntityWrapper<ComponentDetails>
     {
         /// <summary>
         /// Null means no total recorded; zero is stored as a real reading.

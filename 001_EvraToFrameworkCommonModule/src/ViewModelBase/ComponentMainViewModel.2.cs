@@ -31,39 +31,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// counter removal against mapped jobs. It also clears dependent fields such as ODS details and
     /// warranty date when their flag is switched off.
     /// </summary>
-    public class ComponentMainViewModel : BaseEntityWrapper<ComponentMain>
+    public partial class ComponentMainViewModel : BaseEntityWrapper<ComponentMain>
     {
+
         #region Public routed events
-
-        /// <summary>
-        /// Each of these single-handler callbacks is invoked only after a null check. A host that
-        /// never assigns one simply gets no notification.
-        /// </summary>
-        public Action OnIsCaptureCounterReadingsChange;
-        public Action OnRunningHoursSelectionChanged;
-        public Action OnRevolutionSelectionChanged;
-        public Action OnEventsSelectionChanged;
-        public Action OnODSContainingSelectionChanged;
-        public Action OnIsDuelFuelApplicableChanged;
-        public Action OnEquipmentUsesLubeOilChangedAction;
-
         #endregion
-
         #region Private fields
-
-        /// <summary>
-        /// These flags are cached results of CheckCounterJobsMapped. They are refreshed at load for
-        /// saved components and before each counter change.
-        /// </summary>
-        private bool _hasCounterJobsMapped;
-        private bool _hasRunningHoursJobsMapped;
-        private bool _hasEventsJobsMapped;
-        private bool _hasRevolutionsJobsMapped;
-
-        /// <summary>
-        /// Holds the installation date as loaded for a saved component, and null for a new one.
-        /// </summary>
-        private DateTime? _previousDateOfInstallation;
 
         /// <summary>
         /// The same text serves as both the create and the save success message. The host may
@@ -72,16 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _saveMessage = "Component details saved successfully.";
 
         #endregion
-
         #region INotifyData Properties
-
-        /// <summary>
-        /// Property for managing binding of 'IsHDMComponent' do not use else where
-        /// </summary>
-        /// <value>
-        /// The property value.
-        /// </value>
-        private bool _isHDMComponent;
         public bool IsHDMComponent
         {
             get { return _isHDMComponent; }
@@ -90,8 +54,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsHDMComponent, ref _isHDMComponent, value);
             }
         }
-
-        private string _alternativeNumberDescription;
         public string AlternativeNumberDescription
         {
             get { return _alternativeNumberDescription; }
@@ -109,15 +71,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => SaveMessage, ref _saveMessage, value);
             }
         }
-
-
-        /// <summary>
-        /// Property for managing binding of 'IsWarantyPresent' do not use else where
-        /// </summary>
-        /// <value>
-        /// The property value.
-        /// </value>
-        private bool _isWarrantyPresent;
         public bool IsWarantyPresent
         {
             get { return _isWarrantyPresent; }
@@ -137,14 +90,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        /// <summary>
-        /// Property for detecting whether any counter is selected while adding component.
-        /// </summary>
-        /// <value>
-        /// The property value.
-        /// </value>
-        private bool _isCaptureCounterReadings;
         public bool IsCaptureCounterReadings
         {
             get { return _isCaptureCounterReadings; }
@@ -176,14 +121,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        /// <summary>
-        /// Property for detecting whether CurrentCumulativeRunningHours is to be visible while adding component.
-        /// </summary>
-        /// <value>
-        /// The property value.
-        /// </value>
-        private bool _isRunningHoursLastCounterReadingVisible;
         public bool IsRunningHoursLastCounterReadingVisible
         {
             get { return _isRunningHoursLastCounterReadingVisible; }
@@ -192,14 +129,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsRunningHoursLastCounterReadingVisible, ref _isRunningHoursLastCounterReadingVisible, value);
             }
         }
-
-        /// <summary>
-        /// Property for detecting whether CurrentCumulativeRevolutionCount is to be visible while adding component.
-        /// </summary>
-        /// <value>
-        /// The property value.
-        /// </value>
-        private bool _isRevolutionLastCounterReadingVisible;
         public bool IsRevolutionLastCounterReadingVisible
         {
             get { return _isRevolutionLastCounterReadingVisible; }
@@ -208,14 +137,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsRevolutionLastCounterReadingVisible, ref _isRevolutionLastCounterReadingVisible, value);
             }
         }
-
-        /// <summary>
-        /// Property for detecting whether 'LastCounterReading' is to be visible while adding component.
-        /// </summary>
-        /// <value>
-        /// The property value.
-        /// </value>
-        private bool _isEventsCounterReadingVisible;
         public bool IsEventsCounterReadingVisible
         {
             get { return _isEventsCounterReadingVisible; }
@@ -224,14 +145,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsEventsCounterReadingVisible, ref _isEventsCounterReadingVisible, value);
             }
         }
-
-        /// <summary>
-        /// Property for managing binding of 'IsInViewMode' do not use else where
-        /// </summary>
-        /// <value>
-        /// The property value.
-        /// </value>
-        private bool _isInViewMode;
         public bool IsInViewMode
         {
             get { return _isInViewMode; }
@@ -243,14 +156,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        /// <summary>
-        /// Property for managing binding of 'HasGeneralTabRights' do not use else where
-        /// </summary>
-        /// <value>
-        /// The property value.
-        /// </value>
-        private bool _hasGeneralTabRights;
         public bool HasGeneralTabRights
         {
             get { return _hasGeneralTabRights; }
@@ -259,14 +164,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => HasGeneralTabRights, ref _hasGeneralTabRights, value);
             }
         }
-
-        /// <summary>
-        /// Property for managing binding of 'IsClassSocietyEnabled' do not use else where
-        /// </summary>
-        /// <value>
-        /// The property value.
-        /// </value>
-        private bool _isClassSocietyEnabled;
         public bool IsClassSocietyEnabled
         {
             get { return _isClassSocietyEnabled; }
@@ -275,14 +172,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsClassSocietyEnabled, ref _isClassSocietyEnabled, value);
             }
         }
-
-        /// <summary>
-        /// Property for managing binding of 'IsCopyComponent' do not use else where
-        /// </summary>
-        /// <value>
-        /// The property value.
-        /// </value>
-        private bool _isCopyComponent;
         public bool IsCopyComponent
         {
             get { return _isCopyComponent; }
@@ -291,8 +180,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsCopyComponent, ref _isCopyComponent, value);
             }
         }
-
-        private DateTime? _vesselBuiltDate;
         public DateTime? VesselBuiltDate
         {
             get { return _vesselBuiltDate; }
@@ -301,8 +188,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => VesselBuiltDate, ref _vesselBuiltDate, value);
             }
         }
-
-        private int? _lastRunningHours;
         public int? LastRunningHours
         {
             get { return _lastRunningHours; }
@@ -311,8 +196,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => LastRunningHours, ref _lastRunningHours, value);
             }
         }
-
-        private DateTime? _lastRunningHrsDate;
         public DateTime? LastRunningHrsDate
         {
             get { return _lastRunningHrsDate; }
@@ -321,25 +204,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => LastRunningHrsDate, ref _lastRunningHrsDate, value);
             }
         }
-
-        /// <summary>
-        /// Read-only for bindings. The value is set only in OnIsActiveChanged.
-        /// </summary>
-        private bool _showUpdateRunningHours;
         public bool ShowUpdateRunningHours
         {
             get { return _showUpdateRunningHours; }
         }
-
-        /// <summary>
-        /// Property for manging component's fuel types.
-        /// </summary>
-        /// <value>
-        /// The property value.
-        /// </value>
-        public List<ComponentAttributeDetail> SelectedFuelModes;
-
-        private List<LubeOilComponentGradeDetailViewModel> _lubeOilComponentGradeDetailList;
         public List<LubeOilComponentGradeDetailViewModel> LubeOilComponentGradeDetailList
         {
             get { return _lubeOilComponentGradeDetailList; }
@@ -348,8 +216,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => LubeOilComponentGradeDetailList, ref _lubeOilComponentGradeDetailList, value);
             }
         }
-
-        private double? _mainEngineSystemOil;
         public double? MainEngineSystemOil
         {
             get { return _mainEngineSystemOil; }
@@ -358,8 +224,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => MainEngineSystemOil, ref _mainEngineSystemOil, value);
             }
         }
-
-        private int _attachmentAndLinksCount;
         public int AttachmentAndLinksCount
         {
             get { return _attachmentAndLinksCount; }
@@ -368,8 +232,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => AttachmentAndLinksCount, ref _attachmentAndLinksCount, value);
             }
         }
-
-        private bool _viewInspectionFindings;
         public bool ViewInspectionFindings
         {
             get { return _viewInspectionFindings; }
@@ -378,18 +240,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => ViewInspectionFindings, ref _viewInspectionFindings, value);
             }
         }
-        
-        /// <summary>
-        /// Read-only for bindings. The value is set once during initialisation, and only for a
-        /// saved component.
-        /// </summary>
-        private bool _showComponentCodeColumn;
         public bool ShowComponentCodeColumn
         {
             get { return _showComponentCodeColumn; }
         }
-
-        private int _componentNameMaxLength;
         public int ComponentNameMaxLength
         {
            get { return _componentNameMaxLength; }
@@ -398,8 +252,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                Set(() => ComponentNameMaxLength, ref _componentNameMaxLength, value);
            }
         }
-
-        private bool _isComponentNameIbuttonVisible;
         public bool IsComponentNameIbuttonVisible
         {
             get { return _isComponentNameIbuttonVisible; }
@@ -457,63 +309,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             return "Do you really want to delete selected component.";
         }
+
         #endregion
-
         #region Private methods
-
-        /// <summary>
-        /// Method for checking mapping of jobs on component.
-        /// </summary>
-        private void CheckCounterJobsMapped()
-        {
-            // With a null Entity none of the per-counter flags change, and the aggregate below is
-            // rebuilt from their previous values.
-            if (Entity != null)
-            {
-                // Tasks marked IsDeleted are ignored here. When no live task remains, all three
-                // flags are cleared in the else branch. A task whose TaskIntervalValue is null is
-                // skipped and does not change any flag.
-                if (Entity.ScheduleTask != null && Entity.ScheduleTask.Any(task => !task.IsDeleted))
-                {
-                    foreach (var task in Entity.ScheduleTask.Where(task => !task.IsDeleted))
-                    {
-                        if (task.TaskIntervalValue == null) continue;
-
-                        // Running hours is the only type where an interval with a blank PjiId
-                        // counts. The revolution and events lines below require a non-blank PjiId
-                        // that matches their type.
-                        _hasRunningHoursJobsMapped = IsRunningHoursCounter.GetValueOrDefault() && task.TaskIntervalValue.Any(x => !x.IsDeleted && (string.IsNullOrWhiteSpace(x.PjiId) || x.PjiId == EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours)));
-                        _hasRevolutionsJobsMapped = IsRevolutionCounter.GetValueOrDefault() && task.TaskIntervalValue.Any(x => !x.IsDeleted && !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId == EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolution));
-                        _hasEventsJobsMapped = IsEventCounter.GetValueOrDefault() && task.TaskIntervalValue.Any(x => !x.IsDeleted && !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId == EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Events));
-
-                    }
-                }
-                else
-                {
-                    _hasRunningHoursJobsMapped = _hasRevolutionsJobsMapped = _hasEventsJobsMapped = false;
-                }
-            }
-
-            // Aggregate flag read by IsCaptureCounterReadings. It is true when any enabled counter
-            // type has a live job interval mapped to it.
-            _hasCounterJobsMapped = _hasRunningHoursJobsMapped || _hasRevolutionsJobsMapped || _hasEventsJobsMapped;
-        }
-
-        /// <summary>
-        /// Method for updating warranty details
-        /// </summary>
-        public void UpdateWarrantyDetailsEnability()
-        {
-            // Applies only to copied components. The flag is derived from whether an end date was
-            // copied. The backing field is set directly so the setter cannot clear the date or
-            // mark the entity dirty.
-            if (_isCopyComponent)
-            {
-                _isWarrantyPresent = WarrantyEndDate.HasValue;
-
-                RaisePropertyChanged(() => IsWarantyPresent);
-            }
-        }
 
         /// <summary>
         /// Method called when IsInViewMode is changed
@@ -521,162 +319,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnIsInViewModeChanged()
         {
             SetClassSocietyEnability();
-        }
-
-        /// <summary>
-        /// Method to set the ClassSociety editable
-        /// </summary>
-        public void SetClassSocietyEnability()
-        {
-            // Class society fields are editable only with general tab rights, a non-blank
-            // ClassCode, and outside view mode. Changing HasGeneralTabRights alone does not
-            // recompute this, so callers run this method afterwards.
-            IsClassSocietyEnabled = HasGeneralTabRights && !string.IsNullOrWhiteSpace(ClassCode) && !IsInViewMode;
-            // A blank class code also wipes the class serial number and class name.
-            if (string.IsNullOrWhiteSpace(ClassCode))
-            {
-                EmptyClassSocietyString();
-            }
-        }
-
-        /// <summary>
-        /// Method to empty string classsociety fields
-        /// </summary>
-        private void EmptyClassSocietyString()
-        {
-            if (Entity != null)
-            {
-                // These are written to Entity directly, bypassing the property setters, so
-                // clearing them adds no dirty mark of its own.
-                Entity.ClassSerialNumber = null;
-                Entity.ClassName = null;
-                RaisePropertyChanged(() => ClassSerialNumber);
-                RaisePropertyChanged(() => ClassName);
-            }
-        }
-
-        private void CreateValidations()
-        {
-            AddPropertyValidation(() => ComponentName, new Func<string>(() =>
-            {
-                if (string.IsNullOrWhiteSpace(ComponentName))
-                {
-                    return "Name cannot be blank.";
-                }
-                else if (!string.IsNullOrWhiteSpace(ComponentName) && ComponentNameMaxLength > 0 && ComponentName.Length > ComponentNameMaxLength)
-                {
-                    return $"The component name has a maximum character limit of {ComponentNameMaxLength}.";
-                }
-                return string.Empty;
-            }));
-
-            AddPropertyValidation(() => WarrantyEndDate, new Func<string>(() =>
-             {
-                 // The end date is required only while the warranty flag is set.
-                 if (!WarrantyEndDate.HasValue && IsWarantyPresent)
-                 {
-                     return "Warranty end date cannot be blank";
-                 }
-                 return string.Empty;
-             }));
-
-            AddPropertyValidation(() => PtrManufacturerId, new Func<string>(() =>
-            {
-                if (string.IsNullOrWhiteSpace(PtrManufacturerId)) return "Maker cannot be blank.";
-
-                return string.Empty;
-            }));
-
-            AddPropertyValidation(() => EncIdRefrigerantType, new Func<string>(() =>
-            {
-                if (IsContainingODS && string.IsNullOrWhiteSpace(EncIdRefrigerantType)) return "Type cannot be blank.";
-
-                return string.Empty;
-            }));
-
-            AddPropertyValidation(() => SubstanceName, new Func<string>(() =>
-            {
-                // Substance name is required only for a component containing ODS whose refrigerant
-                // type is the one code compared here. Other types may leave it blank.
-                if (IsContainingODS && string.IsNullOrWhiteSpace(SubstanceName) && !string.IsNullOrWhiteSpace(EncIdRefrigerantType) && EncIdRefrigerantType == "ENV_MAN00039") return "Substance name cannot be blank.";
-
-                return string.Empty;
-            }));
-
-            AddPropertyValidation(() => Mass, new Func<string>(() =>
-            {
-                // While ODS is set, mass must be present and strictly positive. Both 0 and -1 are
-                // rejected with the second message.
-                if (IsContainingODS && !Mass.HasValue) return "Mass cannot be blank";
-                else if (IsContainingODS && Mass != null && (Mass == 0 || Mass < 0)) return "Mass cannot be less than or equal to zero";
-
-                return string.Empty;
-            }));
-        }
-
-        /// <summary>
-        /// Does nothing for an unsaved component, because a blank PtrId has no mapping to remove on
-        /// the server.
-        /// </summary>
-        private async Task UnmapGrades()
-        {
-            if (!string.IsNullOrWhiteSpace(PtrId))
-            {
-                UpdateResponse<bool> response = null;
-                var request = new RemoveComponenLubeOilMappingRequest()
-                {
-                    PtrId = PtrId
-                };
-
-                AddIsBusy();
-
-                try
-                {
-                    // The current token is released and a new one is taken, so this call runs with
-                    // its own token.
-                    ReleaseCurrentCancelationToken();
-                    var token = GetCurrentCancellationToken();
-
-                    response = await VMService.DataService.VesselPMSService.RemoveComponentLubeOilMapping(request, token);
-
-                }
-                catch (OperationCanceledException)
-                {
-                    //Tolerate
-                }
-                finally
-                {
-                    RemoveIsBusy();
-                }
-
-                // Only a true result clears the local grade list and the system oil figure. On
-                // failure both are left as they were.
-                if (response != null && response.Result)
-                {
-                    VMService.DialogService.AlertOnUI(MessageType.Success, "Grades unmapped successfully.");
-                    LubeOilComponentGradeDetailList = null;
-                    MainEngineSystemOil = null;
-                }
-                else
-                {
-                    VMService.DialogService.AlertOnUI(MessageType.Error, "Grades unmapping failed.");
-                }
-            }
-        }
-
-
-        public override void Cleanup()
-        {
-            if (_lubeOilComponentGradeDetailList != null)
-            {
-                _lubeOilComponentGradeDetailList.Clear();
-                _lubeOilComponentGradeDetailList = null;
-            }
-            // Only the lube oil callback is detached here, and the grade list is emptied before
-            // its reference is dropped.
-            OnEquipmentUsesLubeOilChangedAction = null;
-
-            base.Cleanup();
         }
  
         #endregion
@@ -744,24 +386,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
-        public bool? Deleted
-        {
-          get { return Entity?.Deleted; }
-          set
-          {
-            if (Entity != null)
-            {
-              if (!Equals(Entity.Deleted, value))
-              {
-                Entity.Deleted = value;
-                AddConditionalIsDirty();
-              }
-              RaisePropertyChanged(() => Deleted);
-            }
-          }
-        }
-
-
         public string Designer
         {
           get { return Entity?.Designer; }
@@ -798,25 +422,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
-        public bool? IsActive
-        {
-          get { return Entity?.IsActive; }
-          set
-          {
-            if (Entity != null)
-            {
-              if (!Equals(Entity.IsActive, value))
-              {
-                Entity.IsActive = value;
-                AddConditionalIsDirty();
-                OnIsActiveChanged();
-              }
-              RaisePropertyChanged(() => IsActive);
-            }
-          }
-        }
-
-
         public bool IsCritical
         {
           get { return Entity != null && Entity.IsCritical; }
@@ -830,73 +435,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 AddConditionalIsDirty();
               }
               RaisePropertyChanged(() => IsCritical);
-            }
-          }
-        }
-
-
-        public bool? IsEventCounter
-        {
-          get { return Entity?.IsEventCounter; }
-          set
-          {
-            if (Entity != null)
-            {
-              // This hook may overwrite value with the current IsEventCounter to veto the change.
-              // The Equals test below then sees no change, so nothing is stored and no dirty mark
-              // is added. PropertyChanged is still raised, which makes the bound control reread
-              // the kept value.
-              OnIsEventCounterChanging(ref value);
-
-              if (!Equals(Entity.IsEventCounter, value))
-              {
-                Entity.IsEventCounter = value;
-                AddConditionalIsDirty();
-                OnIsEventCounterChanged();
-              }
-              RaisePropertyChanged(() => IsEventCounter);
-            }
-          }
-        }
-
-
-        public bool? IsRevolutionCounter
-        {
-          get { return Entity?.IsRevolutionCounter; }
-          set
-          {
-            if (Entity != null)
-            {
-              OnIsRevolutionCounterChanging(ref value);
-
-              if (!Equals(Entity.IsRevolutionCounter, value))
-              {
-                Entity.IsRevolutionCounter = value;
-                AddConditionalIsDirty();
-                OnIsRevolutionCounterChanged();
-              }
-              RaisePropertyChanged(() => IsRevolutionCounter);
-            }
-          }
-        }
-
-
-        public bool? IsRunningHoursCounter
-        {
-          get { return Entity?.IsRunningHoursCounter; }
-          set
-          {
-            if (Entity != null)
-            {
-              OnIsRunningHoursCounterChanging(ref value);
-
-              if (!Equals(Entity.IsRunningHoursCounter, value))
-              {
-                Entity.IsRunningHoursCounter = value;
-                AddConditionalIsDirty();
-                OnIsRunningHoursCounterChanged();
-              }
-              RaisePropertyChanged(() => IsRunningHoursCounter);
             }
           }
         }
@@ -1226,24 +764,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
-        public DateTime? WarrantyEndDate
-        {
-          get { return Entity?.WarrantyEndDate; }
-          set
-          {
-            if (Entity != null)
-            {
-              if (!Equals(Entity.WarrantyEndDate, value))
-              {
-                Entity.WarrantyEndDate = value;
-                AddConditionalIsDirty();
-              }
-              RaisePropertyChanged(() => WarrantyEndDate);
-            }
-          }
-        }
-
-
         public string ComponentCode
         {
           get { return Entity?.ComponentCode; }
@@ -1494,24 +1014,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
-        public decimal? Mass
-        {
-          get { return Entity?.Mass; }
-          set
-          {
-            if (Entity != null)
-            {
-              if (!Equals(Entity.Mass, value))
-              {
-                Entity.Mass = value;
-                AddConditionalIsDirty();
-              }
-              RaisePropertyChanged(() => Mass);
-            }
-          }
-        }
-
-
         public bool IsContainingODS
         {
           get { return Entity != null && Entity.IsContainingODS; }
@@ -1526,24 +1028,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 OnIsContainingODSChanged();
               }
               RaisePropertyChanged(() => IsContainingODS);
-            }
-          }
-        }
-
-
-        public DateTime? DateOfInstallation
-        {
-          get { return Entity?.DateOfInstallation; }
-          set
-          {
-            if (Entity != null)
-            {
-              if (!Equals(Entity.DateOfInstallation, value))
-              {
-                Entity.DateOfInstallation = value;
-                AddConditionalIsDirty();
-              }
-              RaisePropertyChanged(() => DateOfInstallation);
             }
           }
         }
@@ -1892,60 +1376,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
           }
         }
 
-
-        public bool? EquipmentUsesSystemOil
-        {
-          get { return Entity?.EquipmentUsesSystemOil; }
-          set
-          {
-            if (Entity != null)
-            {
-              if (!Equals(Entity.EquipmentUsesSystemOil, value))
-              {
-                Entity.EquipmentUsesSystemOil = value;
-                AddConditionalIsDirty();
-              }
-              RaisePropertyChanged(() => EquipmentUsesSystemOil);
-            }
-          }
-        }
-
-
-        public bool? IsCLOFeedRateApplicable
-        {
-          get { return Entity?.IsCLOFeedRateApplicable; }
-          set
-          {
-            if (Entity != null)
-            {
-              if (!Equals(Entity.IsCLOFeedRateApplicable, value))
-              {
-                Entity.IsCLOFeedRateApplicable = value;
-                AddConditionalIsDirty();
-              }
-              RaisePropertyChanged(() => IsCLOFeedRateApplicable);
-            }
-          }
-        }
-
-
-        public bool? IsAvgBHPApplicable
-        {
-          get { return Entity?.IsAvgBHPApplicable; }
-          set
-          {
-            if (Entity != null)
-            {
-              if (!Equals(Entity.IsAvgBHPApplicable, value))
-              {
-                Entity.IsAvgBHPApplicable = value;
-                AddConditionalIsDirty();
-              }
-              RaisePropertyChanged(() => IsAvgBHPApplicable);
-            }
-          }
-        }
-
         #endregion
 
         #region Constructor
@@ -1987,63 +1417,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
     }
 
-    private void OnInitialised()
-    {
-        // The backing field is set directly so loading does not mark the entity dirty or run the
-        // counter job check in the setter. Capture is on when any of the three counter flags is
-        // true, and a null flag counts as false.
-        _isCaptureCounterReadings = Convert.ToBoolean(IsRunningHoursCounter) || Convert.ToBoolean(IsRevolutionCounter) || Convert.ToBoolean(IsEventCounter);
-
-        RaisePropertyChanged(() => IsCaptureCounterReadings);
-
-        SetClassSocietyEnability();
-
-        // Last reading fields are shown at load only when PgrId is set. After load, the counter
-        // handlers base the same visibility on PtrId instead.
-        if (!string.IsNullOrWhiteSpace(PgrId))
-        {
-            IsRunningHoursLastCounterReadingVisible = IsRunningHoursCounter.GetValueOrDefault();
-            IsRevolutionLastCounterReadingVisible = IsRevolutionCounter.GetValueOrDefault();
-            IsEventsCounterReadingVisible = IsEventCounter.GetValueOrDefault();
-        }
-
-        // Warranty state and counter job mapping are worked out only for a component that already
-        // has a PtrId.
-        if (!string.IsNullOrWhiteSpace(PtrId))
-        {
-            _isWarrantyPresent = WarrantyEndDate != null;
-            RaisePropertyChanged(() => IsWarantyPresent);
-            CheckCounterJobsMapped();
-        }
-
-        // A new component has no previous installation date, so this stays null until a saved one
-        // is loaded.
-        _previousDateOfInstallation = string.IsNullOrWhiteSpace(PtrId) ? (DateTime?)null : DateOfInstallation;
-
-        if (Entity.ComponentRunTimeDetail != null && Entity.ComponentRunTimeDetail.Any())
-        {
-            // Takes the first run-time row whose PjiId is blank or equals the running hours key. A
-            // blank PjiId is treated as running hours here as well.
-            var componentRunTimeDetail = Entity.ComponentRunTimeDetail.FirstOrDefault(x => string.IsNullOrWhiteSpace(x.PjiId) || x.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours));
-            if (componentRunTimeDetail != null)
-            {
-                LastRunningHours = componentRunTimeDetail.CumulativeRunningHours;
-                LastRunningHrsDate = componentRunTimeDetail.ReadingDate;
-            }
-        }
-
-        _showComponentCodeColumn = !string.IsNullOrWhiteSpace(PtrId) && VMService.ModuleService.GlobalSettings.ShowComponentCodeColumn;
-        RaisePropertyChanged(() => ShowComponentCodeColumn);
-        // Without global settings the limit is 0, and 0 turns the name length validation off.
-        ComponentNameMaxLength = VMService.ModuleService.GlobalSettings != null ? VMService.ModuleService.GlobalSettings.ComponentNameMaxLength : 0;
-        // Sets the name info button state for the name that was loaded, since the name setter has
-        // not run yet.
-        OnComponentNameChanged();
-        // Validations are registered only through OnInitialised, so the parameterless constructor
-        // leaves the view model without any.
-        CreateValidations();
-    }
-
         #endregion
 
         #region Private routed event methods
@@ -2051,210 +1424,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnClassCodeChanged()
         {
             SetClassSocietyEnability();
-        }
-
-        private void OnComponentNameChanged()
-        {
-            // The info button shows only for names longer than 60 characters. Example: 61
-            // characters shows it and 60 does not. This is separate from ComponentNameMaxLength.
-            IsComponentNameIbuttonVisible = !string.IsNullOrWhiteSpace(ComponentName) && ComponentName.Length > 60;
-        }
-
-        private void OnIsActiveChanged()
-        {
-            // The update running hours option requires all of the following. IsActive must be
-            // true, counters must be captured, LfiId must be set, and the landing status must be
-            // Assigned. It is recomputed only when IsActive changes.
-            _showUpdateRunningHours = IsActive == true && IsCaptureCounterReadings && !string.IsNullOrWhiteSpace(LfiId) &&
-                                      !string.IsNullOrWhiteSpace(ComponentLandingStatusId) &&
-                                      ComponentLandingStatusId == EnumsHelper.GetKeyValue<EvraTo.DataServices.Shared.Enumerations.Vessel.ComponentLandingStatus>((EvraTo.DataServices.Shared.Enumerations.Vessel.ComponentLandingStatus.Assigned));
-
-            RaisePropertyChanged(() => ShowUpdateRunningHours);
-        }
-
-        /// <summary>
-        /// Runs before the event counter value is stored. The job mapping is recomputed against the
-        /// current entity state first, so a job added or removed since loading is taken into
-        /// account.
-        /// </summary>
-        private void OnIsEventCounterChanging(ref bool? value)
-        {
-            CheckCounterJobsMapped();
-
-            if (!Convert.ToBoolean(value) && _hasEventsJobsMapped)
-            {
-                VMService.DialogService.AlertOnUI(MessageType.Warning, "Events counter cannot be removed as component has event based job(s).");
-                // Replacing the incoming value with the current one is what rejects the change in
-                // the setter. Example: the user clears the box, value arrives as false, and the
-                // stored true is kept.
-                value = IsEventCounter;
-            }
-        }
-
-        /// <summary>
-        /// Runs only after a real change has been stored. If the counter ended up false while event
-        /// jobs are mapped, it is forced back to true. That goes through the setter again, so the
-        /// changing hook and this handler both run a second time.
-        /// </summary>
-        private void OnIsEventCounterChanged()
-        {
-            if (!Convert.ToBoolean(IsEventCounter) && _hasEventsJobsMapped)
-            {
-                VMService.DialogService.AlertOnUI(MessageType.Warning, "Events counter cannot be removed as component has event based job(s).");
-                IsEventCounter = true;
-            }
-            else
-            {
-                // Once a change is accepted, the last reading field is shown only for a saved
-                // component with events enabled.
-                IsEventsCounterReadingVisible = IsEventCounter.GetValueOrDefault() && !string.IsNullOrWhiteSpace(PtrId);
-
-                if (OnEventsSelectionChanged != null)
-                {
-                    OnEventsSelectionChanged();
-                }
-            }
-
-            // Sent on every stored change with the resulting value, including one that was forced
-            // back to true. Listeners on this token therefore always receive the final state.
-            Messenger.Default.Send(IsEventCounter, "IsEventsChangedToken");
-        }
-
-        /// <summary>
-        /// Same veto rule as the event counter, applied to revolution based jobs.
-        /// </summary>
-        private void OnIsRevolutionCounterChanging(ref bool? value)
-        {
-            CheckCounterJobsMapped();
-
-            if (!Convert.ToBoolean(value) && _hasRevolutionsJobsMapped)
-            {
-                VMService.DialogService.AlertOnUI(MessageType.Warning, "Revolution counter cannot be removed as component has revolution based job(s).");
-                value = IsRevolutionCounter;
-                return;
-            }
-        }
-
-        private void OnIsRevolutionCounterChanged()
-        {
-            if (!Convert.ToBoolean(IsRevolutionCounter) && _hasRevolutionsJobsMapped)
-            {
-                VMService.DialogService.AlertOnUI(MessageType.Warning, "Revolution counter cannot be removed as component has revolution based job(s).");
-                IsRevolutionCounter = true;
-            }
-            else
-            {
-                // Once a change is accepted, the last reading field is shown only for a saved
-                // component with revolutions enabled.
-                IsRevolutionLastCounterReadingVisible = IsRevolutionCounter.GetValueOrDefault() && !string.IsNullOrWhiteSpace(PtrId);
-
-                if (OnRevolutionSelectionChanged != null)
-                {
-                    OnRevolutionSelectionChanged();
-                }
-            }
-
-            Messenger.Default.Send(IsRevolutionCounter, "IsRevolutionsChangedToken");
-        }
-
-        /// <summary>
-        /// Same veto rule as the event counter, applied to running hour based jobs. Here an
-        /// interval with a blank PjiId also counts as running hours.
-        /// </summary>
-        private void OnIsRunningHoursCounterChanging(ref bool? value)
-        {
-            CheckCounterJobsMapped();
-
-            if (!Convert.ToBoolean(value) && _hasRunningHoursJobsMapped)
-            {
-                VMService.DialogService.AlertOnUI(MessageType.Warning, "Running hours counter cannot be removed as component has running hour based job(s).");
-                value = IsRunningHoursCounter;
-                return;
-            }
-        }
-
-        private void OnIsRunningHoursCounterChanged()
-        {
-            if (!Convert.ToBoolean(IsRunningHoursCounter) && _hasRunningHoursJobsMapped)
-            {
-                VMService.DialogService.AlertOnUI(MessageType.Warning, "Running hours counter cannot be removed as component has running hour based job(s).");
-                IsRunningHoursCounter = true;
-            }
-            else
-            {
-                // Once a change is accepted, the last reading field is shown only for a saved
-                // component with running hours enabled.
-                IsRunningHoursLastCounterReadingVisible = IsRunningHoursCounter.GetValueOrDefault() && !string.IsNullOrWhiteSpace(PtrId);
-
-                if (OnRunningHoursSelectionChanged != null)
-                {
-                    OnRunningHoursSelectionChanged();
-                }
-            }
-
-            Messenger.Default.Send(IsRunningHoursCounter, "IsRunningHoursChangedToken");
-        }
-
-        private void OnIsContainingODSChanged()
-        {
-            // Switching ODS off clears type, substance and mass through their setters, so each
-            // clear marks the entity dirty and notifies the view. The ODS validations then pass
-            // with empty values.
-            if (!IsContainingODS)
-            {
-                EncIdRefrigerantType = null;
-                SubstanceName = null;
-                Mass = null;
-            }
-
-            if (OnODSContainingSelectionChanged != null)
-            {
-                OnODSContainingSelectionChanged();
-            }
-        }
-
-        private void OnIsDuelFuelTypesApplicableChanged()
-        {
-            if (OnIsDuelFuelApplicableChanged != null)
-            {
-                OnIsDuelFuelApplicableChanged();
-            }
-        }
-
-        /// <summary>
-        /// The unmap prompt appears only for a saved component whose lube oil use was just switched
-        /// off while at least one grade row has a GrdId. A new component or a list without grades
-        /// gets no prompt.
-        /// </summary>
-        private void OnEquipmentUsesLubeOilChanged()
-        {
-            if (!string.IsNullOrWhiteSpace(PtrId) && Entity != null && !Entity.EquipmentUsesLubeOil && LubeOilComponentGradeDetailList != null && LubeOilComponentGradeDetailList.Any(x => !string.IsNullOrWhiteSpace(x.GrdId)))
-            {
-                VMService.DialogService.Confirm("You have grades mapped do you want to unmap all?", obj =>
-                {
-                    if (obj.HasValue && obj.Value)
-                    {
-                        // The unmap call is started and not awaited. Its own alerts report the
-                        // outcome, and on success it clears the grade list and
-                        // MainEngineSystemOil.
-                        _ = UnmapGrades();
-                    }
-                    else
-                    {
-                        // Declining restores the flag through the setter. That run sees
-                        // EquipmentUsesLubeOil as true, so it does not prompt again, though it
-                        // does invoke the action below once more.
-                        EquipmentUsesLubeOil = true;
-                    }
-                });
-            }
-
-            // This is invoked right after Confirm is called, without waiting for the user's
-            // answer.
-            if (OnEquipmentUsesLubeOilChangedAction != null)
-            {
-                OnEquipmentUsesLubeOilChangedAction();
-            }
         }
 
         #endregion

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Entity is null, reads return the type's default and writes are dropped without any change
     /// notification.
     /// </summary>
-    public class ComponentRotationDetailsViewModel : BaseEntityWrapper<ComponentRotationDetails>
+    public partial class ComponentRotationDetailsViewModel : BaseEntityWrapper<ComponentRotationDetails>
     {
         #region Properties
 
@@ -88,55 +88,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public Int32? ParentComponentRunningHours
-        {
-            get
-            {
-                if (Entity != null)
-                    return Entity.ParentComponentRunningHours;
-                return default(Int32?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // The nullable values are boxed before comparison. Setting 1200 over 1200 is
-                    // equal and marks nothing, and clearing a field that is already null marks
-                    // nothing either.
-                    if (!Equals(Entity.ParentComponentRunningHours, value))
-                    {
-                        Entity.ParentComponentRunningHours = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ParentComponentRunningHours);
-                }
-            }
-        }
-
-        public DateTime? RotationDate
-        {
-            get
-            {
-                if (Entity != null)
-                    return Entity.RotationDate;
-                return default(DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Dates compare by ticks only, so a RotationDate that differs just in
-                    // DateTimeKind is not stored and does not mark the record dirty.
-                    if (!Equals(Entity.RotationDate, value))
-                    {
-                        Entity.RotationDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RotationDate);
-                }
-            }
-        }
-
         public string DismountedComponentType
         {
             get
@@ -177,50 +128,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => MountedComponentType);
-                }
-            }
-        }
-
-        public Int32? DismountedComponentRunningHours
-        {
-            get
-            {
-                if (Entity != null)
-                    return Entity.DismountedComponentRunningHours;
-                return default(Int32?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DismountedComponentRunningHours, value))
-                    {
-                        Entity.DismountedComponentRunningHours = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DismountedComponentRunningHours);
-                }
-            }
-        }
-
-        public Int32? MountedComponentRunningHours
-        {
-            get
-            {
-                if (Entity != null)
-                    return Entity.MountedComponentRunningHours;
-                return default(Int32?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.MountedComponentRunningHours, value))
-                    {
-                        Entity.MountedComponentRunningHours = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => MountedComponentRunningHours);
                 }
             }
         }

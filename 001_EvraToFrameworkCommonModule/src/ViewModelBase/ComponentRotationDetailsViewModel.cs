@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a rotation entry holding running hours for the parent, dismounted and mounted
     /// components at the rotation date.
     /// </summary>
-    public class ComponentRotationDetailsViewModel:BaseEntityWrapper<ComponentRotationDetails>
+    public partial class ComponentRotationDetailsViewModel:BaseEntityWrapper<ComponentRotationDetails>
     {
         /// <summary>
         /// Taken as entered; not recomputed from the dismounted or mounted hours.

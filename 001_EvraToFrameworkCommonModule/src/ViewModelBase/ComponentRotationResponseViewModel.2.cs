@@ -12,15 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a ComponentRotationResponse for editing. Every wrapper below writes straight into
     /// Entity, flags the view model dirty only on a real change, and then raises PropertyChanged.
     /// </summary>
-    public class ComponentRotationResponseViewModel : BaseEntityWrapper<ComponentRotationResponse>
+    public partial class ComponentRotationResponseViewModel : BaseEntityWrapper<ComponentRotationResponse>
     {
-        #region Public Properties
 
-        /// <summary>
-        /// This is a public delegate field, so any caller can subscribe, replace or invoke it.
-        /// Cleanup clears it.
-        /// </summary>
-        public System.Action OnRotationDateChanged;
+        #region Public Properties
 
         #endregion
 
@@ -42,29 +37,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // This is raised even when the value is unchanged, so bound controls refresh
                     // on every assignment.
                     RaisePropertyChanged(() => PvrId);
-                }
-            }
-        }
-
-        public DateTime? RotatedDate
-        {
-            get => Entity?.RotatedDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    // The comparison covers the time part as well, so changing only the time still
-                    // counts as a change.
-                    if (!Equals(Entity.RotatedDate, value))
-                    {
-                        Entity.RotatedDate = value;
-                        AddConditionalIsDirty();
-                        // This runs only when the date actually differs, and only after Entity
-                        // holds the new value, so handlers read the updated date. Assigning the
-                        // same date again does not invoke it.
-                        OnRotatedDateChanged();
-                    }
-                    RaisePropertyChanged(() => RotatedDate);
                 }
             }
         }
@@ -167,57 +139,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ParentComponentPprId);
-                }
-            }
-        }
-
-        public int? DismountingComponentTotalRunningHrs
-        {
-            get => Entity?.DismountingComponentTotalRunningHrs;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DismountingComponentTotalRunningHrs, value))
-                    {
-                        Entity.DismountingComponentTotalRunningHrs = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DismountingComponentTotalRunningHrs);
-                }
-            }
-        }
-
-        public int? MountingComponentTotalRunningHrs
-        {
-            get => Entity?.MountingComponentTotalRunningHrs;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.MountingComponentTotalRunningHrs, value))
-                    {
-                        Entity.MountingComponentTotalRunningHrs = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => MountingComponentTotalRunningHrs);
-                }
-            }
-        }
-
-        public int? ParentComponentTotalRunningHrs
-        {
-            get => Entity?.ParentComponentTotalRunningHrs;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ParentComponentTotalRunningHrs, value))
-                    {
-                        Entity.ParentComponentTotalRunningHrs = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ParentComponentTotalRunningHrs);
                 }
             }
         }
@@ -342,23 +263,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public int? ParentComponentMeterRunningHrs
-        {
-            get => Entity?.ParentComponentMeterRunningHrs;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ParentComponentMeterRunningHrs, value))
-                    {
-                        Entity.ParentComponentMeterRunningHrs = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ParentComponentMeterRunningHrs);
-                }
-            }
-        }
         #endregion
 
         /// <summary>
@@ -408,15 +312,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region Abstract Methods
-
-        protected override async Task<UpdateResponse<ComponentRotationResponse>> ExecuteSave(ComponentRotationResponse entity, CancellationToken token)
-        {
-            // The cancellation token is passed through, so cancelling the save reaches the service
-            // call.
-            return await VMService.DataService.VesselServiceCoreAPI.SaveComponentRotation(entity, false, token);
-        }
 
         #endregion
 
@@ -429,57 +325,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region Private Methods
-
-        private void CreateValidations()
-        {
-            AddPropertyValidation(() => RotatedDate, () => ValidateRotationDate());
-            // Only the IDs are checked. A component name without an ID still fails, and a
-            // whitespace-only ID counts as blank.
-            AddPropertyValidation(() => DismountedComponentId, () => string.IsNullOrWhiteSpace(DismountedComponentId) ? "Component cannot be blank." : string.Empty);
-            AddPropertyValidation(() => MountedComponentId, () => string.IsNullOrWhiteSpace(MountedComponentId) ? "Component cannot be blank." : string.Empty);
-
-        }
-
-        private string ValidateRotationDate()
-        {
-            // The limit is read from global settings on each validation, so a settings change
-            // applies the next time the date is validated. Worked example with MaxRotationMonth =
-            // 1 and a rotation on 10 Jan: the date passes through 10 Feb and fails from 11 Feb.
-            // AddMonths clamps to the month end, so 31 Jan plus one month is 28 or 29 Feb. Future
-            // dates always pass, and a value of 0 allows today or later only.
-            var maxRotationMonth = VMService.ModuleService.GlobalSettings.MaxRotationMonth;
-            if (!RotatedDate.HasValue)
-            {
-                return "Rotation date cannot be blank.";
-            }
-            else if (DateTime.Now.Date > RotatedDate.Value.AddMonths(maxRotationMonth))
-            {
-                return string.Format("Rotation prior to One month is not allowed.");
-            }
-            // An empty string is how a validation reports success. Any non-empty text counts as an
-            // error message.
-            return string.Empty;
-
-        }
-
         #endregion
-
-        public override void Cleanup()
-        {
-            if (OnRotationDateChanged != null)
-            {
-                // Dropping the delegate means this view model no longer holds references to its
-                // subscribers after cleanup.
-                OnRotationDateChanged = null;
-            }
-            base.Cleanup();
-        }
-
-        private void OnRotatedDateChanged()
-        {
-            OnRotationDateChanged?.Invoke();
-        }
     }
 }

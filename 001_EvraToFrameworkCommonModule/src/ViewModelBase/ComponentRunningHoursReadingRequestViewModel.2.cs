@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a ComponentRunningHoursReadingRequest. While Entity is null, reads return defaults and
     /// writes are dropped without a change notification.
     /// </summary>
-    public class ComponentRunningHoursReadingRequestViewModel : BaseEntityWrapper<ComponentRunningHoursReadingRequest>
+    public partial class ComponentRunningHoursReadingRequestViewModel : BaseEntityWrapper<ComponentRunningHoursReadingRequest>
     {
         #region Properties
 
@@ -32,34 +32,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ComponentId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// This is non-nullable, so with no entity it reads as default(DateTime), which is
-        /// DateTime.MinValue, not null.
-        /// </summary>
-        public DateTime WorkDoneDate
-        {
-            get
-            {
-                if (Entity != null)
-                    return Entity.WorkDoneDate;
-                return default(DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Compares by ticks only, so a value that differs just in DateTimeKind counts
-                    // as unchanged and is not written.
-                    if (!Equals(Entity.WorkDoneDate, value))
-                    {
-                        Entity.WorkDoneDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => WorkDoneDate);
                 }
             }
         }

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps a running-hours reading request; only the work-done date is editable.
     /// </summary>
-    public class ComponentRunningHoursReadingRequestViewModel:BaseEntityWrapper<ComponentRunningHoursReadingRequest>
+    public partial class ComponentRunningHoursReadingRequestViewModel:BaseEntityWrapper<ComponentRunningHoursReadingRequest>
     {
         public DateTime WorkDoneDate {
             // A missing entity shows default(DateTime), which the view renders as the minimum date

@@ -10,31 +10,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a ComponentRunningHoursReadingResponse. Reads return defaults and writes are ignored
     /// while Entity is null.
     /// </summary>
-    public class ComponentRunningHoursReadingResponseViewModel : BaseEntityWrapper<ComponentRunningHoursReadingResponse>
+    public partial class ComponentRunningHoursReadingResponseViewModel : BaseEntityWrapper<ComponentRunningHoursReadingResponse>
     {
-        #region Properties
 
-        public DateTime RunDate
-        {
-            get
-            {
-                if (Entity != null)
-                    return Entity.RunDate;
-                return default(DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RunDate, value))
-                    {
-                        Entity.RunDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RunDate);
-                }
-            }
-        }
+        #region Properties
 
         /// <summary>
         /// This is non-nullable, so a missing entity and a zero reading both read as 0.
@@ -84,30 +63,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IntervalTypeId);
-                }
-            }
-        }
-
-        public Int32? TotalMeterReading
-        {
-            get
-            {
-                if (Entity != null)
-                    return Entity.TotalMeterReading;
-                return default(Int32?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Null against null counts as unchanged. Null against 0 counts as a change and
-                    // marks the record dirty.
-                    if (!Equals(Entity.TotalMeterReading, value))
-                    {
-                        Entity.TotalMeterReading = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TotalMeterReading);
                 }
             }
         }

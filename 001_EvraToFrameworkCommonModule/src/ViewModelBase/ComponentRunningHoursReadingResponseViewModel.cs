@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one running-hours reading row; the run date is required, the meter reading is
     /// optional.
     /// </summary>
-    public class ComponentRunningHoursReadingResponseViewModel:BaseEntityWrapper<ComponentRunningHoursReadingResponse>
+    public partial class ComponentRunningHoursReadingResponseViewModel:BaseEntityWrapper<ComponentRunningHoursReadingResponse>
     {
         public DateTime RunDate {
             // With no entity, default(DateTime) is returned instead of null, so an empty row

@@ -13,10 +13,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ComponentScheduleTaskViewModel : BaseEntityWrapper<ComponentScheduleTask>
     {
-        private Boolean _isInitialLoad = true;
-        private Boolean _isDecriptionOfEventVisible = false;
-        private Boolean _isValidJob = true;
-        private Boolean _isStaffListVisible = true;
 
         #region Properties
 
@@ -240,94 +236,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region LastCompleteDate (DateTime)
-
-        public DateTime LastCompleteDate
-        {
-            // LastCompleteDate is not nullable. Without an entity it reads as DateTime.MinValue, 1
-            // January 0001, rather than null. NextDueDate and FromRangeDueDate are nullable and
-            // read as null instead.
-            get { return (Entity != null) ? Entity.LastCompleteDate : default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.LastCompleteDate, value))
-                    {
-                        Entity.LastCompleteDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LastCompleteDate);
-                }
-            }
-        }
-
         #endregion
-
         #region LastRunningHours (int?)
-
-        public int? LastRunningHours
-        {
-            get { return (Entity != null) ? Entity.LastRunningHours : default(int?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // For nullable numbers, Object.Equals treats null and 0 as different. For
-                    // example, changing LastRunningHours from 0 to null, or from null to 0, marks
-                    // the record dirty even though both may display as empty or zero.
-                    if (!Object.Equals(Entity.LastRunningHours, value))
-                    {
-                        Entity.LastRunningHours = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LastRunningHours);
-                }
-            }
-        }
-
         #endregion
-
         #region LastRevolution (int?)
-
-        public int? LastRevolution
-        {
-            get { return (Entity != null) ? Entity.LastRevolution : default(int?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.LastRevolution, value))
-                    {
-                        Entity.LastRevolution = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LastRevolution);
-                }
-            }
-        }
-
         #endregion
-
         #region LastEvent (int?)
-
-        public int? LastEvent
-        {
-            get { return (Entity != null) ? Entity.LastEvent : default(int?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.LastEvent, value))
-                    {
-                        Entity.LastEvent = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LastEvent);
-                }
-            }
-        }
 
         #endregion
 
@@ -371,54 +286,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region ToleranceValue (int?)
-
-        public int? ToleranceValue
-        {
-            get { return (Entity != null) ? Entity.ToleranceValue : default(int?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.ToleranceValue, value))
-                    {
-                        Entity.ToleranceValue = value;
-                        AddConditionalIsDirty();
-                        // This follows the same ordering as the rank hooks: entity updated, dirty
-                        // marked, hook, then notification. It does not run when the value is
-                        // unchanged, so clearing null to null calls no hook.
-                        OnToleranceValueChanged();
-                    }
-                    RaisePropertyChanged(() => ToleranceValue);
-                }
-            }
-        }
-
         #endregion
-
         #region ToleranceToValue (int?)
-
-        public int? ToleranceToValue
-        {
-            get { return (Entity != null) ? Entity.ToleranceToValue : default(int?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.ToleranceToValue, value))
-                    {
-                        Entity.ToleranceToValue = value;
-                        AddConditionalIsDirty();
-                        // This uses the same ordering as ToleranceValue. When both bounds are set
-                        // in turn, each hook runs once, and the first hook still sees the other
-                        // bound at its old value.
-                        OnToleranceToValueChanged();
-                    }
-                    RaisePropertyChanged(() => ToleranceToValue);
-                }
-            }
-        }
 
         #endregion
 
@@ -445,27 +315,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region NextDueDate (DateTime)
-
-        public DateTime? NextDueDate
-        {
-            get { return (Entity != null) ? Entity.NextDueDate : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Null and a date are different, and two nulls are equal. Clearing an already
-                    // empty due date therefore leaves the record clean.
-                    if (!Object.Equals(Entity.NextDueDate, value))
-                    {
-                        Entity.NextDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => NextDueDate);
-                }
-            }
-        }
 
         #endregion
 
@@ -611,28 +461,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
         #endregion
-
         #region ReportFormRequired (bool?)
-
-        public bool? ReportFormRequired
-        {
-            // This value is nullable, so null and false are distinct. Moving between them counts
-            // as a change and marks the record dirty.
-            get { return (Entity != null) ? Entity.ReportFormRequired : default(bool?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.ReportFormRequired, value))
-                    {
-                        Entity.ReportFormRequired = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ReportFormRequired);
-                }
-            }
-        }
 
         #endregion
 
@@ -1014,29 +845,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region FromRangeDueDate (DateTime?)
-
-        public DateTime? FromRangeDueDate
-        {
-            get
-            {
-                // Without an entity this reads as null, not a default date.
-                return (Entity != null) ? Entity.FromRangeDueDate : default(DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.FromRangeDueDate, value))
-                    {
-                        Entity.FromRangeDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FromRangeDueDate);
-                }
-            }
-        }
         #endregion
 
         #region ToolsAndJigsRequired (bool)
@@ -1080,27 +889,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region GoThroughControlOfWork (bool?)
-
-        public bool? GoThroughControlOfWork
-        {
-            // This value is nullable, so null, false and true are three distinct states. Changing
-            // from null to false marks the record dirty.
-            get { return (Entity != null) ? Entity.GoThroughControlOfWork : default(bool?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.GoThroughControlOfWork, value))
-                    {
-                        Entity.GoThroughControlOfWork = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => GoThroughControlOfWork);
-                }
-            }
-        }
 
         #endregion
 

@@ -30,7 +30,7 @@ using EvraTo.Framework.Resources.PlannendMaintenance;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
 	/// <MetaDataID>{3ca0ae37-73d4-42c6-b2d9-ea6228262958}</MetaDataID>
-	public class ComponentSearchJobResponseViewModel : Framework.Common.ViewModel.BaseEntityWrapper<SearchJobResponse>
+	public partial class ComponentSearchJobResponseViewModel : Framework.Common.ViewModel.BaseEntityWrapper<SearchJobResponse>
 	{
 		#region Class Methods
 
@@ -46,49 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		#endregion
-
 		#region method OnInitialised
-		/// <summary>
-		/// Handles extra work after entity is ready.
-		/// </summary>
-		public void OnInitialised()
-		{
-			// String concatenation treats null as empty. For example "6" and "Months" give "6
-			// Months", and a null counter gives " Months". This plain text is overwritten below
-			// when the job is a calendar range.
-			CalendarCounterValue =  CalendarBasedCounter + " " + CalenderType ;
-
-			// This is computed once here from JobIntervalTypeId. Changing JobIntervalTypeId later
-			// does not recompute it, because OnJobIntervalTypeIdChanged is empty.
-			_isCalendarRange = JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarRange);
-
-			// The flag has no setter and was assigned through its field, so listeners only learn
-			// of the value through this explicit notification.
-			this.RaisePropertyChanged(() => isCalendarRange);
-
-
-			// For example "6", "12" and "Months" give "6-12 Months". The separator is a bare
-			// hyphen with no spaces.
-			if(isCalendarRange)
-					CalendarCounterValue =  CalendarBasedCounter+"-" + CalendarToRangeValue + " " + CalenderType;
-
-
-			// Like the calendar flag, this is set once from JobIntervalTypeId and is read-only
-			// afterwards.
-			_isRunningHrsRange = JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHrsRange);
-
-			this.RaisePropertyChanged(() => IsRunningHrsRange);
-
-			if(IsRunningHrsRange)
-				Entity.RunningHoursCounter = RunningHoursCounter + "-" + RunningHrsToRangeValue;
-
-
-
-			// This must stay after the range text is built. IsRunningHours is then judged on the
-			// combined text, so a null counter with an upper value of "1000" becomes "-1000" and
-			// still counts as running hours.
-			SetIntervalTypes();
-		}
 
 		#endregion
 
@@ -466,42 +424,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			
 		}
-		#endregion
-		#endregion
 
+		#endregion
+		#endregion
 		#region Class Methods
-		private void SetIntervalTypes()
-        {
-            _isCalendar = !string.IsNullOrWhiteSpace(CalendarBasedCounter);
-            _isEvents = !string.IsNullOrWhiteSpace(EventCounter);
-            _isRevolution = !string.IsNullOrWhiteSpace(RevolutionCounter);
-            _isRunningHours = !string.IsNullOrWhiteSpace(RunningHoursCounter);
-        }
-
-
-        private void RaiseSelectionChanged()
-        {
-            this.SelectionChanged?.Invoke();
-        }
-          private void RaiseExternalChanges()
-        {
-            this.ExternalChanges?.Invoke();
-        }
-
-		/// <summary>
-		/// Dropping both delegates stops this row from calling back into its owner and stops it
-		/// from holding the owner's handlers after cleanup. This happens before the base cleanup
-		/// runs.
-		/// </summary>
-		public override void Cleanup()
-		{
-            if (ExternalChanges != null)
-                ExternalChanges = null;
-
-            if (SelectionChanged != null)
-                SelectionChanged = null;
-			base.Cleanup();
-		}
 
 		#endregion
 
@@ -545,62 +471,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
+
 		#endregion
 		#region Property MappedComponentCount
-		public int? MappedComponentCount
-		{
-			get
-			{
-				if (Entity == null) return (int?)default;
-				return this.Entity.MappedComponentCount;
-			}
-			set
-			{
-				if (Entity != null)
-				{
-
-					OnMappedComponentCountChanging(ref value);
-
-					if (!object.Equals(this.Entity.MappedComponentCount, value))
-					{
-						this.Entity.MappedComponentCount = value;
-						AddConditionalIsDirty();
-
-						OnMappedComponentCountChanged();
-					}
-					
-					this.RaisePropertyChanged(() => MappedComponentCount);
-				}
-			}
-		}
 		#endregion
 		#region Property IsCritical
-		public bool? IsCritical
-		{
-			get
-			{
-				if (Entity == null) return (bool?)default;
-				return this.Entity.IsCritical;
-			}
-			set
-			{
-				if (Entity != null)
-				{
-
-					OnIsCriticalChanging(ref value);
-
-					if (!object.Equals(this.Entity.IsCritical, value))
-					{
-						this.Entity.IsCritical = value;
-						AddConditionalIsDirty();
-
-						OnIsCriticalChanged();
-					}
-					
-					this.RaisePropertyChanged(() => IsCritical);
-				}
-			}
-		}
 		#endregion
 		#region Property EventCounter
 		public string EventCounter
@@ -825,34 +700,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
+
 		#endregion
 		#region Property UpdatedOn
-		public DateTime? UpdatedOn
-		{
-			get
-			{
-				if (Entity == null) return (DateTime?)default;
-				return this.Entity.UpdatedOn;
-			}
-			set
-			{
-				if (Entity != null)
-				{
-
-					OnUpdatedOnChanging(ref value);
-
-					if (!object.Equals(this.Entity.UpdatedOn, value))
-					{
-						this.Entity.UpdatedOn = value;
-						AddConditionalIsDirty();
-
-						OnUpdatedOnChanged();
-					}
-					
-					this.RaisePropertyChanged(() => UpdatedOn);
-				}
-			}
-		}
 		#endregion
 		#region Property VesselName
 		public string VesselName
@@ -1135,10 +985,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
+
 		#endregion
-
-
-		string _calendarCounterValue;
 		/// <summary>
 		/// This is display text only and is not stored on the entity. Setting it never marks the
 		/// row dirty.
@@ -1154,9 +1002,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				this.Set(() => CalendarCounterValue, ref _calendarCounterValue, value);
 			}
 		}
-
-
-		bool _isCalendar;
 		/// <summary>
 		/// The interval flags have public setters, but only SetIntervalTypes derives them from the
 		/// counters. A value set from outside is not checked against the counter text.
@@ -1172,9 +1017,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				this.Set(() => IsCalendar, ref _isCalendar, value);
 			}
 		}
-
-
-		bool _isRunningHours;
 		public bool IsRunningHours
 		{
 			get
@@ -1186,9 +1028,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				this.Set(() => IsRunningHours, ref _isRunningHours, value);
 			}
 		}
-
-
-		bool _isRevolution;
 		public bool IsRevolution
 		{
 			get
@@ -1200,7 +1039,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				this.Set(() => IsRevolution, ref _isRevolution, value);
 			}
 		}
-		bool _isEvents;
 		public bool IsEvents
 		{
 			get
@@ -1212,9 +1050,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				this.Set(() => IsEvents, ref _isEvents, value);
 			}
 		}
-
-
-		bool _isSelected;
 		/// <summary>
 		/// Selection lives only in this view model and is not written to the entity.
 		/// </summary>
@@ -1234,9 +1069,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
-
-
-		bool _isJobSelectable;
 		/// <summary>
 		/// Nothing in this class sets this flag, so it stays false until the owner assigns it.
 		/// </summary>
@@ -1251,10 +1083,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				this.Set(() => IsJobSelectable, ref _isJobSelectable, value);
 			}
 		}
-
-
-
-		bool _isSelectedToAdd;
 		public bool IsSelectedToAdd
 		{
 			get
@@ -1271,16 +1099,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
-
-		/// <summary>
-		/// These are plain delegate fields and not events. Assigning with "=" replaces any earlier
-		/// handler, and outside code may invoke or clear them. With no handler attached, the Raise
-		/// methods do nothing.
-		/// </summary>
-		public Action SelectionChanged;
-		public Action ExternalChanges;
-
-		bool _isCalendarRange;
 		/// <summary>
 		/// This is true only when JobIntervalTypeId matched the calendar-range key at
 		/// initialisation.
@@ -1292,8 +1110,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				return _isCalendarRange;
 			}
 		}
-
-		bool _isRunningHrsRange;
 		/// <summary>
 		/// When this is true, RunningHoursCounter already holds the "from-to" text rather than the
 		/// single counter value.

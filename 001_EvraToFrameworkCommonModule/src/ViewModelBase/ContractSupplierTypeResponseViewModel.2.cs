@@ -31,37 +31,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Entity. Each setter writes to Entity only when Entity exists, and marks the wrapper dirty
 	/// only when the value really differs.
 	/// </summary>
-	public  class ContractSupplierTypeResponseViewModel : BaseEntityWrapper<ContractSupplierTypeResponse>
+	public  partial class ContractSupplierTypeResponseViewModel : BaseEntityWrapper<ContractSupplierTypeResponse>
 	{
-				  public  string CoyOrderNo
-		  {
-			get {
-				// Both parts must be non-blank, and whitespace-only counts as missing. For
-				// example, CoyId "A1" and OrderNo "77" give "A1-77", while a blank OrderNo gives
-				// null. The CoyId and OrderNo setters raise change only for themselves, not for
-				// this label.
-				return string.IsNullOrWhiteSpace(CoyId) || string.IsNullOrWhiteSpace(OrderNo) ? null : CoyId + "-" + OrderNo;
-			}
-		  }
-		  		  public  string ContractLengthPriod
-		  {
-			get {
-				// A missing length or a blank period name gives null. For example, 12 and "Months"
-				// give "12 Months". The ContractLength and ContractLengthPeriodName setters do not
-				// raise change for this label.
-				return !ContractLength.HasValue || string.IsNullOrWhiteSpace(ContractLengthPeriodName) ? null : ContractLength.ToString() + " " + ContractLengthPeriodName;
-			}
-		  }
-		  
-		  public bool Authorised
-		  {
-			  get
-			  {
-				  // A null IsAuthorised, or a missing Entity, reads as false, so bindings always
-				  // get a plain bool.
-				  return IsAuthorised == true;
-			  }
-		  }
 		  
 		  				  public string VesselId
 				  {
@@ -208,48 +179,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 					}
 				  }
-				  				  public DateTime? StartDate
-				  {
-					get
-					{
-						// The cast gives the conditional the type DateTime?, so a missing Entity
-						// can yield null.
-						return Entity == null ? (DateTime?)null : Entity.StartDate;
-					}
-					
-					set
-					{
-						if (Entity != null)
-						{
-							if (!object.Equals(Entity.StartDate, value))
-							{
-																Entity.StartDate = value;
-								AddConditionalIsDirty();
-							}
-						  RaisePropertyChanged(() => StartDate);
-						}
-					}
-				  }
-				  				  public DateTime? EndDate
-				  {
-					get
-					{
-						return Entity == null ? (DateTime?)null : Entity.EndDate;
-					}
-					
-					set
-					{
-						if (Entity != null)
-						{
-							if (!object.Equals(Entity.EndDate, value))
-							{
-																Entity.EndDate = value;
-								AddConditionalIsDirty();
-							}
-						  RaisePropertyChanged(() => EndDate);
-						}
-					}
-				  }
 				  				  public bool IsDeleted
 				  {
 					get
@@ -351,87 +280,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 					}
 				  }
-				  				  public int? AttachmentCount
-				  {
-					get
-					{
-						return Entity == null ? (int?)null : Entity.AttachmentCount;
-					}
-					
-					set
-					{
-						if (Entity != null)
-						{
-							if (!object.Equals(Entity.AttachmentCount, value))
-							{
-																Entity.AttachmentCount = value;
-								AddConditionalIsDirty();
-							}
-						  RaisePropertyChanged(() => AttachmentCount);
-						}
-					}
-				  }
-				  				  public int? ContractLength
-				  {
-					get
-					{
-						// With no Entity this is null, which makes ContractLengthPriod null too.
-						return Entity == null ? (int?)null : Entity.ContractLength;
-					}
-					
-					set
-					{
-						if (Entity != null)
-						{
-							if (!object.Equals(Entity.ContractLength, value))
-							{
-																Entity.ContractLength = value;
-								AddConditionalIsDirty();
-							}
-						  RaisePropertyChanged(() => ContractLength);
-						}
-					}
-				  }
-				  				  public bool? IsRollingPoRequired
-				  {
-					get
-					{
-						return Entity == null ? (bool?)null : Entity.IsRollingPoRequired;
-					}
-					
-					set
-					{
-						if (Entity != null)
-						{
-							if (!object.Equals(Entity.IsRollingPoRequired, value))
-							{
-																Entity.IsRollingPoRequired = value;
-								AddConditionalIsDirty();
-							}
-						  RaisePropertyChanged(() => IsRollingPoRequired);
-						}
-					}
-				  }
-				  				  public bool? SameAsContractValue
-				  {
-					get
-					{
-						return Entity == null ? (bool?)null : Entity.SameAsContractValue;
-					}
-					
-					set
-					{
-						if (Entity != null)
-						{
-							if (!object.Equals(Entity.SameAsContractValue, value))
-							{
-																Entity.SameAsContractValue = value;
-								AddConditionalIsDirty();
-							}
-						  RaisePropertyChanged(() => SameAsContractValue);
-						}
-					}
-				  }
 				  				  public string CoyId
 				  {
 					get
@@ -509,26 +357,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 								AddConditionalIsDirty();
 							}
 						  RaisePropertyChanged(() => ContractNo);
-						}
-					}
-				  }
-				  				  public bool? IsAuthorised
-				  {
-					get
-					{
-						return Entity == null ? (bool?)null : Entity.IsAuthorised;
-					}
-					
-					set
-					{
-						if (Entity != null)
-						{
-							if (!object.Equals(Entity.IsAuthorised, value))
-							{
-																Entity.IsAuthorised = value;
-								AddConditionalIsDirty();
-							}
-						  RaisePropertyChanged(() => IsAuthorised);
 						}
 					}
 				  }

@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// hook before comparing. It then calls the Changed hook only when the stored value really
 	/// differs.
 	/// </summary>
-	public  class CrewAppraisalQuestionAnswerListViewModel : BaseEntityWrapper<CrewAppraisalQuestionAnswerList>
+	public  partial class CrewAppraisalQuestionAnswerListViewModel : BaseEntityWrapper<CrewAppraisalQuestionAnswerList>
 	{
 				  				  public string AqaId
 				  {
@@ -169,13 +169,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 					}
 				  }
-				  				  /// <summary>
-				  				  /// Public callback that another object can set. It fires only
-				  				  /// when IsSelectedAnswer actually changes on an existing Entity.
-				  				  /// Assigning the same value, or assigning with no Entity, never
-				  				  /// fires it.
-				  				  /// </summary>
-				  				  public Action OnSelectedAnswerChange;
 				  public bool IsSelectedAnswer
 				  {
 					get
@@ -286,18 +279,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		private void OnIsDeletedChanged() { }
 		
 		private void OnIsSelectedAnswerChanging(ref bool value) { }
-		
-		/// <summary>
-		/// The handler runs synchronously inside the setter, on the caller's thread. A null
-		/// callback is skipped.
-		/// </summary>
-		private void OnIsSelectedAnswerChanged()
-        {
-            if (OnSelectedAnswerChange != null)
-            {
-                OnSelectedAnswerChange();
-            }
-        }
 		
 		private void OnQalIdParentChanging(ref string value) { }
 		

@@ -14,12 +14,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Each instance built with a context also owns a CrewHoursStatHistory child wrapper for the
     /// month history.
     /// </summary>
-    public class CrewDailyHoursResponseViewModel : BaseEntityWrapper<CrewDailyHoursResponse>
+    public partial class CrewDailyHoursResponseViewModel : BaseEntityWrapper<CrewDailyHoursResponse>
     {
-        #region [Private Variables]
 
-        private CrewMonthHistoryResponseViewModel _crewHoursStatHistory;
-        private Action _onIsWorkAndRestRecordUpdated;
+        #region [Private Variables]
         #endregion [Private Variables]
         #region [Public Properties]
 
@@ -189,39 +187,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime StartDate
-        {
-            // With no Entity this reads DateTime.MinValue, the default of DateTime.
-            get { return Entity != null ? Entity.StartDate : default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-        public DateTime EndDate
-        {
-            get { return Entity != null ? Entity.EndDate : default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndDate);
-                }
-            }
-        }
         public string Department
         {
             get { return Entity != null ? Entity.Department : null; }
@@ -299,24 +264,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsSyncedCrewMember);
-                }
-            }
-        }
-        public Nullable<Boolean> IsWeekError
-        {
-            // Nullable here, so with no Entity the getter returns null rather than false.
-            // CrewErrorsViewModel.IsWeekError is a plain bool.
-            get { return Entity != null ? Entity.IsWeekError : null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsWeekError, value))
-                    {
-                        Entity.IsWeekError = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsWeekError);
                 }
             }
         }
@@ -447,84 +394,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion CONSTRUCTORS
 
-        /// <summary>
-        /// Always leaves CrewHoursStatHistory set. An existing month history is wrapped as is.
-        /// Otherwise a placeholder is wrapped with no approval date, an empty comment and all 48
-        /// counters at zero, one per half hour of a day (48 × 30 min = 24 h).
-        /// </summary>
-        private void OnInitialised()
-        {
-            if (CrewMonthHistory != null)
-            {
-                // The method OnIsWorkAndRestRecordUpdated is passed, not the field. The
-                // constructor that takes a callback stores it only after this runs. The method
-                // reads the field at call time, so the child still reaches that callback.
-                CrewHoursStatHistory = new CrewMonthHistoryResponseViewModel(CrewMonthHistory, NavigationContext, OnIsWorkAndRestRecordUpdated, false);
-            }
-            else
-            {
-                // The placeholder is not written back to Entity, so CrewMonthHistory keeps
-                // returning null and the record holds no reference to it.
-                CrewHoursStatHistory = new CrewMonthHistoryResponseViewModel(new CrewMonthHistoryResponse
-                {
-                    ApprovedDate = null,
-                    Comment = string.Empty,
-                    CommentCount = 0,
-                    HourCount1 = 0,
-                    HourCount2 = 0,
-                    HourCount3 = 0,
-                    HourCount4 = 0,
-                    HourCount5 = 0,
-                    HourCount6 = 0,
-                    HourCount7 = 0,
-                    HourCount8 = 0,
-                    HourCount9 = 0,
-                    HourCount10 = 0,
-                    HourCount11 = 0,
-                    HourCount12 = 0,
-                    HourCount13 = 0,
-                    HourCount14 = 0,
-                    HourCount15 = 0,
-                    HourCount16 = 0,
-                    HourCount17 = 0,
-                    HourCount18 = 0,
-                    HourCount19 = 0,
-                    HourCount20 = 0,
-                    HourCount21 = 0,
-                    HourCount22 = 0,
-                    HourCount23 = 0,
-                    HourCount24 = 0,
-                    HourCount25 = 0,
-                    HourCount26 = 0,
-                    HourCount27 = 0,
-                    HourCount28 = 0,
-                    HourCount29 = 0,
-                    HourCount30 = 0,
-                    HourCount31 = 0,
-                    HourCount32 = 0,
-                    HourCount33 = 0,
-                    HourCount34 = 0,
-                    HourCount35 = 0,
-                    HourCount36 = 0,
-                    HourCount37 = 0,
-                    HourCount38 = 0,
-                    HourCount39 = 0,
-                    HourCount40 = 0,
-                    HourCount41 = 0,
-                    HourCount42 = 0,
-                    HourCount43 = 0,
-                    HourCount44 = 0,
-                    HourCount45 = 0,
-                    HourCount46 = 0,
-                    HourCount47 = 0,
-                    HourCount48 = 0,
-
-                    IsWatch = false
-                }
-                , NavigationContext, OnIsWorkAndRestRecordUpdated, false);
-            }
-        }
-
         #region DATAGRID COLLECTIONS
 
         public CrewMonthHistoryResponseViewModel CrewHoursStatHistory
@@ -566,39 +435,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             _onIsWorkAndRestRecordUpdated = onIsWorkAndRestRecordUpdated;
         }
-        /// <summary>
-        /// Calls the parent view model's callback when the work and rest record has been modified
-        /// </summary>
-        private void OnIsWorkAndRestRecordUpdated()
-        {
-            // The field is null for instances built without a callback and after Cleanup.
-            if (_onIsWorkAndRestRecordUpdated != null)
-            {
-                _onIsWorkAndRestRecordUpdated();
-            }
-        }
+
         #endregion
-
-        ///<summary>
-        /// Override Cleanup() method To Free Up weak action and Underlying Viewmodel
-        /// Crew Monthly History View Model
-        /// </summary>
-        public override void Cleanup()
-        {
-            // Cleanup on Crew History ViewModel
-            if (_crewHoursStatHistory != null)
-            {
-                // Cleaned before base.Cleanup. The field is nulled so a repeated Cleanup call
-                // skips the child.
-                _crewHoursStatHistory.Cleanup();
-                _crewHoursStatHistory = null;
-            }
-
-            // Clean up the record updated callback
-            if (_onIsWorkAndRestRecordUpdated != null)
-                _onIsWorkAndRestRecordUpdated = null;
-
-            base.Cleanup();
-        }
     }
 }

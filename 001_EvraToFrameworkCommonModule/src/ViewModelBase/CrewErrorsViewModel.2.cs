@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// only when the value differs. With no Entity they do nothing, and the getters return null,
     /// false, zero or TimeSpan.Zero. There is no callback or child state to release.
     /// </summary>
-    public class CrewErrorsViewModel : BaseEntityWrapper<CrewErrors>
+    public partial class CrewErrorsViewModel : BaseEntityWrapper<CrewErrors>
     {
         #region [Private Variables]
 
@@ -126,23 +126,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => HalfHour);
-                }
-            }
-        }
-        public TimeSpan TimeSpan
-        {
-            // default(TimeSpan) is TimeSpan.Zero.
-            get { return Entity != null ? Entity.TimeSpan : default(TimeSpan); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.TimeSpan, value))
-                    {
-                        Entity.TimeSpan = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TimeSpan);
                 }
             }
         }

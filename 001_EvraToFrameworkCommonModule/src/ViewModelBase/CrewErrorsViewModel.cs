@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a CrewErrors entity; the time span is editable and an actual change marks the record
     /// unsaved.
     /// </summary>
-    public class CrewErrorsViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.WorkAndRest.CrewErrors>
+    public partial class CrewErrorsViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.WorkAndRest.CrewErrors>
     {
         public TimeSpan TimeSpan
         {

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a CrewMonthHistoryRequest holding a WrkId and a date range. Setters write through to
     /// Entity and mark it dirty only on a real change. With no Entity they do nothing.
     /// </summary>
-    public class CrewMonthHistoryRequestViewModel : BaseEntityWrapper<CrewMonthHistoryRequest>
+    public partial class CrewMonthHistoryRequestViewModel : BaseEntityWrapper<CrewMonthHistoryRequest>
     {
         #region [Private Variables]
 
@@ -35,42 +35,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => WrkId);
-                }
-            }
-        }
-        /// <summary>
-        /// Reads DateTime.MinValue with no Entity. StartDate and EndDate are set independently, so
-        /// this wrapper does not keep them in order.
-        /// </summary>
-        public DateTime StartDate
-        {
-            get { return Entity != null ? Entity.StartDate : default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-        public DateTime EndDate
-        {
-            get { return Entity != null ? Entity.EndDate : default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndDate);
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps the request for a monthly history, exposing its date range; neither setter checks that
     /// StartDate is before EndDate.
     /// </summary>
-    public class CrewMonthHistoryRequestViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.WorkAndRest.CrewMonthHistoryRequest>
+    public partial class CrewMonthHistoryRequestViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.WorkAndRest.CrewMonthHistoryRequest>
     {
         public DateTime StartDate
         {

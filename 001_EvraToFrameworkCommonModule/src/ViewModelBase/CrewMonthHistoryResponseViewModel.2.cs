@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Comments, flags, names and status display values are held only on this view model, apart
     /// from Comment and CommentCount, which live on the entity.
     /// </summary>
-    public class CrewMonthHistoryResponseViewModel : BaseEntityWrapper<CrewMonthHistoryResponse>
+    public partial class CrewMonthHistoryResponseViewModel : BaseEntityWrapper<CrewMonthHistoryResponse>
     {
 
         /// <summary>
@@ -132,27 +132,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
-        /// Transaction Date
-        /// </summary>
-        /// 
-        public DateTime TransactionDate
-        {
-            // With no entity this returns DateTime.MinValue rather than a missing value.
-            get { return Entity == null ? default(DateTime) : Entity.TransactionDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.TransactionDate, value))
-                    {
-                        Entity.TransactionDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TransactionDate);
-                }
-            }
-        }
-        /// <summary>
         /// Is Watch
         /// </summary>
         /// 
@@ -173,28 +152,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
-        /// Status
-        /// </summary>
-        /// 
-        public WorkAndRestStatus? Status
-        {
-            // Null means no status yet. CanEditCrewHours treats null like any status other than
-            // Approved.
-            get { return Entity == null ? default(WorkAndRestStatus?) : Entity.Status; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.Status, value))
-                    {
-                        Entity.Status = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Status);
-                }
-            }
-        }
-        /// <summary>
         /// Is Cancelled
         /// </summary>
         /// 
@@ -211,26 +168,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsCancelled);
-                }
-            }
-        }
-        /// <summary>
-        /// Approved Date
-        /// </summary>
-        /// 
-        public DateTime? ApprovedDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.ApprovedDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ApprovedDate, value))
-                    {
-                        Entity.ApprovedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ApprovedDate);
                 }
             }
         }
@@ -1490,7 +1427,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             InitialiseHours();
         }
-        private string _newComment;
         public string NewComment
         {
             get { return _newComment; }
@@ -1504,7 +1440,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        private List<TransactionComments> _comments;
         public List<TransactionComments> Comments
         {
             get { return _comments; }
@@ -1512,8 +1447,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // other holder of it sees it emptied.
             set { Set(() => Comments, ref _comments, value); }
         }
-
-        private bool _isCommentRequired;
         public bool IsCommentRequired
         {
             get { return _isCommentRequired; }
@@ -1521,56 +1454,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // stored flags; nothing in this class sets them from Comments or CommentCount.
             set { Set(() => IsCommentRequired, ref _isCommentRequired, value); }
         }
-
-        private bool _isCommentIgnored;
         public bool IsCommentIgnored
         {
             get { return _isCommentIgnored; }
             set { Set(() => IsCommentIgnored, ref _isCommentIgnored, value); }
         }
-
-        private bool _isCommentAvailable;
         public bool IsCommentAvailable
         {
             get { return _isCommentAvailable; }
             set { Set(() => IsCommentAvailable, ref _isCommentAvailable, value); }
         }
-
-        public bool CanEditCrewHours
-        {
-            get
-            {
-                // Approved always locks the hours, whatever the permissions, and the security key
-                // is then not looked up at all. Otherwise editing is allowed in vessel view, or
-                // elsewhere only when the WorkAndRest security key grants permission. The value is
-                // worked out on every read, and nothing here raises a change for it when Status
-                // changes, so a binding refreshes only when something else raises it.
-                return Status != WorkAndRestStatus.Approved && (IsVesselView || VMService.ModuleService.GetSecurityKey("WorkAndRest", "903FBB7F-5584-4075-B766-AEAB565E66EB").Permission);
-            }
-        }
-
-        private bool _isCommentCount;
         public bool IsCommentCount
         {
             get { return _isCommentCount; }
             set { Set(() => IsCommentCount, ref _isCommentCount, value); }
         }
-
-        private bool _isInitialLoad;
         public bool IsInitialLoad
         {
             get { return _isInitialLoad; }
             set { Set(() => IsInitialLoad, ref _isInitialLoad, value); }
         }
-        private bool _isSelected;
         public bool IsSelected
         {
             get { return _isSelected; }
             set { Set(() => IsSelected, ref _isSelected, value); }
         }
-
-
-        private bool _isChecked;
         public bool IsChecked
         {
             get { return _isChecked; }
@@ -1583,17 +1491,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _onIsWorkAndRestRecordUpdated?.Invoke();
             }
         }
-        public bool IsViolation
-        {
-            get
-            {
-                // True when the entity has at least one crew error of any kind. A missing entity
-                // or a null error list counts as no violation. Computed on each read; no change is
-                // raised here when CrewErrors changes.
-                return Entity != null && Entity.CrewErrors != null && Entity.CrewErrors.Any();
-            }
-        }
-        private bool _isRowEnable;
         public bool IsRowEnable
         {
             get { return _isRowEnable; }
@@ -1601,21 +1498,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // CanEditCrewHours or Status.
             set { Set(() => IsRowEnable, ref _isRowEnable, value); }
         }
-
-        private bool _isWarning;
         public bool IsWarning
         {
             get { return _isWarning; }
             set { Set(() => IsWarning, ref _isWarning, value); }
         }
-
-        private bool _isCheckBoxEnable;
         public bool IsCheckBoxEnable
         {
             get { return _isCheckBoxEnable; }
             set { Set(() => IsCheckBoxEnable, ref _isCheckBoxEnable, value); }
         }
-        private int _crewErrorsCount;
         public int CrewErrorsCount
         {
             get { return _crewErrorsCount; }
@@ -1623,220 +1515,163 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Entity.CrewErrors.
             set { Set(() => CrewErrorsCount, ref _crewErrorsCount, value); }
         }
-
-        public bool IsWeekError
-        {
-            get
-            {
-                // Narrower than IsViolation: only errors flagged IsWeekError count. So IsWeekError
-                // implies IsViolation, but not the reverse.
-                return Entity != null && Entity.CrewErrors != null && Entity.CrewErrors.Where(x => x.IsWeekError).Any();
-            }
-        }
-
-        private string _firstName;
         public string FirstName
         {
             get { return _firstName; }
             set { Set(() => FirstName, ref _firstName, value); }
         }
-
-        private string _surname;
         public string Surname
         {
             get { return _surname; }
             set { Set(() => Surname, ref _surname, value); }
         }
-        /// <summary>
-        /// Hour00 covers HourCount1 and HourCount2; each later hour covers the next two slots, so
-        /// Hour23 covers HourCount47 and HourCount48.
-        /// </summary>
-        private CrewHourStateViewModel _hour00;
         public CrewHourStateViewModel Hour00
         {
             get { return _hour00; }
             set { Set(() => Hour00, ref _hour00, value); }
         }
-        private CrewHourStateViewModel _hour01;
         public CrewHourStateViewModel Hour01
         {
             get { return _hour01; }
             set { Set(() => Hour01, ref _hour01, value); }
         }
-        private CrewHourStateViewModel _hour02;
         public CrewHourStateViewModel Hour02
         {
             get { return _hour02; }
             set { Set(() => Hour02, ref _hour02, value); }
         }
-        private CrewHourStateViewModel _hour03;
         public CrewHourStateViewModel Hour03
         {
             get { return _hour03; }
             set { Set(() => Hour03, ref _hour03, value); }
         }
-        private CrewHourStateViewModel _hour04;
         public CrewHourStateViewModel Hour04
         {
             get { return _hour04; }
             set { Set(() => Hour04, ref _hour04, value); }
         }
-        private CrewHourStateViewModel _hour05;
         public CrewHourStateViewModel Hour05
         {
             get { return _hour05; }
             set { Set(() => Hour05, ref _hour05, value); }
         }
-        private CrewHourStateViewModel _hour06;
         public CrewHourStateViewModel Hour06
         {
             get { return _hour06; }
             set { Set(() => Hour06, ref _hour06, value); }
         }
-        private CrewHourStateViewModel _hour07;
         public CrewHourStateViewModel Hour07
         {
             get { return _hour07; }
             set { Set(() => Hour07, ref _hour07, value); }
         }
-        private CrewHourStateViewModel _hour08;
         public CrewHourStateViewModel Hour08
         {
             get { return _hour08; }
             set { Set(() => Hour08, ref _hour08, value); }
         }
-        private CrewHourStateViewModel _hour09;
         public CrewHourStateViewModel Hour09
         {
             get { return _hour09; }
             set { Set(() => Hour09, ref _hour09, value); }
         }
-        private CrewHourStateViewModel _hour10;
 
         public CrewHourStateViewModel Hour10
         {
             get { return _hour10; }
             set { Set(() => Hour10, ref _hour10, value); }
         }
-
-        private CrewHourStateViewModel _hour11;
         public CrewHourStateViewModel Hour11
         {
             get { return _hour11; }
             set { Set(() => Hour11, ref _hour11, value); }
         }
-        private CrewHourStateViewModel _hour12;
         public CrewHourStateViewModel Hour12
         {
             get { return _hour12; }
             set { Set(() => Hour12, ref _hour12, value); }
         }
-        private CrewHourStateViewModel _hour13;
         public CrewHourStateViewModel Hour13
         {
             get { return _hour13; }
             set { Set(() => Hour13, ref _hour13, value); }
         }
-        private CrewHourStateViewModel _hour14;
         public CrewHourStateViewModel Hour14
         {
             get { return _hour14; }
             set { Set(() => Hour14, ref _hour14, value); }
         }
-        private CrewHourStateViewModel _hour15;
         public CrewHourStateViewModel Hour15
         {
             get { return _hour15; }
             set { Set(() => Hour15, ref _hour15, value); }
         }
-        private CrewHourStateViewModel _hour16;
         public CrewHourStateViewModel Hour16
         {
             get { return _hour16; }
             set { Set(() => Hour16, ref _hour16, value); }
         }
-        private CrewHourStateViewModel _hour17;
         public CrewHourStateViewModel Hour17
         {
             get { return _hour17; }
             set { Set(() => Hour17, ref _hour17, value); }
         }
-        private CrewHourStateViewModel _hour18;
         public CrewHourStateViewModel Hour18
         {
             get { return _hour18; }
             set { Set(() => Hour18, ref _hour18, value); }
         }
-        private CrewHourStateViewModel _hour19;
         public CrewHourStateViewModel Hour19
         {
             get { return _hour19; }
             set { Set(() => Hour19, ref _hour19, value); }
         }
-        private CrewHourStateViewModel _hour20;
         public CrewHourStateViewModel Hour20
         {
             get { return _hour20; }
             set { Set(() => Hour20, ref _hour20, value); }
         }
-        private CrewHourStateViewModel _hour21;
         public CrewHourStateViewModel Hour21
         {
             get { return _hour21; }
             set { Set(() => Hour21, ref _hour21, value); }
         }
-        private CrewHourStateViewModel _hour22;
         public CrewHourStateViewModel Hour22
         {
             get { return _hour22; }
             set { Set(() => Hour22, ref _hour22, value); }
         }
-        private CrewHourStateViewModel _hour23;
         public CrewHourStateViewModel Hour23
         {
             get { return _hour23; }
             set { Set(() => Hour23, ref _hour23, value); }
         }
-        /// <summary>
-        /// Totals are in hours, start at 0 and are moved only in steps of 0.5 and 1.0 by
-        /// OnHourStatusChange. Setting one from outside changes the base that later deltas are
-        /// applied to, and nothing corrects it afterwards.
-        /// </summary>
-        private double _totalNormalHours;
         public double TotalNormalHours
         {
             get { return _totalNormalHours; }
             set { Set(() => TotalNormalHours, ref _totalNormalHours, value); }
         }
-        private double _totalOverTimeHours;
         public double TotalOverTimeHours
         {
             get { return _totalOverTimeHours; }
             set { Set(() => TotalOverTimeHours, ref _totalOverTimeHours, value); }
         }
-        private double _totalDrillHours;
         public double TotalDrillHours
         {
             get { return _totalDrillHours; }
             set { Set(() => TotalDrillHours, ref _totalDrillHours, value); }
         }
-        private double _totalMedicalHours;
         public double TotalMedicalHours
         {
             get { return _totalMedicalHours; }
             set { Set(() => TotalMedicalHours, ref _totalMedicalHours, value); }
         }
-        /// <summary>
-        /// Excludes medical time; see OnHourStatusChange.
-        /// </summary>
-        private double _totalHours;
         public double TotalHours
         {
             get { return _totalHours; }
             set { Set(() => TotalHours, ref _totalHours, value); }
 
         }
-        private double _totalRestHours;
         public double TotalRestHours
         {
             // Always 24 minus TotalHours after an hour change, so it includes medical time. It is
@@ -1845,40 +1680,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => TotalRestHours, ref _totalRestHours, value); }
 
         }
-        private KPI _workAndRestStatusColour;
         public KPI WorkAndRestStatusColour
         {
             get { return _workAndRestStatusColour; }
             set { Set(() => WorkAndRestStatusColour, ref _workAndRestStatusColour, value); }
         }
-
-        private string _workAndRestStatusShortCode;
         public string WorkAndRestStatusShortCode
         {
             get { return _workAndRestStatusShortCode; }
             set { Set(() => WorkAndRestStatusShortCode, ref _workAndRestStatusShortCode, value); }
         }
-
-        private string _workAndRestStatusDescription;
         public string WorkAndRestStatusDescription
         {
             get { return _workAndRestStatusDescription; }
             set { Set(() => WorkAndRestStatusDescription, ref _workAndRestStatusDescription, value); }
-        }
-        /// <summary>
-        /// Chains to the three-argument constructor, so the hour cells already exist when this body
-        /// runs. The date is written straight to the entity, bypassing the TransactionDate setter,
-        /// so it neither marks the record dirty nor raises PropertyChanged. With a null entity the
-        /// date is dropped.
-        /// </summary>
-        public CrewMonthHistoryResponseViewModel(CrewMonthHistoryResponse entity, INavigationContext context, DateTime date, Action onIsWorkAndRestRecordUpdated, bool isStartMarkingDirty)
-           : this(entity, context, isStartMarkingDirty)
-        {
-            if (Entity != null)
-                Entity.TransactionDate = date;
-            // Assigned last. Until this line the callback field is null and every invocation of it
-            // is skipped.
-            _onIsWorkAndRestRecordUpdated = onIsWorkAndRestRecordUpdated;
         }
 
         public CrewMonthHistoryResponseViewModel(CrewMonthHistoryResponse entity, INavigationContext context, Action onIsWorkAndRestRecordUpdated, bool isStartMarkingDirty)
@@ -1886,709 +1701,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Same as the constructor above, without setting the date.
             _onIsWorkAndRestRecordUpdated = onIsWorkAndRestRecordUpdated;
-        }
-
-        /// <summary>
-        /// Creates one cell per hour, each reporting its changes to OnHourStatusChange. This runs
-        /// from the constructors through OnInitialised, before any owner callback is assigned. Any
-        /// hour change reported while a constructor is still running therefore moves the totals but
-        /// notifies no one.
-        /// </summary>
-        private void InitialiseHours()
-        {
-            Hour00 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour01 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour02 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour03 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour04 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour05 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour06 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour07 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour08 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour09 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour10 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour11 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour12 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour13 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour14 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour15 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour16 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour17 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour18 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour19 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour20 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour21 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour22 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour23 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-        }
-
-        /// <summary>
-        /// Maps an hour column "00" to "23" onto its two half-hour slots: hour h goes to
-        /// HourCount(2h+1) and HourCount(2h+2). Example: "13" writes HourCount27 and HourCount28.
-        /// The column must be exactly two digits. "7" or any other string matches no case and
-        /// leaves every slot unchanged, while OnHourStatusChange still changes the totals. Each
-        /// write goes through the property setter, so it marks the record dirty only when the code
-        /// differs.
-        /// </summary>
-        private void UpdateHours(string currentColumn, byte firstHalf, byte secondHalf)
-        {
-            switch (currentColumn)
-            {
-                case "00":
-                    {
-                        HourCount1 = firstHalf;
-                        HourCount2 = secondHalf;
-                    }
-                    break;
-                case "01":
-                    {
-                        HourCount3 = firstHalf;
-                        HourCount4 = secondHalf;
-                    }
-                    break;
-                case "02":
-                    {
-                        HourCount5 = firstHalf;
-                        HourCount6 = secondHalf;
-                    }
-                    break;
-                case "03":
-                    {
-                        HourCount7 = firstHalf;
-                        HourCount8 = secondHalf;
-                    }
-                    break;
-                case "04":
-                    {
-                        HourCount9 = firstHalf;
-                        HourCount10 = secondHalf;
-                    }
-                    break;
-                case "05":
-                    {
-                        HourCount11 = firstHalf;
-                        HourCount12 = secondHalf;
-                    }
-                    break;
-                case "06":
-                    {
-                        HourCount13 = firstHalf;
-                        HourCount14 = secondHalf;
-                    }
-                    break;
-                case "07":
-                    {
-                        HourCount15 = firstHalf;
-                        HourCount16 = secondHalf;
-                    }
-                    break;
-                case "08":
-                    {
-                        HourCount17 = firstHalf;
-                        HourCount18 = secondHalf;
-                    }
-                    break;
-                case "09":
-                    {
-                        HourCount19 = firstHalf;
-                        HourCount20 = secondHalf;
-                    }
-                    break;
-                case "10":
-                    {
-                        HourCount21 = firstHalf;
-                        HourCount22 = secondHalf;
-                    }
-                    break;
-                case "11":
-                    {
-                        HourCount23 = firstHalf;
-                        HourCount24 = secondHalf;
-                    }
-                    break;
-                case "12":
-                    {
-                        HourCount25 = firstHalf;
-                        HourCount26 = secondHalf;
-                    }
-                    break;
-                case "13":
-                    {
-                        HourCount27 = firstHalf;
-                        HourCount28 = secondHalf;
-                    }
-                    break;
-                case "14":
-                    {
-                        HourCount29 = firstHalf;
-                        HourCount30 = secondHalf;
-                    }
-                    break;
-                case "15":
-                    {
-                        HourCount31 = firstHalf;
-                        HourCount32 = secondHalf;
-                    }
-                    break;
-                case "16":
-                    {
-                        HourCount33 = firstHalf;
-                        HourCount34 = secondHalf;
-                    }
-                    break;
-                case "17":
-                    {
-                        HourCount35 = firstHalf;
-                        HourCount36 = secondHalf;
-                    }
-                    break;
-                case "18":
-                    {
-                        HourCount37 = firstHalf;
-                        HourCount38 = secondHalf;
-                    }
-                    break;
-                case "19":
-                    {
-                        HourCount39 = firstHalf;
-                        HourCount40 = secondHalf;
-                    }
-                    break;
-                case "20":
-                    {
-                        HourCount41 = firstHalf;
-                        HourCount42 = secondHalf;
-                    }
-                    break;
-                case "21":
-                    {
-                        HourCount43 = firstHalf;
-                        HourCount44 = secondHalf;
-                    }
-                    break;
-                case "22":
-                    {
-                        HourCount45 = firstHalf;
-                        HourCount46 = secondHalf;
-                    }
-                    break;
-                // The last hour fills slots 47 and 48, so the 24 columns cover exactly the 48
-                // slots with no gap or overlap.
-                case "23":
-                    {
-                        HourCount47 = firstHalf;
-                        HourCount48 = secondHalf;
-                    }
-                    break;
-            }
-        }
-        /// <summary>
-        /// Keeps the running totals in step with one hour cell. The old state's share is taken off
-        /// first, then the new state's share is added and the hour's two half-hour slots are
-        /// rewritten. The totals change only by these deltas and are never rebuilt from the
-        /// HourCount fields. So each change of a cell must reach this method exactly once, and the
-        /// totals must already agree with the cells before the first call. Example: an hour going
-        /// from NormalHour to OvertimeFirstHalfAndNormalSecondHalf takes 1.0 off normal, then adds
-        /// 0.5 to overtime and 0.5 to normal. That leaves normal down 0.5 and overtime up 0.5.
-        /// </summary>
-        private void OnHourStatusChange(WorkAndRestHourState previousState, WorkAndRestHourState currentState, string currentColumn)
-        {
-            // Every ErrorTemplate state counts exactly like its plain twin; the totals do not
-            // depend on the template. A state listed in neither switch adds and removes nothing.
-            switch (previousState)
-            {
-                // Rest adds nothing to any total, so there is nothing to take off.
-                case WorkAndRestHourState.RestHour:
-                    {
-
-                    }
-                    break;
-                case WorkAndRestHourState.NormalSecondHalf:
-                case WorkAndRestHourState.NormalFirstHalf:
-                case WorkAndRestHourState.NormalSecondHalfErrorTemplate:
-                case WorkAndRestHourState.NormalFirstHalfErrorTemplate:
-                    {
-                        // A single half-hour of one kind counts 0.5, whichever half it sits in.
-                        TotalNormalHours -= 0.5;
-                    }
-                    break;
-                case WorkAndRestHourState.OvertimeSecondHalf:
-                case WorkAndRestHourState.OvertimeFirstHalf:
-                case WorkAndRestHourState.OvertimeSecondHalfErrorTemplate:
-                case WorkAndRestHourState.OvertimeFirstHalfErrorTemplate:
-                    {
-                        TotalOverTimeHours -= 0.5;
-                    }
-                    break;
-                case WorkAndRestHourState.DrillFirstHalf:
-                case WorkAndRestHourState.DrillSecondHalf:
-                case WorkAndRestHourState.DrillFirstHalfErrorTemplate:
-                case WorkAndRestHourState.DrillSecondHalfErrorTemplate:
-                    {
-                        TotalDrillHours -= 0.5;
-                    }
-                    break;
-                // A whole hour of one kind counts 1.0 against that kind only.
-                case WorkAndRestHourState.NormalHour:
-                case WorkAndRestHourState.NormalHourErrorTemplate:
-                    {
-                        TotalNormalHours -= 1.0;
-                    }
-                    break;
-                // A mixed hour takes 0.5 off each of its two kinds, whichever kind is in which
-                // half.
-                case WorkAndRestHourState.NormalFirstHourAndOvertimeSecondHalf:
-                case WorkAndRestHourState.OvertimeFirstHalfAndNormalSecondHalf:
-                case WorkAndRestHourState.NormalFirstHourAndOvertimeSecondHalfErrorTemplate:
-                case WorkAndRestHourState.OvertimeFirstHalfAndNormalSecondHalfErrorTemplate:
-                    {
-                        TotalNormalHours -= 0.5;
-                        TotalOverTimeHours -= 0.5;
-                    }
-                    break;
-                case WorkAndRestHourState.DrillFirstHalfAndNormalSecondHalf:
-                case WorkAndRestHourState.NormalFirstHalfAndDrillSecondHalf:
-                case WorkAndRestHourState.DrillFirstHalfAndNormalSecondHalfErrorTemplate:
-                case WorkAndRestHourState.NormalFirstHalfAndDrillSecondHalfErrorTemplate:
-                    {
-                        TotalNormalHours -= 0.5;
-                        TotalDrillHours -= 0.5;
-                    }
-                    break;
-                case WorkAndRestHourState.DrillFirstHalfAndOvertimeSecondHalf:
-                case WorkAndRestHourState.OvertimeFirstHalfAndDrillSecondHalf:
-                case WorkAndRestHourState.DrillFirstHalfAndOvertimeSecondHalfErrorTemplate:
-                case WorkAndRestHourState.OvertimeFirstHalfAndDrillSecondHalfErrorTemplate:
-                    {
-                        TotalOverTimeHours -= 0.5;
-                        TotalDrillHours -= 0.5;
-                    }
-                    break;
-                case WorkAndRestHourState.OvertimeHour:
-                case WorkAndRestHourState.OvertimeHourErrorTemplate:
-                    {
-                        TotalOverTimeHours -= 1.0;
-                    }
-                    break;
-                case WorkAndRestHourState.DrillHour:
-                case WorkAndRestHourState.DrillHourErrorTemplate:
-                    {
-                        TotalDrillHours -= 1.0;
-                    }
-                    break;
-                // Medical is taken off its own total here, but TotalHours below leaves medical
-                // out.
-                case WorkAndRestHourState.MedicalHour:
-                case WorkAndRestHourState.MedicalHourErrorTemplate:
-                    {
-                        TotalMedicalHours -= 1.0;
-                    }
-                    break;
-                case WorkAndRestHourState.MedicalFirstHalf:
-                case WorkAndRestHourState.MedicalSecondHalf:
-                case WorkAndRestHourState.MedicalFirstHalfErrorTemplate:
-                case WorkAndRestHourState.MedicalSecondHalfErrorTemplate:
-                    {
-                        TotalMedicalHours -= 0.5;
-                    }
-                    break;
-                // Mixed hours with medical take 0.5 off medical and 0.5 off the other kind.
-                case WorkAndRestHourState.MedicalFirstHalfAndNormalSecondHalf:
-                case WorkAndRestHourState.NormalFirstHalfAndMedicalSecondHalf:
-                case WorkAndRestHourState.MedicalFirstHalfAndNormalSecondHalfErrorTemplate:
-                case WorkAndRestHourState.NormalFirstHalfAndMedicalSecondHalfErrorTemplate:
-                    {
-                        TotalMedicalHours -= 0.5;
-                        TotalNormalHours -= 0.5;
-                    }
-                    break;
-                case WorkAndRestHourState.MedicalFirstHalfAndDrillSecondHalf:
-                case WorkAndRestHourState.DrillFirstHalfAndMedicalSecondHalf:
-                case WorkAndRestHourState.MedicalFirstHalfAndDrillSecondHalfErrorTemplate:
-                case WorkAndRestHourState.DrillFirstHalfAndMedicalSecondHalfErrorTemplate:
-                    {
-                        TotalMedicalHours -= 0.5;
-                        TotalDrillHours -= 0.5;
-                    }
-                    break;
-                case WorkAndRestHourState.MedicalFirstHalfAndOvertimeSecondHalf:
-                case WorkAndRestHourState.OvertimeFirstHalfAndMedicalSecondHalf:
-                case WorkAndRestHourState.MedicalFirstHalfAndOvertimeSecondHalfErrorTemplate:
-                case WorkAndRestHourState.OvertimeFirstHalfAndMedicalSecondHalfErrorTemplate:
-                    {
-                        TotalMedicalHours -= 0.5;
-                        TotalOverTimeHours -= 0.5;
-                    }
-                    break;
-            }
-            // Second phase. Previous and current state may be the same; the totals then come out
-            // unchanged, and the slots are rewritten with the same codes, which does not mark the
-            // record dirty. The pair passed to UpdateHours is first half, then second half. It
-            // uses 0 rest, 1 normal, 2 overtime, 3 drill and 4 medical, and these codes are what
-            // the entity stores.
-            switch (currentState)
-            {
-                // Rest changes no total but still writes 0,0, so the entity's two slots for this
-                // hour are cleared.
-                case WorkAndRestHourState.RestHour:
-                    {
-                        UpdateHours(currentColumn, 0, 0);
-                    }
-                    break;
-                // Second-half-only states write 0 in the first half and the kind's code in the
-                // second.
-                case WorkAndRestHourState.NormalSecondHalf:
-                case WorkAndRestHourState.NormalSecondHalfErrorTemplate:
-                    {
-                        TotalNormalHours += 0.5;
-                        UpdateHours(currentColumn, 0, 1);
-                    }
-                    break;
-                case WorkAndRestHourState.OvertimeSecondHalf:
-                case WorkAndRestHourState.OvertimeSecondHalfErrorTemplate:
-                    {
-                        TotalOverTimeHours += 0.5;
-                        UpdateHours(currentColumn, 0, 2);
-                    }
-                    break;
-                case WorkAndRestHourState.DrillSecondHalf:
-                case WorkAndRestHourState.DrillSecondHalfErrorTemplate:
-                    {
-                        TotalDrillHours += 0.5;
-                        UpdateHours(currentColumn, 0, 3);
-                    }
-                    break;
-                // First-half-only states write the kind's code first and 0 second.
-                case WorkAndRestHourState.NormalFirstHalf:
-                case WorkAndRestHourState.NormalFirstHalfErrorTemplate:
-                    {
-                        TotalNormalHours += 0.5;
-                        UpdateHours(currentColumn, 1, 0);
-                    }
-                    break;
-                case WorkAndRestHourState.NormalHour:
-                case WorkAndRestHourState.NormalHourErrorTemplate:
-                    {
-                        UpdateHours(currentColumn, 1, 1);
-                        TotalNormalHours += 1.0;
-
-                    }
-                    break;
-                // This state counts 0.5 normal and 0.5 overtime and writes 1,2, matching
-                // NormalFirstHourAndOvertimeSecondHalf in the first switch.
-                case WorkAndRestHourState.NormalFirstHourAndOvertimeSecondHalf:
-                case WorkAndRestHourState.NormalFirstHourAndOvertimeSecondHalfErrorTemplate:
-                    {
-                        TotalNormalHours += 0.5;
-                        TotalOverTimeHours += 0.5;
-                        UpdateHours(currentColumn, 1, 2);
-                    }
-                    break;
-                case WorkAndRestHourState.NormalFirstHalfAndDrillSecondHalf:
-                case WorkAndRestHourState.NormalFirstHalfAndDrillSecondHalfErrorTemplate:
-                    {
-                        TotalNormalHours += 0.5;
-                        TotalDrillHours += 0.5;
-                        UpdateHours(currentColumn, 1, 3);
-                    }
-                    break;
-                case WorkAndRestHourState.OvertimeFirstHalf:
-                case WorkAndRestHourState.OvertimeFirstHalfErrorTemplate:
-                    {
-                        TotalOverTimeHours += 0.5;
-                        UpdateHours(currentColumn, 2, 0);
-                    }
-                    break;
-                case WorkAndRestHourState.OvertimeFirstHalfAndNormalSecondHalf:
-                case WorkAndRestHourState.OvertimeFirstHalfAndNormalSecondHalfErrorTemplate:
-                    {
-                        TotalOverTimeHours += 0.5;
-                        TotalNormalHours += 0.5;
-                        UpdateHours(currentColumn, 2, 1);
-                    }
-                    break;
-                case WorkAndRestHourState.OvertimeHour:
-                case WorkAndRestHourState.OvertimeHourErrorTemplate:
-                    {
-                        TotalOverTimeHours += 1.0;
-                        UpdateHours(currentColumn, 2, 2);
-                    }
-                    break;
-                case WorkAndRestHourState.OvertimeFirstHalfAndDrillSecondHalf:
-                case WorkAndRestHourState.OvertimeFirstHalfAndDrillSecondHalfErrorTemplate:
-                    {
-                        TotalOverTimeHours += 0.5;
-                        TotalDrillHours += 0.5;
-                        UpdateHours(currentColumn, 2, 3);
-                    }
-                    break;
-                case WorkAndRestHourState.DrillFirstHalf:
-                case WorkAndRestHourState.DrillFirstHalfErrorTemplate:
-                    {
-                        TotalDrillHours += 0.5;
-                        UpdateHours(currentColumn, 3, 0);
-                    }
-                    break;
-                case WorkAndRestHourState.DrillFirstHalfAndNormalSecondHalf:
-                case WorkAndRestHourState.DrillFirstHalfAndNormalSecondHalfErrorTemplate:
-                    {
-                        TotalDrillHours += 0.5;
-                        TotalNormalHours += 0.5;
-                        UpdateHours(currentColumn, 3, 1);
-                    }
-                    break;
-                case WorkAndRestHourState.DrillFirstHalfAndOvertimeSecondHalf:
-                case WorkAndRestHourState.DrillFirstHalfAndOvertimeSecondHalfErrorTemplate:
-                    {
-                        TotalDrillHours += 0.5;
-                        TotalOverTimeHours += 0.5;
-                        UpdateHours(currentColumn, 3, 2);
-                    }
-                    break;
-                case WorkAndRestHourState.DrillHour:
-                case WorkAndRestHourState.DrillHourErrorTemplate:
-                    {
-                        TotalDrillHours += 1.0;
-                        UpdateHours(currentColumn, 3, 3);
-                    }
-                    break;
-                // A whole medical hour writes 4,4 and adds 1.0 to TotalMedicalHours only.
-                case WorkAndRestHourState.MedicalHour:
-                case WorkAndRestHourState.MedicalHourErrorTemplate:
-                    {
-                        TotalMedicalHours += 1.0;
-                        UpdateHours(currentColumn, 4, 4);
-                    }
-                    break;
-                case WorkAndRestHourState.MedicalFirstHalf:
-                case WorkAndRestHourState.MedicalFirstHalfErrorTemplate:
-                    {
-                        TotalMedicalHours += 0.5;
-                        UpdateHours(currentColumn, 4, 0);
-                    }
-                    break;
-                case WorkAndRestHourState.MedicalSecondHalf:
-                case WorkAndRestHourState.MedicalSecondHalfErrorTemplate:
-                    {
-                        TotalMedicalHours += 0.5;
-                        UpdateHours(currentColumn, 0, 4);
-                    }
-                    break;
-                case WorkAndRestHourState.MedicalFirstHalfAndNormalSecondHalf:
-                case WorkAndRestHourState.MedicalFirstHalfAndNormalSecondHalfErrorTemplate:
-                    {
-                        TotalMedicalHours += 0.5;
-                        TotalNormalHours += 0.5;
-                        UpdateHours(currentColumn, 4, 1);
-                    }
-                    break;
-                // Same totals as MedicalFirstHalfAndNormalSecondHalf; only the slot order differs,
-                // 1,4 instead of 4,1.
-                case WorkAndRestHourState.NormalFirstHalfAndMedicalSecondHalf:
-                case WorkAndRestHourState.NormalFirstHalfAndMedicalSecondHalfErrorTemplate:
-                    {
-                        TotalMedicalHours += 0.5;
-                        TotalNormalHours += 0.5;
-                        UpdateHours(currentColumn, 1, 4);
-                    }
-                    break;
-                case WorkAndRestHourState.MedicalFirstHalfAndDrillSecondHalf:
-                case WorkAndRestHourState.MedicalFirstHalfAndDrillSecondHalfErrorTemplate:
-                    {
-                        TotalMedicalHours += 0.5;
-                        TotalDrillHours += 0.5;
-                        UpdateHours(currentColumn, 4, 3);
-                    }
-                    break;
-                case WorkAndRestHourState.DrillFirstHalfAndMedicalSecondHalf:
-                case WorkAndRestHourState.DrillFirstHalfAndMedicalSecondHalfErrorTemplate:
-                    {
-                        TotalMedicalHours += 0.5;
-                        TotalDrillHours += 0.5;
-                        UpdateHours(currentColumn, 3, 4);
-                    }
-                    break;
-                case WorkAndRestHourState.MedicalFirstHalfAndOvertimeSecondHalf:
-                case WorkAndRestHourState.MedicalFirstHalfAndOvertimeSecondHalfErrorTemplate:
-                    {
-                        TotalMedicalHours += 0.5;
-                        TotalOverTimeHours += 0.5;
-                        UpdateHours(currentColumn, 4, 2);
-                    }
-                    break;
-                case WorkAndRestHourState.OvertimeFirstHalfAndMedicalSecondHalf:
-                case WorkAndRestHourState.OvertimeFirstHalfAndMedicalSecondHalfErrorTemplate:
-                    {
-                        TotalMedicalHours += 0.5;
-                        TotalOverTimeHours += 0.5;
-                        UpdateHours(currentColumn, 2, 4);
-                    }
-                    break;
-            }
-
-            // TotalHours is normal plus overtime plus drill only. Medical time is adjusted above
-            // but not added here, so it ends up inside TotalRestHours. Example: 8 normal, 2
-            // overtime, 1 drill and 1.5 medical give TotalHours 11 and TotalRestHours 13.
-            TotalHours = TotalNormalHours + TotalOverTimeHours + TotalDrillHours;
-            // Rest is the remainder of a 24-hour day, not a count of rest cells. Every total moves
-            // in steps of 0.5 or 1.0, which a double holds exactly, so repeated additions and
-            // subtractions build up no rounding error.
-            TotalRestHours = 24 - TotalHours;
-            // The owner is told only after both the totals and the slots are updated, so it sees
-            // them agree. The callback is null when no constructor supplied one, and again after
-            // Cleanup.
-            _onIsWorkAndRestRecordUpdated?.Invoke();
-        }
-
-        /// <summary>
-        /// Invoked after every hour change and every IsChecked set. Null until one of the
-        /// constructors that take it runs, and null again after Cleanup.
-        /// </summary>
-        private Action _onIsWorkAndRestRecordUpdated;
-        /// <summary>
-        /// Releases the comments, the owner callback and all 24 hour cells, then the base. The
-        /// callback is dropped before the cells are cleaned up, so any hour change raised during
-        /// their cleanup still moves the totals but no longer reaches the owner. Backing fields are
-        /// cleared directly, so no PropertyChanged is raised for Comments or Hour00 to Hour23. A
-        /// second call finds these fields null and skips them.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_comments != null)
-            {
-                // Empties the list object that was handed to Comments, which is the caller's own
-                // list, before dropping the reference.
-                _comments.Clear();
-                _comments = null;
-            }
-            if (_onIsWorkAndRestRecordUpdated != null)
-            {
-                _onIsWorkAndRestRecordUpdated = null;
-            }
-            if (_hour00 != null)
-            {
-                // Each cell is cleaned before its field is nulled, so its cleanup runs once
-                // through this path.
-                _hour00.Cleanup();
-                _hour00 = null;
-            }
-            if (_hour01 != null)
-            {
-                _hour01.Cleanup();
-                _hour01 = null;
-            }
-            if (_hour02 != null)
-            {
-                _hour02.Cleanup();
-                _hour02 = null;
-            }
-            if (_hour03 != null)
-            {
-                _hour03.Cleanup();
-                _hour03 = null;
-            }
-            if (_hour04 != null)
-            {
-                _hour04.Cleanup();
-                _hour04 = null;
-            }
-            if (_hour05 != null)
-            {
-                _hour05.Cleanup();
-                _hour05 = null;
-            }
-            if (_hour06 != null)
-            {
-                _hour06.Cleanup();
-                _hour06 = null;
-            }
-            if (_hour07 != null)
-            {
-                _hour07.Cleanup();
-                _hour07 = null;
-            }
-            if (_hour08 != null)
-            {
-                _hour08.Cleanup();
-                _hour08 = null;
-            }
-            if (_hour09 != null)
-            {
-                _hour09.Cleanup();
-                _hour09 = null;
-            }
-            if (_hour10 != null)
-            {
-                _hour10.Cleanup();
-                _hour10 = null;
-            }
-            if (_hour11 != null)
-            {
-                _hour11.Cleanup();
-                _hour11 = null;
-            }
-            if (_hour12 != null)
-            {
-                _hour12.Cleanup();
-                _hour12 = null;
-            }
-            if (_hour13 != null)
-            {
-                _hour13.Cleanup();
-                _hour13 = null;
-            }
-            if (_hour14 != null)
-            {
-                _hour14.Cleanup();
-                _hour14 = null;
-            }
-            if (_hour15 != null)
-            {
-                _hour15.Cleanup();
-                _hour15 = null;
-            }
-            if (_hour16 != null)
-            {
-                _hour16.Cleanup();
-                _hour16 = null;
-            }
-            if (_hour17 != null)
-            {
-                _hour17.Cleanup();
-                _hour17 = null;
-            }
-            if (_hour18 != null)
-            {
-                _hour18.Cleanup();
-                _hour18 = null;
-            }
-            if (_hour19 != null)
-            {
-                _hour19.Cleanup();
-                _hour19 = null;
-            }
-            if (_hour20 != null)
-            {
-                _hour20.Cleanup();
-                _hour20 = null;
-            }
-            if (_hour21 != null)
-            {
-                _hour21.Cleanup();
-                _hour21 = null;
-            }
-            if (_hour22 != null)
-            {
-                _hour22.Cleanup();
-                _hour22 = null;
-            }
-            if (_hour23 != null)
-            {
-                _hour23.Cleanup();
-                _hour23 = null;
-            }
-            // The base cleanup runs last, after this class has released its own references.
-            base.Cleanup();
         }
     }
 

@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// reads and writes through to Entity. While Entity is null, getters return the type's default
     /// and setters do nothing, not even raise a change notification.
     /// </summary>
-    public class CrewMonthlyDetailViewModel : BaseEntityWrapper<CrewMonthlyDetail>
+    public partial class CrewMonthlyDetailViewModel : BaseEntityWrapper<CrewMonthlyDetail>
     {
         public Boolean HasDrill
         {
@@ -108,64 +108,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime? TransactionDate
-        {
-            get => Entity == null ? default(DateTime?) : Entity.TransactionDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    OnTransactionDateChanging(ref value);
-                    // These operands are nullable, so two nulls compare equal and null against a
-                    // date counts as a change.
-                    if (!DateTime.Equals(Entity.TransactionDate, value))
-                    {
-                        Entity.TransactionDate = value;
-                        AddIsDirty();
-                        OnTransactionDateChanged();
-                    }
-                    RaisePropertyChanged(() => TransactionDate);
-                }
-            }
-        }
-        public Boolean? IsWatch
-        {
-            get => Entity == null ? default(Boolean?) : Entity.IsWatch;
-            set
-            {
-                if (Entity != null)
-                {
-                    OnIsWatchChanging(ref value);
-                    // Null against false counts as a change, so clearing the flag to null marks
-                    // the wrapper dirty.
-                    if (!Boolean.Equals(Entity.IsWatch, value))
-                    {
-                        Entity.IsWatch = value;
-                        AddIsDirty();
-                        OnIsWatchChanged();
-                    }
-                    RaisePropertyChanged(() => IsWatch);
-                }
-            }
-        }
-        public EvraTo.DataServices.Shared.Enumerations.Vessel.WorkAndRestStatus? Status
-        {
-            get => Entity == null ? default(EvraTo.DataServices.Shared.Enumerations.Vessel.WorkAndRestStatus?) : Entity.Status;
-            set
-            {
-                if (Entity != null)
-                {
-                    OnStatusChanging(ref value);
-                    if (!Object.Equals(Entity.Status, value))
-                    {
-                        Entity.Status = value;
-                        AddIsDirty();
-                        OnStatusChanged();
-                    }
-                    RaisePropertyChanged(() => Status);
-                }
-            }
-        }
         public String WktId
         {
             get => Entity == null ? default(String) : Entity.WktId;
@@ -220,8 +162,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        private KPI _workAndRestStatusColour;
         public KPI WorkAndRestStatusColour
         {
             get
@@ -233,10 +173,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => WorkAndRestStatusColour, ref _workAndRestStatusColour, value);
             }
         }
-
-        
-
-        private String _workAndRestStatusShortCode;
         public String WorkAndRestStatusShortCode
         {
             get
@@ -257,8 +193,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        private String _workAndRestStatusDescription;
         public String WorkAndRestStatusDescription
         {
             get
@@ -270,8 +204,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => WorkAndRestStatusDescription, ref _workAndRestStatusDescription, value);
             }
         }
-
-        private Boolean? _isCurrentDate;
         public Boolean? IsCurrentDate
         {
             get
@@ -283,12 +215,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsCurrentDate, ref _isCurrentDate, value);
             }
         }
-
-        /// <summary>
-        /// This is computed on every read from the three warning flags and has no backing field of
-        /// its own.
-        /// </summary>
-        public Boolean ShowErrorTriangle => HasDrill || HasMedicalLeave || IsErrorWithNoComment;
         /// <summary>
         /// This is rebuilt on every read. With no warning flags set it is an empty string.
         /// </summary>
@@ -320,63 +246,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, false, isStartMarkingDirty, true)
         {
 
-        }
-
-        /// <summary>
-        /// Joins the drill/medical text and the missing-comment text with a single space. For
-        /// example, HasDrill plus IsErrorWithNoComment gives "Has performed a drill on this day.
-        /// Comment is not filled against warning." With no flags set it returns an empty string.
-        /// </summary>
-        private String GetCommentMessage()
-        {
-            String result = string.Empty;
-
-            if (!string.IsNullOrWhiteSpace(GetDrillMedicalMessage()))
-            {
-                result += GetDrillMedicalMessage();
-            }
-
-            if (!string.IsNullOrWhiteSpace(GetErrorWithNoCommentMessage()))
-            {
-                if (!string.IsNullOrWhiteSpace(result))
-                {
-                    result += " ";
-                }
-                result += GetErrorWithNoCommentMessage();
-            }
-
-            return result;
-
-        }
-
-        private String GetDrillMedicalMessage()
-        {
-            // The combined case must be tested first, or the medical-only branch would catch a day
-            // that has both.
-            if (HasMedicalLeave && HasDrill)
-            {
-                return "Has medical leave and performed a drill on this day.";
-            }
-            else if (HasMedicalLeave)
-            {
-                return "Has medical leave on this day.";
-            }
-            else if (HasDrill)
-            {
-                return "Has performed a drill on this day.";
-            }
-            else
-                return String.Empty;
-        }
-
-        private String GetErrorWithNoCommentMessage()
-        {
-            if (IsErrorWithNoComment)
-            {
-                return "Comment is not filled against warning.";
-            }
-            else
-                return String.Empty;
         }
 
         public void OnCrewErrorsChanging(ref List<CrewErrors> value)
@@ -450,23 +319,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public void OnHasDrillChanged()
         {
-        }
-
-        /// <summary>
-        /// Empties and detaches the error list before the base cleanup runs.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (CrewErrors != null)
-            {
-                // Clear empties the list instance itself, which the entity holds too, so any other
-                // holder of the same list also sees it empty.
-                CrewErrors.Clear();
-                // This goes through the property setter, so it also writes null to the entity,
-                // calls AddIsDirty and raises CrewErrors.
-                CrewErrors = null;
-            }
-            base.Cleanup();
         }
     }
 }

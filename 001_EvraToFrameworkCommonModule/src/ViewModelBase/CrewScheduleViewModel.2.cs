@@ -10,66 +10,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wrapper to encapsulate the CrewSchedule Detail.
     /// </summary>
-    public class CrewScheduleViewModel : BaseEntityWrapper<CrewSchedule>
+    public partial class CrewScheduleViewModel : BaseEntityWrapper<CrewSchedule>
     {
+
         #region Properties
-
-        /// <summary>
-        /// Gets or sets the FromDate.
-        /// </summary>
-        public DateTime FromDate
-        { 
-            get
-            { 
-                // With no wrapped entity the getter returns DateTime.MinValue instead of throwing,
-                // so bindings to an empty wrapper still get a value.
-                return Entity != null ? Entity.FromDate : default(DateTime); 
-            }
-            set 
-            { 
-                // A set on a wrapper without an entity is dropped silently and raises no
-                // notification.
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only and ignores Kind, so the same instant
-                    // tagged Local or Unspecified counts as unchanged and does not request the
-                    // dirty mark.
-                    if (!object.Equals(Entity.FromDate, value))
-                    {
-                        Entity.FromDate = value;
-						AddConditionalIsDirty();
-                    }
-                    // Raised even when the value was equal, so every set refreshes bound views. It
-                    // comes after the entity write so listeners read the new value.
-                    RaisePropertyChanged(() => FromDate);
-                }
-            } 
-        }
-
-        /// <summary>
-        /// Gets or sets the ToDate.
-        /// </summary>
-        public DateTime? ToDate
-        { 
-            get
-            { 
-                return Entity != null ? Entity.ToDate : default(DateTime?); 
-            }
-            set 
-            { 
-                if (Entity != null)
-                {
-                    // For nullable dates, null against null is equal and null against any date is
-                    // a change. Kind is ignored as for FromDate.
-                    if (!object.Equals(Entity.ToDate, value))
-                    {
-                        Entity.ToDate = value;
-						AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ToDate);
-                }
-            } 
-        }
 
         /// <summary>
         /// Gets or sets the IsWatch.

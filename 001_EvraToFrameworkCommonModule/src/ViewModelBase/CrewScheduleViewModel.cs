@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a CrewSchedule entity. Every setter is a no-op while Entity is null, so values set
     /// before an entity is attached are lost rather than queued.
     /// </summary>
-    public class CrewScheduleViewModel : BaseEntityWrapper<CrewSchedule>
+    public partial class CrewScheduleViewModel : BaseEntityWrapper<CrewSchedule>
     {
         public DateTime FromDate
         {

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wrapper to encapsulate the CrewServiceDetailRequest Detail.
     /// </summary>
-    public class CrewServiceDetailRequestViewModel : BaseEntityWrapper<CrewServiceDetailRequest>
+    public partial class CrewServiceDetailRequestViewModel : BaseEntityWrapper<CrewServiceDetailRequest>
     {
         #region Properties
 
@@ -66,31 +66,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => DepId);
-                }
-            } 
-        }
-
-        /// <summary>
-        /// Gets or sets the DateOfBirth.
-        /// </summary>
-        public DateTime? DateOfBirth
-        { 
-            get
-            { 
-                return Entity != null ? Entity.DateOfBirth : default(DateTime?); 
-            }
-            set 
-            { 
-                if (Entity != null)
-                {
-                    // Clearing an already empty date is no change, while setting a date on a null
-                    // field is. Two dates with the same ticks but a different Kind count as equal.
-                    if (!object.Equals(Entity.DateOfBirth, value))
-                    {
-                        Entity.DateOfBirth = value;
-						AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DateOfBirth);
                 }
             } 
         }
@@ -285,33 +260,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => RnkId);
-                }
-            } 
-        }
-
-        /// <summary>
-        /// Gets or sets the IsSeafarer.
-        /// </summary>
-        public bool? IsSeafarer
-        { 
-            get
-            { 
-                // Null is returned both when no entity is wrapped and when the entity holds no
-                // value.
-                return Entity != null ? Entity.IsSeafarer : default(bool?); 
-            }
-            set 
-            { 
-                if (Entity != null)
-                {
-                    // Null and false compare unequal, so moving from null to false is a change and
-                    // requests the dirty mark.
-                    if (!object.Equals(Entity.IsSeafarer, value))
-                    {
-                        Entity.IsSeafarer = value;
-						AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsSeafarer);
                 }
             } 
         }

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a CrewServiceDetailRequest. Both properties read as null when no entity is attached,
     /// and setting them then does nothing.
     /// </summary>
-    public class CrewServiceDetailRequestViewModel : BaseEntityWrapper<CrewServiceDetailRequest>
+    public partial class CrewServiceDetailRequestViewModel : BaseEntityWrapper<CrewServiceDetailRequest>
     {
         public DateTime? DateOfBirth
         {

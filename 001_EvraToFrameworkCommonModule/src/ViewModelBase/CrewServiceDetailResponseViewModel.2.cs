@@ -16,31 +16,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// mark it dirty only when the value differs. Selection, department and rank state live only in
     /// this view model and never mark it dirty.
     /// </summary>
-    public class CrewServiceDetailResponseViewModel : BaseEntityWrapper<CrewServiceDetailResponse>
+    public partial class CrewServiceDetailResponseViewModel : BaseEntityWrapper<CrewServiceDetailResponse>
     {
-        /// <summary>
-        /// Optional callbacks. Each is set only by its matching constructor and cleared in Cleanup.
-        /// </summary>
-        private Action OnChanged;
-        private Action<CrewServiceDetailResponse, bool> OnCheckBoxCheck;
-        private string _newRankDescription;
-        private string _newDepartmentSelected;
-        private bool _isDateReadOnly;
-        private bool _isChecked;
-        private bool _isRankLookupReadOnly;
-        private Lookup _selectedDepartment;
-        private RankLookupControlViewModel _rankLookup;
-        private bool _isPcnNumberChanged;
-        private bool _isNameChanged;
-        private bool _isRankChanged;
-
-        /// <summary>
-        /// Planning status is held here rather than on the entity, so setting it does not mark the
-        /// record dirty.
-        /// </summary>
-        private string _crewPlanningStatusShortCode;
-        private KPI _crewPlanningStatusColour;
-        private string _crewPlanningStatusDescription;
 
 
         #region Entity Properties
@@ -291,36 +268,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime? StartDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.StartDate; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.StartDate, value))
-                {
-                    Entity.StartDate = value;
-                    AddConditionalIsDirty();
-                }
-                RaisePropertyChanged(() => StartDate);
-            }
-        }
-
-        public DateTime? EndDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.EndDate; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.EndDate, value))
-                {
-                    Entity.EndDate = value;
-                    AddConditionalIsDirty();
-                }
-                RaisePropertyChanged(() => EndDate);
-            }
-        }
-
         public string Port
         {
             get { return Entity == null ? null : Entity.Port; }
@@ -348,21 +295,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => SeamanNumber);
-            }
-        }
-
-        public DateTime? DateOfBirth
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.DateOfBirth; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.DateOfBirth, value))
-                {
-                    Entity.DateOfBirth = value;
-                    AddConditionalIsDirty();
-                }
-                RaisePropertyChanged(() => DateOfBirth);
             }
         }
 
@@ -409,21 +341,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => SetId);
-            }
-        }
-
-        public int? RankSequenceNumber
-        {
-            get { return Entity == null ? default(int?) : Entity.RankSequenceNumber; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.RankSequenceNumber, value))
-                {
-                    Entity.RankSequenceNumber = value;
-                    AddConditionalIsDirty();
-                }
-                RaisePropertyChanged(() => RankSequenceNumber);
             }
         }
 
@@ -743,97 +660,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : this(entity, NavigationContext)
         {
             OnCheckBoxCheck = raiseCommandChanges;
-        }
-
-
-
-        /// <summary>
-        /// Both dates are required. The blank message wins over the order check. Equal values pass
-        /// both rules because the comparisons are strict. The comparison includes the time of day:
-        /// a start of 10 Mar 10:00 and an end of 10 Mar 08:00 fail both rules.
-        /// </summary>
-        private void CreateValidations()
-        {
-            AddPropertyValidation(() => StartDate, () =>
-            {
-                string error = string.Empty;
-                if (!StartDate.HasValue)
-                {
-                    error = "Sign on date cannot be blank.";
-                }
-                else if (EndDate.HasValue)
-                {
-                    // Both values are present here, so the lifted comparison is an ordinary date
-                    // comparison.
-                    if (StartDate > EndDate)
-                    {
-                        return "Sign on date cannot be greater than the sign off date.";
-                    }
-                }
-                return error;
-            });
-            AddPropertyValidation(() => EndDate, () =>
-            {
-                string error = string.Empty;
-                if (!EndDate.HasValue)
-                {
-                    error = "Sign off date cannot be blank.";
-                }
-                else if (StartDate.HasValue)
-                {
-                    if (EndDate < StartDate)
-                    {
-                        return "Sign off date cannot be lesser than the sign on date.";
-                    }
-                }
-                return error;
-            });
-        }
-
-        /// <summary>
-        /// Not called by the constructors. Department and rank are required only after a caller
-        /// opts in here.
-        /// </summary>
-        public void PotentialMatchesValidations()
-        {
-            AddPropertyValidation(() => SelectedDepartment, () => SelectedDepartment == null ? "Department cannot be blank." : string.Empty);
-            // Passes when RankLookup is null, that is, before any department was chosen. In that
-            // state only the department rule reports an error.
-            AddPropertyValidation(() => RankLookup, () => RankLookup == null || RankLookup.SelectedItem != null ? string.Empty : "Please enter rank; this field cannot be left blank.");
-        }
-        /// <summary>
-        /// Callbacks are released first so the owner is no longer reachable through this view
-        /// model. The rank lookup's selection callback captures this instance, so it is cleaned up
-        /// and dropped before the base cleanup runs.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (OnChanged != null)
-            {
-                OnChanged = null;
-            }
-
-            if (OnCheckBoxCheck != null)
-            {
-                OnCheckBoxCheck = null;
-            }
-
-            // Goes through the setter, so the rank lookup is unlocked here; it is discarded just
-            // below.
-            if (SelectedDepartment != null)
-            {
-                SelectedDepartment = null;
-            }
-
-            if (RankLookup != null)
-            {
-                RankLookup.CleanupItems();
-                RankLookup.Clear();
-                RankLookup.Cleanup();
-                RankLookup = null;
-            }
-
-            base.Cleanup();
         }
     }
 }

@@ -18,64 +18,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// read and write the wrapped entity. The totals, selection, comment and the Day1 to Day31
     /// slots are view state held only in this class.
     /// </summary>
-    public class CrewWorkHistoryResponseViewModel : BaseEntityWrapper<CrewWorkHistoryResponse>
+    public partial class CrewWorkHistoryResponseViewModel : BaseEntityWrapper<CrewWorkHistoryResponse>
     {
+
         #region Private Member variable
-        /// <summary>
-        /// Set only by the callback constructor and readonly afterwards. It stays null for all
-        /// other constructors.
-        /// </summary>
-        private readonly Action _onIsCrewWorkHistoryResponseUpdated;
-        private bool _isChecked;
-        private bool _isCheckEnable;
-        private KPI _warningColor;
-        private int _total;
-        private bool? _isWatch;
-        private string _crewName;
-        private string _comment;
-        private double _totalNormalHours;
-        private double _totalOverTimeHours;
-        private double _totalHours;
-        private double _totalRestHours;
-
-        private double _totalDrillHours;
-
-        private double _totalNormalAndDrillHours;
-        /// <summary>
-        /// One slot per day column of the month, Day1 being the first. This class never fills them
-        /// from CrewMonthlyDetail, so they hold only what is assigned from outside.
-        /// </summary>
-        private CrewMonthlyDetailViewModel _day1;
-        private CrewMonthlyDetailViewModel _day2;
-        private CrewMonthlyDetailViewModel _day3;
-        private CrewMonthlyDetailViewModel _day4;
-        private CrewMonthlyDetailViewModel _day5;
-        private CrewMonthlyDetailViewModel _day6;
-        private CrewMonthlyDetailViewModel _day7;
-        private CrewMonthlyDetailViewModel _day8;
-        private CrewMonthlyDetailViewModel _day9;
-        private CrewMonthlyDetailViewModel _day10;
-        private CrewMonthlyDetailViewModel _day11;
-        private CrewMonthlyDetailViewModel _day12;
-        private CrewMonthlyDetailViewModel _day13;
-        private CrewMonthlyDetailViewModel _day14;
-        private CrewMonthlyDetailViewModel _day15;
-        private CrewMonthlyDetailViewModel _day16;
-        private CrewMonthlyDetailViewModel _day17;
-        private CrewMonthlyDetailViewModel _day18;
-        private CrewMonthlyDetailViewModel _day19;
-        private CrewMonthlyDetailViewModel _day20;
-        private CrewMonthlyDetailViewModel _day21;
-        private CrewMonthlyDetailViewModel _day22;
-        private CrewMonthlyDetailViewModel _day23;
-        private CrewMonthlyDetailViewModel _day24;
-        private CrewMonthlyDetailViewModel _day25;
-        private CrewMonthlyDetailViewModel _day26;
-        private CrewMonthlyDetailViewModel _day27;
-        private CrewMonthlyDetailViewModel _day28;
-        private CrewMonthlyDetailViewModel _day29;
-        private CrewMonthlyDetailViewModel _day30;
-        private CrewMonthlyDetailViewModel _day31;
         #endregion
         #region Public Property
         public string WrkId
@@ -194,41 +140,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// EndDate, not StartDate, drives IsSignOffDatePass.
-        /// </summary>
-        public DateTime? StartDate
-        {
-            get => Entity?.StartDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-        public DateTime? EndDate
-        {
-            get => Entity?.EndDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndDate);
-                }
-            }
-        }
         public string Department
         {
             get => Entity?.Department;
@@ -323,26 +234,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsSyncedCrewMember);
-                }
-            }
-        }
-        /// <summary>
-        /// Tri-state value: true, false and null each select a different WarningColor. Setting it
-        /// raises a change for IsWeekError only.
-        /// </summary>
-        public bool? IsWeekError
-        {
-            get => Entity?.IsWeekError;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsWeekError, value))
-                    {
-                        Entity.IsWeekError = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsWeekError);
                 }
             }
         }
@@ -568,14 +459,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get => _isCheckEnable;
             set => Set(() => IsCheckEnable, ref _isCheckEnable, value);
         }
-
-        public KPI WarningColor
-        {
-            // The getter never reads _warningColor and derives the colour from IsWeekError alone.
-            // True gives Red, false gives Orange, and null, including a null Entity, gives None.
-            get => IsWeekError == true ? KPI.Red : IsWeekError == false ? KPI.Orange : KPI.None;
-            set => Set(() => WarningColor, ref _warningColor, value);
-        }
         /// <summary>
         /// Total and the hour totals below are plain view state. This class never computes them
         /// from the daily entries, and setting them does not touch Entity or its dirty state.
@@ -628,19 +511,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get => _totalRestHours;
             set => Set(() => TotalRestHours, ref _totalRestHours, value);
         }
-        /// <summary>
-        /// Computed on each read from EndDate, IsActive and the local clock. It compares against
-        /// today at midnight, so it is true only when EndDate falls before today. With today 15
-        /// Mar, an EndDate of 14 Mar 23:00 gives true, and 15 Mar 00:00 gives false. A null EndDate
-        /// makes the lifted comparison false.
-        /// </summary>
-        public bool IsSignOffDatePass => EndDate < DateTime.Now.Date && IsActive;
-        
-        /// <summary>
-        /// False for both a null and an empty CrewMonthlyDetail list. It becomes true as soon as
-        /// any one entry has a non-null Status.
-        /// </summary>
-        public bool IsCommentRequired => CrewMonthlyDetail != null && CrewMonthlyDetail.Any(x => x.Status != null);
         public double TotalDrillHours
         {
             get => _totalDrillHours;

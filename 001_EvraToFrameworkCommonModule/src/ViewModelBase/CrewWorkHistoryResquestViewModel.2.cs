@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a crew work-history search request. Each property forwards to the record; with no
     /// record, reads give null or the type default, and writes are dropped without a notification.
     /// </summary>
-    public class CrewWorkHistoryResquestViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.WorkAndRest.CrewWorkHistoryResquest>
+    public partial class CrewWorkHistoryResquestViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.WorkAndRest.CrewWorkHistoryResquest>
     {
       
       public String VesId
@@ -66,47 +66,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                    	this.AddConditionalIsDirty();
                    }
                    this.RaisePropertyChanged<String>(() => RnkId);
-                 }
-            }
-        }
-      
-      public DateTime FromDate
-        {
-            // With no record this reads DateTime.MinValue, not null, so a missing record cannot be
-            // told apart from an unset date.
-            get { return this.Entity != null ? this.Entity.FromDate : default(DateTime); }
-            set
-            {
-                if (this.Entity != null)
-                {           
-                   // DateTime equality compares ticks only. The same instant set again with a
-                   // different Kind counts as unchanged, and the stored Kind is kept.
-                   if (!object.Equals(this.Entity.FromDate, value))
-                   {
-                       this.Entity.FromDate = value;   
-                   	this.AddConditionalIsDirty();
-                   }
-                   this.RaisePropertyChanged<DateTime>(() => FromDate);
-                 }
-            }
-        }
-      
-      /// <summary>
-      /// FromDate and ToDate are set on their own; nothing here keeps ToDate on or after FromDate.
-      /// </summary>
-      public DateTime ToDate
-        {
-            get { return this.Entity != null ? this.Entity.ToDate : default(DateTime); }
-            set
-            {
-                if (this.Entity != null)
-                {           
-                   if (!object.Equals(this.Entity.ToDate, value))
-                   {
-                       this.Entity.ToDate = value;   
-                   	this.AddConditionalIsDirty();
-                   }
-                   this.RaisePropertyChanged<DateTime>(() => ToDate);
                  }
             }
         }

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a CrewWorkHistoryResquest. Both dates are non-nullable, so with no entity they read as
     /// DateTime.MinValue instead of null.
     /// </summary>
-    public class CrewWorkHistoryResquestViewModel : BaseEntityWrapper<CrewWorkHistoryResquest>
+    public partial class CrewWorkHistoryResquestViewModel : BaseEntityWrapper<CrewWorkHistoryResquest>
     {
         #region Properties
         public DateTime FromDate

@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Paging request for current purchase-order periods. The numeric properties read as 0 when
 	/// there is no Entity.
 	/// </summary>
-	public  class CurrentPeriodsPORequestViewModel : BaseEntityWrapper<CurrentPeriodsPORequest>
+	public  partial class CurrentPeriodsPORequestViewModel : BaseEntityWrapper<CurrentPeriodsPORequest>
 	{
 				  				  public string VesselId
 				  {
@@ -153,32 +153,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 								AddConditionalIsDirty();
 							}
 						  RaisePropertyChanged(() => PageSize);
-						}
-					}
-				  }
-				  				  public int TotalRecords
-				  {
-					get
-					{
-						// A null TotalRecords on the entity reads as 0.
-						return Entity == null ? (int)0 : Entity.TotalRecords.GetValueOrDefault();
-					}
-					
-					set
-					{
-						if (Entity != null)
-						{
-							// The comparison uses the defaulted value. Assigning 0 while the
-							// entity holds null counts as unchanged, so the entity keeps null and
-							// nothing is marked dirty.
-							if (!object.Equals(Entity.TotalRecords.GetValueOrDefault(), value))
-							{
-																// The int is stored into the nullable field, so
-																// after any real change the entity holds a value.
-																Entity.TotalRecords = value;
-								AddConditionalIsDirty();
-							}
-						  RaisePropertyChanged(() => TotalRecords);
 						}
 					}
 				  }

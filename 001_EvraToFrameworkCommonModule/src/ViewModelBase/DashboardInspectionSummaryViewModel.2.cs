@@ -20,32 +20,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Dashboard wrapper over inspection and finding counts. It also builds two landing-page tiles
     /// whose commands route through ActionCommandMethod.
     /// </summary>
-    public class DashboardInspectionSummaryViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.Vessel.DashboardInspectionSummary>
+    public partial class DashboardInspectionSummaryViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.Vessel.DashboardInspectionSummary>
     {
-        #region Properties
 
-        /// <summary>
-        /// Assigned by the owning screen after construction. The tiles hold ActionMethod rather
-        /// than this delegate, so an assignment made after the tiles are built still takes effect.
-        /// </summary>
-        public Action<LandingPageDetails> ActionCommandMethod;
+        #region Properties
         /// <summary>
         /// Built once in OnInitialised. It stays null when the parameterless constructor is used.
         /// </summary>
         public LandingPageDetails AllOutStandingCount { get; set; }
         public LandingPageDetails AllOverDueCount { get; set; }
-
-        /// <summary>
-        /// Does nothing while ActionCommandMethod is unassigned, so a tile clicked before wiring is
-        /// ignored.
-        /// </summary>
-        public void ActionMethod(LandingPageDetails details)
-        {
-            if (ActionCommandMethod != null)
-            {
-                ActionCommandMethod(details);
-            }
-        }
 
         /// <summary>
         /// Gets or sets the inspection overdue.
@@ -178,27 +161,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </history>
         public DashboardInspectionSummaryViewModel()
         {
-        }
-
-        /// <summary>
-        /// Copies the counts at the moment of the call. If FindingsOutstanding is 4 when built, the
-        /// tile shows 4 even after the property is later set to 6.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // Convert.ToInt32 leaves an Int32 unchanged. With no Entity, the count reads as 0.
-            AllOutStandingCount = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(FindingsOutstanding),
-                CommandData = ActionMethod,
-                Type = InspectionsFilter.FindingsOutstanding
-            };
-            AllOverDueCount = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(FindingsOverdue),
-                CommandData = ActionMethod,
-                Type = InspectionsFilter.FindingsOverdue
-            };
         }
 
 

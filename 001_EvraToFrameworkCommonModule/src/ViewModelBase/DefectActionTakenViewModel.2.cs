@@ -33,15 +33,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wrapper for one action taken on a defect. Date and Action are required through property
     /// validation, and Action carries the comment text.
     /// </summary>
-    public class DefectActionTakenViewModel : BaseEntityWrapper<Ctm.DefectActionTaken>
+    public partial class DefectActionTakenViewModel : BaseEntityWrapper<Ctm.DefectActionTaken>
 	{
-        #region Fields
 
-        /// <summary>
-        /// Held only on this wrapper and never copied to the entity, so it is not saved with the
-        /// record.
-        /// </summary>
-        private Int32? _serialNumber;
+        #region Fields
 
         #endregion
 
@@ -160,33 +155,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Gets or sets the date.
-        /// </summary>
-        /// <value>Date.</value>
-        public DateTime? Date
-        {
-            get { return Entity?.Date; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    OnDateChanging(ref value);
-
-                    if (!Object.Equals(Entity.Date, value))
-                    {
-                        Entity.Date = value;
-
-                        AddConditionalIsDirty();
-                        OnDateChanged();
-                    }
-
-                    RaisePropertyChanged(() => Date);
-                }
-            }
-        }
-
-        /// <summary>
         /// Gets or sets the reported by.
         /// </summary>
         /// <value>ReportedBy.</value>
@@ -299,15 +267,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DefectActionTakenViewModel()
         {
-        }
-
-        void CreateValidation()
-        {
-            // Each rule returns an empty string for valid, or the message to show. A missing Date
-            // fails.
-            AddPropertyValidation(() => this.Date, () => !this.Date.HasValue ? Messages.DateBlankMessage : string.Empty);
-            // A null, empty or whitespace-only Action fails with the comment message.
-            AddPropertyValidation(() => this.Action, () => string.IsNullOrWhiteSpace(this.Action) ? Messages.CommentBlankMessage : string.Empty);
         }
 
         #endregion

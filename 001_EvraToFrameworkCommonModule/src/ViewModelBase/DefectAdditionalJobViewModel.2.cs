@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// IsAdditionalJobChecked are screen-only flags: they are not copied to the entity and never
     /// mark the record dirty.
     /// </summary>
-    public class DefectAdditionalJobViewModel : BaseEntityWrapper<Ctm.DefectAdditionalJob>
+    public partial class DefectAdditionalJobViewModel : BaseEntityWrapper<Ctm.DefectAdditionalJob>
     {
         #region Properties
 
@@ -53,8 +53,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
         }
-
-        private Boolean _isAlreadyMapped;
 
         /// <summary>
         /// Gets or sets the is checked.
@@ -76,7 +74,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        private Boolean _isChecked;
 
         /// <summary>
         /// Gets or sets a value indicating whether additional job checked.
@@ -95,7 +92,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        private Boolean _isAdditionalJobChecked;
         /// <summary>
         /// Gets or sets the dwr id.
         /// </summary>
@@ -191,32 +187,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => IsDeleted);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the due date.
-        /// </summary>
-        /// <value>DueDate.</value>
-        public DateTime? DueDate
-        {
-            // No check against LastDoneDate or IntervalValue, so a due date before the last done
-            // date is accepted.
-            get { return Entity?.DueDate; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => DueDate);
                 }
             }
         }
@@ -368,31 +338,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Gets or sets the interval value.
-        /// </summary>
-        /// <value>IntervalValue.</value>
-        public Int32? IntervalValue
-        {
-            // Nullable and unchecked: null, zero and negative values are all stored as given.
-            get { return Entity?.IntervalValue; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IntervalValue, value))
-                    {
-                        Entity.IntervalValue = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => IntervalValue);
-                }
-            }
-        }
-
-        /// <summary>
         /// Gets or sets the interval type.
         /// </summary>
         /// <value>IntervalType.</value>
@@ -484,56 +429,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => ResponsibilityShortCode);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the last done date.
-        /// </summary>
-        /// <value>LastDoneDate.</value>
-        public DateTime? LastDoneDate
-        {
-            get { return Entity?.LastDoneDate; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.LastDoneDate, value))
-                    {
-                        Entity.LastDoneDate = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => LastDoneDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets a value indicating whether is critical.
-        /// </summary>
-        /// <value>IsCritical.</value>
-        public Boolean? IsCritical
-        {
-            // Null is returned both when the entity has no value and when there is no Entity at
-            // all.
-            get { return Entity?.IsCritical; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IsCritical, value))
-                    {
-                        Entity.IsCritical = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => IsCritical);
                 }
             }
         }

@@ -16,22 +16,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a DefectCategory and builds the CategoryType landing-page tile from its count, name
     /// and id.
     /// </summary>
-    public class DefectCategoryViewModel : BaseEntityWrapper<DefectCategory>
+    public partial class DefectCategoryViewModel : BaseEntityWrapper<DefectCategory>
     {
+
         #region Properties
-        /// <summary>
-        /// Invoked through ActionMethod when the tile's command fires. If it is left null, the
-        /// command does nothing.
-        /// </summary>
-        public Action<LandingPageDetails> ActionCommandMethod;
 
         /// <summary>
         /// Built in OnInitialised, which copies Count and Category at that moment. Later changes to
         /// those properties do not update the tile.
         /// </summary>
         public LandingPageDetails CategoryType { get; set; }
-
-        private string _vesselName;
 
         public string VesselId
         {
@@ -100,11 +94,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        /// <summary>
-        /// Created only when still null, and shared by reference with CategoryType.ParametersData.
-        /// </summary>
-        private Dictionary<string, object> _paramters;
         public Dictionary<string, object> Paramters
         {
             get { return _paramters; }
@@ -142,71 +131,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Neither OnInitialised nor OnCreated runs, so CategoryType and Paramters stay null.
         /// </summary>
         public DefectCategoryViewModel() { }
+
         #endregion
-
         #region Methods
-        private void OnInitialised()
-        {
-            // An existing dictionary is kept as is. The three keys are added only on first
-            // creation.
-            if (Paramters == null)
-            {
-                Paramters = new Dictionary<string, object>();
-                Paramters.Add("VesselId", VesselId);
-                Paramters.Add("VesselName", _vesselName);
-                Paramters.Add("IsVesselClickedKey", true);
-            }
-
-            // The command points to ActionMethod rather than to the handler itself. This means a
-            // handler assigned after construction is still called.
-            CategoryType = new LandingPageDetails
-            {
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                ValueData = Count,
-                Description = Category,
-                Id = CategoryId,
-                ParametersData = Paramters,
-                Type = DefectManagerType.CategoryType
-            };
-        }
 
         private void OnCreated()
         {
-        }
-
-        public void ActionMethod(LandingPageDetails details)
-        {
-            if (ActionCommandMethod != null)
-            {
-                ActionCommandMethod(details);
-            }
-        }
-
-
-        /// <summary>
-        /// The handler and tile are released before base.Cleanup. The dictionary is cleared in
-        /// place, so anything still holding the same instance sees it empty.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (ActionCommandMethod != null)
-            {
-                ActionCommandMethod = null;
-            }
-
-            if (CategoryType != null)
-            {
-                CategoryType.Cleanup();
-                CategoryType = null;
-            }
-
-            if (Paramters != null)
-            {
-                Paramters.Clear();
-                Paramters = null;
-            }
-
-            base.Cleanup();
         }
         #endregion
     }

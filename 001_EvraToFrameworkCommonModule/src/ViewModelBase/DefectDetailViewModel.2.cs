@@ -10,30 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a defect detail record. Nullable properties read null with no record, so a missing
     /// record looks the same as an empty field.
     /// </summary>
-    public class DefectDetailViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.DefectManager.DefectDetail>
+    public partial class DefectDetailViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.DefectManager.DefectDetail>
     {
-      
-      public Nullable<DateTime> DueDate
-        {
-            get { return this.Entity != null ? this.Entity.DueDate : default(Nullable<DateTime>); }
-            set
-            {
-                if (this.Entity != null)
-                {           
-                   // Boxed nullables compare as follows: two nulls are equal, and null against a
-                   // value differs. Clearing a set due date therefore marks the record changed,
-                   // while clearing an empty one does not.
-                   if (!object.Equals(this.Entity.DueDate, value))
-                   {
-                       this.Entity.DueDate = value;   
-                   	this.AddConditionalIsDirty();
-                   }
-                   // Raised after the record is written, so listeners reading DueDate see the new
-                   // value. It fires even when nothing changed.
-                   this.RaisePropertyChanged<Nullable<DateTime>>(() => DueDate);
-                 }
-            }
-        }
       
       public String CurId
         {
@@ -50,25 +28,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                    	this.AddConditionalIsDirty();
                    }
                    this.RaisePropertyChanged<String>(() => CurId);
-                 }
-            }
-        }
-      
-      public Nullable<Decimal> EstimatedCost
-        {
-            get { return this.Entity != null ? this.Entity.EstimatedCost : default(Nullable<Decimal>); }
-            set
-            {
-                if (this.Entity != null)
-                {           
-                   // Decimal equality ignores scale: 1.0 and 1.00 compare equal. Typing 1.00 over
-                   // 1.0 neither marks the record dirty nor replaces the stored 1.0.
-                   if (!object.Equals(this.Entity.EstimatedCost, value))
-                   {
-                       this.Entity.EstimatedCost = value;   
-                   	this.AddConditionalIsDirty();
-                   }
-                   this.RaisePropertyChanged<Nullable<Decimal>>(() => EstimatedCost);
                  }
             }
         }
@@ -161,26 +120,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                    	this.AddConditionalIsDirty();
                    }
                    this.RaisePropertyChanged<Boolean>(() => IsOffHire);
-                 }
-            }
-        }
-      
-      /// <summary>
-      /// Stored as given; nothing here rejects zero or negative values.
-      /// </summary>
-      public Nullable<Int32> EstimatedPeriod
-        {
-            get { return this.Entity != null ? this.Entity.EstimatedPeriod : default(Nullable<Int32>); }
-            set
-            {
-                if (this.Entity != null)
-                {           
-                   if (!object.Equals(this.Entity.EstimatedPeriod, value))
-                   {
-                       this.Entity.EstimatedPeriod = value;   
-                   	this.AddConditionalIsDirty();
-                   }
-                   this.RaisePropertyChanged<Nullable<Int32>>(() => EstimatedPeriod);
                  }
             }
         }
@@ -338,44 +277,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                    	this.AddConditionalIsDirty();
                    }
                    this.RaisePropertyChanged<String>(() => OffHireType);
-                 }
-            }
-        }
-      
-      /// <summary>
-      /// OffHireHours and OffHireMins are stored separately with no range check. A value of 90
-      /// minutes stays 90 and is not carried into hours.
-      /// </summary>
-      public Nullable<Int32> OffHireHours
-        {
-            get { return this.Entity != null ? this.Entity.OffHireHours : default(Nullable<Int32>); }
-            set
-            {
-                if (this.Entity != null)
-                {           
-                   if (!object.Equals(this.Entity.OffHireHours, value))
-                   {
-                       this.Entity.OffHireHours = value;   
-                   	this.AddConditionalIsDirty();
-                   }
-                   this.RaisePropertyChanged<Nullable<Int32>>(() => OffHireHours);
-                 }
-            }
-        }
-      
-      public Nullable<Int32> OffHireMins
-        {
-            get { return this.Entity != null ? this.Entity.OffHireMins : default(Nullable<Int32>); }
-            set
-            {
-                if (this.Entity != null)
-                {           
-                   if (!object.Equals(this.Entity.OffHireMins, value))
-                   {
-                       this.Entity.OffHireMins = value;   
-                   	this.AddConditionalIsDirty();
-                   }
-                   this.RaisePropertyChanged<Nullable<Int32>>(() => OffHireMins);
                  }
             }
         }

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a DefectDetail. All fields are nullable and read as null without an entity; writes are
     /// dropped until one is attached.
     /// </summary>
-    public class DefectDetailViewModel : BaseEntityWrapper<DefectDetail>
+    public partial class DefectDetailViewModel : BaseEntityWrapper<DefectDetail>
     {
         #region Properties
 

@@ -6,11 +6,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DefectReportWorkOrderRankViewModel
     {
-        /// <summary>
-        /// Read by the hours rule in CreateValidation: when true, a missing or non-positive Hours
-        /// is accepted.
-        /// </summary>
-        private bool _isFromRwd;
         public bool IsFromRwd
         {
             get => _isFromRwd;
@@ -113,28 +108,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         OnShoreStaffRankChanged();
                     }
                     base.RaisePropertyChanged(() => ShoreStaffRank);
-                }
-            }
-        }
-        /// <summary>
-        /// Nullable so a blank hours field can be held. object.Equals treats two nulls as equal, so
-        /// clearing twice marks dirty once.
-        /// </summary>
-        public float? Hours
-        {
-            get => base.Entity != null ? base.Entity.Hours : null;
-            set
-            {
-                if (base.Entity != null)
-                {
-                    OnHoursChanging(ref value);
-                    if (!object.Equals(base.Entity.Hours, value))
-                    {
-                        base.Entity.Hours = value;
-                        base.AddConditionalIsDirty();
-                        OnHoursChanged();
-                    }
-                    base.RaisePropertyChanged(() => Hours);
                 }
             }
         }

@@ -17,61 +17,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     // Entity: DefectRequisition -> BaseEntityWrapper<T>
 
-    public class DefectRequisitionViewModel : BaseEntityWrapper<DefectRequisition>
+    public partial class DefectRequisitionViewModel : BaseEntityWrapper<DefectRequisition>
     {
+
         #region Action
-
-        /// <summary>
-        /// Invoked only after the user confirms in Unlink. The subscriber does the actual removal,
-        /// so with no handler assigned, confirming does nothing. Because this is a plain Action
-        /// field, assigning it replaces any earlier handler.
-        /// </summary>
-        public Action<DefectRequisitionViewModel> OnUnlinked;
-
         #endregion
-
         #region Private Variables    
-
-        /// <summary>
-        /// Stays null until LinkedDefectCommand first runs. GetLinkedDefects treats null as "not
-        /// loaded yet".
-        /// </summary>
-        private SpecialisedObservableCollection<LinkedDefect> _linkedDefectList;
-        private String _vesselId;
-        private Boolean _isChecked = false;
-        private Boolean _isAddButton = false;
-
         #endregion
-
         #region Commands
-
-        private RelayCommand _linkedDefectCommand;
-        private RelayCommand _navigateOrderDetailsCommand;
-        private RelayCommand _unlinkCommand;
-
         #endregion
-
         #region Calculated Properties
-
-        public KPI OrderStatusColor
-        {
-            // Red only when Status has a value and Priority is Emergency. Otherwise Amber when
-            // there is no status and Green when there is one.
-            get
-            {
-                if (this.Status != null)
-                {
-                    if (Priority == EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority.Emergency)
-                    {
-                        return KPI.Red;
-                    }
-                }
-
-                // Example: Status null with Priority Emergency gives Amber, because the emergency
-                // check above only runs once a status exists.
-                return Status == null ? KPI.Amber : KPI.Green;
-            }
-        }
         public SpecialisedObservableCollection<LinkedDefect> LinkedDefectList { get { return _linkedDefectList; } set { Set(() => LinkedDefectList, ref _linkedDefectList, value); } }
         public String VesselId { get { return _vesselId; } set { Set(() => VesselId, ref _vesselId, value); } }
         public Boolean IsChecked
@@ -92,107 +47,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         public Boolean IsAddButton { get { return _isAddButton; } set { Set(() => IsAddButton, ref _isAddButton, value); } }
-        #endregion
 
+        #endregion
         #region Real Properties
-        /// <summary>
-        /// Each command is created on first access and reused after that.
-        /// </summary>
-        public RelayCommand LinkedDefectCommand { get { return _linkedDefectCommand ?? (_linkedDefectCommand = new RelayCommand(ShowLinkedDefect)); } }
-        public RelayCommand NavigateOrderDetailsCommand { get { return _navigateOrderDetailsCommand ?? (_navigateOrderDetailsCommand = new RelayCommand(NavigateOrderDetails)); } }
-        public RelayCommand UnlinkCommand { get { return _unlinkCommand ?? (_unlinkCommand = new RelayCommand(Unlink)); } }
-
         #region Custom Code
-
-        /// <summary>
-        /// Editing is allowed only while the order is still at Requisition status. A null Status
-        /// compares unequal, so such rows are never editable whatever the base allows.
-        /// </summary>
-        public override Boolean CanEdit()
-        {
-            return Status == PurchaseOrderStatus.Requisition && base.CanEdit();
-        }
-
         #endregion
-        /// <summary>
-        /// Reopens the requisition editor in edit mode for this order, aimed at the header rather
-        /// than an order line. PtrId and PgrId are passed as ComponentId and SystemAreaId.
-        /// </summary>
-        protected override void ExecuteEdit(DefectRequisition entity)
-        {
-            OrderLineParameters headerBindingParameters = new OrderLineParameters(NavigationContext);
-
-            // Reads the backing field, which holds the same value VesselId returns.
-            headerBindingParameters.VesselId = _vesselId;
-            headerBindingParameters.ComponentId = PtrId;
-            headerBindingParameters.SystemAreaId = PgrId;
-            headerBindingParameters.OrderType = OrderType;
-            headerBindingParameters.OrderNumber = OrderNumber;
-            headerBindingParameters.IsEditMode = true;
-            headerBindingParameters.NavigateToOrderLine = false;
-            VMService.ModuleNavigationService.PlannedMaintenance.NavigateCreateRequisition(headerBindingParameters);
-
-        }
-        private void NavigateOrderDetails()
-        {
-            // Navigation is skipped without any message when VesselId, OrderNumber or CoyId is
-            // null or whitespace. ID, PtrId and PgrId are passed unchecked.
-            if (!string.IsNullOrWhiteSpace(VesselId) && !string.IsNullOrWhiteSpace(OrderNumber) && !string.IsNullOrWhiteSpace(CoyId))
-            {
-                VMService.ModuleNavigationService.PlannedMaintenance.NavigateViewVesselOrderDetails(VesselId, OrderNumber, CoyId, ID, PtrId, PgrId);
-            }
-        }
 
         private void ShowLinkedDefect()
         {
             // The task is not awaited, so the command returns at once and the busy indicator shows
             // that loading is in progress.
             Task linkedDefectTask = GetLinkedDefects();
-        }
-        private async Task GetLinkedDefects()
-        {
-            // Loads only once. Any non-null list, even an empty one, prevents a reload.
-            if (LinkedDefectList == null)
-            {
-                // Cancel Existing
-                ReleaseCurrentCancelationToken();
-
-                // Create a new one for this ViewModel instance
-                CancellationToken token = CreateCurrentCancelationToken();
-                List<LinkedDefect> linkedRequisition = null;
-                // Paired with RemoveIsBusy in the finally block, so the busy state is released
-                // even when the request throws. Only cancellation is caught here.
-                AddIsBusy();
-
-                try
-                {
-                    // On cancellation linkedRequisition stays null and falls through to the
-                    // empty-list branch below.
-                    linkedRequisition = await VMService.DataService.VesselServiceCoreAPI.GetLinkedDefectForRequisition(new GetLinkedDefectForRequisitionRequest { OrderId = OrderId, DwoId = DwoId }, token);
-                }
-                catch (OperationCanceledException)
-                {
-                    // no need to do anything
-                }
-                finally
-                {
-                    RemoveIsBusy();
-                }
-
-                // A null result, an empty result and a cancelled request all produce an empty
-                // collection. That empty collection also counts as loaded, so later clicks do not
-                // retry.
-                if (linkedRequisition != null && linkedRequisition.Any())
-                {
-                    // The collection is tied to this view model's NavigationContext, the same one
-                    // used for navigation.
-                    LinkedDefectList = new SpecialisedObservableCollection<LinkedDefect>(NavigationContext, linkedRequisition);
-                }
-                else
-                {
-                    LinkedDefectList = new SpecialisedObservableCollection<LinkedDefect>(NavigationContext);
-                }
-            }
         }
 
         private void Unlink()
@@ -212,51 +77,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region Custom Code
-
         #endregion
-
         #endregion
-
         #region Cleanup
-
-        /// <summary>
-        /// Drops the cached commands so their getters would build fresh ones, and tears down the
-        /// loaded defect list.
-        /// </summary>
-        public override void Cleanup()
-        {
             #region Cleanup Commands
-
-            if (_linkedDefectCommand != null)
-            {
-                _linkedDefectCommand = null;
-            }
-
-            if (_navigateOrderDetailsCommand != null)
-            {
-                _navigateOrderDetailsCommand = null;
-            }
             #endregion
-
             #region Cleanup Properties
-
-            if (LinkedDefectList != null)
-            {
-                // The list is cleaned before the reference is dropped. Setting it to null raises a
-                // change, so bindings let go of the old collection.
-                LinkedDefectList.Cleanup();
-                LinkedDefectList = null;
-            }
             #endregion
-
             #region Custom Code
-
             #endregion
-
-
-            // Cleanup should be the last thing called
-            base.Cleanup();
-        }
 
         #endregion
 
@@ -408,27 +237,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// Nullable, and null means no status yet. In that case OrderStatusColor shows Amber and
-        /// CanEdit returns false.
-        /// </summary>
-        public PurchaseOrderStatus? Status
-        {
-            get { return Entity == null ? default(PurchaseOrderStatus?) : Entity.Status; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.Status, value))
-                    {
-                        Entity.Status = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Status);
-                }
-            }
-        }
         public String OrderName
         {
             get { return Entity == null ? default(String) : Entity.OrderName; }
@@ -531,40 +339,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime? RequestedDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.RequestedDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.RequestedDate, value))
-                    {
-                        Entity.RequestedDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => RequestedDate);
-                }
-            }
-        }
-        public DateTime? OrderDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.OrderDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.OrderDate, value))
-                    {
-                        Entity.OrderDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => OrderDate);
-                }
-            }
-        }
         public String ExpectedPort
         {
             get { return Entity == null ? default(String) : Entity.ExpectedPort; }
@@ -579,61 +353,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => ExpectedPort);
-                }
-            }
-        }
-        public DateTime? ExpectedDeliveryDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.ExpectedDeliveryDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.ExpectedDeliveryDate, value))
-                    {
-                        Entity.ExpectedDeliveryDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => ExpectedDeliveryDate);
-                }
-            }
-        }
-        public DateTime? ReceivedDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.ReceivedDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.ReceivedDate, value))
-                    {
-                        Entity.ReceivedDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => ReceivedDate);
-                }
-            }
-        }
-        /// <summary>
-        /// This count lives on the entity and is separate from LinkedDefectList. Setting it neither
-        /// loads nor changes that list.
-        /// </summary>
-        public Int32? LinkedDefect
-        {
-            get { return Entity == null ? default(Int32?) : Entity.LinkedDefect; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.LinkedDefect, value))
-                    {
-                        Entity.LinkedDefect = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => LinkedDefect);
                 }
             }
         }

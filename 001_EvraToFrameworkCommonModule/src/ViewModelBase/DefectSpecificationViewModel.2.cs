@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     // Entity: DefectSpecification -> BaseEntityWrapper<T>
 
-    public class DefectSpecificationViewModel : BaseEntityWrapper<DefectSpecification>
+    public partial class DefectSpecificationViewModel : BaseEntityWrapper<DefectSpecification>
     {
 
         #region Events
@@ -66,25 +66,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region Validations
-
-        private void CreateValidations()
-        {
-            // Null, empty or whitespace Description produces the message. An empty-string result
-            // means the property is valid.
-            AddPropertyValidation(() => Description,
-                () => string.IsNullOrWhiteSpace(Description) ? "Task description cannot be blank." : string.Empty
-            );
-        }
         #endregion
-
         #region Custom Code
-
-        /// <summary>
-        /// Held on the view model, not on Entity, so it is never written into DefectSpecification.
-        /// </summary>
-        private int _sequenceNumber;
 
         #endregion
 

@@ -9,19 +9,13 @@ using System.Linq;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class DefectSystemAreaViewModel : BaseEntityWrapper<DefectSystemArea>
+    public partial class DefectSystemAreaViewModel : BaseEntityWrapper<DefectSystemArea>
     {
-        #region fields 
-        private string _vesselName;
-        private Dictionary<string, object> _paramters;
-        private KPI _areaType;
-        private List<DefectSystemArea> _defectSystemAreaList;
-        private int _value;
-        #endregion
 
+        #region fields 
+        #endregion
         #region properties 
         #region Dashboard changers 
-        public System.Action<LandingPageDetails> ActionCommandMethod;
         #endregion
         public Dictionary<string, object> Paramters { get => _paramters; set => Set(() => Paramters, ref _paramters, value); }
         public KPI AreaType => _areaType;
@@ -185,77 +179,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public DefectSystemAreaViewModel() { }
 
-        /// <summary>
-        /// Builds the tile only when DefectSystemAreaList is already set, which only the list
-        /// constructor does; every other constructor leaves SystemAreaType null. AreaType is set in
-        /// every case.
-        /// </summary>
-        private void OnInitialised()
-        {
-            if (DefectSystemAreaList != null)
-            {
-                // Sums every entry's count, e.g. entries with counts 3, 0 and 5 give 8. The
-                // assignment is dropped when Entity is null, because the Count setter ignores
-                // writes then.
-                Count = DefectSystemAreaList.Sum(x => x.Count);
-                var systemAreaIds = new List<string>();
-                // Holds one id per list entry, in list order. Duplicates and null ids are kept as
-                // they are.
-                systemAreaIds.AddRange(DefectSystemAreaList.Select(x => x.SystemAreaId));
-                // Built only once. A dictionary that is already present is passed to the tile
-                // unchanged.
-                if (Paramters == null)
-                {
-                    Paramters = new Dictionary<string, object>();
-                    // Expects a non-empty list. The first entry supplies the vessel id here and
-                    // the tile description below.
-                    Paramters.Add("VesselId", DefectSystemAreaList.FirstOrDefault().VesselId);
-                    Paramters.Add("VesselName", _vesselName);
-                    Paramters.Add("IsVesselClickedKey", true);
-                    Paramters.Add("SystemAreaIds", systemAreaIds);
-                }
-                SystemAreaType = new LandingPageDetails()
-                {
-                    ValueData = DefectSystemAreaList.Sum(x => x.Count),
-                    CommandData = ActionMethod,
-                    ParametersData = Paramters,
-                    Description = DefectSystemAreaList.FirstOrDefault().SystemAreaGroupShortCode,
-                    Type = Enumerations.DefectManagerType.SystemAreaType
-                };
-            }
-            // Reads the short code from Entity, not from the list, so the indicator can differ
-            // from the tile description.
-            _areaType = GetKPIForSystemArea();
-            // Runs last, after the Count assignment above has already gone through
-            // AddConditionalIsDirty.
-            SetStartMarkDirty();
-        }
         #endregion
         #region Dashboard Commands
-        /// <summary>
-        /// A click does nothing while no handler is assigned.
-        /// </summary>
-        public void ActionMethod(LandingPageDetails details)
-        {
-            if (ActionCommandMethod != null)
-            {
-                ActionCommandMethod(details);
-            }
-        }
         #endregion
-        /// <summary>
-        /// Uses exact, case-sensitive matches. A null or unknown short code maps to KPI.NONE.
-        /// </summary>
-        private KPI GetKPIForSystemArea()
-        {
-            if ("NAV/SAF".Equals(SystemAreaGroupShortCode)) return KPI.TAP_NAV_SAF;
-
-            else if ("BS/MOOR".Equals(SystemAreaGroupShortCode)) return KPI.TAP_BS_MOOR;
-
-            else if ("ENG".Equals(SystemAreaGroupShortCode)) return KPI.TAP_ENG;
-
-            else return KPI.NONE;
-        }
         private void OnSystemAreaGroupIdChanging(ref string value) { }
         private void OnSystemAreaGroupIdChanged() { }
         private void OnSystemAreaGroupChanging(ref string value) { }
@@ -268,32 +194,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnSystemAreaShortCodeChanging(ref string value) { }
         private void OnSystemAreaChanged() { }
         private void OnSystemAreaChanging(ref string value) { }
-        public override void Cleanup()
-        {
-            if (ActionCommandMethod != null)
-            {
-                ActionCommandMethod = null;
-            }
-            // Cleaned before the dictionary is cleared, because the tile holds the same Paramters
-            // instance.
-            if (SystemAreaType != null)
-            {
-                SystemAreaType.Cleanup();
-                SystemAreaType = null;
-            }
-            if (Paramters != null)
-            {
-                Paramters.Clear();
-                Paramters = null;
-            }
-            if (DefectSystemAreaList != null)
-            {
-                // This is the list instance passed to the constructor, so Clear empties it for
-                // every other holder as well.
-                DefectSystemAreaList.Clear();
-                DefectSystemAreaList = null;
-            }
-            base.Cleanup();
-        }
     }
 }

@@ -19,15 +19,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one DefectTask, exposes its fields with dirty tracking, and holds its linked work
     /// order view models.
     /// </summary>
-    public class DefectTaskViewModel : BaseEntityWrapper<DefectTask>
+    public partial class DefectTaskViewModel : BaseEntityWrapper<DefectTask>
     {
-        #region Delegates
-        public Action<DefectTaskViewModel> OnIsExpandedChanged;
-        #endregion Delegates
 
+        #region Delegates
+        #endregion Delegates
         #region Private Variables
-        private bool _isExpanded;
-        private SpecialisedObservableCollection<DefectTaskMappedWorkOrderViewModel> _defectTask;
         #endregion Private Variables
 
         #region Public Properties
@@ -74,29 +71,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Overriden Methods
-
         #region Private Methods
-        private void CreateValidation()
-        {
-            // An empty string means the rule passes. Whitespace-only names count as missing.
-            AddPropertyValidation(() => TaskName, () => string.IsNullOrWhiteSpace(TaskName) ? Messages.TaskNameMandatoryMessage : string.Empty);
-            AddPropertyValidation(() => EstimatedCompletionDate, () => !EstimatedCompletionDate.HasValue ? "Estimate completion date cannot be blank." : string.Empty);
-        }
         #endregion Private Methods
-
         #region Public Methods
-        public override void Cleanup()
-        {
-            // The child collection is cleaned before the base cleanup and then set to null, so a
-            // second Cleanup skips it.
-            if (DefectTask != null)
-            {
-                DefectTask.Cleanup();
-                DefectTask = null;
-            }
-
-            base.Cleanup();
-        }
         #endregion Public Methods
 
         public string DtlId
@@ -146,23 +123,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => TaskName);
-                }
-            }
-        }
-        public DateTime? EstimatedCompletionDate
-        {
-            // Reads null while no entity is attached, which the date rule treats as blank.
-            get { return Entity == null ? (DateTime?)null : Entity.EstimatedCompletionDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EstimatedCompletionDate, value))
-                    {
-                        Entity.EstimatedCompletionDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EstimatedCompletionDate);
                 }
             }
         }

@@ -11,10 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a DeleteWorkOrderRequest for editing. Which of the two comments is mandatory depends
     /// on IsRequestMode.
     /// </summary>
-    public class DeleteWorkOrderRequestViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<DeleteWorkOrderRequest>
+    public partial class DeleteWorkOrderRequestViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<DeleteWorkOrderRequest>
     {
+
         #region Properties
-        private bool _isRequestMode;
         /// <summary>
         /// The validation rules read this flag each time they are evaluated. True requires
         /// RequestComment, and false requires ApproverComment.
@@ -22,22 +22,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool IsRequestMode {
             get => _isRequestMode;
             set => Set(() => IsRequestMode, ref _isRequestMode, value);
-        }
-        private void CreateValidations()
-        {
-            // In request mode a reason must be given, and whitespace-only text counts as blank.
-            // Outside request mode this rule never reports an error.
-            AddPropertyValidation(() => RequestComment, () =>
-            {
-                return IsRequestMode && string.IsNullOrWhiteSpace(RequestComment) ? "Reason cannot be blank." : string.Empty;
-            });
-
-            // This is the mirror of the rule above, so exactly one of the two comments is required
-            // at any time.
-            AddPropertyValidation(() => ApproverComment, () =>
-            {
-                return !IsRequestMode && string.IsNullOrWhiteSpace(ApproverComment) ? "Approver comments cannot be blank." : string.Empty;
-            });
         }
         #region PROPERTIES
         /// <summary>

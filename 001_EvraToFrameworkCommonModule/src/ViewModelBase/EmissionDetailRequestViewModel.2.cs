@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class EmissionDetailRequestViewModel : BaseEntityWrapper<EmissionDetailRequest>
+    public partial class EmissionDetailRequestViewModel : BaseEntityWrapper<EmissionDetailRequest>
     {
         public string VesselId
         {
@@ -28,41 +28,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // Raised even when the value is unchanged, so a binding that pushes an equal
                     // value is refreshed without marking the record dirty.
                     RaisePropertyChanged(() => VesselId);
-                }
-            }
-        }
-        
-        public System.DateTime StartDate
-        {
-            // With no record attached, this returns DateTime.MinValue rather than failing.
-            get { return Entity == null ? default(System.DateTime) : Entity.StartDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-        
-        public System.DateTime EndDate
-        {
-            get { return Entity == null ? default(System.DateTime) : Entity.EndDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndDate);
                 }
             }
         }

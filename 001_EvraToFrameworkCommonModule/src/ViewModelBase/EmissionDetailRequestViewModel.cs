@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an emission detail request; the dates read as DateTime.MinValue while no entity is
     /// attached.
     /// </summary>
-    public class EmissionDetailRequestViewModel : BaseEntityWrapper<EmissionDetailRequest>
+    public partial class EmissionDetailRequestViewModel : BaseEntityWrapper<EmissionDetailRequest>
     {
         public DateTime StartDate
         {

@@ -14,45 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an EngineLogBookPrerequisites record for editing. Every setter is a no-op while Entity
     /// is null, and the getters then return null.
     /// </summary>
-    public class EngineLogBookPrerequisitesViewModel : BaseEntityWrapper<EngineLogBookPrerequisites>
+    public partial class EngineLogBookPrerequisitesViewModel : BaseEntityWrapper<EngineLogBookPrerequisites>
     {
-        public LogbookSetupStatus? LogBookStatus
-        {
-            get => Entity?.LogBookStatus;
-            set
-            {
-                if (Entity != null)
-                {
-                    // The record is marked dirty only on a real change, but the change
-                    // notification below is raised on every assignment, even when the value is
-                    // equal.
-                    if (!object.Equals(Entity.LogBookStatus, value))
-                    {
-                        Entity.LogBookStatus = value;
-                        AddConditionalIsDirty();
-                    }
-                	RaisePropertyChanged(() => this.LogBookStatus);
-
-                }
-            }
-        }
-
-        public DateTime? InitiatedDate
-        {
-            get => Entity?.InitiatedDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.InitiatedDate, value))
-                    {
-                        Entity.InitiatedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.InitiatedDate);
-                }
-            }
-        }
 
         /// <summary>
         /// A supplied record goes to the base with false as its third argument, and a newly created

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Defines the <see cref="EngineLogBookPrerequisitesViewModel" />
     /// </summary>
-    public class EngineLogBookPrerequisitesViewModel : BaseEntityWrapper<EngineLogBookPrerequisites>
+    public partial class EngineLogBookPrerequisitesViewModel : BaseEntityWrapper<EngineLogBookPrerequisites>
     {
         #region Property
         #region Public Property

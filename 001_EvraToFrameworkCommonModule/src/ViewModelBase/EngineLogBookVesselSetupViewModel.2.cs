@@ -11,11 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one setup question row. The yes/no flags are kept here and are not stored on the
     /// record; only SetupAnswer reaches it.
     /// </summary>
-    public class EngineLogBookVesselSetupViewModel : BaseEntityWrapper<EngineLogBookVesselSetupResponse>
+    public partial class EngineLogBookVesselSetupViewModel : BaseEntityWrapper<EngineLogBookVesselSetupResponse>
     {
-        #region Private Variables
 
-        private bool _isRequiredYes = false;
+        #region Private Variables
 
         #endregion
         public bool IsRequiredYes
@@ -37,8 +36,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private bool _isRequiredNo = false;
-
         public bool IsRequiredNo
         {
             get { return _isRequiredNo; }
@@ -53,8 +50,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        private bool _isRequired = false;
 
         public bool IsRequired
         {
@@ -78,8 +73,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region NotSetMethods
-
-        private bool _isLast = false;
         /// <summary>
         /// This is a view-only flag. It is not on the record and never marks it dirty.
         /// </summary>
@@ -91,29 +84,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsLast, ref _isLast, value);
             }
         }
+
         #endregion
-
-        public int? CylinderCounter
-        {
-            get => Entity?.CylinderCounter;
-            set
-            {
-                if (Entity != null)
-                {
-                    // The Changing hook runs before the comparison and may replace the value
-                    // through ref. The Changed hook runs only after a real change has been stored.
-                    OnCylinderCounterChanging(ref value);
-                    if (!object.Equals(Entity.CylinderCounter, value))
-                    {
-                        Entity.CylinderCounter = value;
-                        AddConditionalIsDirty();
-                        OnCylinderCounterChanged();
-                    }
-                	RaisePropertyChanged(() => this.CylinderCounter);
-
-                }
-            }
-        }
 
         public string EngineLogBookSetupId
         {
@@ -397,28 +369,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public void OnSequenceNumberChanged()
         {
         }
-
-        /// <summary>
-        /// A public delegate set by the owner. It is cleared in Cleanup so the view model stops
-        /// holding the subscriber.
-        /// </summary>
-        public Action<bool> OnTabRequiredValueChanged;
         public void OnSetupAnswerChanging(ref string value)
         {
-        }
-
-        public void OnSetupAnswerChanged()
-        {
-            // Only rows with no ElgId, a non-blank EtsId and a non-blank answer report to the tab.
-            // The answer is trimmed, so " Y " reports true. Any other text, including lowercase
-            // "y", reports false.
-            if (String.IsNullOrWhiteSpace(ElgId) && !String.IsNullOrWhiteSpace(EtsId) && !String.IsNullOrWhiteSpace(SetupAnswer))
-            {
-                if (this.OnTabRequiredValueChanged != null)
-                {
-                    this.OnTabRequiredValueChanged(SetupAnswer.Trim() == "Y" ? true : false);
-                }
-            }
         }
 
         public void OnVesselIdChanging(ref string value)
@@ -464,63 +416,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool Equals(EngineLogBookVesselSetupViewModel vm)
         {
             return Object.Equals(vm.EvsId, this.EvsId);
-        }
-
-        /// <summary>
-        /// Sets the backing fields directly so that SetupAnswer is not rewritten and
-        /// OnTabRequiredValueChanged does not fire. It applies only to rows with no ElgId and a
-        /// non-blank EtsId. A blank answer counts as Yes. Any answer other than Y or N leaves both
-        /// flags as they were. Rows outside the condition return whatever IsRequiredYes already
-        /// held.
-        /// </summary>
-        public bool SetPrivateIsRequiredYesNo()
-        {
-            //If Parameter setup config
-            if (String.IsNullOrWhiteSpace(ElgId) && !String.IsNullOrWhiteSpace(EtsId))
-            {
-                //By Default is Dredit If there is no YN setup, or SetupElg Y
-                if ((!string.IsNullOrWhiteSpace(SetupAnswer) && SetupAnswer.Trim() == "Y") || String.IsNullOrWhiteSpace(this.SetupAnswer))
-                {
-                    _isRequiredYes = true;
-                    _isRequiredNo = false;
-                }
-                //Only Required if Question Setup Y/N and SetupElg to N
-                else if (!String.IsNullOrWhiteSpace(SetupAnswer) && SetupAnswer.Trim() == "N")
-                {
-                    _isRequiredNo = true;
-                    _isRequiredYes = false;
-                }
-                
-            }
-            //Required to refresh With New Value
-            RaisePropertyChanged(() => this.IsRequiredYes);
-            // Raised in every case because the fields were written without going through the
-            // setters.
-            RaisePropertyChanged(() => this.IsRequiredNo);
-
-            return this.IsRequiredYes;
-        }
-        /// <summary>
-        /// Applies only to rows that have an ElgId. A false parentValue forces false whatever the
-        /// answer is. With parentValue true, "N" gives false and "Y" or blank gives true, so " Y "
-        /// gives true. Any other text leaves the flag unchanged and raises no notification.
-        /// </summary>
-        public void SetPrivateIsRequired(bool parentValue = false)
-        {
-            //If Parameter setup config
-            if (!String.IsNullOrWhiteSpace(ElgId))
-            {
-                if ((!String.IsNullOrWhiteSpace(SetupAnswer) && SetupAnswer.Trim() == "N") || !parentValue)
-                {
-                    _isRequired = false;
-                    RaisePropertyChanged(() => this.IsRequired);
-                }
-                else if ((!String.IsNullOrWhiteSpace(SetupAnswer) && SetupAnswer.Trim() == "Y") || String.IsNullOrWhiteSpace(SetupAnswer))
-                {
-                    _isRequired = true;
-                    RaisePropertyChanged(() => this.IsRequired);
-                }
-            }
         }
 
         public override void Cleanup()

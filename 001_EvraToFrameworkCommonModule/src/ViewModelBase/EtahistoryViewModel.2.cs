@@ -10,29 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps one arrival-time history entry. Setters do nothing while Entity is null.
     /// </summary>
-    public class EtahistoryViewModel : BaseEntityWrapper<Etahistory>
+    public partial class EtahistoryViewModel : BaseEntityWrapper<Etahistory>
     {
-        public DateTime PehDate
-        {
-            // With no record this reads as DateTime.MinValue rather than null, unlike
-            // PehUpdatedOn.
-            get => Entity?.PehDate ?? default(DateTime);
-            set
-            {
-                if (Entity != null)
-                {
-                    // The record is marked dirty only when the date really changes. The
-                    // notification below is raised even for an equal value.
-                    if (!object.Equals(Entity.PehDate, value))
-                    {
-                        Entity.PehDate = value;
-                        AddConditionalIsDirty();
-                    }
-                	RaisePropertyChanged(() => this.PehDate);
-
-                }
-            }
-        }
 
         public string PehId
         {
@@ -65,24 +44,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                 	RaisePropertyChanged(() => this.PehUpdatedBy);
-
-                }
-            }
-        }
-
-        public DateTime? PehUpdatedOn
-        {
-            get => Entity?.PehUpdatedOn;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PehUpdatedOn, value))
-                    {
-                        Entity.PehUpdatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                	RaisePropertyChanged(() => this.PehUpdatedOn);
 
                 }
             }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Defines the <see cref="EtahistoryViewModel" />
     /// </summary>
-    public class EtahistoryViewModel : BaseEntityWrapper<Etahistory>
+    public partial class EtahistoryViewModel : BaseEntityWrapper<Etahistory>
     {
         #region Property
         #region Public Property

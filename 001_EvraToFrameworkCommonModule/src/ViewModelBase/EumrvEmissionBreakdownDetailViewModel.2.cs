@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// <br />SalId
 	/// <br />FuelConsumption
 	/// <br />CO2Emission</summary>
-	public class EumrvEmissionBreakdownDetailViewModel : BaseEntityWrapper<EumrvEmissionBreakdownDetail>
+	public partial class EumrvEmissionBreakdownDetailViewModel : BaseEntityWrapper<EumrvEmissionBreakdownDetail>
 	{
 		/// <summary> Property defined by the user.</summary>
 		public System.String SalId
@@ -35,51 +35,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						OnSalIdChanged();
 					}
 					RaisePropertyChanged(() => SalId);
-				}
-			}
-		}
-		
-		/// <summary> Property defined by the user.</summary>
-		public System.Decimal FuelConsumption
-		{
-			get { return Entity != null ? Entity.FuelConsumption : (System.Decimal)0; }
-			set
-			{
-				if (Entity != null)
-				{
-					OnFuelConsumptionChanging(ref value);
-					// Equality here is numeric, so 2.0 against 2.00 writes nothing and keeps the
-					// stored scale.
-					if (!object.Equals(Entity.FuelConsumption, value))
-					{
-						Entity.FuelConsumption = value;
-						AddConditionalIsDirty();
-						OnFuelConsumptionChanged();
-					}
-					// Fired whether or not anything changed, letting the bound field refresh to
-					// the value that was kept.
-					RaisePropertyChanged(() => FuelConsumption);
-				}
-			}
-		}
-		
-		/// <summary> Property defined by the user.</summary>
-		public System.Decimal CO2Emission
-		{
-			get { return Entity != null ? Entity.CO2Emission : (System.Decimal)0; }
-			set
-			{
-				if (Entity != null)
-				{
-					OnCO2EmissionChanging(ref value);
-					if (!object.Equals(Entity.CO2Emission, value))
-					{
-						Entity.CO2Emission = value;
-						// The Changed hook runs after the dirty mark has been requested.
-						AddConditionalIsDirty();
-						OnCO2EmissionChanged();
-					}
-					RaisePropertyChanged(() => CO2Emission);
 				}
 			}
 		}

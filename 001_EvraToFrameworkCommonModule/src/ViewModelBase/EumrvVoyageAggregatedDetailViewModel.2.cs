@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// <br /><br />User defined properties available:
 	/// <br />AggregatedDetailPoint
 	/// <br />AggregationValue</summary>
-	public class EumrvVoyageAggregatedDetailViewModel : BaseEntityWrapper<EumrvVoyageAggregatedDetail>
+	public partial class EumrvVoyageAggregatedDetailViewModel : BaseEntityWrapper<EumrvVoyageAggregatedDetail>
 	{
 		/// <summary> Property defined by the user.</summary>
 		public System.String AggregatedDetailPoint
@@ -43,28 +43,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					// Raised even when nothing changed, so a bound screen re-reads the value the
 					// hook may have rewritten.
 					RaisePropertyChanged(() => AggregatedDetailPoint);
-				}
-			}
-		}
-		
-		/// <summary> Property defined by the user.</summary>
-		public System.Decimal AggregationValue
-		{
-			get { return Entity != null ? Entity.AggregationValue : (System.Decimal)0; }
-			set
-			{
-				if (Entity != null)
-				{
-					OnAggregationValueChanging(ref value);
-					// Decimals compare by value regardless of scale, so 1.5 and 1.50 count as
-					// equal and the entity keeps its old scale.
-					if (!object.Equals(Entity.AggregationValue, value))
-					{
-						Entity.AggregationValue = value;
-						AddConditionalIsDirty();
-						OnAggregationValueChanged();
-					}
-					RaisePropertyChanged(() => AggregationValue);
 				}
 			}
 		}

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// and writes the entity directly. With no entity, getters return the type default and setters
     /// are ignored.
     /// </summary>
-    public class ExternalIntegrationResponseViewModel : BaseEntityWrapper<ExternalIntegrationResponse>
+    public partial class ExternalIntegrationResponseViewModel : BaseEntityWrapper<ExternalIntegrationResponse>
     {
         #region Public Entity Wrapped properties
         public string VesselId
@@ -32,22 +32,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VesselId);
-                }
-            }
-        }
-        public DateTime? LastUpdatedDate
-        {
-            get => Entity == null ? default(DateTime?) : Entity.LastUpdatedDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.LastUpdatedDate, value))
-                    {
-                        Entity.LastUpdatedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LastUpdatedDate);
                 }
             }
         }
@@ -96,22 +80,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => EventId);
-                }
-            }
-        }
-        public DateTime? EventDate
-        {
-            get => Entity == null ? default(DateTime?) : Entity.EventDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.EventDate, value))
-                    {
-                        Entity.EventDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EventDate);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an integration record's dates. Each setter writes to the entity and marks it dirty
     /// only on a real change, and notifies whenever an entity is present.
     /// </summary>
-    public class ExternalIntegrationResponseViewModel : BaseEntityWrapper<ExternalIntegrationResponse>
+    public partial class ExternalIntegrationResponseViewModel : BaseEntityWrapper<ExternalIntegrationResponse>
     {
         #region Properties
 

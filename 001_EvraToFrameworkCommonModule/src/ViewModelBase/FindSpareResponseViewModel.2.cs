@@ -10,20 +10,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// FindSpareResponseViewModel of SpareResponse
     /// </summary>
-    public class FindSpareResponseViewModel : BaseEntityWrapper<FindSpareResponse>
+    public partial class FindSpareResponseViewModel : BaseEntityWrapper<FindSpareResponse>
 	{
-        #region Fields
 
-        /// <summary>
-        /// Holds the last value computed by IsLoadFormVesselInventory.
-        /// </summary>
-        private bool _isLoadFormVesselInventory;
-        /// <summary>
-        /// Unit and Action live on the view model, not on the entity, so they are neither stored
-        /// with it nor reported as dirty.
-        /// </summary>
-        private string _unit;
-        private string _action;
+        #region Fields
 
         #endregion
 
@@ -71,32 +61,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VesselInventoryId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or Sets Source
-        /// </summary>
-        public SpareSource? Source
-        {
-            get
-            {
-                // Reads as null when there is no Entity or when the entity has no source set.
-                return Entity == null ? default : Entity.Source;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Boxed enum values compare by value. Changing Source after construction does
-                    // not recompute Action, which OnInitialised sets only once.
-                    if (!Equals(Entity.Source, value))
-                    {
-                        Entity.Source = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Source);
                 }
             }
         }
@@ -240,31 +204,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Gets or Sets RemainingOnBoard
-        /// </summary>
-        public int? RemainingOnBoard
-        {
-            get
-            {
-                // null and 0 are distinct: setting 0 where the entity held null counts as a change
-                // and requests dirty marking.
-                return Entity == null ? default : Entity.RemainingOnBoard;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RemainingOnBoard, value))
-                    {
-                        Entity.RemainingOnBoard = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RemainingOnBoard);
-                }
-            }
-        }
-
-        /// <summary>
         /// Gets or Sets MappedComponents
         /// </summary>
         public string MappedComponents
@@ -286,13 +225,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        /// <summary>
-        /// Recomputed from Source and stored on every read. A null Source, or any source other than
-        /// VesselInventory, gives false. Nothing here raises a notification for this property when
-        /// Source changes.
-        /// </summary>
-        public bool IsLoadFormVesselInventory => _isLoadFormVesselInventory = Source == SpareSource.VesselInventory;
 
         /// <summary>
         /// MVVM Light Set assigns the value and raises PropertyChanged only when the value differs.
@@ -354,33 +286,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public FindSpareResponseViewModel()
         {
         }
+
         #endregion
-
         #region Methods
-
-        /// <summary>
-        /// Sets the suggested copy action from Source once. Only the two constructors that take a
-        /// context call it, so the parameterless constructor leaves Action null.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // A null Source matches no case and falls to default, leaving Action unchanged. Any
-            // SpareSource value not listed behaves the same way.
-            switch (Source)
-            {
-                case SpareSource.Catalog:
-                    Action = CommonModuleConstants.CopyFromCatalogAction;
-                    break;
-                case SpareSource.PartsInventory:
-                    Action = CommonModuleConstants.CopyFromPartsInventoryAction;
-                    break;
-                case SpareSource.VesselInventory:
-                    Action = CommonModuleConstants.CopyFromVesselInventoryAction;
-                    break;
-                default:
-                    break;
-            }
-        }
 
         #endregion
     }

@@ -9,41 +9,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModel of FindingActionLite
     /// </summary>
-    public class FindingActionLiteViewModel : BaseEntityWrapper<FindingActionLite>
+    public partial class FindingActionLiteViewModel : BaseEntityWrapper<FindingActionLite>
 	{
+
         #region Fields
-
         #endregion
-
         #region Properties
-
-        /// <summary>
-        /// Gets or Sets ActionDate
-        /// </summary>
-        public DateTime? ActionDate
-        {
-            get
-            {
-                // Without an Entity the date reads as null, the same as an entity whose ActionDate
-                // is unset.
-                return Entity == null ? default : Entity.ActionDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Two nulls count as equal. DateTime equality compares ticks only, so 10:00
-                    // Utc and 10:00 Local count as unchanged, and the new Kind is never written to
-                    // the entity.
-                    if (!Equals(Entity.ActionDate, value))
-                    {
-                        Entity.ActionDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ActionDate);
-                }
-            }
-        }
 
         /// <summary>
         /// Gets or Sets ActionDescription
@@ -168,33 +139,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Gets or Sets IsDeleted
-        /// </summary>
-        public bool? IsDeleted
-        {
-            get
-            {
-                // Without an Entity this reads as null, the same as an entity whose IsDeleted is
-                // unset.
-                return Entity == null ? default : Entity.IsDeleted;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // null, false and true are three distinct values, so changing null to false
-                    // counts as a change and requests dirty marking.
-                    if (!Equals(Entity.IsDeleted, value))
-                    {
-                        Entity.IsDeleted = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsDeleted);
-                }
-            }
-        }
-
-        /// <summary>
         /// Gets or Sets ReportedBy
         /// </summary>
         public string ReportedBy
@@ -259,29 +203,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => UpdatedBy);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or Sets UpdatedOn
-        /// </summary>
-        public DateTime? UpdatedOn
-        {
-            get
-            {
-                return Entity == null ? default : Entity.UpdatedOn;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.UpdatedOn, value))
-                    {
-                        Entity.UpdatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => UpdatedOn);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Defines the <see cref="FindingActionLiteViewModel" />
     /// </summary>
-    public class FindingActionLiteViewModel : BaseEntityWrapper<FindingActionLite>
+    public partial class FindingActionLiteViewModel : BaseEntityWrapper<FindingActionLite>
     {
         #region Property
         #region Public Property

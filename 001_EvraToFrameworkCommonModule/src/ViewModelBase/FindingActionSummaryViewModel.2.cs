@@ -9,39 +9,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModel of FindingActionSummary
     /// </summary>
-    public class FindingActionSummaryViewModel : BaseEntityWrapper<FindingActionSummary>
+    public partial class FindingActionSummaryViewModel : BaseEntityWrapper<FindingActionSummary>
 	{
+
         #region Fields
-
         #endregion
-
         #region Properties
-
-        /// <summary>
-        /// Gets or Sets ActionDate
-        /// </summary>
-        public DateTime? ActionDate
-        {
-            get
-            {
-                // Without an Entity the date reads as null, the same as an unset ActionDate.
-                return Entity == null ? default : Entity.ActionDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Equality ignores DateTime.Kind, so a value that differs only in Kind is not
-                    // written and does not request dirty marking.
-                    if (!Equals(Entity.ActionDate, value))
-                    {
-                        Entity.ActionDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ActionDate);
-                }
-            }
-        }
 
         /// <summary>
         /// Gets or Sets ActionDescription
@@ -231,32 +204,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VesselId);
-                }
-            }
-        }
-
-
-        /// <summary>
-        /// Gets or Sets DueDate
-        /// </summary>
-        public DateTime? DueDate
-        {
-            get
-            {
-                return Entity == null ? default : Entity.DueDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Two nulls count as equal, and a date that differs only in Kind counts as
-                    // unchanged.
-                    if (!Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DueDate);
                 }
             }
         }

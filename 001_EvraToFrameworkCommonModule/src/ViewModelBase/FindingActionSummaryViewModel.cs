@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Defines the <see cref="FindingActionSummaryViewModel" />
     /// </summary>
-    public class FindingActionSummaryViewModel : BaseEntityWrapper<FindingActionSummary>
+    public partial class FindingActionSummaryViewModel : BaseEntityWrapper<FindingActionSummary>
     {
         #region Property
         #region Public Property

@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
 	/// attached, the getter returns the type's default (null here) and the setter drops the value
 	/// without notifying.
 	/// </summary>
-	public  class FreightCargoDetailViewModel : BaseEntityWrapper<FreightCargoDetail> {
+	public  partial class FreightCargoDetailViewModel : BaseEntityWrapper<FreightCargoDetail> {
 
 
 		#region Properties
@@ -122,97 +122,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
 						OnOrderTitleChanged();
 					}
 					RaisePropertyChanged(() => OrderTitle);
-				}
-			}
-		}
-
-		public DateTime? RequestedDate {
-			get {
-				// Null both when no entity is attached and when the date is unset; callers cannot
-				// tell these apart from this value.
-				return Entity==null ? null : this.Entity.RequestedDate ;
-			}
-			set {
- 				if(Entity!=null){
-					OnRequestedDateChanging(ref value);
-					// DateTime equality includes the time part, so the same day at a different
-					// time counts as a change.
-					if(!Object.Equals(this.Entity.RequestedDate, value)){
-						this.Entity.RequestedDate= value;
-						this.AddConditionalIsDirty();
-						OnRequestedDateChanged();
-					}
-					RaisePropertyChanged(() => RequestedDate);
-				}
-			}
-		}
-
-		public DateTime? OrderDate {
-			get {
-				return Entity==null ? null : this.Entity.OrderDate ;
-			}
-			set {
- 				if(Entity!=null){
-					OnOrderDateChanging(ref value);
-					if(!Object.Equals(this.Entity.OrderDate, value)){
-						this.Entity.OrderDate= value;
-						this.AddConditionalIsDirty();
-						OnOrderDateChanged();
-					}
-					RaisePropertyChanged(() => OrderDate);
-				}
-			}
-		}
-
-		public decimal? CBM {
-			get {
-				return Entity==null ? null : this.Entity.CBM ;
-			}
-			set {
- 				if(Entity!=null){
-					OnCBMChanging(ref value);
-					// Decimal equality compares numeric value, so changing 2.5 to 2.50 does not
-					// mark the record dirty.
-					if(!Object.Equals(this.Entity.CBM, value)){
-						this.Entity.CBM= value;
-						this.AddConditionalIsDirty();
-						OnCBMChanged();
-					}
-					RaisePropertyChanged(() => CBM);
-				}
-			}
-		}
-
-		public decimal? Weight {
-			get {
-				return Entity==null ? null : this.Entity.Weight ;
-			}
-			set {
- 				if(Entity!=null){
-					OnWeightChanging(ref value);
-					if(!Object.Equals(this.Entity.Weight, value)){
-						this.Entity.Weight= value;
-						this.AddConditionalIsDirty();
-						OnWeightChanged();
-					}
-					RaisePropertyChanged(() => Weight);
-				}
-			}
-		}
-
-		public int? Pieces {
-			get {
-				return Entity==null ? null : this.Entity.Pieces ;
-			}
-			set {
- 				if(Entity!=null){
-					OnPiecesChanging(ref value);
-					if(!Object.Equals(this.Entity.Pieces, value)){
-						this.Entity.Pieces= value;
-						this.AddConditionalIsDirty();
-						OnPiecesChanged();
-					}
-					RaisePropertyChanged(() => Pieces);
 				}
 			}
 		}

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
 	/// Wraps one FurtherControlMeasures for editing with the same pattern. With no entity, getters
 	/// return defaults and setters drop the value silently.
 	/// </summary>
-	public  class FurtherControlMeasuresViewModel : BaseEntityWrapper<FurtherControlMeasures> {
+	public  partial class FurtherControlMeasuresViewModel : BaseEntityWrapper<FurtherControlMeasures> {
 
 		#region Properties
 		public string RfcId {
@@ -104,40 +104,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
 						OnFurtherRiskChanged();
 					}
 					RaisePropertyChanged(() => FurtherRisk);
-				}
-			}
-		}
-
-		public DateTime? ActionDate {
-			get {
-				return Entity==null ? null : this.Entity.ActionDate ;
-			}
-			set {
- 				if(Entity!=null){
-					OnActionDateChanging(ref value);
-					if(!Object.Equals(this.Entity.ActionDate, value)){
-						this.Entity.ActionDate= value;
-						this.AddConditionalIsDirty();
-						OnActionDateChanged();
-					}
-					RaisePropertyChanged(() => ActionDate);
-				}
-			}
-		}
-
-		public DateTime? ReviewDate {
-			get {
-				return Entity==null ? null : this.Entity.ReviewDate ;
-			}
-			set {
- 				if(Entity!=null){
-					OnReviewDateChanging(ref value);
-					if(!Object.Equals(this.Entity.ReviewDate, value)){
-						this.Entity.ReviewDate= value;
-						this.AddConditionalIsDirty();
-						OnReviewDateChanged();
-					}
-					RaisePropertyChanged(() => ReviewDate);
 				}
 			}
 		}

@@ -7,52 +7,8 @@ using EvraTo.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class GenericMaintenanceJobDetailViewModel : BaseEntityWrapper<GenericMaintenanceJobDetail>
+    public partial class GenericMaintenanceJobDetailViewModel : BaseEntityWrapper<GenericMaintenanceJobDetail>
     {
-        public string JobId
-        {
-            get
-            {
-                return (Entity != null ? Entity.JobId : default(string));
-            }
-            set
-            {
-                // With no entity the assignment is dropped silently and no notification is raised.
-                if (Entity != null)
-                {
-                    // Comparison is ordinal and null-safe, so assigning null over null, or an
-                    // identical string, leaves the record clean.
-                    if (!object.Equals(Entity.JobId, value))
-                    {
-                        Entity.JobId = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    // Raised on every set while an entity exists, even when the value did not
-                    // change; only the dirty mark waits for a real change.
-                    RaisePropertyChanged(() => JobId);
-                }
-            }
-        }
-
-        public string JobName
-        {
-            get
-            {
-                return (Entity != null ? Entity.JobName : default(string));
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.JobName, value))
-                    {
-                        Entity.JobName = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => JobName);
-                }
-            }
-        }
 
         /// <summary>
         /// Defaults isStartMarkingDirty to true.

@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase;
 
-public class GenericMaintenanceJobDetailViewModel : BaseEntityWrapper<GenericMaintenanceJobDetail>
+public partial class GenericMaintenanceJobDetailViewModel : BaseEntityWrapper<GenericMaintenanceJobDetail>
 {
     public string JobId
     {

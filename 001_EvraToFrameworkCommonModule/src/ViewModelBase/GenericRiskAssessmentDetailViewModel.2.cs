@@ -17,10 +17,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// marks it dirty only when the value actually changes. RiskColor and GenericSerialNo are
     /// display values and are not stored on the entity.
     /// </summary>
-    public class GenericRiskAssessmentDetailViewModel : BaseEntityWrapper<GenericRiskAssessmentDetail>
+    public partial class GenericRiskAssessmentDetailViewModel : BaseEntityWrapper<GenericRiskAssessmentDetail>
     {
-        private KPI _riskColor;
-        private string _genericSerialNo;
 
         #region Public Properties
 
@@ -214,24 +212,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime RagLastUpdatedOn
-        {
-            // With no entity this returns DateTime.MinValue.
-            get { return Entity != null ? Entity.RagLastUpdatedOn : default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.RagLastUpdatedOn, value))
-                    {
-                        Entity.RagLastUpdatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RagLastUpdatedOn);
-                }
-            }
-        }     
-
         public string RagResidualRisk
         {
             get { return Entity != null ? Entity.RagResidualRisk : null; }
@@ -352,52 +332,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
-        /// <summary>
-        /// Derives the display values once, at construction. Later edits to RiskCount, RagRef or
-        /// RagIsAllVessel do not recompute them.
-        /// </summary>
-        private void OnInitialised()
-        {
-            if (Entity != null)
-            {
-                // A risk count of 1–2 gives Green, 3–4 gives Amber and 5–6 gives Red.
-                switch (RiskCount)
-                {
-                    case 1:
-                    case 2:                   
-                        RiskColor = KPI.Green;
-                        break;
-                    case 3:
-                    case 4:                      
-                        RiskColor = KPI.Amber;
-                        break;
-                    case 5:
-                    case 6:                       
-                        RiskColor = KPI.Red;
-                        break;
-                    // 0, negative counts and counts above 6 all fall back to Green.
-                    default:
-                        RiskColor = KPI.Green;
-                        break;
-                }
-
-                // Refs below 10 get an extra 0 in the prefix: RagRef 7 gives "G\0" and 12 gives
-                // "G\". Zero and negative refs also get the 0.
-                GenericSerialNo = RagRef < 10 ? "G\\0" : "G\\";
-
-                // An all-vessels assessment counts as leisure, offshore and cargo. Only true is
-                // copied, so clearing RagIsAllVessel later leaves the other flags set.
-                // RagIsOfficeTemplate is not touched.
-                if (RagIsAllVessel)
-                {
-                    // This writes the entity directly, bypassing the setters. The flags change
-                    // without a dirty mark or PropertyChanged, so a load does not show as an
-                    // unsaved edit.
-                    Entity.RagIsLeisureVessel = Entity.RagIsOffshore = Entity.RagIsCargoVessel = this.RagIsAllVessel;
-                }
-            }
-        }
 
         #region Public Properties
 

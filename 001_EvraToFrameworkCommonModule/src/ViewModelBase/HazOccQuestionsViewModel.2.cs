@@ -8,16 +8,8 @@ using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class HazOccQuestionsViewModel : BaseEntityWrapper<HazOccQuestions>
+    public partial class HazOccQuestionsViewModel : BaseEntityWrapper<HazOccQuestions>
     {
-        /// <summary>
-        /// These are plain delegate fields, not events, so assigning one replaces whatever listener
-        /// was there before.
-        /// </summary>
-        public System.Action AnswerChanged;
-        public System.Action<HazOccQuestionsViewModel> DirectCauseActionChanged;
-
-        private string _parentName;
         public string ParentName
         {
             get
@@ -29,8 +21,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => ParentName, ref _parentName, value);
             }
         }
-
-        private int _srNo;
         public int SrNo
         {
             get
@@ -42,8 +32,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => SrNo, ref _srNo, value);
             }
         }
-
-        private bool _isYes;
         public bool IsYes
         {
             get
@@ -58,8 +46,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        private bool _isNo;
         public bool IsNo
         {
             get
@@ -74,8 +60,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        private bool _isNa;
         public bool IsNa
         {
             get
@@ -90,8 +74,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        private bool _isChecked;
         public bool IsChecked
         {
             get
@@ -136,184 +118,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
-        /// <summary>
-        /// Unlike the questionnaire answers, both checking and unchecking write a value (1 or 0)
-        /// and notify.
-        /// </summary>
-        private void OnIsCheckedChanged()
-        {
-            if (_isChecked)
-            {
-                Value = 1;
-            }
-            else
-            {
-                Value = 0;
-            }
-            RaiseAnswerChanged();
-        }
-
         private void OnCreated()
         {
-        }
-
-        /// <summary>
-        /// A lookup code outside both tab lists leaves every flag false and Value untouched.
-        /// </summary>
-        private void OnInitialised()
-        {
-            if (Entity != null)
-            {
-                if (IsFromQuestionnaireTab())
-                {
-                    SetQuestionnaireTabValues();
-                }
-                else if (IsFromDirectCauseTab())
-                {
-                    SetDirectCauseTabValues();
-                }
-            }
-        }
-
-        /// <summary>
-        /// A direct cause shows as checked only when the stored value is exactly 1. A stored 0,
-        /// null or any other value shows as unchecked.
-        /// </summary>
-        private void SetDirectCauseTabValues()
-        {
-            if (Entity.Value == 1)
-            {
-                _isChecked = true;
-            }
-
-            RaisePropertyChanged(() => IsChecked);
-        }
-
-        /// <summary>
-        /// Questionnaire answers are stored as 1 for yes, 2 for no and 3 for not applicable. The
-        /// backing fields are written directly, so the answer handlers do not run while loading.
-        /// Each flag is then announced once so bindings pick up the loaded state.
-        /// </summary>
-        private void SetQuestionnaireTabValues()
-        {
-            // A record with no answer yet is treated as not applicable. This writes to Entity
-            // rather than through Value, so loading alone neither marks the record as changed nor
-            // notifies listeners.
-            if (!Entity.Value.HasValue)
-            {
-                Entity.Value = 3;
-                _isNa = true;
-            }
-            else
-            {
-                _isYes = Entity.Value == 1;
-                _isNo = Entity.Value == 2;
-                _isNa = Entity.Value == 3;
-            }
-
-            RaisePropertyChanged(() => IsYes);
-            RaisePropertyChanged(() => IsNo);
-            RaisePropertyChanged(() => IsNa);
-        }
-
-        private bool IsFromDirectCauseTab()
-        {
-            if (Entity.LookupCode == EnumsHelper.GetKeyValue(HazOccStatCodes.Hoc_Dq_Bi_Occ_DcInjury))
-            {
-                return true;
-            }
-            else if (Entity.LookupCode == EnumsHelper.GetKeyValue(HazOccStatCodes.Hoc_Dq_Bi_Occ_DcSeverity))
-            {
-                return true;
-            }
-            return false;
-        }
-
-        private bool IsFromQuestionnaireTab()
-        {
-            if (Entity.LookupCode == EnumsHelper.GetKeyValue(HazOccStatCodes.Hoc_Dq_Richmond_Minimize))
-            {
-                return true;
-            }
-            else if (Entity.LookupCode == EnumsHelper.GetKeyValue(HazOccStatCodes.Hoc_Dq_Richmond_Outcome))
-            {
-                return true;
-            }
-            else if (Entity.LookupCode == EnumsHelper.GetKeyValue(HazOccStatCodes.Hoc_Dq_Richmond_TakeOwnership))
-            {
-                return true;
-            }
-            else if (Entity.LookupCode == EnumsHelper.GetKeyValue(HazOccStatCodes.Hoc_Dq_Richmond_Unsave))
-            {
-                return true;
-            }
-            else if (Entity.LookupCode == EnumsHelper.GetKeyValue(HazOccStatCodes.Hoc_Dq_Richmond_Hierarchy))
-            {
-                return true;
-            }
-            return false;
-        }
-
-        private void OnIsNaChanged()
-        {
-            if (IsNa)
-            {
-                Value = 3;
-                IsYes = false;
-                IsNo = false;
-                RaiseAnswerChanged();
-            }
-        }
-
-        private void OnIsNoChanged()
-        {
-            if (IsNo)
-            {
-                Value = 2;
-                IsYes = false;
-                IsNa = false;
-                RaiseAnswerChanged();
-            }
-        }
-
-        /// <summary>
-        /// Only a flag turning true writes a new answer. Clearing the other two flags re-enters
-        /// their setters, but their handlers do nothing when false. So there is no loop, and
-        /// exactly one notification goes out per selection. Value is written before the others are
-        /// cleared, so the listener sees the final state. Setting a flag to false on its own leaves
-        /// Value unchanged.
-        /// </summary>
-        private void OnIsYesChanged()
-        {
-            if (IsYes)
-            {
-                Value = 1;
-                IsNa = false;
-                IsNo = false;
-                RaiseAnswerChanged();
-            }
-        }
-
-        /// <summary>
-        /// The lookup code decides the listener. Direct-cause questions go to
-        /// DirectCauseActionChanged with this item; every other code goes to AnswerChanged.
-        /// </summary>
-        private void RaiseAnswerChanged()
-        {
-            if (IsFromDirectCauseTab())
-            {
-                if (DirectCauseActionChanged != null)
-                {
-                    DirectCauseActionChanged(this);
-                }
-            }
-            else
-            {
-                if (AnswerChanged != null)
-                {
-                    AnswerChanged();
-                }
-            }
         }
         private void OnParentIadIdChanging(ref string value)
         {
@@ -498,33 +304,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => LookupCode);
-                }
-            }
-        }
-
-        public System.Nullable<int> Value
-        {
-            get
-            {
-                return Entity != null ? Entity.Value : default(System.Nullable<int>);
-            }
-            // The changing hook may alter the incoming value before it is compared. The record is
-            // marked as changed only when the value actually differs, but the property change is
-            // raised on every assignment. With no Entity the assignment is ignored.
-            set
-            {
-                if (Entity != null)
-                {
-                    OnValueChanging(ref value);
-
-                    if (!object.Equals(Entity.Value, value))
-                    {
-                        Entity.Value = value;
-                        AddConditionalIsDirty();
-                        OnValueChanged();
-                    }
-
-                    RaisePropertyChanged(() => Value);
                 }
             }
         }

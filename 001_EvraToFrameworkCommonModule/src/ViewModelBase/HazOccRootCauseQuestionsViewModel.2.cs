@@ -10,11 +10,8 @@ using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class HazOccRootCauseQuestionsViewModel : BaseEntityWrapper<HazOccQuestions>
+    public partial class HazOccRootCauseQuestionsViewModel : BaseEntityWrapper<HazOccQuestions>
     {
-        public System.Action<HazOccRootCauseQuestionsViewModel> RootCauseAnswerChanged;
-
-        private bool _isExpanded;
         public bool IsExpanded
         {
             get
@@ -26,8 +23,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsExpanded, ref _isExpanded, value);
             }
         }
-
-        private SpecialisedObservableCollection<HazOccRootCauseQuestionsViewModel> _children;
         public SpecialisedObservableCollection<HazOccRootCauseQuestionsViewModel> Children
         {
             get
@@ -39,8 +34,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => Children, ref _children, value);
             }
         }
-
-        private bool _isChecked;
         public bool IsChecked
         {
             get
@@ -54,19 +47,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     OnIsCheckedChanged();
                 }
             }
-        }
-
-        /// <summary>
-        /// True for a leaf: a node with no children, including one whose Children were released by
-        /// Cleanup.
-        /// </summary>
-        public bool IsChild
-        {
-            get
-            {
-                return ((_children == null) || !_children.Any());
-            }
-            
         }
 
         public HazOccRootCauseQuestionsViewModel(HazOccQuestions entity, INavigationContext context)
@@ -96,106 +76,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
-        /// <summary>
-        /// Checking a node writes only its own value (1 or 0). Its parent and children are not
-        /// changed.
-        /// </summary>
-        private void OnIsCheckedChanged()
-        {
-            if(_isChecked)
-            {
-                Value = 1;
-            }
-            else
-            {
-                Value = 0;
-            }
-            RaiseAnswerChanged();
-        }
-
         private void OnCreated()
         {
-        }
-
-        private void OnInitialised()
-        {
-            // Children is created before the Entity check, so AddChildren has a collection to add
-            // to. The parameterless constructor skips this and leaves Children null.
-            InitialiseChildren();
-            if (Entity != null)
-            {
-                SetCauseTabValues();
-            }
-        }
-
-        /// <summary>
-        /// Only a stored 1 shows as checked. The field is set directly, so loading neither marks
-        /// the record as changed nor raises RootCauseAnswerChanged.
-        /// </summary>
-        private void SetCauseTabValues()
-        {
-            if (Entity.Value == 1)
-            {
-                _isChecked = true;
-            }
-
-            RaisePropertyChanged(() => IsChecked);
-        }
-
-        private void RaiseAnswerChanged()
-        {
-            if (RootCauseAnswerChanged != null)
-            {
-                RootCauseAnswerChanged(this);
-            }
-            
-        }
-
-        private void InitialiseChildren()
-        {
-            if (_children == null)
-            {
-                Children = new SpecialisedObservableCollection<HazOccRootCauseQuestionsViewModel>(NavigationContext);
-            }
-        }
-
-        /// <summary>
-        /// Builds the tree from a flat list. Records whose ParentIadId equals this node's IadId
-        /// become direct children. Each child is then given the subset of records that name it as
-        /// parent. Each call appends: children already present are kept, and matching records are
-        /// added again.
-        /// </summary>
-        public void AddChildren(List<HazOccQuestions> items)
-        {
-            if (items != null && items.Any(item => item.ParentIadId == this.IadId))
-            {
-                foreach (var child in items.Where(item => item.ParentIadId == this.IadId))
-                {
-                    Children.Add(new HazOccRootCauseQuestionsViewModel(child, base.NavigationContext));
-                }
-            }
-
-            if (Children != null && Children.Any())
-            {
-                Children.ToList().ForEach(child =>
-                {
-                    child.AddChildren(items.Where(item => item.ParentIadId == child.IadId).ToList());
-                    // Each child forwards its own notifications to this node's listener, passing
-                    // the original child. A listener set on the root therefore hears changes from
-                    // any depth, with the node that changed. The root listener is read when the
-                    // event is raised, so it may be assigned after the tree is built. This
-                    // assignment replaces any listener the child already had.
-                    child.RootCauseAnswerChanged = RaiseRootCauseAnswerChanged;
-                });
-            }
-        }
-
-        private void RaiseRootCauseAnswerChanged(HazOccRootCauseQuestionsViewModel child)
-        {
-            if (RootCauseAnswerChanged != null)
-            {
-                RootCauseAnswerChanged(child);
-            }
         }
 
         private void OnParentIadIdChanging(ref string value)
@@ -252,21 +134,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void OnIadIdChanged()
         {
-        }
-
-        /// <summary>
-        /// The listener is dropped first, so nothing is forwarded while the children are cleaned
-        /// up. Afterwards Children is null and IsChild reports true.
-        /// </summary>
-        public override void Cleanup()
-        {
-            RootCauseAnswerChanged = null;
-            if (_children != null)
-            {
-                _children.Cleanup();
-                _children = null;
-            }
-            base.Cleanup();
         }
         
         public string IadId
@@ -385,33 +252,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => LookupCode);
-                }
-            }
-        }
-
-        public System.Nullable<int> Value
-        {
-            get
-            {
-                return Entity != null ? Entity.Value : default(System.Nullable<int>);
-            }
-            // The changing hook may alter the value before it is compared. The record is marked as
-            // changed only on a real difference, while the property change is raised on every
-            // assignment. With no Entity nothing happens.
-            set
-            {
-                if (Entity != null)
-                {
-                    OnValueChanging(ref value);
-
-                    if (!object.Equals(Entity.Value, value))
-                    {
-                        Entity.Value = value;
-                        AddConditionalIsDirty();
-                        OnValueChanged();
-                    }
-
-                    RaisePropertyChanged(() => Value);
                 }
             }
         }

@@ -12,12 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// entity and mark the wrapper dirty on a real change. The likelihood, severity and risk
     /// colours and IsInitialRiskVisible are derived from the risk descriptions and counts.
     /// </summary>
-    public class HazardDetailViewModel : BaseEntityWrapper<HazardDetail>
+    public partial class HazardDetailViewModel : BaseEntityWrapper<HazardDetail>
     {
+
         #region Declaration
-        private bool _isInitialRiskVisible;
-        private bool _isRiskVisible;
-        private bool _isDefaultRiskAssessment;
         #endregion
         #region Wrapping Properties
         public string PrzId
@@ -585,27 +583,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime? ReportedDate
-        {
-            get
-            {
-                return Entity != null ? Entity.ReportedDate : default(DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnReportedDateChanging(ref value);
-                    if (!Object.Equals(Entity.ReportedDate, value))
-                    {
-                        Entity.ReportedDate = value;
-                        AddConditionalIsDirty();
-                        OnReportedDateChanged();
-                    }
-                    RaisePropertyChanged(() => ReportedDate);
-                }
-            }
-        }
         public bool IsActive
         {
             get
@@ -690,25 +667,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        /// <summary>
-        /// From here on the properties live on the view model, not on the entity. Set stores them
-        /// and raises PropertyChanged only when the value changes. These setters make no
-        /// AddConditionalIsDirty call, so editing them does not mark the wrapper dirty here.
-        /// </summary>
-        private string _parentId;
         public string ParentId
         {
             get { return _parentId; }
             set { Set(() => ParentId, ref _parentId, value); }
         }
-        private string riskArea;
         public string RiskArea
         {
             get { return riskArea; }
             set { Set(() => RiskArea, ref riskArea, value); }
         }
-        private string _parentRiskFactorDescription;
         public string ParentRiskFactorDescription
         {
             get { return _parentRiskFactorDescription; }
@@ -717,111 +685,41 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => ParentRiskFactorDescription, ref _parentRiskFactorDescription, value);
             }
         }
-        private KPI _parentRiskColor;
         public KPI ParentRiskColor
         {
             get { return _parentRiskColor; }
             set { Set(() => ParentRiskColor, ref _parentRiskColor, value); }
         }
-
-        /// <summary>
-        /// Written by both OnInitialRiskCountChanged and OnInitialRiskFactorDescriptionChanged;
-        /// whichever ran last decides the colour.
-        /// </summary>
-        private KPI _initialRiskColor;
         public KPI InitialRiskColor
         {
             get { return _initialRiskColor; }
             set { Set(() => InitialRiskColor, ref _initialRiskColor, value); }
         }
-
-        private KPI _likelihoodColor;
-
-        /// <summary>
-        /// The getter never reads _likelihoodColor. It derives the colour from the first character
-        /// of LikelihoodDescription on every read and falls back to green when the description is
-        /// blank. Assigning the property only stores the field and, when the new value differs from
-        /// the stored one, raises PropertyChanged so bindings re-read the derived colour.
-        /// </summary>
-        public KPI LikelihoodColor
-        {
-            get
-            {
-                if (!string.IsNullOrWhiteSpace(LikelihoodDescription))
-                    return GetColorBrush(Convert.ToInt16(LikelihoodDescription.Substring(0, 1)));
-
-                return KPI.Green;
-            }
-            set { Set(() => LikelihoodColor, ref _likelihoodColor, value); }
-        }
-
-        private KPI _severityColor;
-        /// <summary>
-        /// Same derivation as LikelihoodColor, driven by SeverityDescription. A text starting "3"
-        /// gives dark yellow, and a first character that is not a digit throws FormatException on
-        /// read.
-        /// </summary>
-        public KPI SeverityColor
-        {
-            get
-            {
-                if (!string.IsNullOrWhiteSpace(SeverityDescription))
-                    return GetColorBrush(Convert.ToInt16(SeverityDescription.Substring(0, 1)));
-
-                return KPI.Green;
-            }
-            set { Set(() => SeverityColor, ref _severityColor, value); }
-        }
-
-        private KPI _riskColor;
-        /// <summary>
-        /// Same derivation, driven by RiskFactorDescription; the stored field is never read back.
-        /// </summary>
-        public KPI RiskColor
-        {
-            get
-            {
-                if (!string.IsNullOrWhiteSpace(RiskFactorDescription))
-                    return GetColorBrush(Convert.ToInt16(RiskFactorDescription.Substring(0, 1)));
-                return KPI.Green;
-            }
-            set { Set(() => RiskColor, ref _riskColor, value); }
-        }
-
-        private string _avgCount;
         public string AvgCount
         {
             get { return _avgCount; }
             set { Set(() => AvgCount, ref _avgCount, value); }
         }
-        private string _systemAreaDescription;
         public string SystemAreaDescription
         {
             get { return _systemAreaDescription; }
             set { Set(() => SystemAreaDescription, ref _systemAreaDescription, value); }
         }
-
-        private int _refNum;
         public int RefNum
         {
             get { return _refNum; }
             set { Set(() => RefNum, ref _refNum, value); }
         }
-
-        private string _systemAreaId;
         public string SystemAreaId
         {
             get { return _systemAreaId; }
             set { Set(() => SystemAreaId, ref _systemAreaId, value); }
         }
-
-        private string _workActivityId;
         public string WorkActivityId
         {
             get { return _workActivityId; }
             set { Set(() => WorkActivityId, ref _workActivityId, value); }
         }
-        private string _workActivityDescription;
         public string WorkActivityDescription
         {
             get { return _workActivityDescription; }
@@ -830,19 +728,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => WorkActivityDescription, ref _workActivityDescription, value);
             }
         }
-        private SpecialisedObservableCollection<HazardDetailViewModel> activeHazards;
         public SpecialisedObservableCollection<HazardDetailViewModel> ActiveHazards
         {
             get { return activeHazards; }
             set { Set(() => ActiveHazards, ref activeHazards, value); }
         }
-        private SpecialisedObservableCollection<HazardDetailViewModel> deactiveHazards;
         public SpecialisedObservableCollection<HazardDetailViewModel> DeActiveHazards
         {
             get { return deactiveHazards; }
             set { Set(() => DeActiveHazards, ref deactiveHazards, value); }
         }
-        private SpecialisedObservableCollection<HazardDetailViewModel> hazards;
         public SpecialisedObservableCollection<HazardDetailViewModel> Hazards
         {
             get { return hazards; }
@@ -938,53 +833,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialRiskCountChanged();
             OnInitialRiskFactorDescriptionChanged();
         }
+
         #endregion Associated objects
-        /// <summary>
-        /// Shows the initial risk whenever the entity has at least one further control measure; a
-        /// null list or an empty one hides it. This also runs on every real change to RiskCount.
-        /// Setting RiskCount after RiskFactorDescription therefore lets this rule replace the
-        /// description-based result.
-        /// </summary>
-        private void OnRiskCountChanged()
-        {
-            var initialRisk = InitialRiskCount;
-            var risk = RiskCount;
-            IsInitialRiskVisible = Entity != null && Entity.FurtherControlMeasure != null && Entity.FurtherControlMeasure.Count > 0;
-        }
-        /// <summary>
-        /// The initial risk is shown only when both descriptions are non-blank and their leading
-        /// digits differ. For example, an initial text starting "5" against a current text starting
-        /// "2" compares 5 with 2 and shows it. Two texts starting "3" hide it, and a blank on
-        /// either side hides it. The first character of each must be a digit or Convert.ToInt32
-        /// throws FormatException.
-        /// </summary>
-        private void OnRiskFactorDescriptionChanged()
-        {
-            if (!string.IsNullOrWhiteSpace(InitialRiskFactorDescription) && !string.IsNullOrWhiteSpace(RiskFactorDescription))
-                IsInitialRiskVisible = Convert.ToInt32(InitialRiskFactorDescription.Substring(0, 1)) != Convert.ToInt32(RiskFactorDescription.Substring(0, 1));
-            else IsInitialRiskVisible = false;
-        }
-        /// <summary>
-        /// Colours the initial risk from the numeric count; a count of 4 gives dark yellow. When
-        /// InitialRiskFactorDescription is non-blank, its handler replaces this colour the next
-        /// time it runs.
-        /// </summary>
-        private void OnInitialRiskCountChanged()
-        {
-            var value = InitialRiskCount;
-            InitialRiskColor = GetColorBrush(InitialRiskCount);
-        }
-        /// <summary>
-        /// Only the first character is parsed, so the level is a single digit: a text starting "6"
-        /// gives 6 and red, and one starting "12" is read as 1. A blank description leaves
-        /// InitialRiskColor as it was. A first character that is not a digit throws
-        /// FormatException.
-        /// </summary>
-        private void OnInitialRiskFactorDescriptionChanged()
-        {
-            if (!string.IsNullOrWhiteSpace(InitialRiskFactorDescription))
-                InitialRiskColor = GetColorBrush(Convert.ToInt32(InitialRiskFactorDescription.Substring(0, 1)));
-        }
         #region PROPERTY CHANGED METHODS
 
         private void OnPrzIdChanging(ref string value)
@@ -1062,17 +912,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnLikelihoodDescriptionChanging(ref string value)
         {
         }
-        /// <summary>
-        /// Pushes the recomputed colour through the setter so LikelihoodColor bindings refresh. A
-        /// blank description assigns nothing, so no colour notification is raised from here.
-        /// </summary>
-        private void OnLikelihoodDescriptionChanged()
-        {
-            if (!string.IsNullOrWhiteSpace(LikelihoodDescription))
-            {
-                LikelihoodColor = GetColorBrush(Convert.ToInt16(LikelihoodDescription.Substring(0, 1)));
-            }
-        }
         private void OnSeverityIdChanging(ref string value)
         {
         }
@@ -1081,17 +920,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         private void OnSeverityDescriptionChanging(ref string value)
         {
-        }
-        /// <summary>
-        /// Same as for likelihood: a blank SeverityDescription assigns nothing and raises no colour
-        /// notification.
-        /// </summary>
-        private void OnSeverityDescriptionChanged()
-        {
-            if (!string.IsNullOrWhiteSpace(SeverityDescription))
-            {
-                SeverityColor = GetColorBrush(Convert.ToInt16(SeverityDescription.Substring(0, 1)));
-            }
         }
         private void OnInitialLikelihoodIdChanging(ref string value)
         {
@@ -1179,52 +1007,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region PRIVATE FNCATIONS
-        /// <summary>
-        /// Maps a level onto a traffic-light KPI: 1–2 green, 3–4 dark yellow and 5–6 red. Any other
-        /// value also falls to green, including 0, negatives and anything above 6. An unset count
-        /// (default 0) therefore shows green.
-        /// </summary>
-        private KPI GetColorBrush(int count)
-        {
-            switch (count)
-            {
-                case 1:
-                case 2: return KPI.Green;
-                case 3:
-                case 4: return KPI.DarkYellow;
-                case 5:
-                case 6: return KPI.Red;
-                default: return KPI.Green;
-            }
-
-
-        }
         #endregion
-        /// <summary>
-        /// Each child collection is cleaned up before it is set to null, and the base cleanup runs
-        /// last. Nulling goes through Set, so bound views get a change notification for each
-        /// collection.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (Hazards != null)
-            {
-                Hazards.Cleanup();
-                Hazards = null;
-            }
-            if (DeActiveHazards != null)
-            {
-                DeActiveHazards.Cleanup();
-                DeActiveHazards = null;
-            }
-            if (ActiveHazards != null)
-            {
-                ActiveHazards.Cleanup();
-                ActiveHazards = null;
-            }
-            base.Cleanup();
-        }
     }
 }

@@ -13,17 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// through to the entity and mark it dirty; selection, deletion, HemId and selectability live
     /// only on this wrapper.
     /// </summary>
-    public class HierarchyExplorerSearchResponseViewModel : BaseEntityWrapper<HierarchyExplorerSearchResponse>
+    public partial class HierarchyExplorerSearchResponseViewModel : BaseEntityWrapper<HierarchyExplorerSearchResponse>
     {
-        /// <summary>
-        /// This is a public delegate field, not an event. Assigning with = replaces every earlier
-        /// handler, and any holder can invoke or clear it. It is called with this wrapper each time
-        /// IsComponentSelected actually changes.
-        /// </summary>
-        public Action<HierarchyExplorerSearchResponseViewModel> SelectionChanged;
-        private bool _isComponentSelected;
-        private bool _isDeleted;
-        private string _hemId;
 
         #region Properties
         public string ComponentId
@@ -349,29 +340,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public bool? IsMarketPlaceActive
-        {
-            get
-            {
-                // Nullable: null comes back both when no entity is set and when the entity holds
-                // no value.
-                return Entity?.IsMarketPlaceActive;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsMarketPlaceActive, value))
-                    {
-                        Entity.IsMarketPlaceActive = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => IsMarketPlaceActive);
-                }
-            }
-        }
-
 
 
 
@@ -462,14 +430,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 Set(() => IsComponentSelectable, ref _isComponentSelectable, value);
 
-            }
-        }
-        private void RaiseSelectionChanged()
-        {
-            // Skips the call when no handler is attached, which is always the case after Cleanup.
-            if (SelectionChanged != null)
-            {
-                SelectionChanged(this);
             }
         }
         #endregion

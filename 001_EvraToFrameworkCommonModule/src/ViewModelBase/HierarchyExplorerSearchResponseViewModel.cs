@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one search result and exposes a callback that lets a parent react when this item's
     /// selection changes.
     /// </summary>
-    public class HierarchyExplorerSearchResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.HierarchyExplorerSearchResponse>
+    public partial class HierarchyExplorerSearchResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.HierarchyExplorerSearchResponse>
     {
         #region public Property
         /// <summary>

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// the call and raises nothing. Otherwise it writes the entity and marks the record dirty only
 	/// when the value differs, and it raises the change notification either way.
 	/// </summary>
-	public class HistoricalInspectionReportRequestViewModel : BaseEntityWrapper<HistoricalInspectionReportRequest>
+	public partial class HistoricalInspectionReportRequestViewModel : BaseEntityWrapper<HistoricalInspectionReportRequest>
 	{
 		public String VstId 
 		{ 
@@ -33,29 +33,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					// MVVM Light takes the property name from the lambda, so renaming the property
 					// keeps the notification in step with it.
 					RaisePropertyChanged(() => this.VstId);
-				}
-			}
-		}
-
-		public DateTime? FromDate 
-		{ 
-			get 
-			{ 
-				return Entity?.FromDate; 
-			} 
-			set 
-			{
-				if (Entity != null)
-				{
-					// Both values are boxed nullable DateTime, and DateTime equality compares
-					// ticks only. A value that differs only in Kind (Local versus Utc) is
-					// therefore not written and does not mark the record dirty.
-					if( !Object.Equals(Entity.FromDate, value) )
-					{
-						Entity.FromDate = value;
-						AddConditionalIsDirty();
-                    }
-					RaisePropertyChanged(() => this.FromDate);
 				}
 			}
 		}

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a historical report request so its date filter can be bound on screen; every setter
     /// here does nothing while no entity is attached.
     /// </summary>
-    public class HistoricalInspectionReportRequestViewModel : BaseEntityWrapper<HistoricalInspectionReportRequest>
+    public partial class HistoricalInspectionReportRequestViewModel : BaseEntityWrapper<HistoricalInspectionReportRequest>
     {
         public DateTime? FromDate
         {

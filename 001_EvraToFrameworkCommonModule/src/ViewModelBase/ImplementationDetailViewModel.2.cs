@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// through Entity. With no Entity the getters return the type's default, and the setters do
     /// nothing, not even raise a change notification.
     /// </summary>
-    public class ImplementationDetailViewModel : BaseEntityWrapper<ImplementationDetail>
+    public partial class ImplementationDetailViewModel : BaseEntityWrapper<ImplementationDetail>
     {
         #region Properties
 
@@ -199,34 +199,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         OnPositionChanged();
                     }
                     RaisePropertyChanged(() => Position);
-                }
-            }
-        }
-
-        /// <summary>
-		/// Sets and gets the CompletionDate. 
-        /// </summary>
-        public DateTime CompletionDate
-        {
-            get
-            {
-                // With no Entity this reads DateTime.MinValue, not a missing date.
-                return Entity == null ? default(DateTime) : Entity.CompletionDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnCompletionDateChanging(ref value);
-                    // DateTime equality compares ticks only and ignores Kind. The same instant set
-                    // with a different Kind is not treated as a change and is not stored.
-                    if (!object.Equals(Entity.CompletionDate, value))
-                    {
-                        Entity.CompletionDate = value;
-                        AddConditionalIsDirty();
-                        OnCompletionDateChanged();
-                    }
-                    RaisePropertyChanged(() => CompletionDate);
                 }
             }
         }

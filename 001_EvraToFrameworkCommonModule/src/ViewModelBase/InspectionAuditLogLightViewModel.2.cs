@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// <summary>
 	/// Wraps an InspectionAuditLogLight row. ValId is the value Equals below compares.
 	/// </summary>
-	public class InspectionAuditLogLightViewModel : BaseEntityWrapper<InspectionAuditLogLight>
+	public partial class InspectionAuditLogLightViewModel : BaseEntityWrapper<InspectionAuditLogLight>
 	{
 		public String Action 
 		{ 
@@ -108,54 +108,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
                     }
 					RaisePropertyChanged(() => this.UpdatedBy);
-				}
-			}
-		}
-
-		public DateTime UpdatedOn 
-		{ 
-			get 
-			{ 
-				// With no entity this returns default(DateTime), which is DateTime.MinValue
-				// (0001-01-01 00:00:00) rather than null. UpdatedOnUtc below returns null in the
-				// same case.
-				return Entity?.UpdatedOn ?? default(DateTime); 
-			} 
-			set 
-			{
-				if (Entity != null)
-				{
-					// DateTime equality compares ticks and ignores Kind. Setting the same instant
-					// with a different Kind counts as no change, so the entity keeps its stored
-					// Kind and is not marked dirty.
-					if( !Object.Equals(Entity.UpdatedOn, value) )
-					{
-						Entity.UpdatedOn = value;
-						AddConditionalIsDirty();
-                    }
-					RaisePropertyChanged(() => this.UpdatedOn);
-				}
-			}
-		}
-
-		public DateTime? UpdatedOnUtc 
-		{ 
-			get 
-			{ 
-				return Entity?.UpdatedOnUtc; 
-			} 
-			set 
-			{
-				if (Entity != null)
-				{
-					// Null and a value are unequal here. Clearing a timestamp that was set, or
-					// setting one that was null, marks the record dirty.
-					if( !Object.Equals(Entity.UpdatedOnUtc, value) )
-					{
-						Entity.UpdatedOnUtc = value;
-						AddConditionalIsDirty();
-                    }
-					RaisePropertyChanged(() => this.UpdatedOnUtc);
 				}
 			}
 		}

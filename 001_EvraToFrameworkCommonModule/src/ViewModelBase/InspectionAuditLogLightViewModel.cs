@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Exposes an audit log entry's timestamps for binding; with no entity the getters return
     /// default values.
     /// </summary>
-    public class InspectionAuditLogLightViewModel : BaseEntityWrapper<InspectionAuditLogLight>
+    public partial class InspectionAuditLogLightViewModel : BaseEntityWrapper<InspectionAuditLogLight>
     {
         public DateTime UpdatedOn
         {

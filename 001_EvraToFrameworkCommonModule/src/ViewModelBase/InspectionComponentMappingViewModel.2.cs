@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// a nullable Boolean IsApplicableForVessel, and these getters behave differently when there is
 	/// no entity.
 	/// </summary>
-	public class InspectionComponentMappingViewModel : BaseEntityWrapper<InspectionComponentMapping>
+	public partial class InspectionComponentMappingViewModel : BaseEntityWrapper<InspectionComponentMapping>
 	{
 		public String ItcId 
 		{ 
@@ -172,31 +172,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
                     }
 					RaisePropertyChanged(() => this.IsDeleted);
-				}
-			}
-		}
-
-		public Boolean? IsApplicableForVessel 
-		{ 
-			get 
-			{ 
-				// Returns null both when there is no entity and when the flag is unset, so
-				// bindings must handle three states: true, false and null.
-				return Entity?.IsApplicableForVessel; 
-			} 
-			set 
-			{
-				if (Entity != null)
-				{
-					// Null and false are unequal here. The first explicit false written over an
-					// unset flag is stored and marks the record dirty; writing false again does
-					// not.
-					if( !Object.Equals(Entity.IsApplicableForVessel, value) )
-					{
-						Entity.IsApplicableForVessel = value;
-						AddConditionalIsDirty();
-                    }
-					RaisePropertyChanged(() => this.IsApplicableForVessel);
 				}
 			}
 		}

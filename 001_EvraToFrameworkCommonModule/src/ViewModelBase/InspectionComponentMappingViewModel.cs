@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Binds whether a component mapping applies to the vessel; null stands for not set and is kept
     /// apart from false.
     /// </summary>
-    public class InspectionComponentMappingViewModel : BaseEntityWrapper<InspectionComponentMapping>
+    public partial class InspectionComponentMappingViewModel : BaseEntityWrapper<InspectionComponentMapping>
     {
         public bool? IsApplicableForVessel
         {

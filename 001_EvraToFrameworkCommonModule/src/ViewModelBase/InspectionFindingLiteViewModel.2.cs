@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// once in OnInitialised, and the ISM code and quality-management category and sub-category are
     /// loaded in the background.
     /// </summary>
-    public class InspectionFindingLiteViewModel : BaseEntityWrapper<EvraTo.Contracts.DtoClasses.InspectionFindingLite>
+    public partial class InspectionFindingLiteViewModel : BaseEntityWrapper<EvraTo.Contracts.DtoClasses.InspectionFindingLite>
     {
         public InspectionFindingLiteViewModel(INavigationContext navigationContext, Contracts.DtoClasses.InspectionFindingLite entity, bool isRootAndDirectClauseMandatory)
             : this(entity, navigationContext)
@@ -75,71 +75,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public InspectionFindingLiteViewModel()
         {
         }
-
-        /// <summary>
-        /// The order of steps matters: the reference and Order come from the entity, the lookups
-        /// are started, and then the clearance flag is set before the colour that reads it.
-        /// </summary>
-        void OnInitialised()
-        {
-            // The full risk description is built only for findings with a ViqId. For other
-            // findings it stays null.
-            if (!string.IsNullOrWhiteSpace(ViqId))
-            {
-                ActualRiskFullDescription = !string.IsNullOrWhiteSpace(ActualRisk.ToString()) ? ActualRisk.ToString() : "";
-                // Joins the risk number and its description, for example ActualRisk 3 with
-                // description "X" gives "3 - X". An int never formats as blank, so the first part
-                // is always present. When the description is blank the result is "", not the bare
-                // number.
-                ActualRiskFullDescription = (!string.IsNullOrWhiteSpace(ActualRiskFullDescription) && !string.IsNullOrWhiteSpace(ActualRiskDescription)) ? ActualRiskFullDescription + " - " + ActualRiskDescription : ((!string.IsNullOrWhiteSpace(ActualRiskDescription)) ? ActualRiskDescription : "");
-            }
-
-            // Both link flags are taken from the counts once at construction.
-            IsDefectLinked = LinkedDefectCount > 0;
-            IsRequisitionLinked = LinkedRequisitionCount > 0;
-
-            if (Entity != null)
-            {
-                // VIQ findings take their reference from QuestionIdentity. Other findings use
-                // InspectionReferenceNo.
-                InspectionRefNo = !string.IsNullOrWhiteSpace(ViqId) ? QuestionIdentity : InspectionReferenceNo;
-                if (!string.IsNullOrEmpty(InspectionRefNo))
-                {
-                    // A failed TryParse has already set _order to 0, and the fallback below
-                    // replaces that. A numeric reference such as "12" gives 12. Both paths write
-                    // the backing field instead of going through Set, so only the fallback raises
-                    // the Order notification explicitly.
-                    if (!Int32.TryParse(InspectionRefNo, out _order))
-                    {
-                        // InspectionRefNo is known to be non-empty here, so the one-character
-                        // substring always exists and Convert.ToChar accepts it.
-                        char ch = Convert.ToChar(InspectionRefNo.Substring(0, 1));
-                        // Maps the first character of a non-numeric reference to a small order
-                        // number. Upper and lower case letters map to their position in the
-                        // alphabet, so 'C' (67) and 'c' (99) both give 3, and "C4" sorts as 3.
-                        // Other characters give their code modulo 32, for example '-' (45) gives
-                        // 13.
-                        _order = ch % 32;
-                        RaisePropertyChanged(() => Order);
-                    }
-                }
-            }
-
-            var token = GetCurrentCancellationToken();
-            // Starts the ISM code, category and sub-category loads together on one cancellation
-            // token. The returned task is not awaited, so the clearance flag and colour below are
-            // set before any of the loads finish. They do not depend on the loads.
-            Task.WhenAll(GetInspectionIsmCodeByViqId(token), GetInspectionMaintainerAttribute(token), GetInspectionMaintainerAttributeBySearchParam(token));
-
-            // Both values are computed only here. Later changes to ManageActionCount or
-            // ClearedActionCount through their properties do not refresh them. The same holds for
-            // IsDefectLinked and IsRequisitionLinked.
-            SetIsAllCleared();
-            SetManageActionColor();
-        }
-        
-
-        private bool _isSelected;
         public bool IsSelected
         {
             get { return _isSelected; }
@@ -148,8 +83,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsSelected, ref _isSelected, value);
             }
         }
-
-        private bool _isVCalloutOpen;
         public bool IsVCalloutOpen
         {
             get { return _isVCalloutOpen; }
@@ -158,21 +91,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsVCalloutOpen, ref _isVCalloutOpen, value);
             }
         }
-
-        public string ShortDescription
-        {
-            get
-            {
-                // Descriptions longer than 26 characters are cut to 26 and "..." is appended, with
-                // newlines turned into spaces in the cut form only. Shorter descriptions are
-                // returned unchanged, newlines included, and null gives "".
-                return !string.IsNullOrEmpty(Entity.Description)
-                && Entity.Description.Length > 26 ?
-                $"{Entity.Description.Replace(Environment.NewLine, " ").Substring(0, 26)}..." : !string.IsNullOrEmpty(Entity.Description) ? Entity.Description : "";
-            }
-        }
-
-        private int _order;
         public int Order
         {
             get { return _order; }
@@ -181,8 +99,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => Order, ref _order, value);
             }
         }
-
-        private string _inspectionRefNo;
         public string InspectionRefNo
         {
             get { return _inspectionRefNo; }
@@ -191,8 +107,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => InspectionRefNo, ref _inspectionRefNo, value);
             }
         }        
-
-        private string _actualRiskFullDescription;
         public string ActualRiskFullDescription
         {
             get { return _actualRiskFullDescription; }
@@ -201,8 +115,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => ActualRiskFullDescription, ref _actualRiskFullDescription, value);
             }
         }
-
-        private bool _isDefectLinked;
         public bool IsDefectLinked
         {
             get { return _isDefectLinked; }
@@ -211,11 +123,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsDefectLinked, ref _isDefectLinked, value);
             }
         }
-
-        private SpecialisedObservableCollection<InspectionFindingsDefectDetail> _defectList;
         public SpecialisedObservableCollection<InspectionFindingsDefectDetail> DefectList { get { return _defectList; } set { Set(() => DefectList, ref _defectList, value); } }
-
-        private bool _isRootAndDirectClauseExists;
         public bool IsRootAndDirectClauseExists
         {
             get { return _isRootAndDirectClauseExists; }
@@ -229,49 +137,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // awaited.
             var t = GetDefectListAsync();
         }
-
-        private async Task GetDefectListAsync()
-        { 
-            // Cleanup runs before Clear so the old items release their references before they are
-            // dropped from the list.
-            if(DefectList != null && DefectList.Any())
-            {
-                DefectList.Cleanup();
-                DefectList.Clear();
-            }
-
-            List<InspectionFindingsDefectDetail> defectList = null;
-            // Busy is added before the call and removed in finally, so the busy count stays
-            // balanced on success, cancellation or error.
-            AddIsBusy();
-            try
-            {
-                defectList = await VMService.DataService.VesselServiceCoreAPI.GetInspectionFindingsAndDefectDetails(new InspectionDefectRequest
-                {
-                    FindingId = Entity.DefId,
-                    VesselId = Entity.VesselId,
-                    InspectionId = Entity.InspectionId
-
-                }, GetCurrentCancellationToken());
-            }
-            catch (OperationCanceledException e)
-            {
-                // ignored
-            }
-            finally
-            {
-                RemoveIsBusy();
-            }
-
-            // When the service returns nothing or the call is cancelled, DefectList keeps the
-            // emptied old collection instead of being replaced.
-            if (defectList != null && defectList.Any())
-            {
-                DefectList = new SpecialisedObservableCollection<InspectionFindingsDefectDetail>(NavigationContext, defectList);
-            }
-        }
-
-        private bool _isAllCleared;
         public bool IsAllCleared
         {
             get { return _isAllCleared; }
@@ -280,8 +145,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsAllCleared, ref _isAllCleared, value);
             }
         }
-
-        private KPI _manageActionColor;
         public KPI ManageActionColor
         {
             get { return _manageActionColor; }
@@ -289,51 +152,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 Set(() => ManageActionColor, ref _manageActionColor, value);
             }
-        }
-
-        private void SetIsAllCleared()
-        {
-            // True only when at least one action exists and every action is cleared, for example 3
-            // of 3. 2 of 3 gives false, a null cleared count gives false, and 0 actions gives
-            // false.
-            IsAllCleared = ClearedActionCount != null && ManageActionCount > 0 && ManageActionCount == ClearedActionCount;
-        }
-
-        private void SetManageActionColor()
-        {
-            // Relies on SetIsAllCleared having run first. The checks are ordered: all cleared
-            // wins, then no actions at all gives Red, and any partly cleared state gives Orange.
-            if (IsAllCleared)
-            {
-                ManageActionColor = KPI.AllActionsCleared;
-            }
-            else if (ManageActionCount == 0)
-            {
-                ManageActionColor = KPI.Red;
-            }
-            else
-            {
-                ManageActionColor = KPI.Orange;
-            }
-        }
-
-        /// <summary>
-        ///     Nullify references as we go to enable garbage collection
-        /// </summary>
-        public override void Cleanup()
-        {
-            // Drops the selected lookup entries before the base cleanup runs.
-            if (_selectedCategory != null)
-            {
-                _selectedCategory = null;
-            }
-
-            if (_selectedSubCategory != null)
-            {
-                _selectedSubCategory = null;
-            }            
-
-            base.Cleanup();
         }
 
         #region Properties
@@ -356,18 +174,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string ActualRiskDescription { get { return Entity != null ? Entity.ActualRiskDescription : null; } set { if (Entity != null) { if (!object.Equals(Entity.ActualRiskDescription, value)) { Entity.ActualRiskDescription = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => ActualRiskDescription); } } }
         public int LinkedDefectCount { get { return Entity != null ? Entity.LinkedDefectCount : default(int); } set { if (Entity != null) { if (!object.Equals(Entity.LinkedDefectCount, value)) { Entity.LinkedDefectCount = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => LinkedDefectCount); } } }
         public int ManageActionCount { get { return Entity != null ? Entity.ManageActionCount : default(int); } set { if (Entity != null) { if (!object.Equals(Entity.ManageActionCount, value)) { Entity.ManageActionCount = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => ManageActionCount); } } }
-        public int? ClearedActionCount { get { return Entity != null ? Entity.ClearedActionCount : default(int?); } set { if (Entity != null) { if (!object.Equals(Entity.ClearedActionCount, value)) { Entity.ClearedActionCount = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => ClearedActionCount); } } }
         public int LinkedRequisitionCount { get { return Entity != null ? Entity.LinkedRequisitionCount : default(int); } set { if (Entity != null) { if (!object.Equals(Entity.LinkedRequisitionCount, value)) { Entity.LinkedRequisitionCount = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => LinkedRequisitionCount); } } }
         public bool IsClearActions { get { return Entity != null ? Entity.IsClearActions : default(bool); } set { if (Entity != null) { if (!object.Equals(Entity.IsClearActions, value)) { Entity.IsClearActions = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => IsClearActions); } } }
         public int DocumentCount { get { return Entity != null ? Entity.DocumentCount : default(int); } set { if (Entity != null) { if (!object.Equals(Entity.DocumentCount, value)) { Entity.DocumentCount = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DocumentCount); } } }
         public string ClearedBy { get { return Entity != null ? Entity.ClearedBy : null; } set { if (Entity != null) { if (!object.Equals(Entity.ClearedBy, value)) { Entity.ClearedBy = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => ClearedBy); } } }
         public string ControlManagementFailure { get { return Entity != null ? Entity.ControlManagementFailure : null; } set { if (Entity != null) { if (!object.Equals(Entity.ControlManagementFailure, value)) { Entity.ControlManagementFailure = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => ControlManagementFailure); } } }
-        public DateTime? DateCleared { get { return Entity != null ? Entity.DateCleared : default(DateTime?); } set { if (Entity != null) { if (!object.Equals(Entity.DateCleared, value)) { Entity.DateCleared = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DateCleared); } } }
-        public DateTime? DateDue { get { return Entity != null ? Entity.DateDue : default(DateTime?); } set { if (Entity != null) { if (!object.Equals(Entity.DateDue, value)) { Entity.DateDue = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DateDue); } } }
-        public DateTime? DateIssued { get { return Entity != null ? Entity.DateIssued : default(DateTime?); } set { if (Entity != null) { if (!object.Equals(Entity.DateIssued, value)) { Entity.DateIssued = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DateIssued); } } }
         public string DefCompanyReply { get { return Entity != null ? Entity.DefCompanyReply : null; } set { if (Entity != null) { if (!object.Equals(Entity.DefCompanyReply, value)) { Entity.DefCompanyReply = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DefCompanyReply); } } }
         public string DefId { get { return Entity != null ? Entity.DefId : null; } set { if (Entity != null) { if (!object.Equals(Entity.DefId, value)) { Entity.DefId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DefId); } } }
-        public bool? DefRaiseTechnicalDefect { get { return Entity != null ? Entity.DefRaiseTechnicalDefect : default(bool?); } set { if (Entity != null) { if (!object.Equals(Entity.DefRaiseTechnicalDefect, value)) { Entity.DefRaiseTechnicalDefect = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DefRaiseTechnicalDefect); } } }
         public string Description { get { return Entity != null ? Entity.Description : null; } set { if (Entity != null) { if (!object.Equals(Entity.Description, value)) { Entity.Description = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => Description); } } }
         public string DwoId { get { return Entity != null ? Entity.DwoId : null; } set { if (Entity != null) { if (!object.Equals(Entity.DwoId, value)) { Entity.DwoId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DwoId); } } }
         public string HumanFactors { get { return Entity != null ? Entity.HumanFactors : null; } set { if (Entity != null) { if (!object.Equals(Entity.HumanFactors, value)) { Entity.HumanFactors = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => HumanFactors); } } }
@@ -386,7 +199,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string InspectionId { get { return Entity != null ? Entity.InspectionId : null; } set { if (Entity != null) { if (!object.Equals(Entity.InspectionId, value)) { Entity.InspectionId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => InspectionId); } } }
         public string InspectionReferenceNo { get { return Entity != null ? Entity.InspectionReferenceNo : null; } set { if (Entity != null) { if (!object.Equals(Entity.InspectionReferenceNo, value)) { Entity.InspectionReferenceNo = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => InspectionReferenceNo); } } }
         public string InspectionTypeId { get { return Entity != null ? Entity.InspectionTypeId : null; } set { if (Entity != null) { if (!object.Equals(Entity.InspectionTypeId, value)) { Entity.InspectionTypeId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => InspectionTypeId); } } }
-        public bool? IsDeleted { get { return Entity != null ? Entity.IsDeleted : default(bool?); } set { if (Entity != null) { if (!object.Equals(Entity.IsDeleted, value)) { Entity.IsDeleted = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => IsDeleted); } } }
         public string Jobfactors { get { return Entity != null ? Entity.Jobfactors : null; } set { if (Entity != null) { if (!object.Equals(Entity.Jobfactors, value)) { Entity.Jobfactors = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => Jobfactors); } } }
         public string PgrId { get { return Entity != null ? Entity.PgrId : null; } set { if (Entity != null) { if (!object.Equals(Entity.PgrId, value)) { Entity.PgrId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => PgrId); } } }
         public string PscActionCode { get { return Entity != null ? Entity.PscActionCode : null; } set { if (Entity != null) { if (!object.Equals(Entity.PscActionCode, value)) { Entity.PscActionCode = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => PscActionCode); } } }
@@ -414,18 +226,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string DefIsmcode { get { return Entity != null ? Entity.DefIsmcode : null; } set { if (Entity != null) { if (!object.Equals(Entity.DefIsmcode, value)) { Entity.DefIsmcode = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DefIsmcode); } } }
         public string ViqTmsakpi { get { return Entity != null ? Entity.ViqTmsakpi : null; } set { if (Entity != null) { if (!object.Equals(Entity.ViqTmsakpi, value)) { Entity.ViqTmsakpi = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => ViqTmsakpi); } } }
         public string DefPif { get { return Entity != null ? Entity.DefPif : null; } set { if (Entity != null) { if (!object.Equals(Entity.DefPif, value)) { Entity.DefPif = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => DefPif); } } }
+
         #endregion
-
-        private RelayCommand _defectInformationCommand;
-        /// <summary>
-        /// Created on first access and reused afterwards, so bindings always get the same command
-        /// instance.
-        /// </summary>
-        public RelayCommand DefectInformationCommand => _defectInformationCommand ?? (_defectInformationCommand = new RelayCommand(GetDefectList));
-
-        private RelayCommand _viewLinkedDefectsCommand;
-        public RelayCommand ViewLinkedDefectsCommand => _viewLinkedDefectsCommand ??
-                                                    (_viewLinkedDefectsCommand = new RelayCommand(ViewLinkedDefects, CanViewLinkedDefects));
 
         /// <summary>
         /// Always true, so the command stays enabled even when IsDefectLinked is false.
@@ -441,36 +243,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// The defect link request uses the finding's DefId as the source and also sets IsSource.
-        /// The requisition request differs in RelatedToName and AssociationTypeId, and leaves
-        /// IsSource unset.
-        /// </summary>
-        Dictionary<string, object> GetDefectParameters()
-        {
-            LinkedModuleDetailRequest linkedModuleDetailRequest = new LinkedModuleDetailRequest
-            {
-                SourceId = Entity.DefId,
-                SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.DefectRegister),
-                RelatedToName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.InspectionFinding),
-                AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.GeneratesDefect),
-                VesselId = Entity.VesselId,
-                IsSource = true
-            };
-
-            return new Dictionary<string, object>
-            {
-                { "ParentId", ID },
-                { "VesselId", Entity.VesselId },
-                { "LinkedModuleDetailRequest",linkedModuleDetailRequest },
-                { "TemplateViewModel", new InspectionFindingLiteViewModel(Entity, NavigationContext) }
-            };
-        }
-
-        private RelayCommand _viewLinkedRequisitionCommand;
-        public RelayCommand ViewLinkedRequisitionCommand => _viewLinkedRequisitionCommand ??
-                                                    (_viewLinkedRequisitionCommand = new RelayCommand(ViewLinkedRequisition, CanViewLinkedRequisition));
-
-        /// <summary>
         /// Always true, so the command stays enabled even when IsRequisitionLinked is false.
         /// </summary>
         private bool CanViewLinkedRequisition()
@@ -483,28 +255,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             VMService.ModuleNavigationService.Common.NavigateLinkedVesselRequisitionDialog(NavigationContext, GetRequisitionParameters());
         }
 
-        Dictionary<string, object> GetRequisitionParameters()
-        {
-            LinkedModuleDetailRequest linkedModuleDetailRequest = new LinkedModuleDetailRequest
-            {
-                SourceId = Entity.DefId,
-                SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.DefectRegister),
-                RelatedToName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.Requisition),
-                AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.LinkMaterialListDefects),
-                VesselId = Entity.VesselId,
-            };
-
-            return new Dictionary<string, object>
-            {
-                { "ParentId", ID },
-                { "VesselId", Entity.VesselId },
-                { "LinkedModuleDetailRequest",linkedModuleDetailRequest },
-                { "TemplateViewModel", new InspectionFindingLiteViewModel(Entity, NavigationContext) }
-            };
-        }
-
         #region Vessel Logix Question
-        private bool _isRequisitionLinked;
         public bool IsRequisitionLinked
         {
             get { return _isRequisitionLinked; }
@@ -515,11 +266,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region ISM Code
-
-        /// <summary>
-        /// Filled only by GetInspectionIsmCodeByViqId.
-        /// </summary>
-        private string _iSMCode;
         public string ISMCode
         {
             get { return _iSMCode; }
@@ -529,42 +275,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private async Task GetInspectionIsmCodeByViqId(CancellationToken token)
-        {
-            AddIsBusy();
-            // ViqId is read once before the await, so the lookup uses the value present when
-            // loading started.
-            string viqId = Entity.ViqId;
-            List<Framework.Common.DataServiceContracts.Custom.Inspections.InspectionIsmCodeResponse> response = null;
-            try
-            {
-                // The service is called only for a non-blank ViqId. Otherwise response stays null
-                // and ISMCode is left unchanged.
-                if (!string.IsNullOrWhiteSpace(viqId))
-                    response = await VMService.DataService.VesselServiceCoreAPI.GetInspectionIsmCodeByViqId(viqId, token);
-            }
-            catch (OperationCanceledException e)
-            {
-                // ignored
-            }
-            finally
-            {
-                RemoveIsBusy();
-            }
-
-            // ISMCode is set only when the finding's DefIsmcode matches an IsmId in the response.
-            // With no match the code stays as it was.
-            if (Entity != null && !string.IsNullOrWhiteSpace(Entity.DefIsmcode) && response != null && response.Any(x => x.IsmId.Equals(Entity.DefIsmcode)))
-
-                ISMCode = response.FirstOrDefault(x => x.IsmId.Equals(Entity.DefIsmcode)).IsmCode;
-        }
         #endregion
-
         #region QMS Category & Sub Category
-        /// <summary>
-        /// Set only when the loaded category list contains the finding's IalIdCategory.
-        /// </summary>
-        private InspectionMaintainerAttributeDetail _selectedCategory;
         public InspectionMaintainerAttributeDetail SelectedCategory
         {
             get
@@ -577,8 +289,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => SelectedCategory, ref _selectedCategory, value);
             }
         }
-
-        private InspectionMaintainerAttributeDetail _selectedSubCategory;
         public InspectionMaintainerAttributeDetail SelectedSubCategory
         {
             get
@@ -590,86 +300,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 Set(() => SelectedSubCategory, ref _selectedSubCategory, value);
             }
-        }
-
-        private async Task GetInspectionMaintainerAttribute(CancellationToken token)
-        {
-            AddIsBusy();
-            List<InspectionMaintainerAttributeDetail> response = null;
-
-            // Asks only for the quality-management category list.
-            List<InspectionMaintainerAttribute> request = new List<InspectionMaintainerAttribute>
-            {
-                InspectionMaintainerAttribute.QualityManagementCategory
-            };
-
-            try
-            {
-                response = await VMService.DataService.MaintainerService.GetInspectionMaintainerAttribute(request, token);
-            }
-            catch (OperationCanceledException e)
-            {
-                // ignored
-            }
-            finally
-            {
-                RemoveIsBusy();
-            }
-
-            // The two Any checks are independent. The first only shows that the response contains
-            // a quality-management category entry. The selection itself matches on IalId alone.
-            if (Entity != null && !string.IsNullOrWhiteSpace(Entity.IalIdCategory) && response != null && response.Any(x => x.LookupCode == EnumsHelper.GetKeyValue(InspectionMaintainerAttribute.QualityManagementCategory))
-                    && response.Any(x => x.IalId.Equals(Entity.IalIdCategory)))
-            {
-                SelectedCategory = response.FirstOrDefault(x => x.IalId.Equals(Entity.IalIdCategory));
-            }
-        }
-
-        private async Task GetInspectionMaintainerAttributeBySearchParam(CancellationToken token)
-        {
-            AddIsBusy();
-            List<InspectionMaintainerAttributeDetail> response = null;
-            InspectionMaintainerAttributeRequest request = GetInspectionMaintainerAttributeRequest();
-            try
-            {
-                // The request is null when no category id is set, and then no call is made. This
-                // load needs only IalIdCategory, not SelectedCategory, so it does not wait for the
-                // category load.
-                if (request != null)
-                    response = await VMService.DataService.MaintainerService.GetInspectionMaintainerAttributeBySearchParam(request, token);
-            }
-            catch (OperationCanceledException e)
-            {
-                // ignored
-            }
-            finally
-            {
-                RemoveIsBusy();
-            }
-
-            // The sub-category is matched against DefPif, not against a sub-category id field. It
-            // stays null when DefPif is blank or has no match.
-            if (Entity != null && !string.IsNullOrWhiteSpace(Entity.DefPif) && response != null && response.Any(x => x.LookupCode == EnumsHelper.GetKeyValue(InspectionMaintainerAttribute.QualityManagementSubCategory))
-            && response.Any(x => x.IalId.Equals(Entity.DefPif)))
-            {
-                SelectedSubCategory = response.FirstOrDefault(x => x.IalId.Equals(Entity.DefPif));
-            }
-        }
-
-        private InspectionMaintainerAttributeRequest GetInspectionMaintainerAttributeRequest()
-        {
-            if (!string.IsNullOrWhiteSpace(IalIdCategory))
-            {
-                // Sub-categories are looked up by using the finding's category id as the search
-                // tag.
-                return new InspectionMaintainerAttributeRequest
-                {
-                    LookupCode = InspectionMaintainerAttribute.QualityManagementSubCategory,
-                    SearchTag = IalIdCategory
-                };
-            }
-            else
-                return null;
         }
         #endregion
         #endregion

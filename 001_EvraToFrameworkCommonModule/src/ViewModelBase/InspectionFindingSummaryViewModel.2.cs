@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
     /// through to the wrapped record. With no record wrapped, reads give null or the type default,
     /// and writes are dropped without raising any change notification.
     /// </summary>
-    public class InspectionFindingSummaryViewModel : BaseEntityWrapper<InspectionFindingSummary> {
+    public partial class InspectionFindingSummaryViewModel : BaseEntityWrapper<InspectionFindingSummary> {
         
         
         public string AssignedTo {
@@ -53,44 +53,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
             }
         }
         
-        /// <summary>
-        /// Null is returned both when the record has no cleared date and when no record is wrapped,
-        /// so this property alone cannot tell those two cases apart.
-        /// </summary>
-        public System.Nullable<System.DateTime> DateCleared {
-            get {
-                return ((Entity != null) 
-                            ? Entity.DateCleared
-                            : default(System.Nullable<System.DateTime>));
-            }
-            set {
-                if ((Entity != null)) {
-                    if ((Entity.DateCleared != value)) {
-                        Entity.DateCleared = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DateCleared);
-                }
-            }
-        }
-        
-        public System.Nullable<System.DateTime> DateIssued {
-            get {
-                return ((Entity != null) 
-                            ? Entity.DateIssued
-                            : default(System.Nullable<System.DateTime>));
-            }
-            set {
-                if ((Entity != null)) {
-                    if ((Entity.DateIssued != value)) {
-                        Entity.DateIssued = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DateIssued);
-                }
-            }
-        }
-        
         public string DefectWorkOrderName {
             get {
                 return ((Entity != null) 
@@ -104,23 +66,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => DefectWorkOrderName);
-                }
-            }
-        }
-        
-        public System.Nullable<System.DateTime> DueDate {
-            get {
-                return ((Entity != null) 
-                            ? Entity.DueDate
-                            : default(System.Nullable<System.DateTime>));
-            }
-            set {
-                if ((Entity != null)) {
-                    if ((Entity.DueDate != value)) {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DueDate);
                 }
             }
         }
@@ -288,28 +233,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => InspectionTypeName);
-                }
-            }
-        }
-
-        public DateTime? InspectionDate
-        {
-            get
-            {
-                return ((Entity != null)
-                            ? Entity.InspectionDate
-                            : default(System.Nullable<System.DateTime>));
-            }
-            set
-            {
-                if ((Entity != null))
-                {
-                    if ((Entity.InspectionDate != value))
-                    {
-                        Entity.InspectionDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => InspectionDate);
                 }
             }
         }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Exposes a finding's issue, due, clearing and inspection dates for binding.
     /// </summary>
-    public class InspectionFindingSummaryViewModel : BaseEntityWrapper<InspectionFindingSummary>
+    public partial class InspectionFindingSummaryViewModel : BaseEntityWrapper<InspectionFindingSummary>
     {
         /// <summary>
         /// Nothing here checks the order of these dates against each other; a cleared date before

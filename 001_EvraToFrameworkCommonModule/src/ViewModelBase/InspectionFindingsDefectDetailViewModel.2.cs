@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// The ViewModel class for InspectionFindingsDefectDetailViewModel.
     /// </summary>
-    public class InspectionFindingsDefectDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.Inspections.InspectionFindingsDefectDetail>
+    public partial class InspectionFindingsDefectDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.Inspections.InspectionFindingsDefectDetail>
     {
         /// <summary>
         /// Sets and gets the InspectionId property.
@@ -183,56 +183,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.DefectTitle);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the CurrentDueDate property.
-        /// Changes to that property's value raise the PropertyChanged event.
-        /// </summary>
-        public Nullable<DateTime> CurrentDueDate
-        {
-            // default(DateTime?) is null, so a missing record and a record with no due date read
-            // the same.
-            get { return this.Entity == null ? default(System.Nullable<System.DateTime>) : this.Entity.CurrentDueDate; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Both sides box to null or a DateTime, and null against null counts as equal.
-                    // DateTime equality compares ticks only, so 10:00 Utc written over 10:00 Local
-                    // is equal. It is not stored and marks nothing dirty.
-                    if (!object.Equals(this.Entity.CurrentDueDate, value))
-                    {
-                        this.Entity.CurrentDueDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.CurrentDueDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the Datecompleted property.
-        /// Changes to that property's value raise the PropertyChanged event.
-        /// </summary>
-        public Nullable<DateTime> Datecompleted
-        {
-            // Same null rule as CurrentDueDate: no record and no completion date both read null.
-            get { return this.Entity == null ? default(System.Nullable<System.DateTime>) : this.Entity.Datecompleted; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Compared on ticks alone, as with CurrentDueDate. A date that differs only in
-                    // Kind leaves the stored Kind in place.
-                    if (!object.Equals(this.Entity.Datecompleted, value))
-                    {
-                        this.Entity.Datecompleted = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.Datecompleted);
                 }
             }
         }

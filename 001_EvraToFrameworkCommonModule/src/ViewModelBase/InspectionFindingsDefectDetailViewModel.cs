@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Exposes a defect's due and completion dates for binding.
     /// </summary>
-    public class InspectionFindingsDefectDetailViewModel : BaseEntityWrapper<InspectionFindingsDefectDetail>
+    public partial class InspectionFindingsDefectDetailViewModel : BaseEntityWrapper<InspectionFindingsDefectDetail>
     {
         public DateTime? CurrentDueDate
         {

@@ -15,28 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
     /// that CompanyId, the oil major, must not be blank. Any real change to ScreeningDate copies
     /// that date into ActionDate.
     /// </summary>
-    public class InspectionOmvScreeningLiteViewModel : BaseEntityWrapper<InspectionOmvScreeningLite> {
-        
-        /// <summary>
-        /// ActionDate can be edited on its own, but the next real change to ScreeningDate
-        /// overwrites whatever was entered here.
-        /// </summary>
-        public System.Nullable<System.DateTime> ActionDate {
-            get {
-                return ((Entity != null) 
-                            ? Entity.ActionDate
-                            : default(System.Nullable<System.DateTime>));
-            }
-            set {
-                if ((Entity != null)) {
-                    if ((Entity.ActionDate != value)) {
-                        Entity.ActionDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ActionDate);
-                }
-            }
-        }
+    public partial class InspectionOmvScreeningLiteViewModel : BaseEntityWrapper<InspectionOmvScreeningLite> {
         
         public string Comments {
             get {
@@ -161,32 +140,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
             }
         }
         
-        /// <summary>
-        /// This is non-nullable, unlike ActionDate. With no record wrapped it reads
-        /// DateTime.MinValue.
-        /// </summary>
-        public System.DateTime ScreeningDate {
-            get {
-                return ((Entity != null) 
-                            ? Entity.ScreeningDate
-                            : default(System.DateTime));
-            }
-            set {
-                if ((Entity != null)) {
-                    if ((Entity.ScreeningDate != value)) {
-                        Entity.ScreeningDate = value;
-                        AddConditionalIsDirty();
-                        // This runs only on an actual change and after the dirty mark. It assigns
-                        // through the ActionDate setter, so ActionDate is marked dirty and
-                        // notified before this property's own notification fires. Entering the
-                        // same screening date again leaves a hand-edited ActionDate untouched.
-                        this.OnScreeningDateChanged();
-                    }
-                    RaisePropertyChanged(() => ScreeningDate);
-                }
-            }
-        }
-        
         public string ScreeningType {
             get {
                 return ((Entity != null) 
@@ -217,27 +170,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ScreeningTypeId);
-                }
-            }
-        }
-        
-        /// <summary>
-        /// Three states: true, false, and null. Null means either the record holds null or no
-        /// record is wrapped.
-        /// </summary>
-        public System.Nullable<bool> StatusId {
-            get {
-                return ((Entity != null) 
-                            ? Entity.StatusId
-                            : default(System.Nullable<bool>));
-            }
-            set {
-                if ((Entity != null)) {
-                    if ((Entity.StatusId != value)) {
-                        Entity.StatusId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StatusId);
                 }
             }
         }
@@ -306,17 +238,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
         
         private void OnInitialised() {
             this.CreatValidations();
-        }
-        
-        private void CreatValidations() {
-            // The rule fails on null, empty or whitespace-only CompanyId, so a value of "  " is
-            // rejected. Returning null marks the property valid.
-            this.AddPropertyValidation(() => CompanyId, () => {
-                    if (String.IsNullOrWhiteSpace(CompanyId)) {
-                        return "Oil major cannot be blank.";
-                    }
-                    return null;
-            });
         }
         
         /// <summary>

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
     /// Wraps a pending-closure filter request for the overview screen. Each setter marks the
     /// request dirty only on a real change and notifies on every write while a request is wrapped.
     /// </summary>
-    public class InspectionOverviewPendingClosureRequestViewModel : BaseEntityWrapper<InspectionOverviewPendingClosureRequest> {
+    public partial class InspectionOverviewPendingClosureRequestViewModel : BaseEntityWrapper<InspectionOverviewPendingClosureRequest> {
         
         
         public string VesselId {
@@ -27,44 +27,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VesselId);
-                }
-            }
-        }
-        
-        /// <summary>
-        /// Null is returned both for an unset bound and when no request is wrapped. Each bound is
-        /// stored as given, and this class does not compare FromDate with ToDate.
-        /// </summary>
-        public System.Nullable<System.DateTime> FromDate {
-            get {
-                return ((Entity != null) 
-                            ? Entity.FromDate
-                            : default(System.Nullable<System.DateTime>));
-            }
-            set {
-                if ((Entity != null)) {
-                    if ((Entity.FromDate != value)) {
-                        Entity.FromDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FromDate);
-                }
-            }
-        }
-        
-        public System.Nullable<System.DateTime> ToDate {
-            get {
-                return ((Entity != null) 
-                            ? Entity.ToDate
-                            : default(System.Nullable<System.DateTime>));
-            }
-            set {
-                if ((Entity != null)) {
-                    if ((Entity.ToDate != value)) {
-                        Entity.ToDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ToDate);
                 }
             }
         }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Date range filter for a pending closure request; the two ends are set independently and
     /// never checked against each other.
     /// </summary>
-    public class InspectionOverviewPendingClosureRequestViewModel : BaseEntityWrapper<InspectionOverviewPendingClosureRequest>
+    public partial class InspectionOverviewPendingClosureRequestViewModel : BaseEntityWrapper<InspectionOverviewPendingClosureRequest>
     {
         public DateTime? FromDate
         {

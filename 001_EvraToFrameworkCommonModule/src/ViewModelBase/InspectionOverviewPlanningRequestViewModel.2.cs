@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// straight through to the entity. Without an entity, getters return the type default and
 	/// setters do nothing, not even raise a change notification.
 	/// </summary>
-	public class InspectionOverviewPlanningRequestViewModel : BaseEntityWrapper<InspectionOverviewPlanningRequest>
+	public partial class InspectionOverviewPlanningRequestViewModel : BaseEntityWrapper<InspectionOverviewPlanningRequest>
 	{
 	
 		#region Properties 
@@ -35,50 +35,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					// Raised on every set while an entity exists, even when the value was equal
 					// and nothing was marked dirty, so bound controls always re-read the value.
 					this.RaisePropertyChanged(() => VesselId);
-				}
-			}
-		}
-		/// <summary>
-		/// FromDate and ToDate are stored as given. Nothing here checks that FromDate lies before
-		/// ToDate or that either one is set.
-		/// </summary>
-		public DateTime? FromDate
-		{
-			get
-			{
-				return this.Entity != null ? this.Entity.FromDate : default(DateTime?);
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					// DateTime equality compares ticks only, so a date that differs just in Kind
-					// counts as unchanged and does not mark the request dirty.
-					if (!Object.Equals(this.Entity.FromDate, value))
-					{
-						this.Entity.FromDate = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => FromDate);
-				}
-			}
-		}
-		public DateTime? ToDate
-		{
-			get
-			{
-				return this.Entity != null ? this.Entity.ToDate : default(DateTime?);
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					if (!Object.Equals(this.Entity.ToDate, value))
-					{
-						this.Entity.ToDate = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => ToDate);
 				}
 			}
 		}

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Date range filter for a planning request; either end may be null, and the order of the two
     /// is not enforced.
     /// </summary>
-    public class InspectionOverviewPlanningRequestViewModel : BaseEntityWrapper<InspectionOverviewPlanningRequest>
+    public partial class InspectionOverviewPlanningRequestViewModel : BaseEntityWrapper<InspectionOverviewPlanningRequest>
     {
         public DateTime? FromDate
         {

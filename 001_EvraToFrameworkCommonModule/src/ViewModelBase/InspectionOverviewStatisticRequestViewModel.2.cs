@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps an InspectionOverviewStatisticRequest for binding. Reads and writes go through the
 	/// entity. With no entity, getters return defaults and setters are ignored.
 	/// </summary>
-	public class InspectionOverviewStatisticRequestViewModel : BaseEntityWrapper<InspectionOverviewStatisticRequest>
+	public partial class InspectionOverviewStatisticRequestViewModel : BaseEntityWrapper<InspectionOverviewStatisticRequest>
 	{
 	
 		#region Properties 
@@ -31,49 +31,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					// The notification goes out on every set while an entity exists. Only a value
 					// that differs by Object.Equals marks the request dirty.
 					this.RaisePropertyChanged(() => VesselId);
-				}
-			}
-		}
-		/// <summary>
-		/// FromDate and ToDate are independent, and no ordering between them is enforced here.
-		/// </summary>
-		public DateTime? FromDate
-		{
-			get
-			{
-				return this.Entity != null ? this.Entity.FromDate : default(DateTime?);
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					// Two nulls compare equal, so clearing a date that is already null neither
-					// marks the request dirty nor touches the entity.
-					if (!Object.Equals(this.Entity.FromDate, value))
-					{
-						this.Entity.FromDate = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => FromDate);
-				}
-			}
-		}
-		public DateTime? ToDate
-		{
-			get
-			{
-				return this.Entity != null ? this.Entity.ToDate : default(DateTime?);
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					if (!Object.Equals(this.Entity.ToDate, value))
-					{
-						this.Entity.ToDate = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => ToDate);
 				}
 			}
 		}

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Date range filter for a statistics request; either end may be null, and the order of the two
     /// is not enforced.
     /// </summary>
-    public class InspectionOverviewStatisticRequestViewModel : BaseEntityWrapper<InspectionOverviewStatisticRequest>
+    public partial class InspectionOverviewStatisticRequestViewModel : BaseEntityWrapper<InspectionOverviewStatisticRequest>
     {
         public DateTime? FromDate
         {

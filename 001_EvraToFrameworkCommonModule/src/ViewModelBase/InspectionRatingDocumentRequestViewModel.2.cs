@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps an InspectionRatingDocumentRequest for binding. With no entity, getters return
 	/// defaults and setters are ignored without notification.
 	/// </summary>
-	public class InspectionRatingDocumentRequestViewModel : BaseEntityWrapper<InspectionRatingDocumentRequest>
+	public partial class InspectionRatingDocumentRequestViewModel : BaseEntityWrapper<InspectionRatingDocumentRequest>
 	{
 	
 		#region Properties 
@@ -116,31 +116,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						this.AddConditionalIsDirty();
 					}
 					this.RaisePropertyChanged(() => VisId);
-				}
-			}
-		}
-		/// <summary>
-		/// Has three states: null, true and false. Going from null to false counts as a change and
-		/// marks the request dirty. With no entity the getter returns null, not false.
-		/// </summary>
-		public bool? GetChildSectionAttachments
-		{
-			get
-			{
-				return this.Entity != null ? this.Entity.GetChildSectionAttachments : default(bool?);
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					// Two nullable values compare equal only when both are null or both hold the
-					// same value.
-					if (!Object.Equals(this.Entity.GetChildSectionAttachments, value))
-					{
-						this.Entity.GetChildSectionAttachments = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => GetChildSectionAttachments);
 				}
 			}
 		}

@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Binds whether attachments of child sections are included in the document request.
     /// </summary>
-    public class InspectionRatingDocumentRequestViewModel : BaseEntityWrapper<InspectionRatingDocumentRequest>
+    public partial class InspectionRatingDocumentRequestViewModel : BaseEntityWrapper<InspectionRatingDocumentRequest>
     {
         public bool? GetChildSectionAttachments
         {

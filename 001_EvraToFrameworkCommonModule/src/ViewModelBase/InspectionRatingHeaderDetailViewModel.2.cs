@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// marks the screen dirty only on a real change, then raises PropertyChanged. New properties
     /// should follow this shape so the dirty flag stays in step with edits.
     /// </summary>
-    public class InspectionRatingHeaderDetailViewModel : BaseEntityWrapper<InspectionRatingHeaderDetail>
+    public partial class InspectionRatingHeaderDetailViewModel : BaseEntityWrapper<InspectionRatingHeaderDetail>
     {
         public string VesselId
         {
@@ -278,29 +278,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsPerformanceIndexApplicable);
-                }
-            }
-        }
-
-        public decimal? AgreedStandardScale
-        {
-            get
-            {
-                return Entity != null ? Entity.AgreedStandardScale : default(decimal?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Nullable decimals compare by numeric value. Changing 1.0 to 1.00 counts as
-                    // equal, so the screen stays clean and the stored scale keeps its old trailing
-                    // zeros. Going from null to 0 is a change.
-                    if (!object.Equals(Entity.AgreedStandardScale, value))
-                    {
-                        Entity.AgreedStandardScale = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => AgreedStandardScale);
                 }
             }
         }

@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Exposes the agreed standard scale of a rating header for binding.
     /// </summary>
-    public class InspectionRatingHeaderDetailViewModel : BaseEntityWrapper<InspectionRatingHeaderDetail>
+    public partial class InspectionRatingHeaderDetailViewModel : BaseEntityWrapper<InspectionRatingHeaderDetail>
     {
         public decimal? AgreedStandardScale
         {

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// change and always raise PropertyChanged when an entity exists. With no entity, reads return
     /// defaults and writes are ignored.
     /// </summary>
-    public class InspectionReportRatingRequestViewModel : BaseEntityWrapper<InspectionReportRatingRequest>
+    public partial class InspectionReportRatingRequestViewModel : BaseEntityWrapper<InspectionReportRatingRequest>
     {
         public string VesselId
         {
@@ -69,30 +69,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => SectionId);
-                }
-            }
-        }
-
-        public bool? FetchQuestions
-        {
-            get
-            {
-                // FetchQuestions has three states. Null, false and true are all distinct, and a
-                // missing entity also reads as null.
-                return Entity != null ? Entity.FetchQuestions : default(bool?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // A move from null to false counts as a change and marks the screen dirty,
-                    // even though both may look unchecked in a bound control.
-                    if (!object.Equals(Entity.FetchQuestions, value))
-                    {
-                        Entity.FetchQuestions = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FetchQuestions);
                 }
             }
         }

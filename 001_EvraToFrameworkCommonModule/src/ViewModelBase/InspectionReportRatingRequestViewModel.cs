@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Binds whether the rating request should include questions; null means not chosen.
     /// </summary>
-    public class InspectionReportRatingRequestViewModel : BaseEntityWrapper<InspectionReportRatingRequest>
+    public partial class InspectionReportRatingRequestViewModel : BaseEntityWrapper<InspectionReportRatingRequest>
     {
         public bool? FetchQuestions
         {

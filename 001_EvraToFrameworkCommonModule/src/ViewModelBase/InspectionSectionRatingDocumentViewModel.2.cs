@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// PropertyChanged after any write to a present record, even an equal one. A write with no
     /// record is dropped silently, with no notification.
     /// </summary>
-    public class InspectionSectionRatingDocumentViewModel : BaseEntityWrapper<InspectionSectionRatingDocument>
+    public partial class InspectionSectionRatingDocumentViewModel : BaseEntityWrapper<InspectionSectionRatingDocument>
     {
         #region Properties
 
@@ -129,27 +129,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                             this.AddConditionalIsDirty();
                         }
                         this.RaisePropertyChanged(() => this.ThbId);
-                    }
-                }
-            }
-
-
-            public System.DateTime? CreatedDate
-            {
-                // Null without a record, the same as a record whose date was never set.
-                get { return (this.Entity != null ? this.Entity.CreatedDate : (System.DateTime?)null); }
-                set
-                {
-                    if (this.Entity != null)
-                    {
-                        // Boxed nullable dates are equal when both are null or their ticks match.
-                        // A difference in Kind alone is not a change.
-                        if (!object.Equals(this.Entity.CreatedDate, value))
-                        {
-                            this.Entity.CreatedDate = value;
-                            this.AddConditionalIsDirty();
-                        }
-                        this.RaisePropertyChanged(() => this.CreatedDate);
                     }
                 }
             }
@@ -317,28 +296,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
 
-            public System.Int32? DocumentType
-            {
-                // default(Int32?) is null, so a missing record and a record with no type read the
-                // same.
-                get { return (this.Entity != null ? this.Entity.DocumentType : default(System.Int32?)); }
-                set
-                {
-                    if (this.Entity != null)
-                    {
-                        // Boxed nullable ints compare by value, so 3 against 3 is no change. Null
-                        // against 0 is a change.
-                        if (!object.Equals(this.Entity.DocumentType, value))
-                        {
-                            this.Entity.DocumentType = value;
-                            this.AddConditionalIsDirty();
-                        }
-                        this.RaisePropertyChanged(() => this.DocumentType);
-                    }
-                }
-            }
-
-
             public System.String WebAddress
             {
                 get { return (this.Entity != null ? this.Entity.WebAddress : null); }
@@ -371,27 +328,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                             this.AddConditionalIsDirty();
                         }
                         this.RaisePropertyChanged(() => this.CanRequestDocument);
-                    }
-                }
-            }
-
-
-            public CloudUploadStatus? CloudDocumentStatus
-            {
-                // Null without a record. The enum is boxed and compared by value, so assigning the
-                // same status again is no change.
-                get { return (this.Entity != null ? this.Entity.CloudDocumentStatus : (CloudUploadStatus?)null); }
-                set
-                {
-                    if (this.Entity != null)
-                    {
-                        // Moving between null and any status counts as a change and marks dirty.
-                        if (!object.Equals(this.Entity.CloudDocumentStatus, value))
-                        {
-                            this.Entity.CloudDocumentStatus = value;
-                            this.AddConditionalIsDirty();
-                        }
-                        this.RaisePropertyChanged(() => this.CloudDocumentStatus);
                     }
                 }
             }

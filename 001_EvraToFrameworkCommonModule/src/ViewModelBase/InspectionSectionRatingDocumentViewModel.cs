@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Exposes a section rating document's creation date, type and cloud upload status for binding.
     /// </summary>
-    public class InspectionSectionRatingDocumentViewModel : BaseEntityWrapper<InspectionSectionRatingDocument>
+    public partial class InspectionSectionRatingDocumentViewModel : BaseEntityWrapper<InspectionSectionRatingDocument>
     {
         public DateTime? CreatedDate
         {

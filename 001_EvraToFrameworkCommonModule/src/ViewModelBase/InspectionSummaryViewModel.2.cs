@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// present. They mark dirty only on a value change by object.Equals and raise PropertyChanged
     /// after any write to a present record.
     /// </summary>
-    public class InspectionSummaryViewModel : BaseEntityWrapper<InspectionSummary>
+    public partial class InspectionSummaryViewModel : BaseEntityWrapper<InspectionSummary>
     {
         #region Properties
 
@@ -48,66 +48,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                             this.AddConditionalIsDirty();
                         }
                         this.RaisePropertyChanged(() => this.CompanyId);
-                    }
-                }
-            }
-
-
-            public System.DateTime? DateClosed
-            {
-                // Null without a record, the same as a summary that has not been closed.
-                get { return (this.Entity != null ? this.Entity.DateClosed : (System.DateTime?)null); }
-                set
-                {
-                    if (this.Entity != null)
-                    {
-                        // Boxed nullable dates are equal when both are null or their ticks match.
-                        // A difference in Kind alone is not a change.
-                        if (!object.Equals(this.Entity.DateClosed, value))
-                        {
-                            this.Entity.DateClosed = value;
-                            this.AddConditionalIsDirty();
-                        }
-                        this.RaisePropertyChanged(() => this.DateClosed);
-                    }
-                }
-            }
-
-
-            public System.DateTime? InspectionDate
-            {
-                get { return (this.Entity != null ? this.Entity.InspectionDate : (System.DateTime?)null); }
-                set
-                {
-                    if (this.Entity != null)
-                    {
-                        if (!object.Equals(this.Entity.InspectionDate, value))
-                        {
-                            this.Entity.InspectionDate = value;
-                            this.AddConditionalIsDirty();
-                        }
-                        this.RaisePropertyChanged(() => this.InspectionDate);
-                    }
-                }
-            }
-
-
-            /// <summary>
-            /// Stored as given. Nothing here orders it against InspectionDate.
-            /// </summary>
-            public System.DateTime? InspectionEndDate
-            {
-                get { return (this.Entity != null ? this.Entity.InspectionEndDate : (System.DateTime?)null); }
-                set
-                {
-                    if (this.Entity != null)
-                    {
-                        if (!object.Equals(this.Entity.InspectionEndDate, value))
-                        {
-                            this.Entity.InspectionEndDate = value;
-                            this.AddConditionalIsDirty();
-                        }
-                        this.RaisePropertyChanged(() => this.InspectionEndDate);
                     }
                 }
             }
@@ -187,24 +127,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
 
-            public System.DateTime? NextVisitDue
-            {
-                get { return (this.Entity != null ? this.Entity.NextVisitDue : (System.DateTime?)null); }
-                set
-                {
-                    if (this.Entity != null)
-                    {
-                        if (!object.Equals(this.Entity.NextVisitDue, value))
-                        {
-                            this.Entity.NextVisitDue = value;
-                            this.AddConditionalIsDirty();
-                        }
-                        this.RaisePropertyChanged(() => this.NextVisitDue);
-                    }
-                }
-            }
-
-
             public System.String VesselId
             {
                 get { return (this.Entity != null ? this.Entity.VesselId : null); }
@@ -218,24 +140,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                             this.AddConditionalIsDirty();
                         }
                         this.RaisePropertyChanged(() => this.VesselId);
-                    }
-                }
-            }
-
-
-            public System.DateTime? VesselManagementStart
-            {
-                get { return (this.Entity != null ? this.Entity.VesselManagementStart : (System.DateTime?)null); }
-                set
-                {
-                    if (this.Entity != null)
-                    {
-                        if (!object.Equals(this.Entity.VesselManagementStart, value))
-                        {
-                            this.Entity.VesselManagementStart = value;
-                            this.AddConditionalIsDirty();
-                        }
-                        this.RaisePropertyChanged(() => this.VesselManagementStart);
                     }
                 }
             }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Exposes an inspection's start, end, closure, next visit and management start dates for
     /// binding.
     /// </summary>
-    public class InspectionSummaryViewModel : BaseEntityWrapper<InspectionSummary>
+    public partial class InspectionSummaryViewModel : BaseEntityWrapper<InspectionSummary>
     {
         /// <summary>
         /// Each date is set on its own; nothing here keeps them in order, so an end date before the

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Bindable wrapper over an InspectionTypeDetailResponse. Each property maps one-to-one onto an
     /// entity member, and no setter touches any other property.
     /// </summary>
-    public class InspectionTypeDetailResponseViewModel : BaseEntityWrapper<InspectionTypeDetailResponse>
+    public partial class InspectionTypeDetailResponseViewModel : BaseEntityWrapper<InspectionTypeDetailResponse>
     {
         /// <summary>
         /// VRP_Abbr and VrpAbbr below are separate entity members. Setting one neither changes nor
@@ -30,32 +30,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VRP_Abbr);
-                }
-            }
-        }
-        /// <summary>
-        /// A missing entity and an unset interval both read as null, so null here never means zero.
-        /// </summary>
-        public int? DefaultInterval
-        {
-            // The cast gives both branches of the conditional the same type. Without it, null has
-            // no type to match int?.
-            get { return (Entity == null) ? (int?)null : Entity.DefaultInterval; }
-            set
-            {
-                // Without an entity, the value is dropped and nothing is announced.
-                if (Entity != null)
-                {
-                    // Nullable ints box to null or to the plain int. Null over null and 30 over 30
-                    // are therefore not changes, while 30 over null is.
-                    if (!object.Equals(Entity.DefaultInterval, value))
-                    {
-                        Entity.DefaultInterval = value;
-                        AddConditionalIsDirty();
-                    }
-                    // This is raised even for an unchanged value, so bound fields re-read what is
-                    // stored.
-                    RaisePropertyChanged(() => DefaultInterval);
                 }
             }
         }
@@ -112,27 +86,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
-        /// IsInternalType is a nullable bool. Unlike the plain flags further down, it reads as null
-        /// rather than false when there is no entity.
-        /// </summary>
-        public bool? IsInternalType
-        {
-            get { return (Entity == null) ? (bool?)null : Entity.IsInternalType; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // A boxed bool? compares by value here, so null over null is not a change.
-                    if (!object.Equals(Entity.IsInternalType, value))
-                    {
-                        Entity.IsInternalType = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsInternalType);
-                }
-            }
-        }
-        /// <summary>
         /// VrpAbbr is separate from VRP_Abbr above. Both live on the entity and bind independently.
         /// </summary>
         public string VrpAbbr
@@ -151,45 +104,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// This uses the same nullable-int handling as DefaultInterval: null without an entity, and
-        /// no dirty mark for an equal value.
-        /// </summary>
-        public int? VrpOther1
-        {
-            get { return (Entity == null) ? (int?)null : Entity.VrpOther1; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.VrpOther1, value))
-                    {
-                        Entity.VrpOther1 = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => VrpOther1);
-                }
-            }
-        }
-        /// <summary>
-        /// This is handled like VrpOther1, and the two fields are independent of each other.
-        /// </summary>
-        public int? VrpOther2
-        {
-            get { return (Entity == null) ? (int?)null : Entity.VrpOther2; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.VrpOther2, value))
-                    {
-                        Entity.VrpOther2 = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => VrpOther2);
-                }
-            }
-        }
         public string VrpOther3
         {
             get { return (Entity == null) ? null : Entity.VrpOther3; }
@@ -203,25 +117,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VrpOther3);
-                }
-            }
-        }
-        /// <summary>
-        /// This uses the same nullable-int handling as the other int? properties.
-        /// </summary>
-        public int? VrpType2
-        {
-            get { return (Entity == null) ? (int?)null : Entity.VrpType2; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.VrpType2, value))
-                    {
-                        Entity.VrpType2 = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => VrpType2);
                 }
             }
         }
@@ -275,46 +170,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsRequiredNextDueDate);
-                }
-            }
-        }
-        /// <summary>
-        /// InitialInterval is independent of DefaultInterval and of IalIdInitialInterval. Changing
-        /// one leaves the others as they were.
-        /// </summary>
-        public int? InitialInterval
-        {
-            get { return (Entity == null) ? (int?)null : Entity.InitialInterval; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.InitialInterval, value))
-                    {
-                        Entity.InitialInterval = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => InitialInterval);
-                }
-            }
-        }
-        /// <summary>
-        /// The value is stored as given, with no range or uniqueness check in this wrapper, so a
-        /// negative or repeated order passes through unchanged.
-        /// </summary>
-        public int? SortOrder
-        {
-            get { return (Entity == null) ? (int?)null : Entity.SortOrder; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.SortOrder, value))
-                    {
-                        Entity.SortOrder = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SortOrder);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an inspection type detail record so the screen can edit it. Every property reads
     /// through to Entity and yields null while no record is wrapped.
     /// </summary>
-    public class InspectionTypeDetailResponseViewModel : BaseEntityWrapper<InspectionTypeDetailResponse>
+    public partial class InspectionTypeDetailResponseViewModel : BaseEntityWrapper<InspectionTypeDetailResponse>
     {
         public int? DefaultInterval
         {

@@ -8,32 +8,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one InspectionTypeLookup for binding. Every property reads and writes straight through
     /// to Entity, and no field in this class holds a copy.
     /// </summary>
-    public class InspectionTypeLookupViewModel : BaseEntityWrapper<InspectionTypeLookup>
+    public partial class InspectionTypeLookupViewModel : BaseEntityWrapper<InspectionTypeLookup>
     {
-
-		public int? DefaultInterval
-		{
-			get { return (null != Entity ? Entity.DefaultInterval : default(int?)); }
-			// With no Entity the setter does nothing, not even a change notification, and the
-			// getter returns null.
-			set
-			{
-				if (null != Entity)
-				{
-					// object.Equals treats two nulls as equal and compares the values by content,
-					// so writing back the current value leaves the record clean.
-					if (!object.Equals(Entity.DefaultInterval, value))
-					{
-						Entity.DefaultInterval = value;
-						AddConditionalIsDirty();
-					}
-
-					// This is raised even when the value did not change, so bound controls re-read
-					// after every write while an entity exists.
-					RaisePropertyChanged(() => DefaultInterval);
-				}
-			}
-		}
 		public string InspectionType
 		{
 			get { return (null != Entity ? Entity.InspectionType : default(string)); }
@@ -65,23 +41,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					}
 
 					RaisePropertyChanged(() => InspectiontypeId);
-				}
-			}
-		}
-		public bool? IsInternalType
-		{
-			get { return (null != Entity ? Entity.IsInternalType : default(bool?)); }
-			set
-			{
-				if (null != Entity)
-				{
-					if (!object.Equals(Entity.IsInternalType, value))
-					{
-						Entity.IsInternalType = value;
-						AddConditionalIsDirty();
-					}
-
-					RaisePropertyChanged(() => IsInternalType);
 				}
 			}
 		}
@@ -119,57 +78,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
-		public bool? VrpNextDueDateEditable
-		{
-			get { return (null != Entity ? Entity.VrpNextDueDateEditable : default(bool?)); }
-			set
-			{
-				if (null != Entity)
-				{
-					if (!object.Equals(Entity.VrpNextDueDateEditable, value))
-					{
-						Entity.VrpNextDueDateEditable = value;
-						AddConditionalIsDirty();
-					}
-
-					RaisePropertyChanged(() => VrpNextDueDateEditable);
-				}
-			}
-		}
-		public int? VrpOther1
-		{
-			get { return (null != Entity ? Entity.VrpOther1 : default(int?)); }
-			set
-			{
-				if (null != Entity)
-				{
-					if (!object.Equals(Entity.VrpOther1, value))
-					{
-						Entity.VrpOther1 = value;
-						AddConditionalIsDirty();
-					}
-
-					RaisePropertyChanged(() => VrpOther1);
-				}
-			}
-		}
-		public int? VrpOther2
-		{
-			get { return (null != Entity ? Entity.VrpOther2 : default(int?)); }
-			set
-			{
-				if (null != Entity)
-				{
-					if (!object.Equals(Entity.VrpOther2, value))
-					{
-						Entity.VrpOther2 = value;
-						AddConditionalIsDirty();
-					}
-
-					RaisePropertyChanged(() => VrpOther2);
-				}
-			}
-		}
 		public string VrpOther3
 		{
 			get { return (null != Entity ? Entity.VrpOther3 : default(string)); }
@@ -184,40 +92,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					}
 
 					RaisePropertyChanged(() => VrpOther3);
-				}
-			}
-		}
-		public bool? VrpRequiredNextDueDate
-		{
-			get { return (null != Entity ? Entity.VrpRequiredNextDueDate : default(bool?)); }
-			set
-			{
-				if (null != Entity)
-				{
-					if (!object.Equals(Entity.VrpRequiredNextDueDate, value))
-					{
-						Entity.VrpRequiredNextDueDate = value;
-						AddConditionalIsDirty();
-					}
-
-					RaisePropertyChanged(() => VrpRequiredNextDueDate);
-				}
-			}
-		}
-		public int? VrpType2
-		{
-			get { return (null != Entity ? Entity.VrpType2 : default(int?)); }
-			set
-			{
-				if (null != Entity)
-				{
-					if (!object.Equals(Entity.VrpType2, value))
-					{
-						Entity.VrpType2 = value;
-						AddConditionalIsDirty();
-					}
-
-					RaisePropertyChanged(() => VrpType2);
 				}
 			}
 		}

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an inspection type lookup record. It adds the due-date flags that the detail wrapper
     /// lacks, and all edits follow the same guard, compare, mark and notify sequence.
     /// </summary>
-    public class InspectionTypeLookupViewModel : BaseEntityWrapper<InspectionTypeLookup>
+    public partial class InspectionTypeLookupViewModel : BaseEntityWrapper<InspectionTypeLookup>
     {
         public int? DefaultInterval
         {

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// no record it does nothing, not even notify. With a record it writes and marks dirty only
     /// when the value differs by object.Equals, then raises PropertyChanged either way.
     /// </summary>
-    public class InspectionsDueSummaryViewModel : BaseEntityWrapper<InspectionsDueSummary>
+    public partial class InspectionsDueSummaryViewModel : BaseEntityWrapper<InspectionsDueSummary>
     {
         #region Properties
 
@@ -73,28 +73,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
 
-            public System.DateTime? LastOccured
-            {
-                // The cast gives both branches one type. Without a record the getter yields null
-                // rather than a date.
-                get { return (this.Entity != null ? this.Entity.LastOccured : (System.DateTime?)null); }
-                set
-                {
-                    if (this.Entity != null)
-                    {
-                        // Both nullable dates are boxed. Two nulls are equal, and two dates are
-                        // equal when their ticks match, whatever their Kind.
-                        if (!object.Equals(this.Entity.LastOccured, value))
-                        {
-                            this.Entity.LastOccured = value;
-                            this.AddConditionalIsDirty();
-                        }
-                        this.RaisePropertyChanged(() => this.LastOccured);
-                    }
-                }
-            }
-
-
             public System.String LastOccurranceInspectionId
             {
                 get { return (this.Entity != null ? this.Entity.LastOccurranceInspectionId : null); }
@@ -128,26 +106,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                             this.AddConditionalIsDirty();
                         }
                         this.RaisePropertyChanged(() => this.InspectionInterval);
-                    }
-                }
-            }
-
-
-            public System.DateTime NextDue
-            {
-                // Without a record this reads DateTime.MinValue. NextDue is not nullable, so a
-                // missing record cannot show as empty.
-                get { return (this.Entity != null ? this.Entity.NextDue : default(System.DateTime)); }
-                set
-                {
-                    if (this.Entity != null)
-                    {
-                        if (!object.Equals(this.Entity.NextDue, value))
-                        {
-                            this.Entity.NextDue = value;
-                            this.AddConditionalIsDirty();
-                        }
-                        this.RaisePropertyChanged(() => this.NextDue);
                     }
                 }
             }

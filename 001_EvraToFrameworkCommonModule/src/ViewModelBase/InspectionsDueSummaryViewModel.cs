@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Exposes when an inspection last occurred and when the next is due.
     /// </summary>
-    public class InspectionsDueSummaryViewModel : BaseEntityWrapper<InspectionsDueSummary>
+    public partial class InspectionsDueSummaryViewModel : BaseEntityWrapper<InspectionsDueSummary>
     {
         public DateTime? LastOccured
         {

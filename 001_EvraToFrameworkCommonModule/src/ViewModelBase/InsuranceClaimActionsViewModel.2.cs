@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Edits one InsuranceClaimActions entity. Name and Date are checked, and the Date check
     /// compares against the parent claim's open date.
     /// </summary>
-    public class InsuranceClaimActionsViewModel : BaseEntityWrapper<InsuranceClaimActions>
+    public partial class InsuranceClaimActionsViewModel : BaseEntityWrapper<InsuranceClaimActions>
     {
 
         #region Command Methods
@@ -28,11 +28,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private InsuranceClaim Claim = null;
 
         #region ClaimId
-
-        /// <summary>
-        /// Sets and gets the ClaimId
-        /// </summary>
-        private string _claimId;
         /// <summary>
         /// Kept on the view model only. It is not written to the entity and does not mark dirty,
         /// unlike InsuranceClaimId.
@@ -77,74 +72,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             return "Action save successfully.";
         }
-        #endregion
 
+        #endregion
         #region CreateValidations
-
-        /// <summary>
-        /// Registered once from OnInitialised, so the parameterless constructor has no validations.
-        /// An empty string means no error.
-        /// </summary>
-        private void CreateValidations()
-        {
-            AddPropertyValidation(() => Name, () =>
-            {
-                string error = string.Empty;
-
-                // Whitespace-only names pass this check; for example, "  " is accepted.
-                if (string.IsNullOrEmpty(Name))
-                {
-                    error = "Action name cannot be blank";
-                }
-                return error;
-            });
-
-            AddPropertyValidation(() => Date, () =>
-            {
-                string error = string.Empty;
-
-                // default(DateTime) counts as blank. This is also what the Date getter returns
-                // when there is no entity.
-                if (Date == default(DateTime))
-                {
-                    error = Messages.DateBlankMessage;
-
-                }
-
-                else if (Date < Claim.OpenDate)
-                {
-                    error = "Date cannot be older than the Claim Open date.";
-                }
-
-                return error;
-            });
-
-
-        }
         #endregion
-
         #region Get save Info
-
-        /// <summary>
-        /// A null id returns null and leaves Claim unchanged. Any other id, including an empty
-        /// string, goes to the service, and the result replaces Claim.
-        /// </summary>
-        public async Task<InsuranceClaim> GetClaimInfo(string InsuranceClaimId)
-        {
-            if (InsuranceClaimId != null)
-            {
-                ReleaseCurrentCancelationToken();
-                var token = new CancellationToken();
-
-
-                Claim = await VMService.DataService.VesselServiceCoreAPI.GetInsuranceClaimById(InsuranceClaimId, token);
-
-                return Claim;
-
-
-            }
-            return null;
-        }
         #endregion
 
         #endregion
@@ -206,55 +138,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
         #region CreatedOn
-
-        /// <summary>
-        /// Sets and gets the CreatedOn
-        /// </summary>
-        public DateTime? CreatedOn
-        {
-            get
-            {
-                return this.Entity?.CreatedOn;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.CreatedOn, value))
-                    {
-                        this.Entity.CreatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.CreatedOn);
-                }
-            }
-        }
-
         #endregion
         #region Date
-
-        /// <summary>
-        /// Sets and gets the Date
-        /// </summary>
-        public DateTime Date
-        {
-            get
-            {
-                return this.Entity?.Date ?? default;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.Date, value))
-                    {
-                        this.Entity.Date = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.Date);
-                }
-            }
-        }
 
         #endregion
         #region Id
@@ -314,29 +199,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         #region IsDeleted
 
-        /// <summary>
-        /// Sets and gets the IsDeleted
-        /// </summary>
-        public bool? IsDeleted
-        {
-            get
-            {
-                return this.Entity?.IsDeleted;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.IsDeleted, value))
-                    {
-                        this.Entity.IsDeleted = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.IsDeleted);
-                }
-            }
-        }
-
         #endregion
         #region Name
 
@@ -391,29 +253,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
         #region UpdatedOn
-
-        /// <summary>
-        /// Sets and gets the UpdatedOn
-        /// </summary>
-        public DateTime? UpdatedOn
-        {
-            get
-            {
-                return this.Entity?.UpdatedOn;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.UpdatedOn, value))
-                    {
-                        this.Entity.UpdatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.UpdatedOn);
-                }
-            }
-        }
 
         #endregion
 

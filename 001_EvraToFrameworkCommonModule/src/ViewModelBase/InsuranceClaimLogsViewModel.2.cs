@@ -12,34 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one entry of an insurance claim log with its Date, Event and By fields. Each setter
     /// writes through to the entity.
     /// </summary>
-    public class InsuranceClaimLogsViewModel : BaseEntityWrapper<InsuranceClaimLogs>
+    public partial class InsuranceClaimLogsViewModel : BaseEntityWrapper<InsuranceClaimLogs>
     {
 
         #region Properties
-
-        public DateTime? Date
-        {
-            get
-            {
-                // Nullable: null means either there is no entity or the entity holds no date.
-                return Entity?.Date;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Equals on two DateTime? values compares the dates and treats two nulls as
-                    // equal. Clearing an already empty date does not mark the entity dirty.
-                    if (!Equals(Entity.Date, value))
-                    {
-                        Entity.Date = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Date);
-                }
-            }
-        }
 
         public string Event
         {

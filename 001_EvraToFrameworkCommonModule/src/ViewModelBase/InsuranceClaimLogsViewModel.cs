@@ -5,7 +5,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps a claim log entry. Only the date is exposed here.
     /// </summary>
-    public class InsuranceClaimLogsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.Insurance.InsuranceClaimLogs>
+    public partial class InsuranceClaimLogsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.Insurance.InsuranceClaimLogs>
     {
         #region public Property
         public DateTime? Date

@@ -11,13 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one attribute of an inventory item. Entity-backed fields write through and mark the
     /// entity dirty. AttributeValueWithUnit is display text kept on the wrapper only.
     /// </summary>
-    public class InventoryAttributeDetailViewModel : BaseEntityWrapper<InventoryAttributeDetail>
+    public partial class InventoryAttributeDetailViewModel : BaseEntityWrapper<InventoryAttributeDetail>
     {
-        /// <summary>
-        /// Filled by the constructor that builds the display text. Setting AttributeValue or
-        /// UnitName afterwards does not update it.
-        /// </summary>
-        private string _attributeValueWithUnit;
         #region Properties
 
         public string PiaId

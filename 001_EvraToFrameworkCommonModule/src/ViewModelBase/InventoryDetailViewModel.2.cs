@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// AddConditionalIsDirty is called only when the value differs, but property-changed is raised
     /// either way.
     /// </summary>
-    public class InventoryDetailViewModel : BaseEntityWrapper<InventoryDetail>
+    public partial class InventoryDetailViewModel : BaseEntityWrapper<InventoryDetail>
     {
         #region properties
 
@@ -126,124 +126,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => MeasurementUnit);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Three-state value. Null, whether from no entity or never set, stays distinct from false.
-        /// </summary>
-        public bool? IsCritical
-        {
-            get => Entity?.IsCritical;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsCritical, value))
-                    {
-                        Entity.IsCritical = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => IsCritical);
-                }
-            }
-        }
-
-        /// <summary>
-        /// The stock levels accept any int or null here. This class enforces no range and no
-        /// ordering between minimum, operational, technical minimum, recommended and reorder
-        /// levels.
-        /// </summary>
-        public int? MinimumStock
-        {
-            get => Entity?.MinimumStock;
-            set
-            {
-                if (Entity != null)
-                {
-                    // Boxed nullable ints compare by value, so writing 5 over 5, or null over
-                    // null, does not mark the item dirty.
-                    if (!Equals(Entity.MinimumStock, value))
-                    {
-                        Entity.MinimumStock = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => MinimumStock);
-                }
-            }
-        }
-
-        public int? OperationalMinimumStock
-        {
-            get => Entity?.OperationalMinimumStock;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.OperationalMinimumStock, value))
-                    {
-                        Entity.OperationalMinimumStock = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => OperationalMinimumStock);
-                }
-            }
-        }
-
-        public int? RecommendedRob
-        {
-            get => Entity?.RecommendedRob;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RecommendedRob, value))
-                    {
-                        Entity.RecommendedRob = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => RecommendedRob);
-                }
-            }
-        }
-
-        public int? TechnicalMinimumStock
-        {
-            get => Entity?.TechnicalMinimumStock;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.TechnicalMinimumStock, value))
-                    {
-                        Entity.TechnicalMinimumStock = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => TechnicalMinimumStock);
-                }
-            }
-        }
-
-        public int? ReorderLevel
-        {
-            get => Entity?.ReorderLevel;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ReorderLevel, value))
-                    {
-                        Entity.ReorderLevel = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => ReorderLevel);
                 }
             }
         }

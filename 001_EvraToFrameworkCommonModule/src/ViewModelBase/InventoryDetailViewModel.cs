@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// <summary>
 		/// Wraps InventoryDetail; each setter marks the item dirty only on a real change.
 		/// </summary>
-		public class InventoryDetailViewModel : BaseEntityWrapper<InventoryDetail>
+		public partial class InventoryDetailViewModel : BaseEntityWrapper<InventoryDetail>
 		{
 			public bool? IsCritical
 			{

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an InventoryLocationDetail, requires a non-blank description and saves through the
     /// vessel service. Setters follow the same dirty-tracking pattern as the other wrappers.
     /// </summary>
-    public class InventoryLocationDetailViewModel : BaseEntityWrapper<InventoryLocationDetail>
+    public partial class InventoryLocationDetailViewModel : BaseEntityWrapper<InventoryLocationDetail>
     {
         #region properties
 
@@ -167,30 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return "Location name updated successfully.";
         }
 
-        protected override async Task<UpdateResponse<InventoryLocationDetail>> ExecuteSave(InventoryLocationDetail entity, CancellationToken token)
-        {
-            // Awaits the vessel service directly, so its exceptions and any cancellation through
-            // the token propagate to whoever called ExecuteSave.
-            return await VMService.DataService.VesselServiceCoreAPI.SaveVesselInventoryLocation(entity, true, token);
-        }
-
         #region CreateValidation
-
-        private void CreateValidation()
-        {
-            AddPropertyValidation(() => LocationDescription, () =>
-            {
-                // Null, empty and whitespace-only descriptions all fail, so a description of only
-                // spaces is rejected.
-                if (string.IsNullOrWhiteSpace(LocationDescription))
-                {
-                    return "Location cannot be blank.";
-                }
-
-                // An empty message means the rule passed.
-                return string.Empty;
-            });
-        }
         #endregion
 
     }

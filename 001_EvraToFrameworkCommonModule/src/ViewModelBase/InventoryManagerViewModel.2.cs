@@ -13,13 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class InventoryManagerViewModel : BaseEntityWrapper<InventoryManager>
     {
+
         #region Constructors
-        /// <summary>
-        /// The hosting screen sets this to receive tile clicks. The tiles hold ActionMethod rather
-        /// than this field, so a handler assigned after construction is still reached. While it is
-        /// null, a click does nothing.
-        /// </summary>
-        public Action<LandingPageDetails> ActionCommandMethod;
         public InventoryManagerViewModel(InventoryManager entity, INavigationContext context) : this(entity, context, true)
         {
         }
@@ -112,77 +107,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
         #endregion
-
-        /// <summary>
-        /// Builds one tile per order count, all routed through ActionMethod. Each ValueData is
-        /// copied once here, so a later change through OrderInProcessCount, OrderedCount or
-        /// OrderDeliveryOnTheWayCount does not reach the tiles. With no Entity every tile shows 0.
-        /// </summary>
-        private void OnInitialised()
-        {
-            BeingProcessed = new LandingPageDetails
-            {
-                ValueData = Convert.ToInt32(this.OrderInProcessCount),
-                CommandData = ActionMethod,
-                Type = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.BeingProcessed,
-            };
-
-            Ordered = new LandingPageDetails
-            {
-                ValueData = Convert.ToInt32(this.OrderedCount),
-                CommandData = ActionMethod,
-                Type = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.Ordered
-            };
-
-            DeliveryOnTheWay = new LandingPageDetails
-            {
-                ValueData = Convert.ToInt32(this.OrderDeliveryOnTheWayCount),
-                CommandData = ActionMethod,
-                Type = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.DeliveryOnTheWay
-            };
-
-        }
 
         public LandingPageDetails BeingProcessed { get; set; }
         public LandingPageDetails Ordered { get; set; }
         public LandingPageDetails DeliveryOnTheWay { get; set; }
-
-        /// <summary>
-        /// Reads ActionCommandMethod at click time, so a handler assigned or replaced later takes
-        /// effect.
-        /// </summary>
-        public void ActionMethod(LandingPageDetails details)
-        {
-            if (ActionCommandMethod != null)
-            {
-                ActionCommandMethod(details);
-            }
-        }
-
-        /// <summary>
-        /// Each tile is cleaned and released before base.Cleanup. The null checks let Cleanup run
-        /// twice, or on an instance built by the parameterless constructor.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (BeingProcessed != null)
-            {
-                BeingProcessed.Cleanup();
-                BeingProcessed = null;
-            }
-
-            if (Ordered != null)
-            {
-                Ordered.Cleanup();
-                Ordered = null;
-            }
-            if (DeliveryOnTheWay != null)
-            {
-                DeliveryOnTheWay.Cleanup();
-                DeliveryOnTheWay = null;
-            }
-            base.Cleanup();
-        }
     }
 }

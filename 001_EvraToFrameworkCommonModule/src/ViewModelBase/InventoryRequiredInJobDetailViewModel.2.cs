@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one part requirement for a job. Setters mark dirty only on a real change, but raise
     /// property-changed whenever an entity exists.
     /// </summary>
-    public class InventoryRequiredInJobDetailViewModel : BaseEntityWrapper<InventoryRequiredInJobDetail>
+    public partial class InventoryRequiredInJobDetailViewModel : BaseEntityWrapper<InventoryRequiredInJobDetail>
     {
         #region properties
 
@@ -31,26 +31,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => JobName);
-                }
-            }
-        }
-
-        public DateTime JobDueDate
-        {
-            // Without an entity this reads DateTime.MinValue, not null, because the property is
-            // non-nullable.
-            get => Entity?.JobDueDate ?? default;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.JobDueDate, value))
-                    {
-                        Entity.JobDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => JobDueDate);
                 }
             }
         }

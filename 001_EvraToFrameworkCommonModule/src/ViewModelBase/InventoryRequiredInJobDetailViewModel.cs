@@ -6,7 +6,7 @@ using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
 
-		public class InventoryRequiredInJobDetailViewModel : BaseEntityWrapper<InventoryRequiredInJobDetail>
+		public partial class InventoryRequiredInJobDetailViewModel : BaseEntityWrapper<InventoryRequiredInJobDetail>
 		{
 			/// <summary>
 			/// Reads the default DateTime when no entity is set.

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// dirty only when the value differs, but PropertyChanged is raised either way so the screen
     /// re-reads the value.
     /// </summary>
-    public class InvoiceDetailViewModel : BaseEntityWrapper<InvoiceDetail>
+    public partial class InvoiceDetailViewModel : BaseEntityWrapper<InvoiceDetail>
     {
         #region Properties
         public decimal GoodsAmount

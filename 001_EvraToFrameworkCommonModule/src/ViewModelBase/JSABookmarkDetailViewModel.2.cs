@@ -12,14 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// stored and marked dirty only when it differs, and the change notification is raised either
     /// way. With no Entity the getters return null or false and the setters do nothing.
     /// </summary>
-    public class JSABookmarkDetailViewModel : BaseEntityWrapper<JSABookmarkDetail>
+    public partial class JSABookmarkDetailViewModel : BaseEntityWrapper<JSABookmarkDetail>
     {
-        #region Fields
 
-        /// <summary>
-        /// Created on first read of ViewAttachment and dropped again in Cleanup.
-        /// </summary>
-        private RelayCommand _viewAttachment;
+        #region Fields
 
         #endregion // Fields
 
@@ -368,16 +364,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     RaisePropertyChanged(() => JadDeleted);
                 }
-            }
-        }
-
-        public RelayCommand ViewAttachment
-        {
-            get
-            {
-                // Built on first read and then reused. With no canExecute delegate the command is
-                // always enabled, even when BklDocumentUrl is empty.
-                return _viewAttachment ?? (_viewAttachment = new RelayCommand(() => ViewSelectedAttachment()));
             }
         }
         #endregion //Properties

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// the notification either way. With no Entity the getters return the type's default and the
     /// setters do nothing.
     /// </summary>
-    public class JSAComponentDetailViewModel : BaseEntityWrapper<JSAComponentDetail>
+    public partial class JSAComponentDetailViewModel : BaseEntityWrapper<JSAComponentDetail>
     {
         #region Constructors
 
@@ -293,36 +293,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-		/// Sets and gets the IsCritical. 
-        /// </summary>
-        public bool? IsCritical
-        {
-            get
-            {
-                // Three states: null, false and true are distinct stored values. With no Entity
-                // this also reads null, so an unset flag and a missing record look the same.
-                return Entity == null ? default(bool?) : Entity.IsCritical;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // object.Equals on the boxed nullable treats null and false as different.
-                    // Moving a check box from its indeterminate state to unchecked is therefore a
-                    // real change that marks the record dirty.
-                    if (!object.Equals(Entity.IsCritical, value))
-                    {
-                        Entity.IsCritical = value;
-                        AddConditionalIsDirty();
-                    }
-                    // Raised even when unchanged, so a three-state control bound here is reset to
-                    // the stored value.
-                    RaisePropertyChanged(() => IsCritical);
-                }
-            }
-        }
-
-        /// <summary>
 		/// Sets and gets the WorkOrderId. 
         /// </summary>
         public string WorkOrderId
@@ -458,34 +428,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => WorkOrderStatusDescription);
-                }
-            }
-        }
-
-        /// <summary>
-		/// Sets and gets the ReportWorkDoneDate. 
-        /// </summary>
-        public System.DateTime? ReportWorkDoneDate
-        {
-            get
-            {
-                // With no Entity this reads null, the same as a record with no work-done date
-                // reported.
-                return Entity == null ? default(System.DateTime?) : Entity.ReportWorkDoneDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Nullable DateTime equality compares ticks only and ignores Kind. Null
-                    // differs from every date, including DateTime.MinValue, so clearing a date is
-                    // always a change.
-                    if (!object.Equals(Entity.ReportWorkDoneDate, value))
-                    {
-                        Entity.ReportWorkDoneDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ReportWorkDoneDate);
                 }
             }
         }

@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class JSAComponentDetailViewModel : BaseEntityWrapper<JSAComponentDetail>
+    public partial class JSAComponentDetailViewModel : BaseEntityWrapper<JSAComponentDetail>
     {
         public bool? IsCritical
         {

@@ -21,39 +21,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// ResponsiblePerson, the status fields, IsItemChecked) use Set and never mark the record
     /// dirty.
     /// </summary>
-    public class JSATaskBreakdownDetailViewModel : BaseEntityWrapper<JSATaskBreakdownDetail>
+    public partial class JSATaskBreakdownDetailViewModel : BaseEntityWrapper<JSATaskBreakdownDetail>
     {
-        /// <summary>
-        /// Single callback invoked when ActualCompletionDate changes. Plain assignment replaces any
-        /// earlier handler; only += combines them.
-        /// </summary>
-        public System.Action RaiseCommandChange;
 
         #region *** Entity Properties ***
-
-        public int? TaskSequenceNo
-        {
-            get
-            {
-                return Entity == null ? default(int?) : Entity.TaskSequenceNo;
-            }
-            set
-            {
-                // With no entity, the assignment is dropped and no notification is raised.
-                if (Entity != null)
-                {
-                    if (Entity.TaskSequenceNo != value)
-                    {
-                        Entity.TaskSequenceNo = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    // Raised even when the value was equal, so bindings re-read it after every
-                    // assignment.
-                    RaisePropertyChanged(() => TaskSequenceNo);
-                }
-            }
-        }
 
         public string JtdId
         {
@@ -268,27 +239,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime? EstCompletionDateTime
-        {
-            get
-            {
-                return Entity == null ? default(DateTime?) : Entity.EstCompletionDateTime;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (Entity.EstCompletionDateTime != value)
-                    {
-                        Entity.EstCompletionDateTime = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => EstCompletionDateTime);
-                }
-            }
-        }
-
         public bool IsDeleted
         {
             get
@@ -307,42 +257,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                     RaisePropertyChanged(() => IsDeleted);
                 }
-            }
-        }
-
-        public DateTime? ActualCompletionDate
-        {
-            get
-            {
-                return Entity == null ? default(DateTime?) : Entity.ActualCompletionDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (Entity.ActualCompletionDate != value)
-                    {
-                        Entity.ActualCompletionDate = value;
-                        AddConditionalIsDirty();
-                        // Subscribers run after the entity and the dirty flag are updated but
-                        // before PropertyChanged for this property, so they see the new date. This
-                        // class sets CompletionStatus and its colour only in OnInitialised, so
-                        // they are not recomputed here.
-                        OnActualCompletionDateChanged();
-                    }
-
-                    RaisePropertyChanged(() => ActualCompletionDate);
-                }
-            }
-        }
-
-        private void OnActualCompletionDateChanged()
-        {
-            // The callback is optional. With no handler attached, a date change only marks the
-            // record dirty and notifies.
-            if (RaiseCommandChange != null)
-            {
-                RaiseCommandChange();
             }
         }
 
@@ -431,10 +345,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region *** View Model Properties ***
-
-        private int _seqNo;
 
         /// <summary>
         /// Display ordinal, kept apart from the persisted TaskSequenceNo. Changing it does not
@@ -446,15 +357,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get => _seqNo;
         }
 
-        private string _responsiblePerson;
-
         public string ResponsiblePerson
         {
             set => Set(() => ResponsiblePerson, ref _responsiblePerson, value);
             get => _responsiblePerson;
         }
-
-        private CrewSearchResultViewModel _selected;
 
         public CrewSearchResultViewModel Selected
         {
@@ -462,17 +369,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get => _selected;
         }
 
-        public int _seqnumber;
-
-        private KPI _completionStatusColor;
-
         public KPI CompletionStatusColor
         {
             set => Set(() => CompletionStatusColor, ref _completionStatusColor, value);
             get => _completionStatusColor;
         }
-
-        private string _completionStatus;
 
         public string CompletionStatus
         {
@@ -524,31 +425,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _seqnumber = 0;
         }
 
-        private void OnInitialised()
-        {
-            // A null or non-positive TaskSequenceNo fails the lifted comparison and falls back to
-            // the counter. Post-increment hands out the old value, so SeqNo becomes 0 and the
-            // counter becomes 1. A TaskSequenceNo of 3 gives SeqNo 3.
-            SeqNo = TaskSequenceNo > 0 ? TaskSequenceNo.GetValueOrDefault() : _seqnumber++;
-
-            // Null name parts concatenate as empty strings. A forename alone gives "Forename ",
-            // and both null give a single space, never null.
-            ResponsiblePerson = CrewForeName + " " + CrewLastName;
-
-            // Status is fixed at construction by whether a completion date exists. Any date gives
-            // "Completed"/OK; none gives "Open"/Warning.
-            if (ActualCompletionDate.HasValue)
-            {
-                CompletionStatus = "Completed";
-                CompletionStatusColor = KPI.OK;
-            }
-            else
-            {
-                CompletionStatus = "Open";
-                CompletionStatusColor = KPI.Warning;
-            }
-        }
-
         #endregion
 
         #region *** OnChanged Methods ***
@@ -565,8 +441,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public JSATaskBreakdownDetailViewModel()
         {
         }
-
-        private bool _isItemChecked;
         /// <summary>
         /// View-only checkbox state. Toggling it raises PropertyChanged but never marks the entity
         /// dirty.

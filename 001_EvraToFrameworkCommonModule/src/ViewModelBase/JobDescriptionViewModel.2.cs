@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// AddConditionalIsDirty. It also registers validation rules for the guideline and the
     /// description.
     /// </summary>
-    public class JobDescriptionViewModel : BaseEntityWrapper<JobDescription>
+    public partial class JobDescriptionViewModel : BaseEntityWrapper<JobDescription>
     {
         //Constructor parameters (entity, context)
         public JobDescriptionViewModel(JobDescription entity, INavigationContext context) : base(entity, context, false, true)
@@ -45,38 +45,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public void OnInitialised()
         {
             CreateValidation();
-        }
-
-
-        void CreateValidation()
-        {
-            
-            // A rule returns an empty string when valid and the message otherwise. PgtId counts as
-            // blank when it is null, empty or only whitespace.
-            AddPropertyValidation(() => PgtId, () => string.IsNullOrWhiteSpace(PgtId) ? "Guideline cannot be blank." : string.Empty);
-            AddPropertyValidation(() => Description, () => IsJobDescriptionBlank() ? "Job description cannot be blank." : string.Empty);
-
-        }
-
-        /// <summary>
-        /// Description holds HTML, so a raw whitespace check is not enough. Markup such as
-        /// "&lt;p&gt;&lt;/p&gt;" is not blank as a string, but it exports to no text and counts as
-        /// blank here.
-        /// </summary>
-        private bool IsJobDescriptionBlank()
-        {
-            // Null or whitespace input returns here, before any HTML is parsed.
-            if (string.IsNullOrWhiteSpace(Description))
-                return true;
-
-            // New providers are built, and the whole HTML is parsed, on every evaluation of the
-            // rule.
-            ITextBasedDocumentFormatProvider txtFormatProvider = new TxtFormatProvider();
-            HtmlFormatProvider htmlFormatProvider = new HtmlFormatProvider();
-
-            string plainText = txtFormatProvider.Export(htmlFormatProvider.Import(Description));
-
-            return string.IsNullOrWhiteSpace(plainText);
         }
         #endregion //Functions
 

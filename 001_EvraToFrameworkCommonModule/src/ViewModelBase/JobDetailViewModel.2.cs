@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Pass-through wrapper over JobDetail with no derived state. Every value lives on the entity,
     /// and no constructor here computes anything beyond what the base does.
     /// </summary>
-    public class JobDetailViewModel : BaseEntityWrapper<JobDetail>
+    public partial class JobDetailViewModel : BaseEntityWrapper<JobDetail>
     {
 
         #region Properties
@@ -123,82 +123,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => JobScheduleBasedOn);
-                }
-            }
-        }
-
-        /// <summary>
-        /// For the nullable flags, null is a third state distinct from false. Equals treats null
-        /// and false as different, so moving from null to false marks the wrapper dirty.
-        /// </summary>
-        public bool? IsJobCritical
-        {
-            get { return Entity?.IsJobCritical; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsJobCritical, value))
-                    {
-                        Entity.IsJobCritical = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => IsJobCritical);
-                }
-            }
-        }
-        
-        public bool? IsHSEAssessmentRequired
-        {
-            get { return Entity?.IsHSEAssessmentRequired; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsHSEAssessmentRequired, value))
-                    {
-                        Entity.IsHSEAssessmentRequired = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => IsHSEAssessmentRequired);
-                }
-            }
-        }
-        
-        public bool? IsApproverRequired
-        {
-            get { return Entity?.IsApproverRequired; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsApproverRequired, value))
-                    {
-                        Entity.IsApproverRequired = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => IsApproverRequired);
-                }
-            }
-        }
-        
-        public bool? IsOfficeApprovalRequired
-        {
-            get { return Entity?.IsOfficeApprovalRequired; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsOfficeApprovalRequired, value))
-                    {
-                        Entity.IsOfficeApprovalRequired = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => IsOfficeApprovalRequired);
                 }
             }
         }

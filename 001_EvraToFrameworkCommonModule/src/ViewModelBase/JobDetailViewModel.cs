@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a JobDetail. Each flag writes through to the entity and marks the record dirty only on
     /// an actual change.
     /// </summary>
-    public class JobDetailViewModel : BaseEntityWrapper<JobDetail>
+    public partial class JobDetailViewModel : BaseEntityWrapper<JobDetail>
     {
         #region Properties
 

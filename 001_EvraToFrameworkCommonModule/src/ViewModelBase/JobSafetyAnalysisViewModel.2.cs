@@ -13,12 +13,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class JobSafetyAnalysisViewModel : BaseEntityWrapper<JobSafetyAnalysis>
     {
-        /// <summary>
-        /// The hosting screen sets this to receive tile clicks. The tiles hold ActionMethod, not
-        /// this field, so a handler assigned after construction is still reached. While it is null,
-        /// clicks are ignored.
-        /// </summary>
-        public Action<LandingPageDetails> ActionCommandMethod;
         #region Constructors
         public JobSafetyAnalysisViewModel(JobSafetyAnalysis entity, INavigationContext context) : this(entity, context, true)
         {
@@ -128,53 +122,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
         #endregion
-
-      
-
-        /// <summary>
-        /// Builds five tiles that share ActionMethod; the hosting screen tells them apart by Type.
-        /// That Type is either a risk level or an approval status. Each ValueData is a copy taken
-        /// now, so later count changes through the setters leave the tiles unchanged. MediumHigh
-        /// carries MediumHighCount under RiskAssessment.High, and AwaitingClosure carries
-        /// OverdueForClosureCount under JSAStatus.OverdueForClosure.
-        /// </summary>
-        private void OnInitialised()
-        {
-            Low = new LandingPageDetails
-            {
-                ValueData = Convert.ToInt32(this.LowCount),
-                CommandData = ActionMethod,
-                Type = EvraTo.DataServices.Shared.Enumerations.Vessel.RiskAssessment.Low
-            };
-
-            MediumHigh = new LandingPageDetails
-            {
-                ValueData = Convert.ToInt32(this.MediumHighCount),
-                CommandData = ActionMethod,
-                Type = EvraTo.DataServices.Shared.Enumerations.Vessel.RiskAssessment.High
-            };
-
-            VesselAwaitingApproval = new LandingPageDetails
-            {
-                ValueData = Convert.ToInt32(this.VesselAwaitingApprovalCount),
-                CommandData = ActionMethod,
-                Type = EvraTo.DataServices.Shared.Enumerations.Vessel.JSAStatus.VesselAwaitingApproval
-            };
-            OfficeAwaitingApproval = new LandingPageDetails
-            {
-                ValueData = Convert.ToInt32(this.OfficeAwaitingApprovalCount),
-                CommandData = ActionMethod,
-                Type = EvraTo.DataServices.Shared.Enumerations.Vessel.JSAStatus.OfficeAwaitingApproval
-            };
-
-            AwaitingClosure = new LandingPageDetails
-            {
-                ValueData = Convert.ToInt32(this.OverdueForClosureCount),
-                CommandData = ActionMethod,
-                Type = EvraTo.DataServices.Shared.Enumerations.Vessel.JSAStatus.OverdueForClosure
-            };
-        }
 
         public LandingPageDetails Low { get; set; }
         public LandingPageDetails MediumHigh { get; set; }
@@ -183,48 +132,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LandingPageDetails OfficeAwaitingApproval { get; set; }
 
         public LandingPageDetails AwaitingClosure { get; set; }
-
-        /// <summary>
-        /// Reads ActionCommandMethod at click time, so the handler in place when the tile is
-        /// clicked is the one called.
-        /// </summary>
-        public void ActionMethod(LandingPageDetails details)
-        {
-            if (ActionCommandMethod != null)
-            {
-                ActionCommandMethod(details);
-            }
-        }
-
-        public override void Cleanup()
-        {
-            // The handler is dropped first, so a click arriving during teardown stops at the null
-            // check in ActionMethod.
-            if (ActionCommandMethod != null)
-                ActionCommandMethod = null;
-            if (Low != null)
-            {
-                Low.Cleanup();
-                Low = null;
-            }
-
-            if (MediumHigh != null)
-            {
-                MediumHigh.Cleanup();
-                MediumHigh = null;
-            }
-            if (VesselAwaitingApproval != null)
-            {
-                VesselAwaitingApproval.Cleanup();
-                VesselAwaitingApproval = null;
-            }
-
-            if (OfficeAwaitingApproval != null)
-            {
-                OfficeAwaitingApproval.Cleanup();
-                OfficeAwaitingApproval = null;
-            }
-            base.Cleanup();
-        }
     }
 }

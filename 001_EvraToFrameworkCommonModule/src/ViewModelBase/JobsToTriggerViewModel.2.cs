@@ -21,15 +21,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// date lock, selected vessel) that is not stored in the entity. It also opens the linked work
     /// order.
     /// </summary>
-    public class JobsToTriggerViewModel : BaseEntityWrapper<JobsToTrigger>
+    public partial class JobsToTriggerViewModel : BaseEntityWrapper<JobsToTrigger>
     {
-        /// <summary>
-        /// Stays false until SetTriggerDueDateReadOnly is called, because the property has no
-        /// setter.
-        /// </summary>
-        private bool _isTriggerDateReadOnly;
-        private UserMenuItem _selectedVessel;
-        private RelayCommand _viewWorkOrderCommand;        
 
         /// <summary>
         ///generated summary for JobsToTrigger.PstId <see cref="JobsToTrigger.PstId"/>
@@ -201,48 +194,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ConditionDescription);
-                }
-            }
-        }
-        /// <summary>
-        ///generated summary for JobsToTrigger.OriginalDueDate <see cref="JobsToTrigger.OriginalDueDate"/>
-        /// </summary>
-        public DateTime? OriginalDueDate
-        {
-            get { return Entity != null ? Entity.OriginalDueDate : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Nullable DateTime equality includes the time of day, so the same date with a
-                    // different time counts as a change and marks the record dirty.
-                    if (!Equals(Entity.OriginalDueDate, value))
-                    {
-                        Entity.OriginalDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OriginalDueDate);
-                }
-            }
-        }
-        /// <summary>
-        ///generated summary for JobsToTrigger.TriggerDueDate <see cref="JobsToTrigger.TriggerDueDate"/>
-        /// </summary>
-        public DateTime? TriggerDueDate
-        {
-            get { return Entity != null ? Entity.TriggerDueDate : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Goes through the dirty check, unlike the default set in OnInitialised, so a
-                    // date picked by the user counts as an edit.
-                    if (!Equals(Entity.TriggerDueDate, value))
-                    {
-                        Entity.TriggerDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TriggerDueDate);
                 }
             }
         }
@@ -431,24 +382,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public JobsToTriggerViewModel() { }
 
         /// <summary>
-        /// Gives a trigger due date to jobs with no date whose status is NotDue or
-        /// OverProvidedLevel. A date already present is never overwritten.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // StatusId is read through the null-safe property, while Entity.TriggerDueDate is read
-            // directly, so this step needs a non-null entity.
-            if (Entity.TriggerDueDate == null && (StatusId == EnumsHelper.GetKeyValue(JobStatus.NotDue)
-                || StatusId == EnumsHelper.GetKeyValue(JobStatus.OverProvidedLevel)))
-            {
-                // Writes the entity field directly, bypassing the property setter. The default
-                // therefore neither marks the record dirty nor raises a notification. Local
-                // midnight today: at 14:35 the value becomes today at 00:00.
-                Entity.TriggerDueDate = DateTime.Now.Date;
-            }
-        }
-
-        /// <summary>
         /// Is read only for due date.
         /// </summary>
         public bool IsTriggerDateReadOnly
@@ -466,77 +399,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _selectedVessel; }
             // MVVM Light Set raises a notification only when the reference actually changes.
             set { Set(() => SelectedVessel, ref _selectedVessel, value); }
-        }
-        
-        public RelayCommand ViewWorkOrderCommand
-        {
-            get
-            {
-                // Created once on first access and reused. It has no can-execute check, so it is
-                // always enabled. Cleanup clears it, and the next access builds a new one.
-                return _viewWorkOrderCommand ??
-                    (_viewWorkOrderCommand = new RelayCommand(NavigateViewWorkOrder));
-            }
-        }
-
-
-        /// <summary>
-        /// Set to editable due date only.
-        /// </summary>
-        public void SetTriggerDueDateReadOnly(bool isReadOnly)
-        {
-            // The caller's flag only matters for NotDue jobs.
-            _isTriggerDateReadOnly = isReadOnly;
-
-            // Any status other than NotDue forces read-only, even OverProvidedLevel, which
-            // OnInitialised also gives a default date.
-            if (StatusId != EnumsHelper.GetKeyValue(JobStatus.NotDue))
-            {
-                _isTriggerDateReadOnly = true;
-            }
-            // Raised on every call because the backing field is set directly rather than through
-            // Set.
-            RaisePropertyChanged(() => IsTriggerDateReadOnly);
-        }
-
-        /// <summary>
-        /// To navigate to view work order.
-        /// </summary>
-        private void NavigateViewWorkOrder()
-        {
-            // Values are read when the command executes, not when it was created, so edits made
-            // after construction are carried over. A null PwoId or PstId is passed on unchanged.
-            PMSNavigationParameter param = new PMSNavigationParameter
-            {
-                WorkOrderId = PwoId,
-                ScheduleTaskId = PstId,
-                ComponentId = ComponentId,
-                ParentId = ID,
-                ShowBlueRibbonActions = true,
-                SelectedVessel = _selectedVessel
-            };
-
-            // Navigation is handed to the shared module navigation service; this wrapper keeps no
-            // reference to the opened screen.
-            VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkOrder(param);
-        }
-
-        /// <summary>
-        /// Cleanup routine
-        /// </summary>
-        public override void Cleanup()
-        {
-            //Have to explicitly remove otherwise this object and its references will not be gc
-            if (_selectedVessel != null)
-            {
-                _selectedVessel = null;
-            }
-            // The command holds a delegate to this instance, so dropping it lets the instance be
-            // collected even while the command is still referenced elsewhere.
-            _viewWorkOrderCommand = null;       
-
-            // Base cleanup runs last, after this class has released its own references.
-            base.Cleanup();
         }
     }
 }

@@ -11,29 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// nothing. A differing value is stored and marks the wrapper dirty, and change notification is
     /// raised even when the value is unchanged.
     /// </summary>
-    public class LatestPortCallEventResponseViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.VoyageReporting.LatestPortCallEventResponse>
+    public partial class LatestPortCallEventResponseViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.VoyageReporting.LatestPortCallEventResponse>
     {
-        #region Properties
-        /// <summary>
-        /// Null both when the entity has no date and when there is no entity.
-        /// </summary>
-        public DateTime? EventDate
-        {
-            get => this.Entity?.EventDate;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.EventDate, value))
-                    {
-                        this.Entity.EventDate = value;
-                        this.AddConditionalIsDirty();
-                    }
 
-                    this.RaisePropertyChanged(() => this.EventDate);
-                }
-            }
-        }
+        #region Properties
 
         public string PsfId
         {

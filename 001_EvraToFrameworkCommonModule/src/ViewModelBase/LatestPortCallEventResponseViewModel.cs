@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps the latest port call event so its date can be bound and tracked for edits.
     /// </summary>
-    public class LatestPortCallEventResponseViewModel : BaseEntityWrapper<LatestPortCallEventResponse>
+    public partial class LatestPortCallEventResponseViewModel : BaseEntityWrapper<LatestPortCallEventResponse>
     {
         #region [Properties]
         /// <summary>

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Class provides property change and validation support for object LedgerAuditLog.
     /// </summary>
-    public class LedgerAuditLogViewModel : BaseEntityWrapper<LedgerAuditLog>
+    public partial class LedgerAuditLogViewModel : BaseEntityWrapper<LedgerAuditLog>
     {
         #region Constructors
         /// <summary>
@@ -180,64 +180,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.AddConditionalIsDirty();
                 }
                 this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => UpdatedBy));
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the UpdatedOn
-        /// </summary>
-        public DateTime UpdatedOn
-        {
-            get
-            {
-                // new DateTime() is DateTime.MinValue. UpdatedOn is non-nullable, so with no
-                // entity a view cannot tell it from an entry actually stamped with that value.
-                return this.Entity == null ? new DateTime() : this.Entity.UpdatedOn;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                // DateTime equality compares ticks only and ignores Kind. Assigning a value with
-                // the same ticks but a different Kind is treated as unchanged, so the stored Kind
-                // is kept.
-                if(!object.Equals((object)this.Entity.UpdatedOn, (object)value))
-                {
-                    this.Entity.UpdatedOn = value;
-                    this.AddConditionalIsDirty();
-                }
-                this.RaisePropertyChanged<DateTime>((System.Linq.Expressions.Expression<Func<DateTime>>)(() => UpdatedOn));
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the UpdatedOnUTC
-        /// </summary>
-        public DateTime UpdatedOnUTC
-        {
-            get
-            {
-                // Nothing here checks or converts Kind, so UpdatedOnUTC holds whatever Kind the
-                // caller supplied. With no entity it reads as DateTime.MinValue.
-                return this.Entity == null ? new DateTime() : this.Entity.UpdatedOnUTC;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                // Same tick-only comparison as UpdatedOn: a change of Kind alone is not stored and
-                // adds no dirty mark.
-                if(!object.Equals((object)this.Entity.UpdatedOnUTC, (object)value))
-                {
-                    this.Entity.UpdatedOnUTC = value;
-                    this.AddConditionalIsDirty();
-                }
-                // The lambda must name UpdatedOnUTC, not UpdatedOn. MVVM Light takes the property
-                // name from it, so pointing it at the wrong property would refresh the wrong
-                // binding.
-                this.RaisePropertyChanged<DateTime>((System.Linq.Expressions.Expression<Func<DateTime>>)(() => UpdatedOnUTC));
             }
         }
 

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps a LedgerAuditLog; both timestamps are non-nullable on the entity.
     /// </summary>
-    public class LedgerAuditLogViewModel : BaseEntityWrapper<LedgerAuditLog>
+    public partial class LedgerAuditLogViewModel : BaseEntityWrapper<LedgerAuditLog>
     {
         #region Properties
         public DateTime UpdatedOn

@@ -15,28 +15,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a LinkedDefect row. IsDeleted, IsCorrectiveActionLinked and VesselId live only in this
     /// wrapper, not in the entity. It opens the defect screen and flags the link for removal.
     /// </summary>
-    public class LinkedDefectViewModel : BaseEntityWrapper<LinkedDefect>
+    public partial class LinkedDefectViewModel : BaseEntityWrapper<LinkedDefect>
     {
-        /// <summary>
-        /// Changed through Set, not AddConditionalIsDirty, so flagging a link as deleted does not
-        /// mark the wrapped entity dirty here.
-        /// </summary>
-        private bool _isDeleted;
-        private bool _isCorrectiveActionLinked;
-
-        private RelayCommand _viewDefectDetailsCommand;
-        private RelayCommand _unmapCommand;
 
         /// <summary>
         /// A plain auto-property with no change notification. It is read only when
         /// ViewDefectDetails runs, so it must be assigned before that.
         /// </summary>
         public string VesselId { get; set; }
-        /// <summary>
-        /// A public delegate field, not an event. Assigning it replaces any earlier handler, and
-        /// any holder of this object can invoke or clear it.
-        /// </summary>
-        public Action OnDeletedChanged;
 
 
         /// <summary>
@@ -175,27 +161,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
-        ///generated summary for LinkedDefect.DueDate <see cref="LinkedDefect.DueDate"/>
-        /// </summary>
-        public DateTime? DueDate
-        {
-            get { return Entity != null ? Entity.DueDate : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // The comparison includes the time of day, so re-entering the same date with a
-                    // different time marks the record dirty.
-                    if (!Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DueDate);
-                }
-            }
-        }
-        /// <summary>
         ///generated summary for LinkedDefect.StatusShortCode <see cref="LinkedDefect.StatusShortCode"/>
         /// </summary>
         public string StatusShortCode
@@ -249,25 +214,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => DalIdCocStatus);
-                }
-            }
-        }
-        /// <summary>
-        ///generated summary for LinkedDefect.DateCompleted <see cref="LinkedDefect.DateCompleted"/>
-        /// </summary>
-        public DateTime? DateCompleted
-        {
-            get { return Entity != null ? Entity.DateCompleted : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DateCompleted, value))
-                    {
-                        Entity.DateCompleted = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DateCompleted);
                 }
             }
         }
@@ -413,104 +359,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => IsCorrectiveActionLinked, ref _isCorrectiveActionLinked, value); }
         }
 
-        /// <summary>
-        /// Raised before the defect screen opens, so subscribers act before navigation starts.
-        /// </summary>
-        public event EventHandler NavigatingViewDefects;
-
-        /// <summary>
-        /// Holds view defect details command
-        /// </summary>
-        public RelayCommand ViewDefectDetailsCommand
-        {
-            get
-            {
-                // Built once and reused. It has no can-execute check.
-                return _viewDefectDetailsCommand ??
-                    (_viewDefectDetailsCommand = new RelayCommand(ViewDefectDetails));
-            }
-        }
-
-        /// <summary>
-        /// Holds unmap command
-        /// </summary>
-        public RelayCommand UnmapCommand
-        {
-            get
-            {
-                // CanUnmap always returns true, so the command is always enabled whatever
-                // IsDeleted holds.
-                return _unmapCommand ??
-                    (_unmapCommand = new RelayCommand(Unmap, CanUnmap));
-            }
-        }
-
         private bool CanUnmap() { return true; }
 
-        /// <summary>
-        /// Mark the current linked defect for deletion in database and Raise OnDeletedChanged.
-        /// </summary>
-        private void Unmap()
-        {
-            // Set before the callback so the handler already sees IsDeleted as true. Nothing is
-            // removed here; removal is left to whoever handles the flag.
-            IsDeleted = true;
-
-            // Invoked on every Unmap, including repeats on a link already flagged as deleted.
-            if (OnDeletedChanged != null)
-                OnDeletedChanged();
-        }
-
-        /// <summary>
-        /// Navigate to the Add Edit Defect screen
-        /// </summary>
-        private void ViewDefectDetails()
-        {
-            // Subscribers are notified synchronously; any exception they throw stops the
-            // navigation below.
-            if (NavigatingViewDefects != null)
-                NavigatingViewDefects(this, EventArgs.Empty);
-
-            // The defect form name falls back to Constant.Tec01 when GlobalSettings is null or its
-            // DefectFormName is empty or whitespace. ID, Category, VesselId, DwoId and
-            // IsCorrectiveActionLinked are read at the moment of navigation.
-            VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(
-                                                    NavigationContext,
-                                                    ID,
-                                                    Category, null, VesselId, null,
-                                                    DwoId,
-                                                    VMService.ModuleService.GlobalSettings != null && !string.IsNullOrWhiteSpace(VMService.ModuleService.GlobalSettings.DefectFormName) ?
-                                                        VMService.ModuleService.GlobalSettings.DefectFormName : Constant.Tec01,
-                                                    null, false, true,
-                                                    null, null, false, false, IsCorrectiveActionLinked);
-        }
-
-        /// <summary>
-        /// Cleanup routine
-        /// </summary>
-        public override void Cleanup()
-        {
             #region Free event handlers
-            // Releases the references this object holds to its subscribers, so they can be
-            // collected even if this wrapper is still referenced.
-            if (NavigatingViewDefects != null)
-            {
-                // GetInvocationList returns a separate array, so removing handlers during the loop
-                // does not disturb the iteration.
-                foreach (Delegate d in NavigatingViewDefects.GetInvocationList())
-                {
-                    NavigatingViewDefects -= (EventHandler)d;
-                }
-                NavigatingViewDefects = null;
-            }
-            // Also dropped so that whoever assigned the callback is no longer reachable from this
-            // instance.
-            OnDeletedChanged = null;
             #endregion
-
-            // Base cleanup runs after the handlers are detached, so no subscriber can be invoked
-            // during base teardown.
-            base.Cleanup();
-        }
     }
 }

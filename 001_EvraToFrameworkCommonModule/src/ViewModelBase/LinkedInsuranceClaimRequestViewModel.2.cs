@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a LinkedInsuranceClaimRequest for the screen. Every property reads from Entity and
     /// writes back into it, so the wrapper keeps no copy of the values.
     /// </summary>
-    public class LinkedInsuranceClaimRequestViewModel : BaseEntityWrapper<LinkedInsuranceClaimRequest>
+    public partial class LinkedInsuranceClaimRequestViewModel : BaseEntityWrapper<LinkedInsuranceClaimRequest>
     {
         public string VesselId
         {
@@ -79,40 +79,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ClaimType);
-                }
-            }
-        }
-        public DateTime? OpenDate
-        {
-            get { return Entity?.OpenDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // object.Equals compares the boxed nullable values, so null against null
-                    // counts as unchanged and adds no dirty mark.
-                    if (!object.Equals(Entity.OpenDate, value))
-                    {
-                        Entity.OpenDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OpenDate);
-                }
-            }
-        }
-        public DateTime? ClosedDate
-        {
-            get { return Entity?.ClosedDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ClosedDate, value))
-                    {
-                        Entity.ClosedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ClosedDate);
                 }
             }
         }

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Holds the claim's open and closed dates. Each one writes through to the entity and marks the
     /// record dirty only when the value actually changes.
     /// </summary>
-    public class LinkedInsuranceClaimRequestViewModel : BaseEntityWrapper<LinkedInsuranceClaimRequest>
+    public partial class LinkedInsuranceClaimRequestViewModel : BaseEntityWrapper<LinkedInsuranceClaimRequest>
     {
         #region Properties
 

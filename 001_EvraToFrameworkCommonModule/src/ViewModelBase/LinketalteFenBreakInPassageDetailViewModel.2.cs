@@ -18,26 +18,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// HasDefectLinked and HasComponentLinked are derived from the entity once, in OnInitialised.
     /// They are not recomputed when the wrapped properties change later.
     /// </summary>
-    public class LinketalteFenBreakInPassageDetailViewModel : BaseEntityWrapper<LinketalteFenBreakInPassageDetail>
+    public partial class LinketalteFenBreakInPassageDetailViewModel : BaseEntityWrapper<LinketalteFenBreakInPassageDetail>
     {
-        /// <summary>
-        /// These are single-delegate fields, not events, so assigning one replaces any earlier
-        /// handler.
-        /// </summary>
-        public Action OnDeletedChanged;
-
-        public Action<bool> OnVoyageBreakInPassageUnmapped;
 
         #region Private Parameters
-        private LinkedDefectWorkOrderDetailViewModel _linkedDefectDetail;
-        private SpecialisedObservableCollection<POSSeaBreakAttributeData> _breakInPassageAttributes;
-        private bool _hasComponentLinked;
-        private bool _hasDefectLinked;
-        private bool _isDeleted;
-        private string _associationTypeId;
-        private bool _isFinalDelete;
-        private RelayCommand _navigateToViewNoonReportCommand;
-        private RelayCommand _navigateToViewComponentCommand;
         #endregion Private Parameters
 
         #region Public Wrapped Properties
@@ -105,40 +89,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => SpbId);
-                }
-            }
-        }
-
-        public DateTime? FromDate
-        {
-            get => Entity == null ? default(DateTime?) : Entity.FromDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.FromDate, value))
-                    {
-                        Entity.FromDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FromDate);
-                }
-            }
-        }
-
-        public DateTime? ToDate
-        {
-            get => Entity == null ? default(DateTime?) : Entity.ToDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ToDate, value))
-                    {
-                        Entity.ToDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ToDate);
                 }
             }
         }
@@ -241,27 +191,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ActivityType);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Null stays distinct from zero here, so going from 0 to null counts as a change and marks
-        /// the entity dirty.
-        /// </summary>
-        public float? OutDistance
-        {
-            get => Entity == null ? default(float?) : Entity.OutDistance;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.OutDistance, value))
-                    {
-                        Entity.OutDistance = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OutDistance);
                 }
             }
         }
@@ -376,38 +305,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
-        private void OnInitialised()
-        {
-            if (LinkedDefectWorkOrderDetail != null)
-            {
-                // The child view model gets this wrapper's navigation context and the vessel id as
-                // it stands now. A later change to VesId is not passed on.
-                LinkedDefectDetail = new LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail, NavigationContext);
-                LinkedDefectDetail.VesselId = VesId;
-                _hasDefectLinked = true;
-            }
-            else
-            {
-                _hasDefectLinked = false;
-            }
-
-            // The property has no setter, so its notification has to be raised by hand here. It is
-            // raised whether the flag ended up true or false.
-            RaisePropertyChanged(() => HasDefectLinked);
-
-            // With no attributes the collection is left null rather than empty, so anything bound
-            // to it must cope with null.
-            if (Entity != null && Entity.Attributes != null && Entity.Attributes.Any())
-            {
-                BreakInPassageAttributes = new SpecialisedObservableCollection<POSSeaBreakAttributeData>(NavigationContext, Entity.Attributes);
-            }
-
-            // A component counts as linked only when PtrId holds non-whitespace text. Null, "" and
-            // "   " all give false.
-            _hasComponentLinked = !string.IsNullOrWhiteSpace(PtrId);
-            RaisePropertyChanged(() => HasComponentLinked);
-        }
-
         #endregion Constructors
 
         #region Public Properties
@@ -460,61 +357,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// The command is created on first read and then reused, so bindings keep one instance. No
-        /// can-execute predicate is given, so the command always reports itself executable.
-        /// </summary>
-        public RelayCommand NavigateToViewNoonReportCommand
-        {
-            get
-            {
-                return _navigateToViewNoonReportCommand
-                    ?? (_navigateToViewNoonReportCommand = new RelayCommand(NavigateToViewNoonReport));
-            }
-        }
-
-        /// <summary>
-        /// Cached the same way and also always executable. It passes PtrId as it is, whether or not
-        /// HasComponentLinked is true.
-        /// </summary>
-        public RelayCommand NavigateToViewComponentCommand
-        {
-            get
-            {
-                return _navigateToViewComponentCommand
-                    ?? (_navigateToViewComponentCommand = new RelayCommand(NavigateToViewComponent));
-            }
-        }
         #endregion Public Properties
-
         #region Private Methods
-        /// <summary>
-        /// Opens this passage's noon report in view mode. The activity id is filled from PosId, and
-        /// PlaId is the key of the Noon activity type.
-        /// </summary>
-        private void NavigateToViewNoonReport()
-        {
-            VoyageListParameter parameter = new VoyageListParameter()
-            {
-                VesselId = VesId,
-                PosId = PosId,
-                SpaId = SpaId,
-                VoyageActivity = new VoyageActivityReport() { ActivityId = PosId },
-                PlaId = EnumsHelper.GetKeyValue(SeaPassageActivityType.Noon),
-                IsViewMode = true
-            };
-
-            VMService.ModuleNavigationService.VoyageReporting.NavigateToAddEditSeaPassageNoonReport(NavigationContext, parameter);
-        }
-
-        private void NavigateToViewComponent()
-        {
-            // The breadcrumb is keyed by the vessel id.
-            UserMenuItem breadCrumbMenuItem = new UserMenuItem { Identifier = VesId };
-            // Opens the component read-only, identified by PgrId and PtrId; ID comes from the base
-            // wrapper. Null is passed for the two remaining arguments.
-            VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID, PgrId, PtrId, null, breadCrumbMenuItem, null, isViewMode: true);
-        }
         #endregion Private Methods
 
         #region Public Interface Methods

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// nothing. A differing value is stored and marks the wrapper dirty, and change notification is
     /// raised even when the value is unchanged.
     /// </summary>
-    public class LoadDisPortOperationViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Vessel.LoadDisPortOperation>
+    public partial class LoadDisPortOperationViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Vessel.LoadDisPortOperation>
     {
         #region Properties
         public string VesselId
@@ -46,26 +46,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     this.RaisePropertyChanged(() => this.PortId);
-                }
-            }
-        }
-
-        public float TotalCargoOnVessel
-        {
-            // Reads 0 when there is no entity, so an empty wrapper cannot be told apart from a
-            // vessel with no cargo.
-            get => this.Entity?.TotalCargoOnVessel ?? 0;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.TotalCargoOnVessel, value))
-                    {
-                        this.Entity.TotalCargoOnVessel = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.TotalCargoOnVessel);
                 }
             }
         }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps load and discharge port operation data for the total cargo figure.
     /// </summary>
-    public class LoadDisPortOperationViewModel : BaseEntityWrapper<LoadDisPortOperation>
+    public partial class LoadDisPortOperationViewModel : BaseEntityWrapper<LoadDisPortOperation>
     {
         #region [Properties]
         /// <summary>

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Screen wrapper over a LocationPartDetail holding stock counts for a part. Reads and writes
     /// go straight to Entity.
     /// </summary>
-    public class LocationPartDetailViewModel : BaseEntityWrapper<LocationPartDetail>
+    public partial class LocationPartDetailViewModel : BaseEntityWrapper<LocationPartDetail>
     {
         public string VesselInventoryId
         {
@@ -43,57 +43,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VesselInventoryName);
-                }
-            }
-        }
-        public int? RemainingOnBoard
-        {
-            // Null when there is no Entity, which a bound field shows as empty rather than as
-            // zero.
-            get { return Entity?.RemainingOnBoard; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.RemainingOnBoard, value))
-                    {
-                        Entity.RemainingOnBoard = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RemainingOnBoard);
-                }
-            }
-        }
-        public long? LocationStock
-        {
-            get { return Entity?.LocationStock; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.LocationStock, value))
-                    {
-                        Entity.LocationStock = value;
-                        AddConditionalIsDirty();
-                    }
-                    // Notification fires on every assignment, changed or not.
-                    RaisePropertyChanged(() => LocationStock);
-                }
-            }
-        }
-        public long? VesselStock
-        {
-            get { return Entity?.VesselStock; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.VesselStock, value))
-                    {
-                        Entity.VesselStock = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => VesselStock);
                 }
             }
         }

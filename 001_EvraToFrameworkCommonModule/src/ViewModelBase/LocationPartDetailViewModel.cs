@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a LocationPartDetail so stock figures can be bound and edited on screen; each property
     /// reads null and ignores writes while no entity is attached.
     /// </summary>
-    public class LocationPartDetailViewModel : BaseEntityWrapper<LocationPartDetail>
+    public partial class LocationPartDetailViewModel : BaseEntityWrapper<LocationPartDetail>
     {
         #region Properties
         public int? RemainingOnBoard

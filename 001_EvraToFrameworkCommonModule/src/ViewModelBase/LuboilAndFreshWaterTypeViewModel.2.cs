@@ -10,48 +10,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a LuboilAndFreshWaterType. With no entity, getters return null and setters do nothing.
     /// A differing value marks the wrapper dirty, and notification is raised regardless.
     /// </summary>
-    public class LuboilAndFreshWaterTypeViewModel : BaseEntityWrapper<LuboilAndFreshWaterType>
+    public partial class LuboilAndFreshWaterTypeViewModel : BaseEntityWrapper<LuboilAndFreshWaterType>
     {
+
         #region Properties
-        /// <summary>
-        /// Null is a value of its own, distinct from false, so changing null to false counts as a
-        /// change and marks the wrapper dirty.
-        /// </summary>
-        public bool? IsLuboilTypeRequired
-        {
-            get => this.Entity?.IsLuboilTypeRequired;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.IsLuboilTypeRequired, value))
-                    {
-                        this.Entity.IsLuboilTypeRequired = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.IsLuboilTypeRequired);
-                }
-            }
-        }
-
-        public bool? IsFreshWaterTypeRequired
-        {
-            get => this.Entity?.IsFreshWaterTypeRequired;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.IsFreshWaterTypeRequired, value))
-                    {
-                        this.Entity.IsFreshWaterTypeRequired = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.IsFreshWaterTypeRequired);
-                }
-            }
-        }
         #endregion
 
         #region Constructors

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps flags saying whether a lube oil type and a fresh water type must be given in the
     /// voyage report.
     /// </summary>
-    public class LuboilAndFreshWaterTypeViewModel : BaseEntityWrapper<LuboilAndFreshWaterType>
+    public partial class LuboilAndFreshWaterTypeViewModel : BaseEntityWrapper<LuboilAndFreshWaterType>
     {
         #region [Properties]
         /// <summary>

@@ -9,13 +9,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// an Entity, dirty is marked only on a real change, and PropertyChanged is raised on every
     /// set.
     /// </summary>
-    public class MOCBookmarkDetailViewModel : BaseEntityWrapper<Contracts.Custom.ManagementOfChange.MOCBookmarkDetail>
+    public partial class MOCBookmarkDetailViewModel : BaseEntityWrapper<Contracts.Custom.ManagementOfChange.MOCBookmarkDetail>
     {
+
         #region Private Field
-        /// <summary>
-        /// Built on the first read of ViewAttachment and reused after that. Cleanup drops it.
-        /// </summary>
-        private RelayCommand _viewAttachment;
         #endregion
 
         #region Public Properties
@@ -251,16 +248,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public RelayCommand ViewAttachment
-        {
-            get
-            {
-                // No canExecute predicate is given, so the command is always enabled. An empty or
-                // rejected address just does nothing.
-                return _viewAttachment ?? (_viewAttachment = new RelayCommand(ViewSelectedAttachment));
-            }
-        }
         #endregion
         #region Constructors
         public MOCBookmarkDetailViewModel(Contracts.Custom.ManagementOfChange.MOCBookmarkDetail entity, Services.INavigationContext context)
@@ -288,23 +275,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         
         }
-        #endregion
 
+        #endregion
         #region Private Methods
-        private void ViewSelectedAttachment()
-        {
-            if (!String.IsNullOrWhiteSpace(BklDocumentUrl))
-            {
-                Uri documentUri;
-                if (Uri.TryCreate(BklDocumentUrl.Trim(), UriKind.Absolute, out documentUri)
-                    && (documentUri.Scheme == Uri.UriSchemeHttp || documentUri.Scheme == Uri.UriSchemeHttps))
-                {
-                    // Starting a URL hands it to the shell's registered handler for that scheme.
-                    // AbsoluteUri is the parsed, escaped form rather than the raw text.
-                    System.Diagnostics.Process.Start(documentUri.AbsoluteUri);
-                }
-            }
-        }
         #endregion
 
         public override void Cleanup()

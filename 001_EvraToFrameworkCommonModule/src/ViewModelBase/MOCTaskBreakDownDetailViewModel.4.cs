@@ -16,42 +16,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MOCTaskBreakDownDetailViewModel : BaseEntityWrapper<MOCTaskBreakDownDetail>
     {
+
         #region Fields
-
-        private string _vesselId;
-        private string _vesselName;
-
-        private SpecialisedObservableCollection<LinkedJsaDetailViewModel> _jsaList;
-        private SpecialisedObservableCollection<LinkedDefectWorkOrderDetailViewModel> _defectList;
-        private SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel> _requisitionList;
-        private SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel> _workOrderList;
-        private LinkedJsaDetailViewModel _selectedJSA;
-        private LinkedWorkOrderDetailViewModel _selectedWorkOrder;
-        private LinkedOrderRequisitionDetailViewModel _selectedRequisition;
-        private LinkedDefectWorkOrderDetailViewModel _selectedDefect;
-
-        private SpecialisedObservableCollection<MOCTaskPermitViewModel> _taskPermits;
-        private SpecialisedObservableCollection<LinkedEPermitDetailResponseViewModel> _taskEPermits;
-        private MOCTaskPermitViewModel _selectedPermit;
-        private LinkedEPermitDetailResponseViewModel _selectedEPermit;
-
         #endregion Fields
-
         #region properties
-        public string MtdId { get; set; }
-        public DateTime? EstCompletionDateTime { get; set; }
-        public bool IsDeleted { get; set; }
-        public DateTime? StartDateTime { get; set; }
-        public bool LinkedRequisition { get; set; }
-        public string StatusId { get; set; }
-        public string Status { get; set; }
-        /// <summary>
-        /// For UI display
-        /// </summary>
-        public string FullName
-        {
-            get;
-        }
 
         #endregion Properties
         #region Private methods

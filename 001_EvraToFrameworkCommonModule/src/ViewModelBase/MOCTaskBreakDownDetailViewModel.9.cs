@@ -34,11 +34,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MOCTaskBreakDownDetailViewModel : BaseEntityWrapper<MOCTaskBreakDownDetail>
     {
+
         #region --Properties--
-
-        bool _isGroupItemSelected = false;
-
-        private bool _isSelectable = true;
 
         /// <summary>
         /// Set at initialisation from whether children were loaded.
@@ -135,8 +132,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => CheckList, ref _checkList, value);
             }
         }
-
-        private bool _isJSAVisible = true;
 
         public bool IsJSAVisible
         {
@@ -373,18 +368,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public bool HasAttachments
-        {
-            get
-            {
-                // True if any loaded attachment is not deleted, or if AttachmentCount is positive.
-                // The count still reports attachments when Attachments is null or holds only
-                // deleted items.
-                return (Attachments != null && Attachments.Count(item => !item.IsDeleted) > 0) ||
-                        (AttachmentCount > 0);
-            }
-        }
-
         public Lookup SelectedRole
         {
             get { return _selectedRole; }
@@ -413,81 +396,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 Set(() => Attachments, ref _attachments, value);
-            }
-        }
-
-
-
-
-        public string CrewFullName
-        {
-            get
-            {
-                // Unlike FullName, this needs a non-blank CrewId on the entity itself. A
-                // TempCrewId alone yields null.
-                if (Entity != null && !string.IsNullOrWhiteSpace(Entity.CrewId))
-                {
-                    bool isForeNameNotNull = !string.IsNullOrWhiteSpace(CrewForeName), isLastNameNotNull = !string.IsNullOrWhiteSpace(CrewLastName);
-                    if (isForeNameNotNull && isLastNameNotNull)
-                    {
-                        return CrewForeName + ", " + CrewLastName;
-                    }
-                    if (isForeNameNotNull)
-                    {
-                        return CrewForeName;
-                    }
-                    if (isLastNameNotNull)
-                    {
-                        return CrewLastName;
-                    }
-                }
-
-                return null;
-            }
-        }
-
-        public string FullName
-        {
-            get
-            {
-                // CrewId or TempCrewId selects the crew name fields. Only when both are blank are
-                // Forename and Surname used. Whitespace-only names count as absent.
-                if (!string.IsNullOrWhiteSpace(CrewId) || !string.IsNullOrWhiteSpace(TempCrewId))
-                {
-                    bool isForeNameNotNull = !string.IsNullOrWhiteSpace(CrewForeName), isLastNameNotNull = !string.IsNullOrWhiteSpace(CrewLastName);
-                    if (isForeNameNotNull && isLastNameNotNull)
-                    {
-                        // Both parts give "Fore, Last", for example "Ann, Lee". One part alone is
-                        // returned as is, and neither gives null.
-                        return CrewForeName + ", " + CrewLastName;
-                    }
-                    if (isForeNameNotNull)
-                    {
-                        return CrewForeName;
-                    }
-                    if (isLastNameNotNull)
-                    {
-                        return CrewLastName;
-                    }
-                }
-                else
-                {
-                    bool isForeNameNotNull = !string.IsNullOrWhiteSpace(Forename), isLastNameNotNull = !string.IsNullOrWhiteSpace(Surname);
-                    if (isForeNameNotNull && isLastNameNotNull)
-                    {
-                        return Forename + ", " + Surname;
-                    }
-                    if (isForeNameNotNull)
-                    {
-                        return Forename;
-                    }
-                    if (isLastNameNotNull)
-                    {
-                        return Surname;
-                    }
-                }
-
-                return null;
             }
         }
 
@@ -658,170 +566,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsDefectSpecificsVCalloutOpen, ref _isDefectSpecificsVCalloutOpen, value);
             }
         }
-
-        public bool? IsEscalationTaskApproved
-        {
-            get
-            {
-                return Entity?.IsEscalationTaskApproved;
-            }
-            set
-            {
-                // With no entity the value is dropped and no notification is raised. Otherwise the
-                // entity is marked dirty only on a real change, and the notification is raised
-                // either way.
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsEscalationTaskApproved, value))
-                    {
-                        Entity.IsEscalationTaskApproved = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsEscalationTaskApproved);
-                }
-            }
-        }
-
-        public bool IsTaskWithExpiredPermit
-        {
-            get
-            {
-                // Reads false when there is no entity.
-                return Entity != null ? Entity.IsTaskWithExpiredPermit : false;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsTaskWithExpiredPermit, value))
-                    {
-                        Entity.IsTaskWithExpiredPermit = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsTaskWithExpiredPermit);
-                }
-            }
-        }
-
-        public string RoleId
-        {
-            get
-            {
-                return Entity?.RoleId;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RoleId, value))
-                    {
-                        Entity.RoleId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RoleId);
-                }
-            }
-        }
-
-        public string DepId
-        {
-            get
-            {
-                return Entity?.DepId;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DepId, value))
-                    {
-                        Entity.DepId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DepId);
-                }
-            }
-        }
-
-        public string RoleName
-        {
-            get
-            {
-                return Entity?.RoleName;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RoleName, value))
-                    {
-                        Entity.RoleName = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RoleName);
-                }
-            }
-        }
-
-        public string DepName
-        {
-            get
-            {
-                return Entity?.DepName;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DepName, value))
-                    {
-                        Entity.DepName = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DepName);
-                }
-            }
-        }
-
-        public bool IsTaskWithExpiredEPermit
-        {
-            get
-            {
-                return Entity != null ? Entity.IsTaskWithExpiredEPermit : false;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsTaskWithExpiredEPermit, value))
-                    {
-                        Entity.IsTaskWithExpiredEPermit = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsTaskWithExpiredEPermit);
-                }
-            }
-        }
-
-        public bool EPermitsAvailable
-        {
-            get
-            {
-                return Entity != null ? Entity.EPermitsAvailable : false;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.EPermitsAvailable, value))
-                    {
-                        Entity.EPermitsAvailable = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EPermitsAvailable);
-                }
-            }
-        }
         #endregion
 
         #region --Command Parameter--
@@ -833,26 +577,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Starts dirty marking immediately.
         /// </summary>
         public MOCTaskBreakDownDetailViewModel(MOCTaskBreakDownDetail entity, INavigationContext context) : this(entity, context, true) { }
-        /// <summary>
-        /// The entity-wrapping overload passes false as the third base argument, while the
-        /// new-entity overload passes true. Both skip dirty tracking at start only when
-        /// isStartMarkingDirty is false.
-        /// </summary>
-        public MOCTaskBreakDownDetailViewModel(MOCTaskBreakDownDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
 
         public MOCTaskBreakDownDetailViewModel(INavigationContext context) : this(context, true) { }
-        /// <summary>
-        /// Wraps a fresh MOCTaskBreakDownDetail and runs OnCreated before OnInitialised, so
-        /// creation defaults are in place when initialisation reads them.
-        /// </summary>
-        public MOCTaskBreakDownDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new MOCTaskBreakDownDetail(), context, true, isStartMarkingDirty, true)
-        {
-            OnCreated();
-            OnInitialised();
-        }
 
      
         /// <summary>
@@ -873,77 +599,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             _seqnumber = 0;
 
-        }
-
-        /// <summary>
-        /// Order matters here. Validations are created before any property is assigned, and
-        /// IsInitialized is set only after children, the permits callout and the row guid exist.
-        /// Messengers are registered, and the linked collections replaced with new empty ones,
-        /// before the Initialise and Refresh calls fill them.
-        /// </summary>
-        private void OnInitialised()
-        {
-            CreateValidations();
-            // OnCreated resets the counter first for a new entity, so a new task gets SequenceNo
-            // 1. The entity constructors do not reset it, so SequenceNo is one more than whatever
-            // the counter held.
-            SequenceNo = ++_seqnumber;
-
-            // A null approval means no decision yet, and both flags are false. False gives
-            // escalated true and reviewed false. True gives escalated false and reviewed true. The
-            // two flags are never both true here.
-            IsEscalated = IsEscalationTaskApproved.HasValue ? !IsEscalationTaskApproved.Value : false;
-            IsEscalationReviewed = IsEscalationTaskApproved.HasValue ? IsEscalationTaskApproved.Value : false;
-
-
-            // Compared once at initialisation against the Completed status key.
-            IsCompleted = (StatusId == EnumsHelper.GetKeyValue(MocTaskStatus.Completed));
-
-            // Compares against midnight today. A task due today at 08:00 is therefore not overdue
-            // until the next day. A null EstCompletionDateTime makes the lifted comparison false,
-            // so a task with no estimate is never overdue.
-            IsTaskOverdue = EstCompletionDateTime < System.DateTime.Now.Date;
-
-            if (Entity != null)
-            {
-                // Children are added before IsParent is computed, so IsParent reflects the loaded
-                // ChildDetail.
-                AddChildren(Entity.ChildDetail);
-            }
-
-            // Evaluated here from ChildDetail. Reassigning ChildDetail later does not recompute it
-            // in this code.
-            IsParent = ChildDetail != null && ChildDetail.Any();
-
-            // Built with the MtdId known at initialisation.
-            PermitsCallout = new MOCPermitsCallout(NavigationContext, MtdId);
-
-            OnTaskBreakDownDetailInitialised();
-            InitialiseRowGuid();
-            IsInitialized = true;
-
-
-            RegisterMessengers();
-
-            // Any collections from an earlier initialisation are discarded here.
-            LinkedDefects = new SpecialisedObservableCollection<LinkedDefectWorkOrderDetailViewModel>(NavigationContext);
-            LinkedJobs = new SpecialisedObservableCollection<LinkedJsaDetailViewModel>(NavigationContext);
-            TaskPermits = new SpecialisedObservableCollection<MOCTaskPermitViewModel>(NavigationContext);
-            Requisitions = new SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel>(NavigationContext);
-            WorkOrders = new SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel>(NavigationContext);
-
-            InitialiseDefectList();
-            InitialiseJSAList();
-            InitialiseRequisitionList();
-            InitialiseWorkOrderList();
-            InitialiseTaskPermits();
-            InitialiseCheckList();
-            // Refresh runs after the matching Initialise call so that it works on the created
-            // list.
-            RefreshCheckList();
-            RefreshTaskPermits();
-            // Runs last, after every flag and list above has been set.
-            SetManageActionColor();
         }
 
         private void OnMtdIdChanged()
@@ -968,14 +623,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // CrewFullName depends on this field, so its notification is raised alongside.
             RaisePropertyChanged(() => CrewFullName);
             ExternalChanges = RaiseCommandChanges;
-        }
-
-        private void OnCrewLastNameChanged()
-        {
-
-            // CrewFullName depends on this field, so its notification is raised alongside.
-            RaisePropertyChanged(() => CrewFullName);
-            RaiseExternalChanges();
         }
 
         private void OnRankIdChanged()

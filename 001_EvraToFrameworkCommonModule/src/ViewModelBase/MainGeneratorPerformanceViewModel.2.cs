@@ -23,11 +23,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// screen-only state (month label, vessel preview, duration text) and deletes through the
     /// vessel performance service.
     /// </summary>
-    public class MainGeneratorPerformanceViewModel : BaseEntityWrapper<MainGeneratorPerformance>
+    public partial class MainGeneratorPerformanceViewModel : BaseEntityWrapper<MainGeneratorPerformance>
     {
-        string _monthAndYear;
-        VesselPreviewViewModel _vesselPreviewEntity;
-        string _duration;
 
         public string VmpId
         {
@@ -157,54 +154,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime? PerformanceDate
-        {
-            get { return Entity?.PerformanceDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PerformanceDate, value))
-                    {
-                        Entity.PerformanceDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PerformanceDate);
-                }
-            }
-        }
-        public DateTime? StartTime
-        {
-            get { return Entity?.StartTime; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.StartTime, value))
-                    {
-                        Entity.StartTime = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartTime);
-                }
-            }
-        }
-        public DateTime? EndTime
-        {
-            get { return Entity?.EndTime; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EndTime, value))
-                    {
-                        Entity.EndTime = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndTime);
-                }
-            }
-        }
 
         #region Constructors
 
@@ -242,20 +191,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
-        /// <summary>
-        /// Computed once at construction. Later edits to PerformanceDate do not refresh
-        /// MonthAndYear.
-        /// </summary>
-        void OnInitialised()
-        {
-            if (PerformanceDate.HasValue)
-            {
-                // The month abbreviation follows the current culture; a March date under English
-                // culture gives "Mar " followed by the year.
-                MonthAndYear = CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(PerformanceDate.Value.Month) + " " + PerformanceDate.Value.Year.ToString();
-            }
-        }
 
         /// <summary>
         /// Screen-only label; setting it notifies but does not touch Entity or the dirty state.
@@ -298,25 +233,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 return _duration = GetDuration();
             }
-        }
-
-        /// <summary>
-        /// Formats the time range as hour:minute text. Start 14:30 and end 16:45 give "14:30 -
-        /// 16:45"; with neither set the result is an empty string.
-        /// </summary>
-        string GetDuration()
-        {
-            string _duration = "";
-            if (StartTime.HasValue)
-            {
-                _duration = StartTime.Value.Hour.ToString() + ":" + StartTime.Value.Minute.ToString();
-            }
-            // With only EndTime set the result starts with the separator, e.g. " - 16:45".
-            if (EndTime.HasValue)
-            {
-                _duration = _duration + " - " + EndTime.Value.Hour.ToString() + ":" + EndTime.Value.Minute.ToString();
-            }
-            return _duration;
         }
 
         /// <summary>

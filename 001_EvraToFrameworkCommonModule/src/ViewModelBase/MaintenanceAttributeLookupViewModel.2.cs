@@ -11,10 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a maintenance attribute lookup entry. Adds two screen-only values: an Icon built from
     /// the stored path markup and an IsChecked flag for selection.
     /// </summary>
-    public class MaintenanceAttributeLookupViewModel : BaseEntityWrapper<MaintenanceAttributeLookup>
+    public partial class MaintenanceAttributeLookupViewModel : BaseEntityWrapper<MaintenanceAttributeLookup>
     {
-        private PathGeometry _icon;
-        private bool _isChecked;
 
         public string AttributeId
         {
@@ -77,22 +75,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => LookupCode);
-                }
-            }
-        }
-        public int? SortOrder
-        {
-            get { return Entity?.SortOrder; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.SortOrder, value))
-                    {
-                        Entity.SortOrder = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SortOrder);
                 }
             }
         }
@@ -165,20 +147,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
-        /// <summary>
-        /// Runs only at construction. Changing PathButtonImage later does not rebuild Icon.
-        /// </summary>
-        void OnInitialised()
-        {
-            // Null, empty or whitespace-only markup leaves Icon null instead of being parsed.
-            if (!string.IsNullOrWhiteSpace(PathButtonImage))
-            {
-                // PathFigureCollection.Parse reads WPF path markup such as "M0,0 L10,10".
-                // Malformed text makes it throw, and the exception leaves the constructor.
-                Icon = new PathGeometry() { Figures = PathFigureCollection.Parse(PathButtonImage) };
-            }
-        }
 
         /// <summary>
         /// Set raises a change only when the geometry reference differs, and never marks the record

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Bindable wrapper over one ManagementOfChangeLookup row. Every property goes straight through
 	/// to Entity, so edits land on the wrapped object at once.
 	/// </summary>
-	public class ManagementOfChangeLookupViewModel : BaseEntityWrapper<ManagementOfChangeLookup>
+	public partial class ManagementOfChangeLookupViewModel : BaseEntityWrapper<ManagementOfChangeLookup>
 	{
 	
 
@@ -150,59 +150,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                                                                     
                     RaisePropertyChanged(() => Status);                        
-                }
-            }
-        }
-
-        public DateTime? StartDate
-        {
-            get 
-            { 
-                // Yields null both when there is no entity and when the entity has no date. The
-                // caller cannot tell these two cases apart.
-                return Entity == null ? null       
-            : Entity.StartDate == null ? null   
-: (DateTime?)Entity.StartDate.Value; 
-            }
-            set 
-            {
-                if (Entity != null)
-                {
-                    // Equals works on the boxed nullables. Two dates match only if their ticks are
-                    // equal, so a change of time of day alone counts as an edit.
-                    if (!Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                                                                    
-                    RaisePropertyChanged(() => StartDate);                        
-                }
-            }
-        }
-
-        public DateTime? EndDate
-        {
-            get 
-            { 
-                // Same two null cases as StartDate. Nothing here orders EndDate against StartDate.
-                return Entity == null ? null       
-            : Entity.EndDate == null ? null   
-: (DateTime?)Entity.EndDate.Value; 
-            }
-            set 
-            {
-                if (Entity != null)
-                {
-                    // No check keeps EndDate on or after StartDate. Setting EndDate before
-                    // StartDate is accepted as is.
-                    if (!Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                                                                    
-                    RaisePropertyChanged(() => EndDate);                        
                 }
             }
         }

@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class ManagementOfChangeLookupViewModel : BaseEntityWrapper<ManagementOfChangeLookup>
+    public partial class ManagementOfChangeLookupViewModel : BaseEntityWrapper<ManagementOfChangeLookup>
     {
         /// <summary>
         /// Setter is ignored while Entity is null; dirty marking happens only on an actual change,

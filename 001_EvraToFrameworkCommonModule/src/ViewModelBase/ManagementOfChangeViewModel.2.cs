@@ -14,15 +14,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// entity. Each tile is a LandingPageDetails built once from those counts, and only when an
     /// entity-backed constructor runs.
     /// </summary>
-    public class ManagementOfChangeViewModel : BaseEntityWrapper<ManagementOfChange>
+    public partial class ManagementOfChangeViewModel : BaseEntityWrapper<ManagementOfChange>
     {
-        #region Public Fields
 
-        /// <summary>
-        /// Click handler, assigned by the owner after construction. Tiles call ActionMethod rather
-        /// than this field, so assigning or replacing it later still reaches every tile.
-        /// </summary>
-        public Action<LandingPageDetails> ActionCommandMethod;
+        #region Public Fields
 
         #endregion Public Fields
 
@@ -39,62 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LandingPageDetails ApprovedByOffice { get; set; }
 
         #endregion Public Properties
-
         #region Public Methods
-
-        public void ActionMethod(LandingPageDetails details)
-        {
-            // The field is null until the owner assigns it and again after Cleanup; a tile click
-            // in either state does nothing.
-            if (ActionCommandMethod != null)
-            {
-                this.ActionCommandMethod.Invoke(details);
-            }
-        }
-
-        /// <summary>
-        /// Releases every tile and the click handler before the base cleanup. Each tile is
-        /// null-checked because the parameterless constructor never builds them.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (TempOpen != null)
-            {
-                TempOpen.Cleanup();
-                TempOpen = null;
-            }
-
-            if (PermOpen != null)
-            {
-                PermOpen.Cleanup();
-                PermOpen = null;
-            }
-
-            if (OfficeAwaitingApproval != null)
-            {
-                OfficeAwaitingApproval.Cleanup();
-                OfficeAwaitingApproval = null;
-            }
-
-            if (ClosedInLast3Months != null)
-            {
-                ClosedInLast3Months.Cleanup();
-                ClosedInLast3Months = null;
-            }
-
-            if (ApprovedByOffice != null)
-            {
-                ApprovedByOffice.Cleanup();
-                ApprovedByOffice = null;
-            }
-
-            if (ActionCommandMethod != null)
-            {
-                ActionCommandMethod = null;
-            }
-            
-            base.Cleanup();
-        }
 
         #endregion Public Methods
 
@@ -223,51 +163,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public ManagementOfChangeViewModel()
         {
-        }
-
-        /// <summary>
-        /// Each tile's ValueData is copied from its count once, here. Setting a count later updates
-        /// the count property but not the tile. For example, a TempOpenCount of 4 gives
-        /// TempOpen.ValueData 4, and it stays 4 after TempOpenCount is set to 6.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // All tiles share ActionMethod, so Type is the only thing that tells the handler which
-            // filter the clicked tile stands for.
-            TempOpen = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(TempOpenCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = ManagementOfChangeFiltersType.TempOpen,
-            };
-
-            PermOpen = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(PermOpenCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = ManagementOfChangeFiltersType.PermOpen,
-            };
-
-            OfficeAwaitingApproval = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(OfficeAwaitingApprovalCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = ManagementOfChangeFiltersType.OfficeAwaitingApproval,
-            };
-
-            ClosedInLast3Months = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(ClosedInLast3MonthsCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = ManagementOfChangeFiltersType.ClosedInLast3Months,
-            };
-
-            ApprovedByOffice = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(ApprovedByOfficeCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = ManagementOfChangeFiltersType.ApprovedByOffice,
-            };
         }
 
         #endregion Constructors

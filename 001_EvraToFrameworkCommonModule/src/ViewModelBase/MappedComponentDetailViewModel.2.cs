@@ -17,12 +17,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a component mapped to equipment. Selection, deletion and enabled state are view-only
     /// and never mark the entity dirty; only the entity-backed properties do.
     /// </summary>
-    public class MappedComponentDetailViewModel : BaseEntityWrapper<MappedComponentDetail>
+    public partial class MappedComponentDetailViewModel : BaseEntityWrapper<MappedComponentDetail>
     {
-        /// <summary>
-        /// Single callback invoked on every actual change of IsSelected. Cleanup clears it.
-        /// </summary>
-        public System.Action ExternalChanges;
 
         #region *** Entity Properties ***
 
@@ -195,10 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region *** View Model Properties ***
-
-        private bool _isSelected;
 
         public bool IsSelected
         {
@@ -214,11 +207,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             get => _isSelected;
         }
-
-        /// <summary>
-        /// Held only in the view model. It is not written to the entity and not marked dirty.
-        /// </summary>
-        private bool _isDeleted;
 
         public bool IsDeleted
         {
@@ -280,15 +268,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region *** Private Methods (Events) ***
 
-        private void RaiseExternalChanges()
-        {
-            // With no handler attached, nothing happens. Cleanup also sets the callback to null.
-            if (ExternalChanges != null)
-            {
-                ExternalChanges();
-            }
-        }
-
         #endregion
 
         #endregion
@@ -301,19 +280,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public MappedComponentDetailViewModel()
         {
-        }
-
-        private void OnIsSelectedChanged()
-        {
-            // Selecting a disabled item re-enters the setter and reverts it to false. Setting true
-            // changes the value; this inner assignment changes it back and raises ExternalChanges
-            // once, then the outer call raises it again. Subscribers therefore run twice and see
-            // IsSelected false both times. Deselecting while disabled makes the inner assignment a
-            // no-op, so the callback runs once.
-            if (!_isEnabled)
-                IsSelected = false;
-
-            RaiseExternalChanges();
         }
 
         public override void Cleanup()

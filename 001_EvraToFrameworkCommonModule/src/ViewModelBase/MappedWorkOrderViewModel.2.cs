@@ -8,15 +8,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// nothing when Entity is null. The record is marked dirty only on a real change, but
     /// PropertyChanged is raised on every set so the screen re-reads the stored value.
     /// </summary>
-    public class MappedWorkOrderViewModel : BaseEntityWrapper<Contracts.Custom.PlannedMaintenance.MappedWorkOrder>
+    public partial class MappedWorkOrderViewModel : BaseEntityWrapper<Contracts.Custom.PlannedMaintenance.MappedWorkOrder>
     {
+
         #region Public Event Handlers
-        /// <summary>
-        /// Called only after the IsSelected setter actually changes the value.
-        /// UpdateComponentSelection and SetDefaultSelected write the entity directly and never fire
-        /// it.
-        /// </summary>
-        public Action OnSelected;
         #endregion
         #region Partial Methods
         #endregion
@@ -162,17 +157,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// Rebuilt on each read. For example, IntervalValue 500 and IntervalType "Hours" give "500
-        /// Hours". With no entity it is "0 ".
-        /// </summary>
-        public string Interval
-        {
-            get
-            {
-                return Convert.ToString(IntervalValue) + " " + IntervalType;
-            }
-        }
 
         private bool _isEnabled = true;
         public bool IsEnabled
@@ -226,42 +210,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             RaiseOnSelected();
         }
+
         #endregion
-
         #region Public Methods
-        /// <summary>
-        /// Disabled rows keep their state. No dirty mark or OnSelected is raised for a row changed
-        /// here.
-        /// </summary>
-        public void UpdateComponentSelection(bool isSelectAll)
-        {
-            //Update component selection for Select all checkbox
-            if (_isEnabled && Entity != null) //Prevent value update if component is read-only.
-            {
-                Entity.IsSelected = isSelectAll;
-                RaisePropertyChanged(() => IsSelected);
-            }
-        }
-
-        public void RaiseOnSelected()
-        {
-            if (OnSelected != null)
-            {
-                OnSelected();
-            }
-        }
-
-        /// <summary>
-        /// Ignores IsEnabled. Like select-all, it neither marks dirty nor raises OnSelected.
-        /// </summary>
-        public void SetDefaultSelected()
-        {
-            if (Entity != null)
-            {
-                Entity.IsSelected = true;
-                RaisePropertyChanged(() => IsSelected);
-            }
-        }
 
         /// <summary>
         /// The current flag is ANDed in, so a call with true never re-enables a row that is already

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps one certificate preview row. CertificateType and CertificateImpact are strings here,
 	/// while the filter holds enums. Values cannot be copied between the two without a conversion.
 	/// </summary>
-	public class MasterCertificatePreviewViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Vessel.MasterCertificatePreview>
+	public partial class MasterCertificatePreviewViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Vessel.MasterCertificatePreview>
 	{
 		
 		///<summary>
@@ -56,102 +56,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						this.AddConditionalIsDirty();
 					}
 					this.RaisePropertyChanged(() => CertificateName);
-				}
-			}
-		}
-		
-		///<summary>
-		///The wrapper property representing the field MasterCertificatePreview.Section1
-		///</summary>
-		public System.Nullable<System.Int32> Section1
-		{
-			get
-			{
-				// Returns null both when the entity is missing and when the section has no value.
-				// The two cases cannot be told apart from this property.
-				return this.Entity != null ? this.Entity.Section1 : null;
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					// A null Nullable boxes to null, so writing null over null is no change and
-					// does not mark the record. Writing 0 over null is a change.
-					if(!object.Equals(this.Entity.Section1, value))
-					{
-						this.Entity.Section1 = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => Section1);
-				}
-			}
-		}
-		
-		///<summary>
-		///The wrapper property representing the field MasterCertificatePreview.Section2
-		///</summary>
-		public System.Nullable<System.Int32> Section2
-		{
-			get
-			{
-				return this.Entity != null ? this.Entity.Section2 : null;
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					if(!object.Equals(this.Entity.Section2, value))
-					{
-						this.Entity.Section2 = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => Section2);
-				}
-			}
-		}
-		
-		///<summary>
-		///The wrapper property representing the field MasterCertificatePreview.Section3
-		///</summary>
-		public System.Nullable<System.Int32> Section3
-		{
-			get
-			{
-				return this.Entity != null ? this.Entity.Section3 : null;
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					if(!object.Equals(this.Entity.Section3, value))
-					{
-						this.Entity.Section3 = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => Section3);
-				}
-			}
-		}
-		
-		///<summary>
-		///The wrapper property representing the field MasterCertificatePreview.Validity
-		///</summary>
-		public System.Nullable<System.Int32> Validity
-		{
-			get
-			{
-				return this.Entity != null ? this.Entity.Validity : null;
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					if(!object.Equals(this.Entity.Validity, value))
-					{
-						this.Entity.Validity = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => Validity);
 				}
 			}
 		}
@@ -226,31 +130,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 		
 		///<summary>
-		///The wrapper property representing the field MasterCertificatePreview.IsParent
-		///</summary>
-		public System.Nullable<System.Boolean> IsParent
-		{
-			get
-			{
-				// Unlike IsRestrictionsAvailable and RequireShipVisit, this keeps null for a
-				// missing entity instead of turning it into false.
-				return this.Entity != null ? this.Entity.IsParent : null;
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					if(!object.Equals(this.Entity.IsParent, value))
-					{
-						this.Entity.IsParent = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => IsParent);
-				}
-			}
-		}
-		
-		///<summary>
 		///The wrapper property representing the field MasterCertificatePreview.CertificateNumber
 		///</summary>
 		public System.String CertificateNumber
@@ -319,29 +198,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						this.AddConditionalIsDirty();
 					}
 					this.RaisePropertyChanged(() => CertificateImpact);
-				}
-			}
-		}
-		
-		///<summary>
-		///The wrapper property representing the field MasterCertificatePreview.IsDefault
-		///</summary>
-		public System.Nullable<System.Boolean> IsDefault
-		{
-			get
-			{
-				return this.Entity != null ? this.Entity.IsDefault : null;
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					if(!object.Equals(this.Entity.IsDefault, value))
-					{
-						this.Entity.IsDefault = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => IsDefault);
 				}
 			}
 		}

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// nothing while no record is attached, write through and mark dirty only when the value really
     /// differs, and raise the change notice in either case.
     /// </summary>
-    public class MasterCertificatePreviewViewModel : BaseEntityWrapper<MasterCertificatePreview>
+    public partial class MasterCertificatePreviewViewModel : BaseEntityWrapper<MasterCertificatePreview>
     {
         public int? Section1
         {

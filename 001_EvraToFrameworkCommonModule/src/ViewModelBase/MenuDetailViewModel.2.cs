@@ -185,42 +185,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public Nullable<int> MenuSequence
-        {
-            get { return  Entity == null ? default(Nullable<int>) : Entity.MenuSequence; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Object.Equals treats null against null as equal, so assigning null to an
-                    // already null sequence neither writes nor marks dirty.
-                    if (!Object.Equals(Entity.MenuSequence, value))
-                    {
-                        Entity.MenuSequence = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => MenuSequence);
-                }
-            }
-        }
-        public Nullable<decimal> MenuSequenceDec
-        {
-            get { return  Entity == null ? default(Nullable<decimal>) : Entity.MenuSequenceDec; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Decimal equality ignores scale. With 1.0 stored, assigning 1.00 compares
-                    // equal, so the entity keeps 1.0 and the dirty state is untouched.
-                    if (!Object.Equals(Entity.MenuSequenceDec, value))
-                    {
-                        Entity.MenuSequenceDec = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => MenuSequenceDec);
-                }
-            }
-        }
         public bool IsModule
         {
             get { return  Entity == null ? false : Entity.IsModule; }

@@ -9,12 +9,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// <summary>
 	///	View model complementing the <see cref="MocCheckListDetail"/>
 	/// </summary>
-	public class MocCheckListDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<MocCheckListDetail>
+	public partial class MocCheckListDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<MocCheckListDetail>
 	{
-		/// <summary>
-		/// Created on first read of SaveNotesCommand, so it stays null until something binds to it.
-		/// </summary>
-		private GalaSoft.MvvmLight.Command.RelayCommand _saveNotesCommand;
 
 		#region Properties
 
@@ -38,28 +34,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => MoaId);
-				}
-			}
-		}
-
-		/// <summary>
-		///	The IsChecked property<br />
-		///
-		/// </summary>
-		public bool? IsChecked 
-		{
-			get { return Entity?.IsChecked; }
-			set
-			{
-				if(null != Entity)
-				{
-					if(!object.Equals(Entity.IsChecked, value))
-					{
-						Entity.IsChecked = value;
-						AddConditionalIsDirty();
-						OnIsCheckedChanged();
-					}
-					RaisePropertyChanged(() => IsChecked);
 				}
 			}
 		}
@@ -149,60 +123,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 
-		/// <summary>
-		/// Returns if the value is Yes.
-		/// </summary>
-		public bool IsYes 
-		{
-			get
-			{
-				// An unanswered item (IsChecked null) or a missing entity reads as neither Yes nor
-				// No.
-				return Entity?.IsChecked ?? false;
-			}
-			set
-			{
-				if(null != Entity)
-				{
-					// Clearing Yes records No rather than returning to unanswered, because
-					// IsChecked becomes false.
-					IsChecked = value;
-				}
-			}
-		}
-
-		/// <summary>
-		/// Returns if the value is No.
-		/// </summary>
-		public bool IsNo 
-		{
-			get
-			{
-				// Negating a null bool? stays null, so null also maps to false here. Null gives
-				// IsYes false and IsNo false, and false gives IsNo true.
-				return !Entity?.IsChecked ?? false;
-			}
-			set
-			{
-				if(null != Entity)
-				{
-					// Likewise, clearing No records Yes.
-					IsChecked = !value;
-				}
-			}
-		}
-
-		/// <summary>
-		/// Gets a command to Save Notes.
-		/// </summary>
-		public GalaSoft.MvvmLight.Command.RelayCommand SaveNotesCommand
-		{
-			get
-			{
-				return this._saveNotesCommand ?? (this._saveNotesCommand = new GalaSoft.MvvmLight.Command.RelayCommand(SaveNotes, CanSaveNotes));
-			}
-		}
-
 		#endregion
 
 		#region Constructor
@@ -247,19 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		#endregion
-
 		#region Event Handlers
-
-		/// <summary>
-		/// This method will be called after IsChecked has been successfully set.
-		/// </summary>
-		private void OnIsCheckedChanged()
-		{
-			// IsYes and IsNo are derived from IsChecked, so bound controls must be told to re-read
-			// them.
-			RaisePropertyChanged(() => IsYes);
-			RaisePropertyChanged(() => IsNo);
-		}
 
 		/// <summary>
 		/// This method will be called after Notes has been successfully set.
@@ -282,18 +190,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			// Enabled for any non-null Notes, blank ones included, since those are what SaveNotes
 			// clears.
 			return Notes != null;
-		}
-
-		/// <summary>
-		/// This method raises the command execute change event.
-		/// </summary>
-		private void RaiseCommandChange()
-		{
-			// Until SaveNotesCommand has been read there is no command to notify.
-			if(null != this._saveNotesCommand)
-			{
-				this._saveNotesCommand.RaiseCanExecuteChanged();
-			}
 		}
 
 		/// <summary>

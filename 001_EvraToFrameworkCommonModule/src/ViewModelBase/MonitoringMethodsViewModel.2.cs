@@ -6,15 +6,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a MonitoringMethods entity. Each setter runs its Changing hook before comparing, so
     /// the hook can rewrite the value. The Changed hook runs only after a real change.
     /// </summary>
-    public class MonitoringMethodsViewModel : BaseEntityWrapper<Contracts.Custom.EnvironmentalManagement.EUMRV.MonitoringMethods>
+    public partial class MonitoringMethodsViewModel : BaseEntityWrapper<Contracts.Custom.EnvironmentalManagement.EUMRV.MonitoringMethods>
     {
+
         #region Public Event Handlers
-        /// <summary>
-        /// Fired only when UncertaintyLevel actually changes. Equals compares decimals by value, so
-        /// going from 1.0 to 1.00 is no change and does not fire it. Null to null does not fire it
-        /// either.
-        /// </summary>
-        public Action UncertaintyLevelChanged;
         #endregion
         #region Partial Methods
         #endregion
@@ -62,38 +57,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public decimal? UncertaintyLevel
-        {
-            get
-            {    
-				return Entity != null ? Entity.UncertaintyLevel : default(decimal?); 
-            }
-            set
-            {
-                if (Entity != null)
-                { 
-                    OnUncertaintyLevelChanging(ref value);
-                    if (!Equals(Entity.UncertaintyLevel, value))
-                    { 
-                        Entity.UncertaintyLevel = value;
-                        AddConditionalIsDirty();
-						OnUncertaintyLevelChanged();				
-                    }                    
-					RaisePropertyChanged(() => UncertaintyLevel);                    
-                }
-            }
-        }
-        /// <summary>
-        /// Kept on the view model, not the entity. Edits here are not written to the entity and do
-        /// not mark the record dirty. Set raises PropertyChanged only when the value differs.
-        /// </summary>
-        private string _description;
         public string Description
         {
             get { return _description; }
             set { Set(() => Description, ref _description, value); }
         }
-        private string _methodName;
         public string MethodName
         {
             get { return _methodName; }
@@ -158,16 +126,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnEmmIdChanged()
         {
         }
-        #endregion
 
+        #endregion
         #region Protected Methods
-        private void RaiseUncertaintyLevelChanged()
-        {
-            if (UncertaintyLevelChanged != null)
-            {
-                UncertaintyLevelChanged();
-            }
-        }
         #endregion
 
         public override void Cleanup()

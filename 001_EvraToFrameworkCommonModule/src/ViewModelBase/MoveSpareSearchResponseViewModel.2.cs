@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// figures live on the wrapped entity. The transfer quantities and VesselId are held only on
     /// this view-model.
     /// </summary>
-    public class MoveSpareSearchResponseViewModel : BaseEntityWrapper<MoveSpareSearchResponse>
+    public partial class MoveSpareSearchResponseViewModel : BaseEntityWrapper<MoveSpareSearchResponse>
     {
         public MoveSpareSearchResponseViewModel(MoveSpareSearchResponse entity, INavigationContext context) :
             this(entity, context, true)
@@ -57,14 +57,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // this flag.
             IsTotalSpareZero = VesselStock == 0;
         }
-        #region Properties
 
+        #region Properties
         #region VesselId
-        /// <summary>
-        /// Not stored on the entity and never marks the row dirty. ViewSpareDetail uses it as the
-        /// menu item Identifier, so it must be set before that command runs.
-        /// </summary>
-        private string _vesselId;
         public string VesselId
         {
             get
@@ -77,11 +72,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => VesselId, ref _vesselId, value);
             }
         }
+
         #endregion
-
         #region IsTotalSpareZero
-
-        private bool _isTotalSpareZero;
 
         public bool IsTotalSpareZero
         {
@@ -138,26 +131,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public bool? IsDangerousGoods
-        {
-            get
-            {
-                return Entity != null ? Entity.IsDangerousGoods : null;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IsDangerousGoods, value))
-                    {
-                        Entity.IsDangerousGoods = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsDangerousGoods);
-                }
-            }
-        }
         public int MappedComponentCount
         {
             get
@@ -174,26 +147,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => MappedComponentCount);
-                }
-            }
-        }
-
-        public bool? IsCertificateRequired
-        {
-            get
-            {
-                return Entity != null ? Entity.IsCertificateRequired : null;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IsCertificateRequired, value))
-                    {
-                        Entity.IsCertificateRequired = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsCertificateRequired);
                 }
             }
         }
@@ -274,26 +227,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => MeasurementUnitId);
-                }
-            }
-        }
-
-        public bool? IsCritical
-        {
-            get
-            {
-                return Entity != null ? Entity.IsCritical : null;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IsCritical, value))
-                    {
-                        Entity.IsCritical = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsCritical);
                 }
             }
         }
@@ -478,10 +411,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-
         #endregion
         #region IsSelected
-        private bool _isSelected;
         public bool IsSelected
         {
             get
@@ -509,17 +440,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return MappedComponentCount > 1;
             }
         }
+
         #endregion
-
-        
         #region Transfer Stock Properties
-
         #region NewTransferCount
-        /// <summary>
-        /// Transfer quantities are kept here rather than on the entity, so they are not part of the
-        /// entity itself.
-        /// </summary>
-        private int _newTransferCount;
         public int NewTransferCount
         {
             get
@@ -536,10 +460,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 SetTotalTransperCount();
             }
         }
-        #endregion
 
+        #endregion
         #region ReconditionedTransferCount
-        private int _reconditionedTransferCount;
         public int ReconditionedTransferCount
         {
             get
@@ -553,10 +476,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 SetTotalTransperCount();
             }
         }
-        #endregion
 
+        #endregion
         #region UsedTransferCount
-        private int _usedTransferCount;
         public int UsedTransferCount
         {
             get
@@ -570,10 +492,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 SetTotalTransperCount();
             }
         }
-        #endregion
 
+        #endregion
         #region TotalTransferStock
-        private int _totalTransferStock;
         public int TotalTransferStock
         {
             get
@@ -588,86 +509,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 AddConditionalIsDirty();
             }
         }
-        #endregion
 
         #endregion
-
         #endregion
-
+        #endregion
         #region Commands
-
         #region NavigateStockDetailCommand
-        private RelayCommand<string> _navigateStockDetailCommand;
-
-        public RelayCommand<string> NavigateStockDetailCommand
-        {
-            get
-            {
-                return _navigateStockDetailCommand
-                    ?? (_navigateStockDetailCommand = new RelayCommand<string>(NavigateStockDetail));
-            }
-        }
         #endregion
-
         #region ViewSpareDetailCommand
-        private RelayCommand _viewSpareDetailCommand;
-
-        public RelayCommand ViewSpareDetailCommand
-        {
-            get
-            {
-                return _viewSpareDetailCommand
-                    ?? (_viewSpareDetailCommand = new RelayCommand(ViewSpareDetail));
-            }
-        }
-
-        private void ViewSpareDetail()
-        {
-            var selectedSpareItem = new UserMenuItem
-            {
-                Identifier = VesselId,
-                UserMenuItemType = UserMenuItemType.Spares
-            };
-            // Opens the spare editor for this row's VivId and PtrId, with a Spares menu item keyed
-            // by VesselId.
-            VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext, selectedSpareItem, VivId, PtrId, null, true);
-        }
         #endregion
 
         private void SetTotalTransperCount()
         {
             // For example, new 2 + reconditioned 1 + used 0 gives a total of 3.
             TotalTransferStock = NewTransferCount + ReconditionedTransferCount + UsedTransferCount;
-        }
-
-        /// <summary>
-        /// Proposes moving everything held in each condition. Each assignment recomputes the total,
-        /// so it passes through intermediate values before ending at the full sum. For example,
-        /// stock counts 3, 1 and 2 give transfer counts 3, 1, 2 and a total of 6.
-        /// </summary>
-        public void SetInitialCounts()
-        {
-            // The order matters only for the intermediate totals; the final total is the same
-            // either way.
-            NewTransferCount = NewStockCount;
-            ReconditionedTransferCount = ReconditionedStockCount;
-            UsedTransferCount = UsedStockCount;
-        }
-
-        /// <summary>
-        /// Each transfer count is capped by the stock held in that condition. The total must be
-        /// positive and may not exceed LocationStock. For example, with LocationStock 5 and
-        /// condition stocks 3, 1 and 2, each count can be at its cap, yet the total of 6 still
-        /// fails. Call this once per row, because each call adds the validations again.
-        /// </summary>
-        public void CreateValidationsForMoveSpare()
-        {
-            AddPropertyValidation(() => NewTransferCount, () => NewTransferCount > NewStockCount ? $"Required value cannot be greater than {NewStockCount }." : null);
-            AddPropertyValidation(() => ReconditionedTransferCount, () => ReconditionedTransferCount > ReconditionedStockCount ? $"Required value cannot be greater than {ReconditionedStockCount }." : null);
-            AddPropertyValidation(() => UsedTransferCount, () => UsedTransferCount > UsedStockCount ? $"Required value cannot be greater than {UsedStockCount }." : null);
-            // The zero check comes first, so a total of 0 reports "greater than 0" rather than the
-            // location limit.
-            AddPropertyValidation(() => TotalTransferStock, () => TotalTransferStock <= 0 ? "Value should be greater than 0." : TotalTransferStock > LocationStock ? $"Required value cannot be greater than {LocationStock }." : null);
         }
 
         /// <summary>
@@ -694,22 +549,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
-        /// <summary>
-        /// A public delegate field rather than an event. Any owner can replace or invoke it, and it
-        /// takes no arguments, so listeners must inspect the rows themselves.
-        /// </summary>
-        public Action SelectionChanged;
-
-        private void RaiseSelectionChanged()
-        {
-            // No listener is a normal case, for example before the owning list wires it up or
-            // after Cleanup.
-            if (SelectionChanged != null)
-            {
-                SelectionChanged();
-            }
-        }
 
         #region Clean Up
 

@@ -30,9 +30,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wrapper for a counter whose value has not been updated recently. RemainingDays holds the
 	/// days since LastUpdatedOn.
 	/// </summary>
-	public  class NonUpdatedCounterComponentResponseViewModel : BaseEntityWrapper<NonUpdatedCounterComponentResponse>
+	public  partial class NonUpdatedCounterComponentResponseViewModel : BaseEntityWrapper<NonUpdatedCounterComponentResponse>
 	{
-				  private int _remainingDays;
 		  		  /// <summary>
 		  		  /// This is computed once, at construction. Setting LastUpdatedOn later does not
 		  		  /// recompute it.
@@ -44,25 +43,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 				return _remainingDays;
 			}
-		  }
-		  /// <summary>
-		  /// Counts whole days elapsed, truncated toward zero. For example, 3 days 20 hours gives
-		  /// 3. A LastUpdatedOn in the future gives a negative count.
-		  /// </summary>
-		  private void CalculateRemainingDays()
-		  {
-
-			  // Subtracting a DateTime? lifts the result to TimeSpan?, so a null LastUpdatedOn
-			  // gives null here.
-			  var diffTime = DateTime.Now - LastUpdatedOn;
-			  // With no LastUpdatedOn the previous value is kept, which is 0 right after
-			  // construction, and no change is raised.
-			  if (diffTime.HasValue)
-			  {
-				  _remainingDays = diffTime.Value.Days;
-				  RaisePropertyChanged(() => RemainingDays);
-			  }
-
 		  }
 		  				  public string PtrId
 				  {
@@ -121,26 +101,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 								AddConditionalIsDirty();
 							}
 						  RaisePropertyChanged(() => CounterType);
-						}
-					}
-				  }
-				  				  public DateTime? LastUpdatedOn
-				  {
-					get
-					{
-						return Entity == null ? (DateTime?)null : Entity.LastUpdatedOn;
-					}
-					
-					set
-					{
-						if (Entity != null)
-						{
-							if (!object.Equals(Entity.LastUpdatedOn, value))
-							{
-																Entity.LastUpdatedOn = value;
-								AddConditionalIsDirty();
-							}
-						  RaisePropertyChanged(() => LastUpdatedOn);
 						}
 					}
 				  }

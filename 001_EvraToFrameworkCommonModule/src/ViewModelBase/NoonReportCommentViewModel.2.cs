@@ -13,15 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// state only and are never written to the entity; NcrId and PlkIdCommentCategory are the
     /// stored values.
     /// </summary>
-    public class NoonReportCommentViewModel : BaseEntityWrapper<NoonReportComment>
+    public partial class NoonReportCommentViewModel : BaseEntityWrapper<NoonReportComment>
     {
-        /// <summary>
-        /// Raised only when PlkIdCommentCategory really changes, after the reason has already been
-        /// cleared.
-        /// </summary>
-        public event EventHandler PlkIdCommentCategoryChanged;
-
-        private List<Lookup> _reasons;
         public List<Lookup> Reasons
         {
             get { return _reasons; }
@@ -30,8 +23,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => Reasons, ref _reasons, value);
             }
         }
-
-        private VoyageAttributeLookup _selectedCommentCategory;
         public VoyageAttributeLookup SelectedCommentCategory
         {
             get { return _selectedCommentCategory; }
@@ -40,8 +31,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => SelectedCommentCategory, ref _selectedCommentCategory, value);
             }
         }
-
-        private Lookup _selectedReason;
         public Lookup SelectedReason
         {
             get { return _selectedReason; }
@@ -202,12 +191,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// Supplied by the owner, which can see sibling comments. When left null, the duplicate
-        /// check is skipped.
-        /// </summary>
-        public Func<NoonReportCommentViewModel, Boolean> IsDuplicateReason;
-
  
         public NoonReportCommentViewModel(NoonReportComment entity, INavigationContext context)
             : this(entity, context, true)
@@ -240,87 +223,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         void OnInitialised()
         {
             AddValidations();
-        }
-
-        /// <summary>
-        /// Reason IDs belong to one category, so the old reason is cleared before subscribers run.
-        /// Clearing NcrId also marks the entity dirty if it held a value.
-        /// </summary>
-        void OnPlkIdCommentCategoryChanged()
-        {      
-            SelectedReason = null;
-            NcrId = null;
-            if (PlkIdCommentCategoryChanged != null)
-            {
-                PlkIdCommentCategoryChanged(this, System.EventArgs.Empty);
-            }
-        }
-
-        void AddValidations()
-        {
-            this.AddPropertyValidation(() => PlkIdCommentCategory, () =>
-            {
-                if (string.IsNullOrWhiteSpace(PlkIdCommentCategory))
-                {
-                  // Null, empty and whitespace-only values all fail.
-                  return "Comment type cannot be blank";
-                }
-              
-                return null;
-            });
-
-            this.AddPropertyValidation(() => NcrId, () =>
-            {
-                // The blank check comes first, so IsDuplicateReason is only called for a non-blank
-                // reason.
-                if (string.IsNullOrWhiteSpace(NcrId))
-                {
-                    return "Reason cannot be blank.";
-                }
-                else if (IsDuplicateReason != null && IsDuplicateReason(this))
-                {
-                    return "Same Reason already exist.";
-                }
-
-                return null;
-            });
-        }      
-
-        /// <summary>
-        /// Leaves SelectedReason unchanged when Reasons is null or empty or NcrId is blank. If no
-        /// item matches NcrId, it becomes null.
-        /// </summary>
-        public void UpdateSelctedReason()
-        {
-            if (Reasons != null && Reasons.Any() && !string.IsNullOrWhiteSpace(NcrId))
-            {
-                SelectedReason = Reasons.FirstOrDefault(obj => obj.Identifier == NcrId);
-            }
-        }
-
-        /// <summary>
-        /// Same rule as UpdateSelctedReason: no change on a null or empty list or a blank category,
-        /// and null when no PlkId matches.
-        /// </summary>
-        public void UpdateSelctedCategory(List<VoyageAttributeLookup> categoryList)
-        {
-            if (categoryList != null && categoryList.Any() && !string.IsNullOrWhiteSpace(PlkIdCommentCategory))
-            {
-                SelectedCommentCategory = categoryList.FirstOrDefault(obj => obj.PlkId == PlkIdCommentCategory);
-            }
-        }
-
-        public override void Cleanup()
-        {
-            if (PlkIdCommentCategoryChanged != null)
-            {
-                // Each handler is removed before the field is nulled, so subscribers are no longer
-                // reachable from this view model after cleanup.
-                foreach (var d in PlkIdCommentCategoryChanged.GetInvocationList()) PlkIdCommentCategoryChanged -= (EventHandler)d;
-                PlkIdCommentCategoryChanged = null;
-            }
-
-            base.Cleanup();
         }
      }
 }

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Entity is null, and writes are then ignored. Writes that change a value mark the report
     /// dirty through AddConditionalIsDirty.
     /// </summary>
-    public class NoonReportDetailsViewModel : BaseEntityWrapper<NoonReportDetails>
+    public partial class NoonReportDetailsViewModel : BaseEntityWrapper<NoonReportDetails>
     {
         [ExcludeFromCodeCoverage]
         public string PlkIdEventVerificationStatus
@@ -195,29 +195,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => FuelRob);
-                }
-            }
-        }
-
-        [ExcludeFromCodeCoverage]
-        public bool? SPAIsIncompleteEvent
-        {
-            get
-            {
-                // A null result here can mean either that the entity is missing or that the flag
-                // is unset on the entity.
-                return Entity?.SPAIsIncompleteEvent;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.SPAIsIncompleteEvent, value))
-                    {
-                        Entity.SPAIsIncompleteEvent = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SPAIsIncompleteEvent);
                 }
             }
         }
@@ -443,7 +420,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Property custom change hooks
-        private NoonReportNavigationViewModel _navigationDetail;
         public NoonReportNavigationViewModel NavigationDetail
         {
             get { return _navigationDetail; }
@@ -533,118 +509,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        private List<PosCharterHistory> _charterHistory;
         public List<PosCharterHistory> CharterHistory
         {
             get { return _charterHistory; }
             set { Set(() => CharterHistory, ref _charterHistory, value); }
         }
-
-        private List<VoyageDailyOrderDetailsResponse> _dailyHistory;
         public List<VoyageDailyOrderDetailsResponse> DailyHistory
         {
             get { return _dailyHistory; }
             set { Set(() => DailyHistory, ref _dailyHistory, value); }
         }
-        private List<VoyageDailyOrderDetailsResponse> _voyageOrderHistory;
         public List<VoyageDailyOrderDetailsResponse> VoyageOrderHistory
         {
             get { return _voyageOrderHistory; }
             set { Set(() => VoyageOrderHistory, ref _voyageOrderHistory, value); }
         }
 
-        private bool _isEventInIceCondition;
-
         public bool IsEventInIceCondition
         {
             get { return _isEventInIceCondition; }
             set { Set(() => IsEventInIceCondition, ref _isEventInIceCondition, value); }
         }
-        private string _eventLabel;
-        private string _entryEventId;
         public string EntryEventId
         {
             get { return _entryEventId; }
             set { Set(() => EntryEventId, ref _entryEventId, value); }
         }
+
         #region Save Methods
-
-        /// <summary>
-        /// The cancellation token is handed straight to the vessel service call. Cancelling happens
-        /// after the position text has already been rebuilt on the entity.
-        /// </summary>
-        protected override Task<UpdateResponse<NoonReportDetails>> ExecuteSave(NoonReportDetails entity, CancellationToken token)
-        {
-            // The position text is rebuilt from the navigation fields just before every save. Any
-            // SpaDesc already on the entity is overwritten, or cleared when no coordinates are
-            // complete.
-            UpdatedPosDesc(entity);
-            return VMService.DataService.VesselServiceCoreAPI.SaveNoonReportDetails(entity, true, token);
-        }
-
         #endregion
-        public void SetOtherEventsValidations()
-        {
-            // A blank off-hire type is an error only while SpaOffHire is true. The rule is a
-            // lambda, so it reads the current values each time it is evaluated. No constructor
-            // adds it, so it applies only after this method has been called.
-            AddPropertyValidation(() => PlkIdOffHireType, () => !string.IsNullOrWhiteSpace(PlkIdOffHireType) || !SpaOffHire ? string.Empty : string.Format("{0} cannot be blank.", "Offhire type"));
-        }
-        public void SetReasonValidation()
-        {
-            // The reason is required only while IsDataCorrected is true. Clearing that flag makes
-            // an empty reason valid again. Like the off-hire rule, it applies only once this
-            // method has been called.
-            AddPropertyValidation(() => ReasonForDataCorrection, () => !(IsDataCorrected && string.IsNullOrWhiteSpace(ReasonForDataCorrection)) ? string.Empty : string.Format("{0} cannot be blank.", "Reason"));
-        }
-        protected override string GetSuccessCreateMessage(NoonReportDetails entity)
-        {
-            // The message is chosen in this order: a non-blank event label, then the
-            // end-of-sea-passage activity, then the plain noon report. A null or whitespace label
-            // falls through to the activity check.
-            return !string.IsNullOrWhiteSpace(_eventLabel) ? string.Format("{0} report created successfully",_eventLabel)
-                : entity != null && entity.NoonReportNvaigation != null && entity.NoonReportNvaigation.PlaId == EnumsHelper.GetKeyValue(SeaPassageActivityType.LocalArrivalTime) ? "Eosp report created successfully" : "Noon report created successfully";              
-        }
-        protected override string GetSuccessSaveMessage(NoonReportDetails entity)
-        {
-            // This uses the same precedence as the create message, so the label and the activity
-            // type pick the same report name for create and update.
-            return !string.IsNullOrWhiteSpace(_eventLabel) ? string.Format("{0} report updated successfully", _eventLabel)
-                : entity != null && entity.NoonReportNvaigation != null && entity.NoonReportNvaigation.PlaId == EnumsHelper.GetKeyValue(SeaPassageActivityType.LocalArrivalTime) ? "Eosp report updated successfully" : "Noon report updated successfully";
-        }
-        public void UpdatedPosDesc(NoonReportDetails entity)
-        {
-            // The end-of-sea-passage check comes first. When PlaId matches the LocalArrivalTime
-            // key, the description becomes the fixed "E.O.S.P." text even if full coordinates are
-            // also present.
-            if (entity != null && entity.NoonReportNvaigation != null && entity.NoonReportNvaigation.PlaId == EnumsHelper.GetKeyValue(SeaPassageActivityType.LocalArrivalTime))
-            {
-                entity.NoonReportNvaigation.SpaDesc = "E.O.S.P.";
-            }
-            else if (entity != null && entity.NoonReportNvaigation != null && entity.NoonReportNvaigation.SpaNewLat1.HasValue && entity.NoonReportNvaigation.SpaNewLat2.HasValue && !string.IsNullOrWhiteSpace(entity.NoonReportNvaigation.Lat3) && entity.NoonReportNvaigation.SpaNewLong1.HasValue && entity.NoonReportNvaigation.SpaNewLong2.HasValue && !string.IsNullOrWhiteSpace(entity.NoonReportNvaigation.Long3))
-            {
-                // This branch runs only when all six parts are present: both latitude numbers, the
-                // latitude direction, both longitude numbers and the longitude direction. For
-                // example, 12, 30.5, "N" and 45, 5.25, "E" give "12°, 30.50' N 45°, 5.25' E".
-                string latitude = GetFormattedPosition(entity.NoonReportNvaigation.SpaNewLat1.Value, entity.NoonReportNvaigation.SpaNewLat2.Value, entity.NoonReportNvaigation.Lat3);
-                string longitude = GetFormattedPosition(entity.NoonReportNvaigation.SpaNewLong1.Value, entity.NoonReportNvaigation.SpaNewLong2.Value, entity.NoonReportNvaigation.Long3);
-                entity.NoonReportNvaigation.SpaDesc = latitude + " " + longitude;
-            }
-            else if (entity != null && entity.NoonReportNvaigation != null)
-            {
-                // With any coordinate part missing, the description is cleared to null rather than
-                // left holding text from an earlier position. If the entity or its navigation is
-                // null, nothing is written at all.
-                entity.NoonReportNvaigation.SpaDesc = null;
-            }
-        }
-        private static string GetFormattedPosition(decimal degree, decimal minutes, string direction)
-        {
-            // The "N0" and "N2" formats round and use the current culture. A degree of 12.6 prints
-            // as "13", and a comma-decimal culture prints minutes as "30,50".
-            return degree.ToString("N0") + "°, " + minutes.ToString("N2") + "' " + direction;
-        }
         /// <summary>
         /// The label is kept until the next call and affects both the create and update messages.
         /// Cleanup does not reset it.
@@ -652,17 +545,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public void SetCurrentEventLabel(string label)
         {
             _eventLabel = label;
-        }
-        public override void Cleanup()
-        {
-            // The navigation child is cleaned up and released before the base cleanup. Setting it
-            // to null through Set raises PropertyChanged for NavigationDetail.
-            if(NavigationDetail != null)
-            {
-                NavigationDetail.Cleanup();
-                NavigationDetail = null;
-            }
-            base.Cleanup();
         }
     }
 }

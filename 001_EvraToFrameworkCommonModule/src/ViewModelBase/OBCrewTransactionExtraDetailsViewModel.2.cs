@@ -8,38 +8,10 @@ using EvraTo.Contracts.Custom.CrewOnBoard;
 	/// <summary>
 	///	View model complementing the <see cref="OBCrewTransactionExtraDetails"/>
 	/// </summary>
-	public class OBCrewTransactionExtraDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<OBCrewTransactionExtraDetails>
+	public partial class OBCrewTransactionExtraDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<OBCrewTransactionExtraDetails>
 	{
-		#region Properties
 
-		/// <summary>
-		///	The TransactionDate property<br />
-		///
-		/// </summary>
-		public DateTime? TransactionDate 
-		{
-			// Getters return null when there is no entity.
-			get { return Entity?.TransactionDate; }
-			set
-			{
-				if(null != Entity)
-				{
-					// Each Changing hook receives the incoming value by ref and may replace it.
-					// The equality check and the stored value use whatever the hook leaves. The
-					// hooks here are empty.
-					OnTransactionDateChanging(ref value);
-					// Only an actual change writes the entity and marks it dirty. The change
-					// notification is raised either way.
-					if(!object.Equals(Entity.TransactionDate, value))
-					{
-						Entity.TransactionDate = value;
-						AddConditionalIsDirty();
-						OnTransactionDateChanged();
-					}
-					RaisePropertyChanged(() => TransactionDate);
-				}
-			}
-		}
+		#region Properties
 
 		/// <summary>
 		///	The PortDescription property<br />
@@ -111,77 +83,6 @@ using EvraTo.Contracts.Custom.CrewOnBoard;
 		}
 
 		/// <summary>
-		///	The AccountAmount property<br />
-		///
-		/// </summary>
-		public decimal? AccountAmount 
-		{
-			get { return Entity?.AccountAmount; }
-			set
-			{
-				if(null != Entity)
-				{
-					OnAccountAmountChanging(ref value);
-					// Boxed decimals compare by value, so 1.0 and 1.00 count as equal. Changing
-					// only the scale leaves the entity's stored value and dirty state untouched.
-					if(!object.Equals(Entity.AccountAmount, value))
-					{
-						Entity.AccountAmount = value;
-						AddConditionalIsDirty();
-						OnAccountAmountChanged();
-					}
-					RaisePropertyChanged(() => AccountAmount);
-				}
-			}
-		}
-
-		/// <summary>
-		///	The CreditAmount property<br />
-		///
-		/// </summary>
-		public decimal? CreditAmount 
-		{
-			get { return Entity?.CreditAmount; }
-			set
-			{
-				if(null != Entity)
-				{
-					OnCreditAmountChanging(ref value);
-					if(!object.Equals(Entity.CreditAmount, value))
-					{
-						Entity.CreditAmount = value;
-						AddConditionalIsDirty();
-						OnCreditAmountChanged();
-					}
-					RaisePropertyChanged(() => CreditAmount);
-				}
-			}
-		}
-
-		/// <summary>
-		///	The DebitAmount property<br />
-		///
-		/// </summary>
-		public decimal? DebitAmount 
-		{
-			get { return Entity?.DebitAmount; }
-			set
-			{
-				if(null != Entity)
-				{
-					OnDebitAmountChanging(ref value);
-					if(!object.Equals(Entity.DebitAmount, value))
-					{
-						Entity.DebitAmount = value;
-						AddConditionalIsDirty();
-						OnDebitAmountChanged();
-					}
-					RaisePropertyChanged(() => DebitAmount);
-				}
-			}
-		}
-
-		/// <summary>
 		///	The InputCurrency property<br />
 		///
 		/// </summary>
@@ -200,81 +101,6 @@ using EvraTo.Contracts.Custom.CrewOnBoard;
 						OnInputCurrencyChanged();
 					}
 					RaisePropertyChanged(() => InputCurrency);
-				}
-			}
-		}
-
-		/// <summary>
-		///	The InputAmount property<br />
-		///
-		/// </summary>
-		public decimal? InputAmount 
-		{
-			get { return Entity?.InputAmount; }
-			set
-			{
-				if(null != Entity)
-				{
-					OnInputAmountChanging(ref value);
-					if(!object.Equals(Entity.InputAmount, value))
-					{
-						Entity.InputAmount = value;
-						AddConditionalIsDirty();
-						OnInputAmountChanged();
-					}
-					RaisePropertyChanged(() => InputAmount);
-				}
-			}
-		}
-
-		/// <summary>
-		///	The ExRateInputToAmount property<br />
-		///
-		/// </summary>
-		public decimal? ExRateInputToAmount 
-		{
-			get { return Entity?.ExRateInputToAmount; }
-			set
-			{
-				if(null != Entity)
-				{
-					OnExRateInputToAmountChanging(ref value);
-					if(!object.Equals(Entity.ExRateInputToAmount, value))
-					{
-						Entity.ExRateInputToAmount = value;
-						AddConditionalIsDirty();
-						OnExRateInputToAmountChanged();
-					}
-					RaisePropertyChanged(() => ExRateInputToAmount);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Read-only summary, built on each read from InputCurrency, InputAmount, AccountCurrency
-		/// and ExRateInputToAmount. Nothing is stored in the entity for it.
-		/// </summary>
-		public string Currency 
-		{
-			get
-			{
-				// A non-blank InputCurrency gives the converted form. Math.Round uses banker's
-				// rounding and does not pad decimals, and Convert.ToString formats with the
-				// current culture. For example, InputCurrency "USD", InputAmount 12.345,
-				// AccountCurrency "EUR" and rate 0.9 give "USD 12.34 @ EUR 0.9", with a decimal
-				// comma under some cultures.
-				if(!String.IsNullOrWhiteSpace(InputCurrency))
-				{
-					// A null amount or rate concatenates as empty but keeps its surrounding
-					// spaces, giving "USD  @ EUR " when both are missing.
-					return InputCurrency + " " + (InputAmount.HasValue ? Convert.ToString(Math.Round(InputAmount.Value,2)) : null) + " @ " + AccountCurrency + " " +(ExRateInputToAmount.HasValue ? Convert.ToString(Math.Round(ExRateInputToAmount.Value,2)) : null);
-				}
-				else
-				{
-					// Without an input currency, only AccountCurrency and the rounded InputAmount
-					// are shown. For example, "EUR" and 5.678 give "EUR 5.68", and a null amount
-					// gives "EUR ".
-					return AccountCurrency + " " + (InputAmount.HasValue ? Convert.ToString(Math.Round(InputAmount.Value,2)) : null);
 				}
 			}
 		}

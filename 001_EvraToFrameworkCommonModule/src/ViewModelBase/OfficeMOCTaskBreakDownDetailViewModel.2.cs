@@ -28,16 +28,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OfficeMOCTaskBreakDownDetailViewModel : BaseEntityWrapper<OfficeMOCTaskBreakDownDetail>
     {
-        /// <summary>
-        /// Sets up a task screen with no selection callback. OnCreated runs before OnInitialised,
-        /// so SequenceNo here always starts from a reset counter: 0 + 1 = 1.
-        /// </summary>
-        public OfficeMOCTaskBreakDownDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new OfficeMOCTaskBreakDownDetail(), context, true, isStartMarkingDirty, true)
-
-        {
-            OnCreated();
-            OnInitialised();
-        }
 
         /// <summary>
         /// Performs no initialisation. Validations, child wrappers, the linked collections and the
@@ -50,57 +40,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnCreated()
         {
             _seqnumber = 0;
-        }
-
-        private void OnInitialised()
-        {
-
-            // Validation rules are created before any derived state or children are set up.
-            CreateValidations();
-
-            SequenceNo = ++_seqnumber;
-            // IsEscalationTaskApproved has three states. Null leaves both flags false. False means
-            // escalated and not yet reviewed. True means reviewed and no longer escalated.
-            IsEscalated = IsEscalationTaskApproved != null ? !IsEscalationTaskApproved.Value : false;
-            IsEscalationReviewed = IsEscalationTaskApproved != null ? IsEscalationTaskApproved.Value : false;
-            // Computed once from StatusId at initialisation. A later status change does not update
-            // it.
-            IsCompleted = StatusId == EnumsHelper.GetKeyValue(MocTaskStatus.Completed);
-            // Compares against midnight today, so a task due today is not overdue and one due
-            // yesterday is. This runs once at initialisation; OnEstCompletionDateTimeChanged does
-            // not recompute it.
-            IsTaskOverdue = EstCompletionDateTime != null ? EstCompletionDateTime.Value < DateTime.Now.Date : false;
-
-            if (Entity != null)
-            {
-                // Must run before IsParent is computed, because IsParent reads ChildDetail.
-                AddChildren(Entity.ChildDetail);
-            }
-            // Set once here. Later changes to ChildDetail do not update it.
-            IsParent = ChildDetail != null && ChildDetail.Any();
-            PermitsCallout = new OfficeMOCPermitsCallout(NavigationContext, MtdId);
-            OnTaskBreakDownDetailInitialised();
-            InitialiseRowGuid();
-            // Set before the messengers are registered and before the linked collections are
-            // created.
-            IsInitialized = true;
-            RegisterMessengers();
-            LinkedDefects = new SpecialisedObservableCollection<LinkedDefectWorkOrderDetailViewModel>(NavigationContext);
-            LinkedJobs = new SpecialisedObservableCollection<LinkedJsaDetailViewModel>(NavigationContext);
-            TaskPermits = new SpecialisedObservableCollection<OfficeMOCTaskPermitViewModel>(NavigationContext);
-            Requisitions = new SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel>(NavigationContext);
-            WorkOrders = new SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel>(NavigationContext);
-            InitialiseDefectList();
-            InitialiseJSAList();
-            InitialiseRequisitionList();
-            InitialiseWorkOrderList();
-            InitialiseTaskPermits();
-            InitialiseCheckList();
-            // Runs after InitialiseCheckList so that the list is rebuilt from the entity.
-            RefreshCheckList();
-            // Rebuilds TaskPermits from the entity's permits.
-            RefreshTaskPermits();
-
         }
 
         /// <summary>
@@ -127,12 +66,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // either name changes.
             RaisePropertyChanged(() => CrewFullName);
             ExternalChanges = RaiseCommandChanges;
-        }
-
-        private void OnCrewLastNameChanged()
-        {
-            RaisePropertyChanged(() => CrewFullName);
-            RaiseExternalChanges();
         }
 
         private void OnRankIdChanged()
@@ -462,13 +395,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => LinkedDefects, ref _linkedDefects, value); }
         }
 
-        /// <summary>
-        /// A loaded collection with any non-deleted item gives true. Otherwise the stored
-        /// AttachmentCount decides, so a loaded list where every item is deleted can still report
-        /// true.
-        /// </summary>
-        public bool HasAttachments => (Attachments != null && Attachments.Count(item => !item.IsDeleted) > 0) ? true : AttachmentCount > 0;
-
         public Lookup SelectedRole
         {
             get { return _selectedRole; }
@@ -487,90 +413,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _attachments; }
             set { Set(() => Attachments, ref _attachments, value); }
-        }
-
-        /// <summary>
-        /// Gives a value only when the entity has a CrewId. For example, "First" and "Last" give
-        /// "First, Last". If only one name is present, that name alone is returned. If both are
-        /// blank, the result is null.
-        /// </summary>
-        public string CrewFullName
-        {
-            get
-            {
-                if (Entity != null && !string.IsNullOrWhiteSpace(Entity.CrewId))
-                {
-                    var isValidFirst = !string.IsNullOrWhiteSpace(CrewForeName);
-                    var isValidLast = !string.IsNullOrWhiteSpace(CrewLastName);
-                    if (isValidFirst && isValidLast)
-                    {
-                        return CrewForeName + ", " + CrewLastName;
-                    }
-
-                    if (isValidFirst)
-                    {
-                        return CrewForeName;
-                    }
-
-                    if (isValidLast)
-                    {
-                        return CrewLastName;
-                    }
-                }
-                return null;
-            }
-        }
-
-        public string FullName
-        {
-            get
-            {
-                // When either a CrewId or a TempCrewId is set, the crew name fields are used, even
-                // for a temporary crew member. Otherwise the third-party Forename and Surname are
-                // used. The format is the same as CrewFullName, and the result is null when the
-                // chosen pair is blank.
-                if (!string.IsNullOrWhiteSpace(CrewId) || !string.IsNullOrWhiteSpace(TempCrewId))
-                {
-                    var isValidFirst = !string.IsNullOrWhiteSpace(CrewForeName);
-                    var isValidLast = !string.IsNullOrWhiteSpace(CrewLastName);
-                    if (isValidFirst && isValidLast)
-                    {
-                        return CrewForeName + ", " + CrewLastName;
-                    }
-
-                    if (isValidFirst)
-                    {
-                        return CrewForeName;
-                    }
-
-                    if (isValidLast)
-                    {
-                        return CrewLastName;
-                    }
-
-                }
-                else
-                {
-                    var isValidFirst = !string.IsNullOrWhiteSpace(Forename);
-                    var isValidLast = !string.IsNullOrWhiteSpace(Surname);
-                    if (isValidFirst && isValidLast)
-                    {
-                        return Forename + ", " + Surname;
-                    }
-
-                    if (isValidFirst)
-                    {
-                        return Forename;
-                    }
-
-                    if (isValidLast)
-                    {
-                        return Surname;
-
-                    }
-                }
-                return null;
-            }
         }
 
         public int SequenceNo
@@ -649,163 +491,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _isPendingTaskWithRequisition; }
             set { Set(() => IsPendingTaskWithRequisition, ref _isPendingTaskWithRequisition, value); }
-        }
-
-        public RelayCommand ViewCompletedTaskCommand
-        {
-            // Each command is created on first access and then reused, so its CanExecute delegate
-            // is bound once.
-            get { return _viewCompletedTaskCommand ?? (_viewCompletedTaskCommand = new RelayCommand(ViewCompletedTask)); }
-        }
-
-        public RelayCommand EditPermitCommand
-        {
-            get { return _editPermitCommand ?? (_editPermitCommand = new RelayCommand(EditPermit, CanEditPermit)); }
-        }
-
-        public RelayCommand<TaskLinkType> ToggleLinksCommand
-        {
-            get { return _toggleLinksCommand ?? (_toggleLinksCommand = new RelayCommand<TaskLinkType>(ToggleLinks)); }
-        }
-
-        public RelayCommand LinkCommand
-        {
-            get { return _linkCommand ?? (_linkCommand = new RelayCommand(Link, CanLink)); }
-        }
-
-        public RelayCommand UnlinkCommand
-        {
-            get { return _unlinkCommand ?? (_unlinkCommand = new RelayCommand(Unlink, CanUnlink)); }
-        }
-
-        public RelayCommand OpenAttachmentsCommand
-        {
-            get { return _openAttachmentsCommand ?? (_openAttachmentsCommand = new RelayCommand(OpenAttachments, CanOpenAttachments)); }
-        }
-
-        public RelayCommand OpenPermitsCommand
-        {
-            get { return _openPermitsCommand ?? (_openPermitsCommand = new RelayCommand(OpenPermits, CanOpenPermits)); }
-        }
-
-        public RelayCommand OpenDefectManagerCommand
-        {
-            get { return _openDefectManagerCommand ?? (_openDefectManagerCommand = new RelayCommand(OpenDefects)); }
-        }
-
-        public RelayCommand OpenRequisitionCommand
-        {
-            get { return _openRequisitionCommand ?? (_openRequisitionCommand = new RelayCommand(OpenRequisition)); }
-        }
-
-        public RelayCommand OpenJSACommand
-        {
-            get { return _openJSACommand ?? (_openJSACommand = new RelayCommand(OpenJSA)); }
-        }
-
-        public RelayCommand OpenWorkOrderCommand
-        {
-            get { return _openWorkOrderCommand ?? (_openWorkOrderCommand = new RelayCommand(OpenWorkOrders)); }
-        }
-
-        public RelayCommand ManageActionCommand
-        {
-            get { return _manageActionCommand ?? (_manageActionCommand = new RelayCommand(ManageAction)); }
-        }
-
-        /// <summary>
-        /// Creates a blank entity. This constructor and the next one skip OnCreated, so SequenceNo
-        /// continues from whatever _seqnumber currently holds.
-        /// </summary>
-        public OfficeMOCTaskBreakDownDetailViewModel(INavigationContext context, Action<OfficeMOCTaskBreakDownDetailViewModel> selectionChange) : base(new OfficeMOCTaskBreakDownDetail(), context, false, true)
-
-        {
-            _selectionChangedAction = selectionChange;
-            _isFromEscalate = true;
-            OnInitialised();
-        }
-
-        /// <summary>
-        /// Wraps an existing entity. Its children are wrapped during OnInitialised through
-        /// AddChildren.
-        /// </summary>
-        public OfficeMOCTaskBreakDownDetailViewModel(INavigationContext context, Action<OfficeMOCTaskBreakDownDetailViewModel> selectionChange, OfficeMOCTaskBreakDownDetail entity, bool isSetStarMarkDirty) : base(entity, context, isSetStarMarkDirty, true)
-        {
-            _selectionChangedAction = selectionChange;
-            _isFromEscalate = true;
-            OnInitialised();
-        }
-
-        /// <summary>
-        /// Walks the whole subtree depth first and sets every descendant's flag directly. None of
-        /// the descendants invoke the selection callback. Each node, leaves included, also clears
-        /// its own IsGroupItemSelected.
-        /// </summary>
-        public void ResetChildTaskAsynchronously(bool value)
-        {
-            if (ChildDetail != null && ChildDetail.Any())
-            {
-                foreach (var item in ChildDetail)
-                {
-                    item.ResetTaskAsynchronously(value);
-                    item.ResetChildTaskAsynchronously(value);
-                }
-
-            }
-            IsGroupItemSelected = false;
-        }
-
-        /// <summary>
-        /// Bypasses the IsTaskSelected setter. The dirty mark is added only on a real change, but
-        /// the property change is raised every time.
-        /// </summary>
-        public void ResetTaskAsynchronously(bool value)
-        {
-            if (!object.Equals(_isTaskSelected, value))
-            {
-                AddConditionalIsDirty();
-            }
-            _isTaskSelected = value;
-            RaisePropertyChanged(() => IsTaskSelected);
-        }
-
-        private void RefreshTaskPermits()
-        {
-            InitialiseTaskPermits();
-            if (Entity != null && Entity.TaskPermits != null && Entity.TaskPermits.Any())
-            {
-                // Each permit wrapper reports its own edits through this screen's
-                // RaiseExternalChanges.
-                TaskPermits.AddRange(Entity.TaskPermits.Select(permit => new OfficeMOCTaskPermitViewModel(permit, NavigationContext) { ExternalChanges = RaiseExternalChanges }));
-            }
-        }
-
-        /// <summary>
-        /// Only children that are dirty are validated. A clean child is skipped, and so are its
-        /// descendants, even if some of them are dirty.
-        /// </summary>
-        public override bool Validate()
-        {
-            bool isValid = true;
-
-            if (ChildDetail != null && ChildDetail.Any())
-            {
-                var childrenList = ChildDetail.Where(x => x.IsDirty);
-                if (childrenList != null && childrenList.Any())
-                {
-
-                    childrenList.ToList().ForEach(delegate (OfficeMOCTaskBreakDownDetailViewModel child)
-                {
-                    // The child is evaluated before the accumulated flag. If the order were
-                    // reversed, && would short-circuit, and children after the first failure would
-                    // never be validated.
-                    isValid = child.Validate() && isValid;
-                });
-                }
-            }
-            // Base validation runs before isValid is checked, so it runs even when a child has
-            // already failed.
-            return base.Validate() && isValid;
         }
 
 

@@ -8,12 +8,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// View model for one oil record item. Besides the entity fields, it exposes a display label
     /// made of the item number and description.
     /// </summary>
-    public class OilItemsViewModel : BaseEntityWrapper<OilItems>
+    public partial class OilItemsViewModel : BaseEntityWrapper<OilItems>
     {
-        /// <summary>
-        /// Display only and not stored on the entity.
-        /// </summary>
-        private string _enoItemDesciption;
         public string EnoItemDescription
         {
             get { return _enoItemDesciption; }
@@ -151,41 +147,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// Nullable. The label is built only when it has a value.
-        /// </summary>
-        public decimal? EnoItemNo
-        {
-            get { return this.Entity?.EnoItemNo; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.EnoItemNo, value))
-                    {
-                        this.Entity.EnoItemNo = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => EnoItemNo);
-                }
-            }
-        }
-        public bool? IsLatLongApplicable
-        {
-            get { return this.Entity?.IsLatLongApplicable; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.IsLatLongApplicable, value))
-                    {
-                        this.Entity.IsLatLongApplicable = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => IsLatLongApplicable);
-                }
-            }
-        }
         public string EnoCode
         {
             get { return this.Entity?.EnoCode; }
@@ -227,21 +188,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Skips the base setup, so there is no entity and no label.
         /// </summary>
         public OilItemsViewModel() { }
-
-        /// <summary>
-        /// The label is built once at construction and is not refreshed when EnoItemNo or
-        /// EnoDescription change later. It stays null if either is missing. For example, item 12
-        /// with description "Collection" gives "12 - Collection".
-        /// </summary>
-        private void OnInitialised()
-        {
-            if (EnoItemNo != null && EnoItemNo.HasValue && !string.IsNullOrWhiteSpace(EnoDescription))
-            {
-                // Decimal ToString uses the current culture and keeps trailing zeros, so 3.10
-                // shows as "3.10", or as "3,10" where a comma is the decimal separator.
-                EnoItemDescription = EnoItemNo.ToString() + " - " + EnoDescription;
-            }
-        }
         #endregion
 
     }

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an OnboardCrewMemberDetail for binding. Every setter follows one pattern: it writes
     /// through to the entity, marks dirty only on a real change, and then notifies.
     /// </summary>
-    public class OnboardCrewMemberDetailViewModel : BaseEntityWrapper<OnboardCrewMemberDetail>
+    public partial class OnboardCrewMemberDetailViewModel : BaseEntityWrapper<OnboardCrewMemberDetail>
     {
         public String WrkId
         {
@@ -138,65 +138,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => RankShortCode);
-                }
-            }
-        }
-
-        public DateTime? StartDate
-        {
-            get => Entity?.StartDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    // A null value against a stored date counts as a change, because Equals(null)
-                    // is false. DateTime.Equals compares ticks and ignores Kind, so the same ticks
-                    // with a different Kind count as unchanged.
-                    if (!(Entity.StartDate?.Equals(value) ?? value == default(DateTime?)))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-
-        public DateTime? EndDate
-        {
-            get => Entity?.EndDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(Entity.EndDate?.Equals(value) ?? value == default(DateTime?)))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => EndDate);
-                }
-            }
-        }
-
-        public Boolean? IsActive
-        {
-            get => Entity?.IsActive;
-            set
-            {
-                if (Entity != null)
-                {
-                    // A stored true or false against null counts as a change, so clearing IsActive
-                    // marks the record dirty. Null against null does not.
-                    if (!(Entity.IsActive?.Equals(value) ?? value == default(Boolean?)))
-                    {
-                        Entity.IsActive = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => IsActive);
                 }
             }
         }
@@ -361,14 +302,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public OnboardCrewMemberDetailViewModel()
         {
         }
-
-        /// <summary>
-        /// This is a public field, not an event. Assigning it replaces any earlier handler, and it
-        /// may be null.
-        /// </summary>
-        public Action OnSelected;
-
-        private bool _isSelected;
         /// <summary>
         /// Selection is view state only. It is kept in this wrapper, never written to the entity,
         /// and never marks the record dirty.

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an onboard crew member detail record for editing; each setter writes through to the
     /// entity and marks the wrapper dirty only when the value actually differs.
     /// </summary>
-    public class OnboardCrewMemberDetailViewModel : BaseEntityWrapper<OnboardCrewMemberDetail>
+    public partial class OnboardCrewMemberDetailViewModel : BaseEntityWrapper<OnboardCrewMemberDetail>
     {
         public Action OnSelected;
         private bool _isSelected;

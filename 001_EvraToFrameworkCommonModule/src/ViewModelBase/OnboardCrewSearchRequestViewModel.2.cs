@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an OnboardCrewSearchRequest so a screen can edit the search criteria. Edits go
     /// straight into the request entity.
     /// </summary>
-    public class OnboardCrewSearchRequestViewModel : BaseEntityWrapper<OnboardCrewSearchRequest>
+    public partial class OnboardCrewSearchRequestViewModel : BaseEntityWrapper<OnboardCrewSearchRequest>
     {
         public String LastName
         {
@@ -109,26 +109,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime? TransactionDate
-        {
-            get => Entity?.TransactionDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    // A null value against a stored date counts as a change. Dates that differ
-                    // only in Kind compare equal, because DateTime.Equals ignores Kind.
-                    if (!(Entity.TransactionDate?.Equals(value) ?? value == default(DateTime?)))
-                    {
-                        Entity.TransactionDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => TransactionDate);
-                }
-            }
-        }
-
         public String DepId
         {
             get => Entity?.DepId;
@@ -143,24 +123,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => DepId);
-                }
-            }
-        }
-
-        public DateTime? AsOnEndDate
-        {
-            get => Entity?.AsOnEndDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(Entity.AsOnEndDate?.Equals(value) ?? value == default(DateTime?)))
-                    {
-                        Entity.AsOnEndDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => AsOnEndDate);
                 }
             }
         }

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an onboard crew search request; date changes flag unsaved edits only when the value
     /// really changes.
     /// </summary>
-    public class OnboardCrewSearchRequestViewModel : BaseEntityWrapper<OnboardCrewSearchRequest>
+    public partial class OnboardCrewSearchRequestViewModel : BaseEntityWrapper<OnboardCrewSearchRequest>
     {
         public DateTime? TransactionDate
         {

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an OnboardSeniorOfficer for binding. Setters write into the entity, mark dirty only on
     /// a real change, and always notify while an entity exists.
     /// </summary>
-    public class OnboardSeniorOfficerViewModel : BaseEntityWrapper<OnboardSeniorOfficer>
+    public partial class OnboardSeniorOfficerViewModel : BaseEntityWrapper<OnboardSeniorOfficer>
     {
         public String CrewId
         {
@@ -166,44 +166,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public String FullName
         {
             get => Entity?.FullName;
-        }
-
-        public DateTime? JoiningDate
-        {
-            get => Entity?.JoiningDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    // A null value against a stored date counts as a change. Dates with equal
-                    // ticks but a different Kind count as unchanged.
-                    if (!(Entity.JoiningDate?.Equals(value) ?? value == default(DateTime?)))
-                    {
-                        Entity.JoiningDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => JoiningDate);
-                }
-            }
-        }
-
-        public DateTime? ReliefDueDate
-        {
-            get => Entity?.ReliefDueDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(Entity.ReliefDueDate?.Equals(value) ?? value == default(DateTime?)))
-                    {
-                        Entity.ReliefDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => ReliefDueDate);
-                }
-            }
         }
 
         public OnboardSeniorOfficerViewModel(OnboardSeniorOfficer entity, INavigationContext context) : this(entity, context, true)

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an onboard senior officer record; joining and relief due dates follow the same
     /// write-through and dirty rules.
     /// </summary>
-    public class OnboardSeniorOfficerViewModel : BaseEntityWrapper<OnboardSeniorOfficer>
+    public partial class OnboardSeniorOfficerViewModel : BaseEntityWrapper<OnboardSeniorOfficer>
     {
         public DateTime? JoiningDate
         {

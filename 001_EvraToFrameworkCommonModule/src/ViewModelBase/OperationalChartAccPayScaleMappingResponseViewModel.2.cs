@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Every property here keeps the same rule: without an entity, reads give the type default and
     /// writes are dropped silently.
     /// </summary>
-    public class OperationalChartAccPayScaleMappingResponseViewModel : BaseEntityWrapper<OperationalChartAccPayScaleMappingResponse>
+    public partial class OperationalChartAccPayScaleMappingResponseViewModel : BaseEntityWrapper<OperationalChartAccPayScaleMappingResponse>
     {
         public System.String CtdCtsMappingId
         {
@@ -86,44 +86,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// A nullable flag has three states. Object.Equals treats null and false as different, so
-        /// moving from false to null still marks the record dirty.
-        /// </summary>
-        public System.Boolean? IsAllRanksMarked
-        {
-            // default(bool?) is null, not false, so with no entity a bound checkbox sees an unset
-            // value rather than an unchecked one.
-            get { return Entity != null ? Entity.IsAllRanksMarked : default(System.Boolean ?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IsAllRanksMarked, value))
-                    {
-                        Entity.IsAllRanksMarked = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsAllRanksMarked);
-                }
-            }
-        }
-        public System.Boolean? IsAllNationlitiesMarked
-        {
-            get { return Entity != null ? Entity.IsAllNationlitiesMarked : default(System.Boolean ?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IsAllNationlitiesMarked, value))
-                    {
-                        Entity.IsAllNationlitiesMarked = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsAllNationlitiesMarked);
-                }
-            }
-        }
         public System.String RankCategoryNatMappingId
         {
             get { return Entity != null ? Entity.RankCategoryNatMappingId : default(System.String); }
@@ -185,64 +147,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => NationalityId);
-                }
-            }
-        }
-        public System.Boolean? IsRankCategoryNatMappingActive
-        {
-            get { return Entity != null ? Entity.IsRankCategoryNatMappingActive : default(System.Boolean ?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IsRankCategoryNatMappingActive, value))
-                    {
-                        Entity.IsRankCategoryNatMappingActive = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsRankCategoryNatMappingActive);
-                }
-            }
-        }
-        /// <summary>
-        /// Setting this only changes the flag and the dirty state. Nothing in this class removes
-        /// the row.
-        /// </summary>
-        public System.Boolean? IsMarkedForDelete
-        {
-            get { return Entity != null ? Entity.IsMarkedForDelete : default(System.Boolean ?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IsMarkedForDelete, value))
-                    {
-                        Entity.IsMarkedForDelete = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsMarkedForDelete);
-                }
-            }
-        }
-        /// <summary>
-        /// Boxed decimals compare by numeric value and ignore trailing zeros. Entering 1.00 over a
-        /// stored 1.0 counts as equal, so nothing is marked dirty and the entity keeps 1.0.
-        /// </summary>
-        public System.Decimal? SequenceNumber
-        {
-            get { return Entity != null ? Entity.SequenceNumber : default(System.Decimal ?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // When the value is equal, the assignment is skipped, so the entity keeps its
-                    // existing value and scale.
-                    if (!Object.Equals(Entity.SequenceNumber, value))
-                    {
-                        Entity.SequenceNumber = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SequenceNumber);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a pay-scale mapping response. All flags are nullable, so null, true and false are
     /// three distinct states, and moving between null and false counts as an edit.
     /// </summary>
-    public class OperationalChartAccPayScaleMappingResponseViewModel : BaseEntityWrapper<OperationalChartAccPayScaleMappingResponse>
+    public partial class OperationalChartAccPayScaleMappingResponseViewModel : BaseEntityWrapper<OperationalChartAccPayScaleMappingResponse>
     {
         #region Properties
         /// <summary>

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Pairs one purchase order line with its invoice line and carries the warning level from
     /// comparing them. The same null-entity and dirty rules apply as in the other wrappers.
     /// </summary>
-    public class OrderInvoiceComparatorDetailViewModel : BaseEntityWrapper<OrderInvoiceComparatorDetail>
+    public partial class OrderInvoiceComparatorDetailViewModel : BaseEntityWrapper<OrderInvoiceComparatorDetail>
     {
         public EvraTo.DataServices.Shared.Contracts.Accounts.ComparatorInvoiceDetail ComparatorInvoiceDetail
         {
@@ -50,27 +50,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ComparatorOrderDetail);
-                }
-            }
-        }
-        public EvraTo.DataServices.Shared.Enumerations.Accounts.WarningPriority ComparatorWarningPriority
-        {
-            // The stored value is cast to WarningPriority on read. With no entity, the result is
-            // the enum's zero value, which a binding cannot tell apart from a real zero-valued
-            // priority.
-            get { return Entity != null ? (EvraTo.DataServices.Shared.Enumerations.Accounts.WarningPriority)Entity.ComparatorWarningPriority : default(EvraTo.DataServices.Shared.Enumerations.Accounts.WarningPriority); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.ComparatorWarningPriority, value))
-                    {
-                        Entity.ComparatorWarningPriority = value;
-                        // Only a differing value marks the record dirty. The notice below fires
-                        // either way.
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ComparatorWarningPriority);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps an OrderInvoiceComparatorDetail.
     /// </summary>
-    public class OrderInvoiceComparatorDetailViewModel : BaseEntityWrapper<OrderInvoiceComparatorDetail>
+    public partial class OrderInvoiceComparatorDetailViewModel : BaseEntityWrapper<OrderInvoiceComparatorDetail>
     {
         #region Properties
         /// <summary>

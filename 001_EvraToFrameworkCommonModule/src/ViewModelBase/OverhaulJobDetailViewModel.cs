@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Edit model for an overhaul job's last completion and next due values; every write goes
     /// through the wrapped entity and marks it dirty only on a real change.
     /// </summary>
-    public class OverhaulJobDetailViewModel : BaseEntityWrapper<OverhaulJobDetail>
+    public partial class OverhaulJobDetailViewModel : BaseEntityWrapper<OverhaulJobDetail>
     {
         #region Public Properties
         public DateTime LastCompletedDate

@@ -13,17 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a PMSRequest that changes a job description. Both descriptions are kept as HTML, and
     /// owners are notified of comment and new-description edits.
     /// </summary>
-    public class PMSRequestViewModel : BaseEntityWrapper<PMSRequest>
+    public partial class PMSRequestViewModel : BaseEntityWrapper<PMSRequest>
     {
-        #region Event
 
-        /// <summary>
-        /// Public Action fields, not events, so any holder can replace or invoke them.
-        /// ExternalChanges fires after Comments really changes, and NewJobDescriptionChanged after
-        /// NewJobDescription really changes.
-        /// </summary>
-        public Action ExternalChanges;
-        public Action NewJobDescriptionChanged;
+        #region Event
 
         #endregion
 
@@ -56,25 +49,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PMSRequestViewModel() { }
 
         #endregion
-
         #region Events
-
-        private void OnInitialised()
-        {
-            // Runs before the HTML conversion below, so it compares the descriptions as stored. A
-            // plain-text old description and an HTML new one with the same wording compare
-            // unequal.
-            CheckIfHasSameJobDescription();
-
-            // Text already starting with "<!DOCTYPE html" is left as is; the check is
-            // case-sensitive and ignores nothing before it. It writes to Entity directly, so it
-            // marks nothing dirty and raises no notifications or NewJobDescriptionChanged.
-            if(!string.IsNullOrWhiteSpace(OldJobDescription) && !OldJobDescription.StartsWith("<!DOCTYPE html"))
-                Entity.OldJobDescription = SharedFunctions.GetJobDescriptionInHtmlFormat(Entity.OldJobDescription);
-
-            if(!string.IsNullOrWhiteSpace(NewJobDescription) && !NewJobDescription.StartsWith("<!DOCTYPE html"))
-                Entity.NewJobDescription = SharedFunctions.GetJobDescriptionInHtmlFormat(Entity.NewJobDescription);
-        }
 
         private void OnNewJobDescriptionChanged()
         {
@@ -281,8 +256,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        private bool _hasSameJobDescription;
         public bool HasSameJobDescription
         {
             get { return _hasSameJobDescription; }
@@ -290,64 +263,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region Methods
-        /// <summary>
-        /// Converts both descriptions to plain text through Telerik's HTML import and text export.
-        /// Returns false only when the old one has visible text and the new one yields only
-        /// whitespace. A blank old description always passes.
-        /// </summary>
-        public bool CheckIfNewJobDescriptionIsValid()
-        {
-            if(!string.IsNullOrWhiteSpace(OldJobDescription))
-            {
-                ITextBasedDocumentFormatProvider txtFormatProvider = new TxtFormatProvider();
-                HtmlFormatProvider htmlFormatProvider = new HtmlFormatProvider();
-
-                string oldTxtDescription = txtFormatProvider.Export(htmlFormatProvider.Import(GetHtmlFormatDescription(OldJobDescription)));
-
-                string newTxtDescription = txtFormatProvider.Export(htmlFormatProvider.Import(GetHtmlFormatDescription(NewJobDescription)));
-
-                if (!string.IsNullOrWhiteSpace(oldTxtDescription) && string.IsNullOrWhiteSpace(newTxtDescription))
-                    return false;
-            }
-
-            return true;
-        }
-
-        /// <summary>
-        /// Returns an empty string for null or blank input, so the HTML import never gets null.
-        /// </summary>
-        private string GetHtmlFormatDescription(string description)
-        {
-            if(!string.IsNullOrWhiteSpace(description))
-                return SharedFunctions.GetJobDescriptionInHtmlFormat(description);
-
-            return string.Empty;
-        }
-
-        /// <summary>
-        /// Sets the flag only when both descriptions are non-blank; otherwise it keeps its previous
-        /// value, false when new. The comparison is ordinal and case-sensitive. It is called only
-        /// during construction, so later edits do not update the flag.
-        /// </summary>
-        private void CheckIfHasSameJobDescription()
-        {
-            if(!string.IsNullOrWhiteSpace(OldJobDescription) && !string.IsNullOrWhiteSpace(NewJobDescription))
-            {
-                HasSameJobDescription = OldJobDescription.Equals(NewJobDescription);
-            }      
-        }
-
-        private void RaiseNewJobDescriptionChanged()
-        {
-            NewJobDescriptionChanged?.Invoke();
-        }
-
-        private void RaiseExternalChanges()
-        {
-            ExternalChanges?.Invoke();
-        }
 
         /// <summary>
         /// Drops the owners' delegates before the base cleanup, so this view model stops keeping

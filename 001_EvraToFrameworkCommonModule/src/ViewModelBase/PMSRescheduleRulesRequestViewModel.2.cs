@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// The view model class that represents PMSRescheduleRulesRequest
     /// </summary>
-    public class PMSRescheduleRulesRequestViewModel : BaseEntityWrapper<PMSRescheduleRulesRequest>
+    public partial class PMSRescheduleRulesRequestViewModel : BaseEntityWrapper<PMSRescheduleRulesRequest>
     {
 
         #region Entity Properties
@@ -61,30 +61,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => IsCritical);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or Sets IntervalValue
-        /// </summary>
-        public Int32? IntervalValue
-        {
-            get { return (Entity == null ? default(Nullable<Int32>) : Entity.IntervalValue); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // For example, 12 replaced by 12 is no change, 12 replaced by null is a
-                    // change, and so is null replaced by 0.
-                    if (!Object.Equals(Entity.IntervalValue, value))
-                    {
-                        // Stored as given; this setter applies no range check, so 0 or a negative
-                        // interval is accepted.
-                        Entity.IntervalValue = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => IntervalValue);
                 }
             }
         }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Edit model for the interval of a maintenance reschedule rule request; changes are ignored
     /// while no Entity is attached.
     /// </summary>
-    public class PMSRescheduleRulesRequestViewModel : BaseEntityWrapper<PMSRescheduleRulesRequest>
+    public partial class PMSRescheduleRulesRequestViewModel : BaseEntityWrapper<PMSRescheduleRulesRequest>
     {
         #region Public Properties
         public int? IntervalValue

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// The view model class that represents PMSRescheduleRulesResponse
     /// </summary>
-    public class PMSRescheduleRulesResponseViewModel : BaseEntityWrapper<PMSRescheduleRulesResponse>
+    public partial class PMSRescheduleRulesResponseViewModel : BaseEntityWrapper<PMSRescheduleRulesResponse>
     {
 
         #region Entity Properties
@@ -57,118 +57,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => IsCritical);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or Sets FromValue
-        /// </summary>
-        public Int32? FromValue
-        {
-            get { return (Entity == null ? default(Nullable<Int32>) : Entity.FromValue); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // FromValue is set independently of ToValue and nothing here keeps From at or
-                    // below To, so 10 and 5 are both stored as given.
-                    if (!Object.Equals(Entity.FromValue, value))
-                    {
-                        Entity.FromValue = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => FromValue);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or Sets ToValue
-        /// </summary>
-        public Int32? ToValue
-        {
-            get { return (Entity == null ? default(Nullable<Int32>) : Entity.ToValue); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Uses the same change test as FromValue: null to 5 is a change, 5 to 5 is
-                    // not.
-                    if (!Object.Equals(Entity.ToValue, value))
-                    {
-                        Entity.ToValue = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => ToValue);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or Sets Value
-        /// </summary>
-        public Int32? Value
-        {
-            get { return (Entity == null ? default(Nullable<Int32>) : Entity.Value); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Entity.Value is the stored field and value is the incoming one; only the
-                    // letter case separates them, so a rename must keep the two distinct.
-                    if (!Object.Equals(Entity.Value, value))
-                    {
-                        Entity.Value = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    // Raised for the property named Value, with the name taken from the lambda,
-                    // not from the setter's incoming value.
-                    this.RaisePropertyChanged(() => Value);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or Sets PercentValue
-        /// </summary>
-        public Int32? PercentValue
-        {
-            get { return (Entity == null ? default(Nullable<Int32>) : Entity.PercentValue); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Any integer is kept and no 0 to 100 bound applies here, so 150 or -5 is
-                    // stored as given.
-                    if (!Object.Equals(Entity.PercentValue, value))
-                    {
-                        Entity.PercentValue = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => PercentValue);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or Sets MonthsValue
-        /// </summary>
-        public Int32? MonthsValue
-        {
-            get { return (Entity == null ? default(Nullable<Int32>) : Entity.MonthsValue); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Months are stored as a plain count; this setter does no conversion to or
-                    // from a date.
-                    if (!Object.Equals(Entity.MonthsValue, value))
-                    {
-                        Entity.MonthsValue = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => MonthsValue);
                 }
             }
         }

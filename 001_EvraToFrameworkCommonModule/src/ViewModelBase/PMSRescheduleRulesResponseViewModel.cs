@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Edit model for a reschedule rule response; each setter updates the entity only when one is
     /// attached and marks it dirty only on a real change.
     /// </summary>
-    public class PMSRescheduleRulesResponseViewModel : BaseEntityWrapper<PMSRescheduleRulesResponse>
+    public partial class PMSRescheduleRulesResponseViewModel : BaseEntityWrapper<PMSRescheduleRulesResponse>
     {
         #region Public Properties
         /// <summary>

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a POSBunkeringFuelDetailRequest for binding. It holds the vessel, oil type and the ids
     /// a bunkering detail query needs, and declares no validation rules.
     /// </summary>
-    public class POSBunkeringFuelDetailRequestViewModel : BaseEntityWrapper<POSBunkeringFuelDetailRequest>
+    public partial class POSBunkeringFuelDetailRequestViewModel : BaseEntityWrapper<POSBunkeringFuelDetailRequest>
     {
               #region Properties
 
@@ -47,37 +47,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					}
 
 					this.RaisePropertyChanged(() => VesselId);
-				}
-			}
-		}
-
-        /// <summary>
-		/// Gets or sets the bunkerOilType.
-		/// </summary>
-		public DataServices.Shared.Enumerations.Vessel.VesselBunkerOilType BunkerOilType
-		{
-			get
-			{
-				// The entity value is cast to VesselBunkerOilType on read. With no entity the
-				// result is the enum's default, the member whose underlying value is zero.
-				return this.Entity == null ? default(DataServices.Shared.Enumerations.Vessel.VesselBunkerOilType) : (DataServices.Shared.Enumerations.Vessel.VesselBunkerOilType)this.Entity.BunkerOilType;
-			}
-			set
-			{
-				// The setter writes the enum value straight into the entity. Like the other
-				// setters, it does nothing when there is no entity.
-				if (this.Entity != null)
-				{
-					if (!global::System.Object.Equals(this.Entity.BunkerOilType, value))
-					{
-						this.Entity.BunkerOilType = value;
-						// Dirty marking happens only when Object.Equals reports a difference from
-						// the stored value.
-						this.AddConditionalIsDirty();
-					}
-
-					// Notification is raised whether or not the value changed.
-					this.RaisePropertyChanged(() => BunkerOilType);
 				}
 			}
 		}

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps a bunkering fuel request so only its oil type can be edited, with dirty tracking.
     /// </summary>
-    public class POSBunkeringFuelDetailRequestViewModel : BaseEntityWrapper<POSBunkeringFuelDetailRequest>
+    public partial class POSBunkeringFuelDetailRequestViewModel : BaseEntityWrapper<POSBunkeringFuelDetailRequest>
     {
         public VesselBunkerOilType BunkerOilType
         {

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a PcInventoryRequest for editing. Setters are ignored without an entity, mark dirty
     /// only on a real change, and notify on every assignment.
     /// </summary>
-    public class PcInventoryRequestViewModel : BaseEntityWrapper<PcInventoryRequest>
+    public partial class PcInventoryRequestViewModel : BaseEntityWrapper<PcInventoryRequest>
     {
 
         #region Public Properties
@@ -30,26 +30,6 @@ public UserMenuItem UserMenuFilter
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => UserMenuFilter);
-                }
-            }
-        }public bool? IsDeleted
-        {
-            get
-            {
-                // Null both when the entity is missing and when the stored flag is unset, so a
-                // binding cannot tell the two apart.
-                return Entity?.IsDeleted;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsDeleted, value))
-                    {
-                        Entity.IsDeleted = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsDeleted);
                 }
             }
         }public string PciName

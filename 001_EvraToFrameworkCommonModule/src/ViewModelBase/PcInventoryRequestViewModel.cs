@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps a PC inventory request; only the deleted flag is exposed here.
     /// </summary>
-    public class PcInventoryRequestViewModel : BaseEntityWrapper<PcInventoryRequest>
+    public partial class PcInventoryRequestViewModel : BaseEntityWrapper<PcInventoryRequest>
     {
         public bool? IsDeleted
         {

@@ -13,13 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a PendingComponentResponse and adds a command that opens the add-or-edit screen for
     /// the referenced component on its vessel.
     /// </summary>
-    public class PendingComponentResponseViewModel : BaseEntityWrapper<PendingComponentResponse>
+    public partial class PendingComponentResponseViewModel : BaseEntityWrapper<PendingComponentResponse>
     {
 
         #region Private Fields
-
-        private string _actionName;
-        private RelayCommand _viewCommand;
         #endregion
 
         #region Public Properties
@@ -134,24 +131,6 @@ public string VesselId
                     RaisePropertyChanged(() => RequstedBy);
                 }
             }
-        }public DateTime? RequestedOn
-        {
-            get
-            {
-                return Entity?.RequestedOn;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RequestedOn, value))
-                    {
-                        Entity.RequestedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RequestedOn);
-                }
-            }
         }public string Status
         {
             get
@@ -206,24 +185,6 @@ public string VesselId
                     RaisePropertyChanged(() => ClosedBy);
                 }
             }
-        }public DateTime? ClosedOn
-        {
-            get
-            {
-                return Entity?.ClosedOn;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ClosedOn, value))
-                    {
-                        Entity.ClosedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ClosedOn);
-                }
-            }
         }public string RequestNumber
         {
             get
@@ -240,24 +201,6 @@ public string VesselId
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => RequestNumber);
-                }
-            }
-        }public decimal? SortIndex
-        {
-            get
-            {
-                return Entity?.SortIndex;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.SortIndex, value))
-                    {
-                        Entity.SortIndex = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SortIndex);
                 }
             }
         }public bool IsCritical
@@ -343,19 +286,6 @@ public string ActionName
             set { Set(() => ActionName, ref _actionName, value); }
         }
 
-        /// <summary>
-        /// Created on first access and cached until Cleanup, so every binding gets the same
-        /// instance.
-        /// </summary>
-        public RelayCommand ViewCommand
-        {
-            get
-            {
-                return _viewCommand ??
-                  (_viewCommand = new RelayCommand(View, CanView));
-            }
-        }
-
         #endregion
 
 
@@ -368,44 +298,6 @@ public string ActionName
         {
             // Always enabled. A missing component is handled inside View, which then does nothing.
             return true;
-        }
-
-        /// <summary>
-        /// Views this instance.
-        /// </summary>
-        private void View()
-        {
-            // Without a component id, no navigation happens and nothing is shown to the user.
-            if (!string.IsNullOrEmpty(ComponentId))
-            {
-                // Only the component id and the vessel are supplied. The other slots are null, and
-                // the two flags are fixed at true and false.
-                VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(
-                     ID,
-                        null,
-                        ComponentId,
-                        null,
-                        GetSelectedVessel(),
-                        null,
-                        true,
-                        false);
-            }
-
-        }
-
-        /// <summary>
-        /// Returns null when VesselId is blank, treating whitespace as blank here. View checks
-        /// ComponentId only for null or empty.
-        /// </summary>
-        private UserMenuItem GetSelectedVessel()
-        {
-            if (!string.IsNullOrWhiteSpace(VesselId))
-            {
-                // Builds a vessel-type menu item from this row's id and name for the navigation
-                // call.
-                return new UserMenuItem { Identifier = VesselId, DisplayText = VesselName, UserMenuItemType = UserMenuItemType.Vessel };
-            }
-            return null;
         }
 
         /// <summary>

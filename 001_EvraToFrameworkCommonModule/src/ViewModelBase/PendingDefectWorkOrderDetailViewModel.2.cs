@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a PendingDefectWorkOrderDetail. Adds read-only values for the pending list: the name
     /// to show and which review the work order needs.
     /// </summary>
-    public class PendingDefectWorkOrderDetailViewModel : BaseEntityWrapper<PendingDefectWorkOrderDetail>
+    public partial class PendingDefectWorkOrderDetailViewModel : BaseEntityWrapper<PendingDefectWorkOrderDetail>
     {
 
         #region Public Properties
@@ -183,81 +183,7 @@ public string VesId
                     RaisePropertyChanged(() => SystemAreaName);
                 }
             }
-        }public DateTime? CompletedDate
-        {
-            get
-            {
-                return Entity?.CompletedDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.CompletedDate, value))
-                    {
-                        Entity.CompletedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => CompletedDate);
-                }
-            }
-        }public DateTime? DueDate
-        {
-            get
-            {
-                return Entity?.DueDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DueDate);
-                }
-            }
-        }public DateTime? RescheduledDate
-        {
-            get
-            {
-                return Entity?.RescheduledDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RescheduledDate, value))
-                    {
-                        Entity.RescheduledDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RescheduledDate);
-                }
-            }
-        }public int? RescheduleCount
-        {
-            // Null both when there is no entity and when no count is stored.
-            get
-            {
-                return Entity?.RescheduleCount;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RescheduleCount, value))
-                    {
-                        Entity.RescheduleCount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RescheduleCount);
-                }
-            }
-        }
-        #endregion
+        }        #endregion
 
         #region Constructors
 public PendingDefectWorkOrderDetailViewModel(PendingDefectWorkOrderDetail entity, INavigationContext context) : this(entity, context, true)
@@ -285,13 +211,7 @@ public PendingDefectWorkOrderDetailViewModel(PendingDefectWorkOrderDetail entity
         }
 
         #endregion
-
         #region Public Computed Properties
-/// <summary>
-/// Falls back to HierarchyName when ComponentName is null or whitespace. For example, ComponentName
-/// "  " shows HierarchyName, and a non-blank ComponentName always wins.
-/// </summary>
-public string HierarchyComponent => string.IsNullOrWhiteSpace(ComponentName) ? HierarchyName : ComponentName;
 
         /// <summary>
         /// Evaluated on every read, not stored, so it always reflects the current StatusId.

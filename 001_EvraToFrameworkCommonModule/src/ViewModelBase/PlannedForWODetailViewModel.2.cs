@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a PlannedForWODetail for re-planning a work order. Reason and RequestedDueDate are
     /// validated against OriginalDueDate and MaxAllowedDays.
     /// </summary>
-    public class PlannedForWODetailViewModel : BaseEntityWrapper<PlannedForWODetail>
+    public partial class PlannedForWODetailViewModel : BaseEntityWrapper<PlannedForWODetail>
     {
         
         #region Constructors
@@ -146,40 +146,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime? RequestedDueDate
-        {
-            get { return Entity?.RequestedDueDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RequestedDueDate, value))
-                    {
-                        Entity.RequestedDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RequestedDueDate);
-                }
-            }
-        }
-
-        public DateTime OriginalDueDate
-        {
-            get { return Entity != null ? Entity.OriginalDueDate : default; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.OriginalDueDate, value))
-                    {
-                        Entity.OriginalDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OriginalDueDate);
-                }
-            }
-        }
-
         public string RequestedBy
         {
             get { return Entity != null ? Entity.RequestedBy : default; }
@@ -230,8 +196,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        private int _maxAllowedDays;
         /// <summary>
         /// Kept on the view model, not the entity, and setting it never marks the record dirty. It
         /// stays 0 until set, and with 0 every plan date after the due date fails the third date
@@ -244,63 +208,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region Methods
-
-        /// <summary>
-        /// Saves the entity passed in by the base save flow, which need not be the same reference
-        /// as Entity.
-        /// </summary>
-        protected override async Task<UpdateResponse<PlannedForWODetail>> ExecuteSave(PlannedForWODetail entity, CancellationToken token)
-        {
-            var result = await VMService.DataService.VesselServiceCoreAPI.PlannedForWorkOrder(entity, false, token);
-
-            return result;
-        }
 
         protected override string GetSuccessCreateMessage(PlannedForWODetail entity)
         {
             return "Work Order planned successfully.";
-        }
-
-        private void CreateValidations()
-        {
-            // Only a null or empty Reason fails. A reason made only of spaces passes.
-            AddPropertyValidation(() => Reason, () =>
-            {
-                if (string.IsNullOrEmpty(Reason))
-                {
-                    return "Reason and Justification cannot be blank.";
-                }
-
-                return string.Empty;
-            });
-
-            // Returning an empty string means the value is valid. With OriginalDueDate 10 Mar and
-            // MaxAllowedDays 30, 10 Mar or earlier fails, 11 Mar to 9 Apr passes, and 10 Apr
-            // fails.
-            AddPropertyValidation(() => RequestedDueDate, () =>
-            {
-                if (!RequestedDueDate.HasValue)
-                {
-                    return "Plan date cannot be blank.";
-                }
-                else if (RequestedDueDate.Value.Date <= OriginalDueDate.Date)
-                {
-                    // The lower bound compares dates only, so a plan date on the due day fails
-                    // whatever its time of day.
-                    return "Plan date should be greater than original due date.";
-                }
-                else if (RequestedDueDate.Value.Date > OriginalDueDate.AddDays(MaxAllowedDays))
-                {
-                    // The upper bound compares the plan date at midnight with OriginalDueDate plus
-                    // MaxAllowedDays, keeping its time. A plan date on that last day therefore
-                    // still passes.
-                    return string.Format("Re-planning a work order can only be done for {0} days beyond its due date.", MaxAllowedDays);
-                }
-
-                return string.Empty;
-            });
         }
 
         #endregion

@@ -13,15 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// and spares below minimum. Counts come from the wrapped entity. The eleven tiles are built
     /// once from those counts, and only by the entity-backed constructors.
     /// </summary>
-    public class PlannedMaintenanceViewModel : BaseEntityWrapper<PlannedMaintenance>
+    public partial class PlannedMaintenanceViewModel : BaseEntityWrapper<PlannedMaintenance>
     {
-        #region Public Fields
 
-        /// <summary>
-        /// Click handler, set by the owner after construction. Tiles reach it through ActionMethod,
-        /// so it can be assigned or replaced at any time without rebuilding them.
-        /// </summary>
-        public Action<LandingPageDetails> ActionCommandMethod;
+        #region Public Fields
 
         #endregion Public Fields
         /// <summary>
@@ -58,98 +53,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LandingPageDetails VesselApproval { get; set; }
 
         #endregion Public Properties
-
         #region Public Methods
-
-        public void ActionMethod(LandingPageDetails details)
-        {
-            // Null until the owner assigns it and again after Cleanup; a click in either state
-            // does nothing.
-            if (ActionCommandMethod != null)
-            {
-                this.ActionCommandMethod.Invoke(details);
-            }
-        }
-
-        /// <summary>
-        /// Clearing the handler first leaves any tile still held elsewhere inert, because its
-        /// delegate goes through ActionMethod and finds the handler null.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (ActionCommandMethod != null)
-            {
-                ActionCommandMethod = null;
-            }
-            // Tiles are null-checked because the parameterless constructor never builds them.
-            if (TechnicalPartsBelowMinimum != null)
-            {
-                TechnicalPartsBelowMinimum.Cleanup();
-                TechnicalPartsBelowMinimum = null;
-            }
-
-            if (OperationalPartsBelowMinimum != null)
-            {
-                OperationalPartsBelowMinimum.Cleanup();
-                OperationalPartsBelowMinimum = null;
-            }
-
-            if (CriticalDue != null)
-            {
-                CriticalDue.Cleanup();
-                CriticalDue = null;
-            }
-
-            if (CriticalOverdue != null)
-            {
-                CriticalOverdue.Cleanup();
-                CriticalOverdue = null;
-            }
-
-            if (CriticalOverduePeriod != null)
-            {
-                CriticalOverduePeriod.Cleanup();
-                CriticalOverduePeriod = null;
-            }
-
-            if (NonCriticalDue != null)
-            {
-                NonCriticalDue.Cleanup();
-                NonCriticalDue = null;
-            }
-
-            if (NonCriticalOverdue != null)
-            {
-                NonCriticalOverdue.Cleanup();
-                NonCriticalOverdue = null;
-            }
-
-            if (NonCriticalOverduePeriod != null)
-            {
-                NonCriticalOverduePeriod.Cleanup();
-                NonCriticalOverduePeriod = null;
-            }
-
-            if (ShipsWOPlanned != null)
-            {
-                ShipsWOPlanned.Cleanup();
-                ShipsWOPlanned = null;
-            }
-
-            if (OfficeApproval != null)
-            {
-                OfficeApproval.Cleanup();
-                OfficeApproval = null;
-            }
-
-            if (VesselApproval != null)
-            {
-                VesselApproval.Cleanup();
-                VesselApproval = null;
-            }
-
-            base.Cleanup();
-        }
 
         #endregion Public Methods
 
@@ -423,24 +327,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime? RunningHoursLastUpdatedDate
-        {
-            // Returns null when there is no entity. object.Equals treats two nulls as equal, so
-            // assigning null to a date that is already null does not mark the view model dirty.
-            get { return this.Entity == null ? default(DateTime?) : this.Entity.RunningHoursLastUpdatedDate; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.RunningHoursLastUpdatedDate, value))
-                    {
-                        this.Entity.RunningHoursLastUpdatedDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RunningHoursLastUpdatedDate);
-                }
-            }
-        }
         public int SpareBelowTechMinCount
         {
             // Feeds the TechnicalPartsBelowMinimum tile.
@@ -515,97 +401,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public PlannedMaintenanceViewModel()
         {
-        }
-
-        /// <summary>
-        /// Each tile's ValueData is copied from its count once, here. A count set afterwards does
-        /// not reach the tile. For example, a CriticalWODueCount of 3 gives CriticalDue.ValueData
-        /// 3, and it remains 3 even if CriticalWODueCount later becomes 5.
-        /// </summary>
-        private void OnInitialised()
-        { 
-            // Every tile shares ActionMethod, so Type is what lets the handler open the matching
-            // filtered view.
-            CriticalDue = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(CriticalWODueCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = PlannedMaintenanceType.CriticalDue,
-            };
-
-            CriticalOverdue = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(CriticalWOOverdueCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = PlannedMaintenanceType.CriticalOverdue,
-            };
-
-            NonCriticalDue = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(NonCriticalWODueCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = PlannedMaintenanceType.NonCriticalDue,
-            };
-
-            NonCriticalOverdue = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(NonCriticalWOOverdueCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = PlannedMaintenanceType.NonCriticalOverdue,
-            };
-
-            // The period tiles take the prior-overdue counts, not the overdue percentages.
-            CriticalOverduePeriod = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(CriticalWOPriorOverdueCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = PlannedMaintenanceType.CriticalOverduePeriod,
-            };
-
-            NonCriticalOverduePeriod = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(NonCriticalWOPriorOverdueCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = PlannedMaintenanceType.NonCriticalOverduePeriod,
-            };
-
-            ShipsWOPlanned = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(ShipsWOPlannedCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = PlannedMaintenanceType.ShipsWOPlanned,
-            };
-
-            // The two approval tiles take the work-order counts awaiting office and vessel
-            // approval.
-            OfficeApproval = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(WOAwaitingOfficeApprovalCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = PlannedMaintenanceType.OfficeApproval,
-            };
-
-            VesselApproval = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(WOAwaitingVesselApprovalCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = PlannedMaintenanceType.VesselApproval,
-            };
-
-            // The parts tiles take SpareBelowTechMinCount and SpareBelowOprMinCount respectively.
-            TechnicalPartsBelowMinimum = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(SpareBelowTechMinCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = PlannedMaintenanceType.TechnicalPartsBelowMinimum,
-            };
-
-            OperationalPartsBelowMinimum = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(SpareBelowOprMinCount),
-                CommandData = new Action<LandingPageDetails>(ActionMethod),
-                Type = PlannedMaintenanceType.OperationalPartsBelowMinimum,
-            };
         }
 
         #endregion Constructors

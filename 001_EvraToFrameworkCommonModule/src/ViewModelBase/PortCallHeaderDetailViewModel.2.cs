@@ -11,102 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// through to the entity, asks for dirty marking only when the value differs, and then notifies
     /// bindings.
     /// </summary>
-    public class PortCallHeaderDetailViewModel : BaseEntityWrapper<PortCallHeaderDetail>
+    public partial class PortCallHeaderDetailViewModel : BaseEntityWrapper<PortCallHeaderDetail>
     {
+
         #region Properties
-        public DateTime? EOSP
-        {
-            // With no entity this returns null, the same as an entity whose date is unset.
-            get { return Entity == null ? default(DateTime?) : Entity.EOSP; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks and ignores Kind. A value that differs only
-                    // in Kind therefore counts as unchanged and does not mark the record edited.
-                    // Changing between null and a date always counts as a change.
-                    if (!object.Equals(Entity.EOSP, value))
-                    {
-                        Entity.EOSP = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => EOSP);
-                }
-            }
-        }
-        public DateTime? LastUpdatedDate
-        {
-            // This setter does not stamp the date itself. Assigning a different value here marks
-            // the record edited exactly like a user edit.
-            get { return Entity == null ? default(DateTime?) : Entity.LastUpdatedDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.LastUpdatedDate, value))
-                    {
-                        Entity.LastUpdatedDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => LastUpdatedDate);
-                }
-            }
-        }
-        public DateTime? EventDateForValidation
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.EventDateForValidation; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EventDateForValidation, value))
-                    {
-                        Entity.EventDateForValidation = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => EventDateForValidation);
-                }
-            }
-        }
-        public DateTime? LatestNoonReportDate
-        {
-            // Nothing here checks this date against NextNoonReportDate or the other dates, so each
-            // one can be set independently.
-            get { return Entity == null ? default(DateTime?) : Entity.LatestNoonReportDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.LatestNoonReportDate, value))
-                    {
-                        Entity.LatestNoonReportDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => LatestNoonReportDate);
-                }
-            }
-        }
-        public DateTime? LatestRobEventDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.LatestRobEventDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.LatestRobEventDate, value))
-                    {
-                        Entity.LatestRobEventDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => LatestRobEventDate);
-                }
-            }
-        }
         public string VesId
         {
             get { return Entity == null ? default(string) : Entity.VesId; }
@@ -141,23 +49,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime? FaopDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.FaopDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.FaopDate, value))
-                    {
-                        Entity.FaopDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => FaopDate);
-                }
-            }
-        }
         /// <summary>
         /// Stored separately from LatestNoonReportDate, so setting one never updates the other.
         /// </summary>
@@ -175,23 +66,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => LatestNoonReportId);
-                }
-            }
-        }
-        public DateTime? NextNoonReportDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.NextNoonReportDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.NextNoonReportDate, value))
-                    {
-                        Entity.NextNoonReportDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => NextNoonReportDate);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps the port call header entity. Every setter is a no-op when no Entity is attached, marks
     /// dirty only on a real change, and always raises PropertyChanged when an Entity is present.
     /// </summary>
-    public class PortCallHeaderDetailViewModel : BaseEntityWrapper<PortCallHeaderDetail>
+    public partial class PortCallHeaderDetailViewModel : BaseEntityWrapper<PortCallHeaderDetail>
     {
         public DateTime? EOSP
         {

@@ -10,32 +10,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one port event fuel or tank reading. Validation of Value is handed to the owner
     /// through ValidateAttribute, and changes to Value are reported through ValueChanged.
     /// </summary>
-    public class PortEventAttributeDetailViewModel : BaseEntityWrapper<PortEventAttributeDetail>
+    public partial class PortEventAttributeDetailViewModel : BaseEntityWrapper<PortEventAttributeDetail>
     {
-        #region Events
 
-        public event EventHandler ValueChanged;
-        /// <summary>
-        /// Supplied by the owner and used as the only rule for Value. If several delegates are
-        /// combined, only the last one's message is used, because a multicast Func returns its last
-        /// result.
-        /// </summary>
-        public Func<PortEventAttributeDetailViewModel, string> ValidateAttribute;
+        #region Events
 
         private void OnInitialised()
         {
             AddValidations();
-        }
-
-        private void OnValueChanged()
-        {
-            // Only a row with a PpeId is flagged deleted when its Value is cleared. Setting a
-            // value again clears the flag; for example, 12.5 to null gives true, then null to 3
-            // gives false. A row without a PpeId is never flagged here.
-            IsDeleted = !string.IsNullOrWhiteSpace(PpeId) && !Value.HasValue;
-
-            // Raised after IsDeleted is updated, so handlers see the flag for the new value.
-            ValueChanged?.Invoke(this, new EventArgs());
         }
         
         #endregion
@@ -140,27 +122,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public Decimal? Value
-        {
-            get { return Entity?.Value; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.Value, value))
-                    {
-                        Entity.Value = value;
-                        AddConditionalIsDirty();
-
-                        // Runs only on a real change, after dirty marking and before the
-                        // PropertyChanged for Value.
-                        OnValueChanged();
-                    }
-                    RaisePropertyChanged(() => Value);
-                }
-            }
-        }
-
         public bool IsReadOnly
         {
             get { return Entity != null ? Entity.IsReadOnly : default; }
@@ -229,23 +190,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsDeleted);
-                }
-            }
-        }
-
-        public DateTime? EventDate
-        {
-            get { return Entity?.EventDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.EventDate, value))
-                    {
-                        Entity.EventDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EventDate);
                 }
             }
         }
@@ -421,77 +365,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public float? TankCapacity
-        {
-            get { return Entity?.TankCapacity; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.TankCapacity, value))
-                    {
-                        Entity.TankCapacity = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TankCapacity);
-                }
-            }
-        }
         #endregion
-
         #region Methods
-
-        private void AddValidations()
-        {
-            AddPropertyValidation(() => Value, () =>
-            {
-                if (ValidateAttribute != null)
-                {
-                    // The owner's delegate gets this instance, so it can check Value against other
-                    // fields or sibling rows.
-                    return ValidateAttribute(this);
-                }
-
-                // With no delegate attached, this returns null rather than an empty string.
-                return null;
-            });
-        }
-
-        /// <summary>
-        /// Raises a change notice for Value without changing it. Owners use it to refresh the
-        /// binding when something ValidateAttribute reads has changed.
-        /// </summary>
-        public void UpdateValidation()
-        {
-            RaisePropertyChanged(() => Value);
-        }
-
-        public override void Cleanup()
-        {
-            // Removes every subscriber and then clears the field, so no handler target stays
-            // reachable through this view model.
-            if (ValueChanged != null)
-            {
-                foreach (var handler in ValueChanged.GetInvocationList())
-                {
-                    ValueChanged -= (EventHandler)handler;
-                }
-                ValueChanged = null;
-            }
-
-            // The same is done for the validation delegate. From then on, Value validation returns
-            // null until a new delegate is attached.
-            if (ValidateAttribute != null)
-            {
-                foreach (var handler in ValidateAttribute.GetInvocationList())
-                {
-                    ValidateAttribute -= (Func<PortEventAttributeDetailViewModel, string>)handler;
-                }
-                ValidateAttribute = null;
-            }
-            // The base cleanup runs last, after this class has released its own delegates.
-            base.Cleanup();
-        }
         #endregion
 
     }

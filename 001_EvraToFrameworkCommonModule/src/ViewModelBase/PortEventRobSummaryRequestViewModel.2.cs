@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a PortEventRobSummaryRequest so that screen edits go straight into the record. Each
     /// property reads and writes the record and keeps no copy of its own.
     /// </summary>
-    public class PortEventRobSummaryRequestViewModel : BaseEntityWrapper<PortEventRobSummaryRequest>
+    public partial class PortEventRobSummaryRequestViewModel : BaseEntityWrapper<PortEventRobSummaryRequest>
     {
         #region Public Properties
 
@@ -92,26 +92,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PpfId);
-                }
-            }
-        }
-
-        public DateTime? LatestEventDate
-        {
-            get { return Entity != null ? Entity.LatestEventDate : default(DateTime?); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only. A value with the same clock reading
-                    // but a different Kind is not an edit, and the record keeps its original Kind.
-                    if (!Entity.LatestEventDate.Equals(value))
-                    {
-                        Entity.LatestEventDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LatestEventDate);
                 }
             }
         }

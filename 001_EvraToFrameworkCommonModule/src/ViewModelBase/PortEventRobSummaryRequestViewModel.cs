@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a port event ROB summary request; changing the latest event date flags unsaved edits
     /// only when the date differs.
     /// </summary>
-    public class PortEventRobSummaryRequestViewModel : BaseEntityWrapper<PortEventRobSummaryRequest>
+    public partial class PortEventRobSummaryRequestViewModel : BaseEntityWrapper<PortEventRobSummaryRequest>
     {
         public DateTime? LatestEventDate
         {

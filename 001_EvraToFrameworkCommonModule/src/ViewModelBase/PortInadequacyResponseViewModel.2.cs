@@ -18,131 +18,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// through to Entity. While Entity is null, getters return defaults and setters do nothing,
     /// raising no change notification either.
     /// </summary>
-    public class PortInadequacyResponseViewModel : BaseEntityWrapper<PortInadequacyResponse>
+    public partial class PortInadequacyResponseViewModel : BaseEntityWrapper<PortInadequacyResponse>
     {
+
         #region properties
-
         #region calculated properties
-        /// <summary>
-        /// Derived from StatusCode. "A" maps to Green, "P", "AP" and "RO" map to Amber, and "D"
-        /// maps to Deleted. A null code (unrecognised status) also falls through to Green. Example:
-        /// a deleted row with Status Pending gives "D", so Deleted.
-        /// </summary>
-        public KPI StatusColorCode
-        {
-            get
-            {
-                // These codes must match the strings StatusCode returns. A new code added there
-                // needs a case here, or it shows as Green.
-                switch (this.StatusCode)
-                {
-                    case "A":
-                        return KPI.Green;
-                    case "P":
-                        return KPI.Amber;
-                    case "AP":
-                        return KPI.Amber;
-                    case "RO":
-                        return KPI.Amber;
-                    case "D":
-                        return KPI.Deleted;
-                }
-
-                return KPI.Green;
-            }
-        }
-
-        /// <summary>
-        /// IsDeleted is checked first, so deletion overrides every status. Any status not listed
-        /// gives null.
-        /// </summary>
-        public string StatusCode
-        {
-            get
-            {
-                // StatusCode, StatusDescription and StatusColorCode are recomputed on each read
-                // from IsDeleted and Status.
-                if (this.IsDeleted) return "D";
-                if (this.Status == EnvironmentalStatus.Pending) return "P";
-                if (this.Status == EnvironmentalStatus.Approve) return "AP";
-                if (this.Status == EnvironmentalStatus.ReOpen) return "RO";
-                if (this.Status == EnvironmentalStatus.Acknowledge) return "A";
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// Keeps the same precedence as StatusCode: "Deleted" first, then the enum description.
-        /// Returns null for unlisted statuses.
-        /// </summary>
-        public string StatusDescription
-        {
-            get
-            {
-                if (this.IsDeleted) return "Deleted";
-                if (this.Status == EnvironmentalStatus.Pending) return EnumsHelper.GetDescription(EnvironmentalStatus.Pending);
-                if (this.Status == EnvironmentalStatus.Approve) return EnumsHelper.GetDescription(EnvironmentalStatus.Approve);
-                if (this.Status == EnvironmentalStatus.ReOpen) return EnumsHelper.GetDescription(EnvironmentalStatus.ReOpen);
-                if (this.Status == EnvironmentalStatus.Acknowledge) return EnumsHelper.GetDescription(EnvironmentalStatus.Acknowledge);
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// Builds "Fore Sur, Rank" from the parts that are not blank or whitespace. Never returns
-        /// null: all blank gives "". With a blank forename the result starts with a space, e.g. "
-        /// Sur, Rank". With only a rank it starts with ", ". Included parts are not trimmed.
-        /// </summary>
-        public string CertifiedByFullName
-        {
-            get
-            {
-                bool crewForeNameIsNotEmpty = !string.IsNullOrWhiteSpace(this.CrewForeName);
-                bool crewSurnameIsNotEmpty = !string.IsNullOrWhiteSpace(this.CrewSurname);
-                bool certifiedByRankDescriptionIsNotEmpty = !string.IsNullOrWhiteSpace(this.CertifiedByRankDescription);
-
-                var fullName = "";
-
-                if (crewForeNameIsNotEmpty)
-                {
-                    fullName = this.CrewForeName;
-                }
-
-                if (crewSurnameIsNotEmpty)
-                {
-                    fullName = fullName + " " + this.CrewSurname;
-                }
-                
-                if (certifiedByRankDescriptionIsNotEmpty)
-                {
-                    fullName = fullName + ", " + this.CertifiedByRankDescription;
-                }
-
-                return fullName;
-            }
-        }
         #endregion
-
         #region wrapped properties
-        public DateTime ArrivalDate
-        {
-            get { return this.Entity != null ? this.Entity.ArrivalDate : default(DateTime); }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // The equality check keeps an unchanged value from marking the record dirty.
-                    // The same pattern holds for every wrapped setter below.
-                    if (!Equals(this.Entity.ArrivalDate, value))
-                    {
-                        this.Entity.ArrivalDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    // Raised even when the value did not change, as long as Entity exists.
-                    RaisePropertyChanged(() => ArrivalDate);
-                }
-            }
-        }
         public string EnpId
         {
             get { return this.Entity != null ? this.Entity.EnpId : null; }
@@ -290,22 +172,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => InitiatorRole);
-                }
-            }
-        }
-        public DateTime CreatedDate
-        {
-            get { return this.Entity != null ? this.Entity.CreatedDate : default(DateTime); }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.CreatedDate, value))
-                    {
-                        this.Entity.CreatedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => CreatedDate);
                 }
             }
         }

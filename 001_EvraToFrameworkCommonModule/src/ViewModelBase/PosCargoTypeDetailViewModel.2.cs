@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Editable cargo type line that can save itself through the vessel core API. A blank cargo
     /// type name fails validation.
     /// </summary>
-    public class PosCargoTypeDetailViewModel : BaseEntityWrapper<PosCargoTypeDetail>
+    public partial class PosCargoTypeDetailViewModel : BaseEntityWrapper<PosCargoTypeDetail>
     {
               #region Properties
 
@@ -196,26 +196,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return object.Equals(vm.CgtId, CgtId);
         }
 
-        /// <summary>
-        /// Persists through the vessel core API and passes the token on, so cancelling can stop the
-        /// call.
-        /// </summary>
-        protected override Task<UpdateResponse<PosCargoTypeDetail>> ExecuteSave(PosCargoTypeDetail entity, CancellationToken token)
-        {
-            return VMService.DataService.VesselServiceCoreAPI.SaveCargoType(entity, false, token);
-        }
-
         protected override string GetSuccessSaveMessage(PosCargoTypeDetail entity)
         {
             // Fixed text, the same for new and existing cargo types.
             return "Cargo type saved successfully.";
-        }
-
-        private  void CreateValidation()
-        {
-            // Null, empty or whitespace-only names fail. A valid name yields an empty string
-            // rather than null.
-            AddPropertyValidation(() => CargoType, () => string.IsNullOrWhiteSpace(CargoType) ? "Cargo type cannot be blank." : string.Empty);
         }
     }
 }

@@ -13,36 +13,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a PosEventFuelCorrectionAttributeDetail. Record-backed properties mark the record
     /// changed on a real edit. Items, TypeName and AttachmentCount live only on this view model.
     /// </summary>
-    public class PosEventFuelCorrectionAttributeDetailViewModel : BaseEntityWrapper<PosEventFuelCorrectionAttributeDetail>
+    public partial class PosEventFuelCorrectionAttributeDetailViewModel : BaseEntityWrapper<PosEventFuelCorrectionAttributeDetail>
     {
-        #region Public Properties
 
-        /// <summary>
-        /// The attachment list sits here and not in the record, so replacing it never marks the
-        /// record changed.
-        /// </summary>
-        private DocumentDetailCollectionViewModel _items;
+        #region Public Properties
         public DocumentDetailCollectionViewModel Items
         {
             get { return _items; }
             set { base.Set(() => Items, ref _items, value); }
         }
-
-        /// <summary>
-        /// This is held on the view model only and is not copied into the record.
-        /// </summary>
-        private string _typeName;
         public string TypeName
         {
             get { return _typeName; }
             set { base.Set(() => TypeName, ref _typeName, value); }
         }
-
-        /// <summary>
-        /// This is kept apart from Items and nothing here updates it when Items changes, so whoever
-        /// replaces the list must set this too.
-        /// </summary>
-        private int _attachmentCount;
         public int AttachmentCount
         {
             get { return _attachmentCount; }
@@ -131,72 +115,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Decimal equality ignores scale. 1.0 and 1.00 compare equal, so entering 1.00 over 1.0
-        /// marks nothing and the record keeps 1.0.
-        /// </summary>
-        public Decimal? NumericValue
-        {
-            get { return Entity != null ? Entity.NumericValue : default(Decimal?); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.NumericValue.Equals(value))
-                    {
-                        Entity.NumericValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => NumericValue);
-                }
-            }
-        }
-
-        /// <summary>
-        /// This has three states. Going from null to false is an edit, even though both may look
-        /// unticked on screen.
-        /// </summary>
-        public Boolean? BooleanValue
-        {
-            get { return Entity != null ? Entity.BooleanValue : default(Boolean?); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.BooleanValue.Equals(value))
-                    {
-                        Entity.BooleanValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => BooleanValue);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Equality compares ticks and ignores Kind, so a local and a UTC value with the same
-        /// reading count as unchanged.
-        /// </summary>
-        public DateTime? DateValue
-        {
-            get { return Entity != null ? Entity.DateValue : default(DateTime?); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.DateValue.Equals(value))
-                    {
-                        Entity.DateValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DateValue);
-                }
-            }
-        }
-
-        /// <summary>
         /// This only flags the record and removes nothing here. With no record, it reads as false,
         /// that is, not deleted.
         /// </summary>
@@ -235,28 +153,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PlkIdFuelType);
-                }
-            }
-        }
-
-        /// <summary>
-        /// The same scale rule as NumericValue applies: 500 over 500.00 is not an edit, and the
-        /// stored scale stays.
-        /// </summary>
-        public Decimal? TankCapacity
-        {
-            get { return Entity != null ? Entity.TankCapacity : default(Decimal?); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.TankCapacity.Equals(value))
-                    {
-                        Entity.TankCapacity = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TankCapacity);
                 }
             }
         }
@@ -355,108 +251,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// No order is enforced between StartDate and EndDate, and either may be set first or left
-        /// null.
-        /// </summary>
-        public DateTime? StartDate
-        {
-            get { return Entity != null ? Entity.StartDate : default(DateTime?); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.StartDate.Equals(value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-
-        public DateTime? EndDate
-        {
-            get { return Entity != null ? Entity.EndDate : default(DateTime?); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.EndDate.Equals(value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Readings are stored as given. Nothing here checks EndReading against StartReading, so
-        /// 120.5 followed by 118.0 is accepted as it is.
-        /// </summary>
-        public Decimal? StartReading
-        {
-            get { return Entity != null ? Entity.StartReading : default(Decimal?); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.StartReading.Equals(value))
-                    {
-                        Entity.StartReading = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartReading);
-                }
-            }
-        }
-
-        public Decimal? EndReading
-        {
-            get { return Entity != null ? Entity.EndReading : default(Decimal?); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.EndReading.Equals(value))
-                    {
-                        Entity.EndReading = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndReading);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Guid equality is by value, so assigning a fresh Guid with the same digits is not an
-        /// edit.
-        /// </summary>
-        public Guid UniqueIdenifier
-        {
-            get { return Entity != null ? Entity.UniqueIdenifier : default(Guid); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.UniqueIdenifier.Equals(value))
-                    {
-                        Entity.UniqueIdenifier = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => UniqueIdenifier);
-                }
-            }
-        }
-
-        /// <summary>
         /// TankId and TankName, like GradeId and GradeName, are set separately, and neither is
         /// derived from the other.
         /// </summary>
@@ -528,68 +322,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => GradeName);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Null and zero are distinct here. Going from null to 0 counts as an edit and marks the
-        /// record changed.
-        /// </summary>
-        public Int32? ArrivalContainerCount
-        {
-            get { return Entity != null ? Entity.ArrivalContainerCount : default(Int32?); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.ArrivalContainerCount.Equals(value))
-                    {
-                        Entity.ArrivalContainerCount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ArrivalContainerCount);
-                }
-            }
-        }
-
-        public Int32? DepartureContainerCount
-        {
-            get { return Entity != null ? Entity.DepartureContainerCount : default(Int32?); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.DepartureContainerCount.Equals(value))
-                    {
-                        Entity.DepartureContainerCount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DepartureContainerCount);
-                }
-            }
-        }
-
-        /// <summary>
-        /// This has three states, and null means not yet decided. Moving from null to false is an
-        /// edit.
-        /// </summary>
-        public Boolean? ContainerCountChecked
-        {
-            get { return Entity != null ? Entity.ContainerCountChecked : default(Boolean?); }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.ContainerCountChecked.Equals(value))
-                    {
-                        Entity.ContainerCountChecked = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ContainerCountChecked);
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// straight through to Entity, so a null Entity makes the nullable getters return null and
     /// turns every setter into a no-op with no change notification.
     /// </summary>
-    public class PosEventFuelCorrectionAttributeDetailViewModel : BaseEntityWrapper<PosEventFuelCorrectionAttributeDetail>
+    public partial class PosEventFuelCorrectionAttributeDetailViewModel : BaseEntityWrapper<PosEventFuelCorrectionAttributeDetail>
     {
         /// <summary>
         /// Backing fields for attachments, type name and attachment count; none of the properties

@@ -28,19 +28,8 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
     /// Contains an specialisation of the <see cref="BaseEntityWrapper{TEntity}"/> functionality that is
     /// specific to the wrapping of <see cref="PosPortSTSVesselDetail"/>.
     /// </summary>
-    public class PosPortSTSVesselDetailViewModel : BaseEntityWrapper<PosPortSTSVesselDetail>
+    public partial class PosPortSTSVesselDetailViewModel : BaseEntityWrapper<PosPortSTSVesselDetail>
     {
-        /// <summary>
-		/// /// Event raised when the document collection changes (an item is added or removed).
-		/// </summary>
-		public System.Action IsCollectionChanged;
-
-        /// <summary>
-        /// /// Event raised when activity type has changed.
-        /// </summary>
-        public System.Action OnActivityTypeChanged;
-
-        private DocumentDetailCollectionViewModel _attachments = null;
 		/// <summary>
 		/// Gets or sets the value for the property representing 'PSD_Attachment_Count' in the underlying LLBLGen Pro Entity.
 		/// </summary>
@@ -124,30 +113,6 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 					}
                     
                     this.RaisePropertyChanged(() => this.PlkIdActivityType);					
-				}
-            }
-        }		
-		/// <summary>
-		/// Gets or sets the value for the property representing 'PSD_Activity_Date' in the underlying LLBLGen Pro Entity.
-		/// </summary>
-		public System.Nullable<System.DateTime> PsdActivityDate
-		{
-            get
-            {
-                return (this.Entity != null) ? this.Entity.PsdActivityDate : default(System.Nullable<System.DateTime>);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.PsdActivityDate, value))
-					{
-						this.Entity.PsdActivityDate = value;
-						AddConditionalIsDirty();
-					}
-                    
-                    this.RaisePropertyChanged(() => this.PsdActivityDate);					
 				}
             }
         }		
@@ -271,80 +236,6 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 				}
             }
         }		
-		/// <summary>
-		/// Gets or sets the value for the property representing 'PSD_Quantity' in the underlying LLBLGen Pro Entity.
-		/// </summary>
-		public System.Nullable<System.Decimal> PsdQuantity
-		{
-            get
-            {
-                return (this.Entity != null) ? this.Entity.PsdQuantity : default(System.Nullable<System.Decimal>);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.PsdQuantity, value))
-					{
-						this.Entity.PsdQuantity = value;
-						AddConditionalIsDirty();
-					}
-                    
-                    this.RaisePropertyChanged(() => this.PsdQuantity);					
-				}
-            }
-        }		
-		/// <summary>
-		/// Gets or sets the value for the property representing 'PSD_Is_Deleted' in the underlying LLBLGen Pro Entity.
-		/// </summary>
-		public System.Nullable<System.Boolean> PsdIsDeleted
-		{
-            get
-            {
-                return (this.Entity != null) ? this.Entity.PsdIsDeleted : default(System.Nullable<System.Boolean>);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.PsdIsDeleted, value))
-					{
-						this.Entity.PsdIsDeleted = value;
-						AddConditionalIsDirty();
-					}
-                    
-                    this.RaisePropertyChanged(() => this.PsdIsDeleted);					
-				}
-            }
-        }		
-		/// <summary>
-		/// Gets or sets the value for the property representing 'PSD_UniqueID' in the underlying LLBLGen Pro Entity.
-		/// </summary>
-		public System.Guid UniqueIdentifier
-		{
-            get
-            {
-                return (this.Entity != null) ? this.Entity.UniqueIdentifier : default(System.Guid);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.UniqueIdentifier, value))
-					{
-						// Changing the identifier marks the wrapper dirty just like any data field
-						// does.
-						this.Entity.UniqueIdentifier = value;
-						AddConditionalIsDirty();
-					}
-                    
-                    this.RaisePropertyChanged(() => this.UniqueIdentifier);					
-				}
-            }
-        }		
         /// <summary>
         /// Follows the same null-entity, dirty-marking and notification rules as the documented
         /// properties above.
@@ -444,49 +335,6 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
         {
 		
         }
-		
-		/// <summary>
-        /// Set validations for entity properties
-        /// </summary>
-		public void CreateValidations()
-        {
-			// Null, empty and whitespace-only values all fail. For example, "  " gives "Vessel
-			// Name cannot be blank". An empty message means the value is valid. These rules apply
-			// only after CreateValidations has been called; no constructor calls it.
-			this.AddPropertyValidation(() => this.PsdVesselName, () => string.IsNullOrWhiteSpace(this.PsdVesselName) ? string.Format("{0} cannot be blank", "Vessel Name") : string.Empty);
-            // The IMO number is checked only for being present, not for its format or length.
-            this.AddPropertyValidation(() => this.PsdVesselIMO, () => string.IsNullOrWhiteSpace(this.PsdVesselIMO) ? string.Format("{0} cannot be blank", "IMO Number") : string.Empty);
-        }
-
-        /// <summary>
-        /// Setup Attachments.
-        /// </summary>        
-        public void InitialiseAttachments()
-        {
-            if (Attachments == null)
-            {
-                // PsdId and VesId are read once, when the collection is built. Changing either
-                // property afterwards does not reach this collection unless it is built again
-                // after Cleanup has set it to null.
-                Attachments = new DocumentDetailCollectionViewModel(NavigationContext,
-                                                        new AttachmentParameters
-                                                        {
-                                                            SourceId = PsdId, 
-                                                            VesselId = VesId,
-                                                            DocumentSubModule = SubModule.VoyageReporting,
-                                                            Category = DocumentCategory.PosToOwnerAttachment,
-                                                            EtxId = "GLAS00000204"
-                                                        });
-
-                // The subscription sits inside the null check so that repeated calls do not attach
-                // the handler more than once to the same collection.
-                Attachments.OnDocumentCollectionChanged += AttachmentList_CollectionChanged;
-            }
-
-            // Runs on every call, so calling InitialiseAttachments again reloads the documents of
-            // the existing collection instead of building a new one.
-            Attachments.Refresh();
-        }
 
         private void AttachmentList_CollectionChanged()
         {
@@ -495,54 +343,12 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
             RaiseIsCollectionChanged();
         }
 
-        /// <summary>
-		/// /// Raise IsCollectionChanged event.
-		/// </summary>
-        public void RaiseIsCollectionChanged()
-        {
-            // With no subscriber, nothing happens. Because IsCollectionChanged is a public
-            // delegate field and not an event, assigning it with = replaces any handler assigned
-            // earlier.
-            if(IsCollectionChanged != null)
-			{
-				IsCollectionChanged();				
-			}
-        }
-
 		/// <summary>
         /// Performs initialisation tasks that are to be performed only when a new entity is created through this wrapper.
         /// </summary>
         private void OnCreated()
         {
            
-        }
-		
-	    /// <summary>
-        /// /// Raise OnActivityTypeChanged event.
-        /// </summary>
-        private void OnPlkIdActivityTypeChanged()
-        {
-            // OnActivityTypeChanged is a plain delegate field as well, so only the last handler
-            // assigned with = is called.
-            if (OnActivityTypeChanged != null)
-            {
-                OnActivityTypeChanged();
-            }
-        }
-
-        /// <summary>
-        /// Method to clean up any resources used by a <see cref="EvraTo.Framework.Common.Module.ViewModelBase.PosPortSTSVesselDetailViewModel"/>.
-        /// </summary>
-        public override void Cleanup()
-        {
-            // The attachment collection is cleaned up before the base class. Setting it to null
-            // lets a later InitialiseAttachments build a fresh collection.
-            if(Attachments != null)
-			{
-				Attachments.Cleanup();
-				Attachments = null;
-			}
-            base.Cleanup();
         }
     }
 }

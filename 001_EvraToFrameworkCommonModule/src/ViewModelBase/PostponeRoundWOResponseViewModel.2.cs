@@ -14,16 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a PostponeRoundWOResponse: one shared reason, the round work orders the user picks
     /// from, and a day limit that is pushed down to each order.
     /// </summary>
-    public class PostponeRoundWOResponseViewModel : BaseEntityWrapper<PostponeRoundWOResponse>
+    public partial class PostponeRoundWOResponseViewModel : BaseEntityWrapper<PostponeRoundWOResponse>
     {
-		/// <summary>
-		/// Invoked when the reason changes or when the round work order collection reports a
-		/// change. Cleanup sets it to null.
-		/// </summary>
-		public Action ExternalChanges;
-
-		private PostponeRoundWorkOrderEditableCollection _roundWorkOrders;
-		private int _maxAllowedDays;
 
         public string VesselId
         {
@@ -93,23 +85,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime? DueDate
-        {
-            get { return Entity != null ? Entity.DueDate : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => DueDate);
-                }
-            }
-        }
         public string JobType
         {
             get { return Entity != null ? Entity.JobType : null; }
@@ -158,23 +133,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => DueDateIntervalType);
-                }
-            }
-        }
-        public int? DueInterval
-        {
-            get { return Entity != null ? Entity.DueInterval : default(int?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.DueInterval, value))
-                    {
-                        Entity.DueInterval = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => DueInterval);
                 }
             }
         }
@@ -292,140 +250,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			get { return _maxAllowedDays; }
 			set { Set(() => MaxAllowedDays, ref _maxAllowedDays, value); }
 		}
-
-		/// <summary>
-		/// Saving is allowed when the response itself has unsaved edits, or when any single round
-		/// work order does.
-		/// </summary>
-		public override bool CanSave()
-		{
-			return IsDirty || (_roundWorkOrders != null
-									&& _roundWorkOrders.Any(wo => wo.IsDirty));
-		}
-
-		/// <summary>
-		/// Fails when a collection exists but nothing in it is selected, and an empty collection
-		/// counts as nothing selected. When the collection is null, the selection check is skipped.
-		/// </summary>
-		public override bool Validate()
-		{
-			bool isValid = true;
-			if(_roundWorkOrders != null && !_roundWorkOrders.Any(wo => wo.IsSelected))
-			{
-				VMService.DialogService.AlertOnUI(MessageType.Attention, "Please select atleast one work order.");
-				isValid = false;
-			}
-
-			return base.Validate() & isValid; // '&' is used instead of '&&' as '&' checks for both sides of statement
-		}
-
-		/// <summary>
-		/// Rebuilds Entity.ScheduleTasks from the current selection. With nothing selected, a
-		/// non-empty list ends up null, while an empty list stays empty.
-		/// </summary>
-		public void SetSave()
-		{
-			if(Entity != null
-					&& Entity.ScheduleTasks != null
-					&& Entity.ScheduleTasks.Any())
-			{
-				Entity.ScheduleTasks.Clear();
-				Entity.ScheduleTasks = null;
-			}
-
-			if (Entity != null
-					&& _roundWorkOrders != null
-					&& _roundWorkOrders.Any(wo => wo.IsSelected))
-			{
-				// The shared reason is copied to every order, selected or not.
-				_roundWorkOrders
-					.ToList()
-					.ForEach(wo => wo.Reason = PostponeReason);
-
-				// Only the wrapped entities of selected orders are sent, in collection order.
-				Entity.ScheduleTasks = new List<PostponeWODetail>();
-				Entity.ScheduleTasks.AddRange(_roundWorkOrders
-					.Where(wo => wo.IsSelected)
-					.Select(wo => wo.Entity)
-					.ToList());
-			}
-		}
-		/// <summary>
-		/// Assigns the field directly, so MaxAllowedDays raises no PropertyChanged here. Orders
-		/// built in the constructor received 0, because the field still held its default at that
-		/// point. Only this call gives them the real limit.
-		/// </summary>
-		public void SetMaximumAllowedDays(int validDays)
-		{
-			_maxAllowedDays = validDays;
-			if (_roundWorkOrders != null && _roundWorkOrders.Any())
-			{
-				_roundWorkOrders
-					.ToList()
-					.ForEach(wo => wo.SetMaximumAllowedDays(_maxAllowedDays));
-			}
-		}
-
-		private void RaiseExternalChanges()
-		{
-			if (ExternalChanges != null)
-			{
-				ExternalChanges();
-			}
-		}
-
-		/// <summary>
-		/// The collection is created even when there are no scheduled tasks, so RoundWorkOrders is
-		/// never null after a context constructor.
-		/// </summary>
-		private void AddRoundWorkOrders()
-		{
-			if (Entity != null
-				&& Entity.ScheduleTasks != null
-				&& Entity.ScheduleTasks.Any())
-			{
-				RoundWorkOrders = new PostponeRoundWorkOrderEditableCollection(NavigationContext, Entity.ScheduleTasks, _maxAllowedDays);
-			}
-			else
-			{
-				RoundWorkOrders = new PostponeRoundWorkOrderEditableCollection(NavigationContext, null, _maxAllowedDays);
-			}
-
-			// ExternalChange is assigned only after Refresh, so Refresh runs with no handler
-			// attached.
-			RoundWorkOrders.Refresh();
-			RoundWorkOrders.ExternalChange = RaiseExternalChanges;
-		}
-
-        private void CreateValidations()
-        {
-            // IsNullOrEmpty accepts a whitespace-only reason, for example "  ".
-            AddPropertyValidation(() => PostponeReason, () =>
-            {
-                if (string.IsNullOrEmpty(PostponeReason))
-                {
-                    return "Reason and Justification cannot be blank.";
-                }
-                return string.Empty;
-            });
-        }
-
-		/// <summary>
-		/// Detaches the external handler and cleans up the order collection before the base cleanup
-		/// runs.
-		/// </summary>
-		public override void Cleanup()
-        {
-            if (ExternalChanges != null)
-			{
-				ExternalChanges = null;
-			}
-            if (_roundWorkOrders != null)
-			{
-				_roundWorkOrders.Cleanup();
-				_roundWorkOrders = null;
-			}
-            base.Cleanup();
-        }
     }
 }

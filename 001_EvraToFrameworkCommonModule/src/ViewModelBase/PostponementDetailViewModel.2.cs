@@ -13,13 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Row model for one job in the postponement list. A row can be selected only while IsEnabled
     /// is true. Each change in selection is reported through SelectionChanged with the row's PwoId.
     /// </summary>
-    public class PostponementDetailViewModel : BaseEntityWrapper<PostponementDetail>
+    public partial class PostponementDetailViewModel : BaseEntityWrapper<PostponementDetail>
     {
-        /// <summary>
-        /// This is a public delegate field, not an event, so assigning it replaces any earlier
-        /// handler. Cleanup sets it to null.
-        /// </summary>
-        public Action<string> SelectionChanged;
 
         #region Public Properties
         #region Entity Properties
@@ -113,48 +108,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// Reference date for both the enabled check and the NewDueDate limit. Both compare it by
-        /// calendar date only.
-        /// </summary>
-        public DateTime? DueDate
-        {
-            get { return Entity?.DueDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DueDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// The proposed date. It is cleared whenever the row is deselected, and SetNextDueDate sets
-        /// it only while the row is selected.
-        /// </summary>
-        public DateTime? NewDueDate
-        {
-            get { return Entity?.NewDueDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.NewDueDate, value))
-                    {
-                        Entity.NewDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => NewDueDate);
-                }
-            }
-        }
-
         public string ComponentName
         {
             get { return Entity?.ComponentName; }
@@ -219,23 +172,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IntervalType);
-                }
-            }
-        }
-
-        public int? IntervalValue
-        {
-            get { return Entity?.IntervalValue; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IntervalValue, value))
-                    {
-                        Entity.IntervalValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IntervalValue);
                 }
             }
         }
@@ -512,33 +448,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public PostponementDetailViewModel() { }
 
-        /// <summary>
-        /// IsEnabled is worked out here, before anything can select the row, because selection is
-        /// coerced by it. It is computed once from the local clock, so a row left open past
-        /// midnight keeps its earlier state.
-        /// </summary>
-        void OnInitialised()
-        {
-            if (DueDate.HasValue)
-            {
-                // Compares dates without the time of day. A job due today stays enabled; an
-                // overdue one is disabled unless MlaId is the DeferralSurvey key. For example, due
-                // on the 10th gives true when today is the 10th and false on the 11th for any
-                // other MlaId.
-                IsEnabled = DueDate.Value.Date >= DateTime.Now.Date || MlaId == EnumsHelper.GetKeyValue(WorkOrderIndicationType.DeferralSurvey);
-            }
-
-            CreateValidations();
-
-            CheckHasRoundsJobIcon();
-        }
-
         #endregion
-
-
         #region Private fileds
-        bool _isSelected;
-        bool _hasRoundsJobIcon;
         #endregion
 
         #region View Properties
@@ -574,42 +485,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _hasRoundsJobIcon; }
             set { Set(() => HasRoundsJobIcon, ref _hasRoundsJobIcon, value); }
         }
+
         #endregion
-
-
         #region Methods
-
-        /// <summary>
-        /// Flags the same DeferralSurvey kind that stays enabled when overdue. It is set once at
-        /// construction, and later MlaId changes do not update it.
-        /// </summary>
-        void CheckHasRoundsJobIcon()
-        {
-            HasRoundsJobIcon = !string.IsNullOrWhiteSpace(MlaId) && MlaId == EnumsHelper.GetKeyValue(WorkOrderIndicationType.DeferralSurvey);
-        }
-
-        void CreateValidations()
-        {
-            AddPropertyValidation(() => NewDueDate, ValidateNewDueDate);
-        }
-
-        /// <summary>
-        /// Only selected rows are checked, and an empty string means valid. The limit includes the
-        /// whole due day: with DueDate on the 10th at 14:00, a NewDueDate on the 10th at any hour
-        /// passes and the 11th fails.
-        /// </summary>
-        string ValidateNewDueDate()
-        {
-            if (IsSelected)
-            {
-                if (!NewDueDate.HasValue)
-                { return "Next due date cannot be blank."; }
-
-                if (NewDueDate.Value.Date > DueDate.Value.Date)
-                { return "New due date cannot be greater than due date."; }
-            }
-            return string.Empty;
-        }
 
         void OnIsSelectedChanging(ref bool value)
         {
@@ -617,19 +495,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 value = false;
             }
-        }
-
-        /// <summary>
-        /// Deselecting clears NewDueDate before listeners are told, so a handler never sees an old
-        /// date on an unselected row. Clearing a date that was set also marks the row dirty.
-        /// </summary>
-        void OnIsSelectedChanged()
-        {
-            if (!_isSelected)
-            {
-                NewDueDate = null;
-            }
-            RaiseSelectionChanged();
         }
 
         /// <summary>
@@ -642,15 +507,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 NewDueDate = nextDueDate;
             }
-        }
-
-        /// <summary>
-        /// Passes PwoId, which is null when there is no Entity.
-        /// </summary>
-        void RaiseSelectionChanged()
-        {
-            if (SelectionChanged != null)
-            { SelectionChanged(PwoId); }
         }
 
         /// <summary>

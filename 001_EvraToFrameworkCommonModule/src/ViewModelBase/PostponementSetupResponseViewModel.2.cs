@@ -8,31 +8,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps a PostponementSetupResponse holding the period, the vessel and the active flag.
     /// </summary>
-    public class PostponementSetupResponseViewModel : BaseEntityWrapper<PostponementSetupResponse>
+    public partial class PostponementSetupResponseViewModel : BaseEntityWrapper<PostponementSetupResponse>
     {
-        #region Public Properties
 
-        /// <summary>
-        /// Nullable, so null stays distinct from zero, and it reads null when there is no Entity.
-        /// Like every setter here, it does nothing without an Entity and marks dirty only on a real
-        /// change.
-        /// </summary>
-        public System.Nullable<int> Period
-        {
-            get { return this.Entity != null ? this.Entity.Period : (int?)null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Object.Equals(this.Entity.Period, value))
-                    {
-                        this.Entity.Period = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.Period);
-                }
-            }
-        }
+        #region Public Properties
 
         public System.String VesselId
         {

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// This wraps the postponement setup response and exposes only Period as an editable,
     /// dirty-tracked value.
     /// </summary>
-    public class PostponementSetupResponseViewModel : BaseEntityWrapper<PostponementSetupResponse>
+    public partial class PostponementSetupResponseViewModel : BaseEntityWrapper<PostponementSetupResponse>
     {
         #region Public Properties
 

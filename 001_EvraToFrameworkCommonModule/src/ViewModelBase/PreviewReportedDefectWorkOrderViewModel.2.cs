@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a PreviewReportedDefectWorkOrder for display. While Entity is null, setters do nothing
     /// and getters return null, false or no date.
     /// </summary>
-    public class PreviewReportedDefectWorkOrderViewModel : BaseEntityWrapper<PreviewReportedDefectWorkOrder>
+    public partial class PreviewReportedDefectWorkOrderViewModel : BaseEntityWrapper<PreviewReportedDefectWorkOrder>
     {
         public string DwoId
         {
@@ -64,43 +64,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => SystemAreaName);
-                }
-            }
-        }
-        public DateTime? CompletedOn
-        {
-            get { return Entity != null ? Entity.CompletedOn : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Nullable dates compare by value down to the tick. A change of time alone,
-                    // say 10:00 to 10:01 on the same day, marks the view model dirty. Null to null
-                    // does not.
-                    if (!object.Equals(Entity.CompletedOn, value))
-                    {
-                        Entity.CompletedOn = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => CompletedOn);
-                }
-            }
-        }
-        public DateTime? DueDate
-        {
-            get { return Entity != null ? Entity.DueDate : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => DueDate);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a reported defect work order so its due and completion dates can be bound and edited;
     /// with no entity, reads give null and writes are ignored.
     /// </summary>
-    public class PreviewReportedDefectWorkOrderViewModel : BaseEntityWrapper<PreviewReportedDefectWorkOrder>
+    public partial class PreviewReportedDefectWorkOrderViewModel : BaseEntityWrapper<PreviewReportedDefectWorkOrder>
     {
         public DateTime? CompletedOn
         {

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// to the request and marks the form dirty only on a real change, then always raises
     /// PropertyChanged.
     /// </summary>
-    public class PurchaseLedgerInvoiceSearchRequestViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Accounts.PurchaseLedgerInvoiceSearchRequest>
+    public partial class PurchaseLedgerInvoiceSearchRequestViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Accounts.PurchaseLedgerInvoiceSearchRequest>
     {
         public EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem MenuItem
         {
@@ -76,98 +76,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => AccountingCompanyId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// DateTime equality compares ticks only and ignores Kind. A value with the same ticks but
-        /// a different Kind is not written and does not mark the form dirty.
-        /// </summary>
-        public System.Nullable<System.DateTime> FromEffectiveDate
-        {
-            get
-            {
-                return (Entity == null) ? default(System.Nullable<System.DateTime>) : Entity.FromEffectiveDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.FromEffectiveDate, value))
-                    {
-                        Entity.FromEffectiveDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => FromEffectiveDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// This bound is stored independently of FromEffectiveDate. No ordering between the two is
-        /// applied here.
-        /// </summary>
-        public System.Nullable<System.DateTime> ToEffectiveDate
-        {
-            get
-            {
-                return (Entity == null) ? default(System.Nullable<System.DateTime>) : Entity.ToEffectiveDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ToEffectiveDate, value))
-                    {
-                        Entity.ToEffectiveDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => ToEffectiveDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// With no Entity this returns the enum's zero value, which the screen cannot tell apart
-        /// from an explicit choice of that value.
-        /// </summary>
-        public EvraTo.DataServices.Shared.Enumerations.Accounts.InvoiceStatusViewCategory StatusCategory
-        {
-            get
-            {
-                return (Entity == null) ? default(EvraTo.DataServices.Shared.Enumerations.Accounts.InvoiceStatusViewCategory) : Entity.StatusCategory;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.StatusCategory, value))
-                    {
-                        Entity.StatusCategory = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => StatusCategory);
-                }
-            }
-        }
-
-        public System.Nullable<System.DateTime> AsAtDate
-        {
-            get
-            {
-                return (Entity == null) ? default(System.Nullable<System.DateTime>) : Entity.AsAtDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AsAtDate, value))
-                    {
-                        Entity.AsAtDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => AsAtDate);
                 }
             }
         }
@@ -316,29 +224,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// Kept separately from StatusCategory. Setting one never updates the other here.
-        /// </summary>
-        public EvraTo.DataServices.Shared.Enumerations.Accounts.AgentInvoiceStatusViewCategory AgentStatusCategory
-        {
-            get
-            {
-                return (Entity == null) ? default(EvraTo.DataServices.Shared.Enumerations.Accounts.AgentInvoiceStatusViewCategory) : Entity.AgentStatusCategory;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AgentStatusCategory, value))
-                    {
-                        Entity.AgentStatusCategory = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => AgentStatusCategory);
-                }
-            }
-        }
-
         public string SupplierName
         {
             get
@@ -435,115 +320,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => InvoiceCurrency);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Boxed decimals compare by numeric value, so 1.0 and 1.00 are equal. Changing 1.0 to 1.00
-        /// stores nothing new and leaves the form clean, even though the text differs. A null value
-        /// compares equal only to null.
-        /// </summary>
-        public System.Nullable<decimal> InvTotalFrom
-        {
-            get
-            {
-                return (Entity == null) ? default(System.Nullable<decimal>) : Entity.InvTotalFrom;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.InvTotalFrom, value))
-                    {
-                        Entity.InvTotalFrom = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => InvTotalFrom);
-                }
-            }
-        }
-
-        /// <summary>
-        /// This bound is stored independently of InvTotalFrom. No ordering between the two is
-        /// applied here.
-        /// </summary>
-        public System.Nullable<decimal> InvTotalTo
-        {
-            get
-            {
-                return (Entity == null) ? default(System.Nullable<decimal>) : Entity.InvTotalTo;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.InvTotalTo, value))
-                    {
-                        Entity.InvTotalTo = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => InvTotalTo);
-                }
-            }
-        }
-
-        public System.Nullable<System.DateTime> InvoiceFromDate
-        {
-            get
-            {
-                return (Entity == null) ? default(System.Nullable<System.DateTime>) : Entity.InvoiceFromDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.InvoiceFromDate, value))
-                    {
-                        Entity.InvoiceFromDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => InvoiceFromDate);
-                }
-            }
-        }
-
-        public System.Nullable<System.DateTime> InvoiceToDate
-        {
-            get
-            {
-                return (Entity == null) ? default(System.Nullable<System.DateTime>) : Entity.InvoiceToDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.InvoiceToDate, value))
-                    {
-                        Entity.InvoiceToDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => InvoiceToDate);
-                }
-            }
-        }
-
-        public System.Nullable<System.DateTime> InvPayDueDate
-        {
-            get
-            {
-                return (Entity == null) ? default(System.Nullable<System.DateTime>) : Entity.InvPayDueDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.InvPayDueDate, value))
-                    {
-                        Entity.InvPayDueDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => InvPayDueDate);
                 }
             }
         }

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps the purchase-ledger invoice search filter. Null on any nullable field means that
     /// filter is not set.
     /// </summary>
-    public class PurchaseLedgerInvoiceSearchRequestViewModel : BaseEntityWrapper<PurchaseLedgerInvoiceSearchRequest>
+    public partial class PurchaseLedgerInvoiceSearchRequestViewModel : BaseEntityWrapper<PurchaseLedgerInvoiceSearchRequest>
     {
         #region Properties
         /// <summary>

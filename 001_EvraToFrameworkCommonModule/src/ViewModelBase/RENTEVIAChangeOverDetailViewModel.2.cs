@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// entity it does nothing. Otherwise it writes and marks dirty only on a real change, and
     /// raises PropertyChanged either way.
     /// </summary>
-    public class RENTEVIAChangeOverDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIAChangeOverDetail>
+    public partial class RENTEVIAChangeOverDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIAChangeOverDetail>
     {
         public string RENTEVIADetailID
         {
@@ -53,29 +53,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.IsExitChangeOverStageDataExists);
-                }
-            }
-        }
-        /// <summary>
-        /// This has three states, and null is distinct from false. object.Equals treats two nulls
-        /// as equal, so setting null over null is no change.
-        /// </summary>
-        public Nullable<bool> IsAnotherChangeOverRequired
-        {
-            get
-            {
-                return Entity != null ? this.Entity.IsAnotherChangeOverRequired : default(Nullable<bool>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(this.Entity.IsAnotherChangeOverRequired, value))
-                    {
-                        this.Entity.IsAnotherChangeOverRequired = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.IsAnotherChangeOverRequired);
                 }
             }
         }
@@ -123,25 +100,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public Nullable<bool> IsFromChangeOver
-        {
-            get
-            {
-                return Entity != null ? this.Entity.IsFromChangeOver : default(Nullable<bool>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(this.Entity.IsFromChangeOver, value))
-                    {
-                        this.Entity.IsFromChangeOver = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.IsFromChangeOver);
-                }
-            }
-        }
         public string VesselId
         {
             get
@@ -158,27 +116,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.VesselId);
-                }
-            }
-        }
-        public Nullable<System.DateTime> RenteviaEntyDate
-        {
-            get
-            {
-                return Entity != null ? this.Entity.RenteviaEntyDate : default(Nullable<System.DateTime>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only. A value that differs just in Kind
-                    // counts as unchanged and is not written.
-                    if (!object.Equals(this.Entity.RenteviaEntyDate, value))
-                    {
-                        this.Entity.RenteviaEntyDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.RenteviaEntyDate);
                 }
             }
         }

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a changeover detail; every setter is skipped while Entity is null, so no change notice
     /// is raised then.
     /// </summary>
-    public class RENTEVIAChangeOverDetailViewModel : BaseEntityWrapper<RENTEVIAChangeOverDetail>
+    public partial class RENTEVIAChangeOverDetailViewModel : BaseEntityWrapper<RENTEVIAChangeOverDetail>
     {
         public bool? IsAnotherChangeOverRequired
         {

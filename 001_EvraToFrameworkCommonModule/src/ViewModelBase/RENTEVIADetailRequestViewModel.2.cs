@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an RENTEVIADetailRequest for binding. Once an entity is present, setters write and mark
     /// dirty only when the value changes, and notify the screen on every set.
     /// </summary>
-    public class RENTEVIADetailRequestViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIADetailRequest>
+    public partial class RENTEVIADetailRequestViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIADetailRequest>
     {
         public string VesselId
         {
@@ -27,48 +27,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.VesselId);
-                }
-            }
-        }
-        public System.DateTime StartDate
-        {
-            get
-            {
-                // With no entity this reads DateTime.MinValue rather than null, so a missing
-                // entity looks like an unset date.
-                return Entity != null ? this.Entity.StartDate : default(System.DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Nothing here checks StartDate against EndDate. A start later than the end is
-                    // stored as given.
-                    if (!object.Equals(this.Entity.StartDate, value))
-                    {
-                        this.Entity.StartDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StartDate);
-                }
-            }
-        }
-        public System.DateTime EndDate
-        {
-            get
-            {
-                return Entity != null ? this.Entity.EndDate : default(System.DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(this.Entity.EndDate, value))
-                    {
-                        this.Entity.EndDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.EndDate);
                 }
             }
         }

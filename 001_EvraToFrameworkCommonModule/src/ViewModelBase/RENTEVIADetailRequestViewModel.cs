@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps an RENTEVIA detail request; the date range is exposed as non-nullable dates.
     /// </summary>
-    public class RENTEVIADetailRequestViewModel : BaseEntityWrapper<RENTEVIADetailRequest>
+    public partial class RENTEVIADetailRequestViewModel : BaseEntityWrapper<RENTEVIADetailRequest>
     {
         public DateTime StartDate
         {

@@ -10,9 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// while the status colour, change-over visibility and selected vessel live only on this view
     /// model.
     /// </summary>
-    public class RENTEVIADetailResponseViewModel : Framework.Common.ViewModel.BaseEntityWrapper<Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIADetailResponse>
+    public partial class RENTEVIADetailResponseViewModel : Framework.Common.ViewModel.BaseEntityWrapper<Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIADetailResponse>
     {
-        private DataServices.Shared.Contracts.Common.UserMenuItem _selectedVessel;
         public string RENTEVIADetailId
         {
             get
@@ -53,28 +52,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VesselId);
-                }
-            }
-        }
-
-        public DateTime EntryDate
-        {
-            get
-            {
-                // With no Entity this returns default(DateTime), which is DateTime.MinValue,
-                // because the property is not nullable.
-                return Entity?.EntryDate ?? default(System.DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EntryDate, value))
-                    {
-                        Entity.EntryDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EntryDate);
                 }
             }
         }
@@ -139,30 +116,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public decimal? Hours
-        {
-            get
-            {
-                // Null both when Entity is null and when the record holds no hours.
-                return Entity?.Hours;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // object.Equals on boxed decimals ignores scale. For example, 2.5 and 2.50
-                    // compare equal, so replacing one with the other neither writes to the record
-                    // nor marks it dirty.
-                    if (!object.Equals(Entity.Hours, value))
-                    {
-                        Entity.Hours = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Hours);
-                }
-            }
-        }
-
         public string CharterName
         {
             get
@@ -219,26 +172,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => StatusDescription);
-                }
-            }
-        }
-
-        public bool? IsFromChangeOverHour
-        {
-            get
-            {
-                return Entity?.IsFromChangeOverHour;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsFromChangeOverHour, value))
-                    {
-                        Entity.IsFromChangeOverHour = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsFromChangeOverHour);
                 }
             }
         }
@@ -303,86 +236,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime? CurrentStageStartDate
-        {
-            get
-            {
-                return Entity?.CurrentStageStartDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.CurrentStageStartDate, value))
-                    {
-                        Entity.CurrentStageStartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => CurrentStageStartDate);
-                }
-            }
-        }
-
-        public DateTime? CurrentStageEndDate
-        {
-            get
-            {
-                return Entity?.CurrentStageEndDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.CurrentStageEndDate, value))
-                    {
-                        Entity.CurrentStageEndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => CurrentStageEndDate);
-                }
-            }
-        }
-
-        public decimal? CurrentStageFromTankQuantity
-        {
-            get
-            {
-                return Entity?.CurrentStageFromTankQuantity;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.CurrentStageFromTankQuantity, value))
-                    {
-                        Entity.CurrentStageFromTankQuantity = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => CurrentStageFromTankQuantity);
-                }
-            }
-        }
-
-        public decimal? CurrentStageToTankQuantity
-        {
-            get
-            {
-                return Entity?.CurrentStageToTankQuantity;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.CurrentStageToTankQuantity, value))
-                    {
-                        Entity.CurrentStageToTankQuantity = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => CurrentStageToTankQuantity);
-                }
-            }
-        }
-
         public bool IsDeleted
         {
             get
@@ -403,15 +256,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        /// <summary>
-        /// Not part of the record: changing it never marks the entity unsaved. Set raises
-        /// PropertyChanged only when the new value differs.
-        /// </summary>
-        private EvraTo.Framework.Common.Model.KPI _SECAStatusColor;
         public KPI SECAStatusColor { get => _SECAStatusColor; set => Set(() => SECAStatusColor, ref _SECAStatusColor, value); }
-
-        private bool _isChangeOverVisible;
         /// <summary>
         /// Kept on this view model rather than on Entity, so toggling it leaves the record's dirty
         /// state alone.
@@ -454,39 +299,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public RENTEVIADetailResponseViewModel()
         {
-        }
-
-        /// <summary>
-        /// Works out SECAStatusColor once, from StatusDescription. Later changes to Status or
-        /// StatusDescription through the setters do not run this again, so the colour keeps the
-        /// value it had at construction.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // Stays in place for any description not listed below, including null.
-            this.SECAStatusColor = KPI.NoColour;
-            // Compares against the enum's description text with ordinal, case-sensitive string
-            // equality. A null or unmatched description falls through every branch.
-            if (this.StatusDescription == EnumsHelper.GetDescription(RENTEVIAStatus.Pending))
-            {
-                this.SECAStatusColor = KPI.Red;
-            }
-            else if (this.StatusDescription == EnumsHelper.GetDescription(RENTEVIAStatus.OnGoing))
-            {
-                // OnGoing shares Red with Pending, so the colour alone cannot tell these two
-                // stages apart.
-                this.SECAStatusColor = KPI.Red;
-            }
-            else if (this.StatusDescription == EnumsHelper.GetDescription(RENTEVIAStatus.Completed))
-            {
-                // Completed ends with the same NoColour as the default set above.
-                this.SECAStatusColor = KPI.NoColour;
-            }
-            else if (this.StatusDescription == EnumsHelper.GetDescription(RENTEVIAStatus.Cancelled))
-            {
-                // Cancelled is the only status that maps to Yellow.
-                this.SECAStatusColor = KPI.Yellow;
-            }
         }
     }
 }

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// cross-field rules. Setting an ID never updates its matching name or description, and no
     /// value is range-checked here.
     /// </summary>
-    public class RENTEVIADetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIADetail>
+    public partial class RENTEVIADetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIADetail>
     {
         public string VesselID
         {
@@ -52,28 +52,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public Nullable<System.DateTime> EstimatedEntryDate
-        {
-            get
-            {
-                // Reads null both when no entity is attached and when no estimate is stored.
-                return Entity != null ? this.Entity.EstimatedEntryDate : default(Nullable<System.DateTime>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality ignores Kind. Replacing a local time with the same ticks
-                    // marked as UTC is treated as no change, and the old Kind stays on the entity.
-                    if (!object.Equals(this.Entity.EstimatedEntryDate, value))
-                    {
-                        this.Entity.EstimatedEntryDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.EstimatedEntryDate);
-                }
-            }
-        }
         public string RENTEVIAStatus
         {
             get
@@ -90,29 +68,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.RENTEVIAStatus);
-                }
-            }
-        }
-        public Nullable<decimal> ChangeOverHours
-        {
-            get
-            {
-                // Hours are not checked for sign or upper limit. Zero and negative values are
-                // stored as given.
-                return Entity != null ? this.Entity.ChangeOverHours : default(Nullable<decimal>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // decimal equality ignores scale, so 2.0 and 2.00 are equal. Retyping 2.00
-                    // over a stored 2.0 writes nothing and leaves the record clean.
-                    if (!object.Equals(this.Entity.ChangeOverHours, value))
-                    {
-                        this.Entity.ChangeOverHours = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.ChangeOverHours);
                 }
             }
         }
@@ -233,72 +188,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.ChartererName);
-                }
-            }
-        }
-        /// <summary>
-        /// Null means no requirement stored, which differs from 0.
-        /// </summary>
-        public Nullable<decimal> RequiredSulphur
-        {
-            get
-            {
-                return Entity != null ? this.Entity.RequiredSulphur : default(Nullable<decimal>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Scale is ignored here as well. 0.10 over a stored 0.1 is equal, so the
-                    // entity keeps 0.1.
-                    if (!object.Equals(this.Entity.RequiredSulphur, value))
-                    {
-                        this.Entity.RequiredSulphur = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.RequiredSulphur);
-                }
-            }
-        }
-        /// <summary>
-        /// HSFO and LSFO contents are not compared with each other or with RequiredSulphur, so any
-        /// combination can be stored.
-        /// </summary>
-        public Nullable<decimal> HSFOSulphurContent
-        {
-            get
-            {
-                return Entity != null ? this.Entity.HSFOSulphurContent : default(Nullable<decimal>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(this.Entity.HSFOSulphurContent, value))
-                    {
-                        this.Entity.HSFOSulphurContent = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.HSFOSulphurContent);
-                }
-            }
-        }
-        public Nullable<decimal> LSFOSulphurContent
-        {
-            get
-            {
-                return Entity != null ? this.Entity.LSFOSulphurContent : default(Nullable<decimal>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(this.Entity.LSFOSulphurContent, value))
-                    {
-                        this.Entity.LSFOSulphurContent = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.LSFOSulphurContent);
                 }
             }
         }
@@ -509,27 +398,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.GrdToCategoryID);
-                }
-            }
-        }
-        public Nullable<bool> IsFromChangeOverHour
-        {
-            get
-            {
-                // Three states: null, false and true. Going from null to false is a change and
-                // marks the record dirty.
-                return Entity != null ? this.Entity.IsFromChangeOverHour : default(Nullable<bool>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(this.Entity.IsFromChangeOverHour, value))
-                    {
-                        this.Entity.IsFromChangeOverHour = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.IsFromChangeOverHour);
                 }
             }
         }

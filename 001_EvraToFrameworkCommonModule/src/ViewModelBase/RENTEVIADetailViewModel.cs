@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an RENTEVIA detail record; each property follows one pattern: skip when no entity, mark
     /// edited only on a real change, then notify.
     /// </summary>
-    public class RENTEVIADetailViewModel : BaseEntityWrapper<RENTEVIADetail>
+    public partial class RENTEVIADetailViewModel : BaseEntityWrapper<RENTEVIADetail>
     {
         public DateTime? EstimatedEntryDate
         {

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one fuel changeover record; every setter writes to Entity only when one is wrapped,
     /// marks dirty only on a real change, and always notifies while an Entity exists.
     /// </summary>
-    public class RENTEVIAFuelChangeOverViewModel : BaseEntityWrapper<RENTEVIAFuelChangeOver>
+    public partial class RENTEVIAFuelChangeOverViewModel : BaseEntityWrapper<RENTEVIAFuelChangeOver>
     {
         private bool _isStartChangeOverVisible;
         private bool _isCompleteFuelChangeOverVisible;

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// RankDefaultHours and mark it dirty on change. The 24 hour cells are screen state: they write
     /// their half-hour codes back into HourCount1 to HourCount48 and drive the running totals.
     /// </summary>
-    public class RankDefaultHoursViewModel : BaseEntityWrapper<RankDefaultHours>
+    public partial class RankDefaultHoursViewModel : BaseEntityWrapper<RankDefaultHours>
     {
         public string RdhId
         {
@@ -1074,12 +1074,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Owner callback invoked after each hour change and each IsOnWatch change. It is null
-        /// unless the callback constructor was used, and Cleanup clears it.
-        /// </summary>
-        private System.Action _onIsWorkAndRestRecordUpdated;
-
-        /// <summary>
         /// Defaults isStartMarkingDirty to true.
         /// </summary>
         public RankDefaultHoursViewModel(RankDefaultHours entity, INavigationContext context)
@@ -1132,30 +1126,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             InitialiseHours();
         }
 
-        /// <summary>
-        /// Raises the same owner callback as an hour edit, so the owner treats a watch change like
-        /// a record update.
-        /// </summary>
-        private void OnIsOnWatchChanged()
-        {
-            _onIsWorkAndRestRecordUpdated?.Invoke();
-        }
-
-
-
-        /// <summary>
-        /// IsChecked, Status and OverwritePlannedHours are held in this model, not in the entity.
-        /// Setting them raises PropertyChanged but does not mark the record dirty.
-        /// </summary>
-        private bool _isChecked;
-
         public bool IsChecked
         {
             get => _isChecked;
             set => Set(() => IsChecked, ref _isChecked, value);
         }
-
-        private WorkAndRestStatus? _status;
 
         public WorkAndRestStatus? Status
         {
@@ -1163,36 +1138,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set => Set(() => Status, ref _status, value);
         }
 
-        private bool _overwritePlannedHours;
-
         public bool OverwritePlannedHours
         {
             get => _overwritePlannedHours;
             set => Set(() => OverwritePlannedHours, ref _overwritePlannedHours, value);
         }
-
-        /// <summary>
-        /// The vessel view may edit without a permission check. Otherwise the answer comes from the
-        /// module's WorkAndRest security key. The || short-circuits, so the lookup runs only
-        /// outside the vessel view. The value is not cached and this class raises no change
-        /// notification for it, so a binding sees a new answer only when it reads the property
-        /// again.
-        /// </summary>
-        public bool CanEditCrewHours
-        {
-            get
-            {
-                return IsVesselView || VMService.ModuleService
-                    .GetSecurityKey("WorkAndRest", "903FBB7F-5584-4075-B766-AEAB565E66EB").Permission;
-
-            }
-        }
-
-        /// <summary>
-        /// Running totals in hours, moving in steps of 0.5. They are held here, not in the entity,
-        /// and setting them does not mark the record dirty.
-        /// </summary>
-        private double _totalNormalHours;
 
         public double TotalNormalHours
         {
@@ -1200,15 +1150,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set => Set(() => TotalNormalHours, ref _totalNormalHours, value);
         }
 
-        private double _totalOverTimeHours;
-
         public double TotalOverTimeHours
         {
             get => _totalOverTimeHours;
             set => Set(() => TotalOverTimeHours, ref _totalOverTimeHours, value);
         }
-
-        private double _totalHours;
 
         public double TotalHours
         {
@@ -1216,180 +1162,126 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set => Set(() => TotalHours, ref _totalHours, value);
         }
 
-        private double _totalRestHours;
-
         public double TotalRestHours
         {
             get => _totalRestHours;
             set => Set(() => TotalRestHours, ref _totalRestHours, value);
         }
-
-        /// <summary>
-        /// Hour00 to Hour23 hold one cell per clock hour. They are null until InitialiseHours runs
-        /// and again after Cleanup.
-        /// </summary>
-        private CrewHourStateViewModel _hour00;
         public CrewHourStateViewModel Hour00
         {
             get => _hour00;
             set => Set(() => Hour00, ref _hour00, value);
         }
-
-        private CrewHourStateViewModel _hour01;
         public CrewHourStateViewModel Hour01
         {
             get => _hour01;
             set => Set(() => Hour01, ref _hour01, value);
         }
-
-        private CrewHourStateViewModel _hour02;
         public CrewHourStateViewModel Hour02
         {
             get => _hour02;
             set => Set(() => Hour02, ref _hour02, value);
         }
-
-        private CrewHourStateViewModel _hour03;
         public CrewHourStateViewModel Hour03
         {
             get => _hour03;
             set => Set(() => Hour03, ref _hour03, value);
         }
-
-        private CrewHourStateViewModel _hour04;
         public CrewHourStateViewModel Hour04
         {
             get => _hour04;
             set => Set(() => Hour04, ref _hour04, value);
         }
-
-        private CrewHourStateViewModel _hour05;
         public CrewHourStateViewModel Hour05
         {
             get => _hour05;
             set => Set(() => Hour05, ref _hour05, value);
         }
-
-        private CrewHourStateViewModel _hour06;
         public CrewHourStateViewModel Hour06
         {
             get => _hour06;
             set => Set(() => Hour06, ref _hour06, value);
         }
-
-        private CrewHourStateViewModel _hour07;
         public CrewHourStateViewModel Hour07
         {
             get => _hour07;
             set => Set(() => Hour07, ref _hour07, value);
         }
-
-        private CrewHourStateViewModel _hour08;
         public CrewHourStateViewModel Hour08
         {
             get => _hour08;
             set => Set(() => Hour08, ref _hour08, value);
         }
-
-        private CrewHourStateViewModel _hour09;
         public CrewHourStateViewModel Hour09
         {
             get => _hour09;
             set => Set(() => Hour09, ref _hour09, value);
         }
-
-        private CrewHourStateViewModel _hour10;
         public CrewHourStateViewModel Hour10
         {
             get => _hour10;
             set => Set(() => Hour10, ref _hour10, value);
         }
-
-        private CrewHourStateViewModel _hour11;
         public CrewHourStateViewModel Hour11
         {
             get => _hour11;
             set => Set(() => Hour11, ref _hour11, value);
         }
-
-        private CrewHourStateViewModel _hour12;
         public CrewHourStateViewModel Hour12
         {
             get => _hour12;
             set => Set(() => Hour12, ref _hour12, value);
         }
-
-        private CrewHourStateViewModel _hour13;
         public CrewHourStateViewModel Hour13
         {
             get => _hour13;
             set => Set(() => Hour13, ref _hour13, value);
         }
-
-        private CrewHourStateViewModel _hour14;
         public CrewHourStateViewModel Hour14
         {
             get => _hour14;
             set => Set(() => Hour14, ref _hour14, value);
         }
-
-        private CrewHourStateViewModel _hour15;
         public CrewHourStateViewModel Hour15
         {
             get => _hour15;
             set => Set(() => Hour15, ref _hour15, value);
         }
-
-        private CrewHourStateViewModel _hour16;
         public CrewHourStateViewModel Hour16
         {
             get => _hour16;
             set => Set(() => Hour16, ref _hour16, value);
         }
-
-        private CrewHourStateViewModel _hour17;
         public CrewHourStateViewModel Hour17
         {
             get => _hour17;
             set => Set(() => Hour17, ref _hour17, value);
         }
-
-        private CrewHourStateViewModel _hour18;
         public CrewHourStateViewModel Hour18
         {
             get => _hour18;
             set => Set(() => Hour18, ref _hour18, value);
         }
-
-        private CrewHourStateViewModel _hour19;
         public CrewHourStateViewModel Hour19
         {
             get => _hour19;
             set => Set(() => Hour19, ref _hour19, value);
         }
-
-        private CrewHourStateViewModel _hour20;
         public CrewHourStateViewModel Hour20
         {
             get => _hour20;
             set => Set(() => Hour20, ref _hour20, value);
         }
-
-        private CrewHourStateViewModel _hour21;
         public CrewHourStateViewModel Hour21
         {
             get => _hour21;
             set => Set(() => Hour21, ref _hour21, value);
         }
-
-        private CrewHourStateViewModel _hour22;
         public CrewHourStateViewModel Hour22
         {
             get => _hour22;
             set => Set(() => Hour22, ref _hour22, value);
         }
-
-        private CrewHourStateViewModel _hour23;
         public CrewHourStateViewModel Hour23
         {
             get => _hour23;
@@ -1406,149 +1298,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : this(entity, context)
         {
             _onIsWorkAndRestRecordUpdated = onIsWorkAndRestRecordUpdated;
-        }
-
-        /// <summary>
-        /// Creates one cell per clock hour, and each cell reports through OnHourStatusChange.
-        /// </summary>
-        private void InitialiseHours()
-        {
-            Hour00 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour01 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour02 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour03 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour04 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour05 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour06 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour07 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour08 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour09 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour10 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour11 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour12 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour13 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour14 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour15 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour16 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour17 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour18 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour19 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour20 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour21 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour22 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-            Hour23 = new CrewHourStateViewModel(NavigationContext, OnHourStatusChange);
-        }
-
-        /// <summary>
-        /// Writes the two half-hour slots for one hour. currentColumn must be a two-digit hour from
-        /// "00" to "23". Hour h maps to HourCount(2h+1) for the first half and HourCount(2h+2) for
-        /// the second, so "13" writes HourCount27 and HourCount28. Any other string, such as "0" or
-        /// "24", matches no case and is ignored without error, and the caller still adjusts the
-        /// totals.
-        /// </summary>
-        private void UpdateHours(string currentColumn, byte firstHalf, byte secondHalf)
-        {
-            // Each assignment goes through the public setter. A slot that actually changes marks
-            // the entity dirty, and every write raises PropertyChanged for that slot.
-            switch (currentColumn)
-            {
-                case "00":
-                    HourCount1 = firstHalf;
-                    HourCount2 = secondHalf;
-                    break;
-                case "01":
-                    HourCount3 = firstHalf;
-                    HourCount4 = secondHalf;
-                    break;
-                case "02":
-                    HourCount5 = firstHalf;
-                    HourCount6 = secondHalf;
-                    break;
-                case "03":
-                    HourCount7 = firstHalf;
-                    HourCount8 = secondHalf;
-                    break;
-                case "04":
-                    HourCount9 = firstHalf;
-                    HourCount10 = secondHalf;
-                    break;
-                case "05":
-                    HourCount11 = firstHalf;
-                    HourCount12 = secondHalf;
-                    break;
-                case "06":
-                    HourCount13 = firstHalf;
-                    HourCount14 = secondHalf;
-                    break;
-                case "07":
-                    HourCount15 = firstHalf;
-                    HourCount16 = secondHalf;
-                    break;
-                case "08":
-                    HourCount17 = firstHalf;
-                    HourCount18 = secondHalf;
-                    break;
-                case "09":
-                    HourCount19 = firstHalf;
-                    HourCount20 = secondHalf;
-                    break;
-                case "10":
-                    HourCount21 = firstHalf;
-                    HourCount22 = secondHalf;
-                    break;
-                case "11":
-                    HourCount23 = firstHalf;
-                    HourCount24 = secondHalf;
-                    break;
-                case "12":
-                    HourCount25 = firstHalf;
-                    HourCount26 = secondHalf;
-                    break;
-                case "13":
-                    HourCount27 = firstHalf;
-                    HourCount28 = secondHalf;
-                    break;
-                case "14":
-                    HourCount29 = firstHalf;
-                    HourCount30 = secondHalf;
-                    break;
-                case "15":
-                    HourCount31 = firstHalf;
-                    HourCount32 = secondHalf;
-                    break;
-                case "16":
-                    HourCount33 = firstHalf;
-                    HourCount34 = secondHalf;
-                    break;
-                case "17":
-                    HourCount35 = firstHalf;
-                    HourCount36 = secondHalf;
-                    break;
-                case "18":
-                    HourCount37 = firstHalf;
-                    HourCount38 = secondHalf;
-                    break;
-                case "19":
-                    HourCount39 = firstHalf;
-                    HourCount40 = secondHalf;
-                    break;
-                case "20":
-                    HourCount41 = firstHalf;
-                    HourCount42 = secondHalf;
-                    break;
-                case "21":
-                    HourCount43 = firstHalf;
-                    HourCount44 = secondHalf;
-                    break;
-                case "22":
-                    HourCount45 = firstHalf;
-                    HourCount46 = secondHalf;
-                    break;
-                case "23":
-                    HourCount47 = firstHalf;
-                    HourCount48 = secondHalf;
-                    break;
-            }
         }
 
         /// <summary>
@@ -1684,44 +1433,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The owner is notified last, after the slots and all four totals are updated, so it
             // reads a consistent state.
             _onIsWorkAndRestRecordUpdated?.Invoke();
-        }
-
-        /// <summary>
-        /// Each cell is cleaned up and its field cleared directly rather than through the property,
-        /// so no PropertyChanged is raised during teardown. The owner callback is dropped, so a
-        /// later IsOnWatch change cannot reach the owner. Base cleanup runs last, after this class
-        /// has released its own references.
-        /// </summary>
-        public override void Cleanup()
-        {
-            _hour00?.Cleanup(); _hour00 = null;
-            _hour01?.Cleanup(); _hour01 = null;
-            _hour02?.Cleanup(); _hour02 = null;
-            _hour03?.Cleanup(); _hour03 = null;
-            _hour04?.Cleanup(); _hour04 = null;
-            _hour05?.Cleanup(); _hour05 = null;
-            _hour06?.Cleanup(); _hour06 = null;
-            _hour07?.Cleanup(); _hour07 = null;
-            _hour08?.Cleanup(); _hour08 = null;
-            _hour09?.Cleanup(); _hour09 = null;
-            _hour10?.Cleanup(); _hour10 = null;
-            _hour11?.Cleanup(); _hour11 = null;
-            _hour12?.Cleanup(); _hour12 = null;
-            _hour13?.Cleanup(); _hour13 = null;
-            _hour14?.Cleanup(); _hour14 = null;
-            _hour15?.Cleanup(); _hour15 = null;
-            _hour16?.Cleanup(); _hour16 = null;
-            _hour17?.Cleanup(); _hour17 = null;
-            _hour18?.Cleanup(); _hour18 = null;
-            _hour19?.Cleanup(); _hour19 = null;
-            _hour20?.Cleanup(); _hour20 = null;
-            _hour21?.Cleanup(); _hour21 = null;
-            _hour22?.Cleanup(); _hour22 = null;
-            _hour23?.Cleanup(); _hour23 = null;
-
-            _onIsWorkAndRestRecordUpdated = null;
-
-            base.Cleanup();
         }
     }
 }

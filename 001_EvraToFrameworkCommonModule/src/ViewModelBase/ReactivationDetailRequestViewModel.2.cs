@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Entity is null after the parameterless constructor, so getters return null and setters do
     /// nothing.
     /// </summary>
-    public class ReactivationDetailRequestViewModel : BaseEntityWrapper<ReactivationDetailRequest>
+    public partial class ReactivationDetailRequestViewModel : BaseEntityWrapper<ReactivationDetailRequest>
     {
         /// <summary>
         /// An equal value skips the dirty mark but still raises PropertyChanged.
@@ -20,13 +20,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 return Entity?.VesselId;
             }set { if (Entity != null) { if (!Object.Equals(Entity.VesselId, value)) { Entity.VesselId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => VesselId); } }
-        }
-        public DateTime? ReactivationDate
-        {
-            get
-            {
-                return Entity?.ReactivationDate;
-            }set { if (Entity != null) { if (!Object.Equals(Entity.ReactivationDate, value)) { Entity.ReactivationDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => ReactivationDate); } }
         }
         public ReactivationDetailRequestViewModel(ReactivationDetailRequest entity, INavigationContext context) : this(entity, context, true)
         {

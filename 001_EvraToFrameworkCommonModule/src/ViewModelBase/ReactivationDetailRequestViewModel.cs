@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wrapper for <see cref="ReactivationDetailRequest"/> entity
     /// </summary>
-    public class ReactivationDetailRequestViewModel : BaseEntityWrapper<ReactivationDetailRequest>
+    public partial class ReactivationDetailRequestViewModel : BaseEntityWrapper<ReactivationDetailRequest>
     {
         #region Properties
 

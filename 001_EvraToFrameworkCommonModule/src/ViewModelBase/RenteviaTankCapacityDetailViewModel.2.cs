@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one RenteviaTankCapacityDetail. Edits pass through to it, are flagged dirty only on a real
     /// change, and always notify the screen.
     /// </summary>
-    public class RenteviaTankCapacityDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RenteviaTankCapacityDetail>
+    public partial class RenteviaTankCapacityDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RenteviaTankCapacityDetail>
     {
         public string VesselId
         {
@@ -46,31 +46,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.GrdType);
-                }
-            }
-        }
-        public decimal Capacity
-        {
-            get
-            {
-                // Reads 0 when no entity is attached, which looks the same as a stored capacity of
-                // zero.
-                return Entity != null ? this.Entity.Capacity : default(decimal);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // decimal equality ignores scale, so 500.00 set over a stored 500.0 counts as
-                    // no change. The entity keeps 500.0 and stays clean.
-                    if (!object.Equals(this.Entity.Capacity, value))
-                    {
-                        // There is no range check, so zero or negative capacities are stored as
-                        // given.
-                        this.Entity.Capacity = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.Capacity);
                 }
             }
         }

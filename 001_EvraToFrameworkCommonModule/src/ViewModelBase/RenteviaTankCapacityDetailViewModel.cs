@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a tank capacity record; the capacity is non-nullable, so the value 0 also stands in
     /// for having no entity.
     /// </summary>
-    public class RenteviaTankCapacityDetailViewModel : BaseEntityWrapper<RenteviaTankCapacityDetail>
+    public partial class RenteviaTankCapacityDetailViewModel : BaseEntityWrapper<RenteviaTankCapacityDetail>
     {
         public decimal Capacity
         {

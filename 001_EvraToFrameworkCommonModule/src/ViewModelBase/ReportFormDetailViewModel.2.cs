@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// writes through, marks the wrapper dirty only on a real change, and raises PropertyChanged
     /// even when the value is unchanged.
     /// </summary>
-    public class ReportFormDetailViewModel : BaseEntityWrapper<ReportFormDetail>
+    public partial class ReportFormDetailViewModel : BaseEntityWrapper<ReportFormDetail>
     {
         #region properties
 
@@ -183,8 +183,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // all leave it unselected.
             IsSelected = !string.IsNullOrWhiteSpace(this.PgrId);
         }
-
-        private bool _isSelected;
         public bool IsSelected
         {
             get => _isSelected;
@@ -199,8 +197,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private string _vesselId;
-
         public string VesselId
         {
             get => _vesselId;
@@ -210,8 +206,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private List<string> _systemAreaList;
-
         public List<string> SystemAreaList
         {
             get => _systemAreaList;
@@ -220,8 +214,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => SystemAreaList, ref _systemAreaList, value);
             }
         }
-
-        private SpecialisedObservableCollection<JobDetailViewModel> _mappedJobs;
         public SpecialisedObservableCollection<JobDetailViewModel> MappedJobs
         {
             get => _mappedJobs;
@@ -229,35 +221,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 Set(() => MappedJobs, ref _mappedJobs, value);
             }
-        }
-
-        /// <summary>
-        /// This is a public delegate field, not an event, so assigning it replaces any earlier
-        /// subscriber. Cleanup clears it.
-        /// </summary>
-        public System.Action SelectionChanged;
-
-        private RelayCommand _mappedSystemAreaShowCommand;
-        public RelayCommand MappedSystemAreaShowCommand
-        {
-            get
-            {
-                return _mappedSystemAreaShowCommand ?? (_mappedSystemAreaShowCommand = new RelayCommand(MappedSystemAreas));
-            }
-        }
-
-        private RelayCommand _showMappedJobsCommand;
-        public RelayCommand ShowMappedJobsCommand
-        {
-            get
-            {
-                return _showMappedJobsCommand ?? (_showMappedJobsCommand = new RelayCommand(ShowMappedJobs));
-            }
-        }
-
-        private void OnIsSelectedChanged()
-        {
-            SelectionChanged?.Invoke();
         }
 
         private void MappedSystemAreas()
@@ -271,97 +234,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _ = GetMappedJobs();
         }
 
-        /// <summary>
-        /// Loads only while MappedJobs is null. Every path below leaves a non-null collection,
-        /// including an empty, failed-to-return or cancelled fetch, so later calls return without
-        /// fetching again.
-        /// </summary>
-        private async Task GetMappedJobs()
-        {
-            if (MappedJobs == null)
-            {
-                // The previous token is released before a new one is created, so this request runs
-                // under a fresh token.
-                ReleaseCurrentCancelationToken();
-                CancellationToken token = CreateCurrentCancelationToken();
-
-                List<JobDetail> jobs = null;
-
-                AddIsBusy();
-                try
-                {
-                    jobs = await this.VMService.DataService.VesselServiceCoreAPI.GetReportFormMappedJobs(PjlId, token);
-                }
-                catch (OperationCanceledException) { }
-                finally
-                {
-                    // Runs in finally so the busy count drops even when the request throws or is
-                    // cancelled.
-                    RemoveIsBusy();
-                }
-
-                // A null result from cancellation and an empty list both produce an empty
-                // collection, never a null MappedJobs.
-                if (jobs != null && jobs.Any())
-                {
-                    MappedJobs =
-                        new SpecialisedObservableCollection<JobDetailViewModel>(NavigationContext, jobs.Select(x => new JobDetailViewModel(x, NavigationContext)).ToList());
-                }
-                else
-                {
-                    MappedJobs = new SpecialisedObservableCollection<JobDetailViewModel>(NavigationContext);
-                }
-                
-            }
-        }
-
-        private async Task GetMappedSystemAreasAsync()
-        {
-            List<string> systemAreas = null;
-            // FormId is preferred. When it is null, PjlId is sent in the FormId slot and the
-            // vessel is sent blank. For example, FormId null and PjlId "P1" gives a request with
-            // FormId "P1" and VesselId "".
-            var formId = Entity.FormId != null ? Entity.FormId : Entity.PjlId;
-            var vesselId = Entity.FormId != null ? VesselId : "";
-
-            // Here the busy count is raised before the token swap, while GetMappedJobs swaps
-            // first. Both orders release the busy count in finally.
-            AddIsBusy();
-            ReleaseCurrentCancelationToken();
-            CancellationToken token = CreateCurrentCancelationToken();
-
-            try
-            {
-                GetSystemAreaForReportFormRequest request = new GetSystemAreaForReportFormRequest() { FormId = formId, VesselId = vesselId };
-                systemAreas = await this.VMService.DataService.VesselServiceCoreAPI.GetSystemAreaForReportForm(request, token);
-            }
-            catch (OperationCanceledException) { }
-            finally
-            {
-                RemoveIsBusy();
-            }
-
-            // Unlike MappedJobs, this runs on every command execution. An empty or cancelled
-            // result keeps the previous SystemAreaList instead of clearing it.
-            if (systemAreas != null && systemAreas.Any())
-            {
-                SystemAreaList = systemAreas;
-            }
-        }
         #endregion
-
-        /// <summary>
-        /// SelectionChanged is cleared first, so the delegate stops holding the subscriber before
-        /// base cleanup runs.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if(SelectionChanged != null)
-            {
-                SelectionChanged = null;
-            }
-
-            base.Cleanup();
-        }
     }
 }

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is a view model to enable MVVM pattern and to expose directly the property to the binding framework.
     /// </summary>
-    public class ReportGroupViewModel : BaseEntityWrapper<ReportGroup>
+    public partial class ReportGroupViewModel : BaseEntityWrapper<ReportGroup>
     {
         #region Public Properties
 
@@ -181,29 +181,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => UpdatedBy);
-                }
-            }
-        }
-        public DateTime UpdatedOn
-        {
-            get
-            {
-                // default(DateTime) is DateTime.MinValue.
-                return ((Entity != null) ? Entity.UpdatedOn : default(DateTime));
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only and ignores Kind. Assigning the same
-                    // instant marked Utc instead of Local counts as equal and never reaches the
-                    // record.
-                    if (!object.Equals(Entity.UpdatedOn, value))
-                    {
-                        Entity.UpdatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => UpdatedOn);
                 }
             }
         }

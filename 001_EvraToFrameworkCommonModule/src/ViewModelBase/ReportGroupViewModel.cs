@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Exposes the group's UpdatedOn for binding; with no wrapped entity the getter yields
     /// DateTime.MinValue and the setter does nothing.
     /// </summary>
-    public class ReportGroupViewModel : BaseEntityWrapper<ReportGroup>
+    public partial class ReportGroupViewModel : BaseEntityWrapper<ReportGroup>
     {
         #region Override Properies
 

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is a view model to enable MVVM pattern and to expose directly the property to the binding framework.
     /// </summary>
-    public class ReportLogDetailsViewModel : BaseEntityWrapper<ReportLogDetails>
+    public partial class ReportLogDetailsViewModel : BaseEntityWrapper<ReportLogDetails>
     {
         #region Public Properties
 
@@ -84,49 +84,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => Description);
-                }
-            }
-        }
-        public DateTime? LocalDateTime
-        {
-            get
-            {
-                return ((Entity != null) ? Entity.LocalDateTime : null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Two nulls compare equal, while null against a value differs. A DateTime with
-                    // the same ticks but another Kind counts as equal, so such an assignment is
-                    // dropped.
-                    if (!object.Equals(Entity.LocalDateTime, value))
-                    {
-                        Entity.LocalDateTime = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LocalDateTime);
-                }
-            }
-        }
-        public DateTime? UTCDateTime
-        {
-            get
-            {
-                return ((Entity != null) ? Entity.UTCDateTime : null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // The same tick-only comparison applies here. Relabelling a Local value as Utc
-                    // leaves the record unchanged and not dirty.
-                    if (!object.Equals(Entity.UTCDateTime, value))
-                    {
-                        Entity.UTCDateTime = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => UTCDateTime);
                 }
             }
         }

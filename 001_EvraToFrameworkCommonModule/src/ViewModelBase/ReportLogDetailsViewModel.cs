@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps both timestamps of a report log entry; each stays null when no entity is wrapped.
     /// </summary>
-    public class ReportLogDetailsViewModel : BaseEntityWrapper<ReportLogDetails>
+    public partial class ReportLogDetailsViewModel : BaseEntityWrapper<ReportLogDetails>
     {
         #region Override Properies
 

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is a view model to enable MVVM pattern and to expose directly the property to the binding framework.
     /// </summary>
-    public class ReportParameterTypeDetailsViewModel : BaseEntityWrapper<ReportParameterTypeDetails>
+    public partial class ReportParameterTypeDetailsViewModel : BaseEntityWrapper<ReportParameterTypeDetails>
     {
         #region Public Properties
 
@@ -83,27 +83,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ParameterType);
-                }
-            }
-        }
-        public int? SPIndex
-        {
-            get
-            {
-                return ((Entity != null) ? Entity.SPIndex : null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // null and 0 are distinct here, so moving from null to 0 writes the value and
-                    // marks the record dirty.
-                    if (!object.Equals(Entity.SPIndex, value))
-                    {
-                        Entity.SPIndex = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SPIndex);
                 }
             }
         }

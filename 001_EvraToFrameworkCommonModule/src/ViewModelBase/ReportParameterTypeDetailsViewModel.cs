@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Exposes SPIndex, which may be null; a null entity reads as null rather than failing.
     /// </summary>
-    public class ReportParameterTypeDetailsViewModel : BaseEntityWrapper<ReportParameterTypeDetails>
+    public partial class ReportParameterTypeDetailsViewModel : BaseEntityWrapper<ReportParameterTypeDetails>
     {
         #region Override Properies
 

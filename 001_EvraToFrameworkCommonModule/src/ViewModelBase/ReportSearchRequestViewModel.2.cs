@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is a view model to enable MVVM pattern and to expose directly the property to the binding framework.
     /// </summary>
-    public class ReportSearchRequestViewModel : BaseEntityWrapper<ReportSearchRequest>
+    public partial class ReportSearchRequestViewModel : BaseEntityWrapper<ReportSearchRequest>
     {
         #region Public Properties
 
@@ -87,31 +87,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// This is a three-state flag in which null, false and true are all distinct, so false over
-        /// null counts as a change. The getter also returns null when there is no entity.
-        /// </summary>
-        public bool? IsDeleted
-        {
-            get
-            {
-                return ((Entity != null) ? Entity.IsDeleted : null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Two nulls compare equal, so clearing a flag that is already cleared changes
-                    // nothing.
-                    if (!object.Equals(Entity.IsDeleted, value))
-                    {
-                        Entity.IsDeleted = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsDeleted);
-                }
-            }
-        }
         public string Keyword
         {
             get
@@ -147,67 +122,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ReportType);
-                }
-            }
-        }
-        public bool? IsReportFileExists
-        {
-            get
-            {
-                return ((Entity != null) ? Entity.IsReportFileExists : null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsReportFileExists, value))
-                    {
-                        Entity.IsReportFileExists = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsReportFileExists);
-                }
-            }
-        }
-        /// <summary>
-        /// As with IsDeleted, null is returned both when there is no entity and when the flag is
-        /// unset.
-        /// </summary>
-        public bool? IsParameterMapped
-        {
-            get
-            {
-                return ((Entity != null) ? Entity.IsParameterMapped : null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsParameterMapped, value))
-                    {
-                        Entity.IsParameterMapped = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsParameterMapped);
-                }
-            }
-        }
-        public bool? IsActive
-        {
-            get
-            {
-                return ((Entity != null) ? Entity.IsActive : null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsActive, value))
-                    {
-                        Entity.IsActive = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsActive);
                 }
             }
         }

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps the search request's nullable flags, so each has three states: true, false and unset.
     /// </summary>
-    public class ReportSearchRequestViewModel : BaseEntityWrapper<ReportSearchRequest>
+    public partial class ReportSearchRequestViewModel : BaseEntityWrapper<ReportSearchRequest>
     {
         #region Override Properies
 

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is a view model to enable MVVM pattern and to expose directly the property to the binding framework.
     /// </summary>
-    public class ReportStandardControlViewModel : BaseEntityWrapper<ReportStandardControl>
+    public partial class ReportStandardControlViewModel : BaseEntityWrapper<ReportStandardControl>
     {
         #region Public Properties
 
@@ -83,29 +83,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ControlTitle);
-                }
-            }
-        }
-        /// <summary>
-        /// null, false and true all differ, so false over null marks the record dirty. The getter
-        /// also returns null when there is no entity.
-        /// </summary>
-        public bool? IsFetchImplementationRequired
-        {
-            get
-            {
-                return ((Entity != null) ? Entity.IsFetchImplementationRequired : null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsFetchImplementationRequired, value))
-                    {
-                        Entity.IsFetchImplementationRequired = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsFetchImplementationRequired);
                 }
             }
         }

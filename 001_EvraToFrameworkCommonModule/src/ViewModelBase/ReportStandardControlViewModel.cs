@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Exposes a single nullable flag of the standard report control; edits are ignored while no
     /// entity is wrapped.
     /// </summary>
-    public class ReportStandardControlViewModel : BaseEntityWrapper<ReportStandardControl>
+    public partial class ReportStandardControlViewModel : BaseEntityWrapper<ReportStandardControl>
     {
         #region Override Properies
 

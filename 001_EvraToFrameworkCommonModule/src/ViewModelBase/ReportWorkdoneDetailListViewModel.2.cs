@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// values (LeftHours, Interval and the overdue flags). These live in fields, never on Entity,
     /// and are worked out once at construction.
     /// </summary>
-    public class ReportWorkdoneDetailListViewModel : BaseEntityWrapper<ReportWorkdoneDetailList>
+    public partial class ReportWorkdoneDetailListViewModel : BaseEntityWrapper<ReportWorkdoneDetailList>
     {
         #region Entities Property
         /// <summary>
@@ -251,25 +251,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public int? Frequency
-        {
-            get
-            {
-                return Entity?.Frequency;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.Frequency, value))
-                    {
-                        Entity.Frequency = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Frequency);
-                }
-            }
-        }
         public string FrequencyTypeId
         {
             get
@@ -384,44 +365,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime? DueDate
-        {
-            get
-            {
-                return Entity?.DueDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DueDate);
-                }
-            }
-        }
-        public DateTime? NextDueDate
-        {
-            get
-            {
-                return Entity?.NextDueDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.NextDueDate, value))
-                    {
-                        Entity.NextDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => NextDueDate);
-                }
-            }
-        }
         public string SystemAreaId
         {
             get
@@ -460,82 +403,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public int? JobLastRunningHours
-        {
-            get
-            {
-                return Entity?.JobLastRunningHours;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.JobLastRunningHours, value))
-                    {
-                        Entity.JobLastRunningHours = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => JobLastRunningHours);
-                }
-            }
-        }
-        public int? JobLastRevolutions
-        {
-            get
-            {
-                return Entity?.JobLastRevolutions;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.JobLastRevolutions, value))
-                    {
-                        Entity.JobLastRevolutions = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => JobLastRevolutions);
-                }
-            }
-        }
-        public int? JobLastEvents
-        {
-            get
-            {
-                return Entity?.JobLastEvents;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.JobLastEvents, value))
-                    {
-                        Entity.JobLastEvents = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => JobLastEvents);
-                }
-            }
-        }
-        public int? LastRuntime
-        {
-            get
-            {
-                return Entity?.LastRuntime;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.LastRuntime, value))
-                    {
-                        Entity.LastRuntime = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LastRuntime);
-                }
-            }
-        }
         public string PstId
         {
             get
@@ -571,25 +438,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => MlaIndicationTypeId);
-                }
-            }
-        }
-        public DateTime? WorkDoneDate
-        {
-            get
-            {
-                return Entity?.WorkDoneDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.WorkDoneDate, value))
-                    {
-                        Entity.WorkDoneDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => WorkDoneDate);
                 }
             }
         }
@@ -675,114 +523,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ReportWorkdoneDetailListViewModel() { }
 
         #endregion
-
-        /// <summary>
-        /// The derived properties use Set rather than AddConditionalIsDirty. Filling them during
-        /// construction therefore never marks the row dirty, and Set raises PropertyChanged only
-        /// when the value actually changes.
-        /// </summary>
-        private int? _leftHours;
         public int? LeftHours
         {
             get => _leftHours;
             set => Set(() => LeftHours, ref _leftHours, value);
         }
-        private bool _isOverDueVisible;
         public bool IsOverDueVisible
         {
             get => _isOverDueVisible;
             set => Set(() => IsOverDueVisible, ref _isOverDueVisible, value);
         }
-        private bool _isOverduePeriodVisible;
         public bool IsOverduePeriodVisible
         {
             get => _isOverduePeriodVisible;
             set => Set(() => IsOverduePeriodVisible, ref _isOverduePeriodVisible, value);
         }
-        private string _interval;
         public string Interval
         {
             get => _interval;
             set => Set(() => Interval, ref _interval, value);
         }
-        private bool _isOverdue;
         public bool IsOverdue
         {
             get => _isOverdue;
             set => Set(() => IsOverdue, ref _isOverdue, value);
-        }
-        /// <summary>
-        /// Runs once, at construction. Later changes to DueDate, Frequency or the counter fields do
-        /// not refresh the flags, Interval or LeftHours.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // Splits past-due jobs at the first day of the current month, using local time. If
-            // today is the 15th, a job due on the 3rd sets IsOverDueVisible. A job due in any
-            // earlier month sets IsOverduePeriodVisible instead. A job due today or later, or with
-            // no due date, sets neither. The two flags are never both true.
-            if (DueDate.HasValue && DueDate.Value.Date >= new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1) && DueDate.Value.Date < DateTime.Now.Date)
-            {
-                IsOverDueVisible = true;
-            }
-            else if (DueDate.HasValue && DueDate.Value.Date < new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1))
-            {
-                IsOverduePeriodVisible = true;
-            }
-
-            // Interval stays null when there is no frequency.
-            if (Frequency.HasValue)
-            {
-                // Frequency 500 with short code "X" gives "500 X". A null short code still leaves
-                // the trailing space, giving "500 ".
-                Interval = Frequency.ToString() + " " + FrequencyTypeShortCode;
-            }
-            CalculateLeftHours();
-        }
-        /// <summary>
-        /// Works out how far the equipment counter is from the job's next due point, for
-        /// counter-based intervals only. Calendar and other interval types leave LeftHours null.
-        /// </summary>
-        void CalculateLeftHours()
-        {
-            // Both a frequency and a frequency type are needed. Without either one, LeftHours
-            // stays null.
-            if (Frequency.HasValue && !string.IsNullOrWhiteSpace(FrequencyTypeId))
-            {
-                // The type id is compared as an exact, case-sensitive string against the key of
-                // each JobIntervalType value. An id matching none of the three leaves LeftHours
-                // null, and the subtraction below is then skipped.
-                if (FrequencyTypeId == EnumsHelper.GetKeyValue(JobIntervalType.EquipmentRunningHr))
-                {
-                    // A missing last reading counts as 0, so the due point is then the frequency
-                    // itself. With last running hours 1200 and frequency 500, the job falls due at
-                    // 1700.
-                    LeftHours = (JobLastRunningHours ?? 0) + (Frequency.Value);
-                }
-                else if (FrequencyTypeId == EnumsHelper.GetKeyValue(JobIntervalType.EquipmentRotation))
-                {
-                    // The same rule applies to revolution counts: the last revolutions plus the
-                    // frequency gives the due point.
-                    LeftHours = (JobLastRevolutions ?? 0) + (Frequency ?? 0);
-                }
-                else if (FrequencyTypeId == EnumsHelper.GetKeyValue(JobIntervalType.Events))
-                {
-                    // The same rule applies to event counts: the last event count plus the
-                    // frequency gives the due point.
-                    LeftHours = (JobLastEvents ?? 0) + (Frequency ?? 0);
-                }
-
-                // Without a LastRuntime, LeftHours keeps the due point itself rather than a
-                // remaining amount.
-                if (LastRuntime.HasValue && LeftHours.HasValue)
-                {
-                    // Subtracting the current counter turns the due point into what remains. With
-                    // a due point of 1700 and LastRuntime 1450, the result is 250. A counter
-                    // beyond the due point gives a negative result: a LastRuntime of 1800 gives
-                    // -100.
-                    LeftHours = (LeftHours ?? default(int)) - (LastRuntime ?? default(int));
-                }
-            }
         }
     }
 }

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// One row of reported-job counts. Day is display text that is kept outside the entity.
     /// </summary>
-    public class ReportedJobsViewModel : BaseEntityWrapper<ReportedJobs>
+    public partial class ReportedJobsViewModel : BaseEntityWrapper<ReportedJobs>
     {
         public string VesId
         {
@@ -33,26 +33,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime? Date
-        {
-            get
-            {
-                return Entity == null ? default(DateTime?) : Entity.Date;
-            }
-            set
-            {
-                if (Entity == null) return;
-                OnDateChanging(ref value);
-                if (!object.Equals(Entity.Date, value))
-                {
-                    Entity.Date = value;
-                    AddConditionalIsDirty();
-                    OnDateChanged();
-                }
-                RaisePropertyChanged(() => Date);
-            }
-        }
-
         public Int32 Count
         {
             get
@@ -72,8 +52,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Count);
             }
         }
-
-        string _day;
         public string Day
         {
             get { return _day; }
@@ -113,14 +91,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         void OnCreated()
         {         
-        }
-
-        void OnInitialised()
-        {
-            // Computed once at construction and not refreshed when Date changes. The current
-            // culture's abbreviated day name is cut to two letters, e.g. "Tue" becomes "Tu". A
-            // null Date converts to DateTime.MinValue, a Monday.
-            Day = Convert.ToDateTime(Date).ToString("ddd").Substring(0, 2);
         }
 
         void OnCountChanged()

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// entity exists, even for an unchanged value. No validation rules are registered, so the only
     /// derived state is IsCmtWorkOrder.
     /// </summary>
-    public class ReportedWorkOrderDetailViewModel : BaseEntityWrapper<ReportedWorkOrderDetail>
+    public partial class ReportedWorkOrderDetailViewModel : BaseEntityWrapper<ReportedWorkOrderDetail>
     {
         #region Properties
 
@@ -194,44 +194,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => AfterCondition);
-                }
-            }
-        }
-
-        public DateTime? DueDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.DueDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // This is nullable equality: null against null is unchanged, and null against
-                    // any date is a change.
-                    if (!Entity.DueDate.Equals(value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => DueDate);
-                }
-            }
-        }
-
-        public DateTime? WorkDoneDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.WorkDoneDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Entity.WorkDoneDate.Equals(value))
-                    {
-                        Entity.WorkDoneDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => WorkDoneDate);
                 }
             }
         }
@@ -450,15 +412,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region bool variables
-
-        /// <summary>
-        /// This is view-model state only. It is never stored on the entity, and setting it never
-        /// marks the record dirty. MVVM Light's Set raises the notification only when the value
-        /// actually changes.
-        /// </summary>
-        private bool _isCmtWorkOrder;
         public bool IsCmtWorkOrder
         {
             get { return _isCmtWorkOrder; }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a reported work order detail so date edits mark the wrapper dirty and notify bindings;
     /// with no entity, setters do nothing.
     /// </summary>
-    public class ReportedWorkOrderDetailViewModel: BaseEntityWrapper<ReportedWorkOrderDetail>
+    public partial class ReportedWorkOrderDetailViewModel: BaseEntityWrapper<ReportedWorkOrderDetail>
     {
         public DateTime? DueDate
         {

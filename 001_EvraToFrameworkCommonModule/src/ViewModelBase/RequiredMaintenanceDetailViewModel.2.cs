@@ -13,9 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// LastCompleteDate and Type to JobTypeShortCode. Calendar, RunningHoursValue, RevolutionsValue
     /// and EventsValue are display text built from TaskIntervalValue and are never written back.
     /// </summary>
-    public class RequiredMaintenanceDetailViewModel : BaseEntityWrapper<ComponentScheduleTask>
+    public partial class RequiredMaintenanceDetailViewModel : BaseEntityWrapper<ComponentScheduleTask>
     {
-        string _calendar;
         public string Calendar
         {
             get { return _calendar; }
@@ -24,22 +23,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => Calendar, ref _calendar, value);
             }
         }
-
-        string _runningHoursValue;
         public string RunningHoursValue
         {
             get { return _runningHoursValue; }
             set { Set(() => RunningHoursValue, ref _runningHoursValue, value); }
         }
-
-        string _revolutionsValue;
         public string RevolutionsValue
         {
             get { return _revolutionsValue; }
             set { Set(() => RevolutionsValue, ref _revolutionsValue, value); }
         }
-
-        string _eventsValue;
         public string EventsValue
         {
             get { return _eventsValue; }
@@ -61,97 +54,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     AddIsDirty();
                 }
                 RaisePropertyChanged(() => JobName);
-            }
-        }
-
-
-        public DateTime CompletedDate
-        {
-            get
-            {
-                return Entity == null ? default(DateTime) : Entity.LastCompleteDate;
-            }
-            set
-            {
-                if (Entity == null) return;
-                if (!object.Equals(Entity.LastCompleteDate, value))
-                {
-                    Entity.LastCompleteDate = value;
-                    AddIsDirty();
-                }
-                RaisePropertyChanged(() => CompletedDate);
-            }
-        }
-
-        public Int32? RunningHours
-        {
-            get
-            {
-                return Entity == null ? default(Int32?) : Entity.LastRunningHours;
-            }
-            set
-            {
-                if (Entity == null) return;
-                if (!object.Equals(Entity.LastRunningHours, value))
-                {
-                    Entity.LastRunningHours = value;
-                    AddIsDirty();
-                }
-                RaisePropertyChanged(() => RunningHours);
-            }
-        }
-
-        public Int32? Revolutions
-        {
-            get
-            {
-                return Entity == null ? default(Int32?) : Entity.LastRevolution;
-            }
-            set
-            {
-                if (Entity == null) return;
-                if (!object.Equals(Entity.LastRevolution, value))
-                {
-                    Entity.LastRevolution = value;
-                    AddIsDirty();
-                }
-                RaisePropertyChanged(() => Revolutions);
-            }
-        }
-
-        public Int32? Events
-        {
-            get
-            {
-                return Entity == null ? default(Int32?) : Entity.LastEvent;
-            }
-            set
-            {
-                if (Entity == null) return;
-                if (!object.Equals(Entity.LastEvent, value))
-                {
-                    Entity.LastEvent = value;
-                    AddIsDirty();
-                }
-                RaisePropertyChanged(() => Events);
-            }
-        }
-
-        public DateTime? NextDueDate
-        {
-            get
-            {
-                return Entity == null ? default(DateTime?) : Entity.NextDueDate;
-            }
-            set
-            {
-                if (Entity == null) return;
-                if (!object.Equals(Entity.NextDueDate, value))
-                {
-                    Entity.NextDueDate = value;
-                    AddIsDirty();
-                }
-                RaisePropertyChanged(() => NextDueDate);
             }
         }
 
@@ -266,52 +168,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Interval texts are built once here. Call SetIntervalTypeValues again after
             // TaskIntervalValue changes.
             SetIntervalTypeValues();
-        }
-
-        /// <summary>
-        /// With no entity or an empty interval list, the four texts keep their earlier values and
-        /// are not cleared. Each interval's PjiId must be non-null, because Equals is called on it.
-        /// Intervals of any other type are ignored.
-        /// </summary>
-        public void SetIntervalTypeValues()
-        {
-            if (Entity != null && Entity.TaskIntervalValue != null && Entity.TaskIntervalValue.Any())
-            {
-                foreach (var interval in Entity.TaskIntervalValue)
-                {
-                    // Month, week and year all write to Calendar, so when several are present the
-                    // last one in the list wins.
-                    if (interval.PjiId.Equals(EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month)))
-                    {
-                        // For example, IntervalValue 6 gives "6 Month(s)".
-                        Calendar = interval.IntervalValue.ToString() + " Month(s)";
-                    }
-                    else if (interval.PjiId.Equals(EnumsHelper.GetKeyValue(CalendarIntervalTypes.Week)))
-                    {
-                        Calendar = interval.IntervalValue.ToString() + " Week(s)";
-                    }
-                    else if (interval.PjiId.Equals(EnumsHelper.GetKeyValue(CalendarIntervalTypes.Year)))
-                    {
-                        Calendar = interval.IntervalValue.ToString() + " Year(s)";
-                    }
-                    else if (interval.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours)))
-                    {
-                        // Only running hours show an upper bound. For example, 500 with
-                        // IntervalToValue 1000 gives "500-1000", and 500 with no upper bound gives
-                        // "500".
-                        RunningHoursValue = interval.IntervalValue.ToString() + (interval.IntervalToValue.HasValue? "-" + interval.IntervalToValue.ToString() : string.Empty);
-                    }
-                    else if (interval.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution)))
-                    {
-                        // Any IntervalToValue on a revolution interval is not shown.
-                        RevolutionsValue = interval.IntervalValue.ToString();
-                    }
-                    else if (interval.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Events)))
-                    {
-                        EventsValue = interval.IntervalValue.ToString();
-                    }
-                }
-            }
         }
     }
 }

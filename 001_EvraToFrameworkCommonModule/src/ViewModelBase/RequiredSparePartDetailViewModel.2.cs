@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// <summary>
 	/// ViewModel class for the Entity.
 	/// </summary>
-	public class RequiredSparePartDetailViewModel : BaseEntityWrapper<RequiredSparePartDetail>
+	public partial class RequiredSparePartDetailViewModel : BaseEntityWrapper<RequiredSparePartDetail>
 	{
 		#region Constructors
 
@@ -61,30 +61,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => RequiredInNext30Days);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Unlike RequiredInNext30Days, this returns null when there is no Entity. Null therefore
-		/// stands both for a missing entity and for a count that was never set.
-		/// </summary>
-		public int? PendingOrderCount
-		{
-			get { return Entity?.PendingOrderCount; }
-
-			set
-			{
-				if (Entity != null)
-				{
-					// Object.Equals treats two nulls as equal, so setting null over null does not
-					// mark the wrapper dirty.
-					if (!Object.Equals(Entity.PendingOrderCount, value))
-					{
-						Entity.PendingOrderCount = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => PendingOrderCount);
 				}
 			}
 		}

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Required Spare Part Detail ViewModel
     /// </summary>
-    public class RequiredSparePartDetailViewModel : BaseEntityWrapper<RequiredSparePartDetail>
+    public partial class RequiredSparePartDetailViewModel : BaseEntityWrapper<RequiredSparePartDetail>
     {
         /// <summary>
         /// Gets or sets PendingOrderCount.

@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// exists, marks the wrapper dirty only on a real change, and raises PropertyChanged even when
     /// the value is unchanged.
     /// </summary>
-    public class RescheduleAssociatedJobRequestViewModel : BaseEntityWrapper<RescheduleAssociatedJobRequest>
+    public partial class RescheduleAssociatedJobRequestViewModel : BaseEntityWrapper<RescheduleAssociatedJobRequest>
     {
         #region properties
 
@@ -66,49 +66,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IntervalTypeId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Nullable, so a missing Entity and an unset interval both read as null, which is distinct
-        /// from an interval of 0.
-        /// </summary>
-        public int? IntervalValue
-        {
-            get { return (Entity != null) ? Entity.IntervalValue : (int?)default; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Object.Equals boxes both int? values. Null equals null, and 5 equals 5, so
-                    // neither marks the wrapper dirty. Null against 0 counts as a change.
-                    if (!Object.Equals(Entity.IntervalValue, value))
-                    {
-                        Entity.IntervalValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IntervalValue);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Same rules as IntervalValue: null when there is no Entity, and null is not treated as 0.
-        /// </summary>
-        public int? IntervalToValue
-        {
-            get { return (Entity != null) ? Entity.IntervalToValue : (int?)default; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IntervalToValue, value))
-                    {
-                        Entity.IntervalToValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IntervalToValue);
                 }
             }
         }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a reschedule request for an associated job; each interval setter flags dirty only on
     /// change and does nothing without an entity.
     /// </summary>
-    public class RescheduleAssociatedJobRequestViewModel: BaseEntityWrapper<RescheduleAssociatedJobRequest>
+    public partial class RescheduleAssociatedJobRequestViewModel: BaseEntityWrapper<RescheduleAssociatedJobRequest>
     {
         public int? IntervalValue
         {

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// properties below. Interval, IsSelected and IsJobSelectable exist only on this wrapper, so
     /// they never reach the entity or the dirty state.
     /// </summary>
-    public class RescheduleLinkedWorkOrderViewModel : BaseEntityWrapper<RescheduleLinkedWorkOrder>
+    public partial class RescheduleLinkedWorkOrderViewModel : BaseEntityWrapper<RescheduleLinkedWorkOrder>
     {
 
         #region Primitive Properties
@@ -282,54 +282,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Gets or Sets ClosedDate
-        /// </summary>
-        public DateTime? ClosedDate
-        {
-            get
-            {
-                return Entity == null ? (DateTime?)null : Entity.ClosedDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Two DateTime? values are equal when both are null or their ticks match.
-                    // DateTime equality ignores Kind, so a Kind-only change does not mark dirty.
-                    if (!object.Equals(Entity.ClosedDate, value))
-                    {
-                        Entity.ClosedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ClosedDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or Sets DoneDate
-        /// </summary>
-        public DateTime? DoneDate
-        {
-            get
-            {
-                return Entity == null ? (DateTime?)null : Entity.DoneDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.DoneDate, value))
-                    {
-                        Entity.DoneDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DoneDate);
-                }
-            }
-        }
-
-        /// <summary>
         /// Gets or Sets IntervalId
         /// </summary>
         public string IntervalId
@@ -373,31 +325,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IntervalType);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or Sets IntervalValue
-        /// </summary>
-        public int? IntervalValue
-        {
-            get
-            {
-                return Entity == null ? (int?)null : Entity.IntervalValue;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IntervalValue, value))
-                    {
-                        // IntervalValue also feeds Interval, and this setter does not rebuild it
-                        // either.
-                        Entity.IntervalValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IntervalValue);
                 }
             }
         }
@@ -595,34 +522,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
-        /// <summary>
-        /// Builds the display text once. If IntervalValue is null or IntervalType is blank,
-        /// Interval keeps its previous value. Only the type is trimmed: IntervalValue 30 with
-        /// IntervalType " Days " gives "30 Days". Nothing in this class recomputes it after either
-        /// field is edited later.
-        /// </summary>
-        void OnInitialised()
-        {
-            if (IntervalValue.HasValue && !string.IsNullOrWhiteSpace(IntervalType))
-            {
-                // The int? converts through the object overload. The char ' ' joins as a space
-                // because the left operand is already a string.
-                Interval = Convert.ToString(IntervalValue) + ' ' + IntervalType.Trim();
-            }
-
-        }
         #endregion
-
         #region AdditionalProperties
-
-        string _interval;
         public string Interval
         {
             get { return _interval; }
             set { Set(() => Interval, ref _interval, value); }
         }
-
-        bool _isSelected;
         public bool IsSelected
         {
             get { return _isSelected; }
@@ -639,29 +545,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
-
         #region Commands
-
-        RelayCommand _viewWorkOrderCommand;
-        public RelayCommand ViewWorkOrderCommand
-        {
-            get
-            {
-                // The command is created on first access and then cached. Cleanup clears the
-                // cache.
-                return _viewWorkOrderCommand ?? (_viewWorkOrderCommand = new RelayCommand(NavigateViewWorkOrder));
-            }
-        }
-
-        /// <summary>
-        /// Opens the work-history detail for this row's ids. The trailing flags and the null are
-        /// fixed, so every row opens the detail the same way.
-        /// </summary>
-        public void NavigateViewWorkOrder()
-        {
-            VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkHistoryDetail(NavigationContext, GetSelectedVessel(), WorkOrderId, WorkOrderHistoryId, ScheduleTaskId, ComponentId, JobId, false, null, false, false);
-        }
 
         /// <summary>
         /// Builds a new item on each call, carrying only VesselId as Identifier. A null VesselId

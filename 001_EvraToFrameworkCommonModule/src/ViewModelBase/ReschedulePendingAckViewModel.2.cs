@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a ReschedulePendingAck for binding. Unlike the linked work order wrapper, it builds no
     /// Interval text, so IntervalValue and IntervalType are exposed exactly as stored.
     /// </summary>
-    public class ReschedulePendingAckViewModel : BaseEntityWrapper<ReschedulePendingAck>
+    public partial class ReschedulePendingAckViewModel : BaseEntityWrapper<ReschedulePendingAck>
     {	
 		
 		#region Primitive Properties
@@ -66,30 +66,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 		
 		/// <summary>
-		/// Gets or Sets IntervalValue
-		/// </summary>
-		public  int? IntervalValue
-		{
-			get
-			{
-				// IntervalValue is nullable here, so a missing value reads as null rather than 0.
-				return Entity == null ? (int?)null : Entity.IntervalValue;
-			}
-			set 
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.IntervalValue, value))
-					{
-						Entity.IntervalValue = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => IntervalValue);			
-				}
-			}
-		}
-		
-		/// <summary>
 		/// Gets or Sets IntervalTypeId
 		/// </summary>
 		public  string IntervalTypeId
@@ -131,31 +107,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => IntervalType);			
-				}
-			}
-		}
-		
-		/// <summary>
-		/// Gets or Sets DueDate
-		/// </summary>
-		public  DateTime? DueDate
-		{
-			get
-			{
-				return Entity == null ? (DateTime?)null : Entity.DueDate;
-			}
-			set 
-			{
-				if (Entity != null)
-				{
-					// DueDate values count as equal when both are null or their ticks match.
-					// DateTime equality ignores Kind, so a Kind-only change does not mark dirty.
-					if (!object.Equals(Entity.DueDate, value))
-					{
-						Entity.DueDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => DueDate);			
 				}
 			}
 		}

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wrapper for <see cref="ReschedulePendingAck"/> entity
     /// </summary>
-    public class ReschedulePendingAckViewModel : BaseEntityWrapper<ReschedulePendingAck>
+    public partial class ReschedulePendingAckViewModel : BaseEntityWrapper<ReschedulePendingAck>
     {
         #region Properties
         /// <summary>

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// and writes straight through to Entity, so the record itself holds the state and this class
     /// adds only change tracking and notification.
     /// </summary>
-    public class RescheduleWODetailForApprovalViewModel : BaseEntityWrapper<RescheduleWODetailForApproval>
+    public partial class RescheduleWODetailForApprovalViewModel : BaseEntityWrapper<RescheduleWODetailForApproval>
     {
         /// <summary>
         /// Every property below follows the same pattern. It returns null (or false) while there is
@@ -177,42 +177,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime? DueDate
-        {
-            // The cast gives both branches of the conditional the type DateTime?. Without it, null
-            // and DateTime? have no common type and the line does not compile.
-            get { return Entity==null ? (DateTime? )null : Entity.DueDate; }
-            set
-            {
-                if (Entity!=null)
-                {
-                    // DateTime equality compares ticks only. A value that differs from the stored
-                    // one only in Kind is treated as unchanged and does not mark the record dirty.
-                    if (!object.Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DueDate);
-                }
-            }
-        }
-        public DateTime? NewDueDate
-        {
-            get { return Entity==null ? (DateTime? )null : Entity.NewDueDate; }
-            set
-            {
-                if (Entity!=null)
-                {
-                    if (!object.Equals(Entity.NewDueDate, value))
-                    {
-                        Entity.NewDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => NewDueDate);
-                }
-            }
-        }
         public string Reason
         {
             get { return Entity==null ? null : Entity.Reason; }
@@ -242,22 +206,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => Comment);
-                }
-            }
-        }
-        public int? RescheduleCount
-        {
-            get { return Entity==null ? (int? )null : Entity.RescheduleCount; }
-            set
-            {
-                if (Entity!=null)
-                {
-                    if (!object.Equals(Entity.RescheduleCount, value))
-                    {
-                        Entity.RescheduleCount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RescheduleCount);
                 }
             }
         }
@@ -341,40 +289,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public decimal? RescheduleRequestSortIndex
-        {
-            get { return Entity==null ? (decimal? )null : Entity.RescheduleRequestSortIndex; }
-            set
-            {
-                if (Entity!=null)
-                {
-                    // Decimal equality is numeric, so changing 1.0m to 1.00m counts as no change.
-                    // It is not marked dirty, although the stored scale differs.
-                    if (!object.Equals(Entity.RescheduleRequestSortIndex, value))
-                    {
-                        Entity.RescheduleRequestSortIndex = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RescheduleRequestSortIndex);
-                }
-            }
-        }
-        public int? FrequencyValue
-        {
-            get { return Entity==null ? (int? )null : Entity.FrequencyValue; }
-            set
-            {
-                if (Entity!=null)
-                {
-                    if (!object.Equals(Entity.FrequencyValue, value))
-                    {
-                        Entity.FrequencyValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FrequencyValue);
-                }
-            }
-        }
         public string PgrId
         {
             get { return Entity==null ? null : Entity.PgrId; }
@@ -452,30 +366,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RescheduleWODetailForApprovalViewModel()
         {
         }
-
-        /// <summary>
-        /// Runs once, at construction, so ReviewType reflects the status the record had at that
-        /// moment. Changing JobStatusId later does not recompute it. The parameterless constructor
-        /// never calls this, so ReviewType stays null there.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // JobStatusId is a string, so it is compared with the string key of the enum member
-            // and not with the enum itself. Any other status, or a null JobStatusId, leaves
-            // ReviewType unset.
-            if (JobStatusId == EnumsHelper.GetKeyValue(JobStatus.PendingApprovalReschedule))
-            {
-                // Only this status assigns a label. No other branch resets it, and it is never
-                // cleared afterwards.
-                ReviewType = "Approve Reschedule Work Order";
-            }
-        }
-
-        /// <summary>
-        /// Display-only state held on the view model, not on Entity, so setting it never marks the
-        /// record dirty.
-        /// </summary>
-        private string _reviewType = null;
         public string ReviewType
         {
             get { return _reviewType; }

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is a ViewModel class for RetrieveComponentDetail entity.
     /// </summary>
-    public class RetrieveComponentDetailViewModel : BaseEntityWrapper<RetrieveComponentDetail>
+    public partial class RetrieveComponentDetailViewModel : BaseEntityWrapper<RetrieveComponentDetail>
     {            
         #region Basic Property
 
@@ -118,32 +118,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => Model);
-                }
-            }
-        }
-        /// <summary>
-        /// DeletedOn is a non-nullable DateTime here, so with no Entity it reads DateTime.MinValue
-        /// rather than null. Code that treats MinValue as empty cannot tell that case from a
-        /// missing entity through this property.
-        /// </summary>
-        [Validation(CustomValidationLevel.CustomUserLevel, "DeletedOn", AppMessages.VALIDATION_VIOLATION_MESSAGE)]
-        				        
-        public DateTime DeletedOn
-        {
-            get { return Entity == null ? default(DateTime) : Entity.DeletedOn; }
-            set 
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only and ignores Kind. A Local and a Utc
-                    // value with the same ticks therefore count as equal, and no dirty mark is
-                    // added.
-                    if(!object.Equals(Entity.DeletedOn, value))
-                    {
-                        Entity.DeletedOn = value;                        
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DeletedOn);
                 }
             }
         }

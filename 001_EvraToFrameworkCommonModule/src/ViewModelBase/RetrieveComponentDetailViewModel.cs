@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Grid-row wrapper for a component detail record. With no entity attached, DeletedOn reads as
     /// DateTime.MinValue and writes are ignored.
     /// </summary>
-    public class RetrieveComponentDetailViewModel : BaseEntityWrapper<RetrieveComponentDetail>
+    public partial class RetrieveComponentDetailViewModel : BaseEntityWrapper<RetrieveComponentDetail>
     {
         #region Public Properties
 

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is a ViewModel class for RetrieveJobDetail entity.
     /// </summary>
-    public class RetrieveJobDetailViewModel : BaseEntityWrapper<RetrieveJobDetail>
+    public partial class RetrieveJobDetailViewModel : BaseEntityWrapper<RetrieveJobDetail>
     {            
         #region Basic Property
 
@@ -143,30 +143,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IntervalType);
-                }
-            }
-        }
-        /// <summary>
-        /// A non-nullable DateTime has no empty state. With no Entity this reads DateTime.MinValue,
-        /// the same value a stored MinValue would give.
-        /// </summary>
-        [Validation(CustomValidationLevel.CustomUserLevel, "DeletedOn", AppMessages.VALIDATION_VIOLATION_MESSAGE)]
-        				        
-        public DateTime DeletedOn
-        {
-            get { return Entity == null ? default(DateTime) : Entity.DeletedOn; }
-            set 
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality ignores Kind and looks only at ticks, so re-assigning the
-                    // same instant with another Kind is not treated as an edit.
-                    if(!object.Equals(Entity.DeletedOn, value))
-                    {
-                        Entity.DeletedOn = value;                        
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DeletedOn);
                 }
             }
         }

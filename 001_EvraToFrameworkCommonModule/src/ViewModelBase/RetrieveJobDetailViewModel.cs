@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Grid-row wrapper for a job detail record. With no entity attached, DeletedOn reads as
     /// DateTime.MinValue and writes are ignored.
     /// </summary>
-    public class RetrieveJobDetailViewModel : BaseEntityWrapper<RetrieveJobDetail>
+    public partial class RetrieveJobDetailViewModel : BaseEntityWrapper<RetrieveJobDetail>
     {
         #region Public Properties
 

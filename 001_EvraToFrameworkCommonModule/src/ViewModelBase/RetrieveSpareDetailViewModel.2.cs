@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is a ViewModel class for RetrieveSpareDetail entity.
     /// </summary>
-    public class RetrieveSpareDetailViewModel : BaseEntityWrapper<RetrieveSpareDetail>
+    public partial class RetrieveSpareDetailViewModel : BaseEntityWrapper<RetrieveSpareDetail>
     {            
         #region Basic Property
 
@@ -121,30 +121,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// Unlike the component and job wrappers, DeletedOn is nullable here, so a missing Entity
-        /// reads as null rather than DateTime.MinValue.
-        /// </summary>
-        [Validation(CustomValidationLevel.CustomUserLevel, "DeletedOn", AppMessages.VALIDATION_VIOLATION_MESSAGE)]
-        				        
-        public DateTime? DeletedOn
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.DeletedOn; }
-            set 
-            {
-                if (Entity != null)
-                {
-                    // Null and a date are unequal, so clearing DeletedOn to null or filling it
-                    // from null both count as a change and mark the wrapper dirty.
-                    if(!object.Equals(Entity.DeletedOn, value))
-                    {
-                        Entity.DeletedOn = value;                        
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DeletedOn);
-                }
-            }
-        }
         [Validation(CustomValidationLevel.CustomUserLevel, "DeletedBy", AppMessages.VALIDATION_VIOLATION_MESSAGE)]
         				        
         public string DeletedBy
@@ -182,32 +158,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ComponentName);
-                }
-            }
-        }
-        /// <summary>
-        /// RemainingOnBoard is nullable, so null and 0 are different states. Changing null to 0
-        /// marks the wrapper dirty, while setting 0 again when it is already 0 does not.
-        /// </summary>
-        [Validation(CustomValidationLevel.CustomUserLevel, "RemainingOnBoard", AppMessages.VALIDATION_VIOLATION_MESSAGE)]
-        				        
-        public int? RemainingOnBoard
-        {
-            // With no Entity this reads null, the same as a stored null, so the two cases look
-            // alike to a binding.
-            get { return Entity == null ? default(Int32?) : Entity.RemainingOnBoard; }
-            set 
-            {
-                if (Entity != null)
-                {
-                    // Both sides are boxed as int? before comparison. A null is compared as a null
-                    // reference, and a value is compared as the boxed integer.
-                    if(!object.Equals(Entity.RemainingOnBoard, value))
-                    {
-                        Entity.RemainingOnBoard = value;                        
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RemainingOnBoard);
                 }
             }
         }

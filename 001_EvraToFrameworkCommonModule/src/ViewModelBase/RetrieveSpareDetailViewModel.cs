@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Grid-row wrapper for a spare detail record. Both fields are nullable here, so a missing
     /// entity reads as null rather than a default value.
     /// </summary>
-    public class RetrieveSpareDetailViewModel : BaseEntityWrapper<RetrieveSpareDetail>
+    public partial class RetrieveSpareDetailViewModel : BaseEntityWrapper<RetrieveSpareDetail>
     {
         #region Public Properties
 

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a ReviseRescheduleHistory for binding. Setters are ignored without an entity, mark
     /// dirty only on a change, and always raise PropertyChanged.
     /// </summary>
-    public class ReviseRescheduleHistoryViewModel : BaseEntityWrapper<ReviseRescheduleHistory>
+    public partial class ReviseRescheduleHistoryViewModel : BaseEntityWrapper<ReviseRescheduleHistory>
     {	
 		
 		#region Primitive Properties
@@ -84,33 +84,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
-		
-		/// <summary>
-		/// Gets or Sets UpdatedDate
-		/// </summary>
-		public  DateTime UpdatedDate
-		{
-			get
-			{
-				// With no entity this reads default(DateTime), which is DateTime.MinValue, not
-				// null, so that value does not mean an update happened.
-				return Entity == null ? (DateTime)default(DateTime) : Entity.UpdatedDate;
-			}
-			set 
-			{
-				if (Entity != null)
-				{
-					// DateTime equality compares ticks only, so a value differing just in Kind is
-					// not a change and does not mark dirty.
-					if (!object.Equals(Entity.UpdatedDate, value))
-					{
-						Entity.UpdatedDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => UpdatedDate);			
-				}
-			}
-		}	
 	
 		
 		#endregion					

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wrapper for <see cref="ReviseRescheduleHistory"/> entity
     /// </summary>
-    public class ReviseRescheduleHistoryViewModel : BaseEntityWrapper<ReviseRescheduleHistory>
+    public partial class ReviseRescheduleHistoryViewModel : BaseEntityWrapper<ReviseRescheduleHistory>
     {
         #region Properties
 

@@ -20,35 +20,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is a ViewModel class for RiskAssessmentCategoryLite DtoClass.
     /// </summary>
-    public class RiskAssessmentCategoryLiteViewModel : BaseEntityWrapper<RiskAssessmentCategoryLite>
+    public partial class RiskAssessmentCategoryLiteViewModel : BaseEntityWrapper<RiskAssessmentCategoryLite>
     {            
-        #region Basic Property
 
-         
-        /// <summary>
-        /// IsInternalCategory has three states. With no Entity it reads null, indistinguishable
-        /// from a stored null.
-        /// </summary>
-        [Validation(CustomValidationLevel.CustomUserLevel, "IsInternalCategory", AppMessages.VALIDATION_VIOLATION_MESSAGE)]
-        				        
-        public bool? IsInternalCategory
-        {
-            get { return Entity == null ? default(Boolean?) : Entity.IsInternalCategory; }
-            set 
-            {
-                if (Entity != null)
-                {
-                    // null, true and false are all distinct here, so moving from null to false
-                    // counts as a change and adds a dirty mark.
-                    if(!object.Equals(Entity.IsInternalCategory, value))
-                    {
-                        Entity.IsInternalCategory = value;                        
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsInternalCategory);
-                }
-            }
-        }
+        #region Basic Property
         /// <summary>
         /// Like every property in this class, this one forwards to Entity. Writes are dropped
         /// silently while Entity is null.

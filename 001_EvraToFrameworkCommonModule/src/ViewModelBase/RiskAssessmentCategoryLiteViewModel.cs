@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModel for Category required for Grid Row
     /// </summary>
-    public class RiskAssessmentCategoryLiteViewModel : BaseEntityWrapper<RiskAssessmentCategoryLite>
+    public partial class RiskAssessmentCategoryLiteViewModel : BaseEntityWrapper<RiskAssessmentCategoryLite>
     {
         /// <summary>
         /// Is Internal Category

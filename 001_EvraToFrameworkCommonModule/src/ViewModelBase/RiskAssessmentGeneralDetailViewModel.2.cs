@@ -15,22 +15,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// entity directly. ActivityDescription and SystemAreaId are required, and saving goes through
     /// SaveRAGeneralDetail.
     /// </summary>
-    public class RiskAssessmentGeneralDetailViewModel : BaseEntityWrapper<RiskAssessmentGeneralDetail>
+    public partial class RiskAssessmentGeneralDetailViewModel : BaseEntityWrapper<RiskAssessmentGeneralDetail>
     {
+
         #region On changing property
-        /// <summary>
-        /// Recomputes NextAssessment as LastAssessment plus the new interval in months. A null
-        /// interval counts as 0, so the next date then equals the last one. AddMonths clamps to the
-        /// end of the month, so 31 Jan plus 1 gives 28 Feb, or 29 Feb in a leap year. It throws
-        /// ArgumentOutOfRangeException when the result leaves the DateTime range, for example a
-        /// negative interval while LastAssessment is still DateTime.MinValue.
-        /// </summary>
-        private void OnIntervalChanging(ref int? value)
-        {
-            // Assigned through the property rather than the entity, so the new date marks the view
-            // model dirty and raises PropertyChanged for its binding.
-            NextAssessment = LastAssessment.AddMonths(value.GetValueOrDefault());
-        }
         #endregion
 
         public string VesselId
@@ -68,24 +56,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => RavId);
-                }
-            }
-        }
-
-        public int? RefNo
-        {
-            get => Entity?.RefNo;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.RefNo, value))
-                    {
-                        Entity.RefNo = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => RefNo);
                 }
             }
         }
@@ -180,68 +150,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int? Interval
-        {
-            get => Entity?.Interval;
-            set
-            {
-                if (Entity != null)
-                {
-                    // This runs before the equality check. Re-entering the same interval therefore
-                    // still overwrites NextAssessment with LastAssessment plus that interval,
-                    // replacing a date set directly on NextAssessment. Only this setter
-                    // recalculates the next date; changing LastAssessment alone leaves
-                    // NextAssessment as it was.
-                    OnIntervalChanging(ref value);
-                    if (!object.Equals(Entity.Interval, value))
-                    {
-                        Entity.Interval = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Interval);
-                }
-            }
-        }
-
-        public DateTime LastAssessment
-        {
-            // With no entity the date reads as DateTime.MinValue rather than null. The same holds
-            // for NextAssessment.
-            get => Entity?.LastAssessment ?? DateTime.MinValue;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.LastAssessment, value))
-                    {
-                        Entity.LastAssessment = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => LastAssessment);
-                }
-            }
-        }
-
-        public DateTime NextAssessment
-        {
-            get => Entity?.NextAssessment ?? DateTime.MinValue;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.NextAssessment, value))
-                    {
-                        Entity.NextAssessment = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => NextAssessment);
-                }
-            }
-        }
-
         public bool Active
         {
             get => Entity?.Active ?? default(bool);
@@ -332,24 +240,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public decimal AverageResidualRisk
-        {
-            get => Entity?.AverageResidualRisk ?? default;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AverageResidualRisk, value))
-                    {
-                        Entity.AverageResidualRisk = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => AverageResidualRisk);
-                }
-            }
-        }
-
         public string CreatedBy
         {
             get => Entity?.CreatedBy;
@@ -398,21 +288,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region Validation
-        /// <summary>
-        /// A rule that returns an empty string means the field is valid. Whitespace-only text
-        /// counts as blank.
-        /// </summary>
-        private void CreateValidation()
-        {
-            AddPropertyValidation(() => ActivityDescription, () => string.IsNullOrWhiteSpace(ActivityDescription) ? "Work/Activity title cannot be blank." : string.Empty);
-            AddPropertyValidation(() => SystemAreaId, () => string.IsNullOrWhiteSpace(SystemAreaId) ? "System/Area cannot be blank." : string.Empty);
-        }
         #endregion
-
-        protected override async Task<UpdateResponse<RiskAssessmentGeneralDetail>> ExecuteSave(RiskAssessmentGeneralDetail entity, CancellationToken token)
-        {
-            return await VMService.DataService.VesselServiceCoreAPI.SaveRAGeneralDetail(entity, true, token);
-        }
         /// <summary>
         /// Only the save message is overridden here. The other messages come from the base class.
         /// </summary>

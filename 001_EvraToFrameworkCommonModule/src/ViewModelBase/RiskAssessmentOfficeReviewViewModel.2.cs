@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// View model over RiskAssessmentOfficeReview. Description is required, and saving and deleting
     /// go through VesselServiceCoreAPI, with separate messages for create, update and delete.
     /// </summary>
-    public class RiskAssessmentOfficeReviewViewModel : BaseEntityWrapper<RiskAssessmentOfficeReview>
+    public partial class RiskAssessmentOfficeReviewViewModel : BaseEntityWrapper<RiskAssessmentOfficeReview>
     {
 
         public string RavId
@@ -89,24 +89,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime UpdatedDate
-        {
-            get => Entity?.UpdatedDate ?? DateTime.MinValue;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.UpdatedDate, value))
-                    {
-                        Entity.UpdatedDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => UpdatedDate);
-                }
-            }
-        }
-
         public string Description
         {
             get => Entity?.Description;
@@ -145,13 +127,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             CreateValidation();
         }
-
-        /// <summary>
-        /// Held only on the view model. It isn't written to the entity, doesn't mark the view model
-        /// dirty and isn't saved. MVVM Light's Set raises PropertyChanged only when the value
-        /// differs.
-        /// </summary>
-        private int _serialNumber;
         public int SerialNumber
         {
             get => _serialNumber;
@@ -162,14 +137,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region Save , delete etc
-        /// <summary>
-        /// Creating and updating both use AddEditRAOfficeReview. The different wording comes only
-        /// from GetSuccessCreateMessage and GetSuccessSaveMessage.
-        /// </summary>
-        protected override async Task<UpdateResponse<RiskAssessmentOfficeReview>> ExecuteSave(RiskAssessmentOfficeReview entity, CancellationToken token)
-        {
-            return await VMService.DataService.VesselServiceCoreAPI.AddEditRAOfficeReview(entity, false, token);
-        }
 
         protected override string GetSuccessSaveMessage(RiskAssessmentOfficeReview entity)
         {
@@ -190,29 +157,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return "Office review deleted successfully.";
         }
 
-        /// <summary>
-        /// Deletion is keyed on RaaId alone. Success returns an empty UpdateResponse with no entity
-        /// in it. A null response or a false Result returns null to the base class.
-        /// </summary>
-        protected override async Task<UpdateResponse<RiskAssessmentOfficeReview>> ExecuteDelete(RiskAssessmentOfficeReview entity, CancellationToken token)
-        {
-            var deleteResult = await VMService.DataService.VesselServiceCoreAPI.DeleteRAOfficeReview(entity.RaaId, token);
-            if (deleteResult != null && deleteResult.Result)
-            {
-                return new UpdateResponse<RiskAssessmentOfficeReview>();
-            }
-            return null;
-        }
         #endregion
-
         #region Validation
-        /// <summary>
-        /// Whitespace-only descriptions are rejected as blank.
-        /// </summary>
-        private void CreateValidation()
-        {
-            AddPropertyValidation(() => Description, () => string.IsNullOrWhiteSpace(Description) ? "Description cannot be blank." : string.Empty);
-        }
         #endregion
     }
 }

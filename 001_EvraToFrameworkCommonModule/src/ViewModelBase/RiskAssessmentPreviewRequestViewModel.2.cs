@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Filter model for previewing risk assessments. It registers no validation and defines no save
     /// or delete, so it only holds the criteria on its entity.
     /// </summary>
-    public class RiskAssessmentPreviewRequestViewModel : BaseEntityWrapper<RiskAssessmentPreviewRequest>
+    public partial class RiskAssessmentPreviewRequestViewModel : BaseEntityWrapper<RiskAssessmentPreviewRequest>
     {
         #region Properties
         /// <summary>
@@ -70,46 +70,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => ActiveStatus);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Nullable here, unlike in RiskAssessmentRequest, whose dates fall back to
-        /// DateTime.MinValue. No order between StartDate and EndDate is enforced.
-        /// </summary>
-        public DateTime? StartDate
-        {
-            get => Entity?.StartDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-
-        public DateTime? EndDate
-        {
-            get => Entity?.EndDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => EndDate);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is view model for request
     /// </summary>
-    public class RiskAssessmentPreviewRequestViewModel : BaseEntityWrapper<RiskAssessmentPreviewRequest>
+    public partial class RiskAssessmentPreviewRequestViewModel : BaseEntityWrapper<RiskAssessmentPreviewRequest>
     {
         #region Public Properties
        

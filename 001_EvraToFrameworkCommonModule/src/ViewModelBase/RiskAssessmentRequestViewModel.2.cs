@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Listing filter made of a menu item, a date range and an active flag, with no validation or
     /// save logic of its own.
     /// </summary>
-    public class RiskAssessmentRequestViewModel : BaseEntityWrapper<RiskAssessmentRequest>
+    public partial class RiskAssessmentRequestViewModel : BaseEntityWrapper<RiskAssessmentRequest>
     {
         #region Properties
         public UserMenuItem Item
@@ -32,46 +32,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => Item);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Non-nullable, so with no entity it reads as DateTime.MinValue. Nothing here checks that
-        /// StartDate comes before EndDate.
-        /// </summary>
-        public DateTime StartDate
-        {
-            get => Entity?.StartDate ?? DateTime.MinValue;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-
-        public DateTime EndDate
-        {
-            get => Entity?.EndDate ?? DateTime.MinValue;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => EndDate);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// This is view model for request
     /// </summary>
-    public class RiskAssessmentRequestViewModel : BaseEntityWrapper<RiskAssessmentRequest>
+    public partial class RiskAssessmentRequestViewModel : BaseEntityWrapper<RiskAssessmentRequest>
     {
         #region Public Properties
         

@@ -8,53 +8,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps a RiskManagerAuditLogDetail so it can be bound and edited. Every setter does nothing
 	/// while no entity is wrapped, and raises no notification then either.
 	/// </summary>
-	public class RiskManagerAuditLogDetailViewModel : BaseEntityWrapper<RiskManagerAuditLogDetail>
+	public partial class RiskManagerAuditLogDetailViewModel : BaseEntityWrapper<RiskManagerAuditLogDetail>
 	{
-		public DateTime LogDateLocal
-		{
-			get
-			{
-				// With no entity this returns default(DateTime), which is DateTime.MinValue, not
-				// null. A missing entity cannot be told apart from a real minimum date.
-				return (Entity == null) ? default(DateTime) : Entity.LogDateLocal;
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					// Only a real change marks the wrapper dirty. PropertyChanged below is still
-					// raised when the same value is assigned again.
-					if (!object.Equals(Entity.LogDateLocal, value))
-					{
-						Entity.LogDateLocal = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => LogDateLocal);
-				}
-			}
-		}
-
-		public DateTime? LogDateUTC
-		{
-			get
-			{
-				// Unlike LogDateLocal, the UTC time is nullable, so a missing entity reads as null
-				// here.
-				return (Entity == null) ? null : Entity.LogDateUTC;
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.LogDateUTC, value))
-					{
-						Entity.LogDateUTC = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => LogDateUTC);
-				}
-			}
-		}
 
 		public string Action
 		{

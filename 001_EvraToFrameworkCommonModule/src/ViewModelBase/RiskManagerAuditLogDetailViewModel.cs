@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class RiskManagerAuditLogDetailViewModel : BaseEntityWrapper<RiskManagerAuditLogDetail>
+    public partial class RiskManagerAuditLogDetailViewModel : BaseEntityWrapper<RiskManagerAuditLogDetail>
     {
         #region Public Properties
 

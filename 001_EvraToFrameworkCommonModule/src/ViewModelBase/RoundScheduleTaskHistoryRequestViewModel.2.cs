@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// follows the same pass-through, dirty and notification rules as
     /// ResponsibleRankDetailViewModel.
     /// </summary>
-    public class RoundScheduleTaskHistoryRequestViewModel : BaseEntityWrapper<RoundScheduleTaskHistoryRequest>
+    public partial class RoundScheduleTaskHistoryRequestViewModel : BaseEntityWrapper<RoundScheduleTaskHistoryRequest>
     {
         public string VesselId
         {
@@ -44,48 +44,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => JobId);
-                }
-
-            }
-        }
-        public DateTime? FromDate
-        {
-            // default(DateTime?) is null, so with no Entity the date reads as unset.
-            get { return Entity == null ? default(DateTime?) : Entity.FromDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // object.Equals on boxed nullables treats null and null as equal. Two set
-                    // dates compare by ticks alone, so the same ticks with Utc versus Local Kind
-                    // count as unchanged and do not mark the wrapper dirty.
-                    if (!object.Equals(Entity.FromDate, value))
-                    {
-
-                        Entity.FromDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FromDate);
-                }
-
-            }
-        }
-        public DateTime? ToDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.ToDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Nothing here requires ToDate to be on or after FromDate, and either date can
-                    // be set first.
-                    if (!object.Equals(Entity.ToDate, value))
-                    {
-
-                        Entity.ToDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ToDate);
                 }
 
             }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// RoundScheduleTaskHistoryRequest ViewModel
     /// </summary>
-    public class RoundScheduleTaskHistoryRequestViewModel : BaseEntityWrapper<RoundScheduleTaskHistoryRequest>
+    public partial class RoundScheduleTaskHistoryRequestViewModel : BaseEntityWrapper<RoundScheduleTaskHistoryRequest>
     {
         /// <summary>
         /// Gets or sets FromDate.

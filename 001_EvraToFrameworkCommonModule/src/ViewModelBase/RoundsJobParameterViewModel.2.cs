@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps one parameter of a planned-maintenance round job. Setters follow one pattern: they are
 	/// ignored while no entity is wrapped, and they mark the wrapper dirty only on a real change.
 	/// </summary>
-	public class RoundsJobParameterViewModel : BaseEntityWrapper<RoundsJobParameter>
+	public partial class RoundsJobParameterViewModel : BaseEntityWrapper<RoundsJobParameter>
 	{
 		public string RstId
 		{
@@ -314,20 +314,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 
-		/// <summary>
-		/// This is a single callback field, not an event. It fires only when IsSelected actually
-		/// changes value.
-		/// </summary>
-		public Action OnSelected;
-
-		private bool _isSelected;
-
-		private bool _isDuplicate;
-
-		private bool _isParameterText;
-
-		private bool _isParameterNumeric;
-
 		public bool IsSelected
 		{
 			get
@@ -392,52 +378,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		public RoundsJobParameterViewModel()
 		{
-		}
-
-		private void OnInitialised()
-		{
-			// With a blank type, both flags stay false and neither notification is raised.
-			// Validations are still registered.
-			if (!string.IsNullOrWhiteSpace(MlaIdDataType))
-			{
-				_isParameterText = MlaIdDataType == EnumsHelper.GetKeyValue<RoundJobParameterType>(RoundJobParameterType.Text);
-				RaisePropertyChanged(() => IsParameterText);
-				_isParameterNumeric = MlaIdDataType == EnumsHelper.GetKeyValue<RoundJobParameterType>(RoundJobParameterType.Numeric);
-				RaisePropertyChanged(() => IsParameterNumeric);
-			}
-			CreateValidations();
-		}
-
-		private void RaiseOnSelected()
-		{
-			// Any change in selection marks the wrapper dirty through AddIsDirty, not the
-			// conditional variant used by the property setters.
-			AddIsDirty();
-			if (OnSelected != null)
-			{
-				OnSelected();
-			}
-		}
-
-		private void CreateValidations()
-		{
-			// Each rule returns string.Empty when valid. Whitespace-only input counts as blank.
-			AddPropertyValidation(() => ParameterName, delegate
-			{
-				if (string.IsNullOrWhiteSpace(ParameterName))
-				{
-					return "Parameter name cannot be blank";
-				}
-				return string.Empty;
-			});
-			AddPropertyValidation(() => MlaIdDataType, delegate
-			{
-				if (string.IsNullOrWhiteSpace(MlaIdDataType))
-				{
-					return "Parameter type cannot be blank";
-				}
-				return string.Empty;
-			});
 		}
 
 		public override void Cleanup()

@@ -44,38 +44,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Rounds Report Work Order (RoundsReportWorkOrder) Wrapper
     /// </summary>
-    public class RoundsReportWorkOrderViewModel : BaseEntityWrapper<RoundsReportWorkOrder>
+    public partial class RoundsReportWorkOrderViewModel : BaseEntityWrapper<RoundsReportWorkOrder>
     {
-        /// <summary>
-        /// Single public callback, invoked only when WorkDoneDate changes through its setter.
-        /// Assigning it replaces any earlier handler. Cleanup sets it back to null so the wrapper
-        /// stops calling its owner.
-        /// </summary>
-        public Action OnWorkDoneChanged = null;
 
         #region Member Declarations
-
-        // Entity objects
-        private DocumentDetailCollectionViewModel _attachments;
-        private SpecialisedObservableCollection<RoundsScheduleTaskViewModel> _selectedWorkOrdersToReport;
-        private SpecialisedObservableCollection<ParameterGenericColumn> _columnList;
-        private SpecialisedObservableCollection<SafetyPrecautionWrapper> _selectedSafetyPrecautions;
-        private bool _isOtherSafetyPrecautionSelected = false;
-        private string _otherSafetyPrecaution = string.Empty;
-        private bool _isShowDetails = false;
-        private bool isExpanded;
-        private HazardSideDetailViewModel _detailsView;
-        private bool _isActivated;
-        private SpecialisedObservableCollection<HazardDetailViewModel> _workActivityList;
-        private HazardDetailViewModel _selectedWorkActivity;
-        private int _hazardCount;
-        private KPI _riskColor;
-        private string _riskDescription;
-        private float? _totalManHours;
-        private List<WorkOrderRank> _workOrderRanks;
-        private string _latestReportEFormId;
-        private bool _reportEformMappedToJob;
-        private bool _reportEformHistoryAvailable;
 
         #endregion Member Declarations
 
@@ -141,51 +113,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => JobName);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Entity property (strongly typed)
-        /// </summary>
-        public DateTime? WorkDoneDate
-        {
-            get { return Entity != null ? Entity.WorkDoneDate : null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.WorkDoneDate, value))
-                    {
-                        Entity.WorkDoneDate = value;
-                        AddConditionalIsDirty();
-
-                        // Runs only when the value actually changes, and before PropertyChanged
-                        // for WorkDoneDate is raised. Subscribers see the new entity value before
-                        // bindings are notified.
-                        OnWorkDoneDateChanged();
-                    }
-                    RaisePropertyChanged(() => WorkDoneDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Entity property (strongly typed)
-        /// </summary>
-        public DateTime? DueDate
-        {
-            get { return Entity != null ? Entity.DueDate : null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DueDate);
                 }
             }
         }
@@ -366,26 +293,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsHseAndSafetyPrecautionsAcknowledged);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Entity property (strongly typed)
-        /// </summary>
-        public DateTime? HseAndSafetyPrecautionsAcknowledgeDate
-        {
-            get { return Entity != null ? Entity.HseAndSafetyPrecautionsAcknowledgeDate : null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.HseAndSafetyPrecautionsAcknowledgeDate, value))
-                    {
-                        Entity.HseAndSafetyPrecautionsAcknowledgeDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => HseAndSafetyPrecautionsAcknowledgeDate);
                 }
             }
         }
@@ -594,32 +501,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public RoundsReportWorkOrderViewModel() : base() { }
 
-        private void OnInitialised()
-        {
-            // Goes through the setter, so a date already on the loaded entity is cleared and the
-            // change goes through the conditional dirty marking. OnWorkDoneChanged is still null
-            // here, so no callback fires during construction. A work done date is therefore never
-            // carried over from the entity; the user or SetDefaultWorkDoneDate must supply it.
-            WorkDoneDate = null;
-            if (!HseAndSafetyPrecautionsAcknowledgeDate.HasValue)
-            {
-                // Writes to the entity directly instead of through the property setter, so
-                // defaulting the acknowledge date to now does not mark the wrapper dirty. An
-                // acknowledge date already present is kept.
-                Entity.HseAndSafetyPrecautionsAcknowledgeDate = DateTime.Now;
-                RaisePropertyChanged(() => HseAndSafetyPrecautionsAcknowledgeDate);
-            }
-            // Worked out once, at initialisation only. Later changes to ReportEformRequired or
-            // ParentReportEformEtpId do not update ReportEformMappedToJob. For example, required
-            // true with a parent id of whitespace gives false.
-            _reportEformMappedToJob = ReportEformRequired && !string.IsNullOrWhiteSpace(ParentReportEformEtpId);
-            RaisePropertyChanged(() => ReportEformMappedToJob);
-            // Attachments are created before validation. Both steps come after the work done date
-            // is cleared, so the mandatory rule sees the cleared value from the start.
-            InitialiseAttachments();
-            CreateValidation();
-        }
-
         private void OnWorkDoneDateChanged()
         {           
             RaiseOnWorkDoneDateChanged();
@@ -717,139 +598,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool ReportEformHistoryAvailable => _reportEformHistoryAvailable;
 
         #endregion Custom Properties
-
         #region Commands
-
-        private void RaiseOnWorkDoneDateChanged()
-        {
-            // Called synchronously on the thread that changed WorkDoneDate. A missing handler is
-            // simply skipped.
-            if (OnWorkDoneChanged != null)
-            {
-                OnWorkDoneChanged();
-            }
-        }
-
-        /// <summary>
-        /// Sets the date on the entity directly, overwriting any date already entered. This
-        /// bypasses the setter, so the wrapper is not marked dirty and OnWorkDoneChanged is not
-        /// called. Only PropertyChanged is raised.
-        /// </summary>
-        public void SetDefaultWorkDoneDate()
-        {
-            if (Entity != null)
-            {
-                Entity.WorkDoneDate = DateTime.Now;
-                RaisePropertyChanged(() => WorkDoneDate);
-            }
-        }
-
         #endregion Commands
-
         #region Method's
-
-        /// <summary>
-        /// The rule fails only while WorkDoneDate is null. OnInitialised clears the date first, so
-        /// a new wrapper starts invalid until a date is set.
-        /// </summary>
-        private void CreateValidation()
-        {
-            // Mandatory Rule
-            AddPropertyValidation(() => WorkDoneDate, () => !WorkDoneDate.HasValue ? "Work done date cannot be blank." : string.Empty);
-        }
-
-
-        private void InitialiseAttachments()
-        {
-            // Attachments are created only once. The vessel id is read at this moment, so a later
-            // VesselId change does not reach the attachment parameters.
-            if (Attachments == null)
-            {
-                var documentParameters = new AttachmentParameters()
-                {
-                    VesselId = this.VesselId,
-                    DocumentSubModule = EvraTo.DataServices.Shared.Enumerations.Common.SubModule.PlannedMaintenance,
-                    Category = DocumentCategory.PlannedMaintenance,
-                    EtxId = "GLAS00000086"
-                };
-                Attachments = new DocumentDetailCollectionViewModel(NavigationContext, documentParameters);
-                // The attachment list is loaded straight away, during construction.
-                Attachments.Refresh();
-            }
-        }
-
-        public void SetHazardCount()
-        {
-            if (WorkActivityList != null)
-            {
-                // The count is reset only when the list exists. With a null list, the previous
-                // count stays as it was.
-                HazardCount = 0;
-                foreach (var activity in WorkActivityList)
-                {
-                    // Counts only the hazard list that matches the current state. For example, two
-                    // activities with 3 and 2 active hazards give 5 when activated; their inactive
-                    // lists are counted instead when not activated. A null list adds 0.
-                    if(IsActivated)
-                    {
-                        this.HazardCount += activity.ActiveHazards != null ? activity.ActiveHazards.Count() : 0;
-                    }
-                    else
-                    {
-                        this.HazardCount += activity.DeActiveHazards != null ? activity.DeActiveHazards.Count() : 0;
-                    }
-                }                
-            }
-        }        
-
-        private void SetHazardsVisibility()
-        {
-            // An empty or null list leaves nothing to update.
-            if (WorkActivityList != null && WorkActivityList.Any())
-            {                
-                foreach (var activity in WorkActivityList)
-                {                    
-                    // The risk marker shows only when the list matching IsActivated has at least
-                    // one hazard. An activity with active hazards only is hidden while IsActivated
-                    // is false.
-                    if ((activity.ActiveHazards != null && activity.ActiveHazards.Any() && IsActivated ))
-                    {
-                        activity.IsRiskVisible = true;
-                    }
-                    else if ((activity.DeActiveHazards != null && activity.DeActiveHazards.Any() && !IsActivated))
-                    {
-                        activity.IsRiskVisible = true;
-                    }
-                    else
-                    {
-                        activity.IsRiskVisible = false;
-                    }
-                }
-            }
-        }
-
         #region Overrides
-
-        /// <summary>
-        /// Releases the attachments and the rank list, and drops the work done callback.
-        /// base.Cleanup runs last, after this wrapper's own state is released.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (this._attachments != null)
-            {
-                this._attachments.Cleanup();
-                this._attachments = null;
-            }
-
-            if (_workOrderRanks != null)
-            {
-                _workOrderRanks.Clear();
-                _workOrderRanks = null;
-            }
-            this.OnWorkDoneChanged = null;
-            base.Cleanup();
-        }
         #endregion Overrides
 
         #endregion Method's

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Holds the date range for a running-balance request; FromDate, ToDate and FinancialStartDate
     /// are non-nullable and read as DateTime.MinValue when no entity is wrapped.
     /// </summary>
-    public class RunningBalanceRequestViewModel : BaseEntityWrapper<RunningBalanceRequest>
+    public partial class RunningBalanceRequestViewModel : BaseEntityWrapper<RunningBalanceRequest>
     {
         #region Override Properies
 

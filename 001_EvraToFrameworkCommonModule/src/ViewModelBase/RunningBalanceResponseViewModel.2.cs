@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Services;
 /// <summary>
 /// Purpose : ViewModel class For Entity Model
 /// </summary>
-public class RunningBalanceResponseViewModel : BaseEntityWrapper<RunningBalanceResponse>
+public partial class RunningBalanceResponseViewModel : BaseEntityWrapper<RunningBalanceResponse>
 {
 #region Public Properties
 
@@ -60,51 +60,6 @@ public class RunningBalanceResponseViewModel : BaseEntityWrapper<RunningBalanceR
                       this.AddConditionalIsDirty();
                   }
                   this.RaisePropertyChanged(() => this.DistinctCurrencies);
-              }
-          }
-      }
-
-	public decimal RunningBalanceBase
-      {
-          get
-          {
-              return this.Entity == null ? default(decimal) : this.Entity.RunningBalanceBase;
-          }
-          set
-          {
-              if (this.Entity != null)
-              {
-                  // decimal.Equals ignores scale, so 1.0m and 1.00m are equal. A change of scale
-                  // alone is neither written nor marked as an edit, and the record keeps its old
-                  // scale.
-                  if (!this.Entity.RunningBalanceBase.Equals(value))
-                  {
-                      this.Entity.RunningBalanceBase = value;
-                      this.AddConditionalIsDirty();
-                  }
-                  // The lambda form lets MVVM Light read the property name from the expression, so
-                  // renaming the property keeps the notification in step.
-                  this.RaisePropertyChanged(() => this.RunningBalanceBase);
-              }
-          }
-      }
-
-	public decimal RunningBalanceOrig
-      {
-          get
-          {
-              return this.Entity == null ? default(decimal) : this.Entity.RunningBalanceOrig;
-          }
-          set
-          {
-              if (this.Entity != null)
-              {
-                  if (!this.Entity.RunningBalanceOrig.Equals(value))
-                  {
-                      this.Entity.RunningBalanceOrig = value;
-                      this.AddConditionalIsDirty();
-                  }
-                  this.RaisePropertyChanged(() => this.RunningBalanceOrig);
               }
           }
       }

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Exposes the two running balance amounts; each reads as 0 when no entity is wrapped, the same
     /// as a real zero balance.
     /// </summary>
-    public class RunningBalanceResponseViewModel : BaseEntityWrapper<RunningBalanceResponse>
+    public partial class RunningBalanceResponseViewModel : BaseEntityWrapper<RunningBalanceResponse>
     {
         #region Override Properies
 

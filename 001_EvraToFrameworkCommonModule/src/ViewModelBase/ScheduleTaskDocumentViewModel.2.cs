@@ -164,28 +164,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         
         
 
-        public System.Guid UniqueIdentifier{
-            get
-            {
-                return base.Entity != null ? base.Entity.UniqueIdentifier : default(System.Guid);
-            }
-            set
-            {
-                if (base.Entity != null)
-                {
-                    if (!System.Object.Equals(base.Entity.UniqueIdentifier, value))
-                    {
-                        base.Entity.UniqueIdentifier = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.UniqueIdentifier);
-                }
-            }		
-        }
-        
-        
-        
-
         public System.String FilePath{
             get
             {
@@ -245,30 +223,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.ThbId);
-                }
-            }		
-        }
-        
-        
-        
-
-        public System.Nullable<System.DateTime> CreatedOn{
-            get
-            {
-                return base.Entity != null ? base.Entity.CreatedOn : default(System.Nullable<System.DateTime>);
-            }
-            set
-            {
-                if (base.Entity != null)
-                {
-                    // Two null Nullable<DateTime> values box to null, and Object.Equals(null,
-                    // null) is true. Clearing an already empty date is therefore a no-op.
-                    if (!System.Object.Equals(base.Entity.CreatedOn, value))
-                    {
-                        base.Entity.CreatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.CreatedOn);
                 }
             }		
         }

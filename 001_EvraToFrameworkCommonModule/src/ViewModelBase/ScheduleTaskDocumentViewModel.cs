@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Binds one ScheduleTaskDocument for the UI; reads fall back to defaults when no entity is
     /// wrapped, and writes are ignored then.
     /// </summary>
-    public class ScheduleTaskDocumentViewModel : BaseEntityWrapper<ScheduleTaskDocument>
+    public partial class ScheduleTaskDocumentViewModel : BaseEntityWrapper<ScheduleTaskDocument>
     {
         public System.Guid UniqueIdentifier
         {

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a ScheduleTaskSupportingNotes entity. Every property reads through to Entity, and
     /// writes back to it only while Entity is not null.
     /// </summary>
-    public class ScheduleTaskSupportingNotesViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.ScheduleTaskSupportingNotes>
+    public partial class ScheduleTaskSupportingNotesViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.ScheduleTaskSupportingNotes>
     {
         #region ViewModel Properties
 
@@ -94,29 +94,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime CreatedDate
-        {
-            get
-            {
-                // Without an entity this reports default(DateTime), DateTime.MinValue, rather than
-                // an empty value.
-                return Entity == null ? default(DateTime) : Entity.CreatedDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // object.Equals boxes both DateTime values and compares them by value, so
-                    // assigning the same instant again does not mark the view model dirty.
-                    if (!object.Equals(Entity.CreatedDate, value))
-                    {
-                        Entity.CreatedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.CreatedDate);
-                }
-            }
-        }
     
         public bool IsDeleted
         {
@@ -174,18 +151,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         { }
 
         #endregion
-
         #region Abstract Impl
-
-        protected override async Task<UpdateResponse<ScheduleTaskSupportingNotes>> ExecuteSave(ScheduleTaskSupportingNotes entity, CancellationToken token)
-        {
-            return await this.VMService.DataService.VesselServiceCoreAPI.SaveSupportingNotes(entity, false, token);
-        }
-
-        protected override async Task<UpdateResponse<ScheduleTaskSupportingNotes>> ExecuteDelete(ScheduleTaskSupportingNotes entity, CancellationToken token)
-        {
-            return await this.VMService.DataService.VesselServiceCoreAPI.SaveSupportingNotes(entity, false, token);
-        }
 
         /// <summary>
         /// The success and confirmation messages are fixed texts and do not use the entity.

@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps the <see cref="EvraTo.Contracts.Custom.PlannedMaintenance.ScheduleTaskSupportingNotes" />
     /// </summary>
     /// <seealso cref="EvraTo.Contracts.Custom.PlannedMaintenance.ScheduleTaskSupportingNotes" />
-    public class ScheduleTaskSupportingNotesViewModel : BaseEntityWrapper<ScheduleTaskSupportingNotes>
+    public partial class ScheduleTaskSupportingNotesViewModel : BaseEntityWrapper<ScheduleTaskSupportingNotes>
     {
 
 

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Each property reads and writes the wrapped SeaPassageDetail directly, so edits are on the
     /// entity before any save.
     /// </summary>
-    public class SeaPassageDetailViewModel : BaseEntityWrapper<SeaPassageDetail>
+    public partial class SeaPassageDetailViewModel : BaseEntityWrapper<SeaPassageDetail>
     {
         #region PosSeaPassageEntity (DtoClasses.FaopDetail)
         /// <summary>
@@ -192,19 +192,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         protected override string GetSuccessSaveMessage(SeaPassageDetail entity)
         {
             return string.Format("{0} updated successfully", "Full Away On Passage Report");           
-        }
-
-        /// <summary>
-        /// Writes straight to the FaopDetail and bypasses the PosSeaPassageEntity setter, so it
-        /// neither marks dirty nor raises PropertyChanged. It does nothing when the entity or its
-        /// PosSeaPassageEntity is null.
-        /// </summary>
-        public static void UpdatePosDesc(SeaPassageDetail entity)
-        {
-            if (entity != null && entity.PosSeaPassageEntity != null)
-            {
-                entity.PosSeaPassageEntity.Description = "F.A.O.P.";
-            }
         }
     }
 }

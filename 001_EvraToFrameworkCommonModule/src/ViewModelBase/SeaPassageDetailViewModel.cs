@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class SeaPassageDetailViewModel : BaseEntityWrapper<SeaPassageDetail>
+    public partial class SeaPassageDetailViewModel : BaseEntityWrapper<SeaPassageDetail>
     {
         protected override System.Threading.Tasks.Task<UpdateResponse<SeaPassageDetail>> ExecuteSave(SeaPassageDetail entity, System.Threading.CancellationToken token)
         {

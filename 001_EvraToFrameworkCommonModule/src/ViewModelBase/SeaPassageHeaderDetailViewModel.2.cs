@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// record, every getter returns null and every setter does nothing, not even raising a change
 	/// notice.
 	/// </summary>
-	public class SeaPassageHeaderDetailViewModel : BaseEntityWrapper<SeaPassageHeaderDetail>
+	public partial class SeaPassageHeaderDetailViewModel : BaseEntityWrapper<SeaPassageHeaderDetail>
 	{
 		public string PositionListId
 		{
@@ -32,85 +32,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					// The notice is raised even when the value was equal, so a bound control
 					// re-reads the record after every set.
 					RaisePropertyChanged(() => PositionListId);
-				}
-			}
-		}
-		public DateTime? StartDate
-		{
-			get
-			{
-				if (Entity != null) return Entity.StartDate; else return null;
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					// object.Equals on boxed DateTime values compares ticks only. A UTC date and a
-					// local date with the same ticks count as equal, so the stored Kind is kept
-					// and nothing is marked dirty.
-					if (!object.Equals(Entity.StartDate, value))
-					{
-						Entity.StartDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => StartDate);
-				}
-			}
-		}
-		public DateTime? EndDate
-		{
-			get
-			{
-				if (Entity != null) return Entity.EndDate; else return null;
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.EndDate, value))
-					{
-						Entity.EndDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => EndDate);
-				}
-			}
-		}
-		public DateTime? LastUpdatedEventDate
-		{
-			get
-			{
-				if (Entity != null) return Entity.LastUpdatedEventDate; else return null;
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.LastUpdatedEventDate, value))
-					{
-						Entity.LastUpdatedEventDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => LastUpdatedEventDate);
-				}
-			}
-		}
-		public DateTime? EventDateForValidation
-		{
-			get
-			{
-				if (Entity != null) return Entity.EventDateForValidation; else return null;
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.EventDateForValidation, value))
-					{
-						Entity.EventDateForValidation = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => EventDateForValidation);
 				}
 			}
 		}

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModel for SeaPassageHeaderDetail DTO
     /// </summary>
-    public class SeaPassageHeaderDetailViewModel : BaseEntityWrapper<SeaPassageHeaderDetail>
+    public partial class SeaPassageHeaderDetailViewModel : BaseEntityWrapper<SeaPassageHeaderDetail>
     {
         /// <summary>
         /// Voyage event start date - denotes sea passage start date

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps a SeaPassageSummary. Getters return null and setters are ignored while there is no
 	/// record, so bindings made before a record exists neither throw nor write.
 	/// </summary>
-	public class SeaPassageSummaryViewModel : BaseEntityWrapper<SeaPassageSummary>
+	public partial class SeaPassageSummaryViewModel : BaseEntityWrapper<SeaPassageSummary>
 	{
 		public string FromPortName
 		{
@@ -87,68 +87,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => ToCountryCode);
-				}
-			}
-		}
-		public DateTime? FromDate
-		{
-			get
-			{
-				if (Entity != null) return Entity.FromDate; else return null;
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					// DateTime equality ignores Kind. Two dates with equal ticks but different
-					// Kind are treated as the same value and the record keeps its original one.
-					if (!object.Equals(Entity.FromDate, value))
-					{
-						Entity.FromDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => FromDate);
-				}
-			}
-		}
-		public DateTime? ToDate
-		{
-			get
-			{
-				if (Entity != null) return Entity.ToDate; else return null;
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.ToDate, value))
-					{
-						Entity.ToDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => ToDate);
-				}
-			}
-		}
-		public decimal? TotalDistance
-		{
-			get
-			{
-				if (Entity != null) return Entity.TotalDistance; else return null;
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					// Boxed decimals compare by numeric value, not scale. 12.5 and 12.50 are
-					// equal, so re-entering a distance with extra trailing zeros does not replace
-					// the stored value or mark the record dirty.
-					if (!object.Equals(Entity.TotalDistance, value))
-					{
-						Entity.TotalDistance = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => TotalDistance);
 				}
 			}
 		}

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModel for SeaPassageSummary DTO
     /// </summary>
-    public class SeaPassageSummaryViewModel : BaseEntityWrapper<SeaPassageSummary>
+    public partial class SeaPassageSummaryViewModel : BaseEntityWrapper<SeaPassageSummary>
     {
         public DateTime? FromDate
         {

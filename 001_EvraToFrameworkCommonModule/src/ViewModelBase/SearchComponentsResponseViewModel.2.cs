@@ -22,19 +22,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// SearchComponentsResponse. The icon flags and LandingFormMessage are worked out once, in
     /// OnInitialised, from the landing fields as they were at construction.
     /// </summary>
-    public class SearchComponentsResponseViewModel : BaseEntityWrapper<SearchComponentsResponse>
+    public partial class SearchComponentsResponseViewModel : BaseEntityWrapper<SearchComponentsResponse>
     {
-
-        /// <summary>
-        /// Invoked only when ComponentId actually changes. The constructors that accept it assign
-        /// it after OnInitialised has run.
-        /// </summary>
-        private Action _changesAction;
-        /// <summary>
-        /// Invoked only when ComponentCode actually changes, after IsComponentCodeUpdated has been
-        /// recomputed and raised.
-        /// </summary>
-        public Action RaiseExternalChanges;
         #region NormalProperty
         /// <summary>
         /// Every property in this region follows the same setter rule. With no Entity the write is
@@ -90,25 +79,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         OnComponentCodeChanged();
                     }
                     RaisePropertyChanged(() => ComponentCode);
-                }
-            }
-        }
-        /// <summary>
-        /// Compared with Object.Equals, so a nullable holding the same number counts as unchanged.
-        /// </summary>
-        public Int32? ComponentSequence
-        {
-            get { return Entity?.ComponentSequence; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.ComponentSequence, value))
-                    {
-                        Entity.ComponentSequence = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ComponentSequence);
                 }
             }
         }
@@ -176,71 +146,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public Byte? IsCritical
-        {
-            get { return Entity?.IsCritical; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IsCritical, value))
-                    {
-                        Entity.IsCritical = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsCritical);
-                }
-            }
-        }
-        public Boolean? RunningHourCounter
-        {
-            get { return Entity?.RunningHourCounter; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.RunningHourCounter, value))
-                    {
-                        Entity.RunningHourCounter = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RunningHourCounter);
-                }
-            }
-        }
-        public Boolean? RevolutionCounter
-        {
-            get { return Entity?.RevolutionCounter; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.RevolutionCounter, value))
-                    {
-                        Entity.RevolutionCounter = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RevolutionCounter);
-                }
-            }
-        }
-        public Boolean? EventCounter
-        {
-            get { return Entity?.EventCounter; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.EventCounter, value))
-                    {
-                        Entity.EventCounter = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EventCounter);
-                }
-            }
-        }
         public String SystemAreaId
         {
             get { return Entity?.SystemAreaId; }
@@ -254,22 +159,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => SystemAreaId);
-                }
-            }
-        }
-        public Boolean? IsActive
-        {
-            get { return Entity?.IsActive; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IsActive, value))
-                    {
-                        Entity.IsActive = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsActive);
                 }
             }
         }
@@ -389,42 +278,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// Writing this, IsLanded or LfdId updates only the entity. ShowBasketIcon, ShowLandedIcon,
-        /// ShowLandingIcon and LandingFormMessage keep their constructed values.
-        /// </summary>
-        public Boolean? IsAddedToLandingBasket
-        {
-            get { return Entity?.IsAddedToLandingBasket; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IsAddedToLandingBasket, value))
-                    {
-                        Entity.IsAddedToLandingBasket = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsAddedToLandingBasket);
-                }
-            }
-        }
-        public Boolean? IsLanded
-        {
-            get { return Entity?.IsLanded; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.IsLanded, value))
-                    {
-                        Entity.IsLanded = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsLanded);
-                }
-            }
-        }
         public String LfdId
         {
             get { return Entity?.LfdId; }
@@ -489,22 +342,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime? LandingDate
-        {
-            get { return Entity?.LandingDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.LandingDate, value))
-                    {
-                        Entity.LandingDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LandingDate);
-                }
-            }
-        }
         public String LinkedHDMComponentId
         {
             get { return Entity?.LinkedHDMComponentId; }
@@ -518,26 +355,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => LinkedHDMComponentId);
-                }
-            }
-        }
-        /// <summary>
-        /// The getter returns null without an Entity. IsvisibleAlternativeNumber treats null as
-        /// hidden.
-        /// </summary>
-        public Int32? AlternativeNoCount
-        {
-            get { return Entity?.AlternativeNoCount; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.AlternativeNoCount, value))
-                    {
-                        Entity.AlternativeNoCount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => AlternativeNoCount);
                 }
             }
         }
@@ -655,47 +472,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        #endregion NormalProperty
 
+        #endregion NormalProperty
         #region ExtendedProperty
-        private SpecialisedObservableCollection<ComponentAlternativeNumberResponseViewModel> _alternativeNumberDetail;
         public SpecialisedObservableCollection<ComponentAlternativeNumberResponseViewModel> AlternativeNumberDetail
         {
             get { return _alternativeNumberDetail; }
             set { Set(() => AlternativeNumberDetail, ref _alternativeNumberDetail, value); }
         }
-        #endregion
 
+        #endregion
         #region UI Properties
-        private bool _isVisibleAlternativeNumber;
         public bool IsvisibleAlternativeNumber
         {
             get { return _isVisibleAlternativeNumber; }
             set { Set(() => IsvisibleAlternativeNumber, ref _isVisibleAlternativeNumber, value); }
         }
-
-        private bool _showLandedIcon;
         public bool ShowLandedIcon
         {
             get { return _showLandedIcon; }
             set { Set(() => ShowLandedIcon, ref _showLandedIcon, value); }
         }
-
-        private bool _showBasketIcon;
         public bool ShowBasketIcon
         {
             get { return _showBasketIcon; }
             set { Set(() => ShowBasketIcon, ref _showBasketIcon, value); }
         }
-
-        private bool _showLandingIcon;
         public bool ShowLandingIcon
         {
             get { return _showLandingIcon; }
             set { Set(() => ShowLandingIcon, ref _showLandingIcon, value); }
         }
-
-        private string _landingFormMessage;
         public string LandingFormMessage
         {
             get { return _landingFormMessage; }
@@ -707,36 +514,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// ViewHDMComponentDetailsCommand runs, or both HDM loads do nothing.
         /// </summary>
         public string VesselId { get; set; }
-
-        private HDMComponentDetails _hdmComponentDetails;
         public HDMComponentDetails HdmComponentDetails
         {
             get { return _hdmComponentDetails; }
             set { Set(() => HdmComponentDetails, ref _hdmComponentDetails, value); }
         }
-
-        private List<ComponentHierarchyResponseViewModel> _componentHierarchy;
         public List<ComponentHierarchyResponseViewModel> ComponentHierarchy
         {
             get { return _componentHierarchy; }
             set { Set(() => ComponentHierarchy, ref _componentHierarchy, value); }
         }
-
-        private string _latestConditionName;
         public string LatestConditionName
         {
             get { return _latestConditionName; }
             set { Set(() => LatestConditionName, ref _latestConditionName, value); }
         }
-
-        private bool _isComponentCodeUpdated;
         public bool IsComponentCodeUpdated
         {
             get { return _isComponentCodeUpdated; }
             set { Set(() => IsComponentCodeUpdated, ref _isComponentCodeUpdated, value); }
         }
-
-        private string _oldComponentCode;
         public string OldComponentCode
         {
             get { return _oldComponentCode; }
@@ -744,14 +541,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region commands
-        private RelayCommand _viewHDMComponentDetailsCommand;
-        /// <summary>
-        /// Created on first use. Cleanup nulls the field, so a later access builds a new command.
-        /// </summary>
-        public RelayCommand ViewHDMComponentDetailsCommand => _viewHDMComponentDetailsCommand ?? (_viewHDMComponentDetailsCommand = new RelayCommand(ViewHDMComponentDetails));
-
-        private RelayCommand _showAlternativeNumberTypeCommand;
-        public RelayCommand ShowAlternativeNumberTypeCommand => _showAlternativeNumberTypeCommand ?? (_showAlternativeNumberTypeCommand = new RelayCommand(ShowAlternativeNumberType));
         #endregion
 
         #endregion
@@ -812,63 +601,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public SearchComponentsResponseViewModel()
         {
         }
+
         #endregion
-
         #region methods
-
-        private void OnInitialised()
-        {
-            // Basket and landed can both show at once, because each depends only on its own flag.
-            ShowBasketIcon = IsAddedToLandingBasket.HasValue && IsAddedToLandingBasket.Value;
-            ShowLandedIcon = IsLanded.HasValue && IsLanded.Value;
-            // The landing-form icon excludes the other two. It shows only when the row is neither
-            // landed nor in the basket and has a non-blank LfdId.
-            ShowLandingIcon = (!IsLanded.HasValue || !IsLanded.Value) && (!IsAddedToLandingBasket.HasValue || !IsAddedToLandingBasket.Value) && !string.IsNullOrWhiteSpace(LfdId);
-            // The lifted comparison is already false for null. A count of 1 hides the
-            // alternative-number link and a count of 2 shows it.
-            IsvisibleAlternativeNumber = AlternativeNoCount > 1 && AlternativeNoCount != null;
-            // Captures the baseline that OnComponentCodeChanged compares against. It writes the
-            // backing field, so no notification is raised during construction.
-            _oldComponentCode = ComponentCode;
-
-            // Must follow the flag assignments, so the icons and the message are both taken from
-            // the same entity state.
-            SetLandingFormMessage();
-        }
-
-        private void OnComponentIdChanged()
-        {
-            if (_changesAction != null)
-            {
-                _changesAction?.Invoke();
-            }
-            AfterComponentIdChanged();
-        }
 
         private void OnComponentNameChanged()
         {
             AfterComponentNameChanged();
-        }
-
-        private void OnComponentCodeChanged()
-        {
-            // The comparison is ordinal and case-sensitive. Typing "ab" over "AB" counts as an
-            // update, and restoring the original code clears the flag again.
-            if (!string.Equals(_oldComponentCode, ComponentCode))
-            {
-                _isComponentCodeUpdated = true;
-            }
-            else
-            {
-                _isComponentCodeUpdated = false;
-            }
-            // Raised by hand because the flag is set through its backing field.
-            RaisePropertyChanged(() => IsComponentCodeUpdated);
-
-            if (RaiseExternalChanges != null)
-            {
-                RaiseExternalChanges?.Invoke();
-            }
         }
 
         private void ViewHDMComponentDetails()
@@ -877,247 +616,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _ = GetHDMComponentDetailsAsync();
         }
 
-        private async Task GetHDMComponentDetailsAsync()
-        {
-            // Each AddIsBusy is matched by the RemoveIsBusy in finally, including when a load is
-            // cancelled.
-            AddIsBusy();
-            // The previous token is released before a new one is made, so each click loads under
-            // its own token.
-            ReleaseCurrentCancelationToken();
-            CancellationToken cancelToken = CreateCurrentCancelationToken();
-
-            try
-            {
-                // Both requests start before anything is awaited, so they run concurrently. Each
-                // swallows OperationCanceledException itself, so WhenAll finishes normally on
-                // cancellation.
-                var tasks = new Task[] {
-                    GetComponentHierarchyPath(cancelToken),
-                    GetHdmComponentDetails(cancelToken)
-                };
-                await Task.WhenAll(tasks);
-            }
-            finally
-            {
-                RemoveIsBusy();
-            }
-        }
-
-        private async Task GetHdmComponentDetails(CancellationToken cancelToken)
-        {
-            try
-            {
-                // Needs both ids. Without either one, or on cancellation, HdmComponentDetails
-                // keeps whatever it held before; it is not cleared.
-                if (!string.IsNullOrWhiteSpace(LinkedHDMComponentId) && !string.IsNullOrWhiteSpace(VesselId))
-                {
-                    IVesselHDMServiceCoreAPI vesselHDMService = VMService.DataService.VesselHDMService;
-
-                    GetHDMComponentRequest request = new GetHDMComponentRequest
-                    {
-                        VesselId = VesselId,
-                        ComponentId = LinkedHDMComponentId
-                    };
-
-                    this.HdmComponentDetails = await vesselHDMService.GetHDMComponent(request, cancelToken);
-                }
-            }
-            catch (OperationCanceledException) { }
-        }
-
-        private async Task GetComponentHierarchyPath(CancellationToken cancelToken)
-        {
-            // Starts as an empty list, so a skipped or cancelled request falls through to the null
-            // branch below.
-            List<ComponentHierarchyResponse> componentHierarchy = new List<ComponentHierarchyResponse>();
-            try
-            {
-                if (!string.IsNullOrWhiteSpace(VesselId) && !string.IsNullOrWhiteSpace(LinkedHDMComponentId))
-                {
-                    ComponentCategoryTreeRequest treeRequest = new ComponentCategoryTreeRequest
-                    {
-                        ComponentId = LinkedHDMComponentId,
-                        VesselId = VesselId,
-                        FunctionalArea = SystemAreaFunctionalType.Maintenance
-                    };
-                    componentHierarchy = await VMService.DataService.VesselServiceCoreAPI.GetComponentBreadcrumb(treeRequest, cancelToken);
-                }
-            }
-            catch (OperationCanceledException) { }
-
-            // Also guards against the service returning null.
-            if (componentHierarchy != null && componentHierarchy.Any())
-            {
-                // Each response is wrapped with this row's NavigationContext, then reordered by
-                // Index from highest to lowest. Indexes 0, 1, 2 end up as 2, 1, 0. The property is
-                // assigned twice, so two change notifications fire.
-                ComponentHierarchy = new List<ComponentHierarchyResponseViewModel>(componentHierarchy.Select(x => new ComponentHierarchyResponseViewModel(x, NavigationContext)));
-                ComponentHierarchy = ComponentHierarchy.OrderByDescending(x => x.Index).ToList();
-            }
-            else
-            {
-                // Uses null, not an empty list, when there is no path to show.
-                ComponentHierarchy = null;
-            }
-        }
-
         /// <summary>
         /// Hook for derived rows. It runs after _changesAction on every real ComponentId change.
         /// </summary>
         public virtual void AfterComponentIdChanged() { }
-
-        private void ShowAlternativeNumberType()
-        {
-            // Fetches only while the collection is null or empty. Once rows have loaded, repeated
-            // clicks reuse them, but an empty result is retried on the next click.
-            if (AlternativeNumberDetail == null || !AlternativeNumberDetail.Any())
-            {
-                _ = GetAlternativeNumberDetail();
-            }
-        }
-        private async Task GetAlternativeNumberDetail()
-        {
-            AddIsBusy();
-
-            List<ComponentAlternativeNumberResponse> response = null;
-            // Built before the try block. A blank ComponentId yields null, skips the call and
-            // leaves an empty collection.
-            ComponentAlternativeNumberRequest request = GetComponentAlternativeNumberRequest();
-            try
-            {
-                if (request != null)
-                {
-                    // Uses the row's current token rather than creating a new one, so it shares
-                    // cancellation with whatever else holds that token.
-                    response = await this.VMService.DataService.PMSComponentAPI.GetAlternativeNumberDetail(request, GetCurrentCancellationToken());
-                }
-            }
-            catch (OperationCanceledException) { }
-            finally
-            {
-                RemoveIsBusy();
-            }
-
-            // After any load, including a cancelled or failed-empty one, the collection is never
-            // null. It holds either the wrapped rows or nothing.
-            if (response != null && response.Any())
-            {
-                AlternativeNumberDetail = new SpecialisedObservableCollection<ComponentAlternativeNumberResponseViewModel>(NavigationContext, response.Select(r => new ComponentAlternativeNumberResponseViewModel(r, NavigationContext)));
-            }
-            else
-            {
-                AlternativeNumberDetail = new SpecialisedObservableCollection<ComponentAlternativeNumberResponseViewModel>(NavigationContext);
-            }
-        }
-
-        private ComponentAlternativeNumberRequest GetComponentAlternativeNumberRequest()
-        {
-            if (!string.IsNullOrWhiteSpace(ComponentId))
-            {
-                // The component id is sent as PtrId.
-                return new ComponentAlternativeNumberRequest
-                {
-                    PtrId = ComponentId,
-                };
-            }
-            return null;
-        }
         /// <summary>
         /// Hook for derived rows, called on every real ComponentName change.
         /// </summary>
         public virtual void AfterComponentNameChanged() { }
 
-        private void SetLandingFormMessage()
-        {
-            // The first matching state wins, in the order basket, then landed, then landing form.
-            // If none match, the suffixes below are appended to a null message, which concatenates
-            // as an empty string.
-            if (IsAddedToLandingBasket == true)
-            {
-                LandingFormMessage = "Component is added to the landing basket";
-            }
-            else if (IsLanded == true)
-            {
-                LandingFormMessage = "Component has been landed";
-            }
-            else if (!string.IsNullOrWhiteSpace(LfdId))
-            {
-                LandingFormMessage = "Component is added in landing form";
-            }
-
-            // Port and country are combined when both are present. For example, basket true with
-            // port "P", country "C" and form "F1" gives "Component is added to the landing basket
-            // on port - P (C), Landing form number - F1".
-            if (!string.IsNullOrWhiteSpace(LandingPortName) && !string.IsNullOrWhiteSpace(LandingCountryName))
-            {
-                LandingFormMessage = LandingFormMessage + " on port - " + LandingPortName + " (" + LandingCountryName + ")";
-            }
-            else if (!string.IsNullOrWhiteSpace(LandingPortName))
-            {
-                LandingFormMessage = LandingFormMessage + " on port - " + LandingPortName;
-            }
-            else if (!string.IsNullOrWhiteSpace(LandingCountryName))
-            {
-                LandingFormMessage = LandingFormMessage + " in country - " + LandingCountryName;
-            }
-
-            if (LandingDate.HasValue)
-            {
-                // The month abbreviation follows the current thread culture, because no format
-                // provider is passed.
-                LandingFormMessage = LandingFormMessage + " on " + LandingDate.Value.ToString("dd MMM yyyy");
-            }
-
-            if (!string.IsNullOrWhiteSpace(LandingFormNumber))
-            {
-                LandingFormMessage = LandingFormMessage + ", Landing form number - " + LandingFormNumber;
-            }
-        }
-
-        /// <summary>
-        /// Reads the icon flags as set at construction. Later landing changes made through the
-        /// setters do not affect the result.
-        /// </summary>
-        public bool CanAddToBasket()
-        {
-            return !_showBasketIcon && !_showLandedIcon && !_showLandingIcon;
-        }
-
         #endregion
-
-        /// <summary>
-        /// Drops references so the row can be collected. base.Cleanup runs last, after this type's
-        /// own state is released.
-        /// </summary>
-        public override void Cleanup()
-        {
-            _changesAction = null;
-
-            if (_componentHierarchy != null)
-            {
-                // The list is emptied before the reference is dropped, so any other holder of the
-                // same list sees it empty.
-                _componentHierarchy.Clear();
-                _componentHierarchy = null;
-            }
-
-            if (_hdmComponentDetails != null)
-            {
-                _hdmComponentDetails = null;
-            }
-
-            _viewHDMComponentDetailsCommand = null;
-
-            if (_alternativeNumberDetail != null)
-            {
-                // The collection's own Cleanup runs before the reference is dropped.
-                _alternativeNumberDetail.Cleanup();
-                _alternativeNumberDetail = null;
-            }
-
-            _showAlternativeNumberTypeCommand = null;
-            base.Cleanup();
-        }
     }
 }

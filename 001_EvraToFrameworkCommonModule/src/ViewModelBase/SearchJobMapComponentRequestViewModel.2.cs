@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// property follows one pattern. Reads fall back to a default when Entity is null, writes are
     /// dropped when Entity is null, and only a real change marks the wrapper dirty.
     /// </summary>
-    public class SearchJobMapComponentRequestViewModel : BaseEntityWrapper<SearchJobMapComponentRequest>
+    public partial class SearchJobMapComponentRequestViewModel : BaseEntityWrapper<SearchJobMapComponentRequest>
     {
         public string VesselId
         {
@@ -302,30 +302,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ModuleId);
-                }
-            }
-        }
-        /// <summary>
-        /// This is nullable, so null is a third state distinct from false, and it is also what
-        /// reads back when there is no Entity. object.Equals treats two nulls as equal, so setting
-        /// null over null does not mark the wrapper dirty.
-        /// </summary>
-        public bool? ShowMarketPlaceIcon
-        {
-            get
-            {
-                return Entity == null ? default(bool?) : Entity.ShowMarketPlaceIcon;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ShowMarketPlaceIcon, value))
-                    {
-                        Entity.ShowMarketPlaceIcon = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ShowMarketPlaceIcon);
                 }
             }
         }

@@ -3,7 +3,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class SearchJobMapComponentRequestViewModel : BaseEntityWrapper<SearchJobMapComponentRequest>
+    public partial class SearchJobMapComponentRequestViewModel : BaseEntityWrapper<SearchJobMapComponentRequest>
     {
         /// <summary>
         /// Same pattern as the other wrappers: dirty is marked only on a real change, but

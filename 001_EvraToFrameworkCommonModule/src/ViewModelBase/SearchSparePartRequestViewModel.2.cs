@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// straight through to Entity, so the entity always holds the current criteria and no separate
     /// copy needs syncing.
     /// </summary>
-    public class SearchSparePartRequestViewModel : BaseEntityWrapper<SearchSparePartRequest>
+    public partial class SearchSparePartRequestViewModel : BaseEntityWrapper<SearchSparePartRequest>
     {
         #region Propraties
         public string TopSystemAreaId
@@ -430,24 +430,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public bool? RobBelowAllocatedQuantity
-        {
-            get { return Entity != null ? Entity.RobBelowAllocatedQuantity : null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // For bool?, null and false are different values. Moving between them marks
-                    // the request dirty.
-                    if (!Equals(Entity.RobBelowAllocatedQuantity, value))
-                    {
-                        Entity.RobBelowAllocatedQuantity = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.RobBelowAllocatedQuantity);
-                }
-            }
-        }
 
         public bool IsOperationalMinStock
         {
@@ -465,32 +447,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        /// <summary>
-        /// Null is kept apart from 0 here. Switching between them counts as a change.
-        /// </summary>
-        public int? NotOrderedSpares
-        {
-            get { return Entity != null ? Entity.NotOrderedSpares : null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.NotOrderedSpares, value))
-                    {
-                        Entity.NotOrderedSpares = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.NotOrderedSpares);
-                }
-            }
-        }
-
-        /// <summary>
-        /// These two flags live only on the view model, not on the entity. Setting them never marks
-        /// the request dirty, and their values are not part of the SearchSparePartRequest.
-        /// </summary>
-        private bool _isDangerousGoodsSearch;
         public bool IsDangerousGoodsSearch
         {
             get { return this._isDangerousGoodsSearch; }
@@ -498,8 +454,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // the entity-backed setters above.
             set { Set(() => this.IsDangerousGoodsSearch, ref _isDangerousGoodsSearch, value); }
         }
-
-        private bool _isCertificateRequiredSearch;
         public bool IsCertificateRequiredSearch
         {
             get { return this._isCertificateRequiredSearch; }
@@ -559,21 +513,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 this.PartTypeValue = null;
             }
-        }
-
-
-        /// <summary>
-        /// A blank value passes both rules, so these fields stay optional. An empty message means
-        /// the rule holds.
-        /// </summary>
-        private void CreateValidations()
-        {
-            // Length counts after Trim, so inner spaces still count. " AB1 " trims to "AB1" (3
-            // characters) and fails. "A B1" (4 characters) passes.
-            AddPropertyValidation(() => this.MakerReferenceNumber, () => !string.IsNullOrWhiteSpace(this.MakerReferenceNumber) && this.MakerReferenceNumber.Trim().Length < 4 ? "Maker Ref. No. should be of at least 4 characters" : string.Empty);
-            // Same rule as above: "12 " trims to "12" (2 characters) and fails, while "1234"
-            // passes.
-            AddPropertyValidation(() => this.PlateSheetNumber, () => !string.IsNullOrWhiteSpace(this.PlateSheetNumber) && this.PlateSheetNumber.Trim().Length < 4 ? "Plate / Sheet No. should be of at least 4 characters" : string.Empty);
         }
 
         #endregion

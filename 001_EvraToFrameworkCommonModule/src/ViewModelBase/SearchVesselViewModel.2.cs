@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// in that case. The three row-state flags at the end live only on this view model, never on
     /// the entity.
     /// </summary>
-    public class SearchVesselViewModel : BaseEntityWrapper<SearchVessel>
+    public partial class SearchVesselViewModel : BaseEntityWrapper<SearchVessel>
     {
         #region Properties
 
@@ -233,156 +233,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ManagementType);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the ManagementStartDate.
-        /// </summary>
-        public DateTime? ManagementStartDate
-        {
-            get
-            {
-                // With no entity this yields a null DateTime?, the same as an entity with no start
-                // date, so the two cases cannot be told apart here.
-                return Entity == null ? default(DateTime?) : Entity.ManagementStartDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Boxed DateTime values compare by ticks only. Writing the same 08:00 with
-                    // Kind changed from Unspecified to Utc counts as no change, so the entity
-                    // keeps its old Kind and the row stays clean.
-                    if (!object.Equals(Entity.ManagementStartDate, value))
-                    {
-                        Entity.ManagementStartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ManagementStartDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the ManagementEstimatedStartDate.
-        /// </summary>
-        public DateTime? ManagementEstimatedStartDate
-        {
-            get
-            {
-                return Entity == null ? default(DateTime?) : Entity.ManagementEstimatedStartDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ManagementEstimatedStartDate, value))
-                    {
-                        Entity.ManagementEstimatedStartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ManagementEstimatedStartDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the ManagementEstimatedEndDate.
-        /// </summary>
-        public DateTime? ManagementEstimatedEndDate
-        {
-            get
-            {
-                return Entity == null ? default(DateTime?) : Entity.ManagementEstimatedEndDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ManagementEstimatedEndDate, value))
-                    {
-                        Entity.ManagementEstimatedEndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ManagementEstimatedEndDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the Tonnage.
-        /// </summary>
-        public float? Tonnage
-        {
-            get
-            {
-                return Entity == null ? default(float?) : Entity.Tonnage;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Float equality through object.Equals uses no tolerance. 0.1f and 0.1000001f
-                    // differ and dirty the row, while NaN written over NaN counts as equal and
-                    // does nothing.
-                    if (!object.Equals(Entity.Tonnage, value))
-                    {
-                        Entity.Tonnage = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Tonnage);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the DeadWeight.
-        /// </summary>
-        public int? DeadWeight
-        {
-            get
-            {
-                return Entity == null ? default(int?) : Entity.DeadWeight;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Null and 0 are different values here, so clearing a dead weight of 0 to
-                    // empty marks the row dirty.
-                    if (!object.Equals(Entity.DeadWeight, value))
-                    {
-                        Entity.DeadWeight = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DeadWeight);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the NewDeadWeight.
-        /// </summary>
-        public decimal? NewDeadWeight
-        {
-            get
-            {
-                return Entity == null ? default(decimal?) : Entity.NewDeadWeight;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Decimal equality ignores scale. Replacing 1.0 with 1.00 counts as no change,
-                    // so the entity keeps 1.0 and the row stays clean.
-                    if (!object.Equals(Entity.NewDeadWeight, value))
-                    {
-                        Entity.NewDeadWeight = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => NewDeadWeight);
                 }
             }
         }
@@ -644,29 +494,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Gets or sets the LeftManagementDate.
-        /// </summary>
-        public DateTime? LeftManagementDate
-        {
-            get
-            {
-                return Entity == null ? default(DateTime?) : Entity.LeftManagementDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.LeftManagementDate, value))
-                    {
-                        Entity.LeftManagementDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LeftManagementDate);
-                }
-            }
-        }
-
-        /// <summary>
         /// Gets or sets the FleetName.
         /// </summary>
         public string FleetName
@@ -828,12 +655,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion Constructors
 
-        /// <summary>
-        /// This is view-model-only state held in a field, not on the entity. It is changed through
-        /// Set without AddConditionalIsDirty, so selecting a row never marks it dirty.
-        /// </summary>
-        private bool _isSelected;
-
         public bool IsSelected
         {
             get { return _isSelected; }
@@ -841,8 +662,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // setters above, which notify on every write.
             set { Set(() => IsSelected, ref _isSelected, value); }
         }
-
-        private bool _isAlreadyMapped;
 
         public bool IsAlreadyMapped
         {

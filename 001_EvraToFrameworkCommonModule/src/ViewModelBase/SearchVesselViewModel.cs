@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// The wrapper passes each field through to the search result and raises a change on every set
     /// while an entity is attached.
     /// </summary>
-    public class SearchVesselViewModel : BaseEntityWrapper<SearchVessel>
+    public partial class SearchVesselViewModel : BaseEntityWrapper<SearchVessel>
     {
         private bool _isSelected;
         private bool _isAlreadyMapped;

@@ -17,23 +17,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Screen model over a SeempVesParameter. Adds name, trim flag and two optional validation
     /// switches on top of the wrapped fields.
     /// </summary>
-    public class SeempVesParameterViewModel : BaseEntityWrapper<SeempVesParameter>
+    public partial class SeempVesParameterViewModel : BaseEntityWrapper<SeempVesParameter>
     {
-        #region properties
 
+        #region properties
         #region calculated properties
-        /// <summary>
-        /// ParameterName and IsTrim live only on this view model. They are not written to the
-        /// entity, and changing them never calls AddConditionalIsDirty.
-        /// </summary>
-        private string _parameterName;
         public string ParameterName
         {
             get { return this._parameterName; }
             set { this.Set(() => this.ParameterName, ref _parameterName, value); }
         }
-
-        private bool _isTrim;
         public bool IsTrim
         {
             get { return this._isTrim; }
@@ -125,22 +118,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public Decimal? ParameterValue
-        {
-            get { return this.Entity != null ? this.Entity.ParameterValue : default(Decimal?); }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.ParameterValue, value))
-                    {
-                        this.Entity.ParameterValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ParameterValue);
-                }
-            }
-        }
         public bool IsDeleted
         {
             get { return this.Entity != null ? this.Entity.IsDeleted : false; }
@@ -204,19 +181,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public void OnInitialised()
         {
             this.CreateValidations();
-        }
-
-        private void CreateValidations()
-        {
-            // Only null counts as blank here; an empty string passes.
-            this.AddPropertyValidation(() => FuelTypeId, () => (this.IsFuelTypeNeedToValidate && (this.FuelTypeId == null)) ? "Fuel cannot be blank." : string.Empty);
-            // The blank check runs first and wins. The trim check applies even when the value is
-            // not required. A null value passes the trim check, because a lifted comparison of
-            // null with 0 is false. Example: IsTrim true with 0 or 0.00m fails, and with 0.5
-            // passes.
-            this.AddPropertyValidation(() => ParameterValue, () => (this.IsParameterValueNeedToValidate && !this.ParameterValue.HasValue) ? "Value cannot be blank." : 
-                                                                (this.IsTrim && this.ParameterValue == 0) ? "Trim value cannot be equal to zero." : string.Empty);
-
         }
         #endregion
     }

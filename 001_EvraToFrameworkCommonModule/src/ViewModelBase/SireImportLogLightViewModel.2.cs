@@ -10,7 +10,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <inheritdoc />
-	public class SireImportLogLightViewModel : BaseEntityWrapper<SireImportLogLight>
+	public partial class SireImportLogLightViewModel : BaseEntityWrapper<SireImportLogLight>
 	{
 		#region Entity wrapped properties
 		/// <summary> The DocumentKey property of the Entity SireImportLogLight<br/><br/></summary>
@@ -77,32 +77,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
-		/// <summary> The InspectionDate property of the Entity SireImportLogLight<br/><br/></summary>
-		/// <remarks>Mapped on  table field: "SireImportLog.InspectionDate".<br/>Table field type characteristics (type, precision, scale, length): DATETIME, 0, 0, 0.</remarks>
-		/// <value>Property Name: InspectionDate<br/>Property Type: DateTime (nullable)</value>
-		public System.DateTime? InspectionDate
-		{
-			get
-			{
-				return Entity?.InspectionDate;
-			}
-			set
-			{
-				if(Entity != null) 
-				{
-					// Two nullable dates are equal when both are null or when their ticks match.
-					// Kind is ignored, so a local and a UTC value with the same ticks are not a
-					// change.
-					if(!object.Equals(Entity.InspectionDate, value))
-					{
-						Entity.InspectionDate = value;
-						AddConditionalIsDirty();
-					}
-
-					RaisePropertyChanged(() => InspectionDate);
-				}
-			}
-		}
 		/// <summary> The UpdatedById property of the Entity SireImportLogLight<br/><br/></summary>
 		/// <remarks>Mapped on  table field: "SireImportLog.UpdatedById".<br/>Table field type characteristics (type, precision, scale, length): CHAR, 32, 0, 0.</remarks>
 		/// <value>Property Name: UpdatedById<br/>Property Type: String</value>
@@ -123,29 +97,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					}
 
 					RaisePropertyChanged(() => UpdatedById);
-				}
-			}
-		}
-		/// <summary> The UpdatedOn property of the Entity SireImportLogLight<br/><br/></summary>
-		/// <remarks>Mapped on  table field: "SireImportLog.UpdatedOn".<br/>Table field type characteristics (type, precision, scale, length): DATETIME, 0, 0, 0.</remarks>
-		/// <value>Property Name: UpdatedOn<br/>Property Type: DateTime (nullable)</value>
-		public System.DateTime? UpdatedOn
-		{
-			get
-			{
-				return Entity?.UpdatedOn;
-			}
-			set
-			{
-				if(Entity != null) 
-				{
-					if(!object.Equals(Entity.UpdatedOn, value))
-					{
-						Entity.UpdatedOn = value;
-						AddConditionalIsDirty();
-					}
-
-					RaisePropertyChanged(() => UpdatedOn);
 				}
 			}
 		}

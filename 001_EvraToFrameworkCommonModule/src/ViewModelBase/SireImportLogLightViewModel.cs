@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a SireImportLogLight so the screens can bind its dates. Edits are written straight
     /// onto the wrapped entity.
     /// </summary>
-    public class SireImportLogLightViewModel : BaseEntityWrapper<SireImportLogLight>
+    public partial class SireImportLogLightViewModel : BaseEntityWrapper<SireImportLogLight>
     {
         #region Property 
 

@@ -9,37 +9,10 @@ using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <inheritdoc />
-	public class SireInspectionDetailsViewModel : BaseEntityWrapper<SireInspectionDetails>
+	public partial class SireInspectionDetailsViewModel : BaseEntityWrapper<SireInspectionDetails>
 	{
-		#region Entity wrapped properties
-		/// <summary> An additional constructed property of the Entity SireInspectionDetails<br/><br/>This property is an addition constructed from the fields available in the system database or custom properties.</summary>
-		/// <value>Property Name: InspectionDate<br/>Property Type: DateTime (nullable)</value>
-		public System.DateTime? InspectionDate
-		{
-			// Null comes back both when no entity is wrapped and when the entity has no date, and
-			// a binding cannot tell the two apart.
-			get
-			{
-				return Entity?.InspectionDate;
-			}
-			set
-			{
-				// A value set before an entity is wrapped is lost without notice. Nothing is kept
-				// to apply later.
-				if(Entity != null) 
-				{
-					if(!object.Equals(Entity.InspectionDate, value))
-					{
-						Entity.InspectionDate = value;
-						AddConditionalIsDirty();
-					}
 
-					// This fires even for an unchanged value, so rebinding refreshes the screen
-					// without counting as an edit.
-					RaisePropertyChanged(() => InspectionDate);
-				}
-			}
-		}
+		#region Entity wrapped properties
 		/// <summary> An additional constructed property of the Entity SireInspectionDetails<br/><br/>This property is an addition constructed from the fields available in the system database or custom properties.</summary>
 		/// <value>Property Name: InspectionCompany<br/>Property Type: String</value>
 		public System.String InspectionCompany

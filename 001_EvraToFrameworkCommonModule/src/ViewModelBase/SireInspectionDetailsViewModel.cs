@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Exposes only the inspection date of a SireInspectionDetails, with the same change tracking
     /// as the other wrappers.
     /// </summary>
-    public class SireInspectionDetailsViewModel : BaseEntityWrapper<SireInspectionDetails>
+    public partial class SireInspectionDetailsViewModel : BaseEntityWrapper<SireInspectionDetails>
     {
         #region Property 
 

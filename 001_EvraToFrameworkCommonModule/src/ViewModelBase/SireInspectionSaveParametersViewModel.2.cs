@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <inheritdoc />
-	public class SireInspectionSaveParametersViewModel : BaseEntityWrapper<SireInspectionSaveParameters>
+	public partial class SireInspectionSaveParametersViewModel : BaseEntityWrapper<SireInspectionSaveParameters>
 	{
 		#region Entity wrapped properties
 		/// <summary> An additional constructed property of the Entity SireInspectionSaveParameters<br/><br/>This property is an addition constructed from the fields available in the system database or custom properties.</summary>
@@ -81,58 +81,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					}
 
 					RaisePropertyChanged(() => VesselType);
-				}
-			}
-		}
-		/// <summary> An additional constructed property of the Entity SireInspectionSaveParameters<br/><br/>This property is an addition constructed from the fields available in the system database or custom properties.</summary>
-		/// <value>Property Name: FromDate<br/>Property Type: DateTime</value>
-		public System.DateTime FromDate
-		{
-			get
-			{
-				// With no entity, DateTime.MinValue (0001-01-01 00:00) is returned, so a bound
-				// picker shows that date rather than an empty field.
-				return Entity?.FromDate ?? default(System.DateTime);
-			}
-			set
-			{
-				if(Entity != null) 
-				{
-					// Only ticks are compared. A date that differs only in Kind counts as equal,
-					// so it is not written to the entity and the stored value keeps its old Kind.
-					if(!object.Equals(Entity.FromDate, value))
-					{
-						Entity.FromDate = value;
-						AddConditionalIsDirty();
-					}
-
-					RaisePropertyChanged(() => FromDate);
-				}
-			}
-		}
-		/// <summary> An additional constructed property of the Entity SireInspectionSaveParameters<br/><br/>This property is an addition constructed from the fields available in the system database or custom properties.</summary>
-		/// <value>Property Name: ToDate<br/>Property Type: DateTime</value>
-		public System.DateTime ToDate
-		{
-			get
-			{
-				// This uses the same fallback as FromDate and returns DateTime.MinValue when no
-				// entity is wrapped.
-				return Entity?.ToDate ?? default(System.DateTime);
-			}
-			set
-			{
-				if(Entity != null) 
-				{
-					// FromDate and ToDate are set independently. Nothing here keeps FromDate on or
-					// before ToDate, so a range such as 10 May to 1 May is stored as given.
-					if(!object.Equals(Entity.ToDate, value))
-					{
-						Entity.ToDate = value;
-						AddConditionalIsDirty();
-					}
-
-					RaisePropertyChanged(() => ToDate);
 				}
 			}
 		}

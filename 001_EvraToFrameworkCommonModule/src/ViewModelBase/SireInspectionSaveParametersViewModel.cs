@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Holds the date range passed when SIRE inspections are saved. Both ends are non-nullable
     /// dates.
     /// </summary>
-    public class SireInspectionSaveParametersViewModel : BaseEntityWrapper<SireInspectionSaveParameters>
+    public partial class SireInspectionSaveParametersViewModel : BaseEntityWrapper<SireInspectionSaveParameters>
     {
         #region Property 
 

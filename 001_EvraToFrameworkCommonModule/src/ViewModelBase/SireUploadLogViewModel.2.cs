@@ -10,7 +10,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <inheritdoc />
-	public class SireUploadLogViewModel : BaseEntityWrapper<SireUploadLog>
+	public partial class SireUploadLogViewModel : BaseEntityWrapper<SireUploadLog>
 	{
 		#region Entity wrapped properties
 		/// <summary> An additional constructed property of the Entity SireUploadLog<br/><br/>This property is an addition constructed from the fields available in the system database or custom properties.</summary>
@@ -90,29 +90,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
-		/// <summary> The InspectionDate property of the Entity SireUploadLog<br/><br/></summary>
-		/// <remarks>Mapped on  table field: "SireImportLog.InspectionDate".<br/>Table field type characteristics (type, precision, scale, length): DATETIME, 0, 0, 0.</remarks>
-		/// <value>Property Name: InspectionDate<br/>Property Type: DateTime (nullable)</value>
-		public System.DateTime? InspectionDate
-		{
-			get
-			{
-				return Entity?.InspectionDate;
-			}
-			set
-			{
-				if(Entity != null) 
-				{
-					if(!object.Equals(Entity.InspectionDate, value))
-					{
-						Entity.InspectionDate = value;
-						AddConditionalIsDirty();
-					}
-
-					RaisePropertyChanged(() => InspectionDate);
-				}
-			}
-		}
 		/// <summary> The UpdatedById property of the Entity SireUploadLog<br/><br/></summary>
 		/// <remarks>Mapped on  table field: "SireImportLog.UpdatedById".<br/>Table field type characteristics (type, precision, scale, length): CHAR, 32, 0, 0.</remarks>
 		/// <value>Property Name: UpdatedById<br/>Property Type: String</value>
@@ -133,31 +110,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					}
 
 					RaisePropertyChanged(() => UpdatedById);
-				}
-			}
-		}
-		/// <summary> The UpdatedOn property of the Entity SireUploadLog<br/><br/></summary>
-		/// <remarks>Mapped on  table field: "SireImportLog.UpdatedOn".<br/>Table field type characteristics (type, precision, scale, length): DATETIME, 0, 0, 0.</remarks>
-		/// <value>Property Name: UpdatedOn<br/>Property Type: DateTime (nullable)</value>
-		public System.DateTime? UpdatedOn
-		{
-			get
-			{
-				return Entity?.UpdatedOn;
-			}
-			set
-			{
-				if(Entity != null) 
-				{
-					// Moving from null to a date, or from a date to null, each counts as a change.
-					// Two dates with the same ticks but a different Kind do not.
-					if(!object.Equals(Entity.UpdatedOn, value))
-					{
-						Entity.UpdatedOn = value;
-						AddConditionalIsDirty();
-					}
-
-					RaisePropertyChanged(() => UpdatedOn);
 				}
 			}
 		}

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps a SireUploadLog, but every member reads and writes through a SireImportLogLight cast.
     /// </summary>
-    public class SireUploadLogViewModel : BaseEntityWrapper<SireUploadLog>
+    public partial class SireUploadLogViewModel : BaseEntityWrapper<SireUploadLog>
     {
         #region Property 
 

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// raising a change notice. With a record, the setter writes only a differing value and marks
     /// the record changed, but it notifies the screen on every set.
     /// </summary>
-    public class SparePartDetailViewModel : BaseEntityWrapper<SparePartDetail>
+    public partial class SparePartDetailViewModel : BaseEntityWrapper<SparePartDetail>
     {
         public string VivId
         {
@@ -105,59 +105,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         
-        public bool? IsCritical
-        {
-            get { return Entity != null ? Entity.IsCritical : (bool?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // A nullable flag has three states. Null to false is a change and marks the
-                    // record changed, while null to null is not.
-                    if (!object.Equals(Entity.IsCritical, value))
-                    {
-                        Entity.IsCritical = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsCritical);
-                }
-            }
-        }
-        
-        public bool? IsTechnicalCritical
-        {
-            get { return Entity != null ? Entity.IsTechnicalCritical : (bool?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsTechnicalCritical, value))
-                    {
-                        Entity.IsTechnicalCritical = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsTechnicalCritical);
-                }
-            }
-        }
-        
-        public bool? IsOperationalCritical
-        {
-            get { return Entity != null ? Entity.IsOperationalCritical : (bool?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsOperationalCritical, value))
-                    {
-                        Entity.IsOperationalCritical = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsOperationalCritical);
-                }
-            }
-        }
-        
         public string MeasurementUnit
         {
             get { return Entity != null ? Entity.MeasurementUnit : null; }
@@ -230,96 +177,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         
-        public decimal? EstimatedCost
-        {
-            get { return Entity != null ? Entity.EstimatedCost : (decimal?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Boxed decimals compare by value, not by scale. Setting 12.5 over a stored
-                    // 12.50 counts as equal, so 12.50 stays and the record is not marked changed.
-                    if (!object.Equals(Entity.EstimatedCost, value))
-                    {
-                        Entity.EstimatedCost = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EstimatedCost);
-                }
-            }
-        }
-        
-        public DateTime? LastPurchaseDate
-        {
-            get { return Entity != null ? Entity.LastPurchaseDate : (DateTime?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only and ignores Kind. A UTC value with the
-                    // same ticks as a stored local value is therefore not written, and the stored
-                    // Kind stays.
-                    if (!object.Equals(Entity.LastPurchaseDate, value))
-                    {
-                        Entity.LastPurchaseDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LastPurchaseDate);
-                }
-            }
-        }
-        
-        public decimal? LastPurchaseCost
-        {
-            get { return Entity != null ? Entity.LastPurchaseCost : (decimal?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.LastPurchaseCost, value))
-                    {
-                        Entity.LastPurchaseCost = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LastPurchaseCost);
-                }
-            }
-        }
-        
-        public decimal? AverageCost
-        {
-            get { return Entity != null ? Entity.AverageCost : (decimal?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AverageCost, value))
-                    {
-                        Entity.AverageCost = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => AverageCost);
-                }
-            }
-        }
-        
-        public decimal? Weight
-        {
-            get { return Entity != null ? Entity.Weight : (decimal?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Weight, value))
-                    {
-                        Entity.Weight = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Weight);
-                }
-            }
-        }
-        
         public string WeightMeasurementUnitId
         {
             get { return Entity != null ? Entity.WeightMeasurementUnitId : null; }
@@ -354,23 +211,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         
-        public decimal? Volume
-        {
-            get { return Entity != null ? Entity.Volume : (decimal?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Volume, value))
-                    {
-                        Entity.Volume = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Volume);
-                }
-            }
-        }
-        
         public string VolumeMeasuementUnitId
         {
             get { return Entity != null ? Entity.VolumeMeasuementUnitId : null; }
@@ -401,25 +241,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VolumeMeasuementUnit);
-                }
-            }
-        }
-        
-        public int? ShelfLifeDuration
-        {
-            // Null and 0 stay distinct here. Only a missing record and an unset duration both read
-            // null.
-            get { return Entity != null ? Entity.ShelfLifeDuration : (int?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ShelfLifeDuration, value))
-                    {
-                        Entity.ShelfLifeDuration = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ShelfLifeDuration);
                 }
             }
         }

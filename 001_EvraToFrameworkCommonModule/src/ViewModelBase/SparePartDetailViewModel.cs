@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// follows the same pattern: null without an entity, dirty only on a real change, and a
     /// notification on every set.
     /// </summary>
-    public class SparePartDetailViewModel : BaseEntityWrapper<SparePartDetail>
+    public partial class SparePartDetailViewModel : BaseEntityWrapper<SparePartDetail>
     {
         #region Property 
 

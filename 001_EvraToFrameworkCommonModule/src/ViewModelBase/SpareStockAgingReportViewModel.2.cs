@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one SpareStockAgingReport row. With no record, Stock and CostUSD read 0, ConditionType
     /// and ExpiryDate read null, and every setter is ignored.
     /// </summary>
-    public class SpareStockAgingReportViewModel : BaseEntityWrapper<SpareStockAgingReport>
+    public partial class SpareStockAgingReportViewModel : BaseEntityWrapper<SpareStockAgingReport>
     {
         public int Stock
         {
@@ -42,43 +42,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ConditionType);
-                }
-            }
-        }
-        
-        public decimal CostUSD
-        {
-            get { return Entity != null ? Entity.CostUSD : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Decimals compare by value, so setting 40.0 over a stored 40.00 counts as
-                    // equal. Nothing is written, and the row is not marked changed.
-                    if (!object.Equals(Entity.CostUSD, value))
-                    {
-                        Entity.CostUSD = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => CostUSD);
-                }
-            }
-        }
-        
-        public DateTime? ExpiryDate
-        {
-            get { return Entity != null ? Entity.ExpiryDate : (DateTime?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Only ticks are compared. A date that differs just in Kind is not written.
-                    if (!object.Equals(Entity.ExpiryDate, value))
-                    {
-                        Entity.ExpiryDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ExpiryDate);
                 }
             }
         }

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one row of the spare stock ageing report. Only the cost and the expiry date are
     /// exposed.
     /// </summary>
-    public class SpareStockAgingReportViewModel : BaseEntityWrapper<SpareStockAgingReport>
+    public partial class SpareStockAgingReportViewModel : BaseEntityWrapper<SpareStockAgingReport>
     {
         #region Property 
 

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one weather routing request. Each field is written only when the new value differs.
     /// While a record is present, the screen is notified on every set, changed or not.
     /// </summary>
-    public class StormGeoRequestViewModel : BaseEntityWrapper<StormGeoRequest>
+    public partial class StormGeoRequestViewModel : BaseEntityWrapper<StormGeoRequest>
     {
         public string ImoNumber
         {
@@ -60,43 +60,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ActivityId);
-                }
-            }
-        }
-        
-        public DateTime? StartDate
-        {
-            // With no record this reads null, the same as a request with no start date set.
-            get { return Entity != null ? Entity.StartDate : (DateTime?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Only ticks are compared. Switching a value between UTC and local Kind with
-                    // the same ticks is not written, so the stored Kind stays.
-                    if (!object.Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-        
-        public DateTime? EndDate
-        {
-            get { return Entity != null ? Entity.EndDate : (DateTime?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndDate);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Holds the start and end of a weather-routing request. Nothing here orders the two dates.
     /// </summary>
-    public class StormGeoRequestViewModel : BaseEntityWrapper<StormGeoRequest>
+    public partial class StormGeoRequestViewModel : BaseEntityWrapper<StormGeoRequest>
     {
         #region Property 
 

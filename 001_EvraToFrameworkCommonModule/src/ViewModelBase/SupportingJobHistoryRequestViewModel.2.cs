@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a SupportingJobHistoryRequest. Edits go straight to the entity, and an edit made while
     /// there is no entity is discarded without notification.
     /// </summary>
-    public class SupportingJobHistoryRequestViewModel : BaseEntityWrapper<SupportingJobHistoryRequest>
+    public partial class SupportingJobHistoryRequestViewModel : BaseEntityWrapper<SupportingJobHistoryRequest>
     {
         #region Properties
 
@@ -102,81 +102,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => JobTypeId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the FromDate.
-        /// </summary>
-        public DateTime? FromDate
-        {
-            get
-            {
-                // FromDate and ToDate are set independently. Nothing here keeps them in order, so
-                // a range with FromDate after ToDate is stored as given.
-                return Entity == null ? default(DateTime?) : Entity.FromDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Date equality compares ticks only, so changing just the Kind counts as no
-                    // change and leaves the row clean.
-                    if (!object.Equals(Entity.FromDate, value))
-                    {
-                        Entity.FromDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FromDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the ToDate.
-        /// </summary>
-        public DateTime? ToDate
-        {
-            get
-            {
-                return Entity == null ? default(DateTime?) : Entity.ToDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ToDate, value))
-                    {
-                        Entity.ToDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ToDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the IsCritical.
-        /// </summary>
-        public bool? IsCritical
-        {
-            get
-            {
-                // Null comes back both when the flag is unset and when there is no entity. Null
-                // and false are different values, so moving between them marks the row dirty.
-                return Entity == null ? default(bool?) : Entity.IsCritical;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsCritical, value))
-                    {
-                        Entity.IsCritical = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsCritical);
                 }
             }
         }

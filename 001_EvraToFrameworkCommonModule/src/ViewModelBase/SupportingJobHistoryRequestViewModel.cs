@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModel for SupportingJobHistoryRequest DTO
     /// </summary>
-    public class SupportingJobHistoryRequestViewModel : BaseEntityWrapper<SupportingJobHistoryRequest>
+    public partial class SupportingJobHistoryRequestViewModel : BaseEntityWrapper<SupportingJobHistoryRequest>
     {
         /// <summary>
         /// Gets or sets the "From" date for historical criteria search

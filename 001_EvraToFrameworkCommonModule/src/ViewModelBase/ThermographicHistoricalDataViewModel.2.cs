@@ -11,10 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a ThermographicHistoricalData entity for binding. Every property reads and writes
     /// straight through to Entity, so this view model keeps no copy of these fields.
     /// </summary>
-    public class ThermographicHistoricalDataViewModel : BaseEntityWrapper<ThermographicHistoricalData>
+    public partial class ThermographicHistoricalDataViewModel : BaseEntityWrapper<ThermographicHistoricalData>
     {
-
-        RelayCommand<string> _navigateImageViewerCommand = null;
 
         #region properties
 
@@ -81,31 +79,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => TcmDescription);
-                }
-            }
-        }
-
-
-        /// <summary>
-        /// object.Equals boxes both dates and compares them by value, so setting the same date
-        /// again marks nothing dirty. Without an entity the getter returns DateTime.MinValue.
-        /// </summary>
-        public DateTime ClosedDate
-        {
-            get
-            {
-                return (Entity != null) ? Entity.ClosedDate : default(DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ClosedDate, value))
-                    {
-                        Entity.ClosedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ClosedDate);
                 }
             }
         }
@@ -182,19 +155,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ThermographicHistoricalDataViewModel() : base()
         {
         }
+
         #endregion constructor
-
         #region commands
-
-        public RelayCommand<string> NavigateImageViewerCommand
-        {
-            get
-            {
-                // The command is created on first access and then reused. Once Cleanup clears the
-                // field, the next access builds a new one.
-                return _navigateImageViewerCommand ?? (_navigateImageViewerCommand = new RelayCommand<string>(NavigateImageViewer));
-            }
-        }
         #endregion commands
 
         #region methods
@@ -209,17 +172,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion methods
-
         #region Clean Up
-
-        public override void Cleanup()
-        {
-            if (_navigateImageViewerCommand != null)
-            {
-                _navigateImageViewerCommand = null;
-            }
-            base.Cleanup();
-        }
         #endregion Clean Up
     }
 }

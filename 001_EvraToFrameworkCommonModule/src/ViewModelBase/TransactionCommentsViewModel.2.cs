@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a TransactionComments entity. Every property reads and writes through to Entity
     /// instead of keeping its own field.
     /// </summary>
-    public class TransactionCommentsViewModel : BaseEntityWrapper<TransactionComments>
+    public partial class TransactionCommentsViewModel : BaseEntityWrapper<TransactionComments>
     {
 
         #region properties
@@ -101,31 +101,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// For bool?, object.Equals treats null and false as different. Setting the flag for the
-        /// first time, or clearing it, therefore counts as a change and marks the record dirty.
-        /// Without an entity the getter returns null, not false.
-        /// </summary>
-        public bool? IsDeleted
-        {
-            get
-            {
-                return (Entity == null) ? default(Nullable<bool>) : Entity.IsDeleted;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsDeleted, value))
-                    {
-                        Entity.IsDeleted = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsDeleted);
-                }
-            }
-        }
-
         public string UserName
         {
             get
@@ -163,30 +138,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => RankShortCode);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Without an entity the getter returns DateTime.MinValue. A view cannot tell that apart
-        /// from a stored minimum date.
-        /// </summary>
-        public DateTime UpdatedOn
-        {
-            get
-            {
-                return (Entity == null) ? default(DateTime) : Entity.UpdatedOn;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.UpdatedOn, value))
-                    {
-                        Entity.UpdatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => UpdatedOn);
                 }
             }
         }
@@ -247,53 +198,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => RgmId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Uses the same DateTime.MinValue default as UpdatedOn when Entity is null.
-        /// </summary>
-        public DateTime TransactionDate
-        {
-            get
-            {
-                return (Entity == null) ? default(DateTime) : Entity.TransactionDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.TransactionDate, value))
-                    {
-                        Entity.TransactionDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TransactionDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Compares the boxed nullable enum. Null differs from any status, and two equal statuses
-        /// do not differ, so reselecting the current status leaves the record clean.
-        /// </summary>
-        public WorkAndRestStatus? Status
-        {
-            get
-            {
-                return (Entity == null) ? default(Nullable<EvraTo.DataServices.Shared.Enumerations.Vessel.WorkAndRestStatus>) : Entity.Status;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Status, value))
-                    {
-                        Entity.Status = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Status);
                 }
             }
         }

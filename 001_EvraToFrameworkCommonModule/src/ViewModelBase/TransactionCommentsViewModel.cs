@@ -6,7 +6,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class TransactionCommentsViewModel : BaseEntityWrapper<TransactionComments>
+    public partial class TransactionCommentsViewModel : BaseEntityWrapper<TransactionComments>
     {
         #region Property 
 

@@ -13,25 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a transfer request. Only VesselId and VesselManagementId are stored on the entity. The
     /// dates and the three lists are held on this view model.
     /// </summary>
-    public class TransferManagementOfficeServiceRequestViewModel : BaseEntityWrapper<TransferManagementOfficeServiceRequest>
+    public partial class TransferManagementOfficeServiceRequestViewModel : BaseEntityWrapper<TransferManagementOfficeServiceRequest>
     {
-        private DateTime? _procurementStartDate;
-
-        private DateTime? _procurementEndDate;
-
-        private DateTime? _estimatedManagementStartDate;
-
-        private DateTime? _estimatedManagementEndDate;
-
-        private DateTime? _managementStartDate;
-
-        private DateTime? _managementEndDate;
-
-        private List<VesselManagementOfficeServiceViewModel> _officeServicesList;
-
-        private List<VesselManagementResponsibilityServiceViewModel> _responsibilityServicesList;
-
-        private List<VesselManageFleetDetailViewModel> _fleetDetailsList;
         #region properties
         /// <summary>
         /// With a null Entity, the setter drops the value. An unchanged value still raises
@@ -263,35 +246,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion messages
-
         #region clean up
-
-        /// <summary>
-        /// Each list is emptied before its reference is dropped, so any other holder of the same
-        /// instance also sees it empty afterwards. Assigning null goes through Set, which raises
-        /// PropertyChanged for each list that was non-null. The lists are released before
-        /// base.Cleanup runs.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (ResponsibilityServicesList != null)
-            {
-                ResponsibilityServicesList?.Clear();
-                ResponsibilityServicesList = null;
-            }
-            if (OfficeServicesList != null)
-            {
-                OfficeServicesList?.Clear();
-                OfficeServicesList = null;
-            }
-            if (FleetDetailsList != null)
-            {
-                FleetDetailsList?.Clear();
-                FleetDetailsList = null;
-            }
-
-            base.Cleanup();
-        }
 
 
         #endregion clean up

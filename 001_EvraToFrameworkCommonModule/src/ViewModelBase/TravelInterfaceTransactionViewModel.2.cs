@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// dropped without any change notification. A write only reaches the record and marks the
     /// wrapper dirty when the new value differs from the stored one.
     /// </summary>
-    public class TravelInterfaceTransactionViewModel : BaseEntityWrapper<TravelInterfaceTransaction>
+    public partial class TravelInterfaceTransactionViewModel : BaseEntityWrapper<TravelInterfaceTransaction>
     {
         #region Properties
 
@@ -45,31 +45,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // from the expression, which keeps the notification in step if the property is
                     // renamed.
                     RaisePropertyChanged(() => this.ID);
-                }
-            }
-        }
-        /// <summary>
-        /// This is not nullable, so with no entity it reads as DateTime.MinValue rather than null.
-        /// </summary>
-        public System.DateTime TELBELIXDate
-        {
-            get
-            {
-                return Entity != null ? Entity.TELBELIXDate : default(System.DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks and ignores Kind. Assigning the same ticks
-                    // tagged Utc over a stored Local value counts as no change, so the stored Kind
-                    // is kept and the record is not marked dirty.
-                    if (!object.Equals(Entity.TELBELIXDate, value))
-                    {
-                        Entity.TELBELIXDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.TELBELIXDate);
                 }
             }
         }
@@ -132,31 +107,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.CompanyName);
-                }
-            }
-        }
-        /// <summary>
-        /// Null here means either that no entity is attached or that the record holds no travel
-        /// date.
-        /// </summary>
-        public System.Nullable<System.DateTime> TravelDate
-        {
-            get
-            {
-                return Entity != null ? Entity.TravelDate : default(System.Nullable<System.DateTime>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // A Nullable with no value boxes to null, so assigning null over null is equal
-                    // and does not mark the record dirty. Assigning any date over null does.
-                    if (!object.Equals(Entity.TravelDate, value))
-                    {
-                        Entity.TravelDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.TravelDate);
                 }
             }
         }
@@ -350,30 +300,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// Decimal equality is numeric, so 1.0 and 1.00 are equal. Assigning 1.00 over a stored 1.0
-        /// neither writes nor marks dirty, and the stored value keeps its original scale of one
-        /// decimal place.
-        /// </summary>
-        public System.Decimal Amount
-        {
-            get
-            {
-                return Entity != null ? Entity.Amount : default(System.Decimal);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Amount, value))
-                    {
-                        Entity.Amount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.Amount);
-                }
-            }
-        }
         public string D_C
         {
             get
@@ -390,48 +316,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.D_C);
-                }
-            }
-        }
-        public System.Nullable<System.DateTime> InvoiceDate
-        {
-            get
-            {
-                return Entity != null ? Entity.InvoiceDate : default(System.Nullable<System.DateTime>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.InvoiceDate, value))
-                    {
-                        Entity.InvoiceDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.InvoiceDate);
-                }
-            }
-        }
-        /// <summary>
-        /// Reads 0m with no entity, the same as a stored zero amount. The scale rule on Amount
-        /// applies here too.
-        /// </summary>
-        public System.Decimal BaseAmount
-        {
-            get
-            {
-                return Entity != null ? Entity.BaseAmount : default(System.Decimal);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.BaseAmount, value))
-                    {
-                        Entity.BaseAmount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.BaseAmount);
                 }
             }
         }
@@ -492,28 +376,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.Reason);
-                }
-            }
-        }
-        /// <summary>
-        /// Same null rules as TravelDate: null stands for either no entity or no stored value.
-        /// </summary>
-        public System.Nullable<System.DateTime> Created
-        {
-            get
-            {
-                return Entity != null ? Entity.Created : default(System.Nullable<System.DateTime>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Created, value))
-                    {
-                        Entity.Created = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.Created);
                 }
             }
         }

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a travel transaction. Non-nullable fields fall back to their default while no record
     /// is attached, and setters are no-ops in that state.
     /// </summary>
-    public class TravelInterfaceTransactionViewModel : BaseEntityWrapper<TravelInterfaceTransaction>
+    public partial class TravelInterfaceTransactionViewModel : BaseEntityWrapper<TravelInterfaceTransaction>
     {
         public DateTime TELBELIXDate
         {

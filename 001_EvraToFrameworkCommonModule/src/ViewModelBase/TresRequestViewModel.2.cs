@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Entity wrapper class for TresRequest.
     /// </summary>		
-    public class TresRequestViewModel : BaseEntityWrapper<TresRequest>
+    public partial class TresRequestViewModel : BaseEntityWrapper<TresRequest>
     {
 
         #region Model properties
@@ -85,53 +85,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => ActivityId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the StartDate property. Setting this property will mark the entity as dirty.
-        /// </summary>
-        public DateTime? StartDate
-        {
-            get	{ return Entity == null ? default(DateTime?) : Entity.StartDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only, so a value that differs just in Kind
-                    // is treated as unchanged and is not stored.
-                    if(!object.Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-
-
-        /// <summary>
-        /// Sets and gets the EndDate property. Setting this property will mark the entity as dirty.
-        /// </summary>
-        public DateTime? EndDate
-        {
-            get	{ return Entity == null ? default(DateTime?) : Entity.EndDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if(!object.Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        // Reached only after the field has really changed, so re-entering the same
-                        // date does not call it.
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => EndDate);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModel for TresRequest DTO
     /// </summary>
-    public class TresRequestViewModel : BaseEntityWrapper<TresRequest>
+    public partial class TresRequestViewModel : BaseEntityWrapper<TresRequest>
     {
         /// <summary>
         /// Gets or sets the start date

@@ -10,45 +10,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Entity wrapper class for TrialGraphDetail.
     /// </summary>		
-    public class TrialGraphDetailViewModel : BaseEntityWrapper<TrialGraphDetail>
+    public partial class TrialGraphDetailViewModel : BaseEntityWrapper<TrialGraphDetail>
     {
+
         #region Private members      
-        /// <summary>
-        /// Display-only state held on the wrapper itself. These values never reach the entity, and
-        /// editing them does not mark it dirty.
-        /// </summary>
-        private string _strokeColor;
-        private string _templateColor;
-        private string _monthlyPerformance;
         #endregion
         #region Model properties
-
-        /// <summary>
-        /// Sets and gets the LoadPercentage property. Setting this property will mark the entity as dirty.
-        /// </summary>
-        public decimal LoadPercentage
-        {
-            // Reads 0 when no entity is wrapped, which looks the same as a real zero load.
-            get	{ return Entity == null ? default(decimal) : Entity.LoadPercentage; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Decimal equality ignores scale. Writing 50.00 over a stored 50.0 counts as
-                    // equal, so nothing is stored, the entity keeps 50.0 and no dirty mark is
-                    // made.
-                    if(!object.Equals(Entity.LoadPercentage, value))
-                    {
-                        Entity.LoadPercentage = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    // Notified on every write with an entity present, unlike the display
-                    // properties below, which notify only on change.
-                    RaisePropertyChanged(() => LoadPercentage);
-                }
-            }
-        }
 
 
         /// <summary>
@@ -114,30 +81,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => ParameterCount);
-                }
-            }
-        }
-
-
-        /// <summary>
-        /// Sets and gets the ParameterAverageValue property. Setting this property will mark the entity as dirty.
-        /// </summary>
-        public decimal ParameterAverageValue
-        {
-            get	{ return Entity == null ? default(decimal) : Entity.ParameterAverageValue; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Same scale rule as LoadPercentage: 12.5 and 12.50 compare equal here and no
-                    // edit is recorded.
-                    if(!object.Equals(Entity.ParameterAverageValue, value))
-                    {
-                        Entity.ParameterAverageValue = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => ParameterAverageValue);
                 }
             }
         }

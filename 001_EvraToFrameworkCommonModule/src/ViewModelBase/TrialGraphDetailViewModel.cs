@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModel for TrialGraphDetail
     /// </summary>
-    public class TrialGraphDetailViewModel : BaseEntityWrapper<TrialGraphDetail>
+    public partial class TrialGraphDetailViewModel : BaseEntityWrapper<TrialGraphDetail>
     {     
         private string _strokeColor;
         private string _templateColor;

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// the row can be picked. A picked row must have a due date, and unpicking a pickable row
     /// clears that date.
     /// </summary>
-    public class TriggerStandingWorkOrderViewModel : BaseEntityWrapper<TriggerStandingWorkOrder>
+    public partial class TriggerStandingWorkOrderViewModel : BaseEntityWrapper<TriggerStandingWorkOrder>
     {
         #region Constructors
 
@@ -48,38 +48,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public TriggerStandingWorkOrderViewModel()
         {
-        }
-
-        private void OnInitialised()
-        {
-
-            // Validation is registered before the status check, so the DueDate change raised
-            // during set-up already has a rule to run.
-            CreateValidations();
-
-            // A row is locked when it has a PstId and a status other than Closed, or when it has
-            // no PstId and its status is OnHold or Open. A PstId with a blank StatusId leaves the
-            // row pickable.
-            if ((!string.IsNullOrWhiteSpace(PstId) && !string.IsNullOrWhiteSpace(StatusId) && StatusId != EnumsHelper.GetKeyValue(JobStatus.Closed)) || 
-                (string.IsNullOrWhiteSpace(PstId) && (StatusId == EnumsHelper.GetKeyValue(HotelDefectWorkOrderStatus.OnHold) || StatusId == EnumsHelper.GetKeyValue(HotelDefectWorkOrderStatus.Open))))
-            {
-                // Locked rows show their current status as the updated status and keep their
-                // loaded due date.
-                IsEnabled = false;
-                UpdatedStatus = StatusDescription;
-                UpdatedStatusShortCode = StatusShortCode;
-            }
-            else
-            {
-                // This writes the entity directly and skips the DueDate setter, so loading does
-                // not mark the row dirty. That is why the change notification is raised by hand.
-                // Pickable rows start unpicked, so they must not carry a due date.
-                Entity.DueDate = null;
-                RaisePropertyChanged(() => DueDate);
-                // Pickable rows show no updated status until something assigns one.
-                UpdatedStatus = null;
-                UpdatedStatusShortCode = null;
-            }
         }
 
         #endregion
@@ -140,34 +108,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region Validations
-
-        private void CreateValidations()
-        {
-            AddPropertyValidation(() => DueDate, () =>
-            {
-                // Only a picked row needs a due date. An unpicked row always passes, which matches
-                // the due date being cleared on unpick.
-                if (IsSelected && !DueDate.HasValue)
-                    return "Due date cannot be blank.";
-                return string.Empty;
-            });
-        }
-
         #endregion
-
         #region Events
-
-        private string _updatedStatusShortCode;
-        private string _updatedStatus;
-        private bool _isSelected;
-
-        /// <summary>
-        /// This is a single-handler field, not an event. Assigning it replaces any previous
-        /// subscriber.
-        /// </summary>
-        public Action OnSelected;
 
         private void OnIsSelectedChanging(ref bool value)
         {
@@ -183,36 +126,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // already sees the cleared date.
             UpdateDueDate();
             RaiseOnSelected();
-        }
-
-        private void UpdateDueDate()
-        {
-            // Only pickable rows lose their due date on unpick. Locked rows keep the date they
-            // were loaded with.
-            if (_isEnabled && !_isSelected)
-            {
-                DueDate = null;
-            }
-        }
-
-        private void RaiseOnSelected()
-        {
-            if (OnSelected != null)
-            {
-                OnSelected();
-            }
-        }
-
-        /// <summary>
-        /// This sets the field directly, so it skips the lock that IsSelected applies and can pick
-        /// a locked row. It never raises OnSelected. It raises IsSelected even when the value has
-        /// not changed.
-        /// </summary>
-        public void ChangeSelection(bool isSelected)
-        {
-            _isSelected = isSelected;
-            RaisePropertyChanged(() => IsSelected);
-            UpdateDueDate();
         }
 
         #endregion
@@ -482,24 +395,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => StatusDescription);
-                }
-            }
-        }
-
-        public DateTime? DueDate
-        {
-            get { return Entity == null ? null : Entity.DueDate; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DueDate);
                 }
             }
         }

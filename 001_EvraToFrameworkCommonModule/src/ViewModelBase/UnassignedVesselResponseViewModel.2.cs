@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Entity wrapper class for UnassignedVesselResponse.
     /// </summary>		
-    public class UnassignedVesselResponseViewModel : BaseEntityWrapper<UnassignedVesselResponse>
+    public partial class UnassignedVesselResponseViewModel : BaseEntityWrapper<UnassignedVesselResponse>
     {
 
         #region Model properties
@@ -60,32 +60,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => AuxiliaryCode);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the ManagementStartDate property. Setting this property will mark the entity as dirty.
-        /// </summary>
-        public DateTime? ManagementStartDate
-        {
-            // Null both when no entity is wrapped and when the date is unset.
-            get	{ return Entity == null ? default(DateTime?) : Entity.ManagementStartDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Only ticks are compared, so a date that differs only in Kind is seen as
-                    // unchanged and the stored Kind stays.
-                    if(!object.Equals(Entity.ManagementStartDate, value))
-                    {
-                        Entity.ManagementStartDate = value;
-                        // Called only for a real change, so writing the same date again does not
-                        // call it.
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => ManagementStartDate);
                 }
             }
         }

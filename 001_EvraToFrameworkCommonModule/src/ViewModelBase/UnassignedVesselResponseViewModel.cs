@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class UnassignedVesselResponseViewModel : BaseEntityWrapper<UnassignedVesselResponse>
+    public partial class UnassignedVesselResponseViewModel : BaseEntityWrapper<UnassignedVesselResponse>
     {
         /// <summary>
         /// A null entity gives a null date, and a set is ignored without one.

@@ -18,7 +18,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class UnplannedWorkOrderDetailViewModel : BaseEntityWrapper<UnplannedWorkOrderDetail>
+    public partial class UnplannedWorkOrderDetailViewModel : BaseEntityWrapper<UnplannedWorkOrderDetail>
     {
         #region Public Properties
 
@@ -284,29 +284,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => WorkOrderName);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Wrapper property to the Entity Due Date property
-        /// </summary>
-        public DateTime? DueDate
-        {
-            get
-            {
-                return this.Entity?.DueDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DueDate);
                 }
             }
         }
@@ -681,52 +658,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Wrapper property to the Entity Recurrence Value property
-        /// </summary>
-        public int? RecurrenceValue
-        {
-            get
-            {
-                return this.Entity?.RecurrenceValue;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.RecurrenceValue, value))
-                    {
-                        Entity.RecurrenceValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RecurrenceValue);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Wrapper property to the Entity No. Of Work Order To Create property
-        /// </summary>
-        public int? NoOfWorkOrderToCreate
-        {
-            get
-            {
-                return this.Entity?.NoOfWorkOrderToCreate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.NoOfWorkOrderToCreate, value))
-                    {
-                        Entity.NoOfWorkOrderToCreate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => NoOfWorkOrderToCreate);
-                }
-            }
-        }
-
-        /// <summary>
         /// Wrapper property to the Entity Status ShortCode property
         /// </summary>
         public string StatusShortCode
@@ -771,29 +702,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        /// <summary>
-        /// Wrapper property to the Entity DoneDate property
-        /// </summary>
-        public DateTime? DoneDate
-        {
-            get
-            {
-                return this.Entity?.DoneDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.DoneDate, value))
-                    {
-                        Entity.DoneDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DoneDate);
-                }
-            }
-        }   
         
         /// <summary>
         /// Wrapper property to the Entity Is Blocked property
@@ -858,143 +766,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region Private Methods
-        /// <summary>
-        /// Runs once from each non-default constructor. It sets up collections and the rank lookup,
-        /// restores recurrence and job description state from the entity, starts loading approvers,
-        /// and registers validations last.
-        /// </summary>
-        private void OnInitialised()
-        {
-            InitialiseMappedComponents();
-
-            InitialiseAssociatedJobs();
-            // The lookup reports selection changes through OnSelectedRankChanged, which keeps
-            // ResponsibleRankId and ResponsibleRankDescription paired.
-            RankLookup = new MarineRankLookupControlViewModel(NavigationContext, OnSelectedRankChanged);
-            // Initialize Rank when responsible rank is not emplty
-            if (!string.IsNullOrWhiteSpace(ResponsibleRankId) && !string.IsNullOrWhiteSpace(ResponsibleRankDescription))
-            {
-                // The rank is restored only when both id and description are present. A lone id is
-                // not shown in the lookup.
-                RankLookup.SelectedItem = new BaseScrollItem<SearchCrewRankResponse>()
-                {
-                    Entity = new SearchCrewRankResponse()
-                    {
-                        RankId = ResponsibleRankId,
-                        RankDescription = ResponsibleRankDescription
-                    }
-                };
-            }
-
-            if (this.Entity != null)
-            {
-                // Job description details are built only for an existing order (non-empty
-                // WorkOrderId) that carries a JobDescription. New orders leave JobDescriptions
-                // null.
-                if (!string.IsNullOrWhiteSpace(this.WorkOrderId) && this.Entity.JobDescription != null)
-                {
-                    JobDescriptions = new JobDescriptionViewModel(this.Entity.JobDescription, NavigationContext);
-                }
-
-                //Initialize recurrence checkbox
-                IsRecurrence = !string.IsNullOrWhiteSpace(Entity.RecurrenceIntervalId);
-            }
-
-            //Get approver list
-            var getList = GetApproverList(ResponsibleDepartmentId);
-
-            CreateValidations();
-        }
 
         private void OnJobTypeIdChanged()
         {
             RaiseCommandChanges();
         }
 
-        private void OnResponsibleDepartmentIdChanged()
-        {
-            // RankLookup is null until OnInitialised runs, so department changes before that skip
-            // both the rank reset and the approver reload.
-            if (RankLookup != null)
-            {
-                RankLookup.DepartmentId = ResponsibleDepartmentId;
-                // The rank lookup is refiltered to the new department and its selection is
-                // dropped. The previous rank belonged to the old department.
-                RankLookup.SelectedItem = null;
-
-                // The approver list follows the department. The task is not awaited, so Approvers
-                // is filled in when the service call completes.
-                var getList = GetApproverList(ResponsibleDepartmentId);
-            }
-        }
         #endregion
-
         #region Public ViewModels
-        /// <summary>
-        /// Holds the number of mapped components that are not deleted
-        /// </summary>
-        private int _mappedComponentCount;
         public int MappedComponentCount
         {
             get { return _mappedComponentCount; }
             set { Set(() => MappedComponentCount, ref _mappedComponentCount, value); }
         }
-
-        /// <summary>
-        /// Mapped Components 
-        /// </summary>
-        private SpecialisedObservableCollection<MappedComponentDetailViewModel> _mappedComponents;
         public SpecialisedObservableCollection<MappedComponentDetailViewModel> MappedComponents
         {
             get { return _mappedComponents; }
             set { Set(() => MappedComponents, ref _mappedComponents, value); }
         }
-
-        /// <summary>
-        /// Holds "Job Description" information
-        /// </summary>
-        private JobDescriptionViewModel _jobDescriptions;
         public JobDescriptionViewModel JobDescriptions
         {
             get { return _jobDescriptions; }
             set { Set(() => JobDescriptions, ref _jobDescriptions, value); }
         }
-
-        /// <summary>
-        /// Holds "Responsible Rank" information
-        /// </summary>
-        private MarineRankLookupControlViewModel _rankLookup;
         public MarineRankLookupControlViewModel RankLookup
         {
             get { return _rankLookup; }
             set { Set(() => RankLookup, ref _rankLookup, value); }
         }
-
-        /// <summary>
-        /// Holds "Approver" information
-        /// </summary>
-        private SpecialisedObservableCollection<Lookup> _approvers;
         public SpecialisedObservableCollection<Lookup> Approvers
         {
             get { return _approvers; }
             set { Set(() => Approvers, ref _approvers, value); }
         }
 
-        /// <summary>
-        /// Holds "Associate Job" information
-        /// </summary>
-        private SpecialisedObservableCollection<AssociatedJobViewModel> _associatedJobs;
-
         public SpecialisedObservableCollection<AssociatedJobViewModel> AssociatedJobs
         {
             get { return _associatedJobs; }
             set { Set(() => AssociatedJobs, ref _associatedJobs, value); }
         }
-
-        /// <summary>
-        /// Holds value to determine "Is Recurring" value
-        /// </summary>
-        private bool _isRecurrence;
         public bool IsRecurrence
         {
             get { return _isRecurrence; }
@@ -1024,11 +834,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// represents the selected vessel
-        /// </summary>
-        private UserMenuItem _selectedVessel;
-
         public UserMenuItem SelectedVessel
         {
             get
@@ -1040,9 +845,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => SelectedVessel, ref _selectedVessel, value);
             }
         }
-
-        //represents the visibility of RWD checkbox ie. whether work order is marked done or not
-        private bool _isRWDCheckboxVisible;
         public bool IsRWDCheckboxVisible
         {
             get
@@ -1054,9 +856,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsRWDCheckboxVisible, ref _isRWDCheckboxVisible, value);
             }
         }
-
-        //represents whether work order is in add mode
-        private bool _isAddMode;
         public bool IsAddMode
         {
             get
@@ -1068,9 +867,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsAddMode, ref _isAddMode, value);
             }
         }
-
-        //represents whether work order is in view mode
-        private bool _isViewMode;
         public bool IsViewMode
         {
             get
@@ -1082,9 +878,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsViewMode, ref _isViewMode, value);
             }
         }
-
-        //represents the vessel name
-        private string _vesselName;
         public string VesselName
         {
             get
@@ -1096,9 +889,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => VesselName, ref _vesselName, value);
             }
         }
-
-        //represents the hierarchy template id
-        private string _hierarchyTemplateId;
         public string HierarchyTemplateId
         {
             get
@@ -1110,9 +900,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => HierarchyTemplateId, ref _hierarchyTemplateId, value);
             }
         }
-
-        //represents the category id or system id
-        private string _categoryId;
         public string CategoryId
         {
             get
@@ -1124,9 +911,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => CategoryId, ref _categoryId, value);
             }
         }
-
-        //represents whether delete swo button should be shown
-        private bool _showDeleteSWOButton;
         public bool ShowDeleteSWOButton
         {
             get
@@ -1138,11 +922,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => ShowDeleteSWOButton, ref _showDeleteSWOButton, value);
             }
         }
-
-        /// <summary>
-        /// represents whether edit rwd button should be shown
-        /// </summary>
-        private bool _showEditRWDButton;
         public bool ShowEditRWDButton
         {
             get
@@ -1154,9 +933,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => ShowEditRWDButton, ref _showEditRWDButton, value);
             }
         }
-
-        //      name of the component or sub system
-        private string _componentName;
         public string ComponentName
         {
             get
@@ -1168,9 +944,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => ComponentName, ref _componentName, value);
             }
         }
-
-        //represents the ptr id
-        private string _ptrId;
         public string PtrId
         {
             get
@@ -1182,9 +955,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => PtrId, ref _ptrId, value);
             }
         }
-
-        //represents whether is from break in passage
-        private bool _isFromBreakInPassage;
         public bool IsFromBreakInPassage
         {
             get
@@ -1196,11 +966,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsFromBreakInPassage, ref _isFromBreakInPassage, value);
             }
         }
-
-        /// <summary>
-        /// represents whether it's from port call event
-        /// </summary>
-        private bool _isFromPortCallEvent;
         public bool IsFromPortCallEvent
         {
             get
@@ -1212,21 +977,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsFromPortCallEvent, ref _isFromPortCallEvent, value);
             }
         }
-        #endregion
 
+        #endregion
         #region Child View Model
-        //Represents the attachment collection
-        private DocumentDetailCollectionViewModel _attachments;
         public DocumentDetailCollectionViewModel Attachments
         {
             get { return _attachments; }
             set { Set(() => Attachments, ref _attachments, value); }
         }
-
-        /// <summary>
-        /// represents the part list
-        /// </summary>
-        private WorkOrderSpareCollectionViewModel _partList;
         public WorkOrderSpareCollectionViewModel PartList
         {
             get
@@ -1238,11 +996,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => PartList, ref _partList, value);
             }
         }
-
-        /// <summary>
-        /// represents whether to rscord rwd after saving
-        /// </summary>
-        private bool _shouldRWDAfterSave;
         public bool ShouldRWDAfterSave
         {
             get
@@ -1256,36 +1009,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region Functions
-
-        protected override async Task<UpdateResponse<UnplannedWorkOrderDetail>> ExecuteSave(UnplannedWorkOrderDetail entity, CancellationToken token)
-        {
-            // The second argument is passed as true on every save from this view model.
-            UpdateResponse<UnplannedWorkOrderDetail> result = await VMService.DataService.VesselServiceCoreAPI.SaveUnplannedWorkOrder(entity, true, token);
-            // Ids are copied back only on a successful response with a result. On failure the
-            // entity keeps its previous WorkOrderId, which is empty for a new order.
-            if (result != null && result.OperationSuccess && Entity != null && result.Result != null)
-            {
-                // The new ids are written straight to Entity, not through the wrapper properties.
-                // So the save marks nothing dirty and raises no WorkOrderId change notification.
-                // WorkOrderIds is copied as well, so it can hold more than one id.
-                Entity.WorkOrderId = result.Result.WorkOrderId;
-                Entity.WorkOrderIds = result.Result.WorkOrderIds;
-            }
-            return result;
-        }
-
-        //represents the raise command changed method 
-        public Action RaiseCommandChanged;
-        protected override void RaiseCommandChanges()
-        {
-            // The external callback runs before the base refresh. Cleanup also hands this same
-            // delegate to the part list's OnValueChanged as a handler to remove.
-            if (RaiseCommandChanged != null)
-                RaiseCommandChanged();
-            base.RaiseCommandChanges();
-        }
 
         //represents the getsuccess create message
         protected override string GetSuccessCreateMessage(UnplannedWorkOrderDetail entity)
@@ -1298,181 +1022,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             return "Ships work order updated successfully.";
         }
-        #endregion
 
+        #endregion
         #region PublicMethods
-
-        /// <summary>
-        /// Updates No of Mapped component text
-        /// </summary>
-        public void UpdateMappedComponentCount()
-        {
-            if (MappedComponents != null)
-            {
-                // Deleted components stay in the collection but are not counted. For example, 5
-                // components with 2 deleted gives 3. With no collection the count is left as it
-                // was.
-                MappedComponentCount = MappedComponents.Count(component => !component.IsDeleted);
-            }
-        }
         #endregion
-
         #region Mapped Components
-
-        private void InitialiseMappedComponents()
-        {
-            // Reuses an existing collection and does not reload mapped components from the entity.
-            if (MappedComponents == null)
-            {
-                MappedComponents = new SpecialisedObservableCollection<MappedComponentDetailViewModel>(NavigationContext);
-            }
-
-        }
         #endregion
-
         #region Associated Jobs
-
-        private void InitialiseAssociatedJobs()
-        {
-            if (AssociatedJobs == null)
-            {
-                AssociatedJobs = new SpecialisedObservableCollection<AssociatedJobViewModel>(NavigationContext);
-            }
-
-            // Entity is dereferenced here, so this relies on OnInitialised running with a non-null
-            // entity.
-            if (Entity.AssociatedJobs != null && Entity.AssociatedJobs.Any())
-            {
-                // Deleted associated jobs are left out. AddRange appends, so a second call would
-                // add the same jobs again.
-                AssociatedJobs.AddRange(Entity.AssociatedJobs?.Where(x => !x.IsDeleted).Select(x => new AssociatedJobViewModel(x, NavigationContext)));
-            }
-        }
-
         #endregion
-
         #region Rank Lookup
-        private void OnSelectedRankChanged(BaseScrollItem<SearchCrewRankResponse> selectedItem)
-        {
-            // A selection without an entity counts as cleared.
-            if (selectedItem != null && selectedItem.Entity != null)
-            {
-                ResponsibleRankId = selectedItem.Entity.RankId;
-                ResponsibleRankDescription = selectedItem.Entity.RankDescription;
-            }
-            else
-            {
-                // Both fields are cleared together, so the pair is never left half set.
-                ResponsibleRankId = null;
-                ResponsibleRankDescription = null;
-            }
-        }
         #endregion
-
         #region Private Methods
-        private void CreateValidations()
-        {
-            // Required fields are work order name, job type, due date, responsible department and
-            // responsible rank. Each returns an empty string when valid.
-            AddPropertyValidation(() => this.WorkOrderName, () => string.IsNullOrWhiteSpace(this.WorkOrderName) ? "Work order name cannot be blank." : string.Empty);
-            AddPropertyValidation(() => this.JobTypeId, () => string.IsNullOrWhiteSpace(this.JobTypeId) ? "Job type cannot be blank." : string.Empty);
-            AddPropertyValidation(() => this.DueDate, () => !this.DueDate.HasValue ? "Due date cannot be blank." : string.Empty);
-            AddPropertyValidation(() => this.ResponsibleDepartmentId, () => string.IsNullOrWhiteSpace(this.ResponsibleDepartmentId) ? "Responsiblity department cannot be blank." : string.Empty);
-            AddPropertyValidation(() => this.ResponsibleRankId, () => string.IsNullOrWhiteSpace(this.ResponsibleRankId) ? "Responsiblity cannot be blank." : string.Empty);
-            // The approver is required only when HOD approval is needed and the order is not from
-            // a break in passage. This matches GetApproverList, which loads no approvers in the
-            // break-in-passage case.
-            AddPropertyValidation(() => this.ApproverId, () => (!IsFromBreakInPassage && IsHODApprovalRequired && string.IsNullOrWhiteSpace(this.ApproverId)) ? "Approver cannot be blank." : string.Empty);
-            AddPropertyValidation(() => this.RecurrenceValue, () =>
-            {
-                //Validate Interval Day        
-                if (IsRecurrence)
-                {
-                    // Validation reads the live values each time it runs, so toggling IsRecurrence
-                    // changes the outcome without re-registering.
-                    if (!RecurrenceValue.HasValue)
-                    {
-                        return "Interval cannot be blank.";
-                    }
-                    else if (RecurrenceIntervalId == EnumsHelper.GetKeyValue(JobIntervalType.Day) && (RecurrenceValue < 1 || RecurrenceValue > 6))
-                    {
-                        return string.Format("Recurrence value should be between {0} and {1} {2}", 1, 6, "week(s)");
-                    }
-
-                    else if (RecurrenceIntervalId == EnumsHelper.GetKeyValue(JobIntervalType.Month) && (RecurrenceValue < 1 || RecurrenceValue > 12))
-                    {
-                        return string.Format("Recurrence value should be between {0} and {1} {2}", 1, 12, "month(s)");
-                    }
-                }
-
-                return string.Empty;
-            });
-        }
         #endregion
-
         #region Get Approver List
-
-        public async Task GetApproverList(string departmentId)
-        {
-            // When IsFromBreakInPassage is true, nothing is fetched or cleared, and Approvers
-            // keeps its earlier contents, which may be null.
-            if (IsFromBreakInPassage == false)
-            {
-                this.AddIsBusy();
-                // The current token is released before a new one is created, so each department
-                // change starts its request on a fresh token.
-                this.ReleaseCurrentCancelationToken();
-                var cancelToken = this.CreateCurrentCancelationToken();
-
-                List<Lookup> result = null;
-                try
-                {
-                    // A blank department skips the service call and leaves result null, so the
-                    // list below ends up empty.
-                    if (!string.IsNullOrWhiteSpace(departmentId))
-                    {
-                        result = await VMService.DataService.VesselServiceCoreAPI.GetCrewRanks(departmentId, cancelToken);
-                    }
-                }
-                catch (OperationCanceledException) { }
-                finally
-                {
-                    // RemoveIsBusy runs in finally so the busy count stays paired with AddIsBusy
-                    // even when the call throws.
-                    this.RemoveIsBusy();
-                }
-
-                if (Approvers == null)
-                {
-                    Approvers = new SpecialisedObservableCollection<Lookup>(NavigationContext);
-                }
-
-                // Cleared on every run so approvers from a previous department never remain. It is
-                // filled only when the service returns at least one entry.
-                Approvers.Clear();
-
-                if (result != null && result.Any())
-                {
-                    Approvers.AddRange(result);
-                }
-
-            }
-        }
-
         #endregion
-
         #region View Work Order
-        /// <summary>
-        /// Command to view the current work order
-        /// </summary>
-        RelayCommand _viewWorkOrderCommand;
-        public RelayCommand ViewWorkOrderCommand
-        {
-            get
-            {
-                return _viewWorkOrderCommand ?? (_viewWorkOrderCommand = new RelayCommand(ViewWorkOrderDetail, CanViewWorkOrderDetail));
-            }
-        }
 
         //      represents whehter can view the work order detail
         private bool CanViewWorkOrderDetail()
@@ -1481,94 +1045,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return true;
         }
 
-        //      represents the view work order detail
-        private void ViewWorkOrderDetail()
-        {
-            // Listeners are notified before navigation starts.
-            RaiseOnViewWorkOrderClicked();
-            // A history id sends the user to the work history detail for this order and component.
-            // Without one, the unplanned work order screen opens instead.
-            if (!string.IsNullOrWhiteSpace(WorkOrderHistoryId))
-            {
-                // old history flow 
-                VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkHistoryDetail(NavigationContext, _selectedVessel, WorkOrderId, WorkOrderHistoryId, null, ComponentId, null, false, null, false, false);
-            }
-            else
-            {
-                // new history flow 
-                Dictionary<string, object> navigationParameters = new Dictionary<string, object>
-                {
-                    {"VesselId",_selectedVessel?.Identifier },
-                    {"ComponentId",ComponentId },
-                    {"CategoryId",SystemAreaId },
-                    {"AddSWO",false },
-                    {"ViewSWO",true },
-                    { "WorkOrderId", WorkOrderId },
-                    { "VesselName", _selectedVessel?.DisplayText },
-                    { "ComponentListKey",null},
-                };
-                // Opens in view mode (AddSWO false, ViewSWO true). CategoryId is filled from
-                // SystemAreaId. With no selected vessel, VesselId and VesselName go through as
-                // null.
-                VMService.ModuleNavigationService.PlannedMaintenance.NavigateUnplannedWorkOrder(NavigationContext, navigationParameters);
-            }
-        }
-
-        public Action OnViewWorkOrderClicked;
-        private void RaiseOnViewWorkOrderClicked()
-        {
-            if (this.OnViewWorkOrderClicked != null)
-                OnViewWorkOrderClicked();
-        }
-
         #endregion
-
         #region Cleanup
-        public override void Cleanup()
-        {
-            // Dropped first so no listener is called during teardown.
-            OnViewWorkOrderClicked = null;
-
-            // Backing fields are nulled directly, so no change notification is raised for them.
-            // JobDescriptions is cleared through its property and does raise one.
-            if (_mappedComponents != null)
-            {
-                _mappedComponents.Cleanup();
-                _mappedComponents = null;
-            }
-            if (JobDescriptions != null)
-            {
-                JobDescriptions.Cleanup();
-                JobDescriptions = null;
-            }
-            if (_partList != null)
-            {
-                // Unsubscribe before RaiseCommandChanged is nulled further down. If that order is
-                // swapped, the -= removes a null delegate and the part list keeps calling the old
-                // handler.
-                _partList.OnValueChanged -= RaiseCommandChanged;
-                _partList.Cleanup();
-                _partList = null;
-            }
-            // The command is rebuilt on next access if the getter is used again.
-            _viewWorkOrderCommand = null;
-           
-            if(RaiseCommandChanged!=null)
-            {
-                RaiseCommandChanged = null;
-            }
-
-            if (_attachments != null)
-            {
-                _attachments.Cleanup();
-                _attachments = null;
-            }
-
-
-            // Base cleanup runs last, after every child view model has been cleaned up and
-            // released.
-            base.Cleanup();
-        }
         #endregion
     }
 }

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Entity wrapper class for UnplannedWorkOrderHeaderDetail.
     /// </summary>		
-    public class UnplannedWorkOrderHeaderDetailViewModel : BaseEntityWrapper<UnplannedWorkOrderHeaderDetail>
+    public partial class UnplannedWorkOrderHeaderDetailViewModel : BaseEntityWrapper<UnplannedWorkOrderHeaderDetail>
     {
 
         #region Model properties
@@ -150,32 +150,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => Designer);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the WarrantyDate property. Setting this property will mark the entity as dirty.
-        /// </summary>
-        public DateTime? WarrantyDate
-        {
-            // Null when no entity is wrapped or when no warranty date is set.
-            get	{ return Entity == null ? default(DateTime?) : Entity.WarrantyDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Compares ticks only, so a date differing only in Kind is not written and the
-                    // entity keeps its Kind.
-                    if(!object.Equals(Entity.WarrantyDate, value))
-                    {
-                        Entity.WarrantyDate = value;
-                        // Not reached for an equal date, so re-picking the same day does not call
-                        // it.
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => WarrantyDate);
                 }
             }
         }

@@ -5,7 +5,7 @@ using System.Linq.Expressions;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class UnplannedWorkOrderHeaderDetailViewModel : BaseEntityWrapper<UnplannedWorkOrderHeaderDetail>
+    public partial class UnplannedWorkOrderHeaderDetailViewModel : BaseEntityWrapper<UnplannedWorkOrderHeaderDetail>
     {
         public DateTime? WarrantyDate
         {

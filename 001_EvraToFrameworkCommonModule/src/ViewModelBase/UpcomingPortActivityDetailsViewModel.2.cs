@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModelBase class for UpcomingPortActivityDetailsViewModel.
     /// </summary>
-    public class UpcomingPortActivityDetailsViewModel : BaseEntityWrapper<UpcomingPortActivityDetails>
+    public partial class UpcomingPortActivityDetailsViewModel : BaseEntityWrapper<UpcomingPortActivityDetails>
     {
 
         #region Constructors
@@ -67,14 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region Properties
-        /// <summary>
-        /// Called with PosId and the new selection state only when the IsSelected setter really
-        /// changes the value. UnSelectActivity and DisableActivity never call it, and Cleanup sets
-        /// it to null.
-        /// </summary>
-        public Action<string, bool> OnSelectionChanged;
 
         /// <summary>
         /// Bindings can only read this. Change it through EnableActivity or DisableActivity so that
@@ -84,8 +77,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _isEnabled; }
         }
-
-        private bool _isSelected;
         public bool IsSelected
         {
             get
@@ -200,31 +191,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PortName);
-                }
-            }
-        }
-        /// <summary>
-        /// Gets or sets the value of <see cref="UpcomingPortActivityDetails.ETA"/> property.
-        /// </summary>
-        public DateTime? ETA
-        {
-            get
-            {
-                return Entity != null ? Entity.ETA : default(DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only and ignores Kind. Assigning the same
-                    // instant with a different Kind counts as unchanged, so the entity keeps its
-                    // old Kind.
-                    if (!object.Equals(Entity.ETA, value))
-                    {
-                        Entity.ETA = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ETA);
                 }
             }
         }
@@ -473,30 +439,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
-        /// Gets or sets the value of <see cref="UpcomingPortActivityDetails.CharterVoyageNumber"/> property.
-        /// </summary>
-        public int? CharterVoyageNumber
-        {
-            get
-            {
-                // Null when there is no entity, and the charter label then leaves out the voyage
-                // number.
-                return Entity != null ? Entity.CharterVoyageNumber : default(int?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.CharterVoyageNumber, value))
-                    {
-                        Entity.CharterVoyageNumber = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => CharterVoyageNumber);
-                }
-            }
-        }
-        /// <summary>
         /// Gets or sets the value of <see cref="UpcomingPortActivityDetails.VoyId"/> property.
         /// </summary>
         public string VoyId
@@ -560,97 +502,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// A blank or whitespace CharterId gives "No Charter" whatever the other charter fields
-        /// hold. Otherwise the label starts with CharterCompanyCode and appends each non-blank part
-        /// with "/" in the fixed order vessel, type, number, voyage number. For example "ABC",
-        /// "V1", a blank type, "7" and 12 give "ABC/V1/7/12".
-        /// </summary>
-        private String GetCharterName() {
-            if (string.IsNullOrWhiteSpace(CharterId))
-            {
-                return "No Charter";
-            }
-            string charterName = string.Empty;
-            // The company code is used as it stands, without a blank check, so a null code with
-            // vessel "V1" gives "/V1".
-            charterName = CharterCompanyCode;
-            if (!string.IsNullOrWhiteSpace(CharterVessel))
-            {
-                charterName = charterName + "/" + CharterVessel;
-            }
-            if (!string.IsNullOrWhiteSpace(CharterType))
-            {
-                charterName = charterName + "/" + CharterType;
-            }
-            if (!string.IsNullOrWhiteSpace(CharterNo))
-            {
-                charterName = charterName + "/" + CharterNo;
-            }
-            if (CharterVoyageNumber.HasValue)
-            {
-                // Convert.ToString formats the number with the current culture.
-                charterName = charterName + "/" + Convert.ToString(CharterVoyageNumber.Value);
-            }
-
-            return charterName;
-        }
-
-
         #endregion
-
-        /// <summary>
-        /// Does not restore an earlier selection, so the activity stays unselected until it is
-        /// selected again.
-        /// </summary>
-        public void EnableActivity()
-        {
-            if (!_isEnabled)
-            {
-                _isEnabled = true;
-                RaisePropertyChanged(() => IsEnabled);
-            }
-        }
-
-        public void DisableActivity()
-        {
-            if (_isEnabled)
-            {
-                // Cleared while the activity is still enabled, so IsSelected change handlers see
-                // IsEnabled as true. After this, the coercion in OnIsSelectedChanging keeps it
-                // unselected.
-                UnSelectActivity();
-                _isEnabled = false;
-                RaisePropertyChanged(() => IsEnabled);
-            }
-        }
 
         private void OnIsSelectedChanged()
         {
             RaiseOnSelectionChanged();
-        }
-
-        /// <summary>
-        /// Writes the field directly instead of going through IsSelected, so bindings are told but
-        /// OnSelectionChanged is not. Does nothing when the activity is already unselected.
-        /// </summary>
-        public void UnSelectActivity()
-        {
-            if (_isSelected)
-            {
-                _isSelected = false;
-                RaisePropertyChanged(() => IsSelected);
-            }
-        }
-
-        private void RaiseOnSelectionChanged()
-        {
-            // Having no subscriber is a valid state, including after Cleanup.
-            if (OnSelectionChanged != null)
-            {
-                // PosId is null when there is no entity.
-                OnSelectionChanged(PosId, _isSelected);
-            }
         }
 
         private void OnIsSelectedChanging(ref bool value)

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModelBase class for UpcomingPortCallRequestViewModel.
     /// </summary>
-    public class UpcomingPortCallRequestViewModel : BaseEntityWrapper<UpcomingPortCallRequest>
+    public partial class UpcomingPortCallRequestViewModel : BaseEntityWrapper<UpcomingPortCallRequest>
     {
         #region Constructors
 
@@ -110,32 +110,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PortId);
-                }
-            }
-        }
-        /// <summary>
-        /// Gets or sets the value of <see cref="UpcomingPortCallRequest.StartDate"/> property.
-        /// </summary>
-        public DateTime? StartDate
-        {
-            get
-            {
-                // Null when there is no entity, which looks the same as an entity with no start
-                // date.
-                return Entity != null ? Entity.StartDate : default(DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality ignores Kind, so assigning the same instant with another
-                    // Kind is treated as unchanged and the old Kind stays.
-                    if (!object.Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
                 }
             }
         }

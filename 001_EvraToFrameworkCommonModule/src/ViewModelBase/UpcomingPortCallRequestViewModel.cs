@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModel for UpcomingPortCallRequest DTO
     /// </summary>
-    public class UpcomingPortCallRequestViewModel : BaseEntityWrapper<UpcomingPortCallRequest>
+    public partial class UpcomingPortCallRequestViewModel : BaseEntityWrapper<UpcomingPortCallRequest>
     {
         /// <summary>
         /// Gets or sets the start date

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModelBase class for UserSearchRequestViewModel.
     /// </summary>
-    public class UserSearchRequestViewModel : BaseEntityWrapper<UserSearchRequest>
+    public partial class UserSearchRequestViewModel : BaseEntityWrapper<UserSearchRequest>
     {
         #region Constructors
 
@@ -200,32 +200,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => OfficeId);
-                }
-            }
-        }
-        /// <summary>
-        /// Gets or sets the value of <see cref="UserSearchRequest.IsDeleted"/> property.
-        /// </summary>
-        public bool? IsDeleted
-        {
-            get
-            {
-                // Null when there is no entity, which looks the same as an entity with no deleted
-                // filter set.
-                return Entity != null ? Entity.IsDeleted : default(bool?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Null, false and true are three distinct values here, so moving from null to
-                    // false is a change and marks the request dirty.
-                    if (!object.Equals(Entity.IsDeleted, value))
-                    {
-                        Entity.IsDeleted = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsDeleted);
                 }
             }
         }

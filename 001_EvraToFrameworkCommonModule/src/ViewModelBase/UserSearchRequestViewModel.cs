@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
 	/// Wrapper (ViewModel) for UserSearchRequest
 	/// </summary>
-    public class UserSearchRequestViewModel : BaseEntityWrapper<UserSearchRequest>
+    public partial class UserSearchRequestViewModel : BaseEntityWrapper<UserSearchRequest>
     {
         /// <summary>
         /// The filter is a nullable bool; null means deleted state is not part of the search.

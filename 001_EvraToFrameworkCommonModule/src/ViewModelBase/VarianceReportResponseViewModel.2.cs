@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a VarianceReportResponse. Every property reads and writes straight through to Entity
     /// and keeps no value of its own.
     /// </summary>
-    public class VarianceReportResponseViewModel : BaseEntityWrapper<VarianceReportResponse>
+    public partial class VarianceReportResponseViewModel : BaseEntityWrapper<VarianceReportResponse>
     {
         #region Properties
 
@@ -39,27 +39,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
             }
         }
+
 		#endregion
 		#region  TransactionDate
-		
-        public DateTime TransactionDate
-        {
-			get { return Entity == null ? default(DateTime) : Entity.TransactionDate; }
-            set
-			{
-				if (Entity != null)
-				{
-				  // DateTime equality compares ticks only, so a value that differs just in Kind,
-				  // such as Local versus Utc, does not mark the record dirty.
-				  if (!Equals(Entity.TransactionDate, value))
-				  {
-					Entity.TransactionDate = value;
-					AddConditionalIsDirty();
-				  }
-				  RaisePropertyChanged(() => TransactionDate);
-				}
-            }
-        }
 		#endregion
 		#region  IsWeekError
 		
@@ -79,26 +61,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
             }
         }
+
 		#endregion
 		#region  Status
-		
-        public WorkAndRestStatus? Status
-        {
-			get { return Entity == null ? default(WorkAndRestStatus?) : Entity.Status; }
-            set
-			{
-				if (Entity != null)
-				{
-				  // Moving from null to any status, or back to null, counts as a change.
-				  if (!Equals(Entity.Status, value))
-				  {
-					Entity.Status = value;
-					AddConditionalIsDirty();
-				  }
-				  RaisePropertyChanged(() => Status);
-				}
-            }
-        }
 		#endregion
 		#endregion
 

@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class VarianceReportResponseViewModel : BaseEntityWrapper<VarianceReportResponse>
+    public partial class VarianceReportResponseViewModel : BaseEntityWrapper<VarianceReportResponse>
     {
         #region Property
         /// <summary>

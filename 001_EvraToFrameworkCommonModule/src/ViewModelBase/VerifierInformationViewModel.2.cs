@@ -12,13 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// value really differs. Edits to the verifier's own fields also raise ExternalChanges; the two
 	/// id fields do not.
 	/// </summary>
-	public class VerifierInformationViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV.VerifierInformation>
+	public partial class VerifierInformationViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV.VerifierInformation>
 	{
-	    /// <summary>
-	    /// Single callback set by the owner to hear about verifier field edits. It stays null until
-	    /// assigned, and Cleanup clears it.
-	    /// </summary>
-	    public Action ExternalChanges;
 
 	    #region EviId
 
@@ -448,17 +443,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Validations are registered once per instance, from the entity constructors only.
             CreateValidations();
         }
-        private void CreateValidations()
-        {
-            // IsNullOrWhiteSpace treats null, "" and whitespace-only text alike as blank. An empty
-            // result string means the field is valid.
-            AddPropertyValidation(() => VerifierName, () => string.IsNullOrWhiteSpace(VerifierName) ? "Verifier name cannot be blank." : string.Empty);
-			AddPropertyValidation(() => Accreditation, () => string.IsNullOrWhiteSpace(Accreditation) ? "Accreditation no. cannot be blank." : string.Empty);
-			AddPropertyValidation(() => VerifierStatement, () => string.IsNullOrWhiteSpace(VerifierStatement) ? "Verifier statement cannot be blank." : string.Empty);
-			// Only name, accreditation, statement and postal code are checked. Address lines,
-			// city, state, country and country code may stay blank.
-			AddPropertyValidation(() => PostalCode, () => string.IsNullOrWhiteSpace(PostalCode) ? "Postal / Zip code cannot be blank." : string.Empty);
-        }
 		    
         private void OnVerifierStatementChanging(ref string value)
         {
@@ -552,18 +536,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         private void OnEviIdChanged()
         {
-        }
-
-        /// <summary>
-        /// The null check lets edits happen before any owner has subscribed. Every handler attached
-        /// to the delegate is called in turn.
-        /// </summary>
-        private void RaiseExternalChanges()
-        {
-            if (ExternalChanges != null)
-            {
-                ExternalChanges();
-            }
         }
         
 		#endregion

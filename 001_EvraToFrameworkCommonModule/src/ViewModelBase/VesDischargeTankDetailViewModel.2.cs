@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a VesDischargeTankDetail. While Entity is null, reads return null and writes are
     /// ignored.
     /// </summary>
-    public class VesDischargeTankDetailViewModel : BaseEntityWrapper<VesDischargeTankDetail>
+    public partial class VesDischargeTankDetailViewModel : BaseEntityWrapper<VesDischargeTankDetail>
     {
         #region Properties
 
@@ -53,27 +53,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
             }
         }
+
 		#endregion
 		#region  TankQuantity
-		
-        public decimal? TankQuantity
-        {
-			get { return Entity == null ? default(decimal?) : Entity.TankQuantity; }
-            set
-			{
-				if (Entity != null)
-				{
-				  // Decimal equality ignores scale: 1.0 and 1.00 compare equal, so that edit
-				  // neither marks the record dirty nor replaces the stored value.
-				  if (!Equals(Entity.TankQuantity, value))
-				  {
-					Entity.TankQuantity = value;
-					AddConditionalIsDirty();
-				  }
-				  RaisePropertyChanged(() => TankQuantity);
-				}
-            }
-        }
 		#endregion
 		#endregion
 

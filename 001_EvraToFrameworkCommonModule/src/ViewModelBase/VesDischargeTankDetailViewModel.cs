@@ -3,7 +3,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class VesDischargeTankDetailViewModel : BaseEntityWrapper<VesDischargeTankDetail>
+    public partial class VesDischargeTankDetailViewModel : BaseEntityWrapper<VesDischargeTankDetail>
     {
         #region Property
 

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a VesInspectionNavigationParameterResponse. Every property follows one rule: with no
     /// Entity, reads return the type default and writes are ignored.
     /// </summary>
-    public class VesInspectionNavigationParameterResponseViewModel : BaseEntityWrapper<VesInspectionNavigationParameterResponse>
+    public partial class VesInspectionNavigationParameterResponseViewModel : BaseEntityWrapper<VesInspectionNavigationParameterResponse>
     {
         #region Properties
 
@@ -92,71 +92,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
             }
         }
+
 		#endregion
 		#region  FromDate
-		
-        /// <summary>
-        /// Null to a date counts as a change. Two dates with equal ticks but a different Kind do
-        /// not.
-        /// </summary>
-        public DateTime? FromDate
-        {
-			get { return Entity == null ? default(DateTime?) : Entity.FromDate; }
-            set
-			{
-				if (Entity != null)
-				{
-				  if (!Equals(Entity.FromDate, value))
-				  {
-					Entity.FromDate = value;
-					AddConditionalIsDirty();
-				  }
-				  RaisePropertyChanged(() => FromDate);
-				}
-            }
-        }
 		#endregion
 		#region  ToDate
-		
-        /// <summary>
-        /// Nothing here ties ToDate to FromDate, so a ToDate earlier than FromDate is stored as
-        /// given.
-        /// </summary>
-        public DateTime? ToDate
-        {
-			get { return Entity == null ? default(DateTime?) : Entity.ToDate; }
-            set
-			{
-				if (Entity != null)
-				{
-				  if (!Equals(Entity.ToDate, value))
-				  {
-					Entity.ToDate = value;
-					AddConditionalIsDirty();
-				  }
-				  RaisePropertyChanged(() => ToDate);
-				}
-            }
-        }
 		#endregion
 		#region  InspectionClosedDate
-		
-        public DateTime? InspectionClosedDate
-        {
-			get { return Entity == null ? default(DateTime?) : Entity.InspectionClosedDate; }
-            set
-			{
-				if (Entity != null)
-				{
-				  if (!Equals(Entity.InspectionClosedDate, value))
-				  {
-					Entity.InspectionClosedDate = value;
-					AddConditionalIsDirty();
-				  }
-				  RaisePropertyChanged(() => InspectionClosedDate);
-				}
-            }
-        }
 		#endregion
 		#region  IsAuditInspection
 		

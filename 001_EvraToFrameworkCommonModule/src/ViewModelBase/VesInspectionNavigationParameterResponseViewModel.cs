@@ -3,7 +3,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class VesInspectionNavigationParameterResponseViewModel : BaseEntityWrapper<VesInspectionNavigationParameterResponse>
+    public partial class VesInspectionNavigationParameterResponseViewModel : BaseEntityWrapper<VesInspectionNavigationParameterResponse>
     {
         #region Public Properties and Variables
 

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a crew union agreement for editing. It registers blank-field and date-order rules and
     /// saves through the vessel service.
     /// </summary>
-    public class VesselAgreementUnionAndSubscriptionViewModel : BaseEntityWrapper<VesselAgreementUnionAndSubscription>
+    public partial class VesselAgreementUnionAndSubscriptionViewModel : BaseEntityWrapper<VesselAgreementUnionAndSubscription>
     {
         #region Properties
         public string VesselId
@@ -114,48 +114,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime? AgreementStartDate
-        {
-            get
-            {
-                return Entity != null ? Entity.AgreementStartDate : default(DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime? equality compares the full value including time of day, so
-                    // changing only the time still marks the record dirty.
-                    if (!Equals(Entity.AgreementStartDate, value))
-                    {
-                        Entity.AgreementStartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => AgreementStartDate);
-                }
-            }
-        }
-
-        public DateTime? AgreementEndDate
-        {
-            get
-            {
-                return Entity != null ? Entity.AgreementEndDate : default(DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.AgreementEndDate, value))
-                    {
-                        Entity.AgreementEndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => AgreementEndDate);
-                }
-            }
-        }
-
         public bool IsDeleted
         {
             get
@@ -237,25 +195,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             return "Crew union updated successfully.";
         }
+
         #endregion
         #region validation
-
-        private void AddValidations()
-        {
-            // IsNullOrWhiteSpace counts null, empty and whitespace-only text as blank.
-            this.AddPropertyValidation(() => AgreementTypeDescription, () => string.IsNullOrWhiteSpace(AgreementTypeDescription) ? "Type cannot be blank." : string.Empty);
-            this.AddPropertyValidation(() => AgreementNumber, () => string.IsNullOrWhiteSpace(AgreementNumber) ? "Card number cannot be blank." : string.Empty);
-            // Only presence is checked here. The start/end order is enforced on the end date, so
-            // an order error appears on that field and not on this one.
-            this.AddPropertyValidation(() => AgreementStartDate, () => !AgreementStartDate.HasValue ? "Issue date cannot be blank." : string.Empty);
-            // A blank end date is reported before the order check. The order check runs only when
-            // both dates exist and rejects only a strictly later start. Equal start and end pass,
-            // and an end one day before the start fails. Time of day counts too, so a start at
-            // 14:00 and an end at 09:00 on the same day also fails.
-            this.AddPropertyValidation(() => AgreementEndDate, () => !AgreementEndDate.HasValue ? "End date cannot be blank." :
-                (AgreementStartDate.HasValue && AgreementStartDate.Value>AgreementEndDate.Value) ? "End date cannot be less than start date." : string.Empty);
-
-        }
 
         #endregion
     }

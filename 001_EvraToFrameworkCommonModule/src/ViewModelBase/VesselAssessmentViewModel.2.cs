@@ -28,10 +28,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// object.Equals, so strings compare case-sensitively. PropertyChanged is raised on every
     /// assignment, even an unchanged one.
     /// </summary>
-    public class VesselAssessmentViewModel : BaseEntityWrapper<VesselAssessment>
+    public partial class VesselAssessmentViewModel : BaseEntityWrapper<VesselAssessment>
     {
-        private Lookup _selectedSystemArea;
-        private WorkActivityDetailViewModel _selectedWorkActivity;
 
         public String WorkActivityId
         {
@@ -94,25 +92,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public Int32? RefNo
-        {
-            get
-            {
-                return this.Entity == null ? (Int32?)null : this.Entity.RefNo;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.RefNo, value))
-                    {
-                        this.Entity.RefNo = value; this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => RefNo);
-                }
-            }
-        }
-
         public String Originator
         {
             get
@@ -150,68 +129,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.OnActivityDescriptionChanged();
                     }
                     this.RaisePropertyChanged(() => ActivityDescription);
-                }
-            }
-        }
-
-        public Int32? Interval
-        {
-            get
-            {
-                return this.Entity == null ? (Int32?)null : this.Entity.Interval;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Runs before the equality check, so any assignment resets both assessment
-                    // dates to today, even one with the current value or null. The ref value is
-                    // never altered, so the stored interval is exactly what the caller passed.
-                    OnIntervalChanging(ref value);
-                    if (!object.Equals(this.Entity.Interval, value))
-                    {
-                        this.Entity.Interval = value; this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => Interval);
-                }
-            }
-        }
-
-        public DateTime LastAssessment
-        {
-            get
-            {
-                // With no entity this returns DateTime.MinValue rather than a null.
-                return this.Entity == null ? (DateTime)default(DateTime) : this.Entity.LastAssessment;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.LastAssessment, value))
-                    {
-                        this.Entity.LastAssessment = value; this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => LastAssessment);
-                }
-            }
-        }
-
-        public DateTime NextAssessment
-        {
-            get
-            {
-                return this.Entity == null ? (DateTime)default(DateTime) : this.Entity.NextAssessment;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.NextAssessment, value))
-                    {
-                        this.Entity.NextAssessment = value; this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => NextAssessment);
                 }
             }
         }
@@ -516,48 +433,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        protected override async Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<VesselAssessment>> ExecuteSave(VesselAssessment entity, CancellationToken token)
-        {
-            return await this.VMService.DataService.VesselServiceCoreAPI.SaveVesselAssessment(entity, true, token);
-        }
-
         protected override string GetSuccessSaveMessage(VesselAssessment entity)
         {
             return "Risk assessment saved successfully.";
-        }
-        /// <summary>
-        /// Each rule returns an empty string when valid and the message otherwise. Blank or
-        /// whitespace-only text fails both string checks.
-        /// </summary>
-        private void CreateValidations()
-        {
-            this.AddPropertyValidation(() => ActivityDescription, () => { return string.IsNullOrWhiteSpace(this.ActivityDescription) ? "Work/Activity title cannot be blank." : string.Empty; });
-
-            this.AddPropertyValidation(() => SelectedWorkActivity, () => { return this.SelectedWorkActivity == null ? "Work/Activity cannot be blank." : string.Empty; });
-
-            this.AddPropertyValidation(() => SystemAreaId, () => { return string.IsNullOrWhiteSpace(this.SystemAreaId) ? "System/Area cannot be blank." : string.Empty; });
-
-
-        }
-
-        /// <summary>
-        /// The child view model is cleaned up before it is dropped. Setting SelectedWorkActivity to
-        /// null runs its setter: WorkActivityId becomes an empty string, marking the entity dirty
-        /// if it held an id, and the "SelectedWorkActivity" message is sent. base.Cleanup runs
-        /// last, after these setters have raised their notifications.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (this.SelectedWorkActivity != null)
-            {
-                this.SelectedWorkActivity.Cleanup();
-                this.SelectedWorkActivity = null;
-            }
-            if (this.SelectedSystemArea != null)
-            {
-                this.SelectedSystemArea = null;
-            }
-            base.Cleanup();
         }
     }
 }

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// a write with no entity is dropped without notification. Only a value that differs from the
     /// stored one is written and marks the wrapper dirty.
     /// </summary>
-    public class VesselAttributeDetailViewModel : BaseEntityWrapper<VesselAttributeDetail>
+    public partial class VesselAttributeDetailViewModel : BaseEntityWrapper<VesselAttributeDetail>
     {
         #region Properties
 
@@ -73,33 +73,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.VlkName);
-                }
-            }
-        }
-        /// <summary>
-        /// Null here means either that no entity is attached or that no order is stored. A sort
-        /// order of 0 is a real value, distinct from null.
-        /// </summary>
-        public Nullable<System.Int32> SortOrder
-        {
-            get
-            {
-                return Entity != null ? Entity.SortOrder : default(Nullable<System.Int32>);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // A Nullable holding a value boxes to a plain int, so 3 over a stored 3
-                    // compares equal and stays clean. null over null also compares equal.
-                    if (!object.Equals(Entity.SortOrder, value))
-                    {
-                        Entity.SortOrder = value;
-                        AddConditionalIsDirty();
-                    }
-                    // Raised even when nothing changed, so bindings refresh after every
-                    // assignment.
-                    RaisePropertyChanged(() => this.SortOrder);
                 }
             }
         }

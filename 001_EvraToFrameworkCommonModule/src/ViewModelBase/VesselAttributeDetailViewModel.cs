@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a vessel attribute detail; a missing record reads as null and edits are ignored until
     /// one is attached.
     /// </summary>
-    public class VesselAttributeDetailViewModel : BaseEntityWrapper<VesselAttributeDetail>
+    public partial class VesselAttributeDetailViewModel : BaseEntityWrapper<VesselAttributeDetail>
     {
         public Nullable<int> SortOrder
         {

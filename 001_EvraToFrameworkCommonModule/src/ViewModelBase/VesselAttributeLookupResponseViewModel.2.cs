@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// flag for lists. Entity-backed setters do nothing without an entity. They update the dirty
     /// flag only when the value differs, and raise PropertyChanged on every assignment.
     /// </summary>
-    public class VesselAttributeLookupResponseViewModel : BaseEntityWrapper<VesselAttributeLookupResponse>
+    public partial class VesselAttributeLookupResponseViewModel : BaseEntityWrapper<VesselAttributeLookupResponse>
     {
         public String VlkId
         {
@@ -94,45 +94,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public Boolean? IsActive
-        {
-            get
-            {
-                // Kept nullable, so null (no entity or unset) stays distinct from false.
-                return this.Entity == null ? (Boolean?)null : this.Entity.IsActive;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.IsActive, value))
-                    {
-                        this.Entity.IsActive = value; this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => IsActive);
-                }
-            }
-        }
-
-        public Int32? SortOrder
-        {
-            get
-            {
-                return this.Entity == null ? (Int32?)null : this.Entity.SortOrder;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.SortOrder, value))
-                    {
-                        this.Entity.SortOrder = value; this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => SortOrder);
-                }
-            }
-        }
-
         public String Param1
         {
             get
@@ -198,12 +159,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselAttributeLookupResponseViewModel() : base()
         {
         }
-
-        /// <summary>
-        /// Selection is view state only. It lives in this field, not the entity, and never marks
-        /// the record dirty.
-        /// </summary>
-        private bool _isSelected;
         public bool IsSelected
         {
             get { return this._isSelected; }
@@ -219,18 +174,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                 }
             }
-        }
-
-        /// <summary>
-        /// A single public delegate rather than an event, so assigning it replaces any previous
-        /// handler. It receives this instance, letting one handler serve a whole list.
-        /// </summary>
-        public Action<VesselAttributeLookupResponseViewModel> OnSelected;
-
-        private void OnIsSelectedChanged()
-        {
-            if (this.OnSelected != null)
-                this.OnSelected(this);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one vessel attribute lookup row. Selection changes are passed to the OnSelected
     /// callback so a parent list can react.
     /// </summary>
-    public class VesselAttributeLookupResponseViewModel : BaseEntityWrapper<VesselAttributeLookupResponse>
+    public partial class VesselAttributeLookupResponseViewModel : BaseEntityWrapper<VesselAttributeLookupResponse>
     {
         /// <summary>
         /// A public field, not an event, so assigning it replaces any earlier handler instead of

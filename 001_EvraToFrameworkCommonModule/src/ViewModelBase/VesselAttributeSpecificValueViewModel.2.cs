@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// VesselSpecificValue and GlobalValue are separate fields, so setting one never changes the
     /// other.
     /// </summary>
-    public class VesselAttributeSpecificValueViewModel : BaseEntityWrapper<VesselAttributeSpecificValue>
+    public partial class VesselAttributeSpecificValueViewModel : BaseEntityWrapper<VesselAttributeSpecificValue>
     {
         #region Properties
 
@@ -99,31 +99,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     this.RaisePropertyChanged(() => this.GlobalValue);
-                }
-            }
-        }
-
-        public bool? BitValue
-        {
-            get
-            {
-                // With no entity this returns null, not false.
-                return this.Entity != null ? this.Entity.BitValue : default(bool?);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Null and false differ under object.Equals, so going from null to false marks
-                    // the record dirty. Setting null again when it is already null does not.
-                    if (!object.Equals(this.Entity.BitValue, value))
-                    {
-                        this.Entity.BitValue = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.BitValue);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an attribute value so that edits through the screen mark the record dirty only when
     /// the stored flag actually changes.
     /// </summary>
-    public class VesselAttributeSpecificValueViewModel : BaseEntityWrapper<VesselAttributeSpecificValue>
+    public partial class VesselAttributeSpecificValueViewModel : BaseEntityWrapper<VesselAttributeSpecificValue>
     {
 
         public bool? BitValue

@@ -9,59 +9,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a VesselAuditLogDetail for editing. It declares no validation and no save behaviour,
     /// and its setters use the same dirty tracking as the other wrappers.
     /// </summary>
-    public class VesselAuditLogDetailViewModel : BaseEntityWrapper<VesselAuditLogDetail>
+    public partial class VesselAuditLogDetailViewModel : BaseEntityWrapper<VesselAuditLogDetail>
     {
+
         #region Properties
-        public DateTime LogDateLocal
-        {
-            get
-            {
-                // With no entity this returns DateTime.MinValue, since DateTime is not nullable
-                // here.
-                return this.Entity != null ? this.Entity.LogDateLocal : default(DateTime);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // DateTime equality compares ticks and ignores Kind. A value that differs only
-                    // in Kind is therefore treated as unchanged and never written, so the entity
-                    // keeps its old Kind.
-                    if (!object.Equals(this.Entity.LogDateLocal, value))
-                    {
-                        this.Entity.LogDateLocal = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.LogDateLocal);
-                }
-            }
-        }
-
-        public DateTime LogDateUTC
-        {
-            get
-            {
-                return this.Entity != null ? this.Entity.LogDateUTC : default(DateTime);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Stored independently of LogDateLocal. Neither setter converts or updates the
-                    // other date, so keeping the two in step is up to the caller.
-                    if (!object.Equals(this.Entity.LogDateUTC, value))
-                    {
-                        this.Entity.LogDateUTC = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.LogDateUTC);
-                }
-            }
-        }
 
         public string Event
         {

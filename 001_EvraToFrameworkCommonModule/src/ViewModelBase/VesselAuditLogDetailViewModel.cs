@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// The local and UTC times are held as separate values; setting one never updates the other.
     /// </summary>
-    public class VesselAuditLogDetailViewModel : BaseEntityWrapper<VesselAuditLogDetail>
+    public partial class VesselAuditLogDetailViewModel : BaseEntityWrapper<VesselAuditLogDetail>
     {
         public DateTime LogDateLocal
         {

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// notification. With an entity, a differing value is written and AddConditionalIsDirty is
     /// called, and PropertyChanged is raised whether or not the value changed.
     /// </summary>
-    public class VesselCertificateAuditLogDetailViewModel : BaseEntityWrapper<VesselCertificateAuditLogDetail>
+    public partial class VesselCertificateAuditLogDetailViewModel : BaseEntityWrapper<VesselCertificateAuditLogDetail>
     {
         public System.String CertificateId
         {
@@ -38,63 +38,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // Raised even when the value was equal, so reassigning the same value still
                     // notifies bindings without marking the wrapper dirty.
                     RaisePropertyChanged(() => CertificateId);
-                }
-            }
-        }
-        public System.Int32? CertificateExtendedNumber
-        {
-            get { return Entity != null ? Entity.CertificateExtendedNumber : default(System.Int32?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Both sides are boxed, so null over null is no change, but null over 0 or 0
-                    // over null is a change.
-                    if (!object.Equals(Entity.CertificateExtendedNumber, value))
-                    {
-                        Entity.CertificateExtendedNumber = value;
-                        AddConditionalIsDirty();
-
-                    }
-                    RaisePropertyChanged(() => CertificateExtendedNumber);
-                }
-            }
-        }
-        public System.DateTime LogDateLocal
-        {
-            get { return Entity != null ? Entity.LogDateLocal : default(System.DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only and ignores Kind, so a Local value
-                    // replaced by a Utc value with the same ticks is treated as unchanged and is
-                    // never written.
-                    if (!object.Equals(Entity.LogDateLocal, value))
-                    {
-                        Entity.LogDateLocal = value;
-                        AddConditionalIsDirty();
-
-                    }
-                    RaisePropertyChanged(() => LogDateLocal);
-                }
-            }
-        }
-        public System.DateTime? LogDateUTC
-        {
-            get { return Entity != null ? Entity.LogDateUTC : default(System.DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // The same tick-only comparison applies here; null over null is no change.
-                    if (!object.Equals(Entity.LogDateUTC, value))
-                    {
-                        Entity.LogDateUTC = value;
-                        AddConditionalIsDirty();
-
-                    }
-                    RaisePropertyChanged(() => LogDateUTC);
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a certificate audit log entry. The local log time is non-nullable while the UTC time
     /// is nullable, so a missing record shows MinValue for one and null for the other.
     /// </summary>
-    public class VesselCertificateAuditLogDetailViewModel : BaseEntityWrapper<VesselCertificateAuditLogDetail>
+    public partial class VesselCertificateAuditLogDetailViewModel : BaseEntityWrapper<VesselCertificateAuditLogDetail>
     {
         public Nullable<int> CertificateExtendedNumber
         {

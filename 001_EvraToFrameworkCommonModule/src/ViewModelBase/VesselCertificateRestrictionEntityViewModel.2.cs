@@ -14,23 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// the combobox sees as the RestrictionOperator enum. The Date of Construction type uses a
     /// date, and every other type uses a numeric value.
     /// </summary>
-    public class VesselCertificateRestrictionEntityViewModel : BaseEntityWrapper<VesselCertificateRestrictionEntity>
+    public partial class VesselCertificateRestrictionEntityViewModel : BaseEntityWrapper<VesselCertificateRestrictionEntity>
     {
-        /// <summary>
-        /// Written only by the constructor and the SelectedOperator setter. Assigning Operator
-        /// directly leaves this field unchanged.
-        /// </summary>
-        private RestrictionOperator? _selectedOperator;
-        /// <summary>
-        /// The fresh-entity constructor leaves this false, so units stay hidden until a restriction
-        /// type is chosen.
-        /// </summary>
-        private bool _isUnitsVisible = false;
-        /// <summary>
-        /// Cleared whenever the type, Operator or SelectedOperator changes, so a duplicate message
-        /// does not outlive the edit that caused it.
-        /// </summary>
-        private bool _isRestrictionDuplicate;
 
         #region Properties
 
@@ -49,44 +34,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         OnCrtIdChanged();
                     }
                     RaisePropertyChanged(() => CrtId);
-                }
-            }
-        }
-
-        public DateTime? CrtrestDate
-        {
-            get { return Entity != null ? Entity.CrtrestDate : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnCrtrestDateChanging(ref value);
-                    if (!object.Equals(Entity.CrtrestDate, value))
-                    {
-                        Entity.CrtrestDate = value;
-                        AddIsDirty();
-                        OnCrtrestDateChanged();
-                    }
-                    RaisePropertyChanged(() => CrtrestDate);
-                }
-            }
-        }
-
-        public bool? CrtRestDelete
-        {
-            get { return Entity != null ? Entity.CrtRestDelete : default(bool?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnCrtRestDeleteChanging(ref value);
-                    if (!object.Equals(Entity.CrtRestDelete, value))
-                    {
-                        Entity.CrtRestDelete = value;
-                        AddIsDirty();
-                        OnCrtRestDeleteChanged();
-                    }
-                    RaisePropertyChanged(() => CrtRestDelete);
                 }
             }
         }
@@ -151,44 +98,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         OnOperatorChanged();
                     }
                     RaisePropertyChanged(() => Operator);
-                }
-            }
-        }
-
-        public Guid Rowguid
-        {
-            get { return Entity != null ? Entity.Rowguid : default(Guid); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnRowguidChanging(ref value);
-                    if (!object.Equals(Entity.Rowguid, value))
-                    {
-                        Entity.Rowguid = value;
-                        AddIsDirty();
-                        OnRowguidChanged();
-                    }
-                    RaisePropertyChanged(() => Rowguid);
-                }
-            }
-        }
-
-        public decimal? Units
-        {
-            get { return Entity != null ? Entity.Units : default(decimal?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnUnitsChanging(ref value);
-                    if (!object.Equals(Entity.Units, value))
-                    {
-                        Entity.Units = value;
-                        AddIsDirty();
-                        OnUnitsChanged();
-                    }
-                    RaisePropertyChanged(() => Units);
                 }
             }
         }
@@ -338,27 +247,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 		#endregion
-
 		#region Constructors
-
-		public VesselCertificateRestrictionEntityViewModel(VesselCertificateRestrictionEntity entity, INavigationContext context)
-			: base(entity, context, false, true)
-		{
-			if (Entity != null)
-			{
-				if (!string.IsNullOrWhiteSpace(Entity.Operator))
-				{
-					// Matching is by exact description text. A blank or whitespace Operator leaves
-					// the selection null.
-					_selectedOperator = EnumsHelper.GetValues<RestrictionOperator>().ToList().Where(x => EnumsHelper.GetDescription(x) == Entity.Operator).FirstOrDefault();
-				}
-
-				// Units are shown for every type except Date of Construction, including when no
-				// type is set.
-				_isUnitsVisible = CrtRstId == null || CrtRstId != EnumsHelper.GetKeyValue(CertificateRestrictionTypes.DateofConstruction);
-			}
-			OnInitialised();
-		}
 
 		public VesselCertificateRestrictionEntityViewModel(INavigationContext context)
 			: base(new VesselCertificateRestrictionEntity(), context, true, true)
@@ -418,25 +307,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		private void OnCrtRstIdChanging(ref string value)
         {
-        }
-
-		/// <summary>
-		/// Each type uses either a date or a value, so switching type wipes both. These go through
-		/// the setters, so they mark the row dirty and notify bindings.
-		/// </summary>
-		private void OnCrtRstIdChanged()
-        {
-            IsRestrictionDuplicate = false;
-            CrtrestDate = null;
-            Units = null;
-            if (CrtRstId == EnumsHelper.GetKeyValue(CertificateRestrictionTypes.DateofConstruction))
-            {
-                IsUnitsVisible = false;
-            }
-            else
-            {
-                IsUnitsVisible = true;
-            }
         }
 
 		private void OnOperatorChanging(ref string value)
@@ -502,55 +372,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		private void OnVestypeChanged()
         {
-        }
-
-		/// <summary>
-		/// An empty string means valid. The duplicate message is attached to both the type and the
-		/// operator, so both fields show it.
-		/// </summary>
-		protected virtual void CreateValidation()
-        {
-            AddPropertyValidation(() => CrtRstId, () => string.IsNullOrWhiteSpace(CrtRstId) ? "Restriction type cannot be blank."
-                                                                : IsRestrictionDuplicate ? "Restriction already added for group/type." : string.Empty);
-            
-            AddPropertyValidation(() => SelectedOperator, () => !SelectedOperator.HasValue ? "Operator cannot be blank."
-                                                        : IsRestrictionDuplicate ? "Restriction already added for group/type." : string.Empty);
-             
-            AddPropertyValidation(() => Units, () => IsValidUnits());
-            AddPropertyValidation(() => CrtrestDate, () => IsValidDate());
-        }
-
-        /// <summary>
-        /// A date is required only for Date of Construction. For any other type the date is never
-        /// flagged.
-        /// </summary>
-        private string IsValidDate()
-        {
-			if (CrtRstId == EnumsHelper.GetKeyValue(CertificateRestrictionTypes.DateofConstruction) && !CrtrestDate.HasValue)
-            {
-                return "Date cannot be blank.";
-            }
-            return string.Empty;
-        }
-        
-        /// <summary>
-        /// For every type except Date of Construction, including no type chosen, the value must be
-        /// present and positive. For example, 0 and -1.5 are rejected and 0.01 passes.
-        /// </summary>
-        private string IsValidUnits()
-        {
-            if (CrtRstId != EnumsHelper.GetKeyValue(CertificateRestrictionTypes.DateofConstruction))
-            {
-                if (Units==null)
-                {
-                    return "Value cannot be blank.";
-                }
-                else if(Units<=0)
-                {
-                    return "Value should be greater than 0.";
-                }
-            }
-            return string.Empty;
         }
 
 		#endregion

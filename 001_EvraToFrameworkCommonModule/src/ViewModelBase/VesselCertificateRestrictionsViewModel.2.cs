@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModel for VesselCertificateRestrictions Entity
     /// </summary>
-    public class VesselCertificateRestrictionsViewModel : BaseEntityWrapper<VesselCertificateRestrictions>
+    public partial class VesselCertificateRestrictionsViewModel : BaseEntityWrapper<VesselCertificateRestrictions>
     {
 
         /// <summary>
@@ -68,28 +68,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public decimal? Units
-        {
-            get { return Entity != null ? Entity.Units : default(decimal?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Boxed decimals compare by numeric value. Writing 2.5 over 2.50 is therefore
-                    // not a change: the record keeps 2.50 and is not marked dirty. Null to null is
-                    // not a change either.
-                    if (!Equals(Entity.Units, value))
-                    {
-                        Entity.Units = value;
-                        AddConditionalIsDirty();
-                    }
-                    // Raised even when the value is unchanged, so bound controls re-read the value
-                    // after every write.
-                    RaisePropertyChanged(() => Units);
-                }
-            }
-        }
-
         public string RestrictionTypeName
         {
             get { return Entity != null ? Entity.RestrictionTypeName : null; }
@@ -103,25 +81,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => RestrictionTypeName);
-                }
-            }
-        }
-
-        public DateTime? RestrictionDate
-        {
-            get { return Entity != null ? Entity.RestrictionDate : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only. A value that differs from the stored
-                    // one only in Kind is not written and does not mark the record dirty.
-                    if (!Equals(Entity.RestrictionDate, value))
-                    {
-                        Entity.RestrictionDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RestrictionDate);
                 }
             }
         }

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a certificate restriction; while no entity is wrapped, reads return null and writes
     /// have no effect.
     /// </summary>
-    public class VesselCertificateRestrictionsViewModel : BaseEntityWrapper<VesselCertificateRestrictions>
+    public partial class VesselCertificateRestrictionsViewModel : BaseEntityWrapper<VesselCertificateRestrictions>
     {
         public decimal? Units
         {

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// A wrapper around an <see cref="EvraTo.Contracts.Custom.Vessel.VesselConfigurationDetails"/> object
     /// </summary>    
-    public class VesselConfigurationDetailsViewModel : BaseEntityWrapper<VesselConfigurationDetails>
+    public partial class VesselConfigurationDetailsViewModel : BaseEntityWrapper<VesselConfigurationDetails>
     {
         #region Constructors        
 
@@ -457,34 +457,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Gets or sets the <see cref="EvraTo.Contracts.Custom.Vessel.VesselConfigurationDetails.HasAccessToVPlatform"/> property value.
-        /// </summary>
-        public System.Nullable<System.Boolean> HasAccessToVPlatform
-        {
-            get
-            {
-                // Without an entity this returns null rather than false. The plain Boolean flags
-                // return false both for a missing entity and for a stored false.
-                return (Entity == null) ? default(System.Nullable<System.Boolean>) : Entity.HasAccessToVPlatform;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // object.Equals compares the boxed nullables. Null against null is equal, so
-                    // clearing an already empty value does not mark the record dirty. Null against
-                    // false counts as a change.
-                    if (!object.Equals(Entity.HasAccessToVPlatform, value))
-                    {
-                        Entity.HasAccessToVPlatform = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(nameof(HasAccessToVPlatform));
-                }
-            }
-        }
-
-        /// <summary>
         /// Gets or sets the <see cref="EvraTo.Contracts.Custom.Vessel.VesselConfigurationDetails.DefectRiskAndSafetyMandatory"/> property value.
         /// </summary>
         public System.Boolean DefectRiskAndSafetyMandatory
@@ -626,29 +598,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-
         #endregion Properties
-
         #region Methods
-
-        /// <summary>
-        /// Enabling work planning also enables risk assessment and safety precautions for work
-        /// orders. Disabling it leaves both flags as they are, so they can still be switched off on
-        /// their own. Each assignment goes through the public setter. It marks the record dirty and
-        /// takes part in the cascade only when the flag was previously false, but its own change
-        /// notification is raised either way.
-        /// </summary>
-        private void OnHasAccessToWorkPlanningMenuChanged()
-        {
-            // Example: false to true sets both dependent flags to true. True to false skips this
-            // block and changes nothing else.
-            if (HasAccessToWorkPlanningMenu == true)
-            {
-                PMSWorkOrdersCanUseRiskAssessment = HasAccessToWorkPlanningMenu;
-                // Both receive the new menu value, which is always true inside this block.
-                EnableHseAndSafetyPrecautionsInSWO = HasAccessToWorkPlanningMenu;
-            }
-        }
 
         #endregion Methods
 

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// This class shows one crew record in a vessel crew list. Entity-backed properties read and
     /// write through to Entity and report edits through AddConditionalIsDirty.
     /// </summary>
-    public class VesselCrewDetailViewModel : BaseEntityWrapper<VesselCrewDetail>
+    public partial class VesselCrewDetailViewModel : BaseEntityWrapper<VesselCrewDetail>
     {
         #region Constructor
 
@@ -37,33 +37,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public VesselCrewDetailViewModel() { }
 
-        /// <summary>
-        /// CrewName is built only once, at construction. Later edits to FirstName or LastName do
-        /// not rebuild it. For example, LastName "A" and FirstName "B" give "A, B". If only one
-        /// name is non-blank, CrewName is that name alone. If both are blank, CrewName stays null.
-        /// </summary>
-        private void OnInitialised()
-        {
-            if (!string.IsNullOrWhiteSpace(LastName) && !string.IsNullOrWhiteSpace(FirstName))
-            {
-                CrewName = LastName + ", " + FirstName;
-            }
-            else if (!string.IsNullOrWhiteSpace(LastName))
-            {
-                CrewName = LastName;
-            }
-            else if (!string.IsNullOrWhiteSpace(FirstName))
-            {
-                CrewName = FirstName;
-            }
-        }
-
         #endregion
-
         #region Private Fields
-        private int _srNo;
-        private string _crewName;
-        private RelayCommand _viewCrewCommand;
         #endregion
 
         #region Properties
@@ -263,25 +238,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime DateOfBirth
-        {
-            // With no Entity this returns default(DateTime) rather than null, so a bound control
-            // shows the minimum date. JoiningDate behaves the same way.
-            get { return Entity?.DateOfBirth ?? default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DateOfBirth, value))
-                    {
-                        Entity.DateOfBirth = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DateOfBirth);
-                }
-            }
-        }
-
         public string CityOfBirth
         {
             get { return Entity?.CityOfBirth; }
@@ -350,23 +306,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime JoiningDate
-        {
-            get { return Entity?.JoiningDate ?? default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.JoiningDate, value))
-                    {
-                        Entity.JoiningDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => JoiningDate);
-                }
-            }
-        }
-
         public string NearestAirport
         {
             get { return Entity?.NearestAirport; }
@@ -380,25 +319,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => NearestAirport);
-                }
-            }
-        }
-
-        public DateTime? SignOffDate
-        {
-            // Unlike the other dates, this one is nullable, so a missing Entity or an empty
-            // sign-off both read as null.
-            get { return Entity?.SignOffDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.SignOffDate, value))
-                    {
-                        Entity.SignOffDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SignOffDate);
                 }
             }
         }
@@ -419,14 +339,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        #endregion
 
+        #endregion
         #region Command
-        /// <summary>
-        /// The command is created on first access and cached until Cleanup clears it. After
-        /// Cleanup, the next access builds a new one.
-        /// </summary>
-        public RelayCommand ViewCrewCommand => _viewCrewCommand ?? (_viewCrewCommand = new RelayCommand(ViewCrew));
         private void ViewCrew()
         {
             // The summary receives the crew id, first name and surname as they stand now. A null

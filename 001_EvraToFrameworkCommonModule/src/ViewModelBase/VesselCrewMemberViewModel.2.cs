@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// AddConditionalIsDirty only when the value actually differs, and raises PropertyChanged on
     /// every assignment. With no Entity, getters return null or false and setters do nothing.
     /// </summary>
-    public class VesselCrewMemberViewModel : BaseEntityWrapper<VesselCrewMember>
+    public partial class VesselCrewMemberViewModel : BaseEntityWrapper<VesselCrewMember>
     {
         #region ViewModel Properties
 
@@ -282,22 +282,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime? DateOfBirth
-        {
-            get => Entity == null ? (DateTime?)null : Entity.DateOfBirth;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DateOfBirth, value))
-                    {
-                        Entity.DateOfBirth = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DateOfBirth);
-                }
-            }
-        }
         public string DepartmentName
         {
             get => Entity?.DepartmentName;
@@ -311,38 +295,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => DepartmentName);
-                }
-            }
-        }
-        public DateTime? StartDate
-        {
-            get => Entity == null ? (DateTime?)null : Entity.StartDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-        public DateTime? EndDate
-        {
-            get => Entity == null ? (DateTime?)null : Entity.EndDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndDate);
                 }
             }
         }
@@ -572,35 +524,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // filtered by department.
             IsRankLookupReadOnly = string.IsNullOrWhiteSpace(value);
         }
-        private void OnDepIdChanged()
-        {
-            // Null when the parameterless constructor was used or after Cleanup.
-            if (RankLookup != null)
-            {
-                // Scopes rank choices to the new department and drops the previous pick, which may
-                // not belong to it.
-                RankLookup.DepartmentId = DepId;
-                RankLookup.SelectedItem = null;
-            }
-            if (DepartmentList != null)
-            {
-                // Goes through the DepartmentName setter, so the derived name also marks the
-                // record dirty. An unknown department gives a null name.
-                DepartmentName = DepartmentList.Where(x => x.Identifier == DepId).FirstOrDefault()?.Description;
-            }
-        }
+
         #endregion
-
         #region Planning Module
-
-        private DateTime _mininumFromdate;
         public DateTime MininumFromdate
         {
             get { return _mininumFromdate; }
             set { Set(() => MininumFromdate, ref _mininumFromdate, value); }
         }
-
-        private DateTime? _selectedFromDate;
         public DateTime? SelectedFromDate
         {
             get { return _selectedFromDate; }
@@ -612,8 +543,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 AddConditionalIsDirty();
             }
         }
-
-        private DateTime? _selectedToDate;
         public DateTime? SelectedToDate
         {
             get { return _selectedToDate; }
@@ -623,8 +552,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 AddConditionalIsDirty();
             }
         }
-
-        private bool _isOnWatch;
         public bool IsOnWatch
         {
             get { return _isOnWatch; }
@@ -634,8 +561,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 AddConditionalIsDirty();
             }
         }
-
-        private RankLookupControlViewModel _rankLookup;
         public RankLookupControlViewModel RankLookup
         {
             get { return _rankLookup; }
@@ -644,8 +569,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => RankLookup, ref _rankLookup, value);
             }
         }
-
-        private bool _isRankLookupReadOnly;
         public bool IsRankLookupReadOnly
         {
             get { return _isRankLookupReadOnly; }
@@ -654,8 +577,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => IsRankLookupReadOnly, ref _isRankLookupReadOnly, value);
             }
         }
-
-        private List<DataServices.Shared.Contracts.Common.Lookup> _departmentList;
         public List<DataServices.Shared.Contracts.Common.Lookup> DepartmentList
         {
             get { return _departmentList; }
@@ -664,8 +585,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => DepartmentList, ref _departmentList, value);
             }
         }
-
-        private string _status;
         public string Status
         {
             get { return _status; }
@@ -673,19 +592,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 Set(() => Status, ref _status, value);
             }
-        }
-
-        /// <summary>
-        /// Lets the owner re-evaluate its own commands whenever this item's commands are
-        /// re-evaluated.
-        /// </summary>
-        public Action ExternalRaiseCommand;
-        protected override void RaiseCommandChanges()
-        {
-            // The owner's callback runs before the base class raises its own command changes.
-            ExternalRaiseCommand?.Invoke();
-
-            base.RaiseCommandChanges();
         }
 
         private void SetStatus()
@@ -706,109 +612,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.Designation = selectedRank?.Entity?.RankDescription;
         }
 
-        /// <summary>
-        /// Schedule rules, added only by InitialiseCrewScheduleDetails. Each rule returns the first
-        /// message that applies, or an empty string when the value is valid.
-        /// </summary>
-        private void CreateValidationRules()
-        {
-            AddPropertyValidation(() => SelectedFromDate, () =>
-            {
-                var validationMsg = string.Empty;
-                if (!SelectedFromDate.HasValue)
-                {
-                    validationMsg = "From date cannot be blank.";
-                }
-                else
-                {
-                    // Lifted comparison on nullable dates: with no sign-on date this is false, so
-                    // any From date passes this check. Equal dates also pass.
-                    if (SelectedFromDate < StartDate)
-                    {
-                        return "From date should be greater than sign on date.";
-                    }
-                    // False while To date is empty, so the blank To date is reported only on its
-                    // own field.
-                    if (SelectedFromDate > SelectedToDate)
-                    {
-                        return "From date cannot be greater than To Date.";
-                    }
-                }
-                return validationMsg;
-            });
-            AddPropertyValidation(() => SelectedToDate, () =>
-            {
-                var validationMsg = string.Empty;
-                if (!SelectedToDate.HasValue)
-                {
-                    validationMsg = "To date cannot be blank.";
-                }
-                else
-                {
-                    // Equal From and To dates are accepted, so a single-day range is valid.
-                    if (SelectedFromDate > SelectedToDate)
-                    {
-                        return "To date cannot be less than From date.";
-                    }
-                }
-                return validationMsg;
-            });
-        }
-
         #endregion
-
         #region EditCrew Module
-
-        /// <summary>
-        /// Edit-crew rules, added only by InitialiseEditCrewDetails. These use sign-on and sign-off
-        /// dates, not the schedule dates.
-        /// </summary>
-        private void EditCrewValidations()
-        {
-            AddPropertyValidation(() => FirstName, () => string.IsNullOrWhiteSpace(FirstName) ? "First name cannot be blank." : string.Empty);
-            AddPropertyValidation(() => Surname, () => string.IsNullOrWhiteSpace(Surname) ? "Last name cannot be blank." : string.Empty);
-            AddPropertyValidation(() => DateOfBirth, () => !DateOfBirth.HasValue ? "Date of birth cannot be blank." : string.Empty);
-            // The message is worded differently from the other required-field messages.
-            AddPropertyValidation(() => RnkId, () => string.IsNullOrWhiteSpace(RnkId) ? "Please enter rank; this field cannot be left blank." : string.Empty);
-            AddPropertyValidation(() => DepId, () => string.IsNullOrWhiteSpace(DepId) ? "Department cannot be blank." : string.Empty);
-            AddPropertyValidation(() => NatId, () => string.IsNullOrWhiteSpace(NatId) ? "Nationality cannot be blank." : string.Empty);
-            AddPropertyValidation(() => StartDate, () =>
-            {
-                var validationMsg = string.Empty;
-                if (!StartDate.HasValue)
-                {
-                    validationMsg = "Sign on date cannot be blank.";
-                }
-                else
-                {
-                    // Equal sign-on and sign-off dates pass. A missing sign-off date is reported
-                    // by the EndDate rule, not here.
-                    if (EndDate.HasValue && StartDate > EndDate)
-                    {
-                        return "Sign on date cannot be greater than the sign off date.";
-                    }
-                }
-                return validationMsg;
-            });
-            AddPropertyValidation(() => EndDate, () =>
-            {
-                var validationMsg = string.Empty;
-                if (!EndDate.HasValue)
-                {
-                    validationMsg = "Sign off date cannot be blank.";
-                }
-                else
-                {
-                    // Mirrors the StartDate rule, so an inverted pair shows an error on both
-                    // fields.
-                    if (StartDate.HasValue && EndDate < StartDate)
-                    {
-                        return "Sign off date cannot be lesser than the sign on date.";
-                    }
-                }
-                return validationMsg;
-            });
-        }
 
         /// <summary>
         /// Call once on an instance used for crew editing, before its validation results are read.
@@ -832,39 +637,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region IDisposable Support
-
-        public override void Cleanup()
-        {
-            // Dropping the callback stops later command refreshes from reaching the owner.
-            if (ExternalRaiseCommand != null)
-            {
-                ExternalRaiseCommand = null;
-            }
-
-            if (RankLookup != null)
-            {
-                // Item cleanup, clearing and the lookup's own cleanup run before the reference is
-                // dropped. After this, OnDepIdChanged skips the lookup.
-                RankLookup.CleanupItems();
-                RankLookup.Clear();
-                RankLookup.Cleanup();
-                RankLookup = null;
-            }            
-            
-            if (_departmentList != null)
-            {
-                // Empties the list instance itself, so any other holder of the list assigned to
-                // DepartmentList sees it empty too. Writing the field directly raises no
-                // PropertyChanged.
-                _departmentList.Clear();
-                _departmentList = null;
-            }
-
-            // Runs last, after this class's own references are released.
-            base.Cleanup();
-        }
 
         #endregion
 

@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// extra info and an accommodation list, and folds them back into the entity just before
     /// saving.
     /// </summary>
-    public class VesselCrewTabDetailViewModel : BaseEntityWrapper<VesselCrewTabDetail>
+    public partial class VesselCrewTabDetailViewModel : BaseEntityWrapper<VesselCrewTabDetail>
     {
 
         #region Properties
@@ -286,28 +286,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// Null clears the date. There is no range or ordering check against other dates here.
-        /// </summary>
-        public DateTime? VesselCheifEngineerReliefDueDate
-        {
-            get { return Entity == null ? (DateTime?)null : Entity.VesselCheifEngineerReliefDueDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.VesselCheifEngineerReliefDueDate, value))
-                    {
-                        Entity.VesselCheifEngineerReliefDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-
-                    RaisePropertyChanged(() => VesselCheifEngineerReliefDueDate);
-                }
-            }
-        }
-
         public VesselExtraInfo VesselExtraInfo
         {
             get
@@ -344,24 +322,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => VesselMaster);
-                }
-            }
-        }
-
-        public DateTime? VesselMasterReliefDueDate
-        {
-            get { return Entity == null ? (DateTime?)null : Entity.VesselMasterReliefDueDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.VesselMasterReliefDueDate, value))
-                    {
-                        Entity.VesselMasterReliefDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => VesselMasterReliefDueDate);
                 }
             }
         }
@@ -414,56 +374,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             return Equals(vm.VesId, VesId);
         }
+
         #endregion
-
         #region Nested VMs
-
-        private VesselCharacteristicViewModel _vesselCharacteristicDetail;
         public VesselCharacteristicViewModel VesselCharacteristicDetail
         {
             get { return _vesselCharacteristicDetail; }
             set { Set(() => VesselCharacteristicDetail, ref _vesselCharacteristicDetail, value); }
         }
-
-        private VesselExtraInfoViewModel _vesselExtraDetail;
         public VesselExtraInfoViewModel VesselExtraDetail
         {
             get { return _vesselExtraDetail; }
             set { Set(() => VesselExtraDetail, ref _vesselExtraDetail, value); }
         }
-
-        /// <summary>
-        /// This reads and writes only the first safety info entry. With no entries the getter
-        /// returns 0, not null, and the setter silently does nothing, because no entry is created
-        /// here.
-        /// </summary>
-        public Int32? LsaCapacity
-        {
-            get
-            {
-                return Entity == null || Entity.VesSafetyInfos == null || !Entity.VesSafetyInfos.Any() ? 0 : Entity.VesSafetyInfos.FirstOrDefault().LsaCapacity;
-            }
-            set
-            {
-                if (Entity != null && Entity.VesSafetyInfos != null && Entity.VesSafetyInfos.Any())
-                {
-                    // The comparison goes through the getter, so a stored 0 and an incoming 0
-                    // count as unchanged.
-                    if (!Equals(LsaCapacity, value))
-                    {
-                        // Null is stored as 0, so clearing the field and entering 0 are
-                        // indistinguishable after the set.
-                        Entity.VesSafetyInfos.FirstOrDefault().LsaCapacity = (value != null && value.HasValue) ? value.Value : 0;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => LsaCapacity);
-                }
-            }
-        }
-
-
-        private List<VesselAccomodationAndCategoryViewModel> _accommodationList;
         public List<VesselAccomodationAndCategoryViewModel> AccommodationList
         {
             get { return _accommodationList; }
@@ -485,31 +408,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return VMService.DataService.VesselServiceCoreAPI.SaveVesselCrewTabDetail(entity, true, token);
         }
 
-        /// <summary>
-        /// Every part is evaluated, with no short circuit, so all errors show at once. A missing
-        /// nested model counts as a failure.
-        /// </summary>
-        public override bool Validate()
-        {
-            var validate = true;
-            validate &= VesselCharacteristicDetail != null && VesselCharacteristicDetail.Validate();
-            validate &= VesselExtraDetail != null && VesselExtraDetail.Validate();
-
-            // Accommodation rows are checked only when at least one row is dirty. Once any row is
-            // dirty, every row is validated, including untouched ones.
-            if (AccommodationList != null && AccommodationList.Any(x => x.IsDirty))
-            {
-                foreach (var item in AccommodationList)
-                {
-                    validate &= item.Validate();
-                }
-            }
-            // The non-short-circuit & runs base validation even when the nested checks already
-            // failed.
-            var result = base.Validate() & validate;
-            return result;
-        }
-
         #endregion
 
         protected override string GetSuccessSaveMessage(VesselCrewTabDetail entity)
@@ -522,108 +420,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return "Crew details saved successfully.";
         }
 
-        private void CreateValidations()
-        {
-            // Null counts as 0. For example, 15000 passes and 15001 fails. An empty string means
-            // valid.
-            AddPropertyValidation(() => LsaCapacity, () => (LsaCapacity ?? 0) > 15000 ? "LSA capacity cannot be greater than 15000." : string.Empty);
-        }
-
-        /// <summary>
-        /// This rebuilds the entity's accommodation collection from the list. A null or empty list
-        /// leaves the existing collection untouched rather than clearing it.
-        /// </summary>
-        private void UpdateAccommodationDetails()
-        {
-            if (Entity != null && AccommodationList != null && AccommodationList.Any())
-            {
-                Entity.VesAccommodations = new List<VesAccommodation>();
-                foreach (var vm in AccommodationList)
-                {
-                    var entity = new VesAccommodation();
-                    // A blank berth or cabin count is saved as 0.
-                    entity.NumberofBerths = vm.NumberofBerths ?? 0;
-                    entity.NumberofCabins = vm.NumberofCabins ?? 0;
-                    entity.VacId = vm.VacId;
-                    entity.VamId = vm.VamId;
-                    Entity.VesAccommodations.Add(entity);
-                }
-            }
-        }
-
-        private void UpdateAlcoholProhibited()
-        {
-            // This is skipped when either the entity's characteristic or the nested model is
-            // missing. In that case the entity keeps its previous flag.
-            if (Entity != null && Entity.VesselCharacteristic != null && VesselCharacteristicDetail != null)
-            {
-                // The nullable checkbox maps to a byte. Only true gives 1, and both false and null
-                // give 0.
-                Entity.VesselCharacteristic.IsAlcoholProhibited = (VesselCharacteristicDetail.AlcoholProhibited.HasValue && VesselCharacteristicDetail.AlcoholProhibited.Value) ? (byte)1 : (byte)0;
-            }
-        }
-
-        /// <summary>
-        /// The entity must be non-null here. Missing child objects are created so the nested models
-        /// always wrap the entity's own instances, and edits made through them land in the saved
-        /// entity.
-        /// </summary>
-        private void InitialiseDetails()
-        {
-            if (Entity.VesSafetyInfos == null)
-            {
-                Entity.VesSafetyInfos = new List<VesSafetyInfo>();
-            }
-
-            // This goes through the property setter, so creating the default object passes through
-            // the normal dirty tracking.
-            if (VesselCharacteristic == null)
-            {
-                VesselCharacteristic = new VesselCharacteristic();
-            }
-
-            if (VesselExtraInfo == null)
-            {
-                VesselExtraInfo = new VesselExtraInfo();
-            }
-
-            VesselCharacteristicDetail = VesselCharacteristic != null ? new VesselCharacteristicViewModel(VesselCharacteristic, NavigationContext, IsMarkDirty) : new VesselCharacteristicViewModel(new VesselCharacteristic(), NavigationContext, IsMarkDirty);
-            VesselExtraDetail = VesselExtraInfo != null ? new VesselExtraInfoViewModel(VesselExtraInfo, NavigationContext, IsMarkDirty) : new VesselExtraInfoViewModel(new VesselExtraInfo(), NavigationContext, IsMarkDirty);
-        }
-
         #region Cleanup
-        /// <summary>
-        /// Nested models are cleaned up before base cleanup and set to null, so later Validate
-        /// calls treat them as missing. Rows have their dirty flags cleared before the list is
-        /// emptied.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (VesselCharacteristicDetail != null)
-            {
-                VesselCharacteristicDetail.Cleanup();
-                VesselCharacteristicDetail = null;
-            }
-
-            if (VesselExtraDetail != null)
-            {
-                VesselExtraDetail.Cleanup();
-                VesselExtraDetail = null;
-            }
-
-            if (AccommodationList != null)
-            {
-                if (AccommodationList.Any())
-                {
-                    AccommodationList.ForEach(x => x.ClearIsDirty());
-                }
-                AccommodationList.ForEach(x => x.ClearIsDirty());
-                AccommodationList.Clear();
-                AccommodationList = null;
-            }
-
-            base.Cleanup();
-        }
         #endregion
     }
 }

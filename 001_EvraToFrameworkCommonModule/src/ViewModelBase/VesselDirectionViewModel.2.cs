@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// entity, the getter returns null or the type's default, and the setter drops the value
     /// without notice. Otherwise, a differing value is written to the record and marked dirty.
     /// </summary>
-    public class VesselDirectionViewModel :BaseEntityWrapper<EvraTo.Contracts.DtoClasses.VesselDirection>
+    public partial class VesselDirectionViewModel :BaseEntityWrapper<EvraTo.Contracts.DtoClasses.VesselDirection>
     {
         
 
@@ -54,114 +54,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.Id);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Null, false and true are three distinct states here. Moving from null to false counts as
-        /// a change.
-        /// </summary>
-        public Nullable<System.Boolean> PdrIsDiagonalWave
-        {
-            get { return this.Entity == null ? default(Nullable<System.Boolean>) : this.Entity.PdrIsDiagonalWave; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.PdrIsDiagonalWave, value))
-                    {
-                        this.Entity.PdrIsDiagonalWave = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.PdrIsDiagonalWave);
-                }
-            }
-        }
-
-        public Nullable<System.Boolean> PdrIsEastWestWave
-        {
-            get { return this.Entity == null ? default(Nullable<System.Boolean>) : this.Entity.PdrIsEastWestWave; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.PdrIsEastWestWave, value))
-                    {
-                        this.Entity.PdrIsEastWestWave = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.PdrIsEastWestWave);
-                }
-            }
-        }
-
-        public Nullable<System.Int32> PdrScale
-        {
-            get { return this.Entity == null ? default(Nullable<System.Int32>) : this.Entity.PdrScale; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.PdrScale, value))
-                    {
-                        this.Entity.PdrScale = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.PdrScale);
-                }
-            }
-        }
-
-        public Nullable<System.Decimal> PdrWaveAngle
-        {
-            get { return this.Entity == null ? default(Nullable<System.Decimal>) : this.Entity.PdrWaveAngle; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Boxed decimals compare by numeric value, not scale. Setting 1.00 over a
-                    // stored 1.0 is no change, so the record stays clean and keeps 1.0.
-                    if (!Equals(this.Entity.PdrWaveAngle, value))
-                    {
-                        this.Entity.PdrWaveAngle = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.PdrWaveAngle);
-                }
-            }
-        }
-
-        public Nullable<System.Decimal> PdrWindAngle
-        {
-            get { return this.Entity == null ? default(Nullable<System.Decimal>) : this.Entity.PdrWindAngle; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.PdrWindAngle, value))
-                    {
-                        this.Entity.PdrWindAngle = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.PdrWindAngle);
-                }
-            }
-        }
-
-        public Nullable<System.Decimal> PdrWindDirDeg
-        {
-            get { return this.Entity == null ? default(Nullable<System.Decimal>) : this.Entity.PdrWindDirDeg; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.PdrWindDirDeg, value))
-                    {
-                        this.Entity.PdrWindDirDeg = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.PdrWindDirDeg);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// pattern: it does nothing while no entity is wrapped, marks the record dirty only on a real
     /// change, and always raises the change notice.
     /// </summary>
-    public class VesselDirectionViewModel : BaseEntityWrapper<VesselDirection>
+    public partial class VesselDirectionViewModel : BaseEntityWrapper<VesselDirection>
     {
 		#region Properties
 

@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// entity exists, mark dirty only on a real change, and notify the screen either way. When the
     /// entity is null, assignments are lost silently.
     /// </summary>
-    public class VesselDischargeDetailsRequestViewModel :BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.VesselDischargeDetailsRequest>
+    public partial class VesselDischargeDetailsRequestViewModel :BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.VesselDischargeDetailsRequest>
     {
         
 
@@ -33,91 +33,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.VesselId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Without an entity this returns DateTime.MinValue, which binds as a real date rather than
-        /// an empty field. The type is non-nullable, so the request cannot hold "no start date".
-        /// </summary>
-        public System.DateTime StartDate
-        {
-            get { return this.Entity == null ? default(System.DateTime) :  this.Entity.StartDate; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // DateTime equality compares ticks and ignores Kind. The same clock time given
-                    // as Utc after Local is therefore no change, and the stored Kind stays as it
-                    // was.
-                    if (!Equals(this.Entity.StartDate, value))
-                    {
-                        this.Entity.StartDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StartDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Set independently of StartDate. Nothing here keeps EndDate at or after StartDate.
-        /// </summary>
-        public System.DateTime EndDate
-        {
-            get { return this.Entity == null ? default(System.DateTime) :  this.Entity.EndDate; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.EndDate, value))
-                    {
-                        this.Entity.EndDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.EndDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Null means no method is chosen, and moving from null to any member is a change. Enum
-        /// members compare by their underlying value.
-        /// </summary>
-        public Nullable<EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeMethod> DischargeMethod
-        {
-            get { return this.Entity == null ? default(Nullable<EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeMethod>) : this.Entity.DischargeMethod; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.DischargeMethod, value))
-                    {
-                        this.Entity.DischargeMethod = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.DischargeMethod);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Null, false and true are distinct. Only a move between them marks the request dirty.
-        /// </summary>
-        public Nullable<System.Boolean> Inactive
-        {
-            get { return this.Entity == null ? default(Nullable<System.Boolean>) : this.Entity.Inactive; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.Inactive, value))
-                    {
-                        this.Entity.Inactive = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.Inactive);
                 }
             }
         }

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Editable wrapper for a discharge details request, with the same setter pattern: writes are
     /// ignored without an entity, and only a real change sets the dirty flag.
     /// </summary>
-    public class VesselDischargeDetailsRequestViewModel : BaseEntityWrapper<VesselDischargeDetailsRequest>
+    public partial class VesselDischargeDetailsRequestViewModel : BaseEntityWrapper<VesselDischargeDetailsRequest>
     {
 		#region Properties
 

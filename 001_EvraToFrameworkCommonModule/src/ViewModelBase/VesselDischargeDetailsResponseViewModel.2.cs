@@ -16,34 +16,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// take part in dirty tracking. Properties backed by private fields are view state only: they
     /// are never written to the entity and never mark it dirty.
     /// </summary>
-    public class VesselDischargeDetailsResponseViewModel : BaseEntityWrapper<VesselDischargeDetailsResponse>
+    public partial class VesselDischargeDetailsResponseViewModel : BaseEntityWrapper<VesselDischargeDetailsResponse>
     {
-        /// <summary>
-        /// View-state fields below are not part of the wrapped response and are not included in
-        /// dirty tracking.
-        /// </summary>
-        private EnvironmentLogbookDischargeEventViewModel _tankTypeList;
-        private string _logbookTypeId;
-        private string _vesselName;
-        private DateTime? _vesselBuildDate;
-        private bool _isBunkerEvent;
-        private UserMenuItem _selectedVessel;
-        private string _parentNavId;
-        private string _dischargeDescription;
-        private string _dischargeMethodDescription;
-        /// <summary>
-        /// Set only by OnInitialised, from StatusId and IsDeleted.
-        /// </summary>
-        private KPI _dischargeStatusColor;
-        private string _dischargeStatus;
-        private string _dischargeStatusDescription;
-        private bool _isEditable;
-        private bool _hasSubmitRight;
-        private bool _isLogbookActivated;
-        private string _navigationParentId;
-        private string _navigationActivityId;
-        private WorkFlowFunctionalityEnum _workFlowFunctionalityType;
-        private string _templateId;
         /// <summary>
         /// A plain auto-property. It raises no PropertyChanged and is not stored on the entity, so
         /// bindings do not see later changes.
@@ -164,21 +138,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => WorkFlowFunctionalityType, ref _workFlowFunctionalityType, value); }
         }
 
-        /// <summary>
-        /// True only for the failure-serviced type when a linked service date is present. It is
-        /// recomputed on each read, and no PropertyChanged is raised for it when DischargeType or
-        /// LinkedServiceDate changes.
-        /// </summary>
-        public bool IsFailureServiced
-        {
-            get
-            {
-                // The enum is written with its full namespace because inside this class the name
-                // DischargeType resolves to the nullable property of the same name.
-                return DischargeType == EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehFailureServiced && LinkedServiceDate != null;
-            }
-        }
-
         public string TemplateId
         {
             get { return _templateId; }
@@ -223,146 +182,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-
-        /// <summary>
-        /// Picks the approval workflow from the discharge type. When DischargeType is null, nothing
-        /// is assigned. When the type matches neither the list nor the chain,
-        /// WorkFlowFunctionalityType keeps its current value, which is the enum default on a new
-        /// instance. Only OnInitialised calls this, so later changes to DischargeType do not change
-        /// the workflow.
-        /// </summary>
-        private void SetWorkFlowFunctionalityType()
-        {
-            if (DischargeType.HasValue)
-            {
-                if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.PortWasteOrFisingGear) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehDirtyBallastDischarge) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehLowSulphurHSFOBunkering) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehWasteOilOnShoreFacility) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SeaWaterDischargeShortCode) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehEquipmentRepair) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehDiscoverDirtyFreshWater) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehDirtyFreshWaterDischarge) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehDamageClaimSurveyCommentOnShore) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehMissingDirtyFreshWater) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehOnboardIncineration) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehVesselInspectionCommentOnShore) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehProcedureCommiteeCommentDischargeAction) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehVesselInternalInspectionComment) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehOnlyLowSulphurMDOBunkering) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehWasteOilOutsideEmirates) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehMDOBunkering) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehPhotoTaken) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehAdditionalFieldPhotoTaken) ||
-                   DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehComment))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_EnvironmentalKPI;
-                }
-                // This chain starts a new if rather than continuing the one above. It runs after
-                // the list above and overwrites that choice for any type it matches.
-                // SeaWaterDischargeShortCode appears in both, so it ends as
-                // EnvironmentalLogbook_Submit_SeaWater, not the KPI workflow.
-                if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.FuelConsumed))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_SFOCConsumptionReport;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SeaWaterDischargeShortCode))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_SeaWater;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.BilgeWaterDischargeShortCode))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_BilgeWater;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.BallastDischargeShortCode))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_Ballast;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.Garbage))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_Garbage;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SluggedGarbage))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_SludgeOilGarbage;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.BallastWaterLogbookAdminEntry))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_BallastAE;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.GarbageLogbookAdminEntry))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_GarbageAE;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.BilgeWaterWaterLogbookAdminEntry))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_BilgeWaterAE;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SeaWaterLogbookAdminEntry))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_SeaWaterAE;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SludgeOilGarbageLogbookAdminEntry))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_SludgeOilGarbageAE;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SOx))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_SOx;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SOxLogbookAdminEntry))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_SOxAE;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.InWardBallast) ||
-                    DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.BallastDischargeOutWard))
-                {
-                    // Inward and outward ballast share one workflow.
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_Ballast_AHBV;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SoWAehFailureServiced))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_FailureServiced;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.ChangeOverHSFOToMDO))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_ChangeOverHSFOToMDO_AHBV;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.NavigationLog))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_NavigationLog_AHBV;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.SWaCC))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_SWaCC;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.AHBVMEBunkering) ||
-                         DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.AHBVGeBunkering))
-                {
-                    // Both bunkering kinds share one workflow. They are the same two types that
-                    // set IsBunkerEvent.
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_Bunkering_AHBV;
-                }
-                else if (DischargeType.Value.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.BunkerSoundingPortDept))
-                {
-                    WorkFlowFunctionalityType = WorkFlowFunctionalityEnum.EnvironmentalLogbook_Submit_BunkerSoundingPortDept_AHBV;
-                }
-
-            }
-        }
-        /// <summary>
-        /// Drops the reference to the selected vessel before the base cleanup runs. The check
-        /// avoids a redundant set when nothing is selected.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (SelectedVessel != null)
-            {
-                SelectedVessel = null;
-            }
-            base.Cleanup();
-        }
         public string DischargeId
         {
             get { return Entity == null ? default(string) : Entity.DischargeId; }
@@ -398,66 +217,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// DateTime equality compares ticks only. Setting the same instant with a different Kind,
-        /// such as Utc over Unspecified, counts as unchanged and does not mark the model dirty.
-        /// </summary>
-        public DateTime StartDate
-        {
-            get { return Entity == null ? default(DateTime) : Entity.StartDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-        /// <summary>
-        /// Clearing an already empty end date is no change: both sides box to null and
-        /// Object.Equals returns true.
-        /// </summary>
-        public DateTime? EndDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.EndDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndDate);
-                }
-            }
-        }
-        /// <summary>
-        /// Changing the type here does not recompute DischargeDescription, IsBunkerEvent or
-        /// WorkFlowFunctionalityType. Those are derived only in OnInitialised.
-        /// </summary>
-        public DischargeType? DischargeType
-        {
-            get { return Entity == null ? default(DischargeType?) : Entity.DischargeType; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.DischargeType, value))
-                    {
-                        Entity.DischargeType = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DischargeType);
-                }
-            }
-        }
         public string Categories
         {
             get { return Entity == null ? default(string) : Entity.Categories; }
@@ -487,26 +246,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => CategoryDesc);
-                }
-            }
-        }
-        /// <summary>
-        /// Equality on decimal compares numeric value, so setting 2.50 over a stored 2.5 counts as
-        /// unchanged and does not mark the model dirty.
-        /// </summary>
-        public decimal DichargeQty
-        {
-            get { return Entity == null ? default(decimal) : Entity.DichargeQty; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.DichargeQty, value))
-                    {
-                        Entity.DichargeQty = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DichargeQty);
                 }
             }
         }
@@ -578,22 +317,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DateTime CreatedDate
-        {
-            get { return Entity == null ? default(DateTime) : Entity.CreatedDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.CreatedDate, value))
-                    {
-                        Entity.CreatedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => CreatedDate);
-                }
-            }
-        }
         public string PosId
         {
             get { return Entity == null ? default(string) : Entity.PosId; }
@@ -626,25 +349,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// Nullable, so a missing fuel type reads as null rather than the first enum member.
-        /// </summary>
-        public OillGradeTypeSpecificationForVoyage? FuelType
-        {
-            get { return Entity == null ? default(OillGradeTypeSpecificationForVoyage?) : Entity.FuelType; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.FuelType, value))
-                    {
-                        Entity.FuelType = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FuelType);
-                }
-            }
-        }
         public bool OilGradeTypeIsHighSulphur
         {
             get { return Entity == null ? default(bool) : Entity.OilGradeTypeIsHighSulphur; }
@@ -658,26 +362,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => OilGradeTypeIsHighSulphur);
-                }
-            }
-        }
-        /// <summary>
-        /// Together with a failure-serviced type, a non-null value here makes IsFailureServiced
-        /// true.
-        /// </summary>
-        public DateTime? LinkedServiceDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.LinkedServiceDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.LinkedServiceDate, value))
-                    {
-                        Entity.LinkedServiceDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LinkedServiceDate);
                 }
             }
         }
@@ -748,22 +432,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsApplicableForCopy);
-                }
-            }
-        }
-        public DateTime? MaxUpdatedUTCDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.MaxUpdatedUTCDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.MaxUpdatedUTCDate, value))
-                    {
-                        Entity.MaxUpdatedUTCDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => MaxUpdatedUTCDate);
                 }
             }
         }
@@ -1000,75 +668,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselDischargeDetailsResponseViewModel()
         {
 
-        }
-
-        private void OnInitialised()
-        {
-            // DischargeType must already hold a value. Reading Value of an empty nullable throws
-            // InvalidOperationException, so every constructor that reaches this point needs an
-            // entity with DischargeType set.
-            DischargeDescription = EnumsHelper.GetDescription(DischargeType.Value);
-            if (!string.IsNullOrWhiteSpace(GarbageDischargeType))
-            {
-                // Appends the garbage sub-type after a dash. A description "X" with
-                // GarbageDischargeType "Y" becomes "X - Y". A blank sub-type adds nothing.
-                DischargeDescription += " - " + GarbageDischargeType;
-            }
-            // Comparing the nullable type with == yields false when it is null, so an entry with
-            // no type is never treated as a bunker event.
-            IsBunkerEvent = DischargeType == EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.AHBVMEBunkering ||
-                            DischargeType == EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.AHBVGeBunkering;
-
-            // Must run after the base constructor has assigned the entity, since it reads
-            // DischargeType through Entity.
-            SetWorkFlowFunctionalityType();
-
-            // These are one-off copies made at construction. Later changes to StatusShortCode,
-            // StatusDescription, StatusId or IsDeleted do not refresh DischargeStatus,
-            // DischargeStatusDescription or DischargeStatusColor.
-            DischargeStatus = StatusShortCode;
-            DischargeStatusDescription = StatusDescription;
-            // This default covers a blank StatusId and any StatusId outside the branches below.
-            // Only SubmittedByVessel and Approved move the colour away from Pending.
-            DischargeStatusColor = KPI.Pending;
-            if (!string.IsNullOrWhiteSpace(StatusId))
-            {
-                // These are plain ordinal string comparisons against the key text of each status.
-                // Completed, Saved and Initiated land on the same colour as the default, so
-                // removing those branches would not change the result.
-                if (StatusId == EnumsHelper.GetKeyValue(EnvironmentalStatus.Completed))
-                {
-                    DischargeStatusColor = KPI.Pending;
-                }
-                else if (StatusId == EnumsHelper.GetKeyValue(EnvironmentalStatus.Saved))
-                {
-                    DischargeStatusColor = KPI.Pending;
-                }
-                else if (StatusId == EnumsHelper.GetKeyValue(EnvironmentalStatus.Initiated))
-                {
-                    DischargeStatusColor = KPI.Pending;
-                }
-                else if (StatusId == EnumsHelper.GetKeyValue(EnvironmentalStatus.SubmittedByVessel))
-                {
-                    DischargeStatusColor = KPI.Warn;
-                }
-                else if (StatusId == EnumsHelper.GetKeyValue(EnvironmentalStatus.Approved))
-                {
-                    DischargeStatusColor = KPI.Warn;
-                }
-            }
-            // Must stay after the status checks so that deletion wins. A deleted entry always
-            // shows status "D", the Deleted description and KPI.Good, whatever its StatusId says.
-            if (IsDeleted)
-            {
-                DischargeStatus = "D";
-                DischargeStatusDescription = EnumsHelper.GetDescription(EnvironmentalStatus.Deleted);
-                DischargeStatusColor = KPI.Good;
-            }
-            // A non-blank port name takes precedence over the discharge method. For example, a
-            // PortName of "Rotterdam" is shown as is, and only a blank or whitespace PortName
-            // falls back to the method's description.
-            DischargeMethodDescription = !string.IsNullOrWhiteSpace(PortName) ? PortName : EnumsHelper.GetDescription(DischargeMethod);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// default and every setter do nothing. Each real change marks the record dirty, and every
     /// accepted assignment notifies the screen.
     /// </summary>
-    public class VesselDocumentViewModel :BaseEntityWrapper<EvraTo.Contracts.Custom.Vessel.VesselDocument>
+    public partial class VesselDocumentViewModel :BaseEntityWrapper<EvraTo.Contracts.Custom.Vessel.VesselDocument>
     {
         
 
@@ -113,27 +113,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Compared by value. Assigning an equal Guid leaves the record clean but still raises
-        /// PropertyChanged.
-        /// </summary>
-        public System.Guid UniqueIdentifier
-        {
-            get { return this.Entity == null ? default(System.Guid) : this.Entity.UniqueIdentifier; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.UniqueIdentifier, value))
-                    {
-                        this.Entity.UniqueIdentifier = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.UniqueIdentifier);
-                }
-            }
-        }
-
-        /// <summary>
         /// Stored exactly as given, with no check that the path exists or is normalised. Two
         /// spellings of the same location differ, so "C:\a" after "c:\a" marks the record dirty.
         /// </summary>
@@ -184,27 +163,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.ThbId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Editable like any other field here. A change marks the record dirty, and null is kept as
-        /// a distinct "not set" state.
-        /// </summary>
-        public Nullable<System.DateTime> CreatedOn
-        {
-            get { return this.Entity == null ? default(Nullable<System.DateTime>) : this.Entity.CreatedOn; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.CreatedOn, value))
-                    {
-                        this.Entity.CreatedOn = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.CreatedOn);
                 }
             }
         }

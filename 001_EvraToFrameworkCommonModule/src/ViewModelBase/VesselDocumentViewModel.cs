@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Editable wrapper for a vessel document record.
     /// </summary>
-    public class VesselDocumentViewModel : BaseEntityWrapper<VesselDocument>
+    public partial class VesselDocumentViewModel : BaseEntityWrapper<VesselDocument>
     {
 		#region Properties
 		

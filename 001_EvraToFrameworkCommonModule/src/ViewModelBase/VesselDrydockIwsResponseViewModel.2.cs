@@ -11,12 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a VesselDrydockIwsResponse so screens can bind to and edit it. Each property reads
     /// from and writes through to the entity, marking the record dirty only on a real change.
     /// </summary>
-    public class VesselDrydockIwsResponseViewModel : BaseEntityWrapper<VesselDrydockIwsResponse>
+    public partial class VesselDrydockIwsResponseViewModel : BaseEntityWrapper<VesselDrydockIwsResponse>
     {
+
         #region Private Members
-        
-        private string _vesselId;
-        private RelayCommand _viewYardDetailsCommand;
         
         #endregion
         
@@ -56,40 +54,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => VesselMaintenanceType);
-                }
-            }
-        }
-        
-        public DateTime? NextEventDate
-        {
-            get { return this.Entity != null ? this.Entity.NextEventDate : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.NextEventDate, value))
-                    {
-                        this.Entity.NextEventDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => NextEventDate);
-                }
-            }
-        }
-        
-        public DateTime? PreviousEventDate
-        {
-            get { return this.Entity != null ? this.Entity.PreviousEventDate : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.PreviousEventDate, value))
-                    {
-                        this.Entity.PreviousEventDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => PreviousEventDate);
                 }
             }
         }
@@ -210,25 +174,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         
-        public DateTime? StartDate
-        {
-            get { return this.Entity != null ? this.Entity.StartDate : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    OnStartDateChanging(ref value);
-                    if (!object.Equals(this.Entity.StartDate, value))
-                    {
-                        this.Entity.StartDate = value;
-                        this.AddConditionalIsDirty();
-                        OnStartDateChanged();
-                    }
-                    this.RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-        
         public string YrdId
         {
             get { return this.Entity != null ? this.Entity.YrdId : null; }
@@ -267,25 +212,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         
-        public DateTime? EndDate
-        {
-            get { return this.Entity != null ? this.Entity.EndDate : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    OnEndDateChanging(ref value);
-                    if (!object.Equals(this.Entity.EndDate, value))
-                    {
-                        this.Entity.EndDate = value;
-                        this.AddConditionalIsDirty();
-                        OnEndDateChanged();
-                    }
-                    this.RaisePropertyChanged(() => EndDate);
-                }
-            }
-        }
-        
         /// <summary>
         /// Kept on the view model rather than the entity, so setting it never marks the record
         /// dirty. MVVM Light's Set raises PropertyChanged only when the value differs.
@@ -295,12 +221,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _vesselId; }
             set { Set(() => VesselId, ref _vesselId, value); }
         }
-        
-        /// <summary>
-        /// Created once on first access and then reused, so bindings always see the same command
-        /// instance.
-        /// </summary>
-        public RelayCommand ViewYardDetailsCommand => _viewYardDetailsCommand ?? (_viewYardDetailsCommand = new RelayCommand(ViewYardDetails, CanViewYardDetails));
         
         #endregion
         
@@ -366,20 +286,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool CanViewYardDetails()
         {
             return !string.IsNullOrWhiteSpace(YrdId);
-        }
-        
-        private void ViewYardDetails()
-        {
-            // Execute can be called without a CanExecute check, so the yard id is tested again
-            // here.
-            if (!string.IsNullOrWhiteSpace(YrdId))
-            {
-                var parameter = new MarineMaintenanceParameter();
-                parameter.YardId = YrdId;
-                // The vessel id is passed as stored. It stays null unless VesselId has been set.
-                parameter.VesselId = _vesselId;
-                VMService.ModuleNavigationService.Common.NavigateToYardDetailsDialog(NavigationContext, parameter);
-            }
         }
         #endregion
     }

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
  /// A view model wrapper over <see cref="EvraTo.DataServices.Shared.Contracts.Vessel.VesselEngineDetail"/> entity.
     /// </summary>    
-    public class VesselEngineDetailViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Vessel.VesselEngineDetail>
+    public partial class VesselEngineDetailViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Vessel.VesselEngineDetail>
     {
         #region Dynamic Properties
         /// <summary>
@@ -77,17 +77,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public string ParticularSerialNumber { get { return this.Entity != null ? this.Entity.ParticularSerialNumber : null; } set { if(this.Entity!=null){if(!object.Equals(this.Entity.ParticularSerialNumber, value)){ this.Entity.ParticularSerialNumber = value; this.AddConditionalIsDirty(); } this.RaisePropertyChanged(() => ParticularSerialNumber); } } }
         /// <summary>
-        /// Defines the Dynamic property ParticularServiceDate
-        /// </summary>
-        public DateTime ParticularServiceDate { get { return this.Entity != null ? this.Entity.ParticularServiceDate : default(DateTime); } set { if(this.Entity!=null){if(!object.Equals(this.Entity.ParticularServiceDate, value)){ this.Entity.ParticularServiceDate = value; this.AddConditionalIsDirty(); } this.RaisePropertyChanged(() => ParticularServiceDate); } } }
-        /// <summary>
         /// Defines the Dynamic property Bore
         /// </summary>
         public string Bore { get { return this.Entity != null ? this.Entity.Bore : null; } set { if(this.Entity!=null){if(!object.Equals(this.Entity.Bore, value)){ this.Entity.Bore = value; this.AddConditionalIsDirty(); } this.RaisePropertyChanged(() => Bore); } } }
-        /// <summary>
-        /// Defines the Dynamic property VesselPropellerPitch
-        /// </summary>
-        public decimal? VesselPropellerPitch { get { return this.Entity != null ? this.Entity.VesselPropellerPitch : null; } set { if(this.Entity!=null){if(!object.Equals(this.Entity.VesselPropellerPitch, value)){ this.Entity.VesselPropellerPitch = value; this.AddConditionalIsDirty(); } this.RaisePropertyChanged(() => VesselPropellerPitch); } } }
         /// <summary>
         /// Defines the Dynamic property GeneratorRPM
         /// </summary>

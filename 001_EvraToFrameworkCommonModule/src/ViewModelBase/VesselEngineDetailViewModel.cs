@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class VesselEngineDetailViewModel: BaseEntityWrapper<VesselEngineDetail>
+    public partial class VesselEngineDetailViewModel: BaseEntityWrapper<VesselEngineDetail>
     { 
         #region --Properties--
 

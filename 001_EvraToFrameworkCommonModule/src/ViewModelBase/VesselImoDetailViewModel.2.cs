@@ -9,30 +9,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps a VesselImoDetail that reports whether a vessel's IMO number is already registered.
     /// </summary>
-    public class VesselImoDetailViewModel : BaseEntityWrapper<VesselImoDetail>
+    public partial class VesselImoDetailViewModel : BaseEntityWrapper<VesselImoDetail>
     {
+
         #region Dynamic Properties
-        
-        /// <summary>
-        /// Tri-state: null also comes back when no entity is attached, so null cannot tell a
-        /// missing entity from an unknown answer.
-        /// </summary>
-        public bool? IsImoExists
-        {
-            get { return this.Entity != null ? this.Entity.IsImoExists : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.IsImoExists, value))
-                    {
-                        this.Entity.IsImoExists = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => IsImoExists);
-                }
-            }
-        }
         
         #endregion
         

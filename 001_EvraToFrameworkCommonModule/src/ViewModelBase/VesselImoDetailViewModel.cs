@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class VesselImoDetailViewModel : BaseEntityWrapper<VesselImoDetail>
+    public partial class VesselImoDetailViewModel : BaseEntityWrapper<VesselImoDetail>
     {
         #region --Properties--
 

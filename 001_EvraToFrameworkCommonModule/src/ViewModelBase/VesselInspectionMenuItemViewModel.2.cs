@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModel for the <see cref="VesselInspectionMenuItem"/> entity type
     /// </summary>
-    public class VesselInspectionMenuItemViewModel : BaseEntityWrapper<VesselInspectionMenuItem>
+    public partial class VesselInspectionMenuItemViewModel : BaseEntityWrapper<VesselInspectionMenuItem>
     {
         #region Public Properties
     
@@ -91,74 +91,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// UI Binding for the InspectionDate
-        /// </summary>
-        public DateTime InspectionDate
-        {
-            // DateTime is not nullable here, so with no entity this reads as DateTime.MinValue. A
-            // bound date control shows that as a real date rather than an empty one.
-            get { return Entity != null ? Entity.InspectionDate : default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // The two DateTime values are boxed and compared by ticks only. A value that
-                    // differs just in Kind, such as Local versus Utc with the same ticks, is
-                    // treated as unchanged and is not written.
-                    if (!Object.Equals(Entity.InspectionDate, value))
-                    {
-                        Entity.InspectionDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => InspectionDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// UI Binding for the NextDueDate
-        /// </summary>
-        public DateTime? NextDueDate
-        {
-            // Unlike InspectionDate, a missing entity and an unset date both read as null here.
-            get { return Entity != null ? Entity.NextDueDate : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Two nulls compare equal, and a null against any date compares different, so
-                    // both clearing and setting the date count as a change.
-                    if (!Object.Equals(Entity.NextDueDate, value))
-                    {
-                        Entity.NextDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => NextDueDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// UI Binding for the DateClosed
-        /// </summary>
-        public DateTime? DateClosed
-        {
-            get { return Entity != null ? Entity.DateClosed : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.DateClosed, value))
-                    {
-                        Entity.DateClosed = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DateClosed);
-                }
-            }
-        }
-
-        /// <summary>
         /// UI Binding for the Location
         /// </summary>
         public String Location
@@ -214,26 +146,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VesselId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// UI Binding for the VesselBuilt
-        /// </summary>
-        public DateTime? VesselBuilt
-        {
-            get { return Entity != null ? Entity.VesselBuilt : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.VesselBuilt, value))
-                    {
-                        Entity.VesselBuilt = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => VesselBuilt);
                 }
             }
         }
@@ -647,28 +559,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => InspectionRequiredDateTypeDetail);
-                }
-            }
-        }
-
-        /// <summary>
-        /// UI Binding for the InspectionVersion
-        /// </summary>
-        public Int32? InspectionVersion
-        {
-            // Null is a distinct value here, so changing from null to 0, or from 0 to null, counts
-            // as a change.
-            get { return Entity != null ? Entity.InspectionVersion : default(Int32?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.InspectionVersion, value))
-                    {
-                        Entity.InspectionVersion = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => InspectionVersion);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase;
 /// Wraps a vessel inspection menu item. Every setter does nothing while no entity is attached, and
 /// marks the wrapper dirty only when the stored value really changes.
 /// </summary>
-public class VesselInspectionMenuItemViewModel : BaseEntityWrapper<VesselInspectionMenuItem>
+public partial class VesselInspectionMenuItemViewModel : BaseEntityWrapper<VesselInspectionMenuItem>
 {
     #region Properties
 

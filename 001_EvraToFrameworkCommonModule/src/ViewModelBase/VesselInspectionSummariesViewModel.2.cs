@@ -19,15 +19,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// LandingPageDetails tiles whose clicks all go to ActionCommandMethod, and it looks up the
     /// master and chief engineer on demand.
     /// </summary>
-    public class VesselInspectionSummariesViewModel : BaseEntityWrapper<VesselInspectionSummaries>
+    public partial class VesselInspectionSummariesViewModel : BaseEntityWrapper<VesselInspectionSummaries>
     {
+
         #region Fields and Properties
-        /// <summary>
-        /// Set by the owning screen. Tiles hold ActionMethod rather than this delegate, so
-        /// assigning or replacing it after construction still takes effect. While it is null, a
-        /// tile click does nothing.
-        /// </summary>
-        public Action<LandingPageDetails> ActionCommandMethod;
         /// <summary>
         /// Built once in OnInitialised from InspectionsOverdue. Changing that property later does
         /// not update this tile's ValueData.
@@ -48,212 +43,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LandingPageDetails AllOverDueCount { get; set; }
 
         #region Extra properties
-        /// <summary>
-        /// Selection flags for the dashboard tiles. This class never clears the other flags when
-        /// one is set, so several can be true at once unless the caller resets them.
-        /// </summary>
-        bool _isTotalSelected;
         public bool IsTotalSelected
         {
             get => _isTotalSelected;
             set => Set(() => IsTotalSelected, ref _isTotalSelected, value);
         }
-
-        bool _isDueSelected;
         public bool IsDueSelected
         {
             get => _isDueSelected;
             set => Set(() => IsDueSelected, ref _isDueSelected, value);
         }
-
-        bool _isOverDueSelected;
         public bool IsOverDueSelected
         {
             get => _isOverDueSelected;
             set => Set(() => IsOverDueSelected, ref _isOverDueSelected, value);
         }
-
-        bool _isOutStandingSelected;
         public bool IsOutStandingSelected
         {
             get => _isOutStandingSelected;
             set => Set(() => IsOutStandingSelected, ref _isOutStandingSelected, value);
         }
-
-        bool _isOverDueWithFindingSelected;
         public bool IsOverDueWithFindingSelected
         {
             get => _isOverDueWithFindingSelected;
             set => Set(() => IsOverDueWithFindingSelected, ref _isOverDueWithFindingSelected, value);
         }
-
-        bool _isTotalFindingSelected;
         public bool IsTotalFindingSelected
         {
             get => _isTotalFindingSelected;
             set => Set(() => IsTotalFindingSelected, ref _isTotalFindingSelected, value);
         }
-
-        bool _isOutstandingFindingSelected;
         public bool IsOutstandingFindingSelected
         {
             get => _isOutstandingFindingSelected;
             set => Set(() => IsOutstandingFindingSelected, ref _isOutstandingFindingSelected, value);
         }
-
-        bool _isOverDueFindingSelected;
         public bool IsOverDueFindingSelected
         {
             get => _isOverDueFindingSelected;
             set => Set(() => IsOverDueFindingSelected, ref _isOverDueFindingSelected, value);
         }
-
-        bool _istotalActionSelected;
         public bool IsTotalActionSelected
         {
             get => _istotalActionSelected;
             set => Set(() => IsTotalActionSelected, ref _istotalActionSelected, value);
         }
-
-        bool _isNewActionSelected;
         public bool IsNewActionSelected
         {
             get => _isNewActionSelected;
             set => Set(() => IsNewActionSelected, ref _isNewActionSelected, value);
         }
+
         #endregion
         #endregion
         #region Native Methods
-        /// <summary>
-        /// Handler for every tile. It reads ActionCommandMethod at click time, so the tiles never
-        /// need rebuilding when the handler changes.
-        /// </summary>
-        public void ActionMethod(LandingPageDetails details)
-        {
-            ActionCommandMethod?.Invoke(details);
-        }
         #region Second Fleet
-        /// <summary>
-        /// Filled only by GetVesselMaster and not stored on the entity, so unlike ShipMaster it
-        /// never marks the view model dirty.
-        /// </summary>
-        string _vesselMasterName;
         public string VesselMasterName
         {
             get => _vesselMasterName;
             set => Set(() => VesselMasterName, ref _vesselMasterName, value);
         }
-
-        string _chiefEnggName;
         public string ChiefEnggName
         {
             get => _chiefEnggName;
             set => Set(() => ChiefEnggName, ref _chiefEnggName, value);
         }
 
-        RelayCommand _vesselMasterCommand;
-        public RelayCommand VesselMasterCommand
-        {
-            get
-            {
-                return _vesselMasterCommand
-                    ?? (_vesselMasterCommand = new RelayCommand(GetVesselMaster));
-            }
-        }
-
-        /// <summary>
-        /// Declared async void because RelayCommand takes an Action. Only
-        /// OperationCanceledException is caught here; any other exception leaves this method after
-        /// the busy count is released.
-        /// </summary>
-        private async void GetVesselMaster()
-        {
-            // Paired with RemoveIsBusy in finally, so the busy state is balanced on success,
-            // cancellation and failure alike.
-            AddIsBusy();
-
-            // Drops the token of any earlier lookup before creating the one this call passes to
-            // the service.
-            ReleaseCurrentCancelationToken();
-
-            var cancelToken = CreateCurrentCancelationToken();
-            List<DataServices.Shared.Contracts.Vessel.OnboardSeniorOfficer> seniorOfficer = null;
-            try
-            {
-                // A blank or whitespace VesselId skips the request. seniorOfficer then stays null
-                // and both names are cleared below.
-                if (!string.IsNullOrWhiteSpace(this.VesselId))
-                {
-                    seniorOfficer = await VMService.DataService.VesselServiceCoreAPI.GetVesselSeniorOfficer(this.VesselId, cancelToken);
-                }
-
-            }
-            catch (OperationCanceledException)
-            {
-                //Do nothing
-            }
-            finally
-            {
-                RemoveIsBusy();
-            }
-
-            // A null result (blank id or cancelled request) and an empty list are treated the same
-            // way: both names are reset to null.
-            if (seniorOfficer != null && seniorOfficer.Any())
-            {
-                // Rank is matched against the enum's key value. If several officers share a rank,
-                // the first one in the list wins; if none matches, the name becomes null.
-                this.VesselMasterName = seniorOfficer.Where(x => x.Rank == OnBoardCrewRank.Master.GetKeyValue())
-                                                     .Select(x => x.FullName).FirstOrDefault();
-                this.ChiefEnggName = seniorOfficer.Where(x => x.Rank == OnBoardCrewRank.ChiefEngineer.GetKeyValue())
-                                                  .Select(x => x.FullName).FirstOrDefault();
-            }
-            else
-            {
-                this.VesselMasterName = null;
-                this.ChiefEnggName = null;
-            }
-        }
         #endregion
         #endregion
-
         #region Extra Methods
-        /// <summary>
-        /// Drops the command, the outside handler and the tiles. Each tile holds a delegate bound
-        /// to this instance, and clearing them releases those references before base.Cleanup runs.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_vesselMasterCommand != null)
-            {
-                _vesselMasterCommand = null;
-            }
-
-            if (this.ActionCommandMethod != null)
-            {
-                this.ActionCommandMethod = null;
-            }
-
-            if (this.InspectionsOverdueCount != null)
-            {
-                this.InspectionsOverdueCount.Cleanup();
-                this.InspectionsOverdueCount = null;
-            }
-
-            if (this.AllOutStandingCount != null)
-            {
-                this.AllOutStandingCount.Cleanup();
-                this.AllOutStandingCount = null;
-            }
-
-            if (this.AllOverDueCount != null)
-            {
-                this.AllOverDueCount.Cleanup();
-                this.AllOverDueCount = null;
-            }
-
-            base.Cleanup();
-        }
 
         #endregion
 
@@ -295,35 +153,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region OnInitialised
-
-        /// <summary>
-        /// Each tile copies its count at this moment. For example, FindingsOverdue of 3 gives
-        /// AllOverDueCount.ValueData 3 with type TotalsOverdues. Convert.ToInt32 on an int leaves
-        /// the value unchanged.
-        /// </summary>
-        private void OnInitialised()
-        {
-            this.InspectionsOverdueCount = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(this.InspectionsOverdue),
-                CommandData = ActionMethod,
-                Type = InspectionsFilter.TotalsOverdue,
-            };
-
-            this.AllOutStandingCount = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(this.FindingsOutstanding),
-                CommandData = ActionMethod,
-                Type = InspectionsFilter.TotalsOutstanding
-            };
-            this.AllOverDueCount = new LandingPageDetails()
-            {
-                ValueData = Convert.ToInt32(this.FindingsOverdue),
-                CommandData = ActionMethod,
-                Type = InspectionsFilter.TotalsOverdues
-            };
-
-        }
         #endregion
 
         #region Entity wrapper
@@ -412,31 +241,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
         #region VesselBuilt
-
-        /// <summary>
-        /// Sets and gets the Vessel built
-        /// </summary>
-        public DateTime? VesselBuilt
-        {
-            get
-            {
-                return this.Entity?.VesselBuilt;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.VesselBuilt, value))
-                    {
-                        this.Entity.VesselBuilt = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.VesselBuilt);
-                }
-            }
-        }
 
         #endregion
 

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a VesselInspectionTemplateResponse for binding. Every property reads through to
     /// Entity. With no Entity, reference and nullable values read as null.
     /// </summary>
-    public class VesselInspectionTemplateResponseViewModel : BaseEntityWrapper<VesselInspectionTemplateResponse>
+    public partial class VesselInspectionTemplateResponseViewModel : BaseEntityWrapper<VesselInspectionTemplateResponse>
     {
         #region Section - Properties
 
@@ -124,64 +124,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => TemplateName);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Equals compares the boxed nullables, so null to null counts as unchanged and null to 0
-        /// counts as a change.
-        /// </summary>
-        public decimal? VersionNumber
-        {
-            get { return Entity?.VersionNumber; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.VersionNumber, value))
-                    {
-                        Entity.VersionNumber = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => VersionNumber);
-                }
-            }
-        }
-
-        public DateTime? StartDate
-        {
-            get { return Entity?.StartDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-
-        public DateTime? EndDate
-        {
-            get { return Entity?.EndDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => EndDate);
                 }
             }
         }

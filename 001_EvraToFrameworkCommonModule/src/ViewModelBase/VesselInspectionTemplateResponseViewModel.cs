@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an inspection template response so edits to version and dates mark the record dirty.
     /// Setters do nothing while no entity is attached.
     /// </summary>
-    public class VesselInspectionTemplateResponseViewModel : BaseEntityWrapper<VesselInspectionTemplateResponse>
+    public partial class VesselInspectionTemplateResponseViewModel : BaseEntityWrapper<VesselInspectionTemplateResponse>
     {
         public decimal? VersionNumber 
         {

@@ -10,28 +10,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a VesselInventoryEquip row and adds selection, a fitted-count check and error flags.
     /// Owners listen through the SelectionChanged and ValuesChanged delegates.
     /// </summary>
-    public class VesselInventoryEquipViewModel : BaseEntityWrapper<VesselInventoryEquip>
+    public partial class VesselInventoryEquipViewModel : BaseEntityWrapper<VesselInventoryEquip>
     {
+
         #region Section - Events
-
-        /// <summary>
-        /// This is a public delegate field, not an event. Assigning it replaces any earlier
-        /// handler, and it is invoked with no arguments.
-        /// </summary>
-        public Action SelectionChanged;
-
-        /// <summary>
-        /// Called only when NumberFitted actually changes, not for any other property.
-        /// </summary>
-        public Action ValuesChanged;
-
         #endregion - Events
-
         #region Section - Fields
-
-        private bool _isSelected;
-        private bool _isErrorTriangleVisible;
-        private string _errorMessage;
 
         #endregion - Fields
 
@@ -179,28 +163,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => ComponentType);
-                }
-            }
-        }
-
-        public int? NumberFitted
-        {
-            get { return Entity?.NumberFitted; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.NumberFitted, value))
-                    {
-                        Entity.NumberFitted = value;
-                        AddConditionalIsDirty();
-                        // Runs before the NumberFitted PropertyChanged notification. A
-                        // ValuesChanged handler therefore sees the new value in Entity before
-                        // bound views have refreshed.
-                        OnNumberFittedChanged();
-                    }
-
-                    RaisePropertyChanged(() => NumberFitted);
                 }
             }
         }
@@ -396,67 +358,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion - Constructors
-
         #region Private Methods
-
-        private void RaiseSelectionChanged()
-        {
-            // Rows built without a callback leave this null.
-            if (SelectionChanged != null)
-            {
-                SelectionChanged();
-            }
-        }
-
-        private void RaiseValuesChanged()
-        {
-            if (ValuesChanged != null)
-            {
-                ValuesChanged();
-            }
-        }
-
         #endregion - Private Methods
-
         #region Validation
-
-        private void CreateValidations()
-        {
-            // The message is chosen in order. Null gives the blank message. Anything below 1, such
-            // as 0 or -3, gives the greater-than-zero message. A value of 1 or more gives an empty
-            // string, meaning valid.
-            AddPropertyValidation(() => NumberFitted,
-                () => NumberFitted == null ? "Number fitted cannot be blank."
-                     : NumberFitted < 1 ? "Number fitted should be greater than zero." : string.Empty);
-        }
-
-        /// <summary>
-        /// Repeats the NumberFitted rule to drive ErrorMessage and the error triangle, then returns
-        /// whatever base.Validate reports. The flags are reset on every call, so a corrected value
-        /// clears them. For example, 0 shows the triangle with the greater-than-zero text, and
-        /// validating again after changing it to 2 hides it. Keep these messages identical to the
-        /// ones in CreateValidations so both texts match.
-        /// </summary>
-        public override bool Validate()
-        {
-            if (this.NumberFitted == null)
-            {
-                this.ErrorMessage = "Number fitted cannot be blank.";
-                this.IsErrorTriangleVisible = true;
-            }
-            else if (this.NumberFitted < 1)
-            {
-                this.ErrorMessage = "Number fitted should be greater than zero.";
-                this.IsErrorTriangleVisible = true;
-            }
-            else
-            {
-                this.ErrorMessage = string.Empty;
-                this.IsErrorTriangleVisible = false;
-            }
-
-            return base.Validate();
-        }
 
         #endregion - Validation
     }

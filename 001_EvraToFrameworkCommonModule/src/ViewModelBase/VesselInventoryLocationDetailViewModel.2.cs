@@ -14,15 +14,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one storage location. Sub-locations become child view models of the same type. Spare
     /// parts mapped to the location are fetched from the vessel service only when requested.
     /// </summary>
-    public class VesselInventoryLocationDetailViewModel : BaseEntityWrapper<VesselInventoryLocationDetail>
+    public partial class VesselInventoryLocationDetailViewModel : BaseEntityWrapper<VesselInventoryLocationDetail>
     {
-        #region Section - Fields
 
-        private Action _onSelectedChanged;
-        private SpecialisedObservableCollection<VesselInventoryLocationDetailViewModel> _subGroupLocationDetails;
-        private SpecialisedObservableCollection<LocationPartDetail> _mappedSpares;
-        private bool _isSelected;
-        private RelayCommand _getMappedSparesCommand;
+        #region Section - Fields
 
         #endregion - Fields
 
@@ -207,42 +202,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public RelayCommand GetMappedSparesCommand
-        {
-            get
-            {
-                // Created on first read and reused afterwards.
-                return this._getMappedSparesCommand ?? (_getMappedSparesCommand = new RelayCommand(
-                    this.GetMappedSpares, this.CanGetMappedSpares));
-            }
-        }
-
         #endregion - Local Properties
-
         #region Section - Constructors
-
-        /// <summary>
-        /// Only this overload builds the sub-location tree. The other constructors leave
-        /// SubGroupLocationDetails null.
-        /// </summary>
-        public VesselInventoryLocationDetailViewModel(VesselInventoryLocationDetail entity, INavigationContext context, Action onSelectedChanged)
-            : this(entity, context)
-        {
-            this._onSelectedChanged = onSelectedChanged;
-
-            // With no child details, SubGroupLocationDetails stays null rather than empty, so
-            // bindings must cope with null.
-            if (Entity != null && Entity.GroupLocationDetails != null && Entity.GroupLocationDetails.Any())
-            {
-                this.SubGroupLocationDetails = new SpecialisedObservableCollection<VesselInventoryLocationDetailViewModel>(NavigationContext);
-                // Each child receives the same callback and builds its own children the same way.
-                // Selecting a location at any depth therefore calls the one handler.
-                this.SubGroupLocationDetails.AddRange(
-                        Entity.GroupLocationDetails.Select(
-                            x => new VesselInventoryLocationDetailViewModel(x, NavigationContext, _onSelectedChanged)).ToList()
-                    );
-            }
-        }
 
         #endregion - Constructors
 
@@ -259,44 +220,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private async Task GetMappedSparesDetail()
-        {
-            List<LocationPartDetail> spares = null;
-
-            // The busy mark is added before the try and removed in finally, so it stays balanced
-            // when the call throws or is cancelled.
-            AddIsBusy();
-
-            // Releases the earlier token before taking the current one for this request.
-            ReleaseCurrentCancelationToken();
-
-            System.Threading.CancellationToken token = GetCurrentCancellationToken();
-
-            try
-            {
-                spares = await VMService.DataService.VesselServiceCoreAPI.GetInventoryByLocationId(this.PltId, token);
-            }
-            catch (System.OperationCanceledException)
-            {
-
-            }
-            finally
-            {
-                RemoveIsBusy();
-            }
-
-            // A cancelled call leaves spares null and lands in the empty-collection branch, the
-            // same as a location with no parts.
-            if (spares != null && spares.Any())
-            {
-                this.MappedSpares = new SpecialisedObservableCollection<LocationPartDetail>(NavigationContext, spares);
-            }
-            else
-            {
-                this.MappedSpares = new SpecialisedObservableCollection<LocationPartDetail>(NavigationContext);
-            }
-        }
-
         private bool CanGetMappedSpares()
         {
             // Enabled only when the entity reports at least one mapped spare. For example, 0 keeps
@@ -305,26 +228,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion - Private Methods
-
         #region Section - Cleanup
-
-        /// <summary>
-        /// Detaches the shared callback and cleans up the child tree before the base cleanup runs.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_onSelectedChanged != null)
-            {
-                _onSelectedChanged = null;
-            }
-
-            if (_subGroupLocationDetails != null)
-            {
-                _subGroupLocationDetails.Cleanup();
-                _subGroupLocationDetails = null;
-            }
-            base.Cleanup();
-        }
 
         #endregion - Cleanup
     }

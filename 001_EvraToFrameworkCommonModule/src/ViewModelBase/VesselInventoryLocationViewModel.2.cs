@@ -17,19 +17,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one storage location's stock for an inventory item: the current quantity, an
     /// adjustment with its reason and comment, the resulting stock, and an optional project.
     /// </summary>
-    public class VesselInventoryLocationViewModel : BaseEntityWrapper<VesselInventoryLocation>
+    public partial class VesselInventoryLocationViewModel : BaseEntityWrapper<VesselInventoryLocation>
     {
-
-        bool _validateQuantity;
-        bool _validateComments;
-        private bool _isReadOnly;
-        private MaintenanceAttributeLookupViewModel _selectedCondition;
-        private int? _robAfter;
-        private LocationLookupControlViewModel _locationLookup;
-        private ReasonCodeResponse _selectedCommentCategory;
-        private bool _isProjectRequired;
-        private MarineProjectLookupControlViewModel _projectLookup;
-        private InventoryStockVerificationHistoryResponseViewModel _latestStocktakeHistory;
         /// <summary>
         /// Each setter does nothing without an entity, and marks the row dirty only on a real
         /// change. It raises PropertyChanged even when the value is unchanged.
@@ -82,25 +71,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public int? Quantity
-        {
-            get { return Entity?.Quantity; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Only a real change recomputes ROBAfter; setting an equal value leaves it
-                    // untouched.
-                    if (!object.Equals(Entity.Quantity, value))
-                    {
-                        Entity.Quantity = value;
-                        AddConditionalIsDirty();
-                        OnQuantityChanged();
-                    }
-                    RaisePropertyChanged(() => Quantity);
-                }
-            }
-        }
         public string MlaId
         {
             get { return Entity?.MlaId; }
@@ -117,23 +87,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public int? AdjustROB
-        {
-            get { return Entity?.AdjustROB; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AdjustROB, value))
-                    {
-                        Entity.AdjustROB = value;
-                        AddConditionalIsDirty();
-                        OnAdjustROBChanged();
-                    }
-                    RaisePropertyChanged(() => AdjustROB);
-                }
-            }
-        }
         public string AdjustComment
         {
             get { return Entity?.AdjustComment; }
@@ -147,22 +100,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => AdjustComment);
-                }
-            }
-        }
-        public bool? Deleted
-        {
-            get { return Entity?.Deleted; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Deleted, value))
-                    {
-                        Entity.Deleted = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Deleted);
                 }
             }
         }
@@ -334,27 +271,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region Private
-        private void OnInitialised()
-        {
-            // Convert.ToInt32 turns a null int? into 0, so a missing quantity or adjustment counts
-            // as zero. Example: Quantity 10 and AdjustROB -3 give 7; Quantity null and AdjustROB 5
-            // give 5.
-            ROBAfter = Convert.ToInt32(Quantity) + Convert.ToInt32(AdjustROB);
-
-            CreateValidations();
-        }
-        private void OnQuantityChanged()
-        {
-            // A Quantity change only refreshes the total; it does not trigger validation here.
-            ROBAfter = Convert.ToInt32(Quantity) + Convert.ToInt32(AdjustROB);
-        }
-        private void OnAdjustROBChanged()
-        {
-            ROBAfter = Convert.ToInt32(Quantity) + Convert.ToInt32(AdjustROB);
-            // Validation runs after the new total is stored, because the adjustment, reason and
-            // comment rules all depend on AdjustROB.
-            Validate();
-        }
         #endregion
 
 
@@ -471,131 +387,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => ValidateProjectRequired, ref _validateProjectRequired, value);
             }
         }
-        /// <summary>
-        /// Only set to fetch data for UPDATION.
-        /// </summary>
-        /// <param name="vesselId"></param>
-        public VesselInventoryLocationViewModel(VesselInventoryLocation entity, INavigationContext context, string vesselId, MaintenanceAttributeLookupViewModel selectedCondition, bool validateQuantity = false) :
-            this(entity, context, false)
-        {
-
-            SelectedCondition = selectedCondition;
-            // This is assigned after the chained constructor has registered the rules. It still
-            // takes effect because the rule lambdas read the field each time validation runs.
-            _validateQuantity = validateQuantity;
-            if (!_validateQuantity)
-            {
-                // Writes the entity field directly, so no dirty mark, no PropertyChanged and no
-                // ROBAfter update happen. ROBAfter already counted a null Quantity as 0, so the
-                // total does not change.
-                Entity.Quantity = Entity.Quantity ?? 0;
-            }
-            LocationLookup = new LocationLookupControlViewModel(this.NavigationContext, vesselId, selectedItem =>
-            {
-                // A cleared selection, or one without an entity, writes empty strings, so the
-                // location rule then reports a blank location.
-                PltId = selectedItem != null && selectedItem.Entity != null ? selectedItem.Entity.Identifier : string.Empty;
-                LocationName = selectedItem != null && selectedItem.Entity != null ? selectedItem.Entity.Description : string.Empty;
-                LocationHierarchy = selectedItem != null && selectedItem.Entity != null ? selectedItem.Entity.LongDescription : string.Empty;
-            });
-
-            if(_projectLookup == null)
-            {
-                // Assigned through the field, so no PropertyChanged is raised for ProjectLookup
-                // during construction.
-                _projectLookup = new MarineProjectLookupControlViewModel(this.NavigationContext, ProjectLookup_SelectedItemChanged, vesselId);
-
-            }
-            // A record that already has a PilId opens read-only.
-            if (!string.IsNullOrWhiteSpace(PilId))
-            {
-                IsReadOnly = true;
-            }
-            // Keep this call last. The chained constructor passed false for isStartMarkingDirty,
-            // so every assignment above happens before it.
-            SetStartMarkDirty();
-        }
-
-        private void ProjectLookup_SelectedItemChanged(ProjectLookupSearchResponseViewModel selectedItem)
-        {
-            PrjId = selectedItem?.ProjectId;
-            PrjDescription = selectedItem?.Description;
-        }
-
-
-        private void CreateValidations()
-        {
-
-            var locationPropertyName = PropertyName<VesselInventoryLocationViewModel>(x => x.LocationName);
-            // The location rule is added only when no rule is registered yet under that property
-            // name, so an existing one is kept. The other rules are added unconditionally.
-            if (!ValidationRules.ContainsKey(locationPropertyName))
-            {
-                AddPropertyValidation(() => LocationName, () => { return string.IsNullOrWhiteSpace(LocationName) ? "Location cannot be blank." : string.Empty; });
-            }
-                AddPropertyValidation(() => AdjustROB, () => { return ValidateAdjustStock(); });
-            // Current stock is checked only for rows without a PilId; rows that have one always
-            // pass.
-            AddPropertyValidation(() => Quantity, () => { return string.IsNullOrWhiteSpace(PilId) ? ValidateQuantity() : string.Empty; });
-            // Reason and comment are required only after SetValidateComments(true), and only while
-            // an adjustment is entered, including an adjustment of 0.
-            AddPropertyValidation(() => MlaIdComment, () => { return _validateComments && AdjustROB.HasValue && string.IsNullOrWhiteSpace(MlaIdComment) ? "Please select reason for adjustment." : string.Empty; });
-            AddPropertyValidation(() => AdjustComment, () => { return _validateComments && AdjustROB.HasValue && string.IsNullOrWhiteSpace(AdjustComment) ? "Please enter comments." : string.Empty; });
-           // A project is demanded only while ValidateProjectRequired is on, the chosen reason
-           // carries the project flag, and no project id is filled in.
-           AddPropertyValidation(() => PrjId, () => { return _validateProjectRequired && IsProjectRequired && string.IsNullOrWhiteSpace(PrjId) ? "Please select project." : string.Empty; });
-        }
-
-        private string ValidateQuantity()
-        {
-            // A null quantity always fails. Zero or negative values fail only when
-            // _validateQuantity is set; otherwise they pass.
-            if (Quantity == null)
-            {
-                return "Current Stock cannot be blank.";
-            }
-            else if (_validateQuantity && Quantity != null && Quantity <= 0)
-            {
-                return "Current Stock should be greater than zero.";
-            }
-            else
-            {
-                return string.Empty;
-            }
-        }
-
-        /// <summary>
-        /// Returns the bare member name, e.g. "LocationName". Value-type members such as Quantity
-        /// arrive wrapped in a Convert to object, so the unary operand is unwrapped; any other
-        /// expression shape throws.
-        /// </summary>
-        public static string PropertyName<T>(Expression<Func<T, object>> expression)
-        {
-            var memberExpression = expression.Body as MemberExpression;
-            if (memberExpression == null)
-            {
-                memberExpression = ((UnaryExpression)expression.Body).Operand as MemberExpression;
-            }
-            return memberExpression.Member.Name;
-        }
-
-        private string ValidateAdjustStock()
-        {
-            // Only an adjustment of exactly 0 is rejected here, and only when _validateQuantity is
-            // set. Negative adjustments go on to the total check.
-            if (_validateQuantity && AdjustROB != null && AdjustROB == 0)
-            {
-                return "Adjust stock should be greater than zero.";
-            }
-            else if (Convert.ToInt32(AdjustROB) + Convert.ToInt32(Quantity) < 0)
-            {
-                return "New Stock value cannot be negative.";
-            }
-            else
-            {
-                return string.Empty;
-            }
-        }
         #endregion
         /// <summary>
         /// Only sets the flag; the comment rules pick it up the next time validation runs.
@@ -614,18 +405,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 Set(() => LatestStocktakeHistory, ref _latestStocktakeHistory, value);
             }
-        }
-
-
-        public override void Cleanup()
-        {
-            if (ProjectLookup != null)
-            {
-                // The project lookup is cleaned up and released before the base cleanup runs.
-                ProjectLookup.Cleanup();
-                ProjectLookup = null;
-            }
-            base.Cleanup();
         }
     }
 }

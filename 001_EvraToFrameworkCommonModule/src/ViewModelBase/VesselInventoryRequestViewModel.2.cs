@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a part request for a vessel. Unlike the location model, it registers no validation
     /// rules and computes no derived values.
     /// </summary>
-    public class VesselInventoryRequestViewModel : BaseEntityWrapper<VesselInventoryRequest>
+    public partial class VesselInventoryRequestViewModel : BaseEntityWrapper<VesselInventoryRequest>
     {
         /// <summary>
         /// All setters here follow one pattern. Nothing happens without an entity, and the row is
@@ -168,27 +168,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PlateSheetNumber);
-                }
-            }
-        }
-
-        /// <summary>
-        /// RequestedQty is stored as given; nothing in this class rejects null, zero or negative
-        /// amounts.
-        /// </summary>
-        public int? RequestedQty
-        {
-            get { return Entity?.RequestedQty; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.RequestedQty, value))
-                    {
-                        Entity.RequestedQty = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RequestedQty);
                 }
             }
         }

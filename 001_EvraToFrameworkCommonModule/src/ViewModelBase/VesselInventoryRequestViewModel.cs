@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an inventory request so edits to the requested quantity mark it dirty. Setting
     /// RequestedQty does nothing while no entity is attached.
     /// </summary>
-    public class VesselInventoryRequestViewModel: BaseEntityWrapper<VesselInventoryRequest>
+    public partial class VesselInventoryRequestViewModel: BaseEntityWrapper<VesselInventoryRequest>
     {
         public int? RequestedQty
         {

@@ -16,21 +16,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// against the management service period, and reports ToDate edits through
     /// OnFleetToDateChanged.
     /// </summary>
-    public class VesselManageFleetDetailViewModel : BaseEntityWrapper<VesselManageFleetDetail>
+    public partial class VesselManageFleetDetailViewModel : BaseEntityWrapper<VesselManageFleetDetail>
     {
-        /// <summary>
-        /// Invoked with the new ToDate only after the entity's ToDate changes. Cleanup sets it to
-        /// null.
-        /// </summary>
-        public Action<DateTime?> OnFleetToDateChanged;
-        private bool _isToDateMandatory;
-        private DateTime? _serviceStartDate;
-        private DateTime? _serviceEndDate;
-        private bool _isCurrentFleet;
-
-        private string _startDateValidationMessage;
-        private string _endDateValidationMessage;
-        private bool _isStartDateEnabled;
 
         #region "Properties"
 
@@ -52,12 +39,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string WelnerenId { get { return Entity != null ? Entity.WelnerenId : null; } set { if (Entity != null) { if (!object.Equals(Entity.WelnerenId, value)) { Entity.WelnerenId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => WelnerenId); } } }
         public string VesId { get { return Entity != null ? Entity.VesId : null; } set { if (Entity != null) { if (!object.Equals(Entity.VesId, value)) { Entity.VesId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => VesId); } } }
         public string CoyId { get { return Entity != null ? Entity.CoyId : null; } set { if (Entity != null) { if (!object.Equals(Entity.CoyId, value)) { Entity.CoyId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => CoyId); } } }
-        public DateTime? FromDate { get { return Entity != null ? Entity.FromDate : (DateTime?)null; } set { if (Entity != null) { if (!object.Equals(Entity.FromDate, value)) { Entity.FromDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => FromDate); } } }
-        /// <summary>
-        /// OnToDateChanged runs only when the stored value differs. The property notification is
-        /// raised on every assignment while Entity is set.
-        /// </summary>
-        public DateTime? ToDate { get { return Entity != null ? Entity.ToDate : (DateTime?)null; } set { if (Entity != null) { if (!object.Equals(Entity.ToDate, value)) { Entity.ToDate = value; AddConditionalIsDirty(); OnToDateChanged(); } RaisePropertyChanged(() => ToDate); } } }
         #endregion
 
         #region "Constructors"
@@ -210,106 +191,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             IsStartDateEnabled = !FromDate.HasValue;
         }
 
-        /// <summary>
-        /// Sets the backing fields directly, so FromDate and ToDate are not overwritten and nothing
-        /// is marked dirty. Only the bound service-date properties refresh.
-        /// </summary>
-        public void SetServiceDates(DateTime? serviceStartDate, DateTime? serviceEndDate)
-        {
-            _serviceStartDate = serviceStartDate;
-            _serviceEndDate = serviceEndDate;
-            RaisePropertyChanged(() => ServiceStartDate);
-            RaisePropertyChanged(() => ServiceEndDate);
-        }
         #endregion
-
         #region "Private Methods"
-        /// <summary>
-        /// Copying the delegate to a local keeps the null check and the call on the same reference.
-        /// </summary>
-        private void RaiseOnFleetToDateChanged()
-        {
-            var handler = OnFleetToDateChanged;
-            if (handler != null)
-            {
-                handler(ToDate);
-            }
-        }
-
-        private void CreateValidationRules()
-        {
-            AddPropertyValidation(() => FromDate, () => ValidateValidFromDate());
-            AddPropertyValidation(() => ToDate, () => ValidateValidToDate());
-        }
-
-        /// <summary>
-        /// Rules run in a fixed order and only the first failure is returned. An empty string means
-        /// the date is valid. Equal dates fail, so a same-day from/to pair is rejected by both this
-        /// rule and the ToDate rule.
-        /// </summary>
-        private string ValidateValidFromDate()
-        {
-            if (FromDate == null)
-            {
-                return "Valid from date cannot be blank.";
-            }
-            // The comparison uses the full DateTime, time of day included. Two values on the same
-            // calendar day but at different times can therefore pass.
-            if (ToDate != null && FromDate >= ToDate)
-            {
-                return "Valid from date cannot be greater than or equal to valid to date.";
-            }
-            // The custom message is used only when it is not null or whitespace. Otherwise the
-            // default text is returned.
-            if (ServiceStartDate != null && FromDate < ServiceStartDate)
-            {
-                // Use the custom message if set; otherwise fall back to the default message.
-                return string.IsNullOrWhiteSpace(_startDateValidationMessage)
-                    ? "Valid from date cannot be less than management start date."
-                    : _startDateValidationMessage;
-            }
-            return string.Empty;
-        }
-
-
-        private string ValidateValidToDate()
-        {
-            // ToDate may be left empty unless IsToDateMandatory is set. The ordering and
-            // service-end checks then skip it.
-            if (IsToDateMandatory && ToDate == null)
-            {
-                return "Valid To date cannot be blank.";
-            }
-            if (ToDate != null && FromDate != null && ToDate <= FromDate)
-            {
-                return "Valid to date cannot be less than or equal to valid from date.";
-            }
-            // ToDate may equal ServiceEndDate. Only a ToDate later than the service end fails.
-            if (ServiceEndDate != null && ToDate != null && ServiceEndDate < ToDate)
-            {
-                // Use the custom message if set; otherwise fall back to the default message.
-                return string.IsNullOrWhiteSpace(_endDateValidationMessage)
-                    ? "Valid to date cannot be greater than management end date."
-                    : _endDateValidationMessage;
-            }
-            return string.Empty;
-        }
-
-        /// <summary>
-        /// Compares calendar days only, inclusive at both ends. A fleet starting today or ending
-        /// today counts as current. If FromDate is empty, IsCurrentFleet keeps its previous value.
-        /// </summary>
-        private void UpdateIsCurrentFleet()
-        {
-            if (FromDate != null && ToDate != null)
-            {
-                IsCurrentFleet = FromDate.Value.Date <= DateTime.Now.Date && ToDate.Value.Date >= DateTime.Now.Date;
-            }
-            else if (FromDate != null)
-            {
-                IsCurrentFleet = FromDate.Value.Date <= DateTime.Now.Date;
-            }
-        }
 
         #endregion
 

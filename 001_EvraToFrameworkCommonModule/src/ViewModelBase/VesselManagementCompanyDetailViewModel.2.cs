@@ -11,14 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// pattern as the machinery model: assignments are dropped when Entity is null, the record is
     /// marked dirty only on a real change, and PropertyChanged is raised on every assignment.
     /// </summary>
-    public class VesselManagementCompanyDetailViewModel : BaseEntityWrapper<VesselManagementCompanyDetail>
+    public partial class VesselManagementCompanyDetailViewModel : BaseEntityWrapper<VesselManagementCompanyDetail>
     {
+
         #region fields
-        /// <summary>
-        /// Holds the result of the last completed server check for AuxiliaryCode. The AuxiliaryCode
-        /// validation rule reads it.
-        /// </summary>
-        bool _isVccShortCodeDuplicate;
         #endregion
 
         #region Properties 
@@ -296,71 +292,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isVccShortCodeDuplicate; }
             // Set raises PropertyChanged only when the flag actually changes.
             set { this.Set(() => this.IsVccShortCodeDuplicate, ref _isVccShortCodeDuplicate, value); }
-        }
-
-        private async Task CheckShortCodeExist()
-        {
-            // A null or empty code skips the server call and leaves the flag as it was. The
-            // blank-code rule reports first in that case. Whitespace-only codes pass this test and
-            // are sent to the server.
-            if(string.IsNullOrEmpty(AuxiliaryCode))
-            {
-                return;
-            }
-            this.AddIsBusy();
-            // A fresh token is created for each request, after the current one is released.
-            this.ReleaseCurrentCancelationToken();
-            var token = this.CreateCurrentCancelationToken();
-            try
-            {
-                // A cancelled request leaves the flag unchanged. The alert and re-validation below
-                // still run on that earlier value.
-                IsVccShortCodeDuplicate = await VMService.DataService.AccountsServiceCoreAPI.CheckVesselShortNameExist(AuxiliaryCode, token);
-            }
-            catch (OperationCanceledException)
-            {
-            }
-            finally
-            {
-                // The busy count is released in finally, so the busy state ends on cancellation or
-                // any other exception.
-                this.RemoveIsBusy();
-            }
-
-            if (IsVccShortCodeDuplicate)
-            {
-                VMService.DialogService.Alert("AUX code already exists.");
-            }
-
-            // Re-validates only when IsValidated is set, so the AuxiliaryCode message picks up the
-            // new flag.
-            if (IsValidated)
-                Validate();
-        }
-
-        /// <summary>
-        /// No constructor here calls this, so the rules exist only after the owner calls it. Each
-        /// rule returns string.Empty to mean no error.
-        /// </summary>
-        public void CreateValidations()
-        {
-            this.AddPropertyValidation(() => this.CompanyName,
-                () => string.IsNullOrWhiteSpace(this.CompanyName) ? "Company name cannot be blank" : string.Empty);
-           
-            this.AddPropertyValidation(() => this.CountryID,
-               () => string.IsNullOrWhiteSpace(this.CountryID) ? "Country cannot be blank." : string.Empty);
-
-            // Checks run in order and the first match wins: blank, then duplicate, then length.
-            // For example, "AB" not flagged as duplicate gives the minimum-length message. "  "
-            // gives the blank message. " AB" passes the length check because spaces count.
-            this.AddPropertyValidation(() => this.AuxiliaryCode,
-                () => string.IsNullOrWhiteSpace(this.AuxiliaryCode) ? "AUX code cannot be blank." :
-                this.IsVccShortCodeDuplicate ? "AUX code already exists." :
-                this.AuxiliaryCode?.Length < 3 ? "AUX code should be of minimum 3 characters." : string.Empty);
-
-
-            this.AddPropertyValidation(() => this.CurrencyId,
-               () => string.IsNullOrWhiteSpace(this.CurrencyId) ? "Currency cannot be blank." : string.Empty);
         }
         #endregion
     }

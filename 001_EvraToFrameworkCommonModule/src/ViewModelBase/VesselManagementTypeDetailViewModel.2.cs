@@ -20,20 +20,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a VesselManagementTypeDetail for editing. Owner and client company details are loaded
     /// on demand, per label, through GetCompanyDetailCommand and kept in four slots.
     /// </summary>
-    public class VesselManagementTypeDetailViewModel : BaseEntityWrapper<VesselManagementTypeDetail>
+    public partial class VesselManagementTypeDetailViewModel : BaseEntityWrapper<VesselManagementTypeDetail>
     {
+
         #region Fields
-
         #region Command
-        private RelayCommand _openAttachmentsCommand = null;
         #endregion
-
         #region Get Company specific
-        private RelayCommand<string> _getCompanyDetailCommand;
-        private CompanyEntityDetailsViewModel _vesselOwner;
-        private CompanyEntityDetailsViewModel _vesselRegisteredOwner;
-        private CompanyEntityDetailsViewModel _companyGroupEffectiveClient;
-        private CompanyEntityDetailsViewModel _vesselBeneficiaryOwner;
         #endregion
 
         #endregion
@@ -93,41 +86,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => AccountingCompanyId);
-                }
-            }
-        }
-
-        public DateTime? ManagementStartDate
-        {
-            get => Entity?.ManagementStartDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ManagementStartDate, value))
-                    {
-                        Entity.ManagementStartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ManagementStartDate);
-                }
-            }
-        }
-
-        public DateTime? ManagementEndDate
-        {
-            get => Entity?.ManagementEndDate;
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ManagementEndDate, value))
-                    {
-                        Entity.ManagementEndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ManagementEndDate);
                 }
             }
         }
@@ -355,16 +313,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnOwnerNameChanging(ref string value) { }
         private void OnOwnerIdChanged() { }
         private void OnOwnerIdChanging(ref string value) { }
+
         #endregion
-
         #region Public Functions
-
         #region Commands
-        /// <summary>
-        /// Each command is created on first access and then reused.
-        /// </summary>
-        public RelayCommand OpenAttachmentsCommand => _openAttachmentsCommand ?? (_openAttachmentsCommand = new RelayCommand(OpenAttachments));
-        public RelayCommand<string> GetCompanyDetailCommand => _getCompanyDetailCommand ?? (_getCompanyDetailCommand = new RelayCommand<string>(GetCompanyDetail));
         #endregion
 
         #region Other Public Members
@@ -415,168 +367,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Set(() => VesselBeneficiaryOwner, ref _vesselBeneficiaryOwner, value);
             }
         }
-        #endregion
-        #endregion
 
         #endregion
-
+        #endregion
+        #endregion
         #region Commands Implementation
-
         #region Private Helpers
-        /// <summary>
-        /// ParentId comes from the base ID. SourceId repeats VesselManagementId, which
-        /// GetAttachmentParameters also sends as its own SourceId.
-        /// </summary>
-        private void OpenAttachments()
-        {
-            var arguments = new Dictionary<string, object>
-            {
-                { "ParentId", ID},
-                { "SourceId", VesselManagementId },
-                { "AttachmentParameters", GetAttachmentParameters()}
-            };
-            VMService.ModuleNavigationService.Common.NavigateViewAttachmentsDialog(NavigationContext, arguments);
-        }
-        /// <summary>
-        /// The add, edit and delete ids here equal the key CanUpdate checks, and the view id equals
-        /// the key CanView checks. Change them together, or the ids the dialog is given and its
-        /// permission callbacks will refer to different keys.
-        /// </summary>
-        private AttachmentParameters GetAttachmentParameters()
-        {
-            return new AttachmentParameters
-            {
-                IsFinalSave = false,
-                DocumentSubModule = SubModule.VesselManagementInformation,
-                Category = DocumentCategory.ManagementType,
-                DctId = EnumsHelper.GetKeyValue(DocumentCategoryType.Vessel),
-                SourceId = VesselManagementId,
-                IsLinkButtonVisible = false,
-                AddAttachmentSecurityId = "633F1FFD-FAA6-4163-A9F9-80043C364BA6",
-                EditAttachmentSecurityId = "633F1FFD-FAA6-4163-A9F9-80043C364BA6",
-                DeleteAttachmentSecurityId = "633F1FFD-FAA6-4163-A9F9-80043C364BA6",
-                ViewAttachmentSecurityId = "4093A581-F7BB-469F-A5CD-2A7035A6062E",
-                ModuleName = "Vessel",
-                CanAddFunc = CanUpdate,
-                CanEditFunc = CanUpdate,
-                CanDeleteFunc = CanUpdate,
-                CanViewFunc = CanView,
-                EtxId = "GLAS00000187"
-            };
-        }
-        /// <summary>
-        /// The permission is read on every call and the argument is ignored. Nothing is cached
-        /// here.
-        /// </summary>
-        private bool CanUpdate(object arg)
-        {
-            return VMService.ModuleService.GetSecurityKey("Vessel", "633F1FFD-FAA6-4163-A9F9-80043C364BA6").Permission;
-        }
-        private bool CanView(object arg)
-        {
-            return VMService.ModuleService.GetSecurityKey("Vessel", "4093A581-F7BB-469F-A5CD-2A7035A6062E").Permission;
-        }
-
-        private void GetCompanyDetail(string selectedOwnerType)
-        {
-            // Details load only for one of the four exact, case-sensitive labels "Owner",
-            // "Beneficiary Owner", "Registered Owner" and "Effective Group Client", and only while
-            // that label's slot is still null. Once a slot is filled it is not reloaded here, even
-            // if the matching id changes later. Any other label, or a null or blank one, does
-            // nothing.
-            if (!string.IsNullOrWhiteSpace(selectedOwnerType) && ((selectedOwnerType.Equals("Owner") && VesselOwner == null) || (selectedOwnerType.Equals("Beneficiary Owner") && VesselBeneficiaryOwner == null) || (selectedOwnerType.Equals("Registered Owner") && VesselRegisteredOwner == null) || (selectedOwnerType.Equals("Effective Group Client") && CompanyGroupEffectiveClient == null)))
-                GetCompanyDetailById(selectedOwnerType);
-        }
-
-        private async Task GetCompanyDetailById(string selectedOwnerType)
-        {
-            // Busy is added before anything can throw and removed in the finally block, so the
-            // busy count stays balanced when the load succeeds, fails or is cancelled.
-            AddIsBusy();
-            // The previous token is released before a new one is created, so this request works
-            // with the token that is current at its start.
-            ReleaseCurrentCancelationToken();
-            var cancelToken = CreateCurrentCancelationToken();
-
-            string companyId = null;
-            CompanyEntityDetails company = null;
-
-            if (!string.IsNullOrWhiteSpace(selectedOwnerType))
-            {
-                companyId = GetSelectedCompanyType(selectedOwnerType);
-            }
-
-            // A cancelled load is swallowed and leaves company null, so no slot is assigned. Any
-            // other exception still passes through the finally block before leaving.
-            try
-            {
-                // A blank id, or a label GetSelectedCompanyType does not recognise, skips the
-                // service call entirely.
-                if (!string.IsNullOrWhiteSpace(companyId))
-                {
-                    company = await VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(companyId, cancelToken);
-                }
-            }
-            catch (OperationCanceledException)
-            {
-            }
-            finally
-            {
-                RemoveIsBusy();
-            }
-
-            // The result goes to the slot for the label. This chain, the null check in
-            // GetCompanyDetail and GetSelectedCompanyType must all use the same four strings, or a
-            // load is skipped or its result dropped.
-            if (company != null)
-            {
-                if (selectedOwnerType.Equals("Owner"))
-                {
-                    VesselOwner = new CompanyEntityDetailsViewModel(company, NavigationContext);
-                }
-                else if (selectedOwnerType.Equals("Beneficiary Owner"))
-                {
-                    VesselBeneficiaryOwner = new CompanyEntityDetailsViewModel(company, NavigationContext);
-                }
-                else if (selectedOwnerType.Equals("Registered Owner"))
-                {
-                    VesselRegisteredOwner = new CompanyEntityDetailsViewModel(company, NavigationContext);
-                }
-                else if (selectedOwnerType.Equals("Effective Group Client"))
-                {
-                    CompanyGroupEffectiveClient = new CompanyEntityDetailsViewModel(company, NavigationContext);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Maps a label to the matching id property. Returns null for an unknown label, and also
-        /// when Entity is null, since the id getters read through Entity?.
-        /// </summary>
-        private string GetSelectedCompanyType(string selectedOwnerType)
-        {
-            if (!string.IsNullOrWhiteSpace(selectedOwnerType))
-            {
-                if (selectedOwnerType.Equals("Owner"))
-                {
-                    return OwnerId;
-                }
-                else if (selectedOwnerType.Equals("Beneficiary Owner"))
-                {
-                    return BeneficiaryOwnerId;
-                }
-                else if (selectedOwnerType.Equals("Registered Owner"))
-                {
-                    return RegisteredOwnerId;
-                }
-                else if (selectedOwnerType.Equals("Effective Group Client"))
-                {
-                    return EffectiveGroupClientId;
-                }
-            }
-
-            return null;
-        }
         #endregion
 
         #endregion

@@ -10,13 +10,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a VesselManagementType and adds IsManagementTypeEnabled, derived from
     /// NeedElevatedAccess and the elevated security key.
     /// </summary>
-    public class VesselManagementTypeViewModel
+    public partial class VesselManagementTypeViewModel
         : BaseEntityWrapper<VesselManagementType>
     {
-        #region Fields
 
+        #region Fields
         #region Private Variables
-        private bool _isManagementTypeEnabled;
         #endregion
 
         #endregion
@@ -63,23 +62,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int? Sequence
-        {
-            get => Entity?.Sequence;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.Sequence, value))
-                    {
-                        Entity.Sequence = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Sequence);
-                }
-            }
-        }
-
         public bool ApplicableForGeneratingCompany
         {
             get => Entity?.ApplicableForGeneratingCompany ?? default(bool);
@@ -114,60 +96,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => NeedElevatedAccess);
-                }
-            }
-        }
-
-        /// <summary>
-        /// With no Entity, these nullable flags read null, while the bool flags above read false.
-        /// </summary>
-        public bool? ClientDetailsMandatory
-        {
-            get => Entity?.ClientDetailsMandatory ?? default(bool?);
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ClientDetailsMandatory, value))
-                    {
-                        Entity.ClientDetailsMandatory = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ClientDetailsMandatory);
-                }
-            }
-        }
-
-        public bool? TechOffMandatory
-        {
-            get => Entity?.TechOffMandatory ?? default(bool?);
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.TechOffMandatory, value))
-                    {
-                        Entity.TechOffMandatory = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TechOffMandatory);
-                }
-            }
-        }
-
-        public bool? TechFleetMandatory
-        {
-            get => Entity?.TechFleetMandatory ?? default(bool?);
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.TechFleetMandatory, value))
-                    {
-                        Entity.TechFleetMandatory = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TechFleetMandatory);
                 }
             }
         }
@@ -210,21 +138,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public VesselManagementTypeViewModel()
         {
-        }
-
-        /// <summary>
-        /// on intialised function
-        /// </summary>
-        private void OnInitialised()
-        {
-            // Entity must be non-null here. The type is enabled when NeedElevatedAccess is false,
-            // or when it is true and the user holds the key. For example, true without the key
-            // gives false, and false gives true whatever the key. The key is only read when
-            // NeedElevatedAccess is true.
-            if (Entity.NeedElevatedAccess == true && VMService.ModuleService.GetSecurityKey("Vessel", "395FA9B4-197E-4A96-812C-01A375FAADE8").Permission)
-                IsManagementTypeEnabled = true;
-            else
-                IsManagementTypeEnabled = Entity.NeedElevatedAccess == false;
         }
 
         /// <summary>

@@ -18,13 +18,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Entity. It marks the wrapper dirty only when the value really changes, but raises the change
     /// notification on every write.
     /// </summary>
-    public class VesselNonTradingPeriodDetailViewModel : BaseEntityWrapper<VesselNonTradingPeriodDetail>
+    public partial class VesselNonTradingPeriodDetailViewModel : BaseEntityWrapper<VesselNonTradingPeriodDetail>
     {
-        private string _status;
-        /// <summary>
-        /// Switches the validation rules between editing a period and deactivating it.
-        /// </summary>
-        private bool _isDeactivateAndClose = default;
 
         #region Properties
         public string VdiId
@@ -87,72 +82,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime? EstimatedStartDate
-        {
-            get
-            {
-                return Entity?.EstimatedStartDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // The value is normalised before the equality check. So picking the same local
-                    // day again at another time does not mark the entity dirty.
-                    OnEstimatedStartDateChanging(ref value);
-                    if (!Equals(Entity.EstimatedStartDate, value))
-                    {
-                        Entity.EstimatedStartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.EstimatedStartDate);
-                }
-            }
-        }
-
-        public DateTime? EstimatedEndDate
-        {
-            get
-            {
-                return Entity?.EstimatedEndDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Same order as the start date: normalise first, then compare, so a time-only
-                    // change on a local value is not a change.
-                    OnEstimatedEndDateChanging(ref value);
-                    if (!Equals(Entity.EstimatedEndDate, value))
-                    {
-                        Entity.EstimatedEndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.EstimatedEndDate);
-                }
-            }
-        }
-
-        public int? MaxPostponementDays
-        {
-            get
-            {
-                return Entity?.MaxPostponementDays;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.MaxPostponementDays, value))
-                    {
-                        Entity.MaxPostponementDays = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.MaxPostponementDays);
-                }
-            }
-        }
-
         public bool IsActive
         {
             get
@@ -190,26 +119,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.UpdatedBy);
-                }
-            }
-        }
-
-        public DateTime? UpdatedOn
-        {
-            get
-            {
-                return Entity?.UpdatedOn;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.UpdatedOn, value))
-                    {
-                        Entity.UpdatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.UpdatedOn);
                 }
             }
         }
@@ -360,40 +269,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselNonTradingPeriodDetailViewModel()
         {}
 
-        private void OnInitialised()
-        {
-            // Status is set here from IsActive only when the object is built. The IsActive setter
-            // does not refresh it.
-            Status = Entity.IsActive ? "Activated" : "Deactivated";
-            // Runs after the base constructor, so the rules read an Entity that is already
-            // wrapped.
-            CreateValidations();
-        }
         #endregion
-
         #region mutator
-        /// <summary>
-        /// Only Local-kind values are changed: the time of day is dropped and the kind becomes
-        /// Unspecified, so 14:30 local becomes midnight of the same day. Utc and Unspecified values
-        /// pass through with their time intact.
-        /// </summary>
-        private void OnEstimatedStartDateChanging(ref DateTime? value)
-        {
-            if (value.HasValue)
-            {
-                if (value.Value.Kind == DateTimeKind.Local)
-                    value = DateTime.SpecifyKind(value.Value.Date, DateTimeKind.Unspecified);
-            }
-        }
-
-        private void OnEstimatedEndDateChanging(ref DateTime? value)
-        {
-            if (value.HasValue)
-            {
-                if (value.Value.Kind == DateTimeKind.Local)
-                    value = DateTime.SpecifyKind(value.Value.Date, DateTimeKind.Unspecified);
-            }
-        }
         #endregion
 
         #region Public Members
@@ -422,17 +299,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>Asynchronously saves the specified entity.</summary>
-        /// <param name="entity">The entity to save.</param>
-        /// <param name="token">The cancellation token.</param>
-        protected async override Task<UpdateResponse<VesselNonTradingPeriodDetail>> ExecuteSave(VesselNonTradingPeriodDetail entity, CancellationToken token)
-        {
-            // The service response is returned unchanged, so the base class decides how to report
-            // success or failure.
-            UpdateResponse<VesselNonTradingPeriodDetail> status = await VMService.DataService.VesselServiceCoreAPI.SaveVesselNonTradingPeriodDetail(entity, true, token);
-            return status;
-        }
-
         /// <summary>
         /// Shown after a newly created period is saved. GetSuccessSaveMessage covers updates to an
         /// existing one.
@@ -445,47 +311,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         protected override string GetSuccessSaveMessage(VesselNonTradingPeriodDetail entity)
         {
             return EvraTo.Framework.Common.LangResources.Messages.NonTradingPeriodUpdateMessage;
-        }
-
-        /// <summary>
-        /// Which fields are required depends on IsDeactivateAndClose. When it is false, the start
-        /// date and max postponement days are required. When it is true, only the end date is
-        /// checked. An empty string means the rule passes.
-        /// </summary>
-        private void CreateValidations()
-        {
-            AddPropertyValidation(() => this.EstimatedStartDate, () => 
-            {
-                if (!IsDeactivateAndClose)
-                {
-                    if (EstimatedStartDate == null )
-                        return Messages.PostponeStartDateBlankMessage;
-                }
-                return string.Empty;
-            });
-            AddPropertyValidation(() => this.EstimatedEndDate, () => 
-            {
-                if (IsDeactivateAndClose)
-                {
-                    if (EstimatedEndDate == null)
-                        return Messages.PostponeEndDateBlankMessage;
-
-                    // If EstimatedStartDate is null, the lifted comparison is false and no
-                    // ordering error is raised. An end date equal to the start date passes.
-                    if(EstimatedEndDate < EstimatedStartDate)
-                        return Messages.PostponeEndDateBeforeStartDateMessage;
-                }
-                return string.Empty;
-            });
-            AddPropertyValidation(() => this.MaxPostponementDays, () => 
-            {
-                if (!IsDeactivateAndClose)
-                {
-                    if (MaxPostponementDays == null)
-                        return Messages.MaxPostponeDaysBlankMessage;
-                }
-                return string.Empty;
-            });
         }
         #endregion
     }

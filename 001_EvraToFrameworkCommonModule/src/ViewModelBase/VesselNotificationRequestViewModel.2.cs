@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a notification request record. Each setter writes through to the record and marks it
     /// dirty only when the value really changes.
     /// </summary>
-    public class VesselNotificationRequestViewModel : BaseEntityWrapper<VesselNotificationRequest>
+    public partial class VesselNotificationRequestViewModel : BaseEntityWrapper<VesselNotificationRequest>
     {
         public string VesselId
         {
@@ -33,51 +33,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // This is raised even when the value was equal, so bindings refresh without
                     // the record being marked dirty.
                     this.RaisePropertyChanged(() => this.VesselId);
-                }
-            }
-        }
-
-        public DateTime StartDate
-        {
-            get
-            {
-                // The property is not nullable, so with no record wrapped it reads as
-                // DateTime.MinValue rather than null.
-                return this.Entity?.StartDate ?? default(DateTime);
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // DateTime equality compares ticks only. A value that differs just in Kind
-                    // leaves the stored date as it was and the record clean.
-                    if (!Equals(this.Entity.StartDate, value))
-                    {
-                        this.Entity.StartDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.StartDate);
-                }
-            }
-        }
-        public DateTime EndDate
-        {
-            get
-            {
-                return this.Entity?.EndDate ?? default(DateTime);
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.EndDate, value))
-                    {
-                        this.Entity.EndDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.EndDate);
                 }
             }
         }

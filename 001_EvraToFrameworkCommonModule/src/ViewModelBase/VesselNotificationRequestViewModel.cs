@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a notice request record; reads give default values while no record is attached, and
     /// writes are then dropped without any change notification.
     /// </summary>
-    public class VesselNotificationRequestViewModel : BaseEntityWrapper<VesselNotificationRequest>
+    public partial class VesselNotificationRequestViewModel : BaseEntityWrapper<VesselNotificationRequest>
     {
         public DateTime StartDate
         {

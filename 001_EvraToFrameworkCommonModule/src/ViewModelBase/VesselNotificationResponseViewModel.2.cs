@@ -10,31 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a notification response record. Setters forward to it and mark it dirty only when the
     /// value differs.
     /// </summary>
-    public class VesselNotificationResponseViewModel : BaseEntityWrapper<VesselNotificationResponse>
+    public partial class VesselNotificationResponseViewModel : BaseEntityWrapper<VesselNotificationResponse>
     {
-        public DateTime ArrivalDate
-        {
-            get
-            {
-                // With no record wrapped this reads as DateTime.MinValue rather than null.
-                return this.Entity?.ArrivalDate ?? default(DateTime);
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Equality compares ticks only. Changing just the Kind of the date neither
-                    // updates the record nor marks it dirty.
-                    if (!Equals(this.Entity.ArrivalDate, value))
-                    {
-                        this.Entity.ArrivalDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.ArrivalDate);
-                }
-            }
-        }
         public string Port
         {
             get

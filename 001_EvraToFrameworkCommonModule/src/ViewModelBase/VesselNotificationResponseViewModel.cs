@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps a notice response record; with no record attached, reads return default(DateTime) and
 	/// writes are ignored.
 	/// </summary>
-	public class VesselNotificationResponseViewModel : BaseEntityWrapper<VesselNotificationResponse>
+	public partial class VesselNotificationResponseViewModel : BaseEntityWrapper<VesselNotificationResponse>
 	{
         public DateTime ArrivalDate
         {

@@ -9,15 +9,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a vessel office type record and adds a selection flag that lives only on the view
     /// model. Selecting never writes to the record or marks it dirty.
     /// </summary>
-    public class VesselOfficeTypeEntityDetailsViewModel : BaseEntityWrapper<VesselOfficeTypeEntityDetails>
+    public partial class VesselOfficeTypeEntityDetailsViewModel : BaseEntityWrapper<VesselOfficeTypeEntityDetails>
     {
-
-        /// <summary>
-        /// This is a public field, so any assignment replaces the previous handler. It may be null,
-        /// which is why it is checked before each call.
-        /// </summary>
-        public Action RaiseSelectionChange;
-        private bool _isSelected;
         public bool IsSelected
         {
             get
@@ -62,28 +55,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public bool? VotDeleted
-        {
-            get
-            {
-                return this.Entity?.VotDeleted;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // For nullable flags, null equals null but differs from false. Clearing a
-                    // false value to null therefore marks the record dirty.
-                    if (!Equals(this.Entity.VotDeleted, value))
-                    {
-                        this.Entity.VotDeleted = value;
-                        this.AddConditionalIsDirty();
-                    }
-					
-                    this.RaisePropertyChanged(() => this.VotDeleted);
-                }
-            }
-        }
         public string VotDesc
         {
             get
@@ -124,46 +95,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public bool? VotPrimary
-        {
-            get
-            {
-                return this.Entity?.VotPrimary;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.VotPrimary, value))
-                    {
-                        this.Entity.VotPrimary = value;
-                        this.AddConditionalIsDirty();
-                    }
-					
-                    this.RaisePropertyChanged(() => this.VotPrimary);
-                }
-            }
-        }
-        public int? VotSequence
-        {
-            get
-            {
-                return this.Entity?.VotSequence;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.VotSequence, value))
-                    {
-                        this.Entity.VotSequence = value;
-                        this.AddConditionalIsDirty();
-                    }
-					
-                    this.RaisePropertyChanged(() => this.VotSequence);
-                }
-            }
-        }
         public string VotUpdateBy
         {
             get
@@ -181,29 +112,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 					
                     this.RaisePropertyChanged(() => this.VotUpdateBy);
-                }
-            }
-        }
-        public DateTime VotUpdatedOn
-        {
-            get
-            {
-                // With no record wrapped this reads as DateTime.MinValue.
-                return this.Entity?.VotUpdatedOn ?? default(DateTime);
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // DateTime equality ignores Kind, so a value differing only in Kind is not
-                    // stored.
-                    if (!Equals(this.Entity.VotUpdatedOn, value))
-                    {
-                        this.Entity.VotUpdatedOn = value;
-                        this.AddConditionalIsDirty();
-                    }
-					
-                    this.RaisePropertyChanged(() => this.VotUpdatedOn);
                 }
             }
         }

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an office type link record. RaiseSelectionChange is a public field the owner can
     /// assign; this type never invokes it.
     /// </summary>
-    public class VesselOfficeTypeEntityDetailsViewModel : BaseEntityWrapper<VesselOfficeTypeEntityDetails>
+    public partial class VesselOfficeTypeEntityDetailsViewModel : BaseEntityWrapper<VesselOfficeTypeEntityDetails>
     {
         public Action RaiseSelectionChange;
         private bool _isSelected;

@@ -7,12 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
     /// Wraps a VesselOfficeTypeEntity for editing. With no entity attached, every property reads as
     /// its type default and every setter does nothing.
     /// </summary>
-    public class VesselOfficeTypeEntityViewModel : BaseEntityWrapper<VesselOfficeTypeEntity> {
-		/// <summary>
-		/// Invoked only when IsSelected really changes. Null means nobody is listening.
-		/// </summary>
-		public Action RaiseSelectionChange;
-		bool _isSelected;
+    public partial class VesselOfficeTypeEntityViewModel : BaseEntityWrapper<VesselOfficeTypeEntity> {
 		public bool IsSelected {
 			get { return _isSelected; }
 			// Set returns false when the new value equals the old one, so assigning the same value
@@ -44,51 +39,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
 			}
 		}
 		
-		/// <summary>
-		/// Not nullable, so with no entity this reads as DateTime.MinValue rather than null.
-		/// </summary>
-		public DateTime UpdatedOn { get { return Entity != null ? Entity.VotUpdatedOn : default(DateTime); }
-			set {
-				if (Entity != null) {
-					OnVotUpdatedOnChanging(ref value);
-					if (!object.Equals(Entity.VotUpdatedOn, value)) {
-						Entity.VotUpdatedOn = value;
-						AddIsDirty();
-						OnVotUpdatedOnChanged();
-					}
-					RaisePropertyChanged(() => UpdatedOn);
-				}
-			}
-		}
-		
-		public bool? VotDeleted { get { return Entity != null ? Entity.VotDeleted : default(bool?); }
-			set {
-				if (Entity != null) {
-					OnVotDeletedChanging(ref value);
-					if (!object.Equals(Entity.VotDeleted, value)) {
-						Entity.VotDeleted = value;
-						AddIsDirty();
-						OnVotDeletedChanged();
-					}
-					RaisePropertyChanged(() => VotDeleted);
-				}
-			}
-		}
-		
-		public bool? VotPrimary { get { return Entity != null ? Entity.VotPrimary : default(bool?); }
-			set {
-				if (Entity != null) {
-					OnVotPrimaryChanging(ref value);
-					if (!object.Equals(Entity.VotPrimary, value)) {
-						Entity.VotPrimary = value;
-						AddIsDirty();
-						OnVotPrimaryChanged();
-					}
-					RaisePropertyChanged(() => VotPrimary);
-				}
-			}
-		}
-		
 		public string VotDesc { get { return Entity != null ? Entity.VotDesc : default(string); }
 			set {
 				if (Entity != null) {
@@ -113,20 +63,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
 						OnVotIdChanged();
 					}
 					RaisePropertyChanged(() => VotId);
-				}
-			}
-		}
-		
-		public int? VotSequence { get { return Entity != null ? Entity.VotSequence : default(int?); }
-			set {
-				if (Entity != null) {
-					OnVotSequenceChanging(ref value);
-					if (!object.Equals(Entity.VotSequence, value)) {
-						Entity.VotSequence = value;
-						AddIsDirty();
-						OnVotSequenceChanged();
-					}
-					RaisePropertyChanged(() => VotSequence);
 				}
 			}
 		}

@@ -15,10 +15,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps a vessel oil capacity record. The two alert flags at the end are kept on the view
 	/// model only and never mark the record dirty.
 	/// </summary>
-	public class VesselOilCapacityViewModel : BaseEntityWrapper<VesselOilCapacity>
+	public partial class VesselOilCapacityViewModel : BaseEntityWrapper<VesselOilCapacity>
 	{
-        private bool? _isOilTypeAlert;
-        private bool _bunkerOilLabelTypeMandatory;
 
         public string VesselId
         {
@@ -38,50 +36,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 					
                     this.RaisePropertyChanged(() => this.VesselId);
-                }
-            }
-        }
-        public decimal? Volume
-        {
-            get
-            {
-                return this.Entity?.Volume;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Decimal equality is numeric, so setting 1.00 over 1.0 is no change. The
-                    // record keeps 1.0 and stays clean.
-                    if (!Equals(this.Entity.Volume, value))
-                    {
-                        this.Entity.Volume = value;
-                        this.AddConditionalIsDirty();
-                    }
-					
-                    this.RaisePropertyChanged(() => this.Volume);
-                }
-            }
-        }
-        public decimal? Weight
-        {
-            get
-            {
-                return this.Entity?.Weight;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // The same numeric comparison applies here: 5.50 over 5.5 is neither stored
-                    // nor marked dirty.
-                    if (!Equals(this.Entity.Weight, value))
-                    {
-                        this.Entity.Weight = value;
-                        this.AddConditionalIsDirty();
-                    }
-					
-                    this.RaisePropertyChanged(() => this.Weight);
                 }
             }
         }

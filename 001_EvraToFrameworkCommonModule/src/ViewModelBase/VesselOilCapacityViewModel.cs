@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps an oil tank capacity record; volume and weight stay nullable so an unknown amount
     /// differs from zero.
     /// </summary>
-    public class VesselOilCapacityViewModel : BaseEntityWrapper<VesselOilCapacity>
+    public partial class VesselOilCapacityViewModel : BaseEntityWrapper<VesselOilCapacity>
     {
         private bool? _isOilTypeAlert;
         private bool _bunkerOilLabelTypeMandatory;

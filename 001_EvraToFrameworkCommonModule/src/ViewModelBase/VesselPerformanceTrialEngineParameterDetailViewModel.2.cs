@@ -9,29 +9,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// is stored exactly as given. With no DTO attached, reads return defaults and writes do
     /// nothing.
     /// </summary>
-    public class VesselPerformanceTrialEngineParameterDetailViewModel : BaseEntityWrapper<VesselPerformanceTrialEngineParameterDetail>
+    public partial class VesselPerformanceTrialEngineParameterDetailViewModel : BaseEntityWrapper<VesselPerformanceTrialEngineParameterDetail>
     {
+
         #region Properties
-        /// <summary>
-        /// object.Equals treats null and null as equal, so re-setting an unset flag does not mark
-        /// the row dirty.
-        /// </summary>
-        public bool? Deleted
-        {
-            get { return Entity != null ? Entity.Deleted : default(bool?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Deleted, value))
-                    {
-                        Entity.Deleted = value;
-                        AddIsDirty();
-                    }
-                    RaisePropertyChanged(() => Deleted);
-                }
-            }
-        }
 
         public string EpdId
         {
@@ -63,48 +44,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddIsDirty();
                     }
                     RaisePropertyChanged(() => LpdId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Null and 0 are different values here: setting 0 over null counts as a change and marks
-        /// the row dirty.
-        /// </summary>
-        public int? ParameterCount
-        {
-            get { return Entity != null ? Entity.ParameterCount : default(int?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ParameterCount, value))
-                    {
-                        Entity.ParameterCount = value;
-                        AddIsDirty();
-                    }
-                    RaisePropertyChanged(() => ParameterCount);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Boxed decimals compare by numeric value, so setting 1.00 over a stored 1.0 counts as no
-        /// change and leaves the row clean.
-        /// </summary>
-        public decimal? ParameterValue
-        {
-            get { return Entity != null ? Entity.ParameterValue : default(decimal?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ParameterValue, value))
-                    {
-                        Entity.ParameterValue = value;
-                        AddIsDirty();
-                    }
-                    RaisePropertyChanged(() => ParameterValue);
                 }
             }
         }

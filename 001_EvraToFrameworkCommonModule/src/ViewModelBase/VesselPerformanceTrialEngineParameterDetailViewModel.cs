@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a trial engine parameter DTO; unlike the entity wrappers it has no changing or changed
     /// hooks, so values are stored exactly as given.
     /// </summary>
-    public class VesselPerformanceTrialEngineParameterDetailViewModel : BaseEntityWrapper<VesselPerformanceTrialEngineParameterDetail>
+    public partial class VesselPerformanceTrialEngineParameterDetailViewModel : BaseEntityWrapper<VesselPerformanceTrialEngineParameterDetail>
     {
         public Nullable<bool> Deleted
         {

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// <summary>
 	/// Generated helper view model for the <see cref="EvraTo.Contracts.Custom.Vessel.VesselPositionLookup"/> entity.
 	/// </summary>
-	public class VesselPositionLookupViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.Vessel.VesselPositionLookup>
+	public partial class VesselPositionLookupViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.Vessel.VesselPositionLookup>
 	{
 		#region ViewModelPropertiesHelpers
 
@@ -76,23 +76,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => PortId);
-				}
-			}
-		}
-
-		public DateTime PositionDate
-		{
-			get { return Entity != null ? Entity.PositionDate : default(DateTime); }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!Object.Equals(Entity.PositionDate, value))
-					{
-						Entity.PositionDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => PositionDate);
 				}
 			}
 		}
@@ -165,23 +148,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 
-		public DateTime? FromDate
-		{
-			get { return Entity != null ? Entity.FromDate : default(DateTime?); }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!Object.Equals(Entity.FromDate, value))
-					{
-						Entity.FromDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => FromDate);
-				}
-			}
-		}
-
 		public bool HasPortAlert
 		{
 			get { return Entity != null ? Entity.HasPortAlert : default(bool); }
@@ -212,23 +178,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => ToStatus);
-				}
-			}
-		}
-
-		public DateTime? ToDate
-		{
-			get { return Entity != null ? Entity.ToDate : default(DateTime?); }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!Object.Equals(Entity.ToDate, value))
-					{
-						Entity.ToDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => ToDate);
 				}
 			}
 		}
@@ -345,14 +294,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		/// <summary>
-		/// These label defaults stay in place when the entity has no events, because SetDateLabels
-		/// then assigns nothing.
-		/// </summary>
-		private bool _isActivityStatusVisible;
-		private string _startDateLabel = "E.O.S.P.";
-		private string _endDateLabel = "ETS";
-
-		/// <summary>
 		/// Initializes a new instance of the <see cref="VesselPositionLookupViewModel"/> class
 		/// based on a new <see cref="EvraTo.Contracts.Custom.Vessel.VesselPositionLookup"/> instance.
 		/// </summary>
@@ -360,12 +301,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		public VesselPositionLookupViewModel(INavigationContext context)
 			: this(context, true)
 		{
-		}
-
-		public VesselPositionLookupViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new EvraTo.Contracts.Custom.Vessel.VesselPositionLookup(), context, true, isStartMarkingDirty, true)
-		{
-			OnInitialised();
 		}
 
 		/// <summary>
@@ -376,25 +311,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		#endregion Constructors
-
 		#region Commands
-
-		private RelayCommand _openVoyageReportingCommand;
-		private RelayCommand _openPortServicesCommand;
-		private RelayCommand _showAgentInformationCommand;
-
 		#endregion Commands
-
-		/// <summary>
-		/// Visibility is worked out once, here. A later change to PlkIdActivityStatus does not
-		/// update it.
-		/// </summary>
-		private void OnInitialised()
-		{
-			IsActivityStatusVisible = PlkIdActivityStatus == EnumsHelper.GetKeyValue(POSActivityStatus.Proposed);
-			RaisePropertyChanged(() => ActivityStatusName);
-			SetDateLabels();
-		}
 
 		/// <summary>
 		/// The separator is always included. A CountryCode of "GB" with no Port gives "GB - ", and
@@ -432,130 +350,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set { Set(() => IsActivityStatusVisible, ref _isActivityStatusVisible, value); }
 		}
 
-		public RelayCommand OpenVoyageReportingCommand
-		{
-			get
-			{
-				// The command is created on first read and cached, so bindings share one instance
-				// until Cleanup clears it.
-				return _openVoyageReportingCommand
-					?? (_openVoyageReportingCommand = new RelayCommand(OpenVoyageReporting, CanOpenVoyageReporting));
-			}
-		}
-
-		public RelayCommand OpenPortServicesCommand
-		{
-			get
-			{
-				return _openPortServicesCommand
-					?? (_openPortServicesCommand = new RelayCommand(OpenPortServices, CanOpenPortServices));
-			}
-		}
-
-		public RelayCommand ShowAgentInformationCommand
-		{
-			get
-			{
-				return _showAgentInformationCommand
-					?? (_showAgentInformationCommand = new RelayCommand(ShowAgentInformation));
-			}
-		}
-
-		/// <summary>
-		/// Blank or whitespace-only parts are dropped, and the separator appears only when both
-		/// parts are present. "GB" and "London" give "GB - London", only "London" gives "London",
-		/// and neither gives an empty string.
-		/// </summary>
-		private string GetFullPortName()
-		{
-			var portname = string.Empty;
-			if (!string.IsNullOrWhiteSpace(CountryCode))
-			{
-				portname += CountryCode;
-			}
-
-			if (!string.IsNullOrWhiteSpace(CountryCode) && !string.IsNullOrWhiteSpace(Port))
-			{
-				portname += " - ";
-			}
-
-			if (!string.IsNullOrWhiteSpace(Port))
-			{
-				portname += Port;
-			}
-
-			return portname;
-		}
-
 		private bool CanOpenVoyageReporting()
 		{
 			return true;
-		}
-
-		/// <summary>
-		/// The filter spans three months. With a FromDate it starts at midnight of that day.
-		/// Without one it starts at the current time, including the time of day. AddMonths clamps
-		/// to the last day of the month, so a start on 30 November ends on the last day of
-		/// February.
-		/// </summary>
-		private void OpenVoyageReporting()
-		{
-			var listParam = new VoyageListParameter
-			{
-				FilterStartDate = FromDate != null ? FromDate.Value.Date : DateTime.Now,
-				FilterEndDate = FromDate != null ? FromDate.Value.Date.AddMonths(3) : DateTime.Now.AddMonths(3),
-				VesselDetail = new VesselPreview()
-				{
-					Id = VesId
-				},
-				VesselId = VesId,
-				PosId = PosId,
-				PlaId = PlaId,
-				IsAutoViewOpen = true
-			};
-
-			VMService.ModuleNavigationService.VoyageReporting.NavigateStart(listParam);
-		}
-
-		/// <summary>
-		/// The first event labels the start date and the last event labels the end date. With a
-		/// single event, both labels come from it.
-		/// </summary>
-		private void SetDateLabels()
-		{
-			if (Entity != null && Entity.Events != null && Entity.Events.Any())
-			{
-				StartDateLabel = GetStatus(Entity.Events.FirstOrDefault());
-				EndDateLabel = GetStatus(Entity.Events.LastOrDefault());
-			}
-		}
-
-		/// <summary>
-		/// Each status maps to a pair of labels, and an estimated event date picks the first of the
-		/// pair. A null event gives "ETA". A status outside the four cases gives null, which blanks
-		/// the label.
-		/// </summary>
-		private string GetStatus(PositionListPreviewEvent reportEvent)
-		{
-			if (reportEvent != null)
-			{
-				switch (reportEvent.Status)
-				{
-					case PositionListEventStatus.CurrentPort:
-						return reportEvent.IsEstimatedEventDate ? "ETA" : "E.O.S.P.";
-
-					case PositionListEventStatus.FuturePort:
-						return reportEvent.IsEstimatedEventDate ? "ETS" : "F.A.O.P.";
-
-					case PositionListEventStatus.Anchorage:
-						return reportEvent.IsEstimatedEventDate ? "ETB" : "BTHD";
-
-					case PositionListEventStatus.Berth:
-						return reportEvent.IsEstimatedEventDate ? "ETD BRTH" : "UNBTHD";
-				}
-			}
-
-			return reportEvent != null ? null : "ETA";
 		}
 
 		private bool CanOpenPortServices()
@@ -568,42 +365,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(NavigationContext, GetPortServicesDialog());
 		}
 
-		/// <summary>
-		/// The dialog reads these values by their string keys, so renaming a key breaks the lookup.
-		/// StartDate may be null. PosIdList always holds exactly one entry, even when PosId is
-		/// null.
-		/// </summary>
-		private Dictionary<string, object> GetPortServicesDialog()
-		{
-			return new Dictionary<string, object>()
-			{
-				{ "ParentId", ID },
-				{ "VesselId", VesId },
-				{ "PortId", PortId },
-				{ "HasAlertTab", true },
-				{ "HasCompaniesTab", true },
-				{ "HasAgentTab", true },
-				{ "HasServiceTab", true },
-				{"IsVesselView", IsVesselView },
-				{"PosIdList", new List<string> { PosId } },
-				{"StartDate", FromDate }
-			};
-		}
-
 		private void ShowAgentInformation()
 		{
 			VMService.ModuleNavigationService.Common.NavigateToPortCallAgentsDetails(NavigationContext, GetAgentPortCallParameter());
-		}
-
-		private VoyageListParameter GetAgentPortCallParameter()
-		{
-			VoyageListParameter param = new VoyageListParameter
-			{
-				PosId = PosId,
-				VesselId = VesId
-			};
-
-			return param;
 		}
 
 		/// <summary>

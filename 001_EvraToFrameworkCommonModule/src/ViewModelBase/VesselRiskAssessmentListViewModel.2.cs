@@ -18,10 +18,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// values, RiskAssessmentNumber, RASortNumber and RiskColor. These are worked out once from the
     /// entity when the row is built.
     /// </summary>
-    public class VesselRiskAssessmentListViewModel : BaseEntityWrapper<VesselRiskAssessmentList>
+    public partial class VesselRiskAssessmentListViewModel : BaseEntityWrapper<VesselRiskAssessmentList>
     {
+
         #region Fields
-        private string _riskAssessmentNumber;
         #endregion
 
         #region Properties
@@ -112,24 +112,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime DueDate
-        {
-            // Without an entity this reads as DateTime.MinValue (0001-01-01).
-            get { return Entity != null ? Entity.DueDate : new DateTime(); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DueDate);
-                }
-            }
-        }
-
         public int RiskCount
         {
             get { return Entity != null ? Entity.RiskCount : 0; }
@@ -163,28 +145,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public decimal AverageResidualRisk
-        {
-            get { return Entity != null ? Entity.AverageResidualRisk : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.AverageResidualRisk, value))
-                    {
-                        Entity.AverageResidualRisk = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => AverageResidualRisk);
-                }
-            }
-        }
-        private UserMenuItem _selectedVessel;
-
-        private decimal _raSortNumber;
-
-        private KPI _riskColor;
 
         #endregion
 
@@ -222,58 +182,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselRiskAssessmentListViewModel()
         {
         }
+
         #endregion
-
-        /// <summary>
-        /// Originator must be non-null here, because ToUpper on a null string throws
-        /// NullReferenceException.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // For Originator "V" and HazardNo 12 this gives "V \ 12".
-            RiskAssessmentNumber = Originator + " \\ " + Convert.ToString(HazardNo);
-            // The sort key is the hazard number plus a fraction for the originator, compared
-            // case-insensitively: .1 for "O", .2 for "V" and .3 for any other value. Rows with the
-            // same number therefore order O, V, then the rest; "v" with 12 gives 12.2. The
-            // fraction never reaches the next whole number.
-            RASortNumber = HazardNo;
-
-            if (Originator.ToUpper().Equals("O"))
-            {
-                RASortNumber = RASortNumber + (decimal).1;
-            }
-            else if (Originator.ToUpper().Equals("V"))
-            {
-                RASortNumber = RASortNumber + (decimal).2;
-            }
-            else
-            {
-                RASortNumber = RASortNumber + (decimal).3;
-            }
-
-            // Scores 1-2 are Low, 3-4 Medium and 5-6 High. Anything else falls back to Low,
-            // including 0 when there is no entity and any score above 6.
-            switch (MaxResidualRisk)
-            {
-                case 1:
-                case 2:
-                    RiskColor = KPI.Low;
-                    break;
-                case 3:
-                case 4:
-                    RiskColor = KPI.Medium;
-                    break;
-                case 5:
-                case 6:
-                    RiskColor = KPI.High;
-                    break;
-                default:
-                    RiskColor = KPI.Low;
-                    break;
-            }
-
-
-        }
 
         /// <summary>
         /// Held in the view model, not the entity, so setting it never marks the row dirty.

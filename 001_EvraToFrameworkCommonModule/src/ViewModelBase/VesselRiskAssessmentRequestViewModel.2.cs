@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Search criteria for the risk assessment list. It has no derived values, so none of its
     /// constructors run extra initialisation.
     /// </summary>
-    public class VesselRiskAssessmentRequestViewModel : BaseEntityWrapper<VesselRiskAssessmentRequest>
+    public partial class VesselRiskAssessmentRequestViewModel : BaseEntityWrapper<VesselRiskAssessmentRequest>
     {
         #region Properties
         public RiskAssessment RiskAssessment
@@ -33,44 +33,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => RiskAssessment);
-                }
-            }
-        }
-
-        /// <summary>
-        /// StartDate and EndDate are stored as given, and nothing here keeps StartDate on or before
-        /// EndDate. Both read as DateTime.MinValue without an entity.
-        /// </summary>
-        public DateTime StartDate
-        {
-            get { return Entity != null ? Entity.StartDate : new DateTime(); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-
-        public DateTime EndDate
-        {
-            get { return Entity != null ? Entity.EndDate : new DateTime(); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndDate);
                 }
             }
         }

@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class VesselRiskAssessmentRequestViewModel
+    public partial class VesselRiskAssessmentRequestViewModel
         : BaseEntityWrapper<VesselRiskAssessmentRequest>
     {
         /// <summary>

@@ -19,19 +19,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// once at construction. It also carries a parameter dictionary used when navigating from the
     /// row.
     /// </summary>
-    public class VesselRiskAssessmentResponseViewModel : BaseEntityWrapper<VesselRiskAssessmentResponse>
+    public partial class VesselRiskAssessmentResponseViewModel : BaseEntityWrapper<VesselRiskAssessmentResponse>
     {
+
         #region Fields
-        private KPI _riskFactorColor;
-
-        private string _raNumber;
-
-        private decimal _raSortNumber;
-
-        /// <summary>
-        /// Null until AddParameters is first called, or until the property is assigned.
-        /// </summary>
-        private Dictionary<string, object> _paramters;
         #endregion
 
         #region Properties
@@ -188,40 +179,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime LastReviewDate
-        {
-            get { return Entity != null ? Entity.LastReviewDate : new DateTime(); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.LastReviewDate, value))
-                    {
-                        Entity.LastReviewDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LastReviewDate);
-                }
-            }
-        }
-
-        public DateTime NextReviewDate
-        {
-            get { return Entity != null ? Entity.NextReviewDate : new DateTime(); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.NextReviewDate, value))
-                    {
-                        Entity.NextReviewDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => NextReviewDate);
-                }
-            }
-        }
-
         /// <summary>
         /// Gets or sets risk factor color.
         /// </summary>
@@ -335,84 +292,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselRiskAssessmentResponseViewModel()
         {
         }
+
         #endregion
-
         #region PrivateMethods
-
-        /// <summary>
-        /// RiskAssessmentVesselOriginator must be non-null, because ToUpper on a null string throws
-        /// NullReferenceException.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // Originator "O" with reference 7 gives RANumber "O \ 7" and sort key 7.1.
-            RANumber = RiskAssessmentVesselOriginator + " \\ " + Convert.ToString(RiskAssessmentVesseLReference);
-            RASortNumber = RiskAssessmentVesseLReference;
-
-            // The fraction orders originators within one reference number, compared
-            // case-insensitively: O (.1), V (.2), then any other (.3).
-            if (RiskAssessmentVesselOriginator.ToUpper().Equals("O"))
-            {
-                RASortNumber = RASortNumber + (decimal).1;
-            }
-            else if (RiskAssessmentVesselOriginator.ToUpper().Equals("V"))
-            {
-                RASortNumber = RASortNumber + (decimal).2;
-            }
-            else
-            {
-                RASortNumber = RASortNumber + (decimal).3;
-            }
-
-            // 1-2 is Low, 3-4 Medium and 5-6 High. Zero, negatives and values above 6 all show as
-            // Low.
-            switch (ResidualRisk)
-            {
-                case 1:
-                case 2:
-                    RiskFactorColor = KPI.Low;
-                    break;
-                case 3:
-                case 4:
-                    RiskFactorColor = KPI.Medium;
-                    break;
-                case 5:
-                case 6:
-                    RiskFactorColor = KPI.High;
-                    break;
-                default:
-                    RiskFactorColor = KPI.Low;
-                    break;
-            }
-
-        }
-
-        /// <summary>
-        /// Adds parameters for this view based on vessel 
-        /// </summary>
-        /// <param name="vesselId">vessel id</param>
-        /// <param name="vesselName">vessel name</param>
-        /// <param name="riskAssessmentType">risk assessment type</param>
-        public void AddParameters(string vesselId, string vesselName, RiskAssessment riskAssessmentType)
-        {
-            // Created lazily. Set raises PropertyChanged for Paramters only here, not for the
-            // entries added below.
-            if (Paramters == null)
-            {
-                Paramters = new Dictionary<string, object>();
-            }
-
-            // Dictionary.Add throws ArgumentException on an existing key. A second call on the
-            // same row therefore throws at "VesselName" before adding anything, so parameters are
-            // built once per row.
-            Paramters.Add("VesselName", vesselName);
-            // The reference key comes from this row's RavId, not from the arguments.
-            Paramters.Add("RaNoKey", RavId);
-            Paramters.Add("VesselId", vesselId);
-            // Always false when set by this method.
-            Paramters.Add("IsVesselClickedKey", false);
-            Paramters.Add("RAStatusKey", riskAssessmentType);
-        }
         #endregion
     }
 }

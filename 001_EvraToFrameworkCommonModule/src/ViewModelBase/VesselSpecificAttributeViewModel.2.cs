@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// mark the record dirty only when object.Equals sees a change, and they raise PropertyChanged
     /// in every case.
     /// </summary>
-    public class VesselSpecificAttributeViewModel : BaseEntityWrapper<VesselSpecificAttribute>
+    public partial class VesselSpecificAttributeViewModel : BaseEntityWrapper<VesselSpecificAttribute>
     {
         public string VseId
         {
@@ -169,25 +169,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public Nullable<DateTime> UpdatedOn
-        {
-            get { return this.Entity != null ? this.Entity.UpdatedOn : default; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // DateTime equality compares ticks only, so assigning the same instant with a
-                    // different Kind counts as unchanged and does not mark the record dirty.
-                    if (!object.Equals(this.Entity.UpdatedOn, value))
-                    {
-                        this.Entity.UpdatedOn = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.UpdatedOn);
-                }
-            }
-        }
         public VesselSpecificAttributeDetail AttributeDetail
         {
             get { return this.Entity != null ? this.Entity.AttributeDetail : default; }
@@ -205,63 +186,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     this.RaisePropertyChanged(() => this.AttributeDetail);
-                }
-            }
-        }
-        public Nullable<bool> ValueBit
-        {
-            get { return this.Entity != null ? this.Entity.ValueBit : default; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // A null Nullable boxes to null, so null over null is equal, while switching
-                    // between false and null is a change.
-                    if (!object.Equals(this.Entity.ValueBit, value))
-                    {
-                        this.Entity.ValueBit = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.ValueBit);
-                }
-            }
-        }
-        public Nullable<int> ValueInt
-        {
-            get { return this.Entity != null ? this.Entity.ValueInt : default; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Zero and null are different values here, so clearing a field that held 0
-                    // marks the record dirty.
-                    if (!object.Equals(this.Entity.ValueInt, value))
-                    {
-                        this.Entity.ValueInt = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.ValueInt);
-                }
-            }
-        }
-        public Nullable<DateTime> ValueDate
-        {
-            get { return this.Entity != null ? this.Entity.ValueDate : default; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // The same Kind rule as for UpdatedOn applies: only a different instant counts
-                    // as a change.
-                    if (!object.Equals(this.Entity.ValueDate, value))
-                    {
-                        this.Entity.ValueDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.ValueDate);
                 }
             }
         }

@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class VesselSpecificAttributeViewModel
+    public partial class VesselSpecificAttributeViewModel
         : BaseEntityWrapper<VesselSpecificAttribute>
     {
         /// <summary>

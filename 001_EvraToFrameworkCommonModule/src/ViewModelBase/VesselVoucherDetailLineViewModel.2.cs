@@ -19,27 +19,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// written and the wrapper is marked dirty, and PropertyChanged is raised on every set. With no
     /// entity, getters return defaults and setters are ignored.
     /// </summary>
-    public class VesselVoucherDetailLineViewModel : BaseEntityWrapper<VesselVoucherDetailLine>
+    public partial class VesselVoucherDetailLineViewModel : BaseEntityWrapper<VesselVoucherDetailLine>
     {
-        public System.DateTime? Trans_Date
-        {
-            get { return Entity != null ? Entity.Trans_Date : default(System.DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Nullable DateTime comparison uses ticks only, so a change of Kind alone is
-                    // not written; null over null is no change.
-                    if (!object.Equals(Entity.Trans_Date, value))
-                    {
-                        Entity.Trans_Date = value;
-                        AddConditionalIsDirty();
-
-                    }
-                    RaisePropertyChanged(() => Trans_Date);
-                }
-            }
-        }
 
         public System.String DR_Account
         {
@@ -195,25 +176,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                     }
                     RaisePropertyChanged(() => General3);
-                }
-            }
-        }
-        public System.Decimal? Orig_Amount
-        {
-            get { return Entity != null ? Entity.Orig_Amount : default(System.Decimal?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Decimal equality compares numeric value, not scale. Setting 10.0m over
-                    // 10.00m is no change, and the entity keeps 10.00.
-                    if (!object.Equals(Entity.Orig_Amount, value))
-                    {
-                        Entity.Orig_Amount = value;
-                        AddConditionalIsDirty();
-
-                    }
-                    RaisePropertyChanged(() => Orig_Amount);
                 }
             }
         }

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a voucher line; both fields are nullable, so a missing record reads as null and edits
     /// are ignored.
     /// </summary>
-    public class VesselVoucherDetailLineViewModel : BaseEntityWrapper<VesselVoucherDetailLine>
+    public partial class VesselVoucherDetailLineViewModel : BaseEntityWrapper<VesselVoucherDetailLine>
     {
         public Nullable<DateTime> Trans_Date
         {

@@ -5,7 +5,7 @@ using System;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class VesselVoyageRequestViewModel : BaseEntityWrapper<VesselVoyageRequest>
+    public partial class VesselVoyageRequestViewModel : BaseEntityWrapper<VesselVoyageRequest>
     {
         public String VesselId
         {
@@ -22,26 +22,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // Raised even when the value did not change. Writes made while Entity is null
                     // are dropped without any notification.
                     RaisePropertyChanged(() => VesselId);
-                }
-            }
-        }
-
-        public System.DateTime SelectedDate
-        {
-            // Without an entity this reads DateTime.MinValue rather than null.
-            get { return Entity != null ? Entity.SelectedDate : default(System.DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // object.Equals on a boxed DateTime compares ticks only, so a value that
-                    // differs only in Kind counts as unchanged and leaves the dirty state alone.
-                    if (!(object.Equals(Entity.SelectedDate, value)))
-                    {
-                        Entity.SelectedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SelectedDate);
                 }
             }
         }

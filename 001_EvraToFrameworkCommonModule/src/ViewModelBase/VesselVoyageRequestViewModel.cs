@@ -5,7 +5,7 @@ using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class VesselVoyageRequestViewModel : BaseEntityWrapper<VesselVoyageRequest>
+    public partial class VesselVoyageRequestViewModel : BaseEntityWrapper<VesselVoyageRequest>
     {
         public DateTime SelectedDate
         {

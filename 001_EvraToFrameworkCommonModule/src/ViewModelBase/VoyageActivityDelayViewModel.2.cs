@@ -19,24 +19,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// tracking, plus the link state and navigation to the related work order, defect or incident
     /// for the vessel in the month when the delay started.
     /// </summary>
-    public class VoyageActivityDelayViewModel : BaseEntityWrapper<VoyageActivityDelay>
+    public partial class VoyageActivityDelayViewModel : BaseEntityWrapper<VoyageActivityDelay>
     {
-        /// <summary>
-        /// If this is assigned, it is invoked just before either navigation starts. It may be null,
-        /// and the call is null-safe.
-        /// </summary>
-        public Action CloseCalloutAction;
-        private string _posId;
-        private int _delayDurationTotalHours;
-        private int _delayDurationMinutes;
-        private bool? _islinkVisible;
-        private bool _isIncidentLinkVisible;
-        private string _linkText;
-        private string _linkTypeText;
-        private string _incidentLinkText;
-        private Model.KPI _linkTypeColor;
-        private RelayCommand _linkNavigationCommand;
-        private RelayCommand _incidentNavigationCommand;
 
         public string ActivityId
         {
@@ -133,63 +117,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => VesselName);
-            }
-        }
-
-        public DateTime? DateTo
-        {
-            get
-            {
-                if (Entity == null) return default(DateTime?);
-                return Entity.DateTo;
-            }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.DateTo, value))
-                {
-                    Entity.DateTo = value;
-                    AddConditionalIsDirty();
-                }
-                RaisePropertyChanged(() => DateTo);
-            }
-        }
-
-        public DateTime? DateFrom
-        {
-            get
-            {
-                if (Entity == null) return default(DateTime?);
-                return Entity.DateFrom;
-            }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.DateFrom, value))
-                {
-                    Entity.DateFrom = value;
-                    AddConditionalIsDirty();
-                }
-                RaisePropertyChanged(() => DateFrom);
-            }
-        }
-
-        public TimeSpan? DelayDuration
-        {
-            get
-            {
-                if (Entity == null) return default(TimeSpan?);
-                return Entity.DelayDuration;
-            }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.DelayDuration, value))
-                {
-                    Entity.DelayDuration = value;
-                    AddConditionalIsDirty();
-                }
-                RaisePropertyChanged(() => DelayDuration);
             }
         }
 
@@ -323,25 +250,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => Comment);
-            }
-        }
-
-        public decimal? Distance
-        {
-            get
-            {
-                if (Entity == null) return default(decimal?);
-                return Entity.Distance;
-            }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.Distance, value))
-                {
-                    Entity.Distance = value;
-                    AddConditionalIsDirty();
-                }
-                RaisePropertyChanged(() => Distance);
             }
         }
 
@@ -592,30 +500,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public decimal? PsfDelayDuration
-        {
-            get
-            {
-                if (Entity == null) return default(decimal?);
-                return Entity.PsfDelayDuration;
-            }
-            set
-            {
-                if (Entity == null) return;
-                // The Changing hook runs before the equality check and can replace the value by
-                // ref. The Changed hook runs only when the stored value actually changed, after
-                // dirty marking.
-                OnPsfDelayDurationChanging(ref value);
-                if (!Equals(Entity.PsfDelayDuration, value))
-                {
-                    Entity.PsfDelayDuration = value;
-                    AddConditionalIsDirty();
-                    OnPsfDelayDurationChanged();
-                }
-                RaisePropertyChanged(() => PsfDelayDuration);
-            }
-        }
-
         public string ImrId
         {
             get
@@ -740,30 +624,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
 
-        private void OnInitialised()
-        {
-            // Link visibility, link text and the split duration are computed only here. Nothing in
-            // this class recomputes them when WorkOrderId, DwoId, ImrId or DelayDuration change
-            // later.
-            IsLinkVisible = !string.IsNullOrWhiteSpace(WorkOrderId) || !string.IsNullOrWhiteSpace(DwoId);
-            IsIncidentLinkVisible = !string.IsNullOrWhiteSpace(ImrId);
-
-            if (IsLinkVisible.GetValueOrDefault() || IsIncidentLinkVisible)
-            {
-                SetLinkDetails();
-            }
-
-            if (DelayDuration.HasValue)
-            {
-                // The cast truncates, and whole days are folded into the hours. Example: 1 day 2 h
-                // 30 m 59 s gives TotalHours 26.52, so the hours field is 26 and the minutes field
-                // is 30, and the seconds are lost. A negative span gives negative values in both
-                // fields.
-                DelayDurationTotalHours = (int)DelayDuration.Value.TotalHours;
-                DelayDurationMinutes = DelayDuration.Value.Minutes;
-            }
-        }
-
         private void OnPsfDelayDurationChanged()
         {
         }
@@ -871,159 +731,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get => _linkTypeColor;
             set => Set(() => LinkTypeColor, ref _linkTypeColor, value);
-        }
-
-        /// <summary>
-        /// Each command is created once on first read and reused. There is no CanExecute, so the
-        /// command stays enabled and the target method does its own guard checks.
-        /// </summary>
-        public RelayCommand LinkNavigationCommand =>
-            _linkNavigationCommand ?? (_linkNavigationCommand = new RelayCommand(LinkNavigation));
-
-        public RelayCommand IncidentNavigationCommand =>
-            _incidentNavigationCommand ?? (_incidentNavigationCommand = new RelayCommand(IncidentNavigation));
-
-        private void LinkNavigation()
-        {
-            // IsLinkVisible is null until OnInitialised runs, and GetValueOrDefault treats null as
-            // false. An instance made with the parameterless constructor therefore never navigates
-            // from here.
-            if (!IsLinkVisible.GetValueOrDefault()) return;
-
-            // The callout is closed only after the guard passes, so a click that does nothing
-            // leaves it open.
-            CloseCalloutAction?.Invoke();
-
-            // With no DateFrom, the window falls back to the current local month, so the same link
-            // can open a different range on different days.
-            var fromDate = DateFrom.HasValue ? DateFrom.Value : DateTime.Now;
-            // The window is the calendar month of the start date, and both ends are at midnight.
-            // Example: DateFrom 14 Feb 2024 15:30 gives FromDate 1 Feb 2024 00:00 and ToDate 29
-            // Feb 2024 00:00, so the leap day comes out of AddMonths(1).AddDays(-1).
-            DateTime firstDayOfMonth = new DateTime(fromDate.Year, fromDate.Month, 1);
-            DateTime lastDayOfMonth = firstDayOfMonth.AddMonths(1).AddDays(-1);
-
-            UserMenuItem userMenu = new UserMenuItem
-            {
-                Identifier = VesselId,
-                UserMenuItemType = UserMenuItemType.Vessel,
-                DisplayText = VesselName
-            };
-
-            // WorkOrderId takes precedence over DwoId. SetLinkDetails checks them in the same
-            // order, so the label shown ("WO" or "Defect") matches where the link goes; change
-            // both together.
-            if (!string.IsNullOrWhiteSpace(WorkOrderId))
-            {
-                // The request is built before the status check but is only used for jobs that are
-                // not closed or completed.
-                var request = new WorkBasketDetailRequest
-                {
-                    ToDate = lastDayOfMonth,
-                    FromDate = firstDayOfMonth,
-                    VesselId = VesselId
-                };
-
-                // This is a plain string comparison against the enum key values. A null or
-                // unrecognised status matches neither value, so it opens the work basket.
-                if (WorkOrderStatusId == EnumsHelper.GetKeyValue(JobStatus.Closed) || WorkOrderStatusId == EnumsHelper.GetKeyValue(JobStatus.Completed))
-                {
-                    // A closed or completed job opens its history record by its identifiers, so
-                    // the month window is not used on this path.
-                    VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkHistoryDetail(NavigationContext, userMenu, WorkOrderId, WorkOrderHistoryId, PstId, PtrId, JobId, false, null, false, true);
-                }
-                else
-                {
-                    VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkBasket(userMenu, request, WorkOrderId, true, false);
-                }
-
-            }
-            else if(!string.IsNullOrWhiteSpace(DwoId))
-            {
-                // A null or unrecognised defect status matches neither value, so it goes to the
-                // month-filtered defect basket rather than the defect editor.
-                if(DefectStatusID == EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Closed) || DefectStatusID == EnumsHelper.GetKeyValue(DefectWorkOrderStatus.Completed))
-                {
-                    VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(NavigationContext, ID, PgrId, PtrId, userMenu.Identifier, userMenu.DisplayText, DwoId, null, null, false, true, "", (VesModuleAssociationDetail)null, true, true, false);
-                }
-                else
-                {
-                    // All three flags are set to true whatever this delay's own IsOffHire value
-                    // is.
-                    var request = new DefectWorkBasketResquest
-                    {
-                        ToDate = lastDayOfMonth,
-                        FromDate = firstDayOfMonth,
-                        VesselId = VesselId,
-                        IsShowAllDefect = true,
-                        IsSelectAllStatus = true,
-                        IsOffHire = true
-                    };
-
-                    VMService.ModuleNavigationService.DefectManager.NavigateToDefectManager(userMenu, request, DwoId, true, false, false);
-                }
-            }
-        }
-
-        private void IncidentNavigation()
-        {
-            // This guard reads ImrId directly rather than IsIncidentLinkVisible, so it follows the
-            // current value even if the flag set at construction is out of date.
-            if (string.IsNullOrWhiteSpace(ImrId)) return;
-            CloseCalloutAction?.Invoke();
-
-            // This uses the same month window as LinkNavigation, with the same fallback to the
-            // current month when DateFrom is null.
-            var fromDate = DateFrom.HasValue ? DateFrom.Value : DateTime.Now;
-            DateTime firstDayOfMonth = new DateTime(fromDate.Year, fromDate.Month, 1);
-            DateTime lastDayOfMonth = firstDayOfMonth.AddMonths(1).AddDays(-1);
-
-            // IncidentFilter = { ... } has no "new", so C# sets these members on the
-            // IncidentFilter instance that HazOcsParameter already holds; it does not create one.
-            // If that property were ever null, this line would throw a NullReferenceException.
-            var obj = new HazOcsParameter
-            {
-                IncidentFilter =
-                {
-                    UserMenuItem = new UserMenuItem
-                    {
-                        Identifier = VesselId,
-                        UserMenuItemType = UserMenuItemType.Vessel
-                    },
-                    VesselIds = new System.Collections.Generic.List<string> { VesselId },
-                    IncidentIds = new System.Collections.Generic.List<string> { ImrId },
-                    StartDateTime = firstDayOfMonth,
-                    EndDateTime = lastDayOfMonth
-                },
-                HazOccSearchText = ImrShipRefNo
-            };
-            VMService.ModuleNavigationService.HazOcs.NavigateVesselStartExisting(obj);
-        }
-
-        /// <summary>
-        /// Only one of the WO and Defect labels is set, with WO first. The incident label is
-        /// independent and can sit alongside either. A null JobName, DefectNumber or ImrShipRefNo
-        /// leaves a trailing "WO - ", "Defect - " or "Incident - ".
-        /// </summary>
-        private void SetLinkDetails()
-        {
-            if (!string.IsNullOrWhiteSpace(WorkOrderId))
-            {
-                LinkTypeText = "WO";
-                LinkText = $"WO - {JobName}";
-                LinkTypeColor = Model.KPI.Green;
-            }
-            else if (!string.IsNullOrWhiteSpace(DwoId))
-            {
-                LinkTypeText = "Defect";
-                LinkText = $"Defect - {DefectNumber}";
-                LinkTypeColor = Model.KPI.Red;
-            }
-
-            if (!string.IsNullOrWhiteSpace(ImrId))
-            {
-                IncidentLinkText = $"Incident - {ImrShipRefNo}";
-            }
         }
         #endregion
     }

@@ -9,13 +9,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one VoyageEventBadWeatherDetails record. Every property except PosId and VesselId
     /// reads and writes straight through to that record.
     /// </summary>
-    public class VoyageEventBadWeatherDetailsViewModel : BaseEntityWrapper<VoyageEventBadWeatherDetails>
+    public partial class VoyageEventBadWeatherDetailsViewModel : BaseEntityWrapper<VoyageEventBadWeatherDetails>
     {
-        /// <summary>
-        /// These two values live on the view model, not on the record, so changing them leaves the
-        /// wrapped entity untouched.
-        /// </summary>
-        private string _posId, _vesselId;
         public string PosId
         {
             get { return _posId; }
@@ -25,29 +20,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _vesselId; }
             set { Set(() => VesselId, ref _vesselId, value); }
-        }
-        /// <summary>
-        /// All entity-backed properties follow this pattern. With no entity, the getter returns the
-        /// type default and the setter silently drops the value. Only a real change marks the model
-        /// dirty. The change notification is raised even when the value is equal, so bindings still
-        /// refresh. DateTime equality compares ticks only, so a value that differs just in Kind
-        /// does not count as a change.
-        /// </summary>
-        public DateTime EventDate
-        {
-            get { return Entity == null ? default(DateTime) : Entity.EventDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EventDate, value))
-                    {
-                        Entity.EventDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EventDate);
-                }
-            }
         }
         public string EventId
         {
@@ -126,26 +98,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => MaxWindForce);
-                }
-            }
-        }
-        /// <summary>
-        /// object.Equals on the nullable int treats null to null as no change. Null to 0 is a
-        /// change and marks the model dirty.
-        /// </summary>
-        public int? MaxWindForceScale
-        {
-            get { return Entity == null ? default(int?) : Entity.MaxWindForceScale; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.MaxWindForceScale, value))
-                    {
-                        Entity.MaxWindForceScale = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => MaxWindForceScale);
                 }
             }
         }

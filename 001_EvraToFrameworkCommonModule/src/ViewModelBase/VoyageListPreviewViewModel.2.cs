@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// not even notify. Otherwise a differing value is written to the record and marks the wrapper
     /// dirty.
     /// </summary>
-    public class VoyageListPreviewViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<VoyageListPreview>
+    public partial class VoyageListPreviewViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<VoyageListPreview>
     {
         public string VesselId
         {
@@ -84,45 +84,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => this.EndPortName);
-                }
-            } 
-        } 
-        public DateTime? StartDate
-        {
-            get { return (this.Entity != null) ? this.Entity.StartDate : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Nullable dates compare by value. Null against null counts as unchanged.
-                    // DateTime equality compares ticks and ignores Kind, so a local and a UTC
-                    // value with the same ticks also count as unchanged.
-                    if (!object.Equals(this.Entity.StartDate, value))
-                    {
-                        this.Entity.StartDate = value;
-
-                        this.AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => this.StartDate);
-                }
-            } 
-        } 
-        public DateTime? EndDate
-        {
-            get { return (this.Entity != null) ? this.Entity.EndDate : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.EndDate, value))
-                    {
-                        this.Entity.EndDate = value;
-
-                        this.AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => this.EndDate);
                 }
             } 
         } 
@@ -215,26 +176,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => this.VesselTypeDescription);
-                }
-            } 
-        } 
-        public EvraTo.DataServices.Shared.Enumerations.VoyageReporting.VoyageStatus Status
-        {
-            // Without a record this reads as default(VoyageStatus), the enum's zero value. The
-            // setter likewise ignores writes until a record exists.
-            get { return (this.Entity != null) ? (DataServices.Shared.Enumerations.VoyageReporting.VoyageStatus)this.Entity.Status : default(DataServices.Shared.Enumerations.VoyageReporting.VoyageStatus); }
-            set 
-            { 
-                if (this.Entity != null) 
-                {
-                    if (!object.Equals(this.Entity.Status, value))
-                    {
-                        this.Entity.Status = value;
-
-                        this.AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => this.Status); 
                 }
             } 
         } 

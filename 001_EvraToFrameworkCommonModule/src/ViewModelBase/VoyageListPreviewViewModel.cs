@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps a VoyageListPreview for the voyage list grid and exposes its dates and status.
     /// </summary>
-    public class VoyageListPreviewViewModel : BaseEntityWrapper<VoyageListPreview>
+    public partial class VoyageListPreviewViewModel : BaseEntityWrapper<VoyageListPreview>
     {
         #region Grid Properties
 

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// object.Equals is written and marks the wrapper dirty. The change notification is raised even
     /// when the value is equal.
     /// </summary>
-    public class VoyageNavigationParameterResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<VoyageNavigationParameterResponse>
+    public partial class VoyageNavigationParameterResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<VoyageNavigationParameterResponse>
     {
         public string PosId
         {
@@ -62,46 +62,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => this.VesselName);
-                }
-            } 
-        } 
-        public DateTime? StartDate
-        {
-            get { return (this.Entity != null) ? this.Entity.StartDate : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Null against null is unchanged. DateTime equality compares ticks only, so a
-                    // UTC and a local value with equal ticks do not mark the wrapper dirty.
-                    if (!object.Equals(this.Entity.StartDate, value))
-                    {
-                        this.Entity.StartDate = value;
-
-                        this.AddConditionalIsDirty();
-                    }
-
-                    // Raised after the equality check, so the screen refreshes even when nothing
-                    // was written.
-                    RaisePropertyChanged(() => this.StartDate);
-                }
-            } 
-        } 
-        public DateTime? EndDate
-        {
-            get { return (this.Entity != null) ? this.Entity.EndDate : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.EndDate, value))
-                    {
-                        this.Entity.EndDate = value;
-
-                        this.AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => this.EndDate);
                 }
             } 
         } 

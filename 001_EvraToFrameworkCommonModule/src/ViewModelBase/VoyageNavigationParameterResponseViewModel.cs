@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a VoyageNavigationParameterResponse for the grid, exposing only its start and end
     /// dates. Nothing here checks whether one date comes after the other.
     /// </summary>
-    public class VoyageNavigationParameterResponseViewModel : BaseEntityWrapper<VoyageNavigationParameterResponse>
+    public partial class VoyageNavigationParameterResponseViewModel : BaseEntityWrapper<VoyageNavigationParameterResponse>
     {
         #region Grid Properties
 

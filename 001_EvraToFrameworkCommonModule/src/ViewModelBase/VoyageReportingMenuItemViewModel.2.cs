@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public class VoyageReportingMenuItemViewModel : BaseEntityWrapper<VoyageReportingMenuItem>
+    public partial class VoyageReportingMenuItemViewModel : BaseEntityWrapper<VoyageReportingMenuItem>
     {
         #region Properties
 
@@ -252,33 +252,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VoyageReportingMenuItemViewModel() { }
 
         #endregion
-
-        /// <summary>
-        /// Fills the derived expand state and child wrappers from the entity. It runs only once, at
-        /// construction, so later edits to the entity's children or group flags do not update them.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // Expandability is judged from the first child only. An entry expands only when it is
-            // a level-1 group and its first child is a level-2 item. An empty or null child list
-            // leaves it false.
-            IsExpandable = Entity is not null && Entity.GroupLevel1 && Entity.ChildMenuItems is not null
-                            && Entity.ChildMenuItems.Any()
-                            && Entity.ChildMenuItems.First().GroupLevel2;
-
-            if (Entity is not null && Entity.ChildMenuItems is not null)
-            {
-                // Each child wrapper runs this same method, so the whole subtree is built here,
-                // one level per call. Children use the two-argument constructor, so they always
-                // start with marking dirty on. A null child collection leaves ChildMenuList null,
-                // not empty.
-                ChildMenuList = Entity.ChildMenuItems.Select(obj => new VoyageReportingMenuItemViewModel(obj, NavigationContext)).ToList();
-            }
-        }
-
         #region Variables
-        private bool _isExpandable;
-        private List<VoyageReportingMenuItemViewModel> _childMenuList;
         #endregion
 
         #region Properties

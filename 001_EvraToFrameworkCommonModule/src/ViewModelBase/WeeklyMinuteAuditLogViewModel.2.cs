@@ -12,46 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// entity, reads give the type default and writes are dropped. Assigning an equal value raises
     /// the notification but does not mark the row dirty.
     /// </summary>
-    public class WeeklyMinuteAuditLogViewModel : BaseEntityWrapper<WeeklyMinuteAuditLog>
+    public partial class WeeklyMinuteAuditLogViewModel : BaseEntityWrapper<WeeklyMinuteAuditLog>
     {
-        /// <summary>
-        /// LogDateUTC and LogDateLocal are separate stored fields. Setting one never adjusts the
-        /// other, so whoever writes one must keep the pair consistent. DateTime equality ignores
-        /// Kind, so swapping only Kind is not treated as an edit.
-        /// </summary>
-        public DateTime LogDateUTC
-        {
-            get { return Entity == null ? default(DateTime) : Entity.LogDateUTC; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.LogDateUTC, value))
-                    {
-                        Entity.LogDateUTC = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LogDateUTC);
-                }
-            }
-        }
-
-        public DateTime LogDateLocal
-        {
-            get { return Entity == null ? default(DateTime) : Entity.LogDateLocal; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.LogDateLocal, value))
-                    {
-                        Entity.LogDateLocal = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LogDateLocal);
-                }
-            }
-        }
 
         public string Event
         {
@@ -148,26 +110,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => UserRole);
-                }
-            }
-        }
-        /// <summary>
-        /// Status is nullable. It reads null both when there is no entity and when the row has no
-        /// status. A null to null assignment is not a change.
-        /// </summary>
-        public WeeklyMinutesStatus? Status
-        {
-            get { return Entity == null ? default(WeeklyMinutesStatus?) : Entity.Status; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Status, value))
-                    {
-                        Entity.Status = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Status);
                 }
             }
         }

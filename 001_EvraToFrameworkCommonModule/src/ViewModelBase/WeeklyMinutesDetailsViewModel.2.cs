@@ -24,14 +24,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Entity-backed properties drop writes when there is no entity. They mark the model dirty only
     /// on a real change.
     /// </summary>
-    public class WeeklyMinutesDetailsViewModel : BaseEntityWrapper<WeeklyMinutesDetails>
+    public partial class WeeklyMinutesDetailsViewModel : BaseEntityWrapper<WeeklyMinutesDetails>
     {
-        /// <summary>
-        /// Both fields exist only on the view model. ExecuteSave sends just the entity, so neither
-        /// PrevWeekDate nor MenuName is ever saved.
-        /// </summary>
-        private DateTime _prevWeekDate;
-        private string _menuName;
         public string WmnId
         {
             get { return Entity == null ? default(string) : Entity.WmnId; }
@@ -62,27 +56,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VesId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// DateTime equality compares ticks only. Changing just the Kind of WeekDate neither
-        /// updates the entity nor marks the model dirty.
-        /// </summary>
-        public DateTime WeekDate
-        {
-            get { return Entity == null ? default(DateTime) : Entity.WeekDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.WeekDate, value))
-                    {
-                        Entity.WeekDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => WeekDate);
                 }
             }
         }
@@ -153,26 +126,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// WeeklyMinutesStatusKpi is derived from this value. This setter raises a change only for
-        /// Status, so anything bound to the KPI has to be refreshed by other means.
-        /// </summary>
-        public WeeklyMinutesStatus? Status
-        {
-            get { return Entity == null ? default(WeeklyMinutesStatus?) : Entity.Status; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Status, value))
-                    {
-                        Entity.Status = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Status);
-                }
-            }
-        }
 
 		/// <summary>
 		/// Held on the view model only. Setting it never touches the entity or the saved data.
@@ -216,38 +169,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _menuName; }
             set { Set(() => MenuName, ref _menuName, value); }
         }
-        /// <summary>
-        /// Recomputed from Status on every read, with nothing cached. Agreed maps to Green, Open to
-        /// AmberFlash, Acknowledged to AckGreen and Disagreed to Red.
-        /// </summary>
-        public KPI WeeklyMinutesStatusKpi
-        {
-            get
-            {
-                // Stays KPI.Null when Status is null or any value other than the four listed
-                // below.
-                KPI KPI = KPI.Null;
-                switch (Status)
-                {
-                    case WeeklyMinutesStatus.Agreed:
-                        KPI = KPI.Green;
-                        break;
-                    case WeeklyMinutesStatus.Open:
-                        KPI = KPI.AmberFlash;
-                        break;
-                    case WeeklyMinutesStatus.Acknowledged:
-                        KPI = KPI.AckGreen;
-                        break;
-                    case WeeklyMinutesStatus.Disagreed:
-                        KPI = KPI.Red;
-                        break;
-                    default:
-                        KPI = KPI.Null;
-                        break;
-                }
-                return KPI;
-            }
-        }
 
         /// <summary>
         /// A cancelled save is swallowed and yields null, so callers must accept a null response.
@@ -268,21 +189,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // This is null when the save was cancelled before the service returned.
             return result;
 
-        }
-        /// <summary>
-        /// For example, a MenuName of "Minutes" is formatted into the message. A MenuName of "" or
-        /// "   " gives "Weekly Minutes" instead.
-        /// </summary>
-        protected override string GetSuccessSaveMessage(WeeklyMinutesDetails entity)
-        {
-            return string.Format(Messages.WeeklyMinutesDetailsSavedMessage, !string.IsNullOrWhiteSpace(MenuName) ? MenuName : "Weekly Minutes");
-        }
-        /// <summary>
-        /// Uses the same message as an ordinary save, so creating and updating show identical text.
-        /// </summary>
-        protected override string GetSuccessCreateMessage(WeeklyMinutesDetails entity)
-        {
-            return string.Format(Messages.WeeklyMinutesDetailsSavedMessage, !string.IsNullOrWhiteSpace(MenuName) ? MenuName : "Weekly Minutes");
         }
     }
 }

@@ -19,60 +19,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// Wraps a WorkAndRest entity and exposes four dashboard tiles. All tiles share ActionMethod as
 	/// their click handler, so a receiver tells them apart only by each tile's Type.
 	/// </summary>
-	public class WorkAndRestViewModel : BaseEntityWrapper<WorkAndRest>
+	public partial class WorkAndRestViewModel : BaseEntityWrapper<WorkAndRest>
 	{
-		/// <summary>
-		/// The tiles hold ActionMethod rather than this delegate, so it can be assigned or replaced
-		/// after construction. While it is null, clicks do nothing.
-		/// </summary>
-		public Action<LandingPageDetails> ActionCommandMethod;
 
 		public LandingPageDetails NotSubmitted { get; set; }
 		public LandingPageDetails Alert { get; set; }
 		public LandingPageDetails UnsyncedCrew { get; set; }
 		public LandingPageDetails SignOffDateLapsed { get; set; }
-
-		public void ActionMethod(LandingPageDetails details)
-		{
-			// Clicks that arrive before a handler is assigned, or after Cleanup, are ignored
-			// instead of throwing.
-			ActionCommandMethod?.Invoke(details);
-		}
-
-		public override void Cleanup()
-		{
-			if (ActionCommandMethod != null)
-			{
-				// The handler is cleared before the tiles, so any click raised during teardown
-				// goes nowhere.
-				ActionCommandMethod = null;
-			}
-
-			if (NotSubmitted != null)
-			{
-				NotSubmitted.Cleanup();
-				NotSubmitted = null;
-			}
-
-			if (Alert != null)
-			{
-				Alert.Cleanup();
-				Alert = null;
-			}
-
-			if (UnsyncedCrew != null)
-			{
-				UnsyncedCrew.Cleanup();
-				UnsyncedCrew = null;
-			}
-
-			if (SignOffDateLapsed != null)
-			{
-				SignOffDateLapsed.Cleanup();
-				SignOffDateLapsed = null;
-			}
-			
-		}
 
 		#region Properties
 		/// <summary>
@@ -196,41 +149,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		#endregion
-
 		#region On Initiliased
-
-		void OnInitialised()
-		{
-			// Each tile's ValueData is a copy of the count at construction. For example, if
-			// NotSubmittedCount is 3 here, the tile keeps showing 3 even after the property is
-			// later set to 5.
-			NotSubmitted = new LandingPageDetails()
-			{
-				ValueData = Convert.ToInt32(NotSubmittedCount),
-				CommandData = ActionMethod,
-				Type = WorkAndRestCrewCount.NotSubmitted
-
-			};
-			Alert = new LandingPageDetails()
-			{
-				ValueData = Convert.ToInt32(AlertCount),
-				CommandData = ActionMethod,
-				Type = WorkAndRestCrewCount.Alert
-
-			};
-			UnsyncedCrew = new LandingPageDetails()
-			{
-				ValueData = Convert.ToInt32(UnsyncedCount),
-				CommandData = ActionMethod,
-				Type = WorkAndRestCrewCount.UnsyncedCrew,
-			};
-			SignOffDateLapsed = new LandingPageDetails()
-			{
-				ValueData = Convert.ToInt32(SignOffLapsedCount),
-				CommandData = ActionMethod,
-				Type = WorkAndRestCrewCount.SignOffDateLapsed,
-			};
-		}
 
 		#endregion
 

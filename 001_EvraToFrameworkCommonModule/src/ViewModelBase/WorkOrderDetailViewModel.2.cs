@@ -13,18 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// classifies the order by its interval type into range, counter-based and condition-monitored
     /// flags. These flags are computed once, at construction.
     /// </summary>
-    public class WorkOrderDetailViewModel : BaseEntityWrapper<WorkOrderDetail>
+    public partial class WorkOrderDetailViewModel : BaseEntityWrapper<WorkOrderDetail>
     {
+
         #region field
-        /// <summary>
-        /// These five flags are assigned only in OnInitialised and, for IsCmtWorkOrder, its own
-        /// setter. None of the field setters below refresh them.
-        /// </summary>
-        private bool _isRunningHrsRangeWorkOrder;
-        private bool _isCalendarRangeWorkOrder;
-        private bool _isInRangeWorkOrder;
-        private bool _isCounterBasedWorkOrder;
-        private bool _isCmtWorkOrder;
         #endregion
 
         #region Properties
@@ -75,57 +67,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => ScheduleTaskId);
-                }
-            }
-        }
-
-        [PropertyDependency("Entity")]
-        public DateTime? DueDate
-        {
-            get
-            {
-                return Entity?.DueDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // object.Equals compares nullable dates by value, so null to null, or the same
-                    // date again, does not mark the record dirty.
-                    if (!object.Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => DueDate);
-                }
-            }
-        }
-
-
-        [PropertyDependency("Entity")]
-        public bool? IsCriticalJob
-        {
-            get
-            {
-                return Entity?.IsCriticalJob;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Three states: null is kept distinct from false, both when read and when
-                    // compared here.
-                    if (!object.Equals(Entity.IsCriticalJob, value))
-                    {
-                        Entity.IsCriticalJob = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => IsCriticalJob);
                 }
             }
         }
@@ -518,32 +459,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
-        [PropertyDependency("Entity")]
-        public int? FromIntervalValue
-        {
-            get
-            {
-                // Stays null both when unset and when there is no Entity, unlike IntervalValue,
-                // which reads 0.
-                return Entity?.FromIntervalValue;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.FromIntervalValue, value))
-                    {
-                        Entity.FromIntervalValue = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => FromIntervalValue);
-                }
-            }
-        }
-
-
         /// <summary>
         /// Changing this does not recompute the range and counter-based flags. They keep the values
         /// taken when the model was built.
@@ -567,30 +482,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => ScheduleJobIntervalTypeId);
-                }
-            }
-        }
-
-
-        [PropertyDependency("Entity")]
-        public DateTime? FromDueDate
-        {
-            get
-            {
-                return Entity?.FromDueDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.FromDueDate, value))
-                    {
-                        Entity.FromDueDate = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => FromDueDate);
                 }
             }
         }
@@ -639,54 +530,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => PprId);
-                }
-            }
-        }
-
-
-        [PropertyDependency("Entity")]
-        public int? LastCounterReading
-        {
-            get
-            {
-                return Entity?.LastCounterReading;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.LastCounterReading, value))
-                    {
-                        Entity.LastCounterReading = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => LastCounterReading);
-                }
-            }
-        }
-
-
-        [PropertyDependency("Entity")]
-        public DateTime? LastCounterReadingDate
-        {
-            get
-            {
-                return Entity?.LastCounterReadingDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.LastCounterReadingDate, value))
-                    {
-                        Entity.LastCounterReadingDate = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => LastCounterReadingDate);
                 }
             }
         }
@@ -895,39 +738,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
 
         }
-        #endregion Constructors
 
+        #endregion Constructors
         #region Methods
-        /// <summary>
-        /// Initialises this instance.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // Each flag compares the interval type id with the key GetKeyValue returns for one
-            // enum member. A null or whitespace id leaves every flag false. The change notices are
-            // raised by hand because these flags have no setters of their own.
-            _isRunningHrsRangeWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) && ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.RunningHrsRange);
-            RaisePropertyChanged(() => IsRunningHrsRangeWorkOrder);
-            _isCalendarRangeWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) && ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.CalendarRange);
-            RaisePropertyChanged(() => IsCalendarRangeWorkOrder);
-            // This must follow the two assignments above, since it reads the fields they just set.
-            // An order is in-range when it is either a calendar range or a running-hours range.
-            _isInRangeWorkOrder = _isCalendarRangeWorkOrder || _isRunningHrsRangeWorkOrder;
-            RaisePropertyChanged(() => IsInRangeWorkOrder);
-            // Five interval types count here, RunningHrsRange among them. A running-hours range
-            // order is therefore both in-range and counter-based, while a calendar range order is
-            // in-range only.
-            _isCounterBasedWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) &&
-                                        (ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.IndividualCounter) ||
-                                         ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.TotalCounter) ||
-                                         ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.Day) ||
-                                         ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.TotalRunningHours) ||
-                                         ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue<ScheduleJobIntervalType>(ScheduleJobIntervalType.RunningHrsRange));
-            RaisePropertyChanged(() => IsCounterBasedWorkOrder);
-            // Goes through the setter, which raises a change only when the value differs from the
-            // current one. A null, empty or whitespace CbtId gives false.
-            IsCmtWorkOrder = !string.IsNullOrWhiteSpace(CbtId);
-        }
         #endregion
 
         #region Propety

@@ -15,21 +15,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// does nothing. With an Entity, the value is stored and the record marked dirty only when it
     /// differs, while the property-changed event is raised on every set, even an unchanged one.
     /// </summary>
-    public class WorkOrderHeaderDetailViewModel : BaseEntityWrapper<WorkOrderHeaderDetail>
+    public partial class WorkOrderHeaderDetailViewModel : BaseEntityWrapper<WorkOrderHeaderDetail>
     {
-        /// <summary>
-        /// Set only in OnInitialised and exposed without a setter, so no later change notification
-        /// is ever raised for it.
-        /// </summary>
-        private bool _isRunningHrsRangeWorkOrder;
-        private bool _isCalendarRangeWorkOrder;
-        /// <summary>
-        /// True when either range flag is true, stored so the getter needs no recomputation.
-        /// </summary>
-        private bool _isInRangeWorkOrder;
-        private bool _isCbmTask = false;
-        private bool _isJobSurveyCodeVisible = false;
-        private string _vesselId = null;
 
         public string WorkOrderId
         {
@@ -129,53 +116,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ComponentName);
-                }
-            }
-        }
-
-        public DateTime DueDate
-        {
-            get
-            {
-                // With no Entity this yields DateTime.MinValue rather than null, so a binding
-                // cannot tell a missing record from a minimum date.
-                return Entity?.DueDate ?? default(DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime.Equals compares ticks only. A value with the same ticks but a
-                    // different Kind counts as equal, so the new Kind is not stored and the record
-                    // is not marked dirty.
-                    if (!Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DueDate);
-                }
-            }
-        }
-
-        public int? IntervalValue
-        {
-            get
-            {
-                return Entity?.IntervalValue;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Equals on nullable ints treats two nulls as equal but null and 0 as
-                    // different, so clearing a value to null marks the record dirty.
-                    if (!Equals(Entity.IntervalValue, value))
-                    {
-                        Entity.IntervalValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IntervalValue);
                 }
             }
         }
@@ -542,28 +482,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public bool? ReportFormRequired
-        {
-            get
-            {
-                // Unlike the non-nullable flags, returns null when there is no Entity or the value
-                // is unset, so a binding sees three states.
-                return Entity?.ReportFormRequired;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ReportFormRequired, value))
-                    {
-                        Entity.ReportFormRequired = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ReportFormRequired);
-                }
-            }
-        }
-
         public bool ReportFormDataMigrationRequired
         {
             get
@@ -704,26 +622,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int? RescheduleCount
-        {
-            get
-            {
-                return Entity?.RescheduleCount;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RescheduleCount, value))
-                    {
-                        Entity.RescheduleCount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RescheduleCount);
-                }
-            }
-        }
-
         public string JobId
         {
             get
@@ -820,46 +718,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsCritical);
-                }
-            }
-        }
-
-        public int? FromIntervalValue
-        {
-            get
-            {
-                return Entity?.FromIntervalValue;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.FromIntervalValue, value))
-                    {
-                        Entity.FromIntervalValue = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FromIntervalValue);
-                }
-            }
-        }
-
-        public DateTime? FromDueDate
-        {
-            get
-            {
-                return Entity?.FromDueDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.FromDueDate, value))
-                    {
-                        Entity.FromDueDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FromDueDate);
                 }
             }
         }
@@ -1023,26 +881,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public bool? ReportEformInDraft
-        {
-            get
-            {
-                return Entity?.ReportEformInDraft;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ReportEformInDraft, value))
-                    {
-                        Entity.ReportEformInDraft = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ReportEformInDraft);
-                }
-            }
-        }
         // Constructors
 
         public WorkOrderHeaderDetailViewModel(WorkOrderHeaderDetail entity, INavigationContext context)
@@ -1080,38 +918,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public WorkOrderHeaderDetailViewModel()
         {
 
-        }
-
-        /// <summary>
-        /// Derives the read-only flags from the entity as it is at construction. They are computed
-        /// once, so later changes to ScheduleJobIntervalTypeId or CbtId through their setters do
-        /// not update IsRunningHrsRangeWorkOrder, IsCalendarRangeWorkOrder, IsInRangeWorkOrder or
-        /// IsCbmTask.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // A null, empty or whitespace interval type id never counts as a range job, whatever
-            // the enum key is.
-            _isRunningHrsRangeWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) && ScheduleJobIntervalTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHourRange);
-            RaisePropertyChanged(() => IsRunningHrsRangeWorkOrder);
-
-            _isCalendarRangeWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) && ScheduleJobIntervalTypeId == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarDateRange);
-            RaisePropertyChanged(() => IsCalendarRangeWorkOrder);
-
-            // Must come after the two assignments above, since it combines their results.
-            _isInRangeWorkOrder = _isCalendarRangeWorkOrder || _isRunningHrsRangeWorkOrder;
-            RaisePropertyChanged(() => IsInRangeWorkOrder);
-
-            // Goes through the setter, so a notification is raised only when the value actually
-            // turns true. A blank CbtId leaves it false.
-            IsCbmTask = !string.IsNullOrWhiteSpace(CbtId);
-
-            // The task is not awaited, so the constructor returns before the configuration answer
-            // arrives and IsJobSurveyCodeVisible starts out false. The view learns of a later
-            // change only through the property-changed event raised in
-            // GetVesselConfigurationDetails. The local only holds the reference, and nothing here
-            // waits on it.
-            Task task = GetVesselConfigurationDetails();
         }
 
         /// <summary>
@@ -1171,56 +977,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // service call and the survey code stays hidden.
             VesselId = vesselId;
             OnInitialised();
-        }
-
-        private async Task GetVesselConfigurationDetails()
-        {
-            // The busy count goes up before the try so the finally can always bring it back down.
-            // This holds when the call is cancelled or throws, and also when no call is made
-            // because VesselId is blank.
-            AddIsBusy();
-            // The previous token is released before a new one is created, so the token passed
-            // below belongs to this lookup.
-            ReleaseCurrentCancelationToken();
-            CancellationToken token = CreateCurrentCancelationToken();
-            // Stays null when VesselId is blank or the request is cancelled, and then the
-            // visibility flag is left as it is.
-            VesselConfigurationDetails response = null;
-            try
-            {
-                // A blank VesselId skips the request but still goes through the busy bookkeeping,
-                // so the busy indicator briefly rises and falls.
-                if (!string.IsNullOrWhiteSpace(VesselId))
-                {
-                    // Cancellation is swallowed below and leaves response null. Any other
-                    // exception leaves the method once the finally block has run.
-                    response = await VMService.DataService.VesselServiceCoreAPI.GetVesselConfigurationDetailsByVesselId(VesselId, token);
-                }
-            }
-            catch (OperationCanceledException)
-            {
-
-            }
-            finally
-            {
-                // Balances the AddIsBusy above on every path through the try, so an unbalanced
-                // count cannot leave the view busy.
-                RemoveIsBusy();
-            }
-            // Runs after RemoveIsBusy, so the busy indicator is already cleared when the
-            // visibility flag changes.
-            if (response != null)
-            {
-                if (response.IsEnableJobSurveyCode)
-                {
-                    // Only ever switches the survey code on, so a configuration with the option
-                    // off leaves an earlier true value in place. The field is written directly and
-                    // the notification raised by hand, so the event fires even when the flag was
-                    // already true.
-                    _isJobSurveyCodeVisible = true;
-                    RaisePropertyChanged(() => IsJobSurveyCodeVisible);
-                }
-            }
         }
     }
 }

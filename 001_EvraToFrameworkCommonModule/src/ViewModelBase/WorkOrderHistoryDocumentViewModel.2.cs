@@ -19,11 +19,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// through to Entity. ViewFileCommand downloads the document from cloud storage by EttId and
     /// opens the local copy.
     /// </summary>
-    public class WorkOrderHistoryDocumentViewModel : BaseEntityWrapper<WorkOrderHistoryDocument>
+    public partial class WorkOrderHistoryDocumentViewModel : BaseEntityWrapper<WorkOrderHistoryDocument>
     {
-
-        private ProgressIndicator _progress;
-        private RelayCommand _viewFileCommand;
         /// <summary>
         /// All pass-through properties follow one rule. While Entity is null, the getter returns
         /// the type default and the setter does nothing, with no change notification. Otherwise the
@@ -182,25 +179,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public System.Guid UniqueIdentifier
-        {
-            get { return Entity == null ? default(System.Guid) : Entity.UniqueIdentifier; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.UniqueIdentifier, value))
-                    {
-                        Entity.UniqueIdentifier = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => UniqueIdentifier);
-                }
-            }
-        }
-
         public string ThbId
         {
             get { return Entity != null ? Entity.ThbId : default(System.String); }
@@ -216,48 +194,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => ThbId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Equals on two nullable dates compares their values, and two nulls count as equal.
-        /// Setting null over null therefore marks nothing dirty.
-        /// </summary>
-        public System.DateTime? WorkDoneDate
-        {
-            get { return Entity == null ? default(System.DateTime?) : Entity.WorkDoneDate; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.WorkDoneDate, value))
-                    {
-                        Entity.WorkDoneDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => WorkDoneDate);
-                }
-            }
-        }
-
-        public System.DateTime? CreatedDate
-        {
-            get { return Entity == null ? default(System.DateTime?) : Entity.CreatedDate; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.CreatedDate, value))
-                    {
-                        Entity.CreatedDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => CreatedDate);
                 }
             }
         }
@@ -433,25 +369,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int? DocumentType
-        {
-            get { return Entity == null ? default(System.Int32?) : Entity.DocumentType; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DocumentType, value))
-                    {
-                        Entity.DocumentType = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => DocumentType);
-                }
-            }
-        }
-
         public string WebAddress
         {
             get { return Entity != null ? Entity.WebAddress : default(System.String); }
@@ -486,25 +403,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => CanRequestDocument);
-                }
-            }
-        }
-
-        public CloudUploadStatus? CloudDocumentStatus
-        {
-            get { return Entity == null ? default(CloudUploadStatus?) : Entity.CloudDocumentStatus; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.CloudDocumentStatus, value))
-                    {
-                        Entity.CloudDocumentStatus = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => CloudDocumentStatus);
                 }
             }
         }
@@ -546,29 +444,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Built on first read and reused afterwards. CanViewFile controls whether it is enabled.
-        /// </summary>
-        public RelayCommand ViewFileCommand
-        {
-            get
-            {
-                return _viewFileCommand
-                       ?? (_viewFileCommand = new RelayCommand(
-                           ViewFile,
-                           CanViewFile));
-            }
-        }
-
-        /// <summary>
-        /// Either an EttId or a Title enables the command. Only EttId triggers a download, so with
-        /// a Title alone ViewDocument opens nothing and shows no warning.
-        /// </summary>
-        public bool CanViewFile()
-        {
-            return Entity != null && (!string.IsNullOrWhiteSpace(Entity.EttId) || !string.IsNullOrWhiteSpace(Entity.Title));
-        }
-
-        /// <summary>
         /// The task is not awaited. ViewFile returns at the first await inside ViewDocument, and
         /// the rest runs as a continuation.
         /// </summary>
@@ -578,105 +453,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Re-checks CanViewFile because the method can also be reached without the command's
-        /// CanExecute. It downloads only when EttId is set and opens the returned path only if the
-        /// file exists there.
-        /// </summary>
-        private async Task ViewDocument()
-        {
-            if (CanViewFile())
-            {
-                string documentPath = null;
-                if (!string.IsNullOrWhiteSpace(EttId))
-                {
-                    AddIsBusy();
-
-                    CloudDocumentDownloadRequest request = new CloudDocumentDownloadRequest();
-                    request.Identifier = EttId;
-                    request.DocumentCategory = DocumentCategory.GmsWorkOrderHistory;
-                    // The file type is the enum value whose key equals Title's extension,
-                    // including the dot. For example, "Survey.pdf" gives ".pdf". A Title with no
-                    // extension gives "", and with no match FirstOrDefault yields the enum's
-                    // default value.
-                    request.DocumentFileType = EnumsHelper
-                        .GetValues<DocumentFileType>()
-                        .FirstOrDefault(x => EnumsHelper.GetKeyValue(x) == Path.GetExtension(Title));
-
-                    // Any token left from an earlier download is released before a new one is
-                    // created for this request.
-                    ReleaseCurrentCancelationToken();
-                    var cancelToken = CreateCurrentCancelationToken();
-                    // The indicator has to exist before the call because it is handed to
-                    // GetCloudEntityDocument. An indicator still left from an earlier request is
-                    // reused rather than replaced.
-                    CreateProgess();
-                    try
-                    {
-                        // Cancellation is caught and ignored. documentPath then stays null, so
-                        // nothing is opened and no warning is shown.
-                        documentPath = await VMService.DataService.DocumentService.GetCloudEntityDocument(request, Progress, cancelToken);
-                    }
-                    catch (OperationCanceledException)
-                    {
-                    }
-                }
-
-                // A null or blank path means no download result; this case is silent. The warning
-                // below covers only a returned path whose file is missing.
-                if (!string.IsNullOrWhiteSpace(documentPath))
-                {
-                    if (File.Exists(documentPath))
-                    {
-                        // In .NET Framework, Process.Start with a file path goes through the
-                        // shell. The document opens in whichever application is associated with
-                        // its extension.
-                        Process.Start(documentPath);
-                    }
-                    else
-                    {
-                        VMService.DialogService.AlertOnUI(MessageType.Warning, "Document does not exist.");
-                    }
-                } 
-                
-                // Progress may already be null here if ProgressComplete fired during the download.
-                // CleanupProgess does nothing in that case.
-                CleanupProgess();
-                RemoveIsBusy();
-            }
-        }
-
-        /// <summary>
-        /// The handler is attached only when a new indicator is created. A reused indicator is
-        /// therefore never subscribed twice.
-        /// </summary>
-        private void CreateProgess()
-        {
-            if (Progress == null)
-            {
-                Progress = new ProgressIndicator();
-                Progress.ProgressComplete += ProgressIndicatorOnProgressComplete;
-            }
-        }
-
-        /// <summary>
         /// Drops the indicator as soon as it reports completion, without waiting for the open step.
         /// </summary>
         private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
         {
             CleanupProgess();
-        }
-
-        /// <summary>
-        /// Unsubscribes before clearing the reference so the discarded indicator keeps no link back
-        /// to this view model. A second call does nothing.
-        /// </summary>
-        private void CleanupProgess()
-        {
-            if (Progress != null)
-            {
-                Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;
-                Progress = null;
-            }
         }
 
         /// <summary>

@@ -11,12 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one compared work-order-history value. When Value changes through its setter,
     /// ConditionColor is set from the condition ranges passed in.
     /// </summary>
-    public class WorkOrderHistoryForCompareReponseViewModel : BaseEntityWrapper<WorkOrderHistoryForCompareReponse>
+    public partial class WorkOrderHistoryForCompareReponseViewModel : BaseEntityWrapper<WorkOrderHistoryForCompareReponse>
     {
-        private List<CBMTaskCondition> _standardValues;
-        private DateTime _reportWorkDoneDate;
-        private List<WorkOrderHistoryForCompareReponseViewModel> _rmsVelocityData;
-        private string _conditionColor; 
         public string PwhId
         {
             get { return Entity != null ? Entity.PwhId : default(System.String); }
@@ -32,31 +28,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => PwhId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// OnValueChanged runs only when the value really changes, so re-setting the same value
-        /// never recolours. A value that arrives with the entity at construction gets no colour
-        /// until it is set.
-        /// </summary>
-        public decimal? Value
-        {
-            get { return Entity == null ? default(System.Decimal?) : Entity.Value; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.Value, value))
-                    {
-                        Entity.Value = value;
-                        AddConditionalIsDirty();
-                        OnValueChanged();
-                    }
-
-                    RaisePropertyChanged(() => Value);
                 }
             }
         }
@@ -118,25 +89,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public System.DateTime CompletedDate
-        {
-            get { return Entity == null ? default(System.DateTime) : Entity.CompletedDate; }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.CompletedDate, value))
-                    {
-                        Entity.CompletedDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => CompletedDate);
-                }
-            }
-        }
-
         public string CtvId
         {
             get { return Entity != null ? Entity.CtvId : default(System.String); }
@@ -182,35 +134,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Checks the first four entries in list order, and the first range containing Value wins.
-        /// Both bounds are inclusive, so with 0–2.8 and 2.8–7.1 the value 2.8 takes the first
-        /// colour. A null Value matches nothing. With no match, the previous colour stays. A list
-        /// shorter than four throws on the missing index unless an earlier entry matched.
-        /// </summary>
-        private void OnValueChanged()
-        {
-            if (_standardValues != null && _standardValues.Any())
-            {
-                if (Value >= _standardValues[0].FromValue && Value <= _standardValues[0].ToValue)
-                {
-                    ConditionColor = _standardValues[0].ConditionColor;
-                }
-                else if (Value >= _standardValues[1].FromValue && Value <= _standardValues[1].ToValue)
-                {
-                    ConditionColor = _standardValues[1].ConditionColor;
-                }
-                else if (Value >= _standardValues[2].FromValue && Value <= _standardValues[2].ToValue)
-                {
-                    ConditionColor = _standardValues[2].ConditionColor;
-                }
-                else if (Value >= _standardValues[3].FromValue && Value <= _standardValues[3].ToValue)
-                {
-                    ConditionColor = _standardValues[3].ConditionColor;
-                }
-            }
-        }
-
-        /// <summary>
         /// Held on the view model rather than the entity, so changing it marks nothing dirty.
         /// </summary>
         public DateTime ReportWorkDoneDate
@@ -241,25 +164,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 Set(() => ConditionColor, ref _conditionColor, value);
             }
-        }
-
-        /// <summary>
-        /// Clears and drops both lists before the base cleanup. This also empties the
-        /// standard-values list owned by whoever passed it in.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (RMSVelocityData != null)
-            {
-                RMSVelocityData.Clear();
-                RMSVelocityData = null;
-            }
-            if (_standardValues != null)
-            {
-                _standardValues.Clear();
-                _standardValues = null;
-            }
-            base.Cleanup();
         }
     }
 }

@@ -14,39 +14,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// bindable model class for WorkOrderJsaJobDetail
     /// </summary>
-    public class WorkOrderJsaJobDetailViewModel : BaseEntityWrapper<WorkOrderJsaJobDetail>
+    public partial class WorkOrderJsaJobDetailViewModel : BaseEntityWrapper<WorkOrderJsaJobDetail>
     {
-        #region bindable variables
 
-        /// <summary>
-        /// _recommendedPermits
-        /// </summary>
-        private string _recommendedPermits;
+        #region bindable variables
 
         /// <summary>
         /// HasValidPermits
         /// </summary>
         private bool _hasValidPermits = true;
-
-        /// <summary>
-        /// jobStatusKPI
-        /// </summary>
-        private KPI _jobStatusKPI;
-
-        /// <summary>
-        /// jobStatusShortCode
-        /// </summary>
-        private string _jobStatusShortCode;
-
-        /// <summary>
-        /// riskColorKPI
-        /// </summary>
-        private KPI _riskColorKPI;
-
-        /// <summary>
-        /// view job command.
-        /// </summary>
-        private RelayCommand _viewJobCommand;
         #endregion bindable variables
 
         #region bindable properties
@@ -252,81 +228,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Gets or sets CrewMeetingDate.
-        /// </summary>
-        public DateTime? CrewMeetingDate
-        {
-            get
-            {
-                return this.Entity == null ? default(DateTime?) : this.Entity.CrewMeetingDate;
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.CrewMeetingDate, value))
-                    {
-                        this.Entity.CrewMeetingDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.CrewMeetingDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets start time.
-        /// </summary>
-        public DateTime? ProposedStartDate
-        {
-            get
-            {
-                return this.Entity == null ? default(DateTime?) : this.Entity.ProposedStartDate;
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.ProposedStartDate, value))
-                    {
-                        this.Entity.ProposedStartDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.ProposedStartDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets EstimatedEndDate.
-        /// </summary>
-        public DateTime? EstimatedEndDate
-        {
-            get
-            {
-                return this.Entity == null ? default(DateTime?) : this.Entity.EstimatedEndDate;
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.EstimatedEndDate, value))
-                    {
-                        this.Entity.EstimatedEndDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.EstimatedEndDate);
-                }
-            }
-        }
-
-        /// <summary>
         /// Gets or sets status id.
         /// </summary>
         public string StatusId
@@ -347,31 +248,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     this.RaisePropertyChanged(() => this.StatusId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets risk id.
-        /// </summary>
-        public int? RiskFactor
-        {
-            get
-            {
-                return this.Entity == null ? default(int?) : this.Entity.RiskFactor;
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.RiskFactor, value))
-                    {
-                        this.Entity.RiskFactor = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.RiskFactor);
                 }
             }
         }
@@ -469,13 +345,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion constructor
-
         #region  additional bindable properties
-
-        /// <summary>
-        /// Gets reference no.
-        /// </summary>
-        public string ReferenceNo => !string.IsNullOrWhiteSpace(this.UpdatedSite) ? string.Concat(this.UpdatedSite, " \\ ", this.RefNo) : null;
 
         /// <summary>
         /// Gets recommended permits.
@@ -549,42 +419,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// Gets RelayCommand used to view job.
-        /// </summary>
-        public RelayCommand ViewJobCommand => this._viewJobCommand ?? (this._viewJobCommand = new RelayCommand(this.ViewJob));
-
         #endregion additional bindable properties
-
         #region private methods
-
-        /// <summary>
-        ///  Method used to set recommended permits.
-        /// </summary>
-        private void SetRecommendedPermits()
-        {
-            // With no permits the field stays null rather than an empty string.
-            if (this.Entity != null && this.Entity.PermitList != null && this.Entity.PermitList.Any())
-            {
-                // Names are joined in list order. For example, permits named "Hot Work" and
-                // "Working Aloft" give "Hot Work, Working Aloft". A null name adds an empty
-                // segment.
-                this._recommendedPermits = string.Join(", ", this.Entity.PermitList.Select(permit => permit.PermitName).ToList());
-                this.RaisePropertyChanged(() => this.RecommendedPermits);
-            }
-        }
-
-        /// <summary>
-        ///  Method used to validate permits.
-        /// </summary>
-        private void ValidatePermits()
-        {
-            // A null or empty permit list leaves HasValidPermits at its initial true.
-            if (this.Entity != null && this.Entity.JsaPermitList != null && this.Entity.JsaPermitList.Any())
-            {
-                this.Entity.JsaPermitList.ForEach(permit => this.ValidatePermit(permit));
-            }
-        }
 
         /// <summary>
         /// Method used to validate permit.
@@ -618,85 +454,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Method used to set status short code.
-        /// </summary>
-        private void SetStatusShortCode()
-        {
-            // Any status not matched below keeps Green and leaves JobStatusShortCode null.
-            this.JobStatusKPI = KPI.Green; // Default value
-
-            // Status is matched by plain ordinal string equality against each enum description. A
-            // difference in case or spacing falls through to the default.
-            if (Status == JSAStatus.Closed.GetDescription())
-            {
-                this.JobStatusKPI = KPI.Red;
-                this.JobStatusShortCode = "PL";
-            }
-            else if (Status == JSAStatus.PreviewApproved.GetDescription())
-            {
-                this.JobStatusKPI = KPI.Orange;
-                this.JobStatusShortCode = "ZZ";
-            }
-            else if (Status == JSAStatus.ManagerApproved.GetDescription())
-            {
-                this.JobStatusKPI = KPI.Green;
-                this.JobStatusShortCode = "C";
-            }
-            else if (Status == JSAStatus.ManagerReturnJSA.GetDescription())
-            {
-                this.JobStatusKPI = KPI.Yellow;
-                this.JobStatusShortCode = "RJ";
-            }
-            else if (Status == JSAStatus.JSAApproved.GetDescription())
-            {
-                this.JobStatusKPI = KPI.Red;
-                this.JobStatusShortCode = "AP";
-            }
-            else if (Status == JSAStatus.PreEmploymentAssessment.GetDescription())
-            {
-                this.JobStatusKPI = KPI.Red;
-                this.JobStatusShortCode = "OP";
-            }
-            else if (Status == JSAStatus.ReOpen.GetDescription())
-            {
-                this.JobStatusKPI = KPI.Red;
-                this.JobStatusShortCode = "RO";
-            }
-            else if (Status == JSAStatus.SuperintendentApproved.GetDescription())
-            {
-                this.JobStatusKPI = KPI.Green;
-                this.JobStatusShortCode = "A";
-            }
-        }
-
-        /// <summary>
-        /// Method used to set risk color KPI.
-        /// </summary>
-        private void SetRiskColorKPI()
-        {
-            // Risk 1-2 gives Green, 3-4 Yellow and 5-6 DarkRed. Null, zero, negative values and
-            // anything above 6 fall back to Green, the same as low risk.
-            switch (RiskFactor)
-            {
-                case 1:
-                case 2: this._riskColorKPI = KPI.Green;
-                    break;
-                case 3:
-                case 4: this._riskColorKPI = KPI.Yellow;
-                    break;
-                case 5:
-                case 6: this._riskColorKPI = KPI.DarkRed;
-                    break;
-                default: this._riskColorKPI = KPI.Green; // default value
-                    break;
-            }
-
-            // RiskColorKPI has no setter, so the field is written directly and the change must be
-            // raised by hand.
-            this.RaisePropertyChanged(() => this.RiskColorKPI);
-        }
-
-        /// <summary>
         /// Method used to view job.
         /// </summary>
         private void ViewJob()
@@ -705,65 +462,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // VesselId, JobId and dates.
             this.VMService.ModuleNavigationService.JobSafetyAnalysis
                         .NavigateJobSafetyAnalysisView(this.GetParameters());
-        }
-
-        /// <summary>
-        /// Method used to get parameters.
-        /// </summary>
-        /// <returns>Dictionary of parameters.</returns>
-        private Dictionary<string, object> GetParameters()
-        {
-            // The keys and value types built here are what the safety-analysis view reads.
-            Dictionary<string, object> result = new Dictionary<string, object>();
-
-            // PreviewApproved and ManagerReturnJSA are left out, so jobs in those states are not
-            // in the drilldown status list.
-            List<JSAStatus> statusesToShowInDrilldown = new List<JSAStatus>
-            {
-                JSAStatus.JSAApproved,
-                JSAStatus.SuperintendentApproved,
-                JSAStatus.PreEmploymentAssessment,
-                JSAStatus.Closed,
-                JSAStatus.ReOpen,
-                JSAStatus.ManagerApproved,
-            };
-
-            result.Add("VesselId", this.VesselId);
-            // The view is opened as from the vessel dashboard, not from a vessel click, with
-            // RiskAssessment.None selected.
-            result.Add("IsVesselClickedKey", false);
-            result.Add("IsFromVesselDashboard", true);
-            result.Add(
-                    "SelectedRiskAssessment",
-                    RiskAssessment.None);
-
-            if (!result.ContainsKey("JSAStatusList") && statusesToShowInDrilldown != null && statusesToShowInDrilldown.Any())
-            {
-                result.Add("JSAStatusList", statusesToShowInDrilldown);
-            }
-            else if (statusesToShowInDrilldown != null && statusesToShowInDrilldown.Any())
-            {
-                result["JSAStatusList"] = statusesToShowInDrilldown;
-            }
-
-            // JobId, FromDate and ToDate are added only when present, so the receiving view cannot
-            // rely on these keys existing.
-            if (!string.IsNullOrWhiteSpace(this.JobId))
-            {
-                result.Add("JobId", this.JobId);
-            }
-
-            if (this.ProposedStartDate.HasValue)
-            {
-                result.Add("FromDate", this.ProposedStartDate.Value);
-            }
-
-            if (this.EstimatedEndDate.HasValue)
-            {
-                result.Add("ToDate", this.EstimatedEndDate.Value);
-            }
-
-            return result;
         }
         #endregion private methods
 

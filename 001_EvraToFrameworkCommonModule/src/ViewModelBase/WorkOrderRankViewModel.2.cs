@@ -12,13 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// position and its hours. Entity-backed properties return defaults and ignore sets when there
     /// is no entity. They mark dirty only on a real change and always raise change notification.
     /// </summary>
-    public class WorkOrderRankViewModel : BaseEntityWrapper<WorkOrderRank>
+    public partial class WorkOrderRankViewModel : BaseEntityWrapper<WorkOrderRank>
     {
-        private MarineRankLookupControlViewModel _rankLookup;
-        private bool _isReadOnly;
-        private bool _isDuplicate;
-        private bool _isFromRwd;
-        private string _type;
 
         public string PhrId
         {
@@ -125,48 +120,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public System.Nullable<float> ManHours
-        {
-            get
-            {
-                return Entity == null ? default : Entity.ManHours;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ManHours, value))
-                    {
-                        Entity.ManHours = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => ManHours);
-                }
-            }
-        }
-        public decimal Cost
-        {
-            get
-            {
-                return Entity == null ? default : Entity.Cost;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Cost, value))
-                    {
-                        Entity.Cost = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Cost);
-                }
-            }
-        }
         public string ThirdPartyPosition
         {
             get
@@ -212,29 +165,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public WorkOrderRankViewModel()
         {
-        }
-
-        private void OnInitialised()
-        {
-            // The lookup is created first. Validations are registered last, after IsReadOnly and
-            // Type have been derived from the starting values.
-            InitialiseRankLookup();
-
-            // Any non-blank TmrId makes the line read-only, whether or not a rank is set.
-            IsReadOnly = !string.IsNullOrWhiteSpace(TmrId);
-
-            // RnkId is tested before ThirdPartyPosition, so a line with both counts as Staff. With
-            // a blank TmrId, Type is left null.
-            if (!string.IsNullOrWhiteSpace(TmrId) && !string.IsNullOrWhiteSpace(RnkId))
-            {
-                Type = "Staff";
-            }
-            else if (!string.IsNullOrWhiteSpace(TmrId) && !string.IsNullOrWhiteSpace(ThirdPartyPosition))
-            {
-                Type = "Third Party Crew";
-            }
-
-            CreateValidations();
         }
 
         public MarineRankLookupControlViewModel RankLookup
@@ -326,20 +256,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // message then stays hidden until IsDuplicate is set again for the new rank.
                 IsDuplicate = false;
             });
-        }
-
-        private void CreateValidations()
-        {
-            // Rank is required only when no third-party position is given, so a third-party line
-            // with a blank RnkId passes.
-            AddPropertyValidation(() => RnkId, () => string.IsNullOrWhiteSpace(RnkId) && string.IsNullOrWhiteSpace(ThirdPartyPosition) ? "Please enter rank; this field cannot be left blank." : string.Empty);
-            // The duplicate message is attached to RankDescription, not RnkId, and only shows
-            // while a description is present.
-            AddPropertyValidation(() => RankDescription, () => !string.IsNullOrWhiteSpace(RankDescription) && IsDuplicate ? "Rank already exists." : string.Empty);
-            // The hours rules are skipped entirely when _isFromRwd is true. Otherwise null gives
-            // the blank message, 0 or -2 gives the greater-than-0 message, and 0.5 passes. Null is
-            // caught first because the lifted null <= 0 is false.
-            AddPropertyValidation(() => ManHours, () => ManHours == null && _isFromRwd == false ? "Hours cannot be blank." : _isFromRwd == false && ManHours <= 0 ? "Hours should be greater than 0." : string.Empty);
         }
     }
 }

@@ -19,19 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// entity's fields for binding and adds display-only values (overdue flags, interval text,
     /// status text and colour) that are worked out once, when the view model is built.
     /// </summary>
-    public class WorkOrderResceduleDetailViewModel : BaseEntityWrapper<WorkOrderResceduleDetail>
+    public partial class WorkOrderResceduleDetailViewModel : BaseEntityWrapper<WorkOrderResceduleDetail>
 	{	
-		#region Properties and Fields
 
+		#region Properties and Fields
         #region Private
-        private bool _isOverDueVisible;
-        private bool _isCommentVisible;
-        private KPI _rescheduleStatusColor;
-        private bool _isOverduePeriodVisible;
-        private string _interval;
-        private bool _isOverdue;
-        private bool _isReportPerformance;
-        private string _rescheduleReqNoAndStatus;
         #endregion
 
         #region Public
@@ -117,40 +109,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     AddConditionalIsDirty();
 				}
                 RaisePropertyChanged(() => PjbId);
-            }
-        }
-		
-		/// <summary>
-		/// Used by OnInitialised for the overdue flags. Setting it afterwards does not refresh
-		/// them.
-		/// </summary>
-		public DateTime? PreviousDueDate
-        {
-            get { return Entity?.PreviousDueDate; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.PreviousDueDate, value))
-                {
-                    Entity.PreviousDueDate = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => PreviousDueDate);
-            }
-        }
-		
-		public DateTime? CurrentDueDate
-        {
-            get { return Entity?.CurrentDueDate; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.CurrentDueDate, value))
-                {
-                    Entity.CurrentDueDate = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => CurrentDueDate);
             }
         }
 		
@@ -334,51 +292,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     AddConditionalIsDirty();
 				}
                 RaisePropertyChanged(() => ResponsibleRankShortCode);
-            }
-        }
-		
-		public int? OriginalInterval
-        {
-            get { return Entity?.OriginalInterval; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.OriginalInterval, value))
-                {
-                    Entity.OriginalInterval = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => OriginalInterval);
-            }
-        }
-		
-		public int? RequestedInterval
-        {
-            get { return Entity?.RequestedInterval; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.RequestedInterval, value))
-                {
-                    Entity.RequestedInterval = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => RequestedInterval);
-            }
-        }
-		
-		public int? RescheduledInterval
-        {
-            get { return Entity?.RescheduledInterval; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.RescheduledInterval, value))
-                {
-                    Entity.RescheduledInterval = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => RescheduledInterval);
             }
         }
 		
@@ -590,82 +503,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 		
-		
-		public DateTime? PreviousFromDueDate
-        {
-            get { return Entity?.PreviousFromDueDate; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.PreviousFromDueDate, value))
-                {
-                    Entity.PreviousFromDueDate = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => PreviousFromDueDate);
-            }
-        }
-		
-		public DateTime? CurrentFromDueDate
-        {
-            get { return Entity?.CurrentFromDueDate; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.CurrentFromDueDate, value))
-                {
-                    Entity.CurrentFromDueDate = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => CurrentFromDueDate);
-            }
-        }
-		
-		public int? OriginalFromInterval
-        {
-            get { return Entity?.OriginalFromInterval; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.OriginalFromInterval, value))
-                {
-                    Entity.OriginalFromInterval = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => OriginalFromInterval);
-            }
-        }
-		
-		public int? RequestedFromInterval
-        {
-            get { return Entity?.RequestedFromInterval; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.RequestedFromInterval, value))
-                {
-                    Entity.RequestedFromInterval = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => RequestedFromInterval);
-            }
-        }
-		
-		public int? RescheduledFromInterval
-        {
-            get { return Entity?.RescheduledFromInterval; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.RescheduledFromInterval, value))
-                {
-                    Entity.RescheduledFromInterval = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => RescheduledFromInterval);
-            }
-        }
-		
 		public string RescheduleRequestNumber
         {
             get { return Entity?.RescheduleRequestNumber; }
@@ -678,84 +515,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     AddConditionalIsDirty();
 				}
                 RaisePropertyChanged(() => RescheduleRequestNumber);
-            }
-        }
-		
-		/// <summary>
-		/// Read for the overdue flags only when PreviousDueDate is null.
-		/// </summary>
-		public DateTime? OriginalDueDate
-        {
-            get { return Entity?.OriginalDueDate; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.OriginalDueDate, value))
-                {
-                    Entity.OriginalDueDate = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => OriginalDueDate);
-            }
-        }
-		
-		public DateTime? OriginalFromDueDate
-        {
-            get { return Entity?.OriginalFromDueDate; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.OriginalFromDueDate, value))
-                {
-                    Entity.OriginalFromDueDate = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => OriginalFromDueDate);
-            }
-        }
-		
-		public DateTime? RequestedDueDate
-        {
-            get { return Entity?.RequestedDueDate; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.RequestedDueDate, value))
-                {
-                    Entity.RequestedDueDate = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => RequestedDueDate);
-            }
-        }
-		
-		public DateTime? RequestedFromDueDate
-        {
-            get { return Entity?.RequestedFromDueDate; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.RequestedFromDueDate, value))
-                {
-                    Entity.RequestedFromDueDate = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => RequestedFromDueDate);
-            }
-        }
-		
-		public int? RescheduleCount
-        {
-            get { return Entity?.RescheduleCount; }
-            set
-            {
-                if (Entity == null) return;
-                if (!Equals(Entity.RescheduleCount, value))
-                {
-                    Entity.RescheduleCount = value;
-                    AddConditionalIsDirty();
-				}
-                RaisePropertyChanged(() => RescheduleCount);
             }
         }
 
@@ -881,102 +640,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// display flags stay false.
         /// </summary>
         public WorkOrderResceduleDetailViewModel() { }
+
         #endregion
 		#endregion
-        
-
-        /// <summary>
-        /// Derives every display-only value from the entity once, at construction. Later changes to
-        /// due dates, interval, status or comments through the setters do not run this again, so
-        /// these values can go stale. The status colour is set last, and it depends only on
-        /// RescheduleStatusId.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // The comment area shows when either the requester's or the approver's comment has
-            // non-whitespace text.
-            IsCommentVisible = !string.IsNullOrWhiteSpace(Comment) ||
-                               !string.IsNullOrWhiteSpace(ApproverComment);
-            
-
-            // PreviousDueDate takes precedence. OriginalDueDate is looked at only when
-            // PreviousDueDate is null, even if PreviousDueDate is not overdue. At most one of the
-            // two flags is set here, and neither is ever set back to false.
-            if (PreviousDueDate != null)
-            {
-                // Compares by calendar date against the first of the current month. A due date
-                // from that first day up to yesterday sets IsOverDueVisible; anything earlier sets
-                // IsOverduePeriodVisible; today or later sets neither. For example, on 15 March a
-                // date of 3 March is overdue this month, 28 February is from an earlier period,
-                // and 15 March is neither.
-                if (PreviousDueDate.Value.Date >= new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1) && PreviousDueDate.Value.Date < DateTime.Now.Date)
-                    IsOverDueVisible = true;
-                else if (PreviousDueDate.Value.Date < new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1))
-                    IsOverduePeriodVisible = true;
-            }
-            else if (OriginalDueDate != null)
-            {
-                if (OriginalDueDate.Value.Date >= new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1) && OriginalDueDate.Value.Date < DateTime.Now.Date)
-                    IsOverDueVisible = true;
-                else if (OriginalDueDate.Value.Date < new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1))
-                    IsOverduePeriodVisible = true;  
-            }
-
-            // Plain concatenation. For example, 500 and "H" give "500 H". A null short code leaves
-            // a trailing space, as "500 ", and a missing entity gives IntervalValue 0.
-            Interval = IntervalValue + " " + IntervalTypeShortCode;
-
-            // IsReportPerformance has no setter, so the backing field is written directly and the
-            // change notification is raised by hand. Without RaisePropertyChanged, bindings would
-            // not see the new value. The comparison is between the string id and the enum's key
-            // value, so a null RescheduleTypeId gives false.
-            _isReportPerformance = RescheduleTypeId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.RescheduleType.ReportPerformance);
-            RaisePropertyChanged(() => IsReportPerformance);
-
-            // This starts from the status short code alone. Like IsReportPerformance, the property
-            // is read-only, so the notification below is raised by hand.
-            _rescheduleReqNoAndStatus = StatusShortCode;
-            // The request number is added only when the job status id equals the Rescheduled key.
-            // For example, a StatusShortCode of "X" and RescheduleRequestNumber "12" give "X 12".
-            // A null request number still leaves the separating space, as "X ".
-            if (PjsId == EnumsHelper.GetKeyValue(JobStatus.Rescheduled))
-            {
-                _rescheduleReqNoAndStatus = _rescheduleReqNoAndStatus + " " +  RescheduleRequestNumber;
-            }
-            RaisePropertyChanged(() => RescheduleReqNoAndStatus);
-
-            
-            SetRescheduleStatusColor();
-
-        }
-
-        private void SetRescheduleStatusColor()
-        {
-            // A null, empty or whitespace status id skips the lookups and also gives Blank.
-            if (!string.IsNullOrWhiteSpace(RescheduleStatusId))
-            {
-                // Pending and any unrecognised id both map to Blank, so Blank alone does not show
-                // which of the two applies. UnderReview maps to Yellow, Approved to LightGreen and
-                // Rejected to Red.
-                RescheduleStatusColor = RescheduleStatusId ==
-                                        EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.Pending)
-                    ? KPI.Blank
-                    : RescheduleStatusId ==
-                      EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.UnderReview)
-                        ? KPI.Yellow
-                        : RescheduleStatusId ==
-                          EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.Approved)
-                            ? KPI.LightGreen
-                            : RescheduleStatusId ==
-                              EnumsHelper.GetKeyValue(WorkOrderRescheduleStatus.Rejected)
-                                ? KPI.Red
-                                : KPI.Blank;
-            }
-            else
-            {
-                RescheduleStatusColor = KPI.Blank;
-            }
-        }
 
 	}
 }

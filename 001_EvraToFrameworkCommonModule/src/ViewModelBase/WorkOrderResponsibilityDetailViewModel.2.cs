@@ -20,25 +20,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// and the setter does nothing. Otherwise a differing value is stored and marks the wrapper
     /// dirty, and change notification is raised even when the value is unchanged.
     /// </summary>
-    public class WorkOrderResponsibilityDetailViewModel : BaseEntityWrapper<WorkOrderResponsibilityDetail>
+    public partial class WorkOrderResponsibilityDetailViewModel : BaseEntityWrapper<WorkOrderResponsibilityDetail>
     {
-        #region Properties
 
-        /// <summary>
-        /// Approver choices for NewResponsibleDepartmentId. This stays null until GetApproverList
-        /// first completes.
-        /// </summary>
-        private SpecialisedObservableCollection<Lookup> _approversList;
+        #region Properties
         public SpecialisedObservableCollection<Lookup> ApproversList
         {
             get { return this._approversList; }
             set { this.Set(() => this.ApproversList, ref _approversList, value); }
         }
-
-        /// <summary>
-        /// Created in OnInitialised, so it is null after the parameterless constructor.
-        /// </summary>
-        private MarineRankLookupControlViewModel _rankLookup;
         public MarineRankLookupControlViewModel RankLookup
         {
             get { return this._rankLookup; }
@@ -59,25 +49,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     this.RaisePropertyChanged(() => this.WorkOrderId);
-                }
-            }
-        }
-
-        public DateTime DueDate
-        {
-            // With no entity this yields DateTime's default of 0001-01-01, not null.
-            get => this.Entity?.DueDate ?? new DateTime();
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.DueDate, value))
-                    {
-                        this.Entity.DueDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.DueDate);
                 }
             }
         }
@@ -248,28 +219,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// Where this drives logic, null is treated as false, because Convert.ToBoolean returns
-        /// false for a null value.
-        /// </summary>
-        public bool? ApprovalRequired
-        {
-            get => this.Entity?.ApprovalRequired;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.ApprovalRequired, value))
-                    {
-                        this.Entity.ApprovalRequired = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.ApprovalRequired);
-                }
-            }
-        }
-
         public string WorkOrderName
         {
             get => this.Entity?.WorkOrderName;
@@ -305,24 +254,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public int? FromIntervalValue
-        {
-            get => this.Entity?.FromIntervalValue;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.FromIntervalValue, value))
-                    {
-                        this.Entity.FromIntervalValue = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.FromIntervalValue);
-                }
-            }
-        }
         public string ScheduleJobIntervalTypeId
         {
             get => this.Entity?.ScheduleJobIntervalTypeId;
@@ -336,24 +267,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.ScheduleJobIntervalTypeId);
-                }
-            }
-        }
-
-        public DateTime? FromDueDate
-        {
-            get => this.Entity?.FromDueDate;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.FromDueDate, value))
-                    {
-                        this.Entity.FromDueDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.FromDueDate);
                 }
             }
         }
@@ -387,123 +300,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
 
         }
-
-        /// <summary>
-        /// The order matters. The rank lookup is seeded with the current department, the range
-        /// flags come from the stored interval type, the approver load starts, and validations are
-        /// registered last.
-        /// </summary>
-        void OnInitialised()
-        {
-            // The callback turns each rank selection into NewResponsibleRankId.
-            this.RankLookup = new MarineRankLookupControlViewModel(this.NavigationContext, (item) => { this.OnSelectedRankChanged(item); }) { DepartmentId = this.NewResponsibleDepartmentId };
-
-            // Each flag compares against the enum's key value, and a blank id makes both flags
-            // false.
-            _isRunningHrsRangeWorkOrder = !string.IsNullOrWhiteSpace(this.ScheduleJobIntervalTypeId) && this.ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHours);
-            this.RaisePropertyChanged(() => IsRunningHrsRangeWorkOrder);
-
-            _isCalendarRangeWorkOrder = !string.IsNullOrWhiteSpace(this.ScheduleJobIntervalTypeId) && this.ScheduleJobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarDays);
-            this.RaisePropertyChanged(() => IsCalendarRangeWorkOrder);
-
-            // For example, a RunningHours id gives running-hours true, calendar false and in-range
-            // true.
-            _isInRangeWorkOrder = this._isCalendarRangeWorkOrder || this._isRunningHrsRangeWorkOrder;
-            this.RaisePropertyChanged(() => IsInRangeWorkOrder);
-
-            // Not awaited, so the constructor returns before approvers arrive and ApproversList
-            // may still be null.
-            if (Convert.ToBoolean(this.ApprovalRequired))
-            {
-                _ = this.GetApproverList();
-            }
-            this.CreateValidations();
-        }
-
-        private void OnNewResponsibleDepartmentIdChanged()
-        {
-            // Drops the rank picked for the previous department and scopes the lookup to the new
-            // one.
-            if (this.RankLookup != null)
-            {
-                this.RankLookup.SelectedItem = null;
-                this.RankLookup.DepartmentId = this.NewResponsibleDepartmentId;
-            }
-
-            // Approvers are reloaded only when approval is required. Setting ApprovalRequired
-            // later does not start a load.
-            if (Convert.ToBoolean(this.ApprovalRequired))
-            {
-                _ = this.GetApproverList();
-            }
-        }
-
-        /// <summary>
-        /// These three flags are set only in OnInitialised. The ScheduleJobIntervalTypeId setter
-        /// does not recompute them.
-        /// </summary>
-        private bool _isRunningHrsRangeWorkOrder = false;
         public bool IsRunningHrsRangeWorkOrder
         {
             get { return this._isRunningHrsRangeWorkOrder; }
         }
-
-        private bool _isCalendarRangeWorkOrder = false;
         public bool IsCalendarRangeWorkOrder
         {
             get { return this._isCalendarRangeWorkOrder; }
         }
-
-        private bool _isInRangeWorkOrder = false;
         public bool IsInRangeWorkOrder
         {
             get { return this._isInRangeWorkOrder; }
         }
+
         #endregion
-
-        /// <summary>
-        /// Loads approver lookups for NewResponsibleDepartmentId. With a blank department nothing
-        /// is fetched and the current list is kept as it is.
-        /// </summary>
-        private async Task GetApproverList()
-        {
-            this.AddIsBusy();
-            if (!string.IsNullOrWhiteSpace(this.NewResponsibleDepartmentId))
-            {
-                List<Lookup> approvers = null;
-                // Uses the wrapper's current cancellation token. A cancelled call leaves approvers
-                // null.
-                var cancelToken = this.GetCurrentCancellationToken();
-                this.AddIsBusy();
-                try
-                {
-                    approvers = await this.VMService.DataService.VesselServiceCoreAPI.GetCrewRanks(this.NewResponsibleDepartmentId, cancelToken);
-                }
-                catch (OperationCanceledException)
-                {
-                }
-                finally
-                {
-                    this.RemoveIsBusy();
-                }
-
-                // The collection is created once and then refilled in place, so bindings keep the
-                // same instance.
-                if (this.ApproversList == null)
-                {
-                    this.ApproversList = new SpecialisedObservableCollection<Lookup>();
-                }
-
-                // Cleared before refilling, so a cancelled or empty result leaves no approvers
-                // from an earlier department. If two loads overlap, the one that finishes last
-                // decides the contents.
-                this.ApproversList.Clear();
-                if (approvers != null && approvers.Any())
-                {
-                    this.ApproversList.AddRange(approvers);
-                }
-            }
-        }
 
         /// <summary>
         /// A null item, or one without an entity, clears the rank, which then fails the
@@ -522,37 +332,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region Validations
-        /// <summary>
-        /// Each rule returns an empty string when valid. The approver is required only when
-        /// ApprovalRequired is true, and null counts as false.
-        /// </summary>
-        private void CreateValidations()
-        {
-            this.AddPropertyValidation(() => this.NewResponsibleDepartmentId, () => { return (string.IsNullOrWhiteSpace(this.NewResponsibleDepartmentId) ? "Responsible department cannot be blank." : string.Empty); });
-            this.AddPropertyValidation(() => this.NewResponsibleRankId, () => { return (string.IsNullOrWhiteSpace(this.NewResponsibleRankId) ? "Responsibility cannot be blank." : string.Empty); });
-            this.AddPropertyValidation(() => this.NewApproverId, () => { return (Convert.ToBoolean(this.ApprovalRequired) && string.IsNullOrWhiteSpace(this.NewApproverId) ? "Approver cannot be blank." : string.Empty); });
-        }
         #endregion
-
         #region Cleanup
-        /// <summary>
-        /// Child view models are cleaned up and released before the base cleanup runs.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (this.ApproversList != null)
-            {
-                this.ApproversList.Cleanup();
-                this.ApproversList = null;
-            }
-
-            if (this.RankLookup != null)
-            {
-                this.RankLookup.Cleanup();
-                this.RankLookup = null;
-            }
-            base.Cleanup();
-        }
         #endregion
     }
 }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// List model class for Work Order Spare Part Details
     /// </summary>
-    public class WorkOrderSparePartDetailViewModel : BaseEntityWrapper<WorkOrderSparePartDetail>
+    public partial class WorkOrderSparePartDetailViewModel : BaseEntityWrapper<WorkOrderSparePartDetail>
     {
         #region bindable properties
 
@@ -65,33 +65,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     this.RaisePropertyChanged(() => this.RequiredInNext30Days);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets Pending order count. 
-        /// </summary>
-        public int? PendingOrderCount
-        {
-            get
-            {
-                // Null means no pending-order count is set. A missing Entity also reads as null
-                // rather than zero.
-                return this.Entity == null ? default(int?) : this.Entity.PendingOrderCount;
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.PendingOrderCount, value))
-                    {
-                        this.Entity.PendingOrderCount = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.PendingOrderCount);
                 }
             }
         }

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// View Model Class for WorkOrderSparePartDetail entity 
     /// </summary> 
     /// <seealso cref="EvraTo.Framework.Common.ViewModel.BaseEntityWrapper{EvraTo.Contracts.Custom.PlannedMaintenance.WorkOrderSparePartDetail}" />
-    public  class WorkOrderSparePartDetailViewModel : BaseEntityWrapper<WorkOrderSparePartDetail>
+    public  partial class WorkOrderSparePartDetailViewModel : BaseEntityWrapper<WorkOrderSparePartDetail>
     {
         #region Properties
 

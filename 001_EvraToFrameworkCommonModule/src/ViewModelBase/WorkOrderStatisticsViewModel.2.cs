@@ -9,15 +9,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// bindable model class for WorkOrderStatistics
     /// </summary>
-    public class WorkOrderStatisticsViewModel : BaseEntityWrapper<WorkOrderStatistics>
+    public partial class WorkOrderStatisticsViewModel : BaseEntityWrapper<WorkOrderStatistics>
     {
-        #region bindable variables
-        /// <summary>
-        /// Stays null when no rule in OnInitialised matched the label.
-        /// </summary>
-        private string _brushName;
 
-        private string _separatorBrushName;
+        #region bindable variables
         #endregion bindable variables
 
         #region bindable properties
@@ -174,70 +169,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public WorkOrderStatisticsViewModel()
         {
         }
-        #endregion constructor
 
+        #endregion constructor
         #region private methods
-        /// <summary>
-        /// Maps the label text to the brush resource names the view binds to. It runs only from the
-        /// constructors that take a context. The parameterless constructor leaves both brushes
-        /// null, and later Label changes do not recompute them.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // A null, empty or whitespace label leaves both BrushName and SeparatorBrushName null.
-            if (!string.IsNullOrWhiteSpace(this.Label))
-            {
-                // Every non-blank label gets the border separator, even one that matches no rule
-                // below. Only the OverDue rule overrides it.
-                this.SeparatorBrushName = "BrushBorder";
-                // The first six labels must match exactly and case-sensitively. For example,
-                // "total" or "Total " falls through to the substring checks and can end with no
-                // brush at all.
-                if (Label.Equals("Planned For"))
-                {
-                    this.BrushName = "BrushVividOrange";
-                }
-                else if (Label.Equals("Total"))
-                {
-                    this.BrushName = "BrushBlack";
-                }
-                else if (Label.Equals("Req. Resch."))
-                {
-                    this.BrushName = "BrushOrange";
-                }
-                else if (Label.Equals("Scheduled"))
-                {
-                    this.BrushName = "BrushGray";
-                }
-                else if (Label.Equals("Reported"))
-                {
-                    this.BrushName = "BrushGreen";
-                }
-                else if (Label.Equals("Completed"))
-                {
-                    this.BrushName = "BrushGreen";
-                }
-                else if (Label.Contains("Ships WO"))
-                {
-                    this.BrushName = "BrushPurple";
-                }
-                else if (Label.Contains("Defect WO"))
-                {
-                    this.BrushName = "BrushPurple";
-                }
-                else if (Label.Contains("OverDue"))
-                {
-                    this.BrushName = "BrushRed";
-                    // Overdue is the only entry drawn with a black separator instead of the border
-                    // one.
-                    this.SeparatorBrushName = "BrushBlack";
-                }
-                else if (Label.Contains("Draft Report E-Form"))
-                {
-                    this.BrushName = "BrushOrange";
-                }
-            }
-        }
         #endregion private methods
 
         #region additional bindable variables

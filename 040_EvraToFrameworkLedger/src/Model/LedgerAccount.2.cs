@@ -6,12 +6,10 @@ namespace EvraTo.Framework.Ledger.Model
     /// <summary>
     /// A row of account details, with no logic or change notification.
     /// </summary>
-    public class LedgerAccount
+    public partial class LedgerAccount
     {
         #region Properties
         int _no;
-        string _account;
-        string _description;
         string _section;
         string _type;
         string _verify;
@@ -20,18 +18,6 @@ namespace EvraTo.Framework.Ledger.Model
         {
             get { return _no; }
             set { _no = value; }
-        }
-
-        public string Account
-        {
-            get { return _account; }
-            set { _account = value; }
-        }
-
-        public string Description
-        {
-            get { return _description; }
-            set { _description = value; }
         }
 
         public string Section

@@ -4,7 +4,7 @@ namespace EvraTo.Framework.Ledger.Model
     /// Plain account row with no change notification, so a bound view will not refresh when a
     /// property is changed after binding. Balances and budget are held as text, not numbers.
     /// </summary>
-    public class LedgerAccount
+    public partial class LedgerAccount
     {
         private string _account;
         public string Account

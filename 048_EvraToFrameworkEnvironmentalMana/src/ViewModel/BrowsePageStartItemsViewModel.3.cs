@@ -19,14 +19,8 @@ using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
 {
-    public class BrowsePageStartItemsViewModel : SideListViewModel<VesselDischargeDetailsResponseViewModel>
+    public partial class BrowsePageStartItemsViewModel : SideListViewModel<VesselDischargeDetailsResponseViewModel>
     {
-
-        private List<EnvironmentalManagerAttributeLookup> _logbookTypeList;
-        private List<EnvironmentalManagerAttributeLookup> _annexureTypeList;
-        private List<EnvironmentalManagerAttributeLookup> _statusList;
-        private List<EnvironmentLogbookDischargeEvent> _eventTypeList;
-        private EnvironmentalManagementParameter _startParameter;
         private EnvironmentLogbookDischargeEventViewModel SetTankTypeLists(VesselDischargeDetailsResponse detail)
         {
             EnvironmentLogbookDischargeEventViewModel result = null;

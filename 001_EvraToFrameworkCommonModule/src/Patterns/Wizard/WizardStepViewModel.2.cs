@@ -7,21 +7,12 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
     /// <summary>
     /// View model class for a step which takes part in wizard page.
     /// </summary>
-    public class WizardStepViewModel : BaseViewModel
+    public partial class WizardStepViewModel : BaseViewModel
     {
+
         #region Private Declarations
-
-        /// <summary>
-        /// Lets the step ask its wizard to re-check command availability. It is set to null in
-        /// Cleanup.
-        /// </summary>
-        private Action _raiseCommandChangesAction;
-
         #endregion
-
         #region Public Properties
-
-        private object _sharedData;
         /// <summary>
         /// Shared Data of the owner wizard
         /// </summary>
@@ -30,8 +21,6 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
             get { return _sharedData; }
             set { Set(() => SharedData, ref _sharedData, value); }
         }
-
-        private string _title;
         /// <summary>
         /// Title of the step
         /// </summary>
@@ -40,8 +29,6 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
             get { return _title; }
             set { Set(() => Title, ref _title, value); }
         }
-
-        private bool _isSelected;
         /// <summary>
         /// Whether the page is selected presently.
         /// </summary>
@@ -81,14 +68,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
             }
         }
 
-        /// <summary>
-        /// Stays 0 when the obsolete or parameterless constructor is used.
-        /// </summary>
-        private int _stepNumber = 0;
-
         #endregion
-
-        private bool _isVisible = true;
         public bool IsVisible
         {
             get { return _isVisible; }
@@ -98,42 +78,6 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         #region Constructor, Destructor, Initialisation Methods
 
         /// <summary>
-        /// Constructor
-        /// </summary>
-        /// <param name="context"> Navigation context for this step</param>
-        /// <param name="title">Title of the step</param>
-        /// <param name="raiseCommandChangesAction"> Action which can be called to re-evaluate the commands in this step</param>
-        /// <param name="sharedData"> Shared data of the owner wizard</param>
-        /// <param name="stepNumber"> The sequence of this step in the wizard. For validations to work, this is required. Number 0 should not be used. </param>
-        public WizardStepViewModel(INavigationContext context, string title, Action raiseCommandChangesAction, object sharedData, int stepNumber)
-            : base(context)
-        {
-            _stepNumber = stepNumber;
-            Title = title;
-            // Written to the field directly, so no change notification is raised during
-            // construction.
-            _sharedData = sharedData;
-            _raiseCommandChangesAction = raiseCommandChangesAction;
-        }
-
-        /// <summary>
-        /// Constructor
-        /// </summary>
-        /// <param name="context"> Navigation context for this step</param>
-        /// <param name="title">Title of the step</param>
-        /// <param name="raiseCommandChangesAction"> Action which can be called to re-evaluate the commands in this step</param>
-        /// <param name="sharedData"> Shared data of the owner wizard</param>
-        [Obsolete("Marked as obsolete on 06 Apr 2018 By Alex Morgan. Must use constructor with stepNumber to ensure validation works correctly.")]
-        public WizardStepViewModel(INavigationContext context, string title, Action raiseCommandChangesAction, object sharedData)
-            : base(context)
-        {
-            _stepNumber = 0;
-            Title = title;
-            _sharedData = sharedData;
-            _raiseCommandChangesAction = raiseCommandChangesAction;
-        }
-
-        /// <summary>
         /// Parameter-less Constructor
         /// </summary>
         public WizardStepViewModel()
@@ -141,21 +85,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         }
 
         #endregion
-
         #region Protected Methods
-
-        /// <summary>
-        /// Raise CanExecute for commands
-        /// </summary>
-        protected void RaiseCommandChanges()
-        {
-            // Null when built by the parameterless constructor or after Cleanup, in which case
-            // this does nothing.
-            if (_raiseCommandChangesAction != null)
-            {
-                _raiseCommandChangesAction();
-            }
-        }
 
         #endregion
 
@@ -216,36 +146,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         }
 
         #endregion
-
         #region Validations
-
-        /// <summary>
-        /// Adds validations in the shared data which is specific to this step.
-        /// </summary>
-        public virtual void AddStepValidations()
-        {
-            // Clears this step's current validation state before the shared data registers the
-            // rules for this step number.
-            ResetValidation();
-            // Shared data that does not implement IWizardSharedData gets no step validations, and
-            // nothing is reported.
-            if (SharedData != null && SharedData is IWizardSharedData)
-            {
-                ((IWizardSharedData) SharedData).AddValidation(_stepNumber);
-            }
-        }
-
-        /// <summary>
-        /// Removes validations in the shared data which is specific to this step.
-        /// </summary>
-        public virtual void RemoveStepValidations()
-        {
-            // Unlike adding, removal does not reset this step's validation state.
-            if (SharedData != null && SharedData is IWizardSharedData)
-            {
-                ((IWizardSharedData) SharedData).RemoveValidation(_stepNumber);
-            }
-        }
 
         /// <summary>
         /// Reset IsDirty of the step.
@@ -256,21 +157,5 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         }
 
         #endregion
-
-        /// <summary>
-        /// The shared data belongs to the whole wizard. Every step that holds it calls its Cleanup
-        /// here, so with several steps it is cleaned more than once.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if(_sharedData!=null && _sharedData is GalaSoft.MvvmLight.ICleanup)
-            {
-                ((GalaSoft.MvvmLight.ICleanup)_sharedData).Cleanup();
-            }
-            // Drops the reference back to the owner so that RaiseCommandChanges does nothing after
-            // cleanup.
-            _raiseCommandChangesAction = null;
-            base.Cleanup();
-        }
     }
 }

@@ -20,21 +20,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
 {
     public partial class CommonJobDetailsStepViewModel : WizardStepViewModel<CommonJobCopyToVesselViewModel>
     {
+
         #region Variables
-        /// <summary>
-        /// Every setter in this region goes through MVVM Light's Set. Set stores the value, raises
-        /// PropertyChanged only when the value differs from the current one, and returns whether it
-        /// did. The On...Changed hooks depend on that result, so assigning an equal value triggers
-        /// no side effects.
-        /// </summary>
-        private RankLookupControlViewModel _rankLookup;
         public RankLookupControlViewModel RankLookup
         {
             get { return _rankLookup; }
             set { Set(() => RankLookup, ref _rankLookup, value); }
         }
-
-        private List<Lookup> _departmentList;
         /// <summary>
         /// A plain List raises no collection-change notifications. Bindings see a new
         /// DepartmentList only when the whole list is replaced; adding to it in place leaves the
@@ -45,8 +37,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
             get { return _departmentList; }
             set { Set(() => DepartmentList, ref _departmentList, value); }
         }
-
-        private Lookup _selectedDepartment;
         public Lookup SelectedDepartment
         {
             get { return _selectedDepartment; }
@@ -56,9 +46,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                     OnSelectedDepartmentChanged();
             }
         }
-        
-
-        private BaseScrollItem<SearchCrewRankResponse> _selectedResponsibility;
         public BaseScrollItem<SearchCrewRankResponse> SelectedResponsibility
         {
             get { return _selectedResponsibility; }
@@ -70,15 +57,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                     OnSelectedResponsibilityChanged();
             }
         }
-
-        private string _jobId;
-        private bool _isCertificateSelected = false;
-        private bool _isConfirmationAsked = false;
-        private string _jobTypeId;
-        private GenericJobDescriptionResponseViewModel _selectedJobDescription;
-        private bool _isStandardDescriptionChanged = false;
-
-        private string _approverRankId;
         public string ApproverRankId
         {
             get { return _approverRankId; }
@@ -88,8 +66,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                     OnApproverRankIdChanged();
             }
         }
-
-        private string _scheduleBasedOnIdentifier;
         public string ScheduleBasedOnIdentifier
         {
             get { return _scheduleBasedOnIdentifier; }
@@ -109,9 +85,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private string _selectedSystemAreaId;
-        private bool _isCBMSelected;
         public bool IsCBMSelected
         {
             get { return _isCBMSelected; }
@@ -121,7 +94,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                     OnIsCBMSelectedChanged();
             }
         }
-        private bool _isUpdateScheduleTaskVisible;
 
         public bool IsCbmTaskRequired
         {
@@ -229,8 +201,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private bool _isDecriptionOfEventVisible;
         public bool IsDecriptionOfEventVisible
         {
             get { return _isDecriptionOfEventVisible; }
@@ -240,8 +210,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                     OnIsDecriptionOfEventVisibleChanged();
             }
         }
-
-        private string _descriptionOfEvent;
         public string DescriptionOfEvent
         {
             get { return _descriptionOfEvent; }
@@ -257,8 +225,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private string _standardDescription;
         public string StandardDescription
         {
             get { return _standardDescription; }
@@ -268,15 +234,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                     OnStandardDescriptionChanged();
             }
         }
-
-        private GenericJobDetailViewModel _sharedObject;
         public GenericJobDetailViewModel SharedObject
         {
             get { return _sharedObject; }
             set { Set(() => SharedObject, ref _sharedObject, value); }
         }
-
-        private SpecialisedObservableCollection<MaintenanceAttributeLookup> _jobIntervalTypeList;
         public SpecialisedObservableCollection<MaintenanceAttributeLookup> JobIntervalTypeList
         {
             get { return _jobIntervalTypeList; }
@@ -285,8 +247,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 Set(() => JobIntervalTypeList, ref _jobIntervalTypeList, value);
             }
         }
-
-        private MaintenanceAttributeLookup _selectedJobIntervalType;
         public MaintenanceAttributeLookup SelectedJobIntervalType
         {
             get { return _selectedJobIntervalType; }
@@ -306,23 +266,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private SpecialisedObservableCollection<Lookup> _guidelineTemplateList;
         public SpecialisedObservableCollection<Lookup> GuidelineTemplateList
         {
             get { return _guidelineTemplateList; }
             set { Set(() => GuidelineTemplateList, ref _guidelineTemplateList, value); }
         }
 
-        private SpecialisedObservableCollection<CBMTask> _cbmTaskTypeList;
-
         public SpecialisedObservableCollection<CBMTask> CbmTaskTypeList
         {
             get { return _cbmTaskTypeList; }
             set { Set(() => CbmTaskTypeList, ref _cbmTaskTypeList, value); }
         }
-
-        private Lookup _selectedGuidelineTemplate;
         public Lookup SelectedGuidelineTemplate
         {
             get { return _selectedGuidelineTemplate; }
@@ -344,30 +298,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
             get { return _calendarAndMultipleCounterSharedScopeSizeName; }
             set { Set(() => CalendarAndMultipleCounterSharedScopeSizeName, ref _calendarAndMultipleCounterSharedScopeSizeName, value); }
         }
-
-        private string _guidelineDescription;
         public string GuidelineDescription
         {
             get { return _guidelineDescription; }
             set { Set(() => GuidelineDescription, ref _guidelineDescription, value); }
         }
-
-        private SpecialisedObservableCollection<MaintenanceAttributeLookup> _scheduleList;
         public SpecialisedObservableCollection<MaintenanceAttributeLookup> ScheduleList
         {
             get { return _scheduleList; }
             set { Set(() => ScheduleList, ref _scheduleList, value); }
         }
 
-        private MaintenanceAttributeLookup _selectedSchedule;
-
         public MaintenanceAttributeLookup SelectedSchedule
         {
             get { return _selectedSchedule; }
             set { Set(() => SelectedSchedule, ref _selectedSchedule, value); }
         }
-
-        private SpecialisedObservableCollection<Lookup> _jobTypeList;
         public SpecialisedObservableCollection<Lookup> JobTypeList
         {
             get { return _jobTypeList; }
@@ -376,8 +322,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 Set(() => JobTypeList, ref _jobTypeList, value);
             }
         }
-
-        private Lookup _selectedJobType;
 
         public Lookup SelectedJobType
         {
@@ -404,8 +348,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
             }
         }
 
-        private Lookup _previousJobType;
-
         public Lookup PreviousJobType
         {
             get { return _previousJobType; }
@@ -414,15 +356,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 Set(() => PreviousJobType, ref _previousJobType, value);
             }
         }
-
-        private List<Lookup> _calendarBasedList;
         public List<Lookup> CalendarBasedList
         {
             get { return _calendarBasedList; }
             set { Set(() => CalendarBasedList, ref _calendarBasedList, value); }
         }
-
-        private Lookup _selectedCalendar;
         public Lookup SelectedCalendar
         {
             get { return _selectedCalendar; }
@@ -437,15 +375,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private List<Lookup> _counterBasedList;
         public List<Lookup> CounterBasedList
         {
             get { return _counterBasedList; }
             set { Set(() => CounterBasedList, ref _counterBasedList, value); }
         }
-
-        private Lookup _selectedCounter;
         public Lookup SelectedCounter
         {
             get { return _selectedCounter; }
@@ -459,50 +393,36 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private bool _isCalendarBased;
         public bool IsCalendarBased
         {
             get { return _isCalendarBased; }
             set { Set(() => IsCalendarBased, ref _isCalendarBased, value); }
         }
-
-        private bool _isCounterBased;
         public bool IsCounterBased
         {
             get { return _isCounterBased; }
             set { Set(() => IsCounterBased, ref _isCounterBased, value); }
         }
-
-        private bool _isCalendarVsSingleCounter;
         public bool IsCalendarVsSingleCounter
         {
             get { return _isCalendarVsSingleCounter; }
             set { Set(() => IsCalendarVsSingleCounter, ref _isCalendarVsSingleCounter, value); }
         }
-
-        private bool _isRunningHoursRange;
         public bool IsRunningHoursRange
         {
             get { return _isRunningHoursRange; }
             set { Set(() => IsRunningHoursRange, ref _isRunningHoursRange, value); }
         }
-
-        private bool _isMultipleCounter;
         public bool IsMultipleCounter
         {
             get { return _isMultipleCounter; }
             set { Set(() => IsMultipleCounter, ref _isMultipleCounter, value); }
         }
-
-        private bool _isCalendarRange;
         public bool IsCalendarRange
         {
             get { return _isCalendarRange; }
             set { Set(() => IsCalendarRange, ref _isCalendarRange, value); }
         }
-
-        private int? _calendarFromValue;
         public int? CalendarFromValue
         {
             get { return _calendarFromValue; }
@@ -517,8 +437,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private int? _calendarToValue;
         public int? CalendarToValue
         {
             get { return _calendarToValue; }
@@ -530,18 +448,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private bool _addDeleteCounter;
         public bool AddDeleteCounter
         {
             get { return _addDeleteCounter; }
             set { Set(() => AddDeleteCounter, ref _addDeleteCounter, value); }
         }
-
-        /// <summary>
-        /// Counter and Calendar are nullable so that an empty field can be told apart from zero.
-        /// </summary>
-        private int? _counter;
         public int? Counter
         {
             get { return _counter; }
@@ -554,8 +465,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private int? _calendar;
         public int? Calendar
         {
             get { return _calendar; }
@@ -568,8 +477,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private int? _runningHoursFromValue;
         public int? RunningHoursFromValue
         {
             get { return _runningHoursFromValue; }
@@ -582,8 +489,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private int? _runningHoursToValue;
         public int? RunningHoursToValue
         {
             get { return _runningHoursToValue; }
@@ -596,8 +501,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private int? _runningHoursValue;
         public int? RunningHoursValue
         {
             get { return _runningHoursValue; }
@@ -610,8 +513,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private int? _revolutionValue;
         public int? RevolutionValue
         {
             get { return _revolutionValue; }
@@ -624,8 +525,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        private int? _eventsValue;
         public int? EventsValue
         {
             get { return _eventsValue; }
@@ -638,20 +537,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 }
             }
         }
-
-        /// <summary>
-        /// CBMTestList holds ConditionBasedMonitoringParameters, while SelectedCbmTest and
-        /// CbmTaskTypeList use CBMTask. The selected test is therefore not an item of CBMTestList
-        /// by type.
-        /// </summary>
-        private SpecialisedObservableCollection<ConditionBasedMonitoringParameters> _cBMTestList;
         public SpecialisedObservableCollection<ConditionBasedMonitoringParameters> CBMTestList
         {
             get { return _cBMTestList; }
             set { Set(() => CBMTestList, ref _cBMTestList, value); }
         }
-
-        private CBMTask _selectedCbmTest;
         public CBMTask SelectedCbmTest
         {
             get { return _selectedCbmTest; }
@@ -670,48 +560,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 _isConfirmationAsked = false;
             }
         }
-        private bool _isCriticalityEnabled;
         public bool IsCriticalityEnabled
         {
             get { return _isCriticalityEnabled; }
             set { Set(() => IsCriticalityEnabled, ref _isCriticalityEnabled, value); }
         }
-        private bool _isHSEAssesmentEnabled;
-        private bool _isVesselApproverEnabled;
-        private bool _isOfficeApproverEnabled;
-        private bool _isScheduledTaskBasedOnEnabled;
-        private bool _canUpdateIntervalValues;
-        private bool _canSelectRoundsJob;
         public bool IsHSEAssesmentEnabled
         {
             get { return _isHSEAssesmentEnabled; }
             set { Set(() => IsHSEAssesmentEnabled, ref _isHSEAssesmentEnabled, value); }
         }
-
-        // Permit variables
-        private bool _isJsaRequiredEnabled;
-        private bool _isPermitRequiredEnabled;
-        private SpecialisedObservableCollection<SymptomsWrapper<Lookup>> _permitTypeList;
-        private bool _isRecommendedPermitsVisible;
-        private SpecialisedObservableCollection<Lookup> _selectedPermits;
-
-        // Scheduled Tasks
-        private bool _isScheduleTaskCritical;
-
-        private SpecialisedObservableCollection<Lookup> _approversList;
-        private OilGradeTypeLookupControlViewModel _oilGradeTypeLookup;
-        private SpecialisedObservableCollection<Lookup> _analyseByCompanyList;
-        private SpecialisedObservableCollection<MaintenanceAttributeLookupViewModel> _oilSourceList;
-        private string _oilGradeSourceId;
-        private string _selectedAnalysisByCompanyId;
-        private BaseScrollItem<Lookup> _selectedOilGrade;
-        private List<Lookup> _cbmTaskTemplates;
-        private string _ttcId;
-        private SpecialisedObservableCollection<MaintenanceAttributeLookup> _originalSourceList;
-        private string _originalSourceIdentifier;
-        private RelayCommand _copyDescriptionCommand;
-        private RelayCommand _viewParametersCommand;
-        private RelayCommand _selectRecommendedPermitsCommand;
         #endregion
     }
 }

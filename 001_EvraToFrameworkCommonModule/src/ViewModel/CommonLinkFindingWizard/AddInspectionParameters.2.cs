@@ -8,14 +8,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
     /// Close action, inspection and vessel-mapping flag are fixed in the constructor. The two
     /// summary flags can be set afterwards.
     /// </summary>
-    public class AddInspectionParameters
+    public partial class AddInspectionParameters
     {
-        private Action<Inspection> _closeAction;
-        private Inspection _inspection;
-        /// <summary>
-        /// Vessel mapping stays off unless the caller turns it on.
-        /// </summary>
-        private bool _vesselMappingEnabled = false;
 
         public Action<Inspection> CloseAction => _closeAction;
 
@@ -26,12 +20,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
         public bool IsFromSummary { get; set; }
 
         public bool HasOverallSummary { get; set; }
-
-        public AddInspectionParameters(Inspection inspection, Action<Inspection> closeAction, bool vesselMappingEnabled = false)
-        {
-            _closeAction = closeAction;
-            _inspection = inspection;
-            _vesselMappingEnabled = vesselMappingEnabled;
-        }
     }
 }

@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
     /// <summary>
     /// Carries an inspection and the callback invoked when the add-inspection view closes.
     /// </summary>
-    public class AddInspectionParameters
+    public partial class AddInspectionParameters
     {
         #region Properties
 

@@ -15,94 +15,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// <summary>
     /// CommonFileVesselMappingCollection class
     /// </summary>
-    public class CommonFileVesselMappingCollection : BaseEntityCollection<ParentFolderVesselMappingResponseViewModel>
+    public partial class CommonFileVesselMappingCollection : BaseEntityCollection<ParentFolderVesselMappingResponseViewModel>
     {
+
         #region Delegate/events etc
-
-        /// <summary>
-        /// ExternalChanges
-        /// </summary>
-        public Action ExternalChanges;
-
         #endregion
-
         #region Variables
-
-        private MarineVesselMappingRequest _request;
-
-        /// <summary>
-        /// IsSelectAll
-        /// </summary>
-        public bool? IsSelectAll
-        {
-            // The private flag stays false while the new value is pushed to the items, so
-            // UpdateIsSelectAllInternally cannot overwrite the value just set with one computed
-            // from a half-updated list. The flag returns to true afterwards.
-            get
-            {
-                return _isSelectAll;
-            }
-            set
-            {
-                if (Set(() => IsSelectAll, ref _isSelectAll, value))
-                {
-                    isSelectAllUpdatable = false;
-                    OnIsSelectAllChanged();
-                    UpdateSelectedVesselsCount();
-                    isSelectAllUpdatable = true;
-                }
-            }
-        }
-
-        /// <summary>
-        /// IsCheckable
-        /// </summary>
-        public bool IsCheckable
-        {
-            get { return _isCheckable; }
-            set { Set(() => IsCheckable, ref _isCheckable, value); }
-        }
-
-        /// <summary>
-        /// SelectedVesselsCount
-        /// </summary>
-        public int SelectedVesselsCount
-        {
-            get { return _selectedVesselsCount; }
-            set { Set(() => SelectedVesselsCount, ref _selectedVesselsCount, value); }
-        }
-
-
         #endregion
-
         #region private variables
-
-        private bool isSelectAllUpdatable = true;
-        private bool? _isSelectAll = false;
-        private int _selectedVesselsCount;
-        private bool _isCheckable = true;
-
         #endregion
-
         #region Constructors
-
-        public CommonFileVesselMappingCollection(INavigationContext context, MarineVesselMappingRequest request) : base(context)
-        {
-            _request = request;
-        }
-
-        /// <summary>
-        /// RaiseCommandChanges
-        /// </summary>
-        protected override void RaiseCommandChanges()
-        {
-            // Order matters here. The count and the select-all state are brought up to date before
-            // listeners and the base class are told of the change.
-            UpdateSelectedVesselsCount();
-            UpdateIsSelectAllInternally();
-            RaiseExternalChanges();
-            base.RaiseCommandChanges();
-        }
 
         #endregion
 
@@ -197,135 +119,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
-        /// <summary>
-        /// SetStartMarkDirty
-        /// </summary>
-        public void SetStartMarkDirty()
-        {
-            if (this.Any())
-            {
-                this.ToList().ForEach(v =>
-                {
-                    v.SetStartMarkDirty();
-                });
-            }
-        }
-
         #endregion
-
         #region Private Methods
-
-        /// <summary>
-        /// OnIsSelectAllChanged
-        /// </summary>
-        private void OnIsSelectAllChanged()
-        {
-            if (this.Any())
-            {
-                foreach (var item in this)
-                {
-                    item.IsSelected = _isSelectAll;
-                }
-            }
-            UpdateSelectedVesselsCount();
-        }
-
-        /// <summary>
-        /// RaiseExternalChanges
-        /// </summary>
-        private void RaiseExternalChanges()
-        {
-            if (ExternalChanges != null)
-            {
-                ExternalChanges();
-            }
-        }
-
-        /// <summary>
-        /// UpdateIsSelectAllInternally
-        /// </summary>
-        private void UpdateIsSelectAllInternally()
-        {
-            if (isSelectAllUpdatable)
-            {
-                // This writes the backing field and raises the change directly instead of going
-                // through the setter, so the items are not selected or cleared again. An empty
-                // collection gives false, and a null IsSelected counts as not selected.
-                _isSelectAll = this.Any() && this.ToList().All(v => v.IsSelected.GetValueOrDefault());
-                RaisePropertyChanged(() => IsSelectAll);
-            }
-        }
-
-        public void SetIsCheckable(bool canCheck)
-        {
-            this.ToList().ForEach(x =>
-            {
-                // Locking selection (canCheck false) selects every item, and unlocking clears
-                // every item. Select-all is then derived from the items, not set directly.
-                x.SetIsSelectedInternally(!canCheck);
-                x.IsCheckable = canCheck;
-            });
-            IsCheckable = canCheck;
-            UpdateIsSelectAllInternally();
-        }
-
-        /// <summary>
-        /// TransformToParentFolderVesselMappingResponse(List<MarineVesselDetailResponse> result)
-        /// </summary>
-        /// <param name="result"></param>
-        /// <returns></returns>
-        private List<ParentFolderVesselMappingResponse> TransformToParentFolderVesselMappingResponse(List<MarineVesselDetailResponse> result)
-        {
-            List<ParentFolderVesselMappingResponse> response = new List<ParentFolderVesselMappingResponse>();
-            // A null or empty source list gives an empty list, never null.
-            if (result != null && result.Any())
-            {
-                result.ForEach(x =>
-                {
-                    var folder = new ParentFolderVesselMappingResponse
-                    {
-                        VesselId = x.VesselId,
-                        VesselName = x.VesselName,
-                        BuiltDate = x.BuiltDate,
-                        ImoNumber = x.ImoNumber,
-                        Size = x.Size,
-                        VesselType = x.VesselType,
-                        OfficeId = x.OfficeId,
-                        OfficeName = x.OfficeName,
-                        ClientId = x.ClientId,
-                        ClientName = x.ClientName,
-                        ClientFleetId = x.FleetId,
-                        ClientFleetName = x.FleetName,
-                        Flag = x.Flag,
-                        VtyId = x.VtyId,
-                        Country = x.Country,
-                        DimensionId = x.DimensionId,
-                        FleetId = x.FleetId,
-                        FleetName = x.FleetName
-                    };
-                    response.Add(folder);
-                });
-            }
-            return response;
-        }
-
-
-        /// <summary>
-        /// UpdateSelectedVesselsCount
-        /// </summary>
-        private void UpdateSelectedVesselsCount()
-        {
-            SelectedVesselsCount = this.Count(vessel => vessel.IsSelected.GetValueOrDefault());
-        }
-
-        public override void Cleanup()
-        {
-            // The handler and the request are dropped here, so any later RefreshAsync fetches
-            // nothing.
-            ExternalChanges = null;
-            _request = null;
-            base.Cleanup();
-        }
 
         #endregion
     }

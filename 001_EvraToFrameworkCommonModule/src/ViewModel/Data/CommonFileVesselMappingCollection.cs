@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
-    public class CommonFileVesselMappingCollection : BaseEntityCollection<ParentFolderVesselMappingResponseViewModel>
+    public partial class CommonFileVesselMappingCollection : BaseEntityCollection<ParentFolderVesselMappingResponseViewModel>
     {
         #region Field
 

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// itself. Renaming a member leaves both unchanged, and editing either one changes what
     /// consumers of the attribute see.
     /// </summary>
-    public static class Enumerations
+    public static partial class Enumerations
     {
         /// <summary>
         /// Key suffixes run one ahead of the integer values. AxialDisplacement 0 pairs with the key

@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// Static holder with no state. The enum is reached as Enumerations.ReportMaster, and the class
     /// itself cannot be instantiated.
     /// </summary>
-    public static class Enumerations
+    public static partial class Enumerations
     {
         /// <summary>
         /// Every report layout the screens can offer. Each member pairs a Name, the text a screen

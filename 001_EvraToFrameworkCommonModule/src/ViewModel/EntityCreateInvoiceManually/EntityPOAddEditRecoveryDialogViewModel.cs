@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
     /// Dialog for adding or editing the recovery lines of one invoice line. The result goes back
     /// through whichever save callbacks were supplied.
     /// </summary>
-    public class EntityPOAddEditRecoveryDialogViewModel : BaseNavigationViewModel
+    public partial class EntityPOAddEditRecoveryDialogViewModel : BaseNavigationViewModel
     {
         #region Fields
         private EntityPORecoveryCollectionViewModel _recoveryLineCollection;

@@ -15,49 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters {
   /// Tree of fleets and vessels; a single ship or a whole fleet can be selected, and the selection
   /// is reported as ship identifiers.
   /// </summary>
-  public class VesselFilters : FilterGroupTree<UserMenuItem> {
-
-    private readonly bool _includeVessels;
-    private readonly UserMenuItemType[] _topLevelExclusions;
-
-    private UserMenuItem _selectionItem;
-    private bool _isInitialised;
-    public bool IsInitialised {
-      get { return _isInitialised; }
-    }
-
-    private VesselFilterItem _fleetFilters;
-    public VesselFilterItem FleetFilters {
-      get { return _fleetFilters; }
-    }
-
-    private bool _isEnabled;
-    public bool IsEnabled {
-      get { return _isEnabled; }
-      set { Set(() => IsEnabled, ref _isEnabled, value); }
-    }
-
-    public event EventHandler<EventArgs> Initialised = (s, e) => { };
-
-    private Action<FilterItemTree<UserMenuItem>> _applyCustomFilteringToVesselTree;
-    private readonly bool _fromNavigation;
-
-    private int _isVesselWithoutCoyRequired;
-    public int IsVesselWithoutCoyRequired {
-      get { return _isVesselWithoutCoyRequired; }
-      set { Set(() => IsVesselWithoutCoyRequired, ref _isVesselWithoutCoyRequired, value); }
-    }
-
-    private bool? _isVesselWithPostFixture;
-    public bool? IsVesselWithPostFixture {
-      get { return _isVesselWithPostFixture; }
-      set { Set(() => IsVesselWithPostFixture, ref _isVesselWithPostFixture, value); }
-    }
-
-    public VesselFilters(INavigationContext context, bool includeVessels, params UserMenuItemType[] topLevelExclusions) : base(context, "Vessels", new ResourceIcon("VesselGeometry"), "Vessel Selection") {
-      _includeVessels = includeVessels;
-      _topLevelExclusions = topLevelExclusions;
-    }
+  public partial class VesselFilters : FilterGroupTree<UserMenuItem> {
 
     public VesselFilters(INavigationContext context, bool includeVessels, Action<FilterItemTree<UserMenuItem>> applyCustomFilteringToVesselTree, params UserMenuItemType[] topLevelExclusions) : this(context, includeVessels, topLevelExclusions) {
       _applyCustomFilteringToVesselTree = applyCustomFilteringToVesselTree;
@@ -146,85 +104,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters {
       var pfFleetRoot = buildParentForPFFleets(pfFleet);
 
       return pfFleetRoot;
-    }
-
-    /// <summary>
-    /// A null result stays null, so Initialise adds nothing. An empty list still gives one "Fleets"
-    /// node, with HasChildren false and Children null.
-    /// </summary>
-    private List<UserMenuItem> buildParentForPFFleets(List<UserMenuItem> pfFleet) {
-      List<UserMenuItem> pfFleetRoot = null;
-      if (pfFleet != null) {
-        List<UserMenuItem> pfParentChildren = null;
-        bool hasChildren = pfFleet.Any();
-        if (hasChildren) {
-          pfParentChildren = pfFleet.OrderBy(x => x.DisplayText).ToList();
-        }
-        pfFleetRoot = new List<UserMenuItem>() {
-          new UserMenuItem() {
-            DisplayText = "Fleets",
-            UserMenuItemType = UserMenuItemType.FleetGroup,
-            HasChildren = hasChildren,
-            Children = pfParentChildren,
-          }
-        };
-      }
-
-      return pfFleetRoot;
-    }
-
-    public object[] SelectedVesselIds() {
-      if (SelectedItem != null && SelectedItem.Entity != null) {
-        switch (SelectedItem.Entity.UserMenuItemType) {
-          case UserMenuItemType.FleetGroup:
-            // Any other selected type, such as a plain Fleet, returns an empty array.
-            return SelectedItem.Items.Select(x => x.Entity.Identifier).Cast<object>().ToArray();
-          case UserMenuItemType.Vessel:
-            return new object[] { SelectedItem.Entity.Identifier };
-        }
-      }
-
-      return new object[0];
-    }
-
-    public List<string> SelectedVesselIdsList() {
-      if (SelectedItem != null && SelectedItem.Entity != null) {
-        if (SelectedItem.Entity.UserMenuItemType == UserMenuItemType.Vessel) {
-          return new List<string>() { SelectedItem.Entity.Identifier };
-        }
-
-        // Unlike SelectedVesselIds, any non-vessel node with children reports the identifiers of
-        // its direct children.
-        if (SelectedItem.Items != null) {
-          return SelectedItem.Items.Select(x => x.Entity.Identifier).ToList();
-        }
-      }
-
-      return new List<string>();
-    }
-
-    public void SelectFilterByMenuItem(UserMenuItem item) {
-      if (_isInitialised) {
-        var fleet = FleetFilters;
-        if (fleet != null) {
-          // Only direct children of the default fleet are searched. If no identifier matches, the
-          // whole fleet is selected.
-          var vessel = fleet.Items.OfType<VesselFilterItem>().FirstOrDefault(x => Equals(x.Entity.Identifier, item.Identifier)) ?? fleet;
-
-          if (SelectedItem != null) {
-            SelectedItem.SetSelectedWithoutRaise(false);
-          }
-
-          // Select this vessel.
-          vessel.SetSelectedWithoutRaise(true);
-          SetSelectedWithoutRaise(vessel);
-        }
-      }
-      else {
-        // Before initialisation only the latest request is kept, and it is applied once loading
-        // finishes.
-        _selectionItem = item;
-      }
     }
 
     public void FilterByMenuItem(UserMenuItem item) {

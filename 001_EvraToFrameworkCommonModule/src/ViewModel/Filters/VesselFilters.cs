@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
     /// <summary>
     /// Our specialisation of filterGroup. Brings together Fleet and Vessel filters.
     /// </summary>
-    public class VesselFilters : FilterGroupTree<UserMenuItem>
+    public partial class VesselFilters : FilterGroupTree<UserMenuItem>
     {
         private readonly bool _includeVessels;
         private readonly UserMenuItemType[] _topLevelExclusions;

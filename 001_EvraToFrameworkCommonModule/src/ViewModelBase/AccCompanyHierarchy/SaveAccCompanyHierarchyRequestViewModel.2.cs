@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccCompanyHierarchy
 	/// Edits one parent/child accounting company link. The child company is chosen through a vessel
 	/// lookup, and saving requires it to be filled in.
 	/// </summary>
-	public class SaveAccCompanyHierarchyRequestViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.SaveAccCompanyHierarchyRequest>
+	public partial class SaveAccCompanyHierarchyRequestViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.SaveAccCompanyHierarchyRequest>
 	{
 		public System.String ACH_ID
 		{
@@ -72,33 +72,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccCompanyHierarchy
 				}
 			}
 		} 
-		
-		/// <summary>
-		/// Created once in OnInitialised. The parameterless constructor never creates it, so it
-		/// stays null there.
-		/// </summary>
-		private EvraTo.Framework.Common.Module.ViewModel.Lookups.VesselLookupControlViewModel _vesselLookupControl;
 		public EvraTo.Framework.Common.Module.ViewModel.Lookups.VesselLookupControlViewModel VesselLookupControl
 		{
 			get { return _vesselLookupControl; }
 			set { Set(() => VesselLookupControl, ref _vesselLookupControl, value); }
 		}
-		
-		/// <summary>
-		/// Held on the view model, not on Entity. It is display-only, is not saved with the
-		/// request, and never marks the entity dirty.
-		/// </summary>
-		private string _welnerenVesselName;
 		public string WelnerenVesselName
 		{
 			get { return _welnerenVesselName; }
 			set { Set(() => WelnerenVesselName, ref _welnerenVesselName, value); }
 		}
-		
-		/// <summary>
-		/// A plain view-model flag. It is not part of the entity and not part of dirty tracking.
-		/// </summary>
-		private bool _enable;
 		public bool Enable
 		{
 			get { return _enable; }
@@ -161,38 +144,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccCompanyHierarchy
 		public SaveAccCompanyHierarchyRequestViewModel()
 		{
 		}
+
 		#endregion
-
 		#region Event Handlers
-
-		private void OnInitialised()
-		{
-			// Registers the ChildCoy rule before the lookup is built, so a selection made through
-			// the lookup is already checked.
-			AddValidations();
-			// A lookup selection is pushed back through VesselLookupControl_SelectedItemChanged,
-			// which fills ChildCoy and WelnerenVesselName.
-			VesselLookupControl = new VesselLookupControlViewModel(NavigationContext, VesselLookupControl_SelectedItemChanged, false, false, false, true);
-		}
-
-		private void VesselLookupControl_SelectedItemChanged(BaseScrollItem<VesselLookupWrapper> selectedVessel)
-			{
-				// Clearing the selection, or picking a vessel with a blank or whitespace company
-				// id, sets ChildCoy to null. The required rule then flags it.
-				ChildCoy = selectedVessel != null && selectedVessel.Entity != null && !string.IsNullOrWhiteSpace(selectedVessel.Entity.AccountingCompanyId) ? selectedVessel.Entity.AccountingCompanyId : null;
-				// A blank vessel name is stored as null rather than as whitespace.
-				WelnerenVesselName = selectedVessel != null && selectedVessel.Entity != null && !string.IsNullOrWhiteSpace(selectedVessel.Entity.VesselName) ? selectedVessel.Entity.VesselName : null;
-			}
 		#endregion Event Handlers
-				
 				#region Validations Methods
-
-		private void AddValidations()
-		{		
-			// ChildCoy is the only field validated here. ParentCoy and ACH_ID have no rule in this
-			// class.
-			AddPropertyValidation(() => ChildCoy, ValidationMethod_ChildCoy);
-		}
 
 
 			private string ValidationMethod_ChildCoy()

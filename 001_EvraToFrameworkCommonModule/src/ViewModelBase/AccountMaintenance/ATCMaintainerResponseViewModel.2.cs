@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// property's own notification is always raised. Unlike the add/edit request, it registers no
     /// validation rules in any constructor.
     /// </summary>
-    public class ATCMaintainerResponseViewModel : BaseEntityWrapper<ATCMaintainerResponse>
+    public partial class ATCMaintainerResponseViewModel : BaseEntityWrapper<ATCMaintainerResponse>
     {
         public string ACCID
         {
@@ -179,18 +179,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                     RaisePropertyChanged(() => IsActive);
                 }
             }
-        }
-        public string IsActiveInYesOrNo
-        {
-            // Read-only text computed on each read from Entity.IsActive. It is an empty string
-            // when no entity is wrapped.
-            get { return Entity != null ? (Entity.IsActive ? "No" : "Yes") : string.Empty; }
-        }
-        public string IsActiveInYOrN
-        {
-            // Single-letter form of the same value, with the same empty-string and notification
-            // rules.
-            get { return Entity != null ? (Entity.IsActive ? "N" : "Y") : string.Empty; }
         }
         /// <summary>
         /// This overload starts marking dirty straight away.

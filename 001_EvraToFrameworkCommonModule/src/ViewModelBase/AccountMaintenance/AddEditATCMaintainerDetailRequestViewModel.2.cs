@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// entity they do nothing. They request dirty marking only on an actual change, and they always
     /// raise the property's own notification.
     /// </summary>
-    public class AddEditATCMaintainerDetailRequestViewModel : BaseEntityWrapper<AddEditATCMaintainerDetailRequest>
+    public partial class AddEditATCMaintainerDetailRequestViewModel : BaseEntityWrapper<AddEditATCMaintainerDetailRequest>
     {
         public string ACCID
         {
@@ -175,34 +175,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         /// </summary>
         public AddEditATCMaintainerDetailRequestViewModel()
         {
-        }
-
-        /// <summary>
-        /// Each rule returns its message when the field fails and null when it passes. Because the
-        /// test is string.IsNullOrEmpty, whitespace passes: " " counts as filled in.
-        /// </summary>
-        private void AddValidationsRules()
-        {
-            AddPropertyValidation(() => ATCCode, () =>
-            {
-                return string.IsNullOrEmpty(ATCCode) ? "ATC Code is missing." : null;
-            });
-
-            AddPropertyValidation(() => CountryCode, () =>
-            {
-                return string.IsNullOrEmpty(CountryCode) ? "Country is missing." : null;
-            });
-
-            // The ATCID field is reported to the user as "ATC Type".
-            AddPropertyValidation(() => ATCID, () =>
-            {
-                return string.IsNullOrEmpty(ATCID) ? "ATC Type is missing." : null;
-            });
-
-            AddPropertyValidation(() => Description, () =>
-            {
-                return string.IsNullOrEmpty(Description) ? "Description is missing." : null;
-            });
         }
     }
 }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// <summary>
     /// View Model is created to work with AddEditCrewServiceTypeRequest
     /// </summary>
-    public class AddEditCrewServiceTypeRequestViewModel : BaseEntityWrapper<AddEditCrewServiceTypeRequest>{
+    public partial class AddEditCrewServiceTypeRequestViewModel : BaseEntityWrapper<AddEditCrewServiceTypeRequest>{
         /// <summary>
         /// GET/SET the FcsId property on AddEditCrewServiceTypeRequest model.
         /// </summary>
@@ -115,13 +115,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
             {
                 value = value.ToUpper();
             }
-        }
-
-        private void AddValidationRules( )
-        {
-            // Gives an empty message when a description is present, and "Service type is missing"
-            // for null, empty or whitespace-only text.
-            AddPropertyValidation( ( ) => FcsDescription, ( ) => (String.IsNullOrWhiteSpace(FcsDescription))? "Service type is missing" : String.Empty ) ;
         }
 
     }

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// follows the same write-through pattern as the other wrappers. With no entity, reads return
     /// null and writes are ignored without raising any change.
     /// </summary>
-    public class BkAccDetailsViewModel : BaseEntityWrapper<BkAccDetails>
+    public partial class BkAccDetailsViewModel : BaseEntityWrapper<BkAccDetails>
     {
         public string BankAccNo
         {
@@ -72,88 +72,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                 }
             }
         }
-        public DateTime? FromDate
-        {
-            get
-            {
-                return Entity != null ? Entity.FromDate : default(DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Both dates are nullable. Null and null compare equal, so clearing an already
-                    // empty date leaves the dirty state alone but still raises the change.
-                    if (!object.Equals(Entity.FromDate, value))
-                    {
-                        Entity.FromDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FromDate);
-                }
-            }
-        }
-        public DateTime? ToDate
-        {
-            get
-            {
-                return Entity != null ? Entity.ToDate : default(DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ToDate, value))
-                    {
-                        Entity.ToDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ToDate);
-                }
-            }
-        }
-        public decimal? OpeningBal
-        {
-            get
-            {
-                // default(decimal?) is null, so a missing entity reads as no balance rather than
-                // as zero.
-                return Entity != null ? Entity.OpeningBal : default(decimal?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Boxed decimals compare by value, not by scale. Setting 100.00 over a stored
-                    // 100.0 is no change, so the stored 100.0 is kept and nothing is marked dirty.
-                    if (!object.Equals(Entity.OpeningBal, value))
-                    {
-                        Entity.OpeningBal = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OpeningBal);
-                }
-            }
-        }
-        public decimal? ClosingBal
-        {
-            get
-            {
-                return Entity != null ? Entity.ClosingBal : default(decimal?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ClosingBal, value))
-                    {
-                        Entity.ClosingBal = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ClosingBal);
-                }
-            }
-        }
         public string BenificiaryName
         {
             get
@@ -208,44 +126,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                         this.AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => AccType);
-                }
-            }
-        }
-        public decimal? AccountBal
-        {
-            get
-            {
-                return Entity != null ? Entity.AccountBal : default(decimal?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AccountBal, value))
-                    {
-                        Entity.AccountBal = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => AccountBal);
-                }
-            }
-        }
-        public decimal? BankBal
-        {
-            get
-            {
-                return Entity != null ? Entity.BankBal : default(decimal?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.BankBal, value))
-                    {
-                        Entity.BankBal = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => BankBal);
                 }
             }
         }

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// Wraps a bank-account detail record for editing; every setter writes through to Entity and
     /// does nothing at all while Entity is null.
     /// </summary>
-    public class BkAccDetailsViewModel : BaseEntityWrapper<BkAccDetails>
+    public partial class BkAccDetailsViewModel : BaseEntityWrapper<BkAccDetails>
     {
 
         public DateTime? FromDate

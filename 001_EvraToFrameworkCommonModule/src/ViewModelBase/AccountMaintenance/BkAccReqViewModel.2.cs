@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// Wrapper for a bank account request over a date range: an account number plus optional start
     /// and end dates. A missing entity reads as null for all three.
     /// </summary>
-    public class BkAccReqViewModel : BaseEntityWrapper<BkAccReq>
+    public partial class BkAccReqViewModel : BaseEntityWrapper<BkAccReq>
     {
         public string BankAccNo
         {
@@ -28,46 +28,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                         this.AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => BankAccNo);
-                }
-            }
-        }
-        public DateTime? StartDate
-        {
-            get
-            {
-                return Entity != null ? Entity.StartDate : default(DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only and ignores Kind. The same clock time
-                    // re-entered as Local over a stored Utc value is therefore no change.
-                    if (!object.Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-        public DateTime? EndDate
-        {
-            get
-            {
-                return Entity != null ? Entity.EndDate : default(DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndDate);
                 }
             }
         }

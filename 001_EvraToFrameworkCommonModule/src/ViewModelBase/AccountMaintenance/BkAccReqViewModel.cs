@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// <summary>
     /// Wraps a bank-account request's date range; StartDate is not checked against EndDate here.
     /// </summary>
-    public class BkAccReqViewModel : BaseEntityWrapper<BkAccReq>
+    public partial class BkAccReqViewModel : BaseEntityWrapper<BkAccReq>
     {
 
         public DateTime? StartDate

@@ -8,28 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// <summary>
     /// View Model is created to work with BkStmtSideDetails
     /// </summary>
-    public class BkStmtSideDetailsViewModel : BaseEntityWrapper<BkStmtSideDetails>{
-        /// <summary>
-        /// GET/SET the TotalAmount property on BkStmtSideDetails model.
-        /// </summary>
-        public decimal? TotalAmount {
-            // With no model attached, reads give the type default and writes are ignored.
-            // Object.Equals compares decimals by value, so 1.0 over a stored 1.00 is no change and
-            // does not mark the record dirty, while null over 0 is a change. PropertyChanged is
-            // raised either way.
-            get { return (Entity == null) ? default(decimal?) : Entity.TotalAmount; }
-            set { 
-                if( Entity != null )
-                {
-                    if( !Object.Equals(Entity.TotalAmount, value) )
-                    {
-                        Entity.TotalAmount = value; 
-                        AddConditionalIsDirty( ); 
-                    }
-                    RaisePropertyChanged( () => TotalAmount ); 
-                }
-            }
-        }
+    public partial class BkStmtSideDetailsViewModel : BaseEntityWrapper<BkStmtSideDetails>{
         /// <summary>
         /// GET/SET the Voucher property on BkStmtSideDetails model.
         /// </summary>
@@ -97,25 +76,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                         AddConditionalIsDirty( ); 
                     }
                     RaisePropertyChanged( () => PayRunNumber ); 
-                }
-            }
-        }
-        /// <summary>
-        /// GET/SET the InvoiceDate property on BkStmtSideDetails model.
-        /// </summary>
-        public DateTime? InvoiceDate {
-            get { return (Entity == null) ? default(DateTime?) : Entity.InvoiceDate; }
-            set { 
-                if( Entity != null )
-                {
-                    // DateTime equality compares ticks only. A value that differs from the stored
-                    // one only in DateTimeKind does not mark the record dirty.
-                    if( !Object.Equals(Entity.InvoiceDate, value) )
-                    {
-                        Entity.InvoiceDate = value; 
-                        AddConditionalIsDirty( ); 
-                    }
-                    RaisePropertyChanged( () => InvoiceDate ); 
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// <summary>
     /// View Model is created to work with CollectorUserAuditLogDetails
     /// </summary>
-    public class CollectorUserAuditLogDetailsViewModel : BaseEntityWrapper<CollectorUserAuditLogDetails>{
+    public partial class CollectorUserAuditLogDetailsViewModel : BaseEntityWrapper<CollectorUserAuditLogDetails>{
         /// <summary>
         /// GET/SET the Action property on CollectorUserAuditLogDetails model.
         /// </summary>
@@ -79,75 +79,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                     }
                     RaisePropertyChanged( () => RoleIdentifier ); 
                 }
-            }
-        }
-        /// <summary>
-        /// GET/SET the LocalDateTime property on CollectorUserAuditLogDetails model.
-        /// </summary>
-        public DateTime? LocalDateTime {
-            get { return (Entity == null) ? default(DateTime?) : Entity.LocalDateTime; }
-            set { 
-                if( Entity != null )
-                {
-                    if( !Object.Equals(Entity.LocalDateTime, value) )
-                    {
-                        Entity.LocalDateTime = value; 
-                        AddConditionalIsDirty( ); 
-                    }
-                    RaisePropertyChanged( () => LocalDateTime ); 
-                }
-            }
-        }
-        /// <summary>
-        /// GET/SET the UTCDateTime property on CollectorUserAuditLogDetails model.
-        /// </summary>
-        public DateTime? UTCDateTime {
-            get { return (Entity == null) ? default(DateTime?) : Entity.UTCDateTime; }
-            set { 
-                if( Entity != null )
-                {
-                    // UTCDateTime and LocalDateTime are stored independently, so setting one does
-                    // not change the other. This setter raises PropertyChanged only for
-                    // UTCDateTime.
-                    if( !Object.Equals(Entity.UTCDateTime, value) )
-                    {
-                        Entity.UTCDateTime = value; 
-                        AddConditionalIsDirty( ); 
-                    }
-                    RaisePropertyChanged( () => UTCDateTime ); 
-                }
-            }
-        }
-
-        /// <summary>
-        /// The date part of LocalDateTime as "dd MMM yyyy", with the time dropped; for example, 27
-        /// Sep 2024 14:05 gives "27 Sep 2024". The result is null when there is no model or no
-        /// value. The month name comes from the current culture.
-        /// </summary>
-        public string LocalDate
-        {
-            get {
-                if (Entity != null && Entity.LocalDateTime.HasValue)
-                {
-                    return Entity.LocalDateTime.Value.ToString("dd MMM yyyy");
-                }
-                return null; }
-        }
-
-
-        /// <summary>
-        /// Formats UTCDateTime the same way with no time-zone conversion. Near midnight it can
-        /// therefore show a different day from LocalDate.
-        /// </summary>
-        public string UTCDate
-        {
-            get
-            {
-                if (Entity != null && Entity.UTCDateTime.HasValue)
-                {
-                    return Entity.UTCDateTime.Value.ToString("dd MMM yyyy");
-                }
-                return null;
             }
         }
             /// <summary>

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// <summary>
     /// View Model is created to work with CollectorUserDetailsResponse
     /// </summary>
-    public class CollectorUserDetailsResponseViewModel : BaseEntityWrapper<CollectorUserDetailResponse>{
+    public partial class CollectorUserDetailsResponseViewModel : BaseEntityWrapper<CollectorUserDetailResponse>{
         /// <summary>
         /// GET/SET the UserId property on CollectorUserDetailsResponse model.
         /// </summary>
@@ -44,25 +44,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                         AddConditionalIsDirty( ); 
                     }
                     RaisePropertyChanged( () => UserName ); 
-                }
-            }
-        }
-        /// <summary>
-        /// GET/SET the MappedCountryCnt property on CollectorUserDetailsResponse model.
-        /// </summary>
-        public int? MappedCountryCnt {
-            // Object.Equals on int? treats null and 0 as different. Setting 0 where no count was
-            // stored therefore marks the record dirty.
-            get { return (Entity == null) ? default(int?) : Entity.MappedCountryCnt; }
-            set { 
-                if( Entity != null )
-                {
-                    if( !Object.Equals(Entity.MappedCountryCnt, value) )
-                    {
-                        Entity.MappedCountryCnt = value; 
-                        AddConditionalIsDirty( ); 
-                    }
-                    RaisePropertyChanged( () => MappedCountryCnt ); 
                 }
             }
         }

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// <summary>
     /// Wrapper for a crew service type. It adds read-only text forms of its two flags for display.
     /// </summary>
-    public class CrewServiceTypeResponseViewModel : BaseEntityWrapper<CrewServiceTypeResponse>
+    public partial class CrewServiceTypeResponseViewModel : BaseEntityWrapper<CrewServiceTypeResponse>
     {
         public string FcsDescription
         {
@@ -69,22 +69,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                 }
             }
         }
-
-        /// <summary>
-        /// Derived from Entity.IsActive on each read and stores nothing. The setters in this class
-        /// raise change only for IsActive and IsHOB themselves.
-        /// </summary>
-        public string IsActiveInYesOrNo
-        {
-            get
-            {
-                // Nested conditional: no entity gives "". Otherwise IsActive true gives "Yes" and
-                // false gives "No".
-                return Entity != null ? 
-                    Entity.IsActive 
-                        ? "Yes" : "No" : string.Empty;
-            }
-        }
         public bool IsHOB
         {
             get
@@ -102,40 +86,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                     }
                     RaisePropertyChanged(() => IsHOB);
                 }
-            }
-        }
-        /// <summary>
-        /// Same mapping for IsHOB: true gives "Yes", false gives "No", and no entity gives "".
-        /// </summary>
-        public string IsHOBInYesOrNo
-        {
-            get
-            {
-                return Entity != null ?
-                    Entity.IsHOB
-                        ? "Yes" : "No" : string.Empty;
-            }
-        }
-        /// <summary>
-        /// One-letter form: true gives "Y", false gives "N", and no entity gives "" rather than
-        /// "N".
-        /// </summary>
-        public string IsHOBInYOrN
-        {
-            get
-            {
-                return Entity != null ?
-                    Entity.IsHOB
-                        ? "Y" : "N" : string.Empty;
-            }
-        }
-        public string IsActiveInYOrN
-        {
-            get
-            {
-                return Entity != null ? 
-                    Entity.IsActive
-                        ? "Y" : "N" : string.Empty;
             }
         }
         /// <summary>

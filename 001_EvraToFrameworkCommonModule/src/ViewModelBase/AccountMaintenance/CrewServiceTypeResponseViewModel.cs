@@ -6,7 +6,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 {
-    public class CrewServiceTypeResponseViewModel : BaseEntityWrapper<CrewServiceTypeResponse>
+    public partial class CrewServiceTypeResponseViewModel : BaseEntityWrapper<CrewServiceTypeResponse>
     {
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// same rule: when no Entity is present, reads return null or the type default and writes are
     /// ignored.
     /// </summary>
-    public class EntAccCompResponseViewModel : BaseEntityWrapper<EntAccCompResponse>
+    public partial class EntAccCompResponseViewModel : BaseEntityWrapper<EntAccCompResponse>
     {
 
         #region Entity Properties
@@ -163,98 +163,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
             }
         }
 
-        public DateTime? FinancialYearEndDate
-        {
-            get => Entity?.FinancialYearEndDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.FinancialYearEndDate, value))
-                    {
-                        Entity.FinancialYearEndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FinancialYearEndDate);
-                }
-            }
-        }
-
-        public DateTime? FinancialYearStartDate
-        {
-            get => Entity?.FinancialYearStartDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.FinancialYearStartDate, value))
-                    {
-                        Entity.FinancialYearStartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FinancialYearStartDate);
-                }
-            }
-        }
-
         #endregion Entity Properties
-
         #region Other Properties
-        /// <summary>
-        /// Joins the id and trimmed name with " - ". For example, id "C01" and name " Main  " give
-        /// "C01 - Main".
-        /// </summary>
-        public string CoyAndCoyNameDisplay => $"{AccCmpId} - {AccCmpName.Trim()}";
-        /// <summary>
-        /// Maps the status key to an indicator: Closed gives Blocked, Active gives Good, Complying
-        /// gives New, NotComplying gives NeedsAttention. Any other key, including null, falls
-        /// through to Inactive.
-        /// </summary>
-        public KPI AccountingCompanyManagement
-        {
-            get
-            {
-                // Plain string equality, so the key must match the enum key value exactly,
-                // including case.
-                if (AccCmpStsId == EnumsHelper.GetKeyValue(AccountingCompanyStatus.Closed))
-                {
-                    return KPI.Blocked;
-                }
-                else if (AccCmpStsId == EnumsHelper.GetKeyValue(AccountingCompanyStatus.Active))
-                {
-                    return KPI.Good;
-                }
-                else if (AccCmpStsId == EnumsHelper.GetKeyValue(AccountingCompanyStatus.Complying))
-                {
-                    return KPI.New;
-                }
-                else if (AccCmpStsId == EnumsHelper.GetKeyValue(AccountingCompanyStatus.NotComplying))
-                {
-                    return KPI.NeedsAttention;
-                }
-                else
-                {
-                    return KPI.Inactive;
-                }
-            }
-        }
-        /// <summary>
-        /// Returns the status description text, not an id.
-        /// </summary>
-        public string StatusId
-        {
-            get
-            {
-                // An empty or null status gives an empty string, not a description.
-                if (!string.IsNullOrEmpty(AccCmpStsId))
-                {
-                    // The key is mapped to an AccountingCompanyDisplayStatus member name and then
-                    // parsed. A key with no matching member makes Enum.Parse throw.
-                    return EnumsHelper.GetDescription((AccountingCompanyDisplayStatus)Enum.Parse(typeof(AccountingCompanyDisplayStatus), EnumsHelper.GetEnumItemFromKeyValue(typeof(AccountingCompanyDisplayStatus), AccCmpStsId)));
-                }
-                else return "";
-            }
-        }
         #endregion Other Properties
         #region Constructor
         /// <summary>

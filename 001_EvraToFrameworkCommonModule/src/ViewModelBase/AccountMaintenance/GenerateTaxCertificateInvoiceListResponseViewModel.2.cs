@@ -26,12 +26,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// One supplier invoice row in the tax certificate invoice list, grouped by pay run and payment
     /// date.
     /// </summary>
-    public class GenerateTaxCertificateInvoiceListResponseViewModel : BaseEntityWrapper<GTCInvListResponse>
+    public partial class GenerateTaxCertificateInvoiceListResponseViewModel : BaseEntityWrapper<GTCInvListResponse>
     {
-        /// <summary>
-        /// The list owner subscribes here to react when a supplier row is ticked or unticked.
-        /// </summary>
-        public Action SelectionChanged;
 
         #region Entity Properties
         public bool IsSuplierSelected
@@ -66,12 +62,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         /// Keeps the leading space. For example, pay run 12 gives " Pay Run 12".
         /// </summary>
         public string PayRunAgregateHeader => @" Pay Run " + Entity.PayRunNo;
-        /// <summary>
-        /// Formats the payment date with the application date format constant.
-        /// </summary>
-        public string PayDateAgregateHeader => @" Payment Date " + Entity.SelectedForPaymentDate.ToString(ModuleNavigation.AccountsReceivable.Constants.ApplicationDateFormat);
-
-        private decimal _currentPayRunInvTotal;
 
         /// <summary>
         /// Held on the view model, not the entity, so changing it never marks the record dirty.

@@ -23,7 +23,7 @@ using EvraTo.Framework.Common.Model.ShipSure.HFM;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 {
-    public class GenerateTaxCertificateInvoiceListResponseViewModel : BaseEntityWrapper<GTCInvListResponse>
+    public partial class GenerateTaxCertificateInvoiceListResponseViewModel : BaseEntityWrapper<GTCInvListResponse>
     {
 		public Action SelectionChanged;
 		

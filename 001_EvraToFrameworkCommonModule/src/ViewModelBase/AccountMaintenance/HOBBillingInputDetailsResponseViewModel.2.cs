@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// raises PropertyChanged on every assignment, equal or not. A rebind with the same value
     /// therefore refreshes the screen without dirtying the record.
     /// </summary>
-    public class HOBBillingInputDetailsResponseViewModel: BaseEntityWrapper<HOBBillingInputDetailsResponse> {
+    public partial class HOBBillingInputDetailsResponseViewModel: BaseEntityWrapper<HOBBillingInputDetailsResponse> {
 
         public string AccountCode
         {
@@ -107,63 +107,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                     }
             }
         }
-        public DateTime? BillingDate
-        {
-            get { return (Entity != null) ? Entity.BillingDate : (DateTime?)null; }
-            set {
-                    if (Entity != null) {
-                        // DateTime equality compares ticks only. A value that differs just in
-                        // DateTimeKind is not seen as a change and leaves the record clean.
-                        if (!Object.Equals(Entity.BillingDate, value)) {
-                            Entity.BillingDate = value;
-        						AddConditionalIsDirty();
-                        }
-                        RaisePropertyChanged(() => BillingDate);
-                    }
-            }
-        }
-        public decimal? OriginalAmt
-        {
-            get { return (Entity != null) ? Entity.OriginalAmt : (decimal?)null; }
-            set {
-                    if (Entity != null) {
-                        // Boxed decimal equality compares value, not scale. 1.0 to 1.00 is no
-                        // change, while null to 0 is one.
-                        if (!Object.Equals(Entity.OriginalAmt, value)) {
-                            Entity.OriginalAmt = value;
-        						AddConditionalIsDirty();
-                        }
-                        RaisePropertyChanged(() => OriginalAmt);
-                    }
-            }
-        }
-        public decimal? BaseAmt
-        {
-            get { return (Entity != null) ? Entity.BaseAmt : (decimal?)null; }
-            set {
-                    if (Entity != null) {
-                        if (!Object.Equals(Entity.BaseAmt, value)) {
-                            Entity.BaseAmt = value;
-        						AddConditionalIsDirty();
-                        }
-                        RaisePropertyChanged(() => BaseAmt);
-                    }
-            }
-        }
-        public int? Quantity
-        {
-            get { return (Entity != null) ? Entity.Quantity : (int?)null; }
-            set {
-                    if (Entity != null) {
-                        // Null to 0 counts as a change; 0 to 0 does not.
-                        if (!Object.Equals(Entity.Quantity, value)) {
-                            Entity.Quantity = value;
-        						AddConditionalIsDirty();
-                        }
-                        RaisePropertyChanged(() => Quantity);
-                    }
-            }
-        }
 
         public string HOBRank
         {
@@ -234,19 +177,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                     }
             }
         }
-        public decimal? HBI_PerItemRate
-        {
-            get { return (Entity != null) ? Entity.HBI_PerItemRate : (decimal?)null; }
-            set {
-                    if (Entity != null) {
-                        if (!Object.Equals(Entity.HBI_PerItemRate, value)) {
-                            Entity.HBI_PerItemRate = value;
-        						AddConditionalIsDirty();
-                        }
-                        RaisePropertyChanged(() => HBI_PerItemRate);
-                    }
-            }
-        }
 
         public string HOBCurId
         {
@@ -274,14 +204,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                         RaisePropertyChanged(() => HVS_ID);
                     }
             }
-        }
-        /// <summary>
-        /// Derived from HVS_ID and not stored: a null or empty HVS_ID gives an empty string, any
-        /// other value gives "Y". There is no setter.
-        /// </summary>
-        public string IsDocumentId
-        {
-            get { return (Entity != null && string.IsNullOrEmpty(Entity.HVS_ID)) ? string.Empty : "Y"; }
         }
         /// <summary>
         /// Defaults isStartMarkingDirty to true.

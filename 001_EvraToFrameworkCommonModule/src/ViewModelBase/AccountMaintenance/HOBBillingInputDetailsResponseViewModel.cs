@@ -6,7 +6,7 @@ using System;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 {
-    public class HOBBillingInputDetailsResponseViewModel : BaseEntityWrapper<HOBBillingInputDetailsResponse>
+    public partial class HOBBillingInputDetailsResponseViewModel : BaseEntityWrapper<HOBBillingInputDetailsResponse>
     {
         /// <summary>
         /// Wraps one billing input line; the amounts are stored as given and nothing here derives

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// Wraps one per-customer billing summary row. The sums and the count are stored values set
     /// from outside. Nothing here adds up detail lines or keeps LineCount in step with them.
     /// </summary>
-    public class HOBBillingInputSummaryResponseViewModel: BaseEntityWrapper<HOBBillingInputSummaryResponse> {
+    public partial class HOBBillingInputSummaryResponseViewModel: BaseEntityWrapper<HOBBillingInputSummaryResponse> {
 
         public string CustomerCmpId
         {
@@ -100,53 +100,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         						AddConditionalIsDirty();
                         }
                         RaisePropertyChanged(() => CustomerType);
-                    }
-            }
-        }
-        /// <summary>
-        /// Setting the same total at a different scale, such as 250.0 over 250.00, is not a change
-        /// and does not mark the row dirty. It still raises PropertyChanged.
-        /// </summary>
-        public decimal? OriginalAmtSum
-        {
-            get { return (Entity != null) ? Entity.OriginalAmtSum : (decimal?)null; }
-            set {
-                    if (Entity != null) {
-                        if (!Object.Equals(Entity.OriginalAmtSum, value)) {
-                            Entity.OriginalAmtSum = value;
-        						AddConditionalIsDirty();
-                        }
-                        RaisePropertyChanged(() => OriginalAmtSum);
-                    }
-            }
-        }
-        public decimal? BaseAmtSum
-        {
-            get { return (Entity != null) ? Entity.BaseAmtSum : (decimal?)null; }
-            set {
-                    if (Entity != null) {
-                        if (!Object.Equals(Entity.BaseAmtSum, value)) {
-                            Entity.BaseAmtSum = value;
-        						AddConditionalIsDirty();
-                        }
-                        RaisePropertyChanged(() => BaseAmtSum);
-                    }
-            }
-        }
-        /// <summary>
-        /// Any int, including zero or a negative number, is stored as given. Null and 0 are
-        /// different values, so moving between them marks the row dirty.
-        /// </summary>
-        public int? LineCount
-        {
-            get { return (Entity != null) ? Entity.LineCount : (int?)null; }
-            set {
-                    if (Entity != null) {
-                        if (!Object.Equals(Entity.LineCount, value)) {
-                            Entity.LineCount = value;
-        						AddConditionalIsDirty();
-                        }
-                        RaisePropertyChanged(() => LineCount);
                     }
             }
         }

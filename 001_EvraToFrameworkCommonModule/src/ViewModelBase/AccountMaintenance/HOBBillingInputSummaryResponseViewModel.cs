@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// Summary totals across billing lines, held as given; they are not recomputed from line items
     /// here.
     /// </summary>
-    public class HOBBillingInputSummaryResponseViewModel : BaseEntityWrapper<HOBBillingInputSummaryResponse>
+    public partial class HOBBillingInputSummaryResponseViewModel : BaseEntityWrapper<HOBBillingInputSummaryResponse>
     {
         public decimal? OriginalAmtSum
         {

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
     /// Wraps a master billing template. HMI_Active is the one stored flag; HMIStatus, HMIStatusId
     /// and HMIActiveInActive are read-only views of it.
     /// </summary>
-    public class MasterTemplateListResponseViewModel: BaseEntityWrapper<MasterTemplateListResponse> {
+    public partial class MasterTemplateListResponseViewModel: BaseEntityWrapper<MasterTemplateListResponse> {
 
         public string HMI_ID
         {
@@ -114,47 +114,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
                         RaisePropertyChanged(() => HMI_MasterName);
                     }
             }
-        }
-        /// <summary>
-        /// Takes three states: true, false and null. Changing false to null marks the record dirty
-        /// even though all three derived values stay the same.
-        /// </summary>
-        public bool? HMI_Active
-        {
-            get { return (Entity != null) ? Entity.HMI_Active : (bool?)null; }
-            set {
-                    if (Entity != null) {
-                        if (!Object.Equals(Entity.HMI_Active, value)) {
-                            Entity.HMI_Active = value;
-        						AddConditionalIsDirty();
-                        }
-                        RaisePropertyChanged(() => HMI_Active);
-                    }
-            }
-        }
-        /// <summary>
-        /// Only true counts as active; false and null, including a null Entity, give Red. The three
-        /// derived getters must keep this same test so that the colour, the code and the label
-        /// agree.
-        /// </summary>
-        public KPI HMIStatus
-        {
-            get { return HMI_Active == true ? KPI.Green : KPI.Red; }
-        }
-        /// <summary>
-        /// Gives "A" for true and "I" for false or null.
-        /// </summary>
-        public string HMIStatusId
-        {
-            get { return HMI_Active == true ? "A" : "I"; }
-        }
-        /// <summary>
-        /// Gives "Active" for true and "InActive" for false or null, with the label text returned
-        /// exactly as spelled here.
-        /// </summary>
-        public string HMIActiveInActive
-        {
-            get { return HMI_Active == true ? "Active" : "InActive"; }
         }
 
         public string HMI_PeriodDesc

@@ -7,7 +7,7 @@ using System;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 {
-    public class MasterTemplateListResponseViewModel : BaseEntityWrapper<MasterTemplateListResponse>
+    public partial class MasterTemplateListResponseViewModel : BaseEntityWrapper<MasterTemplateListResponse>
     {
 
         public bool? HMI_Active

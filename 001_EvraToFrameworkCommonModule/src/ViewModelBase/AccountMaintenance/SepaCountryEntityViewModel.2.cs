@@ -11,9 +11,8 @@ using EvraTo.Framework.Common.Services.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 {
-    public class SepaCountryEntityViewModel : SepaCountryResponseViewModel
+    public partial class SepaCountryEntityViewModel : SepaCountryResponseViewModel
     {
-        private bool _isCommitted;
         public bool IsCommitted
         {
             get { return _isCommitted; }
@@ -30,11 +29,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         {
             IsCommitted = isCommited;
             AddValidation();
-        }
-        private void AddValidation()
-        {
-            // A null, empty or whitespace CntId fails; an empty message means valid.
-            AddPropertyValidation(() => CntId, () => (string.IsNullOrWhiteSpace(CntId) ? "Country is missing." : string.Empty));
         }
     }
 }

@@ -6,7 +6,7 @@ using EvraTo.Framework.Common.Services.UI;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 {
-    public class SepaCountryEntityViewModel : SepaCountryResponseViewModel
+    public partial class SepaCountryEntityViewModel : SepaCountryResponseViewModel
     {
         bool _isCommitted;
 

@@ -14,24 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// effect while Entity is null, dirty only on a real change, and PropertyChanged on every
     /// assignment.
     /// </summary>
-    public class AccountBalanceConsDetailResponseViewModel : BaseEntityWrapper<AccountBalanceConsDetailResponse>
+    public partial class AccountBalanceConsDetailResponseViewModel : BaseEntityWrapper<AccountBalanceConsDetailResponse>
     {
-        /// <summary>
-        /// These are public fields, not properties. Assigning them raises no PropertyChanged and
-        /// never marks the record dirty.
-        /// </summary>
-        public DateTime FromDate;
-        public DateTime ToDate;
-        public AccountingFinancialYearDetail SelectedFinancialYear;
-        public bool isTransactionTabVisible;
-        public string selectedCoyId;
-        /// <summary>
-        /// These back values kept on the wrapper itself. They are never written to Entity, so they
-        /// are not part of the wrapped record.
-        /// </summary>
-        private decimal _totalBudget;
-
-        private string _chartDetailType;
 
         public string AccountID
         {
@@ -89,26 +73,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => AccountType);
-                }
-            }
-        }
-
-        public decimal? BaseBalance
-        {
-            get
-            {
-                return this.Entity?.BaseBalance;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Object.Equals(this.Entity.BaseBalance, value))
-                    {
-                        this.Entity.BaseBalance = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => BaseBalance);
                 }
             }
         }
@@ -241,17 +205,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             {
                 Set(() => ChartDetailType, ref _chartDetailType, value);
             }
-        }
-
-        /// <summary>
-        /// Runs after the three-argument constructor, so the base is already initialised. It
-        /// dereferences entity directly, so a null entity throws here. Only this overload sets
-        /// ChartDetailType from AccountType and makes the transaction tab visible. The other
-        /// constructors leave ChartDetailType null and isTransactionTabVisible false.
-        /// </summary>
-        public AccountBalanceConsDetailResponseViewModel(AccountBalanceConsDetailResponse entity, INavigationContext context) : this(entity, context, true) {
-            ChartDetailType = EnumsHelper.GetEnumItemFromKeyValue(typeof(ChartDetailAccountType), entity.AccountType);
-            isTransactionTabVisible = true;            
         }
 
         /// <summary>

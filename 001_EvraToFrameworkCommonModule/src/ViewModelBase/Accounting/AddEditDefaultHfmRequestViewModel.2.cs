@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Edits a default reporting mapping. CoyId is required, and real changes to CoyId, DhmHfmC1 or
     /// DhmHfmC3 also refresh command state.
     /// </summary>
-    public class AddEditDefaultHfmRequestViewModel : BaseEntityWrapper<AddEditDefaultHfmRequest>
+    public partial class AddEditDefaultHfmRequestViewModel : BaseEntityWrapper<AddEditDefaultHfmRequest>
     {
 
         /// <summary>
@@ -145,34 +145,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         private void OnDhmHfmC3Changed()
         {
             RaiseCommandChanges();
-        }
-
-        private void AddValidationRule()
-        {
-            // A CoyId that is null, empty or only whitespace yields the message. Any other value
-            // clears it.
-            AddPropertyValidation(() => this.CoyId, () =>
-            {
-                return string.IsNullOrWhiteSpace(CoyId) ? "Entity name is missing." : null;
-            });
-        }
-
-        /// <summary>
-        /// Returns null when the finance service reports failure. On success, Result holds the same
-        /// entity instance that was sent.
-        /// </summary>
-        protected override async Task<UpdateResponse<AddEditDefaultHfmRequest>> ExecuteSave(AddEditDefaultHfmRequest entity, CancellationToken token)
-        {
-            UpdateResponse<AddEditDefaultHfmRequest> response = null;
-            bool result = await this.VMService.DataService.SSFinanceAPI.SaveDefaultHfmDetails(entity,token);
-
-            if (result)
-            {
-                response = new UpdateResponse<AddEditDefaultHfmRequest>();
-                response.Result = entity;
-            }
-
-            return response;
         }
 
         protected override string GetSuccessCreateMessage(AddEditDefaultHfmRequest entity)

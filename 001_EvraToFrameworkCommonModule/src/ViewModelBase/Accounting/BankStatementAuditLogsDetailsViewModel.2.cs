@@ -10,50 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// entity, and no setter announces them. Bound text therefore does not refresh when LogDateUTC
     /// or LogDateLocal is set.
     /// </summary>
-    public class BankStatementAuditLogsDetailsViewModel : BaseEntityWrapper<BankStatementAuditLogsDetails>
+    public partial class BankStatementAuditLogsDetailsViewModel : BaseEntityWrapper<BankStatementAuditLogsDetails>
     {
-
-        public DateTime LogDateLocal
-        {
-            get
-            {
-                // LogDateLocal is non-nullable, so with no entity this returns default(DateTime)
-                // rather than null.
-                return this.Entity?.LogDateLocal ?? default;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Object.Equals(this.Entity.LogDateLocal, value))
-                    {
-                        this.Entity.LogDateLocal = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => LogDateLocal);
-                }
-            }
-        }
-
-        public DateTime? LogDateUTC
-        {
-            get
-            {
-                return this.Entity?.LogDateUTC;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Object.Equals(this.Entity.LogDateUTC, value))
-                    {
-                        this.Entity.LogDateUTC = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => LogDateUTC);
-                }
-            }
-        }
 
         public string Event
         {
@@ -152,37 +110,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     }
                     this.RaisePropertyChanged(() => CoyId);
                 }
-            }
-        }
-
-        public string FormattedUTCDate
-        {
-            get
-            {
-                // Returns null when there is no entity or no UTC date. The format keeps the
-                // two-digit day, the abbreviated month name and the four-digit year, and drops the
-                // time. The month name follows the current culture.
-                if (this.Entity != null && this.Entity.LogDateUTC != null)
-                {
-                    return this.Entity.LogDateUTC.Value.ToString("dd MMM yyyy");
-                }
-
-                return null;
-            }
-        }
-
-        public string FormattedLocalDate
-        {
-            get
-            {
-                // A DateTime is never null, so once Entity is set this second test always passes.
-                // Only the Entity check decides the result.
-                if (this.Entity != null && this.Entity?.LogDateLocal != null)
-                {
-                    return this.Entity.LogDateLocal.ToString("dd MMM yyyy");
-                }
-
-                return null;
             }
         }
 

@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Wraps one bank statement audit log entry so its local and UTC log dates can be bound and
     /// edited, with day-level display strings.
     /// </summary>
-    public class BankStatementAuditLogsDetailsViewModel : BaseEntityWrapper<BankStatementAuditLogsDetails>
+    public partial class BankStatementAuditLogsDetailsViewModel : BaseEntityWrapper<BankStatementAuditLogsDetails>
     {
         #region Public Properties
         public DateTime LogDateLocal

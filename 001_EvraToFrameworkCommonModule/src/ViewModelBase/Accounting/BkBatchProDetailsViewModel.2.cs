@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Wraps one bank batch processing record. Setters do nothing while Entity is null, mark dirty
     /// only on a real change, and raise PropertyChanged on every assignment.
     /// </summary>
-    public class BkBatchProDetailsViewModel : BaseEntityWrapper<BkBatchProDetails>
+    public partial class BkBatchProDetailsViewModel : BaseEntityWrapper<BkBatchProDetails>
     {
         public string BatchNo
         {
@@ -27,28 +27,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => BatchNo);
-                }
-            }
-        }
-
-        public DateTime? BatchDateTime
-        {
-            get
-            {
-                return this.Entity?.BatchDateTime;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Object.Equals(this.Entity.BatchDateTime, value))
-                    {
-                        this.Entity.BatchDateTime = value;
-                        AddConditionalIsDirty();
-                    }
-                    // Only BatchDateTime is announced here. BatchDate, which is derived from it,
-                    // gets no change notification.
-                    this.RaisePropertyChanged(() => BatchDateTime);
                 }
             }
         }
@@ -130,16 +108,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     }
                     this.RaisePropertyChanged(() => BankName);
                 }
-            }
-        }
-
-        public DateTime? BatchDate
-        {
-            get
-            {
-                // Returns null when there is no entity or no BatchDateTime. Otherwise the time of
-                // day is cut to midnight, so 14:30 on a day becomes 00:00 on that same day.
-                return this.Entity?.BatchDateTime == null ? null : (DateTime?)this.Entity.BatchDateTime.Value.Date;
             }
         }
 

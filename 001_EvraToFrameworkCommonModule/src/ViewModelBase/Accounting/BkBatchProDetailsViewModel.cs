@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// <summary>
     /// Wraps a batch record, exposing its timestamp and a date-only view of it.
     /// </summary>
-    public class BkBatchProDetailsViewModel : BaseEntityWrapper<BkBatchProDetails>
+    public partial class BkBatchProDetailsViewModel : BaseEntityWrapper<BkBatchProDetails>
     {
         #region Public Properties
         public DateTime? BatchDateTime

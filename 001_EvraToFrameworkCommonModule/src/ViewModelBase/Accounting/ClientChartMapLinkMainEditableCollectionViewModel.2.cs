@@ -26,24 +26,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Editable list of client chart mapping links. Deleting a link that was already saved (it has
     /// an LkdId) keeps it in DeletedAccountMasters; a link that was never saved is simply dropped.
     /// </summary>
-    public class ClientChartMapLinkMainEditableCollectionViewModel : BaseEditableCollection<ClientChartMapLinkMainViewModel>
+    public partial class ClientChartMapLinkMainEditableCollectionViewModel : BaseEditableCollection<ClientChartMapLinkMainViewModel>
     {
+
         #region Action
-
-        public Action RaiseParentCommandChange;
-
         #endregion
-
         #region Property
-        private List<ClientChartMapLinkMainViewModel> _deletedAccountMasters;
 
         public List<ClientChartMapLinkMainViewModel> DeletedAccountMasters
         {
             get { return _deletedAccountMasters; }
             private set { Set(() => DeletedAccountMasters, ref _deletedAccountMasters, value); }
         }
-
-        private VesselEntityType? _vesselEntityType;
         #endregion
 
         public ClientChartMapLinkMainEditableCollectionViewModel(INavigationContext context, VesselEntityType? vesselEntityType, Action raiseParentCommandChange)
@@ -62,43 +56,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             return Task.FromResult<object>(null);
         }
 
-        protected override bool CanDelete()
-        {
-            return !IsInEditMode && SelectedItem != null && SelectedItem.Entity != null;
-        }
-
-        protected override void ExecuteDelete()
-        {
-            if (CanDelete())
-            {
-                // The removed item's own dirty flag is cleared, and the collection is marked dirty
-                // below instead.
-                SelectedItem.ClearIsDirty();
-
-                // Only links with an LkdId are kept. The list is created on the first such delete,
-                // so it stays null until then.
-                if (!string.IsNullOrWhiteSpace(SelectedItem.Entity.LkdId))
-                {
-                    if(DeletedAccountMasters == null)
-                    {
-                        DeletedAccountMasters = new List<ClientChartMapLinkMainViewModel>();
-                    }
-                    DeletedAccountMasters.Add(SelectedItem);
-                }
-                else
-                {
-                    SelectedItem.ClearIsDirty();
-                }
-
-                Remove(SelectedItem);
-
-                // Marks the collection dirty after every delete, saved or unsaved, so the removal
-                // counts as a pending change.
-                AddIsDirty();
-                RaiseParentCommandChange();
-            }
-        }
-
         public override object Create()
         {
             // A new row gets this collection and its RaiseCommandChanges callback, and starts
@@ -107,22 +64,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             returnValue.AddIsDirty();
 
             return returnValue;
-        }
-
-        protected override bool ValidateItem(ClientChartMapLinkMainViewModel item, IDictionary<string, object> oldValues)
-        {
-            // Fails whenever the collection is empty, whatever the item holds.
-            return (item != null && Items != null && Items.Any() && item.Validate());
-        }
-
-        protected override void RaiseCommandChanges()
-        {
-            if (RaiseParentCommandChange != null)
-            {
-                RaiseParentCommandChange();
-            }
-
-            base.RaiseCommandChanges();
         }
 
 
@@ -143,26 +84,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         protected override void OnSelectedItemChanged()
         {
             RaiseCommandChanges();
-        }
-
-        /// <summary>
-        /// Empties and nulls the deleted list and drops the parent callback before the base cleanup
-        /// runs.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (DeletedAccountMasters != null)
-            {
-                DeletedAccountMasters.Clear();
-                DeletedAccountMasters = null;
-            }
-
-            if (RaiseParentCommandChange != null)
-            {
-                RaiseParentCommandChange = null;
-            }
-            
-            base.Cleanup();
         }
     }
 }

@@ -14,43 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// it does nothing at all. With an entity it writes the value and asks for dirty marking only
     /// when the value differs, but it raises the change notice either way.
     /// </summary>
-    public class DefaultHfmResponseViewModel : BaseEntityWrapper<DefaultHfmResponse>
+    public partial class DefaultHfmResponseViewModel : BaseEntityWrapper<DefaultHfmResponse>
     {
-        /// <summary>
-        /// Display text joining the C1 code and its description, for example code "A1" and
-        /// description "Cash" give "A1 - Cash". It returns null when the entity or either part is
-        /// null, so a code with no description shows nothing rather than a dangling dash.
-        /// </summary>
-        public string CodeDesHFMC1
-        {
-            get
-            {
-                if (this.Entity != null && this.Entity.DhmHfmC1 != null && this.Entity.DhmHfmC1Desc != null)
-                {
-                    // The char spaces join as text, not as numbers, because the left operand is
-                    // already a string.
-                    return this.Entity.DhmHfmC1 + ' ' + "-" + ' ' + this.Entity.DhmHfmC1Desc;
-                }
-
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// Same rule as CodeDesHFMC1, applied to the C3 code and description pair.
-        /// </summary>
-        public string CodeDesHFMC3
-        {
-            get
-            {
-                if (this.Entity != null && this.Entity.DhmHfmC3 != null && this.Entity.DhmHfmC3Desc != null)
-                {
-                    return this.Entity.DhmHfmC3 + ' ' + "-" + ' ' + this.Entity.DhmHfmC3Desc;
-                }
-
-                return null;
-            }
-        }
 
         public string DhmId
         {

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// <summary>
     /// Read-only display strings joining each code with its description.
     /// </summary>
-    public class DefaultHfmResponseViewModel : BaseEntityWrapper<DefaultHfmResponse>
+    public partial class DefaultHfmResponseViewModel : BaseEntityWrapper<DefaultHfmResponse>
     {
         #region Public Properties
         public string CodeDesHFMC1

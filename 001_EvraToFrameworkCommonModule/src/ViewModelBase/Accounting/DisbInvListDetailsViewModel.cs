@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Maps an invoice list row's priority and warning messages to a colour and a sorted warning
     /// list.
     /// </summary>
-    public class DisbInvListDetailsViewModel : BaseEntityWrapper<DisbInvListDetails>
+    public partial class DisbInvListDetailsViewModel : BaseEntityWrapper<DisbInvListDetails>
     {
         private Action _selectionChanged;
 

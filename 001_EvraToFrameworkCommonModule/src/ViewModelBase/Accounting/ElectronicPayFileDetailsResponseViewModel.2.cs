@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// entity is wrapped, request dirty marking only on a real change, and always raise the change
     /// notice.
     /// </summary>
-    public class ElectronicPayFileDetailsResponseViewModel : BaseEntityWrapper<ElectronicPayFileDetailsResponse>
+    public partial class ElectronicPayFileDetailsResponseViewModel : BaseEntityWrapper<ElectronicPayFileDetailsResponse>
     {
         public string EpxId
         {
@@ -56,34 +56,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     }
 
                     this.RaisePropertyChanged(() => this.PayRunNo);
-                }
-            }
-        }
-
-        /// <summary>
-        /// GeneratedOn is not nullable. With no entity it reads as the DateTime default, the
-        /// minimum value.
-        /// </summary>
-        public DateTime GeneratedOn
-        {
-            get
-            {
-                return this.Entity != null ? this.Entity.GeneratedOn : default(DateTime);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // DateTime.Equals compares ticks only and ignores Kind, so a value that
-                    // differs only in Kind does not count as a change.
-                    if (!this.Entity.GeneratedOn.Equals(value))
-                    {
-                        this.Entity.GeneratedOn = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.GeneratedOn);
                 }
             }
         }
@@ -132,34 +104,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             }
         }
 
-        /// <summary>
-        /// A three-state flag. Null and false are different values here, and a missing entity also
-        /// reads as null.
-        /// </summary>
-        public bool? IsFileDownloaded
-        {
-            get
-            {
-                return this.Entity != null ? this.Entity.IsFileDownloaded : (Nullable<bool>)null;
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Nullable Equals treats two nulls as equal, but null against false as
-                    // different, so going from unknown to false marks the record dirty.
-                    if (!this.Entity.IsFileDownloaded.Equals(value))
-                    {
-                        this.Entity.IsFileDownloaded = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.IsFileDownloaded);
-                }
-            }
-        }
-
         public string CoyId
         {
             get
@@ -178,27 +122,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     }
 
                     this.RaisePropertyChanged(() => this.CoyId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Read-only display of GeneratedOn as a two-digit day, an abbreviated month name and a
-        /// four-digit year, separated by spaces. It returns null only when no entity is wrapped.
-        /// </summary>
-        public string FilteredDate
-        {
-            get
-            {
-                if (this.Entity != null && this.Entity.GeneratedOn != null)
-                {
-                    // The month abbreviation comes from the current culture, so the same date can
-                    // display differently on machines with other culture settings.
-                    return this.Entity.GeneratedOn.ToString("dd MMM yyyy");
-                }
-                else
-                {
-                    return null;
                 }
             }
         }

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// <summary>
     /// Wraps an electronic payment file record with its generation date and download flag.
     /// </summary>
-    public class ElectronicPayFileDetailsResponseViewModel : BaseEntityWrapper<ElectronicPayFileDetailsResponse>
+    public partial class ElectronicPayFileDetailsResponseViewModel : BaseEntityWrapper<ElectronicPayFileDetailsResponse>
     {
         #region Public Properties
         public DateTime GeneratedOn

@@ -13,13 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// the response view model. SelectedProjectStatus is the one value kept in this class instead
     /// of on Entity.
     /// </summary>
-    public class EntProjectDetailViewModel : BaseEntityWrapper<EntProjectDetail>
+    public partial class EntProjectDetailViewModel : BaseEntityWrapper<EntProjectDetail>
     {
-        /// <summary>
-        /// Nothing in this class fills this from Entity. After an existing project is loaded it
-        /// stays null until a status is picked, even when ProjectStatus already holds a value.
-        /// </summary>
-        EntityProjectStatus? _selectedProjectStatus;
 
         #region View Model Binding Properties
 
@@ -153,46 +148,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ProjectStatus);
-                }
-            }
-        }
-
-        public DateTime? StartDate
-        {
-            get
-            {
-                return Entity?.StartDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-
-        public DateTime? EndDate
-        {
-            get
-            {
-                return Entity?.EndDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndDate);
                 }
             }
         }
@@ -376,61 +331,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         }
 
         #endregion
-
         #region Private Method
-        /// <summary>
-        /// Each rule is keyed through GetPropertyName, so renaming a property keeps its key in
-        /// step. A rule returns the message to show, or null when the value passes.
-        /// </summary>
-        private void CreateValidationRule()
-        {
-            ValidationRules.Add(GetPropertyName(() => ProjectDesc), () =>
-            {
-
-                // Whitespace-only text fails as well. The message refers to ProjectDesc as the
-                // project name.
-                if (string.IsNullOrWhiteSpace(ProjectDesc))
-                {
-                    return "Project Name cannot be empty";
-                }
-
-
-                return null;
-            });
-
-            ValidationRules.Add(GetPropertyName(() => ProjectStatus), () =>
-            {
-
-                if (string.IsNullOrWhiteSpace(ProjectStatus))
-                {
-                    return "Status cannot be blank.";
-                }
-
-
-                return null;
-            });
-
-            ValidationRules.Add(GetPropertyName(() => StartDate), () =>
-            {
-
-                // A missing start date is always an error. A missing end date never is, so
-                // projects with no end date pass.
-                if (!StartDate.HasValue)
-                {
-                    return "Start date is mandatory.";
-                }
-                else if (StartDate.HasValue && EndDate.HasValue
-                        && StartDate.Value > EndDate.Value)
-                {
-                    // Full DateTime values are compared, time of day included. A start at 15:00
-                    // and an end at 09:00 on the same day fails, while equal start and end pass.
-                    // The error is reported against StartDate even when EndDate is the value that
-                    // changed.
-                    return "Start date cannot be greater than end date.";
-                }
-                return null;
-            });
-        }
         #endregion
     }
 }

@@ -14,63 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// and an optional UTC one. The setters skip a missing entity, request dirty marking only on a
     /// real change, and always notify.
     /// </summary>
-    public class EntityHOBBillingDetailAuditLogsViewModel : BaseEntityWrapper<EntityHOBBillingDetailAuditLogs>
+    public partial class EntityHOBBillingDetailAuditLogsViewModel : BaseEntityWrapper<EntityHOBBillingDetailAuditLogs>
     {
-        /// <summary>
-        /// With no entity, this reads as the DateTime default rather than null, because the type is
-        /// not nullable.
-        /// </summary>
-        public DateTime LogDateLocal
-        {
-            get
-            {
-                return this.Entity != null ? this.Entity.LogDateLocal : default(DateTime);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // DateTime.Equals compares ticks only, so a value that differs only in Kind
-                    // does not mark the record dirty.
-                    if (!this.Entity.LogDateLocal.Equals(value))
-                    {
-                        this.Entity.LogDateLocal = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.LogDateLocal);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Null here can mean either that no entity is wrapped or that the entry has no UTC time.
-        /// Callers cannot tell these two cases apart.
-        /// </summary>
-        public DateTime? LogDateUTC
-        {
-            get
-            {
-                return this.Entity != null ? this.Entity.LogDateUTC : (Nullable<DateTime>)null;
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Nullable Equals treats two nulls as equal. A null on only one side counts as
-                    // a change.
-                    if (!this.Entity.LogDateUTC.Equals(value))
-                    {
-                        this.Entity.LogDateUTC = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.LogDateUTC);
-                }
-            }
-        }
 
         public string Event
         {

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// <summary>
     /// Wraps one billing detail audit log entry so its local and UTC log dates can be bound.
     /// </summary>
-    public class EntityHOBBillingDetailAuditLogsViewModel : BaseEntityWrapper<EntityHOBBillingDetailAuditLogs>
+    public partial class EntityHOBBillingDetailAuditLogsViewModel : BaseEntityWrapper<EntityHOBBillingDetailAuditLogs>
     {
         #region Public Properties
         public DateTime LogDateLocal

@@ -13,59 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Screen wrapper for an invoice group audit log entry. Its fields and setter rules match the
     /// billing audit wrapper, and it adds two read-only formatted date strings.
     /// </summary>
-    public class EntityHOBInvoiceGroupAuditLogsDetailViewModel : BaseEntityWrapper<EntityHOBInvoiceGroupAuditLogsDetail>
+    public partial class EntityHOBInvoiceGroupAuditLogsDetailViewModel : BaseEntityWrapper<EntityHOBInvoiceGroupAuditLogsDetail>
     {
-        public DateTime LogDateLocal
-        {
-            get
-            {
-                return this.Entity != null ? this.Entity.LogDateLocal : default(DateTime);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // DateTime.Equals compares ticks only and ignores Kind, so a value that
-                    // differs only in Kind does not mark the record dirty.
-                    if (!this.Entity.LogDateLocal.Equals(value))
-                    {
-                        this.Entity.LogDateLocal = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.LogDateLocal);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Null here can mean either that no entity is wrapped or that the entry carries no UTC
-        /// time.
-        /// </summary>
-        public DateTime? LogDateUTC
-        {
-            get
-            {
-                return this.Entity != null ? this.Entity.LogDateUTC : (Nullable<DateTime>)null;
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Nullable Equals treats two nulls as equal. A null on only one side counts as
-                    // a change.
-                    if (!this.Entity.LogDateUTC.Equals(value))
-                    {
-                        this.Entity.LogDateUTC = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.LogDateUTC);
-                }
-            }
-        }
 
         public string Event
         {
@@ -155,49 +104,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     }
 
                     this.RaisePropertyChanged(() => this.UserRole);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Formats the UTC time as a two-digit day, an abbreviated month name and a four-digit
-        /// year. It returns null when no entity is wrapped or no UTC time is recorded.
-        /// </summary>
-        public string FormattedUTCDate
-        {
-            get
-            {
-                if (this.Entity != null && this.Entity.LogDateUTC.HasValue)
-                {
-                    // Only the date part is shown and no time zone conversion is applied. The
-                    // month name follows the current culture.
-                    return this.Entity.LogDateUTC.Value.ToString("dd MMM yyyy");
-                }
-                else
-                {
-                    return null;
-                }
-            }
-        }
-
-        /// <summary>
-        /// Formats the local time in the same day, month and year pattern. Because a DateTime is
-        /// never null, this yields null only when no entity is wrapped. An unset date formats as
-        /// the DateTime minimum.
-        /// </summary>
-        public string FormattedLocalDate
-        {
-            get
-            {
-                if (this.Entity != null && this.Entity.LogDateLocal != null)
-                {
-                    // The month abbreviation follows the current culture, so the output can vary
-                    // between machines.
-                    return this.Entity.LogDateLocal.ToString("dd MMM yyyy");
-                }
-                else
-                {
-                    return null;
                 }
             }
         }

@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Wraps one invoice group audit log entry with editable log dates and day-level display
     /// strings.
     /// </summary>
-    public class EntityHOBInvoiceGroupAuditLogsDetailViewModel : BaseEntityWrapper<EntityHOBInvoiceGroupAuditLogsDetail>
+    public partial class EntityHOBInvoiceGroupAuditLogsDetailViewModel : BaseEntityWrapper<EntityHOBInvoiceGroupAuditLogsDetail>
     {
         #region Public Properties
         public DateTime LogDateLocal

@@ -12,23 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// writes to Entity. When Entity is null, getters return null, 0 or false, and setters do
     /// nothing, not even raise a change notification.
     /// </summary>
-    public class EntityProjectDetailsResponseViewModel : BaseEntityWrapper<EntityProjectDetailsResponse>
+    public partial class EntityProjectDetailsResponseViewModel : BaseEntityWrapper<EntityProjectDetailsResponse>
     {
-        /// <summary>
-        /// Built on the first read of NavigateToMappedEntityCommand and reused after that. Cleanup
-        /// sets it back to null.
-        /// </summary>
-        private RelayCommand _navigateToMappedEntityCommand;
-
-        public RelayCommand NavigateToMappedEntityCommand
-        {
-            get
-            {
-                return _navigateToMappedEntityCommand ??
-                   (_navigateToMappedEntityCommand =
-                   new RelayCommand(NavigateMappedEntity));
-            }
-        }
 
         #region View Model Binding Properties
 
@@ -114,49 +99,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ProjectCode);
-                }
-            }
-        }
-
-        public DateTime? StartDate
-        {
-            get
-            {
-                return Entity?.StartDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Boxed DateTime? values compare by ticks only. The same clock time with a
-                    // different DateTimeKind counts as unchanged, and null against null is
-                    // unchanged.
-                    if (!Equals(Entity.StartDate, value))
-                    {
-                        Entity.StartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => StartDate);
-                }
-            }
-        }
-
-        public DateTime? EndDate
-        {
-            get
-            {
-                return Entity?.EndDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.EndDate, value))
-                    {
-                        Entity.EndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EndDate);
                 }
             }
         }
@@ -557,27 +499,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         }
 
         #endregion
-
         #region Private Methods
-
-        /// <summary>
-        /// Opens the mapped-entity dialog for this project. IsInViewMode is always true here, so
-        /// the dialog is always asked for view mode. ProjectId is sent as it stands, including null
-        /// when there is no entity.
-        /// </summary>
-        private void NavigateMappedEntity()
-        {
-            // The dictionary uses the default comparer, so keys are matched ordinally and
-            // case-sensitively. "ProjectId" and "IsInViewMode" must be spelled exactly as the
-            // receiver looks them up.
-            Dictionary<string, object> newParameters = new Dictionary<string, object>
-            {
-                {"ProjectId",ProjectId },
-                {"IsInViewMode" ,true}
-            };
-
-            VMService.ModuleNavigationService.AccountMaintenance.NavigateMappedEntityDialog(NavigationContext, newParameters);
-        }
 
         #endregion
 

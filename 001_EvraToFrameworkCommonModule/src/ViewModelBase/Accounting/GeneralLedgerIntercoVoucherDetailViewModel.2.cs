@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Wraps one intercompany voucher line for binding. A line built with a transaction list also
     /// holds its grouped transactions as child wrappers, one level deep.
     /// </summary>
-    public class GeneralLedgerIntercoVoucherDetailViewModel : BaseEntityWrapper<GeneralLedgerIntercoVoucherDetail>
+    public partial class GeneralLedgerIntercoVoucherDetailViewModel : BaseEntityWrapper<GeneralLedgerIntercoVoucherDetail>
     {
         /// <summary>
         /// The setters below share one rule. With no entity, a write is ignored and raises no
@@ -39,27 +39,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     }
 
                     RaisePropertyChanged(() => CurrencyId);
-                }
-            }
-        }
-
-        public DateTime? TransactionDate
-        {
-            get
-            {
-                return Entity?.TransactionDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.TransactionDate, value))
-                    {
-                        Entity.TransactionDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => TransactionDate);
                 }
             }
         }
@@ -102,117 +81,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     }
 
                     RaisePropertyChanged(() => Remarks);
-                }
-            }
-        }
-
-        public decimal? Amount
-        {
-            get
-            {
-                return Entity?.Amount;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Decimals compare by value, not scale. Replacing 1.0 with 1.00 is not a
-                    // change, so the entity keeps 1.0 and nothing is marked dirty.
-                    if (!object.Equals(Entity.Amount, value))
-                    {
-                        Entity.Amount = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Amount);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Unlike the nullable amounts, this reads 0 when there is no entity, so bindings always
-        /// get a number.
-        /// </summary>
-        public decimal AmountEuro
-        {
-            get
-            {
-                return Entity?.AmountEuro ?? 0;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AmountEuro, value))
-                    {
-                        Entity.AmountEuro = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => AmountEuro);
-                }
-            }
-        }
-
-        public decimal AmountUSD
-        {
-            get
-            {
-                return Entity?.AmountUSD ?? 0;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AmountUSD, value))
-                    {
-                        Entity.AmountUSD = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => AmountUSD);
-                }
-            }
-        }
-
-        public decimal? AmountBase
-        {
-            get
-            {
-                return Entity?.AmountBase;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AmountBase, value))
-                    {
-                        Entity.AmountBase = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => AmountBase);
-                }
-            }
-        }
-
-        public decimal? AmountLocal
-        {
-            get
-            {
-                return Entity?.AmountLocal;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AmountLocal, value))
-                    {
-                        Entity.AmountLocal = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => AmountLocal);
                 }
             }
         }
@@ -366,12 +234,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 }
             }
         }
-
-        /// <summary>
-        /// Stays null, not empty, when the line was built without transactions, so readers must
-        /// check for null.
-        /// </summary>
-        private SpecialisedObservableCollection<GeneralLedgerIntercoVoucherDetailViewModel> _transactionList;
         public SpecialisedObservableCollection<GeneralLedgerIntercoVoucherDetailViewModel> TransactionList
         {
             get
@@ -408,37 +270,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             : base(new GeneralLedgerIntercoVoucherDetail(), context, true, isStartMarkingDirty, true) { }
 
         public GeneralLedgerIntercoVoucherDetailViewModel():base() { }
-
-        /// <summary>
-        /// Uses the four-argument base constructor and always starts marking dirty.
-        /// </summary>
-        public GeneralLedgerIntercoVoucherDetailViewModel(GeneralLedgerIntercoVoucherDetail entity, INavigationContext context, List<GeneralLedgerIntercoVoucherDetail> transactionList) 
-            : base(entity, context, false, true) 
-        {
-            // A null or empty list leaves TransactionList null rather than an empty collection.
-            if (transactionList != null && transactionList.Any())
-            {
-                // null cannot convert to bool, so this call selects this same overload. Each child
-                // therefore gets no list of its own, and nesting stops at one level. Children
-                // share this line's navigation context.
-                TransactionList = new SpecialisedObservableCollection<GeneralLedgerIntercoVoucherDetailViewModel>(transactionList.Select(y => new GeneralLedgerIntercoVoucherDetailViewModel(y, NavigationContext, null)));
-            }
-        }
-
-        /// <summary>
-        /// The child collection is cleaned before the base cleanup runs. The field is cleared
-        /// directly rather than through Set, so teardown raises no change notification. A second
-        /// call skips the list because of the null check.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_transactionList != null)
-            {
-                _transactionList.Cleanup();
-                _transactionList = null;
-            }
-
-            base.Cleanup();
-        }
     }
 }

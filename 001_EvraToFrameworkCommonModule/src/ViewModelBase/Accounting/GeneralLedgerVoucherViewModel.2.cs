@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Wraps a general ledger voucher header for binding. Every property reads and writes straight
     /// through to the entity.
     /// </summary>
-    public class GeneralLedgerVoucherViewModel : BaseEntityWrapper<GeneralLedgerVoucher>
+    public partial class GeneralLedgerVoucherViewModel : BaseEntityWrapper<GeneralLedgerVoucher>
     {
         /// <summary>
         /// With no entity, reads give null or the defaults shown below, and writes are ignored
@@ -130,33 +130,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     }
 
                     RaisePropertyChanged(() => IsOpen);
-                }
-            }
-        }
-        /// <summary>
-        /// With no entity this reads UnConfirmed, so a missing voucher looks like an unconfirmed
-        /// one.
-        /// </summary>
-        public GLVoucherStatus Status
-        {
-            get
-            {
-                return Entity?.Status ?? GLVoucherStatus.UnConfirmed;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    // Boxed enum values compare by type and underlying value. Reassigning the
-                    // current status therefore only re-notifies and leaves the dirty state alone.
-                    if (!object.Equals(Entity.Status, value))
-                    {
-                        Entity.Status = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Status);
                 }
             }
         }

@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 {
-    public class GeneralLedgerVoucherViewModel : BaseEntityWrapper<GeneralLedgerVoucher>
+    public partial class GeneralLedgerVoucherViewModel : BaseEntityWrapper<GeneralLedgerVoucher>
     {
         #region Properties
 

@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Wraps one HOBBatchCustomerDetails row. Every property follows the same rule. With no Entity
     /// the getter gives null and the setter is ignored, with no dirty mark and no change notice.
     /// </summary>
-    public class HOBBatchCustomerDetailsViewModel : BaseEntityWrapper<HOBBatchCustomerDetails>
+    public partial class HOBBatchCustomerDetailsViewModel : BaseEntityWrapper<HOBBatchCustomerDetails>
     {
         public String BcdId
         {
@@ -50,24 +50,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => InvoiceId);
-                }
-            }
-        }
-        public DateTime? InvoiceDate
-        {
-            get { return Entity == null ? null : Entity.InvoiceDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Nullable dates compare by value here, so setting the same instant twice is
-                    // not a change.
-                    if (!Object.Equals(Entity.InvoiceDate, value))
-                    {
-                        Entity.InvoiceDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => InvoiceDate);
                 }
             }
         }

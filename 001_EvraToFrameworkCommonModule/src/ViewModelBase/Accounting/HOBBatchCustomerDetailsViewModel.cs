@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 {
-    public class HOBBatchCustomerDetailsViewModel : BaseEntityWrapper<HOBBatchCustomerDetails>
+    public partial class HOBBatchCustomerDetailsViewModel : BaseEntityWrapper<HOBBatchCustomerDetails>
     {
         #region Property
 

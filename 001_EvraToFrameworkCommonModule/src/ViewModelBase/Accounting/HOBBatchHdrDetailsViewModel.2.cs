@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Wraps one HOBBatchHdrDetails header. With no Entity every getter gives null and every setter
     /// is ignored.
     /// </summary>
-    public class HOBBatchHdrDetailsViewModel : BaseEntityWrapper<HOBBatchHdrDetails>
+    public partial class HOBBatchHdrDetailsViewModel : BaseEntityWrapper<HOBBatchHdrDetails>
     {
         public String TbrId
         {
@@ -64,22 +64,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => BatchCreatedBy);
-                }
-            }
-        }
-        public DateTime? BatchCreatedOn
-        {
-            get { return Entity == null ? null : Entity.BatchCreatedOn; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.BatchCreatedOn, value))
-                    {
-                        Entity.BatchCreatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => BatchCreatedOn);
                 }
             }
         }

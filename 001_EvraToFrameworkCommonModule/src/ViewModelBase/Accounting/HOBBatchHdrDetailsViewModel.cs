@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 {
-    public class HOBBatchHdrDetailsViewModel : BaseEntityWrapper<HOBBatchHdrDetails>
+    public partial class HOBBatchHdrDetailsViewModel : BaseEntityWrapper<HOBBatchHdrDetails>
     {
         #region Property
         /// <summary>

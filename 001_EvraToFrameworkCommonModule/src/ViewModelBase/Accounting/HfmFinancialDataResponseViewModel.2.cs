@@ -10,33 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// the row dirty on a real change but raise no change notification. A bound view shows a new
     /// value only when something else raises it.
     /// </summary>
-    public class HfmFinancialDataResponseViewModel : BaseEntityWrapper<HfmFinancialDataResponse>
+    public partial class HfmFinancialDataResponseViewModel : BaseEntityWrapper<HfmFinancialDataResponse>
     {
-        /// <summary>
-        /// With no entity this reads null and writes are ignored.
-        /// </summary>
-        public int? Id
-        {
-
-            get
-            {
-                return Entity?.Id;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    // Both sides are nullable ints. Null versus 0 counts as a change, while
-                    // writing the same number again does not.
-                    if (!object.Equals(Entity.Id, value))
-                    {
-                        Entity.Id = value;
-                        AddConditionalIsDirty();
-                    }
-                }
-            }
-        }
         public string Year
         {
 
@@ -195,66 +170,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         AddConditionalIsDirty();
                     }
                 }
-            }
-        }
-        public decimal? Value
-        {
-
-            get
-            {
-                return Entity?.Value;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    // Decimals compare by value, not scale. 2.50 replacing 2.5 is not a change,
-                    // and the entity keeps 2.5.
-                    if (!object.Equals(Entity.Value, value))
-                    {
-                        Entity.Value = value;
-                        AddConditionalIsDirty();
-                    }
-                }
-            }
-        }
-        public DateTime? DateAdded
-        {
-
-            get
-            {
-                return Entity?.DateAdded;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.DateAdded, value))
-                    {
-                        Entity.DateAdded = value;
-                        AddConditionalIsDirty();
-                    }
-                }
-            }
-        }
-        /// <summary>
-        /// Read-only display text derived from DateAdded. It is null when there is no entity or no
-        /// date. Nothing notifies this property when DateAdded changes.
-        /// </summary>
-        public string DateAddedChange
-        {
-            get
-            {
-                if (Entity != null && Entity.DateAdded.HasValue)
-                {
-                    // Two-digit day, abbreviated month name, four-digit year. The month
-                    // abbreviation follows the current culture, so the text differs between
-                    // cultures.
-                    return Entity.DateAdded.Value.ToString("dd MMM yyyy");
-                }
-                return null;
             }
         }
 

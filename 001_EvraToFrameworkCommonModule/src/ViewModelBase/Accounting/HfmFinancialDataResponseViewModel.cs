@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 {
-    public class HfmFinancialDataResponseViewModel : BaseEntityWrapper<HfmFinancialDataResponse>
+    public partial class HfmFinancialDataResponseViewModel : BaseEntityWrapper<HfmFinancialDataResponse>
     {
         #region Property Define
 

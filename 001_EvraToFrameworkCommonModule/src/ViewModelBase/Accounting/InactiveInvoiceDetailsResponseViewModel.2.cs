@@ -19,20 +19,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// invoices, and each invoice row inside that list. Invoice rows are built with no list and no
     /// refresh callback, so they have no children and refresh nothing themselves.
     /// </summary>
-    public class InactiveInvoiceDetailsResponseViewModel : BaseEntityWrapper<InactiveInvoiceDetailsResponse>
+    public partial class InactiveInvoiceDetailsResponseViewModel : BaseEntityWrapper<InactiveInvoiceDetailsResponse>
     {
-        public new delegate Task RefreshAfterInvoiceActivated();
-        public new delegate void SetAllInvoiceSelectChanged();
-
-        public SetAllInvoiceSelectChanged SetAllInvoiceSelected;
-        public RefreshAfterInvoiceActivated RefreshAfterInvoiceIsActivated;
-
-        private SpecialisedObservableCollection<InactiveInvoiceDetailsResponseViewModel> _inactiveInvoiceResponseList;
-        private Int32 _inactiveInvoiceCoyCount;
-
-        private Boolean _isSelected;
-        private Boolean _isSelectAllInvoices;
-        private Boolean _isSelectInvoice;
         public String InvoiceId
         {
             get { return Entity == null ? null : Entity.INV_ID; }
@@ -65,22 +53,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 }
             }
         }
-        public Double? Amount
-        {
-            get { return Entity == null ? null : Entity.Amount; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.Amount, value))
-                    {
-                        Entity.Amount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Amount);
-                }
-            }
-        }
         public String Currency
         {
             get { return Entity == null ? null : Entity.CUR_ID; }
@@ -94,22 +66,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => Currency);
-                }
-            }
-        }
-        public DateTime? InvoiceDate
-        {
-            get { return Entity == null ? null : Entity.INH_InvoiceDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.INH_InvoiceDate, value))
-                    {
-                        Entity.INH_InvoiceDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => InvoiceDate);
                 }
             }
         }
@@ -168,26 +124,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 }
             }
         }
-        private RelayCommand<InactiveInvoiceDetailsResponseViewModel> _showInactiveInvoiceListCommand;
-        public RelayCommand<InactiveInvoiceDetailsResponseViewModel> ShowInactiveInvoiceListCommand
-        {
-            get { return _showInactiveInvoiceListCommand ?? (_showInactiveInvoiceListCommand = new RelayCommand<InactiveInvoiceDetailsResponseViewModel>((selectedCoy) => ShowInactiveInvoiceList(selectedCoy))); }
-        }
-        private RelayCommand<InactiveInvoiceDetailsResponseViewModel> _hideInactiveInvoiceListCommand;
-        public RelayCommand<InactiveInvoiceDetailsResponseViewModel> HideInactiveInvoiceListCommand
-        {
-            get { return _hideInactiveInvoiceListCommand ?? (_hideInactiveInvoiceListCommand = new RelayCommand<InactiveInvoiceDetailsResponseViewModel>((selectedCoy) => HideInactiveInvoiceList(selectedCoy))); }
-        }
-        private RelayCommand<InactiveInvoiceDetailsResponseViewModel> _checkInactiveInvoiceCommand;
-        public RelayCommand<InactiveInvoiceDetailsResponseViewModel> CheckInactiveInvoiceCommand
-        {
-            get { return _checkInactiveInvoiceCommand ?? (_checkInactiveInvoiceCommand = new RelayCommand<InactiveInvoiceDetailsResponseViewModel>(CheckInactiveInvoice)); }
-        }
-        private RelayCommand<InactiveInvoiceDetailsResponseViewModel> _activateInactiveInvoiceCommand;
-        public RelayCommand<InactiveInvoiceDetailsResponseViewModel> ActivateInactiveInvoiceCommand
-        {
-            get { return _activateInactiveInvoiceCommand ?? (_activateInactiveInvoiceCommand = new RelayCommand<InactiveInvoiceDetailsResponseViewModel>(ActiveInactiveInvoice, CanActiveInactiveInvoice)); }
-        }
         public InactiveInvoiceDetailsResponseViewModel(InactiveInvoiceDetailsResponse entity, INavigationContext context, List<InactiveInvoiceDetailsResponse> inactiveInvoiceDetailList, RefreshAfterInvoiceActivated refreshAfterInvoiceActivated, Boolean isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty)
         {
@@ -208,64 +144,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 this.RefreshAfterInvoiceIsActivated += refreshAfterInvoiceActivated;
             }
         }
-
-        private Boolean CanActiveInactiveInvoice(InactiveInvoiceDetailsResponseViewModel selectedItem)
-        {
-            // Unlocking is allowed only when at least one invoice under the company row is ticked.
-            // The button state is requeried through RaiseCommandChanges.
-            return selectedItem != null && selectedItem.InactiveInvoiceResponseList != null && selectedItem.InactiveInvoiceResponseList.Any(x => x.IsSelectInvoice == true);
-        }
-        private void ActiveInactiveInvoice(InactiveInvoiceDetailsResponseViewModel selectedItem)
-        {
-            var parameters = new DialogParameters
-            {
-                Content = "Are you sure you want to unlock the selected invoice(s) and/or credit note(s) ?",
-                CancelButtonContent = "No",
-                OkButtonContent = "Yes",
-                Closed = async (returnValue) =>
-                {
-                    // Only an explicit true sends the request. No, or any other close result,
-                    // leaves the invoices locked.
-                    if (Equals(returnValue, true))
-                    {
-                        var task = ActiveInactiveInvoiceRequest(selectedItem);
-                    }
-                }
-            };
-            VMService.DialogService.Confirm(parameters);
-        }
-        private async Task ActiveInactiveInvoiceRequest(InactiveInvoiceDetailsResponseViewModel selectedItem)
-        {
-            // Checked again because ticks can change while the confirmation is open.
-            if (CanActiveInactiveInvoice(selectedItem))
-            {
-                Boolean result = false;
-                AddIsBusy();
-                try
-                {
-                    // Sends the INV_ID of every ticked invoice row that has an Entity.
-                    result = await VMService.DataService.InvoiceAPI.UpdateInactiveInvoices(selectedItem.InactiveInvoiceResponseList.Where(x => x.Entity != null && x.IsSelectInvoice).Select(x => x.Entity.INV_ID).ToList(), CreateCurrentCancelationToken());
-                }
-                catch (OperationCanceledException) { }
-                finally { RemoveIsBusy(); }
-                // A cancelled request leaves result false, so it ends in the error alert. The busy
-                // marker is already removed before either alert.
-                if (result)
-                {
-                    VMService.DialogService.AlertOnUI(MessageType.Success, "Invoice(s) unlocked successfully.");
-                    if (RefreshAfterInvoiceIsActivated != null)
-                    {
-                        // The refresh runs only after a successful unlock, and only after the
-                        // success alert is raised.
-                        await RefreshAfterInvoiceIsActivated();
-                    }
-                }
-                else
-                {
-                    VMService.DialogService.AlertOnUI(MessageType.Error, "Invoice unlocked failed.");
-                }
-            }
-        }
         private void ShowInactiveInvoiceList(InactiveInvoiceDetailsResponseViewModel selectedCoy)
         {
             if (selectedCoy != null)
@@ -280,19 +158,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 selectedCoy.IsSelected = false;
             }
         }
-        private void CheckInactiveInvoice(InactiveInvoiceDetailsResponseViewModel selectedItem)
-        {
-            // Copies the company row's IsSelectAllInvoices to each invoice. The value is read
-            // afresh on every pass.
-            if (selectedItem != null && selectedItem.InactiveInvoiceResponseList != null && selectedItem.InactiveInvoiceResponseList.Any())
-            {
-                foreach (var invoice in selectedItem.InactiveInvoiceResponseList)
-                {
-                    invoice.SetInactiveInvoiceSelected(selectedItem.IsSelectAllInvoices);
-                }
-                RaiseCommandChanges();
-            }
-        }
         /// <summary>
         /// Writes the field, not the setter, so a bulk change does not call back to the parent once
         /// per invoice. Through the setter, ticking the first of three children would make the
@@ -305,52 +170,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             RaisePropertyChanged(() => IsSelectInvoice);
             RaiseCommandChanges();
         }
-        private void SetAllInvoiceSelectedOnSingleInvoiceSelection()
-        {
-            if (InactiveInvoiceResponseList != null && InactiveInvoiceResponseList.Any())
-            {
-                // An empty list and any unticked invoice both give false. For example, 3 of 4
-                // ticked leaves select-all off.
-                if (InactiveInvoiceResponseList.All(x => x.IsSelectInvoice == true))
-                {
-                    IsSelectAllInvoices = true;
-                }
-                else
-                {
-                    IsSelectAllInvoices = false;
-                }
-            }
-            else
-            {
-                IsSelectAllInvoices = false;
-            }
-            RaiseCommandChanges();
-        }
         public void RaiseActivateInvoiceCommandChanges()
         {
             RaiseCommandChanges();
-        }
-        protected override void RaiseCommandChanges()
-        {
-            // The command is created lazily on first read, so it may not exist yet.
-            if (_activateInactiveInvoiceCommand != null)
-            {
-                _activateInactiveInvoiceCommand.RaiseCanExecuteChanged();
-            }
-            base.RaiseCommandChanges();
-        }
-        public override void Cleanup()
-        {
-            // Cleans up the child rows before dropping the list. The delegates are cleared so this
-            // row no longer holds the callbacks.
-            if (_inactiveInvoiceResponseList != null) { _inactiveInvoiceResponseList.Cleanup(); _inactiveInvoiceResponseList = null; }
-            SetAllInvoiceSelected = null;
-            RefreshAfterInvoiceIsActivated = null;
-            _activateInactiveInvoiceCommand = null;
-            _showInactiveInvoiceListCommand = null;
-            _hideInactiveInvoiceListCommand = null;
-            _checkInactiveInvoiceCommand = null;
-            base.Cleanup();
         }
     }
 }

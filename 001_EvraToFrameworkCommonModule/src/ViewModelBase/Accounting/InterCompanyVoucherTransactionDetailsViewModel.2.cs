@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// differs. Properties in the Properties region live only on this view model; their setters
     /// never call AddConditionalIsDirty, so changing them does not mark the line as unsaved.
     /// </summary>
-    public class InterCompanyVoucherTransactionDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.InterCompanyVoucherTransactionDetails>
+    public partial class InterCompanyVoucherTransactionDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.InterCompanyVoucherTransactionDetails>
     {
 
         #region Model
@@ -39,38 +39,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     // Raised on every assignment while Entity is set, even when the value did not
                     // change.
                     RaisePropertyChanged(() => RecordNo);
-                }
-            }
-        }
-
-
-        public DateTime? TransactionDate
-        {
-            get
-            {
-                return (Entity != null) ? Entity.TransactionDate : default(System.DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Runs before the comparison, on every assignment, including one that repeats
-                    // the current date. The hook gets a copy, so it cannot alter the value that is
-                    // stored.
-                    OnTransactionDateChanging(ref value);
-
-                    if (!object.Equals(Entity.TransactionDate, value))
-                    {
-                        Entity.TransactionDate = value;
-                        AddConditionalIsDirty();
-
-                        // Runs only after a real change, once Entity holds the new date and dirty
-                        // has been marked, and before the property notification.
-                        OnTransactionDateChanged();
-                    }
-
-
-                    RaisePropertyChanged(() => TransactionDate);
                 }
             }
         }
@@ -118,31 +86,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         }
 
 
-        public decimal? Amount
-        {
-            get
-            {
-                return (Entity != null) ? Entity.Amount : default(System.Decimal?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Amount, value))
-                    {
-                        Entity.Amount = value;
-                        AddConditionalIsDirty();
-
-                        // Same order as TransactionDate: the hook fires only when the amount
-                        // changes and sees the updated Entity.
-                        OnAmountChanged();
-                    }
-                    RaisePropertyChanged(() => Amount);
-                }
-            }
-        }
-
-
         public string CurrencyId
         {
             get
@@ -163,31 +106,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         OnCurrencyIdChanged();
                     }
                     RaisePropertyChanged(() => CurrencyId);
-                }
-            }
-        }
-
-
-        public decimal? FuncAmount
-        {
-            get
-            {
-                return (Entity != null) ? Entity.FuncAmount : default(System.Decimal?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.FuncAmount, value))
-                    {
-                        Entity.FuncAmount = value;
-                        AddConditionalIsDirty();
-
-                        // Fires only on a real change, after Entity.FuncAmount already holds the
-                        // new value.
-                        OnFuncAmountChanged();
-                    }
-                    RaisePropertyChanged(() => FuncAmount);
                 }
             }
         }
@@ -318,12 +236,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             }
         }
 
-
-
         #endregion
-
         #region Properties
-        private string _intercoCoyName;
 
         public string IntercoCoyName
         {
@@ -331,17 +245,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             set { Set(() => IntercoCoyName, ref _intercoCoyName, value); }
         }
 
-
-        private string _voucherJournalType;
-
         public string VoucherJournalType
         {
             get { return _voucherJournalType; }
             set { Set(() => VoucherJournalType, ref _voucherJournalType, value); }
         }
-
-
-        private string _geiId;
 
         public string GeiId
         {
@@ -349,17 +257,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             set { Set(() => GeiId, ref _geiId, value); }
         }
 
-
-        private string _gltId;
-
         public string GltId
         {
             get { return _gltId; }
             set { Set(() => GltId, ref _gltId, value); }
         }
-
-
-        private string _gltStatus;
 
         public string GltStatus
         {
@@ -367,17 +269,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             set { Set(() => GltStatus, ref _gltStatus, value); }
         }
 
-
-        private string _gltVoucher;
-
         public string GltVoucher
         {
             get { return _gltVoucher; }
             set { Set(() => GltVoucher, ref _gltVoucher, value); }
         }
-
-
-        private string _interCoGltId;
 
         public string InterCoGltId
         {
@@ -385,20 +281,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             set { Set(() => InterCoGltId, ref _interCoGltId, value); }
         }
 
-
-        private decimal? _amountLocal;
-
         public decimal? AmountLocal
         {
             get { return _amountLocal; }
             set { Set(() => AmountLocal, ref _amountLocal, value); }
         }
-
-
-        /// <summary>
-        /// Non-nullable, unlike AmountLocal, so an unset value reads as 0 rather than null.
-        /// </summary>
-        private decimal _amountUsd;
 
         public decimal AmountUsd
         {
@@ -406,17 +293,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             set { Set(() => AmountUsd, ref _amountUsd, value); }
         }
 
-
-        private decimal _amountEuro;
-
         public decimal AmountEuro
         {
             get { return _amountEuro; }
             set { Set(() => AmountEuro, ref _amountEuro, value); }
         }
-
-
-        private string _interCoChhId;
 
         public string InterCoChhId
         {
@@ -424,25 +305,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             set { Set(() => InterCoChhId, ref _interCoChhId, value); }
         }
 
-
-        private bool _isFromImport;
-
         public bool IsFromImport
         {
             get { return _isFromImport; }
             set { Set(() => IsFromImport, ref _isFromImport, value); }
         }
 
-
-        private string _balancingInterCoDesc;
-
         public string BalancingInterCoDesc
         {
             get { return _balancingInterCoDesc; }
             set { Set(() => BalancingInterCoDesc, ref _balancingInterCoDesc, value); }
         }
-
-        private string _interCoAccountCurrency;
 
         public string InterCoAccountCurrency
         {

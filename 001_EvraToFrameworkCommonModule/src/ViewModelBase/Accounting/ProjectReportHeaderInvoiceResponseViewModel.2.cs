@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// one. Only real changes mark the record dirty, and every accepted write raises a change
     /// notice.
     /// </summary>
-    public class ProjectReportHeaderInvoiceResponseViewModel : BaseEntityWrapper<ProjectReportHeaderInvoiceResponse>
+    public partial class ProjectReportHeaderInvoiceResponseViewModel : BaseEntityWrapper<ProjectReportHeaderInvoiceResponse>
     {
         #region Primitive Properties
 
@@ -180,54 +180,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     }
 
                 RaisePropertyChanged(() => this.CompanyName);
-                }
-        }
-    }
-
-    public DateTime? SupInvDate
-    {
-        // Null is a valid stored date as well as the no-record result, so the screen cannot tell
-        // the two apart.
-        get { return Entity != null ? Entity.SupInvDate : null; }
-        set
-        {
-                if (Entity != null)
-                {
-                    // Boxed DateTime values compare by ticks only. Changing just the Kind while
-                    // the ticks stay equal is not seen as a change, and the record keeps its old
-                    // Kind.
-                    if (!object.Equals(Entity.SupInvDate, value))
-                    {
-                     
-                        Entity.SupInvDate = value;
-                                                this.AddConditionalIsDirty();
-
-                    }
-
-                RaisePropertyChanged(() => this.SupInvDate);
-                }
-        }
-    }
-
-    public decimal TotalAmount
-    {
-        // Without a record this reads 0, the same as a stored zero total.
-        get { return Entity != null ? Entity.TotalAmount : default(decimal); }
-        set
-        {
-                if (Entity != null)
-                {
-                    // Decimal equality compares numeric value, not scale. Setting 10.00 over a
-                    // stored 10.0 counts as no change, so the record keeps 10.0 and stays clean.
-                    if (!object.Equals(Entity.TotalAmount, value))
-                    {
-                     
-                        Entity.TotalAmount = value;
-                                                this.AddConditionalIsDirty();
-
-                    }
-
-                RaisePropertyChanged(() => this.TotalAmount);
                 }
         }
     }

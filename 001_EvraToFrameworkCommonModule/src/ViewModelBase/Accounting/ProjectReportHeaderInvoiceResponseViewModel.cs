@@ -8,7 +8,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 {
-    public class ProjectReportHeaderInvoiceResponseViewModel : BaseEntityWrapper<ProjectReportHeaderInvoiceResponse>
+    public partial class ProjectReportHeaderInvoiceResponseViewModel : BaseEntityWrapper<ProjectReportHeaderInvoiceResponse>
     {
         #region Public Get and Set Property
 

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Editable wrapper for a sales invoice template. A template shows as inactive when IsDeleted
     /// is set, and its name must not be blank.
     /// </summary>
-    public class SalesInvoiceTemplateDataViewModel : BaseEntityWrapper<SalesInvoiceTemplateData>
+    public partial class SalesInvoiceTemplateDataViewModel : BaseEntityWrapper<SalesInvoiceTemplateData>
     {
         public string VTD_ID
         {
@@ -75,18 +75,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 return KPI.Green;
             }
         }
-        public string Status
-        {
-            get
-            {
-                // "I" for a deleted template and "A" otherwise, so a wrapper with no Entity shows
-                // "A".
-                if (IsDeleted)
-                    return "I";
-
-                return "A";
-            }
-        }
         #region Constructor
 
         public SalesInvoiceTemplateDataViewModel(SalesInvoiceTemplateData entity, INavigationContext context)
@@ -122,21 +110,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         }
 
         #endregion Constructor
-
-        private void AddValidationRules()
-        {
-            ValidationRules.Add(GalaSoft.MvvmLight.ObservableObject.GetPropertyName(() => VtdTemplateName),
-
-                                () =>
-                                {
-                                    // Names made only of whitespace fail as well. Returning null
-                                    // marks the property as valid.
-                                    if (string.IsNullOrWhiteSpace(VtdTemplateName))
-                                        return "Template Name is Missing";
-
-                                    return null;
-                                });
-        }
 
         private void OnInitialised()
         {

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// two date-only values for filtering. Every setter does nothing while Entity is null, marks
     /// dirty only on a real change, and notifies on every call.
     /// </summary>
-    public class SearchReceivedDocumentsResponseViewModel : BaseEntityWrapper<SearchReceivedDocumentsResponse>
+    public partial class SearchReceivedDocumentsResponseViewModel : BaseEntityWrapper<SearchReceivedDocumentsResponse>
     {
         public string Id
         {
@@ -206,40 +206,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 }
             }
         }
-        public DateTime? UpdatedOn
-        {
-            get => Entity?.UpdatedOn;
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime? values compare by ticks only, so a value that differs only in
-                    // DateTimeKind counts as unchanged. Null replaced by null is also unchanged.
-                    if (!Equals(Entity.UpdatedOn, value))
-                    {
-                        Entity.UpdatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => UpdatedOn);
-                }
-            }
-        }
-        public DateTime? CreatedOn
-        {
-            get => Entity?.CreatedOn;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.CreatedOn, value))
-                    {
-                        Entity.CreatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => CreatedOn);
-                }
-            }
-        }
         public string CreatedBy
         {
             get => Entity?.CreatedBy;
@@ -253,41 +219,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => CreatedBy);
-                }
-            }
-        }
-        /// <summary>
-        /// Drops the time of day so rows can be filtered by calendar day. For example, 14:35 and
-        /// 09:10 on the same day give the same value. Null when Entity or UpdatedOn is missing. It
-        /// has no setter and is recomputed on every read.
-        /// </summary>
-        public DateTime? UpdatedOnFilterdDate
-        {
-            get => Entity != null && Entity.UpdatedOn.HasValue ? Entity.UpdatedOn.Value.Date : (DateTime?)null;
-        }
-        /// <summary>
-        /// Same rule as UpdatedOnFilterdDate, applied to CreatedOn.
-        /// </summary>
-        public DateTime? CreatedOnFilterdDate
-        {
-            get => Entity != null && Entity.CreatedOn.HasValue ? Entity.CreatedOn.Value.Date : (DateTime?)null;
-        }
-        public decimal? Value
-        {
-            get => Entity?.Value;
-            set
-            {
-                if (Entity != null)
-                {
-                    // Decimal equality is by numeric value, so replacing 1.0 with 1.00 is not a
-                    // change. The dirty state stays as it was, though the notification still
-                    // fires.
-                    if (!Equals(Entity.Value, value))
-                    {
-                        Entity.Value = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Value);
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Wraps a received-document search result with the usual null-entity pass-through and dirty
     /// tracking.
     /// </summary>
-    public class SearchReceivedDocumentsResponseViewModel : BaseEntityWrapper<SearchReceivedDocumentsResponse>
+    public partial class SearchReceivedDocumentsResponseViewModel : BaseEntityWrapper<SearchReceivedDocumentsResponse>
     {
         public DateTime? UpdatedOn
         {

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// Editable wrapper for one transfer file from a payment run. Setters do nothing while Entity
     /// is null, mark dirty only on a real change, and always notify.
     /// </summary>
-    public class TransferFileDataViewModel : BaseEntityWrapper<TransferFileData>
+    public partial class TransferFileDataViewModel : BaseEntityWrapper<TransferFileData>
     {
         public string payRunNo
         {
@@ -59,25 +59,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 }
             }
         }
-        public DateTime generatedOn
-        {
-            // A DateTime cannot be null, so DateTime.MinValue stands in when there is no Entity.
-            get => Entity != null ? Entity.generatedOn : DateTime.MinValue;
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only, so a new value that differs only in
-                    // Kind does not mark the record dirty.
-                    if (!Equals(Entity.generatedOn, value))
-                    {
-                        Entity.generatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => generatedOn);
-                }
-            }
-        }
         public bool isError
         {
             // Reads false when there is no Entity.
@@ -93,23 +74,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     }
                     RaisePropertyChanged(() => isError);
                 }
-            }
-        }
-        public string FilteredDate
-        {
-            get
-            {
-                // Returns null only when Entity is null. A generatedOn that was never set still
-                // formats as a date.
-                if (Entity != null && Entity.generatedOn != null)
-                {
-
-                    // "MMM" takes the month abbreviation from the current culture, so the text
-                    // varies by locale and sorts alphabetically rather than by date.
-                    return Entity.generatedOn.ToString("dd MMM yyyy");
-
-                }
-                return null;
             }
         }
         #region Constructor

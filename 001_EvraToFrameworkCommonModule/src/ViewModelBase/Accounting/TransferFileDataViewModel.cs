@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 {
-    public class TransferFileDataViewModel : BaseEntityWrapper<TransferFileData>
+    public partial class TransferFileDataViewModel : BaseEntityWrapper<TransferFileData>
     {
         /// <summary>
         /// Non-nullable, so with no entity the getter returns DateTime.MinValue rather than null.

@@ -13,20 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// UnbalanceJournalResponseList. The child rows are built with no list of their own, so the
     /// nesting is only one level deep.
     /// </summary>
-    public class UnbalanceJournalDetailResponseViewModel : BaseEntityWrapper<UnbalanceJournalDetailResponse>
+    public partial class UnbalanceJournalDetailResponseViewModel : BaseEntityWrapper<UnbalanceJournalDetailResponse>
     {
-        private SpecialisedObservableCollection<UnbalanceJournalDetailResponseViewModel> _unbalanceJournalResponseList;
-        private int _unbalanceJournalCoyCount;
-        private bool _isSelected;
-        private RelayCommand<UnbalanceJournalDetailResponseViewModel> _showCoyUnbalanceJournalListCommand;
-        public RelayCommand<UnbalanceJournalDetailResponseViewModel> ShowCoyUnbalanceJournalListCommand => _showCoyUnbalanceJournalListCommand ??
-            (_showCoyUnbalanceJournalListCommand = new RelayCommand<UnbalanceJournalDetailResponseViewModel>(ShowCoyUnbalanceJournalList));
-        private RelayCommand<UnbalanceJournalDetailResponseViewModel> _hideCoyUnbalanceJournalListCommand;
-        public RelayCommand<UnbalanceJournalDetailResponseViewModel> HideCoyUnbalanceJournalListCommand => _hideCoyUnbalanceJournalListCommand ??
-            (_hideCoyUnbalanceJournalListCommand = new RelayCommand<UnbalanceJournalDetailResponseViewModel>(HideCoyUnbalanceJournalList));
-        private RelayCommand<UnbalanceJournalDetailResponseViewModel> _navigateVoucherCommand;
-        public RelayCommand<UnbalanceJournalDetailResponseViewModel> NavigateVoucherCommand => _navigateVoucherCommand ??
-            (_navigateVoucherCommand = new RelayCommand<UnbalanceJournalDetailResponseViewModel>(NavigateToVoucher));
         /// <summary>
         /// Every entity-backed setter follows the same rule. It does nothing while Entity is null.
         /// It writes to the entity and marks the row dirty only when the value differs. It raises
@@ -61,22 +49,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => GltVoucher);
-                }
-            }
-        }
-        public double BalanceDifference
-        {
-            get => Entity == null ? default(double) : Entity.BalanceDifference;
-            set
-            {
-                if (Entity != null)
-                {
-                    if(!Equals(Entity.BalanceDifference, value))
-                    {
-                        Entity.BalanceDifference = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => BalanceDifference);
                 }
             }
         }
@@ -137,21 +109,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         }
 
         /// <summary>
-        /// Children get a null list and isStartMarkingDirty false, and share this row's
-        /// NavigationContext. A null or empty list leaves UnbalanceJournalResponseList null rather
-        /// than empty, so bindings must allow null.
-        /// </summary>
-        public UnbalanceJournalDetailResponseViewModel(UnbalanceJournalDetailResponse entity, INavigationContext context, List<UnbalanceJournalDetailResponse> unbalanceJournalDetailList, bool isStartMarkingDirty) :
-            base(entity, context, false, isStartMarkingDirty, true)
-        {
-            if (unbalanceJournalDetailList != null && unbalanceJournalDetailList.Any())
-            {
-                UnbalanceJournalResponseList = new SpecialisedObservableCollection<UnbalanceJournalDetailResponseViewModel>(unbalanceJournalDetailList.Select(y =>
-                                                new UnbalanceJournalDetailResponseViewModel(y, NavigationContext, null, false)));
-            }
-        }
-
-        /// <summary>
         /// The command acts on its argument, not on this instance, so one parent command can expand
         /// any child row. A null argument is ignored.
         /// </summary>
@@ -173,41 +130,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             {
                 selectedCoy.IsSelected = false;
             }
-        }
-
-        /// <summary>
-        /// Unlike the show and hide handlers, this requires a non-null argument. The voucher and
-        /// journal type come from the selected row, but the company id comes from this instance, so
-        /// the command must be bound on the company-level row.
-        /// </summary>
-        private void NavigateToVoucher(UnbalanceJournalDetailResponseViewModel selectedVoucher)
-        {
-            var param = new Dictionary<string, object>
-            {
-                {"voucherId", selectedVoucher.GltVoucher},
-                {"accountingCompanyId", this.CoyId},
-                {"voucherType", selectedVoucher.JournalType }
-            };
-            // The second argument is the voucher id followed directly by the company id. For
-            // example, voucher "V100" and company "C01" give "V100C01".
-            VMService.ModuleNavigationService.Ledger.CreateVesselAccountLedger(param, selectedVoucher.GltVoucher+this.CoyId);
-        }
-
-        /// <summary>
-        /// The child rows are cleaned up before the reference is dropped. The lazy command getters
-        /// would build new commands if read after this. Base cleanup runs last.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_unbalanceJournalResponseList != null)
-            {
-                _unbalanceJournalResponseList.Cleanup();
-                _unbalanceJournalResponseList = null;
-            }
-            _showCoyUnbalanceJournalListCommand = null;
-            _hideCoyUnbalanceJournalListCommand = null;
-            _navigateVoucherCommand = null;
-            base.Cleanup();
         }
     }
 }

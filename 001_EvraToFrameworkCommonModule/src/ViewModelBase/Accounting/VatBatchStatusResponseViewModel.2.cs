@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// default and every setter does nothing. Each setter marks the row dirty only on a real
     /// change, but always raises PropertyChanged.
     /// </summary>
-    public class VatBatchStatusResponseViewModel : BaseEntityWrapper<VatBatchStatusResponse>
+    public partial class VatBatchStatusResponseViewModel : BaseEntityWrapper<VatBatchStatusResponse>
     {
         public string BatchId
         {
@@ -46,42 +46,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 }
             }
         }
-        public DateTime BatchCreationDate
-        {
-            get => Entity == null ? default(DateTime) : Entity.BatchCreationDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if(!Equals(Entity.BatchCreationDate, value))
-                    {
-                        Entity.BatchCreationDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => BatchCreationDate);
-                }
-            }
-        }
-        /// <summary>
-        /// This is nullable. It reads as null when Entity is null, and null is shown as a dry run
-        /// by Action.
-        /// </summary>
-        public bool? IsCommit
-        {
-            get => Entity == null ? default(bool?) : (bool?)Entity.IsCommit;
-            set
-            {
-                if (Entity != null)
-                {
-                    if(!Equals(Entity.IsCommit, value))
-                    {
-                        Entity.IsCommit = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsCommit);
-                }
-            }
-        }
 
         public string BatchStatus
         {
@@ -96,23 +60,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => BatchStatus);
-                }
-            }
-        }
-
-        public DateTime ReportingMonth
-        {
-            get => Entity == null ? default(DateTime) : Entity.ReportingMonth;
-            set
-            {
-                if (Entity != null)
-                {
-                    if(!Equals(Entity.ReportingMonth, value))
-                    {
-                        Entity.ReportingMonth = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ReportingMonth);
                 }
             }
         }
@@ -165,39 +112,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                     }
                     RaisePropertyChanged(() => IsReportAvailable);
                 }
-            }
-        }
-
-        /// <summary>
-        /// Only an explicit true gives "Commit". Both false and null give "Dry Run".
-        /// </summary>
-        public string Action
-        {
-            get
-            {
-                if (IsCommit.HasValue && IsCommit.Value)
-                {
-                    return "Commit";
-                }
-                return "Dry Run";
-            }
-        }
-
-        /// <summary>
-        /// This is true only when BatchStatus exactly matches the description text of
-        /// WebWorkerRunningBatchStatusEnum.complete. The string comparison is ordinal and
-        /// case-sensitive, so changing that description changes this result. A null status gives
-        /// false.
-        /// </summary>
-        public bool CheckReport
-        {
-            get
-            {
-                if (BatchStatus != null && BatchStatus == EnumsHelper.GetDescription<WebWorkerRunningBatchStatusEnum>(WebWorkerRunningBatchStatusEnum.complete))
-                {
-                    return true;
-                }
-                return false;
             }
         }
 

@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
     /// nothing while Entity is null, mark the row dirty only on a real change, and always raise
     /// PropertyChanged.
     /// </summary>
-    public class VesselGLConsVATReportDetailResponseViewModel : BaseEntityWrapper<VesselGLConsVATReportDetailResponse>
+    public partial class VesselGLConsVATReportDetailResponseViewModel : BaseEntityWrapper<VesselGLConsVATReportDetailResponse>
     {
         public string CoyId
         {
@@ -93,22 +93,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => AccountIdDesc);
-                }
-            }
-        }
-        public DateTime? GltDateTran
-        {
-            get => Entity == null ? default(DateTime?) : Entity.GltDateTran;
-            set
-            {
-                if (Entity != null)
-                {
-                    if(!Equals(Entity.GltDateTran, value))
-                    {
-                        Entity.GltDateTran = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => GltDateTran);
                 }
             }
         }
@@ -192,58 +176,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 }
             }
         }
-        /// <summary>
-        /// The amounts are nullable decimals. They read as null when Entity is null as well as when
-        /// the entity has no value.
-        /// </summary>
-        public decimal? GltAmountOrig
-        {
-            get => Entity == null ? default(decimal?) : Entity.GltAmountOrig;
-            set
-            {
-                if (Entity != null)
-                {
-                    if(!Equals(Entity.GltAmountOrig, value))
-                    {
-                        Entity.GltAmountOrig = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => GltAmountOrig);
-                }
-            }
-        }
-        public decimal? GltAmountBase
-        {
-            get => Entity == null ? default(decimal?) : Entity.GltAmountBase;
-            set
-            {
-                if (Entity != null)
-                {
-                    if(!Equals(Entity.GltAmountBase, value))
-                    {
-                        Entity.GltAmountBase = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => GltAmountBase);
-                }
-            }
-        }
-        public int? GltOpen
-        {
-            get => Entity == null ? default(int?) : Entity.GltOpen;
-            set
-            {
-                if (Entity != null)
-                {
-                    if(!Equals(Entity.GltOpen, value))
-                    {
-                        Entity.GltOpen = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => GltOpen);
-                }
-            }
-        }
         public string JrnType
         {
             get => Entity == null ? default(string) : Entity.JrnType;
@@ -292,54 +224,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 }
             }
         }
-        /// <summary>
-        /// This is read from the entity directly, not through GltOpen. Only a value above zero
-        /// counts as open; null, 0 and negative values give false.
-        /// </summary>
-        public bool IsOpen
-        {
-            get
-            {
-                if (Entity != null && Entity.GltOpen.HasValue && (Entity.GltOpen.Value > 0))
-                {
-                    return true;
-                }
-                return false;
-            }
-        }
-        /// <summary>
-        /// Account id and description joined with " - ", for example "4000" and "VAT" give "4000 -
-        /// VAT". A null or empty AccountId, or a null Entity, gives an empty string. A null
-        /// description gives "4000 - ".
-        /// </summary>
-        public string AccWithDesc => !string.IsNullOrEmpty(Entity?.AccountId) ? Entity.AccountId + " - " + Entity.AccountIdDesc : "";
-
-        private bool _isSelected;
         public bool IsSelected
         {
             get => _isSelected;
             set => Set(() => IsSelected, ref _isSelected, value);
-        }
-        
-        /// <summary>
-        /// The exclusion flag lives only on this view model and is never written to the entity, so
-        /// changing it does not mark the row dirty.
-        /// </summary>
-        private bool _isExcludeTransaction;
-        /// <summary>
-        /// The same flag as IsExcludeTransaction, as "Yes" or "No" text. It is read-only and has no
-        /// change notification of its own.
-        /// </summary>
-        public string IsExcludeTransactionFilter
-        {
-            get
-            {
-                if (_isExcludeTransaction)
-                {
-                    return "Yes";
-                }
-                return "No";
-            }
         }
         public bool IsExcludeTransaction
         {
@@ -356,19 +244,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 } 
             }
         }
-
-        private SpecialisedObservableCollection<VesselGLConsVATReportDetailResponseViewModel> _transactionList;
         public SpecialisedObservableCollection<VesselGLConsVATReportDetailResponseViewModel> TransactionList
         {
             get => _transactionList;
             set => Set(() => TransactionList, ref _transactionList, value);
         }
-        private RelayCommand<VesselGLConsVATReportDetailResponseViewModel> _showAccIdTranListCommand;
-        public RelayCommand<VesselGLConsVATReportDetailResponseViewModel> ShowAccIdTranListCommand => _showAccIdTranListCommand ??
-            (_showAccIdTranListCommand = new RelayCommand<VesselGLConsVATReportDetailResponseViewModel>(ShowAccIdTranList));
-        private RelayCommand<VesselGLConsVATReportDetailResponseViewModel> _hideAccIdTranListCommand;
-        public RelayCommand<VesselGLConsVATReportDetailResponseViewModel> HideAccIdTranListCommand => _hideAccIdTranListCommand ??
-            (_hideAccIdTranListCommand = new RelayCommand<VesselGLConsVATReportDetailResponseViewModel>(HideAccIdTranList));
 
         public VesselGLConsVATReportDetailResponseViewModel(VesselGLConsVATReportDetailResponse entity, INavigationContext context) :
             this(entity, context, true)
@@ -388,27 +268,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         }
         public VesselGLConsVATReportDetailResponseViewModel()
         {
-        }
-        /// <summary>
-        /// Holds the callback from the four-argument constructor. The same delegate is handed to
-        /// every child row.
-        /// </summary>
-        private Action _raiseCommandChanges;
-        /// <summary>
-        /// Child rows get the same callback and a null list. A null or empty transactionList leaves
-        /// TransactionList null rather than empty. This constructor passes four arguments to the
-        /// base, unlike the others, which pass five.
-        /// </summary>
-        public VesselGLConsVATReportDetailResponseViewModel(VesselGLConsVATReportDetailResponse entity, INavigationContext context, List<VesselGLConsVATReportDetailResponse> transactionList, Action RaiseCommandChanges) : base(entity, context, false, true)
-        {
-            if (transactionList != null && transactionList.Any())
-            {
-                TransactionList = new SpecialisedObservableCollection<VesselGLConsVATReportDetailResponseViewModel>(transactionList.Select(y =>
-                                                new VesselGLConsVATReportDetailResponseViewModel(y, NavigationContext, null, RaiseCommandChanges)));
-            }
-            // The order relative to building the children does not matter, because each child
-            // receives the callback through its constructor argument, not from this field.
-            _raiseCommandChanges = RaiseCommandChanges;
         }
 
         /// <summary>
@@ -435,23 +294,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 selectedAccount.IsSelected = true;
             }
             RaiseCommandChanges();
-        }
-
-        /// <summary>
-        /// The child rows are cleaned up before the reference is dropped. The callback is cleared
-        /// so this row no longer holds the delegate. Base cleanup runs last.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_transactionList != null)
-            {
-                _transactionList.Cleanup();
-                _transactionList = null;
-            }
-            _showAccIdTranListCommand = null;
-            _hideAccIdTranListCommand = null;
-            _raiseCommandChanges = null;
-            base.Cleanup();
         }
     }
 }

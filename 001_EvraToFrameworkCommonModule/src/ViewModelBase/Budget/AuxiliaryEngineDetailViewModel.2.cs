@@ -12,27 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
     /// ratings, then kg per day per engine, then kg per year, then litres, then yearly cost, then
     /// daily cost.
     /// </summary>
-    public class AuxiliaryEngineDetailViewModel : BaseEntityWrapper<AuxiliaryEngineDetail>
+    public partial class AuxiliaryEngineDetailViewModel : BaseEntityWrapper<AuxiliaryEngineDetail>
     {
-        #region Private Field
-        private decimal _noOfDays;
-        private decimal _budgetMonth;
-        private int _budgetYear;
-        private string _description;
 
-        private decimal? _maximumContinuousRatingGenset;
-        private decimal? _nonContinousRating;
-        private decimal? _averageKiloWattLoadForVesselAtSea;
-        private decimal? _averageKiloWattLoadInPort;
-        private decimal? _kiloGramPerDayPerEngine;
-        private decimal? _gensetRunningAtPort;
-        private decimal? _gensetRunningAtSea;
-        private decimal? _daysAtSea;
-        private decimal? _generatorDaysInService;
-        private decimal? _kiloGramPerYear;
-        private decimal? _litres;
-        private decimal? _perYearUnitedStatesDollar;
-        private decimal? _perDayUnitedStatesDollar;
+        #region Private Field
         #endregion
 
         #region WrapperProperty
@@ -108,97 +91,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                 }
             }
         }
-
-        public Decimal? AverageLoadAtSea
-        {
-            get { return Entity == null ? (decimal?)null : Entity.AverageLoadAtSea; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.AverageLoadAtSea, value))
-                    {
-                        Entity.AverageLoadAtSea = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => AverageLoadAtSea);
-                }
-            }
-        }
-
-        public Decimal? AverageLoadAtPort
-        {
-            get { return Entity == null ? (decimal?)null : Entity.AverageLoadAtPort; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.AverageLoadAtPort, value))
-                    {
-                        Entity.AverageLoadAtPort = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => AverageLoadAtPort);
-                }
-            }
-        }
-
-        public Decimal? GPerKWHR
-        {
-            get { return Entity == null ? (decimal?)null : Entity.GPerKWHR; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.GPerKWHR, value))
-                    {
-                        Entity.GPerKWHR = value;
-                        AddConditionalIsDirty();
-                        // Runs after the entity is updated, so the formula reads the new rate. It
-                        // is skipped when the value is unchanged.
-                        OnGPerKWHRChanged();
-                    }
-                    RaisePropertyChanged(() => GPerKWHR);
-                }
-            }
-        }
-
-        public Decimal? USDPerLiter
-        {
-            get { return Entity == null ? (decimal?)null : Entity.USDPerLiter; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.USDPerLiter, value))
-                    {
-                        Entity.USDPerLiter = value;
-                        AddConditionalIsDirty();
-                        // Only the yearly cost is recomputed; litres do not depend on price.
-                        OnUSDPerLiterChanged();
-                    }
-                    RaisePropertyChanged(() => USDPerLiter);
-                }
-            }
-        }
-
-        public decimal EotKgtoLiterConversionFactor
-        {
-            // Gives 0 with no Entity, which makes the KiloGramPerYear setter produce 0 litres.
-            get { return Entity != null ? Entity.EotKgtoLiterConversionFactor : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.EotKgtoLiterConversionFactor, value))
-                    {
-                        Entity.EotKgtoLiterConversionFactor = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EotKgtoLiterConversionFactor);
-                }
-            }
-        }
         #endregion
 
         public AuxiliaryEngineDetailViewModel(AuxiliaryEngineDetail entity, INavigationContext context) : this(entity, context, true)
@@ -216,23 +108,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         public AuxiliaryEngineDetailViewModel() : base() { }
 
         #region Private Method
-        private void OnGPerKWHRChanged()
-        {
-            // Lifted decimal? arithmetic means a null rating, GPerKWHR or NonContinousRating gives
-            // a null result. Example: 1000 × 0.2 × (85 / 100) × 24 / 1000 = 4.08. The same formula
-            // is repeated in both rating setters, and the three copies must stay in step.
-            int kWattHrToKWatt = 100;
-            int hrToDay = 24;
-            int kgToTonnes = 1000;
-            KiloGramPerDayPerEngine = (MaximumContinuousRatingGenset * GPerKWHR * (NonContinousRating / kWattHrToKWatt) * hrToDay) / kgToTonnes;
-        }
-
-        // Yearly consumption for lube oil
-        private void OnUSDPerLiterChanged()
-        {
-            // A null litre figure or a null price gives a null yearly cost.
-            PerYearUnitedStatesDollar = Litres * USDPerLiter;
-        }
         #endregion
 
         #region Wrapper Property

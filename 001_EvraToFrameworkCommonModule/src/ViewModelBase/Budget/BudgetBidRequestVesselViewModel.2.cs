@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
     /// Wraps a BudgetBidRequestVessel for editing. A vessel counts as identified by either its name
     /// or its IMO number.
     /// </summary>
-    public class BudgetBidRequestVesselViewModel : BaseEntityWrapper<BudgetBidRequestVessel>
+    public partial class BudgetBidRequestVesselViewModel : BaseEntityWrapper<BudgetBidRequestVessel>
     {
         #region Wrapper
         public string BidRequestId
@@ -108,35 +108,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         private void OnInitialised()
         {
             AddPropertyValidation();
-        }
-
-        private void AddPropertyValidation()
-        {
-            // Both rules test the same condition. Either field alone satisfies both rules, and an
-            // entry with neither flags both fields, each with its own message.
-            AddPropertyValidation(() => VesselName, () =>
-            {
-                if (string.IsNullOrWhiteSpace(VesselName) && string.IsNullOrWhiteSpace(ImoNumber))
-                {
-                    return "Vessel Name cannot be blank.";
-                }
-                else
-                {
-                    return string.Empty;
-                }
-            });
-
-            AddPropertyValidation(() => ImoNumber, () =>
-            {
-                if (string.IsNullOrWhiteSpace(VesselName) && string.IsNullOrWhiteSpace(ImoNumber))
-                {
-                    return "Imo Number cannot be blank.";
-                }
-                else
-                {
-                    return string.Empty;
-                }
-            });
         }
         #endregion
 

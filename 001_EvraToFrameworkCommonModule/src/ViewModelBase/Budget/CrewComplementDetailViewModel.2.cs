@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
     /// Wraps a CrewComplementDetail for editing rank, nationality, contract length and pay-scale
     /// year. All values live on the entity, and no validation rules are registered.
     /// </summary>
-    public class CrewComplementDetailViewModel : BaseEntityWrapper<CrewComplementDetail>
+    public partial class CrewComplementDetailViewModel : BaseEntityWrapper<CrewComplementDetail>
     {
         #region WrapperProperty
 
@@ -42,25 +42,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => NationalityId);
-                }
-            }
-        }
-
-        public int? ContractLength
-        {
-            // Null both when there is no Entity and when the entity holds no length, so bindings
-            // cannot tell the two cases apart.
-            get { return Entity == null ? (int?)null : Entity.ContractLength; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ContractLength, value))
-                    {
-                        Entity.ContractLength = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ContractLength);
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
     /// shared pattern: it does nothing while Entity is null, and it marks the entity dirty only
     /// when the value actually differs.
     /// </summary>
-    public class CrewComplementDetailViewModel : BaseEntityWrapper<CrewComplementDetail>
+    public partial class CrewComplementDetailViewModel : BaseEntityWrapper<CrewComplementDetail>
     {
         #region Public Properties
 

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
     /// to a row: CostChanged for cost edits and deletions, and SummaryTotalAnnualChanged for total
     /// changes.
     /// </summary>
-    public class CrewTravelFixedInvoiceCostSplitUpViewModel : BaseEntityWrapper<CrewTravelFixedInvoiceCostSplitUp>, IColumnCell
+    public partial class CrewTravelFixedInvoiceCostSplitUpViewModel : BaseEntityWrapper<CrewTravelFixedInvoiceCostSplitUp>, IColumnCell
     {
         /// <summary>
         /// Part of IColumnCell and set from outside; nothing in this class reads it.
@@ -76,41 +76,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public CrewTravelFixedInvoiceCostSplitUpViewModel()
         {
-        }
-
-        /// <summary>
-        /// Raised by the Cost setter only when the value actually changes, and by IsDeleted, so a
-        /// handler sees both edits and removals. Handlers receive the row itself.
-        /// </summary>
-        public event Action<CrewTravelFixedInvoiceCostSplitUpViewModel> CostChanged;
-        /// <summary>
-        /// Raised when Total or MonthlyTotal changes. Updating both in one pass raises it twice.
-        /// </summary>
-        public event Action<CrewTravelFixedInvoiceCostSplitUpViewModel> SummaryTotalAnnualChanged;
-
-        /// <summary>
-        /// Setter pattern shared by every entity-backed property below. With no entity, the value
-        /// is dropped and no notification is raised. An unchanged value skips the dirty mark, but
-        /// PropertyChanged is still raised.
-        /// </summary>
-        public System.Nullable<Int32> RankSortOrder
-        {
-            get
-            {
-                return Entity == null ? default(System.Nullable<Int32>) : Entity.RankSortOrder;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(object.Equals(Entity.RankSortOrder, value)))
-                    {
-                        Entity.RankSortOrder = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.RankSortOrder);
-                }
-            }
         }
         public System.String ChartTemplateId
         {
@@ -324,32 +289,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                 }
             }
         }
-        /// <summary>
-        /// The only entity-backed property that raises CostChanged.
-        /// </summary>
-        public System.Decimal Cost
-        {
-            get
-            {
-                return Entity != null ? Entity.Cost : default(System.Decimal);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(object.Equals(Entity.Cost, value)))
-                    {
-                        Entity.Cost = value;
-                        this.AddConditionalIsDirty();
-                        // Fires after the entity holds the new cost and is marked dirty, but
-                        // before PropertyChanged for Cost, so a CostChanged handler already reads
-                        // the new Cost.
-                        this.OnCostChanged();
-                    }
-                    this.RaisePropertyChanged(() => this.Cost);
-                }
-            }
-        }
         public System.String Remarks
         {
             get
@@ -366,28 +305,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.Remarks);
-                }
-            }
-        }
-        /// <summary>
-        /// Held as decimal, so fractional move counts are kept.
-        /// </summary>
-        public System.Decimal CrewMoves
-        {
-            get
-            {
-                return Entity != null ? Entity.CrewMoves : default(System.Decimal);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(object.Equals(Entity.CrewMoves, value)))
-                    {
-                        Entity.CrewMoves = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.CrewMoves);
                 }
             }
         }
@@ -448,66 +365,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                 }
             }
         }
-        /// <summary>
-        /// Nothing in this class updates it when Cost changes; only this setter writes it.
-        /// </summary>
-        public decimal OriginalCost
-        {
-            get
-            {
-                return Entity != null ? Entity.OriginalCost : default(decimal);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(object.Equals(Entity.OriginalCost, value)))
-                    {
-                        Entity.OriginalCost = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.OriginalCost);
-                }
-            }
-        }
-        public System.Nullable<decimal> PercentageChange
-        {
-            get
-            {
-                return Entity == null ? default(System.Nullable<decimal>) : Entity.PercentageChange;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(object.Equals(Entity.PercentageChange, value)))
-                    {
-                        Entity.PercentageChange = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.PercentageChange);
-                }
-            }
-        }
-        public decimal CtsSortOrder
-        {
-            get
-            {
-                return Entity != null ? Entity.CtsSortOrder : default(decimal);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(object.Equals(Entity.CtsSortOrder, value)))
-                    {
-                        Entity.CtsSortOrder = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.CtsSortOrder);
-                }
-            }
-        }
 
         private void OnContractLengthChanging(ref int value)
         {
@@ -515,22 +372,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
             {
             }
         }
-
-        /// <summary>
-        /// The null check skips the call when no handler is attached.
-        /// </summary>
-        private void OnCostChanged()
-        {
-            if (CostChanged != null)
-            {
-                CostChanged(this);
-            }
-        }
-
-        /// <summary>
-        /// Not stored on the entity, so setting it never marks the row dirty.
-        /// </summary>
-        private decimal _total;
         public decimal Total
         {
             get
@@ -548,10 +389,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                 }
             }
         }
-        /// <summary>
-        /// Raises the same event as Total, so listeners cannot tell which of the two moved.
-        /// </summary>
-        private decimal _montlytotal;
         public decimal MonthlyTotal
         {
             get
@@ -567,12 +404,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                 }
             }
         }
-
-        /// <summary>
-        /// Kept on the view model, not the entity. The row stays in place with only this flag
-        /// changed.
-        /// </summary>
-        private bool _isDeleted;
         public bool IsDeleted
         {
             get
@@ -590,41 +421,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                     OnCostChanged();
                 }
             }
-        }
-
-        private void OnSummaryTotalAnnualChanged()
-        {
-            if (SummaryTotalAnnualChanged != null)
-            {
-                SummaryTotalAnnualChanged(this);
-            }
-        }
-
-
-        /// <summary>
-        /// Detaches every CostChanged and SummaryTotalAnnualChanged handler so this row keeps no
-        /// references to its listeners after cleanup. Base cleanup runs last, after both lists are
-        /// cleared.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (CostChanged != null)
-            {
-                foreach (var item in CostChanged.GetInvocationList())
-                {
-                    CostChanged -= (Action<CrewTravelFixedInvoiceCostSplitUpViewModel>)item;
-                }
-                CostChanged = null;
-            }
-            if (SummaryTotalAnnualChanged != null)
-            {
-                foreach (var item in SummaryTotalAnnualChanged.GetInvocationList())
-                {
-                    SummaryTotalAnnualChanged -= (Action<CrewTravelFixedInvoiceCostSplitUpViewModel>)item;
-                }
-                SummaryTotalAnnualChanged = null;
-            }
-            base.Cleanup();
         }
 
     }

@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
     /// or SummaryTotalAnnualChanged events, no IColumnCell, no IsDeleted and no MonthlyTotal.
     /// Setting ContractLength also recomputes CrewMoves.
     /// </summary>
-    public class CrewTravelFixedInvoiceCostSplitUpViewModel_old : BaseEntityWrapper<CrewTravelFixedInvoiceCostSplitUp>
+    public partial class CrewTravelFixedInvoiceCostSplitUpViewModel_old : BaseEntityWrapper<CrewTravelFixedInvoiceCostSplitUp>
     {
 
         /// <summary>
@@ -68,30 +68,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         /// </summary>
         public CrewTravelFixedInvoiceCostSplitUpViewModel_old()
         {
-        }
-
-        /// <summary>
-        /// Same setter pattern as the newer row. With no entity the value is dropped silently. An
-        /// unchanged value skips the dirty mark but still raises PropertyChanged.
-        /// </summary>
-        public System.Nullable<Int32> RankSortOrder
-        {
-            get
-            {
-                return Entity == null ? default(System.Nullable<Int32>) : Entity.RankSortOrder;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(object.Equals(Entity.RankSortOrder, value)))
-                    {
-                        Entity.RankSortOrder = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.RankSortOrder);
-                }
-            }
         }
         public System.String ChartTemplateId
         {
@@ -309,28 +285,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                 }
             }
         }
-        /// <summary>
-        /// Raises only PropertyChanged. This row has no cost event for a parent to total from.
-        /// </summary>
-        public System.Decimal Cost
-        {
-            get
-            {
-                return Entity != null ? Entity.Cost : default(System.Decimal);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(object.Equals(Entity.Cost, value)))
-                    {
-                        Entity.Cost = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.Cost);
-                }
-            }
-        }
         public System.String Remarks
         {
             get
@@ -347,29 +301,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.Remarks);
-                }
-            }
-        }
-        /// <summary>
-        /// Decimal because the value derived from ContractLength can be fractional, e.g. 12 / 5 * 2
-        /// = 4.8.
-        /// </summary>
-        public System.Decimal CrewMoves
-        {
-            get
-            {
-                return Entity != null ? Entity.CrewMoves : default(System.Decimal);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(object.Equals(Entity.CrewMoves, value)))
-                    {
-                        Entity.CrewMoves = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.CrewMoves);
                 }
             }
         }
@@ -430,67 +361,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                 }
             }
         }
-        public decimal OriginalCost
-        {
-            get
-            {
-                return Entity != null ? Entity.OriginalCost : default(decimal);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(object.Equals(Entity.OriginalCost, value)))
-                    {
-                        Entity.OriginalCost = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.OriginalCost);
-                }
-            }
-        }
-        public System.Nullable<decimal> PercentageChange
-        {
-            get
-            {
-                return Entity == null ? default(System.Nullable<decimal>) : Entity.PercentageChange;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(object.Equals(Entity.PercentageChange, value)))
-                    {
-                        Entity.PercentageChange = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.PercentageChange);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Recomputes CrewMoves as 12 divided by ContractLength, times 2, when the incoming value
-        /// is zero or more. A negative value is still stored by the setter but leaves CrewMoves as
-        /// it was.
-        /// </summary>
-        private void OnContractLengthChanging(ref int value)
-        {
-            if (value >= 0)
-            {
-                // ContractLength here is the length the entity already holds; the setter stores
-                // the new one afterwards. A held length of 6 gives 12 / 6 * 2 = 4. The decimal
-                // cast keeps the fraction: a length of 5 gives 4.8, where integer division would
-                // give 12 / 5 = 2 and then 4.
-                CrewMoves = (12 / (decimal)ContractLength) * 2;
-            }
-        }
-
-        /// <summary>
-        /// Plain Set with no event and no dirty mark, so changing Total here notifies only bound
-        /// views.
-        /// </summary>
-        private decimal _total;
         public decimal Total
         {
             get

@@ -10,15 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
     /// Wraps a LOAnalysisDetail entity. The identifier and number properties read and write through
     /// to it. Readings, sample counts and costs live only in this model.
     /// </summary>
-    public class LOAnalysisDetailViewModel : BaseEntityWrapper<LOAnalysisDetail>
+    public partial class LOAnalysisDetailViewModel : BaseEntityWrapper<LOAnalysisDetail>
     {
-        int _mainEngineReading, _dGOne, _dGTwo, _dGThree, _dGFour, _eDG,
-           _sternTube, _hYDForward, _hYDAfter, _valueHYD, _thrusters,
-           _cPP, _cargoCrane;
-
-        int? _perYear = null;
-        double _costPerSampleDollar = 0;
-        decimal? _samplePointsTotal = null, _total = null, _costSampleUSD = null;
                  
         public string LubOilId
         {
@@ -107,25 +100,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                     }
 
                     RaisePropertyChanged(() => EnginePointShortCode);
-                }
-            }
-        }
-        public decimal? LOAnalysisNumber
-        {
-            get { return (Entity != null ? Entity.LOAnalysisNumber : null); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Nullable Equals compares values, so null against null counts as unchanged
-                    // and is not marked dirty.
-                    if (!Entity.LOAnalysisNumber.Equals(value))
-                    {
-                        Entity.LOAnalysisNumber = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => LOAnalysisNumber);
                 }
             }
         }
@@ -260,25 +234,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
        {
             get { return _samplePointsTotal; }
             set { Set(() => SamplePointsTotal, ref _samplePointsTotal, value); }
-       }
-       public decimal? Total
-       {
-            // Reads always recompute from SamplePointsTotal, PerYear and CostSampleUSD. The stored
-            // _total only decides whether a change is notified.
-            get {
-
-                var subTotal = SamplePointsTotal * (decimal?)PerYear;
-                var total = subTotal * CostSampleUSD;
-                return total;
-            }
-            set { 
-                // The nested assignment stores the same product again, so a later Set sees an
-                // equal value and the recursion ends once _total holds the product.
-                if (Set(() => Total, ref _total, value)) {
-                    var total = SamplePointsTotal * (decimal?)PerYear * CostSampleUSD;
-                    Total = total;
-                }
-            }
        }
        public decimal? CostSampleUSD
        {

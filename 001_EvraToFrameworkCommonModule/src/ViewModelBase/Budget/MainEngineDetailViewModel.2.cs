@@ -13,21 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
     /// yearly and daily cost. Each step runs from a setter, and Set returns false when the value is
     /// unchanged, so the chain stops at the first step whose result does not change.
     /// </summary>
-    public class MainEngineDetailViewModel : BaseEntityWrapper<MainEngineDetail>
+    public partial class MainEngineDetailViewModel : BaseEntityWrapper<MainEngineDetail>
     {
 
         #region Extended variables
-
-        /// <summary>
-        /// Days the yearly cost is spread over. It is derived only in the BudgetMonth setter and
-        /// stays 0 until a month is set.
-        /// </summary>
-        decimal _noOfDays;
-        decimal _budgetMonth;
-        int _budgetYear;
-        int? _daysAtSea;
-        decimal? _mCR, _nonContinuousRatingKiloWatt, _kiloGramPerDay,
-            _kiloGramPerYear, _litres, _perYearUnitedStatesDollar, _perDayUnitedStatesDollar;
 
         #endregion
 
@@ -40,10 +29,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         public string EngineOilTypeId { get { return Entity == null ? null : Entity.EngineOilTypeId; } set { if (Entity != null) { if (!Object.Equals(Entity.EngineOilTypeId, value)) { Entity.EngineOilTypeId = value; AddConditionalIsDirty();  } RaisePropertyChanged(() => EngineOilTypeId); } } } 
         public string EngineOilType { get { return Entity == null ? null : Entity.EngineOilType; } set { if (Entity != null) { if (!Object.Equals(Entity.EngineOilType, value)) { Entity.EngineOilType = value; AddConditionalIsDirty();  } RaisePropertyChanged(() => EngineOilType); } } } 
         public string MainEngineDetailId { get { return Entity == null ? null : Entity.MainEngineDetailId; } set { if (Entity != null) { if (!Object.Equals(Entity.MainEngineDetailId, value)) { Entity.MainEngineDetailId = value; AddConditionalIsDirty();  } RaisePropertyChanged(() => MainEngineDetailId); } } } 
-        public decimal? MainEngineNCRRating { get { return Entity == null ? default(decimal?) : Entity.MainEngineNCRRating; } set { if (Entity != null) { if (!Object.Equals(Entity.MainEngineNCRRating, value)) { Entity.MainEngineNCRRating = value; AddConditionalIsDirty(); OnMainEngineNCRRatingChanged(); } RaisePropertyChanged(() => MainEngineNCRRating); } } } 
-        public decimal? GPerKWHR { get { return Entity == null ? default(decimal?) : Entity.GPerKWHR; } set { if (Entity != null) { if (!Object.Equals(Entity.GPerKWHR, value)) { Entity.GPerKWHR = value; AddConditionalIsDirty(); OnGPerKWHRChanged(); } RaisePropertyChanged(() => GPerKWHR); } } } 
-        public decimal? USDPerLiter { get { return Entity == null ? default(decimal?) : Entity.USDPerLiter; } set { if (Entity != null) { if (!Object.Equals(Entity.USDPerLiter, value)) { Entity.USDPerLiter = value; AddConditionalIsDirty(); OnUSDPerLiterChanged(); } RaisePropertyChanged(() => USDPerLiter); } } } 
-        public decimal EotKgtoLiterConversionFactor { get { return Entity == null ? 0 : Entity.EotKgtoLiterConversionFactor; } set { if (Entity != null) { if (!Object.Equals(Entity.EotKgtoLiterConversionFactor, value)) { Entity.EotKgtoLiterConversionFactor = value; AddConditionalIsDirty();  } RaisePropertyChanged(() => EotKgtoLiterConversionFactor); } } } 
 		public MainEngineDetailViewModel(MainEngineDetail entity, INavigationContext context) : this(entity, context, true) 
 		{
 		}
@@ -65,46 +50,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         }
 
         #endregion
-
         #region Custom methods
-
         #region MainEngineNCRRating OnPropertyChanged
-        private void OnMainEngineNCRRatingChanged()
-        {
-            int calValue = 100;
-            // MainEngineNCRRating is a percentage of MCR. For example, 85 / 100 * 10000 gives 8500
-            // kW. Nullable arithmetic gives null if either operand is null.
-            var responseValue = ((this.MainEngineNCRRating / calValue) * this.MCR);
-            this.NonContinuousRatingKiloWatt = responseValue;
-        }
         #endregion MainEngineNCRRating OnPropertyChanged
-
         #region GPerKWHR OnPropertyChanged
-        private void OnGPerKWHRChanged()
-        {
-            int hour = 24;
-            int conversionFactorKgToG = 1000;
-            decimal? toKiloGram = null;
-
-            // Grams per kWh times kW times 24 hours, divided by 1000, gives kilograms. For
-            // example, 8500 * 0.8 * 24 / 1000 = 163.2 kg per day.
-            this.KiloGramPerDay = ((this.NonContinuousRatingKiloWatt * this.GPerKWHR) * hour) / conversionFactorKgToG;
-
-            toKiloGram = this.NonContinuousRatingKiloWatt * this.GPerKWHR;
-
-            // This uses the same formula as the DaysAtSea setter. For example, 6800 * 250 days *
-            // 24 / 1000 = 40800 kg per year. A null DaysAtSea makes the result null.
-            this.KiloGramPerYear = ((toKiloGram * this.DaysAtSea) * hour) / conversionFactorKgToG;
-        }
         #endregion GPerKWHR OnPropertyChanged
-
         #region USDPerLiter OnPropertyChanged
-        private void OnUSDPerLiterChanged()
-        {
-            // Litres already flows into this through its own setter. A price change alone has to
-            // trigger the cost here.
-            this.PerYearUnitedStatesDollar = this.Litres * this.USDPerLiter;
-        }
         #endregion USDPerLiter OnPropertyChanged
 
         #endregion Custom methods

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
     /// only when the new value differs from the stored one. The property's own notification is
     /// raised either way, so a binding that pushes back the same value is still refreshed.
     /// </summary>
-    public class TechnicalCostSplitUpViewModel : BaseEntityWrapper<TechnicalCostSplitUp>
+    public partial class TechnicalCostSplitUpViewModel : BaseEntityWrapper<TechnicalCostSplitUp>
     {
         public string ChartTemplateId
         {
@@ -113,26 +113,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                 }
             }
         }
-        public decimal OperationalCost
-        {
-            get { return Entity != null ? Entity.OperationalCost : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Boxed decimals compare by value. Replacing 1.0 with 1.00 is therefore not a
-                    // change and does not mark the line dirty.
-                    if (!Equals(Entity.OperationalCost, value))
-                    {
-                        Entity.OperationalCost = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => OperationalCost);
-                }
-            }
-        }
         public int Year
         {
             get { return Entity != null ? Entity.Year : 0; }
@@ -148,24 +128,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                     }
 
                     RaisePropertyChanged(() => Year);
-                }
-            }
-        }
-        public decimal Cost
-        {
-            get { return Entity != null ? Entity.Cost : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.Cost, value))
-                    {
-                        Entity.Cost = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Cost);
                 }
             }
         }
@@ -209,46 +171,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                 }
             }
         }
-        public decimal UnitCost
-        {
-            get { return Entity != null ? Entity.UnitCost : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.UnitCost, value))
-                    {
-                        Entity.UnitCost = value;
-
-                        AddConditionalIsDirty();
-                        // This mirrors Quantity: a UnitCost change also raises Quantity, so a view
-                        // that reads both fields together is refreshed from either edit.
-                        OnUnitCostChanged();
-                    }
-
-                    RaisePropertyChanged(() => UnitCost);
-                }
-            }
-        }
-        public decimal PreviousBudgetCost
-        {
-            get { return Entity != null ? Entity.PreviousBudgetCost : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.PreviousBudgetCost, value))
-                    {
-                        Entity.PreviousBudgetCost = value;
-
-                        AddConditionalIsDirty();
-                        OnPreviousBudgetCostChanged();
-                    }
-
-                    RaisePropertyChanged(() => PreviousBudgetCost);
-                }
-            }
-        }
         public string Remarks
         {
             get { return Entity != null ? Entity.Remarks : null; }
@@ -284,24 +206,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                     }
 
                     RaisePropertyChanged(() => IsPosting);
-                }
-            }
-        }
-        public double TemplateLevel
-        {
-            get { return Entity != null ? Entity.TemplateLevel : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.TemplateLevel, value))
-                    {
-                        Entity.TemplateLevel = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => TemplateLevel);
                 }
             }
         }
@@ -395,24 +299,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                 }
             }
         }
-        public decimal BudgetSummaryCost
-        {
-            get { return Entity != null ? Entity.BudgetSummaryCost : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.BudgetSummaryCost, value))
-                    {
-                        Entity.BudgetSummaryCost = value;
-
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => BudgetSummaryCost);
-                }
-            }
-        }
         public string BudgetSummaryId
         {
             get { return Entity != null ? Entity.BudgetSummaryId : null; }
@@ -446,25 +332,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
                     }
 
                     RaisePropertyChanged(() => SortOrder);
-                }
-            }
-        }
-        public decimal ActualsAmount
-        {
-            get { return Entity != null ? Entity.ActualsAmount : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ActualsAmount, value))
-                    {
-                        Entity.ActualsAmount = value;
-
-                        AddConditionalIsDirty();
-                        OnActualsAmountChanged();
-                    }
-
-                    RaisePropertyChanged(() => ActualsAmount);
                 }
             }
         }
@@ -530,35 +397,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Budget
         {
         }
 
-        private void OnInitialised()
-        {
-            // Whitespace-only details, for example "   ", are stored as null.
-            if (Entity != null && string.IsNullOrWhiteSpace(Entity.DescriptionDetails))
-            {
-                // This writes Entity directly instead of going through the property. That way
-                // construction does not mark the line dirty, call DescriptionChanged or raise
-                // notifications.
-                Entity.DescriptionDetails = null;
-            }
-        }
-
         private void OnDescriptionChanged()
         {
             DescriptionChanged();
         }
-
-        private void OnQuantityChanged()
-        {
-            RaisePropertyChanged(() => UnitCost);
-            OnPropertyChanged();
-        }
         private void OnSizeChanged()
         {
-            OnPropertyChanged();
-        }
-        private void OnUnitCostChanged()
-        {
-            RaisePropertyChanged(() => Quantity);
             OnPropertyChanged();
         }
         private void OnPreviousBudgetCostChanged()

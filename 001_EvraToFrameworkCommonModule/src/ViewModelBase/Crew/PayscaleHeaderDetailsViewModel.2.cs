@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
     /// write straight to the entity, mark it dirty only when the value differs, and always raise
     /// the change. Code, description, start date and currency are the only required fields.
     /// </summary>
-    public class PayscaleHeaderDetailsViewModel : BaseEntityWrapper<PayscaleHeaderDetails>
+    public partial class PayscaleHeaderDetailsViewModel : BaseEntityWrapper<PayscaleHeaderDetails>
     {
         #region Public
 
@@ -77,22 +77,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged(() => TemplateId);
-            }
-        }
-
-        public DateTime? StartDate
-        {
-            get { return Entity == null ? default(DateTime?) : Entity.StartDate; }
-            set
-            {
-                if (Entity == null)
-                    return;
-                if (!object.Equals(Entity.StartDate, value))
-                {
-                    Entity.StartDate = value;
-                    AddConditionalIsDirty();
-                }
-                RaisePropertyChanged(() => StartDate);
             }
         }
 
@@ -284,59 +268,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
         void OnInitialised()
         {
             CreateValidationRules();
-        }
-
-        /// <summary>
-        /// raiseCommandChange runs each time the navigation context raises IsDirtyChanged, from the
-        /// end of construction on. A null delegate throws when the event first fires.
-        /// </summary>
-        public PayscaleHeaderDetailsViewModel(PayscaleHeaderDetails entity, INavigationContext context, bool isStartMarkingDirty, Action raiseCommandChange)
-            : base(entity, context, false, isStartMarkingDirty)
-        {
-            OnInitialised();
-            NavigationContext.IsDirtyChanged += (sender, args) =>
-                {
-                    raiseCommandChange();
-                };
-        }
-        /// <summary>
-        /// Same subscription as above, for a newly created entity.
-        /// </summary>
-        public PayscaleHeaderDetailsViewModel(INavigationContext context, bool isStartMarkingDirty, Action raiseCommandChange)
-            : base(new PayscaleHeaderDetails(), context, true, isStartMarkingDirty)
-        {
-            OnInitialised();
-            NavigationContext.IsDirtyChanged += (sender, args) =>
-            {
-                raiseCommandChange();
-            };
-        }
-
-        /// <summary>
-        /// Called only through OnInitialised, once per construction, so each rule is added a single
-        /// time.
-        /// </summary>
-        void CreateValidationRules()
-        {
-            AddPropertyValidation(() => Code,
-                () =>
-                (string.IsNullOrWhiteSpace(Code) ? "Code cannot be blank." : null)
-                );
-            AddPropertyValidation(() => Description,
-               () =>
-               (string.IsNullOrWhiteSpace(Description) ? "Description cannot be blank." : null)
-               );
-            // Only presence is checked; any date, past or future, is accepted.
-            AddPropertyValidation(() => StartDate,
-               () =>
-               (StartDate == null ? "Start date cannot be blank." : null)
-               );
-            // A whitespace-only currency counts as blank, as for code and description.
-            AddPropertyValidation(() => CurrecnyId,
-              () =>
-              (string.IsNullOrWhiteSpace(CurrecnyId) ? "Currency cannot be blank." : null)
-              );
-
         }
         #endregion
     }

@@ -10,14 +10,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
     /// Wraps a PayscaleMap for an ordering screen. SequenceNumber is the editable, validated copy
     /// of PayscaleMapSequence. IsDuplicate is set by whatever compares the rows.
     /// </summary>
-    public class PayscaleMapViewModel : BaseEntityWrapper<PayscaleMap>, IDragData
+    public partial class PayscaleMapViewModel : BaseEntityWrapper<PayscaleMap>, IDragData
     {
-        #region Declaration
 
-        private Action _selectedChangedAction;
-        private bool _isSelected;
-        private long? _sequenceNumber;
-        private bool _isDuplicate;
+        #region Declaration
         #endregion
 
         #region Property
@@ -59,25 +55,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PayscaleItemDescription);
-                }
-            }
-        }
-        public long PayscaleMapSequence
-        {
-            get
-            {
-                return Entity?.PayscaleMapSequence ?? default;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PayscaleMapSequence, value))
-                    {
-                        Entity.PayscaleMapSequence = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PayscaleMapSequence);
                 }
             }
         }
@@ -175,29 +152,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
         {
 
         }
-        #endregion
 
+        #endregion
         #region Private Methods
         #region Validations
-        private void CreateValidations()
-        {
-            // SequenceNumber starts null, so this reports the empty message until a number is
-            // assigned. If both checks hit, the duplicate message wins because it is assigned
-            // last.
-            AddPropertyValidation(() => SequenceNumber, () =>
-            {
-                string message = string.Empty;
-                if (!SequenceNumber.HasValue)
-                {
-                    message = $"Sequence number cannot be empty.";
-                }
-                if (IsDuplicate)
-                {
-                    message = $"Sequence number exists.";
-                }
-                return message;
-            });
-        }
         #endregion 
         #endregion
         public override void Cleanup()

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
     /// <summary>
     /// Wraps a link record with a URL and display text.
     /// </summary>
-    public class SystemLinkViewModel : BaseEntityWrapper<SystemLink>
+    public partial class SystemLinkViewModel : BaseEntityWrapper<SystemLink>
     {
         public string Url
         {

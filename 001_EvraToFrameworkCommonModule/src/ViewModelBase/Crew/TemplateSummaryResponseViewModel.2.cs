@@ -5,28 +5,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
     /// Wraps a crew template summary. Changes to IsAutoAssigned, IsPermanentExclude and
     /// ExcludeToDate call protected virtual hooks that subclasses can override.
     /// </summary>
-    public class TemplateSummaryResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.DataServiceContracts.Custom.Crew.TemplateSummaryResponse>
+    public partial class TemplateSummaryResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.DataServiceContracts.Custom.Crew.TemplateSummaryResponse>
     {
+
         #region Configuration
-
-        public long TemplateId
-        {
-            get { return Entity == null ? default(long) : Entity.TemplateId; }
-            set
-            {
-                // If there is no Entity, the assignment is ignored and no notification is raised.
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.TemplateId, value))
-                    {
-                        Entity.TemplateId = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => TemplateId);
-                }
-            }
-        }
 
         public string TemplateName
         {
@@ -121,27 +103,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
                     }
 
                     RaisePropertyChanged(() => IsPermanentExclude);
-                }
-            }
-        }
-
-        public System.DateTime? ExcludeToDate
-        {
-            get { return Entity == null ? default(System.DateTime?) : Entity.ExcludeToDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ExcludeToDate, value))
-                    {
-                        Entity.ExcludeToDate = value;
-                        AddConditionalIsDirty();
-                        // Runs only when the date actually changes, including a change to or from
-                        // null.
-                        OnExcludeToDateChanged();
-                    }
-
-                    RaisePropertyChanged(() => ExcludeToDate);
                 }
             }
         }

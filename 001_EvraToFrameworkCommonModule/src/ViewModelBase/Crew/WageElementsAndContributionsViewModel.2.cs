@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
     /// Wraps a wage element or contribution for grid use. Setters write and mark dirty only on a
     /// real change, do nothing without an entity, and otherwise always raise PropertyChanged.
     /// </summary>
-    public class WageElementsAndContributionsViewModel : BaseEntityWrapper<WageElementsAndContributions>, IColumnCell
+    public partial class WageElementsAndContributionsViewModel : BaseEntityWrapper<WageElementsAndContributions>, IColumnCell
     {
         #region Properties
 
@@ -41,25 +41,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
                     AddConditionalIsDirty();
                 }
                 RaisePropertyChanged<string>(() => PsnId);
-            }
-        }
-
-        /// <summary>
-        /// Decimal equality ignores scale, so setting 1.00 over a stored 1.0 counts as unchanged.
-        /// The entity keeps 1.0 and is not marked dirty, though PropertyChanged still fires.
-        /// </summary>
-        public decimal? Value
-        {
-            get { return Entity?.Value; }
-            set
-            {
-                if (Entity == null) return;
-                if (Entity.Value.Equals(value) == false)
-                {
-                    Entity.Value = value;
-                    AddConditionalIsDirty();
-                }
-                RaisePropertyChanged<decimal?>(() => Value);
             }
         }
 

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
     /// Wraps an AppraisalCommentsHeader. It adds screen state, crew details, the child comment
     /// collection and the rules for blank and duplicate entries.
     /// </summary>
-    public class AppraisalCommentsHeaderViewModel : BaseEntityWrapper<AppraisalCommentsHeader>
+    public partial class AppraisalCommentsHeaderViewModel : BaseEntityWrapper<AppraisalCommentsHeader>
     {
         public string ActId
         {
@@ -108,24 +108,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 }
             }
         }
-
-        public bool? IsMandatory
-        {
-            get { return Entity == null ? null : Entity.IsMandatory; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsMandatory, value))
-                    {
-                        Entity.IsMandatory = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => IsMandatory);
-                }
-            }
-        }
         public string CommentTypeId
         {
             get { return Entity == null ? null : Entity.CommentTypeId; }
@@ -165,30 +147,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 }
             }
         }
-
-        public bool? IsDeleted
-        {
-            get { return Entity == null ? null : Entity.IsDeleted; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Same order as FilledById: the changing hook, then the comparison, then the
-                    // changed hook only when the value differs.
-                    OnIsDeletedChanging(ref value);
-                    if (!Equals(Entity.IsDeleted, value))
-                    {
-                        Entity.IsDeleted = value;
-                        AddConditionalIsDirty();
-                        OnIsDeletedChanged();
-                    }
-
-                    RaisePropertyChanged(() => IsDeleted);
-                }
-            }
-        }
-
-        private bool _hasRecommendationCheckbox;
         public bool HasRecommendationCheckbox
         {
             get
@@ -200,8 +158,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => this.HasRecommendationCheckbox, ref this._hasRecommendationCheckbox, value);
             }
         }
-
-        private bool _canEditComment;
         public bool CanEditComment
         {
             get
@@ -213,8 +169,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => this.CanEditComment, ref this._canEditComment, value);
             }
         }
-
-        private bool _isDeleteVisible;
         public bool IsDeleteVisible
         {
             get
@@ -226,8 +180,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => IsDeleteVisible, ref this._isDeleteVisible, value);
             }
         }
-
-        private bool _isCrewMaintainer;
         public bool IsCrewMaintainer
         {
             get
@@ -239,8 +191,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => IsCrewMaintainer, ref this._isCrewMaintainer, value);
             }
         }
-
-        private SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropdownWrapper<Lookup>>> _filledByList;
         public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropdownWrapper<Lookup>>> FilledByList
         {
             get
@@ -252,8 +202,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => this.FilledByList, ref this._filledByList, value);
             }
         }
-
-        private int _filledByCount;
         public int FilledByCount
         {
             get
@@ -265,8 +213,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => FilledByCount, ref this._filledByCount, value);
             }
         }
-        
-        private Lookup _selectedCategory;
         public Lookup SelectedCategory
         {
             get
@@ -278,8 +224,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => SelectedCategory, ref _selectedCategory, value);
             }
         }
-
-        private Lookup _selectedCommentType;
         public Lookup SelectedCommentType
         {
             get
@@ -291,14 +235,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => SelectedCommentType, ref _selectedCommentType, value);
             }
         }
-
-        /// <summary>
-        /// Set by the owner. It is invoked when the text box comment changes and when the child
-        /// comment collection reports a change. Cleanup clears it.
-        /// </summary>
-        public Action OnCommentsCollectionChanged;
-
-        private CrewAppraisalCommentEditableCollection _crewAppraisalComments;
         public CrewAppraisalCommentEditableCollection CrewAppraisalComments
         {
             get
@@ -310,8 +246,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => CrewAppraisalComments, ref this._crewAppraisalComments, value);
             }
         }
-
-        private string _textBoxTypeAppraisalComment;
         public string TextBoxTypeAppraisalComment
         {
             get
@@ -342,8 +276,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 return CommentTypeId == EnumsHelper.GetKeyValue(AppraisalCommentType.TextBoxComment);
             }
         }
-
-        private string _cadId;
         public string CadId
         {
             get
@@ -355,14 +287,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => CadId, ref this._cadId, value);
             }
         }
-
-        /// <summary>
-        /// Supplied by the owner and called with this header.
-        /// </summary>
-        public Func<AppraisalCommentsHeaderViewModel, bool> CheckForDuplicateCategory;
-        private bool IsDuplicateCategory => CheckForDuplicateCategory == null || CheckForDuplicateCategory(this);
-
-        private bool _hasMasterCommentTextBox;
         public bool HasMasterCommentTextBox
         {
             get
@@ -374,8 +298,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => HasMasterCommentTextBox, ref this._hasMasterCommentTextBox, value);
             }
         }
-
-        private string _crewFirstName;
         public string CrewFirstName
         {
             get
@@ -387,8 +309,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => CrewFirstName, ref this._crewFirstName, value);
             }
         }
-
-        private string _crewLastName;
         public string CrewLastName
         {
             get
@@ -400,7 +320,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => CrewLastName, ref this._crewLastName, value);
             }
         }
-        private string _crewRankDescription;
         public string CrewRankDescription
         {
             get
@@ -412,8 +331,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => CrewRankDescription, ref this._crewRankDescription, value);
             }
         }
-
-        private string _crewId;
         public string CrewId
         {
             get
@@ -425,8 +342,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => CrewId, ref this._crewId, value);
             }
         }
-
-        private string _crewIdTemp;
         public string CrewIdTemp
         {
             get
@@ -438,8 +353,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => CrewIdTemp, ref this._crewIdTemp, value);
             }
         }
-
-        private string _rnkId;
         public string RnkId
         {
             get
@@ -485,30 +398,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         }
 
         #endregion
-
         #region OnInitialised
-
-        private void OnInitialised()
-        {
-            // The collection gets IsMandatory as it is at construction, with null treated as
-            // false. Later changes to IsMandatory are not passed on.
-            CrewAppraisalComments = new CrewAppraisalCommentEditableCollection(NavigationContext, IsMandatory.GetValueOrDefault());
-            // Forwards changes in the child collection to this header's
-            // OnCommentsCollectionChanged.
-            CrewAppraisalComments.OnCommentsCollectionChanged = CommentsCollectionChanged;
-
-            // The blank-comment message appears only when all of these hold: the user is not a
-            // crew maintainer, the comment is editable, it is mandatory, it is a text box type,
-            // and the text is null or whitespace.
-            AddPropertyValidation(() => TextBoxTypeAppraisalComment, () =>
-            {
-                return IsCrewMaintainer == false && CanEditComment == true && IsMandatory.GetValueOrDefault() == true && IsTextBoxCommentType && string.IsNullOrWhiteSpace(TextBoxTypeAppraisalComment) ?
-                Messages.CommentBlankMessage :
-                string.Empty;
-            });
-
-            CreateValidations();
-        }
 
         #endregion
 
@@ -526,96 +416,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
 
         private void OnIsDeletedChanging(ref bool? value)
         {
-        }
-
-        private void CreateValidations()
-        {
-            AddPropertyValidation(() => Name, () => string.IsNullOrWhiteSpace(Name) ? "Name cannot be blank." : null);
-            // The blank check comes first, so an empty category shows only the blank message and
-            // never reaches the duplicate check.
-            AddPropertyValidation(() => CategoryId, () =>
-                string.IsNullOrWhiteSpace(CategoryId) ? "Category cannot be blank." :
-                IsDuplicateCategory || CheckForDuplicateCategory != null && CheckForDuplicateCategory(this) ? "Cannot add comment with same category already added." :
-                null);
-            // FilledByCount is updated by FilledBySelection. Zero means no filler is selected.
-            AddPropertyValidation(() => FilledByCount, () => FilledByCount == 0 ? "Filled by cannot be blank." : null);
-            AddPropertyValidation(() => CommentTypeId, () => string.IsNullOrWhiteSpace(CommentTypeId) ? "Comment type cannot be blank" : null);
-        }
-
-        private GalaSoft.MvvmLight.Command.RelayCommand _filledBySelectionCommand;
-        public GalaSoft.MvvmLight.Command.RelayCommand FilledBySelectionCommand
-        {
-            get
-            {
-                // Created on first read. Cleanup nulls the field, so a later read builds a new
-                // command.
-                return _filledBySelectionCommand ?? (_filledBySelectionCommand = new GalaSoft.MvvmLight.Command.RelayCommand(FilledBySelection));
-            }
-        }
-
-        private void FilledBySelection()
-        {
-            if (FilledByList != null)
-            {
-                // Items with a null Entity are not counted. Example: three items with two selected
-                // gives 2. Writing FilledByCount re-runs its validation. When FilledByList is
-                // null, the previous count is kept.
-                FilledByList.SelectedItemCount = FilledByCount = FilledByList.Where(x => x.Entity is not null && x.Entity.IsSelected).Count();
-            }
-        }
-
-        private void CommentsCollectionChanged()
-        {
-            if (OnCommentsCollectionChanged != null)
-            {
-                OnCommentsCollectionChanged();
-            }
-        }
-
-        /// <summary>
-        /// Releases lookups, dropdown items and child comments before base cleanup, so nothing is
-        /// still bound when the base tears down.
-        /// </summary>
-        public override void Cleanup()
-        {
-            _filledBySelectionCommand = null;
-
-            if (SelectedCategory != null)
-            {
-                SelectedCategory = null;
-            }
-            
-            if (SelectedCommentType != null)
-            {
-                SelectedCommentType = null;
-            }
-
-            if (FilledByList != null)
-            {
-                if (FilledByList.Any())
-                {
-                    // Iterates over a copied list, and each item's Entity is cleaned up before
-                    // being detached.
-                    FilledByList.ToList().ForEach(x =>
-                    {
-                        x.Entity.Cleanup();
-                        x.Entity = null;
-                    });
-                }
-                FilledByList.Cleanup();
-                FilledByList = null;
-            }
-
-            if (_crewAppraisalComments != null)
-            {
-                ((SpecialisedObservableCollection<CrewAppraisalCommentViewModel>)_crewAppraisalComments).Cleanup(); 
-                _crewAppraisalComments = null;
-            }
-
-            // Detaching the callback stops this header from keeping its owner's handler reachable.
-            if (OnCommentsCollectionChanged is not null) OnCommentsCollectionChanged = null;
-
-            base.Cleanup();
         }
     }
 }

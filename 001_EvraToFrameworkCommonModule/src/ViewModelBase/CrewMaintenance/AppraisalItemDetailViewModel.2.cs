@@ -9,7 +9,7 @@ using EvraTo.Contracts.Custom.AppraisalManagement;
 namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
 {
 
-    public class AppraisalItemDetailViewModel : BaseEntityWrapper<AppraisalItemDetail>
+    public partial class AppraisalItemDetailViewModel : BaseEntityWrapper<AppraisalItemDetail>
     {
     
     #region Read-write properties
@@ -92,53 +92,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
          	}
         }
         
-       /// <summary>
-       /// Null whenever there is no Entity, as with the other entity-backed properties.
-       /// </summary>
-       public Boolean? IsSelected
-        {
-            get { return (Entity != null) ? Entity.IsSelected: null;}
-         	set 
-         	{
-         		if (Entity != null) 
-         		{
-         			OnIsSelectedChanging(ref value);
-         			if (!object.Equals(Entity.IsSelected, value))
-         			{
-	         			Entity.IsSelected = value;
-	         			AddConditionalIsDirty();
-	         			OnIsSelectedChanged();
-	         		}
-         			RaisePropertyChanged(() => IsSelected);
-         		}
-         	}
-        }
-        
-       public Boolean? IsDeleted
-        {
-            get { return (Entity != null) ? Entity.IsDeleted: null;}
-         	set 
-         	{
-         		if (Entity != null) 
-         		{
-         			OnIsDeletedChanging(ref value);
-         			if (!object.Equals(Entity.IsDeleted, value))
-         			{
-	         			Entity.IsDeleted = value;
-	         			AddConditionalIsDirty();
-	         			OnIsDeletedChanged();
-	         		}
-         			RaisePropertyChanged(() => IsDeleted);
-         		}
-         	}
-        }
-        
-        /// <summary>
-        /// ScaleName and IsDescriptionAdded live only in the view model. They are not written to
-        /// the entity and don't mark it dirty.
-        /// </summary>
-        string _scaleName;
-        
         
         
         public string ScaleName
@@ -146,8 +99,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
             get { return _scaleName; }
             set { Set(() => ScaleName, ref _scaleName, value);}
         }
-
-        bool _isDescriptionAdded;
         public bool IsDescriptionAdded
         {
             get { return _isDescriptionAdded; }
@@ -198,22 +149,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         {
 	        CreateValidations();
         }
-        
-        
-        /// <summary>
-        /// Runs only when ScaleDescription actually changes. IsDescriptionAdded is therefore not
-        /// set for an entity loaded with a description; it stays false until the next edit. It
-        /// becomes true when the new text has any non-whitespace character.
-        /// </summary>
-        private void OnScaleDescriptionChanged()
-        {
-	        AddIsDirty();
-	        IsDescriptionAdded = false;
-            if (!string.IsNullOrWhiteSpace(ScaleDescription))
-            {
-                IsDescriptionAdded = true;
-            }
-        }
     
         private void OnScaleDescriptionChanging(ref String value)
         {
@@ -263,14 +198,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         private void OnIsDeletedChanging(ref Boolean? value)
         {
         }
-
-        private void CreateValidations()
-        {
-	        // A null, empty or whitespace description fails, and so does any description when
-	        // there is no Entity.
-	        AddPropertyValidation( () => ScaleDescription, 
-	            () => string.IsNullOrWhiteSpace(ScaleDescription) ? "Scale description cannot be blank." : null);
-	    }
 
 	#endregion
     }

@@ -11,7 +11,7 @@ using EvraTo.Contracts.Custom.AppraisalManagement;
 namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
 {
 
-    public class AppraisalItemQuestionViewModel : BaseEntityWrapper<AppraisalItemQuestion>
+    public partial class AppraisalItemQuestionViewModel : BaseEntityWrapper<AppraisalItemQuestion>
     {
 
         #region Read-write properties
@@ -85,23 +85,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
             }
         }
 
-        public Int32? SortOrder
-        {
-            get { return (Entity != null) ? Entity.SortOrder : null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.SortOrder, value))
-                    {
-                        Entity.SortOrder = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SortOrder);
-                }
-            }
-        }
-
         public List<AppraisalItemDetail> AppraisalItemDetailList
         {
             get { return (Entity != null) ? Entity.AppraisalItemDetailList : null; }
@@ -118,25 +101,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => AppraisalItemDetailList);
-                }
-            }
-        }
-
-        public Boolean? IsDeleted
-        {
-            get { return (Entity != null) ? Entity.IsDeleted : null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnIsDeletedChanging(ref value);
-                    if (!object.Equals(Entity.IsDeleted, value))
-                    {
-                        Entity.IsDeleted = value;
-                        AddConditionalIsDirty();
-                        OnIsDeletedChanged();
-                    }
-                    RaisePropertyChanged(() => IsDeleted);
                 }
             }
         }
@@ -160,9 +124,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
             }
         }
 
-        private string _parentSectionId;
-        private List<AppraisalItemDetailViewModel> _scaleList;
-
         /// <summary>
         /// ParentSectionId, ScaleList, Columns, IsEditMode, IsViewMode and SelectedScaleType live
         /// only here and never mark dirty.
@@ -179,8 +140,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
             set { Set(() => ScaleList, ref _scaleList, value); }
         }
 
-        String _parentLevel;
-
         /// <summary>
         /// Not stored on the entity, yet a real change still marks the view model dirty. It is
         /// validated as the required section.
@@ -195,12 +154,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
             }
         }
 
-        bool _isEditMode;
-        /// <summary>
-        /// Invoked after comment edits and after tick changes, and set to null in Cleanup.
-        /// </summary>
-        public Action IsCompleteChecked;
-
         public bool IsEditMode
         {
             get => _isEditMode;
@@ -209,8 +162,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => IsEditMode, ref _isEditMode, value);
             }
         }
-
-        List<ViewModel.Data.ScaleGenericColumn> _columns;
         public List<ViewModel.Data.ScaleGenericColumn> Columns
         {
             get => _columns;
@@ -219,15 +170,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => Columns, ref _columns, value);
             }
         }
-
-        bool _isViewMode;
         public bool IsViewMode
         {
             get => _isViewMode;
             set { Set(() => IsViewMode, ref _isViewMode, value); }
         }
-
-        String _comments;
 
         /// <summary>
         /// Marks dirty only when the text really changes, but IsCompleteChecked is invoked on every
@@ -245,8 +192,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
             }
         }
 
-        bool _canEditComment;
-
         public bool CanEditComment
         {
             get => _canEditComment;
@@ -255,8 +200,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => CanEditComment, ref _canEditComment, value);
             }
         }
-
-        string _selectedScaleType;
         public string SelectedScaleType
         {
             get => _selectedScaleType;
@@ -317,14 +260,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         {
         }
 
-        private void CreateValidations()
-        {
-            // A null, empty or whitespace Title or ParentLevel fails. The Title message calls it a
-            // name.
-            AddPropertyValidation(() => Title, () => string.IsNullOrWhiteSpace(Title) ? "Name cannot be blank." : null);
-            AddPropertyValidation(() => ParentLevel, () => string.IsNullOrWhiteSpace(ParentLevel) ? "Section cannot be blank." : null);
-        }
-
         /// <summary>
         /// Columns must be set before this call. Call it once per Columns list, because each call
         /// adds another subscription and the handler then runs once per subscription. Columns
@@ -335,62 +270,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
             Columns.ForEach(x => x.OnCheckedChange += RaiseOnCheckChanged);
         }
 
-        /// <summary>
-        /// Runs on every tick or untick of any column. It first clears Comments, which marks dirty
-        /// if they held text and also invokes IsCompleteChecked, so that callback runs twice per
-        /// change. A ticked column stays enabled and the others are locked until it is unticked.
-        /// For example, with three columns, column 2 ticked and not in view mode, IsEnabled becomes
-        /// false, true, false; after unticking, all three are true; in view mode all are false.
-        /// </summary>
-        void RaiseOnCheckChanged()
-        {
-            Comments = "";
-            Columns.ForEach(x => x.IsEnabled = x.IsChecked && !IsViewMode);
-
-            if (Columns.All(x => !x.IsChecked))
-            {
-                Columns.ForEach(x => x.IsEnabled = !IsViewMode);
-            }
-
-            // Comments can be edited only while some column is ticked and the form is not
-            // read-only.
-            if (Columns.Any(x => x.IsChecked))
-            {
-                CanEditComment = !IsViewMode;
-            }
-            else
-            {
-                CanEditComment = false;
-            }
-            IsCompleteChecked?.Invoke();
-            AddConditionalIsDirty();
-        }
-
         #endregion
-
-        /// <summary>
-        /// Handlers are detached before the list is cleared, so column objects kept elsewhere no
-        /// longer call back into this view model. Clear empties the list objects themselves, so any
-        /// other holder of the same ScaleList or Columns instance sees them empty.
-        /// </summary>
-        public override void Cleanup()
-        {
-
-            if(ScaleList != null)
-            {
-                ScaleList.Clear();
-                ScaleList = null;
-            }
-            if (IsCompleteChecked != null)
-                IsCompleteChecked = null;
-
-            if (_columns != null)
-            {
-                _columns.ForEach(x => x.OnCheckedChange -= RaiseOnCheckChanged);
-                _columns.Clear();
-                _columns = null;
-            }
-            base.Cleanup();
-        }
     }
 }

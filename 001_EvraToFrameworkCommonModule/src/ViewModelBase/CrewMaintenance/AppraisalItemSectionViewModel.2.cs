@@ -16,23 +16,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
     /// dirty only on a real change; the rest (SequenceNumber, SrNo, Columns, Comments and so on)
     /// live only on this view model.
     /// </summary>
-    public class AppraisalItemSectionViewModel : BaseEntityWrapper<AppraisalItemSection>
+    public partial class AppraisalItemSectionViewModel : BaseEntityWrapper<AppraisalItemSection>
     {
+
         #region Events & Actions
-
-        /// <summary>
-        /// Cleanup sets this to null, so a handler attached here stops being reachable after
-        /// cleanup.
-        /// </summary>
-        public Action IsCompleteChecked;
-
-        public Action<AppraisalItemSection> NavigateToKnowledgeSkills;
-
         #endregion Events & Actions
-
         #region Commands
-
-        private RelayCommand _navigateSkillsCommand;
 
         #endregion Commands
 
@@ -167,46 +156,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
             }
         }
 
-        public int? SortOrder
-        {
-            get
-            {
-                return Entity != null ? Entity.SortOrder : default(int?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.SortOrder, value))
-                    {
-                        Entity.SortOrder = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SortOrder);
-                }
-            }
-        }
-
-        public bool? IsDeleted
-        {
-            get
-            {
-                return Entity != null ? Entity.IsDeleted : default(Boolean?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsDeleted, value))
-                    {
-                        Entity.IsDeleted = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsDeleted);
-                }
-            }
-        }
-
         public List<AppraisalItemQuestion> AppraisalItemQuestionList
         {
             get
@@ -230,15 +179,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
             }
         }
 
-        public RelayCommand NavigateSkillsCommand
-        {
-            // Created on first read. It is enabled only when an entity exists and its knowledge or
-            // skill text is not blank.
-            get { return _navigateSkillsCommand ?? (_navigateSkillsCommand = new RelayCommand(GetKnowledgeSkills, CanGetKnowledgeSkills)); }
-        }
-
-        private string _sequenceNumber;
-
         public string SequenceNumber
         {
             get { return _sequenceNumber; }
@@ -247,8 +187,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => SequenceNumber, ref _sequenceNumber, value);
             }
         }
-
-        private decimal _srNo;
 
         public decimal SrNo
         {
@@ -274,8 +212,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         public int? ChdLevel { get; set; }
 
         public bool? IsRollMapped { get; set; }
-
-        private SpecialisedObservableCollection<ScaleGenericColumn> _columns;
         public SpecialisedObservableCollection<ScaleGenericColumn> Columns
         {
             get { return _columns; }
@@ -286,8 +222,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         }
 
         public bool IsEnabled { get; set; }
-
-        private string _comments;
         public string Comments
         {
             get { return _comments; }
@@ -301,8 +235,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 }
             }
         }
-
-        private int _MappedRankcount;
         public int MappedRankCount
         {
             get { return _MappedRankcount; }
@@ -311,8 +243,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => MappedRankCount, ref _MappedRankcount, value);
             }
         }
-
-        private List<AppraisalItemQuestionViewModel> _appraisalItemQuestions;
         public List<AppraisalItemQuestionViewModel> AppraisalItemQuestions
         {
             get { return _appraisalItemQuestions; }
@@ -321,8 +251,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => AppraisalItemQuestions, ref _appraisalItemQuestions, value);
             }
         }
-
-        private bool _isCompleted;
         public bool IsCompleted
         {
             get { return _isCompleted; }
@@ -331,8 +259,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => IsCompleted, ref _isCompleted, value);
             }
         }
-
-        private bool _isExpanded;
         public bool IsExpanded
         {
             get { return _isExpanded; }
@@ -341,18 +267,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => IsExpanded, ref _isExpanded, value);
             }
         }
-
-        public bool HasknowledgeOrSkills
-        {
-            get
-            {
-                // Whitespace-only text counts as empty. For example, "  " in both descriptions
-                // gives false.
-                return !String.IsNullOrWhiteSpace(KnowledgeDescription) || !String.IsNullOrWhiteSpace(SkillDescription);
-            }
-        }
-
-        private bool _canShowSelectedScaleType;
         public bool CanShowSelectedScaleType
         {
             get { return _canShowSelectedScaleType; }
@@ -396,23 +310,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         /// refreshed.
         /// </summary>
         public AppraisalItemSectionViewModel() { }
+
         #endregion Constructor/Destructor
-
         #region Methods
-
-        private void OnInitialised()
-        {
-            // Null, empty and whitespace-only titles all fail with this message.
-            AddPropertyValidation(() => Title, () => String.IsNullOrWhiteSpace(Title) ? "Title cannot be blank." : string.Empty);
-
-            // Reading the property creates the command, so it is never null here. Raising
-            // CanExecuteChanged lets bound controls take their enabled state from the entity's
-            // current text.
-            if (NavigateSkillsCommand != null)
-            {
-                NavigateSkillsCommand.RaiseCanExecuteChanged();
-            }
-        }
 
         private void OnKnowledgeDescriptionChanged()
         {
@@ -422,58 +322,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         private void OnSkillDescriptionChanged()
         {
             RaiseHasknowledgeOrSkills();
-        }
-
-        private void GetKnowledgeSkills()
-        {
-            if (NavigateToKnowledgeSkills != null)
-            {
-                // Hands over the underlying entity, not this view model. The receiver works on the
-                // same instance this wrapper edits.
-                NavigateToKnowledgeSkills(Entity);
-            }
-        }
-
-        private bool CanGetKnowledgeSkills()
-        {
-            // No entity means disabled. This applies the same rule as HasknowledgeOrSkills, but
-            // reads Entity directly.
-            return Entity == null ? false : !String.IsNullOrWhiteSpace(Entity.KnowledgeDescription) || !String.IsNullOrWhiteSpace(Entity.SkillDescription);
-        }
-
-        public void RaiseHasknowledgeOrSkills()
-        {
-            this.RaisePropertyChanged(() => HasknowledgeOrSkills);
-        }
-
-        public override void Cleanup()
-        {
-            if (IsCompleteChecked != null)
-            {
-                IsCompleteChecked = null;
-            }
-            // Clear() empties the entity's own list. Setting the property to null then goes
-            // through the wrapper setter, which can mark dirty and raise a notification.
-            if (AppraisalItemQuestionList != null)
-            {
-                AppraisalItemQuestionList.Clear();
-                AppraisalItemQuestionList = null;
-            }
-            if (_columns != null)
-            {
-                _columns.Clear();
-                _columns = null;
-            }
-            if (_appraisalItemQuestions != null)
-            {
-                // Each question view model is cleaned up before the list is dropped, so each one
-                // releases its own state first.
-                _appraisalItemQuestions.ForEach(x => x.Cleanup());
-                _appraisalItemQuestions.Clear();
-                _appraisalItemQuestions = null;
-            }
-            // Base cleanup runs last, after this class has released its own collections.
-            base.Cleanup();
         }
 
         #endregion Methods

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
     /// Wraps a CrewAppraisalComment with crew and rank details. IsMandatory and CanEditComment are
     /// held only here; they are not written to the entity and never mark it dirty.
     /// </summary>
-    public class CrewAppraisalCommentViewModel : BaseEntityWrapper<CrewAppraisalComment>
+    public partial class CrewAppraisalCommentViewModel : BaseEntityWrapper<CrewAppraisalComment>
     {
         #region Wrapper Properties
 
@@ -114,26 +114,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsDeleted);
-                }
-            }
-        }
-
-        public int? SequenceNumber
-        {
-            get
-            {
-                return Entity != null ? Entity.SequenceNumber : default(int?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.SequenceNumber, value))
-                    {
-                        Entity.SequenceNumber = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SequenceNumber);
                 }
             }
         }
@@ -277,11 +257,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 }
             }
         }
-
-        /// <summary>
-        /// Read by the Description rule each time it is evaluated. It has no effect on dirty state.
-        /// </summary>
-        private Boolean _isMandatory;
         public Boolean IsMandatory
         {
             get { return _isMandatory; }
@@ -290,8 +265,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
                 Set(() => IsMandatory, ref _isMandatory, value);
             }
         }
-
-        private Boolean _canEditComment;
         public Boolean CanEditComment
         {
             get { return _canEditComment; }
@@ -350,13 +323,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         public CrewAppraisalCommentViewModel() { }
 
         #endregion Constructor/Destructor
-
-        private void CreateValidations()
-        {
-            // Blank is an error only when the comment is both mandatory and editable. For example,
-            // mandatory but read-only with "" gives no error. Mandatory, editable and "   " gives
-            // "Description cannot be blank".
-            AddPropertyValidation(() => Description, () => (IsMandatory && CanEditComment && String.IsNullOrWhiteSpace(Description)) ? "Description cannot be blank" : String.Empty);
-        } 
     }
 }

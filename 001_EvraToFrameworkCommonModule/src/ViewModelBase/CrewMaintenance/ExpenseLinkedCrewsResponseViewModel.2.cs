@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
     /// dirty only when the value actually changes. When Entity is null, assignments are dropped and
     /// getters return null.
     /// </summary>
-    public class ExpenseLinkedCrewsResponseViewModel : BaseEntityWrapper<ExpenseLinkedCrewsResponse>
+    public partial class ExpenseLinkedCrewsResponseViewModel : BaseEntityWrapper<ExpenseLinkedCrewsResponse>
     {
         #region crewID
         public string CrewId
@@ -57,11 +57,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         }
 
         #endregion
-
-        /// <summary>
-        /// Set once in OnInitialised. Later changes to FirstName or LastName do not update it.
-        /// </summary>
-        private string _fullName;
         public string FullName
         {
             get
@@ -117,12 +112,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         }
 
         #endregion
-
-        /// <summary>
-        /// Red when PersonalCompanyNumber is null and Black otherwise. It is also fixed at
-        /// construction.
-        /// </summary>
-        private KPI _pcnForegroundColor;
         public KPI PcnForegroundColor
         {
             get
@@ -212,22 +201,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         }
 
         #endregion
-
-        private void OnInitialised()
-        {
-            // LastName "Smith" and FirstName "Ann" give "Smith, Ann". Null parts concatenate as
-            // empty strings, so two nulls give ", ".
-            FullName = LastName + ", " + FirstName;
-            
-            // Set color 
-            if (PersonalCompanyNumber == null)
-            {
-                PcnForegroundColor = KPI.Red;
-            }
-            else
-            {
-                PcnForegroundColor = KPI.Black;
-            }
-        }
     }
 }

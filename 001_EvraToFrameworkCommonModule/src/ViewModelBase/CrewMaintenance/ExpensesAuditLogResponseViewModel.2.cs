@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
     /// Wraps an ExpensesAuditLogResponse for the audit log list. It adds CreatedOnFilter, a
     /// date-only copy of CreatedOn.
     /// </summary>
-    public class ExpensesAuditLogResponseViewModel : BaseEntityWrapper<ExpensesAuditLogResponse>
+    public partial class ExpensesAuditLogResponseViewModel : BaseEntityWrapper<ExpensesAuditLogResponse>
     {
         #region Id
 
@@ -123,37 +123,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         }
 
         #endregion
-
         #region Createdon
-
-        public DateTime? CreatedOn
-        {
-            // The cast lets the conditional operator type both branches as DateTime?.
-            get { return Entity == null ? (DateTime?)null : Entity.CreatedOn; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Compares the full timestamp, so a change of time alone still marks the view
-                    // model dirty.
-                    if (!Equals(Entity.CreatedOn, value))
-                    {
-                        Entity.CreatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => CreatedOn);
-                }
-            }
-        }
-
         #endregion
-
-        /// <summary>
-        /// Holds only the date part of CreatedOn, so records can be matched by day. For example,
-        /// 14:35 on a given day becomes midnight of that day. Null stays null.
-        /// </summary>
-        private DateTime? _createdOnFilter;
         public DateTime? CreatedOnFilter 
         {
             get
@@ -200,18 +171,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance
         }
 
         #endregion
-
-        private void OnInitialised()
-        {
-            // The entity constructors can receive a null entity, and then nothing is derived.
-            if (this.Entity != null)
-            {
-                // Computed once here. Later changes to CreatedOn do not update the filter date.
-                CreatedOnFilter = CreatedOn.HasValue ? CreatedOn.Value.Date : (DateTime?)null;
-                // Set raises only when the value changes. This raises again so bindings refresh
-                // even when it stays null.
-                RaisePropertyChanged(() => CreatedOnFilter);
-            }
-        }
     }
 }

@@ -12,13 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
     /// Wraps a DocumentFolderOfficeResponse for binding. Every entity-backed property reads through
     /// Entity. With no entity, getters return null or false and setters do nothing.
     /// </summary>
-    public class DocumentFolderOfficeResponseViewModel : BaseEntityWrapper<DocumentFolderOfficeResponse>
+    public partial class DocumentFolderOfficeResponseViewModel : BaseEntityWrapper<DocumentFolderOfficeResponse>
 	{
-		/// <summary>
-		/// Held in the view model only and never written to Entity. Set raises a change only when
-		/// the value differs, and it does not mark the item dirty.
-		/// </summary>
-		private string _companyType;
 		public string CompanyType
 		{
 			get { return _companyType; }
@@ -199,22 +194,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
 		public DocumentFolderOfficeResponseViewModel()
 		{
 		}
+
 		#endregion
-
-
 		#region Events/Handlers
-		/// <summary>
-		/// Builds the display text once, at construction: ["Owner", "Agent"] becomes "Owner,
-		/// Agent". A null or empty list leaves CompanyType as it was.
-		/// </summary>
-		private void OnInitialised()
-		{
-			if (CompanyTypes != null && CompanyTypes.Any())
-			{
-				CompanyType = CompanyTypes.JoinStrings(", ");
-				RaisePropertyChanged(() => CompanyType);
-			}
-		}
 		#endregion
 
 	}

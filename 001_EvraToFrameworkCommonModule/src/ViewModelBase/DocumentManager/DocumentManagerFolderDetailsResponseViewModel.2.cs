@@ -10,37 +10,13 @@ using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
 {
-    public class DocumentManagerFolderDetailsResponseViewModel :
+    public partial class DocumentManagerFolderDetailsResponseViewModel :
         BaseEntityWrapper<EvraTo.Framework.Common.Model.DocumentManager.DocumentManagerFolderDetailsResponse>
     {
+
         #region Actions
-
-        /// <summary>
-        /// Receives the inverse of IsApplicableForAllOfficeUsers for office-user changes and null
-        /// for all other changes.
-        /// </summary>
-        public Action<bool?> ExternalChanges;
-        public Action OnSettingsChanged;
-        public Action OnInheritParentDetailsChanged;
-
         #endregion Actions
-
         #region Backing Fields
-
-        /// <summary>
-        /// Value of InheritParentFolderSettings captured just before the map or unmap confirmation,
-        /// and compared once the answer arrives.
-        /// </summary>
-        private bool _previousInheritSettingsValue;
-        private bool _hasParentDetails;
-        private bool _isViewMode;
-        private string _labelTypeId;
-        private bool _changesAppliedToDetails;
-        private bool _changesAppliedToVessels;
-        private bool _changedAppliedToUsers;
-        private bool _changesAppliedToOffices;
-        private bool _isCategoryChanged;
-        private bool _isMappedRolesChanged;
 
         #endregion Backing Fields
 
@@ -356,25 +332,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
             }
         }
 
-        public bool? IsApplicableForAllOfficeUsers
-        {
-            get => Entity?.IsApplicableForAllOfficeUsers;
-            set
-            {
-                if (Entity != null)
-                {
-                    OnIsAccessibleToAllOfficeUsersChanging(ref value);
-                    if (!Equals(Entity.IsApplicableForAllOfficeUsers, value))
-                    {
-                        Entity.IsApplicableForAllOfficeUsers = value;
-                        AddConditionalIsDirty();
-                        OnIsAccessibleToAllOfficeUsersChanged();
-                    }
-                    RaisePropertyChanged(() => IsApplicableForAllOfficeUsers);
-                }
-            }
-        }
-
         public int MappedOfficeUsersCount
         {
             get => Entity != null ? Entity.MappedOfficeUsersCount : default;
@@ -447,25 +404,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
                         OnIsControlledFolderChanged();
                     }
                     RaisePropertyChanged(() => IsControlledFolder);
-                }
-            }
-        }
-
-        public int? DmLabelTypeId
-        {
-            get => Entity?.DmLabelTypeId;
-            set
-            {
-                if (Entity != null)
-                {
-                    OnDmLabelTypeIdChanging(ref value);
-                    if (!Equals(Entity.DmLabelTypeId, value))
-                    {
-                        Entity.DmLabelTypeId = value;
-                        AddConditionalIsDirty();
-                        OnDmLabelTypeIdChanged();
-                    }
-                    RaisePropertyChanged(() => DmLabelTypeId);
                 }
             }
         }
@@ -546,16 +484,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
         {
         }
 
-        private void OnIsAutoDownloadChanged()
-        {
-            // Marks the details as changed and raises OnSettingsChanged. IsOfficeOnly raises
-            // OnSettingsChanged too but leaves ChangesAppliedToDetails as it is.
-            ChangesAppliedToDetails = true;
-            RaiseOnSettingsChanged();
-            
-            RaiseExternalChanges();
-        }
-
         private void OnIsAutoSubscribeChanging(ref bool value)
         {
         }
@@ -627,14 +555,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
         {
         }
 
-        private void OnIsApplicableToAllVesselsChanged()
-        {
-            // Set on any change of this flag; nothing in this class resets it.
-            ChangesAppliedToVessels = true;
-            RaiseOnSettingsChanged();
-            RaiseExternalChanges();
-        }
-
         private void OnInheritVesselMappingChanging(ref bool value)
         {
         }
@@ -643,113 +563,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
         {
             RaiseExternalChanges();
         }
-        /// <summary>
-        /// Nothing here alters value, so the setter still goes on to store it, mark the model dirty
-        /// and raise ExternalChanges. The Closed callback of the confirmation is what settles the
-        /// final value. The current value is captured first so the callback can tell whether the
-        /// answer left it different from where it started.
-        /// </summary>
-        private void OnInheritParentFolderSettingsChanging(ref bool value)
-        {
-            _previousInheritSettingsValue = InheritParentFolderSettings;
-            var parameters = GetConfirmationParameters();
-            if (value)
-            {
-                parameters.Content = "Parent settings will be mapped.\nAre you sure you want to continue?";
-                parameters.Closed = OnMapParentSettingsClosed;
-            }
-            else
-            {
-                parameters.Content = "Parent settings will be unmapped.\nAre you sure you want to continue?";
-                parameters.Closed = OnUnmapParentSettingsClosed;
-            }
-            VMService.DialogService.Confirm(parameters);
-        }
-        private void OnUnmapParentSettingsClosed(bool? shouldProceed)
-        {
-            if (Entity != null)
-            {
-                // Unmapping takes effect only on an explicit Yes; No or a dismissed dialog (null)
-                // keeps the folder inheriting. The write goes to Entity rather than the property,
-                // so the confirmation is not shown again.
-                Entity.InheritParentFolderSettings =  !(shouldProceed == true);
-            }
-            RaisePropertyChanged(() => InheritParentFolderSettings);
-
-            // Listeners hear about the change only when the answer leaves the value different from
-            // the one captured before the dialog, so declining gives no notification.
-            if(!(_previousInheritSettingsValue == InheritParentFolderSettings))
-            {
-                RaiseOnInheritParentDetailsChanged();
-            }
-        }
-        private void OnMapParentSettingsClosed(bool? shouldProceed)
-        {
-            if (Entity != null)
-            {
-                // Mirror of the unmap case: only an explicit Yes leaves inheritance on, and No or
-                // null turns it off. Writing to Entity directly keeps the setter's confirmation
-                // from reopening.
-                Entity.InheritParentFolderSettings = shouldProceed == true;
-            }
-            RaisePropertyChanged(() => InheritParentFolderSettings);
-
-            if (!(_previousInheritSettingsValue == InheritParentFolderSettings))
-            {
-                RaiseOnInheritParentDetailsChanged();
-            }
-        }
-
-        private DialogParameters GetConfirmationParameters()
-        {
-            return new DialogParameters()
-            {
-                CancelButtonContent = "No",
-                OkButtonContent = "Yes"
-            };
-        }
 
         private void OnInheritParentFolderSettingsChanged()
         {
             RaiseExternalChanges();
-        }
-        private void OnIsAccessibleToAllOfficeUsersChanged()
-        {
-            // Asks before replacing the mapped users only when switching to true with at least one
-            // user already mapped. Every other change, including a change to null, is accepted at
-            // once. By this point the setter has already stored the new value in the entity.
-            if (MappedOfficeUsersCount > 0 && IsApplicableForAllOfficeUsers == true)
-            {
-                var parameters = new DialogParameters()
-                {
-                    OkButtonContent = "Yes",
-                    CancelButtonContent = "No",
-                    Content = "The specific mapped users will be replaced with all office users",
-                    Closed = (response) =>
-                    {
-                        if (response == true)
-                        {
-                            ChangesAppliedToDetails = true;
-                            // Listeners get the inverse of the new value: true sends false, false
-                            // sends true, and null sends null.
-                            RaiseExternalChanges(IsApplicableForAllOfficeUsers == null ? null : !IsApplicableForAllOfficeUsers);
-                        }
-                        else if (response == false)
-                        {
-                            // Goes back through the setter, so this method runs again with false
-                            // and takes the else branch, which notifies listeners with true. A
-                            // null response leaves the value true and raises nothing.
-                            IsApplicableForAllOfficeUsers = false;
-                        }
-                    }
-                };
-                VMService.DialogService.Confirm(parameters);
-            }
-            else
-            {
-                ChangesAppliedToDetails = true;
-                RaiseExternalChanges(IsApplicableForAllOfficeUsers == null ? null : !IsApplicableForAllOfficeUsers);
-            }
         }
 
         private void OnIsAccessibleToAllOfficeUsersChanging(ref bool? value)
@@ -811,125 +628,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
         /// </summary>
         protected override string GetSuccessSaveMessage(EvraTo.Framework.Common.Model.DocumentManager.DocumentManagerFolderDetailsResponse entity) => ChangesAffectInSubFolders ? "Folder details are updating." : "Folder saved successfully."; 
 
-        
-        /// <summary>
-        /// The argument is null for every change except the office-user ones, which pass the
-        /// inverse of IsApplicableForAllOfficeUsers. So null can mean either that there is no
-        /// payload or that the office-user flag is unset.
-        /// </summary>
-        private void RaiseExternalChanges(bool? onPropertyChanged = null)
-        {
-            ExternalChanges?.Invoke(onPropertyChanged);
-        }
-
-        private void CreateValidations()
-        {
-            // An empty message means valid; null, empty or whitespace-only names fail.
-            AddPropertyValidation(() => FolderName, () => string.IsNullOrWhiteSpace(FolderName) ? "Folder name cannot be blank." : string.Empty);
-        }
-
-        private void RaiseOnSettingsChanged()
-        {
-            OnSettingsChanged?.Invoke();
-        }
-        private void RaiseOnInheritParentDetailsChanged()
-        {
-            OnInheritParentDetailsChanged?.Invoke();
-        }
-        /// <summary>
-        /// Writes to Entity directly, skipping the setters. These values are therefore not marked
-        /// dirty, do not set ChangesAppliedToDetails, and raise neither OnSettingsChanged nor
-        /// ExternalChanges; only bindings are refreshed. PropertyChanged is raised even when Entity
-        /// is null.
-        /// </summary>
-        public void UpdateSettings(bool isAutoDownload, bool isOfficeOnly)
-        {
-            if (Entity != null)
-            {
-                Entity.IsAutoDownload = isAutoDownload; 
-                Entity.IsOfficeOnly = isOfficeOnly;
-            }
-            RaisePropertyChanged(() => IsAutoDownload);
-            RaisePropertyChanged(() => IsOfficeOnly);
-        }
-
-        /// <summary>
-        /// Bypasses the setter the same way, so the new count neither marks the model dirty nor
-        /// notifies listeners. The count decides whether switching to all office users asks for
-        /// confirmation.
-        /// </summary>
-        public void UpdateMappedOfficeUsersCount(int count)
-        {
-            if (Entity != null)
-            {
-                Entity.MappedOfficeUsersCount = count;
-            }
-            RaisePropertyChanged(() => MappedOfficeUsersCount);
-        }
-
         private void SetHasParentDetails()
         {
             // A null, empty or whitespace-only ParentFolderId counts as having no parent.
             HasParentDetails = !string.IsNullOrWhiteSpace(ParentFolderId);
-        }
-
-        /// <summary>
-        /// Skips the replace-users confirmation and the dirty marking of the setter path, but still
-        /// sends listeners the inverse value. Does nothing at all when Entity is null.
-        /// </summary>
-        public void UpdateIsApplicableForAllOfficeUsers(bool? isApplicableForAllOfficeUsers)
-        {
-            if (Entity != null)
-            {
-                Entity.IsApplicableForAllOfficeUsers = isApplicableForAllOfficeUsers;
-                RaisePropertyChanged(()=> IsApplicableForAllOfficeUsers);
-                RaiseExternalChanges(IsApplicableForAllOfficeUsers == null ? null : !IsApplicableForAllOfficeUsers);
-            }
-        }
-
-        /// <summary>
-        /// Unlike the IsControlledFolder setter, this neither sets ChangesAppliedToDetails nor
-        /// raises ExternalChanges, and it does not mark the model dirty.
-        /// </summary>
-        public void UpdateIsControlledFolderSettings(bool isControlledFolder)
-        {
-            if (Entity != null)
-            {
-                Entity.IsControlledFolder = isControlledFolder;
-                RaisePropertyChanged(() => IsControlledFolder);
-            }
-        }
-
-        /// <summary>
-        /// Writes the backing field rather than LabelTypeId so that OnLabelTypeIdChanged does not
-        /// run during initialisation. Going through the property would flag IsCategoryChanged and
-        /// write DmLabelTypeId back. For example, DmLabelTypeId 7 gives "7". When it has no value,
-        /// LabelTypeId is left as it was.
-        /// </summary>
-        private void SetLabelType()
-        {
-            if (DmLabelTypeId.HasValue) 
-            { 
-                _labelTypeId = Convert.ToString(DmLabelTypeId); 
-                RaisePropertyChanged(() => LabelTypeId);
-            }
-        }
-
-        /// <summary>
-        /// Keeps DmLabelTypeId in step with the string form: "12" becomes 12, and an empty or
-        /// whitespace string clears it to null. A non-numeric string makes Convert.ToInt32 throw
-        /// FormatException, and one outside the int range throws OverflowException.
-        /// IsCategoryChanged is set in every case, including clearing.
-        /// </summary>
-        private void OnLabelTypeIdChanged()
-        {
-            if(!String.IsNullOrWhiteSpace(LabelTypeId))
-            {
-                DmLabelTypeId = Convert.ToInt32(LabelTypeId); 
-            }
-            else { DmLabelTypeId = null; }
-
-            IsCategoryChanged = true;
         }
 
         /// <summary>

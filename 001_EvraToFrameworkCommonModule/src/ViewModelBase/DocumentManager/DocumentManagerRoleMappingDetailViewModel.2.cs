@@ -246,20 +246,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
         public DocumentManagerRoleMappingDetailViewModel()
         {
         }
-        #endregion // Constructors
 
+        #endregion // Constructors
         #region SetIsChecked
-        /// <summary>
-        /// Writes the entity directly. This skips the Changing hook, dirty marking and the
-        /// IsCheckedChanged callback, and raises PropertyChanged even when the value is unchanged.
-        /// It lets an owner set many rows without each one calling back. Unlike the property setter
-        /// it does not check Entity for null.
-        /// </summary>
-        public void SetIsChecked(bool isChecked)
-        {
-            Entity.IsChecked = isChecked;
-            RaisePropertyChanged(() => IsChecked);
-        }
         #endregion SetIsChecked
 
         #region Partials
@@ -279,18 +268,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
         partial void OnIsDeletedChanging(ref bool value);
         partial void OnIsDeletedChanged();
         partial void OnIsCheckedChanging(ref bool value);
-        /// <summary>
-        /// Single listener slot, so assigning replaces any earlier handler. It is called only on a
-        /// real change through the IsChecked setter, never from SetIsChecked.
-        /// </summary>
-        public System.Action IsCheckedChanged;
-        partial void OnIsCheckedChanged()
-        {
-            if (IsCheckedChanged != null)
-            {
-                IsCheckedChanged();
-            }
-        }
         partial void OnIsMappedToParentFolderChanging(ref bool value);
         partial void OnIsMappedToParentFolderChanged();
 

@@ -10,16 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
     /// setter calls, so code placed in them runs on each assignment.
     /// </summary>
     [Serializable()]
-    public class SearchLabelResponseDtoViewModel : Framework.Common.ViewModel.BaseEntityWrapper<SearchLabelResponseDto>
+    public partial class SearchLabelResponseDtoViewModel : Framework.Common.ViewModel.BaseEntityWrapper<SearchLabelResponseDto>
     {
-        #region Properties
 
+        #region Properties
         #region IsSelected Property — bool
-        /// <summary>
-        /// Selection lives only in this view model, never on the entity, and changing it does not
-        /// mark the record dirty.
-        /// </summary>
-        private bool _isSelected;
         public bool IsSelected
         {
             get { return _isSelected; }
@@ -365,54 +360,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
         public void OnCreatedOnChanged() { }
 
         #endregion // Partials
-
         #region OnSelectedChanges
-
-        /// <summary>
-        /// Single listener slot, so assigning replaces any earlier handler.
-        /// </summary>
-        public Action OnSelectionChanged;
 
         private void OnIsSelectedChanged()
         {
             RaiseOnSelectionChanged();
         }
 
-        private void RaiseOnSelectionChanged()
-        {
-            if (OnSelectionChanged != null)
-            {
-                OnSelectionChanged();
-            }
-        }
-
         #endregion //OnSelectedChanges
         #region UpdateSelection
-        /// <summary>
-        /// Writes the backing field, so bindings update but OnSelectionChanged does not fire. This
-        /// lets an owner sync selection across rows without each row calling back. PropertyChanged
-        /// is raised even when the value is unchanged.
-        /// </summary>
-        public void UpdateSelection(bool isSelected)
-        {
-            _isSelected = isSelected;
-            RaisePropertyChanged(() => IsSelected);
-        }
         #endregion UpdateSelection
-
         #region Cleanup
-        /// <summary>
-        /// Dropping the callback before base cleanup stops a cleaned-up row from calling into its
-        /// owner and releases the owner's reference.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (OnSelectionChanged != null)
-            {
-                OnSelectionChanged = null;
-            }
-            base.Cleanup();
-        }
         #endregion // Cleanup
     }
 }

@@ -20,17 +20,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
 	/// <summary>
 	/// This is the view model implementation for the EPermitMaintainerResponse model.
 	/// </summary>
-	public class EPermitMaintainerResponseViewModel : BaseEntityWrapper<EPermitMaintainerResponse> 
+	public partial class EPermitMaintainerResponseViewModel : BaseEntityWrapper<EPermitMaintainerResponse> 
 	{
 
-
-     
     #region Events
-    /// <summary>
-    /// Raised only when IsSelected actually changes value, not on every assignment. Cleanup sets it
-    /// to null.
-    /// </summary>
-    public Action IsSelectedChanged;
     #endregion Events
 
       #region Public Properties
@@ -184,8 +177,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
                 }
             }
         }
-
-        private bool _isSelected;
         /// <summary>
         /// View state only: it is not stored on the entity and never marks the model dirty.
         /// </summary>
@@ -203,8 +194,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
                 }
             }
         }
-
-        private bool _isEnable;
         /// <summary>
         /// View state only, like IsSelected, and it raises nothing besides PropertyChanged.
         /// </summary>
@@ -216,22 +205,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
                 Set(() => IsEnable, ref _isEnable, value);
             }
         }
-		
+
 		#endregion
-		
 		#region Commands
-
-
-        private RelayCommand _navigateToMappedVesselCommand;
-        /// <summary>
-		/// This command will attempt to navigate to NavigateToMapVesselTab.
-		/// </summary>
-        public RelayCommand NavigateToMappedVesselCommand
-        {
-            // Created on first read. After Cleanup sets the field to null, a later read builds a
-            // new command.
-            get { return _navigateToMappedVesselCommand ?? (_navigateToMappedVesselCommand = new RelayCommand(NavigateToMapVesselTab)); }
-        }
 
         #endregion
         #region Constructors
@@ -303,26 +279,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
         private void OnVersionStatusChanged() { }
 		private void OnMappedVesselsCountChanging(ref Int32 value) { }
         private void OnMappedVesselsCountChanged() { }
-		
+
 		#endregion
-
         #region Command methods
-
-        /// <summary>
-		/// Opens the edit e-permit dialog in view mode, showing only the mapped vessels.
-		/// </summary>
-		/// <example>
-		/// <code>
-		/// NavigateToMapVesselTab();
-		/// </code>
-		/// </example>
-		private void NavigateToMapVesselTab()
-        {
-            // Both flags are true, so the dialog opens read-only on the vessel mapping. ParentId
-            // comes from the base ID, and EPermitId is null when there is no Entity.
-            MarineMaintenanceParameter navParam = new MarineMaintenanceParameter { EPermitId = EpmId, ParentId = ID, IsMapVesselOnly=true, IsInViewMode = true };
-            VMService.ModuleNavigationService.MarineMaintenance.NavigateToEditEPermitDialog(NavigationContext, navParam);
-        }
         #endregion
 
 

@@ -20,9 +20,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
     /// <summary>
     /// ViewModel for EPermitSectionDetail entity.
     /// </summary>
-    public class EPermitSectionDetailViewModel : BaseEntityWrapper<EPermitSectionDetail>
+    public partial class EPermitSectionDetailViewModel : BaseEntityWrapper<EPermitSectionDetail>
     {
-        private CommonEPermitRoleMappingCollection _roleList = default(CommonEPermitRoleMappingCollection);
 
         /// <summary>
         /// The Section Id of the entity.
@@ -176,28 +175,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
         private void OnIsDeletedChanging(ref bool value) { }
 
         private void OnIsDeletedChanged() { }
-
-        /// <summary>
-        /// The Esp Sequence No of the entity.
-        /// </summary>
-        public int? EspSequenceNo
-        {
-            get { return Entity != null ? Entity.EspSequenceNo : default(int?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnEspSequenceNoChanging(ref value);
-                    if (!object.Equals(Entity.EspSequenceNo, value))
-                    {
-                        Entity.EspSequenceNo = value;
-                        AddConditionalIsDirty();
-                        OnEspSequenceNoChanged();
-                    }
-                    RaisePropertyChanged(() => EspSequenceNo);
-                }
-            }
-        }
         private void OnEspSequenceNoChanging(ref int? value) { }
 
         private void OnEspSequenceNoChanged() { }
@@ -242,32 +219,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
                 Set(() => RoleList, ref _roleList, value);
             }
         }
-
-        /// <summary>
-        /// Called on every RaiseCommandChanges and cleared by Cleanup; assigning replaces any
-        /// earlier handler.
-        /// </summary>
-        public Action ExternalChanges;
-
-        public string RoleNamesList
-        {
-            get
-            {
-                // Null when there is no list or every role is deleted; otherwise the names of
-                // roles not deleted, joined by ", ". For roles A (deleted), B and C this gives "B,
-                // C".
-                return RoleList == null || !RoleList.Any(x => !x.IsDeleted) ? null : string.Join(", ", RoleList.Where(x => !x.IsDeleted).Select(x => x.RoleName).ToList());
-            }
-        }
-
-        private bool _isInViewMode;
         public bool IsInViewMode
         {
             get { return _isInViewMode; }
             set { Set(() => IsInViewMode, ref _isInViewMode, value); }
         }
-
-        private bool _isApplicableYes;
         /// <summary>
         /// Yes and No are separate flags; neither setter clears the other.
         /// </summary>
@@ -285,8 +241,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
                 }
             }
         }
-
-        private bool _isApplicableNo;
         public bool IsApplicableNo
         {
             get { return _isApplicableNo; }
@@ -345,120 +299,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
         }
 
         /// <summary>
-        /// Order is owner callback, then RoleNamesList, then base, so the owner is notified before
-        /// this model's commands are re-evaluated.
-        /// </summary>
-        protected override void RaiseCommandChanges()
-        {
-            if (ExternalChanges != null)
-            {
-                ExternalChanges();
-            }
-            RaisePropertyChanged(() => RoleNamesList);
-            base.RaiseCommandChanges();
-        }
-
-        private void CreateValidations()
-        {
-            // The error appears only while Yes is set and no role that is not deleted has a
-            // non-blank name list; with No set and Yes cleared, an empty list is accepted.
-            AddPropertyValidation(() => RoleNamesList, () =>
-            {
-                if (string.IsNullOrWhiteSpace(RoleNamesList) && IsApplicableYes)
-                {
-                    return "Atleast one role should be mapped against the step";
-                }
-                return null;
-            });
-        }
-
-        private void InitialiseRoleList()
-        {
-            // Guards against replacing the list and attaching the handler twice on a repeated
-            // call.
-            if (_roleList == null)
-            {
-                RoleList = new CommonEPermitRoleMappingCollection(NavigationContext)
-                {
-                    EspId = EspId
-                };
-                RoleList.CollectionChanged += RolesCollectionChanged;
-            }
-        }
-
-        /// <summary>
         /// Only adds, removes and resets reach here; flipping IsDeleted on a role does not raise
         /// CollectionChanged.
         /// </summary>
         private void RolesCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
             RaisePropertyChanged(() => RoleNamesList);
-        }
-
-        private void AddRoleList()
-        {
-            // Appends without checking for existing items, so calling MapRoleList twice adds the
-            // same mapped roles twice.
-            if (_roleList != null && Entity != null && Entity.MappedRoleList != null && Entity.MappedRoleList.Any())
-            {
-                _roleList.AddRange(Entity.MappedRoleList.Select(mr => new EPermitRoleDetailViewModel(mr, NavigationContext)));
-            }
-        }
-
-        public void MapRoleList()
-        {
-            AddRoleList();
-            RaisePropertyChanged(() => RoleNamesList);
-        }
-
-        public void SetSave()
-        {
-            if (Entity != null)
-            {
-                // MappedRoleList is replaced on every call, so repeated saves never carry entries
-                // from an earlier call.
-                Entity.MappedRoleList = new List<EPermitRoleDetail>();
-            }
-
-            // Only changes are sent: roles not deleted and without an EsrId (new), and roles
-            // deleted that have an EsrId (removed). For roles saved-kept, saved-deleted, new-kept
-            // and new-deleted, two entries go out. Saved-kept roles need no write, and new-deleted
-            // roles were never stored.
-            if (_roleList != null && _roleList.Any(r => (!r.IsDeleted && string.IsNullOrWhiteSpace(r.EsrId))
-                                                        || (r.IsDeleted && !string.IsNullOrWhiteSpace(r.EsrId))))
-            {
-                Entity.MappedRoleList.AddRange(_roleList.Where(r => (!r.IsDeleted && string.IsNullOrWhiteSpace(r.EsrId))
-                                                        || (r.IsDeleted && !string.IsNullOrWhiteSpace(r.EsrId)))
-                                                        .Select(r => r.Entity));
-            }
-        }
-
-        /// <summary>
-        /// Needs the role list, which exists only after a constructor that runs OnInitialised and
-        /// before Cleanup. The section is marked dirty unconditionally, even if nothing changed.
-        /// </summary>
-        public void UpdateRoles(List<SecRoleResponse> roles)
-        {
-            _roleList.UpdateRoles(roles);
-            RaisePropertyChanged(() => RoleNamesList);
-            AddIsDirty();
-            RaiseCommandChanges();
-        }
-
-        /// <summary>
-        /// The handler is detached before the list is cleaned up and dropped; ExternalChanges is
-        /// cleared so no later change reaches the owner.
-        /// </summary>
-        public override void Cleanup()
-        {
-            ExternalChanges = null;
-            if (_roleList != null)
-            {
-                RoleList.CollectionChanged -= RolesCollectionChanged;
-                _roleList.Cleanup();
-                _roleList = null;
-            }
-            base.Cleanup();
         }
     }
 }

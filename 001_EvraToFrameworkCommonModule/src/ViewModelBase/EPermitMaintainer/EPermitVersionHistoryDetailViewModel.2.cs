@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
 	/// <summary>
 	/// ViewModel wrapper for 'EPermitVersionHistoryDetail' Entity.
 	/// </summary>
-	public class EPermitVersionHistoryDetailViewModel : BaseEntityWrapper<EPermitVersionHistoryDetail>
+	public partial class EPermitVersionHistoryDetailViewModel : BaseEntityWrapper<EPermitVersionHistoryDetail>
     	{
 				/// <summary>
 		/// Gets or sets the EpmId.
@@ -135,31 +135,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
 					}
 			
 					RaisePropertyChanged<string>(() => this.CreatedBy);
-				}
-			}
-		}
-
-		/// <summary>
-		/// Gets or sets the CreatedOn.
-		/// </summary>
-		public DateTime? CreatedOn
-		{
-			get { return this.Entity?.CreatedOn; }
-			set
-			{
-				if (this.Entity != null)
-				{
-					OnCreatedOnChanging(ref value);
-					// Both sides are boxed nullable dates: null equals null, and two values are
-					// equal only when their date and time match.
-					if (!Object.Equals(this.Entity.CreatedOn, value))
-					{
-						this.Entity.CreatedOn = value;
-						AddConditionalIsDirty();
-						OnCreatedOnChanged();
-					}
-			
-					RaisePropertyChanged<DateTime?>(() => this.CreatedOn);
 				}
 			}
 		}

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
     /// <summary>
     /// ViewModel for SecRoleResponse entity.
     /// </summary>
-    public class SecRoleResponseViewModel : BaseEntityWrapper<SecRoleResponse>
+    public partial class SecRoleResponseViewModel : BaseEntityWrapper<SecRoleResponse>
     {
         /// <summary>
         /// The Role Id of the entity.
@@ -125,58 +125,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
         private void OnStartupModuleNameChanging(ref string value) { }
 
         private void OnStartupModuleNameChanged() { }
-
-        /// <summary>
-        /// The Applicable For Vessel of the entity.
-        /// </summary>
-        public bool? ApplicableForVessel
-        {
-            // Nullable, so three states exist; without an entity this reads null, not false.
-            get { return Entity != null ? Entity.ApplicableForVessel : default(bool?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnApplicableForVesselChanging(ref value);
-                    // Boxed nullable bools compare by value, and null differs from false, so
-                    // moving between them marks dirty.
-                    if (!object.Equals(Entity.ApplicableForVessel, value))
-                    {
-                        Entity.ApplicableForVessel = value;
-                        AddConditionalIsDirty();
-                        OnApplicableForVesselChanged();
-                    }
-                    RaisePropertyChanged(() => ApplicableForVessel);
-                }
-            }
-        }
         private void OnApplicableForVesselChanging(ref bool? value) { }
 
         private void OnApplicableForVesselChanged() { }
-
-        /// <summary>
-        /// The Default Role For Vessel of the entity.
-        /// </summary>
-        public bool? DefaultRoleForVessel
-        {
-            // Same three-state rule as ApplicableForVessel: null and false are distinct and
-            // without an entity the value is null.
-            get { return Entity != null ? Entity.DefaultRoleForVessel : default(bool?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnDefaultRoleForVesselChanging(ref value);
-                    if (!object.Equals(Entity.DefaultRoleForVessel, value))
-                    {
-                        Entity.DefaultRoleForVessel = value;
-                        AddConditionalIsDirty();
-                        OnDefaultRoleForVesselChanged();
-                    }
-                    RaisePropertyChanged(() => DefaultRoleForVessel);
-                }
-            }
-        }
         private void OnDefaultRoleForVesselChanging(ref bool? value) { }
 
         private void OnDefaultRoleForVesselChanged() { }

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntityPO
     /// Wraps one invoice order line. The constructors that are given a context also start loading
     /// the line's auxiliary details in the background.
     /// </summary>
-    public class EntityInvoiceOrderLineDetailsViewModel : BaseEntityWrapper<Contracts.Custom.EntityPurchasing.EntityInvoiceOrderLineDetails>
+    public partial class EntityInvoiceOrderLineDetailsViewModel : BaseEntityWrapper<Contracts.Custom.EntityPurchasing.EntityInvoiceOrderLineDetails>
     {
         #region PROPERTIES
         public int LineNo
@@ -106,63 +106,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntityPO
                 }
             }
         }
-        /// <summary>
-        /// Same rule as the other numeric fields: no Entity reads as 0 and setters are ignored.
-        /// </summary>
-        public decimal UnitPrice
-        {
-            get { return Entity != null ? Entity.UnitPrice : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.UnitPrice, value))
-                    {
-                        Entity.UnitPrice = value;
-                        AddConditionalIsDirty();
-                    }
-
-
-                    RaisePropertyChanged(() => UnitPrice);
-                }
-            }
-        }
-        public decimal Discount
-        {
-            get { return Entity != null ? Entity.Discount : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.Discount, value))
-                    {
-                        Entity.Discount = value;
-                        AddConditionalIsDirty();
-                    }
-
-
-                    RaisePropertyChanged(() => Discount);
-                }
-            }
-        }
-        public decimal SubTotal
-        {
-            get { return Entity != null ? Entity.SubTotal : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.SubTotal, value))
-                    {
-                        Entity.SubTotal = value;
-                        AddConditionalIsDirty();
-                    }
-
-
-                    RaisePropertyChanged(() => SubTotal);
-                }
-            }
-        }
         public int Units
         {
             get { return Entity != null ? Entity.Units : 0; }
@@ -216,27 +159,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntityPO
 
 
                     RaisePropertyChanged(() => IsReceivedInEntity);
-                }
-            }
-        }
-        /// <summary>
-        /// Nullable, so there are three states. Null also comes back when there is no Entity.
-        /// </summary>
-        public bool? CertificateRequired
-        {
-            get { return Entity?.CertificateRequired; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.CertificateRequired, value))
-                    {
-                        Entity.CertificateRequired = value;
-                        AddConditionalIsDirty();
-                    }
-
-
-                    RaisePropertyChanged(() => CertificateRequired);
                 }
             }
         }
@@ -360,8 +282,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntityPO
             // the view.
             ShowAuxDetails(this);
         }
-
-        List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _auxiliaryList;
         public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> AuxiliaryList
         {
             get => _auxiliaryList;
@@ -370,50 +290,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntityPO
                 Set(() => AuxiliaryList, ref _auxiliaryList, value);
             }
         }
-
-        int _auxReadCount;
         public int AuxReadCount
         {
             // Changes only after a fetch returns a non-null list.
             get => _auxReadCount; set
             {
                 Set(() => AuxReadCount, ref _auxReadCount, value);
-            }
-        }
-
-        RelayCommand<EntityInvoiceOrderLineDetailsViewModel> _showAuxDetailCommand;
-        /// <summary>
-        /// Created on first access. Cleanup sets it to null, and reading it afterwards creates a
-        /// new one. Results always go into this instance, whichever line is passed in.
-        /// </summary>
-        public RelayCommand<EntityInvoiceOrderLineDetailsViewModel> ShowAuxDetailCommand => _showAuxDetailCommand ?? (_showAuxDetailCommand = new RelayCommand<EntityInvoiceOrderLineDetailsViewModel>(ShowAuxDetails));
-
-        private async void ShowAuxDetails(EntityInvoiceOrderLineDetailsViewModel orderLine)
-        {
-            if (orderLine != null)
-            {
-                // The earlier token is released before a new one is made, so each fetch runs under
-                // its own token.
-                ReleaseCurrentCancelationToken();
-                var token = CreateCurrentCancelationToken();
-                // Paired with RemoveIsBusy below. A cancelled fetch is swallowed, so the pair
-                // still balances in that case.
-                AddIsBusy();
-                try
-                {
-                    AuxiliaryList = await VMService.DataService.PurchasingDataserviceAPI
-                       .GetEntityAuxiliaryDetailByEolId(new Common.Model.Purchasing.GetEntityAuxiliaryDetailByEolIdRequest { EntityOrderLineId = orderLine.EolId }, token);
-                }
-                catch (OperationCanceledException)
-                { }
-                RemoveIsBusy();
-                // After a cancellation or a null result, AuxiliaryList and AuxReadCount keep their
-                // earlier values. For example, if the last fetch gave 3 items and this one returns
-                // null, the count stays 3.
-                if (AuxiliaryList != null)
-                {
-                    AuxReadCount = AuxiliaryList.Count;
-                }
             }
         }
 

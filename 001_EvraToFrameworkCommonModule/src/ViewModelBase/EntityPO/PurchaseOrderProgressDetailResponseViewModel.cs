@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntityPO {
     /// Each date property forwards to the wrapped entity; with no entity the getter yields null and
     /// the setter does nothing, not even raising a change notification.
     /// </summary>
-    public class PurchaseOrderProgressDetailResponseViewModel : BaseEntityWrapper<PurchaseOrderProgressDetailResponse> {
+    public partial class PurchaseOrderProgressDetailResponseViewModel : BaseEntityWrapper<PurchaseOrderProgressDetailResponse> {
         public DateTime? CreatedDate {
             get => Entity?.CreatedDate;
             set {

@@ -8,9 +8,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntityPO
     /// <summary>
     /// Keeps no data of its own. Its only job is to tell the owner when an item was updated.
     /// </summary>
-    public class ServiceLineCollectionViewModel : EvraTo.Framework.Common.ViewModel.BaseEditableCollection<EntityPartSearchResponseViewModel>
+    public partial class ServiceLineCollectionViewModel : EvraTo.Framework.Common.ViewModel.BaseEditableCollection<EntityPartSearchResponseViewModel>
     {
-        private Action _onUnitCostItemChanged;
 
         public ServiceLineCollectionViewModel(Services.INavigationContext navigationContext, Action onItemChanged) : base(navigationContext)
         {
@@ -21,17 +20,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntityPO
         {
             // Finishes at once and loads nothing, so the items must be filled by the owner.
             return Task.FromResult(0);
-        }
-
-        protected override void UpdateItem(EntityPartSearchResponseViewModel item)
-        {
-
-            if (_onUnitCostItemChanged != null)
-            {
-                // Fires for any item update, whatever changed on that item.
-                _onUnitCostItemChanged();
-            }
-
         }
         public override void Cleanup()
         {

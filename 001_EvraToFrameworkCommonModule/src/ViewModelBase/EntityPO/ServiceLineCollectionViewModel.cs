@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntityPO
     /// <summary>
     /// Represents a service line collection ViewModel.
     /// </summary>
-    public class ServiceLineCollectionViewModel : BaseEditableCollection<EntityPartSearchResponseViewModel>
+    public partial class ServiceLineCollectionViewModel : BaseEditableCollection<EntityPartSearchResponseViewModel>
     {
         #region Attributes
 

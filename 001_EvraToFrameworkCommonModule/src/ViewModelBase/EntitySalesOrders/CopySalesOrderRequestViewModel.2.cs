@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// Otherwise the value is stored, the record is marked dirty only on a real change, and change
     /// notification fires either way.
     /// </summary>
-    public class CopySalesOrderRequestViewModel : BaseEntityWrapper<CopySalesOrderRequest>
+    public partial class CopySalesOrderRequestViewModel : BaseEntityWrapper<CopySalesOrderRequest>
     {
 
         #region Public properties 
@@ -228,62 +228,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
             }
         }
 
-        /// <summary>
-        /// For DateTime? the boxed comparison is by value. Setting null over a date, or a date over
-        /// null, is a change and marks the record dirty. Setting the same date again is not a
-        /// change.
-        /// </summary>
-        public DateTime? ReqDeliveryDate
-        {
-            get { return Entity != null ? Entity.ReqDeliveryDate : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ReqDeliveryDate, value))
-                    {
-                        Entity.ReqDeliveryDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.ReqDeliveryDate);
-                }
-            }
-        }
-
-        public DateTime? ReqShipDate
-        {
-            get { return Entity != null ? Entity.ReqShipDate : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ReqShipDate, value))
-                    {
-                        Entity.ReqShipDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.ReqShipDate);
-                }
-            }
-        }
-
-        public DateTime? ExpiryDate
-        {
-            get { return Entity != null ? Entity.ExpiryDate : default(DateTime?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ExpiryDate, value))
-                    {
-                        Entity.ExpiryDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.ExpiryDate);
-                }
-            }
-        }
-
         public string Note
         {
             get { return Entity != null ? Entity.Note : default(string); }
@@ -319,11 +263,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 }
             }
         }
-        /// <summary>
-        /// This is held on the view model only. It is not written to the entity, is not
-        /// dirty-tracked and is not part of the request.
-        /// </summary>
-        private string _sourceCoyName;
         public string SourceCoyName
         {
             get { return _sourceCoyName; }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// Wraps a copy-order request so its three dates can be edited with change tracking. Every
     /// setter does nothing when no entity is attached.
     /// </summary>
-    public class CopySalesOrderRequestViewModel : BaseEntityWrapper<CopySalesOrderRequest>
+    public partial class CopySalesOrderRequestViewModel : BaseEntityWrapper<CopySalesOrderRequest>
     {
         #region Fields
 

@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// notification fires on every assignment, but dirty marking happens only when object.Equals
     /// sees a difference.
     /// </summary>
-    public class DashboardSalesQuoteDetailsResponseViewModel : BaseEntityWrapper<DashboardSalesQuoteDetailsResponse>
+    public partial class DashboardSalesQuoteDetailsResponseViewModel : BaseEntityWrapper<DashboardSalesQuoteDetailsResponse>
     {
 
         #region Public properties 
@@ -80,27 +80,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.QuotationName);
-                }
-            }
-        }
-
-        /// <summary>
-        /// This property is not nullable. With no entity it reads DateTime.MinValue rather than
-        /// null, so a bound control shows that value instead of a blank.
-        /// </summary>
-        public DateTime QuoteCreationDate
-        {
-            get { return Entity != null ? Entity.QuoteCreationDate : default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.QuoteCreationDate, value))
-                    {
-                        Entity.QuoteCreationDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.QuoteCreationDate);
                 }
             }
         }
@@ -186,51 +165,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.Currency);
-                }
-            }
-        }
-
-        /// <summary>
-        /// default(decimal) is converted to decimal?, so with no entity this reads 0m, not null.
-        /// HasValue is then true and a total of 0 is shown.
-        /// </summary>
-        public decimal? TotalAmount
-        {
-            get { return Entity != null ? Entity.TotalAmount : default(decimal); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Boxed decimals compare by numeric value and ignore scale. So setting 1.00m
-                    // over 1.0m notifies but does not mark dirty. Going from null to 0m is a
-                    // change.
-                    if (!object.Equals(Entity.TotalAmount, value))
-                    {
-                        Entity.TotalAmount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.TotalAmount);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Like TotalAmount, no entity gives 0m. That reads the same as a quote whose USD total
-        /// really is zero.
-        /// </summary>
-        public decimal? TotalAmountUSD
-        {
-            get { return Entity != null ? Entity.TotalAmountUSD : default(decimal); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.TotalAmountUSD, value))
-                    {
-                        Entity.TotalAmountUSD = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.TotalAmountUSD);
                 }
             }
         }

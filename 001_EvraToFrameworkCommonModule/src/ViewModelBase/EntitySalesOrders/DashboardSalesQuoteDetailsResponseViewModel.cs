@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// Dashboard quote figures. Without an entity the getters return fallback values instead of
     /// throwing.
     /// </summary>
-    public class DashboardSalesQuoteDetailsResponseViewModel : BaseEntityWrapper<DashboardSalesQuoteDetailsResponse>
+    public partial class DashboardSalesQuoteDetailsResponseViewModel : BaseEntityWrapper<DashboardSalesQuoteDetailsResponse>
     {
         #region Properties
 

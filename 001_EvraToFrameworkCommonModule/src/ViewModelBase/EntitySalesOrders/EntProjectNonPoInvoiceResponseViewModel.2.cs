@@ -15,17 +15,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// Wraps an EntProjectNonPoInvoiceResponse. Edits go straight into Entity and mark the wrapper
     /// dirty through AddConditionalIsDirty.
     /// </summary>
-    public class EntProjectNonPoInvoiceResponseViewModel : BaseEntityWrapper<EntProjectNonPoInvoiceResponse>
+    public partial class EntProjectNonPoInvoiceResponseViewModel : BaseEntityWrapper<EntProjectNonPoInvoiceResponse>
     {
-        /// <summary>
-        /// Invoice date with the time of day dropped, so filters match on the day alone: an invoice
-        /// dated at 14:30 gives midnight of the same day. Null when there is no entity or no
-        /// invoice date.
-        /// </summary>
-        public DateTime? InvoiceDateFilter
-        {
-            get => Entity?.InvoiceDate?.Date;
-        }
 
         #region Properties
 
@@ -83,49 +74,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                     }
 
                     RaisePropertyChanged(() => InvoiceNumber);
-                }
-            }
-        }
-
-        public DateTime? InvoiceDate
-        {
-            get => Entity?.InvoiceDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only, so a value that differs only in Kind
-                    // counts as unchanged and is not written.
-                    if (!Equals(Entity.InvoiceDate, value))
-                    {
-                        Entity.InvoiceDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => InvoiceDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Reads 0 when there is no entity, so a missing entity and a zero amount look the same.
-        /// </summary>
-        public decimal Amount
-        {
-            get => Entity?.Amount ?? 0;
-            set
-            {
-                if (Entity != null)
-                {
-                    // Decimal equality ignores scale: setting 1.00 over a stored 1.0 counts as
-                    // unchanged, marks nothing dirty and keeps the stored 1.0.
-                    if (!Equals(Entity.Amount, value))
-                    {
-                        Entity.Amount = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Amount);
                 }
             }
         }

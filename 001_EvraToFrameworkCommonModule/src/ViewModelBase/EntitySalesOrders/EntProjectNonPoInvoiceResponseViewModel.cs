@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 {
-    public class EntProjectNonPoInvoiceResponseViewModel : BaseEntityWrapper<EntProjectNonPoInvoiceResponse>
+    public partial class EntProjectNonPoInvoiceResponseViewModel : BaseEntityWrapper<EntProjectNonPoInvoiceResponse>
     {
         #region Properties
 

@@ -10,43 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// through Entity. With no Entity, getters return the type default and setters drop the value
     /// without raising any notification.
     /// </summary>
-    public class EntProjectPurchInvComparatorResponseViewModel : BaseEntityWrapper<EntProjectPurchInvComparatorResponse>
+    public partial class EntProjectPurchInvComparatorResponseViewModel : BaseEntityWrapper<EntProjectPurchInvComparatorResponse>
     {
-        /// <summary>
-        /// Invoice date without its time part, so a filter on a day matches any time that day:
-        /// 14:35 on a date becomes 00:00 on the same date. Null when there is no entity or no
-        /// invoice date.
-        /// </summary>
-        public DateTime? InvoiceDateFilter
-        {
-            get
-            {
-                // Entity?. yields null when Entity is null, so the condition fails and null comes
-                // back before Entity is dereferenced.
-                return this.Entity?.InvoiceDate is not null && this.Entity.InvoiceDate != null ? this.Entity.InvoiceDate.Value.Date : null;
-            }
-        }
-        /// <summary>
-        /// Company-plus-order key, CoyId and OrderNumber joined by a hyphen: "A1" and "42" give
-        /// "A1-42". Null unless both parts are non-blank, so a row with a missing or whitespace
-        /// part never gets a half key like "A1-".
-        /// </summary>
-        public string CoyAndOrder
-        {
-            get
-            {
-                if (!string.IsNullOrWhiteSpace(CoyId) && !string.IsNullOrWhiteSpace(OrderNumber))
-                {
-                    return $"{CoyId}-{OrderNumber}";
-                }
-                else
-                {
-                    // Null rather than an empty string, so rows with no key group together as
-                    // null.
-                    return null;
-                }
-            }
-        }
         #region persisted properties
 
         public string InvoiceId
@@ -150,50 +115,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.InvoiceNumber);
-                }
-            }
-        }
-
-        public DateTime? InvoiceDate
-        {
-            get
-            {
-                return this.Entity is not null ? this.Entity.InvoiceDate : default(DateTime?);
-            }
-            set
-            {
-                if (this.Entity is not null)
-                {
-                    // DateTime equality compares ticks only, so moving the time by one second
-                    // marks the row dirty. A value that differs only in DateTimeKind does not.
-                    if (!Object.Equals(this.Entity.InvoiceDate, value))
-                    {
-                        this.Entity.InvoiceDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.InvoiceDate);
-                }
-            }
-        }
-
-        public decimal Amount
-        {
-            get
-            {
-                return this.Entity is not null ? this.Entity.Amount : default(decimal);
-            }
-            set
-            {
-                if (this.Entity is not null)
-                {
-                    // Decimal equality is numeric, so replacing 1.0 with 1.00 is no change and
-                    // leaves the row clean.
-                    if (!Object.Equals(this.Entity.Amount, value))
-                    {
-                        this.Entity.Amount = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.Amount);
                 }
             }
         }

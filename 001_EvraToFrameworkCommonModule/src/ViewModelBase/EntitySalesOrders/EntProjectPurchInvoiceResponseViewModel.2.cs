@@ -10,33 +10,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// only when one is present. It marks the wrapper dirty only when the value really changes, but
     /// raises PropertyChanged even when the value is the same, so bindings still refresh.
     /// </summary>
-    public class EntProjectPurchInvoiceResponseViewModel : BaseEntityWrapper<EntProjectPurchInvoiceResponse>
+    public partial class EntProjectPurchInvoiceResponseViewModel : BaseEntityWrapper<EntProjectPurchInvoiceResponse>
     {
+
         #region Properties
-
-        /// <summary>
-        /// Drops the time of day so a date filter matches whole days. For example, 14:30 on a date
-        /// becomes midnight of that same date. The result is null when there is no entity or no
-        /// invoice date.
-        /// </summary>
-        public DateTime? InvoiceDateFilter => Entity?.InvoiceDate.HasValue == true && Entity.InvoiceDate.HasValue ? (DateTime?)Entity.InvoiceDate.Value.Date : null;
-
-        /// <summary>
-        /// This is a combined key for display. It is built only when both parts are non-blank, so
-        /// "A1" and "1002" give "A1-1002". If either part is null, empty or whitespace, the result
-        /// is null rather than a half key.
-        /// </summary>
-        public string CoyAndOrder
-        {
-            get
-            {
-                if (!(string.IsNullOrWhiteSpace(CoyId)) && !(string.IsNullOrWhiteSpace(OrderNumber)))
-                {
-                    return CoyId + "-" + OrderNumber;
-                }
-                return null;
-            }
-        }
         public string InvoiceId
         {
             // Reads give null while there is no entity, and the setter below then does nothing.
@@ -124,41 +101,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                     }
 
                     RaisePropertyChanged(() => InvoiceNumber);
-                }
-            }
-        }
-        public DateTime? InvoiceDate
-        {
-            get => Entity?.InvoiceDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.InvoiceDate, value))
-                    {
-                        Entity.InvoiceDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => InvoiceDate);
-                }
-            }
-        }
-        public decimal Amount
-        {
-            // With no entity this reads as 0, so numeric bindings never receive null.
-            get => Entity?.Amount ?? 0;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.Amount, value))
-                    {
-                        Entity.Amount = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Amount);
                 }
             }
         }

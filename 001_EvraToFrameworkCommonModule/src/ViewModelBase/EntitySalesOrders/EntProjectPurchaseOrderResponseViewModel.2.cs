@@ -14,58 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// with the same null and dirty rules as the other row models. It can also load a company's
     /// details on demand into CompanySDocDetail.
     /// </summary>
-    public class EntProjectPurchaseOrderResponseViewModel : BaseEntityWrapper<EntProjectPurchaseOrderResponse>
+    public partial class EntProjectPurchaseOrderResponseViewModel : BaseEntityWrapper<EntProjectPurchaseOrderResponse>
     {
-        /// <summary>
-        /// Filled only by GetCompanyDetailId. Released in Cleanup.
-        /// </summary>
-        private CompanyEntityDetailsViewModel _companySDocDetail;
-        /// <summary>
-        /// Created lazily on first read of GetCompanyDetailCommand and dropped in Cleanup.
-        /// </summary>
-        private RelayCommand<string> _getCompanyDetailCommand;
-
-        /// <summary>
-        /// Entry date without its time part, for day-level filtering. Null when there is no entity
-        /// or no entry date.
-        /// </summary>
-        public DateTime? DateEnteredFilter
-        {
-            get
-            {
-                return this.Entity?.DateEntered is not null && this.Entity.DateEntered != null ? this.Entity.DateEntered.Value.Date : null;
-            }
-        }
-        /// <summary>
-        /// Order date without its time part, for day-level filtering. Null when there is no entity
-        /// or no order date.
-        /// </summary>
-        public DateTime? OrderDateFilter
-        {
-            get
-            {
-                return this.Entity?.OrderDate is not null && this.Entity.OrderDate != null ? this.Entity.OrderDate.Value.Date : null;
-            }
-        }
-
-        /// <summary>
-        /// Key built from CoyId and OrderNo, not CompanyId. "A1" and "42" give "A1-42". Null unless
-        /// both parts are non-blank.
-        /// </summary>
-        public string CoyAndOrder
-        {
-            get
-            {
-                if (!string.IsNullOrWhiteSpace(CoyId) && !string.IsNullOrWhiteSpace(OrderNo))
-                {
-                    return $"{CoyId}-{OrderNo}";
-                }
-                else
-                {
-                    return null;
-                }
-            }
-        }
 
         #region persisted properties
 
@@ -189,47 +139,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
             }
         }
 
-        public DateTime? OrderDate
-        {
-            get
-            {
-                return this.Entity is not null ? this.Entity.OrderDate : default(DateTime?);
-            }
-            set
-            {
-                if (this.Entity is not null)
-                {
-                    // Equality compares ticks, so any time-of-day change marks the row dirty.
-                    if (!Object.Equals(this.Entity.OrderDate, value))
-                    {
-                        this.Entity.OrderDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.OrderDate);
-                }
-            }
-        }
-
-        public DateTime? DateEntered
-        {
-            get
-            {
-                return this.Entity is not null ? this.Entity.DateEntered : default(DateTime?);
-            }
-            set
-            {
-                if (this.Entity is not null)
-                {
-                    if (!Object.Equals(this.Entity.DateEntered, value))
-                    {
-                        this.Entity.DateEntered = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.DateEntered);
-                }
-            }
-        }
-
         public string OrderPriority
         {
             get
@@ -246,32 +155,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.OrderPriority);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Nullable, so null and 0 stay distinct. Setting 0 over null is a change and marks the row
-        /// dirty.
-        /// </summary>
-        public decimal? Amount
-        {
-            get
-            {
-                return this.Entity is not null ? this.Entity.Amount : default(decimal?);
-            }
-            set
-            {
-                if (this.Entity is not null)
-                {
-                    // Object.Equals on boxed decimals compares numerically, so 5.0 over 5.00 is no
-                    // change.
-                    if (!Object.Equals(this.Entity.Amount, value))
-                    {
-                        this.Entity.Amount = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.Amount);
                 }
             }
         }
@@ -543,18 +426,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 Set(() => CompanySDocDetail, ref _companySDocDetail, value);
             }
         }
-        /// <summary>
-        /// The same command instance is returned every time until Cleanup. No CanExecute is given,
-        /// so it can always run.
-        /// </summary>
-        public RelayCommand<string> GetCompanyDetailCommand
-        {
-            get
-            {
-                return _getCompanyDetailCommand
-                    ?? (_getCompanyDetailCommand = new RelayCommand<string>(GetCompanyDetail));
-            }
-        }
         #endregion
 
         public EntProjectPurchaseOrderResponseViewModel(EntProjectPurchaseOrderResponse entity, INavigationContext context) : this(entity, context, true) { }
@@ -585,63 +456,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 // the command.
                 var _ = GetCompanyDetailId(companyId);
             }
-        }
-        /// <summary>
-        /// Loads the company with its paths and replaces CompanySDocDetail with a new view model.
-        /// When nothing comes back, the replacement is empty rather than null.
-        /// </summary>
-        private async Task GetCompanyDetailId(string companyId)
-        {
-            CompanyEntityDetails Company = null;
-            // The busy mark comes before any await, so the UI shows busy for the whole call. It is
-            // paired with RemoveIsBusy in finally.
-            this.AddIsBusy();
-            // The previous current token is released before a new one is made, so this load runs
-            // under its own token.
-            this.ReleaseCurrentCancelationToken();
-            CancellationToken cancelToken = this.CreateCurrentCancelationToken();
-            try
-            {
-                Company = await this.VMService.DataService.ShipsureMaintainerService.GetCompanyWithPaths(companyId, cancelToken);
-            }
-            catch (OperationCanceledException)
-            {
-            }
-            finally
-            {
-                // Runs on success, cancellation and failure alike, so the busy count always drops
-                // back.
-                this.RemoveIsBusy();
-            }
-            // Not found and cancelled both end here with Company null.
-            if (Company is not null)
-            {
-                CompanySDocDetail = new CompanyEntityDetailsViewModel(Company, NavigationContext);
-            }
-            else
-            {
-                // An empty detail model instead of null keeps bindings to CompanySDocDetail
-                // pointing at an object.
-                CompanySDocDetail = new CompanyEntityDetailsViewModel(NavigationContext);
-            }
-        }
-
-        /// <summary>
-        /// Releases the loaded company detail and the command before the base cleans up the row
-        /// itself.
-        /// </summary>
-        public override void Cleanup()
-        {
-            // The field is used directly so that clearing it raises no PropertyChanged during
-            // teardown.
-            if (_companySDocDetail is not null)
-            {
-                _companySDocDetail.Cleanup();
-                _companySDocDetail = null;
-            }
-            // A later read of GetCompanyDetailCommand would create a fresh command.
-            _getCompanyDetailCommand = null;
-            base.Cleanup();
         }
     }
 

@@ -14,15 +14,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// wrapper: write through only when an entity exists, mark dirty only on a real change, and
     /// always raise PropertyChanged. On top of that it adds a signed DisplayAmount.
     /// </summary>
-    public class EntProjectSalesInvoiceResponseViewModel : BaseEntityWrapper<EntProjectSalesInvoiceResponse>
+    public partial class EntProjectSalesInvoiceResponseViewModel : BaseEntityWrapper<EntProjectSalesInvoiceResponse>
     {
-        #region Properties
 
-        /// <summary>
-        /// Drops the time of day so a date filter compares whole days. The result is null when
-        /// there is no entity or no invoice date.
-        /// </summary>
-        public DateTime? InvoiceDateFilter => Entity?.InvoiceDate.HasValue == true && Entity.InvoiceDate.HasValue ? (DateTime?)Entity.InvoiceDate.Value.Date : null;
+        #region Properties
 
         public string SrcCoyId
         {
@@ -123,42 +118,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                     }
 
                     RaisePropertyChanged(() => Currency);
-                }
-            }
-        }
-        public decimal Amount
-        {
-            // With no entity this reads as 0. The sign-flip rule in the attribute-list constructor
-            // then leaves DisplayAmount at 0.
-            get => Entity?.Amount ?? 0;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.Amount, value))
-                    {
-                        Entity.Amount = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Amount);
-                }
-            }
-        }
-        public DateTime? InvoiceDate
-        {
-            get => Entity?.InvoiceDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.InvoiceDate, value))
-                    {
-                        Entity.InvoiceDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => InvoiceDate);
                 }
             }
         }
@@ -375,37 +334,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         /// </summary>
         public EntProjectSalesInvoiceResponseViewModel()
         {
-        }
-        /// <summary>
-        /// Chains to the entity constructor first, so Attribute and Amount below are read from the
-        /// wrapped entity. This is the only place where DisplayAmount is derived.
-        /// </summary>
-        public EntProjectSalesInvoiceResponseViewModel(EntProjectSalesInvoiceResponse entity, INavigationContext context, List<TableAttribute> attributeList)
-            : this(entity, context, true)
-        {
-            // Takes a snapshot of the Attribute value at construction time. Changing Attribute
-            // afterwards does not recompute DisplayAmount.
-            AttributeManager<TemporaryInvoiceHeaderAttribute> attributeOb = new AttributeManager<TemporaryInvoiceHeaderAttribute>(attributeList, Attribute);
-
-            // Without the voucher-assigned attribute, the display amount is the stored amount
-            // unchanged.
-            DisplayAmount = Amount;
-
-            // Once a voucher number is assigned, a positive amount is shown as negative. For
-            // example, 250.00 is displayed as -250.00.
-            if (attributeOb.AttributeExists(TemporaryInvoiceHeaderAttribute.VoucherNumberAssigned))
-            {
-                if (Amount > 0)
-                {
-                    DisplayAmount = Amount * -1;
-                }
-                else
-                {
-                    // Zero and negative amounts are kept as they are, so -40.00 stays -40.00 and
-                    // is never turned positive.
-                    DisplayAmount = Amount;
-                }
-            }
         }
     }
 }

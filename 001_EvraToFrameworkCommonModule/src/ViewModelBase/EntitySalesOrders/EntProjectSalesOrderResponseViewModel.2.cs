@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// Wraps an EntProjectSalesOrderResponse for the screen. Every facade property reads and writes
     /// straight through to Entity, and none keeps its own copy of the value.
     /// </summary>
-    public class EntProjectSalesOrderResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EntProjectSalesOrderResponse>
+    public partial class EntProjectSalesOrderResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EntProjectSalesOrderResponse>
     {
         #region Constructors
 
@@ -51,98 +51,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         public EntProjectSalesOrderResponseViewModel()
         {
         }
+
         #endregion //Constructors
-
         #region Public Properties
-
-        /// <summary>
-        /// Display and filter label built from two record fields and recomputed on each read.
-        /// </summary>
-        public string CustCoyAndOrder
-        {
-            get
-            {
-                // Empty whenever CustCoyId is null, empty or whitespace, even if an order number
-                // exists. CustCoyId "C01" with CustOrderNumber "PO-7" gives "C01 - PO-7". A null
-                // order number gives "C01 - ".
-                return Entity != null && !string.IsNullOrWhiteSpace(Entity.CustCoyId) ? $"{Entity.CustCoyId} - {Entity.CustOrderNumber}" : string.Empty;
-            }
-        }
-
-        /// <summary>
-        /// Each *Filter property drops the time of day, so a filter on a date matches every record
-        /// from that day. For example, 14:30 becomes 00:00 on the same day, and the Kind is kept.
-        /// The result is null when there is no record or no value.
-        /// </summary>
-        public DateTime? QuoteCreatedOnFilter 
-        {
-            get
-            {
-                return Entity == null || Entity.QuoteCreatedOn == null ? null as DateTime? : Entity.QuoteCreatedOn.Value.Date;
-            }
-        }
-
-        public DateTime? ReqDeliveryDateFilter
-        {
-            get
-            {
-                return Entity == null || Entity.ReqDeliveryDate == null ? null as DateTime? : Entity.ReqDeliveryDate.Value.Date;
-            }
-        }
-
-        public DateTime? ReqShipDateFilter
-        {
-            get
-            {
-                return Entity == null || Entity.ReqShipDate == null ? null as DateTime? : Entity.ReqShipDate.Value.Date;
-            }
-        }
-
-        public DateTime? ExpiryDateFilter
-        {
-            get
-            {
-                return Entity == null || Entity.ExpiryDate == null ? null as DateTime? : Entity.ExpiryDate.Value.Date;
-            }
-        }
-
-        public DateTime? OrderDateFilter
-        {
-            get
-            {
-                return Entity == null || Entity.OrderDate == null ? null as DateTime? : Entity.OrderDate.Value.Date;
-            }
-        }
         #endregion //Public Properties
-
         #region Facade Properties
-
-        /// <summary>
-        /// Setter pattern shared by every facade property. While Entity is null, a write is ignored
-        /// and no notification is raised. The record is marked dirty only when the value really
-        /// differs. The notification is raised even for an equal value, so bindings re-read what is
-        /// stored.
-        /// </summary>
-        public DateTime? OrderDate
-        {
-            get { return (Entity == null ? (DateTime?)null : Entity.OrderDate); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // object.Equals compares the boxed values. For DateTime only the ticks count,
-                    // so the same clock time with a different Kind counts as unchanged and is not
-                    // stored.
-                    if (!object.Equals(Entity.OrderDate, value))
-                    {
-                        Entity.OrderDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    // Raises OrderDate only. OrderDateFilter gets no notification from here.
-                    RaisePropertyChanged(() => OrderDate);
-                }
-            }
-        }
 
         public string CustCmpName
         {
@@ -334,46 +247,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
             }
         }
 
-        /// <summary>
-        /// Amounts are nullable. Clearing one to null is a real change and marks the record dirty.
-        /// </summary>
-        public decimal? TotalAmount
-        {
-            get { return (Entity == null ? (decimal?)null : Entity.TotalAmount); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Decimal equality compares the numeric value, not the scale. Writing 1.00
-                    // over a stored 1.0 counts as no change, so the stored value keeps its old
-                    // scale and the record stays clean.
-                    if (!object.Equals(Entity.TotalAmount, value))
-                    {
-                        Entity.TotalAmount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TotalAmount);
-                }
-            }
-        }
-
-        public decimal? BaseAmount
-        {
-            get { return (Entity == null ? (decimal?)null : Entity.BaseAmount); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.BaseAmount, value))
-                    {
-                        Entity.BaseAmount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => BaseAmount);
-                }
-            }
-        }
-
         public string ProjectId
         {
             get { return (Entity == null ? (string)null : Entity.ProjectId); }
@@ -496,77 +369,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => CustOrderNumber);
-                }
-            }
-        }
-
-        /// <summary>
-        /// The full value, time included, is stored. Only ReqDeliveryDateFilter drops the time.
-        /// </summary>
-        public DateTime? ReqDeliveryDate
-        {
-            get { return (Entity == null ? (DateTime?)null : Entity.ReqDeliveryDate); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ReqDeliveryDate, value))
-                    {
-                        Entity.ReqDeliveryDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ReqDeliveryDate);
-                }
-            }
-        }
-
-        public DateTime? ReqShipDate
-        {
-            get { return (Entity == null ? (DateTime?)null : Entity.ReqShipDate); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ReqShipDate, value))
-                    {
-                        Entity.ReqShipDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ReqShipDate);
-                }
-            }
-        }
-
-        public DateTime? ExpiryDate
-        {
-            get { return (Entity == null ? (DateTime?)null : Entity.ExpiryDate); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ExpiryDate, value))
-                    {
-                        Entity.ExpiryDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ExpiryDate);
-                }
-            }
-        }
-
-        public DateTime? QuoteCreatedOn
-        {
-            get { return (Entity == null ? (DateTime?)null : Entity.QuoteCreatedOn); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.QuoteCreatedOn, value))
-                    {
-                        Entity.QuoteCreatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => QuoteCreatedOn);
                 }
             }
         }

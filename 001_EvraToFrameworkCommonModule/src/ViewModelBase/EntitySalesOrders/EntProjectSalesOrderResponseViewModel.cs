@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// Wraps a sales order row. Each editable value sets dirty only on a real change, and each date
     /// has a date-only twin used for filtering.
     /// </summary>
-    public class EntProjectSalesOrderResponseViewModel : BaseEntityWrapper<EntProjectSalesOrderResponse>
+    public partial class EntProjectSalesOrderResponseViewModel : BaseEntityWrapper<EntProjectSalesOrderResponse>
     {
         #region Class Variables
         /// <summary>

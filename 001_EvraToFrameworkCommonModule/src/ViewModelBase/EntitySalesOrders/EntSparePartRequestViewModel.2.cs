@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// to Entity, writes are ignored while Entity is null, and the record is marked dirty only on a
     /// real change.
     /// </summary>
-    public class EntSparePartRequestViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EntSparePartRequest>
+    public partial class EntSparePartRequestViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EntSparePartRequest>
     {
         #region Constructors
 
@@ -123,27 +123,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => MakerReference);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Null when there is no record. Writing the same count again compares equal, so the record
-        /// stays clean while the notification still fires.
-        /// </summary>
-        public int? TotalRecords
-        {
-            get { return (Entity == null ? (int?)null : Entity.TotalRecords); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.TotalRecords, value))
-                    {
-                        Entity.TotalRecords = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TotalRecords);
                 }
             }
         }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// <summary>
     /// Exposes only the record count of a spare part request for binding.
     /// </summary>
-    public class EntSparePartRequestViewModel : BaseEntityWrapper<EntSparePartRequest>
+    public partial class EntSparePartRequestViewModel : BaseEntityWrapper<EntSparePartRequest>
     {
         #region Class Variables
         /// <summary>

@@ -13,11 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// changes, but raises PropertyChanged on every assignment, so bindings refresh even when the
     /// same value is written back.
     /// </summary>
-    public class EntSparePartResponseDetailViewModel : BaseEntityWrapper<EntSparePartResponse>, IDragData
+    public partial class EntSparePartResponseDetailViewModel : BaseEntityWrapper<EntSparePartResponse>, IDragData
     {
-        private bool _validateAccId;
-        private GeneralLedgerVoucherAccount _accountEntity;
-        private string _coyId;
         /// <summary>
         /// Equals(object, object) is used so null-to-null is treated as no change and does not mark
         /// the line dirty.
@@ -124,27 +121,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
             }
         }
 
-        /// <summary>
-        /// For the nullable numeric fields, Equals compares boxed values, so null against null, or
-        /// 5 against 5, counts as unchanged.
-        /// </summary>
-        public int? RemainingOnBoard
-        {
-            get { return Entity?.RemainingOnBoard; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RemainingOnBoard, value))
-                    {
-                        Entity.RemainingOnBoard = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RemainingOnBoard);
-                }
-            }
-        }
-
         public string OrderLineId
         {
             get { return Entity != null ? Entity.OrderLineId : null; }
@@ -158,88 +134,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => OrderLineId);
-                }
-            }
-        }
-
-        public int? OrderLineNumber
-        {
-            get { return Entity?.OrderLineNumber; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.OrderLineNumber, value))
-                    {
-                        Entity.OrderLineNumber = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OrderLineNumber);
-                }
-            }
-        }
-
-        public int? QuantityEnquired
-        {
-            get { return Entity?.QuantityEnquired; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.QuantityEnquired, value))
-                    {
-                        Entity.QuantityEnquired = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => QuantityEnquired);
-                }
-            }
-        }
-        public decimal? UnitPrice
-        {
-            get { return Entity?.UnitPrice; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.UnitPrice, value))
-                    {
-                        Entity.UnitPrice = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => UnitPrice);
-                }
-            }
-        }
-        public decimal? DiscountPercent
-        {
-            get { return Entity?.DiscountPercent; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DiscountPercent, value))
-                    {
-                        Entity.DiscountPercent = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DiscountPercent);
-                }
-            }
-        }
-        public decimal? TotalCost
-        {
-            get { return Entity?.TotalCost; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.TotalCost, value))
-                    {
-                        Entity.TotalCost = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TotalCost);
                 }
             }
         }
@@ -293,68 +187,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 }
             }
         }
-        public decimal? LastPurchaseCost
-        {
-            get { return Entity?.LastPurchaseCost; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.LastPurchaseCost, value))
-                    {
-                        Entity.LastPurchaseCost = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LastPurchaseCost);
-                }
-            }
-        }
-
-        public decimal? LastSalesCost
-        {
-            get { return Entity?.LastSalesCost; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.LastSalesCost, value))
-                    {
-                        Entity.LastSalesCost = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LastSalesCost);
-                }
-            }
-        }
         /// <summary>
         /// Title shown while the line is dragged. It is the inventory name, or null when no entity
         /// is wrapped.
         /// </summary>
         public string DragTitle { get { return Entity != null ? Entity.EntityInventoryName : null; } }
         public bool ValidateAccId { get { return _validateAccId; } set { Set(() => ValidateAccId, ref _validateAccId, value); } }
-        /// <summary>
-        /// Computed on every read and never null. A missing unit price or quantity gives 0, and a
-        /// missing discount means no discount. Example: price 50, discount 10, quantity 4 gives (50
-        /// - 50 * 10 / 100) * 4 = 45 * 4 = 180.
-        /// </summary>
-        public decimal? NetAmount => (UnitPrice.GetValueOrDefault() - UnitPrice.GetValueOrDefault() * DiscountPercent.GetValueOrDefault() / 100) * QuantityEnquired.GetValueOrDefault();
-        public int? AllocatedQuantity
-        {
-            // Unlike the other getters, this returns 0 rather than null when no entity is wrapped.
-            get { return Entity != null ? Entity.AllocatedQuantity : 0; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.AllocatedQuantity, value))
-                    {
-                        Entity.AllocatedQuantity = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => AllocatedQuantity);
-                }
-            }
-        }
         public string Text
         {
             get { return Entity != null ? Entity.Text : null; }
@@ -412,49 +250,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         public EntSparePartResponseDetailViewModel()
         {
             
-        }
-        
-        /// <summary>
-        /// Clears AuxiliaryDetail before setting the account, so details from the previously chosen
-        /// account are not kept with the new one. A null selection clears AccId.
-        /// </summary>
-        private async void AccountingCompanySelectionChanged(ChartAccountDetailResponseViewModel obj)
-        {
-            AuxiliaryDetail = new AuxiliaryDetail();
-            if (obj != null)
-            {
-                AccId = obj.AccountId;
-            }
-            else
-            {
-                AccId = null;
-            }
-        }
-        
-        /// <summary>
-        /// Each rule returns an error message, or null when the value is valid.
-        /// </summary>
-        private void AddValidationRules()
-        {
-            ValidationRules.Add(ObservableObject.GetPropertyName(() => QuantityEnquired), () =>
-            {
-                // The null test has to come first. A lifted comparison such as null <= 0 is false
-                // in C#, so a blank quantity would otherwise pass as valid.
-                if (QuantityEnquired == null)
-                {
-                    return "Quantity cannot be blank.";
-
-                }
-                if (QuantityEnquired <= 0)
-                {
-                    return "Quantity should be greater than 0.";
-
-                }
-                return null;
-            });
-          
-            // Whitespace-only text counts as blank.
-            AddPropertyValidation(() => Text, () => string.IsNullOrWhiteSpace(Text) ? "Text cannot be blank" : null);
         }
         
         /// <summary>

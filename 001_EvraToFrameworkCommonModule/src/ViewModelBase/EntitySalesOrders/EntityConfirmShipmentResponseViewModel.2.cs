@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// follow the shared rule. A real StatusId change also starts a lookup of that status's name
     /// and description.
     /// </summary>
-    public class EntityConfirmShipmentResponseViewModel : BaseEntityWrapper<ConfirmShipmentDetailRequest>
+    public partial class EntityConfirmShipmentResponseViewModel : BaseEntityWrapper<ConfirmShipmentDetailRequest>
     {
 
         #region Public properties 
@@ -163,19 +163,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 }
             }
         }
+
         #endregion
         #region Private property
-        /// <summary>
-        /// These fields are display-only. They are kept on the view model, not written to the
-        /// entity and not dirty-tracked.
-        /// </summary>
-        private string _orderName;
-        private DateTime? _quoteCreatedDate;
-        private DateTime? _orderDate;
-        private string _coyName;
-        private string _statusName;
-        private string _statusDescription;
-        private string _currencyId;
         #endregion 
         #region Public property
         public string OrderName
@@ -219,27 +209,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
             get { return _currencyId; }
             set { Set(() => CurrencyId, ref _currencyId, value); }
         }
-
-        /// <summary>
-        /// This reads Entity without a null check, so it needs an entity. Only PartiallyDelivered
-        /// maps to Warning. Any other status, including null, gives Default. Nothing in this class
-        /// raises notification for this property.
-        /// </summary>
-        public KPI SalesOrderLineStatus
-        {
-            get
-            {
-                if (Entity.StatusId == EnumsHelper.GetKeyValue<EntitySalesOrderStatus>(EntitySalesOrderStatus.PartiallyDelivered))
-                {
-                    return KPI.Warning;
-                }
-                else
-                {
-                    return KPI.Default;
-                }
-            }
-
-        }
         #endregion
         #region Constructors
         /// <summary>
@@ -270,61 +239,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         }
 
         public EntityConfirmShipmentResponseViewModel() { }
+
         #endregion
         #region on status change
-        /// <summary>
-        /// This is async void so a property setter can start it. Its caller cannot await it.
-        /// </summary>
-        private async void OnStatusIdChanged()
-        {
-            List<PurchasingAttributeLookupCodeDetail> _purchAttributeLookupDetails = null;
-            // This is paired with RemoveIsBusy in finally, so the busy flag clears on every way
-            // out of the call.
-            AddIsBusy();
-            // The previous token is released before a new one is created, so each lookup runs with
-            // the token of the latest status change.
-            ReleaseCurrentCancelationToken();
-            CancellationToken token = CreateCurrentCancelationToken();
-            // Only cancellation is caught. On cancellation the list stays null and the status text
-            // is left as it was. Any other exception still clears the busy flag, then escapes this
-            // async void method.
-            try
-            {
-                {
-                    // This asks only for the SO lookup codes. The status id is matched against
-                    // them after the call returns.
-                    _purchAttributeLookupDetails = await VMService.DataService.PurchasingDataserviceAPI.GetPurchAttributeByLookupCode(new GetPurchAttributeByLookupCodeRequest()
-                    {
-                        LookupCodeList = new List<PurchAttributeLookupCode>() {
-                             PurchAttributeLookupCode.SO
-                        }
-                    }, token);
-                }
-            }
-            catch (OperationCanceledException)
-            {
-            }
-            finally
-            {
-                RemoveIsBusy();
-            }
-            // If there is no result, or the call was cancelled, StatusName and StatusDescription
-            // keep the previous status's values.
-            if (_purchAttributeLookupDetails != null && _purchAttributeLookupDetails.Any())
-            {
-                foreach (var item in _purchAttributeLookupDetails)
-                {
-                    // Entity.StatusId is read after the await, so this is the current id. It may
-                    // differ from the one that started this call if StatusId changed meanwhile.
-                    // The loop never breaks, so if several items share a PatId the last one wins.
-                    if (Entity.StatusId == item.PatId)
-                    {
-                        StatusName = item.PatName;
-                        StatusDescription = item.PatDescription;
-                    }
-                }
-            }
-        }
         #endregion
         public override void Cleanup()
         {

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 	/// entity. With no entity, getters return null and setters do nothing, not even a change
 	/// notification.
 	/// </summary>
-	public class EntityProjectAuditEventLogDetailViewModel : BaseEntityWrapper<EntityProjectAuditEventLogDetail>
+	public partial class EntityProjectAuditEventLogDetailViewModel : BaseEntityWrapper<EntityProjectAuditEventLogDetail>
 	{
 		public System.String Action
 		{
@@ -130,56 +130,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => OldValue);
-				}
-			}
-		}
-		
-		public System.Nullable<System.DateTime> LogDateLocal
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.LogDateLocal;
-				}
-				return default(System.Nullable<System.DateTime>);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					// object.Equals on DateTime compares ticks only. A value that differs only in
-					// Kind counts as equal, so it is not stored and the old Kind stays.
-					if(!object.Equals(Entity.LogDateLocal, value))
-					{
-						Entity.LogDateLocal = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => LogDateLocal);
-				}
-			}
-		}
-		
-		public System.Nullable<System.DateTime> LogDateUTC
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.LogDateUTC;
-				}
-				return default(System.Nullable<System.DateTime>);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					if(!object.Equals(Entity.LogDateUTC, value))
-					{
-						Entity.LogDateUTC = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => LogDateUTC);
 				}
 			}
 		}

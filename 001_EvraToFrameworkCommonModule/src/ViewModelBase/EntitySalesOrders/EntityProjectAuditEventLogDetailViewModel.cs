@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// Audit event log row with a local and a UTC timestamp, each changed separately and each
     /// marking the wrapper dirty.
     /// </summary>
-    public class EntityProjectAuditEventLogDetailViewModel : BaseEntityWrapper<EntityProjectAuditEventLogDetail>
+    public partial class EntityProjectAuditEventLogDetailViewModel : BaseEntityWrapper<EntityProjectAuditEventLogDetail>
     {
         #region Properties
         public DateTime? LogDateLocal

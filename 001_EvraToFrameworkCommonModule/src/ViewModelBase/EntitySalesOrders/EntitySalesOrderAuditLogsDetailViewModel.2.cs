@@ -9,58 +9,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 	/// Wraps a sales order audit log entry. Unlike the project audit entry, LogDateLocal here is a
 	/// plain DateTime, so with no entity it reads as DateTime.MinValue rather than null.
 	/// </summary>
-	public class EntitySalesOrderAuditLogsDetailViewModel : BaseEntityWrapper<EntitySalesOrderAuditLogsDetail>
+	public partial class EntitySalesOrderAuditLogsDetailViewModel : BaseEntityWrapper<EntitySalesOrderAuditLogsDetail>
 	{
-		public System.DateTime LogDateLocal
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.LogDateLocal;
-				}
-				return default(System.DateTime);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					// DateTime equality compares ticks only. A value differing only in Kind is
-					// treated as unchanged and is not stored.
-					if(!object.Equals(Entity.LogDateLocal, value))
-					{
-						Entity.LogDateLocal = value;
-						AddConditionalIsDirty();
-					}
-					// Raised for equal values too. It is skipped only when no entity is wrapped.
-					RaisePropertyChanged(() => LogDateLocal);
-				}
-			}
-		}
-		
-		public System.Nullable<System.DateTime> LogDateUTC
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.LogDateUTC;
-				}
-				return default(System.Nullable<System.DateTime>);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					if(!object.Equals(Entity.LogDateUTC, value))
-					{
-						Entity.LogDateUTC = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => LogDateUTC);
-				}
-			}
-		}
 		
 		public System.String Event
 		{

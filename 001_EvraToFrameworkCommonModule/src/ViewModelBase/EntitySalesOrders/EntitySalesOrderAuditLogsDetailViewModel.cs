@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// Audit log row. LogDateLocal is not nullable, so with no entity it reads as
     /// DateTime.MinValue, while LogDateUTC reads as null.
     /// </summary>
-    public class EntitySalesOrderAuditLogsDetailViewModel : BaseEntityWrapper<EntitySalesOrderAuditLogsDetail>
+    public partial class EntitySalesOrderAuditLogsDetailViewModel : BaseEntityWrapper<EntitySalesOrderAuditLogsDetail>
     {
         #region Properties
         public DateTime LogDateLocal

@@ -16,9 +16,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// Wraps an EntitySalesOrderPreview. Every property reads and writes straight through to
     /// Entity, so the entity always holds the current values.
     /// </summary>
-    public class EntitySalesOrdersPreviewViewModel : BaseEntityWrapper<EntitySalesOrderPreview>
+    public partial class EntitySalesOrdersPreviewViewModel : BaseEntityWrapper<EntitySalesOrderPreview>
     {
-        private SpecialisedObservableCollection<MenuItem> _actions;
         /// <summary>
         /// Setters here share one rule. With no Entity the value is dropped and no change is
         /// raised. An equal value is not written and does not mark the wrapper dirty, but the
@@ -228,23 +227,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 }
             }
         }
-        public DateTime? CreatedDate
-        {
-            get => Entity?.CreatedDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.CreatedDate, value))
-                    {
-                        Entity.CreatedDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => CreatedDate);
-                }
-            }
-        }
 
         public string CmpIdCustomer
         {
@@ -316,65 +298,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 }
             }
         }
-        public DateTime? OrderDate
-        {
-            get => Entity?.OrderDate;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.OrderDate, value))
-                    {
-                        Entity.OrderDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => OrderDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Actions
-        /// Gets or sets the Actions property. 
-        /// </summary>
-        public SpecialisedObservableCollection<MenuItem> Actions
-        {
-            // Created on first read, so callers never get null. After Cleanup the next read starts
-            // a fresh empty collection.
-            get => _actions ?? (_actions = new SpecialisedObservableCollection<MenuItem>());
-            set => Set(() => Actions, ref _actions, value);
-        }
-        /// <summary>
-        /// Fills the stage and status texts from the lookup codes after the entity is wrapped. The
-        /// values go into Entity directly and skip the setters, so they neither mark the wrapper
-        /// dirty nor raise change notifications.
-        /// </summary>
-        public EntitySalesOrdersPreviewViewModel(EntitySalesOrderPreview entity, INavigationContext context, List<PurchasingAttributeLookupCodeDetail> purchAttributeLookupDetails)
-            : this(entity, context, true)
-        {
-            // A null or empty list leaves the stage and status texts as the entity brought them.
-            if (purchAttributeLookupDetails != null && purchAttributeLookupDetails.Any())
-            {
-                // Each entry is checked against both ids, so one entry can fill both stage and
-                // status. When several entries share a PatId, the last one in the list wins.
-                foreach (PurchasingAttributeLookupCodeDetail purchaseAttributeDetail in purchAttributeLookupDetails)
-                {
-                    // String == is an ordinal, case-sensitive match, so ids differing only in case
-                    // do not match.
-                    if (Entity.StageId == purchaseAttributeDetail.PatId)
-                    {
-                        Entity.StageShortCode = purchaseAttributeDetail.PatName;
-                        Entity.StageDescription = purchaseAttributeDetail.PatDescription;
-                    }
-                    if (Entity.StatusId == purchaseAttributeDetail.PatId)
-                    {
-                        Entity.StatusName = purchaseAttributeDetail.PatName;
-                        Entity.StatusDescription = purchaseAttributeDetail.PatDescription;
-                    }
-                }
-            }
-        }
 
         public EntitySalesOrdersPreviewViewModel(EntitySalesOrderPreview entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty) { }
@@ -393,55 +316,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         public EntitySalesOrdersPreviewViewModel()
         {
 
-        }
-
-        /// <summary>
-        /// Maps StatusId to an indicator. The groups are checked in order and the first match wins:
-        /// Rejected or PartiallyDelivered gives sos_5, Approved, Sent or Won gives sos_1, Draft or
-        /// AwaitingApproval gives sos_4, and Closed gives sos_8.
-        /// </summary>
-        public KPI SalesOrderStatus
-        {
-            get
-            {
-                if (StatusId == (EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Rejected)) || Entity.StatusId == (EnumsHelper.GetKeyValue
-                       (EntitySalesOrderStatus.PartiallyDelivered)))
-                {
-                    return KPI.sos_5;
-                }
-                else if (StatusId == (EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Approved)) || StatusId == (EnumsHelper.GetKeyValue
-                       (EntitySalesOrderStatus.Sent)) || StatusId == (EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Won)))
-                {
-                    return KPI.sos_1;
-                }
-                else if (StatusId == (EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Draft)) || StatusId == (EnumsHelper.GetKeyValue
-                       (EntitySalesOrderStatus.AwaitingApproval)))
-                {
-                    return KPI.sos_4;
-                }
-                else if (StatusId == (EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Closed)))
-                {
-                    return KPI.sos_8;
-                }
-
-                // Any status not listed above shows the same indicator as Approved.
-                return KPI.sos_1;
-            }
-        }
-
-        /// <summary>
-        /// Releases the actions collection before the base cleanup. Nulling the field makes a later
-        /// read of Actions build a new collection instead of reusing the cleaned one.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_actions != null)
-            {
-                _actions.Cleanup();
-                _actions = null;
-            }
-
-            base.Cleanup();
         }
 
     }

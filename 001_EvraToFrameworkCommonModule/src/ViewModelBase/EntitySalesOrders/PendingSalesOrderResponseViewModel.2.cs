@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// Wraps one pending sales order for display. The setters write through to the entity only
     /// while one is present, and the order can be opened through ViewOrderCommand.
     /// </summary>
-    public class PendingSalesOrderResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<PendingSalesOrderResponse>
+    public partial class PendingSalesOrderResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<PendingSalesOrderResponse>
     {
 
         public string CoyId
@@ -144,53 +144,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 }
             }
         }
-
-        public DateTime? ExpectedDate
-        {
-            get { return Entity == null ? null : Entity.ExpectedDate; }
-            set
-            {
-                // This avoids the error that would occur if trying to set Entity.Property while Entity = null.
-                // It also avoids IsDirty from being marked true if trying to set Entity.Property while Entity = null.
-                if (Entity != null)
-                {
-                    // Two null dates compare equal, so clearing an already empty date does not
-                    // mark the wrapper dirty.
-                    if (!Equals(Entity.ExpectedDate, value))
-                    {
-                        Entity.ExpectedDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => ExpectedDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Recomputed on every read. Nothing in this class raises a change notice for it, so a
-        /// binding only refreshes when it re-reads the value.
-        /// </summary>
-        public KPI SalesOrderStatus
-        {
-            get
-            {
-                // Checks run in this order and the first match wins. A null StatusId (no entity)
-                // or any status not listed here falls through to Green, the same as Approved, Sent
-                // or Won. The match is an exact, case-sensitive string comparison against each
-                // status key.
-                if (this.StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.PartiallyDelivered)) { return KPI.Blue; }
-                if (this.StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Approved)
-                    || this.StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Sent)
-                    || this.StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Won)) { return KPI.Green; }
-                if (this.StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Draft)
-                    || this.StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.AwaitingApproval)) { return KPI.Gray; }
-                if (this.StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Closed)) { return KPI.Black; }
-                // Unlisted statuses deliberately share the Green result, so adding a new status
-                // needs a branch above this line to get its own colour.
-                return KPI.Green;
-            }
-        }
         
         public string SloId
         {
@@ -211,8 +164,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 }
             }
         }
-
-        private bool _hasSalesRights;
         public bool HasSalesRights
         {
             get { return _hasSalesRights; }
@@ -226,13 +177,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                     this._viewOrderCommand.RaiseCanExecuteChanged();
                 }
             }
-        }
-
-        private RelayCommand _viewOrderCommand;
-        public RelayCommand ViewOrderCommand
-        {
-            // Built lazily on first read. After Cleanup the next read builds a fresh instance.
-            get { return _viewOrderCommand ?? (_viewOrderCommand = new RelayCommand(ViewOrder)); }
         }
 
 
@@ -280,23 +224,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         {
         }
 
-
         #endregion Constructors
-
         #region Private Method
-
-
-        private void ViewOrder()
-        {
-            // A new dictionary is built on each call, so Add never meets a duplicate key.
-            Dictionary<string, object> additionalKeyValues = new Dictionary<string, object>();
-            // The company id goes under the key "AccountingCompanyId", not "CoyId". Both values
-            // are null when there is no entity.
-            additionalKeyValues.Add("AccountingCompanyId", CoyId);
-            additionalKeyValues.Add("OrderNumber", OrderNumber);
-
-            VMService.ModuleNavigationService.SalesInvoicing.EntitySalesOrderNavItemView(additionalKeyValues);
-        }
 
 
         #endregion Private Method

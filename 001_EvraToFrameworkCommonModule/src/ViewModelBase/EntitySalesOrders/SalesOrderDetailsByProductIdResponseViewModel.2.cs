@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// it does nothing while Entity is null, marks the wrapper dirty only on a real change, and
     /// always raises PropertyChanged.
     /// </summary>
-    public class SalesOrderDetailsByProductIdResponseViewModel : BaseEntityWrapper<SalesOrderDetailsByProductIdResponse>
+    public partial class SalesOrderDetailsByProductIdResponseViewModel : BaseEntityWrapper<SalesOrderDetailsByProductIdResponse>
     {
         /// <summary>
         /// Equals(object, object) treats null-to-null as no change, so reassigning an empty value
@@ -205,27 +205,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
             }
         }
 
-        /// <summary>
-        /// Equals compares the boxed decimals. A value equal to the current one leaves the dirty
-        /// state as it is.
-        /// </summary>
-        public decimal? TotalAmount
-        {
-            get { return Entity?.TotalAmount; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.TotalAmount, value))
-                    {
-                        Entity.TotalAmount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TotalAmount);
-                }
-            }
-        }
-
         public string CurrId
         {
             get { return Entity != null ? Entity.CurrId : null; }
@@ -277,40 +256,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         {
 
         }
+
         #endregion
-        
-        /// <summary>
-        /// Traffic-light state for the order, worked out from StatusId on every read. The checks
-        /// run in order and the first match wins: Rejected and PartiallyDelivered give Failed;
-        /// Approved, Sent and Won give Success; Draft and AwaitingApproval give Warning; Closed
-        /// gives Closed.
-        /// </summary>
-        public KPI SalesOrderStatus
-        {
-            get
-            {
-                // String == is an ordinal, case-sensitive match. StatusId must equal the key that
-                // EnumsHelper.GetKeyValue returns exactly, including case.
-                if (StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Rejected) || StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.PartiallyDelivered))
-                {
-                    return KPI.Failed;
-                }
-                if (StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Approved) || StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Sent) || StatusId ==  EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Won))
-                {
-                    return KPI.Success;
-                }
-                if (StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Draft) || StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.AwaitingApproval))
-                {
-                    return KPI.Warning;
-                }
-                if (StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Closed))
-                {
-                    return KPI.Closed;
-                }
-                // Any other value, including a null StatusId or an unrecognised status, is shown
-                // as Success rather than Warning.
-                return KPI.Success;
-            }
-        }
     }
 }

@@ -5,10 +5,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// model dirty only when the value really changes. With no Entity, getters return null and
     /// setters do nothing.
     /// </summary>
-    public class SalesOrderGeneralDetailViewModel : ViewModel.BaseEntityWrapper<Model.SalesOrder.SalesOrderGeneralDetail>
+    public partial class SalesOrderGeneralDetailViewModel : ViewModel.BaseEntityWrapper<Model.SalesOrder.SalesOrderGeneralDetail>
     {
-        private string _projectDesc;
-        private bool _isNotesPresent;
 
         #region PROPERTIES
 
@@ -122,27 +120,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         {
             get { return _isNotesPresent; }
             set { Set(() => IsNotesPresent, ref _isNotesPresent, value); }
-        }
-        /// <summary>
-        /// The amount is nullable, so null can mean either no Entity or no amount on the entity.
-        /// </summary>
-        public decimal? TotalAmount
-        {
-            get { return Entity?.TotalAmount; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.TotalAmount, value))
-                    {
-                        Entity.TotalAmount = value;
-                        AddConditionalIsDirty();
-                    }
-
-
-                    RaisePropertyChanged(() => TotalAmount);
-                }
-            }
         }
         #endregion
 

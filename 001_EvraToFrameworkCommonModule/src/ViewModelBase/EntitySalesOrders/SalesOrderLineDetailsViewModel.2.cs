@@ -22,23 +22,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// validates quantity and unit price, derives the net amount and a KPI level, and loads
     /// spare-part details on demand.
     /// </summary>
-    public class SalesOrderLineDetailsViewModel : BaseEntityWrapper<SalesOrderLineDetails>
+    public partial class SalesOrderLineDetailsViewModel : BaseEntityWrapper<SalesOrderLineDetails>
     {
+
         #region Private Fields
-        private List<PurchasingAttributeLookupCodeDetail> _orderLineStatusList;
-        private string _orderLineStatusName;
-        private string _orderLineStatusDescription;
-        private string _productName;
-        private string _productCategory;
-        private string _referenceNumber;
-        private string _unitId;
-        private string _chhId;
-        private GeneralLedgerVoucherAccount _accountEntity;
-        private bool _isAuxCountUpdateOnAccountChange;
-        private EntitySparePartDetailViewModel _entityPartDetails;
-        private int _auxReadCount;
-        private int? _remainingOnBoard;
-        private RelayCommand<string> _getSparePartDetailCommand;
         #endregion Private Fields
 
         #region Public Properties
@@ -128,57 +115,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => EppId);
-                }
-            }
-        }
-
-        public int? SorQuantity
-        {
-            get { return Entity?.SorQuantity; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.SorQuantity, value))
-                    {
-                        Entity.SorQuantity = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SorQuantity);
-                }
-            }
-        }
-
-        public decimal? SorUnitPrice
-        {
-            get { return Entity?.SorUnitPrice; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.SorUnitPrice, value))
-                    {
-                        Entity.SorUnitPrice = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SorUnitPrice);
-                }
-            }
-        }
-
-        public decimal? SorDiscount
-        {
-            get { return Entity?.SorDiscount; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.SorDiscount, value))
-                    {
-                        Entity.SorDiscount = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SorDiscount);
                 }
             }
         }
@@ -387,23 +323,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
             }
         }
 
-        public int? SorLineNo
-        {
-            get { return Entity?.SorLineNo; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.SorLineNo, value))
-                    {
-                        Entity.SorLineNo = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SorLineNo);
-                }
-            }
-        }
-
         public string SorText
         {
             get { return Entity?.SorText; }
@@ -434,74 +353,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => SorStatus);
-                }
-            }
-        }
-
-        public DateTime? SorDeliveryDate
-        {
-            get { return Entity?.SorDeliveryDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.SorDeliveryDate, value))
-                    {
-                        Entity.SorDeliveryDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SorDeliveryDate);
-                }
-            }
-        }
-
-        public int? RequestedQty
-        {
-            get { return Entity?.RequestedQty; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RequestedQty, value))
-                    {
-                        Entity.RequestedQty = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RequestedQty);
-                }
-            }
-        }
-
-        public int? OrderedQty
-        {
-            get { return Entity?.OrderedQty; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.OrderedQty, value))
-                    {
-                        Entity.OrderedQty = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OrderedQty);
-                }
-            }
-        }
-
-        public int? ReceivedQty
-        {
-            get { return Entity?.ReceivedQty; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ReceivedQty, value))
-                    {
-                        Entity.ReceivedQty = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ReceivedQty);
                 }
             }
         }
@@ -569,17 +420,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 Set(() => UnitId, ref _unitId, value);
             }
         }
-        /// <summary>
-        /// Read-only and worked out on each read. It has no setter and no backing field.
-        /// </summary>
-        public decimal? NetAmount
-        {
-            // Discount is a percentage taken off the unit price before multiplying by quantity,
-            // and any null counts as 0. Example: price 10, discount 15, quantity 4 gives (10 -
-            // 1.5) * 4 = 34. A null quantity or price gives 0, and a null discount gives the full
-            // price.
-            get { return ((SorUnitPrice ?? 0) - (SorUnitPrice ?? 0) * (SorDiscount ?? 0) / 100) * (SorQuantity ?? 0); }
-        }
 
         public GeneralLedgerVoucherAccount AccountEntity
         {
@@ -616,26 +456,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 Set(() => RemainingOnBoard, ref _remainingOnBoard, value);
             }
         }
-
-        public KPI SalesOrderLineStatus
-        {
-            get
-            {
-                // Compares the stored status key with the key strings of the two enum members.
-                // Invoiced and PartiallyDelivered show a warning; every other status, including
-                // null, shows success. This getter reads Entity directly, so it needs an entity.
-                if (Entity.SorStatus == EnumsHelper.GetKeyValue(EntitySalesOrderLineStatus.Invoiced) || Entity.SorStatus == EnumsHelper.GetKeyValue(EntitySalesOrderLineStatus.PartiallyDelivered))
-                {
-                    return KPI.Warning;
-                }
-                return KPI.Success;
-            }
-        }
-
-        /// <summary>
-        /// Created on first access and cached in the field until Cleanup clears it.
-        /// </summary>
-        public RelayCommand<string> GetSparePartDetailCommand => _getSparePartDetailCommand ?? (_getSparePartDetailCommand = new RelayCommand<string>(GetSparePartDetail));
 
         #endregion
 
@@ -691,57 +511,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         {
         }
 
-        /// <summary>
-        /// Looks up the entity's status key among the lookup codes by PatId. A null list or no
-        /// matching code leaves the name and description as they were.
-        /// </summary>
-        private void SetOrderLineStatus()
-        {
-            if (OrderLineStatusList != null)
-            {
-                var status = OrderLineStatusList.FirstOrDefault(x => x.PatId == Entity.SorStatus);
-                if (status != null)
-                {
-                    OrderLineStatusName = status.PatName;
-                    OrderLineStatusDescription = status.PatDescription;
-                }
-            }
-        }
-
-        private void OnInitialised()
-        {
-            // Null reports the blank message, and zero or a negative number reports the
-            // greater-than message. Only a positive quantity passes.
-            AddPropertyValidation(() => SorQuantity, () =>
-            {
-                if (SorQuantity != null && SorQuantity <= 0)
-                {
-                    return "Quantity should be greater than 0.";
-                }
-                else if (SorQuantity == null)
-                {
-                    return "Quantity cannot be blank.";
-                }
-                else
-                {
-                    return null;
-                }
-            });
-
-            // Only a missing price is rejected. Zero and negative unit prices pass.
-            AddPropertyValidation(() => SorUnitPrice, () =>
-            {
-                if (SorUnitPrice == null)
-                {
-                    return "Unit price cannot be blank.";
-                }
-                else
-                {
-                    return null;
-                }
-            });
-        }
-
         private void GetSparePartDetail(string selectedPartId)
         {
             // Null, empty or whitespace ids are ignored and nothing is loaded.
@@ -751,64 +520,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 // through the EntityPartDetails change notification.
                 Task dummyFuncAsync = GetPartDetailAsync(selectedPartId);
             }
-        }
-
-        /// <summary>
-        /// Loads at most once per view model. Once EntityPartDetails is set, later calls do nothing
-        /// even when given a different part id.
-        /// </summary>
-        private async Task GetPartDetailAsync(string selectedPartId)
-        {
-            if (_entityPartDetails == null)
-            {
-                EntitySparePartDetail entitySparePartDetail = null;
-                // Any earlier token is released before a fresh one is created for this request.
-                ReleaseCurrentCancelationToken();
-                CancellationToken token = CreateCurrentCancelationToken();
-
-                // Each AddIsBusy is paired with the RemoveIsBusy in finally, so the busy state is
-                // cleared after success, cancellation or an exception.
-                AddIsBusy();
-                try
-                {
-                    entitySparePartDetail = await VMService.DataService.PurchasingDataserviceAPI.GetEntitySparePartDetail(selectedPartId, token);
-                }
-                catch (OperationCanceledException)
-                {
-                }
-                finally
-                {
-                    RemoveIsBusy();
-                }
-
-                if (entitySparePartDetail != null)
-                {
-                    EntityPartDetails = new EntitySparePartDetailViewModel(entitySparePartDetail, NavigationContext);
-                }
-                else
-                {
-                    EntityPartDetails = new EntitySparePartDetailViewModel(NavigationContext);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Cleans up the child detail view model before dropping it. Fields are cleared directly,
-        /// so no change notifications are raised during cleanup.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_entityPartDetails != null)
-            {
-                _entityPartDetails.Cleanup();
-                _entityPartDetails = null;
-            }
-            _accountEntity = null;
-            // Clearing the cached command means the next access to GetSparePartDetailCommand
-            // builds a new one.
-            _getSparePartDetailCommand = null;
-            // The base cleanup runs last, after this class has released its own references.
-            base.Cleanup();
         }
 
 

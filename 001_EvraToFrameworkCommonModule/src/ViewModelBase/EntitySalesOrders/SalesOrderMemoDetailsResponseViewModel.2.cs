@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Model.SalesOrder;
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 {
     // Provides an experience to manage an individual SalesOrderMemoDetailsResponse instance.
-    public class SalesOrderMemoDetailsResponseViewModel : BaseEntityWrapper<SalesOrderMemoDetailsResponse>
+    public partial class SalesOrderMemoDetailsResponseViewModel : BaseEntityWrapper<SalesOrderMemoDetailsResponse>
     {
         #region Public Properties
         #region SMemoId
@@ -142,29 +142,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 }
             }
         }
-        #endregion SMemoTitle
 
+        #endregion SMemoTitle
         #region SMemoDate
-        /// <summary>Gets or sets the SMemoDate value for this SalesOrderMemoDetailsResponse.</summary>
-        public System.Nullable<DateTime> SMemoDate
-        {
-            // In this boxed comparison, null equals null and differs from any date. Two dates are
-            // equal when their ticks match, whatever their DateTimeKind. So replacing 10:00 Local
-            // with 10:00 Utc is neither stored nor marked dirty.
-            get { return (Entity != null) ? Entity.SMemoDate : default(System.Nullable<DateTime>); }
-            set
-            { 
-                if(Entity != null)
-                {
-                    if(!object.Equals(Entity.SMemoDate, value))
-                    {
-                        Entity.SMemoDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SMemoDate);
-                }
-            }
-        }
         #endregion SMemoDate
 
         #region IsReplyPending

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// <summary>
     /// Wraps a memo record for editing with the shared change-tracking pattern.
     /// </summary>
-    public class SalesOrderMemoDetailsResponseViewModel : BaseEntityWrapper<SalesOrderMemoDetailsResponse>
+    public partial class SalesOrderMemoDetailsResponseViewModel : BaseEntityWrapper<SalesOrderMemoDetailsResponse>
     {
         #region Constructor
 

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// Wraps a tracker record; entries can be chained through a following entry that this wrapper
     /// owns.
     /// </summary>
-    public class SalesOrderTrackerDetailsResponseViewModel : BaseEntityWrapper<SalesOrderTrackerDetailsResponse>
+    public partial class SalesOrderTrackerDetailsResponseViewModel : BaseEntityWrapper<SalesOrderTrackerDetailsResponse>
     {
         #region Constructor
 

@@ -10,77 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 	/// values derived for display and for date filtering. These derived values raise no
 	/// notifications of their own.
 	/// </summary>
-	public class SearchSalesQuotesAndOrderResponseViewModel : BaseEntityWrapper<SearchSalesQuotesAndOrderResponse>
+	public partial class SearchSalesQuotesAndOrderResponseViewModel : BaseEntityWrapper<SearchSalesQuotesAndOrderResponse>
 	{
-		public System.String CustomerPoNumber
-		{
-			get
-			{	
-				// The combined reference appears only when CustomerCoyId has non-blank text. A
-				// blank or whitespace id yields null even if CustomerOrderNo is set.
-				if (Entity != null && !string.IsNullOrWhiteSpace(Entity.CustomerCoyId))
-				{
-					// Example: "C01" and "PO-7" give "C01 - PO-7". A null CustomerOrderNo gives
-					// "C01 - ", since string concatenation treats null as empty.
-					return Entity?.CustomerCoyId + " - " + Entity?.CustomerOrderNo;
-				}
-				return default(System.String);
-			}
-		}
-		
-		/// <summary>
-		/// Drops the time of day so filters compare calendar days only. 14:30 on a day becomes
-		/// 00:00 of the same day, with Kind kept. Returns null only when no entity is wrapped.
-		/// </summary>
-		public Nullable<System.DateTime> QuoteCreationDateForFilter
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.QuoteCreationDate.Date;
-				}
-				return default(System.Nullable<System.DateTime>);
-			}
-		}
-		
-		public Nullable<System.DateTime> ReqDeliveryDateForFilter
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.ReqDeliveryDate.Date;
-				}
-				return default(System.Nullable<System.DateTime>);
-			}
-		}
-		
-		public Nullable<System.DateTime> OrderDateForFilter
-		{
-			get
-			{	
-				// Null when no entity is wrapped or OrderDate is null. Otherwise the date is
-				// truncated to midnight like the other filter values.
-				if (Entity?.OrderDate != null)
-				{
-					return Entity?.OrderDate?.Date;
-				}
-				return default(System.Nullable<System.DateTime>);
-			}
-		}
-		
-		public Nullable<System.DateTime> ExpirationDateForFilter
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.ExpirationDate.Date;
-				}
-				return default(System.Nullable<System.DateTime>);
-			}
-		}
 		
 		public System.String CoyId
 		{
@@ -250,34 +181,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 			}
 		}
 		
-		/// <summary>
-		/// Unlike the filter values, this returns DateTime.MinValue rather than null when no entity
-		/// is wrapped.
-		/// </summary>
-		public System.DateTime QuoteCreationDate
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.QuoteCreationDate;
-				}
-				return default(System.DateTime);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					if(!object.Equals(Entity.QuoteCreationDate, value))
-					{
-						Entity.QuoteCreationDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => QuoteCreationDate);
-				}
-			}
-		}
-		
 		public System.String CustomerName
 		{
 			get
@@ -398,56 +301,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 			}
 		}
 		
-		public System.Nullable<System.Decimal> TotalAmount
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.TotalAmount;
-				}
-				return default(System.Nullable<System.Decimal>);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					// object.Equals on decimals ignores scale. Setting 1.00 over a stored 1.0
-					// counts as no change, so 1.0 is kept and nothing is marked dirty.
-					if(!object.Equals(Entity.TotalAmount, value))
-					{
-						Entity.TotalAmount = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => TotalAmount);
-				}
-			}
-		}
-		
-		public System.Nullable<System.Decimal> BaseAmount
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.BaseAmount;
-				}
-				return default(System.Nullable<System.Decimal>);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					if(!object.Equals(Entity.BaseAmount, value))
-					{
-						Entity.BaseAmount = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => BaseAmount);
-				}
-			}
-		}
-		
 		public System.String ProjectCode
 		{
 			get
@@ -516,106 +369,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => ReqDeliveryLocation);
-				}
-			}
-		}
-		
-		public System.DateTime ReqDeliveryDate
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.ReqDeliveryDate;
-				}
-				return default(System.DateTime);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					// Equality is by ticks, ignoring Kind. A UTC value with the same ticks as a
-					// stored local value leaves the stored value and its Kind untouched.
-					if(!object.Equals(Entity.ReqDeliveryDate, value))
-					{
-						Entity.ReqDeliveryDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => ReqDeliveryDate);
-				}
-			}
-		}
-		
-		public System.DateTime ReqShipDate
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.ReqShipDate;
-				}
-				return default(System.DateTime);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					if(!object.Equals(Entity.ReqShipDate, value))
-					{
-						Entity.ReqShipDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => ReqShipDate);
-				}
-			}
-		}
-		
-		public System.DateTime ExpirationDate
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.ExpirationDate;
-				}
-				return default(System.DateTime);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					if(!object.Equals(Entity.ExpirationDate, value))
-					{
-						Entity.ExpirationDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => ExpirationDate);
-				}
-			}
-		}
-		
-		public System.Nullable<System.DateTime> OrderDate
-		{
-			get
-			{	
-				if (Entity != null)
-				{
-					return Entity.OrderDate;
-				}
-				return default(System.Nullable<System.DateTime>);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					// Equal values, including two nulls, skip the dirty mark. The notification is
-					// still raised.
-					if(!object.Equals(Entity.OrderDate, value))
-					{
-						Entity.OrderDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => OrderDate);
 				}
 			}
 		}

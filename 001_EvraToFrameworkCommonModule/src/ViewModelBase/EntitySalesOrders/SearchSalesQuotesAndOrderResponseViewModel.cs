@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// <summary>
     /// Search Sales Quote and Order 
     /// </summary>
-    public class SearchSalesQuotesAndOrderResponseViewModel : BaseEntityWrapper<SearchSalesQuotesAndOrderResponse>
+    public partial class SearchSalesQuotesAndOrderResponseViewModel : BaseEntityWrapper<SearchSalesQuotesAndOrderResponse>
     {
         #region Properties
 

@@ -12,14 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
     /// Landing-page tile holding logbook statistics plus the visibility, text colour and click
     /// action bound by the view.
     /// </summary>
-    public class EnvironmentLandingPageDetails : LandingPageDetails
+    public partial class EnvironmentLandingPageDetails : LandingPageDetails
     {
-        private EnvironmentLogbookStatisticResponseViewModel _detailsObject;
-        private bool _isVisible;
-        private string _foreGroundColor;
-        private RelayCommand<EnvironmentLandingPageDetails> _envdataCommand;
-
-        public Action<EnvironmentLandingPageDetails> EnvCommandData;
         public EnvironmentLogbookStatisticResponseViewModel DetailsObject
         {
             get { return _detailsObject; }
@@ -36,15 +30,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
         {
             get { return _foreGroundColor; }
             set { Set(() => ForeGroundColor, ref _foreGroundColor, value); }
-        }
-        /// <summary>
-        /// Created on first read with the EnvCommandData delegate current at that moment.
-        /// EnvCommandData must be assigned before then, because later reassignment does not change
-        /// the command.
-        /// </summary>
-        public RelayCommand<EnvironmentLandingPageDetails> EnvDataCommand
-        {
-            get { return _envdataCommand ?? (_envdataCommand = new RelayCommand<EnvironmentLandingPageDetails>(EnvCommandData)); }
         }
     }
 }

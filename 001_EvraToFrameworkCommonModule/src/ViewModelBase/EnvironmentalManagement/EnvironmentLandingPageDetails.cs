@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
 {
-    public class EnvironmentLandingPageDetails : LandingPageDetails
+    public partial class EnvironmentLandingPageDetails : LandingPageDetails
     {
         private EnvironmentLogbookStatisticResponseViewModel _detailsObject;
         public Action<EnvironmentLandingPageDetails> EnvCommandData;

@@ -13,32 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
 	/// Wraps one entry of a user-defined answer list. Validation rules for name and sequence are
 	/// registered once at initialisation and read the current values each time they run.
 	/// </summary>
-	public class EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel : BaseEntityWrapper<EnvmanAdditionalDetailsAnswerListLibraryResponse>
+	public partial class EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel : BaseEntityWrapper<EnvmanAdditionalDetailsAnswerListLibraryResponse>
 	{
-        /// <summary>
-        /// Set by the owner of the list, and return true when another entry shares this name or
-        /// sequence. Cleared again in Cleanup.
-        /// </summary>
-        public Func<EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel, bool> CheckForDuplicateName;
-        public Func<EnvmanAdditionalDetailsAnswerListLibraryResponseViewModel, bool> CheckForDuplicateListSequence;
-        private bool _isChildListValue = false;
-
-        /// <summary>
-        /// With no checker assigned this reports true, so a child entry fails the name rule until
-        /// the owner supplies one.
-        /// </summary>
-        public bool IsNameRepeated
-        {
-            get { return CheckForDuplicateName == null || CheckForDuplicateName(this); }
-        }
-
-        /// <summary>
-        /// Same rule as IsNameRepeated: no checker means the sequence counts as repeated.
-        /// </summary>
-        public bool IsSequenceRepeated
-        {
-            get { return CheckForDuplicateListSequence == null || CheckForDuplicateListSequence(this); }
-        }
 
         public bool IsChildListValue
         {
@@ -138,28 +114,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
             }
 		}
 
-		public int? Sequence
-		{		
-			get 
-			{ 
-				    return (Entity != null) ?Entity.Sequence: default(int?);
-			}
-			set 
-			{ 
-				if(Entity != null)
-				{
-					OnSequenceChanging(ref value);
-					if(!Equals(Entity.Sequence, value))
-					{
-        				Entity.Sequence = value;
-                        AddConditionalIsDirty();
-					    OnSequenceChanged();
-					}
-					RaisePropertyChanged(()=>Sequence);
-				}
-            }
-		}
-
 		public bool  IsDeleted
 		{		
 			get 
@@ -178,28 +132,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
 					    OnIsDeletedChanged();
 					}
 					RaisePropertyChanged(()=>IsDeleted);
-				}
-            }
-		}
-
-		public int? TotalQuestionsMapped
-		{		
-			get 
-			{ 
-				    return (Entity != null) ?Entity.TotalQuestionsMapped: default(int?);
-			}
-			set 
-			{ 
-				if(Entity != null)
-				{
-					OnTotalQuestionsMappedChanging(ref value);
-					if(!Equals(Entity.TotalQuestionsMapped, value))
-					{
-        				Entity.TotalQuestionsMapped = value;
-                        AddConditionalIsDirty();
-					    OnTotalQuestionsMappedChanged();
-					}
-					RaisePropertyChanged(()=>TotalQuestionsMapped);
 				}
             }
 		}
@@ -260,17 +192,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
         }
 
         private void OnCreated() { }
-        private void OnInitialised()
-        {
-            // The child flag is derived only when the entry already has an id. A new entry keeps
-            // whatever IsChildListValue was set from outside.
-            if(!string.IsNullOrWhiteSpace(EllId))
-            {
-                IsChildListValue = !string.IsNullOrWhiteSpace(EllIdParent);
-            }
-
-            CreateValidations();
-        }
 
         private void OnEllIdChanging(ref string  value) { }
         private void OnEllIdChanged() { }
@@ -335,63 +256,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
         protected override string GetSuccessDeleteMessage(EnvmanAdditionalDetailsAnswerListLibraryResponse entity)
         {
             return "User Defined list deleted successfully.";
-        }
-
-        private void CreateValidations()
-        {
-            // The blank check comes first, so an empty name never reaches the repeat check. Only
-            // child entries are checked for repeats.
-            AddPropertyValidation(() => EllName, () =>
-            {
-                if (string.IsNullOrWhiteSpace(EllName))
-                {
-                    return "Value cannot be blank.";
-                }
-                else if (IsChildListValue && IsNameRepeated)
-                {
-                    return "Value cannot be repeated.";
-                }
-                return string.Empty;
-            });
-
-            // Top-level entries need no sequence. Child entries need one that is present and
-            // unique.
-            AddPropertyValidation(() => Sequence, () =>
-            {
-                if (IsChildListValue)
-                {
-                    if (!Sequence.HasValue)
-                    {
-                        return "Sequence number cannot be blank.";
-                    }
-                    else
-                    {
-                        if (IsSequenceRepeated)
-                        {
-                            return "Sequence cannot be repeated.";
-                        }
-                    }
-                }
-                return string.Empty;
-            });
-        }
-
-        /// <summary>
-        /// Dropping the owner's checker delegates releases this entry's references to the list that
-        /// assigned them.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (CheckForDuplicateName != null)
-            {
-                CheckForDuplicateName = null;
-            }
-
-            if (CheckForDuplicateListSequence != null)
-            {
-                CheckForDuplicateListSequence = null;
-            }
-            base.Cleanup();
         }
     }
 }

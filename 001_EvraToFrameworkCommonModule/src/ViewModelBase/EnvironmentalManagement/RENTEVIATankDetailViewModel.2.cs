@@ -14,11 +14,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
     /// Wraps an RENTEVIATankDetail entity. It looks up the vessel's tank capacity for the from and to
     /// fuel grades and checks each entered level against its matching capacity.
     /// </summary>
-    public class RENTEVIATankDetailViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIATankDetail>
+    public partial class RENTEVIATankDetailViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIATankDetail>
     {
-        #region Local Fields
 
-        private string _fromGrdSpec;
+        #region Local Fields
         public string FromGrdSpec
         {
             get
@@ -41,7 +40,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
                 }
             }
         }
-        private string _toGrdSpec;
         public string ToGrdSpec
         {
             get
@@ -62,13 +60,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
 
             }
         }
-        private List<EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RenteviaTankCapacityDetail> _tankCapacityList;
         public List<EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RenteviaTankCapacityDetail> tankCapacityList
         {
             get => _tankCapacityList;
             set => Set(() => this.tankCapacityList, ref _tankCapacityList, value);
         }
-        private string _vesselId;
         public string VesselId
         {
             get
@@ -85,32 +81,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
                 }
             }
         }
-        private decimal? _fromCapacityToValidate;
         public decimal? FromCapacityToValidate
         {
             get => _fromCapacityToValidate;
             set => Set(() => this.FromCapacityToValidate, ref _fromCapacityToValidate, value);
         }
-        private decimal? _toCapacityToValidate;
         public decimal? ToCapacityToValidate
         {
             get => _toCapacityToValidate;
             set => Set(() => this.ToCapacityToValidate, ref _toCapacityToValidate, value);
         }
-        /// <summary>
-        /// Capacity for the from grade. Null means unknown, and then FromQuantity has no upper
-        /// bound.
-        /// </summary>
-        private decimal? _tankHSFOCapacity;
         public decimal? TankHSFOCapacity
         {
             get => _tankHSFOCapacity;
             set => Set(() => this.TankHSFOCapacity, ref _tankHSFOCapacity, value);
         }
-        /// <summary>
-        /// Capacity for the to grade. Null means unknown, and then ToQuantity has no upper bound.
-        /// </summary>
-        private decimal? _tankLSFOCapacity;
         public decimal? TankLSFOCapacity
         {
             get => _tankLSFOCapacity;
@@ -159,23 +144,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
             }
         }
 
-        public decimal? FromQuantity
-        {
-            get => base.Entity == null ? default(decimal?) : (decimal?)base.Entity.FromQuantity;
-            set
-            {
-                if (base.Entity != null)
-                {
-                    if (!Equals(base.Entity.FromQuantity, value))
-                    {
-                        base.Entity.FromQuantity = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.FromQuantity);
-                }
-            }
-        }
-
         public string FromTank
         {
             get => base.Entity == null ? default(string) : base.Entity.FromTank;
@@ -189,23 +157,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.FromTank);
-                }
-            }
-        }
-
-        public decimal? ToQuantity
-        {
-            get => base.Entity == null ? default(decimal?) : (decimal?)base.Entity.ToQuantity;
-            set
-            {
-                if (base.Entity != null)
-                {
-                    if (!Equals(base.Entity.ToQuantity, value))
-                    {
-                        base.Entity.ToQuantity = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.ToQuantity);
                 }
             }
         }
@@ -296,76 +247,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
         }
 
         #endregion
-
-        private async Task OnVesselIdChanged()
-        {
-            ReleaseCurrentCancelationToken();
-            // A new token is taken for each load. A cancelled load is swallowed and leaves
-            // tempList null.
-            var token = GetCurrentCancellationToken();
-            List<RenteviaTankCapacityDetail> tempList = null;
-            AddIsBusy();
-            try
-            {
-                tempList = await VMService.DataService.VesselServiceCoreAPI.GetRenteviaTankCapacityDetail(_vesselId, token);
-            }
-            catch (OperationCanceledException)
-            {
-            }
-            finally
-            {
-                // Runs on success, cancellation or exception alike, so every AddIsBusy is matched.
-                RemoveIsBusy();
-            }
-            // Null means the load was cancelled or returned nothing. The previous list and
-            // capacities then stay.
-            if (tempList != null)
-            {
-                tankCapacityList = tempList;
-                // Both capacities are recomputed here because the grades may have been set before
-                // the list arrived, when the setters could not look anything up.
-                TankHSFOCapacity = FromGrdSpec != null && tankCapacityList.Any(x => x.GrdType == FromGrdSpec) ? tankCapacityList.Where(x => x.GrdType == FromGrdSpec).FirstOrDefault().Capacity : null;
-                TankLSFOCapacity = ToGrdSpec != null && tankCapacityList.Any(x => x.GrdType == ToGrdSpec) ? tankCapacityList.Where(x => x.GrdType == ToGrdSpec).FirstOrDefault().Capacity : null;
-            }
-        }
-
-        public void OnInitialised()
-        {
-
-            // Null and zero both count as blank. The capacity check is strict: with capacity 500,
-            // a level of 500 passes and 520 fails.
-            AddPropertyValidation(() => this.FromQuantity, () =>
-            {
-                if ((FromQuantity ?? 0) == 0)
-                {
-                    return "Tank level cannot be blank.";
-                }
-
-                if (TankHSFOCapacity != null && FromQuantity > TankHSFOCapacity)
-                {
-                    return "Tank level cannot be greater than required tank capacity.";
-                }
-
-                return null;
-            });
-
-
-            // Same rules as the from level, checked against TankLSFOCapacity.
-            AddPropertyValidation(() => this.ToQuantity, () =>
-            {
-                if ((ToQuantity ?? 0) == 0)
-                {
-                    return "Tank level cannot be blank.";
-                }
-                if (TankLSFOCapacity != null && ToQuantity > TankLSFOCapacity)
-                {
-                    return "Tank level cannot be greater than required tank capacity.";
-                }
-
-                return null;
-
-            });
-
-        }
     }
 }

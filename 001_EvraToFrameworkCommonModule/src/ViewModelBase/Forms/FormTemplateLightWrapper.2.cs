@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Forms
     /// <summary>
     /// Template list row that opens the form-template editor for its entity.
     /// </summary>
-    public class FormTemplateLightWrapper : FormTemplateLightViewModel
+    public partial class FormTemplateLightWrapper : FormTemplateLightViewModel
     {
         public FormTemplateLightWrapper(FormTemplateLight form,
             INavigationContext context)
@@ -21,20 +21,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Forms
         public FormTemplateLightWrapper()
         {
 
-        }
-
-        protected override void ExecuteEdit(FormTemplateLight entity)
-        {
-            // The completion callback is null, so this row is not notified when the dialog
-            // finishes.
-            EditFormTemplateViewModelParameters parameters = new EditFormTemplateViewModelParameters(null, entity);
-
-            var overrides = new ParameterOverrides
-            {
-                { "parameters", parameters },
-                {"navigationContext", NavigationContext },
-            };
-            VMService.DialogService.ShowInContext("Common", "EditFormTemplateView", parameters, NavigationContext);
         }
     }
 

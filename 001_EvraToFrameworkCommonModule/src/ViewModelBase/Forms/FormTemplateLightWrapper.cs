@@ -6,7 +6,7 @@ using Microsoft.Practices.Unity;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Forms
 {
-    public class FormTemplateLightWrapper : FormTemplateLightViewModel
+    public partial class FormTemplateLightWrapper : FormTemplateLightViewModel
     {
 
         protected override void ExecuteEdit(FormTemplateLight entity)

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// <summary>
     /// Wraps an ExtraordinaryItemDetails and requires a description.
     /// </summary>
-    public class ExtraordinaryItemDetailsViewModel : BaseEntityWrapper<ExtraordinaryItemDetails>
+    public partial class ExtraordinaryItemDetailsViewModel : BaseEntityWrapper<ExtraordinaryItemDetails>
     {
         public string FeiId
         {
@@ -19,12 +19,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         {
             get { return (Entity != null) ? Entity.Description : null; }
             set { if (Entity != null) { if (!Object.Equals(Entity.Description, value)) { Entity.Description = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.Description); } }
-        }
-        public bool? IsDeleted
-        {
-            // With no Entity this reports false rather than null.
-            get { return (Entity != null) ? Entity.IsDeleted : false; }
-            set { if (Entity != null) { if (!Object.Equals(Entity.IsDeleted, value)) { Entity.IsDeleted = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.IsDeleted); } }
         }
 
         #region USER CODE REGION 2 - Constructors
@@ -45,14 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         public ExtraordinaryItemDetailsViewModel() { }
 
         #endregion
-
         #region USER CODE REGION 3 - Methods
-        private void OnInitialised()
-        {
-            // A whitespace-only description counts as missing. For example, "   " fails this rule,
-            // while "x" passes.
-            AddPropertyValidation(() => Description, () => string.IsNullOrWhiteSpace(Description) ? "Item description is missing." : null);
-        }
         #endregion
 
         #region USER CODE REGION 4 - Commands

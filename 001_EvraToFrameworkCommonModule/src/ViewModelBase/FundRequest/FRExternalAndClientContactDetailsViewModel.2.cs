@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// entity-wrapping or the new-entity constructor runs. IsDeleted is stored on the entity like
     /// the other fields and marks the wrapper dirty on change.
     /// </summary>
-    public class FRExternalAndClientContactDetailsViewModel : BaseEntityWrapper<FRExternalAndClientContactDetails>
+    public partial class FRExternalAndClientContactDetailsViewModel : BaseEntityWrapper<FRExternalAndClientContactDetails>
     {
         #region Properties
         public string FccName
@@ -191,38 +191,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         void OnInitialised()
         {
             AddValidations();
-        }
-        /// <summary>
-        /// Both fields are required. A blank e-mail returns the blank message and never reaches the
-        /// format check.
-        /// </summary>
-        void AddValidations()
-        {
-            AddPropertyValidation(() => FccName, () =>
-            {
-                // A name made only of whitespace counts as blank.
-                if (string.IsNullOrWhiteSpace(FccName)) { return "Name cannot be blank."; }
-                return null;
-            });
-
-            AddPropertyValidation(() => FccEmail, () =>
-            {
-                if (string.IsNullOrWhiteSpace(FccEmail))
-                    return "Email cannot be blank.";
-                else
-                {
-                    // The pattern comes from the RegexType.Email key. Surrounding spaces are
-                    // trimmed only for matching, and the stored address keeps them. Regex.IsMatch
-                    // succeeds on a match anywhere in the text unless the pattern is anchored.
-                    var validStatus = !string.IsNullOrWhiteSpace(FccEmail) ? Regex.IsMatch(FccEmail.Trim(), EnumsHelper.GetKeyValue(RegexType.Email)) : true;
-                    if (!validStatus)
-                    {
-                        return "Enter valid email id.";
-                    }
-                    return null;
-                }
-
-            });
         }
 
         #endregion

@@ -14,10 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// FRHeaderDetailsResponse. VesselDetailList holds the vessel rows fetched on demand through
     /// GetAllVesselCommand.
     /// </summary>
-    public class FRHeaderDetailsResponseViewModel : BaseEntityWrapper<FRHeaderDetailsResponse>
+    public partial class FRHeaderDetailsResponseViewModel : BaseEntityWrapper<FRHeaderDetailsResponse>
     {
-        private List<FRVesselsByFrdIdResponseViewModel> _vesselDetailList;
-        private RelayCommand<bool> _getAllVesselCommand;
 
         #region Properties
         /// <summary>
@@ -129,93 +127,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 }
             }
         }
-
-        public DateTime? StartPeriod
-        {
-            get { return Entity == null ? default(DateTime?) : this.Entity.StartPeriod; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.StartPeriod, value))
-                    {
-                        Entity.StartPeriod = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => StartPeriod);
-                }
-            }
-        }
-        public DateTime? EndPeriod
-        {
-            get { return Entity == null ? default(DateTime?) : this.Entity.EndPeriod; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EndPeriod, value))
-                    {
-                        Entity.EndPeriod = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => EndPeriod);
-                }
-            }
-        }
-        public Int32? VesselCount
-        {
-            get { return Entity == null ? default(Int32?) : this.Entity.VesselCount; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.VesselCount, value))
-                    {
-                        Entity.VesselCount = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => VesselCount);
-                }
-            }
-        }
-
-        public Int32? ExcludedVesCount
-        {
-            get { return Entity == null ? default(Int32?) : this.Entity.ExcludedVesCount; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ExcludedVesCount, value))
-                    {
-                        Entity.ExcludedVesCount = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => ExcludedVesCount);
-                }
-            }
-        }
-        public Decimal? TotalFundReq
-        {
-            get { return Entity == null ? default(Decimal?) : this.Entity.TotalFundReq; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.TotalFundReq, value))
-                    {
-                        Entity.TotalFundReq = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => TotalFundReq);
-                }
-            }
-        }
         public String CrAccDesc
         {
             get { return Entity == null ? null : this.Entity.CrAccDesc; }
@@ -248,23 +159,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
                     RaisePropertyChanged(() => CrAccId);
                 }
-            }
-        }
-
-        /// <summary>
-        /// Read-only join of account id and description, so "4100" and "Cash" give "4100 - Cash".
-        /// It is null when there is no entity or either part is null, so a half-filled account
-        /// shows nothing.
-        /// </summary>
-        public String CrAccIdDesc
-        {
-            get
-            {
-                if (Entity != null && Entity.CrAccId != null && Entity.CrAccDesc != null)
-                {
-                    return Entity.CrAccId + " - " + Entity.CrAccDesc;
-                }
-                else return null;
             }
         }
         public String BudgetType
@@ -329,20 +223,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 }
             }
         }
+
         #endregion
         #region Relay Commands
-
-        /// <summary>
-        /// Created on first read and reused after that. Cleanup drops it, so a read after Cleanup
-        /// builds a new one.
-        /// </summary>
-        public RelayCommand<bool> GetAllVesselCommand
-        {
-            get
-            {
-                return _getAllVesselCommand ?? (_getAllVesselCommand = new RelayCommand<bool>(GetAllVessels));
-            }
-        }
         #endregion
         #region Constructors
         /// <summary>

@@ -11,11 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// Binds one balance row of a fund request. The three dates are set from outside the entity and
     /// feed DescriptionWithDate.
     /// </summary>
-    public class FRInvBalanceDetailsViewModel : BaseEntityWrapper<FRInvBalanceDetails>
+    public partial class FRInvBalanceDetailsViewModel : BaseEntityWrapper<FRInvBalanceDetails>
     {
-        private DateTime? _date;
-        private DateTime? _ownersAsAtDate;
-        private DateTime? _intervesselAsAtDate;
 
         #region Properties
         public String IbdId
@@ -69,23 +66,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 }
             }
         }
-        public Decimal? Amount
-        {
-            get { return Entity == null ? default(Decimal?) : this.Entity.Amount; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Amount, value))
-                    {
-                        Entity.Amount = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Amount);
-                }
-            }
-        }
         public String Description
         {
             get { return Entity == null ? null : this.Entity.Description; }
@@ -122,43 +102,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         {
             get { return _intervesselAsAtDate; }
             set { Set(() => IntervesselAsAtDate, ref _intervesselAsAtDate, value); }
-        }
-
-        /// <summary>
-        /// Description is a format string whose {0} takes a short date in the current culture.
-        /// Intervessel rows are matched on FnlId and checked first. They use IntervesselAsAtDate,
-        /// or return the fixed label "Inter Vessel" when it is unset. Owners rows work the same way
-        /// with OwnersAsAtDate and "Owners". Every other row uses Date, or an empty string when
-        /// Date is unset, so "Balance as at {0}" with no Date gives "Balance as at ". Wherever
-        /// Description is formatted, a null value, an index above {0} or an unescaped brace makes
-        /// string.Format throw.
-        /// </summary>
-        public string DescriptionWithDate
-        {
-            get
-            {
-                if (FundRequestDetailSummary.IntervesselBalanceAsAt.GetKeyValue() == FnlId)
-                {
-                    if (IntervesselAsAtDate.HasValue)
-                    {
-                        return string.Format(Description, IntervesselAsAtDate.HasValue ? IntervesselAsAtDate.Value.ToShortDateString() : String.Empty);
-                    }
-                    else
-                        return "Inter Vessel";
-                }
-                else if (FundRequestDetailSummary.OwnersAccountAsAt.GetKeyValue() == FnlId)
-                {
-                    if (OwnersAsAtDate.HasValue)
-                    {
-                        return string.Format(Description, OwnersAsAtDate.HasValue ? OwnersAsAtDate.Value.ToShortDateString() : String.Empty);
-                    }
-                    else
-                        return "Owners";
-                }
-                else
-                    return string.Format(Description, Date.HasValue ? Date.Value.ToShortDateString() : String.Empty);
-
-            }
         }
 
         #endregion

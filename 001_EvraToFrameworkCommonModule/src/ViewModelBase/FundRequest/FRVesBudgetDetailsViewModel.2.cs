@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// no entity, reads return null and writes are ignored. A changed value marks the row dirty
     /// through AddConditionalIsDirty, and PropertyChanged is raised even for an unchanged value.
     /// </summary>
-    public class FRVesBudgetDetailsViewModel : BaseEntityWrapper<FRVesBudgetDetails>
+    public partial class FRVesBudgetDetailsViewModel : BaseEntityWrapper<FRVesBudgetDetails>
     {
         #region Properties
         public String FrmId
@@ -78,23 +78,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                     }
 
                     RaisePropertyChanged(() => Description);
-                }
-            }
-        }
-        public Decimal? Amount
-        {
-            get { return Entity == null ? default(Decimal?) : this.Entity.Amount; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Amount, value))
-                    {
-                        Entity.Amount = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Amount);
                 }
             }
         }

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// <summary>
     /// Wraps one vessel budget line; only the amount is editable here.
     /// </summary>
-    public class FRVesBudgetDetailsViewModel : BaseEntityWrapper<FRVesBudgetDetails>
+    public partial class FRVesBudgetDetailsViewModel : BaseEntityWrapper<FRVesBudgetDetails>
     {
         public decimal? Amount
         {

@@ -11,11 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
    /// construction, and later changes to the entity's children are not mirrored. With no entity,
    /// string getters return an empty string, Level returns 0 and HasChildren returns false.
    /// </summary>
-   public class FunReqBudgetMenuTreeViewModel : BaseEntityWrapper<FundRequestBudgetMenuItem>
+   public partial class FunReqBudgetMenuTreeViewModel : BaseEntityWrapper<FundRequestBudgetMenuItem>
     {
+
         #region Properties
-        //ViewModel Properties
-        SpecialisedObservableCollection<FunReqBudgetMenuTreeViewModel> _children;
         /// <summary>
         /// Replaced, not cleared, each time OnInitialised runs. The parameterless constructor never
         /// sets it, so it stays null there.
@@ -26,63 +25,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
             set
             {
                 Set(() => Children, ref _children, value);
-            }
-        }
-
-        public string Identifier
-        {
-            get
-            {return Entity != null ? Entity.Identifier : string.Empty; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Identifier, value))
-                    {
-                        Entity.Identifier = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Identifier);
-                }
-            }
-        }
-
-        public string Description
-        {
-            get
-            { return Entity != null ? Entity.Description : string.Empty; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Description, value))
-                    {
-                        Entity.Description = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Description);
-                }
-            }
-        }
-
-        public string DisplayText
-        {
-            get
-            { return Entity != null ? Entity.DisplayText : string.Empty; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.DisplayText, value))
-                    {
-                        Entity.DisplayText = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => DisplayText);
-                }
             }
         }
 
@@ -101,46 +43,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                     }
 
                     RaisePropertyChanged(() => HasChildren);
-                }
-            }
-        }
-        public string ParentId
-        {
-            get
-            {
-                return Entity != null ? Entity.ParentId : string.Empty;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ParentId, value))
-                    {
-                        Entity.ParentId = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => ParentId);
-                }
-            }
-        }
-        public string AccountId
-        {
-            get
-            {
-                return Entity != null ? Entity.AccountId : string.Empty;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AccountId, value))
-                    {
-                        Entity.AccountId = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => AccountId);
                 }
             }
         }
@@ -165,14 +67,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 }
             }
         }
-
-        /// <summary>
-        /// Invoked on every IsSelected assignment, even when the value is unchanged, and before the
-        /// IsSelected notification is raised.
-        /// </summary>
-        public Action<FunReqBudgetMenuTreeViewModel> MyAction;
-
-        bool _isSelected;
         public bool IsSelected
         {
             get => _isSelected;
@@ -212,8 +106,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 Set(() => IsCheckBoxVisible, ref _isCheckBoxVisible, value);
             }
         }
-
-        bool _isExpanded;
 
         public bool IsExpanded
         {
@@ -255,24 +147,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         {
 
         }
+
         #endregion
         #region Methods
-        /// <summary>
-        /// Builds child view models recursively: each child constructor runs OnInitialised in turn,
-        /// so the whole subtree is wrapped here. Children use the two-argument constructor, so they
-        /// start marking dirty and share this node's NavigationContext.
-        /// </summary>
-        private void OnInitialised()
-        {
-            Children = new SpecialisedObservableCollection<FunReqBudgetMenuTreeViewModel>();
-            if (base.Entity.Children != null && base.Entity.Children.Any())
-            {
-                // Select keeps the entity's child order. An empty or null child list leaves
-                // Children empty but not null.
-                Children.AddRange(base.Entity.Children.Select(x => new FunReqBudgetMenuTreeViewModel(x, NavigationContext)));
-            }
-
-        }
         #endregion
     }
 

@@ -10,17 +10,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// Wraps a FundReqMemoDetails. The memo text is not on the entity and is fetched only when
     /// GetMessageCommand runs.
     /// </summary>
-    public class FundReqMemoDetailsEntityViewModel : BaseEntityWrapper<FundReqMemoDetails>
+    public partial class FundReqMemoDetailsEntityViewModel : BaseEntityWrapper<FundReqMemoDetails>
     {
         public string MemoId
         {
             get { return (Entity != null) ? Entity.MemoId : null; }
             set { if (Entity != null) { if (!Object.Equals(Entity.MemoId, value)) { Entity.MemoId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.MemoId); } }
-        }
-        public DateTime? MemoDate
-        {
-            get { return (Entity != null) ? Entity.MemoDate : null; }
-            set { if (Entity != null) { if (!Object.Equals(Entity.MemoDate, value)) { Entity.MemoDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.MemoDate); } }
         }
         public string Title
         {
@@ -42,13 +37,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
             get { return (Entity != null) ? Entity.SentTo : null; }
             set { if (Entity != null) { if (!Object.Equals(Entity.SentTo, value)) { Entity.SentTo = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.SentTo); } }
         }
-        public bool? Resolved
-        {
-            get { return (Entity != null) ? Entity.Resolved : null; }
-            set { if (Entity != null) { if (!Object.Equals(Entity.Resolved, value)) { Entity.Resolved = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.Resolved); } }
-        }
-
-        private string _message = default(string);
         /// <summary>
         /// Held only on the view model. It keeps its previous text when a fetch returns nothing.
         /// </summary>
@@ -67,67 +55,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         public FundReqMemoDetailsEntityViewModel() { }
 
         #endregion
-
         #region USER CODE REGION 4 - Commands
-
-        private RelayCommand<FundReqMemoDetailsEntityViewModel> _getMessageCommand;
-        /// <summary>
-        /// The command parameter is a memo view model, not an id string.
-        /// </summary>
-        public RelayCommand<FundReqMemoDetailsEntityViewModel> GetMessageCommand => _getMessageCommand ?? (_getMessageCommand = new RelayCommand<FundReqMemoDetailsEntityViewModel>(GetEscalationMessage));
-
-        private async void GetEscalationMessage(FundReqMemoDetailsEntityViewModel MemoId)
-        {
-
-            if (MemoId != null)
-            {
-                // The previous token is released before a new one is created, so each fetch gets
-                // its own token.
-                this.ReleaseCurrentCancelationToken();
-                var token = this.CreateCurrentCancelationToken();
-
-                this.AddIsBusy();
-
-                try
-                {
-                    // The id comes from the parameter, but the result is written to this
-                    // instance's Message, even when the parameter is a different memo.
-                    FundRequestSelectedMemoDetails Response = await VMService.DataService.SSFinanceAPI.GetFundReqSelectedMemoDetails(MemoId.MemoId, token);
-
-                    // A null response or a null message leaves Message unchanged. An empty string
-                    // still replaces it.
-                    if (Response != null && Response.Message != null)
-                    {
-                        this.Message = Response.Message;
-                    }
-                }
-                catch (OperationCanceledException)
-                {
-                    // ignore
-                }
-
-
-                // Pairs with AddIsBusy above. This line is reached only when the call returns or
-                // is cancelled.
-                this.RemoveIsBusy();
-
-            }
-
-        }
         #endregion
-
         #region USER CODE REGION 5 - Cleanup
-        /// <summary>
-        /// Dropping the cached command means a later access to GetMessageCommand builds a new one.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_getMessageCommand != null)
-            {
-                _getMessageCommand = null;
-            }
-            base.Cleanup();
-        }
         #endregion
 
     }

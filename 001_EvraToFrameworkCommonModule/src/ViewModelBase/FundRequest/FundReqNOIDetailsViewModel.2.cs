@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// Wraps a notice-of-item line. The description is always required, and the amount is checked
     /// only when IsNOIDashboard is true.
     /// </summary>
-    public class FundReqNOIDetailsViewModel : BaseEntityWrapper<FundReqNOIDetails>
+    public partial class FundReqNOIDetailsViewModel : BaseEntityWrapper<FundReqNOIDetails>
     {
         public string VeiId
         {
@@ -25,11 +25,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         {
             get { return (Entity != null) ? Entity.Description : null; }
             set { if (Entity != null) { if (!Object.Equals(Entity.Description, value)) { Entity.Description = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.Description); } }
-        }
-        public decimal? Amount
-        {
-            get { return (Entity != null) ? Entity.Amount : null; }
-            set { if (Entity != null) { if (!Object.Equals(Entity.Amount, value)) { Entity.Amount = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => this.Amount); } }
         }
         public string FrmId
         {
@@ -84,31 +79,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         private void OnInitialised()
         {
             AddValidations();
-        }
-        private void AddValidations()
-        {
-            AddPropertyValidation(() => Description, () =>
-            {
-                if (string.IsNullOrWhiteSpace(Description))
-                    return "Description cannot be blank.";
-
-                return null;
-            });
-            // The amount rule applies only in dashboard mode. Both null and zero are rejected.
-            // Decimal 0.00 equals 0, so it also fails. Negative values such as -5 pass.
-            AddPropertyValidation(() => Amount, () =>
-            {
-                // The flag is read each time the rule runs, not captured at registration.
-                if (IsNOIDashboard)
-                {
-                    if (Amount == null || Amount == 0)
-                        return "Amount cannot be zero.";
-
-                    return null;
-                }
-                return null;
-            });
-
         }
         #endregion
 

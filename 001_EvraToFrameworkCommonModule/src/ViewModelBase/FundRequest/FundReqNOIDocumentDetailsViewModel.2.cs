@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// <summary>
     /// View Model class of the FundReqNOIDocumentDetails entity.
     /// </summary>
-    public class FundReqNOIDocumentDetailsViewModel : BaseEntityWrapper<FundReqNOIDocumentDetails>
+    public partial class FundReqNOIDocumentDetailsViewModel : BaseEntityWrapper<FundReqNOIDocumentDetails>
     {
         #region Code Generated Properties
 		/// <summary>
@@ -101,29 +101,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		
 		
 		/// <summary>
-		/// Property representing the CreatedOn entity property
-		/// </summary>
-		public Nullable<DateTime> CreatedOn
-		{
-			get { return this.Entity != null ? this.Entity.CreatedOn : null; }			
-			set 
-			{ 
-				if (this.Entity != null)
-				{
-					// DateTime comparison includes the time of day, so a value differing only in
-					// its time still marks the entity dirty.
-					if (!object.Equals(this.Entity.CreatedOn, value))
-					{
-						this.Entity.CreatedOn = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => CreatedOn);
-				}
-			}			
-		}
-		
-		
-		/// <summary>
 		/// Property representing the FileName entity property
 		/// </summary>
 		public string FileName
@@ -160,27 +137,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 						this.AddConditionalIsDirty();
 					}
 					this.RaisePropertyChanged(() => CreatedBy);
-				}
-			}			
-		}
-		
-		
-		/// <summary>
-		/// Property representing the UpdatedOn entity property
-		/// </summary>
-		public Nullable<DateTime> UpdatedOn
-		{
-			get { return this.Entity != null ? this.Entity.UpdatedOn : null; }			
-			set 
-			{ 
-				if (this.Entity != null)
-				{
-					if (!object.Equals(this.Entity.UpdatedOn, value))
-					{
-						this.Entity.UpdatedOn = value;
-						this.AddConditionalIsDirty();
-					}
-					this.RaisePropertyChanged(() => UpdatedOn);
 				}
 			}			
 		}
@@ -226,16 +182,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 				}
 			}			
 		}
-		
+
 		#endregion
-		
 		#region Fields
-		private string _frdId;
-		/// <summary>
-		/// Filled once at construction from UpdatedOn. Later edits to UpdatedOn do not refresh it.
-		/// </summary>
-		private DateTime? _updatedOnDate;
-		private RelayCommand _printCommand;
 
 		#endregion
 
@@ -303,110 +252,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 		public FundReqNOIDocumentDetailsViewModel()
 		{
 		}
-		#endregion
 
+		#endregion
 		#region Private Handlers
-
-		private void OnInitialised()
-		{
-			if (this.UpdatedOn.HasValue)
-			{
-				// Only the date part is kept, so a stamp taken mid-afternoon becomes midnight of
-				// that same day.
-				this.UpdatedOnDate = this.UpdatedOn.Value.Date;
-			}
-		}
-
 		#endregion
-
 		#region Commands
-
-		/// <summary>
-		/// Gets the <see cref="RelayCommand"/> that represents the command that must be executed when the user requests to print the document
-		/// </summary>
-		/// <value>A print command.</value>
-		public RelayCommand PrintCommand
-		{
-			get
-			{
-				// Created on first access and cached, so every binding gets the same command
-				// instance.
-				return _printCommand ?? (_printCommand = new RelayCommand(Print));
-			}
-		}
-
-
-		/// <summary>
-		/// print report
-		/// </summary>
-		private async void Print()
-		{
-			// Without an EttId the command does nothing and shows no warning.
-			if (!string.IsNullOrWhiteSpace(EttId))
-			{
-				string documentPath = null;
-				// Paired with RemoveIsBusy in the finally block, so the busy indicator is released
-				// even when the download is cancelled.
-				AddIsBusy();
-				try
-				{
-					// Only EttId comes from the entity. EtxId is sent as the fixed value given
-					// here.
-					documentPath =await VMService.DataService.SolmeLixDocumentServiceAPI.DownloadDocument(new DownloadDocumentRequest()
-					{
-						EttId = this.EttId,
-						EtxId= "GLAS00000201"
-					}, null, CreateCurrentCancelationToken());
-				}
-			
-				catch (OperationCanceledException)
-				{
-				}
-				finally
-				{
-					RemoveIsBusy();
-				}
-
-				// A cancelled download leaves documentPath null, so it ends in the same warning as
-				// a missing document.
-				if (!string.IsNullOrWhiteSpace(documentPath))
-				{
-					// A path can come back while no file exists at it locally. That case shows the
-					// same warning as an empty path.
-					if(File.Exists(documentPath))
-					{
-						// Process.Start with a file path opens the file in the program associated
-						// with its type.
-						Process.Start(documentPath);
-					}
-					else
-					{
-						VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Warning, "Document does not exist.");
-					}
-				}
-				else
-				{
-					VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Warning, "Document does not exist.");
-				}
-			}
-		}
 		#endregion
-
 		#region Private Methods
-		/// <summary>
-		/// Publishes a queue request tagged with this view's navigation context ID. The flags ask
-		/// the receiver to open the downloaded file and show the success message.
-		/// </summary>
-		private void SendRequestMessenger(string _reportRequestId)
-		{
-			var msg = new Framework.Common.Model.CustomQueueRequest();
-			msg.RequestId = _reportRequestId; ;
-			msg.OpenDownloadedFile = true;
-			msg.ShowFileDownloadedMessage = true;
-			msg.SuccessMessage = "Report generated successfully.";
-			GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new Messaging.EntityChangedMessage<Model.CustomQueueRequest>(msg, Messaging.ChangeTypes.Created, NavigationContext.ID));
-
-		}
 
 		#endregion
 	}

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// <summary>
     /// View Model class of the FundReqPeriodDetails entity.
     /// </summary>
-    public class FundReqPeriodDetailsViewModel : BaseEntityWrapper<FundReqPeriodDetails>
+    public partial class FundReqPeriodDetailsViewModel : BaseEntityWrapper<FundReqPeriodDetails>
     {
         #region Code Generated Properties
         /// <summary>
@@ -54,52 +54,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => FundReqId);
-                }
-            }
-        }
-
-
-        /// <summary>
-        /// Property representing the FrdStartDate entity property
-        /// </summary>
-        public DateTime? FrdStartDate
-        {
-            get { return this.Entity != null ? this.Entity.FrdStartDate : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Start and end are set independently, and each marks the record dirty on its
-                    // own change.
-                    if (!object.Equals(this.Entity.FrdStartDate, value))
-                    {
-                        this.Entity.FrdStartDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => FrdStartDate);
-                }
-            }
-        }
-
-
-        /// <summary>
-        /// Property representing the FrdEndDate entity property
-        /// </summary>
-        public DateTime? FrdEndDate
-        {
-            get { return this.Entity != null ? this.Entity.FrdEndDate : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Time of day is part of the comparison, so an end date differing only in its
-                    // time marks the record dirty.
-                    if (!object.Equals(this.Entity.FrdEndDate, value))
-                    {
-                        this.Entity.FrdEndDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => FrdEndDate);
                 }
             }
         }
@@ -192,29 +146,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 
 
         /// <summary>
-        /// Property representing the RecPercent entity property
-        /// </summary>
-        public decimal? RecPercent
-        {
-            get { return this.Entity != null ? this.Entity.RecPercent : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Decimal equality ignores trailing zeros, so 12.5 replacing 12.50 counts as
-                    // no change and does not mark the record dirty.
-                    if (!object.Equals(this.Entity.RecPercent, value))
-                    {
-                        this.Entity.RecPercent = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => RecPercent);
-                }
-            }
-        }
-
-
-        /// <summary>
         /// Property representing the FrdRefNumber entity property
         /// </summary>
         public string FrdRefNumber
@@ -230,27 +161,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => FrdRefNumber);
-                }
-            }
-        }
-
-
-        /// <summary>
-        /// Property representing the FrdGeneratedOn entity property
-        /// </summary>
-        public DateTime? FrdGeneratedOn
-        {
-            get { return this.Entity != null ? this.Entity.FrdGeneratedOn : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.FrdGeneratedOn, value))
-                    {
-                        this.Entity.FrdGeneratedOn = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => FrdGeneratedOn);
                 }
             }
         }
@@ -280,58 +190,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
             }
         }
 
-
-        /// <summary>
-        /// Property representing the OwnersAsAtDate entity property
-        /// </summary>
-        public DateTime? OwnersAsAtDate
-        {
-            get { return this.Entity != null ? this.Entity.OwnersAsAtDate : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // As-at dates compare including time of day, so only an identical value leaves
-                    // the record clean.
-                    if (!object.Equals(this.Entity.OwnersAsAtDate, value))
-                    {
-                        this.Entity.OwnersAsAtDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => OwnersAsAtDate);
-                }
-            }
-        }
-
-
-        /// <summary>
-        /// Property representing the IntervesselAsAtDate entity property
-        /// </summary>
-        public DateTime? IntervesselAsAtDate
-        {
-            get { return this.Entity != null ? this.Entity.IntervesselAsAtDate : null; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.IntervesselAsAtDate, value))
-                    {
-                        this.Entity.IntervesselAsAtDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => IntervesselAsAtDate);
-                }
-            }
-        }
-
         #endregion
-
         #region Fields
-        /// <summary>
-        /// Display-only text kept on the view model. It is not written to the entity and never
-        /// marks it dirty.
-        /// </summary>
-        private string _displayText;
         #endregion
 
         #region Properties

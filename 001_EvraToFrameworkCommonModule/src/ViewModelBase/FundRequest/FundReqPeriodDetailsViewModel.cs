@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// Wraps a fund-request period record; every property reads through to the entity and returns
     /// null when none is wrapped.
     /// </summary>
-    public class FundReqPeriodDetailsViewModel : BaseEntityWrapper<FundReqPeriodDetails>
+    public partial class FundReqPeriodDetailsViewModel : BaseEntityWrapper<FundReqPeriodDetails>
     {
         private string _displayText;
         

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// always raise change notification. With no entity, getters return null and setters do
     /// nothing.
     /// </summary>
-    public class FundReqVesselDetailsViewModel : BaseEntityWrapper<FundReqVesselDetails>
+    public partial class FundReqVesselDetailsViewModel : BaseEntityWrapper<FundReqVesselDetails>
     {
         #region Properties
         public string VesselName
@@ -51,30 +51,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                     }
                    
                     RaisePropertyChanged(() => CoyId);
-                }
-            }
-        }
-        /// <summary>
-        /// Null is passed through both from the entity and when there is no entity, so anything
-        /// summing these amounts has to handle null.
-        /// </summary>
-        public decimal? FundAmount
-        {
-            get 
-            {
-                return Entity == null ? new decimal?() : Entity.FundAmount; 
-            }
-            set 
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.FundAmount, value))
-                    {
-                        Entity.FundAmount = value;
-                        AddConditionalIsDirty();
-                    }
-                   
-                    RaisePropertyChanged(() => FundAmount);
                 }
             }
         }
@@ -138,28 +114,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 }
             }
         }
-        public decimal? FundReceived
-        {
-            get 
-            {
-                return Entity == null ? new decimal?() : Entity.FundReceived; 
-            }
-            set 
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.FundReceived, value))
-                    {
-                        Entity.FundReceived = value;
-                        AddConditionalIsDirty();
-                    }
-                   
-                    RaisePropertyChanged(() => FundReceived);
-                }
-            }
-        }
-
-        private decimal? _totalPendingAmt;
         /// <summary>
         /// Held on the view model only. It is not written to the entity and never marks the wrapper
         /// dirty.

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 	/// Wraps one vessel's fund amounts. Each setter marks the wrapper dirty only on an actual
 	/// change.
 	/// </summary>
-	public class FundReqVesselDetailsViewModel : BaseEntityWrapper<FundReqVesselDetails>
+	public partial class FundReqVesselDetailsViewModel : BaseEntityWrapper<FundReqVesselDetails>
 	{
 		#region Private Members
 		private decimal? _totalPendingAmt;

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// dirty only when the value really changes, but always raise change notification. Any change
     /// handler runs before that notification.
     /// </summary>
-    public class FundRequestPeriodDetailsViewModel : BaseEntityWrapper<FundRequestPeriodDetails>
+    public partial class FundRequestPeriodDetailsViewModel : BaseEntityWrapper<FundRequestPeriodDetails>
     {
         #region Properties
 
@@ -116,48 +116,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 }
             }
         }
-        /// <summary>
-        /// With no entity this returns a default DateTime instead of null. ManagementEndDate does
-        /// the same.
-        /// </summary>
-        public DateTime? ManagementStartDate
-        {
-            get
-            {
-                return Entity == null ? new DateTime() : Entity.ManagementStartDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ManagementStartDate, value))
-                    {
-                        Entity.ManagementStartDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ManagementStartDate);
-                }
-            }
-        }
-        public DateTime? ManagementEndDate
-        {
-            get
-            {
-                return Entity == null ? new DateTime() : Entity.ManagementEndDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ManagementEndDate, value))
-                    {
-                        Entity.ManagementEndDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ManagementEndDate);
-                }
-            }
-        }
         public string FrmId
         {
             get
@@ -196,30 +154,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 }
             }
         }
-        /// <summary>
-        /// Zero means no override. OnOverrideBudgetDaysChanged then takes the effective day count
-        /// from FRPeriod.
-        /// </summary>
-        public int? OverrideBudgetDays
-        {
-            get
-            {
-                return Entity == null ? 0 : Entity.OverrideBudgetDays;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.OverrideBudgetDays, value))
-                    {
-                        Entity.OverrideBudgetDays = value;
-                        AddConditionalIsDirty();
-                        OnOverrideBudgetDaysChanged();
-                    }
-                    RaisePropertyChanged(() => OverrideBudgetDays);
-                }
-            }
-        }
 
         /// <summary>
         /// Joins company id and vessel name, e.g. "C01" and "V1" give "C01 - V1". With no entity it
@@ -230,8 +164,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
             get => AccountCompanyId + " - " + VesselName;
 
         }
-
-        private int? _overrideDays;
         /// <summary>
         /// Effective day count, derived in OnOverrideBudgetDaysChanged. It is held here only and
         /// never marks the wrapper dirty.
@@ -244,8 +176,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 Set(() => OverrideDays, ref _overrideDays, value);
             }
         }
-
-        private int _frPeriod;
         public int FRPeriod
         {
             get => _frPeriod;
@@ -257,17 +187,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                     OnOverrideBudgetDaysChanged();
             }
         }
-        /// <summary>
-        /// Called with false after a day-count change and with true after an override amount
-        /// change.
-        /// </summary>
-        public Action<bool> PeriodDaysChanged;
-        public bool IsDraftStatus
-        {
-            // True only when the entity's BudgetStatus string equals the key of
-            // BudgetStatus.Draft.
-            get => Entity != null && !string.IsNullOrWhiteSpace(Entity.BudgetStatus) && Entity.BudgetStatus == EnumsHelper.GetKeyValue(BudgetStatus.Draft);
-        }
         public string BudgetSplit
         {
             get
@@ -276,64 +195,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
             }
           
         }
-        public DateTime? BudgetStartDate
-        {
-            get
-            {
-                return Entity == null ? null : Entity.BudgetStartDate;
-            }
-
-        }
-        public DateTime? BudgetEndDate
-        {
-            get
-            {
-                return Entity == null ? null : Entity.BudgetEndDate;
-            }
-
-        }
-        public DateTime? RunCostEnd
-        {
-            get
-            {
-                return Entity == null ? null : Entity.RunCostEnd;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.RunCostEnd, value))
-                    {
-                        Entity.RunCostEnd = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RunCostEnd);
-                }
-            }
-        }
-
-        public decimal? FrmOverrideBudgetAmount
-        {
-            get
-            {
-                return Entity == null ? (decimal?)null : Entity.FrmOverrideBudgetAmount;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.FrmOverrideBudgetAmount, value))
-                    {
-                        Entity.FrmOverrideBudgetAmount = value;
-                        AddConditionalIsDirty();
-                        OnFrmOverrideBudgetAmountChanged();
-                    }
-                    RaisePropertyChanged(() => FrmOverrideBudgetAmount);
-                }
-            }
-        }
-
-        private bool _isRoundingBudgetChanged;
         public bool IsRoundingBudgetChanged
         {
             get => _isRoundingBudgetChanged;
@@ -343,12 +204,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
             }
         }
 
-
-
         #endregion
-
         #region Action
-        public Action IsExcludeFromFundReqChanged;
 
         #endregion
 
@@ -384,84 +241,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         {
 
         }
-        #endregion
 
+        #endregion
         #region Event Handlers
-        private void OnIsExcludeVesselFromFundRequestChanged()
-        {
-            if (IsExcludeFromFundReqChanged != null)
-            {
-                IsExcludeFromFundReqChanged();
-            }
-
-        }
-
-
-
         #endregion
-
         #region Methods
-        /// <summary>
-        /// Runs after the entity already holds the new flag. Turning the override off zeroes
-        /// OverrideBudgetDays, which resets OverrideDays to FRPeriod and raises
-        /// PeriodDaysChanged(false) before this alert. The alert appears on every toggle, on or
-        /// off.
-        /// </summary>
-        private void OnIsOverrideBudgetPeriodChanged()
-        {
-            if(!IsOverrideBudgetPeriod)
-            {
-                OverrideBudgetDays = 0;
-            }
-            VMService.DialogService.Alert("Please adjust the Rounded budget manually, as you are overriding the budget days.");
-
-        }
-
-        /// <summary>
-        /// Example: with FRPeriod 90, OverrideBudgetDays 0 gives 90 and OverrideBudgetDays 60 gives
-        /// 60. A null override is not equal to 0, so it gives null.
-        /// </summary>
-        private void OnOverrideBudgetDaysChanged()
-        {
-            if (OverrideBudgetDays == 0)
-            {
-                OverrideDays = FRPeriod;
-            }
-            else
-            {
-                OverrideDays = OverrideBudgetDays;
-            }
-
-            if (PeriodDaysChanged != null)
-            {
-                PeriodDaysChanged(false);
-            }
-        }
-        private void OnInitialised()
-        {
-            // Only null or zero is rejected, and only while IsOverrideBudgetPeriod is set.
-            AddPropertyValidation(() => OverrideBudgetDays, () =>
-            {
-                if (IsOverrideBudgetPeriod&&(OverrideBudgetDays == null || OverrideBudgetDays == 0)) { return "Override budget days should be greater than zero"; }
-                return null;
-            });
-        }
-        /// <summary>
-        /// A null amount compares as not greater than zero, so null, zero and negative amounts all
-        /// clear IsRoundingBudgetChanged.
-        /// </summary>
-        private void OnFrmOverrideBudgetAmountChanged()
-        {
-            if (FrmOverrideBudgetAmount > 0)
-                IsRoundingBudgetChanged = true;
-            else
-                IsRoundingBudgetChanged = false;
-            // Skipped while IsDirty is false, even though the amount itself has just changed.
-            if (PeriodDaysChanged != null && IsDirty)
-            {
-                PeriodDaysChanged(true);
-            }
-        }
 
         /// <summary>
         /// Drops the exclusion callback before base cleanup, so this instance no longer references

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
     /// Wraps one vessel's fund period row. While Entity is null, every getter returns null and
     /// every setter is dropped without a notification.
     /// </summary>
-    public class NOIPeriodVesselDetailsViewModel : BaseEntityWrapper<NOIPeriodVesselDetails>
+    public partial class NOIPeriodVesselDetailsViewModel : BaseEntityWrapper<NOIPeriodVesselDetails>
     {
         public string FrdId
         {
@@ -102,47 +102,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
         }
 
         /// <summary>
-        /// StartPeriod and EndPeriod are stored independently. This wrapper makes no check that the
-        /// start comes before the end.
-        /// </summary>
-        public DateTime? StartPeriod
-        {
-            get { return this.Entity == null ? null : this.Entity.StartPeriod; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Boxed DateTime values compare by ticks only. The same instant with a
-                    // different DateTimeKind counts as unchanged and does not mark the wrapper
-                    // dirty.
-                    if (!object.Equals(this.Entity.StartPeriod, value))
-                    {
-                        this.Entity.StartPeriod = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StartPeriod);
-                }
-            }
-        }
-
-        public DateTime? EndPeriod
-        {
-            get { return this.Entity == null ? null : this.Entity.EndPeriod; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.EndPeriod, value))
-                    {
-                        this.Entity.EndPeriod = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.EndPeriod);
-                }
-            }
-        }
-
-        /// <summary>
         /// StatusId, StatusShortCode and StatusDesc are set separately. Changing one never updates
         /// the other two.
         /// </summary>
@@ -210,46 +169,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                         AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.CurId);
-                }
-            }
-        }
-
-
-        /// <summary>
-        /// The management period is separate from the fund period above. Neither pair is checked
-        /// against the other.
-        /// </summary>
-        public DateTime? MgmtStartPeriod
-        {
-            get { return this.Entity == null ? null : this.Entity.MgmtStartPeriod; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.MgmtStartPeriod, value))
-                    {
-                        this.Entity.MgmtStartPeriod = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.MgmtStartPeriod);
-                }
-            }
-
-
-        }
-        public DateTime? MgmtEndPeriod
-        {
-            get { return this.Entity == null ? null : this.Entity.MgmtEndPeriod; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.MgmtEndPeriod, value))
-                    {
-                        this.Entity.MgmtEndPeriod = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.MgmtEndPeriod);
                 }
             }
         }

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
 	/// Wraps a vessel period entity; every setter writes through to Entity and does nothing while
 	/// Entity is null.
 	/// </summary>
-	public class NOIPeriodVesselDetailsViewModel : BaseEntityWrapper<NOIPeriodVesselDetails>
+	public partial class NOIPeriodVesselDetailsViewModel : BaseEntityWrapper<NOIPeriodVesselDetails>
 	{
 		#region Properties
 

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
     using VSCG = EvraTo.Contracts.Custom.GrossPayroll;
 
 	/// <summary />
-	public class BankFileDetailViewModel : BaseEntityWrapper<VSCG.BankFileDetail>
+	public partial class BankFileDetailViewModel : BaseEntityWrapper<VSCG.BankFileDetail>
 	{	
 	
 		/// <summary />
@@ -110,38 +110,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
                         OnBankFileNameChanged();
 					}
 					RaisePropertyChanged(() => BankFileName);
-				}
-			}
-		}
-		
-		/// <summary />
-		public decimal Amount
-        {
-			get
-			{
-				if (Entity != null)
-                {
-					return Entity.Amount;
-                }
-				else
-                {
-					return default(decimal);
-                }
-			}
-			set
-			{
-				if (Entity != null)
-				{
-				    OnAmountChanging(ref value);
-					// Decimal equality ignores scale, so assigning 250.00 over 250.0 is not stored
-					// and not marked changed.
-					if(!object.Equals(Entity.Amount, value))
-					{						
-						Entity.Amount = value;
-						AddConditionalIsDirty();
-                        OnAmountChanged();
-					}
-					RaisePropertyChanged(() => Amount);
 				}
 			}
 		}
@@ -264,38 +232,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
                         OnPbfIdChanged();
 					}
 					RaisePropertyChanged(() => PbfId);
-				}
-			}
-		}
-		
-		/// <summary />
-		public DateTime? GeneratedOn
-        {
-			get
-			{
-				if (Entity != null)
-                {
-					return Entity.GeneratedOn;
-                }
-				else
-                {
-					return null;
-                }
-			}
-			set
-			{
-				if (Entity != null)
-				{
-				    OnGeneratedOnChanging(ref value);
-					// DateTime equality compares ticks only. The same ticks with a different Kind
-					// are treated as unchanged and not stored. Two nulls are equal.
-					if(!object.Equals(Entity.GeneratedOn, value))
-					{						
-						Entity.GeneratedOn = value;
-						AddConditionalIsDirty();
-                        OnGeneratedOnChanged();
-					}
-					RaisePropertyChanged(() => GeneratedOn);
 				}
 			}
 		}

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
     using VSCG = EvraTo.Contracts.Custom.GrossPayroll;
 
 	/// <summary />
-	public class ClientMovementDetailViewModel : BaseEntityWrapper<VSCG.ClientMovementDetail>
+	public partial class ClientMovementDetailViewModel : BaseEntityWrapper<VSCG.ClientMovementDetail>
 	{	
 	
 		/// <summary />
@@ -231,71 +231,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
                         OnIsCancelledChanged();
 					}
 					RaisePropertyChanged(() => IsCancelled);
-				}
-			}
-		}
-		
-		/// <summary />
-		public decimal? PayRatio
-        {
-			get
-			{
-				if (Entity != null)
-                {
-					return Entity.PayRatio;
-                }
-				else
-                {
-					// A missing Entity and a record with no ratio both read null here.
-					return null;
-                }
-			}
-			set
-			{
-				if (Entity != null)
-				{
-				    OnPayRatioChanging(ref value);
-					// Null and 0 differ, so clearing a zero ratio is a change. Assigning 0.50 over
-					// 0.5 compares equal and is not stored.
-					if(!object.Equals(Entity.PayRatio, value))
-					{						
-						Entity.PayRatio = value;
-						AddConditionalIsDirty();
-                        OnPayRatioChanged();
-					}
-					RaisePropertyChanged(() => PayRatio);
-				}
-			}
-		}
-		
-		/// <summary />
-		public decimal? LeaveRatio
-        {
-			get
-			{
-				if (Entity != null)
-                {
-					return Entity.LeaveRatio;
-                }
-				else
-                {
-					return null;
-                }
-			}
-			set
-			{
-				if (Entity != null)
-				{
-				    // The hook may turn the value into null or another ratio before the
-				    // comparison.
-				    OnLeaveRatioChanging(ref value);
-					if(!object.Equals(Entity.LeaveRatio, value))
-					{						
-						Entity.LeaveRatio = value;
-						AddConditionalIsDirty();
-                        OnLeaveRatioChanged();
-					}
-					RaisePropertyChanged(() => LeaveRatio);
 				}
 			}
 		}

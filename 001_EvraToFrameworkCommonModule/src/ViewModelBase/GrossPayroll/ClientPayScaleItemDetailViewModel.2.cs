@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
     /// <summary>
     /// Forms the view model wrapper of the ClientPayScaleItemDetail.
     /// </summary>
-    public class ClientPayScaleItemDetailViewModel : BaseEntityWrapper<ClientPayScaleItemDetail>
+    public partial class ClientPayScaleItemDetailViewModel : BaseEntityWrapper<ClientPayScaleItemDetail>
     {
     
     
@@ -137,31 +137,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
                     this.OnIsCancelledChanged();
                 }
                 this.RaisePropertyChanged(() => IsCancelled);
-            }
-        }
-    }
-    
-        
-    /// <summary>
-    /// Represents the IsOfficeApprovalRequired property of the ClientPayScaleItemDetail
-    /// </summary>
-    public System.Nullable<Boolean> IsOfficeApprovalRequired
-    {
-        // Null both without an entity and when the entity holds null. Below, object.Equals treats
-        // two nulls as equal, so null to null is no change, while null to false is a change.
-        get { return Entity == null ? default(System.Nullable<Boolean>) : Entity.IsOfficeApprovalRequired; }
-        set
-        {
-            if(Entity != null)
-            {
-                this.OnIsOfficeApprovalRequiredChanging(ref value);
-                if(!object.Equals(Entity.IsOfficeApprovalRequired, value))
-                {
-                    Entity.IsOfficeApprovalRequired = value;
-                    this.AddConditionalIsDirty();
-                    this.OnIsOfficeApprovalRequiredChanged();
-                }
-                this.RaisePropertyChanged(() => IsOfficeApprovalRequired);
             }
         }
     }

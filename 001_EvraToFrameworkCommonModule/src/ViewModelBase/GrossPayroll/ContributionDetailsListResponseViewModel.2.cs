@@ -9,9 +9,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
     /// <summary>
     /// Forms the view model wrapper of the ContributionDetailsListResponse.
     /// </summary>
-    public class ContributionDetailsListResponseViewModel : BaseEntityWrapper<ContributionDetailsListResponse>
+    public partial class ContributionDetailsListResponseViewModel : BaseEntityWrapper<ContributionDetailsListResponse>
     {
-        private Lookup _selectedNationality;
 
         /// <summary>
         /// Picking a nationality copies its identifier and description into the entity.
@@ -125,31 +124,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
 
 
         /// <summary>
-        /// Represents the ContributionValue property of the ContributionDetailsListResponse
-        /// </summary>
-        public System.Nullable<Decimal> ContributionValue
-        {
-            // Unlike the other getters, this returns 0 rather than null when there is no entity,
-            // so a row with no entity shows zero.
-            get { return Entity == null ? 0m : Entity.ContributionValue; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Decimals compare by value, so 1.0 and 1.00 are equal and do not mark the
-                    // record dirty. Null to null is no change, but null to 0 is.
-                    if (!object.Equals(Entity.ContributionValue, value))
-                    {
-                        Entity.ContributionValue = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => ContributionValue);
-                }
-            }
-        }
-
-
-        /// <summary>
         /// Represents the NationalityId property of the ContributionDetailsListResponse
         /// </summary>
         public String NationalityId
@@ -192,27 +166,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
 
 
         /// <summary>
-        /// Represents the PcrIsCancelled property of the ContributionDetailsListResponse
-        /// </summary>
-        public System.Nullable<Boolean> PcrIsCancelled
-        {
-            get { return Entity == null ? default(System.Nullable<Boolean>) : Entity.PcrIsCancelled; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PcrIsCancelled, value))
-                    {
-                        Entity.PcrIsCancelled = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => PcrIsCancelled);
-                }
-            }
-        }
-
-
-        /// <summary>
         /// Represents the PcrId property of the ContributionDetailsListResponse
         /// </summary>
         public String PcrId
@@ -231,13 +184,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
                 }
             }
         }
-
-        
-
-        /// <summary>
-        /// Held on the view model only, so setting it never touches the entity or its dirty state.
-        /// </summary>
-        private bool _isUniqueCombination;
         /// <summary>
         /// IsUniqueCombination For Add Or Update
         /// </summary>
@@ -246,12 +192,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
             get => _isUniqueCombination;
             set { Set(() => IsUniqueCombination, ref _isUniqueCombination, value); }
         }
-
-
-        /// <summary>
-        /// Represents the description of the selected contribution type
-        /// </summary>
-        private String _payscaleDescription;
         /// <summary>
         /// Display text held on the view model only. It is never written to the entity and never
         /// marks the record dirty.
@@ -265,8 +205,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
                 Set(() => PayscaleDescription, ref _payscaleDescription, value);
             }
         }
-
-        private ContributionTypeResponse _contributionTypeSelectedItem = null;
         public ContributionTypeResponse ContributionTypeSelectedItem
         {
             get { return _contributionTypeSelectedItem; }

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
     /// <summary>
     /// This class is not partial, so every member of this view model lives in this file.
     /// </summary>
-    public class ContributionDetailsListResponseViewModel : BaseEntityWrapper<ContributionDetailsListResponse>
+    public partial class ContributionDetailsListResponseViewModel : BaseEntityWrapper<ContributionDetailsListResponse>
     {
         private Lookup _selectedNationality;
         private bool _isUniqueCombination;

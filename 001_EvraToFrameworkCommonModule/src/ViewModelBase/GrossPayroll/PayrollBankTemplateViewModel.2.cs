@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
     /// <summary>
     /// Forms the view model wrapper of the PayrollBankTemplate.
     /// </summary>
-    public class PayrollBankTemplateViewModel : BaseEntityWrapper<PayrollBankTemplate>
+    public partial class PayrollBankTemplateViewModel : BaseEntityWrapper<PayrollBankTemplate>
     {
     
     
@@ -92,31 +92,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
     
         
     /// <summary>
-    /// Represents the IsDefault property of the PayrollBankTemplate
-    /// </summary>
-    public System.Nullable<Boolean> IsDefault
-    {
-        // Three-state value. Without an entity it reads as null, not false.
-        get { return Entity == null ? default(System.Nullable<Boolean>) : Entity.IsDefault; }
-        set
-        {
-            if(Entity != null)
-            {
-                this.OnIsDefaultChanging(ref value);
-                // Null to null is no change, but null to false marks the record dirty.
-                if(!object.Equals(Entity.IsDefault, value))
-                {
-                    Entity.IsDefault = value;
-                    this.AddConditionalIsDirty();
-                    this.OnIsDefaultChanged();
-                }
-                this.RaisePropertyChanged(() => IsDefault);
-            }
-        }
-    }
-    
-        
-    /// <summary>
     /// Represents the Cen_Id property of the PayrollBankTemplate
     /// </summary>
     public String Cen_Id
@@ -137,33 +112,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
             }
         }
     }
-    
-        
-    /// <summary>
-    /// Represents the IsDeleted property of the PayrollBankTemplate
-    /// </summary>
-    public System.Nullable<Boolean> IsDeleted
-    {
-        // Null both without an entity and when the entity holds null.
-        get { return Entity == null ? default(System.Nullable<Boolean>) : Entity.IsDeleted; }
-        set
-        {
-            if(Entity != null)
-            {
-                this.OnIsDeletedChanging(ref value);
-                if(!object.Equals(Entity.IsDeleted, value))
-                {
-                    Entity.IsDeleted = value;
-                    this.AddConditionalIsDirty();
-                    this.OnIsDeletedChanged();
-                }
-                this.RaisePropertyChanged(() => IsDeleted);
-            }
-        }
-    }
-    
-
-        private Lookup _selectedBankTemplate;
         /// <summary>
         /// This property is used to select bank template and pass the value to the service
         /// </summary>
@@ -371,31 +319,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
         private void OnBFM_IdChanging(ref String value)
         {
         }
+
         #endregion
-
-        /// <summary>
-        /// Creates the validations.
-        /// </summary>
-        private void CreateValidations()
-        {
-
-            // Flags ABT_Id when it is null, empty or whitespace only, so "   " fails. Any other
-            // text returns an empty message.
-            this.AddPropertyValidation(() => this.ABT_Id, () => string.IsNullOrWhiteSpace(this.ABT_Id) ? "Template name cannot be blank." : string.Empty); ;
-        }
-        /// <summary>
-        /// Releases the selected template before the base class tears down.
-        /// </summary>
-        public override void Cleanup()
-        {
-            // Skips the assignment when nothing is selected, so no notification is raised.
-            if (SelectedBankTemplate != null)
-            {
-                // Cleared through the property, so listeners hear the change while the base is
-                // still intact.
-                SelectedBankTemplate = null;
-            }
-            base.Cleanup();
-        }
     }
     }

@@ -13,13 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
 	using VSCLR = EvraTo.Framework.Common.Model.GrossPayroll;
 
 	/// <summary/>
-	public class ValidateConfirmedPaymentModesResponseViewModel : BaseEntityWrapper<VSCLR.ValidateConfirmedPaymentModesResponse>
+	public partial class ValidateConfirmedPaymentModesResponseViewModel : BaseEntityWrapper<VSCLR.ValidateConfirmedPaymentModesResponse>
 	{
-		/// <summary>
-		/// Filled once by OnInitialised from the name fields. Editing CrwForeName or CrwLastName
-		/// afterwards leaves it unchanged until it is assigned again.
-		/// </summary>
-		private string _crewFullName;
 		/// <summary />
         public string CrewFullName
         {
@@ -459,38 +454,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
 		}
 		
 		/// <summary />
-		public decimal FinalBalance
-		{
-			get
-			{
-				if (Entity != null)
-				{
-					// A zero balance and a missing Entity both read as zero here and cannot be
-					// told apart.
-					return Entity.FinalBalance;
-				}
-				else
-				{
-					return default(decimal);
-				}
-			}
-			set
-			{
-				if(Entity != null)
-				{
-					// Decimal equality ignores scale. Assigning 1.00 over 1.0 compares equal, so
-					// the entity keeps its old scale and is not marked changed.
-					if(!object.Equals(Entity.FinalBalance, value))
-					{						
-						Entity.FinalBalance = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => FinalBalance);
-				}
-			}
-		}
-		
-		/// <summary />
 		public bool IsError
 		{
 			get
@@ -609,14 +572,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
 		public ValidateConfirmedPaymentModesResponseViewModel(VSCLR.ValidateConfirmedPaymentModesResponse entity, INavigationContext context) : base(entity, context, true, true)
 		{
 			OnInitialised();	
-		}
-		
-		private void OnInitialised()
-		{
-			// Last name comes first, joined by one space: last "B" and fore "A" give "B A". A null
-			// part becomes empty, so a missing fore name leaves a trailing space and a missing
-			// Entity gives a single space.
-			Set(() => CrewFullName, ref _crewFullName, CrwLastName + ' ' + CrwForeName);
 		}
 	}
 }

@@ -12,35 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HazOcs
     ///</summary>
     public partial class IncidentVisitViewModel : BaseEntityWrapper<IncidentVisit>
     {
-        #region Public Properties
 
-        /// <summary>
-        /// Returns null both when there is no entity and when the entity's value is null. A caller
-        /// cannot tell these apart.
-        /// </summary>
-        public Nullable<bool> Deleted
-        {
-            get
-            {
-                // The cast gives the conditional expression a nullable type so that null can be
-                // returned.
-                return this.Entity == null ? (Nullable<bool>)null : this.Entity.Deleted;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    OnDeletedChanging(ref value);
-                    if (!Object.Equals(this.Entity.Deleted, value))
-                    {
-                        this.Entity.Deleted = value;
-                        AddConditionalIsDirty();
-                        OnDeletedChanged();
-                    }
-                    RaisePropertyChanged(() => this.Deleted);
-                }
-            }
-        }
+        #region Public Properties
 
         public String ImrId
         {
@@ -82,56 +55,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HazOcs
                         OnImvIdChanged();
                     }
                     RaisePropertyChanged(() => this.ImvId);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Int16 limits visit numbers to the range -32768 to 32767.
-        /// </summary>
-        public Nullable<Int16> VisitNo
-        {
-            get
-            {
-                return this.Entity == null ? (Nullable<Int16>)null : this.Entity.VisitNo;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    OnVisitNoChanging(ref value);
-                    if (!Object.Equals(this.Entity.VisitNo, value))
-                    {
-                        this.Entity.VisitNo = value;
-                        AddConditionalIsDirty();
-                        OnVisitNoChanged();
-                    }
-                    RaisePropertyChanged(() => this.VisitNo);
-                }
-            }
-        }
-
-        public Nullable<DateTime> VisitOn
-        {
-            get
-            {
-                return this.Entity == null ? (Nullable<DateTime>)null : this.Entity.VisitOn;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    OnVisitOnChanging(ref value);
-                    // Equality on DateTime compares ticks only. A value that differs only in Kind,
-                    // Local versus Utc at the same ticks, is not treated as a change and is not
-                    // marked dirty.
-                    if (!Object.Equals(this.Entity.VisitOn, value))
-                    {
-                        this.Entity.VisitOn = value;
-                        AddConditionalIsDirty();
-                        OnVisitOnChanged();
-                    }
-                    RaisePropertyChanged(() => this.VisitOn);
                 }
             }
         }

@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager
 	/// Wraps one component counter entity for binding. Every property reads and writes through to
 	/// Entity, so the wrapper keeps no copy of the values.
 	/// </summary>
-	public class ComponentCounterDetailViewModel : BaseEntityWrapper<Contracts.Custom.PlannedMaintenance.ComponentCounterDetail>
+	public partial class ComponentCounterDetailViewModel : BaseEntityWrapper<Contracts.Custom.PlannedMaintenance.ComponentCounterDetail>
 	{
 		public string ComponentRunTimeId
 		{
@@ -138,30 +138,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager
 				}
 			}
 		}
-		/// <summary>
-		/// The counter figures here are stored one by one. No setter recalculates an average or
-		/// total when another field changes.
-		/// </summary>
-		public int? ParentAverage
-		{
-			get { return Entity != null ? Entity.ParentAverage : (int?)null; }
-			set
-			{
-				if (Entity != null)
-				{
-					OnParentAverageChanging(ref value);
-
-					if (!Equals(Entity.ParentAverage, value))
-					{
-						Entity.ParentAverage = value;
-						AddConditionalIsDirty();
-
-						OnParentAverageChanged();
-					}
-					RaisePropertyChanged(() => this.ParentAverage);
-				}
-			}
-		}
 		public string ComponentHeirarchy
 		{
 			get { return Entity != null ? Entity.ComponentHeirarchy : null; }
@@ -219,150 +195,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager
 						OnIntervalTypeIdChanged();
 					}
 					RaisePropertyChanged(() => this.IntervalTypeId);
-				}
-			}
-		}
-		public System.DateTime? StartDate
-		{
-			get { return Entity != null ? Entity.StartDate : (System.DateTime?)null; }
-			set
-			{
-				if (Entity != null)
-				{
-					OnStartDateChanging(ref value);
-
-					if (!Equals(Entity.StartDate, value))
-					{
-						Entity.StartDate = value;
-						AddConditionalIsDirty();
-
-						OnStartDateChanged();
-					}
-					RaisePropertyChanged(() => this.StartDate);
-				}
-			}
-		}
-		public int? StartRunTime
-		{
-			get { return Entity != null ? Entity.StartRunTime : (int?)null; }
-			set
-			{
-				if (Entity != null)
-				{
-					OnStartRunTimeChanging(ref value);
-
-					if (!Equals(Entity.StartRunTime, value))
-					{
-						Entity.StartRunTime = value;
-						AddConditionalIsDirty();
-
-						OnStartRunTimeChanged();
-					}
-					RaisePropertyChanged(() => this.StartRunTime);
-				}
-			}
-		}
-		public int? ForecastAverage
-		{
-			get { return Entity != null ? Entity.ForecastAverage : (int?)null; }
-			set
-			{
-				if (Entity != null)
-				{
-					OnForecastAverageChanging(ref value);
-
-					if (!Equals(Entity.ForecastAverage, value))
-					{
-						Entity.ForecastAverage = value;
-						AddConditionalIsDirty();
-
-						OnForecastAverageChanged();
-					}
-					RaisePropertyChanged(() => this.ForecastAverage);
-				}
-			}
-		}
-		public System.DateTime? ReadingDate
-		{
-			get { return Entity != null ? Entity.ReadingDate : (System.DateTime?)null; }
-			set
-			{
-				if (Entity != null)
-				{
-					OnReadingDateChanging(ref value);
-
-					if (!Equals(Entity.ReadingDate, value))
-					{
-						Entity.ReadingDate = value;
-						AddConditionalIsDirty();
-
-						OnReadingDateChanged();
-					}
-					RaisePropertyChanged(() => this.ReadingDate);
-				}
-			}
-		}
-		/// <summary>
-		/// RunningHours and TotalRunningHours are independent fields. Setting one leaves the other
-		/// as it was.
-		/// </summary>
-		public int? RunningHours
-		{
-			get { return Entity != null ? Entity.RunningHours : (int?)null; }
-			set
-			{
-				if (Entity != null)
-				{
-					OnRunningHoursChanging(ref value);
-
-					if (!Equals(Entity.RunningHours, value))
-					{
-						Entity.RunningHours = value;
-						AddConditionalIsDirty();
-
-						OnRunningHoursChanged();
-					}
-					RaisePropertyChanged(() => this.RunningHours);
-				}
-			}
-		}
-		public int? TotalRunningHours
-		{
-			get { return Entity != null ? Entity.TotalRunningHours : (int?)null; }
-			set
-			{
-				if (Entity != null)
-				{
-					OnTotalRunningHoursChanging(ref value);
-
-					if (!Equals(Entity.TotalRunningHours, value))
-					{
-						Entity.TotalRunningHours = value;
-						AddConditionalIsDirty();
-
-						OnTotalRunningHoursChanged();
-					}
-					RaisePropertyChanged(() => this.TotalRunningHours);
-				}
-			}
-		}
-		public int? ActualAverage
-		{
-			get { return Entity != null ? Entity.ActualAverage : (int?)null; }
-			set
-			{
-				if (Entity != null)
-				{
-					OnActualAverageChanging(ref value);
-
-					if (!Equals(Entity.ActualAverage, value))
-					{
-						Entity.ActualAverage = value;
-						AddConditionalIsDirty();
-
-						OnActualAverageChanged();
-					}
-					RaisePropertyChanged(() => this.ActualAverage);
 				}
 			}
 		}

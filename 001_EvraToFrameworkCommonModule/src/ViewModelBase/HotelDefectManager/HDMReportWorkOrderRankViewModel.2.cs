@@ -9,17 +9,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager
     /// Wraps one rank line of a defect work order: a rank picked through a lookup, plus man-hours.
     /// It checks for a missing rank, a duplicate rank, and blank or non-positive hours.
     /// </summary>
-    public class HDMReportWorkOrderRankViewModel : BaseEntityWrapper<Contracts.Custom.HotelDefectManager.HDMReportWorkOrderRank>
+    public partial class HDMReportWorkOrderRankViewModel : BaseEntityWrapper<Contracts.Custom.HotelDefectManager.HDMReportWorkOrderRank>
     {
-        #region Properties
 
-        private RankLookupControlViewModel _rankLookup;
-        private bool _isReadOnly;
-        /// <summary>
-        /// Set from outside and cleared here whenever the rank selection changes. Callers must set
-        /// it again after each new pick.
-        /// </summary>
-        private bool _isDuplicate;
+        #region Properties
 
         public string HwrId
         {
@@ -78,26 +71,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager
                         OnRnkIdChanged();
                     }
                     RaisePropertyChanged(() => this.RnkId);
-                }
-            }
-        }
-        public decimal? ManHours
-        {
-            get { return Entity != null ? Entity.ManHours : (decimal?)null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnManHoursChanging(ref value);
-
-                    if (!Equals(Entity.ManHours, value))
-                    {
-                        Entity.ManHours = value;
-                        AddConditionalIsDirty();
-
-                        OnManHoursChanged();
-                    }
-                    RaisePropertyChanged(() => this.ManHours);
                 }
             }
         }
@@ -328,17 +301,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager
                     // sticks to a newly chosen rank.
                     IsDuplicate = false;
                 });
-        }
-        private void CreateValidations()
-        {
-            // Whitespace counts as blank. An empty string result means the property is valid.
-            AddPropertyValidation<string>(() => this.RnkId, () => string.IsNullOrWhiteSpace(this.RnkId) ? "Please enter rank; this field cannot be left blank." : string.Empty);
-            // Fails only when RankDescription is non-blank and IsDuplicate is true. A blank
-            // description never shows the duplicate message.
-            AddPropertyValidation<string>(() => this.RankDescription, () => (!(string.IsNullOrWhiteSpace(this.RankDescription) || !this.IsDuplicate)) ? "Rank already exists." : string.Empty);
-            // Null gives the blank message. A value of 0 or -2 gives "greater than 0", and 0.5
-            // passes.
-            AddPropertyValidation<decimal?>(() => this.ManHours, () => this.ManHours == null ? "Hours cannot be blank." : this.ManHours <= 0 ? "Hours should be greater than 0." : string.Empty);
         }
 
         #endregion Methods

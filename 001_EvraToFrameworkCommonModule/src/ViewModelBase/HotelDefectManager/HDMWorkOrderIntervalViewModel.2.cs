@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager
 	/// Wraps an HDMWorkOrderInterval for editing. Every entity-backed property uses the same setter
 	/// pattern. With a null Entity, getters return the type default and setters do nothing.
 	/// </summary>
-	public class HDMWorkOrderIntervalViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.HotelDefectManager.HDMWorkOrderInterval>
+	public partial class HDMWorkOrderIntervalViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.HotelDefectManager.HDMWorkOrderInterval>
 	{
 		public string HivId
 		{
@@ -73,48 +73,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager
 						OnPjiIdChanged();
 					}
 					RaisePropertyChanged(() => this.PjiId);
-				}
-			}
-		}
-		public System.Nullable<int> IntervalValue
-		{
-			get
-			{
-				return Entity != null ? Entity.IntervalValue : default(System.Nullable<int>);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					OnIntervalValueChanging(ref value);
-					// Nullable values compare by content. Setting null over null, or 5 over 5,
-					// marks nothing dirty.
-					if (!object.Equals(Entity.IntervalValue, value))
-					{
-						Entity.IntervalValue = value; AddConditionalIsDirty();
-						OnIntervalValueChanged();
-					}
-					RaisePropertyChanged(() => this.IntervalValue);
-				}
-			}
-		}
-		public System.Nullable<int> IntervalToValue
-		{
-			get
-			{
-				return Entity != null ? Entity.IntervalToValue : default(System.Nullable<int>);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					OnIntervalToValueChanging(ref value);
-					if (!object.Equals(Entity.IntervalToValue, value))
-					{
-						Entity.IntervalToValue = value; AddConditionalIsDirty();
-						OnIntervalToValueChanged();
-					}
-					RaisePropertyChanged(() => this.IntervalToValue);
 				}
 			}
 		}

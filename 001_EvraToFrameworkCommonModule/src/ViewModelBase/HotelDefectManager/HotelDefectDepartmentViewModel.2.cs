@@ -13,13 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 	/// Backs one department tile: the entity fields plus a LandingPageDetails that the landing page
 	/// binds to and invokes.
 	/// </summary>
-	public class HotelDefectDepartmentViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.HotelDefectManager.HotelDefectDepartment> 
+	public partial class HotelDefectDepartmentViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.HotelDefectManager.HotelDefectDepartment> 
 	{
-		#region public properties
 
-		private string _vesselName;
-		private string _brushName;
-		private Dictionary<string, object> _paramters;
+		#region public properties
 
 		public string VesselId
 		{
@@ -105,8 +102,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 
 		public LandingPageDetails DepartmentDetail { get; set; }
 
-		public Action<LandingPageDetails> ActionCommandMethod;
-
 		public Dictionary<string, object> Paramters
 		{
 			get
@@ -153,65 +148,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 
 		public HotelDefectDepartmentViewModel()
 		{
-		}
-
-		/// <summary>
-		/// Each call replaces Paramters and DepartmentDetail with new instances.
-		/// </summary>
-		private void OnInitialised()
-		{
-			Paramters = new Dictionary<string, object>();
-			// VesselId is read from Entity at this moment and is not kept in step with later
-			// changes.
-			Paramters.Add("VesselId", VesselId);
-            Paramters.Add("VesselName", _vesselName);
-            Paramters.Add("IsVesselClickedKey", true);
-			// ValueData and Description are taken at this point. Later changes to Count or
-			// DepartmentShortCode do not reach the tile unless OnInitialised runs again.
-			// CommandData points at ActionMethod rather than at ActionCommandMethod, so the
-			// handler may be assigned after construction.
-			DepartmentDetail = new LandingPageDetails()
-			                   	{
-			                   		CommandData = new Action<LandingPageDetails>(ActionMethod),
-			                   		ValueData = Count,
-						            Description = this.DepartmentShortCode,
-						            ParametersData = Paramters,
-						            Type = Enumerations.HotelDefectType.DepartmentType,
-			                   	};
-		}
-
-        /// <summary>
-        /// Does nothing while ActionCommandMethod is unset.
-        /// </summary>
-        public void ActionMethod(LandingPageDetails details)
-		{
-			if (ActionCommandMethod != null)
-			{
-				ActionCommandMethod(details);
-			}
-		}
-
-		/// <summary>
-		/// Drops the outside handler so this instance no longer holds a reference to its owner.
-		/// </summary>
-		public override void Cleanup()
-		{
-			if(ActionCommandMethod != null )
-			{
-				ActionCommandMethod = null;
-			}
-			if(DepartmentDetail != null )
-			{
-				DepartmentDetail.Cleanup();
-				DepartmentDetail = null;
-			}
-			if(Paramters != null )
-			{
-				// Clears the same dictionary that DepartmentDetail.ParametersData was given.
-				Paramters.Clear();
-				Paramters = null;
-			}
-			base.Cleanup();
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 	/// Wraps one RoundsWorkOrder row. A remark is required only while the row is selected. The
 	/// error triangle appears only after Validate has been called at least once.
 	/// </summary>
-	public class RoundsWorkOrderViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.HotelDefectManager.RoundsWorkOrder> 
+	public partial class RoundsWorkOrderViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.HotelDefectManager.RoundsWorkOrder> 
 	{
         /// <summary>
         /// Stays false until Validate runs, which keeps the triangle hidden on rows the user has
@@ -135,26 +135,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 				}
 			}
 		}
-		public System.Nullable<System.DateTime> WorkDoneDate
-		{
-			get
-			{
-				return Entity != null ? Entity.WorkDoneDate : default(System.Nullable<System.DateTime>);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					OnWorkDoneDateChanging(ref value);
-					if (!object.Equals(Entity.WorkDoneDate, value))
-					{
-						Entity.WorkDoneDate = value; AddConditionalIsDirty();
-						OnWorkDoneDateChanged();
-					}
-					RaisePropertyChanged(() => this.WorkDoneDate);
-				}
-			}
-		}
 		public string Position
 		{
 			get
@@ -235,28 +215,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 				}
 			}
 		}
-		public System.Nullable<System.DateTime> DueDate
-		{
-			get
-			{
-				return Entity != null ? Entity.DueDate : default(System.Nullable<System.DateTime>);
-			}
-			set
-			{
-				if (Entity != null)
-				{
-					OnDueDateChanging(ref value);
-					if (!object.Equals(Entity.DueDate, value))
-					{
-						Entity.DueDate = value; AddConditionalIsDirty();
-						OnDueDateChanged();
-					}
-					RaisePropertyChanged(() => this.DueDate);
-				}
-			}
-		}
-
-		private bool _isSelected;
 		public bool IsSelected
 		{
 			get { return _isSelected; }
@@ -271,8 +229,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 				}
 			}
 		}
-
-		private bool? _isErrorTraingleVisible;
 		public bool? IsErrorTraingleVisible
 		{
 			get { return _isErrorTraingleVisible; }
@@ -283,15 +239,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 		}
 
 		#endregion public properties
-
-		/// <summary>
-		/// Invoked after every selection change, once the triangle has been re-evaluated.
-		/// </summary>
-		public System.Action OnSelected;
-		/// <summary>
-		/// Invoked after each real change to Remarks.
-		/// </summary>
-		public System.Action ExternalChanges;
 		
 		public RoundsWorkOrderViewModel(EvraTo.Contracts.Custom.HotelDefectManager.RoundsWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
 			: this(entity, context, true)
@@ -399,60 +346,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 		}
 
         /// <summary>
-        /// The triangle is updated before OnSelected, so the handler sees the current
-        /// IsErrorTraingleVisible.
-        /// </summary>
-        void RaiseSelectionChanged()
-        {
-            SwitchErrorTraingleVisibility();
-            if(OnSelected != null)
-            {
-                OnSelected();
-            }
-        }
-
-        void CreateValidation()
-        {
-            this.AddPropertyValidation(() => Remarks, ValidateRemarks);
-        }
-
-        /// <summary>
-        /// Returns an empty string when valid, and an unselected row always passes. Length is
-        /// measured after Trim: "  abc " counts as 3 and fails, while "abcd" passes.
-        /// </summary>
-        string ValidateRemarks()
-        {
-            if (IsSelected)
-            {
-                if (string.IsNullOrWhiteSpace(this.Remarks))
-                {
-                    return "Remarks cannot be blank";
-                }
-                if (Remarks != null && Remarks.Trim().Length < 4)
-                {
-                    return string.Format("{0} should be of atleast 4 characters.", "Remark");
-                }
-            }
-            return string.Empty;
-        }
-        /// <summary>
-        /// Applies the same blank and four-character rule as ValidateRemarks, further gated by
-        /// _isSWOValidated. Before the first Validate the result is false, not null.
-        /// </summary>
-        void SwitchErrorTraingleVisibility()
-        {
-            IsErrorTraingleVisible = _isSWOValidated && this._isSelected && (string.IsNullOrWhiteSpace(this.Remarks) || this.Remarks.Trim().Length < 4);
-        }
-
-        void RaiseExternalChanges()
-        {
-            if(ExternalChanges != null)
-            {
-                ExternalChanges();
-            }
-        }
-
-        /// <summary>
         /// The flag is set before base.Validate so the triangle reflects this check and every later
         /// one. The return value is the base result alone.
         /// </summary>
@@ -462,18 +355,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
             SwitchErrorTraingleVisibility();
             return base.Validate();
         }
-
-	    /// <summary>
-	    /// Drops the outside handlers so the row no longer holds references to its owner.
-	    /// </summary>
-	    public override void Cleanup()
-	    {
-            if(OnSelected != null)
-            {
-                OnSelected = null;
-            }
-            ExternalChanges = null;
-	        base.Cleanup();
-	    }
 	}
 }

@@ -8,10 +8,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 	/// Wraps one vessel-specific alternate name. IsDuplicate and SystemAreaName are set from
 	/// outside, and this class never computes them.
 	/// </summary>
-	public class VesselSpecificAttributeDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.Common.VesselSpecificAttributeDetail>
+	public partial class VesselSpecificAttributeDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.Common.VesselSpecificAttributeDetail>
 	{
-        private string _systemAreaName;
-        private bool _isDuplicate;
 		#region public properties
 
 		public string Identifier
@@ -104,14 +102,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager {
 		{
 			CreateValidations();
 		}
-        private void CreateValidations()
-        {
-            // A blank value passes. The duplicate message takes precedence over the same-name
-            // message. The name check trims and lower-cases both sides, so "Galley " matches
-            // "galley".
-            AddPropertyValidation(() => AttributeValue, () => (!string.IsNullOrWhiteSpace(AttributeValue) && IsDuplicate) ? "Alternate name already exists." :
-                (!string.IsNullOrWhiteSpace(AttributeValue) && !string.IsNullOrWhiteSpace(SystemAreaName) && AttributeValue.Trim().ToLower().Equals(SystemAreaName.Trim().ToLower()) ? "Name & alternate name cannot be same." : string.Empty));
-        }
         #region Cleanup
 
         public override void Cleanup()

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
     /// One editable invoice billing line. Each entity-backed property reads through to the wrapped
     /// entity and marks the row dirty only when a set value differs from the stored one.
     /// </summary>
-    public class BillingInputsInvBillLinesResponseViewModel : BaseEntityWrapper<RNRAndHOBDetailsResponse>
+    public partial class BillingInputsInvBillLinesResponseViewModel : BaseEntityWrapper<RNRAndHOBDetailsResponse>
     {
         #region Public Properties
         public string AccountId
@@ -381,210 +381,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
         }
 
-        public decimal? AmtInLineCurr
-        {
-            get
-            {
-                // Numeric, date and flag getters return null rather than zero or false when there
-                // is no Entity, so an empty grid cell is distinct from a stored zero.
-                return Entity != null ? Entity.AmtInLineCurr : default(decimal?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Decimal equality compares numeric value, not scale. Entering 1.00 over a
-                    // stored 1.0 is not a change: the row stays clean and the entity keeps 1.0.
-                    if (!Equals(Entity.AmtInLineCurr, value))
-                    {
-                        Entity.AmtInLineCurr = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.AmtInLineCurr);
-                }
-            }
-        }
-
-        public decimal? AmtInBaseCurr
-        {
-            get
-            {
-                return Entity != null ? Entity.AmtInBaseCurr : default(decimal?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.AmtInBaseCurr, value))
-                    {
-                        Entity.AmtInBaseCurr = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.AmtInBaseCurr);
-                }
-            }
-        }
-
-        public decimal? Quantity
-        {
-            get
-            {
-                return Entity != null ? Entity.Quantity : default(decimal?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.Quantity, value))
-                    {
-                        Entity.Quantity = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.Quantity);
-                }
-            }
-        }
-
-        public int? RecordNo
-        {
-            get
-            {
-                return Entity != null ? Entity.RecordNo : default(int?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RecordNo, value))
-                    {
-                        Entity.RecordNo = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.RecordNo);
-                }
-            }
-        }
-
-        public int? CurrencyType
-        {
-            get
-            {
-                return Entity != null ? Entity.CurrencyType : default(int?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.CurrencyType, value))
-                    {
-                        Entity.CurrencyType = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.CurrencyType);
-                }
-            }
-        }
-
-        public int? Aux
-        {
-            get
-            {
-                return Entity != null ? Entity.Aux : default(int?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.Aux, value))
-                    {
-                        Entity.Aux = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.Aux);
-                }
-            }
-        }
-
-        public int? ActualAuxCount
-        {
-            get
-            {
-                return Entity != null ? Entity.ActualAuxCount : default(int?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ActualAuxCount, value))
-                    {
-                        Entity.ActualAuxCount = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.ActualAuxCount);
-                }
-            }
-        }
-
-        public DateTime? DateEntered
-        {
-            get
-            {
-                return Entity != null ? Entity.DateEntered : default(DateTime?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DateEntered, value))
-                    {
-                        Entity.DateEntered = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.DateEntered);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Computed on every read from DateEntered. The month abbreviation follows the current
-        /// culture, so day 5 of March shows as "05 Mar" plus the four-digit year under an English
-        /// culture. This class raises no change for FilteredDate itself.
-        /// </summary>
-        public string FilteredDate
-        {
-            get
-            {
-                if (Entity != null && Entity.DateEntered.HasValue)
-                {
-                    return Entity.DateEntered.Value.ToString("dd MMM yyyy");
-                }
-                else
-                {
-                    return null;
-                }
-            }
-        }
-
-        public bool? IsInterCo
-        {
-            get
-            {
-                return Entity != null ? Entity.IsInterCo : default(bool?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsInterCo, value))
-                    {
-                        Entity.IsInterCo = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.IsInterCo);
-                }
-            }
-        }
-
         public string TaxCode
         {
             get
@@ -665,26 +461,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
         }
 
-        public int? DocCount
-        {
-            get
-            {
-                return Entity != null ? Entity.DocCount : default(int?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.DocCount, value))
-                    {
-                        Entity.DocCount = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.DocCount);
-                }
-            }
-        }
-
         public string GCH_GroupDesc
         {
             get
@@ -759,32 +535,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
         }
 
-        public decimal? HBI_PerItemRate
-        {
-            get
-            {
-                return Entity != null ? Entity.HBI_PerItemRate : default(decimal?);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.HBI_PerItemRate, value))
-                    {
-                        Entity.HBI_PerItemRate = value;
-                        AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.HBI_PerItemRate);
-                }
-            }
-        }
         #endregion
-
         #region Private Properties
-        private TaxCodeAndRateViewModel _selectedTaxCodeLine;
-        private List<TaxCodeAndRateViewModel> _taxCodeList;
-        private bool _isDocPresent;
-        private Action<BillingInputsInvBillLinesResponseViewModel> _setSelectedItem;
         #endregion 
 
         #region Constructor
@@ -807,32 +559,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             : base(new RNRAndHOBDetailsResponse(), context, isNew: true, raisePropertyChanged: false, isStartMarkingDirty: true)
         { }
 
-        /// <summary>
-        /// Use this overload when rows must report tax-code picks back to a parent. Both the
-        /// callback and the list may be null; with a null list no code is preselected.
-        /// </summary>
-        public BillingInputsInvBillLinesResponseViewModel(RNRAndHOBDetailsResponse entity, INavigationContext context, Action<BillingInputsInvBillLinesResponseViewModel> setSelectedItemAction, List<TaxCodeAndRateViewModel> taxCodeList)
-          : this(entity, context, isStartMarkingDirty: true)
-        {
-            _setSelectedItem = setSelectedItemAction;
-            _taxCodeList = taxCodeList;
-            // Preselection needs both a list and a non-empty Entity.TaxCode; otherwise the
-            // selection stays null. Matching compares TaxCodeId to TaxCode exactly (ordinal,
-            // case-sensitive), and the first match wins if the list holds duplicates.
-            if (_taxCodeList != null && !string.IsNullOrEmpty(Entity.TaxCode))
-            {
-                var taxCodeById = _taxCodeList.Where(x => x.TaxCodeId == Entity.TaxCode).FirstOrDefault();
-
-                if (taxCodeById != null)
-                {
-                    // Writes the backing field rather than SelectedTaxCodeLine. Loading an
-                    // existing code therefore does not mark the row dirty or invoke the selection
-                    // callback during construction.
-                    _selectedTaxCodeLine = taxCodeById;
-                }
-            }
-        }
-
         public BillingInputsInvBillLinesResponseViewModel() { }
         #endregion
 
@@ -844,19 +570,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
         public void ChangeTaxCode(TaxCodeAndRateViewModel taxCode)
         {
             SelectedTaxCodeLine = taxCode;
-        }
-
-        /// <summary>
-        /// Drops the selection callback before base cleanup so later selection changes no longer
-        /// reach the list that created this row, and the row stops holding that callback's target.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_setSelectedItem != null)
-            {
-                _setSelectedItem = null;
-            }
-            base.Cleanup();
         }
         #endregion
     }

@@ -7,37 +7,8 @@ using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 {
-    public class EntityComparatorWarningDetailsWithKPI
+    public partial class EntityComparatorWarningDetailsWithKPI
     {
-        /// <summary>
-        /// Stop maps to Red and Warning to Amber. Any other priority, or no warning details at all,
-        /// yields Invalid. The value is computed on each read.
-        /// </summary>
-        public KPI ComparatorWarningTypeColor
-        {
-            get
-            {
-                if (ComparatorWarningDetails != null)
-                {
-                    if (ComparatorWarningDetails.ComparatorWarningPriority == EntityComparatorWarningPriority.Stop)
-                    {
-                        return KPI.Red;
-                    }
-                    else if (ComparatorWarningDetails.ComparatorWarningPriority == EntityComparatorWarningPriority.Warning)
-                    {
-                        return KPI.Amber;
-                    }
-                    else
-                    {
-                        return KPI.Invalid;
-                    }
-                }
-                else
-                {
-                    return KPI.Invalid;
-                }
-            }
-        }
 
         /// <summary>
         /// Plain auto-property with no change notification, so ComparatorWarningTypeColor bindings

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
     /// Search criteria for crew cost recoveries. Both dates are required, but the rules exist only
     /// when the instance is built through the entity constructor chain.
     /// </summary>
-    public class SeafarerRecoveriesSearchRequestViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.SeafarerRecoveriesSearchRequest>
+    public partial class SeafarerRecoveriesSearchRequestViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.SeafarerRecoveriesSearchRequest>
     {
        public bool IsFetchConsumed
         {
@@ -27,46 +27,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsFetchConsumed);
-                }
-            }
-        }
-
-       public DateTime? FromDate
-        {
-            get
-            {
-                return Entity?.FromDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.FromDate, value))
-                    {
-                        Entity.FromDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FromDate);
-                }
-            }
-        }
-
-       public DateTime? ToDate
-        {
-            get
-            {
-                return Entity?.ToDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.ToDate, value))
-                    {
-                        Entity.ToDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ToDate);
                 }
             }
         }
@@ -100,16 +60,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
         { }
 
         #endregion
-
         #region [ Validation ]
-
-        public void AddValidationRules()
-        {
-           // An empty string means valid. Each rule tests presence only; the two dates are not
-           // compared with each other.
-           AddPropertyValidation(() => FromDate, () => FromDate.HasValue ? string.Empty : "From date is mandatory");
-           AddPropertyValidation(() => ToDate, () => ToDate.HasValue ? string.Empty : "To date is mandatory");
-        }
 
         #endregion
     }

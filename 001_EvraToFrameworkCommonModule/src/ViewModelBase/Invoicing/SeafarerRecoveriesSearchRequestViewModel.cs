@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
     /// Wraps the recovery search request so a dialog can bind its date range and check that both
     /// ends are filled before searching.
     /// </summary>
-    public class SeafarerRecoveriesSearchRequestViewModel : BaseEntityWrapper<SeafarerRecoveriesSearchRequest>
+    public partial class SeafarerRecoveriesSearchRequestViewModel : BaseEntityWrapper<SeafarerRecoveriesSearchRequest>
     {
         public DateTime? FromDate
         {

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
     /// One suspense journal row. JournalType and Status hold stored codes; JournalTypeDesc and
     /// StatusDesc turn them into enum descriptions for display.
     /// </summary>
-    public class SuspenseJournalResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.SuspenseJournalResponse>
+    public partial class SuspenseJournalResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.SuspenseJournalResponse>
     {
        public string CoyId
         {
@@ -53,45 +53,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                     // Changing the code raises no notification for JournalTypeDesc, so a bound
                     // description refreshes only when the binding reads it again.
                     RaisePropertyChanged(() => JournalType);
-                }
-            }
-        }
-        /// <summary>
-        /// Looks up the JournalType member whose key value equals the stored code. When the lookup
-        /// finds no member it returns null and the description is an empty string rather than null.
-        /// </summary>
-        public string JournalTypeDesc
-        {
-            get
-            {
-                string enumString = EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType), JournalType);
-                if (enumString != null)
-                {
-                    // The name comes from the same enum type, so Enum.Parse resolves it; a name
-                    // that is not a member would make Parse throw ArgumentException.
-                    string description = EnumsHelper.GetDescription((EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType)Enum.Parse(typeof(EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType), enumString));
-                    return description;
-                }
-                return string.Empty;
-            }
-        }
-
-       public Nullable<DateTime> TransactionDate
-        {
-            get
-            {
-                return Entity?.TransactionDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.TransactionDate, value))
-                    {
-                        Entity.TransactionDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TransactionDate);
                 }
             }
         }
@@ -154,23 +115,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                     // As with JournalType, StatusDesc gets no notification when Status changes.
                     RaisePropertyChanged(() => Status);
                 }
-            }
-        }
-        /// <summary>
-        /// Same lookup as JournalTypeDesc, against GLVoucherStatus; a status with no matching
-        /// member shows as an empty string.
-        /// </summary>
-        public string StatusDesc
-        {
-            get
-            {
-                string enumString = EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus), Status);
-                if (enumString != null)
-                {
-                    string description = EnumsHelper.GetDescription((EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus)Enum.Parse(typeof(EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus), enumString));
-                    return description;
-                }
-                return string.Empty;
             }
         }
         

@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
     /// Wraps a VesselCashAccountResponse for display. Every property except Period reads and writes
     /// straight through to Entity, so the entity holds the values.
     /// </summary>
-    public class VesselCashAccountResponseViewModel : global::EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<global::EvraTo.Framework.Common.Model.Finance.VesselCashAccountResponse>
+    public partial class VesselCashAccountResponseViewModel : global::EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<global::EvraTo.Framework.Common.Model.Finance.VesselCashAccountResponse>
     {
         public string VesselId
         {
@@ -114,42 +114,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
         }
 
-        public decimal? OpeningBalance
-        {
-            get => this.Entity?.OpeningBalance;
-            // Equality is by decimal value, not scale. Replacing 1.0 with 1.00 counts as no change
-            // and does not mark dirty, and the stored value keeps its earlier scale.
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals((object)this.Entity.OpeningBalance, (object)value))
-                    {
-                        this.Entity.OpeningBalance = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged<decimal?>((System.Linq.Expressions.Expression<System.Func<decimal?>>)(() => this.OpeningBalance));
-                }
-            }
-        }
-
-        public decimal? ClosingBalance
-        {
-            get => this.Entity?.ClosingBalance;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals((object)this.Entity.ClosingBalance, (object)value))
-                    {
-                        this.Entity.ClosingBalance = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged<decimal?>((System.Linq.Expressions.Expression<System.Func<decimal?>>)(() => this.ClosingBalance));
-                }
-            }
-        }
-
         public string CurrencyList
         {
             get => this.Entity?.CurrencyList;
@@ -180,42 +144,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                         this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.PayId));
-                }
-            }
-        }
-
-        public DateTime? LastTransactionDate
-        {
-            get => this.Entity?.LastTransactionDate;
-            // DateTime equality compares ticks and ignores Kind. A value that differs from the
-            // stored one only in Kind is not written and does not mark dirty.
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals((object)this.Entity.LastTransactionDate, (object)value))
-                    {
-                        this.Entity.LastTransactionDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => this.LastTransactionDate));
-                }
-            }
-        }
-
-        public DateTime? LastReplicationDate
-        {
-            get => this.Entity?.LastReplicationDate;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals((object)this.Entity.LastReplicationDate, (object)value))
-                    {
-                        this.Entity.LastReplicationDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => this.LastReplicationDate));
                 }
             }
         }
@@ -328,23 +256,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
         }
 
-        public DateTime? AccountApprovedOn
-        {
-            get => this.Entity?.AccountApprovedOn;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals((object)this.Entity.AccountApprovedOn, (object)value))
-                    {
-                        this.Entity.AccountApprovedOn = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => this.AccountApprovedOn));
-                }
-            }
-        }
-
         public string AccountingCompanyId
         {
             get => this.Entity?.AccountingCompanyId;
@@ -441,19 +352,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
         /// </summary>
         public VesselCashAccountResponseViewModel()
         {
-        }
-
-        /// <summary>
-        /// Derives the period label once. Blank means null, empty or whitespace-only. Values that
-        /// are not blank are used untrimmed.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // Both set: "M" and "Y" give "M - Y". Only the month set gives "M", only the year
-            // gives "Y", and neither gives null. A month of " M" keeps its leading space.
-            Period = !(string.IsNullOrWhiteSpace(MonthDesc) || string.IsNullOrWhiteSpace(YearDesc)) ? MonthDesc + " - " + YearDesc :
-                !(string.IsNullOrWhiteSpace(MonthDesc) || !string.IsNullOrWhiteSpace(YearDesc)) ? MonthDesc :
-                !(!string.IsNullOrWhiteSpace(MonthDesc) || string.IsNullOrWhiteSpace(YearDesc)) ? YearDesc : null;
         }
     }
 }

@@ -14,14 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.LandingForm
 	/// Wraps a LandingFormCompanyDetail and writes each property through to Entity. With no Entity,
 	/// getters return null or false and setters do nothing.
 	/// </summary>
-	public class LandingFormCompanyDetailViewModel: BaseEntityWrapper<LandingFormCompanyDetail>		
+	public partial class LandingFormCompanyDetailViewModel: BaseEntityWrapper<LandingFormCompanyDetail>		
 	{
-		/// <summary>
-		/// Host callback, may be null. Invoked after a real change to name, address, town, post
-		/// code, country, email, telephone, mobile or fax; ids, company type and the deleted flag
-		/// do not invoke it.
-		/// </summary>
-		public Action ExternalChanges;
 		private void OnCreated() { }
 		private void OnInitialised()
 		{
@@ -386,11 +380,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.LandingForm
 				}
 			}
 		}
-
-
-		readonly Regex _emailRegex = new Regex(@"^(?("")("".+?(?<!\\)""@)|(([0-9a-z]((\.(?!\.))|[-!#\$%&'\*\+/=\?\^`\{\}\|~\w])*)(?<=[0-9a-z])@))" +
-																							 @"(?(\[)(\[(\d{1,3}\.){3}\d{1,3}\])|(([0-9a-z][-0-9a-z]*[0-9a-z]*\.)+[a-z0-9][\-a-z0-9]{0,22}[a-z0-9]))$",
-																							 RegexOptions.IgnoreCase);
 	
 		public LandingFormCompanyDetailViewModel(LandingFormCompanyDetail entity, INavigationContext context)
 			: this(entity, context, true) { }
@@ -410,48 +399,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.LandingForm
 			: this(context, true) { }
 
 		/// <summary>
-		/// Creates a fresh entity; OnCreated runs before the validations are registered.
-		/// </summary>
-		public LandingFormCompanyDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new LandingFormCompanyDetail(), context, true, isStartMarkingDirty, true)
-		{
-			OnCreated();
-			OnInitialised();
-		}
-
-		/// <summary>
 		/// Registers no validations.
 		/// </summary>
 		public LandingFormCompanyDetailViewModel() { }
-
-		/// <summary>
-		/// Every contact field except telephone, mobile and fax is required; email must also match
-		/// _emailRegex.
-		/// </summary>
-		public void CreateValidations()
-		{
-			AddPropertyValidation(() => LfcName, () =>string.IsNullOrWhiteSpace(LfcName) ? "Company name cannot be blank" : string.Empty);
-			AddPropertyValidation(() => LfcAddr, () => string.IsNullOrWhiteSpace(LfcAddr) ? "Address is missing." : string.Empty);
-			AddPropertyValidation(() => CntId, () => string.IsNullOrWhiteSpace(CntId) ? "Country cannot be blank." : string.Empty);
-			AddPropertyValidation(() => LfcTown, () => string.IsNullOrWhiteSpace(LfcTown) ? "Town is missing." : string.Empty);
-			AddPropertyValidation(() => LfcPostCode, () => string.IsNullOrWhiteSpace(LfcPostCode) ? "Postal / Zip code cannot be blank." : string.Empty);
-			AddPropertyValidation(() => LfcEmail, () =>
-			{
-				// The blank check comes first because Regex.IsMatch throws ArgumentNullException
-				// on null, and a blank address must get the mandatory message rather than the
-				// invalid one.
-				if (string.IsNullOrWhiteSpace(LfcEmail))
-					return "Email Id is mandatory.";
-				else if (!(string.IsNullOrWhiteSpace(LfcEmail)) && !_emailRegex.IsMatch(LfcEmail))
-					return "Entered email address is invalid.";
-
-				return string.Empty;
-			});
-		}
-		private void RaiseExternalChanges()
-		{
-			if (ExternalChanges != null)
-				ExternalChanges();
-		}
 	}
 }

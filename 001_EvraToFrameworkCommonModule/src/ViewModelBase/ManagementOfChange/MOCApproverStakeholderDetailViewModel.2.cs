@@ -24,22 +24,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
     /// <summary>
     /// Wraps an approver or stakeholder entry of a management of change request.
     /// </summary>
-    public class MOCApproverStakeholderDetailViewModel : BaseEntityWrapper<MOCApproverStakeholderDetail>
+    public partial class MOCApproverStakeholderDetailViewModel : BaseEntityWrapper<MOCApproverStakeholderDetail>
     {
+
         #region Event & Events Handler
-        /// <summary>
-        /// Invoked when the approve or reject flag, the remarks, the review-view Comments or the
-        /// attachment collection changes, so the owner can refresh its review commands. Cleanup
-        /// sets it to null.
-        /// </summary>
-        public Action RaiseReviewCommandChanges;
         #endregion
         #region Fields
-        /// <summary>
-        /// Set only by the entity constructor. Every other constructor leaves it false, and then no
-        /// review validation or attachments are created.
-        /// </summary>
-        private bool _isReviewView;
         #endregion
 
         #region Properties
@@ -318,46 +308,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
             }
         }
 
-        public DateTime? AddedOn
-        {
-            get => Entity?.AddedOn;
-            set
-            {
-                if (Entity != null)
-                {
-                    OnAddedOnChanging(ref value);
-                    if (!Equals(Entity.AddedOn, value))
-                    {
-                        Entity.AddedOn = value;
-                        AddConditionalIsDirty();
-                        OnAddedOnChanged();
-                    }
-
-                    RaisePropertyChanged(() => AddedOn);
-                }
-            }
-        }
-
-        public DateTime? ReviewedOn
-        {
-            get => Entity?.ReviewedOn;
-            set
-            {
-                if (Entity != null)
-                {
-                    OnReviewedOnChanging(ref value);
-                    if (!Equals(Entity.ReviewedOn, value))
-                    {
-                        Entity.ReviewedOn = value;
-                        AddConditionalIsDirty();
-                        OnReviewedOnChanged();
-                    }
-
-                    RaisePropertyChanged(() => ReviewedOn);
-                }
-            }
-        }
-
         public string CrewName
         {
             get => Entity?.CrewName;
@@ -460,12 +410,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
         }
 
         #endregion
-
         #region Custom Properties
-
         #region StatusName Properties
-
-        private string _status;
         public string Status
         {
             get
@@ -477,8 +423,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
                 Set(() => Status, ref _status, value);
             }
         }
-
-        private bool _isPending;
         public bool IsPending
         {
             get
@@ -490,8 +434,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
                 Set(() => IsPending, ref _isPending, value);
             }
         }
-
-        private KPI _statusColor;
         public KPI StatusColor
         {
             get
@@ -503,7 +445,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
                 Set(() => StatusColor, ref _statusColor, value);
             }
         }
-        private string _userType;
         public string UserType
         {
             get
@@ -515,7 +456,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
                 Set(() => UserType, ref _userType, value);
             }
         }
-        private bool _isUserTypeInternal;
         public bool IsUserTypeInternal
         {
             get
@@ -527,8 +467,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
                 Set(() => IsUserTypeInternal, ref _isUserTypeInternal, value);
             }
         }
-
-        private bool _isNewStakeholder;
         public bool IsNewStakeholder
         {
             get
@@ -540,8 +478,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
                 Set(() => IsNewStakeholder, ref _isNewStakeholder, value);
             }
         }
-
-        private bool _stakeholderApproveStatus;
         public bool StakeholderApproveStatus
         {
             get
@@ -568,8 +504,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
                 }
             }
         }
-
-        private bool _stakeholderRejectStatus;
         public bool StakeholderRejectStatus
         {
             get
@@ -589,7 +523,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
                 }
             }
         }
-        private string _stakeholderComment;
         public string StakeholderComment
         {
             get
@@ -609,11 +542,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
                 }
             }
         }
+
         #endregion
-
         #region ======================= Attachment Properties =======================
-
-        private DocumentDetailCollectionViewModel _attachments;
         public DocumentDetailCollectionViewModel Attachments
         {
             get
@@ -677,56 +608,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
 
         private void OnCreated()
         {
-        }
-
-        /// <summary>
-        /// Derives the display status. When MoaIdStatus is set, Status copies StatusName and
-        /// IsPending is true only if MoaIdStatus equals the Pending key. When MoaIdStatus is blank,
-        /// remarks decide: Comments "done" gives Status "Reviewed" with IsPending false, and blank
-        /// Comments give "Pending" with IsPending true.
-        /// </summary>
-        private void OnInitialised()
-        {
-            if (!string.IsNullOrWhiteSpace(MoaIdStatus))
-            {
-                IsPending = EnumsHelper.GetKeyValue(StakeholderStatus.Pending).Equals(MoaIdStatus);
-                Status = StatusName;
-            }
-            else
-            {
-                if (!string.IsNullOrWhiteSpace(Comments))
-                {
-                    Status = "Reviewed";
-                }
-                else
-                {
-                    Status = "Pending";
-                    IsPending = true;
-                }
-            }
-            // Colour is keyed on StatusName, not on Status. An entry that took the
-            // blank-MoaIdStatus path still gets its colour from StatusName.
-            SetReviewStatusColor();
-            SetUserType();
-            // Review-only setup. Validation and attachments exist only on instances built with
-            // isReviewView true.
-            if (_isReviewView)
-            {
-                // Only a decided entry gets its stored choice mirrored into the approve and reject
-                // flags. A pending entry keeps both false, so the reviewer must pick one.
-                if (!IsPending)
-                {
-                    // IsPending is false here, so these setters only set the flags and raise the
-                    // command action. They never write MoaIdStatus back.
-                    StakeholderApproveStatus = MoaIdStatus == EnumsHelper.GetKeyValue(StakeholderStatus.Approved);
-                    StakeholderRejectStatus = MoaIdStatus == EnumsHelper.GetKeyValue(StakeholderStatus.Rejected);
-                }
-                // Validation is added after the flags are mirrored, so it checks the stored
-                // decision from the start.
-                CreateValidationForReviewStakeholder();
-                InitializeAttachments();
-            }
-
         }
 
         private void OnMsaIdChanging(ref string value)
@@ -802,18 +683,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
         private void OnCommentsChanging(ref string value)
         {
 
-        }
-
-        /// <summary>
-        /// In review view Comments carries the validated remarks, so every change must reach the
-        /// owner to re-evaluate its commands.
-        /// </summary>
-        private void OnCommentsChanged()
-        {
-            if (_isReviewView)
-            {
-                RaiseReviewCommandChanges?.Invoke();
-            }
         }
 
         private void OnRoleChanging(ref string value)
@@ -952,162 +821,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
         {
 
         }
-        private void SetReviewStatusColor()
-        {
-            // The comparisons are exact and case-sensitive. Any other StatusName, including null,
-            // leaves StatusColor at its previous value.
-            if (StatusName == "Review Pending")
-            {
-                StatusColor = KPI.BlueVioletColor;
-            }
-            if (StatusName == "Approved")
-            {
-                StatusColor = KPI.GreenColor;
-            }
-            if (StatusName == "Rejected")
-            {
-                StatusColor = KPI.OrangeColor;
-            }
-        }
-        private void SetUserType()
-        {
-            // MoaId is compared with the approver-type keys. If it matches neither, UserType stays
-            // null and IsUserTypeInternal stays false.
-            if (MoaId == EnumsHelper.GetKeyValue(MOCApproverType.Internal))
-            {
-                IsUserTypeInternal = true;
-                UserType = "Office";
-            }
-            else if (MoaId == EnumsHelper.GetKeyValue(MOCApproverType.External))
-            {
-                IsUserTypeInternal = false;
-                UserType = "Third Party";
-            }
-        }
-        private void RaiseCommandAction()
-        {
-            RaiseReviewCommandChanges?.Invoke();
-        }
-        public void CreateValidationForReviewStakeholder()
-        {
-            // Blank or whitespace-only remarks fail validation.
-            AddPropertyValidation(() => Comments, () => string.IsNullOrWhiteSpace(Comments) ? "Remarks cannot be blank" : string.Empty);
-            // This error appears only while MoaIdStatus equals the Pending key. Together with the
-            // remarks rule, the entry stays invalid until both a decision and remarks are present.
-            AddPropertyValidation(() => MoaIdStatus, () => MoaIdStatus == EnumsHelper.GetKeyValue(StakeholderStatus.Pending) ? "Status cannot be blank." : string.Empty);
-        }
-        private void InitializeAttachments()
-        {
-            if (Attachments == null)
-            {
-                // SourceId and VesselId are read now. MsaId and VesselId must already be on the
-                // entity when OnInitialised runs, because later changes do not reach these
-                // parameters.
-                Attachments = new DocumentDetailCollectionViewModel(NavigationContext, new Common.ModuleNavigation.Common.AttachmentParameters
-                {
-                    SourceId = MsaId,
-                    VesselId = VesselId,
-                    DocumentSubModule = SubModule.MOCApproverStakeholderDetail,
-                    Category = DocumentCategory.MOCApproverStakeholder,
-                    EtxId = "GLAS00000240",
-                    DctId = EnumsHelper.GetKeyValue(DocumentCategoryType.Others)
-                });
-            }
-            // Subscribed on each call. This method runs once per instance from OnInitialised, so
-            // the handler is attached once.
-            Attachments.OnDocumentCollectionChanged += RaiseCommandAction;
-            // Stored documents are loaded only for a decided entry whose collection is still
-            // empty. A pending entry starts with an empty list.
-            if (!Attachments.Any() && !IsPending)
-            {
-                Attachments.Refresh();
-            }
-        }
-        /// <summary>
-        /// The busy marker is always removed in finally. Cancellation is swallowed, and any other
-        /// exception propagates after the busy marker is cleared. Nothing is uploaded when the
-        /// collection is null or empty.
-        /// </summary>
-        public async Task UploadAttachments()
-        {
-            AddIsBusy();
-            try
-            {
-                if (_attachments != null && _attachments.Any())
-                {
-                    // Files are stored under this entry's VesselId and MsaId, matching the source
-                    // used when the collection was built.
-                    await _attachments.UploadAttachments(VesselId, MsaId, DocumentCategory.MOCApproverStakeholder, null);
-                }
-            }
-            catch (OperationCanceledException)
-            {
-                // Intentionally left empty.
-            }
-            finally
-            {
-                RemoveIsBusy();
-            }
-        }
+
         #region ======================= Attachment Commands =======================
-        private RelayCommand _openAttachmentsCommand;
-        public RelayCommand OpenAttachmentsCommand
-        {
-            get
-            {
-                return _openAttachmentsCommand ?? (_openAttachmentsCommand = new RelayCommand(OpenAttachments));
-            }
-        }
-
-        private void OpenAttachments()
-        {
-            // The live Attachments instance is passed, so additions made in the dialog land in
-            // this collection and raise its change event.
-            var parameters = new Dictionary<string, object>
-            {
-                {"ParentId", ID},
-                {"SourceId", MsaId},
-                {"AttachmentParameters", GetAttachmentParameters()},
-                {"Attachments", Attachments}
-            };
-
-            VMService.ModuleNavigationService.Common.NavigateViewAttachmentsDialog(NavigationContext, parameters);
-        }
-        private Common.ModuleNavigation.Common.AttachmentParameters GetAttachmentParameters()
-        {
-            return new Common.ModuleNavigation.Common.AttachmentParameters
-            {
-                IsFinalSave = false,
-                DocumentSubModule = SubModule.MOCApproverStakeholderDetail,
-                Category = DocumentCategory.MOCApproverStakeholder,
-                DctId = EnumsHelper.GetKeyValue(DocumentCategoryType.Others),
-                EtxId = "GLAS00000240",
-                SourceId = MsaId,
-                IsLinkButtonVisible = false
-            };
-        }
-
         #endregion
         #endregion
-
         #region Methods
-
-        /// <summary>
-        /// Attachments are cleaned before the reference is dropped. The command and the owner
-        /// callback are cleared before base cleanup, so this instance no longer calls back into the
-        /// owner.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (Attachments != null)
-            {
-                Attachments.Cleanup();
-                Attachments = null;
-            }
-            _openAttachmentsCommand = null;
-            RaiseReviewCommandChanges = null;
-            base.Cleanup();
-        }
 
         #endregion
     }

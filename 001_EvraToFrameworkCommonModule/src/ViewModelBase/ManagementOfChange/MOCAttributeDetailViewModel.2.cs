@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange {
   /// Wraps one MOCAttributeDetail for the screen. An approved or rejected row becomes read-only and
   /// shows a status colour. Its attachments are loaded at construction.
   /// </summary>
-  public class MOCAttributeDetailViewModel : BaseEntityWrapper<MOCAttributeDetail> {
+  public partial class MOCAttributeDetailViewModel : BaseEntityWrapper<MOCAttributeDetail> {
     #region Constructors
     public MOCAttributeDetailViewModel(MOCAttributeDetail entity, INavigationContext context) : this(entity, context, true) { }
     private bool _isEditable = true;
@@ -54,13 +54,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange {
       SetStatusFlags();
       SetEnability();
       InitialiseAttachments();
-    }
-    private void SetEnability() {
-      // A blank status counts as pending. So does any key other than Approved or Rejected. A
-      // pending row stays editable.
-      _isEditable = string.IsNullOrWhiteSpace(MoaStatusId) || (MoaStatusId != EnumsHelper.GetKeyValue(MOCApprovalRequiredStatus.Approved)
-        && MoaStatusId != EnumsHelper.GetKeyValue(MOCApprovalRequiredStatus.Rejected));
-      RaisePropertyChanged(() => IsEditable);
     }
     private void OnCreated() {
     }
@@ -353,34 +346,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange {
 
     private void OnAttachmentCountChanging(ref int value) { }
     private void OnAttachmentCountChanged() { }
-    #endregion
 
     #endregion
-
+    #endregion
     #region Data Properties
-    /// <summary>
-    /// A blank or unrecognised status shows as Pending. Only the exact Approved or Rejected keys
-    /// give Good or Bad.
-    /// </summary>
-    public KPI ApprovalStatusColor {
-      get {
-        if (!string.IsNullOrWhiteSpace(MoaStatusId)) {
-          if (MoaStatusId == EnumsHelper.GetKeyValue(MOCApprovalRequiredStatus.Approved)) {
-            return KPI.Good;
-          }
-          if (MoaStatusId == EnumsHelper.GetKeyValue(MOCApprovalRequiredStatus.Rejected)) {
-            return KPI.Bad;
-          }
-        }
-        return KPI.Pending;
-      }
-    }
-
-    /// <summary>
-    /// This stays null until SetStatusFlags finds Approved or Rejected, or a caller assigns it.
-    /// Assigning a value writes its key into MoaStatusId.
-    /// </summary>
-    private MOCApprovalRequiredStatus? _moaStatus;
     public MOCApprovalRequiredStatus? MoaStatus {
       get { return _moaStatus; }
       set { if (Set(() => MoaStatus, ref _moaStatus, value)) { OnMoaStatusChanged(); } }
@@ -390,137 +359,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange {
       get { return _isEditable; }
       set { Set(() => IsEditable, ref _isEditable, value); }
     }
-
-    private DocumentDetailCollectionViewModel _attachments;
     public DocumentDetailCollectionViewModel Attachments {
       get { return _attachments; }
       set { Set(() => Attachments, ref _attachments, value); }
     }
-    #endregion
 
+    #endregion
     #region Functions
-    /// <summary>
-    /// The row counts as changed if the entity, the attachment collection or any single document in
-    /// it is dirty.
-    /// </summary>
-    public bool IsApprovalDirty() {
-      return IsDirty || (Attachments != null && (Attachments.IsDirty || Attachments.Any(i => i.IsDirty)));
-    }
-    private void InitialiseAttachments() {
-      if (Attachments == null) {
-        // The collection is keyed by MsaId and VesselId as they are at construction. Later edits
-        // to those ids do not reach it. EtxId and DctId must match GetAttachmentParameters.
-        Attachments = new DocumentDetailCollectionViewModel(NavigationContext, new AttachmentParameters() { SourceId = MsaId,  VesselId = VesselId, DocumentSubModule = SubModule.ManagementOfChange, Category = DocumentCategory.ManagementOfChange, EtxId = "GLAS00000240", DctId =  EnumsHelper.GetKeyValue(DocumentCategoryType.Extended) });
-      }
-      // Document additions and removals reach the owner through ExternalChanges. Cleanup removes
-      // this handler.
-      Attachments.OnDocumentCollectionChanged += RaiseExternalChanges;
-      Attachments.Refresh();
-    }
-    /// <summary>
-    /// Set by the owning view model. When unset, it is simply skipped.
-    /// </summary>
-    public System.Action ExternalChanges;
-
-    private void SetStatusFlags() {
-      // A blank or pending status leaves MoaStatus as it is.
-      if (string.IsNullOrWhiteSpace(MoaStatusId)) {
-        return;
-      }
-      if (MoaStatusId == EnumsHelper.GetKeyValue(MOCApprovalRequiredStatus.Approved)) {
-        MoaStatus = MOCApprovalRequiredStatus.Approved;
-      }
-      if (MoaStatusId == EnumsHelper.GetKeyValue(MOCApprovalRequiredStatus.Rejected)) {
-        MoaStatus = MOCApprovalRequiredStatus.Rejected;
-      }
-    }
-    private void RaiseExternalChanges() {
-      if (ExternalChanges != null) {
-        ExternalChanges();
-      }
-    }
-
-    /// <summary>
-    /// Setting MoaStatus back to null leaves MoaStatusId unchanged.
-    /// </summary>
-    private void OnMoaStatusChanged() {
-      if(MoaStatus != null)
-      {
-        MoaStatusId = EnumsHelper.GetKeyValue(MoaStatus.Value);
-      }      
-    }
-
-    /// <summary>
-    /// Nothing is sent when the collection is null or empty. Cancellation is swallowed. Other
-    /// exceptions propagate, but the busy count is always released in finally.
-    /// </summary>
-    public async Task UploadAttachments() {
-      AddIsBusy();
-      try {
-        if (_attachments != null && _attachments.Any()) {
-          await _attachments.UploadAttachments(VesselId, MsaId, DocumentCategory.ManagementOfChange, null);
-        }
-      } catch (OperationCanceledException) {
-        // ignored
-      } finally {
-        RemoveIsBusy();
-      }
-
-    }
     #endregion
-
     #region Commands
-
-    private RelayCommand _openAttachmentsCommand;
-
-    /// <summary>
-    /// Created on first access. Cleanup drops it, so a later access builds a fresh command.
-    /// </summary>
-    public RelayCommand OpenAttachmentsCommand => _openAttachmentsCommand ?? (_openAttachmentsCommand = new RelayCommand(OpenAttachments));
-
-    private void OpenAttachments() {
-      // The dictionary carries this row's own Attachments instance, not a copy. Anything that
-      // changes it changes the collection this row uploads.
-      var args = new Dictionary<string, object>() {
-          {"ParentId", ID},
-          {"SourceId", MsaId},
-          {"AttachmentParameters", GetAttachmentParameters()},
-          {"Attachments", Attachments}
-        };
-      VMService.ModuleNavigationService.Common.NavigateViewAttachmentsDialog(NavigationContext, args);
-    }
-
-    /// <summary>
-    /// A new instance is built on each call. IsFinalSave is false and the link button is hidden.
-    /// </summary>
-    private AttachmentParameters GetAttachmentParameters() {
-      return new AttachmentParameters() {
-        IsFinalSave = false,
-        DocumentSubModule = SubModule.ManagementOfChange,
-        Category = DocumentCategory.ManagementOfChange,
-        EtxId = "GLAS00000240",
-        DctId = EnumsHelper.GetKeyValue(DocumentCategoryType.Extended),
-        SourceId = MsaId,
-        IsLinkButtonVisible = false
-      };
-    }
-
-
     #endregion
-
     #region Cleanup
-    public override void Cleanup() {
-      // The owner callback is dropped first so that nothing fired during teardown reaches the
-      // owner. The handler is removed before the collection is cleaned up.
-      ExternalChanges = null;
-      if (_attachments != null) {
-        Attachments.OnDocumentCollectionChanged -= RaiseExternalChanges;
-        _attachments.Cleanup();
-        _attachments = null;
-      }
-      _openAttachmentsCommand = null;
-      base.Cleanup();
-    }
     #endregion
   }
 }

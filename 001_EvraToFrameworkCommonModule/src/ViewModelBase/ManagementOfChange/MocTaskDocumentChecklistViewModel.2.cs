@@ -13,15 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
 	/// Wraps a MocTaskDocumentChecklist and writes each property through to Entity. With no Entity,
 	/// getters return null or false and setters do nothing, not even raise PropertyChanged.
 	/// </summary>
-	public class MocTaskDocumentChecklistViewModel: BaseEntityWrapper<MocTaskDocumentChecklist>		
+	public partial class MocTaskDocumentChecklistViewModel: BaseEntityWrapper<MocTaskDocumentChecklist>		
 	{
-		/// <summary>
-		/// Host callback, may be null. Invoked only when IsRequired or ChecklistStatusId actually
-		/// changes; the other entity fields do not invoke it.
-		/// </summary>
-		public Action ExternalChanges;
-
-        private bool _isDuplicate;
         public bool IsDuplicate
         {
             get => _isDuplicate;
@@ -29,8 +22,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
             // selected.
             set => Set(() => IsDuplicate, ref _isDuplicate, value);
         }
-
-        MOCAttributeLookup _selectedType;
         public MOCAttributeLookup SelectedType
         {
             get { return _selectedType; }
@@ -273,42 +264,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
         {
             RaiseExternalChanges();
         }
-		/// <summary>
-		/// Bypasses Set, so OnSelectedTypeChanged does not run: MoaIdChecklist,
-		/// ChecklistDescription and IsDuplicate keep their current values.
-		/// </summary>
-		public void SetSelectedType(MOCAttributeLookup type)
-		{
-			
-			_selectedType = type;
-			RaisePropertyChanged(() => SelectedType);
-        }
-        void CreateValidations()
-        {
-            // A null type, or a blank or whitespace-only description, each yields a message; an
-            // empty string means valid.
-            AddPropertyValidation(() => SelectedType, () => SelectedType == null ? "Type cannot be blank." : String.Empty);
-            AddPropertyValidation(() => Description, () => string.IsNullOrWhiteSpace(Description) ? "Description cannot be blank." : string.Empty);
-        }
-
-        private void RaiseExternalChanges()
-        {
-            if (ExternalChanges != null)
-                ExternalChanges();
-        }
-				
-		void OnSelectedTypeChanged()
-		{
-			// Clearing the type to null leaves the previously copied id and description in place.
-			if (_selectedType != null)
-			{
-				// Goes through the property setters, so each real change calls
-				// AddConditionalIsDirty and raises PropertyChanged.
-				MoaIdChecklist = _selectedType.MoaId;
-				ChecklistDescription = _selectedType.MoaDescription;
-				IsDuplicate = false;
-			}
-		}
 		private void OnChecklistStatusIdChanged()
 		{
 			RaiseExternalChanges();

@@ -8,17 +8,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange {
   /// Tags a person's Task or Stakeholder involvement with a colour and asks the owner to navigate
   /// to it.
   /// </summary>
-  public class ParticipatingIndividualUserReference : BaseViewModel {
-
-    public Action<string> CloseAndNavigateToInvolvement;
-
-    private string _involvementTagColor;
+  public partial class ParticipatingIndividualUserReference : BaseViewModel {
     public string InvolvementTagColor {
       get { return _involvementTagColor; }
       set { Set(() => InvolvementTagColor, ref _involvementTagColor, value); }
     }
-
-    private string _referenceType;
     public string ReferenceType {
       get { return _referenceType; }
       set {
@@ -35,21 +29,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange {
     }
 
     public ParticipatingIndividualUserReference(INavigationContext context) : base(context) {
-    }
-
-    private RelayCommand _involvementNavigationCommand;
-
-    public RelayCommand InvolvementNavigationCommand 
-      => _involvementNavigationCommand ?? (_involvementNavigationCommand = new RelayCommand(InvolvementNavigation));
-
-    /// <summary>
-    /// The owner receives ReferenceType to pick the target. When no callback is set, the command
-    /// does nothing.
-    /// </summary>
-    private void InvolvementNavigation() {
-      if(CloseAndNavigateToInvolvement != null) {
-        CloseAndNavigateToInvolvement(ReferenceType);
-      }
     }
 
     public override void Cleanup() {

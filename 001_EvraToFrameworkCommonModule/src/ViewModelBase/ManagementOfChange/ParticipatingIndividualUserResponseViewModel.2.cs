@@ -11,18 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
     /// to the entity with change notification and dirty marking. Selection is gated by IsEditable,
     /// which comes from AllowDelete.
     /// </summary>
-    public class ParticipatingIndividualUserResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.ManagementOfChange.ParticipatingIndividualUserResponse>
+    public partial class ParticipatingIndividualUserResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.ManagementOfChange.ParticipatingIndividualUserResponse>
     {
-        /// <summary>
-        /// Invoked only when the stored IsSelected value actually changes, never for other
-        /// properties.
-        /// </summary>
-        public Action ExternalChanges;
-        private bool _isSelected;
-
-        private bool _isEditable;
-
-        private List<ParticipatingIndividualUserReference> _referenceListing;
 
 
 
@@ -710,30 +700,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
             CreateReferenceListing();
         }
 
-        /// <summary>
-        /// Splits ReferenceType on commas and appends one reference per piece, trimmed. For
-        /// example, "A, B,,C" gives four references: "A", "B", "" and "C". Duplicates are kept. A
-        /// null ReferenceType leaves ReferenceListing as it was, which is null straight after
-        /// construction.
-        /// </summary>
-        private void CreateReferenceListing()
-        {
-            if (ReferenceType != null)
-            {
-                var splitIndivReference = ReferenceType.Split(',');
-
-                if (ReferenceListing == null)
-                    ReferenceListing = new List<ParticipatingIndividualUserReference>();
-
-                // Items are added to the existing list in place, so no ReferenceListing change is
-                // raised for them. Only assigning a new list notifies.
-                foreach (var item in splitIndivReference)
-                {
-                    ReferenceListing.Add(new ParticipatingIndividualUserReference(NavigationContext) { ReferenceType = item.Trim() });
-                }
-            }
-        }
-
         private void OnIsDeletedChanging(ref bool value)
         {
         }
@@ -784,41 +750,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
         private void OnSelectedpropertyChanged()
         {
             RaiseExternalChanges();
-        }
-
-        private void RaiseExternalChanges()
-        {
-            // With no handler attached, a selection change is only raised as IsSelected.
-            if (ExternalChanges != null)
-                ExternalChanges();
-        }
-
-        /// <summary>
-        /// Gives every reference currently in the listing the same navigation action. The
-        /// references must already exist, so call this after construction. With a null or empty
-        /// listing nothing is set.
-        /// </summary>
-        public void SetReferenceAction(Action<string> action)
-        {
-            if (ReferenceListing != null && ReferenceListing.Any())
-            {
-                ReferenceListing.ForEach(x => x.CloseAndNavigateToInvolvement = action);
-            }
-
-        }
-
-        /// <summary>
-        /// Drops the ExternalChanges handler and the reference list so this wrapper no longer holds
-        /// them. Setting ReferenceListing through Set raises its change before the base cleanup
-        /// runs last.
-        /// </summary>
-        public override void Cleanup()
-        {
-            ExternalChanges = null;
-            if (ReferenceListing != null)
-                ReferenceListing = null;
-
-            base.Cleanup();
         }
     }
 }

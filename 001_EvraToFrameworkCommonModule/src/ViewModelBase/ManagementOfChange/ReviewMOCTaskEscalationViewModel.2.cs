@@ -20,12 +20,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
 	/// Approve-or-reject review of an escalation. ApproveStatus is the user's choice;
 	/// ReviewStatusId is the status key derived from it and sent on save.
 	/// </summary>
-	public class ReviewMOCTaskEscalationViewModel : MOCTaskEscalationViewModel
+	public partial class ReviewMOCTaskEscalationViewModel : MOCTaskEscalationViewModel
     {
-        /// <summary>
-        /// Defaults to approve, so an undecided escalation starts with the Approved status key.
-        /// </summary>
-        private bool _approveStatus = true;
         public bool ApproveStatus
         {
             get
@@ -40,8 +36,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
                 }
             }
         }
-
-        private string _reviewComment;
         public string ReviewComment
         {
             get
@@ -56,8 +50,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
                 }
             }
         }
-
-        private string _reviewStatusId;
         public string ReviewStatusId
         {
             get => _reviewStatusId;
@@ -79,80 +71,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange
 			// calls the host.
 			SetDefaultReviewStatusId();
 			SetApproverComments();
-		}
-
-		/// <summary>
-		/// Sets no default status: ReviewStatusId stays null and fails validation until
-		/// ApproveStatus is toggled.
-		/// </summary>
-		public ReviewMOCTaskEscalationViewModel(INavigationContext context)
-			: base(context)
-		{
-			if (IsInDesignMode)
-			{
-			}
-		}
-
-        protected override void CreateValidations()
-        {
-            // Does not call the base CreateValidations; status and comment are both required.
-            AddPropertyValidation(() => ReviewStatusId, () => String.IsNullOrWhiteSpace(ReviewStatusId) ? "Status cannot be blank" : string.Empty);
-            AddPropertyValidation(() => ReviewComment, () => String.IsNullOrWhiteSpace(ReviewComment) ? Messages.CommentBlankMessage : string.Empty);
-        }
-        private void SetDefaultReviewStatusId()
-        {
-            if ((string.IsNullOrWhiteSpace(MoaIdStatus) || MoaIdStatus == MocEscalationStatus.Initiated.GetKeyValue<MocEscalationStatus>())
-							&& string.IsNullOrWhiteSpace(_reviewStatusId))
-            {
-                _reviewStatusId = _approveStatus ? MocEscalationStatus.Approved.GetKeyValue<MocEscalationStatus>() : MocEscalationStatus.Rejected.GetKeyValue<MocEscalationStatus>();
-            }
-        }
-
-        private void SetApproverComments()
-        {
-            if (!string.IsNullOrWhiteSpace(MoaIdStatus) && MoaIdStatus != MocEscalationStatus.Initiated.GetKeyValue<MocEscalationStatus>())
-            {
-                // Any decided status other than Approved reads as rejected, e.g. a Rejected key
-                // gives ApproveStatus false and a Rejected ReviewStatusId.
-                _approveStatus = MoaIdStatus == MocEscalationStatus.Approved.GetKeyValue<MocEscalationStatus>();
-
-                RaisePropertyChanged(() => ApproveStatus);
-                _reviewStatusId = _approveStatus ? MocEscalationStatus.Approved.GetKeyValue<MocEscalationStatus>() : MocEscalationStatus.Rejected.GetKeyValue<MocEscalationStatus>();
-                // A blank stored comment leaves ReviewComment null, so the comment rule fails
-                // until one is typed.
-                if (!string.IsNullOrWhiteSpace(EscalateApproveRejectComment))
-                {
-                    _reviewComment = EscalateApproveRejectComment;
-                    RaisePropertyChanged(() => ReviewComment);
-                }
-
-            }
-        }
-
-        /// <summary>
-        /// Sends ReviewStatusId as the status, not the escalation's current MoaIdStatus.
-        /// </summary>
-        public MOCReviewEscalationDetail GetSaveObject()
-        {
-            return new MOCReviewEscalationDetail()
-            {
-                ModId = this.ModId,
-								MedId = this.MedId,
-								VesselId = this.VesId,
-								MoaIdStatus = this.ReviewStatusId,
-								Comment = this.ReviewComment,
-								MoaIdEscalationType = this.EscalationTypeId
-            };
-        }
-
-		private void OnApproveStatusChanged()
-		{
-			// Goes through the ReviewStatusId setter, so when the key changes its handler marks
-			// dirty and calls the host first; the two calls below then run again, giving two host
-			// calls per toggle.
-			ReviewStatusId = _approveStatus ? MocEscalationStatus.Approved.GetKeyValue<MocEscalationStatus>() : MocEscalationStatus.Rejected.GetKeyValue<MocEscalationStatus>();
-			AddIsDirty();
-			RaiseExternalChanges();
 		}
 		private void OnReviewCommentChanged()
 		{

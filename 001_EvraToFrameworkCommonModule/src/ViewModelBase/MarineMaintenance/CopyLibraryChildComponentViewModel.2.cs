@@ -16,16 +16,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
 	/// Edits one child component being copied from a library. ComponentName is required and may not
 	/// be blank.
 	/// </summary>
-	public class CopyLibraryChildComponentViewModel : BaseEntityWrapper<CopyLibraryChildComponent>
+	public partial class CopyLibraryChildComponentViewModel : BaseEntityWrapper<CopyLibraryChildComponent>
 	{
-        #region Event Handler
 
-        /// <summary>
-        /// OnNameChanged receives this instance so the owner knows which child was renamed.
-        /// ExternalChanges fires when ComponentName or AlternativeNumber really changes.
-        /// </summary>
-        public Action<CopyLibraryChildComponentViewModel> OnNameChanged;
-        public Action ExternalChanges;
+        #region Event Handler
         #endregion
 
         #region Property Values
@@ -197,65 +191,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         private void OnReferencePtrIdChanged() { }
         private void OnParentComponentNameChanging(ref string value) { }
         private void OnParentComponentNameChanged() { }
-    
 
-
-        /// <summary>
-        /// 
-        /// Validatons that need only be run once
-        /// 
-        /// </summary>
-        private void CreateValidations()
-        {
-            // Null, empty or whitespace-only names give the message. An empty string means the
-            // name is valid.
-            AddPropertyValidation(() => ComponentName, () => string.IsNullOrWhiteSpace(this.ComponentName) ? "Component name cannot be blank." : string.Empty);
-
-        }
-
-        private void RaiseOnNameChanged()
-        {
-            if (OnNameChanged != null)
-            {
-                OnNameChanged(this);
-            }
-        }
-
-        /// <summary>
-        /// Skips the Changing and Changed hooks and dirty marking, but still refreshes bindings. It
-        /// does nothing while Entity is null.
-        /// </summary>
-        public void SetParentComponentName(string componentName)
-        {
-            if(Entity!= null)
-            {
-                Entity.ParentComponentName = componentName;
-                RaisePropertyChanged(() => ParentComponentName);
-            }
-        }
-
-        private void RaiseExternalChanges()
-        {
-            if (ExternalChanges != null)
-            {
-                ExternalChanges();
-            }
-        }
         #endregion
-
         #region Cleanup
-        /// <summary>
-        /// Dropping both callbacks stops this child from calling its owner after cleanup.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (OnNameChanged != null)
-            {
-                OnNameChanged = null;
-            }          
-            ExternalChanges = null;
-            base.Cleanup();
-        }
         #endregion
 
     }

@@ -13,18 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
 	/// Screen model over a CopyParentComponentRequest. While Entity is null, reads return the type
 	/// default and writes are dropped, so nothing here throws before an entity is attached.
 	/// </summary>
-	public class CopyParentComponentRequestViewModel : BaseEntityWrapper<CopyParentComponentRequest>
+	public partial class CopyParentComponentRequestViewModel : BaseEntityWrapper<CopyParentComponentRequest>
 	{
-		/// <summary>
-		/// Raised only when NewComponentName changes through its setter, and before
-		/// ExternalChanges. SetComponentName does not raise it.
-		/// </summary>
-		public Action OnNameChanged;
-		/// <summary>
-		/// Raised after a real change to a copy flag, the new name or AlternateNumber. Changes to
-		/// LastCompletedDate, PgrId and ReferenceParentPtrId mark dirty but do not raise it.
-		/// </summary>
-		public Action ExternalChanges;
 
 		public System.Boolean CopyDetails
 		{
@@ -121,25 +111,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
 						OnNewComponentNameChanged();
 					}
 					RaisePropertyChanged(() => NewComponentName);
-				}
-			}
-		}
-
-		public System.DateTime? LastCompletedDate
-		{
-			get { return Entity != null ? Entity.LastCompletedDate : default(System.DateTime?); }
-			set
-			{
-				if (Entity != null)
-				{
-					OnLastCompletedDateChanging(ref value);
-					if (!Object.Equals(Entity.LastCompletedDate, value))
-					{
-						Entity.LastCompletedDate = value;
-						AddConditionalIsDirty();
-						OnLastCompletedDateChanged();
-					}
-					RaisePropertyChanged(() => LastCompletedDate);
 				}
 			}
 		}
@@ -289,43 +260,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
 
 		private void OnLastCompletedDateChanged()
 		{
-		}
-
-		private void CreateValidations()
-		{
-			// Null, empty and whitespace-only names fail; for example, "   " gives the message. A
-			// name with any visible character yields string.Empty.
-			AddPropertyValidation(() => NewComponentName, () => string.IsNullOrWhiteSpace(NewComponentName) ? "Component name cannot be blank." : string.Empty);
-		}
-
-		private void RaiseOnNameChanged()
-		{
-			if (OnNameChanged != null)
-			{
-				OnNameChanged();
-			}
-		}
-
-		/// <summary>
-		/// Writes straight to the entity and skips the changing hook, dirty marking, OnNameChanged
-		/// and ExternalChanges. Only the binding is refreshed.
-		/// </summary>
-		public void SetComponentName(string componentName)
-		{
-			if (Entity != null)
-			{
-				Entity.NewComponentName = componentName;
-				RaisePropertyChanged(() => NewComponentName);
-			}
-		}
-
-		// Private method to raise on external changes
-		private void RaiseExternalChanges()
-		{
-			if (ExternalChanges != null)
-			{
-				ExternalChanges();
-			}
 		}
 
 

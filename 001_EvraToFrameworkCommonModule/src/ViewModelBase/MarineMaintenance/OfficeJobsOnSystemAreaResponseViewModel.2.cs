@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
     /// <summary>
     /// The 'ViewModelBase' class
     /// </summary>
-    public class OfficeJobsOnSystemAreaResponseViewModel : BaseEntityWrapper<OfficeJobsOnSystemAreaResponse>
+    public partial class OfficeJobsOnSystemAreaResponseViewModel : BaseEntityWrapper<OfficeJobsOnSystemAreaResponse>
     {
 
         #region Properties
@@ -346,62 +346,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         }
 
         #endregion
-
         #region IsCritical
-
-        /// <summary>
-        /// Setup accessor for isCritical.
-        /// </summary>
-        public System.Nullable<System.Boolean> IsCritical
-        {
-            // The value is nullable, so object.Equals treats null and false as different. Clearing
-            // a false flag to null counts as a change and calls AddConditionalIsDirty.
-            get { return Entity == null ? (System.Nullable<System.Boolean>)null : Entity.IsCritical; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnIsCriticalChanging(ref value);
-
-                    if (!object.Equals(Entity.IsCritical, value))
-                    {
-                        Entity.IsCritical = value;
-                        AddConditionalIsDirty();
-                        OnIsCriticalChanged();
-                    }
-                    RaisePropertyChanged(() => IsCritical);
-                }
-            }
-        }
-
         #endregion
-
         #region MappedComponentCount
-
-        /// <summary>
-        /// Setup accessor for MappedComponentCount.
-        /// </summary>
-        public System.Nullable<System.Int32> MappedComponentCount
-        {
-            // This is null when no entity is wrapped or no count is set. OnInitialised treats null
-            // the same as zero or one.
-            get { return Entity == null ? (System.Nullable<System.Int32>)null : Entity.MappedComponentCount; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnMappedComponentCountChanging(ref value);
-
-                    if (!object.Equals(Entity.MappedComponentCount, value))
-                    {
-                        Entity.MappedComponentCount = value;
-                        AddConditionalIsDirty();
-                        OnMappedComponentCountChanged();
-                    }
-                    RaisePropertyChanged(() => MappedComponentCount);
-                }
-            }
-        }
 
         #endregion
 
@@ -679,14 +626,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         }
 
         #endregion
-
         #region IsMappedComponents
-
-        /// <summary>
-        /// This is held on the view model only, not on the entity, so it is not dirty-tracked. Set
-        /// raises PropertyChanged only when the value actually changes.
-        /// </summary>
-        bool _isMappedComponents = false;
         public bool IsMappedComponents
         {
             get => _isMappedComponents;
@@ -694,14 +634,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         }
 
         #endregion
-
         #region CalendarCounterValue
-
-        /// <summary>
-        /// Display-only text kept apart from the entity. It starts empty and is not dirty-tracked.
-        /// Edits to CalendarBasedCounter or CalenderType after construction do not refresh it.
-        /// </summary>
-        string _calendarCounterValue = string.Empty;
         public string CalendarCounterValue
         {
             get => _calendarCounterValue;
@@ -709,10 +642,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         }
 
         #endregion
-
         #region isCalendarRange
-
-        bool _isCalendarRange = false;
         /// <summary>
         /// Bound views get no change notification for this flag. It is fixed once OnInitialised has
         /// run.
@@ -834,42 +764,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         public void OnScheduleBasedOnIdChanged() { }
 
         #endregion
-
-
-
         #region Helper Methods
-        /// <summary>
-        /// Derives the display-only values from the wrapped entity. It must run after the base
-        /// constructor has taken the entity, because every property read below returns null while
-        /// no entity is wrapped.
-        /// </summary>
-        void OnInitialised()
-        {
-            // The lifted comparison is false for null, so a null, zero or single mapped count
-            // leaves the flag false. Nothing here sets it back to false; it can only turn it on.
-            if (MappedComponentCount > 1)
-            {
-                IsMappedComponents = true;
-            }
-            // This is built before the range rewrite below, so it always holds the plain form,
-            // never the range. For example, "6" and "Months" give "6 Months". A null part
-            // concatenates as empty, so if both are null the value is a single space.
-            CalendarCounterValue = CalendarBasedCounter + " " + CalenderType;
-            // The property has only a getter, so the flag is written straight to its field. It is
-            // worked out once here and is not recomputed if JobIntervalTypeId changes later. The
-            // compare is plain string equality, so a null JobIntervalTypeId gives false unless the
-            // key is null too.
-            _isCalendarRange = (JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarRunningHourRange));
-            if (isCalendarRange)
-            {
-                // This goes through the CalendarBasedCounter setter, so the entity value is
-                // replaced, AddConditionalIsDirty runs as it would for a user edit, and
-                // PropertyChanged is raised. Example: counter "6", to-range "12" and type "Months"
-                // give "6-12 Months". The result already holds the type, so this must run only
-                // once per instance. A second pass would give "6-12 Months-12 Months".
-                CalendarBasedCounter = CalendarBasedCounter + "-" + CalendarToRangeValue + " " + CalenderType;
-            }
-        }
         #endregion
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
     /// no Entity, the getters return null or false and the setters do nothing, with no change
     /// notice.
     /// </summary>
-    public class SQLDesignerDatabaseViewModel : BaseEntityWrapper<SQLDesignerDatabaseContract>
+    public partial class SQLDesignerDatabaseViewModel : BaseEntityWrapper<SQLDesignerDatabaseContract>
     {
 
         public string DesignerName
@@ -109,29 +109,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
                         OnUpdatedByChanged();
                     }
                     this.RaisePropertyChanged(() => UpdatedBy);
-                }
-            }        
-        }
-
-        public DateTime? UpdatedOn
-        {
-            get
-            {
-                return (Entity == null) ? default(DateTime?) : Entity.UpdatedOn;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    OnUpdatedOnChanging(ref value);
-                    if (!Object.Equals(Entity.UpdatedOn, value))
-                    {
-                        Entity.UpdatedOn = value;
-                        AddConditionalIsDirty();
-                        OnUpdatedOnChanged();
-                    }
-                    this.RaisePropertyChanged(() => UpdatedOn);
                 }
             }        
         }

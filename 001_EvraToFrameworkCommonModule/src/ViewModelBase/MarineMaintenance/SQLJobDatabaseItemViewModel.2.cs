@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
     /// state (the mapped flag and the calendar text), computed once in OnInitialised. It also holds
     /// merge fields that live only in this view model.
     /// </summary>
-    public class SQLJobDatabaseItemViewModel : BaseEntityWrapper<SQLJobDatabaseContract>
+    public partial class SQLJobDatabaseItemViewModel : BaseEntityWrapper<SQLJobDatabaseContract>
     {
 
         public string JobId
@@ -322,52 +322,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
             }        
         }
 
-        public bool? IsCritical
-        {
-            get
-            {
-                return (Entity == null) ? default(bool?) : Entity.IsCritical;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    OnIsCriticalChanging(ref value);
-                    if (!Object.Equals(Entity.IsCritical, value))
-                    {
-                        Entity.IsCritical = value;
-                        AddConditionalIsDirty();
-                        OnIsCriticalChanged();
-                    }
-                    this.RaisePropertyChanged(() => IsCritical);
-                }
-            }        
-        }
-
-        public int? MappedComponentCount
-        {
-            get
-            {
-                return (Entity == null) ? default(int?) : Entity.MappedComponentCount;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    OnMappedComponentCountChanging(ref value);
-                    if (!Object.Equals(Entity.MappedComponentCount, value))
-                    {
-                        Entity.MappedComponentCount = value;
-                        AddConditionalIsDirty();
-                        OnMappedComponentCountChanged();
-                    }
-                    this.RaisePropertyChanged(() => MappedComponentCount);
-                }
-            }        
-        }
-
         public string MlaIndicationTypeId
         {
             get
@@ -414,79 +368,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
             }        
         }
 
-        public bool? JsaRequired
-        {
-            get
-            {
-                return (Entity == null) ? default(bool?) : Entity.JsaRequired;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    OnJsaRequiredChanging(ref value);
-                    if (!Object.Equals(Entity.JsaRequired, value))
-                    {
-                        Entity.JsaRequired = value;
-                        AddConditionalIsDirty();
-                        OnJsaRequiredChanged();
-                    }
-                    this.RaisePropertyChanged(() => JsaRequired);
-                }
-            }        
-        }
-
-        public bool? JsaPermit
-        {
-            get
-            {
-                return (Entity == null) ? default(bool?) : Entity.JsaPermit;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    OnJsaPermitChanging(ref value);
-                    if (!Object.Equals(Entity.JsaPermit, value))
-                    {
-                        Entity.JsaPermit = value;
-                        AddConditionalIsDirty();
-                        OnJsaPermitChanged();
-                    }
-                    this.RaisePropertyChanged(() => JsaPermit);
-                }
-            }        
-        }
-
-        /// <summary>
-        /// The upper end of a calendar range. It is read only when the interval type id matches the
-        /// Calendar key. A null value shows as nothing, giving text such as "6- Months".
-        /// </summary>
-        public int? CalendarRangeToValue
-        {
-            get
-            {
-                return (Entity == null) ? default(int?) : Entity.CalendarRangeToValue;
-            }
-
-            set
-            {
-                if (Entity != null)
-                {
-                    OnCalendarRangeToValueChanging(ref value);
-                    if (!Object.Equals(Entity.CalendarRangeToValue, value))
-                    {
-                        Entity.CalendarRangeToValue = value;
-                        AddConditionalIsDirty();
-                        OnCalendarRangeToValueChanged();
-                    }
-                    this.RaisePropertyChanged(() => CalendarRangeToValue);
-                }
-            }        
-        }
-
         /// <summary>
         /// Compared against the Calendar key during initialisation to decide whether the counter
         /// gets range text.
@@ -515,12 +396,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         }
 
         #region Calculative Properties
-
-        /// <summary>
-        /// Computed once in OnInitialised. Later edits to MappedComponentCount do not update it
-        /// unless something assigns it again.
-        /// </summary>
-        private Boolean _isMappedComponents;
         public Boolean IsMappedComponents
         {
             get { return this._isMappedComponents; }
@@ -529,12 +404,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
                 this.Set<Boolean>(() => this.IsMappedComponents, ref this._isMappedComponents, value);
             }
         }
-
-        /// <summary>
-        /// Filled once in OnInitialised from the counter and the calendar type. It does not follow
-        /// later edits to either field.
-        /// </summary>
-        private String _calendarCounterValue;
         public String CalendarCounterValue
         {
             get { return this._calendarCounterValue; }
@@ -543,27 +412,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
                 this.Set<String>(() => this.CalendarCounterValue, ref this._calendarCounterValue, value);
             }
         }
-
-
-        /// <summary>
-        /// Read-only from outside. The field is assigned directly in SetCalendarValues, so no
-        /// change notice is raised for it.
-        /// </summary>
-        private Boolean _isCalendarRange;
         public Boolean isCalendarRange
         {
             get { return this._isCalendarRange; }
           
         }
-
-
-
-        /// <summary>
-        /// Stored only in this view model and never copied to Entity. Set returns true only when
-        /// the value changes, so repeated assignments of the same text never mark dirty. Dirty
-        /// marking also needs IsMarkDirty to be on.
-        /// </summary>
-        private String _mergeJobId;
         public String MergeJobId
         {
             get { return this._mergeJobId; }
@@ -578,11 +431,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
                 }
             }
         }
-        /// <summary>
-        /// Same rules as MergeJobId: kept off the record, and marked dirty only on a real change
-        /// while IsMarkDirty is on.
-        /// </summary>
-        private String _mergeJobName;
         public String MergeJobName
         {
             get { return this._mergeJobName; }
@@ -642,37 +490,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
         /// </summary>
         public SQLJobDatabaseItemViewModel()
         {
-        }
-
-        /// <summary>
-        /// Order matters. The mapped flag reads only the count. SetCalendarValues reads the counter
-        /// before it rewrites it.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // True only for a count of 2 or more. A count of 1, 0 or null gives false, because a
-            // lifted comparison with null is false.
-            IsMappedComponents = MappedComponentCount > 1 && MappedComponentCount!=null;
-            SetCalendarValues();
-        }
-
-        private void SetCalendarValues()
-        {
-            // Built before the range rewrite below, so it keeps the single value. For example,
-            // counter "6" and type "Months" give "6 Months". Null parts concatenate as empty, so
-            // two nulls give a single space.
-            CalendarCounterValue = CalenderBasedCounter + " " + CalenderType;
-            // String == is an ordinal, case-sensitive comparison. The key is cast with as, so a
-            // key that is not a string becomes null and cannot match a non-null id.
-            _isCalendarRange = JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Calendar) as String;
-            if (isCalendarRange)
-            {
-                // Writes back through the property setter, so the record itself changes. For
-                // example, counter "6", range-to 12 and type "Months" become "6-12 Months". A
-                // second run would append again, giving "6-12 Months-12 Months", so this belongs
-                // only to a single initialisation.
-                CalenderBasedCounter = CalenderBasedCounter + "-" + this.CalendarRangeToValue + " " + CalenderType;    
-            }
         }
 
 

@@ -12,20 +12,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OfficeManagementOfChange
     /// this wrapper. The other properties read and write through Entity and are ignored when there
     /// is no entity.
     /// </summary>
-    public class OfficeMocTaskDocumentChecklistViewModel : BaseEntityWrapper<OfficeMocTaskDocumentChecklist>
+    public partial class OfficeMocTaskDocumentChecklistViewModel : BaseEntityWrapper<OfficeMocTaskDocumentChecklist>
     {
+
         #region Fields
-        private bool _isDuplicate;
-        private OfficeMOCAttributeLookup _selectedType;
-
         #endregion
-
         #region Public Events
-
-        /// <summary>
-        /// Invoked only when ChecklistStatusId actually changes, and cleared by Cleanup.
-        /// </summary>
-        public Action ExternalChanges;
 
         #endregion
 
@@ -311,47 +303,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OfficeManagementOfChange
         private void OnChecklistStatusIdChanged()
         {
             RaiseExternalChanges();
-        }
-
-        /// <summary>
-        /// Sets the type without running OnSelectedTypeChanged. MoaIdChecklist,
-        /// ChecklistDescription and IsDuplicate stay as they are, and nothing is marked dirty, so
-        /// this suits showing the type of a loaded checklist.
-        /// </summary>
-        public void SetSelectedType(OfficeMOCAttributeLookup type)
-        {
-            _selectedType = type;
-            RaisePropertyChanged(() => SelectedType);
-        }
-
-        private void CreateValidations()
-        {
-            // An empty string means the rule passes. Both rules are added only through
-            // OnInitialised, so the parameterless constructor has none.
-            AddPropertyValidation(() => SelectedType, () => SelectedType == null ? "Type cannot be blank." : string.Empty);
-            AddPropertyValidation(() => Description, () => string.IsNullOrWhiteSpace(Description) ? "Description cannot be blank." : string.Empty);
-        }
-
-        private void RaiseExternalChanges()
-        {
-            if (ExternalChanges != null)
-            {
-                ExternalChanges();
-            }
-        }
-
-        private void OnSelectedTypeChanged()
-        {
-            // Clearing the selection leaves the previous MoaIdChecklist and ChecklistDescription
-            // in place.
-            if (_selectedType != null)
-            {
-                // These are assigned through the properties so that dirty marking and
-                // notifications apply. A new type also clears IsDuplicate.
-                MoaIdChecklist = _selectedType.MoaId;
-                ChecklistDescription = _selectedType.MoaDescription;
-                IsDuplicate = false;
-            }
         }
         #endregion
         

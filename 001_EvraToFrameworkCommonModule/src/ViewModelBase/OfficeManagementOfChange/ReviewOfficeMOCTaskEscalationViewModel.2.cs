@@ -8,15 +8,10 @@ using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.OfficeManagementOfChange
 {
-    public class ReviewOfficeMOCTaskEscalationViewModel : OfficeMOCTaskEscalationViewModel
+    public partial class ReviewOfficeMOCTaskEscalationViewModel : OfficeMOCTaskEscalationViewModel
     {
+
         #region Fields
-        private string _reviewComment;
-        private string _reviewStatusId;
-        /// <summary>
-        /// Starts as true, so a pending escalation defaults to Approved.
-        /// </summary>
-        private bool _approveStatus = true;
 
         #endregion
 
@@ -64,87 +59,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OfficeManagementOfChange
             SetApproverComments();
         }
 
-        /// <summary>
-        /// Loads no default status or existing comment.
-        /// </summary>
-        public ReviewOfficeMOCTaskEscalationViewModel(INavigationContext context) : base(context)
-        {
-            if (IsInDesignMode) { }
-        }
         #endregion Public Methods
-
         #region Methods
-        /// <summary>
-        /// Does not call the base version, so this override registers only these two rules.
-        /// </summary>
-        protected override void CreateValidations()
-        {
-            AddPropertyValidation(() => ReviewStatusId, () => string.IsNullOrWhiteSpace(ReviewStatusId) ? "Status cannot be blank" : string.Empty);
-            AddPropertyValidation(() => ReviewComment, () => string.IsNullOrWhiteSpace(ReviewComment) ? Messages.CommentBlankMessage : string.Empty);
-        }
-
-        private void SetDefaultReviewStatusId()
-        {
-            // Applies only when the escalation is still pending or has no status, and no review
-            // status has been set yet.
-            if ((string.IsNullOrWhiteSpace(MoaIdStatus) || MoaIdStatus == EnumsHelper.GetKeyValue(MocEscalationStatus.Pending))
-                && string.IsNullOrWhiteSpace(_reviewStatusId))
-            {
-                _reviewStatusId =
-                    _approveStatus
-                    ? EnumsHelper.GetKeyValue(MocEscalationStatus.Approved)
-                    : EnumsHelper.GetKeyValue(MocEscalationStatus.Rejected);
-            }
-        }
-
-        private void SetApproverComments()
-        {
-            if (!string.IsNullOrWhiteSpace(MoaIdStatus) && MoaIdStatus != EnumsHelper.GetKeyValue(MocEscalationStatus.Pending))
-            {
-                // Only Approved maps to true; any other decided status is shown as Rejected.
-                _approveStatus = MoaIdStatus == EnumsHelper.GetKeyValue(MocEscalationStatus.Approved);
-                RaisePropertyChanged(() => ApproveStatus);
-                _reviewStatusId =
-                    _approveStatus
-                    ? EnumsHelper.GetKeyValue(MocEscalationStatus.Approved)
-                    : EnumsHelper.GetKeyValue(MocEscalationStatus.Rejected);
-
-                if (!string.IsNullOrWhiteSpace(EscalateApproveRejectComment))
-                {
-                    _reviewComment = EscalateApproveRejectComment;
-                    RaisePropertyChanged(() => ReviewComment);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Saves the review choice, ReviewStatusId and ReviewComment, not the escalation's current
-        /// MoaIdStatus.
-        /// </summary>
-        public OfficeMOCReviewEscalationDetail GetSaveObject()
-        {
-            var saveDetail = new OfficeMOCReviewEscalationDetail()
-            {
-                ModId = ModId,
-                MedId = MedId,
-                VesselId = VesId,
-                MoaIdStatus = ReviewStatusId,
-                Comment = ReviewComment,
-                MoaIdEscalationType = EscalationTypeId
-            };
-            return saveDetail;
-        }
-
-        private void OnApproveStatusChanged()
-        {
-            // This goes through the property, so when the status changes OnReviewStatusIdChanged
-            // also runs. The dirty mark and the external change are then each raised twice.
-            ReviewStatusId = _approveStatus
-                ? EnumsHelper.GetKeyValue(MocEscalationStatus.Approved)
-                : EnumsHelper.GetKeyValue(MocEscalationStatus.Rejected);
-            AddIsDirty();
-            RaiseExternalChanges();
-        }
 
         private void OnReviewCommentChanged()
         {

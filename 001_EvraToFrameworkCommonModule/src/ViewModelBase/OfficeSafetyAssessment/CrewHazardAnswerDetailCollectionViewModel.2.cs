@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.OfficeSafetyAssessment
 {
-    public class CrewHazardAnswerDetailCollectionViewModel : BaseEditableCollection<TorvalixHazardAnswerDetailViewModel>
+    public partial class CrewHazardAnswerDetailCollectionViewModel : BaseEditableCollection<TorvalixHazardAnswerDetailViewModel>
     {
         public CrewHazardAnswerDetailCollectionViewModel(INavigationContext context) : base(context)
         {
@@ -27,25 +27,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OfficeSafetyAssessment
         protected override bool ValidateItem(TorvalixHazardAnswerDetailViewModel item, IDictionary<string, object> oldValues)
         {
             return item != null && item.Validate();
-        }
-
-        /// <summary>
-        /// Returns false for an empty collection.
-        /// </summary>
-        public bool IsAllDetailsValid()
-        {
-            var result = this.Any();
-            if (result)
-            {
-                foreach (var item in this)
-                {
-                    // Validate runs first, so every item is validated and shows its errors even
-                    // after an earlier one has failed.
-                    result = item.Validate() && result;
-                }
-            }
-
-            return result;
         }
     }
 }

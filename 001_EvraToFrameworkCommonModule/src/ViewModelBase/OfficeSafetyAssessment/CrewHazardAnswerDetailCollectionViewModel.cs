@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OfficeSafetyAssessment
     /// <cref>EvraTo.Framework.Common.Module.ViewModelBase.OfficeSafetyAssessment</cref>
     /// </summary>
     /// <seealso cref="BaseEditableCollection{TorvalixHazardAnswerDetailViewModel}" />
-    public class CrewHazardAnswerDetailCollectionViewModel : BaseEditableCollection<TorvalixHazardAnswerDetailViewModel>
+    public partial class CrewHazardAnswerDetailCollectionViewModel : BaseEditableCollection<TorvalixHazardAnswerDetailViewModel>
     {
         /// <summary>
         /// Determines whether all the hazard answer details are valid.

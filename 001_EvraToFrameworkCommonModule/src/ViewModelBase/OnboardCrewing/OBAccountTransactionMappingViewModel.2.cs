@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
     /// through Entity. With no entity the getters return null and the setters do nothing, not even
     /// raise a change notification.
     /// </summary>
-    public class OBAccountTransactionMappingViewModel : BaseEntityWrapper<OBAccountTransactionMapping>
+    public partial class OBAccountTransactionMappingViewModel : BaseEntityWrapper<OBAccountTransactionMapping>
     {
         #region Public Properties
        /// <summary>
@@ -186,36 +186,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
                 }
 
        /// <summary>
-		/// Get or set Is Receipt
-		/// </summary>
-                public bool? IsReceipt
-                {
-                    get    
-                    {
-                        // With no entity this returns null rather than false, so a binding sees
-                        // the same value as for an unset flag.
-                        return Entity != null ? Entity.IsReceipt : default(bool?);
-                    }
-                    set
-                    {
-                        if (Entity != null)
-                        {
-                            OnIsReceiptChanging(ref value);
-                            // Nullable comparison: moving from null to false counts as a change
-                            // and marks the wrapper dirty, even where both may show as unchecked.
-                            if (!Equals(Entity.IsReceipt, value))
-                            {
-                                Entity.IsReceipt = value;
-                                base.AddConditionalIsDirty();
-                                OnIsReceiptChanged();
-                                
-                            }
-                            RaisePropertyChanged(() => IsReceipt);
-                        }
-                    }
-                }
-
-       /// <summary>
 		/// Get or set Account Type
 		/// </summary>
                 public string AccountType
@@ -289,34 +259,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
                                 
                             }
                             RaisePropertyChanged(() => Oam_Id);
-                        }
-                    }
-                }
-
-       /// <summary>
-		/// Get or set Is Deleted
-		/// </summary>
-                public bool? IsDeleted
-                {
-                    get    
-                    {
-                        return Entity != null ? Entity.IsDeleted : default(bool?);
-                    }
-                    set
-                    {
-                        if (Entity != null)
-                        {
-                            OnIsDeletedChanging(ref value);
-                            // As with IsReceipt, null and false are different values here, so
-                            // going from null to false marks the wrapper dirty.
-                            if (!Equals(Entity.IsDeleted, value))
-                            {
-                                Entity.IsDeleted = value;
-                                base.AddConditionalIsDirty();
-                                OnIsDeletedChanged();
-                                
-                            }
-                            RaisePropertyChanged(() => IsDeleted);
                         }
                     }
                 }

@@ -10,17 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
     /// each child points back through ParentNode. The constructor, AppendChild and RemoveChild keep
     /// the two in step.
     /// </summary>
-    public class VesselCrewTeamHierarchyTreeViewNode : BaseViewModel, IEditableTreeNode<VesselCrewTeamHierarchyResponseViewModel>, ITreeNode<VesselCrewTeamHierarchyResponseViewModel>, ISearchTreeNode, IDragData
+    public partial class VesselCrewTeamHierarchyTreeViewNode : BaseViewModel, IEditableTreeNode<VesselCrewTeamHierarchyResponseViewModel>, ITreeNode<VesselCrewTeamHierarchyResponseViewModel>, ISearchTreeNode, IDragData
     {
-        private ObservableCollection<ITreeNode<VesselCrewTeamHierarchyResponseViewModel>> _children;
-
-        private bool _isNodeExpandedView;
-
-        private bool _isNodeExpandedViewModel;
-
-        private VesselCrewTeamHierarchyResponseViewModel _node;
-
-        private ITreeNode<VesselCrewTeamHierarchyResponseViewModel> _parentNode;
 
         public string DragTitle { get { return NodeDisplay; } }
 
@@ -101,59 +92,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
             }
         }
 
-        public string NodeDisplay
-        {
-            get
-            {
-                // Empty string when there is no node or the team name is blank or whitespace.
-                return _node != null && !string.IsNullOrWhiteSpace(_node.TeamName) ? _node.TeamName : string.Empty;
-            }
-        }
-
         public bool IsSearched { get; set; }
-
-
-        /// <summary>
-        /// Chains to the single-argument constructor first, so Node is set before the children are
-        /// attached. The children sequence is enumerated once.
-        /// </summary>
-        public VesselCrewTeamHierarchyTreeViewNode(VesselCrewTeamHierarchyResponseViewModel node, IEnumerable<VesselCrewTeamHierarchyTreeViewNode> children) : this(node)
-        {
-            this._children = new ObservableCollection<ITreeNode<VesselCrewTeamHierarchyResponseViewModel>>();
-
-            using (var enumerator = children.GetEnumerator())
-            {
-                while (enumerator.MoveNext())
-                {
-                    this._children.Add(enumerator.Current);
-                    enumerator.Current.ParentNode = this;
-                }
-            }
-        }
-
-        public VesselCrewTeamHierarchyTreeViewNode(VesselCrewTeamHierarchyResponseViewModel node)
-        {
-            this._node = node;
-            RaisePropertyChanged(() => Node);
-        }
-
-
-        public void AppendChild(ITreeNode<VesselCrewTeamHierarchyResponseViewModel> child)
-        {
-            bool isAlreadyExist = false;
-
-            for (int i = 0; i < this._children.Count; i++)
-            {
-                
-
-            }
-            if (!isAlreadyExist)
-            {
-                this._children.Add(child);
-            }
-
-            child.ParentNode = this;
-        }
 
         /// <summary>
         /// ParentNode is cleared even when the child was not in the collection.
@@ -166,34 +105,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
 
         public void OnTreeNodeExpansion(bool isExpanded) { }
 
-
         #region Overrides of BaseViewModel
-
-        /// <summary>
-        /// Cleanup of Children, Node, Parent Node included in comprehensive Cleanup
-        /// </summary>
-        public override void Cleanup()
-        {
-
-            // Cleans up each child's Node, then this node's own, then drops the references before
-            // the base cleanup.
-            if (_children != null)
-            {
-                foreach (var childNode in _children)
-                {
-                    childNode.Node.Cleanup();
-                }
-                _children = null;
-            }
-
-            if (_node != null)
-            {
-                _node.Cleanup();
-                _node = null;
-            }
-            _parentNode = null;
-            base.Cleanup();
-        }
         #endregion
     }
 }

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
     /// for it. The derived text is built once in OnInitialised and is not updated by later edits to
     /// the interval properties.
     /// </summary>
-    public class DocManLinkedPMSLibraryJobDetailResponseViewModel : BaseEntityWrapper<DocManLinkedPMSLibraryJobDetailResponse>
+    public partial class DocManLinkedPMSLibraryJobDetailResponseViewModel : BaseEntityWrapper<DocManLinkedPMSLibraryJobDetailResponse>
     {
         #region Constructors
 
@@ -262,27 +262,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
             }
         }
 
-        public int? MappedComponentCount
-        {
-            // Unlike the other nullable getters, this returns 0 rather than null when no entity is
-            // attached.
-            get { return Entity != null ? (int?)Entity.MappedComponentCount : 0; }
-            set 
-            {
-                if (Entity != null)
-                {
-                    OnMappedComponentCountChanging(ref value);
-                    if(!Object.Equals(Entity.MappedComponentCount, value))
-                    {
-                        Entity.MappedComponentCount = value;
-                        AddConditionalIsDirty();
-                        OnMappedComponentCountChanged();
-                    }
-                    RaisePropertyChanged(() => MappedComponentCount);
-                }
-            }
-        }
-
         public bool JsaRequired
         {
             get { return Entity != null ? Entity.JsaRequired : default(bool); }
@@ -301,23 +280,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
                 }
             }
         }
+
         #endregion Public API
-
         #region Non-DTO properties
-
-        /// <summary>
-        /// These values are not stored on the entity. Their setters use Set, which raises a change
-        /// only when the value differs and never marks the wrapper dirty.
-        /// </summary>
-        private string _calendarBasedCounter;
-        private string _calendarType;
-        private string _calendarToRangeValue;
-        private string _runningHoursCounter;
-        private string _runningHrsToRangeValue;
-        private bool _isMappedComponents;
-        private string _calendarCounterValue;
-        private bool _isCalendarRange;
-        private bool _isRunningHrsRange;
 
         public string CalendarBasedCounter
         {
@@ -393,56 +358,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
         #region Partial methods
 
         private void OnCreated() { }
-
-        /// <summary>
-        /// Derives the display text from the entity. It is called once from each constructor that
-        /// takes or creates an entity. RunningHoursCounter is extended in place, so a second call
-        /// would append the range again.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // The enum is fully qualified because this class has a string property also named
-            // JobIntervalType, which would otherwise be found first. Running hours take
-            // precedence: a job with this PjiId is never treated as calendar-based, even when
-            // IsCalendar is true. If neither branch applies, all counters stay null.
-            if (PjiId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.RunningHours))
-            {
-                RunningHoursCounter = PjvIntervalValue;
-                RunningHrsToRangeValue = PjvIntervalToValue;
-            }
-            else if (IsCalendar)
-            {
-                CalendarBasedCounter = PjvIntervalValue;
-                CalendarType = PjiShortName;
-                CalendarToRangeValue = PjvIntervalToValue;
-            }
-
-            // Example: counter "6" and type "M" give "6 M". With only a type the text starts with
-            // a space, " M". With neither, the text stays null.
-            if (!string.IsNullOrWhiteSpace(CalendarBasedCounter) || !string.IsNullOrWhiteSpace(CalendarType))
-            {
-                CalendarCounterValue = CalendarBasedCounter + " " + CalendarType;
-            }
-
-            // The range type is read from JobIntervalTypeId, not PjiId. A calendar range
-            // overwrites the text built above, even when parts are empty. For example, "6" to "12"
-            // with type "M" gives "6-12 M", and all three null gives "- ".
-            _isCalendarRange = JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarRange);
-            RaisePropertyChanged(() => IsCalendarRange);
-            if (IsCalendarRange)
-            {
-                CalendarCounterValue = CalendarBasedCounter + "-" + CalendarToRangeValue + " " + CalendarType;
-            }
-
-            _isRunningHrsRange = JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHoursRange);
-            RaisePropertyChanged(() => IsRunningHrsRange);
-            if (IsRunningHrsRange)
-            {
-                // Example: "500" to "1000" becomes "500-1000". This runs regardless of which
-                // branch filled the counter, so an empty counter gives "-1000".
-                RunningHoursCounter = RunningHoursCounter + "-" + RunningHrsToRangeValue;
-            }
-        }
 
         private void OnSystemAreaChanging(ref string value) { }
         private void OnSystemAreaChanged() { }

@@ -9,14 +9,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
     /// <summary>
     /// Represents a ViewModel wrapper around a Contracts.GenericComponentAlternateDetail .
     /// </summary>   
-    public class GenericComponentAlternateDetailViewModel: BaseEntityWrapper<GenericComponentAlternateDetail>
+    public partial class GenericComponentAlternateDetailViewModel: BaseEntityWrapper<GenericComponentAlternateDetail>
     {
+
         #region Instance Members (Private)
         #region Instance Fields (Private)
-        /// <summary>
-        /// Nothing in this class sets it to true; it only feeds the MlaIdAlternativeNumber rule.
-        /// </summary>
-        private bool _isDuplicate;
         #endregion
 
         #region Property Methods (Private)
@@ -36,23 +33,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
         {
             this.IsDuplicate = false;
             this.Validate();
-
-        }
-        /// <summary>
-        /// Create validation rules for the viewmodel.
-        /// </summary>
-        private void CreateValidations()
-        {
-            // Blank is checked first, so a blank value never shows the duplicate message, even
-            // while IsDuplicate is true.
-            this.AddPropertyValidation(() => this.MlaIdAlternativeNumber, () =>
-            string.IsNullOrWhiteSpace(this.MlaIdAlternativeNumber) ? "Alternative part type cannot be blank."
-            : !string.IsNullOrWhiteSpace(this.MlaIdAlternativeNumber) && this.IsDuplicate ? "Alternate part type already exists."
-            : string.Empty);
-            // Only blankness is checked here; AlternateDescription has no length or duplicate
-            // rule.
-            this.AddPropertyValidation(() => this.AlternateDescription, () =>
-            string.IsNullOrWhiteSpace(this.AlternateDescription) ? "Alternative part value cannot be blank." : string.Empty);
 
         }
 

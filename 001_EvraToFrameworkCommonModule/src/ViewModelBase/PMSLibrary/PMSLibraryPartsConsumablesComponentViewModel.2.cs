@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
     /// it edited. The display names and both selection flags are held on the view model only and
     /// never mark it edited.
     /// </summary>
-    public class PMSLibraryPartsConsumablesComponentViewModel : BaseEntityWrapper<PMSLibraryPartsConsumablesComponent>
+    public partial class PMSLibraryPartsConsumablesComponentViewModel : BaseEntityWrapper<PMSLibraryPartsConsumablesComponent>
     {
         #region Methods
 
@@ -25,15 +25,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
         private void OnInitialised()
         {
         }
+
         #endregion
-
         #region Fields
-
-        /// <summary>
-        /// A public delegate field, so any code can assign or replace it. It stays null until
-        /// something subscribes.
-        /// </summary>
-        public Action SelectionChanged;
         #endregion
 
         #region Constructors
@@ -185,30 +179,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
             }
         }
 
-        public int? NumberFitted
-        {
-            get
-            {
-                return this.Entity == null ? default(System.Int32?) : this.Entity.NumberFitted;
-            }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    this.OnNumberFittedChanging(ref value);
-                    // Null means no count. Null to null is no change, while null versus 0 counts
-                    // as a change and marks the record edited.
-                    if (!object.Equals(this.Entity.NumberFitted, value))
-                    {
-                        this.Entity.NumberFitted = value;
-                        this.AddConditionalIsDirty();
-                        this.OnNumberFittedChanged();
-                    }
-                    this.RaisePropertyChanged(()=>this.NumberFitted);
-                }
-            }
-        }
-
         public bool Deleted
         {
             get
@@ -233,8 +203,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
             }
         }
 
-        private string _componentName;
-
         public string ComponentName
         {
             get
@@ -246,8 +214,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
                 Set(() => this.ComponentName, ref _componentName, value);
             }
         }
-
-        private string _makerName;
 
         public string MakerName
         {
@@ -261,8 +227,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
             }
         }
 
-        private string _modelType;
-
         public string ModelType
         {
             get
@@ -274,8 +238,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
                 Set(() => this.ModelType, ref _modelType, value);
             }
         }
-
-        private string _systemAreaName;
 
         public string SystemAreaName
         {
@@ -305,8 +267,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
             }
         }
 
-        private bool _isSelected;
-
         public bool IsSelected
         {
             get { return _isSelected; }
@@ -322,16 +282,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
         }
 
         #endregion
-
         #region Methods
-        void RaiseSelectionChanged()
-        {
-            // Null when no listener is attached. Invoking it without this check would throw.
-            if (SelectionChanged != null)
-            {
-                SelectionChanged();
-            }
-        }
         #endregion
     }
 }

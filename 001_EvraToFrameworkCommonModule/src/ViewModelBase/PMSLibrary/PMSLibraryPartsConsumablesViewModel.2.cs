@@ -17,29 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
     /// <summary>
     /// Represents a ViewModel wrapper around a Contracts.PMSLibraryPartsConsumables .
     /// </summary>   
-    public class PMSLibraryPartsConsumablesViewModel : BaseEntityWrapper<PMSLibraryPartsConsumables>
+    public partial class PMSLibraryPartsConsumablesViewModel : BaseEntityWrapper<PMSLibraryPartsConsumables>
     {
+
         #region Instance Members (Private)
         #region Instance Fields (Private)
-        /// <summary>
-        /// The selected lookup objects live only in the view model; the entity stores just the key
-        /// copied from them, Identifier for the unit and AttributeId for the part type.
-        /// </summary>
-        private Lookup _selectedMeasurementUnit;
-        private EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup _selectedPartTypeId;
-        /// <summary>
-        /// Set only by Validate, and it reflects only whether the maker reference number is blank.
-        /// </summary>
-        private bool _isErrorTraingleVisible;
-        private Lookup _selectedCriticality;
-        /// <summary>
-        /// These row flags and the ones below are held in the view model and are not written to the
-        /// entity.
-        /// </summary>
-        private bool _isSelected;
-        private bool _isInvalid;
-        private bool _showDuplicateAlert;
-        private bool _duplicateInImportedList;
         #endregion
 
         #region Property Methods (Private)
@@ -107,41 +89,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
         {
         }
 
-        /// <summary>
-        /// Keeps the MinimumStock rule in step with criticality. It is removed while the part is
-        /// not critical and added again when the part becomes critical.
-        /// </summary>
-        private void OnIsCriticalChanged()
-        {
-            // ValidationRules is keyed by property name. Taking the name from a lambda keeps the
-            // key in step if the property is renamed.
-            string propertyName = PropertyName<PMSLibraryPartsConsumablesViewModel>(x => x.MinimumStock);
-
-            if (!this.IsCritical)
-            {
-                this.TechnicalMinimumStock = null;
-
-                // Guarded so that unchecking does nothing when the rule is already gone.
-                if (this.ValidationRules.ContainsKey(propertyName))
-                {
-                    this.ValidationRules.Remove(propertyName);
-                }
-            }
-            else if (!this.ValidationRules.ContainsKey(propertyName))
-            {
-                // Added only when absent, so the rule is never registered twice. This form differs
-                // from the one in CreateValidations: in vessel view a blank value passes, because
-                // null <= 0 is false for a nullable int. For example, with IsVesselView true, a
-                // null MinimumStock gives no message and 0 gives "should be greater than zero".
-                // Outside vessel view, null still gives "cannot be blank".
-                this.AddPropertyValidation(() => this.MinimumStock, () =>
-                    (!this.IsVesselView && this.IsCritical) && this.MinimumStock == null ? "Technical minimum cannot be blank." : (this.IsCritical) && this.MinimumStock <= 0 ? "Technical minimum should be greater than zero." : (string.Empty));
-            }
-
-            // Raised after the rule set may have changed, so bindings on MinimumStock re-read it.
-            this.RaisePropertyChanged(() => this.MinimumStock);
-        }
-
 
 
         private void OnIsTechnicalCriticalChanging(ref bool value)
@@ -194,59 +141,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
         private void OnPartTypeIdChanged()
         {
         }
+
         #endregion
         #region Property Methods (Private, Validations)
-
-        /// <summary>
-        /// Validates the instance. Returns true if entity is valid, false otherwise.
-        /// </summary>
-        /// <returns>True if validation succeeded.</returns>
-        public override bool Validate()
-        {
-            // Computed before the base rules run and only when Validate is called. The triangle
-            // does not follow later edits until the next call.
-            this.IsErrorTraingleVisible = string.IsNullOrWhiteSpace(this.MakerReferenceNumber);
-            return base.Validate();
-        }
-        /// <summary>
-        /// Create validation rules for the viewmodel.
-        /// </summary>
-        private void CreateValidations()
-        {
-            // Applies only while IsCritical is true. Null gives the blank message first, and zero
-            // or a negative value gives the greater-than-zero message, so 0 and -1 fail while 1
-            // passes. After IsCritical is turned off and on again, OnIsCriticalChanged replaces
-            // this rule with its vessel-view-aware form.
-            this.AddPropertyValidation(() => this.MinimumStock, () => this.IsCritical && this.MinimumStock == null ? "Technical minimum cannot be blank." : this.IsCritical && !(this.MinimumStock > 0) ? "Technical minimum should be greater than zero." : string.Empty);
-            this.AddPropertyValidation(() => this.PartName, () => string.IsNullOrWhiteSpace(this.PartName) ? "Part name cannot be blank." : string.Empty);
-            // Length is measured after trimming, so surrounding spaces do not count: "  AB12  "
-            // counts 4. A trimmed length of 50 passes and 51 fails.
-            this.AddPropertyValidation(() => this.MakerReferenceNumber, () =>
-            string.IsNullOrWhiteSpace(this.MakerReferenceNumber) ? "Maker reference number cannot be blank." : !string.IsNullOrWhiteSpace(this.MakerReferenceNumber) && this.MakerReferenceNumber.Trim().Length > 50 ? "Maker reference number max length should be less than 50" : string.Empty);
-            this.AddPropertyValidation(() => this.MeasurementUnit, () => string.IsNullOrWhiteSpace(this.MeasurementUnit) ? "Measurement unit cannot be blank." : string.Empty);
-            // Checked only when MinimumStock has a value and the operational value is above zero,
-            // so null or 0 always passes. For example, with MinimumStock 5 an operational value of
-            // 3 fails, while 0, 5 and 8 pass.
-            this.AddPropertyValidation(() => this.OperationalMinimumStock, () => this.MinimumStock != null && this.OperationalMinimumStock > 0 && this.OperationalMinimumStock < this.MinimumStock ? "Operational minimum should be zero or greater than or equal to technical minimum." : string.Empty);
-            this.AddPropertyValidation(() => this.PartTypeId, () => string.IsNullOrWhiteSpace(this.PartTypeId) ? "Part type cannot be blank." : string.Empty);
-        }
-        /// <summary>
-        /// PropertyName can be used to get actual property name out from reflection information.
-        /// </summary>
-        /// <param name="expression"></param>
-        /// <returns></returns>
-        public static string PropertyName<T>(Expression<Func<T, object>> expression)
-        {
-            // For a value-type member such as x => x.MinimumStock, the conversion to object wraps
-            // the member access in a Convert node. In that case the member is read from the node's
-            // operand instead.
-            var body = expression.Body as MemberExpression;
-            // Any other lambda shape, such as a method call, makes the cast throw or leaves body
-            // null. Only plain member access is supported.
-            if (body == null)
-                body = ((UnaryExpression)expression.Body).Operand as MemberExpression;
-            return body.Member.Name;
-        }
         #endregion
         #endregion
         #endregion
@@ -552,93 +449,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
                 }
             }
         }
-		/// <summary>TechnicalMinimumStock - Represents the TechnicalMinimumStock property of the entity</summary>
-		public int? TechnicalMinimumStock
-        {
-            get
-            {
-                if(this.Entity != null)
-                {
-					return this.Entity.TechnicalMinimumStock;
-                }
-
-                return default(int?);
-            }
-
-            set
-            {
-                if(this.Entity != null)
-                {
-					this.OnTechnicalMinimumStockChanging(ref value);
-                    if(!object.Equals(this.Entity.TechnicalMinimumStock, value))
-                    {
-						this.Entity.TechnicalMinimumStock = value;
-						this.AddConditionalIsDirty();
-						this.OnTechnicalMinimumStockChanged();
-                    }
-
-					this.RaisePropertyChanged(() => this.TechnicalMinimumStock);
-                }
-            }
-        }
-		/// <summary>MinimumStock - Represents the MinimumStock property of the entity</summary>
-		public int? MinimumStock
-        {
-            get
-            {
-                if(this.Entity != null)
-                {
-					return this.Entity.MinimumStock;
-                }
-
-                return default(int?);
-            }
-
-            set
-            {
-                if(this.Entity != null)
-                {
-					this.OnMinimumStockChanging(ref value);
-                    if(!object.Equals(this.Entity.MinimumStock, value))
-                    {
-						this.Entity.MinimumStock = value;
-						this.AddConditionalIsDirty();
-						this.OnMinimumStockChanged();
-                    }
-
-					this.RaisePropertyChanged(() => this.MinimumStock);
-                }
-            }
-        }
-		/// <summary>MinimumReorderLevel - Represents the MinimumReorderLevel property of the entity</summary>
-		public int? MinimumReorderLevel
-        {
-            get
-            {
-                if(this.Entity != null)
-                {
-					return this.Entity.MinimumReorderLevel;
-                }
-
-                return default(int?);
-            }
-
-            set
-            {
-                if(this.Entity != null)
-                {
-					this.OnMinimumReorderLevelChanging(ref value);
-                    if(!object.Equals(this.Entity.MinimumReorderLevel, value))
-                    {
-						this.Entity.MinimumReorderLevel = value;
-						this.AddConditionalIsDirty();
-						this.OnMinimumReorderLevelChanged();
-                    }
-
-					this.RaisePropertyChanged(() => this.MinimumReorderLevel);
-                }
-            }
-        }
 		/// <summary>IsOperationalCritical - Represents the IsOperationalCritical property of the entity</summary>
 		public bool IsOperationalCritical
         {
@@ -665,35 +475,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
                     }
 
 					this.RaisePropertyChanged(() => this.IsOperationalCritical);
-                }
-            }
-        }
-		/// <summary>OperationalMinimumStock - Represents the OperationalMinimumStock property of the entity</summary>
-		public int? OperationalMinimumStock
-        {
-            get
-            {
-                if(this.Entity != null)
-                {
-					return this.Entity.OperationalMinimumStock;
-                }
-
-                return default(int?);
-            }
-
-            set
-            {
-                if(this.Entity != null)
-                {
-					this.OnOperationalMinimumStockChanging(ref value);
-                    if(!object.Equals(this.Entity.OperationalMinimumStock, value))
-                    {
-						this.Entity.OperationalMinimumStock = value;
-						this.AddConditionalIsDirty();
-						this.OnOperationalMinimumStockChanged();
-                    }
-
-					this.RaisePropertyChanged(() => this.OperationalMinimumStock);
                 }
             }
         }
@@ -937,32 +718,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
         public PMSLibraryPartsConsumablesViewModel()
         {
         }
+
         #endregion
-
         #region Overriden Methods
-        public override void Cleanup()
-        {
-            // The lookup fields are cleared directly. This raises no notification and leaves
-            // MeasurementUnit and PartTypeId as they are.
-            if (this._selectedMeasurementUnit != null)
-			{
-				this._selectedMeasurementUnit = null;
-			}
-            if (this._selectedPartTypeId != null)
-			{
-				this._selectedPartTypeId = null;
-			}
-
-			// Cleared through the property instead, so IsCritical becomes false. If it was true,
-			// OnIsCriticalChanged clears TechnicalMinimumStock and drops the MinimumStock rule
-			// before base.Cleanup runs.
-			if (this.SelectedCriticality != null)
-			{
-				this.SelectedCriticality = null;
-			}
-
-			base.Cleanup();
-        }
         #endregion
     }
 }

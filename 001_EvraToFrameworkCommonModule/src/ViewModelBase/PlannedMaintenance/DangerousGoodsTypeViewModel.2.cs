@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
     /// list of child nodes, a visibility flag, and a selection flag that notifies a shared
     /// callback.
     /// </summary>
-    public class DangerousGoodsTypeViewModel : BaseEntityWrapper<global::EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.DangerousGoodsType>
+    public partial class DangerousGoodsTypeViewModel : BaseEntityWrapper<global::EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.DangerousGoodsType>
     {
 		#region Properties	
 
@@ -124,19 +124,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
                 this.RaisePropertyChanged( () => DglParentId );
             }
         }
-        #endregion
 
+        #endregion
         #region Description
-        public string Description
-        {
-            get
-            {
-                // Rebuilt on every read. For example, "3" and "Flammable liquids" give "3.
-                // Flammable liquids", and both null give ". ". Edits to the two parts raise no
-                // notification for this property.
-                return this._description = DglClassification + ". " + DglDescription;
-            }
-        }
         #endregion
 
         #region ChildList
@@ -187,23 +177,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
                 }
             }
         }
+
         #endregion
-
         #region IsVisible	
-
-        /// <summary>
-        /// The same callback is passed to every child, so a selection change anywhere in the tree
-        /// calls one action. That action gets no arguments and must inspect the tree itself.
-        /// </summary>
-        public System.Action _onSelectionChange;
-        private string _description;
-        private List<DangerousGoodsTypeViewModel> _childList;
-        private bool _haveChild;
         /// <summary>
         /// Nodes start visible.
         /// </summary>
         private bool _isVisible = true; 
-	    private Boolean _isSelected;
         
         public bool IsVisible
         {
@@ -307,25 +287,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         private void OnDglDescriptionChanging(ref string value) { }
         private void OnDglParentIdChanged() { }
         private void OnDglParentIdChanging(ref string value) { }
-
-        public override void Cleanup()
-        {
-            if (_onSelectionChange!= null)
-            {
-                // Dropping the callback stops later IsSelected changes from calling out.
-                _onSelectionChange = null;
-            }
-            if (_childList != null)
-            {
-                // Clear empties the list object itself, so anyone still holding it from ChildList
-                // sees it empty.
-                _childList.Clear();
-                _childList = null;
-            }
-            
-            // Base cleanup runs last, after this node has released its own references.
-            base.Cleanup();
-        }
         #endregion
     }
     #endregion

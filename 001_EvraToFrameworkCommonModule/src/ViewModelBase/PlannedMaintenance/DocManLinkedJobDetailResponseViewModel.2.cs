@@ -20,22 +20,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
     /// </summary>
     public partial class DocManLinkedJobDetailResponseViewModel : BaseEntityWrapper<DocManLinkedJobDetailResponse>
     {
+
         #region Fields
-        /// <summary>
-        /// These fields hold values worked out for display by OnInitialised. They live on the
-        /// wrapper, not on the entity, so setting them never changes the entity or calls
-        /// AddConditionalIsDirty.
-        /// </summary>
-        private string _calendarBasedCounter;
-        private string _calendarType;
-        private string _calendarToRangeValue;
-        private string _runningHoursCounter;
-        private string _runningHrsToRangeValue;
-        private bool _isMappedComponents;
-        private string _calendarCounterValue;
-        private bool _isCalendarRange;
-        private bool _isRunningHrsRange;
-        private bool _isRoundJob;
         #endregion
 
         #region Properties
@@ -643,69 +629,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         private void OnCreated()
         {
 
-        }
-
-        /// <summary>
-        /// Derives the display fields from the entity. Only the constructors that take or create an
-        /// entity call this. Each call appends to RunningHoursCounter, so calling it again would
-        /// repeat the range suffix.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // The engine-running-hours check comes first, so a job with that PjiId never fills the
-            // calendar fields, even if IsCalendar is true. If neither branch runs, the counters
-            // keep their previous values, which are null on a fresh instance.
-            if (PjiId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.Engine_Running_Hours))
-            {
-                RunningHoursCounter = PjvIntervalValue;
-                RunningHrsToRangeValue = PjvIntervalToValue;
-            }
-            else if (IsCalendar)
-            {
-                CalendarBasedCounter = PjvIntervalValue;
-                CalendarType = PjiShortName;
-                CalendarToRangeValue = PjvIntervalToValue;
-            }
-
-            // Only a count of two or more sets the flag. A count of 0 or 1 leaves the current
-            // value, which is false on a fresh instance. This method never clears it.
-            if (this.MappedComponentCount > 1)
-            {
-                IsMappedComponents = true;
-            }
-
-            // String concatenation treats null as empty. For example, counter "6" and type "M"
-            // give "6 M". If the calendar branch did not run, the result is " ".
-            CalendarCounterValue = this.CalendarBasedCounter + " " + this.CalendarType;
-
-            // The range flags are tested against JobIntervalTypeId, while the branches above test
-            // PjiId and IsCalendar. The two sets of tests do not depend on each other.
-            _isCalendarRange = this.JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.FixedCalendarRange);
-            // isCalendarRange has no setter, so the field is written directly and the change is
-            // raised by hand for bindings.
-            RaisePropertyChanged(() => this.isCalendarRange);
-            if(isCalendarRange)
-            {
-                // This replaces the single-value text built above. For example, "6", "12" and "M"
-                // give "6-12 M". It reads CalendarToRangeValue, which holds PjvIntervalToValue
-                // only when the calendar branch ran.
-                CalendarCounterValue = this.CalendarBasedCounter + "-" + CalendarToRangeValue + " " + this.CalendarType;
-            }
-
-            _isRunningHrsRange = this.JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHourRange);
-            RaisePropertyChanged(() => this.IsRunningHrsRange);
-            if (IsRunningHrsRange)
-            {
-                // This overwrites the counter with its own value plus the upper bound. For
-                // example, "500" and "1000" become "500-1000". After this line RunningHoursCounter
-                // holds display text, not the raw interval value.
-                RunningHoursCounter = this.RunningHoursCounter + "-" + RunningHrsToRangeValue;
-            }
-
-            // The round-job flag depends only on IndicationTypeId. It is independent of the
-            // interval fields above.
-            _isRoundJob = IndicationTypeId == EnumsHelper.GetKeyValue(WorkOrderIndicationType.Round);
-            RaisePropertyChanged(() => this.IsRoundJob);
         }
         #endregion
 

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
 	/// Wraps one spare search result. Every getter falls back to null, false or 0 while Entity is
 	/// null, and every setter does nothing then.
 	/// </summary>
-	public class GlobalSpareSearchResponseViewModel : BaseEntityWrapper<GlobalSpareSearchResponse>
+	public partial class GlobalSpareSearchResponseViewModel : BaseEntityWrapper<GlobalSpareSearchResponse>
 	{
         #region Property Values
         /// <summary>
@@ -195,64 +195,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
             }
         }  
         /// <summary>
-        /// Nullable, so an unset stock level stays null rather than 0. object.Equals treats two
-        /// nulls as equal, so setting null over null marks nothing dirty.
-        /// </summary>
-        public int? TechnicalMinimumStock
-        {
-            get { return Entity != null ? Entity.TechnicalMinimumStock : default(int?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnTechnicalMinimumStockChanging(ref value);
-                    if (!object.Equals(Entity.TechnicalMinimumStock, value))
-                    {
-                        Entity.TechnicalMinimumStock = value;
-                        AddConditionalIsDirty();
-                        OnTechnicalMinimumStockChanged();
-                    }
-                    RaisePropertyChanged(() => TechnicalMinimumStock);
-                }
-            }
-        }
-        public int? OperationalMinimumStock
-        {
-            get { return Entity != null ? Entity.OperationalMinimumStock : default(int?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnOperationalMinimumStockChanging(ref value);
-                    if (!object.Equals(Entity.OperationalMinimumStock, value))
-                    {
-                        Entity.OperationalMinimumStock = value;
-                        AddConditionalIsDirty();
-                        OnOperationalMinimumStockChanged();
-                    }
-                    RaisePropertyChanged(() => OperationalMinimumStock);
-                }
-            }
-        }
-        public int? PendingOrdersCount
-        {
-            get { return Entity != null ? Entity.PendingOrdersCount : default(int?); }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnPendingOrdersCountChanging(ref value);
-                    if (!object.Equals(Entity.PendingOrdersCount, value))
-                    {
-                        Entity.PendingOrdersCount = value;
-                        AddConditionalIsDirty();
-                        OnPendingOrdersCountChanged();
-                    }
-                    RaisePropertyChanged(() => PendingOrdersCount);
-                }
-            }
-        }
-        /// <summary>
         /// Reads false both when Entity is null and when the part is not flagged, so the two cases
         /// look the same to a binding.
         /// </summary>
@@ -430,38 +372,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         }   
 
         #endregion
-
         #region Command Objects
-        /// <summary>
-        /// Each command is built on first read and then cached, so every binding gets the same
-        /// instance.
-        /// </summary>
-        RelayCommand _navigateVesselCommand;
-        public RelayCommand NavigateVesselCommand
-        {
-            get
-            {
-                return _navigateVesselCommand ?? (_navigateVesselCommand = new RelayCommand(NavigateVessel));
-            }
-        }
-
-        RelayCommand _viewSpareCommand;
-        public RelayCommand ViewSpareCommand
-        {
-            get
-            {
-                return _viewSpareCommand ?? (_viewSpareCommand = new RelayCommand(ViewSpares));
-            }
-        }
-
-        RelayCommand _viewComponentCommand;
-        public RelayCommand ViewComponentCommand
-        {
-            get
-            {
-                return _viewComponentCommand ?? (_viewComponentCommand = new RelayCommand(ViewComponent));
-            }
-        }
         #endregion
 
         #region Constructors
@@ -504,54 +415,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         public GlobalSpareSearchResponseViewModel()
         {
         }
+
         #endregion
-
         #region Command Methods        
-
-        /// <summary>
-        /// A null or whitespace VesselId makes this a no-op, so the command never navigates without
-        /// a vessel.
-        /// </summary>
-        private void NavigateVessel()
-        {
-            if (!string.IsNullOrWhiteSpace(VesselId))
-            {
-                VMService.ModuleNavigationService.Vessel.VesselNavigationListingItem(VesselId);
-            }
-        }
-
-        /// <summary>
-        /// The menu item carries the vessel id and the PlannedMaintenance type. The spares screen
-        /// is given VivId and ComponentId as they stand, with no blank check.
-        /// </summary>
-        private void ViewSpares()
-        {
-            var menuItem = new DataServices.Shared.Contracts.Common.UserMenuItem
-            {
-                Identifier = this.VesselId,
-                UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.PlannedMaintenance
-            };
-
-            VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext, menuItem, VivId, ComponentId, null, true);
-        }
-
-        /// <summary>
-        /// Opens a component only when ComponentId is not blank. The menu item is built the same
-        /// way as in ViewSpares.
-        /// </summary>
-        private void ViewComponent()
-        {
-            if (!string.IsNullOrWhiteSpace(ComponentId))
-            {
-                var menuItem = new DataServices.Shared.Contracts.Common.UserMenuItem
-                {
-                    Identifier = this.VesselId,
-                    UserMenuItemType = DataServices.Shared.Enumerations.Common.UserMenuItemType.PlannedMaintenance
-                };
-                // Passes this wrapper's ID and ComponentId; the remaining arguments are fixed.
-                VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID, null, this.ComponentId, null, menuItem, null, true, false, false, null, false);
-            }
-        }
         #endregion
 
         #region Event Methods

@@ -26,12 +26,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
     /// Loads oil grade types a page at a time. Rows whose GrdId is in the selected ids start
     /// checked.
     /// </summary>
-    public class OilGradeTypeListCollection : BaseScrollCollection<OilGradeTypeDetailViewModel>
+    public partial class OilGradeTypeListCollection : BaseScrollCollection<OilGradeTypeDetailViewModel>
     {
+
         #region Private Members
-        private string _searchText;
-        private List<OillGradeTypeSpecification> _oilGradeSpecificValues;       
-        private List<string> _selectedIds;
         #endregion
 
         #region Public Properties
@@ -46,31 +44,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
             get { return _oilGradeSpecificValues; }
             set { Set(() => OilGradeSpecificValues, ref _oilGradeSpecificValues, value); }
         }
+
         #endregion
-
-        public Action RaiseChanges;
-
         #region Constructors
-        //Managing List of Entities
-        public OilGradeTypeListCollection(INavigationContext navigationContext, string searchText, List<string> selectedIds, Action raiseChanges)
-            : base(navigationContext, false)
-        {
-            //Search Parameters for the getEntities
-            this.SearchText = searchText;          
-            // Every search is limited to these three specification values. Cleanup clears and
-            // drops the list.
-            this.OilGradeSpecificValues = new List<OillGradeTypeSpecification>()
-            {
-                OillGradeTypeSpecification.LOO,
-                OillGradeTypeSpecification.FG,
-                OillGradeTypeSpecification.OG
-
-            };
-            // The caller's list is kept by reference, so ids added to it later affect the checked
-            // state of pages loaded afterwards. With a null list, no row is checked.
-            _selectedIds = selectedIds;
-            this.RaiseChanges = raiseChanges;
-        }        
         #endregion
 
         #region Methods
@@ -119,16 +95,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         protected override void OnSelectedItemChanged()
         {
         }
-        #endregion
 
-        public override void Cleanup()
-        {
-            if (_oilGradeSpecificValues != null)
-            {
-                _oilGradeSpecificValues.Clear();
-                _oilGradeSpecificValues = null;
-            }
-            base.Cleanup();
-        }
+        #endregion
     }
 }

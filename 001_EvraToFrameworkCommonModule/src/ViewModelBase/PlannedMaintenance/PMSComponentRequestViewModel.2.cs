@@ -196,32 +196,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
 		}
 
         /// <summary>
-        /// Gets or sets property RequestOn
-        /// </summary>
-		public DateTime? RequestOn
-		{
-			get
-			{
-				return this.Entity?.RequestOn;
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					// Boxed nullable dates compare by value, so assigning the same instant again
-					// is not a change. Two nulls are also equal.
-					if (!Object.Equals(this.Entity.RequestOn, value))
-					{
-						// Update the Entity with the new value
-						this.Entity.RequestOn = value;
-						AddConditionalIsDirty();
-					}
-				    RaisePropertyChanged(() => this.RequestOn);
-				}
-			}
-		}
-
-        /// <summary>
         /// Gets or sets property RequestRole
         /// </summary>
 		public string RequestRole
@@ -289,30 +263,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
 						AddConditionalIsDirty();
 					}
 				    RaisePropertyChanged(() => this.ClosedByName);
-				}
-			}
-		}
-
-        /// <summary>
-        /// Gets or sets property ClosedOn
-        /// </summary>
-		public DateTime? ClosedOn
-		{
-			get
-			{
-				return this.Entity?.ClosedOn;
-			}
-			set
-			{
-				if (this.Entity != null)
-				{
-					if (!Object.Equals(this.Entity.ClosedOn, value))
-					{
-						// Update the Entity with the new value
-						this.Entity.ClosedOn = value;
-						AddConditionalIsDirty();
-					}
-				    RaisePropertyChanged(() => this.ClosedOn);
 				}
 			}
 		}

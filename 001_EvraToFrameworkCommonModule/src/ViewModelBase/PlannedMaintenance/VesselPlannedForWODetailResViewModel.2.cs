@@ -3,32 +3,12 @@ using System.Linq;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
 {
-    public class VesselPlannedForWODetailResViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<DataServiceContracts.Custom.PlannedMaintenance.VesselPlannedForWODetailRes>
+    public partial class VesselPlannedForWODetailResViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<DataServiceContracts.Custom.PlannedMaintenance.VesselPlannedForWODetailRes>
     {
+
         #region Command 
-
-        /// <summary>
-        /// The command is created lazily on first read and released in Cleanup.
-        /// </summary>
-        private GalaSoft.MvvmLight.Command.RelayCommand _navigateRescheduleHistoryCommand;
-        public GalaSoft.MvvmLight.Command.RelayCommand NavigateRescheduleHistoryCommand
-        {
-            get
-            {
-                // After Cleanup has cleared the field, the next read builds a new command instead
-                // of returning null.
-                if (_navigateRescheduleHistoryCommand == null)
-                    _navigateRescheduleHistoryCommand = new GalaSoft.MvvmLight.Command.RelayCommand(NavigateRescheduleHistory);
-
-                return _navigateRescheduleHistoryCommand;
-            }
-        }
-
         #endregion
-
         #region ViewModel Properties
-
-        private string _interval;
         public string Interval
         {
             get { return _interval; }
@@ -191,26 +171,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
                 }
             }
         }
-        public DateTime? RequestedOn
-        {
-            get { return Entity == null ? null : Entity.RequestedOn; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnRequestedOnChanging(ref value);
-                    // DateTime equality compares ticks only, so values that differ only in Kind
-                    // still compare equal and are not stored.
-                    if (!Equals(Entity.RequestedOn, value))
-                    {
-                        Entity.RequestedOn = value;
-                        AddConditionalIsDirty();
-                        OnRequestedOnChanged();
-                    }
-                    RaisePropertyChanged(() => RequestedOn);
-                }
-            }
-        }
         public string RequesterRoleDescription
         {
             get { return Entity == null ? null : Entity.RequesterRoleDescription; }
@@ -244,26 +204,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
                         OnRescheduleRequestNumberChanged();
                     }
                     RaisePropertyChanged(() => RescheduleRequestNumber);
-                }
-            }
-        }
-        public Decimal? RescheduleRequestSortIndex
-        {
-            get { return Entity == null ? null : Entity.RescheduleRequestSortIndex; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnRescheduleRequestSortIndexChanging(ref value);
-                    // decimal equality ignores scale, so 1.0 and 1.00 compare equal. Changing only
-                    // the scale of the sort index neither stores it nor marks the wrapper dirty.
-                    if (!Equals(Entity.RescheduleRequestSortIndex, value))
-                    {
-                        Entity.RescheduleRequestSortIndex = value;
-                        AddConditionalIsDirty();
-                        OnRescheduleRequestSortIndexChanged();
-                    }
-                    RaisePropertyChanged(() => RescheduleRequestSortIndex);
                 }
             }
         }
@@ -339,24 +279,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
                         OnFrequencyTypeIdChanged();
                     }
                     RaisePropertyChanged(() => FrequencyTypeId);
-                }
-            }
-        }
-        public DateTime? DueDate
-        {
-            get { return Entity == null ? null : Entity.DueDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnDueDateChanging(ref value);
-                    if (!Equals(Entity.DueDate, value))
-                    {
-                        Entity.DueDate = value;
-                        AddConditionalIsDirty();
-                        OnDueDateChanged();
-                    }
-                    RaisePropertyChanged(() => DueDate);
                 }
             }
         }
@@ -468,24 +390,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
                 }
             }
         }
-        public int? Frequency
-        {
-            get { return Entity == null ? null : Entity.Frequency; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnFrequencyChanging(ref value);
-                    if (!Equals(Entity.Frequency, value))
-                    {
-                        Entity.Frequency = value;
-                        AddConditionalIsDirty();
-                        OnFrequencyChanged();
-                    }
-                    RaisePropertyChanged(() => Frequency);
-                }
-            }
-        }
         public string FrequencyTypeShortCode
         {
             get { return Entity == null ? null : Entity.FrequencyTypeShortCode; }
@@ -540,24 +444,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
                 }
             }
         }
-        public DateTime? RescheduledDueDate
-        {
-            get { return Entity == null ? null : Entity.RescheduledDueDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnRescheduledDueDateChanging(ref value);
-                    if (!Equals(Entity.RescheduledDueDate, value))
-                    {
-                        Entity.RescheduledDueDate = value;
-                        AddConditionalIsDirty();
-                        OnRescheduledDueDateChanged();
-                    }
-                    RaisePropertyChanged(() => RescheduledDueDate);
-                }
-            }
-        }
         public string Reason
         {
             get { return Entity == null ? null : Entity.Reason; }
@@ -576,42 +462,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
                 }
             }
         }
-        public DateTime? UpdatedOn
-        {
-            get { return Entity == null ? null : Entity.UpdatedOn; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnUpdatedOnChanging(ref value);
-                    if (!Equals(Entity.UpdatedOn, value))
-                    {
-                        Entity.UpdatedOn = value;
-                        AddConditionalIsDirty();
-                        OnUpdatedOnChanged();
-                    }
-                    RaisePropertyChanged(() => UpdatedOn);
-                }
-            }
-        }
-        public DateTime? OriginalDueDate
-        {
-            get { return Entity == null ? null : Entity.OriginalDueDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnOriginalDueDateChanging(ref value);
-                    if (!Equals(Entity.OriginalDueDate, value))
-                    {
-                        Entity.OriginalDueDate = value;
-                        AddConditionalIsDirty();
-                        OnOriginalDueDateChanged();
-                    }
-                    RaisePropertyChanged(() => OriginalDueDate);
-                }
-            }
-        }
 
         #endregion
 
@@ -624,21 +474,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
 
         private void OnCreated()
         {
-        }
-
-        private void OnInitialised()
-        {
-            // Interval is derived only here, once per construction. Later edits to Frequency or
-            // FrequencyTypeShortCode do not rebuild it, because their Changed hooks are empty.
-            // With no Frequency, Interval keeps whatever value it already had, which is null for a
-            // fresh instance.
-            if (Frequency.HasValue)
-            {
-                // For example, Frequency 3 and short code "M" give "3 M". A null short code still
-                // leaves the trailing space, giving "3 ". An int has no group separators, so 1500
-                // gives "1500 M" in every culture.
-                Interval = Frequency.ToString() + " " + FrequencyTypeShortCode;
-            }
         }
         #endregion
 
@@ -735,19 +570,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
 
         private void OnOriginalDueDateChanging(ref DateTime? value) { }
         private void OnOriginalDueDateChanged() { }
-
-        private void NavigateRescheduleHistory()
-        {
-            // The request is optional only when FrequencyTypeId matches the key of the Hours,
-            // Percentage or Adhoc interval type. Any other key, including a null FrequencyTypeId,
-            // makes it required. The comparison is ordinal string equality, so a key that differs
-            // only in case does not match.
-            bool isRequestOptional = FrequencyTypeId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.JobIntervalType.Hours) || FrequencyTypeId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.JobIntervalType.Percentage) || FrequencyTypeId == DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.JobIntervalType.Adhoc);
-            // The history is opened for this work order by PwoId alone. PorId and PorRequestId are
-            // not passed, so every reschedule request recorded for the order is reachable, not
-            // just the one this row shows.
-            VMService.ModuleNavigationService.PlannedMaintenance.NavigateToRescheduleDetail(NavigationContext, PwoId, null, true, isRequestOptional, null);
-        }
         public override void Cleanup()
         {
             _navigateRescheduleHistoryCommand = null;

@@ -18,27 +18,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
     /// to base.Entity. With no entity, a getter returns the type's default and a setter does
     /// nothing at all, not even a change notification.
     /// </summary>
-    public class WorkOrderHistoryResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.WorkOrderHistoryResponse>
+    public partial class WorkOrderHistoryResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.WorkOrderHistoryResponse>
     {
-        #region Class Members...
 
-        /// <summary>
-        /// Set by the owner so it hears about unlinking. It is invoked only when IsDeleted actually
-        /// changes, and Cleanup clears it so this view model no longer holds the owner's delegate.
-        /// </summary>
-        public Action OnExternalRaiseChange;
-       
-        /// <summary>
-        /// Filled only by the constructor that takes vesselId. Every other constructor leaves it
-        /// null, so navigation then builds a vessel menu item with a null Identifier.
-        /// </summary>
-        string _vesselId;
-        string _vesselName;
-        /// <summary>
-        /// This flag is kept on the view model, outside the entity. Changing it raises
-        /// PropertyChanged through Set but never marks the record dirty.
-        /// </summary>
-        bool _isAlreadyMapped;
+        #region Class Members...
         public bool IsAlreadyMapped
         {
             get { return _isAlreadyMapped; }
@@ -288,44 +271,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
             }
         }
 
-        public DateTime? WOCompletedDate
-        {
-            get
-            {
-                return base.Entity != null ? base.Entity.WOCompletedDate : default(DateTime?);
-            }
-            set 
-            {
-                if (base.Entity != null)
-                {
-                    OnWOCompletedDateChanging(ref value);
-                    // DateTime equality compares ticks only, so a value with the same ticks but a
-                    // different Kind counts as unchanged and does not mark the record dirty.
-                    if (!object.Equals(base.Entity.WOCompletedDate, value))  { base.Entity.WOCompletedDate = value; base.AddConditionalIsDirty(); OnWOCompletedDateChanged(); }
-                    RaisePropertyChanged(() => this.WOCompletedDate);
-                    
-                }
-            }
-        }
-
-        public DateTime? WOClosedDate
-        {
-            get
-            {
-                return base.Entity != null ? base.Entity.WOClosedDate : default(DateTime?);
-            }
-            set 
-            {
-                if (base.Entity != null)
-                {
-                    OnWOClosedDateChanging(ref value);
-                    if (!object.Equals(base.Entity.WOClosedDate, value))  { base.Entity.WOClosedDate = value; base.AddConditionalIsDirty(); OnWOClosedDateChanged(); }
-                    RaisePropertyChanged(() => this.WOClosedDate);
-                    
-                }
-            }
-        }
-
         public string WorkOrderStatusId
         {
             get
@@ -416,12 +361,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
             }
         }
 
-        /// <summary>
-        /// Unlink state lives only in the view model, not on the entity, and no constructor reads
-        /// it back, so a view model rebuilt from the same entity starts with it false.
-        /// </summary>
-        bool _isDeleted;
-
         public bool IsDeleted
         {
             get { return this._isDeleted; }
@@ -442,28 +381,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
                         this.OnExternalRaiseChange();
                     }
                 }
-            }
-        }
-        RelayCommand _unlinkCommand;
-
-        public RelayCommand UnlinkCommand
-        {
-            get
-            {
-                // Built on first read, and built again if read after Cleanup dropped it. There is
-                // no CanExecute, so the command stays enabled even once the record is unlinked.
-                return _unlinkCommand ?? (_unlinkCommand = new RelayCommand(UnLinkedWorkOrder));
-            }
-        }
-
-        RelayCommand _navigateToWorkOrderHistoryCommand;
-
-        public RelayCommand NavigateToWorkOrderHistoryCommand
-        {
-            get
-            {
-                // Created lazily in the same way, and also always enabled.
-                return _navigateToWorkOrderHistoryCommand ?? (_navigateToWorkOrderHistoryCommand = new RelayCommand(NavigateToWorkOrderHistory));
             }
         }
         #endregion Class Members...
@@ -783,75 +700,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         private void UnLinkedWorkOrder()
         {
             IsDeleted = true;
-        }
-
-        /// <summary>
-        /// Picks the target screen from this record's status id. Both branches send the same
-        /// WorkOrderId, ScheduleTaskId, ComponentId and vessel.
-        /// </summary>
-        private void NavigateToWorkOrderHistory()
-        {
-            // Ordinal string equality against the key of PpmJobStatus.RP. Any status id that does
-            // not match exactly, in case or spacing too, goes to the detail view.
-            if (WorkOrderStatusId == EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.PpmJobStatus.RP.GetKeyValue())
-            {
-                // Opens the work order itself, with ParentId set to this record's ID and
-                // blue-ribbon actions shown. No WorkOrderHistoryId or JobId is passed on this
-                // path.
-                PMSNavigationParameter navigationParameter = new PMSNavigationParameter()
-                {
-                    WorkOrderId = WorkOrderId,
-                    ScheduleTaskId = ScheduleTaskId,
-                    ComponentId = ComponentId,
-                    ParentId = ID,
-                    ShowBlueRibbonActions = true,
-                    SelectedVessel = new UserMenuItem() { Identifier = _vesselId, UserMenuItemType = UserMenuItemType.Vessels }
-                };
-                // Unlike the other branch, this call is given no NavigationContext.
-                VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkOrder(navigationParameter);
-            }
-            else
-            {
-                // Every other status opens the completed-work detail for this history entry, with
-                // both rejection flags off.
-                PMSNavigationParameter navigationparameter = new PMSNavigationParameter()
-                {
-                    SelectedVessel = new UserMenuItem() { Identifier = _vesselId, UserMenuItemType = UserMenuItemType.Vessels },
-                    WorkOrderId = WorkOrderId,
-                    WorkOrderHistoryId = WorkOrderHistoryId,
-                    ScheduleTaskId = ScheduleTaskId,
-                    ComponentId = ComponentId,
-                    JobId = JobId,
-                    IsRejectRWDView = false,
-                    IsRWDRejected = false
-                };
-                // Passes this view model's NavigationContext together with the parameter.
-                VMService.ModuleNavigationService.PlannedMaintenance.NavigateToViewWorkHistoryDetail(NavigationContext, navigationparameter);
-            }
-        }
-
-        /// <summary>
-        /// Drops the owner callback and both commands so this view model no longer holds them. A
-        /// command read after this is created again by its getter.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (OnExternalRaiseChange != null)
-            {
-                OnExternalRaiseChange = null;
-            }
-
-            if (_navigateToWorkOrderHistoryCommand != null)
-            {
-                _navigateToWorkOrderHistoryCommand = null;
-            }
-
-            if (_unlinkCommand != null)
-            {
-                _unlinkCommand = null;
-            }
-            // Base cleanup runs last, after the local references are dropped.
-            base.Cleanup();
         }
         #endregion Methods...
 

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ProcurementMaintenance
     /// only when an entity is attached. With no entity the assignment is dropped and no property
     /// change is raised.
     /// </summary>
-    public class ProcMaintenanceAuditLogDetailsViewModel : BaseEntityWrapper<ProcMaintenanceAuditLogDetails>
+    public partial class ProcMaintenanceAuditLogDetailsViewModel : BaseEntityWrapper<ProcMaintenanceAuditLogDetails>
     {
         #region Public API
 
@@ -68,27 +68,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ProcurementMaintenance
             }
         }
 
-        /// <summary>
-        /// Two null DateTime? values compare equal, so clearing a date that is already empty leaves
-        /// the dirty state untouched.
-        /// </summary>
-        public DateTime? UpdatedOn
-        {
-            get { return Entity != null ? Entity.UpdatedOn : null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.UpdatedOn, value))
-                    {
-                        Entity.UpdatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => UpdatedOn);
-                }
-            }
-        }
-
         public string RoleIdentifier
         {
             get { return Entity != null ? Entity.RoleIdentifier : null; }
@@ -104,54 +83,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ProcurementMaintenance
                     RaisePropertyChanged(() => RoleIdentifier);
                 }
             }
-        }
-
-        public DateTime? LocalDateTime
-        {
-            get { return Entity != null ? Entity.LocalDateTime : null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.LocalDateTime, value))
-                    {
-                        Entity.LocalDateTime = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LocalDateTime);
-                }
-            }
-        }
-
-        public DateTime? UTCDateTime
-        {
-            get { return Entity != null ? Entity.UTCDateTime : null; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.UTCDateTime, value))
-                    {
-                        Entity.UTCDateTime = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => UTCDateTime);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Read-only. With no entity this returns DateTime.MinValue rather than null, so callers
-        /// cannot tell a missing entry from that date.
-        /// </summary>
-        public DateTime LocalDate
-        {
-            get { return Entity != null ? Entity.LocalDate : new DateTime(); }
-        }
-
-        public DateTime UTCDate
-        {
-            get { return Entity != null ? Entity.UTCDate : new DateTime(); }
         }
 
         #endregion

@@ -3,7 +3,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.ProcurementMaintenance
 {
-    public class ProcMaintenanceAuditLogDetailsViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Purchasing.ProcMaintenanceAuditLogDetails>
+    public partial class ProcMaintenanceAuditLogDetailsViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Purchasing.ProcMaintenanceAuditLogDetails>
     {
         #region Property Changes
         public DateTime? UpdatedOn

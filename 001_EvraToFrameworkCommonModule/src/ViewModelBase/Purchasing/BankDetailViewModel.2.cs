@@ -11,13 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// whether the current IBAN matches the one accepted as validated. It also calls an optional
     /// callback whenever the stored IBAN changes.
     /// </summary>
-    public class BankDetailViewModel : ViewModel.BaseEntityWrapper<BankDetail>
+    public partial class BankDetailViewModel : ViewModel.BaseEntityWrapper<BankDetail>
     {
-        /// <summary>
-        /// Null when built without a callback; OnIbanChanged then does nothing.
-        /// </summary>
-        private Action _refreshIban;
-        private bool _isIbanValidated;
 
         public string AccountNumber
         {
@@ -357,72 +352,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         /// and IsIbanValidated starts false.
         /// </summary>
         public BankDetailViewModel() { }
-
-        private void OnInitialised()
-        {
-            AddValidationRules();
-            // A non-blank IBANRequestHistoryId is taken to mean the stored IBAN was validated
-            // earlier. That IBAN becomes the baseline later edits are compared with.
-            if (Entity != null && !string.IsNullOrWhiteSpace(Entity.IBANRequestHistoryId))
-            {
-                _validatedIban = Iban;
-                IsIbanValidated = true;
-            }
-        }
-
-        /// <summary>
-        /// Worked case: baseline "X1" with IsIbanValidated true. Typing "X12" clears the flag, and
-        /// deleting back to "X1" sets it again without another validation. A blank value while the
-        /// flag is false changes nothing. A blank value while it is true is compared like any other
-        /// value, so it clears the flag unless it equals the baseline exactly.
-        /// </summary>
-        private void OnIbanChanging(ref string value)
-        {
-            if (!string.IsNullOrWhiteSpace(value) || IsIbanValidated)
-            {
-                if (value != _validatedIban)
-                {
-                    IsIbanValidated = false;
-                }
-                else
-                {
-                    IsIbanValidated = true;
-                }
-            }
-        }
-
-        private void OnIbanChanged()
-        {
-            if (_refreshIban != null)
-            {
-                _refreshIban();
-            }
-        }
-
-        /// <summary>
-        /// Each rule is re-evaluated against the current property value and reports a message when
-        /// that value is null, empty or whitespace. Iban, PostCode, Town and CurrencyCode have no
-        /// rule here, so they may be left blank. Country is checked through CountryCode, not the
-        /// Country object.
-        /// </summary>
-        private void AddValidationRules()
-        {
-            AddPropertyValidation(() => BankName,
-              () => string.IsNullOrWhiteSpace(BankName) ? "Bank name is missing." : string.Empty);
-            AddPropertyValidation(() => Address,
-              () => string.IsNullOrWhiteSpace(Address) ? "Address is missing." : string.Empty);
-            AddPropertyValidation(() => Description,
-              () => { return string.IsNullOrWhiteSpace(Description) ? "Description is missing." : null; });
-            AddPropertyValidation(() => Beneficiary,
-              () => string.IsNullOrWhiteSpace(Beneficiary) ? "Beneficiary is missing." : string.Empty);
-            AddPropertyValidation(() => AccountNumber,
-              () => string.IsNullOrWhiteSpace(AccountNumber) ? "Account number is missing." : string.Empty);
-            AddPropertyValidation(() => SortCode,
-                () => string.IsNullOrWhiteSpace(SortCode) ? "Sort code is missing." : string.Empty);
-            AddPropertyValidation(() => SwiftCode,
-                () => string.IsNullOrWhiteSpace(SwiftCode) ? "Swift code is missing." : string.Empty);
-            AddPropertyValidation(() => CountryCode,
-              () => string.IsNullOrWhiteSpace(CountryCode) ? "Country is missing." : string.Empty);
-        }
     }
 }

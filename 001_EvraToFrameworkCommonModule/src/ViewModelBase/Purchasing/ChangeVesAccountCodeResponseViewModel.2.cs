@@ -16,13 +16,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// through to the entity and mark the wrapper dirty. PrevAccId and ApplicableAuxFlags live only
     /// on the wrapper and are never written to the entity.
     /// </summary>
-    public class ChangeVesAccountCodeResponseViewModel : BaseEntityWrapper<Model.Purchasing.ChangeVesAccountCodeResponse>
+    public partial class ChangeVesAccountCodeResponseViewModel : BaseEntityWrapper<Model.Purchasing.ChangeVesAccountCodeResponse>
     {
-        /// <summary>
-        /// The account code the order had before the change. The AccId rule compares against it, so
-        /// it must be set before validation runs or the same-code check is skipped.
-        /// </summary>
-        private string _prevAccId;
 		public string PrevAccId
 		{
 			get
@@ -34,12 +29,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 				this.Set<string>((Expression<Func<string>>)(() => this.PrevAccId), ref this._prevAccId, value);
 			}
 		}
-
-        /// <summary>
-        /// Says which analysis fields are mandatory for the chosen account. While this is null,
-        /// none of the conditional rules fire.
-        /// </summary>
-        private ApplicableAccountAuxiliaries _applicableAuxFlags;
 
 		public ApplicableAccountAuxiliaries ApplicableAuxFlags
 		{
@@ -412,109 +401,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
         }
 
-        /// <summary>
-        /// Each rule returns an error text, or null when the value is valid, and is registered
-        /// under its property name. The rules read current values at evaluation time, so later
-        /// changes to PrevAccId or the flags change the result.
-        /// </summary>
-        private void AddValidationRules()
-        {
-            // A blank or whitespace-only code always fails. A code equal to PrevAccId fails only
-            // if PrevAccId is not blank. The comparison is ordinal and case-sensitive: with
-            // PrevAccId "A100", the value "A100" fails but "a100" passes.
-            base.ValidationRules.Add(ObservableObject.GetPropertyName(() => AccId), () => 
-            {
-                if (string.IsNullOrWhiteSpace(AccId))
-                {
-                    return "Account code is mandatory.";
-                }
-                else if(!string.IsNullOrWhiteSpace(PrevAccId) && PrevAccId == AccId)
-                {
-                    return "Cannot enter same account code.";
-                }
-                return null;
-            });
-            base.ValidationRules.Add(ObservableObject.GetPropertyName(() => OrdClaims), () =>
-            {
-                // The `== true` test makes a null flags object, or a false flag, mean "not
-                // required". Whitespace-only text counts as empty. The six rules below follow the
-                // same pattern, each with its own flag.
-                if (this.ApplicableAuxFlags?.AuxClaims == true && string.IsNullOrWhiteSpace(this.OrdClaims))
-                {
-                    return "Insurance claim is mandatory.";
-                }
-                return null;
-            });
-
-            base.ValidationRules.Add(ObservableObject.GetPropertyName(() => OrdSeasonal), () =>
-            {
-                if (this.ApplicableAuxFlags?.AuxSeasonal == true && string.IsNullOrWhiteSpace(this.OrdSeasonal))
-                {
-                    return "Seasonal is mandatory.";
-                }
-                return null;
-            });
-            base.ValidationRules.Add(ObservableObject.GetPropertyName(() => OrdNationality), () =>
-            {
-                if (this.ApplicableAuxFlags?.AuxNationality == true && string.IsNullOrWhiteSpace(this.OrdNationality))
-                {
-                    return "Nationality is mandatory.";
-                }
-                return null;
-            });
-
-            base.ValidationRules.Add(ObservableObject.GetPropertyName(() => OrdRank), () =>
-            {
-                if (this.ApplicableAuxFlags?.AuxRank == true && string.IsNullOrWhiteSpace(this.OrdRank))
-                {
-                    return "Rank is mandatory.";
-                }
-                return null;
-            });
-
-            base.ValidationRules.Add(ObservableObject.GetPropertyName(() => OrdAuxvessel), () =>
-            {
-                if (this.ApplicableAuxFlags?.AuxVessel == true && string.IsNullOrWhiteSpace(this.OrdAuxvessel))
-                {
-                    return "Vessel is mandatory.";
-                }
-                return null;
-            });
-
-            base.ValidationRules.Add(ObservableObject.GetPropertyName(() => OrdAuxgen1), () =>
-            {
-                if (this.ApplicableAuxFlags?.AuxGeneral1 == true && string.IsNullOrWhiteSpace(this.OrdAuxgen1))
-                {
-                    return "General 1 is mandatory.";
-                }
-                return null;
-            });
-
-            base.ValidationRules.Add(ObservableObject.GetPropertyName(() => OrdAuxgen3), () =>
-            {
-                if (this.ApplicableAuxFlags?.AuxGeneral3 == true && string.IsNullOrWhiteSpace(this.OrdAuxgen3))
-                {
-                    return "General 3 is mandatory.";
-                }
-                return null;
-            });
-        }
-
         private void OnInitialised()
         {
             this.AddValidationRules();            
-        }
-        /// <summary>
-        /// Clearing the flags before base cleanup drops the wrapper's reference to them. It also
-        /// leaves every conditional rule reading "not required".
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (this.ApplicableAuxFlags != null)
-            {
-                this.ApplicableAuxFlags = null;
-            }
-            base.Cleanup();
         }
     }
 }

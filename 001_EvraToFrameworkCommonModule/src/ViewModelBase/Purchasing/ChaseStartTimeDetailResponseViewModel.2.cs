@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Wraps a chase start time record for editing. Each setter writes through to the wrapped
     /// entity and marks the wrapper dirty only when the value actually changes.
     /// </summary>
-    public class ChaseStartTimeDetailResponseViewModel : BaseEntityWrapper<ChaseStartTimeDetailResponse>
+    public partial class ChaseStartTimeDetailResponseViewModel : BaseEntityWrapper<ChaseStartTimeDetailResponse>
     {
         public string ChsId
         {
@@ -52,24 +52,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
         }
 
-        public TimeSpan? ChsTime
-        {
-            // Returns null when no entity is wrapped, the same as a blank time.
-            get { return this.Entity == null ? default(TimeSpan?) : this.Entity.ChsTime; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.ChsTime, value))
-                    {
-                        this.Entity.ChsTime = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.ChsTime);
-                }
-            }
-        }
-
         public ChaseStartTimeDetailResponseViewModel(ChaseStartTimeDetailResponse entity, INavigationContext context)
             : this(entity, context, true) { }
 
@@ -97,16 +79,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         /// required-field checks of its own.
         /// </summary>
         public ChaseStartTimeDetailResponseViewModel() { }
-
-        /// <summary>
-        /// Both the day and the time are required, and a whitespace-only day counts as blank. An
-        /// empty message means the field is valid.
-        /// </summary>
-        private void CreateValidationRules()
-        {
-            this.AddPropertyValidation(() => this.ChsDayOfWeek, () => string.IsNullOrWhiteSpace(this.ChsDayOfWeek) ? "Day of week cannot be blank." : string.Empty);
-
-            this.AddPropertyValidation(() => this.ChsTime, () => !this.ChsTime.HasValue ? "Chase Time cannot be blank." : string.Empty);
-        }
     }
 }

@@ -9,12 +9,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Display data for a grouped bank detail, built from either a BankDetail or a VixBankDetail.
     /// Later edits to the source object are not reflected here.
     /// </summary>
-    public class CompanyBankDetailGroupData : BaseViewModel
+    public partial class CompanyBankDetailGroupData : BaseViewModel
     {
+
         #region Fields
-        private string _bankName;
-        private string _addressTownPostCodeCountry;
-        private bool _isVettingRequestCreated;
         #endregion
         #region Properties
         public string BankName
@@ -55,24 +53,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 Set(() => IsVettingRequestCreated, ref _isVettingRequestCreated, value);
             }
         }
+
         #endregion
-
         #region Constructors
-        public CompanyBankDetailGroupData(BankDetail bankDetail)
-        {
-            BankName = bankDetail.BankName;
-            // Blank Town and PostCode are skipped, but Address and the country name are always
-            // appended. For example, "1 Quay St" with no town, post code "AB1" and country "X"
-            // gives "1 Quay St, AB1, X". Country must be set, because CountryName is read from it.
-            AddressTownPostCodeCountry = bankDetail.Address + (!string.IsNullOrWhiteSpace(bankDetail.Town) ? ", " + bankDetail.Town : "") + (!string.IsNullOrWhiteSpace(bankDetail.PostCode) ? ", " + bankDetail.PostCode : "") + ", " + bankDetail.Country.CountryName;
-        }
-
-        public CompanyBankDetailGroupData(VixBankDetail bankDetail)
-        {
-            BankName = bankDetail.BankName;
-            // Same layout as the BankDetail overload, except that Country is appended directly.
-            AddressTownPostCodeCountry = bankDetail.Address + (!string.IsNullOrWhiteSpace(bankDetail.Town) ? ", " + bankDetail.Town : "") + (!string.IsNullOrWhiteSpace(bankDetail.PostCode) ? ", " + bankDetail.PostCode : "") + ", " + bankDetail.Country;
-        }
         #endregion
     }
 }

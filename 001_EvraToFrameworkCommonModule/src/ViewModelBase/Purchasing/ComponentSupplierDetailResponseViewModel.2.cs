@@ -18,15 +18,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Wraps a supplier detail record. It also holds data loaded on demand: the rating breakdown
     /// with its average and warning colour, and the company details.
     /// </summary>
-    public class ComponentSupplierDetailResponseViewModel : BaseEntityWrapper<ComponentSupplierDetailResponse>
+    public partial class ComponentSupplierDetailResponseViewModel : BaseEntityWrapper<ComponentSupplierDetailResponse>
     {
-        private bool _isDeleted;
-        private EvraTo.Contracts.Custom.Common.SupplierRatingBreakdown _ratingsBreakdown;
-        private double _averageRating;
-        private CompanyEntityDetails _company;
-        private CompanyEntityDetailsViewModel _companySDocDetail;
-        private RelayCommand _getRatingsBreakdownCommand;
-        private RelayCommand<string> _getCompanyDetailCommand;
 
         public string Cad_AttributeValue
         {
@@ -173,34 +166,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             set { Set(() => this.IsDeleted, ref _isDeleted, value); }
         }
 
-        /// <summary>
-        /// Maps the Av_Rating key to a SupplierRating through EnumsHelper. The result is null when
-        /// Av_Rating is null or no member parses.
-        /// </summary>
-        public SupplierRating? SupplierRatings
-        {
-            get
-            {
-                SupplierRating? supplierRating = null;
-
-                if (Entity.Av_Rating != null)
-                {
-                    if (Enum.TryParse(EnumsHelper.GetEnumItemFromKeyValue(typeof(SupplierRating), Entity.Av_Rating), out SupplierRating value))
-                        return value;
-                }
-
-                return supplierRating;
-            }
-        }
-
-        /// <summary>
-        /// This is the numeric value of the mapped enum member, or 0 when nothing maps.
-        /// </summary>
-        public int Rating
-        {
-            get { return this.SupplierRatings.HasValue ? (int)this.SupplierRatings.Value : 0; }
-        }
-
         public EvraTo.Contracts.Custom.Common.SupplierRatingBreakdown RatingsBreakdown
         {
             get { return _ratingsBreakdown; }
@@ -221,26 +186,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
         }
 
-        /// <summary>
-        /// The bands are 0 to 1 Insufficient, above 1 up to 2.5 Low, and above 2.5 up to 5 Normal.
-        /// Example: 2.5 gives Low and 2.6 gives Normal. Negative values, values above 5 and NaN all
-        /// fall through to NoCallInMassiveDialog.
-        /// </summary>
-        public KPI RatingWarningTypeColor
-        {
-            get
-            {
-                if (this.AverageRating >= 0 && this.AverageRating <= 1)
-                    return KPI.Insufficient;
-                else if (this.AverageRating > 1 && this.AverageRating <= 2.5)
-                    return KPI.Low;
-                else if (this.AverageRating > 2.5 && this.AverageRating <= 5)
-                    return KPI.Normal;
-                else
-                    return KPI.NoCallInMassiveDialog;
-            }
-        }
-
         public CompanyEntityDetails Company
         {
             get { return _company; }
@@ -251,25 +196,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             get { return this._companySDocDetail; }
             set { Set(() => CompanySDocDetail, ref _companySDocDetail, value); }
-        }
-
-        /// <summary>
-        /// Created on first use and then reused, so bindings always see the same command instance.
-        /// </summary>
-        public RelayCommand GetRatingsBreakdownCommand
-        {
-            get
-            {
-                return this._getRatingsBreakdownCommand ?? (this._getRatingsBreakdownCommand = new RelayCommand(this.GetRatingsBreakdown));
-            }
-        }
-
-        public RelayCommand<string> GetCompanyDetailCommand
-        {
-            get
-            {
-                return this._getCompanyDetailCommand ?? (this._getCompanyDetailCommand = new RelayCommand<string>(this.GetCompanyDetail));
-            }
         }
 
         public ComponentSupplierDetailResponseViewModel(ComponentSupplierDetailResponse entity, INavigationContext context)
@@ -287,43 +213,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         public ComponentSupplierDetailResponseViewModel() { }
 
         /// <summary>
-        /// Loads the breakdown for Cad_AttributeValue and then recomputes AverageRating from it.
-        /// The busy count is released in finally even if the request throws.
-        /// </summary>
-        public async void GetRatingsBreakdown()
-        {
-            this.AddIsBusy();
-            // A default token can never be cancelled. The catch below therefore only sees
-            // cancellation raised inside the service call.
-            System.Threading.CancellationToken token = new System.Threading.CancellationToken();
-            try
-            {
-                this.RatingsBreakdown = await this.VMService.DataService.PurchasingDataserviceAPI.GetSupplierRatingBreakdown(this.Entity.Cad_AttributeValue, token);
-            }
-            catch (OperationCanceledException)
-            {
-            }
-            finally
-            {
-                this.RemoveIsBusy();
-            }
-
-            // If the request was cancelled, RatingsBreakdown keeps its earlier value, and the
-            // average is recomputed from that value.
-            if (this.RatingsBreakdown != null)
-            {
-                // This is a weighted mean over one to four stars, so the result never exceeds 4.
-                // Example: one two-star and two three-star give 8 / 3, rounded to 2.7, which is
-                // Normal. The totals are doubles, so the division is not integer division.
-                double scoretotal = this.RatingsBreakdown.OneStar + (this.RatingsBreakdown.TwoStar * 2) + (this.RatingsBreakdown.ThreeStar * 3) + (this.RatingsBreakdown.FourStar * 4);
-                double responsetotal = this.RatingsBreakdown.OneStar  + this.RatingsBreakdown.TwoStar  + this.RatingsBreakdown.ThreeStar  + this.RatingsBreakdown.FourStar;
-                // With no responses the average is 0 rather than a division by zero, which gives
-                // Insufficient.
-                this.AverageRating = responsetotal > 0 ? Math.Round(scoretotal / responsetotal, 1) : 0;
-            }
-        }
-
-        /// <summary>
         /// Blank ids are ignored. The returned task is not awaited, so the load carries on after
         /// this method returns.
         /// </summary>
@@ -332,45 +221,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             if (!string.IsNullOrWhiteSpace(companyId))
             {
                 var task = this.GetCompanyDetailId(companyId);
-            }
-        }
-
-        /// <summary>
-        /// Loads only once. When CompanySDocDetail already exists the call does nothing, even for a
-        /// different companyId.
-        /// </summary>
-        private async Task GetCompanyDetailId(string companyId)
-        {
-            if (this.CompanySDocDetail == null)
-            {
-                // Cleared before the request so the previous company is not shown while loading.
-                this.Company = null;
-                this.AddIsBusy();
-                // Replaces the wrapper's current cancellation token before the new request starts.
-                this.ReleaseCurrentCancelationToken();
-                var cancelToken = this.CreateCurrentCancelationToken();
-                try
-                {
-                    this.Company = await this.VMService.DataService.ShipsureMaintainerService.GetCompanyWithPaths(companyId, cancelToken);
-                }
-                catch (OperationCanceledException)
-                {
-                }
-                finally
-                {
-                    this.RemoveIsBusy();
-                }
-
-                // When the service returns null or the call is cancelled, an empty details view
-                // model is still assigned. Later calls then do nothing.
-                if (this.Company != null)
-                {
-                    this.CompanySDocDetail = new CompanyEntityDetailsViewModel(this.Company, this.NavigationContext);
-                }
-                else
-                {
-                    this.CompanySDocDetail = new CompanyEntityDetailsViewModel(this.NavigationContext);
-                }
             }
         }
     }

@@ -13,122 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 	/// value actually differs. OrderStatus and OrderPriority are held on the wrapper only and never
 	/// reach the entity.
 	/// </summary>
-	public class FreightOrderCargoEntityDetailsViewModel : BaseEntityWrapper<FreightOrderCargoEntityDetails>
+	public partial class FreightOrderCargoEntityDetailsViewModel : BaseEntityWrapper<FreightOrderCargoEntityDetails>
 	{
-
-        /// <summary>
-        /// DateTime equality compares ticks only, so a value that differs only in Kind counts as
-        /// unchanged. It is not written, and the entity keeps its original Kind.
-        /// </summary>
-        public DateTime? OrdOrderDate
-        {
-            get
-            {
-                var value = (Entity == null) ? (DateTime?)null : Entity.OrdOrderDate;
-                return value;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.OrdOrderDate, value))
-                    {
-                        Entity.OrdOrderDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OrdOrderDate);
-                }
-            }
-        }
-        /// <summary>
-        /// Decimal equality ignores scale. Setting 1.00 over a stored 1.0 is no change, so nothing
-        /// is written or marked dirty and the entity keeps 1.0. The same applies to OrdWeight and
-        /// OrdTotalCbm.
-        /// </summary>
-        public decimal? OrdAmountBase
-        {
-            get
-            {
-                var value = (Entity == null) ? (decimal?)null : Entity.OrdAmountBase;
-                return value;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.OrdAmountBase, value))
-                    {
-                        Entity.OrdAmountBase = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OrdAmountBase);
-                }
-            }
-        }
-        public decimal? OrdWeight
-        {
-            get
-            {
-                var value = (Entity == null) ? (decimal?)null : Entity.OrdWeight;
-                return value;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.OrdWeight, value))
-                    {
-                        Entity.OrdWeight = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OrdWeight);
-                }
-            }
-        }
-        /// <summary>
-        /// Two nulls compare equal, so clearing an already empty count marks nothing.
-        /// PropertyChanged still fires while an entity exists.
-        /// </summary>
-        public int? OrdPieces
-        {
-            get
-            {
-                var value = (Entity == null) ? (int?)null : Entity.OrdPieces;
-                return value;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.OrdPieces, value))
-                    {
-                        Entity.OrdPieces = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OrdPieces);
-                }
-            }
-        }
-        public decimal? OrdTotalCbm
-        {
-            get
-            {
-                var value = (Entity == null) ? (decimal?)null : Entity.OrdTotalCbm;
-                return value;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.OrdTotalCbm, value))
-                    {
-                        Entity.OrdTotalCbm = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OrdTotalCbm);
-                }
-            }
-        }
         public string OrdOrderName
 		{
 			get
@@ -357,11 +243,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 				}
 			}
 		}
-		/// <summary>
-		/// Set raises PropertyChanged only when the value differs and does not mark the wrapper
-		/// dirty.
-		/// </summary>
-		private PurchaseOrderStatus _orderStatus;
 
 		public PurchaseOrderStatus OrderStatus
 		{
@@ -374,7 +255,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 				this.Set<PurchaseOrderStatus>((Expression<Func<PurchaseOrderStatus>>)(() => this.OrderStatus), ref this._orderStatus, value);
 			}
 		}
-		private PurchaseOrderPriority _orderPriority;
 
 		public PurchaseOrderPriority OrderPriority
 		{

@@ -12,63 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// <summary>
     /// The LandingFormsByOrderResponse View Model.
     /// </summary>
-    public class LandingFormsByOrderResponseViewModel : BaseEntityWrapper<LandingFormsByOrderResponse>
+    public partial class LandingFormsByOrderResponseViewModel : BaseEntityWrapper<LandingFormsByOrderResponse>
     {
-        /// <summary>
-        /// This is a read-only view of StatusId. It has no setter, so it only changes when StatusId
-        /// does.
-        /// </summary>
-        public LandingFormStatus? Status
-        {
-            get
-            {
-                // A blank or whitespace-only StatusId gives null. Otherwise the helper turns the
-                // stored key into a member name and Enum.Parse builds the value. Enum.Parse throws
-                // if that name is null or not a LandingFormStatus member, so the lookup must yield
-                // a member for every StatusId this wrapper can hold.
-                return string.IsNullOrWhiteSpace(this.StatusId) ? (LandingFormStatus?)null :
-                    (LandingFormStatus)Enum.Parse(
-                        typeof(LandingFormStatus),
-                        EnumsHelper.GetEnumItemFromKeyValue(typeof(LandingFormStatus), this.StatusId));
-            }
-        }
-
-        /// <summary>
-        /// This is the colour status for the screen, derived from StatusId. Draft gives Draft,
-        /// Verified gives Normal, PendingSignOff gives Warning and SignedOff gives Sucess.
-        /// </summary>
-        public Framework.Common.Model.KPI? LandingFormStatusKPI
-        {
-            get
-            {
-                // A blank StatusId, or one that matches none of the four keys, falls through to
-                // null, which means no colour.
-                if (!string.IsNullOrWhiteSpace(this.StatusId))
-                {
-                    // Keys are compared with ==, an ordinal and case-sensitive match. StatusId
-                    // must hold exactly the key string, with no padding and no change of case. The
-                    // checks run in order and the first matching key wins.
-                    if (this.StatusId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.LandingFormStatus.Draft))
-                    {
-                        return Framework.Common.Model.KPI.Draft;
-                    }
-                    else if (this.StatusId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.LandingFormStatus.Verified))
-                    {
-                        return Framework.Common.Model.KPI.Normal;
-                    }
-                    else if (this.StatusId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.LandingFormStatus.PendingSignOff))
-                    {
-                        return Framework.Common.Model.KPI.Warning;
-                    }
-                    else if (this.StatusId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.LandingFormStatus.SignedOff))
-                    {
-                        return Framework.Common.Model.KPI.Sucess;
-                    }
-                }
-
-                return null;
-            }
-        }
 
         /// <summary>
         /// Gets or sets the VesId.
@@ -185,39 +130,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                     }
 
                     this.RaisePropertyChanged(() => this.TotalPackages);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the LandingDate.
-        /// </summary>
-        /// <value> The LandingDate.</value>
-
-        public System.DateTime? LandingDate
-        {
-            get
-            {
-                // With no entity this reads null, the same as a form with no landing date.
-                return this.Entity == null ? (System.DateTime?)null : this.Entity.LandingDate;
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // A null DateTime? boxes to null, and object.Equals(null, null) is true, so
-                    // clearing an already empty date is not an edit. Two set dates compare by
-                    // DateTime.Equals, which looks only at ticks. The same instant with a
-                    // different Kind therefore counts as unchanged and does not mark the wrapper
-                    // dirty.
-                    if (!object.Equals(this.Entity.LandingDate, value))
-                    {
-                        this.Entity.LandingDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    this.RaisePropertyChanged(() => this.LandingDate);
                 }
             }
         }

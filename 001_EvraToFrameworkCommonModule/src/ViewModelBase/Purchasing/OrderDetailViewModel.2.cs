@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// wrapped entity, and a real change is recorded with AddConditionalIsDirty. There is no
     /// selection state and there are no commands.
     /// </summary>
-    public class OrderDetailViewModel : BaseEntityWrapper<OrderDetail>
+    public partial class OrderDetailViewModel : BaseEntityWrapper<OrderDetail>
     {
         #region Propertly
 
@@ -124,56 +124,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                     }
 
                     RaisePropertyChanged(() => OrderStatus);
-                }
-            }
-        }
-
-        /// <summary>
-        /// This is not nullable, so with no Entity it reads as DateTime.MinValue. Equality compares
-        /// ticks only, so a change of Kind alone is not marked dirty.
-        /// </summary>
-        public DateTime DateOrdEntered
-        {
-            get
-            {
-                return Entity != null ? Entity.DateOrdEntered : default(DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.DateOrdEntered, value))
-                    {
-                        Entity.DateOrdEntered = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => DateOrdEntered);
-                }
-            }
-        }
-
-        /// <summary>
-        /// The getter's fallback is default(DateTime), not null. With no Entity it therefore reads
-        /// as DateTime.MinValue, and bindings cannot tell that apart from a stored minimum date.
-        /// </summary>
-        public DateTime? DateExpectDelivery
-        {
-            get
-            {
-                return Entity != null ? Entity.DateExpectDelivery : default(DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.DateExpectDelivery, value))
-                    {
-                        Entity.DateExpectDelivery = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => DateExpectDelivery);
                 }
             }
         }
@@ -321,31 +271,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                     }
 
                     RaisePropertyChanged(() => EquipmentCategory);
-                }
-            }
-        }
-
-        /// <summary>
-        /// This has the same fallback as DateExpectDelivery: no Entity reads as DateTime.MinValue,
-        /// not null.
-        /// </summary>
-        public DateTime? DateConfirmed
-        {
-            get
-            {
-                return Entity != null ? Entity.DateConfirmed : default(DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.DateConfirmed, value))
-                    {
-                        Entity.DateConfirmed = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => DateConfirmed);
                 }
             }
         }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Wraps an order detail line with the same dirty-on-change setter pattern as the other
     /// purchasing wrappers.
     /// </summary>
-    public class OrderDetailViewModel: BaseEntityWrapper<OrderDetail>
+    public partial class OrderDetailViewModel: BaseEntityWrapper<OrderDetail>
     {
         public DateTime DateOrdEntered
         {

@@ -20,13 +20,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// With no Entity, the getters return null, 0 or default(DateTime), and the setters ignore the
     /// value.
     /// </summary>
-    public class OrderFreightEntityDetailsViewModel : BaseEntityWrapper<OrderFreightEntityDetails>
+    public partial class OrderFreightEntityDetailsViewModel : BaseEntityWrapper<OrderFreightEntityDetails>
     {
-        /// <summary>
-        /// Extra callback that RaiseCommandChanges runs before the base refresh, so an owning
-        /// screen can requery its own commands. Cleanup clears it.
-        /// </summary>
-        public Action RaiseCommandChange;
 
         #region Public Properties
 
@@ -190,78 +185,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 }
             }
         }
-        public DateTime OtdUpdatedOn
-        {
-            get
-            {
-                if (Entity != null)
-                    return Entity.OtdUpdatedOn;
-                return default(DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.OtdUpdatedOn, value))
-                    {
-                        Entity.OtdUpdatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OtdUpdatedOn);
-                }
-            }
-        }
-        public decimal OtdTotalCbm
-        {
-            get
-            {
-                if (Entity != null)
-                    return Entity.OtdTotalCbm;
-                return 0m;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.OtdTotalCbm, value))
-                    {
-                        Entity.OtdTotalCbm = value;
-                        AddConditionalIsDirty();
-                        // The handler rounds and writes the result back through this setter. That
-                        // second pass sees a changed value, rounds again to the same number and
-                        // stops, because the Equals check then matches. Example: 1.23456 is
-                        // stored, then replaced by 1.23.
-                        OnOtdTotalCbmChanged();
-                    }
-                    RaisePropertyChanged(() => OtdTotalCbm);
-                }
-            }
-        }
-        public decimal OtdWeight
-        {
-            get
-            {
-                if (Entity != null)
-                    return Entity.OtdWeight;
-                return 0m;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Object.Equals(Entity.OtdWeight, value))
-                    {
-                        Entity.OtdWeight = value;
-                        AddConditionalIsDirty();
-                        // Uses the same round-and-write-back as volume. Math.Round here uses
-                        // banker's rounding: 2.345 becomes 2.34 and 2.355 becomes 2.36. A weight
-                        // of 0.004 becomes 0.00 and then fails the weight rule.
-                        OnOtdWeightChanged();
-                    }
-                    RaisePropertyChanged(() => OtdWeight);
-                }
-            }
-        }
         public string TmdId
         {
             get
@@ -325,56 +248,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         { }
 
         #endregion
-
         #region functions
-
-
-        /// <summary>
-        /// Each rule is keyed by the property name taken from the lambda, so renaming a property
-        /// keeps its rule attached. A rule returns null when the value is valid. House AWB, notes
-        /// and volume have no rule.
-        /// </summary>
-        private void AddValidationRules()
-        {
-            ValidationRules.Add(ObservableObject.GetPropertyName(() => OtdMasterAwb), () =>
-            {
-                // Null, empty and whitespace-only text all count as missing.
-                if (string.IsNullOrWhiteSpace(OtdMasterAwb))
-                {
-                    return "Master AWB / reference number is mandatory.";
-                }
-                return null;
-            });
-
-            ValidationRules.Add(ObservableObject.GetPropertyName(() => TmdId), () =>
-            {
-                if (string.IsNullOrWhiteSpace(TmdId))
-                {
-                    return "Transport mode is mandatory.";
-                }
-                return null;
-            });
-
-            ValidationRules.Add(ObservableObject.GetPropertyName(() => OtdWeight), () =>
-            {
-                // Only exactly zero fails here. Negative weights pass this rule.
-                if (OtdWeight == 0)
-                {
-                    return "Weight is mandatory.";
-                }
-                return null;
-            });
-
-            ValidationRules.Add(ObservableObject.GetPropertyName(() => OtdPieces), () =>
-            {
-                // Only exactly zero fails here. Negative counts pass this rule.
-                if (OtdPieces == 0)
-                {
-                    return "Pieces are mandatory.";
-                }
-                return null;
-            });
-        }
 
         protected override string GetSuccessCreateMessage(OrderFreightEntityDetails entity)
         {
@@ -384,29 +258,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         protected override string GetSuccessSaveMessage(OrderFreightEntityDetails entity)
         {
             return "Freight details updated successfully.";
-        }
-
-        protected async override Task<UpdateResponse<OrderFreightEntityDetails>> ExecuteSave(OrderFreightEntityDetails entity, System.Threading.CancellationToken token)
-        {
-            // Set on the outgoing entity before the call is made.
-            entity.RefetchAfterSave = true;
-            var result = await VMService.DataService.PurchasingDataserviceAPI.SaveFreightOrderTransportDetails(entity, token);
-            // Success is reported only when both the reply and its Result are non-null. A null
-            // reply reports failure instead of throwing. Exceptions from the call propagate to the
-            // caller.
-            return new UpdateResponse<OrderFreightEntityDetails>() { OperationSuccess = result?.Result != null };
-        }
-
-        /// <summary>
-        /// The owner's callback runs before the base refresh.
-        /// </summary>
-        protected override void RaiseCommandChanges()
-        {
-            if (RaiseCommandChange != null)
-            {
-                RaiseCommandChange();
-            }
-            base.RaiseCommandChanges();
         }
 
         private void OnInitialised()
@@ -443,16 +294,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         private void OnTmdIdChanged()
         {
             RaiseCommandChanges();
-        }
-        public override void Cleanup()
-        {
-            // Dropping the delegate stops later changes from calling into the owner and releases
-            // this object's reference to it.
-            if (RaiseCommandChange != null)
-            {
-                RaiseCommandChange = null;
-            }
-            base.Cleanup();
         }
 
         #endregion

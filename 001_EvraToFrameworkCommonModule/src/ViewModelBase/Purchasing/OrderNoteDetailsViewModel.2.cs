@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// null int? or default(DateTime), and the setters do nothing. No validation rules are
     /// registered.
     /// </summary>
-    public    class OrderNoteDetailsViewModel :BaseEntityWrapper<OrderNoteDetails>
+    public    partial class OrderNoteDetailsViewModel :BaseEntityWrapper<OrderNoteDetails>
     {
         #region Public Properties
 
@@ -43,32 +43,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 					AddConditionalIsDirty();
 				  }
 				  RaisePropertyChanged(()=> CoyId);
-				}  
-			}  
-		}
-
-
-		/// <summary>
-		/// Returns DateTime.MinValue, not null, when there is no Entity.
-		/// </summary>
-		public DateTime MorDate
-		{ 
-			get 
-			{
-			  if (Entity != null)
-				 return Entity.MorDate;
-			   return default(DateTime);
-			} 
-			set
-			{
-				if (Entity != null)
-				{
-				  if (!Object.Equals(Entity.MorDate, value))
-				  {
-					Entity.MorDate = value;
-					AddConditionalIsDirty();
-				  }
-				  RaisePropertyChanged(()=> MorDate);
 				}  
 			}  
 		}
@@ -138,32 +112,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 					AddConditionalIsDirty();
 				  }
 				  RaisePropertyChanged(()=> MorMessage);
-				}  
-			}  
-		}
-
-
-		/// <summary>
-		/// Null both when there is no Entity and when the stored value is unset.
-		/// </summary>
-		public int? MorReplied
-		{ 
-			get 
-			{
-			  if (Entity != null)
-				 return Entity.MorReplied;
-			   return default(int?);
-			} 
-			set
-			{
-				if (Entity != null)
-				{
-				  if (!Object.Equals(Entity.MorReplied, value))
-				  {
-					Entity.MorReplied = value;
-					AddConditionalIsDirty();
-				  }
-				  RaisePropertyChanged(()=> MorReplied);
 				}  
 			}  
 		}
@@ -284,29 +232,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		}
 
 
-		public DateTime MorUpdatedOn
-		{ 
-			get 
-			{
-			  if (Entity != null)
-				 return Entity.MorUpdatedOn;
-			   return default(DateTime);
-			} 
-			set
-			{
-				if (Entity != null)
-				{
-				  if (!Object.Equals(Entity.MorUpdatedOn, value))
-				  {
-					Entity.MorUpdatedOn = value;
-					AddConditionalIsDirty();
-				  }
-				  RaisePropertyChanged(()=> MorUpdatedOn);
-				}  
-			}  
-		}
-
-
 		public string OntId
 		{ 
 			get 
@@ -350,34 +275,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 				  RaisePropertyChanged(()=> OrdOrderNo);
 				}  
 			}  
-		}
-
-		/// <summary>
-		/// True only when MorReplied is exactly 1. A missing Entity, null or any other number gives
-		/// false. This property is read-only, and the MorReplied setter raises no change for it, so
-		/// a binding shows a new value only when it re-reads.
-		/// </summary>
-		public bool ReplyPending
-		{
-			get
-			{				
-				return Entity?.MorReplied == 1;
-			}
-		}
-
-		/// <summary>
-		/// Prefers the user's display name and falls back to MorFrom when that name is null, empty
-		/// or whitespace. Example: a display name of "  " with MorFrom set shows MorFrom. Setting
-		/// MorFrom raises no change for this property.
-		/// </summary>
-		public string MemoFrom
-		{
-			get
-			{
-				if (Entity == null)
-					return null;
-				return !string.IsNullOrWhiteSpace(Entity.UsrDisplayName) ? Entity.UsrDisplayName : Entity.MorFrom;
-			}
 		}
 		#endregion
           

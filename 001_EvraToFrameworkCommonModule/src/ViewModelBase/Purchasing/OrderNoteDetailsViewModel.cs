@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// <summary>
     /// ViewModel for OrderNoteDetails
     /// </summary>
-    public class OrderNoteDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<OrderNoteDetails>
+    public partial class OrderNoteDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<OrderNoteDetails>
     {
         #region Properties
         

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Wraps OrderNoteTypeDetails. With no Entity, the getters return null and the setters ignore
     /// the value. No validation rules are registered.
     /// </summary>
-    public    class OrderNoteTypeDetailsViewModel :BaseEntityWrapper<OrderNoteTypeDetails>
+    public    partial class OrderNoteTypeDetailsViewModel :BaseEntityWrapper<OrderNoteTypeDetails>
     {
         #region Public Properties
 
@@ -62,33 +62,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 					AddConditionalIsDirty();
 				  }
 				  RaisePropertyChanged(()=> OntName);
-				}  
-			}  
-		}
-
-
-		/// <summary>
-		/// Nullable flag. Null is returned both for a missing Entity and for an unset value, so a
-		/// binding cannot tell the two apart.
-		/// </summary>
-		public int? OntReplyRequested
-		{ 
-			get 
-			{
-			  if (Entity != null)
-				 return Entity.OntReplyRequested;
-			   return default(int?);
-			} 
-			set
-			{
-				if (Entity != null)
-				{
-				  if (!Object.Equals(Entity.OntReplyRequested, value))
-				  {
-					Entity.OntReplyRequested = value;
-					AddConditionalIsDirty();
-				  }
-				  RaisePropertyChanged(()=> OntReplyRequested);
 				}  
 			}  
 		}

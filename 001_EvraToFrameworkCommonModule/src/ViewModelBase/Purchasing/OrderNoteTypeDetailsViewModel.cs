@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// <summary>
     /// ViewModel for OrderNoteTypeDetails
     /// </summary>
-    public class OrderNoteTypeDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<OrderNoteTypeDetails>
+    public partial class OrderNoteTypeDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<OrderNoteTypeDetails>
     {
         #region Properties
 

@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// <summary>
     /// ViewModel for PartCostHistoryDetail
     /// </summary>
-    public class PartCostHistoryDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<PartCostHistoryDetail>
+    public partial class PartCostHistoryDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<PartCostHistoryDetail>
     {
         #region Properties
         

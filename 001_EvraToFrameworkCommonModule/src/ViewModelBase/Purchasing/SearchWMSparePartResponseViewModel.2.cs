@@ -10,14 +10,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Wraps one spare-part search result row. Property setters do nothing when there is no entity.
     /// Otherwise they write through to the entity and mark the row dirty only on a real change.
     /// </summary>
-    public class SearchWMSparePartResponseViewModel : BaseEntityWrapper<SearchWMSparePartResponse>
+    public partial class SearchWMSparePartResponseViewModel : BaseEntityWrapper<SearchWMSparePartResponse>
     {
+
         #region Events
-        /// <summary>
-        /// These are plain delegate fields, not events, so assigning one replaces any earlier
-        /// handler instead of adding to it. Cleanup sets both to null.
-        /// </summary>
-        public Action SelectionChanged, RequestedQuantityChanged;
         #endregion
 
         #region properties
@@ -168,73 +164,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 }
             }
         }
-        public int? ROB
-        {
-            get { return Entity?.ROB; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ROB, value))
-                    {
-                        Entity.ROB = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ROB);
-                }
-            }
-        }
-        public int? TotalAllocatedQty
-        {
-            get { return Entity?.TotalAllocatedQty; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.TotalAllocatedQty, value))
-                    {
-                        Entity.TotalAllocatedQty = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TotalAllocatedQty);
-                }
-            }
-        }
-        public int? PendingOrderQty
-        {
-            get { return Entity?.PendingOrderQty; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.PendingOrderQty, value))
-                    {
-                        Entity.PendingOrderQty = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PendingOrderQty);
-                }
-            }
-        }
-        public int? RequestedOrderQty
-        {
-            get { return Entity?.RequestedOrderQty; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RequestedOrderQty, value))
-                    {
-                        Entity.RequestedOrderQty = value;
-                        AddConditionalIsDirty();
-                        // Runs only on a real change and after the entity holds the new quantity,
-                        // so handlers see the updated value.
-                        OnRequestedOrderQtyChanged();
-                    }
-                    RaisePropertyChanged(() => RequestedOrderQty);
-                }
-            }
-        }
         public string Remark
         {
             get { return Entity?.Remark; }
@@ -251,22 +180,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                         OnRemarkChanged();
                     }
                     RaisePropertyChanged(() => Remark);
-                }
-            }
-        }
-        public bool? VivCritical
-        {
-            get { return Entity?.VivCritical; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.VivCritical, value))
-                    {
-                        Entity.VivCritical = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => VivCritical);
                 }
             }
         }
@@ -321,8 +234,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             RaiseRequestedQuantityChanged();
         }
-
-        private bool _isSelected;
         public bool IsSelected
         {
             get { return _isSelected; }
@@ -336,8 +247,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 }
             }
         }
-
-        private bool _isAddToPurchaseBasket;
         public bool IsAddToPurchaseBasket
         {
             get { return _isAddToPurchaseBasket; }
@@ -349,74 +258,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
         }
 
-        /// <summary>
-        /// A selection is never kept. Setting true raises the change and is then reset to false
-        /// with a second notification, so IsSelected always reads false afterwards.
-        /// </summary>
-        private void OnIsSelectedChanged()
-        {
-            if (_isSelected)
-            {
-                _isSelected = false;
-                RaisePropertyChanged(() => IsSelected);
-            }
-        }
-
-        private void RaiseRequestedQuantityChanged()
-        {
-            // Guards against no handler being attached, which is also the case after Cleanup.
-            if (RequestedQuantityChanged != null)
-            {
-                RequestedQuantityChanged();
-            }
-        }
-
         #region Validations
-        private void CreateValidations()
-        {
-            // The rule applies only to rows flagged for the basket. A non-blank remark with no
-            // quantity gives the blank error, and any quantity below 1 (0 or -3) gives the zero
-            // error. A null quantity with a blank remark is accepted, because that row is not
-            // being ordered.
-            AddPropertyValidation(() => RequestedOrderQty, () =>
-            {
-                if (_isAddToPurchaseBasket && !string.IsNullOrWhiteSpace(Remark) && !RequestedOrderQty.HasValue)
-                    return "Order quantity cannot be blank.";
-                if (_isAddToPurchaseBasket && RequestedOrderQty.HasValue && RequestedOrderQty < 1)
-                    return "Order quantity should be greater than zero.";
-                // An empty string means the property has no error.
-                return string.Empty;
-            });
-
-            AddPropertyValidation(() => Remark, () =>
-           {
-               // Any quantity counts here, including 0 or a negative value, so a flagged row with
-               // a quantity and no remark shows both messages.
-               if (_isAddToPurchaseBasket && RequestedOrderQty.HasValue && string.IsNullOrWhiteSpace(Remark))
-                   return "Remarks cannot be blank";
-
-               return string.Empty;
-           });
-        }
         #endregion Validations
-
-        /// <summary>
-        /// Drops the handler references before the base cleanup, so this row no longer holds on to
-        /// its subscribers.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (SelectionChanged != null)
-            {
-                SelectionChanged = null;
-            }
-
-            if (RequestedQuantityChanged != null)
-            {
-                RequestedQuantityChanged = null;
-            }
-
-            base.Cleanup();
-        }
     }
 }

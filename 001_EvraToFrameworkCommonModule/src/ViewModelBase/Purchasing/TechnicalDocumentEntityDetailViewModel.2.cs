@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 	/// rule: with no entity it reads as the type's default and ignores writes, and a real change
 	/// updates the entity and marks it dirty before notifying.
 	/// </summary>
-	public class TechnicalDocumentEntityDetailViewModel : BaseEntityWrapper<TechnicalDocumentEntityDetail>
+	public partial class TechnicalDocumentEntityDetailViewModel : BaseEntityWrapper<TechnicalDocumentEntityDetail>
 	{
 		#region Properties 
 		public int CloudStatus
@@ -95,24 +95,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 					}
 
 					this.RaisePropertyChanged(() => CreatedBy);
-				}
-			}
-		}
-		
-		public DateTime? CreatedOn
-		{
-			get { return this.Entity != null ? this.Entity.CreatedOn : default(DateTime?); }
-			set
-			{
-				if (this.Entity != null)
-				{
-					if (!object.Equals(this.Entity.CreatedOn, value))
-					{
-						this.Entity.CreatedOn = value;
-						this.AddConditionalIsDirty();
-					}
-
-					this.RaisePropertyChanged(() => CreatedOn);
 				}
 			}
 		}
@@ -246,24 +228,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 		}
 		
-		public int? FileSize
-		{
-			get { return this.Entity != null ? this.Entity.FileSize : default(int?); }
-			set
-			{
-				if (this.Entity != null)
-				{
-					if (!object.Equals(this.Entity.FileSize, value))
-					{
-						this.Entity.FileSize = value;
-						this.AddConditionalIsDirty();
-					}
-
-					this.RaisePropertyChanged(() => FileSize);
-				}
-			}
-		}
-		
 		public string FileType
 		{
 			get { return this.Entity != null ? this.Entity.FileType : default(string); }
@@ -300,24 +264,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 		}
 		
-		public bool? ReplicateToVessel
-		{
-			get { return this.Entity != null ? this.Entity.ReplicateToVessel : default(bool?); }
-			set
-			{
-				if (this.Entity != null)
-				{
-					if (!object.Equals(this.Entity.ReplicateToVessel, value))
-					{
-						this.Entity.ReplicateToVessel = value;
-						this.AddConditionalIsDirty();
-					}
-
-					this.RaisePropertyChanged(() => ReplicateToVessel);
-				}
-			}
-		}
-		
 		public string DatOriginator
 		{
 			get { return this.Entity != null ? this.Entity.DatOriginator : default(string); }
@@ -332,24 +278,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 					}
 
 					this.RaisePropertyChanged(() => DatOriginator);
-				}
-			}
-		}
-		
-		public bool? DatRequiredToSync
-		{
-			get { return this.Entity != null ? this.Entity.DatRequiredToSync : default(bool?); }
-			set
-			{
-				if (this.Entity != null)
-				{
-					if (!object.Equals(this.Entity.DatRequiredToSync, value))
-					{
-						this.Entity.DatRequiredToSync = value;
-						this.AddConditionalIsDirty();
-					}
-
-					this.RaisePropertyChanged(() => DatRequiredToSync);
 				}
 			}
 		}

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Wraps a document detail record; every setter writes to the entity and marks it dirty only
     /// when the value actually changes.
     /// </summary>
-    public class TechnicalDocumentEntityDetailViewModel : BaseEntityWrapper<TechnicalDocumentEntityDetail>
+    public partial class TechnicalDocumentEntityDetailViewModel : BaseEntityWrapper<TechnicalDocumentEntityDetail>
     {
         /// <summary>
         /// With no Entity the getter returns null and the setter ignores the value.

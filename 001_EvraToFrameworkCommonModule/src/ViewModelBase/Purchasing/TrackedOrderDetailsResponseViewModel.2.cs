@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 	/// and marks the record dirty only when the value really changes. With no entity, getters
 	/// return null or default and setters do nothing.
 	/// </summary>
-	public class TrackedOrderDetailsResponseViewModel : BaseEntityWrapper<TrackedOrderDetailsResponse>
+	public partial class TrackedOrderDetailsResponseViewModel : BaseEntityWrapper<TrackedOrderDetailsResponse>
 	{
 		public string AccountingCompanyId
 		{
@@ -82,54 +82,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => OrderStatus);
-				}
-			}
-		}
-		public PurchaseOrderPriority? OrderPriority
-		{
-			get { return Entity == null ? (PurchaseOrderPriority?)null : Entity.OrderPriority; }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.OrderPriority, value))
-					{
-						Entity.OrderPriority = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => OrderPriority);
-				}
-			}
-		}
-		public DateTime? DateExpectDelivery
-		{
-			get { return Entity == null ? (DateTime?)null : Entity.DateExpectDelivery; }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.DateExpectDelivery, value))
-					{
-						Entity.DateExpectDelivery = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => DateExpectDelivery);
-				}
-			}
-		}
-		public DateTime? DateConfirmed
-		{
-			get { return Entity == null ? (DateTime?)null : Entity.DateConfirmed; }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.DateConfirmed, value))
-					{
-						Entity.DateConfirmed = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => DateConfirmed);
 				}
 			}
 		}

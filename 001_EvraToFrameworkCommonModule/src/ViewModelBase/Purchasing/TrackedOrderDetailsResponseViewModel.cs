@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// <summary>
     /// view model for TrackedOrderDetailsResponse
     /// </summary>
-    public class TrackedOrderDetailsResponseViewModel : BaseEntityWrapper<TrackedOrderDetailsResponse>
+    public partial class TrackedOrderDetailsResponseViewModel : BaseEntityWrapper<TrackedOrderDetailsResponse>
     {
         /// <summary>
         /// Gets or sets the Order Priority property.

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Wraps one budget order line. All values are nullable and read as null when no entity is
     /// wrapped, so bindings show blanks, not zeros.
     /// </summary>
-    public class VesBudgetOrderDetailViewModel : BaseEntityWrapper<VesBudgetOrderDetail>
+    public partial class VesBudgetOrderDetailViewModel : BaseEntityWrapper<VesBudgetOrderDetail>
     {
         #region Properties
 

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Wraps a paged query for a vessel's budget orders. It uses the same setter pattern: nothing
     /// happens without an entity, and the dirty mark is set only on a real change.
     /// </summary>
-    public class VesBudgetOrderDetailsRequestViewModel : BaseEntityWrapper<VesBudgetOrderDetailsRequest>
+    public partial class VesBudgetOrderDetailsRequestViewModel : BaseEntityWrapper<VesBudgetOrderDetailsRequest>
     {
         public string CoyId
         {
@@ -59,42 +59,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => AccId);
-                }
-            }
-        }
-
-        public DateTime? FromDate
-        {
-            get { return Entity?.FromDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime equality compares ticks only, so a value that differs only in Kind
-                    // counts as unchanged and is not stored. The same applies to ToDate.
-                    if (!Equals(Entity.FromDate, value))
-                    {
-                        Entity.FromDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => FromDate);
-                }
-            }
-        }
-
-        public DateTime? ToDate
-        {
-            get { return Entity?.ToDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ToDate, value))
-                    {
-                        Entity.ToDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ToDate);
                 }
             }
         }
@@ -149,26 +113,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PageSize);
-                }
-            }
-        }
-
-        public int TotalRecords
-        {
-            // The stored count is nullable, and null reads as 0. Because the setter compares
-            // against that default, assigning 0 over a stored null counts as no change: the entity
-            // keeps null and is not marked dirty.
-            get { return ((BasePagedRequest)Entity)?.TotalRecords.GetValueOrDefault() ?? default; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(((BasePagedRequest)Entity).TotalRecords.GetValueOrDefault(), value))
-                    {
-                        ((BasePagedRequest)Entity).TotalRecords = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TotalRecords);
                 }
             }
         }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Holds the date range and record count for a budget order details request. Null dates are
     /// passed through as they are.
     /// </summary>
-    public class VesBudgetOrderDetailsRequestViewModel : BaseEntityWrapper<VesBudgetOrderDetailsRequest>
+    public partial class VesBudgetOrderDetailsRequestViewModel : BaseEntityWrapper<VesBudgetOrderDetailsRequest>
     {
         #region Properties
 

@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 	/// <summary>
 	/// ViewModelBase for VesInventoryAllocationResponse
 	/// </summary>
-	public class VesInventoryAllocationResponseViewModel : BaseEntityWrapper<VesInventoryAllocationResponse>
+	public partial class VesInventoryAllocationResponseViewModel : BaseEntityWrapper<VesInventoryAllocationResponse>
 	{
 		#region Properties
 				
@@ -278,7 +278,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 				}
 			}
 		}
-		private bool _isDeleted;
 
 		/// <summary>
 		/// Lookup for the destination vessel.
@@ -291,7 +290,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 					Set(() => VesselLookupControl, ref _vesselLookupControl, value);
 			}
 		}
-		private VesselLookupControlViewModel _vesselLookupControl;
 
 		/// <summary>
 		/// Quantity allocated by the other allocations.
@@ -306,7 +304,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 					Set(() => TotalOtherAllocatedQty, ref _totalOtherAllocatedQty, value);
 			}
 		}
-		private int _totalOtherAllocatedQty;
 
 		/// <summary>
 		/// Total allocated quantity including this allocation.
@@ -319,7 +316,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 					Set(() => TotalAllocatedQty, ref _totalAllocatedQty, value);
 			}
 		}
-		private int _totalAllocatedQty;
 
 		/// <summary>
 		/// Current stock available for allocation.
@@ -334,7 +330,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 					Set(() => CurrentStock, ref _currentStock, value);
 			}
 		}
-		private int _currentStock;
 
 	#endregion
 
@@ -376,98 +371,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             /// rules.
             /// </summary>
             public VesInventoryAllocationResponseViewModel() : base() {}
-
-        private void OnInitialised()
-        {
-				// The lookup must exist before the selection is seeded. Its callback writes the
-				// chosen vessel back into the destination fields.
-				VesselLookupControl = new VesselLookupControlViewModel(NavigationContext, VesselLookupControl_SelectedItemChanged, false, false, false, true, true);
-				// This pre-selects the destination already stored on the record, but only when a
-				// destination vessel id is present.
-				if (VesselLookupControl.SelectedItem == null && !string.IsNullOrWhiteSpace(this.vesIdDest))
-				{
-					VesselLookupControl.SelectedItem = new BaseScrollItem<VesselLookupWrapper>()
-					{
-						Entity = new VesselLookupWrapper(new ManagementVesselDetail()
-						{
-							VesselId = this.vesIdDest,
-							VesselName = this.vesNameDest,
-							VesselManagementId = this.welnerenIdDest,
-							AccountingCompanyId = this.coyIdDest
-						}),
-					};
-				}
-				// Validation is registered last, after the destination fields have been seeded.
-				CreateValidation();
-        }
-
-		private void OnvtiQuantityChanging(ref int value)
-		{
-			// For example, 7 already allocated elsewhere plus a new quantity of 5 gives 12. The
-			// validation compares that total with CurrentStock.
-			this.TotalAllocatedQty = this.TotalOtherAllocatedQty + value;
-			RaisePropertyChanged(() => this.TotalAllocatedQty);
-		}
-
-		private void VesselLookupControl_SelectedItemChanged(BaseScrollItem<VesselLookupWrapper> selectedVessel)
-		{
-			if(selectedVessel != null && selectedVessel.Entity != null)
-			{
-				this.vesIdDest = selectedVessel.Entity.VesselId;
-				this.coyIdDest = selectedVessel.Entity.AccountingCompanyId;
-				// A missing inner entity gives an empty string here. Clearing the selection gives
-				// null instead.
-				this.welnerenIdDest = selectedVessel.Entity.Entity == null? string.Empty: selectedVessel.Entity.Entity.VesselManagementId;
-				this.vesNameDest = selectedVessel.Entity.VesselName;
-			}
-			else
-			{
-				// Clearing the selection blanks vesNameDest, so the "Vessel cannot be blank" rule
-				// fails.
-				this.vesIdDest = null;
-				this.coyIdDest = null;
-				this.welnerenIdDest = null;
-				this.vesNameDest = null;
-			}
-		}
-
-		private void CreateValidation()
-		{
-			AddPropertyValidation(() => vtiQuantity, () =>
-			{
-
-				// A zero quantity reports only this message. The stock check is not reached.
-				if(vtiQuantity == 0)
-				{
-					return "Quantity must be greater than zero.";
-				}else if(TotalAllocatedQty > CurrentStock)
-				{
-					// For example, with CurrentStock 10 and TotalAllocatedQty 12 this message is
-					// returned. A total exactly equal to stock passes.
-					return $"Total allocated quantity cannot be greater than current stock: {CurrentStock}.";
-				}
-				else
-				{
-					return null;
-				}
-			});
-
-			// The rule checks the destination name, not the vessel id. An empty or whitespace-only
-			// name fails.
-			AddPropertyValidation(() => vesNameDest, () => string.IsNullOrWhiteSpace(vesNameDest) ? "Vessel cannot be blank.": string.Empty);
-		}
-
-
-		public override void Cleanup()
-		{
-			// The lookup is cleaned up and released before the base cleanup runs.
-			if(_vesselLookupControl != null)
-			{
-					_vesselLookupControl.Cleanup();
-					_vesselLookupControl = null;
-			}
-			base.Cleanup();
-		}
 
 	#endregion
 	}

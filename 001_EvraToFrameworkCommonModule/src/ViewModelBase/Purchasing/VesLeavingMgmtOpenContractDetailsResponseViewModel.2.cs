@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 	/// <summary>
 	/// ViewModelBase for VesLeavingMgmtOpenContractDetailsResponse
 	/// </summary>
-	public class VesLeavingMgmtOpenContractDetailsResponseViewModel : BaseEntityWrapper<VesLeavingMgmtOpenContractDetailsResponse>
+	public partial class VesLeavingMgmtOpenContractDetailsResponseViewModel : BaseEntityWrapper<VesLeavingMgmtOpenContractDetailsResponse>
 	{
 		#region Properties
 				
@@ -100,52 +100,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 					}
 
 					RaisePropertyChanged(() => SupplierName);	
-				}
-			}
-		}
-				
-		/// <summary>
-		/// ViewModel wrapper property for VesLeavingMgmtOpenContractDetailsResponse.StartDate  
-		///</summary>
-		public System.DateTime StartDate
-		{
-			// Without an entity this returns default(DateTime), which is 1 January 0001, not null.
-			get { return (System.DateTime)(this.Entity == null ? default(System.DateTime) : this.Entity.StartDate); }
-			set 
-			{
-				if (this.Entity != null)
-				{	
-					// Equals boxes both values and compares them by value, so setting the same
-					// date again does not mark the record dirty.
-					if (!Equals(this.Entity.StartDate, value))
-					{	
-						this.Entity.StartDate = value;
-						AddConditionalIsDirty();	
-					}
-
-					RaisePropertyChanged(() => StartDate);	
-				}
-			}
-		}
-				
-		/// <summary>
-		/// ViewModel wrapper property for VesLeavingMgmtOpenContractDetailsResponse.EndDate  
-		///</summary>
-		public System.DateTime EndDate
-		{
-			// As with StartDate, a missing entity yields default(DateTime) rather than null.
-			get { return (System.DateTime)(this.Entity == null ? default(System.DateTime) : this.Entity.EndDate); }
-			set 
-			{
-				if (this.Entity != null)
-				{	
-					if (!Equals(this.Entity.EndDate, value))
-					{	
-						this.Entity.EndDate = value;
-						AddConditionalIsDirty();	
-					}
-
-					RaisePropertyChanged(() => EndDate);	
 				}
 			}
 		}
@@ -273,20 +227,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 
 					RaisePropertyChanged(() => Acc_Desc);	
 				}
-			}
-		}
-
-		/// <summary>
-		/// This is read-only and built on each read. It returns null when no entity is wrapped or
-		/// when the length is zero or negative. For example, length 6 with period name "Months"
-		/// gives "6 Months". Setting ContractLength raises no change notification for this
-		/// property.
-		/// </summary>
-		public string ContractLengthPriod
-		{
-			get
-			{
-				return this.Entity == null || this.Entity.ContractLength <= 0 ? null : this.Entity.ContractLength.ToString() + " " + this.Entity.ContractLengthPeriodName;
 			}
 		}
 

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Open contract row for a vessel leaving management. Its dates are non-nullable, so with no
     /// entity they read as DateTime.MinValue.
     /// </summary>
-    public class VesLeavingMgmtOpenContractDetailsResponseViewModel : BaseEntityWrapper<VesLeavingMgmtOpenContractDetailsResponse>
+    public partial class VesLeavingMgmtOpenContractDetailsResponseViewModel : BaseEntityWrapper<VesLeavingMgmtOpenContractDetailsResponse>
     {
         #region Properties
 

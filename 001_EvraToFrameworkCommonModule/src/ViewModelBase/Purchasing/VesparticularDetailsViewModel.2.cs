@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 	/// Wraps a vessel equipment item. MakerDetail and IsMarketPlace are held on this view model,
 	/// not on the entity, so setting them never marks the record dirty.
 	/// </summary>
-	public class VesparticularDetailsViewModel : BaseEntityWrapper<VesparticularDetails>
+	public partial class VesparticularDetailsViewModel : BaseEntityWrapper<VesparticularDetails>
 	{
 		public string PtrName
 		{
@@ -105,22 +105,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 				}
 			}
 		}
-		public DateTime? PtrWarrantyEndDate
-		{
-			get { return Entity == null ? (DateTime?)null : Entity.PtrWarrantyEndDate; }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!object.Equals(Entity.PtrWarrantyEndDate, value))
-					{
-						Entity.PtrWarrantyEndDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => PtrWarrantyEndDate);
-				}
-			}
-		}
 		public string PtrId
 		{
 			get { return Entity != null ? Entity.PtrId : null; }
@@ -137,31 +121,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 				}
 			}
 		}
-
-		public bool HasNotes
-		{
-			// Whitespace-only details count as no notes.
-			get { return Entity != null && !string.IsNullOrWhiteSpace(Entity.PtrDetails); }
-		}
-
-		public string ComponentType
-		{
-			get
-			{
-				// A blank or whitespace-only type is returned as null.
-				return Entity != null && !string.IsNullOrWhiteSpace(Entity.PptType) ? Entity.PptType : null;
-			}
-		}
-
-		public string EquipmentCategory
-		{
-			get
-			{
-				return Entity != null && Entity.MlaName != null ? Entity.MlaName : null;
-			}
-		}
-
-		private PpmMakerDetails _makerDetail;
 		public PpmMakerDetails MakerDetail
 		{
 			get
@@ -173,8 +132,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 				Set(() => MakerDetail, ref _makerDetail, value);
 			}
 		}
-
-		private bool _isMarketPlace;
 		public bool IsMarketPlace
 		{
 			get
@@ -184,15 +141,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			set
 			{
 				Set(() => IsMarketPlace, ref _isMarketPlace, value);
-			}
-		}
-
-		private GalaSoft.MvvmLight.Command.RelayCommand<string> _getMakerDetailCommand;
-		public GalaSoft.MvvmLight.Command.RelayCommand<string> GetMakerDetailCommand
-		{
-			get
-			{
-				return _getMakerDetailCommand ?? (_getMakerDetailCommand = new GalaSoft.MvvmLight.Command.RelayCommand<string>(GetMakerDetail));
 			}
 		}
 
@@ -206,46 +154,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 				GetMakerDetailById(makerId);
 			}
 
-		}
-
-		private async Task GetMakerDetailById(string makerId)
-		{
-			AddIsBusy();
-
-			try
-			{
-				// The current token is released before a new one is made, so each lookup runs with
-				// its own token.
-				ReleaseCurrentCancelationToken();
-				CancellationToken cancelToken = CreateCurrentCancelationToken();
-
-				// If the lookup is cancelled, MakerDetail keeps its previous value.
-				this.MakerDetail = await VMService.DataService.PurchasingDataserviceAPI.GetMakerDetailById(makerId, cancelToken);
-			}
-			catch (OperationCanceledException)
-			{
-
-			}
-			RemoveIsBusy();
-		}
-
-		private bool CheckIsMarketPlace(VesparticularDetails entity)
-		{
-			if (entity != null)
-			{
-				// Only the first mapping is examined. A first mapping with an empty VpmId gives
-				// false even when later mappings have one. No mappings, or a null list, also give
-				// false.
-				if (entity.VesParticularCatalogueMappings != null && entity.VesParticularCatalogueMappings.Any() && entity.VesParticularCatalogueMappings != null)
-				{
-					var vpmId = entity.VesParticularCatalogueMappings.Select(x => x.VpmId).FirstOrDefault();
-					if (!string.IsNullOrEmpty(vpmId))
-					{
-						return true;
-					}
-				}
-			}
-			return false;
 		}
 		/// <summary>
 		/// Only this constructor sets an empty MakerDetail and computes IsMarketPlace. It runs
@@ -276,23 +184,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 
 		public VesparticularDetailsViewModel()
 		{
-		}
-
-		/// <summary>
-		/// Setting MakerDetail to null raises a change. A later read of GetMakerDetailCommand
-		/// builds a new command.
-		/// </summary>
-		public override void Cleanup()
-		{
-			if (MakerDetail != null)
-			{
-				MakerDetail = null;
-			}
-			if (_getMakerDetailCommand != null)
-			{
-				_getMakerDetailCommand = null;
-			}
-			base.Cleanup();
 		}
 	}
 }

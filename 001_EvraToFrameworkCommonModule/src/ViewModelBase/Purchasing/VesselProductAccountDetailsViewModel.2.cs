@@ -27,9 +27,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 	/// Wraps a supplier account. RatingsBreakdown and AverageRating are held on this view model,
 	/// not on the entity, so changing them never marks the record dirty.
 	/// </summary>
-	public class VesselProductAccountDetailsViewModel : BaseEntityWrapper<VesselProductAccountDetails>
+	public partial class VesselProductAccountDetailsViewModel : BaseEntityWrapper<VesselProductAccountDetails>
 	{
-		private SupplierRatingBreakdown _ratingsBreakdown;
 		public SupplierRatingBreakdown RatingsBreakdown
 		{
 			get
@@ -41,8 +40,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 				Set(() => RatingsBreakdown, ref _ratingsBreakdown, value);
 			}
 		}
-
-		private double _averageRating;
 		public double AverageRating
 		{
 			get
@@ -140,23 +137,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 			}
 		}
 
-		/// <summary>
-		/// Returns an empty string rather than null when there is no company.
-		/// </summary>
-		public string CompanyName { get { return Company != null ? Company.CmpName : ""; } }
-
-		public int Rating
-		{
-			get
-			{
-				if (Company == null || Company.AvRating == null)
-					return 0;
-				// The cast truncates toward zero, so an average of 3.8 shows as 3. A null average
-				// gives 0.
-				return (int)Company.AvRating;
-			}
-		}
-
 		public CompanyInfoDetail Company
 		{
 			get { return Entity != null ? Entity.Company : null; }
@@ -171,25 +151,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 					}
 					RaisePropertyChanged(() => Company);
 				}
-			}
-		}
-
-		public bool IsBelvito
-		{
-			get
-			{
-				// True when any of the company's service entries carries the supplier company-type
-				// key.
-				return Company != null && Company.Compservs != null && Company.Compservs.Any() && Company.Compservs.Any(x => x.CmtId == EnumsHelper.GetKeyValue(CompanyTypeEnum.Supplier));
-			}
-		}
-
-		private GalaSoft.MvvmLight.Command.RelayCommand _getRatingsBreakdownCommand;
-		public GalaSoft.MvvmLight.Command.RelayCommand GetRatingsBreakdownCommand
-		{
-			get
-			{
-				return _getRatingsBreakdownCommand ?? (_getRatingsBreakdownCommand = new GalaSoft.MvvmLight.Command.RelayCommand(GetRatingsBreakdown));
 			}
 		}
 
@@ -215,88 +176,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 
 		public VesselProductAccountDetailsViewModel()
 		{
-		}
-
-		/// <summary>
-		/// Bands: 0 to 1 is red, above 1 up to 2.5 is orange, above 2.5 up to 5 is green. Negative
-		/// values, values above 5 and NaN all fall through to blue.
-		/// </summary>
-		private KPI RatingWarningTypeColor
-		{
-			get
-			{
-				if (AverageRating >= 0 && AverageRating <= 1)
-				{
-					return KPI.Red;
-				}
-				else if (AverageRating > 1 && AverageRating <= 2.5)
-				{
-					return KPI.Orange;
-				}
-				else if (AverageRating > 2.5 && AverageRating <= 5)
-				{
-					return KPI.Green;
-				}
-				else
-				{
-					return KPI.Blue;
-				}
-			}
-		}
-
-		/// <summary>
-		/// Busy is cleared in finally, so it is released even when the call throws. A cancellation
-		/// is swallowed and leaves any previous breakdown in place, and the average is then
-		/// recomputed from it.
-		/// </summary>
-		private async void GetRatingsBreakdown()
-		{
-			AddIsBusy();
-
-			var token = new CancellationToken();
-
-			try
-			{
-				// ConfigureAwait(true) resumes on the calling context, so the property setters
-				// raise their notifications there.
-				RatingsBreakdown = await VMService.DataService.PurchasingDataserviceAPI.GetSupplierRatingBreakdown(CmpId, token).ConfigureAwait(true);
-
-			}
-			catch (OperationCanceledException)
-			{
-			}
-			finally
-			{
-				RemoveIsBusy();
-			}
-
-			if (RatingsBreakdown != null)
-			{
-				// Example: 3 two-star and 1 four-star gives a score of 6 + 4 = 10 over 4
-				// responses, so 2.5, which is orange.
-				double scoretotal = RatingsBreakdown.OneStar + RatingsBreakdown.TwoStar * 2 + RatingsBreakdown.ThreeStar * 3 + RatingsBreakdown.FourStar * 4;
-				double responsetotal = RatingsBreakdown.OneStar + RatingsBreakdown.TwoStar + RatingsBreakdown.ThreeStar + RatingsBreakdown.FourStar;
-				// With zero responses the average is set to 0, which is red, instead of dividing 0
-				// by 0. That division would give NaN, which maps to blue.
-				AverageRating = responsetotal > 0 ? Math.Round(scoretotal / responsetotal, 1) : 0;
-			}
-		}
-
-		/// <summary>
-		/// Setting the breakdown to null raises a change. A later read of
-		/// GetRatingsBreakdownCommand builds a new command.
-		/// </summary>
-		public override void Cleanup()
-		{
-			if (RatingsBreakdown != null)
-			{
-				RatingsBreakdown = null;
-			}
-			if (_getRatingsBreakdownCommand != null)
-			{
-				_getRatingsBreakdownCommand = null;
-			}
-			base.Cleanup();
 		}
 	}
 }

@@ -16,16 +16,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Wraps a WHOrderResponse for display. Entity-backed properties write through to Entity, while
     /// the freight, stage and status values live only in this view model and never mark it dirty.
     /// </summary>
-    public class WHOrderResponseViewModel : BaseEntityWrapper<WHOrderResponse>
+    public partial class WHOrderResponseViewModel : BaseEntityWrapper<WHOrderResponse>
     {
 
         #region Fields
-        private string _purchaseOrderStage;
-        private string _orderStatus;
-        private string _freightOrderNumber;
-        private string _freightCoyId;
-        RelayCommand _navigateOrderCommand;
-        RelayCommand _navigateFreightOrderCommand;
         #endregion
 
         #region Properties
@@ -92,21 +86,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         }
 
 
-        public System.Nullable<System.DateTime> OrderDate
-        {
-            get => Entity?.OrderDate;
-            set
-            {
-                if (Entity is not null)
-                {
-                    if (!Equals(Entity.OrderDate, value))
-                    { Entity.OrderDate = value; AddConditionalIsDirty(); }
-                    RaisePropertyChanged(() => OrderDate);
-                }
-            }
-        }
-
-
         public string OrderTitle
         {
             get => Entity?.OrderTitle;
@@ -117,81 +96,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                     if (!Equals(Entity.OrderTitle, value))
                     { Entity.OrderTitle = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => OrderTitle);
-                }
-            }
-        }
-
-
-        public System.Nullable<System.DateTime> OrderDeliveryDate
-        {
-            get => Entity?.OrderDeliveryDate;
-            set
-            {
-                if (Entity is not null)
-                {
-                    if (!Equals(Entity.OrderDeliveryDate, value))
-                    { Entity.OrderDeliveryDate = value; AddConditionalIsDirty(); }
-                    RaisePropertyChanged(() => OrderDeliveryDate);
-                }
-            }
-        }
-
-
-        public System.Nullable<System.DateTime> WarehouseExpectedDate
-        {
-            get => Entity?.WarehouseExpectedDate;
-            set
-            {
-                if (Entity is not null)
-                {
-                    if (!Equals(Entity.WarehouseExpectedDate, value))
-                    { Entity.WarehouseExpectedDate = value; AddConditionalIsDirty(); }
-                    RaisePropertyChanged(() => WarehouseExpectedDate);
-                }
-            }
-        }
-
-
-        public System.Nullable<int> NumberOfPieces
-        {
-            get => Entity?.NumberOfPieces;
-            set
-            {
-                if (Entity is not null)
-                {
-                    if (!Equals(Entity.NumberOfPieces, value))
-                    { Entity.NumberOfPieces = value; AddConditionalIsDirty(); }
-                    RaisePropertyChanged(() => NumberOfPieces);
-                }
-            }
-        }
-
-
-        public System.Nullable<decimal> OrderWeight
-        {
-            get => Entity?.OrderWeight;
-            set
-            {
-                if (Entity is not null)
-                {
-                    if (!Equals(Entity.OrderWeight, value))
-                    { Entity.OrderWeight = value; AddConditionalIsDirty(); }
-                    RaisePropertyChanged(() => OrderWeight);
-                }
-            }
-        }
-
-
-        public System.Nullable<decimal> OrderCbm
-        {
-            get => Entity?.OrderCbm;
-            set
-            {
-                if (Entity is not null)
-                {
-                    if (!Equals(Entity.OrderCbm, value))
-                    { Entity.OrderCbm = value; AddConditionalIsDirty(); }
-                    RaisePropertyChanged(() => OrderCbm);
                 }
             }
         }
@@ -226,37 +130,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
         }
 
-        /// <summary>
-        /// Null when there is no entity or no order date. Month abbreviations follow the current
-        /// culture, because no culture is passed to ToString.
-        /// </summary>
-        public string OrderFilterdDate
-        {
-            get
-            {
-                if (Entity != null && Entity.OrderDate.HasValue)
-                {
-                    return Entity.OrderDate.Value.ToString("dd MMM yyyy");
-                }
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// Same rules as OrderFilterdDate, applied to WarehouseExpectedDate.
-        /// </summary>
-        public string WarehouseExpectedFilterdDate
-        {
-            get
-            {
-                if (Entity != null && Entity.WarehouseExpectedDate.HasValue)
-                {
-                    return Entity.WarehouseExpectedDate.Value.ToString("dd MMM yyyy");
-                }
-                return null;
-            }
-        }
-
         public string PurchaseOrderStage
         {
             get
@@ -269,22 +142,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 Set(() => PurchaseOrderStage, ref _purchaseOrderStage, value);
             }
         }
-
-        /// <summary>
-        /// Converts the stored key to a member name through EnumsHelper, then parses it. If the
-        /// entity or OrderPriority is null, the enum's default member is returned. Enum.Parse
-        /// throws when given a null or unknown name.
-        /// </summary>
-        public PurchaseOrderPriority WHOrderPriority => Entity is not null && Entity.OrderPriority is not null ? (PurchaseOrderPriority)Enum
-                                                          .Parse(typeof(PurchaseOrderPriority), EnumsHelper
-                                                            .GetEnumItemFromKeyValue(typeof(PurchaseOrderPriority), Entity.OrderPriority)) : default;
-
-        /// <summary>
-        /// Same conversion as WHOrderPriority, using OrderStatus and PurchaseOrderStatus.
-        /// </summary>
-        public PurchaseOrderStatus WhOrderStatus => Entity is not null && Entity.OrderStatus is not null ? (PurchaseOrderStatus)Enum
-                                                          .Parse(typeof(PurchaseOrderStatus), EnumsHelper
-                                                            .GetEnumItemFromKeyValue(typeof(PurchaseOrderStatus), Entity.OrderStatus)) : default;
         #endregion
 
         #region Constructors
@@ -349,19 +206,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         }
 
         /// <summary>
-        /// Whole calendar days from the delivery date to today, in local time, with both times of
-        /// day ignored. A delivery dated three days ago at 23:59 gives 3. A future delivery date
-        /// gives a negative number, and a missing date gives 0.
-        /// </summary>
-        public int StorageDays
-        {
-            get
-            {
-                return OrderDeliveryDate != null && OrderDeliveryDate.HasValue ? DateTime.Today.Date.Subtract(OrderDeliveryDate.Value.Date).Days : 0;
-            }
-        }
-
-        /// <summary>
         /// String concatenation turns a null part into an empty string. "C1" and "1001" give "C1 -
         /// 1001", while a missing order number gives "C1 - ".
         /// </summary>
@@ -399,63 +243,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
         }
 
-        public string FOAccountingCompanyIdAndOrderNumber
-        {
-            get
-            {
-                // Unlike AccountingCompanyIdAndOrderNumber, this returns an empty string unless
-                // both parts are present.
-                return !string.IsNullOrWhiteSpace(FreightCoyId) && !string.IsNullOrWhiteSpace(FreightOrderNumber) ? FreightCoyId + " - " + FreightOrderNumber : string.Empty;
-            }
-        }
-
         #region Commands
-        /// <summary>
-        /// Each command is created on first access and cached until Cleanup clears it.
-        /// </summary>
-        public RelayCommand NavigateOrderCommand => _navigateOrderCommand ?? (_navigateOrderCommand = new RelayCommand(NavigateOrder, CanNavigateOrder));
-
-        public RelayCommand NavigateFreightOrderCommand => _navigateFreightOrderCommand ?? (_navigateFreightOrderCommand = new RelayCommand(NavigateFreightOrder, CanNavigateFreightOrder));
-
-
-        bool CanNavigateOrder()
-        {
-            return Entity != null && !string.IsNullOrEmpty(Entity.OrderNumber) && !string.IsNullOrEmpty(Entity.AccountingCompanyId);
-        }
-
-        void NavigateOrder()
-        {
-            // The guard is repeated because Execute can be called without a prior CanExecute
-            // check.
-            if (CanNavigateOrder())
-            {
-                VMService.ModuleNavigationService.Purchasing.PurchasingNavigateItem(Entity.OrderNumber, Entity.AccountingCompanyId);
-            }
-        }
-
-        bool CanNavigateFreightOrder()
-        {
-            // Reads the view-model fields, not Entity, so this works even when there is no entity.
-            return !string.IsNullOrEmpty(FreightOrderNumber) && !string.IsNullOrEmpty(FreightCoyId);
-        }
-
-        void NavigateFreightOrder()
-        {
-            if (CanNavigateFreightOrder())
-            {
-                VMService.ModuleNavigationService.Purchasing.PurchasingNavigateItem(FreightOrderNumber, FreightCoyId);
-            }
-        }
         #endregion
         #endregion
-        void AddValidationsRule()
-        {
-            // The explicit null test is needed because a lifted comparison such as null <= 0 is
-            // false, so a missing value would otherwise pass. Zero or negative values also fail; a
-            // weight of 0.5 passes.
-            ValidationRules.Add(GetPropertyName(() => NumberOfPieces), () => NumberOfPieces == null || NumberOfPieces <= 0 ? "Pieces are mandatory." : null);
-            ValidationRules.Add(GetPropertyName(() => OrderWeight), () => OrderWeight == null || OrderWeight <= 0 ? "Weight is mandatory." : null);
-        }
 
         /// <summary>
         /// The cached commands are dropped before base cleanup, so a later access to either command

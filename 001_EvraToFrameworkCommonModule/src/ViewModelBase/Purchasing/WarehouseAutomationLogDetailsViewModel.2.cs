@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {
-    public class WarehouseAutomationLogDetailsViewModel : BaseEntityWrapper<WarehouseAutomationLogDetails>
+    public partial class WarehouseAutomationLogDetailsViewModel : BaseEntityWrapper<WarehouseAutomationLogDetails>
     {
         /// <summary>
         /// While Entity is null, setters store nothing and raise no notification. An equal value
@@ -16,44 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 		public string Description { get { return Entity != null ? Entity.Description : null; } set { if (Entity != null) { if (!object.Equals(Entity.Description, value)) { Entity.Description = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => Description); } }}
 		public string UpdatedBy { get { return Entity != null ? Entity.UpdatedBy : null; } set { if (Entity != null) { if (!object.Equals(Entity.UpdatedBy, value)) { Entity.UpdatedBy = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => UpdatedBy); } }}
 		public string RoleIdentifier { get { return Entity != null ? Entity.RoleIdentifier : null; } set { if (Entity != null) { if (!object.Equals(Entity.RoleIdentifier, value)) { Entity.RoleIdentifier = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => RoleIdentifier); } }}
-		/// <summary>
-		/// object.Equals compares the nullable values, so null against null counts as unchanged.
-		/// </summary>
-		public DateTime? LocalDateTime { get { return Entity != null ? Entity.LocalDateTime : default(DateTime?); } set { if (Entity != null) { if (!object.Equals(Entity.LocalDateTime, value)) { Entity.LocalDateTime = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => LocalDateTime); } }}
-		public DateTime? UTCDateTime { get { return Entity != null ? Entity.UTCDateTime : default(DateTime?); } set { if (Entity != null) { if (!object.Equals(Entity.UTCDateTime, value)) { Entity.UTCDateTime = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => UTCDateTime); } }}
 		public string CountryName { get { return Entity != null ? Entity.CountryName : null; } set { if (Entity != null) { if (!object.Equals(Entity.CountryName, value)) { Entity.CountryName = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => CountryName); } }}
-		public string LocalDate
-		{
-			get
-			{
-				if (Entity != null && Entity.LocalDateTime.HasValue)
-				{
-					// Two-digit day, abbreviated month name in the current culture, four-digit
-					// year; the time of day is dropped.
-					return Entity.LocalDateTime.Value.ToString("dd MMM yyyy");
-				}
-				else
-				{
-					return null;
-				}
-			}
-		}
-		public string UTCDate
-		{
-			get
-			{
-				if (Entity != null && Entity.UTCDateTime.HasValue)
-				{
-					// Same format as LocalDate, applied to the stored UTC value without
-					// conversion.
-					return Entity.UTCDateTime.Value.ToString("dd MMM yyyy");
-				}
-				else
-				{
-					return null;
-				}
-			}
-		}
 		/// <summary>
 		/// Overloads without isStartMarkingDirty pass true.
 		/// </summary>

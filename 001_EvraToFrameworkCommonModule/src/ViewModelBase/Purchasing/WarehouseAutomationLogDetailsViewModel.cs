@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// Wraps an automation log entry and exposes its local and UTC times both as editable values
     /// and as date-only display text.
     /// </summary>
-    public class WarehouseAutomationLogDetailsViewModel : BaseEntityWrapper<WarehouseAutomationLogDetails>
+    public partial class WarehouseAutomationLogDetailsViewModel : BaseEntityWrapper<WarehouseAutomationLogDetails>
     {
         #region Entity Wrapper
         /// <summary>

@@ -14,21 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     /// fields, OrdPort, OrderCoyId, OrderVesselId, WhOrderLineList, Allocation) lives only in
     /// fields here and is never copied to Entity.
     /// </summary>
-    public class WarehouseReqOrderResponseViewModel : ViewModel.BaseEntityWrapper<WarehouseReqOrderResponse>
+    public partial class WarehouseReqOrderResponseViewModel : ViewModel.BaseEntityWrapper<WarehouseReqOrderResponse>
     {
-        /// <summary>
-        /// Backing fields for the properties kept only on this view model; none of them are read
-        /// from or written to Entity.
-        /// </summary>
-        private string _ordVesName;
-        private List<Model.Purchasing.WarehouseReqOrderResponse> _whOrderLineList;
-        private bool? _allocation;
-        private string _warehouseId;
-        private string _warehouseCoy;
-        private string _warehousename;
-        private string _ordPort;
-        private string _orderCoyId;
-        private string _orderVesselId;
 
         public string OrdVesName
         {
@@ -72,23 +59,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                     }
                     RaisePropertyChanged(() => OrderCountOther);
                 }
-            }
-        }
-
-        /// <summary>
-        /// Read-only and rebuilt on each read. For example, CoyId "C1" and OrderNumber "42" give
-        /// "C1 - 42". Null if either part is null, empty or whitespace, so a half-filled line never
-        /// shows a lone separator.
-        /// </summary>
-        public string CoyOrder
-        {
-            get {
-                if (!string.IsNullOrWhiteSpace(CoyId) && !string.IsNullOrWhiteSpace(OrderNumber))
-                {
-                    return string.Format("{0} - {1}", CoyId, OrderNumber);
-                }
-
-                return null;
             }
         }
 
@@ -295,46 +265,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 }
             }
         }
-        /// <summary>
-        /// With no Entity this returns a non-null default(DateTime), not null. Callers checking
-        /// HasValue therefore see a value even when nothing is wrapped.
-        /// </summary>
-        public DateTime? OrdDateExpectDelivery
-        {
-            get { return Entity != null ? Entity.OrdDateExpectDelivery : new DateTime?(default(DateTime)); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.OrdDateExpectDelivery, value))
-                    {
-                        Entity.OrdDateExpectDelivery = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OrdDateExpectDelivery);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Non-nullable. With no Entity it reads as default(DateTime).
-        /// </summary>
-        public DateTime OrdDateDateEntered
-        {
-            get { return Entity != null ? Entity.OrdDateDateEntered : new DateTime();}
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.OrdDateDateEntered, value))
-                    {
-                        Entity.OrdDateDateEntered = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OrdDateDateEntered);
-                }
-            }
-        }
 
         public string OrderStage
         {
@@ -384,61 +314,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                     }
                     RaisePropertyChanged(() => OrderPriority);
                 }
-            }
-        }
-
-        /// <summary>
-        /// Parses the stored text by enum member name, case-sensitively, on every read. Numeric
-        /// text such as "2" also parses, even to a value with no named member. Any other text,
-        /// including an empty or whitespace-only string, makes Enum.Parse throw. Null when there is
-        /// no Entity or no priority. Read-only: change OrderPriority instead.
-        /// </summary>
-        public PurchaseOrderPriority? WHOrderPriority
-        {
-            get
-            {
-                if (Entity != null && Entity.OrderPriority != null)
-                {
-                    var priority = (PurchaseOrderPriority)Enum.Parse(typeof(PurchaseOrderPriority),Entity.OrderPriority);
-                    return priority;
-                }
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// Same parsing rules as WHOrderPriority. The OrderStatus getter already yields null when
-        /// there is no Entity, so one null check covers both cases.
-        /// </summary>
-        public PurchaseOrderStatus? Status
-        {
-            get
-            {
-                if (OrderStatus != null)
-                {
-                    var orderStatus = (PurchaseOrderStatus)Enum.Parse(typeof(PurchaseOrderStatus), OrderStatus);
-                    return orderStatus;
-                }
-
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// Parses OrderStatus again and maps the enum value through EnumsHelper.GetKeyValue. Throws
-        /// on the same unparseable text as Status.
-        /// </summary>
-        public string StatusCode
-        {
-            get
-            {
-                if (OrderStatus != null)
-                {
-                    var orderStatus = (PurchaseOrderStatus)Enum.Parse(typeof(PurchaseOrderStatus), OrderStatus);
-                    var statusCode = EnumsHelper.GetKeyValue(orderStatus);
-                    return statusCode;
-                }
-                return null;
             }
         }
 

@@ -14,29 +14,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.SalesOrders
     /// <summary>
     /// Sales Linked PO Details View Model
     /// </summary>
-    public class SalesLinkedPODetailsViewModel : BaseEntityWrapper<SalesLinkedPODetails>
+    public partial class SalesLinkedPODetailsViewModel : BaseEntityWrapper<SalesLinkedPODetails>
     {
+
         #region Variable(s)
-
         #region Data
-
         #region Data Control
-        
-        /// <summary>
-        /// Company details fetched through GetCompanyDetailCommand. Each fetch replaces this, and
-        /// Cleanup disposes it together with this view model.
-        /// </summary>
-        private CompanyEntityDetailsViewModel _companySDocDetail;
-
         #endregion
         #endregion
-
         #region Command Binding
-
-        /// <summary>
-        /// Command for get company Command
-        /// </summary>
-        private RelayCommand<string> _getCompanyDetailCommand;
         #endregion
 
         #endregion
@@ -140,27 +126,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.SalesOrders
         }
 
         /// <summary>
-        /// Get or Set Order Date
-        /// </summary>
-        public DateTime? OrderDate
-        {
-            get { return Entity?.OrderDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.OrderDate, value))
-                    {
-                        Entity.OrderDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => OrderDate);
-                }
-            }
-        }
-
-        /// <summary>
         /// Get or Set Status Id
         /// </summary>
         public string StatusId
@@ -229,11 +194,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.SalesOrders
         public bool IsUrgentOrder => Entity.PatIdOrderPriority == EnumsHelper.GetKeyValue(EntityPurchaseOrderPriority.Urgent);
 
         /// <summary>
-        /// Get Company Id + Order Number
-        /// </summary>
-        public string CoyIdAndOrderNumber => Entity.CoyId + " - " + Entity.OrderNo;
-
-        /// <summary>
         /// Get or Set Cmp Id
         /// </summary>
         public string CmpId
@@ -285,15 +245,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.SalesOrders
             // stored one.
             set { Set(() => CompanySDocDetail, ref _companySDocDetail, value); }
         }
-        #endregion
-        #endregion
 
+        #endregion
+        #endregion
         #region Command Binding
-
-        /// <summary>
-        /// Gets Get Company Command
-        /// </summary>
-        public RelayCommand<string> GetCompanyDetailCommand => _getCompanyDetailCommand ?? (_getCompanyDetailCommand = new RelayCommand<string>(GetCompanyDetail));
 
         #endregion
 
@@ -344,68 +299,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.SalesOrders
             // later through CompanySDocDetail.
             if (!string.IsNullOrWhiteSpace(companyId)) { _ = GetCompanyDetailId(companyId); }
         }
-        #endregion
 
+        #endregion
         #region Private Methods
-
-        /// <summary>
-        /// Get Company Detail ID
-        /// </summary>
-        /// <param name="companyId">Company ID</param>
-        private async Task GetCompanyDetailId(string companyId)
-        {
-            // Stays null when the request is cancelled, which sends the flow to the empty-model
-            // branch below.
-            CompanyEntityDetails Company = null;
-
-            // The busy count goes up here and is always lowered in finally, including on
-            // cancellation.
-            AddIsBusy();
-            // Each fetch runs under a fresh token. The current one is released before the new one
-            // is created.
-            ReleaseCurrentCancelationToken();
-            CancellationToken cancelToken = CreateCurrentCancelationToken();
-            try
-            {
-                // Get Company Detail
-                Company = await VMService.DataService.ShipsureMaintainerService.GetCompanyWithPaths(companyId, cancelToken);
-            }
-            catch (OperationCanceledException) { }
-            finally { RemoveIsBusy(); }
-
-            // A company that is not found and a cancelled request both reach here with null. Both
-            // replace CompanySDocDetail with an empty details model instead of keeping the
-            // previous one.
-            if (Company != null)
-            {
-                // Populate
-                CompanySDocDetail = new CompanyEntityDetailsViewModel(Company, NavigationContext);
-            }
-            else
-            {
-                // Create New
-                CompanySDocDetail = new CompanyEntityDetailsViewModel(NavigationContext);
-            }
-        }
-
         #endregion
-
         #region Clean up
-
-        /// <summary>
-        /// Cleans up the company details first, then drops the cached command, and hands over to
-        /// the base cleanup last.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_companySDocDetail != null) { _companySDocDetail.Cleanup(); _companySDocDetail = null; }
-
-            // With the field nulled, the GetCompanyDetailCommand getter would build a new command
-            // if it were read after cleanup.
-            _getCompanyDetailCommand = null;
-
-            base.Cleanup();
-        }
         #endregion
     }
 }

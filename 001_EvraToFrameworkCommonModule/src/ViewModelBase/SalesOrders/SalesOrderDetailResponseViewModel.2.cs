@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.SalesOrders
     /// <summary>
     /// Sales Order Detail Response View Model
     /// </summary>
-    public class SalesOrderDetailResponseViewModel : BaseEntityWrapper<SalesOrderDetailResponse>
+    public partial class SalesOrderDetailResponseViewModel : BaseEntityWrapper<SalesOrderDetailResponse>
     {
         #region Propert(y/ies)
 
@@ -123,54 +123,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.SalesOrders
                     }
 
                     RaisePropertyChanged(() => SloName);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Get or Set Created Date
-        /// </summary>
-        public DateTime? CreatedDate
-        {
-            // Without an entity this returns DateTime.MinValue rather than null. With an entity, a
-            // null date passes through as null.
-            get { return Entity != null ? Entity.CreatedDate : default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Equals compares the nullable dates by value, so assigning the same date
-                    // again does not mark the model dirty.
-                    if (!Equals(Entity.CreatedDate, value))
-                    {
-                        Entity.CreatedDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => CreatedDate);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Get or Set Order Date
-        /// </summary>
-        public DateTime? OrderDate
-        {
-            // Same as CreatedDate: DateTime.MinValue without an entity, otherwise the stored
-            // value, which may be null.
-            get { return Entity != null ? Entity.OrderDate : default(DateTime); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.OrderDate, value))
-                    {
-                        Entity.OrderDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => OrderDate);
                 }
             }
         }
@@ -323,60 +275,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.SalesOrders
 
                     RaisePropertyChanged(() => StageDescription);
                 }
-            }
-        }
-
-        /// <summary>
-        /// Sales Order KPI
-        /// </summary>
-        public KPI SalesOrderStatus
-        {
-            // Computed on every read from the status. The StatusId setter raises a change only for
-            // StatusId, not for this property.
-            get
-            {
-                // The checks run in order and the first match wins. Rejected and
-                // PartiallyDelivered give Red. Approved, Sent and Won give Green. Draft and
-                // AwaitingApproval give Blue, and Closed gives Gray. Any other status, including a
-                // null one, falls through to Green. For example, a Won order shows Green and a
-                // Closed order shows Gray.
-                if (StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Rejected) || Entity.StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.PartiallyDelivered)) { return KPI.Red; }
-                else if (StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Approved) ||
-                         StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Sent) ||
-                         StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Won)) { return KPI.Green; }
-                else if (StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Draft) || StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.AwaitingApproval)) { return KPI.Blue; }
-                else if (StatusId == EnumsHelper.GetKeyValue(EntitySalesOrderStatus.Closed)) { return KPI.Gray; }
-                else { return KPI.Green; }
-            }
-        }
-
-        /// <summary>
-        /// Sales Order Stage
-        /// </summary>
-        public KPI SalesOrderStage
-        {
-            // Computed on read from StageId, in the same way as SalesOrderStatus.
-            get
-            {
-                // The Order stage shows Yellow and the Quote stage shows Green. Any other stage,
-                // or a null one, returns the default KPI value.
-                if (StageId == EnumsHelper.GetKeyValue(EntitySalesOrderStage.Order)) { return KPI.Yellow; }
-                else if (StageId == EnumsHelper.GetKeyValue(EntitySalesOrderStage.Quote)) { return KPI.Green; }
-                else { return default(KPI); }
-            }
-        }
-
-        /// <summary>
-        /// Order Stage
-        /// </summary>
-        public bool IsOrderStage
-        {
-            get
-            {
-                // True only for the Order stage. A null StageId, as when no entity is wrapped,
-                // gives false.
-                if (StageId == EnumsHelper.GetKeyValue(EntitySalesOrderStage.Order)) { return true; }
-                else { return false; }
             }
         }
 

@@ -8,16 +8,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
     /// <summary>
     /// Accounts-payable group wrapper. It carries two separate sets of validation rules.
     /// </summary>
-    public class AccountPayableGroupViewModel : BaseEntityWrapper<AccountPayableGroup>, IScrollItem, ICleanup
+    public partial class AccountPayableGroupViewModel : BaseEntityWrapper<AccountPayableGroup>, IScrollItem, ICleanup
     {
-        /// <summary>
-        /// Truncates toward zero: a Priority of 2.7 gives 2, and null gives 0. The Priority setter
-        /// raises no notification for this property.
-        /// </summary>
-        public int PriorityInt
-        {
-            get => Priority.HasValue ? (int)Priority.Value : 0;
-        }
 
         public string Name
         {
@@ -67,38 +59,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
                 }
             }
         }
-        public decimal? Priority
-        {
-            get => Entity?.Priority;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Priority, value))
-                    {
-                        Entity.Priority = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Priority);
-                }
-            }
-        }
-        public System.DateTime? CreatedOn
-        {
-            get => Entity?.CreatedOn;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.CreatedOn, value))
-                    {
-                        Entity.CreatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => CreatedOn);
-                }
-            }
-        }
         public bool IsSubGroup
         {
             get => Entity != null ? Entity.IsSubGroup : false;
@@ -137,26 +97,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
 
         public AccountPayableGroupViewModel()
         {
-        }
-
-        /// <summary>
-        /// Full rule set: Name and ApplicableToId must not be blank. Priority fails when it is null
-        /// or exactly 0, so a negative or fractional priority passes.
-        /// </summary>
-        public void AddValidationRules()
-        {
-            AddPropertyValidation(() => Name, () => string.IsNullOrWhiteSpace(Name) ? "Name cannot be blank." : string.Empty);
-            AddPropertyValidation(() => Priority, () => Priority == null || Priority == 0? "Priority is Mandatory" : string.Empty);
-            AddPropertyValidation(() => ApplicableToId, () => string.IsNullOrWhiteSpace(ApplicableToId) ? "Applicable To cannot be blank" : string.Empty);
-
-        }
-
-        /// <summary>
-        /// Reduced rule set that checks only Name.
-        /// </summary>
-        public void AddAccountGroupValidationRules()
-        {
-            AddPropertyValidation(() => Name, () => string.IsNullOrWhiteSpace(Name) ? "Name cannot be blank." : string.Empty);
         }
     }
 }

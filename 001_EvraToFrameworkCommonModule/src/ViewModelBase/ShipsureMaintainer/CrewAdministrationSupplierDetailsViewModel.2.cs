@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
 	/// <summary>
 	/// Define CrewAdministrationSupplierDetailsViewModel.
 	/// </summary>
-	public class CrewAdministrationSupplierDetailsViewModel : BaseEntityWrapper<CrewAdministrationSupplierDetails> {
+	public partial class CrewAdministrationSupplierDetailsViewModel : BaseEntityWrapper<CrewAdministrationSupplierDetails> {
 		#region " --- Field Declarations --- "
 
 		#endregion " --- Field Declarations --- "
@@ -115,33 +115,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
 		}
 
 		#endregion "   On Initialized Events   "
-
-
 		#region " --- Methods  --- "
-
 		#region " --- public Methods  --- "
-
 		#endregion " --- public Methods  --- "
-
 		#region " --- private Methods  --- "
-
 		#endregion " --- private Methods  --- "
-
 		#endregion " --- Methods  --- "
-
 		#region " --- Validation  --- "
-
-		/// <summary>
-		/// Adds the specific validation rules.
-		/// </summary>
-		private void AddValidationRules() {
-
-            // Service type is required. Only null fails, so an empty string passes, and an empty
-            // string result means valid.
-            AddPropertyValidation(() => SericeTypeId, ()=>{					
-				return SericeTypeId == null ? "Service type cannot be blank." : string.Empty;
-			});
-		}
 		#endregion " --- Validation --- "
 	}
 }

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
 	/// <summary>
 	/// Define SearchCompanyServicesByCompanyIdResponseViewModel.
 	/// </summary>
-	public class SearchCompanyServicesByCompanyIdResponseViewModel : BaseEntityWrapper<SearchCompanyServicesByCompanyIdResponse> {
+	public partial class SearchCompanyServicesByCompanyIdResponseViewModel : BaseEntityWrapper<SearchCompanyServicesByCompanyIdResponse> {
 		#region " --- Field Declarations --- "
 
 		#endregion " --- Field Declarations --- "
@@ -55,55 +55,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => ServiceName);
-				}
-			}
-		}
-				
-			
-		/// <summary>
-		/// object.Equals treats two nulls as equal, so setting null over null does not mark the
-		/// model dirty.
-		/// </summary>
-		public bool? VettingRequired {
-			get { return Entity == null ? default(bool?) : Entity.VettingRequired; }
-			set {
-				if (Entity != null) {
-					if (!object.Equals(Entity.VettingRequired, value)) {
-						Entity.VettingRequired = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => VettingRequired);
-				}
-			}
-		}
-				
-			
-		public DateTime? StartDate {
-			get { return Entity == null ? default(DateTime?) : Entity.StartDate; }
-			set {
-				if (Entity != null) {
-					if (!object.Equals(Entity.StartDate, value)) {
-						Entity.StartDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => StartDate);
-				}
-			}
-		}
-				
-			
-		/// <summary>
-		/// No rule ties EndDate to StartDate; each date is stored as given.
-		/// </summary>
-		public DateTime? EndDate {
-			get { return Entity == null ? default(DateTime?) : Entity.EndDate; }
-			set {
-				if (Entity != null) {
-					if (!object.Equals(Entity.EndDate, value)) {
-						Entity.EndDate = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => EndDate);
 				}
 			}
 		}
@@ -149,38 +100,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => AddedBy);
-				}
-			}
-		}
-				
-			
-		public DateTime? AddedOn {
-			get { return Entity == null ? default(DateTime?) : Entity.AddedOn; }
-			set {
-				if (Entity != null) {
-					if (!object.Equals(Entity.AddedOn, value)) {
-						Entity.AddedOn = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => AddedOn);
-				}
-			}
-		}
-				
-			
-		/// <summary>
-		/// ClosedOrCancelledOn and ClosedOrCancelledBy are set independently of Status and of each
-		/// other.
-		/// </summary>
-		public DateTime? ClosedOrCancelledOn {
-			get { return Entity == null ? default(DateTime?) : Entity.ClosedOrCancelledOn; }
-			set {
-				if (Entity != null) {
-					if (!object.Equals(Entity.ClosedOrCancelledOn, value)) {
-						Entity.ClosedOrCancelledOn = value;
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => ClosedOrCancelledOn);
 				}
 			}
 		}

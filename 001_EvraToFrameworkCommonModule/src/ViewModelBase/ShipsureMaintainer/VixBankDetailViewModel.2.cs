@@ -15,10 +15,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
     /// present, even for an unchanged value. With no entity, setters do nothing and getters return
     /// null.
     /// </summary>
-    public class VixBankDetailViewModel : BaseEntityWrapper<VixBankDetail>
+    public partial class VixBankDetailViewModel : BaseEntityWrapper<VixBankDetail>
     {
-        private Action _refreshIban = null;
-        private Action<string, string> _onCountryChanged = null;
         #region // Wrapper Properties //
 
         public string AccountNumber
@@ -449,74 +447,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
         }
 
         #endregion
-
         #region // Event Handlers //
-        /// <summary>
-        /// Registers validation, then sets the IBAN baseline. An entity with a non-blank
-        /// IBANRequestHistoryId is treated as already validated, and its current IBAN becomes the
-        /// value later edits are compared against.
-        /// </summary>
-        private void OnInitialised()
-        {
-            AddValidationRules();
-            if (Entity != null)
-            {
-                if (!string.IsNullOrWhiteSpace(Entity.IBANRequestHistoryId))
-                {
-                    _validatedIban = Iban;
-                    IsIbanValidated = true;
-                }
-
-                if (!string.IsNullOrWhiteSpace(Entity.CountryCode) && _onCountryChanged != null)
-                {
-                    // Passes the existing PpcId so the stored purpose code survives loading. A
-                    // user-driven country change passes null instead.
-                    _onCountryChanged(Entity.CountryCode, Entity.PpcId);
-                }
-            }
-        }
-
-        private void OnCountryCodeChanged()
-        {
-            // The purpose code belongs to the previous country, so it is cleared through the
-            // property. That marks the entity dirty and notifies the view.
-            PpcId = null;
-            if (_onCountryChanged != null)
-            {
-                _onCountryChanged(CountryCode, null);
-            }
-        }
-
-        private void OnIbanChanging(ref string value)
-        {
-            // A blank value while not validated leaves the flag untouched. Otherwise the flag
-            // becomes true only when the value equals the baseline exactly, with a case-sensitive
-            // comparison. For example, with baseline AB12, typing AB13 clears the flag and typing
-            // AB12 again restores it. Blanking a validated IBAN clears the flag unless the
-            // baseline is also blank.
-            if (!string.IsNullOrWhiteSpace(value) || IsIbanValidated)
-            {
-                if (value != _validatedIban)
-                {
-                    IsIbanValidated = false;
-                }
-                else
-                {
-                    IsIbanValidated = true;
-                }
-            }
-        }
-
-        private void OnIbanChanged()
-        {
-            if (_refreshIban != null)
-            {
-                _refreshIban();
-            }
-        }
         #endregion
-
-        private bool _isIbanValidated;
         public bool IsIbanValidated
         {
             get { return _isIbanValidated; }
@@ -528,11 +460,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
         /// and is compared against on every IBAN assignment.
         /// </summary>
         public string _validatedIban { get; set; }
-
-        /// <summary>
-        /// When false, PpcId is never reported as missing.
-        /// </summary>
-        private bool _isPurposeCodeAvailable;
         public bool IsPurposeCodeAvailable
         {
             get { return _isPurposeCodeAvailable; }
@@ -540,22 +467,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
         }
 
         #region // Methods //
-        /// <summary>
-        /// Each rule returns an empty result for a valid value and a message when the field is
-        /// blank or whitespace.
-        /// </summary>
-        private void AddValidationRules()
-        {
-            AddPropertyValidation(() => BankName, () => string.IsNullOrWhiteSpace(BankName) ? "Bank name is missing." : string.Empty);
-            AddPropertyValidation(() => Address, () => string.IsNullOrWhiteSpace(Address) ? "Address is missing." : string.Empty);
-            AddPropertyValidation(() => Description, () => { return string.IsNullOrWhiteSpace(Description) ? "Description is missing." : null; });
-            AddPropertyValidation(() => Beneficiary, () => string.IsNullOrWhiteSpace(Beneficiary) ? "Beneficiary is missing." : string.Empty);
-            AddPropertyValidation(() => SortCode, () => string.IsNullOrWhiteSpace(SortCode) ? "Sort code is missing." : string.Empty);
-            AddPropertyValidation(() => SwiftCode, () => string.IsNullOrWhiteSpace(SwiftCode) ? "Swift code is missing." : string.Empty);
-            AddPropertyValidation(() => CountryCode, () => string.IsNullOrWhiteSpace(CountryCode) ? "Country is missing." : string.Empty);
-            // The purpose code is required only while IsPurposeCodeAvailable is true.
-            AddPropertyValidation(() => PpcId, () => !IsPurposeCodeAvailable ? string.Empty : (string.IsNullOrWhiteSpace(PpcId) ? "Purpose Code is missing." : string.Empty));
-        }
         #endregion
     }
 

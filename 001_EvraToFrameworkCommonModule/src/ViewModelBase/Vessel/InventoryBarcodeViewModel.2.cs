@@ -7,28 +7,18 @@ using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {
 	
-	public class InventoryBarcodeViewModel : BaseEntityWrapper<InventoryBarcode>
+	public partial class InventoryBarcodeViewModel : BaseEntityWrapper<InventoryBarcode>
 	{
-		/// <summary>
-		/// These are public delegate fields. Assigning with = replaces any existing handler, while
-		/// += combines handlers.
-		/// </summary>
-		public Action OnSelected;
-		public Action ExternalChanges;
-
-		private Nullable<System.DateTime> _createdOnWrapper;
 		public Nullable<System.DateTime> CreatedOnWrapper
 		{
 			get { return _createdOnWrapper; }
 			set { Set(() => CreatedOnWrapper, ref _createdOnWrapper, value); }
 		}
-		private bool _isDuplicate;
 		public bool IsDuplicate
 		{
 			get { return _isDuplicate; }
 			set { Set(() => IsDuplicate, ref _isDuplicate, value); }
 		}
-		private bool _isSelected;
 		public bool IsSelected
 		{
 			get { return _isSelected; }
@@ -149,22 +139,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 			}
 		}
 
-		public DateTime CreatedOn
-		{
-			get { return Entity == null ? default(DateTime) : Entity.CreatedOn; }
-			set
-			{
-				if (Entity != null)
-				{
-					if (!Equals(Entity.CreatedOn, value))
-					{
-						Entity.CreatedOn = value; AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => CreatedOn);
-				}
-			}
-		}
-
 		public bool IsDeleted
 		{
 			get { return Entity == null ? default(Boolean) : Entity.IsDeleted; }
@@ -202,28 +176,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 		public InventoryBarcodeViewModel()
 		{
 		}
+
 		#endregion
-
 		#region Methods.
-		private void CreateValidations()
-		{
-			// A blank or whitespace barcode is reported before a duplicate. An empty string means
-			// valid.
-			AddPropertyValidation(() => BarcodeText, () =>
-			{
-				if (string.IsNullOrWhiteSpace(BarcodeText)) return "Barcode cannot be blank.";
-				else if (IsDuplicate) return "Barcode is already entered.";
-				return string.Empty;
-			});
-		}
-
-		private void RaiseExternalChanges()
-		{
-			if(ExternalChanges != null)
-			{
-				ExternalChanges();
-			}
-		}
 
 		private void CheckIsEnabled()
 		{
@@ -245,26 +200,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 		private void OnIsSelectedChanged()
 		{
 			RaiseOnSelected();
-		}
-
-		private void RaiseOnSelected()
-		{
-			if(OnSelected != null)
-			{
-				OnSelected();
-			}
-		}
-
-		/// <summary>
-		/// CreatedOnWrapper stays null while PibId is null or whitespace. Otherwise it copies
-		/// CreatedOn once.
-		/// </summary>
-		private void SetCreatedOnWrapper()
-		{
-			if(!string.IsNullOrWhiteSpace(PibId))
-			{
-				CreatedOnWrapper = CreatedOn;
-			}
 		}
 
 		/// <summary>

@@ -11,14 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     /// that may replace the incoming value by ref. It then calls a Changed hook only when the
     /// stored value actually differs.
     /// </summary>
-    public class TaskIntervalValueViewModel : BaseEntityWrapper<TaskIntervalValue>
+    public partial class TaskIntervalValueViewModel : BaseEntityWrapper<TaskIntervalValue>
     {
-        #region Fields
 
-        /// <summary>
-        /// This flag is held outside the entity, so changing it never marks the record dirty.
-        /// </summary>
-        private bool _isCalendarBased;
+        #region Fields
 
         #endregion
 
@@ -54,18 +50,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 }
             }
         }
-        /// <summary>
-        /// These ids are read-only here. With no entity they return string.Empty rather than null,
-        /// unlike the other string properties.
-        /// </summary>
-        public string PtvId
-        {
-            get { return Entity == null ? string.Empty : Entity.PtvId; }
-        }
-        public string PstId
-        {
-            get { return Entity == null ? string.Empty : Entity.PstId; }
-        }
         public string PjiId
         {
             get { return Entity == null ? null : Entity.PjiId; }
@@ -81,42 +65,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                         OnPjiIdChanged();
                     }
                     RaisePropertyChanged(() => this.PjiId);
-                }
-            }
-        }
-        public int? IntervalValue
-        {
-            get { return Entity == null ? default(int?) : Entity.IntervalValue; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnIntervalValueChanging(ref value);
-                    if (!Equals(Entity.IntervalValue, value))
-                    {
-                        Entity.IntervalValue = value;
-                        AddConditionalIsDirty();
-                        OnIntervalValueChanged();
-                    }
-                    RaisePropertyChanged(() => this.IntervalValue);
-                }
-            }
-        }
-        public int? IntervalToValue
-        {
-            get { return Entity == null ? default(int?) : Entity.IntervalToValue; }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnIntervalToValueChanging(ref value);
-                    if (!Equals(Entity.IntervalToValue, value))
-                    {
-                        Entity.IntervalToValue = value;
-                        AddConditionalIsDirty();
-                        OnIntervalToValueChanged();
-                    }
-                    RaisePropertyChanged(() => this.IntervalToValue);
                 }
             }
         }
@@ -138,27 +86,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 }
             }
         }
-        #endregion
 
+        #endregion
         #region Constructors
-        /// <summary>
-        /// This runs after the three-argument constructor, so OnInitialised has already been called
-        /// by then.
-        /// </summary>
-        public TaskIntervalValueViewModel(TaskIntervalValue entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-            if (entity != null)
-            {
-                // Only this constructor derives IsCalendarBased, once, from PjiId matching either
-                // date-based interval key. The other constructors and later PjiId changes leave it
-                // as it is.
-                if (entity.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.DateBased) || entity.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.DateBasedRepeated))
-                {
-                    this.IsCalendarBased = true;
-                }
-            }
-        }
         public TaskIntervalValueViewModel(TaskIntervalValue entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

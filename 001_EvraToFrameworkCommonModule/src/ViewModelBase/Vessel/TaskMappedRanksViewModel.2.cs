@@ -8,25 +8,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     /// <summary>
     /// ViewModel for LocalTaskMappedRanks
     /// </summary>
-    public class TaskMappedRanksViewModel : BaseEntityWrapper<TaskMappedRanks>
+    public partial class TaskMappedRanksViewModel : BaseEntityWrapper<TaskMappedRanks>
     {
-        /// <summary>
-        /// Raise command changes
-        /// </summary>
-        #region "Methods and Operators"
 
-        public Action ExternalChanges;
-        /// <summary>
-        /// Invoked whenever IsSelected actually changes, and by RaiseDeleteCommandChanges, so the
-        /// owner can re-check its delete command.
-        /// </summary>
-        public Action DeleteCommandChanges;
-        /// <summary>
-        /// Raised after DeleteCommandChanges, and only when IsSelected really changes value.
-        /// </summary>
-        public Action SelectionChanged;
-        private bool _isLoaded;
-        private bool _isSelected;
+        #region "Methods and Operators"
 
         #region "Properties"
 
@@ -115,35 +100,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         }
 
         /// <summary>
-        /// Gets or sets ManHours
-        /// </summary>
-        public int? ManHours
-        {
-            get
-            {
-                return Entity == null ? default(int?) : Entity.ManHours;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnManHoursChanging(ref value);
-                    // Equals also treats null and null as equal, so clearing an already blank
-                    // ManHours is not a change.
-                    if (!Equals(Entity.ManHours, value))
-                    {
-                        Entity.ManHours = value;
-                        AddConditionalIsDirty();
-                        // Runs only on a real change. It raises command changes so commands that
-                        // depend on hours are re-evaluated.
-                        OnManHoursChanged();
-                    }
-                    RaisePropertyChanged(() => ManHours);
-                }
-            }
-        }
-
-        /// <summary>
         /// Gets or sets ThirdPartyPosition
         /// </summary>
         public string ThirdPartyPosition
@@ -165,32 +121,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                     }
                     RaisePropertyChanged(() => ThirdPartyPosition);
                 }
-            }
-        }
-
-        /// <summary>
-        /// Gets Cost
-        /// </summary>
-        public decimal Cost
-        {
-            get
-            {
-                // This is read-only and comes from the entity. This class raises no change
-                // notification for it. It is 0 with no entity.
-                return Entity == null ? default(decimal) : Entity.Cost;
-            }
-        }
-
-        /// <summary>
-        /// Gets CurId
-        /// </summary>
-        public string CurId
-        {
-            get
-            {
-                // This returns string.Empty with no entity, unlike the other string getters, which
-                // return null.
-                return Entity == null ? string.Empty : Entity.CurId;
             }
         }
 
@@ -434,88 +364,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 
         #endregion
         #region "Raise Events"
-
-        /// <summary>
-        /// This is public so the owner can force its delete command to be re-evaluated without
-        /// changing IsSelected.
-        /// </summary>
-        public void RaiseDeleteCommandChanges()
-        {
-            if (DeleteCommandChanges != null)
-            {
-                DeleteCommandChanges();
-            }
-        }
-
-        private void RaiseSelectionChanged()
-        {
-            if (SelectionChanged != null)
-            {
-                SelectionChanged();
-            }
-        }
         #endregion
-
         #endregion
-
         #region "Internal Methods"
-
-        private void CreateValidationRules()
-        {
-            // Null gives "blank", and values of 0 or less are rejected (0 or -3 fail, 1 passes).
-            // An empty string means the value is valid.
-            AddPropertyValidation(() => ManHours, () =>
-            {
-                if (!ManHours.HasValue)
-                {
-                    return "Hours cannot be blank.";
-                }
-                else if (ManHours <= 0)
-                {
-                    return "Hours should be greater than 0.";
-                }
-
-                return string.Empty;
-            });
-        }
-
         #endregion
-        /// <summary>
-        /// Calls the attached <see cref="RaiseCommandChanges"/> method
-        /// </summary>
-        protected override void RaiseCommandChanges()
-        {
-            // The owner's handler runs before the base class raises its own command changes.
-            if (ExternalChanges != null)
-            {
-                ExternalChanges();
-            }
-            base.RaiseCommandChanges();
-        }
-
-        /// <summary>
-        /// Clears the attached <see cref="RaiseCommandChanges"/> method, clears the children's attached
-        /// <see cref="RaiseCommandChanges"/> method
-        /// </summary>
-        /// <remarks>
-        /// Be sure to call base.Cleanup() if overriden
-        /// </remarks>
-        public override void Cleanup()
-        {
-            // This drops the ExternalChanges and DeleteCommandChanges handlers before base cleanup
-            // runs.
-            if (ExternalChanges != null)
-            {
-                ExternalChanges = null;
-            }
-
-            if (DeleteCommandChanges != null)
-            {
-                DeleteCommandChanges = null;
-            }
-
-            base.Cleanup();
-        }
 
         #endregion
     }

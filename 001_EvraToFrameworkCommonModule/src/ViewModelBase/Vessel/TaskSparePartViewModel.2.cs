@@ -8,99 +8,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     /// <summary>
     /// ViewModel for LocalTaskSparePart
     /// </summary>
-    public class TaskSparePartViewModel : BaseEntityWrapper<TaskSparePart>
+    public partial class TaskSparePartViewModel : BaseEntityWrapper<TaskSparePart>
     {
 
         #region "Methods and Operators"
-        /// <summary>
-        /// Raise command changes
-        /// </summary>
-        public Action RaiseExternalChanges;
-        /// <summary>
-        /// This is a screen-only flag. It is not stored on the entity and setting it never marks
-        /// the row dirty.
-        /// </summary>
-        private bool _isSelectedForDelete;
         #region "Properties"
-
-        /// <summary>
-        /// Gets or sets PtsId
-        /// </summary>
-        public string PtsId
-        {
-            get
-            {
-                // Every property here is read-only despite its summary. Values come only from the
-                // entity, and text falls back to string.Empty when there is none.
-                return Entity == null ? string.Empty : Entity.PtsId;
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets VivId
-        /// </summary>
-        public string VivId
-        {
-            get
-            {
-                return Entity == null ? string.Empty : Entity.VivId;
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets PartId
-        /// </summary>
-        public string PartId
-        {
-            get
-            {
-                return Entity == null ? string.Empty : Entity.PartId;
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets PartName
-        /// </summary>
-        public string PartName
-        {
-            get
-            {
-                return Entity == null ? string.Empty : Entity.PartName;
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets MakerReferenceNo
-        /// </summary>
-        public string MakerReferenceNo
-        {
-            get
-            {
-                return Entity == null ? string.Empty : Entity.MakerReferenceNo;
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets PartNo
-        /// </summary>
-        public string PartNo
-        {
-            get
-            {
-                return Entity == null ? string.Empty : Entity.PartNo;
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets MeasurUnit
-        /// </summary>
-        public string MeasurUnit
-        {
-            get
-            {
-                return Entity == null ? string.Empty : Entity.MeasurUnit;
-            }
-        }
 
         /// <summary>
         /// Gets or sets IsStore
@@ -133,17 +45,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             get
             {
                 return Entity == null ? default(bool) : Entity.IsDeleted;
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets NumberFitted
-        /// </summary>
-        public int? NumberFitted
-        {
-            get
-            {
-                return Entity == null ? default(int?) : Entity.NumberFitted;
             }
         }
 
@@ -250,31 +151,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 }
             }
         }
-        #endregion
-        private void RaiseExternalCommandChanges()
-        {
-            if(RaiseExternalChanges!=null)
-            {
-                RaiseExternalChanges();
-            }
-        }
-        /// <summary>
-        /// Clears the attached <see cref="RaiseCommandChanges"/> method and clears the children's attached
-        /// <see cref="RaiseCommandChanges"/> method
-        /// </summary>
-        /// <remarks>
-        /// Be sure to call base.Cleanup() if overriden
-        /// </remarks>
-        public override void Cleanup()
-        {
-            // This drops the owner's handler before base cleanup.
-            if (RaiseExternalChanges != null)
-            {
-                RaiseExternalChanges = null;
-            }
 
-            base.Cleanup();
-        }
+        #endregion
 
         #endregion
     }

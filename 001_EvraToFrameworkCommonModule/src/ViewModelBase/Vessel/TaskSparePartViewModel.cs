@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     /// <summary>
     /// Represents a ViewModelBase class for TaskSparePart with properties that you can use to manipulate entity properties.
     /// </summary>
-    public class TaskSparePartViewModel : BaseEntityWrapper<TaskSparePart>
+    public partial class TaskSparePartViewModel : BaseEntityWrapper<TaskSparePart>
     {
         /// <summary>
         /// Represents the RaiseExternalChanges Action with in TaskSparePartViewModel class.

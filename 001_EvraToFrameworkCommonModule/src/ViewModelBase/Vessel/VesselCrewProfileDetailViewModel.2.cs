@@ -14,10 +14,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     /// to Entity. With no entity, getters return null and setters do nothing, not even raise a
     /// notification.
     /// </summary>
-    public class VesselCrewProfileDetailViewModel : BaseEntityWrapper<VesselCrewProfileDetail>
+    public partial class VesselCrewProfileDetailViewModel : BaseEntityWrapper<VesselCrewProfileDetail>
     {
+
         #region Children
-        private CompanyLookupControlViewModel _invoicingCompanyLookup;
         public CompanyLookupControlViewModel InvoicingCompanyLookup
         {
             get { return _invoicingCompanyLookup; }
@@ -144,56 +144,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 }
             }
         }
-        public int? CrewHOB
-        {
-            // Null here means either no entity or no crew count stored; callers cannot tell the
-            // two apart.
-            get { return Entity == null ? default(int?) : Entity.CrewHOB; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.CrewHOB, value))
-                    {
-                        Entity.CrewHOB = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.CrewHOB);
-                }
-            }
-        }
-        public bool? IsActive
-        {
-            get { return Entity == null ? default(bool?) : Entity.IsActive; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsActive, value))
-                    {
-                        Entity.IsActive = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.IsActive);
-                }
-            }
-        }
-        public int? HOBDayOfMonth
-        {
-            get { return Entity == null ? default(int?) : Entity.HOBDayOfMonth; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.HOBDayOfMonth, value))
-                    {
-                        Entity.HOBDayOfMonth = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.HOBDayOfMonth);
-                }
-            }
-        }
         #endregion
 
         #region Constructors
@@ -240,31 +190,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             this.CreateValidations();
         }
 
-        /// <summary>
-        /// The lookup is cleaned up before the base cleanup. The field is then nulled so a repeated
-        /// Cleanup call skips it.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_invoicingCompanyLookup != null)
-            {
-                _invoicingCompanyLookup.Cleanup();
-                _invoicingCompanyLookup = null;
-            }
-            base.Cleanup();
-        }
-        /// <summary>
-        /// CreateValidations.
-        /// </summary>
-        private void CreateValidations()
-        {
             #region HOBDayOfMonth
-            // A null day passes, because lifted int? comparisons with null are false. For example,
-            // 0 and 32 get the message, while 1, 31 and null do not.
-            this.AddPropertyValidation(() => this.HOBDayOfMonth, () =>
-            this.HOBDayOfMonth < 1 || this.HOBDayOfMonth > 31 ? "HOB Day of Month should be between 1-31." : string.Empty);
             #endregion
-        }
 
         #endregion
     }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     /// <summary>
     /// VesselCrewDetail View Model
     /// </summary>
-    public class VesselCrewProfileDetailViewModel : BaseEntityWrapper<VesselCrewProfileDetail>
+    public partial class VesselCrewProfileDetailViewModel : BaseEntityWrapper<VesselCrewProfileDetail>
     {
         #region Private Members
 

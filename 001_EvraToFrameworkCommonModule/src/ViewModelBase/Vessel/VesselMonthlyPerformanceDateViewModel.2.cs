@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     /// This wraps one monthly performance date row. Every real edit marks it dirty through
     /// AddIsDirty, and there is no isStartMarkingDirty option.
     /// </summary>
-    public class VesselMonthlyPerformanceDateViewModel : BaseEntityWrapper<VesselMonthlyPerformanceDate>
+    public partial class VesselMonthlyPerformanceDateViewModel : BaseEntityWrapper<VesselMonthlyPerformanceDate>
     {
         #region Constructors
 
@@ -106,15 +106,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         public void OnCargoTypeChanged()
         {
         }
-                
-        #endregion
-        
-        /// <summary>
-        /// Raised with this row as sender, and only when IsSelected actually changes.
-        /// </summary>
-        public event EventHandler IsSelectedChanged;
 
-        private bool _isSelected;
+        #endregion
         public bool IsSelected
         {
             get
@@ -134,35 +127,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         }
 
         #region "Properties"
-
-        /// <summary>
-        /// Gets or sets LoadIndicator
-        /// </summary>
-        public decimal LoadIndicator
-        {
-            get
-            {
-                return Entity == null ? default(decimal) : Entity.LoadIndicator;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnLoadIndicatorChanging(ref value);
-                    // Decimal equality is numeric, so 1.0 and 1.00 count as equal and do not mark
-                    // the row dirty.
-                    if (!Equals(Entity.LoadIndicator, value))
-                    {
-                        Entity.LoadIndicator = value;
-                        // The row is marked dirty only on a real change, but PropertyChanged below
-                        // is raised on every assignment.
-                        AddIsDirty();
-                        OnLoadIndicatorChanged();
-                    }
-                    RaisePropertyChanged(() => LoadIndicator);
-                }
-            }
-        }
 
         /// <summary>
         /// Gets or sets MonthlyPerformanceId
@@ -240,11 +204,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 }
             }
         }
-        /// <summary>
-        /// ForegroundColor is display state only. It is not stored on the entity and never marks
-        /// the row dirty.
-        /// </summary>
-        private string _foregroundColor;
         public string ForegroundColor
         {
             get

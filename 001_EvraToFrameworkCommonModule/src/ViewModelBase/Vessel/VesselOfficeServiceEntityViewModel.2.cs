@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 	/// comparing. It writes and marks dirty only when the value differs, but raises PropertyChanged
 	/// even when nothing changed.
 	/// </summary>
-	public class VesselOfficeServiceEntityViewModel : BaseEntityWrapper<VesselOfficeServiceEntity>
+	public partial class VesselOfficeServiceEntityViewModel : BaseEntityWrapper<VesselOfficeServiceEntity>
     {
 
 		public string CmpId
@@ -37,40 +37,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 			// this value.
 			set { if(Entity != null) { OnCmpIdChanging(ref value); if(!Object.Equals(Entity.CmpId, value)) { Entity.CmpId = value; AddIsDirty(); OnCmpIdChanged(); } RaisePropertyChanged(() => CmpId); } }                                
 		}
-		public Guid Rowguid
-		{
-			get { return Entity == null ? default(Guid) : Entity.Rowguid; }
-			set { if(Entity != null) { OnRowguidChanging(ref value); if(!Object.Equals(Entity.Rowguid, value)) { Entity.Rowguid = value; AddIsDirty(); OnRowguidChanged(); } RaisePropertyChanged(() => Rowguid); } }                                
-		}
 		public string WelnerenId
 		{
 			get { return Entity == null ? null : Entity.WelnerenId; }
 			set { if(Entity != null) { OnWelnerenIdChanging(ref value); if(!Object.Equals(Entity.WelnerenId, value)) { Entity.WelnerenId = value; AddIsDirty(); OnWelnerenIdChanged(); } RaisePropertyChanged(() => WelnerenId); } }                                
-		}
-		public bool? VosDeleted
-		{
-			get { return Entity == null ? default(bool?) : Entity.VosDeleted; }
-			set { if(Entity != null) { OnVosDeletedChanging(ref value); if(!Object.Equals(Entity.VosDeleted, value)) { Entity.VosDeleted = value; AddIsDirty(); OnVosDeletedChanged(); } RaisePropertyChanged(() => VosDeleted); } }                                
 		}
 		public string VosId
 		{
 			get { return Entity == null ? null : Entity.VosId; }
 			set { if(Entity != null) { OnVosIdChanging(ref value); if(!Object.Equals(Entity.VosId, value)) { Entity.VosId = value; AddIsDirty(); OnVosIdChanged(); } RaisePropertyChanged(() => VosId); } }                                
 		}
-		public int? VosPrimary
-		{
-			get { return Entity == null ? default(int?) : Entity.VosPrimary; }
-			set { if(Entity != null) { OnVosPrimaryChanging(ref value); if(!Object.Equals(Entity.VosPrimary, value)) { Entity.VosPrimary = value; AddIsDirty(); OnVosPrimaryChanged(); } RaisePropertyChanged(() => VosPrimary); } }                                
-		}
 		public string VosUpdatedBy
 		{
 			get { return Entity == null ? null : Entity.VosUpdatedBy; }
 			set { if(Entity != null) { OnVosUpdatedByChanging(ref value); if(!Object.Equals(Entity.VosUpdatedBy, value)) { Entity.VosUpdatedBy = value; AddIsDirty(); OnVosUpdatedByChanged(); } RaisePropertyChanged(() => VosUpdatedBy); } }                                
-		}
-		public DateTime VosUpdatedOn
-		{
-			get { return Entity == null ? default(DateTime) : Entity.VosUpdatedOn; }
-			set { if(Entity != null) { OnVosUpdatedOnChanging(ref value); if(!Object.Equals(Entity.VosUpdatedOn, value)) { Entity.VosUpdatedOn = value; AddIsDirty(); OnVosUpdatedOnChanged(); } RaisePropertyChanged(() => VosUpdatedOn); } }                                
 		}
 		public string VotId
 		{
@@ -103,11 +83,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 			get { return Entity == null ? false : Entity.ByPassAutoAuditing; }
 			set { if(Entity != null) { OnByPassAutoAuditingChanging(ref value); if(!Object.Equals(Entity.ByPassAutoAuditing, value)) { Entity.ByPassAutoAuditing = value; AddIsDirty(); OnByPassAutoAuditingChanged(); } RaisePropertyChanged(() => ByPassAutoAuditing); } }
 		}
-		#endregion
 
+		#endregion
 		#region Custom Properties
-		private string _serviceName;
-		private bool? _isPrimary;
 
 		/// <summary>
 		/// ServiceName and IsPrimary are copied from VesselOfficeType in OnInitialised. Assigning
@@ -115,11 +93,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 		/// </summary>
 		public string ServiceName { get { return _serviceName; } set { Set(() => ServiceName, ref _serviceName, value); } }
 		public bool? IsPrimary { get { return _isPrimary; } set { Set(() => IsPrimary, ref _isPrimary, value); } }
-		
-		//List boxes
-		private CompanyLookupControlViewModel _companyLookup;
 		public CompanyLookupControlViewModel CompanyLookup { get { return _companyLookup; } set { Set(() => CompanyLookup, ref _companyLookup, value); } }
-		private string _selectedCompanyId = null;
 		/// <summary>
 		/// Captured once in OnInitialised. Later CmpId edits, including those from the lookup, do
 		/// not update it.
@@ -152,19 +126,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 
 		public void OnCreated()
 		{
-		}
-
-		/// <summary>
-		/// Needs a non-null Entity, because the first line reads Entity.CmpId without a check. The
-		/// lookup is built last so it can preselect Entity.Company.
-		/// </summary>
-		public void OnInitialised()
-		{
-			//Dynamic changes
-			_selectedCompanyId = this.Entity.CmpId;
-			this.ServiceName = Entity?.VesselOfficeType?.VotDesc;
-			this.IsPrimary = Entity?.VesselOfficeType?.VotPrimary;
-			this.CompanyLookup = this.BindCompanyLookup();
 		}
 
 		public void OnCmpIdChanging(ref string value)
@@ -246,77 +207,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 		public void OnByPassAutoAuditingChanged() { }
 
 		#endregion
-		/// <summary>
-		/// Builds a lookup limited to technical and operation managers, using full-text search. The
-		/// current Company is preselected when there is one; otherwise nothing is selected.
-		/// </summary>
-		private CompanyLookupControlViewModel BindCompanyLookup()
-		{
-			CompanySearchResponse companyItem = null;
-			if (Entity != null  && Entity.Company != null)
-            {
-				companyItem = new CompanySearchResponse() { CompanyId = this.Entity.Company.CmpId , CompanyName = this.Entity.Company.CmpName};
-			}
-
-			var companyLookup = new CompanyLookupParameters
-			{
-                CompanyTypes = new List<CompanyTypeEnum> { CompanyTypeEnum.TechnicalManager , CompanyTypeEnum.OperationManager },
-				SelectedItem = companyItem,
-				IsFullTextSearch = true,
-			};
-			var lookupCtrl = new CompanyLookupControlViewModel(NavigationContext, companyLookup, CompanyLookupSelectionChanged, false);
-			return lookupCtrl;
-		}
-
-		/// <summary>
-		/// CmpId is set before the duplicate check so the check sees the new service/company pair.
-		/// A rejected pair clears both the lookup selection and CmpId. A null selection or a blank
-		/// company id also clears CmpId.
-		/// </summary>
-		private void CompanyLookupSelectionChanged(BaseScrollItem<CompanySearchResponse> selectedItem)
-		{
-			if (selectedItem != null && selectedItem.Entity != null && !String.IsNullOrWhiteSpace(selectedItem.Entity.CompanyId))
-			{
-				CmpId = selectedItem.Entity.CompanyId;
-
-				// With no subscriber, any company is accepted.
-				if (OnChangeCheckServiceValue != null)
-				{
-					// True means the combination already exists.
-					var result = OnChangeCheckServiceValue(this);
-					if (result)
-					{
-						this.VMService.DialogService.AlertOnUI(MessageType.Warning, "Service and company combination is already exists.");
-                        this.CompanyLookup.SelectedItem = null;
-                        this.CmpId = null;
-					}
-				}
-			}
-			else
-			{
-				CmpId = null;
-			}
-		}
-
-        /// <summary>
-        /// Cleans up the lookup before dropping the reference. The check delegate is cleared so
-        /// this instance no longer references the owner's handler.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (CompanyLookup != null)
-                CompanyLookup.Cleanup();
-
-            CompanyLookup = null;
-            
-            if (OnChangeCheckServiceValue != null)
-                OnChangeCheckServiceValue = null;
-            base.Cleanup();
-        }
-        /// <summary>
-        /// Set by the owner. It receives this instance after CmpId has changed and returns true to
-        /// reject the pair.
-        /// </summary>
-        public Func<VesselOfficeServiceEntityViewModel, bool> OnChangeCheckServiceValue;
     }
 } 

@@ -16,33 +16,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 	/// hooks. They write and mark dirty only when the value differs, always raise PropertyChanged,
 	/// and do nothing while Entity is null.
 	/// </summary>
-	public class VesselPerformanceTrialLoadPointDetailViewModel : BaseEntityWrapper<VesselPerformanceTrialLoadPointDetail>
+	public partial class VesselPerformanceTrialLoadPointDetailViewModel : BaseEntityWrapper<VesselPerformanceTrialLoadPointDetail>
 	{
-
-		public bool? Deleted
-		{
-			get { return Entity == null ? default(bool?) : Entity.Deleted; }
-			set { if(Entity != null) { if(!Object.Equals(Entity.Deleted, value)) { Entity.Deleted = value; AddIsDirty(); } RaisePropertyChanged(() => Deleted); } }                                
-		}
-		public int? LoadNumber
-		{
-			get { return Entity == null ? default(int?) : Entity.LoadNumber; }
-			set { if(Entity != null) { if(!Object.Equals(Entity.LoadNumber, value)) { Entity.LoadNumber = value; AddIsDirty(); } RaisePropertyChanged(() => LoadNumber); } }                                
-		}
-		public int? LoadPercentage
-		{
-			get { return Entity == null ? default(int?) : Entity.LoadPercentage; }
-			set { if(Entity != null) { if(!Object.Equals(Entity.LoadPercentage, value)) { Entity.LoadPercentage = value; AddIsDirty(); } RaisePropertyChanged(() => LoadPercentage); } }                                
-		}
 		public string LpdId
 		{
 			get { return Entity == null ? null : Entity.LpdId; }
 			set { if(Entity != null) { if(!Object.Equals(Entity.LpdId, value)) { Entity.LpdId = value; AddIsDirty(); } RaisePropertyChanged(() => LpdId); } }                                
-		}
-		public int? RunNo
-		{
-			get { return Entity == null ? default(int?) : Entity.RunNo; }
-			set { if(Entity != null) { if(!Object.Equals(Entity.RunNo, value)) { Entity.RunNo = value; AddIsDirty(); } RaisePropertyChanged(() => RunNo); } }                                
 		}
 		public string VptId
 		{

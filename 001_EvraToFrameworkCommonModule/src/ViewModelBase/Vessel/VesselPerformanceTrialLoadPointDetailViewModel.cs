@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     /// <summary>
     /// Represents a ViewModelBase class for VesselPerformanceTrialLoadPointDetail with properties that you can use to manipulate entity properties.
     /// </summary>
-    public class VesselPerformanceTrialLoadPointDetailViewModel : BaseEntityWrapper<VesselPerformanceTrialLoadPointDetail>
+    public partial class VesselPerformanceTrialLoadPointDetailViewModel : BaseEntityWrapper<VesselPerformanceTrialLoadPointDetail>
     {
         #region Accessible Properties
 

@@ -10,16 +10,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     /// outside the entity. All other properties forward to Entity and are ignored when there is no
     /// entity.
     /// </summary>
-    public class VesselResponsibilityTypeEntityDetailsViewModel : BaseEntityWrapper<VesselResponsibilityTypeEntityDetails>
+    public partial class VesselResponsibilityTypeEntityDetailsViewModel : BaseEntityWrapper<VesselResponsibilityTypeEntityDetails>
     {
-        #region Fields
 
-        /// <summary>
-        /// This is a public field, not an event. Assigning it with = replaces any existing handler,
-        /// so combine handlers with += if more than one listener is needed.
-        /// </summary>
-        public Action RaiseSelectionChange;
-        private bool _isSelected;
+        #region Fields
 
         #endregion
 
@@ -68,22 +62,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 }
             }
         }
-        public bool? VrtDeleted
-        {
-            get { return Entity == null ? default(bool?) : Entity.VrtDeleted; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.VrtDeleted, value))
-                    {
-                        Entity.VrtDeleted = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.VrtDeleted);
-                }
-            }
-        }
         public string VrtDesc
         {
             get { return Entity == null ? null : Entity.VrtDesc; }
@@ -116,86 +94,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 }
             }
         }
-        public bool? VrtIncludeInPlanningApproval
-        {
-            get { return Entity == null ? default(bool?) : Entity.VrtIncludeInPlanningApproval; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.VrtIncludeInPlanningApproval, value))
-                    {
-                        Entity.VrtIncludeInPlanningApproval = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.VrtIncludeInPlanningApproval);
-                }
-            }
-        }
-        public bool? VrtIncludeInVlink
-        {
-            get { return Entity == null ? default(bool?) : Entity.VrtIncludeInVlink; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.VrtIncludeInVlink, value))
-                    {
-                        Entity.VrtIncludeInVlink = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.VrtIncludeInVlink);
-                }
-            }
-        }
-        public bool? VrtIncludeinVlinkvcg
-        {
-            get { return Entity == null ? default(bool?) : Entity.VrtIncludeinVlinkvcg; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.VrtIncludeinVlinkvcg, value))
-                    {
-                        Entity.VrtIncludeinVlinkvcg = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.VrtIncludeinVlinkvcg);
-                }
-            }
-        }
-        public bool? VrtKeyContact
-        {
-            get { return Entity == null ? default(bool?) : Entity.VrtKeyContact; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.VrtKeyContact, value))
-                    {
-                        Entity.VrtKeyContact = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.VrtKeyContact);
-                }
-            }
-        }
-        public int? VrtSequence
-        {
-            get { return Entity == null ? default(int?) : Entity.VrtSequence; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.VrtSequence, value))
-                    {
-                        Entity.VrtSequence = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.VrtSequence);
-                }
-            }
-        }
         public string VrtUpdateBy
         {
             get { return Entity == null ? null : Entity.VrtUpdateBy; }
@@ -209,28 +107,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.VrtUpdateBy);
-                }
-            }
-        }
-        /// <summary>
-        /// This property is not nullable. With no entity it reads as default(DateTime), which is
-        /// DateTime.MinValue, not null.
-        /// </summary>
-        public System.DateTime VrtUpdatedOn
-        {
-            get { return Entity == null ? default(System.DateTime) : Entity.VrtUpdatedOn; }
-            set
-            {
-                if (Entity != null)
-                {
-                    // The DateTime values are boxed and compared by value, so assigning an equal
-                    // timestamp leaves the record clean.
-                    if (!Equals(Entity.VrtUpdatedOn, value))
-                    {
-                        Entity.VrtUpdatedOn = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.VrtUpdatedOn);
                 }
             }
         }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     /// <summary>
     /// Represents a ViewModelBase class for VesselResponsibilityTypeEntityDetails with properties that you can use to manipulate entity properties.
     /// </summary>
-    public class VesselResponsibilityTypeEntityDetailsViewModel : BaseEntityWrapper<VesselResponsibilityTypeEntityDetails>
+    public partial class VesselResponsibilityTypeEntityDetailsViewModel : BaseEntityWrapper<VesselResponsibilityTypeEntityDetails>
     {
         /// <summary>
         /// Property of type Action within VesselResponsibilityTypeEntityDetailsViewModel class.

@@ -19,28 +19,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 	/// Otherwise it runs a private Changing hook that may replace the value by ref. It writes and
 	/// marks dirty only on a real change, and raises PropertyChanged even when unchanged.
 	/// </summary>
-	public class VesselResponsibilityTypeEntityViewModel : BaseEntityWrapper<VesselResponsibilityTypeEntity>
+	public partial class VesselResponsibilityTypeEntityViewModel : BaseEntityWrapper<VesselResponsibilityTypeEntity>
     {
 
 		public string VrtUpdateBy
 		{
 			get { return Entity == null ? null : Entity.VrtUpdateBy; }
 			set { if(Entity != null) { OnVrtUpdateByByChanging(ref value); if(!Object.Equals(Entity.VrtUpdateBy, value)) { Entity.VrtUpdateBy = value; AddIsDirty(); OnVrtUpdateByByChanged(); } RaisePropertyChanged(() => VrtUpdateBy); } }                                
-		}
-		public DateTime VrtUpdatedOn
-		{
-			get { return Entity == null ? default(DateTime) : Entity.VrtUpdatedOn; }
-			set { if(Entity != null) { OnVrtUpdatedOnOnChanging(ref value); if(!Object.Equals(Entity.VrtUpdatedOn, value)) { Entity.VrtUpdatedOn = value; AddIsDirty(); OnVrtUpdatedOnOnChanged(); } RaisePropertyChanged(() => VrtUpdatedOn); } }                                
-		}
-		public bool? VrtDeleted
-		{
-			get { return Entity == null ? default(bool?) : Entity.VrtDeleted; }
-			set { if(Entity != null) { OnVrtDeletedChanging(ref value); if(!Object.Equals(Entity.VrtDeleted, value)) { Entity.VrtDeleted = value; AddIsDirty(); OnVrtDeletedChanged(); } RaisePropertyChanged(() => VrtDeleted); } }                                
-		}
-		public bool? VrtKeyContact
-		{
-			get { return Entity == null ? default(bool?) : Entity.VrtKeyContact; }
-			set { if(Entity != null) { OnVrtKeyContactChanging(ref value); if(!Object.Equals(Entity.VrtKeyContact, value)) { Entity.VrtKeyContact = value; AddIsDirty(); OnVrtKeyContactChanged(); } RaisePropertyChanged(() => VrtKeyContact); } }                                
 		}
 		public string VrtDesc
 		{
@@ -57,20 +42,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 			get { return Entity == null ? null : Entity.DepId; }
 			set { if (Entity != null) { OnDepIdChanging(ref value); if (!Object.Equals(Entity.DepId, value)) { Entity.DepId = value; AddIsDirty(); OnDepIdChanged(); } RaisePropertyChanged(() => DepId); } }
 		}
-		public int? VrtSequence
-		{
-			get { return Entity == null ? default(int?) : Entity.VrtSequence; }
-			set { if(Entity != null) { OnVrtSequenceChanging(ref value); if(!Object.Equals(Entity.VrtSequence, value)) { Entity.VrtSequence = value; AddIsDirty(); OnVrtSequenceChanged(); } RaisePropertyChanged(() => VrtSequence); } }
-		}
 
 		#region SpecialColumn Support
-		/// <summary>
-		/// Optional callback, invoked after IsSelected actually changes. It is not invoked when the
-		/// same value is assigned again.
-		/// </summary>
-		public Action RaiseSelectionChange;
-
-		private bool _isSelected;
 		/// <summary>
 		/// Selection is kept only in this view model. It is not stored on the entity and does not
 		/// mark the wrapper dirty.

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VesselPMS
     /// InventoryStockVerificationHistoryResponse. Every setter does nothing while Entity is null,
     /// and the getters then return null or 0.
     /// </summary>
-    public class InventoryStockVerificationHistoryResponseViewModel : BaseEntityWrapper<InventoryStockVerificationHistoryResponse>
+    public partial class InventoryStockVerificationHistoryResponseViewModel : BaseEntityWrapper<InventoryStockVerificationHistoryResponse>
     {
         public string VshId
         {
@@ -112,26 +112,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VesselPMS
                         OnStockQuantityChanged();
                     }
                     RaisePropertyChanged(() => StockQuantity);
-                }
-            }
-        }
-
-        public DateTime? VerifiedOn
-        {
-            // Null both when no entity is wrapped and when the stored date is null.
-            get => Entity?.VerifiedOn;
-            set
-            {
-                if (Entity != null)
-                {
-                    OnVerifiedOnChanging(ref value);
-                    if (!object.Equals(Entity.VerifiedOn, value))
-                    {
-                        Entity.VerifiedOn = value;
-                        AddConditionalIsDirty();
-                        OnVerifiedOnChanged();
-                    }
-                    RaisePropertyChanged(() => VerifiedOn);
                 }
             }
         }

@@ -10,33 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
     /// quantity is arrival ship figures minus discharge; departure quantity is remaining (or
     /// arrival ship figures when there is no remaining) plus loading ship figures.
     /// </summary>
-    public class CargoDetailsViewModel: BaseViewModel
+    public partial class CargoDetailsViewModel: BaseViewModel
     {
-        private readonly string _vesselId;
-
-        //Cargo Details
-        private string _cargoTypeId;
-        private string _compartment;
-        private float? _capacity;
-        public System.Action RaiseExternalChanges;
-
-        //Cargo Arrival
-        private string _arrivalCargoTypeId;
-        private float? _arrivalShipFigures;
-        private float? _arrivalBolFigures;
-        private string _arrivalUnits = "m3";
-
-        //Cargo Operations
-        private float? _dischargeQuantity;
-        private float? _remainingQuantity;
-
-        //Cargo Departure
-        private string _loadingCargoTypeId;
-        private float? _loadingShipFigures;
-        private float? _loadingBolFigures;
-        private float? _loadingShoreFigures;
-        private string _loadingUnits = "m3";
-        private float? _onDepartureQuantity;
 
         #region Properties
 
@@ -199,17 +174,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                 Set(() => OnDepartureQuantity, ref _onDepartureQuantity, value);
             }
         }
-        #endregion
-        #endregion
 
+        #endregion
+        #endregion
         #region Constructors
-        public CargoDetailsViewModel(INavigationContext context, string vesselId)
-            : base(context)
-        {
-            _vesselId = vesselId;
-
-            OnInitialised();
-        }
 
         /// <summary>
         /// Design-time constructor. No vessel id is kept and OnInitialised is not run.
@@ -226,110 +194,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
         private void OnInitialised()
         {
         }
+
         #endregion
         #region Arrival Ship Figures
-        private void OnArrivalShipFiguresChanged()
-        {
-            if (_arrivalShipFigures.HasValue && _dischargeQuantity.HasValue)
-            {
-                CalculateRemainingQuantity();
-            }
-            else
-            {
-                //No value entered, raise the property change
-                _remainingQuantity = null;
-                RaisePropertyChanged(() => RemainingQuantity);
-            }
-        }
         #endregion
         #region Discharge Quantity
-        private void OnDischargeQuantityChanged()
-        {
-            if (_arrivalShipFigures.HasValue && _dischargeQuantity.HasValue)
-            {
-                CalculateRemainingQuantity();
-            }
-            else
-            {
-                // Going through the property marks the record dirty and recalculates the departure
-                // quantity from the arrival ship figures.
-                this.RemainingQuantity = null;
-            }
-        }
         #endregion
         #region Remaining Quantity
-        private void OnRemainingQuantityChanged()
-        {
-            // Departure needs loading ship figures plus either a remaining quantity or, failing
-            // that, arrival ship figures.
-            if (_loadingShipFigures.HasValue && _remainingQuantity.HasValue)
-            {
-                CalculateDepartureQuantity();
-            }
-            else if (_loadingShipFigures.HasValue && _arrivalShipFigures.HasValue)
-            {
-                CalculateDepartureQuantity();
-            }
-            else
-            {
-                //No value entered, raise the property change
-                _onDepartureQuantity = null;
-                RaisePropertyChanged(() => OnDepartureQuantity);
-            }
-        }
         #endregion
         #region Loading Ship Figures
-        private void OnLoadingShipFiguresChanged()
-        {
-            if (_loadingShipFigures.HasValue && _remainingQuantity.HasValue)
-            {
-                CalculateDepartureQuantity();
-            }
-            else if (_loadingShipFigures.HasValue && _arrivalShipFigures.HasValue)
-            {
-                CalculateDepartureQuantity();
-            }
-            else
-            {
-                //No value entered, raise the property change
-                _onDepartureQuantity = null;
-                RaisePropertyChanged(() => OnDepartureQuantity);
-            }
-        }
         #endregion
         #endregion
-
         #region Methods
         #region Remaining Quantity
-        private void CalculateRemainingQuantity()
-        {
-            // For example, arrival 1000 and discharge 250 give a remaining quantity of 750. When
-            // discharge exceeds arrival, the remaining quantity keeps its previous value.
-            if(_dischargeQuantity <= _arrivalShipFigures)
-            {
-                RemainingQuantity = _arrivalShipFigures - _dischargeQuantity;
-            }
-        }
         #endregion
         #region Departure Quantity
-        private void CalculateDepartureQuantity()
-        {
-            if (_remainingQuantity.HasValue)
-            {
-                // This writes the backing field, so departure quantity never marks the record
-                // dirty. The notification is raised below. For example, remaining 750 plus loading
-                // 400 gives 1150.
-                _onDepartureQuantity = _remainingQuantity + _loadingShipFigures;
-            }
-            else
-            {
-                // Reached only when arrival ship figures are set. For example, arrival 1000 plus
-                // loading 400 gives 1400.
-                _onDepartureQuantity = _arrivalShipFigures + _loadingShipFigures;
-            }
-
-            RaisePropertyChanged(() => OnDepartureQuantity);
-        }
         #endregion
         #endregion
     }

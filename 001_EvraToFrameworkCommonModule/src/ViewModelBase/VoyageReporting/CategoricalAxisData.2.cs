@@ -17,12 +17,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
 {
-    /// <summary>
-    /// A chart category value that can carry its own visibility flag. Its string form is the whole
-    /// object as Base64-encoded JSON, which lets it round-trip through string-only chart labels.
-    /// </summary>
-    [Serializable()]
-    public class CategoricalAxisData<T>
+    public partial class CategoricalAxisData<T>
     {
         public T Data
         {
@@ -45,14 +40,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
         {
             Data = data;
             IsVisible = isVisible;
-        }
-
-        public String GetObjectInstanceAsBase64String()
-        {
-            // This produces JSON such as {"Data":5,"IsVisible":true} before encoding it as UTF-8
-            // Base64.
-            String serialized = JsonConvert.SerializeObject(this);
-            return Convert.ToBase64String(Encoding.UTF8.GetBytes(serialized));
         }
 
         public static CategoricalAxisData<T> GetObjectInstanceFromBase64String(String objectInstanceAsBase64String)

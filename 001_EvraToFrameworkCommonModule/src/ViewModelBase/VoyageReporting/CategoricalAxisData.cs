@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
 {
     [Serializable]
-    public class CategoricalAxisData<T>
+    public partial class CategoricalAxisData<T>
     {
         /// <summary>
         /// The instance is written as JSON, UTF-8 encoded, then Base64, which makes it safe to pass

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
     /// Wraps one DocumentManagerRoleMappingDetail for binding. Each setter follows the same order:
     /// Changing hook, compare, write to entity, mark dirty, Changed hook, then notify.
     /// </summary>
-    public class DocumentManagerRoleMappingDetailViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.VoyageReporting.DocumentManagerRoleMappingDetail>
+    public partial class DocumentManagerRoleMappingDetailViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.VoyageReporting.DocumentManagerRoleMappingDetail>
     {
                 /// <summary>
         /// RoleIdentifier

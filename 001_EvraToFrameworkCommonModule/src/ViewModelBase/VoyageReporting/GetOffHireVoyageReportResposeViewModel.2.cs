@@ -18,12 +18,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
     /// This 'intermediate' class is used for any custom changes you want to make to the underlying wrapped
     /// class GetOffHireVoyageReportRespose
     /// </summary>
-    public class GetOffHireVoyageReportResposeViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.VoyageReporting.GetOffHireVoyageReportRespose>
+    public partial class GetOffHireVoyageReportResposeViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.VoyageReporting.GetOffHireVoyageReportRespose>
 	{
-        /// <summary>
-        /// Any callbacks you would like informed if the value of this view model is deleted
-        /// </summary>
-        public System.Action OnDeletedChanged;
 
         /// <summary>
         /// Every wrapped property below follows the same order. Writes are ignored while there is
@@ -226,45 +222,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                 }
             }
         }
-        public DateTime? FromDate
-        {
-            get { return Entity!=null ? Entity.FromDate : default(DateTime?); }
-            set
-            {
-                if(Entity != null)
-                {
-                    OnFromDateChanging(ref value);
-                    // DateTime equality compares ticks and ignores Kind. Assigning the same
-                    // instant with only a different Kind is not written to the entity and does not
-                    // mark it dirty.
-                    if (!object.Equals(Entity.FromDate, value))
-                    {
-                        Entity.FromDate = value;
-                        AddConditionalIsDirty();
-                        OnFromDateChanged();
-                    }
-                    RaisePropertyChanged(() => FromDate);
-                }
-            }
-        }
-        public DateTime? ToDate
-        {
-            get { return Entity!=null ? Entity.ToDate : default(DateTime?); }
-            set
-            {
-                if(Entity != null)
-                {
-                    OnToDateChanging(ref value);
-                    if (!object.Equals(Entity.ToDate, value))
-                    {
-                        Entity.ToDate = value;
-                        AddConditionalIsDirty();
-                        OnToDateChanged();
-                    }
-                    RaisePropertyChanged(() => ToDate);
-                }
-            }
-        }
         public string EventId
         {
             get { return Entity!=null ? Entity.EventId : null; }
@@ -301,24 +258,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                 }
             }
         }
-        public DateTime? EventDate
-        {
-            get { return Entity!=null ? Entity.EventDate : default(DateTime?); }
-            set
-            {
-                if(Entity != null)
-                {
-                    OnEventDateChanging(ref value);
-                    if (!object.Equals(Entity.EventDate, value))
-                    {
-                        Entity.EventDate = value;
-                        AddConditionalIsDirty();
-                        OnEventDateChanged();
-                    }
-                    RaisePropertyChanged(() => EventDate);
-                }
-            }
-        }
         public string Reason
         {
             get { return Entity!=null ? Entity.Reason : null; }
@@ -352,106 +291,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                         OnEventOffHireTypeChanged();
                     }
                     RaisePropertyChanged(() => EventOffHireType);
-                }
-            }
-        }
-        public DateTime? BipFromDate
-        {
-            get { return Entity!=null ? Entity.BipFromDate : default(DateTime?); }
-            set
-            {
-                if(Entity != null)
-                {
-                    OnBipFromDateChanging(ref value);
-                    if (!object.Equals(Entity.BipFromDate, value))
-                    {
-                        Entity.BipFromDate = value;
-                        AddConditionalIsDirty();
-                        OnBipFromDateChanged();
-                    }
-                    RaisePropertyChanged(() => BipFromDate);
-                }
-            }
-        }
-        public DateTime? BipToDate
-        {
-            get { return Entity!=null ? Entity.BipToDate : default(DateTime?); }
-            set
-            {
-                if(Entity != null)
-                {
-                    OnBipToDateChanging(ref value);
-                    if (!object.Equals(Entity.BipToDate, value))
-                    {
-                        Entity.BipToDate = value;
-                        AddConditionalIsDirty();
-                        OnBipToDateChanged();
-                    }
-                    RaisePropertyChanged(() => BipToDate);
-                }
-            }
-        }
-        public decimal EventDistance
-        {
-            // Without an entity this reads as zero, which cannot be told apart from a real zero
-            // distance.
-            get { return Entity!=null ? Entity.EventDistance : decimal.Zero; }
-            set
-            {
-                if(Entity != null)
-                {
-                    OnEventDistanceChanging(ref value);
-                    // object.Equals on decimals compares numeric value and ignores scale. With 1.0
-                    // held and 1.00 assigned, the two are equal, so the entity keeps 1.0 and
-                    // nothing is marked dirty.
-                    if (!object.Equals(Entity.EventDistance, value))
-                    {
-                        Entity.EventDistance = value;
-                        AddConditionalIsDirty();
-                        OnEventDistanceChanged();
-                    }
-                    RaisePropertyChanged(() => EventDistance);
-                }
-            }
-        }
-        public decimal? TotalConsumption
-        {
-            get { return Entity!=null ? Entity.TotalConsumption : default(decimal?); }
-            set
-            {
-                if(Entity != null)
-                {
-                    OnTotalConsumptionChanging(ref value);
-                    // Null and 0 are different values here, so replacing a held 0 with null writes
-                    // the entity and marks it dirty. Scale is ignored as for EventDistance, so
-                    // 2.50 over 2.5 is not a change.
-                    if (!object.Equals(Entity.TotalConsumption, value))
-                    {
-                        Entity.TotalConsumption = value;
-                        AddConditionalIsDirty();
-                        OnTotalConsumptionChanged();
-                    }
-                    RaisePropertyChanged(() => TotalConsumption);
-                }
-            }
-        }
-        public float? TotalDistance
-        {
-            get { return Entity!=null ? Entity.TotalDistance : default(float?); }
-            set
-            {
-                if(Entity != null)
-                {
-                    OnTotalDistanceChanging(ref value);
-                    // Single.Equals treats NaN as equal to NaN, so assigning NaN over NaN is not a
-                    // change. Null against any number, 0 included, is a change.
-                    if (!object.Equals(Entity.TotalDistance, value))
-                    {
-                        Entity.TotalDistance = value;
-                        AddConditionalIsDirty();
-                        OnTotalDistanceChanged();
-                    }
-                    RaisePropertyChanged(() => TotalDistance);
                 }
             }
         }
@@ -534,11 +373,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                 }
             }
         }
-
-        /// <summary>
-        /// 'Private' variable storing the value for the 'IsAlreadyLinked' property
-        /// </summary>
-        private bool _isAlreadyLinked;
         /// <summary>
         /// Sets and gets the IsAlreadyLinked property.
         /// </summary>
@@ -555,11 +389,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                 Set<bool>(()=>IsAlreadyLinked, ref _isAlreadyLinked, value);
             }
         }
-
-        /// <summary>
-        /// 'Private' variable storing the value for the 'VesselId' property
-        /// </summary>
-        private string _vesselId;
         /// <summary>
         /// Sets and gets the VesselId property.
         /// Changes to that property's value raise the PropertyChanged event. 
@@ -578,11 +407,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                 Set<string>(()=>VesselId, ref _vesselId, value);
             }
         }
-
-        /// <summary>
-        /// 'Private' variable storing the value for the 'BreakInPassageAttributes' property
-        /// </summary>
-        private List<POSSeaBreakAttributeData> _breakInPassageAttributes;
         /// <summary>
         /// Sets and gets the BreakInPassageAttributes property.
         /// Changes to that property's value raise the PropertyChanged event. 
@@ -601,11 +425,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                 Set<List<POSSeaBreakAttributeData>>(()=>BreakInPassageAttributes, ref _breakInPassageAttributes, value);
             }
         }
-
-        /// <summary>
-        /// 'Private' variable storing the value for the 'IsDeleted' property
-        /// </summary>
-        private bool _isDeleted;
         /// <summary>
         /// Sets and gets the IsDeleted property.
         /// Changes to that property's value raise the PropertyChanged event. 
@@ -624,11 +443,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                 Set<bool>(()=>IsDeleted, ref _isDeleted, value);
             }
         }
-
-        /// <summary>
-        /// Read only property for whether components are linked
-        /// </summary>
-        private bool _hasComponentLinked;
         /// <summary>
         /// This is read-only and set only in OnInitialised, so it reflects PtrId as it was when the
         /// view model was built.
@@ -637,11 +451,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
         {
             get { return _hasComponentLinked; }
         }
-
-        /// <summary>
-        /// 'Private' variable storing the value for the 'ShowUnlinkButton' property
-        /// </summary>
-        private bool _showUnlinkButton;
         /// <summary>
         /// Sets and gets the ShowUnlinkButton property.
         /// Changes to that property's value raise the PropertyChanged event. 
@@ -659,70 +468,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                 Set<bool>(()=>ShowUnlinkButton, ref _showUnlinkButton, value);
             }
         }
-
-
-        /// <summary>
-        ///  'Private' variable storing the value for the NavigateVoyageReporting property.
-        /// </summary>
-        private RelayCommand _navigateVoyageReportingCommand;
-        /// <summary>
-        /// Gets a RelayCommand wrapping the NavigateVoyageReporting method.
-        /// </summary>
-        public RelayCommand NavigateVoyageReportingCommand
-        {
-            get
-            {
-                // The command is created on first read and reused after that. Cleanup drops it,
-                // and a read after Cleanup builds a new one.
-                return _navigateVoyageReportingCommand ??
-                    (_navigateVoyageReportingCommand = new RelayCommand(NavigateVoyageReporting));
-            }
-        }
-        /// <summary>
-        ///  'Private' variable storing the value for the NavigateToViewNoonReport property.
-        /// </summary>
-        private RelayCommand _navigateToViewNoonReportCommand;
-        /// <summary>
-        /// Gets a RelayCommand wrapping the NavigateToViewNoonReport method.
-        /// </summary>
-        public RelayCommand NavigateToViewNoonReportCommand
-        {
-            get
-            {
-                return _navigateToViewNoonReportCommand ??
-                    (_navigateToViewNoonReportCommand = new RelayCommand(NavigateToViewNoonReport));
-            }
-        }
-        /// <summary>
-        ///  'Private' variable storing the value for the NavigateToViewComponent property.
-        /// </summary>
-        private RelayCommand _navigateToViewComponentCommand;
-        /// <summary>
-        /// Gets a RelayCommand wrapping the NavigateToViewComponent method.
-        /// </summary>
-        public RelayCommand NavigateToViewComponentCommand
-        {
-            get
-            {
-                return _navigateToViewComponentCommand ??
-                    (_navigateToViewComponentCommand = new RelayCommand(NavigateToViewComponent));
-            }
-        }
-        /// <summary>
-        ///  'Private' variable storing the value for the UnMap property.
-        /// </summary>
-        private RelayCommand _unmapCommand;
-        /// <summary>
-        /// Gets a RelayCommand wrapping the UnMap method.
-        /// </summary>
-        public RelayCommand UnmapCommand
-        {
-            get
-            {
-                return _unmapCommand ??
-                    (_unmapCommand = new RelayCommand(UnMap));
-            }
-        }		
         /// <summary>
         /// This wraps an existing entity with dirty marking started straight away.
         /// </summary>
@@ -788,29 +533,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
 		private void OnCreated()
         {        
 		}
-
-		/// <summary>
-       /// Called when the view model has been initialised.
-       /// In other words when the constructor have spun up.
-       /// </summary>
-        private void OnInitialised()
-        {
-            // The checks run in this order so Any is never called on a null list. With no entity,
-            // a null list or an empty list, BreakInPassageAttributes stays null rather than
-            // becoming an empty list.
-            if (Entity != null && Entity.BreakInPassageAttributes != null && Entity.BreakInPassageAttributes.Any())
-            {
-               BreakInPassageAttributes = Entity.BreakInPassageAttributes;
-            }
-            
-           // This is computed once, here, from PtrId. A later change to PtrId through its setter
-           // does not update HasComponentLinked. A null, empty or whitespace-only id, such as "
-           // ", counts as not linked.
-           _hasComponentLinked = !string.IsNullOrWhiteSpace(PtrId);
-            // The field is written directly instead of through Set, so the change notification has
-            // to be raised by hand here.
-            RaisePropertyChanged(()=> HasComponentLinked);
-        }
 		
 		/// <summary>
         /// Called before IsSeapassage is changed and before after OnIsSeapassageChanging has been called
@@ -1230,73 +952,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
 
         #region Custom functionality
         /// <summary>
-        ///  Action to NavigateToModule.
-        /// </summary>
-        private void NavigateVoyageReporting()
-        {
-            // A sea passage opens the activity details dialogue. Anything else, including a
-            // missing entity, goes to the port call events. Both branches send the same PosId,
-            // VesselId and EventId.
-            if (IsSeapassage)
-            {
-                VMService.ModuleNavigationService.VoyageReporting.OpenVoyageActivityDetailsDialogue(NavigationContext,
-                    new VoyageListParameter
-                    {
-                        PosId = ActivityId,
-                        VesselId = VesselId,
-                        EventId = EventId
-                    });
-            }
-            else
-            {
-                VMService.ModuleNavigationService.VoyageReporting.NavigateToAddEditPortCallEvents(NavigationContext,
-                    new VoyageListParameter
-                    {
-                        PosId = ActivityId,
-                        VesselId = VesselId,
-                        EventId = EventId
-                    });
-            }
-
-        }
-        /// <summary>
-        ///  Action to NavigateToModule.
-        /// </summary>
-        private void NavigateToViewNoonReport()
-        {
-            // These parameters always ask for the sea passage noon report activity type and open
-            // in view mode, whatever kind of entry this is.
-            var listparam = new VoyageListParameter
-            {
-                  VesselId = VesselId,
-                  PosId = ActivityId,
-                  SpaId = ActivityEventId,
-                 VoyageActivity = new VoyageActivityReport()
-                 {
-                     ActivityId = ActivityId
-                 },
-                 PlaId = EnumsHelper.GetKeyValue(SeaPassageActivityType.SeaPassageNoonReport),
-                 IsViewMode = true
-            };
-            // Navigation runs in this view model's own NavigationContext.
-            VMService.ModuleNavigationService.VoyageReporting.NavigateToAddEditSeaPassageNoonReport(NavigationContext, listparam);
-        }
-        /// <summary>
-        ///  Action to NavigateToViewComponent.
-        /// </summary>
-        private void NavigateToViewComponent()
-        {
-            // The vessel id travels as the menu item's Identifier. It is null if VesselId was
-            // never set.
-            var menu = new UserMenuItem { Identifier = _vesselId };
-
-            // PgrId and PtrId are passed as they stand, without a check, so this call is made even
-            // when PtrId is null or blank.
-            VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditComponent(ID, PgrId,
-                PtrId, null, menu,
-                null);
-        }
-        /// <summary>
         /// Action to UnMap .
         /// </summary>
         private void UnMap()
@@ -1316,53 +971,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                     OnDeletedChanged?.Invoke();
                 }
             });
-        }
-        /// <summary>
-        /// Overridden Cleanup of resources
-        /// </summary>
-        public override void Cleanup()
-        {
-            // Clear empties the list object itself. When that list came from the entity in
-            // OnInitialised, the entity's BreakInPassageAttributes is emptied too, not just this
-            // reference.
-            if (_breakInPassageAttributes != null)
-            {
-                _breakInPassageAttributes.Clear();
-                _breakInPassageAttributes = null;
-            }
-
-            // Dropping the cached commands releases their references to this view model's methods.
-            // A getter read after this point creates a fresh command.
-            if (_navigateVoyageReportingCommand != null)
-            {
-                _navigateVoyageReportingCommand = null;
-            }
-            if (_navigateToViewNoonReportCommand != null)
-            {
-                _navigateToViewNoonReportCommand = null;
-            }
-            if (_navigateToViewComponentCommand != null)
-            {
-                _navigateToViewComponentCommand = null;
-            }
-            if (_unmapCommand != null)
-            {
-                _unmapCommand = null;
-            }
-            // Dropping the callback releases whatever the owner's delegate refers to, so this view
-            // model no longer holds the owner.
-            if (OnDeletedChanged != null)
-            {
-                OnDeletedChanged = null;
-            }
-            if (_breakInPassageAttributes != null)
-            {
-                _breakInPassageAttributes.Clear();
-                _breakInPassageAttributes = null;
-            }
-
-            // The base cleanup runs last, after this class has released its own fields.
-            base.Cleanup();
         }
         #endregion
     }

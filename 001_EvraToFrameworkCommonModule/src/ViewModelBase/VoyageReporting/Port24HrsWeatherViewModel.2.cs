@@ -11,14 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
     /// Wraps a Port24HrsWeather entity. While Entity is null, every setter does nothing and the
     /// getters return null or default.
     /// </summary>
-    public class Port24HrsWeatherViewModel : BaseEntityWrapper<Port24HrsWeather>
+    public partial class Port24HrsWeatherViewModel : BaseEntityWrapper<Port24HrsWeather>
     {
+
         #region events
-        /// <summary>
-        /// Supplied by the owner to map a wind speed to a wind force id. While it is unset, a speed
-        /// change leaves WindForceId as it is.
-        /// </summary>
-        public Func<decimal?, string> GetWindForceIdForCurrentWindSpeed;
         #endregion
 
         #region properties
@@ -63,26 +59,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
             }
         }
 
-        public DateTime RecorderAt
-        {
-            get
-            {
-                return Entity == null ? default : Entity.RecorderAt;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RecorderAt, value))
-                    {
-                        Entity.RecorderAt = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RecorderAt);
-                }
-            }
-        }
-
         public string SwellDirectionId
         {
             get
@@ -119,29 +95,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => WindDirectionId);
-                }
-            }
-        }
-
-        public decimal? WindSpeed
-        {
-            get
-            {
-                return Entity == null ? default : Entity.WindSpeed;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.WindSpeed, value))
-                    {
-                        Entity.WindSpeed = value;
-                        AddConditionalIsDirty();
-                        // Runs only on an actual change. The force id is written through its
-                        // property, so it is also marked dirty and raised.
-                        OnWindSpeedChanged();
-                    }
-                    RaisePropertyChanged(() => WindSpeed);
                 }
             }
         }
@@ -205,77 +158,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
             AddValidations();
         }
 
-        private void OnWindSpeedChanged()
-        {
-            if (GetWindForceIdForCurrentWindSpeed != null)
-            {
-                WindForceId = GetWindForceIdForCurrentWindSpeed(WindSpeed);
-            }
-            
-        }
-
-        private void AddValidations()
-        {
-            // Wind direction is required only once any detail field is filled. A completely empty
-            // row passes.
-            base.AddPropertyValidation(() => WindDirectionId, () =>
-            {
-                if (IsRecordDetailNotEmpty() && string.IsNullOrWhiteSpace(WindDirectionId))
-                {
-                    return "Wind direction cannot be blank.";
-                }
-
-                return null;
-            });
-
-            base.AddPropertyValidation(() => WindSpeed, () =>
-            {
-                bool isFieldRequired = IsRecordDetailNotEmpty();
-                // WindSpeed.Value is read only when isFieldRequired is true. A speed that has a
-                // value always makes the row count as filled, so the limit applies to every
-                // entered speed.
-                if (isFieldRequired && !WindSpeed.HasValue) 
-                {
-                    return "Wind speed cannot be blank.";
-                }
-                else if(isFieldRequired && WindSpeed.Value > 99.99M)
-                {
-                    return $"Wind speed cannot be greater than {99.99M}";
-                }
-
-                return null;
-            });
-        }
-
-        /// <summary>
-        /// A row counts as filled when any of these five fields is set. RecorderAt and WindForceId
-        /// are not counted.
-        /// </summary>
-        public bool IsRecordDetailNotEmpty()
-        {
-            return (!string.IsNullOrWhiteSpace(PphId) || WindSpeed.HasValue 
-                || !string.IsNullOrWhiteSpace(WindDirectionId) || !string.IsNullOrWhiteSpace(SwellDirectionId) 
-                || !string.IsNullOrWhiteSpace(CurrentWaveDirection));
-        }
         #endregion
-
         #region public methods
-
-        public override void Cleanup()
-        {
-            // Removes every subscribed handler so that this view model holds no reference to them
-            // after cleanup.
-            if (GetWindForceIdForCurrentWindSpeed != null)
-            {
-                foreach (Func<decimal?, string> @delegate in GetWindForceIdForCurrentWindSpeed.GetInvocationList())
-                {
-                    GetWindForceIdForCurrentWindSpeed -= @delegate;
-                }
-                GetWindForceIdForCurrentWindSpeed = null;
-            }
-
-            base.Cleanup();
-        }
         #endregion
     }
 }

@@ -8,29 +8,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
     /// Berthed, LeftBerth and Faop. The setters only store and notify. No mean is recalculated
     /// until CalculateMeans is called.
     /// </summary>
-    public class PortRobDraftDetailsViewModel : BaseViewModel
+    public partial class PortRobDraftDetailsViewModel : BaseViewModel
     {
-        private string _eospDescription;
-        private string _berthedDescription;
-        private string _leftBerthDescription;
-        private string _faopDescription;
-
-        private decimal? _eospFore;
-        private decimal? _eospMid;
-        private decimal? _eospAft;
-        private decimal? _eospMean;
-        private decimal? _berthedFore;
-        private decimal? _berthedMid;
-        private decimal? _berthedAft;
-        private decimal? _berthedMean;
-        private decimal? _leftBerthFore;
-        private decimal? _leftBerthMid;
-        private decimal? _leftBerthAft;
-        private decimal? _leftBerthMean;
-        private decimal? _faopFore;
-        private decimal? _faopMid;
-        private decimal? _faopAft;
-        private decimal? _faopMean;
 
         public string EospDescription
         {
@@ -212,19 +191,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
         public PortRobDraftDetailsViewModel(INavigationContext context) : base(context)
         {
       
-        }
-
-        /// <summary>
-        /// Sets only EospMean and FaopMean. Berthed and LeftBerth means keep whatever was assigned,
-        /// and mid readings are not used. A missing fore or aft reading counts as zero, so both
-        /// means are always non-null after this call.
-        /// </summary>
-        public void CalculateMeans()
-        {
-            // For example, fore 8.40 and aft 9.00 give 8.70. Fore 8.40 with no aft reading gives
-            // 4.20.
-            EospMean = ((EospFore.HasValue ? EospFore.Value : decimal.Zero) + (EospAft.HasValue ? EospAft.Value : decimal.Zero)) / 2;
-            FaopMean = ((FaopFore.HasValue ? FaopFore.Value : decimal.Zero) + (FaopAft.HasValue ? FaopAft.Value : decimal.Zero)) / 2;
         }
     }
 }

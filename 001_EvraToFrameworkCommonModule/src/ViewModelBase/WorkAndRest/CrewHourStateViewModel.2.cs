@@ -10,11 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest
     /// One hour cell in a crew member's work-and-rest grid. The owner receives every state
     /// assignment through the callback passed to the constructor.
     /// </summary>
-    public class CrewHourStateViewModel : BaseViewModel
+    public partial class CrewHourStateViewModel : BaseViewModel
     {
-        private Action<WorkAndRestHourState, WorkAndRestHourState, String> _onHourStatusChange;
-
-        private WorkAndRestHourState _hourStat;
         public WorkAndRestHourState HourStat
         {
             get { return _hourStat; }
@@ -30,8 +27,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest
                 Set(() => HourStat, ref _hourStat, value);
             }
         }
-
-        private Boolean _isHourError;
         public Boolean IsHourError
         {
             get { return _isHourError; }
@@ -40,8 +35,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest
                 Set(() => IsHourError, ref _isHourError, value);
             }
         }
-
-        private String _hourColumnName;
         public String HourColumnName
         {
             get { return _hourColumnName; }
@@ -63,16 +56,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest
         /// </summary>
         public CrewHourStateViewModel()
         {
-        }
-        public override void Cleanup()
-        {
-            // Dropping the callback releases the owner, so this cell no longer keeps it alive or
-            // calls into it.
-            if (this._onHourStatusChange != null)
-            {
-                _onHourStatusChange = null;
-            }
-            base.Cleanup();
         }
     }
 }

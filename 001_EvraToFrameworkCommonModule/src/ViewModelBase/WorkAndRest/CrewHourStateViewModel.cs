@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest
 {
-    public class CrewHourStateViewModel : BaseViewModel
+    public partial class CrewHourStateViewModel : BaseViewModel
     {
         private Action<WorkAndRestHourState, WorkAndRestHourState, string> _onHourStatusChange;
         private WorkAndRestHourState _hourStat;

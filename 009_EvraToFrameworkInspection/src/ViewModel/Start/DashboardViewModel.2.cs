@@ -80,57 +80,10 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
     /// </summary>
     public partial class DashboardViewModel: BaseNavigationViewModel
     {
+
         #region Fields
-
-        /// <summary>
-        /// The backing field for DaughterCraftInspections. It is declared here rather than next to
-        /// its property.
-        /// </summary>
-        private DaughterCraftInspectionFindingDetailsCollection _daughterCraftInspections;
-        private SpecialisedObservableCollection<DaughterCraftFilterViewModel> _daughterCraftInspectionFilters;
-
         #endregion
-
         #region Properties
-
-        /// <summary>
-        /// The finding summary currently selected in the findings list.
-        /// </summary>
-        private InspectionFindingSummary _selectedFindingsDetail;
-        /// <summary>
-        /// Gets or sets the SelectedFindingsDetail
-        /// </summary>
-        public InspectionFindingSummary SelectedFindingsDetail
-        {
-            get { return _selectedFindingsDetail; }
-            set { Set(() => SelectedFindingsDetail, ref _selectedFindingsDetail, value); }
-        }
-        
-        /// <summary>
-        /// The action rows shown for the current selection. Replacing the whole collection raises a
-        /// change notification.
-        /// </summary>
-        private SpecialisedObservableCollection<FindingActionSummary> _actionsDetail;
-        /// <summary>
-        /// Gets or sets the ActionsDetail
-        /// </summary>
-        public SpecialisedObservableCollection<FindingActionSummary> ActionsDetail
-        {
-            get { return _actionsDetail; }
-            set { Set(() => ActionsDetail, ref _actionsDetail, value); }
-        }
-
-        private FindingActionSummary _selectedActionsDetail;
-        /// <summary>
-        /// Gets or sets the SelectedActionsDetail
-        /// </summary>
-        public FindingActionSummary SelectedActionsDetail
-        {
-            get { return _selectedActionsDetail; }
-            set { Set(() => SelectedActionsDetail, ref _selectedActionsDetail, value); }
-        }
-
-        private string _header;
         /// <summary>
         /// Gets or sets the Overview Header
         /// </summary>
@@ -139,11 +92,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             get { return _header; }
             set { Set(() => Header, ref _header, value); }
         }
-
-        /// <summary>
-        /// Holds a count, the total inspections, even though it sits next to the text headers.
-        /// </summary>
-        private int _headerDetail;
         /// <summary>
         /// Gets or sets the Overview Total Inspections Detail
         /// </summary>
@@ -152,8 +100,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             get { return _headerDetail; }
             set { Set(() => HeaderDetail, ref _headerDetail, value); }
         }
-
-        private string _headerText;
         /// <summary>
         /// Gets or sets the Overview Header
         /// </summary>
@@ -185,8 +131,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 return _systemFindingsLineData;
             }
         }
-
-        private DateTime? _fromDate;
         /// <summary>
         /// Set returns true only when the value actually changes. Only then is the new date pushed
         /// to the side view, which avoids redundant writes to it.
@@ -208,8 +152,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 }
             }
         }
-
-        private DateTime? _toDate;
         /// <summary>
         /// Mirrors FromDate. A changed value is forwarded to the side view once that view exists.
         /// </summary>
@@ -228,30 +170,16 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 }
             }
         }
-
-        /// <summary>
-        /// The next position of the selected vessel. It is shown only while
-        /// IsVesselNextPositionVisible is true.
-        /// </summary>
-        private VesselPostionViewModel _vesselNextPosition;
         public VesselPostionViewModel VesselNextPosition
         {
             get => _vesselNextPosition;
             set { Set(() => VesselNextPosition, ref _vesselNextPosition, value); }
         }
-
-        /// <summary>
-        /// The height of the sub grid. It is bound so the view can resize the detail area.
-        /// </summary>
-        private double _subGridHeight;
         public double SubGridHeight
         {
             get => _subGridHeight;
             set { Set(() => SubGridHeight, ref _subGridHeight, value); }
         }
-
-
-        private bool _isVesselNextPositionVisible;
         public bool IsVesselNextPositionVisible
         {
             get
@@ -260,12 +188,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => IsVesselNextPositionVisible, ref _isVesselNextPositionVisible, value); }
         }
-        
-        /// <summary>
-        /// The flags from here down record which count is highlighted: due, total, overdue,
-        /// outstanding, overdue with findings, finding totals and the two action counts.
-        /// </summary>
-        private bool _isDueSelected;
         public bool IsDueSelected
             {
                 get
@@ -274,8 +196,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 }
                 set { Set(() => IsDueSelected, ref _isDueSelected, value); }
             }
-
-        private bool _isTotalSelected;
         public bool IsTotalSelected
         {
             get
@@ -284,8 +204,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => IsTotalSelected, ref _isTotalSelected, value); }
         }
-
-        private bool _isOverDueSelected;
         public bool IsOverDueSelected
         {
             get
@@ -294,8 +212,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => IsOverDueSelected, ref _isOverDueSelected, value); }
         }
-
-        private bool _isOutStandingSelected;
         public bool IsOutStandingSelected
         {
             get
@@ -304,8 +220,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => IsOutStandingSelected, ref _isOutStandingSelected, value); }
         }
-
-        private bool _isOverDueWithFindingSelected;
         public bool IsOverDueWithFindingSelected
         {
             get
@@ -314,8 +228,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => IsOverDueWithFindingSelected, ref _isOverDueWithFindingSelected, value); }
         }
-
-        private bool _isTotalFindingSelected;
         public bool IsTotalFindingSelected
         {
             get
@@ -324,8 +236,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => IsTotalFindingSelected, ref _isTotalFindingSelected, value); }
         }
-
-        private bool _isOutstandingFindingSelected;
         public bool IsOutstandingFindingSelected
         {
             get
@@ -334,8 +244,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => IsOutstandingFindingSelected, ref _isOutstandingFindingSelected, value); }
         }
-
-        private bool _isOverDueFindingSelected;
         public bool IsOverDueFindingSelected
         {
             get
@@ -344,8 +252,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => IsOverDueFindingSelected, ref _isOverDueFindingSelected, value); }
         }
-
-        private bool _istotalActionSelected;
         public bool IstotalActionSelected
         {
             get
@@ -354,7 +260,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => IstotalActionSelected, ref _istotalActionSelected, value); }
         }
-        private bool _isNewActionSelected;
         public bool IsNewActionSelected
         {
             get
@@ -369,8 +274,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
         /// reads it only when it is first evaluated.
         /// </summary>
         public bool AnalysisPermission { get; set; }
-
-        private bool _analysisSIREPermission;
         public bool AnalysisSIREPermission
         {
             get
@@ -379,8 +282,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => AnalysisSIREPermission, ref _analysisSIREPermission, value); }
         }
-
-        private bool _analysisPSCRiskPermission;
         public bool AnalysisPSCRiskPermission
         {
             get
@@ -389,11 +290,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => AnalysisPSCRiskPermission, ref _analysisPSCRiskPermission, value); }
         }
-
-        /// <summary>
-        /// True while the small-craft section is chosen instead of the vessel summary.
-        /// </summary>
-        private bool _isDaughterSectionSelected;
         public bool IsDaughterSectionSelected
         {
             get
@@ -430,11 +326,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 Set(() => DaughterCraftInspectionFilters, ref _daughterCraftInspectionFilters, value);
             }
         }
-
-        /// <summary>
-        /// True while the certificates section is chosen.
-        /// </summary>
-        private bool _isCOCSelected;
         public bool IsCOCSelected
         {
             get
@@ -443,11 +334,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => IsCOCSelected, ref _isCOCSelected, value); }
         }
-
-        /// <summary>
-        /// The certificate rows shown when IsCOCSelected is true.
-        /// </summary>
-        private DashboardCOCDetailsCollection _cOCDetails;
         public DashboardCOCDetailsCollection COCDetails
         {
             get
@@ -456,12 +342,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             }
             set { Set(() => COCDetails, ref _cOCDetails, value); }
         }
-
-        /// <summary>
-        /// The header text for the next-due-date column. It is held as a property so the column
-        /// title can change with the data shown.
-        /// </summary>
-        private string _nextDueDateColumnHeader;
         public string NextDueDateColumnHeader
         {
             get
@@ -472,13 +352,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
         }
 
         #endregion
-
         #region Commands
-        /// <summary>
-        /// Every command below is created the first time it is read and reused after that. All
-        /// bindings therefore share one instance and its can-execute delegate.
-        /// </summary>
-        private RelayCommand<string> _navigateInspectionDetailCommand;
         /// <summary>
         /// Gets the NavigateInspectionDetailCommand
         /// </summary>
@@ -491,8 +365,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => NavigateInspectionDetail(param)));
             }
         }
-
-        private RelayCommand<DaughterCraftInspectionFindingDetailsResponseViewModel> _navigateDaughterInspectionDetailCommand;
         /// <summary>
         /// Gets the NavigateDaughterInspectionDetailCommand
         /// </summary>
@@ -505,8 +377,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => NavigateDaughterInspectionDetail(param)));
             }
         }
-
-        private RelayCommand<DaughterCraftInspectionFindingDetailsResponseViewModel> _navigateToFindingCommand;
         /// <summary>
         /// Gets the NavigateToFindingCommand
         /// </summary>
@@ -519,11 +389,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => NavigateToSelectedFinding(param)));
             }
         }
-
-        /// <summary>
-        /// Filters the overview by the due-in-days option passed from the view.
-        /// </summary>
-        private RelayCommand<InspectionOverviewFilterResponse> _dueInDaysCommand;
         /// <summary>
         /// Gets the DueInDaysCommand.
         /// </summary>
@@ -536,11 +401,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => FilterListWithDueDays(param)));
             }
         }
-
-        /// <summary>
-        /// Enabled only while CanImportInspection returns true.
-        /// </summary>
-        private RelayCommand _importInspectionCommand;
         public RelayCommand ImportInspectionCommand 
         {
             get 
@@ -549,8 +409,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     ??( _importInspectionCommand = new RelayCommand(() => ImportInspection(),() => CanImportInspection())); 
             } 
         }
-
-        private RelayCommand _addInspectionCommand;
 
         /// <summary>
         /// Enabled only while CanAddInspection returns true.
@@ -563,8 +421,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     ?? (_addInspectionCommand = new RelayCommand(() => ExecuteAddInspectionCommand(), () => CanAddInspection()));
             }
         }
-
-        private RelayCommand _refreshCommand;
         /// <summary>
         /// Gets the RefreshCommand
         /// </summary>
@@ -578,8 +434,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     ?? (_refreshCommand = new RelayCommand(() => RefreshInsp()));
             }
         }
-
-        private RelayCommand _importDocumentInspectionCommand;
         public RelayCommand ImportDocumentInspectionCommand
         {
             get
@@ -589,8 +443,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (_importDocumentInspectionCommand = new RelayCommand(() => ImportDocumentInspection(), () => CanImportDocInspection()));
             }
         }
-
-        private RelayCommand<InspectionManagerDashboardResponseViewModel> _vesselDetailsCommand;
         /// <summary>
         /// Gets the VesselDetailsCommand
         /// </summary>
@@ -603,8 +455,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => NavigateVesselDetails(param)));
             }
         }
-
-        private RelayCommand<InspectionManagerDashboardResponseViewModel> _navigatePositionListCommand;
         public RelayCommand<InspectionManagerDashboardResponseViewModel> NavigatePositionListCommand
         {
             get
@@ -615,8 +465,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                 
             }
         }
-
-        private RelayCommand _analysisPSCReportCommand;
         public RelayCommand AnalysisPSCReportCommand
         {
             get
@@ -625,9 +473,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     ?? (_analysisPSCReportCommand = new RelayCommand(() => AnalysisPSCReportAction()));
             }
         }
-
-
-        private RelayCommand _fleetVisitationSummaryForCargoVesselCommand;
         public RelayCommand FleetVisitationSummaryForCargoVesselCommand
         {
             get
@@ -636,8 +481,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     ?? (_fleetVisitationSummaryForCargoVesselCommand = new RelayCommand(() => FleetVisitationSummaryForCargoVesselAction()));
             }
         }
-
-        private RelayCommand _PSCAnalyserCommand;
         public RelayCommand PSCAnalyserCommand
         {
             get
@@ -646,8 +489,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     ?? (_PSCAnalyserCommand = new RelayCommand(() => PSCAnalyserAction()));
             }
         }
-
-        private RelayCommand _analysisSireReportCommand;
         public RelayCommand AnalysisSireReportCommand
         {
             get
@@ -656,8 +497,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     ?? (_analysisSireReportCommand = new RelayCommand(() => AnalysisSireReportAction()));
             }
         }
-
-        private RelayCommand _analysisRiskReportCommand;
         public RelayCommand AnalysisRiskReportCommand
         {
             get
@@ -666,8 +505,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     ?? (_analysisRiskReportCommand = new RelayCommand(() => AnalysisRiskReportAction()));
             }
         }
-
-        private RelayCommand _analysisSireRiskReportCommand;
         public RelayCommand AnalysisSireRiskReportCommand
         {
             get
@@ -676,8 +513,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     ?? (_analysisSireRiskReportCommand = new RelayCommand(() => AnalysisSireRiskReportAction()));
             }
         }
-
-        private RelayCommand _viewPlanningCommand;
         public RelayCommand ViewPlanningCommand
         {
             get
@@ -687,8 +522,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     ?? (_viewPlanningCommand = new RelayCommand(() => ViewPlanning(), () => CanViewPlanning()));
             }
         }
-
-        private RelayCommand _viewOutstandingFindingCommand;
         public RelayCommand ViewOutstandingFindingCommand
         {
             get
@@ -697,12 +530,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     ?? (_viewOutstandingFindingCommand = new RelayCommand(() => ViewOutstandingFinding()));
             }
         }
-
-        /// <summary>
-        /// Each Select command takes the vessel row whose count was clicked, and loads the matching
-        /// list for that vessel.
-        /// </summary>
-        private RelayCommand<VesselInspectionSummariesViewModel> _selectTotalInspectionsCommand;
         /// <summary>
         /// Gets the SelectTotalInspectionsCommand
         /// </summary>
@@ -715,8 +542,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => SelectTotalInspections(param)));
             }
         }
-
-        private RelayCommand<VesselInspectionSummariesViewModel> _selectDueInspectionsCommand;
         /// <summary>
         /// Gets the SelectDueInspectionsCommand
         /// </summary>
@@ -729,8 +554,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => SelectDueInspections(param)));
             }
         }
-
-        private RelayCommand<VesselInspectionSummariesViewModel> _selectOverDueInspectionsCommand;
         /// <summary>
         /// Gets the SelectOverDueInspectionsCommand
         /// </summary>
@@ -743,8 +566,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => SelectOverDueInspections(param)));
             }
         }
-
-        private RelayCommand<VesselInspectionSummariesViewModel> _selectOutstandingInspectionsCommand;
         /// <summary>
         /// Gets the SelectOutstandingInspectionsCommand
         /// </summary>
@@ -757,8 +578,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => SelectOutstandingInspections(param)));
             }
         }
-
-        private RelayCommand<VesselInspectionSummariesViewModel> _selectOverDueWithFindingsInspectionsCommand;
         /// <summary>
         /// Gets the SelectOverDueWithFindingsInspectionsCommand
         /// </summary>
@@ -771,8 +590,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                      (param) => SelectOverDueWithFindingsInspections(param)));
             }
         }
-
-        private RelayCommand<VesselInspectionSummariesViewModel> _selectTotalFindingsCommand;
         /// <summary>
         /// Gets the SelectTotalFindingsCommand
         /// </summary>
@@ -785,8 +602,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => SelectTotalFindings(param)));
             }
         }
-
-        private RelayCommand<VesselInspectionSummariesViewModel> _selectOutstandingFindingsCommand;
         /// <summary>
         /// Gets the SelectOutstandingFindingsCommand
         /// </summary>
@@ -799,8 +614,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => SelectOutstandingFindings(param)));
             }
         }
-
-        private RelayCommand<VesselInspectionSummariesViewModel> _selectOverdueFindingsCommand;
         /// <summary>
         /// Gets the SelectOverdueFindingsCommand
         /// </summary>
@@ -813,8 +626,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => SelectOverdueFindings(param)));
             }
         }
-
-        private RelayCommand<VesselInspectionSummariesViewModel> _selectTotalActionsCommand;
         /// <summary>
         /// Gets the SelectTotalActionsCommand
         /// </summary>
@@ -827,8 +638,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => SelectTotalActions(param)));
             }
         }
-
-        private RelayCommand<VesselInspectionSummariesViewModel> _selectNewActionsCommand;
         /// <summary>
         /// Gets the SelectNewActionsCommand
         /// </summary>
@@ -841,11 +650,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => SelectNewActions(param)));
             }
         }
-
-        /// <summary>
-        /// Opens the inspections for the dashboard row passed as the parameter.
-        /// </summary>
-        private RelayCommand<InspectionManagerDashboardResponseViewModel> _navigateInspectionsCommand;
         /// <summary>
         /// Gets the NavigateInspectionsCommand
         /// </summary>
@@ -858,12 +662,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     (param) => NavigateInspections(param)));
             }
         }
-
-        /// <summary>
-        /// These four navigation commands take no parameter. Only the due-inspections command has a
-        /// can-execute check.
-        /// </summary>
-        private RelayCommand _navigateInspectionCommand;
         /// <summary>
         /// Gets the NavigateInspectionCommand
         /// </summary>
@@ -876,8 +674,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     () => NavigateInspection()));
             }
         }
-
-        private RelayCommand _navigateInspectionDueCommand;
         /// <summary>
         /// Gets the NavigateInspectionDueCommand
         /// </summary>
@@ -891,8 +687,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     () => NavigateInspectionDue(), () => CanNavigateInspectionDue()));
             }
         }
-
-        private RelayCommand _navigateInspectionFindingsCommand;
         /// <summary>
         /// Gets the NavigateInspectionFindingsCommand
         /// </summary>
@@ -905,8 +699,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     () => NavigateInspectionFindings()));
             }
         }
-
-        private RelayCommand _navigateInspectionActionsCommand;
         /// <summary>
         /// Gets the NavigateInspectionActionsCommand
         /// </summary>
@@ -919,11 +711,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
                     () => NavigateInspectionActions()));
             }
         }
-
-        /// <summary>
-        /// Takes the clicked small-craft filter entry as its parameter.
-        /// </summary>
-        private RelayCommand<DaughterCraftFilterViewModel> _filterDaughterCraftInspectionCommand;
         /// <summary>
         /// Gets the FilterDaughterCraftInspectionCommand
         /// </summary>

@@ -276,28 +276,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
         }
 
         #region Progress Bar Implementation Report 
-
-        public void CreateProgess()
-        {
-            // Progress<T> raises its callback on the context it was created on, so build this on
-            // the UI thread for the page value to be set safely there.
-            _progress = new Progress<double>((double value) =>
-            {
-                // The callback writes to InspectionGeneratorProgress, which is assigned on the
-                // next line and reset to null by CleanupProgess.
-                InspectionGeneratorProgress.reportingPage = value;
-            });
-            InspectionGeneratorProgress = new InspectionGenerateReport();
-        }
-
-
-        public void CleanupProgess()
-        {
-            // Called from finally so the progress objects are dropped whether the export
-            // succeeded, failed or was cancelled.
-            _progress = null;
-            InspectionGeneratorProgress = null;
-        }
         #endregion
 
         public async Task CreateOutstandingFindingReport()

@@ -76,11 +76,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         public event EventHandler OnCustomerCompanySelection;
 
         #endregion
-
         #region Variables
-        string _coyId;
-        string _chartHeaderId;
-        string _supplierCompanyName;
 
         #endregion
 
@@ -116,7 +112,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 RaisePropertyChanged(() => InvoicingCompany);
             }
         }
-        SpecialisedObservableCollection<InvoiceDetailTemporaryMainWrapperViewModel> _invoiceDetails;
 
         public SpecialisedObservableCollection<InvoiceDetailTemporaryMainWrapperViewModel> InvoiceDetails
         {
@@ -130,8 +125,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 Set(() => InvoiceDetails, ref _invoiceDetails, value);
             }
         }
-
-        List<AccountingCompanyBankDetail> _bankList;
 
         public List<AccountingCompanyBankDetail> BankList
         {
@@ -156,8 +149,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
             }
         }
 
-        bool _isbankEnabled;
-
         public bool IsbankEnabled
         {
             get { return _isbankEnabled; }
@@ -165,8 +156,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         }
 
         #region Attributes
-
-        bool _createAPInvoice;
 
         public bool CreateAPInvoice
         {
@@ -196,9 +185,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
             }
         }
 
-
-        bool _forceOwnerAddress;
-
         public bool ForceOwnerAddress
         {
             get
@@ -214,8 +200,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 }
             }
         }
-
-        bool _goods;
 
         public bool Goods
         {
@@ -233,8 +217,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
             }
         }
 
-        bool _showLineItemDate;
-
         public bool ShowLineItemDate
         {
             get
@@ -250,8 +232,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 }
             }
         }
-
-        bool _showZeroTotalLines;
 
         public bool ShowZeroTotalLines
         {
@@ -269,8 +249,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
             }
         }
 
-        bool _removeCoverInvoice;
-
         public bool RemoveCoverInvoice
         {
             get
@@ -287,8 +265,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
             }
         }
 
-        bool _indirect;
-
         public bool Indirect
         {
             get
@@ -304,9 +280,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 }
             }
         }
-
-
-        bool _isCreditInvoice;
 
         public bool IsCreditInvoice
         {
@@ -328,8 +301,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
             }
         }
 
-        bool _isPartialCreditInvoice;
-
         public bool IsPartialCreditInvoice
         {
             get
@@ -342,8 +313,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 Set(() => IsPartialCreditInvoice, ref _isPartialCreditInvoice, value);
             }
         }
-
-        bool _isAuxMissing;
 
         public bool IsAuxMissing
         {
@@ -361,8 +330,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
                 }
             }
         }
-
-        bool _isAttributeVisible;
 
         public bool IsAttributeVisible
         {

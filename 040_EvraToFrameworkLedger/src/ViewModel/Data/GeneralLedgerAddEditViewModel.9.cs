@@ -22,11 +22,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 {
     public partial class GeneralLedgerAddEditViewModel : GeneralLedgerVoucherDetailViewModel
     {
-        /// <summary>
-        /// Callback type for filling HFM auxiliary details for one voucher account from the
-        /// accounts' applicable auxiliaries.
-        /// </summary>
-        public delegate void GetHfmAuxDetails(GeneralLedgerVoucherAccountViewModel ledgerVoucherAccount, ApplicableAccountAuxiliariesViewModel applicableAccountAuxiliaries);
 
         async Task GetRecoveryLines(string gltId)
         {

@@ -19,12 +19,6 @@ using System.Windows.Controls;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Maps {
     public partial class MapShapeFileViewModel : BaseNavigationViewModel {
-        /// <summary>
-        /// Holds the ring built by GetIslandOfWestCoast; it stays null until that method runs, and
-        /// the setter raises no change notification, so a binding that read it earlier is not
-        /// refreshed by a later assignment.
-        /// </summary>
-        public LocationCollection IslandOfWestCoast { get; set; }
 
         /// <summary>
         /// Builds a fresh collection on every call and replaces the property, so repeated calls

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
     /// Describes one grid column for rows of type TEntity. Each setting goes through Set, so a
     /// bound grid is told about later changes as well as the first values.
     /// </summary>
-    public class DataColumnViewModel<TEntity> : BaseViewModel, IDataColumn<TEntity>
+    public partial class DataColumnViewModel<TEntity> : BaseViewModel, IDataColumn<TEntity>
     {
         #region Abstraction implementation
 
@@ -32,8 +32,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
         }
 
         #region Properties
-
-        private TEntity _entity;
         /// <summary>
         /// The column treats Entity as its own. Cleanup calls Cleanup on it when it implements
         /// ICleanup, so do not pass in an entity that something else is still using.
@@ -43,8 +41,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
             get { return _entity; }
             set { Set(() => Entity, ref _entity, value); }
         }
-
-        private string _columnStyleStaticResourceKey;
         /// <summary>
         /// The StaticResourceKey properties hold resource key names as strings, not the styles or
         /// templates themselves. A misspelled key is not detected here.
@@ -60,8 +56,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => ColumnStyleStaticResourceKey, ref _columnStyleStaticResourceKey, value);
             }
         }
-
-        private string _cellStyleStaticResourceKey;
         public string CellStyleStaticResourceKey
         {
             get
@@ -73,8 +67,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => CellStyleStaticResourceKey, ref _cellStyleStaticResourceKey, value);
             }
         }
-
-        private string _cellTemplateStaticResourceKey;
         public string CellTemplateStaticResourceKey
         {
             get
@@ -86,8 +78,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => CellTemplateStaticResourceKey, ref _cellTemplateStaticResourceKey, value);
             }
         }
-
-        private string _cellEditTemplateStaticResourceKey;
         public string CellEditTemplateStaticResourceKey
         {
             get
@@ -99,8 +89,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => CellEditTemplateStaticResourceKey, ref _cellEditTemplateStaticResourceKey, value);
             }
         }
-
-        private string _headerCellStyleStaticResourceKey;
         public string HeaderCellStyleStaticResourceKey
         {
             get
@@ -112,8 +100,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => HeaderCellStyleStaticResourceKey, ref _headerCellStyleStaticResourceKey, value);
             }
         }
-
-        private string _headerTemplateStaticResourceKey;
         public string HeaderTemplateStaticResourceKey
         {
             get
@@ -125,8 +111,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => HeaderTemplateStaticResourceKey, ref _headerTemplateStaticResourceKey, value);
             }
         }
-
-        private string _headerGroupTemplateStaticResourceKey;
         public string HeaderGroupTemplateStaticResourceKey
         {
             get
@@ -138,8 +122,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => HeaderGroupTemplateStaticResourceKey, ref _headerGroupTemplateStaticResourceKey, value);
             }
         }
-
-        private string _footerCellStyleStaticResourceKey;
         public string FooterCellStyleStaticResourceKey
         {
             get
@@ -151,8 +133,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => FooterCellStyleStaticResourceKey, ref _footerCellStyleStaticResourceKey, value);
             }
         }
-
-        private string _headerGroupStyleStaticResourceKey;
         public string HeaderGroupStyleStaticResourceKey
         {
             get
@@ -164,9 +144,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => HeaderGroupStyleStaticResourceKey, ref _headerGroupStyleStaticResourceKey, value);
             }
         }
-
-
-        private string _dataMemberBindingPropertyPath;
         /// <summary>
         /// Names the path on the row item that the column's value binding reads.
         /// IsReadOnlyBindingPropertyPath is also a path, while IsReadOnly is a plain value.
@@ -182,8 +159,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => DataMemberBindingPropertyPath, ref _dataMemberBindingPropertyPath, value);
             }
         }
-
-        private string _isReadOnlyBindingPropertyPath;
         public string IsReadOnlyBindingPropertyPath
         {
             get
@@ -195,8 +170,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => IsReadOnlyBindingPropertyPath, ref _isReadOnlyBindingPropertyPath, value);
             }
         }
-
-        private object _header;
         /// <summary>
         /// Header and Footer are typed object so they can hold text or a view model. Only Header is
         /// cleaned up with the column.
@@ -212,8 +185,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => Header, ref _header, value);
             }
         }
-
-        private bool? _isReadOnly;
         /// <summary>
         /// The nullable settings use null to mean "not set", which keeps it apart from an explicit
         /// false, zero or enum value.
@@ -229,8 +200,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => IsReadOnly, ref _isReadOnly, value);
             }
         }
-
-        private TextAlignment? _textAlignment;
         public TextAlignment? TextAlignment
         {
             get
@@ -242,8 +211,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => TextAlignment, ref _textAlignment, value);
             }
         }
-
-        private object _footer;
         public object Footer
         {
             get
@@ -255,8 +222,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => Footer, ref _footer, value);
             }
         }
-
-        private bool? _isVisible;
         public bool? IsVisible
         {
             get
@@ -268,8 +233,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => IsVisible, ref _isVisible, value);
             }
         }
-
-        private GridViewTabStop? _tabStopMode;
         public GridViewTabStop? TabStopMode
         {
             get
@@ -281,8 +244,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => TabStopMode, ref _tabStopMode, value);
             }
         }
-
-        private double? _minWidth;
         /// <summary>
         /// MinWidth and MaxWidth are plain numbers. Width uses Telerik's GridViewLength, which can
         /// also express auto and star sizing.
@@ -298,8 +259,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => MinWidth, ref _minWidth, value);
             }
         }
-
-        private double? _maxWidth;
         public double? MaxWidth
         {
             get
@@ -311,8 +270,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => MaxWidth, ref _maxWidth, value);
             }
         }
-
-        private GridViewLength? _width;
         public GridViewLength? Width
         {
             get
@@ -324,8 +281,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => Width, ref _width, value);
             }
         }
-
-        private bool? _isFilterable;
         public bool? IsFilterable
         {
             get
@@ -337,8 +292,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => IsFilterable, ref _isFilterable, value);
             }
         }
-
-        private string _headerGroupName;
         /// <summary>
         /// HeaderGroupName is a string and HeaderGroup is a separate object. Nothing here keeps the
         /// two in step.
@@ -354,8 +307,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => HeaderGroupName, ref _headerGroupName, value);
             }
         }
-
-        private object _headerGroup;
         public object HeaderGroup
         {
             get
@@ -367,8 +318,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => HeaderGroup, ref _headerGroup, value);
             }
         }
-
-        private TextWrapping? _headerGroupTextWrapping;
         public TextWrapping? HeaderGroupTextWrapping
         {
             get
@@ -380,8 +329,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => HeaderGroupTextWrapping, ref _headerGroupTextWrapping, value);
             }
         }
-
-        private object _dataMemberBindingFallbackValue;
         /// <summary>
         /// These three mirror the WPF Binding settings with the same names. FallbackValue covers a
         /// path that cannot be resolved and TargetNullValue covers a null source value.
@@ -399,8 +346,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => DataMemberBindingFallbackValue, ref _dataMemberBindingFallbackValue, value);
             }
         }
-
-        private object _dataMemberBindingTargetNullValue;
         public object DataMemberBindingTargetNullValue
         {
             get
@@ -412,8 +357,6 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
                 Set(() => DataMemberBindingTargetNullValue, ref _dataMemberBindingTargetNullValue, value);
             }
         }
-
-        private string _dataMemberBindingStringFormat;
         public string DataMemberBindingStringFormat
         {
             get
@@ -427,27 +370,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
         }
 
         #endregion Properties
-
         #region Cleanup
-
-        /// <summary>
-        /// Releases Entity and Header when they implement ICleanup, then runs the base cleanup.
-        /// Footer and HeaderGroup are not touched.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (Entity != null && Entity is ICleanup)
-            {
-                (Entity as ICleanup).Cleanup();
-            }
-
-            if (Header != null && Header is ICleanup)
-            {
-                (Header as ICleanup).Cleanup();
-            }
-
-            base.Cleanup();
-        }
         #endregion Cleanup
     }
 }

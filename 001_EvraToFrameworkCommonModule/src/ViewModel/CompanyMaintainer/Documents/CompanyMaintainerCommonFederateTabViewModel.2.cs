@@ -21,14 +21,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
 	/// Tab that shows the supporting-documents page for one supplier. The page can only be opened
 	/// once a short key has been fetched from the utilities service.
 	/// </summary>
-	public class CompanyMaintainerCommonFederateTabViewModel : TabItemViewModel<CompanyDocumentParameter>
+	public partial class CompanyMaintainerCommonFederateTabViewModel : TabItemViewModel<CompanyDocumentParameter>
 	{
+
 		#region Private Members
-		private string _companyId;
-		private string _baseUrl;
-		private string _key;
-		private IWpfWebBrowser _webBrowser;
-		private string _url;
 		#endregion
 		#region Public Properties
 		public IWpfWebBrowser WebBrowser
@@ -56,79 +52,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
 				Set(() => URL, ref _url, value);
 			}
 		}
+
 		#endregion
 		#region Constructor
-		public CompanyMaintainerCommonFederateTabViewModel(INavigationContext context) : base(context, "SUPPORTING DOCUMENTS", false)
-		{
-			this._baseUrl = ConfigurationManager.AppSettings["VDocumentList"];
-		}
 		#endregion
-
-
 		#region Private Implementation
-		private void LoadURL()
-		{
-			// Nothing loads until both the browser and a key exist.
-			if (this.WebBrowser != null && this._key != null)
-			{
-				this.WebBrowser.DownloadHandler = new DownloadHandler();
-				// For example, base B and key K give "B?key=K".
-				this.URL = this._baseUrl + "?key=" + this._key;
-				this.WebBrowser.Load(URL);
-			}
-		}
 		#endregion
-
 		#region Private Methods
-		private async Task GetShortenURL()
-		{
-			this.ReleaseCurrentCancelationToken();
-			var token = CreateCurrentCancelationToken();
-			GenerateShortValueResponse response = new GenerateShortValueResponse();
-			this.AddIsBusy();
-
-            try
-            {
-                var request = new GenerateShortValueRequest<Value>
-                {
-                    value = new Value()
-                    {
-                        supplierIds = this._companyId,
-                        actions = "Download,Preview,Add,Edit,History,Renew",
-                        isAdmin = true,
-                        showClientPortal = false
-                    }
-                };
-                response = await this.VMService.DataService.VUtilitiesAPI.GetShortenURL(request, token);
-			}
-			catch (Exception)
-			{
-            }
-            finally
-			{
-				// Runs even when the request throws, so every AddIsBusy is balanced.
-				this.RemoveIsBusy();
-			}
-
-			if (response != null)
-			{
-				this._key = response.result;
-			}
-		}
 		#endregion
-
 		#region Public Implementation
-		public override async void Refresh(CompanyDocumentParameter parameter)
-		{
-
-			if (parameter != null)
-			{
-				this._companyId = parameter.CompanyId;
-				// Awaited so that the LoadURL call below sees the key for this supplier.
-				await this.GetShortenURL();
-				this.LoadURL();
-			}
-		}
 		#endregion
 
 		#region Public Functions

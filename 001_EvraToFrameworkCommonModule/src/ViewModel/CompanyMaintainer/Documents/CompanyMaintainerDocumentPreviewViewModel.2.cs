@@ -9,19 +9,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
 	/// Holds the currently previewed supplier document: its name and paths, its content as an image
 	/// or a PDF stream, its upload date and its size text.
 	/// </summary>
-	public class CompanyMaintainerDocumentPreviewViewModel : BaseViewModel
+	public partial class CompanyMaintainerDocumentPreviewViewModel : BaseViewModel
 	{
 
 		#region Fields
-		private string _documentName;
-		private bool _isImage;
-		private bool _hasDocument;
-		private string _documentPath;
-		private ImageSource _documentImage;
-		private string _pdfDocumentPath;
-		private FixedDocumentStreamSource _pdfDocument;
-		private DateTime? _uploadedOn;
-		private string _fileSize;
 		#endregion
 
 		public string DocumentName
@@ -125,22 +116,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
 		}
 
 		#region Public Functions
-		public override void Cleanup()
-		{
-			// Resets through the property setters rather than the fields, so bound views are
-			// notified and show an empty preview.
-			this.DocumentName = null;
-			// The false flags give the no-document state, matching the nulled content below.
-			this.IsImage = false;
-			this.HasDocument = false;
-			this.DocumentPath = null;
-			this.DocumentImage = null;
-			this.PdfDocumentPath = null;
-			this.PdfDocument = null;
-			this.UploadedOn = null;
-			this.FileSize = null;
-			base.Cleanup();
-		}
 		#endregion
 	}
 }

@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedCompanies
 {
-    public class CommonRelatedCompanyFilterItem : FilterGroupTree<UserMenuItem>
+    public partial class CommonRelatedCompanyFilterItem : FilterGroupTree<UserMenuItem>
     {
         public string CompanyId { get; set; }
 
@@ -67,56 +67,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
             var userMenuItem = ConstructUserMenuItem(launchedFromCompany);
             var filterTitem = PopulateFilterItemTree(userMenuItem);
             this.Add(filterTitem);
-        }
-
-
-        /// <summary>
-        /// Follows ParentCompany links up to the node that has no parent. For example, if C's
-        /// parent is B and B's parent is A, passing C returns A. The tree is then built from that
-        /// root, so the current company shows inside its whole corporate family.
-        /// </summary>
-        private RelatedCompanyResponse GetTopLevelCompany (RelatedCompanyResponse relatedCompanies)
-        {
-            while(true)
-            {
-                if(relatedCompanies.ParentCompany == null)
-                {
-                    return relatedCompanies;
-                }
-
-                relatedCompanies = relatedCompanies.ParentCompany;
-            }
-        }
-
-        private UserMenuItem ConstructUserMenuItem(RelatedCompanyResponse companyNode)
-        {
-
-            var userMenuItem = new UserMenuItem
-            {
-                Children = BuildDescendents(companyNode.ChildrenCompanies),
-                DisplayText = companyNode.CompanyName,
-                UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Company,
-                Identifier = companyNode.CompanyId,
-                HasChildren = (companyNode.ChildrenCompanies != null && companyNode.ChildrenCompanies.Count > 0),
-            };
-
-            return userMenuItem;
-        }
-
-        private List<UserMenuItem> BuildDescendents(List<RelatedCompanyResponse> companyNodes)
-        {
-            List<UserMenuItem> retValue = new List<UserMenuItem>();
-
-            // A null child list is treated as empty, so the recursion stops here.
-            if (companyNodes == null)
-                return retValue;
-
-            foreach(RelatedCompanyResponse child in companyNodes)
-            { 
-                retValue.Add(ConstructUserMenuItem(child));
-            }
-
-            return retValue;
         }
 
         /// <summary>

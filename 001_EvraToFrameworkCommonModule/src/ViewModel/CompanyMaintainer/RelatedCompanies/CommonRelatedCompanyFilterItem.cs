@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
     /// <summary>
     /// Builds the related company tree as UserMenuItem nodes for the filter group.
     /// </summary>
-    public class CommonRelatedCompanyFilterItem : FilterGroupTree<dc.UserMenuItem>
+    public partial class CommonRelatedCompanyFilterItem : FilterGroupTree<dc.UserMenuItem>
     {
         /// <summary>
         /// Walks ParentCompany up to the root; a cycle in the parent links would never end, and a

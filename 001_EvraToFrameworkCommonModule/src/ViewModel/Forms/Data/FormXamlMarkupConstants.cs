@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms.Data
         VGridView,
         RadioButton
     }
-    public static class FormXamlMarkupConstants
+    public static partial class FormXamlMarkupConstants
     {
         /// <summary>
         /// Declares the default, x, telerik and controls namespaces. The fragments below that use

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
 	/// Entity, so the wrapper keeps no copy of its own. While Entity is null, getters return the
 	/// type default and setters do nothing.
 	/// </summary>
-	public class CrewInvoiceSearchResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.CrewInvoiceSearchResponse>
+	public partial class CrewInvoiceSearchResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.CrewInvoiceSearchResponse>
 	{
 		public System.String AccountingCompanyId
 		{
@@ -73,23 +73,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => VoucherNumber); 
-				}
-			}
-		} 
-		
-		public System.Nullable<System.DateTime> SupplierInvoiceDate
-		{
-			get { return base.Entity != null ? base.Entity.SupplierInvoiceDate : default(System.Nullable<System.DateTime>); }
-			set
-			{ 
-				if (base.Entity != null)
-				{
-					if (!object.Equals(base.Entity.SupplierInvoiceDate, value)) 
-					{
-						base.Entity.SupplierInvoiceDate = value; 
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => SupplierInvoiceDate); 
 				}
 			}
 		} 
@@ -182,23 +165,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
 			}
 		} 
 		
-		public System.Nullable<EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType> JournalType
-		{
-			get { return base.Entity != null ? base.Entity.JournalType : default(System.Nullable<EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType>); }
-			set
-			{ 
-				if (base.Entity != null)
-				{
-					if (!object.Equals(base.Entity.JournalType, value)) 
-					{
-						base.Entity.JournalType = value; 
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => JournalType); 
-				}
-			}
-		} 
-		
 		public System.String Currency
 		{
 			get { return base.Entity != null ? base.Entity.Currency : default(System.String); }
@@ -212,82 +178,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => Currency); 
-				}
-			}
-		} 
-		
-		/// <summary>
-		/// object.Equals compares decimals by value, so setting 1.00 over a stored 1.0 counts as no
-		/// change. The stored scale stays 1.0 and the row is not marked dirty.
-		/// </summary>
-		public System.Nullable<System.Decimal> LocalAmount
-		{
-			get { return base.Entity != null ? base.Entity.LocalAmount : default(System.Nullable<System.Decimal>); }
-			set
-			{ 
-				if (base.Entity != null)
-				{
-					if (!object.Equals(base.Entity.LocalAmount, value)) 
-					{
-						base.Entity.LocalAmount = value; 
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => LocalAmount); 
-				}
-			}
-		} 
-		
-		/// <summary>
-		/// The amount fields are nullable, so null means no amount. It differs from 0, and the two
-		/// compare as unequal.
-		/// </summary>
-		public System.Nullable<System.Decimal> BaseAmount
-		{
-			get { return base.Entity != null ? base.Entity.BaseAmount : default(System.Nullable<System.Decimal>); }
-			set
-			{ 
-				if (base.Entity != null)
-				{
-					if (!object.Equals(base.Entity.BaseAmount, value)) 
-					{
-						base.Entity.BaseAmount = value; 
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => BaseAmount); 
-				}
-			}
-		} 
-		
-		public System.Nullable<System.Decimal> BaseAmountInUSD
-		{
-			get { return base.Entity != null ? base.Entity.BaseAmountInUSD : default(System.Nullable<System.Decimal>); }
-			set
-			{ 
-				if (base.Entity != null)
-				{
-					if (!object.Equals(base.Entity.BaseAmountInUSD, value)) 
-					{
-						base.Entity.BaseAmountInUSD = value; 
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => BaseAmountInUSD); 
-				}
-			}
-		} 
-		
-		public System.Nullable<System.Decimal> AmountInGrpCurr
-		{
-			get { return base.Entity != null ? base.Entity.AmountInGrpCurr : default(System.Nullable<System.Decimal>); }
-			set
-			{ 
-				if (base.Entity != null)
-				{
-					if (!object.Equals(base.Entity.AmountInGrpCurr, value)) 
-					{
-						base.Entity.AmountInGrpCurr = value; 
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => AmountInGrpCurr); 
 				}
 			}
 		} 

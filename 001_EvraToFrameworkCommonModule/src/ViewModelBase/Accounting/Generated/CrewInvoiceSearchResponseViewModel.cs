@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
     /// <summary>
     /// Defines the <see cref="CrewInvoiceSearchResponseViewModel" />
     /// </summary>
-    public class CrewInvoiceSearchResponseViewModel : BaseEntityWrapper<CrewInvoiceSearchResponse>
+    public partial class CrewInvoiceSearchResponseViewModel : BaseEntityWrapper<CrewInvoiceSearchResponse>
     {
         /// <summary>
         /// Gets or sets the SupplierInvoiceDate

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
 	/// Wraps one row of per-vessel fixed asset counts. It uses the same write-through pattern: a
 	/// setter without an Entity is ignored, and only a real change marks the row dirty.
 	/// </summary>
-	public class VesselFixedAssetsCountDetailViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.VesselFixedAssetsResponse>
+	public partial class VesselFixedAssetsCountDetailViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Finance.VesselFixedAssetsResponse>
 	{
 		public System.String CoyId
 		{
@@ -50,65 +50,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
 						AddConditionalIsDirty();
 					}
 					RaisePropertyChanged(() => VesselName); 
-				}
-			}
-		} 
-		
-		/// <summary>
-		/// Null means no date was supplied. It is passed through unchanged and is not replaced with
-		/// a default date.
-		/// </summary>
-		public System.Nullable<System.DateTime> LastDepreciationDate
-		{
-			get { return base.Entity != null ? base.Entity.LastDepreciationDate : default(System.Nullable<System.DateTime>); }
-			set
-			{ 
-				if (base.Entity != null)
-				{
-					if (!object.Equals(base.Entity.LastDepreciationDate, value)) 
-					{
-						base.Entity.LastDepreciationDate = value; 
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => LastDepreciationDate); 
-				}
-			}
-		} 
-		
-		/// <summary>
-		/// The counts are nullable, so null (no figure) and 0 stay distinct. Setting one to the
-		/// other is a change that marks the row dirty.
-		/// </summary>
-		public System.Nullable<System.Int32> UnrecordedAssetsInvoiceCount
-		{
-			get { return base.Entity != null ? base.Entity.UnrecordedAssetsInvoiceCount : default(System.Nullable<System.Int32>); }
-			set
-			{ 
-				if (base.Entity != null)
-				{
-					if (!object.Equals(base.Entity.UnrecordedAssetsInvoiceCount, value)) 
-					{
-						base.Entity.UnrecordedAssetsInvoiceCount = value; 
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => UnrecordedAssetsInvoiceCount); 
-				}
-			}
-		} 
-		
-		public System.Nullable<System.Int32> UnrecordedAssetsLedgerCount
-		{
-			get { return base.Entity != null ? base.Entity.UnrecordedAssetsLedgerCount : default(System.Nullable<System.Int32>); }
-			set
-			{ 
-				if (base.Entity != null)
-				{
-					if (!object.Equals(base.Entity.UnrecordedAssetsLedgerCount, value)) 
-					{
-						base.Entity.UnrecordedAssetsLedgerCount = value; 
-						AddConditionalIsDirty();
-					}
-					RaisePropertyChanged(() => UnrecordedAssetsLedgerCount); 
 				}
 			}
 		} 

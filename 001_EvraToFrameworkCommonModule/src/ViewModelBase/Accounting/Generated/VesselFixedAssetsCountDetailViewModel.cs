@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated
     /// <summary>
     /// Defines the <see cref="VesselFixedAssetsCountDetailViewModel" />
     /// </summary>
-    public class VesselFixedAssetsCountDetailViewModel : BaseEntityWrapper<VesselFixedAssetsResponse>
+    public partial class VesselFixedAssetsCountDetailViewModel : BaseEntityWrapper<VesselFixedAssetsResponse>
     {
         /// <summary>
         /// Gets or sets the LastDepreciationDate

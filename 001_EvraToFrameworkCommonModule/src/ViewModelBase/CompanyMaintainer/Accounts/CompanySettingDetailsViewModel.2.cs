@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CompanyMaintainer.Account
     /// Account settings for one company. Only CorrespondenceEmail is validated; the names and flags
     /// accept any value.
     /// </summary>
-    public class CompanySettingDetailsViewModel : BaseEntityWrapper<CompanySettingDetails>
+    public partial class CompanySettingDetailsViewModel : BaseEntityWrapper<CompanySettingDetails>
     {       
         /// <summary>
         /// Same pattern as the other wrappers. With no Entity, the getter returns the default and
@@ -135,13 +135,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CompanyMaintainer.Account
         { }
 
         /// <summary>
-        /// Instance field initialisers run before the base constructor, so the pattern is ready
-        /// before OnInitialised registers the rule. The match is anchored at both ends and ignores
-        /// case, so the whole address must fit the pattern, not just part of it.
-        /// </summary>
-        private readonly Regex _emailRegex = new Regex(@"^(?("")("".+?(?<!\\)""@)|(([0-9a-z]((\.(?!\.))|[-!#\$%&'\*\+/=\?\^`\{\}\|~\w])*)(?<=[0-9a-z])@))(?(\[)(\[(\d{1,3}\.){3}\d{1,3}\])|(([0-9a-z][-0-9a-z]*[0-9a-z]*\.)+[a-z0-9][\-a-z0-9]{0,22}[a-z0-9]))$", RegexOptions.IgnoreCase);
-
-        /// <summary>
         /// Wraps existing settings. The first constructor chains here with isStartMarkingDirty set
         /// to true.
         /// </summary>
@@ -156,12 +149,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CompanyMaintainer.Account
         {
         }
 
-        public CompanySettingDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new CompanySettingDetails(), context, true, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         /// <summary>
         /// Does not call OnInitialised, so CorrespondenceEmail is not validated on instances
         /// created this way.
@@ -174,20 +161,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CompanyMaintainer.Account
         private void OnInitialised()
         {
             AddPropertyValidations();
-        }
-
-        private void AddPropertyValidations()
-        {
-            AddPropertyValidation(() => CorrespondenceEmail, () =>
-            {
-                // An empty or whitespace-only address is accepted, so the field may be left blank.
-                // Any other text must match _emailRegex. Null means valid here, whereas the
-                // expense mapping rules return an empty string.
-                if (!string.IsNullOrWhiteSpace(CorrespondenceEmail) && _emailRegex.IsMatch(CorrespondenceEmail) == false)
-                { return "Entered email address is invalid."; }
-                else
-                    return null;
-            });
         }
     }
 }

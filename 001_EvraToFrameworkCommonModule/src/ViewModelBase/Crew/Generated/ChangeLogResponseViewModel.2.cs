@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
     /// Wraps one change-log entry. Every setter writes straight to the entity and marks it dirty
     /// only when the value differs.
     /// </summary>
-    public class ChangeLogResponseViewModel : BaseEntityWrapper<ChangeLogResponse>
+    public partial class ChangeLogResponseViewModel : BaseEntityWrapper<ChangeLogResponse>
     {
         #region Properties
 
@@ -110,28 +110,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => LogCreatedUserRole);
-                }
-            }
-        }
-        public DateTime LogCreatedDate
-        {
-            get
-            {
-                // With no entity this reads as DateTime.MinValue.
-                return Entity == null ? default(DateTime) : Entity.LogCreatedDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // DateTime values compare by ticks, so assigning the same instant again counts
-                    // as no change.
-                    if (!object.Equals(Entity.LogCreatedDate, value))
-                    {
-                        Entity.LogCreatedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LogCreatedDate);
                 }
             }
         }

@@ -11,31 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
     /// Wraps vessel compliance settings. With no entity, reads give 0 for VesselSetupId, false for
     /// IsOver500GT, and null for the strings and both notification values.
     /// </summary>
-    public class ComplianceVesselDetailResponseViewModel : BaseEntityWrapper<ComplianceVesselDetailResponse>
+    public partial class ComplianceVesselDetailResponseViewModel : BaseEntityWrapper<ComplianceVesselDetailResponse>
     {
-        #region Properties
 
-        public long VesselSetupId
-        {
-            get
-            {
-                return Entity?.VesselSetupId ?? default;
-            }
-            set
-            {
-                // With no entity the assignment is dropped silently, notification included.
-                if (Entity != null)
-                {
-                    // Marks dirty only when the value differs. The notification fires regardless.
-                    if (!object.Equals(Entity.VesselSetupId, value))
-                    {
-                        Entity.VesselSetupId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => VesselSetupId);
-                }
-            }
-        }
+        #region Properties
         public string VesselId
         {
             get
@@ -130,46 +109,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsOver500GT);
-                }
-            }
-        }
-        public int? LmsNotification1
-        {
-            get
-            {
-                return Entity == null ? default(int?) : Entity.LmsNotification1;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    // Null and a number differ, so clearing a set value marks the record dirty.
-                    // Null to null does not.
-                    if (!object.Equals(Entity.LmsNotification1, value))
-                    {
-                        Entity.LmsNotification1 = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LmsNotification1);
-                }
-            }
-        }
-        public int? LmsNotification2
-        {
-            get
-            {
-                return Entity == null ? default(int?) : Entity.LmsNotification2;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.LmsNotification2, value))
-                    {
-                        Entity.LmsNotification2 = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LmsNotification2);
                 }
             }
         }

@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
     /// <summary>
     /// ComplianceVesselDetailResponseViewModel wraps Model ComplianceVesselDetailResponse with indicate-changes, validation.
     /// </summary>
-    public class ComplianceVesselDetailResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.DataServiceContracts.Custom.Crew.ComplianceVesselDetailResponse>
+    public partial class ComplianceVesselDetailResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.DataServiceContracts.Custom.Crew.ComplianceVesselDetailResponse>
     {
         /// <summary>
         /// With no entity these read as 0 and null, and assignments are ignored.

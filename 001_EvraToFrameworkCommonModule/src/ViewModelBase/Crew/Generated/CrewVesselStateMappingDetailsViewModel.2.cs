@@ -12,29 +12,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
     /// to attached handlers. With none attached, the description is empty and the overlap check
     /// passes.
     /// </summary>
-    public class CrewVesselStateMappingDetailsViewModel : BaseEntityWrapper<CrewVesselStateMappingDetails>
+    public partial class CrewVesselStateMappingDetailsViewModel : BaseEntityWrapper<CrewVesselStateMappingDetails>
     {
+
         #region Events
-
-        public event EventHandler IsSelectedChanged;
         #endregion
-
         #region Declarations
-
-        private bool _isSelected;
         #endregion
-
         #region Properties
-
-        public event Func<string, string> VesselStateDescByIdRequested;
-        public string VesselStateDescById
-        {
-            get
-            {
-                // With several subscribers, only the last one's return value is used.
-                return VesselStateDescByIdRequested != null ? VesselStateDescByIdRequested(StateId) : string.Empty;
-            }
-        }
 
         /// <summary>
         /// A plain property that raises no notification of its own. UpdateVesselStateDescInternally
@@ -121,44 +106,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
                 }
             }
         }
-        public DateTime? EffectiveFrom
-        {
-            get
-            {
-                return Entity != null ? Entity.EffectiveFrom : default(DateTime);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EffectiveFrom, value))
-                    {
-                        Entity.EffectiveFrom = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EffectiveFrom);
-                }
-            }
-        }
-        public DateTime? EffectiveTo
-        {
-            get
-            {
-                return Entity == null ? default(DateTime?) : Entity.EffectiveTo;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.EffectiveTo, value))
-                    {
-                        Entity.EffectiveTo = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => EffectiveTo);
-                }
-            }
-        }
         public bool IsSelected
         {
             get
@@ -172,17 +119,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
                     // Raised only on a real change. UpdateIsSelectedInternally never raises it.
                     RaiseIsSelectedChanged();
                 }
-            }
-        }
-
-        public event Predicate<CrewVesselStateMappingDetailsViewModel> VesselStateValidating;
-        public bool IsVesselSateIdValid
-        {
-            get
-            {
-                // With several subscribers only the last result counts. With no subscriber the
-                // mapping counts as valid.
-                return VesselStateValidating != null ? VesselStateValidating(this) : true;
             }
         }
         #endregion
@@ -230,41 +166,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
         }
 
         #endregion
-
         #region Event Raisers
-
-        private void RaiseIsSelectedChanged()
-        {
-            if (IsSelectedChanged != null)
-            {
-                IsSelectedChanged(this, EventArgs.Empty);
-            }
-        }
-
         #endregion
         #region Private Methods        
         #region Validations Region
-        private void AddPropertyValidations()
-        {
-            AddPropertyValidation(() => StateId, () =>
-            {
-                return string.IsNullOrWhiteSpace(StateId) ? "Vessel State cannot be blank." : null;
-            });
-            AddPropertyValidation(() => EffectiveFrom, () =>
-            {
-                // A missing date reports the blank message first. The overlap check runs only once
-                // a date is present.
-                return !EffectiveFrom.HasValue ? "Effective date cannot be blank." : EffectiveFrom.HasValue && !IsVesselSateIdValid ? 
-                  string.Format("A state mapping already exists for the selected date range. Please select a different effective date range.") : null;
-            });
-            AddPropertyValidation(() => EffectiveTo, () =>
-            {
-                // Equal values also fail because the test is From >= To. For example, From 10:00
-                // and To 09:00 on the same day fails, and so do both at 00:00 of the same day.
-                return !EffectiveTo.HasValue ? "Effective date cannot be blank." :
-                EffectiveFrom.HasValue && EffectiveTo.HasValue && EffectiveFrom.Value >= EffectiveTo.Value ? "Vessel State Effect From date cannot be greater than or equal to Effective To date" :  null;
-            });
-        }        
         #endregion
         #endregion
 
@@ -279,47 +184,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
             UpdateVesselStateDescInternally();
         }
 
-        public void UpdateVesselStateDescInternally()
-        {
-            // Takes whatever the lookup returns, or an empty string if no handler is attached.
-            VesselStateDesc = VesselStateDescById;
-            RaisePropertyChanged(() => VesselStateDesc);
-        }
         #endregion
-
-        public override void Cleanup()
-        {
-            // Each subscriber is removed and the field cleared, so after cleanup the mapping holds
-            // no references to the handlers' owners.
-            if (VesselStateValidating != null)
-            {
-                foreach (Predicate<CrewVesselStateMappingDetailsViewModel> invoker in VesselStateValidating.GetInvocationList())
-                {
-                    VesselStateValidating -= invoker;
-                }
-                VesselStateValidating = null;
-            }
-
-            if (VesselStateDescByIdRequested != null)
-            {
-                foreach (Func<string, string> invoker in VesselStateDescByIdRequested.GetInvocationList())
-                {
-                    VesselStateDescByIdRequested -= invoker;
-                }
-                VesselStateDescByIdRequested = null;
-            }
-
-            if (IsSelectedChanged != null)
-            {
-                foreach (EventHandler invoker in IsSelectedChanged.GetInvocationList())
-                {
-                    IsSelectedChanged -= invoker;
-                }
-                IsSelectedChanged = null;
-            }
-
-            // Handlers are detached before the base cleanup runs.
-            base.Cleanup();
-        }
     }
 }

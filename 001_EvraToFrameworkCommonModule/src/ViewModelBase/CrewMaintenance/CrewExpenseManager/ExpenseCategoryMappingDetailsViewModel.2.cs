@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance.CrewExpen
     /// the wrapped Entity. SelectedCompanyType and RechargeTypeShortCode exist only on this view
     /// model.
     /// </summary>
-    public class ExpenseCategoryMappingDetailsViewModel : BaseEntityWrapper<ExpenseCategoryMappingDetails>
+    public partial class ExpenseCategoryMappingDetailsViewModel : BaseEntityWrapper<ExpenseCategoryMappingDetails>
     {
 
 	/// <summary>
@@ -69,23 +69,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance.CrewExpen
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VesName);
-                }
-            }
-        }
-
-        public int? ActivityId
-        {
-            get => Entity != null ? Entity.ActivityId : default;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ActivityId, value))
-                    {
-                        Entity.ActivityId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ActivityId);
                 }
             }
         }
@@ -153,22 +136,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance.CrewExpen
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ChhId);
-                }
-            }
-        }
-        public int? CategoryId
-        {
-            get => Entity != null ? Entity.CategoryId : default;
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.CategoryId, value))
-                    {
-                        Entity.CategoryId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => CategoryId);
                 }
             }
         }
@@ -326,41 +293,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance.CrewExpen
         {
 
         }
-
-        /// <summary>
-        /// Validations are registered before SelectedCompanyType is first assigned, so its rule
-        /// already exists when that assignment raises its change.
-        /// </summary>
-        private void OnInitialised()
-        {
-            AddPropertyValidations();
-            // SelectedCompanyType mirrors RechargeType as text, e.g. 9 becomes "9". The setter
-            // then writes the same number back to RechargeType, whose Equals check leaves the
-            // model clean.
-            if (this.RechargeType != default(int))
-            {
-                this.SelectedCompanyType = this.RechargeType.ToString();
-            }
-            else
-            {
-                // A new entity has RechargeType 0. Using "0" keeps SelectedCompanyType non-empty,
-                // so the blank rule does not fire on a fresh record.
-                this.SelectedCompanyType ="0";
-            }
-
-            // The short code is derived only here, once: 8 gives "ENTITY", 9 gives "VESSEL", and
-            // any other value leaves it null. Later changes to RechargeType do not update it.
-            if (this.RechargeType == 8)
-            {
-                this.RechargeTypeShortCode = "ENTITY";
-            }
-            else if(this.RechargeType == 9)
-            {
-                this.RechargeTypeShortCode = "VESSEL";
-            }
-        }
-
-        private string _selectedCompanyType;
         /// <summary>
         /// Text form of RechargeType for the screen's selector. Setting it pushes the parsed number
         /// into RechargeType, which is where dirty tracking happens.
@@ -379,54 +311,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance.CrewExpen
                 }
             }
         }
-
-        private string _rechargeTypeShortCode;
         public string RechargeTypeShortCode
         {
             get => _rechargeTypeShortCode;
             set => Set(() => RechargeTypeShortCode, ref _rechargeTypeShortCode, value);
-        }
-
-
-
-
-        /// <summary>
-        /// Each rule returns an empty string when the value is valid, otherwise the message shown
-        /// against that property.
-        /// </summary>
-        private void AddPropertyValidations()
-        {
-            AddPropertyValidation(() => SelectedCompanyType, () =>
-            {
-                string valMsg = string.Empty;
-                // This check uses IsNullOrEmpty, so whitespace-only text passes here, and the
-                // setter stores it as 0.
-                if (string.IsNullOrEmpty(SelectedCompanyType))
-                {
-                    valMsg = "Recharge Type cannot be blank.";
-                }
-                return valMsg;
-            });
-            AddPropertyValidation(() => Coyid, () =>
-            {
-                string valMsg = string.Empty;
-                // Whitespace-only ids count as blank for both the company id and the account code.
-                if (string.IsNullOrWhiteSpace(Coyid))
-                {
-                    valMsg = "Coy Id cannot be blank.";
-                }
-                return valMsg;
-            });
-            AddPropertyValidation(() => AccId, () =>
-            {
-                string valMsg = string.Empty;
-                if (string.IsNullOrWhiteSpace(AccId))
-                {
-                    valMsg = "Account Code cannot be blank.";
-                }
-                return valMsg;
-            });
-        
         }
 
 

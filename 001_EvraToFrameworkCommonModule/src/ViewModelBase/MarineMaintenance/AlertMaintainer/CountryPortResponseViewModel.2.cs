@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.AlertMa
     /// "chosen/total", for example "3/12". It receives the chosen ports through the Messenger,
     /// using this row's ID as the token.
     /// </summary>
-    public class CountryPortResponseViewModel : BaseEntityWrapper<CountryPortResponse>
+    public partial class CountryPortResponseViewModel : BaseEntityWrapper<CountryPortResponse>
     {
         #region Constructors
 
@@ -70,18 +70,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.AlertMa
         }
 
         #endregion
-
         #region Fields
-        private bool _isInViewMode;
-        private bool _isSelected;
-        public System.Action SelectionChanged;
-        /// <summary>
-        /// Invoked after the port dialog navigation call returns, in both view and select modes.
-        /// </summary>
-        public System.Action OnSelectionPortOpen;
-        private List<string> _portList;
-       
-        private bool? _hasPortAlert;
 
         
         #endregion
@@ -511,40 +500,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.AlertMa
         
         private void OnIsDeletedChanging(ref bool value) { }
         private void OnIsDeletedChanged() { }
-        
-        #endregion
 
         #endregion
-
+        #endregion
         #region Commands
-
         #region OpenSelectPortDialogCommand
-
-        private RelayCommand _openSelectPortDialogCommand;
-        public RelayCommand OpenSelectPortDialogCommand
-        {
-            get
-            {
-                return _openSelectPortDialogCommand ?? (_openSelectPortDialogCommand = new RelayCommand(OpenSelectPortDialog, CanOpenSelectPortDialog));
-            }
-        }
         #endregion
         #endregion
-
         #region Methods
-
-        /// <summary>
-        /// True only for a non-empty list with fewer entries than NumberOfPorts. Examples: 3 of 12
-        /// gives true, 12 of 12 gives false. A null or empty list gives false.
-        /// </summary>
-        public bool HasPortIds()
-        {
-            if (_portList != null && _portList.Any())
-            {
-                return _portList.Count() < NumberOfPorts;
-            }
-            else return false;
-        }
 
         #region Event handlers
 
@@ -558,17 +521,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.AlertMa
             SetNoOfPorts();
         }
 
-        /// <summary>
-        /// Writes the field and raises PropertyChanged without going through the setter. Selecting
-        /// this way never invokes SelectionChanged, and it raises even if the row was already
-        /// selected.
-        /// </summary>
-        public void SelectCountry()
-        {
-            _isSelected = true;
-            RaisePropertyChanged(() => IsSelected);
-        }
-
 
         #endregion
 
@@ -576,11 +528,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.AlertMa
         private void OnIsSelectedChanged()
         {
             RaiseSelectionChanged();
-        }
-
-        private void RaiseSelectionChanged()
-        {
-            SelectionChanged?.Invoke();
         }
 
         /// <summary>
@@ -591,85 +538,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.AlertMa
             return true;
         }
 
-        private void OpenSelectPortDialog()
-        {
-            // Both dialogs receive the same parameters; only the target differs.
-            if (_isInViewMode)
-            {
-                VMService.ModuleNavigationService.PortPlanning.NavigateViewPortDialog(NavigationContext,
-                    GetSelectPortParameters());
-            }
-            else
-            {
-                VMService.ModuleNavigationService.PortPlanning.NavigateSelectPortDialog(NavigationContext,
-                    GetSelectPortParameters());
-            }
-
-            RaiseOnSelectionPortOpen();
-        }
-
-        /// <summary>
-        /// ParentId carries the same ID that OnInitialised uses as the Messenger token.
-        /// SelectedPorts passes the current list reference, which may be null.
-        /// </summary>
-        private Dictionary<string, object> GetSelectPortParameters()
-        {
-            return new Dictionary<string, object>()
-            {
-                {"ParentId", ID},
-                {"CountryId", CountryId},
-                {"CountryName", CountryName},
-                {"SelectedPorts", _portList}
-            };
-        }
-
-        /// <summary>
-        /// Builds "chosen/total". Examples: 3 chosen of 12 gives "3/12"; a null or empty list gives
-        /// "12/12". When Entity is null it neither writes the text nor raises a notification.
-        /// </summary>
-        private void SetNoOfPorts()
-        {
-            if (Entity != null)
-            {
-                if (_portList != null && _portList.Any())
-                {
-                    // The concatenation starts with an int, but it still yields a string because
-                    // "/" is a string operand.
-                    Entity.NoOfPortText = _portList.Count() + "/" + NumberOfPorts;
-                }
-                else
-                {
-                    Entity.NoOfPortText = NumberOfPorts + "/" + NumberOfPorts;
-                }
-
-                RaisePropertyChanged(() => NoOfPortText);
-            }
-
-        }
-
-        private void RaiseOnSelectionPortOpen()
-        {
-            OnSelectionPortOpen?.Invoke();
-        }
         #endregion
-
-        public override void Cleanup()
-        {
-            // Uses the same ID token as the registration in OnInitialised.
-            Messenger.Default.Unregister<List<string>>(this, ID, OnPortsSelected);
-            SelectionChanged = null;
-            _openSelectPortDialogCommand = null;
-            OnSelectionPortOpen = null;
-            if (_portList != null)
-            {
-                // Clear empties the list object itself. This is the same object received in
-                // OnPortsSelected or assigned through PortList, so any other holder sees it
-                // emptied.
-                _portList.Clear();
-                _portList = null;
-            }
-            base.Cleanup();
-        }
 
 
         #endregion

@@ -11,12 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing.Generated
     /// Wraps DeliveryAddressDetails for editing a company delivery address. Entity-backed
     /// properties write through to Entity and mark it dirty only when the value changes.
     /// </summary>
-    public class DeliveryAddressDetailsViewModel : BaseEntityWrapper<DeliveryAddressDetails>
+    public partial class DeliveryAddressDetailsViewModel : BaseEntityWrapper<DeliveryAddressDetails>
     {
+
         #region Fields
-        private string _latitude;
-        private string _longitude;
-        private CompanyTypeEnum? _selectedCompanyType;
         #endregion
 
         #region Properties
@@ -195,25 +193,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing.Generated
                     if (!Equals(Entity.CntId, value))
                     { Entity.CntId = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => CntId);
-                }
-            }
-        }
-
-
-        /// <summary>
-        /// Null is kept distinct from false, so setting null over false counts as a change and
-        /// marks the view model dirty.
-        /// </summary>
-        public System.Nullable<bool> DeaDefault
-        {
-            get => Entity?.DeaDefault;
-            set
-            {
-                if (Entity is not null)
-                {
-                    if (!Equals(Entity.DeaDefault, value))
-                    { Entity.DeaDefault = value; AddConditionalIsDirty(); }
-                    RaisePropertyChanged(() => DeaDefault);
                 }
             }
         }

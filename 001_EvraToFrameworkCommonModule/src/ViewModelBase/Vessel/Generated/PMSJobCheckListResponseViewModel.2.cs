@@ -15,15 +15,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel.Generated
     ///</summary>
     public partial class PMSJobCheckListResponseViewModel : BaseEntityWrapper<PMSJobCheckListResponse>
     {
-        /// <summary>
-        /// Callback invoked when Remarks actually changes, when the selected question changes and
-        /// whenever RaiseCommandChanges runs. Cleanup sets it to null.
-        /// </summary>
-        public Action OnRaiseCommandChanged;
 
         #region Private Members
-
-        private SpecialisedObservableCollection<QuestionDetailsResponseViewModel> _questionList = null;
 
         #endregion //Private Members
 
@@ -352,20 +345,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel.Generated
 
         partial void OnRemarksChanging(ref String value);
 
-        partial void OnRemarksChanged();
-
-        /// <summary>
-        /// Remarks is the only property whose change notifies OnRaiseCommandChanged. The other
-        /// Changed hooks are declarations only.
-        /// </summary>
-        partial void OnRemarksChanged()
-        {
-            if (OnRaiseCommandChanged != null)
-            {
-                OnRaiseCommandChanged();
-            }
-        }
-
         partial void OnRequestIdChanging(ref String value);
 
         partial void OnRequestIdChanged();
@@ -401,49 +380,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel.Generated
         partial void OnClosureRemarksChanging(ref String value);
 
         partial void OnClosureRemarksChanged();
-
-        /// <summary>
-        /// The owner's callback runs before the base refresh.
-        /// </summary>
-        protected override void RaiseCommandChanges()
-        {
-            if (OnRaiseCommandChanged != null)
-            {
-                OnRaiseCommandChanged();
-            }
-            base.RaiseCommandChanges();
-        }
         private void OnSelectedItemChanged(QuestionDetailsResponseViewModel model)
         {
             this.RaiseCommandChanges();
         }
 
         #endregion // Partial Methods
-
         #region Cleanup
-
-        /// <summary>
-        /// Children are cleaned up before the list is cleared and released. Dropping the callback
-        /// stops a released wrapper from calling into its owner. Base cleanup runs last.
-        /// </summary>
-        public override void Cleanup()
-        {
-            if (_questionList != null)
-            {
-                if (_questionList.Any())
-                {
-                    foreach (QuestionDetailsResponseViewModel entity in _questionList)
-                        entity.Cleanup();
-                }
-                _questionList.Clear();
-                _questionList = null;
-            }
-            if (OnRaiseCommandChanged != null)
-            {
-                OnRaiseCommandChanged = null;
-            }
-            base.Cleanup();
-        }
         #endregion // Cleanup
     }
 }

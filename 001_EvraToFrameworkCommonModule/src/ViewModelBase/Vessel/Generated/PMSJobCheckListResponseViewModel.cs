@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel.Generated
     /// <summary>
     /// Represents a ViewModelBase class for PMSJobCheckListResponse with properties that you can use to manipulate entity properties.
     /// </summary>
-    public class PMSJobCheckListResponseViewModel : BaseEntityWrapper<PMSJobCheckListResponse>
+    public partial class PMSJobCheckListResponseViewModel : BaseEntityWrapper<PMSJobCheckListResponse>
     {
         /// <summary>
         /// Property of type Action within PMSJobCheckListResponseViewModel class.

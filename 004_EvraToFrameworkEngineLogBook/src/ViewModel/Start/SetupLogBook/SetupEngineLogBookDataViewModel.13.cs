@@ -17,14 +17,8 @@ using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 {
-    public class SetupEngineLogBookDataViewModel : BaseViewModel
+    public partial class SetupEngineLogBookDataViewModel : BaseViewModel
     {
-        private bool _isInitialised;
-        private SpecialisedObservableCollection<EngineLogBookVesselSetupViewModel> _entityCollection;
-        private string _vesselId;
-        private EngineViewModel _selectedPropulsionViewModel;
-
-        public string VesselId { get; set; }
 
         public void SetThrusterDetails()
         {

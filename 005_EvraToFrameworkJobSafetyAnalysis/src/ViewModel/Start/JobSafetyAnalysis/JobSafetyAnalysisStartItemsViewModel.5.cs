@@ -195,50 +195,5 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         }
 
 
-        public async Task RefreshUpdatedJobDetailsAsync(string jobId, CancellationToken token)
-        {
-            JsaJobDetailResponse? res = null;
-            AddIsBusy();
-            try
-            {
-                res = await VMService.DataService.VesselJSAService.GetJsaJobById(jobId, token);
-            }
-            catch (OperationCanceledException)
-            {
-            }
-            finally
-            {
-                RemoveIsBusy();
-
-            }
-            if (res != null)
-            {
-                // Only a job already in the list is refreshed. A job that is not found is ignored
-                // and the dirty state is kept.
-                var itemModel = this.FirstOrDefault(obj => obj.JobId == jobId);
-                if (itemModel != null)
-                {
-                    int index = this.IndexOf(itemModel);
-                    if (index != -1)
-                    {
-                        // The item is removed and a new one is inserted at the same index, so the
-                        // row keeps its position and reflects the new data. The new row is then
-                        // selected.
-                        this.Remove(itemModel);
-                        var newItemModel = new JsaJobDetailResponseViewModel(res, this.NavigationContext) { SelectedVessel = _startParameter.SelectedVessel, CrewToolboxTalkAcknowledgementWithPINPassword = _crewToolboxTalkAcknowledgementWithPINPassword };
-                        this.Insert(index, newItemModel);
-                        SelectedItem = newItemModel;
-                    }
-                    ClearIsDirty();
-                }
-            }
-
-
-
-
-
-        }
-
-
     }
 }

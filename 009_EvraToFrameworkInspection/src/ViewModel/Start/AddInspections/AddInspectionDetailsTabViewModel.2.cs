@@ -43,95 +43,17 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
 {
     public partial class AddInspectionDetailsTabViewModel : TabItemViewModel
     {
+
         #region class variables
-        /// <summary>
-        /// The inspection being recorded. Selecting a detention status writes into it, so it has to
-        /// be in place before that selection can change.
-        /// </summary>
-        private Contracts.DtoClasses.Inspection _entity;
-        /// <summary>
-        /// Rating texts looked up by rating value as an index. See RatingValue.
-        /// </summary>
-        private List<KeyValuePair<int, string>> _ratings;
-        private bool _isPortChecked;
-        private bool _isAtSeaChecked;
-        private List<KeyValuePair<bool, string>> _operations;
-        private KeyValuePair<bool, string> _selectedOperation;
-        private bool _isInOperation;
-        private List<PosActivityType> _activities;
-        private PosActivityType _selectedActivity;
-        private int? _ratingValue;
-        private bool _isRatingRequired;
-        private string _ratingLabel;
-        private string _ratingPopupLabel;
-        private bool _isVesselChecked;
-        private bool _isOfficeChecked;
-        private bool _isThirdPartyChecked;
-        private bool _isDepartMentMemberEnabled;
-        private bool _isDepartMentEnabled;
-        private bool _isExternalInspectionChecked;
-        private bool _isCompanyEnabled;
-        private bool _isVesselRatingVisible;
-        private bool _isNextVisitDateMandatory;
-        private bool _isNextVisitDateReadonly;
-        private bool _isDueIntervalVisible;
-        private bool _isNextDueDateMessageVisible;
-        private string _nextDueDateMessage;
-        /// <summary>
-        /// The three category flags back the private _inspectionCategory property. They are meant
-        /// to be mutually exclusive, but nothing here turns one off when another is set.
-        /// </summary>
-        bool _isInitialInspection;
-        bool _isDetailedInspection;
-        bool _isExpandedInspection;
-        private bool _isConcentratedInspectionCampaign;
-        private bool _isRefusalofAccessIssued;
-        private KeyValuePair<string, bool> _vesselDetained;
-        private int? _daysDetained;
-        private bool _isDaysDetainedEnabled;
-        private List<InspectionMaintainerAttributeDetail> _detentionStatusList;
-        private InspectionMaintainerAttributeDetail _selectedDetentionStatus;
-        private List<Lookup> _inspectionStatuses;
-        private Lookup _inspectionStatus;
-        private List<InspectionMaintainerAttributeDetail> _cargoTypes;
-        private InspectionMaintainerAttributeDetail _cargoType;
-        private ScheduleDetailsEditableCollection _scheduleList;
-        private List<InspectionTemplateResponse> _templateList;
-        private InspectionTemplateResponse _selectedTemplate;
-        private bool _isTemplateListVisible;
-        private bool _isEndDateMandatory;
-        private bool _isTemplateListEnabled;
-        private OfficeReviewerEditableCollectionViewModel _officeReviewerList;
-        private bool _isOfficeReviewerVisible;
-        private InspectionLiteViewModel _inspection;
-        private SpecialisedObservableCollection<MarineQuestionAnswerDetailResponseViewModel> _questionsList;
-        private bool _isAnyQuestionMandatory;
-        private bool _isQuestionListVisible;
-        private bool _isCrewDetailEnabled;
-        private bool _crewNotFound;
-        private OnBoardCrewLookupControlViewModel _crewLookup;
-        private Dictionary<string, InspectionRequiredDateTypeAttributes> _inspectionRequiredDateTypeAttributeList;
-        private InspectionRequiredDateTypeAttributes _inspectionRequiredDateTypeAttribute;
-        private bool _isInEditMode;
-        private RelayCommand _reportingSelectCommand;
-        private RelayCommand _reportingUnSelectCommand;
         private bool _isVesselEnabled;
         private bool _isLocationRequired;
         private bool _isInternalInspectionChecked;
         private bool _isInspectionTypeSelectionEnable;
         private bool _isNewInspection;
         private bool _isQuestionsListSelected;
+
         #endregion
-
-
         #region Properties       
-        /// <summary>
-        /// These three are plain auto-properties and raise no property-changed notifications.
-        /// Bindings see new values only when another notification causes them to re-read.
-        /// </summary>
-        public DateTime? ToDate { get; set; }
-        public DateTime? ClientReportIssuedDate { get; set; }
-        public PortDetail SelectedToPort { get; set; }
         public bool IsVesselEnabled
         {
             get { return _isVesselEnabled; }

@@ -25,12 +25,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
         public bool _isScreeningExists = true;
         private string _companyLabel = "Company";
         private bool _isInspectionVisible = true;
-        private bool _isVesselEnabled = true;
-        private bool _isLocationRequired = true;
-        private bool _isInternalInspectionChecked = true;
-        private bool _isInspectionTypeSelectionEnable = true;
-        private bool _isNewInspection = true;
-        private bool _isQuestionsListSelected = true;
         #endregion
 
         #region Constructor

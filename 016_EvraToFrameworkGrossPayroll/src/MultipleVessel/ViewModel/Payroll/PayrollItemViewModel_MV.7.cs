@@ -20,58 +20,12 @@ using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {
-    public class PayrollItemViewModel_MV : DetailViewModel<ClientSetUpResponseViewModel>
+    public partial class PayrollItemViewModel_MV : DetailViewModel<ClientSetUpResponseViewModel>
     {
+
         #region Fields homeback to single vessel payroll page
-
-        private string _openpayrollBatchId;
-        private ClientSetUpResponseViewModel _tempobj;
-        private string _exportRequestId;
-        private string _importRequestId;
-        private string _importAllotmentRequestId;
-        private string _importPayPeriodId;
-        private PayrollStatus? _status;
-        private List<Lookup> _payrollProcessRequestIds;
-        private string _payrollProcessPayPeriodId;
-        private List<Lookup> _portageSendResponse;
-        private List<Lookup> _closePayrollResponse;
-        private List<Lookup> _initialExcelSendResponse;
-        private string _initialExcelImportResponse;
-        private List<string> _payslipResultResponse;
-        private string _excludedCrewForImportMessage;
-        private string _syncCrewBatchResponse;
-        private string _resetCrewInPayrollBatchResponseId;
-        private string _pushAllotmentRequestId;
-        private bool _isInitialRolloverAlreadyImported;
-        private string _selectedPPCId;
-        private string _selectedExtraCrewId;
-        private string _payrollSummaryReportRequestId;
-        private string _bulkAdjustmentImportRequestId;
-        private string _bulkAdjustmentMultiTypeImportRequestId;
-        private string _vesselCurrency;
-        private string _navigatedPayId;
-        private bool _isVesselOnboard;
-
         #endregion
-
         #region Properties to home back to single vessel payroll page
-        public bool HasCrewListAccess { get; set; }
-        public SpecialisedObservableCollection<PayrollTrackerDetailWrapperViewModel> PayrollProcessTrackerList { get; set; }
-        public CrewOnBoardDetailsViewModel_MV CrewViewModel { get; set; }
-        public CrewTransactionCollectionViewModel_MV EarningDeductionList { get; set; }
-        public PayrollPeriodHeaderViewModel PayPeriodListSelectedItem { get; set; }
-        public string ClientName { get; set; }
-        public bool IsCrewOnBoardDetailsViewVisible { get; set; }
-        public MenuItem ExportToExcelsMenu { get; set; }
-        public bool All { get; set; }
-        public int AllCrewCount { get; set; }
-        public int AwaitingValidationCrewCount { get; set; }
-        public int ValidatedCrewCount { get; set; }
-        public bool IsActiveInPayroll { get; set; }
-        public bool IsExcluded { get; set; }
-        public bool IsExtraCrewGridVisible { get; set; }
-        public ExtraCrewSummaryRequest FetchExtraCrewSummaryRequest { get; set; }
-        public SpecialisedObservableCollection<ExtraCrewTransactionSummaryResponseViewModelWrapper> ExtraCrewTransactionSummaryResponseList { get; set; }
 
 
         #endregion

@@ -34,9 +34,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {
     public partial class PayrollItemViewModel : DetailViewModel<ClientSetUpResponseViewModel>
     {
-        #region "Properties"
 
-        private DateTime? _payPeriodEndYear;
+        #region "Properties"
         public DateTime? PayPeriodEndYear
         {
             get => _payPeriodEndYear;
@@ -44,50 +43,36 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             // view refreshes only on a real change.
             set => Set(() => PayPeriodEndYear, ref _payPeriodEndYear, value);
         }
-
-        private bool _isCrewOnBoardDetailsViewVisible;
         public bool IsCrewOnBoardDetailsViewVisible
         {
             get => _isCrewOnBoardDetailsViewVisible;
             set => Set(() => IsCrewOnBoardDetailsViewVisible, ref _isCrewOnBoardDetailsViewVisible, value);
         }
-
-        private bool _isRankCategoryVisible;
         public bool IsRankCategoryVisible
         {
             get => _isRankCategoryVisible;
             set => Set(() => IsRankCategoryVisible, ref _isRankCategoryVisible, value);
         }
-
-        private bool _isStartDateColumnVisible;
         public bool IsStartDateColumnVisible
         {
             get => _isStartDateColumnVisible;
             set => Set(() => IsStartDateColumnVisible, ref _isStartDateColumnVisible, value);
         }
-
-        private bool _isEndDateColumnVisible;
         public bool IsEndDateColumnVisible
         {
             get => _isEndDateColumnVisible;
             set => Set(() => IsEndDateColumnVisible, ref _isEndDateColumnVisible, value);
         }
-
-        private bool _isDepartmentVisible;
         public bool IsDepartmentVisible
         {
             get => _isDepartmentVisible;
             set => Set(() => IsDepartmentVisible, ref _isDepartmentVisible, value);
         }
-
-        private bool _isVesselOnboard;
         public bool IsVesselOnboard
         {
             get => _isVesselOnboard;
             set => Set(() => IsVesselOnboard, ref _isVesselOnboard, value);
         }
-
-        private string _currentPeriod;
 
         /// <summary>
         /// The current period is kept as text, not a date. Any comparison or sorting on it works on
@@ -105,29 +90,21 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             get => _isTrackerHidden;
             set => Set(() => IsTrackerHidden, ref _isTrackerHidden, value);
         }
-
-        private bool _isMissingCrewNoteVisible;
         public bool IsMissingCrewNoteVisible
         {
             get => _isMissingCrewNoteVisible;
             set => Set(() => IsMissingCrewNoteVisible, ref _isMissingCrewNoteVisible, value);
         }
-
-        private bool _isPendingSyncOTHoursNoteVisible;
         public bool IsPendingSyncOTHoursNoteVisible
         {
             get => _isPendingSyncOTHoursNoteVisible;
             set => Set(() => IsPendingSyncOTHoursNoteVisible, ref _isPendingSyncOTHoursNoteVisible, value);
         }
-
-        private MenuItem _exportToExcelsMenu;
         public MenuItem ExportToExcelsMenu
         {
             get => _exportToExcelsMenu;
             set => Set(() => ExportToExcelsMenu, ref _exportToExcelsMenu, value);
         }
-
-        private bool _isActiveInPayroll;
         public bool IsActiveInPayroll
         {
             get => _isActiveInPayroll;
@@ -161,8 +138,6 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             }
         }
 
-        private bool _isExcluded;
-
         public bool IsExcluded
         {
             get => _isExcluded;
@@ -192,175 +167,139 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 }
             }
         }
-
-        private int _listItemCount;
         public int ListItemCount
         {
             get => _listItemCount;
             set => Set(() => ListItemCount, ref _listItemCount, value);
         }
-
-        private bool _isImportOTHoursTA;
         public bool IsImportOTHoursTA
         {
             get => _isImportOTHoursTA;
             set => Set(() => IsImportOTHoursTA, ref _isImportOTHoursTA, value);
         }
 
-        private int _pendingSyncOTHoursFromTACrewCount;
-
         public int PendingSyncOTHoursFromTACrewCount
         {
             get => _pendingSyncOTHoursFromTACrewCount;
             set => Set(() => PendingSyncOTHoursFromTACrewCount, ref _pendingSyncOTHoursFromTACrewCount, value);
         }
-
-        private List<PayrollPeriodRequest> _closeRequest;
         public List<PayrollPeriodRequest> CloseRequest
         {
             get => _closeRequest;
             set => Set(() => CloseRequest, ref _closeRequest, value);
         }
-
-        private bool _isOverdueSeparatorVisible;
         public bool IsOverdueSeparatorVisible
         {
             get => _isOverdueSeparatorVisible;
             set => Set(() => IsOverdueSeparatorVisible, ref _isOverdueSeparatorVisible, value);
         }
-
-        private bool _isPendingOTHoursSeparatorVisible;
         public bool IsPendingOTHoursSeparatorVisible
         {
             get => _isPendingOTHoursSeparatorVisible;
             set => Set(() => IsPendingOTHoursSeparatorVisible, ref _isPendingOTHoursSeparatorVisible, value);
         }
+
         #endregion "Properties"
-
         #region "Commands"
-
         #region "Edit Single Crew Input Command"
-        private RelayCommand _editSingleCrewInputCommand;
         /// <summary>
         /// Every command below is created on first access through ??= and cached afterwards, so
         /// bindings always receive the same instance. When a second delegate is given, it is the
         /// CanExecute predicate that enables or disables the bound control.
         /// </summary>
         public RelayCommand EditSingleCrewInputCommand => _editSingleCrewInputCommand ??= new RelayCommand(EditSingleCrewInput, CanEditSingleCrewInputCommand);
-        #endregion
 
+        #endregion
         #region "Navigate Open Payroll Dialog View Command"
-        private RelayCommand _navigateOpenPayrollCommand;
         /// <summary>
         /// This command has no CanExecute predicate, so it is always enabled. Any guard must live
         /// inside NavigateToOpenPayrollDialogView.
         /// </summary>
         public RelayCommand NavigateOpenPayrollCommand => _navigateOpenPayrollCommand ??= new RelayCommand(NavigateToOpenPayrollDialogView);
-        #endregion
 
+        #endregion
         #region "Approve and Process Transaction Command"
-        private RelayCommand _approveTransactionCommand;
         public RelayCommand ApproveTransactionCommand => _approveTransactionCommand ??= new RelayCommand(ApproveandProcessPayroll);
-        #endregion
 
+        #endregion
         #region "Add Bulk Adjustment"
-        private RelayCommand _addBulkAdjustmentCommand;
         public RelayCommand AddBulkAdjustmentCommand => _addBulkAdjustmentCommand ??= new RelayCommand(AddBulkAdjustment);
-        #endregion
 
+        #endregion
         #region "Component Commands"
-        private RelayCommand _searchCommand;
         public RelayCommand SearchCommand => _searchCommand ??= new RelayCommand(SearchData, CanSearch);
+
         #endregion Component Commands
         #region "Refresh Command"
-        private RelayCommand _refreshCommand;
         public RelayCommand RefreshCommand => _refreshCommand ??= new RelayCommand(Refresh, CanRefresh);
+
         #endregion Refresh Command
-
         #region "Sync Crew List Command"
-        private RelayCommand _syncCrewListCommand;
         public RelayCommand SyncCrewListCommand => _syncCrewListCommand ??= new RelayCommand(SyncCrewListToPayroll, CanSyncCrewList);
+
         #endregion Sync Crew List Command
-
         #region "Sync Selected Crew List"
-        private RelayCommand _syncSelectedCrewDataCommand;
         public RelayCommand SyncSelectedCrewDataCommand => _syncSelectedCrewDataCommand ??= new RelayCommand(SyncSelectedCrewDataToPayroll, CanSyncSelectedCrews);
-        #endregion
 
+        #endregion
         #region "Sync Onboard Data"
-        private RelayCommand _syncFromOnboardCommand;
         public RelayCommand SyncFromOnboardCommand => _syncFromOnboardCommand ??= new RelayCommand(SyncOnBoardData, CanSyncOnBoardData);
-        #endregion
 
+        #endregion
         #region "Sync TA OT Hours"
-        private RelayCommand _syncTAOtHoursCommand;
         public RelayCommand SyncTAOtHoursCommand => _syncTAOtHoursCommand ??= new RelayCommand(SyncTAOtHoursData, CanSyncTAOtHoursData);
-        #endregion
 
+        #endregion
         #region "Sync Selected Crew Onboard to Payroll From Pending Sync Crew Onboard View"
-        private RelayCommand _syncSelectedCrewOnboardToPayroll;
         public RelayCommand SyncSelectedCrewOnboardToPayroll => _syncSelectedCrewOnboardToPayroll ??= new RelayCommand(SyncSelectectedCrewFromOnboardToPayroll, CanSyncSelectedCrewFromOnboardToPayroll);
-        #endregion
 
+        #endregion
         #region "Export Bulk Adjustment Single Type File"
-        private RelayCommand _exportBulkAdjustmentSingleTypeCommand;
         public RelayCommand ExportBulkAdjustmentSingleTypeCommand => _exportBulkAdjustmentSingleTypeCommand ??= new RelayCommand(ExportBulkAdjustmentSingleTypeFile, CanExportBulkAdjustmentSingleTypeFile);
+
         #endregion
-
-
         #region "Import Bulk Adjustment Multi Type File"
-        private RelayCommand _importBulkAdjustmentMultiTypeCommand;
         public RelayCommand ImportBulkAdjustmentMultiTypeCommand => _importBulkAdjustmentMultiTypeCommand ??= new RelayCommand(ImportBulkAdjustmentMultiTypeFile, CanImportBulkAdjustmentMultiTypeFile);
-        #endregion
 
+        #endregion
         #region "Export Bulk Adjustment Multi Type File"
-        private RelayCommand _exportBulkAdjustmentMultiTypeCommand;
         public RelayCommand ExportBulkAdjustmentMultiTypeCommand => _exportBulkAdjustmentMultiTypeCommand ??= new RelayCommand(ExportBulkAdjustmentMultiTypeFile, CanExportBulkAdjustmentMultiTypeFile);
-        #endregion
 
+        #endregion
         #region "Import Bulk Adjustment Single Type File"
-        private RelayCommand _importBulkAdjustmentSingleTypeCommand;
         public RelayCommand ImportBulkAdjustmentSingleTypeCommand => _importBulkAdjustmentSingleTypeCommand ??= new RelayCommand(ImportBulkAdjustmentSingleTypeFile, CanImportBulkAdjustmentSingleTypeFile);
-        #endregion
 
+        #endregion
         #region "Send Data to Master"
-        private RelayCommand _sendToMasterCommand;
         public RelayCommand SendToMasterCommand => _sendToMasterCommand ??= new RelayCommand(SendToMaster, CanSendToMaster);
-        #endregion
 
+        #endregion
         #region "Send Portage Data to Master"
-        private RelayCommand _sendPortageToMasterCommand;
         public RelayCommand SendPortageToMasterCommand => _sendPortageToMasterCommand ??= new RelayCommand(SendPortageToMaster, CanPortageSendToMaster);
-        #endregion
 
+        #endregion
         #region "EXPORT TO EXCELS"
-
         #region "Open Earnings Deductions Summary"
-        private RelayCommand _earningDeductionSummaryCommand;
         public RelayCommand EarningDeductionSummaryCommand => _earningDeductionSummaryCommand ??= new RelayCommand(EarningDeductionSummary, CanEarningDeductionSummary);
-        #endregion
 
+        #endregion
         #region "Crew Allottment Summary"
-        private RelayCommand _crewAllotmentSummaryCommand;
         /// <summary>
         /// The allotment summary and ViewTransactionCommand share CanOpenTransaction, so changing
         /// that predicate changes both commands.
         /// </summary>
         public RelayCommand CrewAllotmentSummaryCommand => _crewAllotmentSummaryCommand ??= new RelayCommand(CrewAllotmentSummary, CanOpenTransaction);
+
         #endregion
         #region "Re-Run Payroll Command"
-        private RelayCommand _reRunCommand;
         public RelayCommand ReRunCommand => _reRunCommand ??= new RelayCommand(ReRun, CanReRun);
-        #endregion
 
+        #endregion
         #region "Download Portage Bill"
-        private RelayCommand _downloadPortageBillCommand;
         public RelayCommand DownloadPortageBillCommand => _downloadPortageBillCommand ??= new RelayCommand(DownloadPortageBill, CanDownloadPortageBill);
+
         #endregion
-
         #region "Portage Bill Preview"
-
-        private RelayCommand _PreviewPortageBillCommand;
 
         public RelayCommand PreviewPortageBillCommand
         {
@@ -368,282 +307,248 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         }
 
         #endregion
-
         #region "View Pay Slip"
-        private RelayCommand _viewPaySlipCommand;
         public RelayCommand ViewPaySlipCommand => _viewPaySlipCommand ??= new RelayCommand(ViewPaySlip, CanViewPaySlip);
-        #endregion
 
+        #endregion
         #region "Download Pay Slips(Individual)"
-        private RelayCommand _downloadPayslipsIndividualCommand;
         /// <summary>
         /// The individual payslip download, the zip download and ViewPaySlipCommand all share
         /// CanViewPaySlip and enable or disable together.
         /// </summary>
         public RelayCommand DownloadPayslipsIndividualCommand => _downloadPayslipsIndividualCommand ??= new RelayCommand(DownloadPayslipsIndividual, CanViewPaySlip);
-        #endregion
 
+        #endregion
         #region "Download Pay Slips(Zip)"
-        private RelayCommand _downloadPayslipsInZipCommand;
         public RelayCommand DownloadPayslipsInZipCommand => _downloadPayslipsInZipCommand ??= new RelayCommand(DownloadPayslipsInZip, CanViewPaySlip);
-        #endregion
 
+        #endregion
         #region "View APS Pay Slip"
-        private RelayCommand _viewAPSPaySlipCommand;
         public RelayCommand ViewAPSPaySlipCommand => _viewAPSPaySlipCommand ??= new RelayCommand(ViewAPSPaySlip, CanViewAPSPaySlip);
-        #endregion
 
+        #endregion
         #region "Close Current Pay Period"
-        private RelayCommand _closeCurrentPeriodCommand;
         public RelayCommand CloseCurrentPeriodCommand => _closeCurrentPeriodCommand ??= new RelayCommand(CloseCurrentPeriod, CanCloseCurrentPeriod);
+
         #endregion
-
         #region "Unlock Current Pay Period"
-
-        private RelayCommand _unlockCurrentPeriodCommand;
         /// <summary>
         /// Unlocking is guarded by CanCloseCurrentPeriod, the same predicate as closing. Both
         /// commands are enabled or disabled together.
         /// </summary>
         public RelayCommand UnlockCurrentPeriodCommand => _unlockCurrentPeriodCommand ??= new RelayCommand(UnlockCurrentPeriod, CanCloseCurrentPeriod);
-        #endregion
 
+        #endregion
         #region "Import Command"
-        private RelayCommand _importCommand;
         public RelayCommand ImportCommand => _importCommand ??= new RelayCommand(Import, CanImport);
-        #endregion
 
+        #endregion
         #region "ImportOffsigners Command"
-        private RelayCommand _importOffsignersCommand;
         /// <summary>
         /// Importing offsigners reuses CanImport, so it follows the same enablement as the general
         /// import.
         /// </summary>
         public RelayCommand ImportOffsignersCommand => _importOffsignersCommand ??= new RelayCommand(ImportOffsigners, CanImport);
-        #endregion
 
+        #endregion
         #region "Import Allotment Command"
-        private RelayCommand _importAllotmentCommand;
         /// <summary>
         /// Importing and sending allotments share CanPerformAllotmentActions.
         /// </summary>
         public RelayCommand ImportAllotmentCommand => _importAllotmentCommand ??= new RelayCommand(ImportAllotments, CanPerformAllotmentActions);
-        #endregion
 
+        #endregion
         #region "Send Allotment Command"
-        private RelayCommand _sendAllotmentCommand;
         public RelayCommand SendAllotmentCommand => _sendAllotmentCommand ??= new RelayCommand(SendAllotments, CanPerformAllotmentActions);
+
         #endregion
-
-
         #region "Send Initial Balance Excel Command"
-        private RelayCommand _sendInitialBalanceDetailsCommand;
 
         /// <summary>
         /// The initial balance send and import commands have no predicate, so they are always
         /// enabled.
         /// </summary>
         public RelayCommand SendInitialBalanceDetailsCommand => _sendInitialBalanceDetailsCommand ??= new RelayCommand(SendInitialBalanceExcel);
-        #endregion
 
+        #endregion
         #region "Import Initial Balance Excel Command"
-        private RelayCommand _importInitialBalanceDetailsCommand;
 
         public RelayCommand ImportInitialBalanceDetailsCommand => _importInitialBalanceDetailsCommand ??= new RelayCommand(ImportInitialBalanceExcel);
-        #endregion
 
+        #endregion
         #region "Add Adjustment Command"
-        private RelayCommand _addAdjustmentCommand;
         public RelayCommand AddAdjustmentCommand => _addAdjustmentCommand ??= new RelayCommand(AddCrewAdjustment, CanAddAdjustment);
-        #endregion
 
+        #endregion
         #region "Crew Log Details Command"
-        private RelayCommand _crewLogCommand;
         public RelayCommand CrewLogCommand => _crewLogCommand ??= new RelayCommand(CrewLog, CanCrewLog);
+
         #endregion
         #region "Vessel Log Details Command"
-        private RelayCommand _vesselLogCommand;
         public RelayCommand VesselLogCommand => _vesselLogCommand ??= new RelayCommand(VesselLog, CanVesselLog);
+
         #endregion
         #region "View Crew Transaction Command"
-        private RelayCommand _viewTransactionCommand;
         public RelayCommand ViewTransactionCommand => _viewTransactionCommand ??= new RelayCommand(ViewCrewTransaction, CanOpenTransaction);
+
         #endregion
         #region "View Crew Summary Command"
-        private RelayCommand _viewCrewSummaryCommand;
         public RelayCommand ViewCrewSummaryCommand => _viewCrewSummaryCommand ??= new RelayCommand(ViewCrewSummary, CanViewCrewSummary);
 
         #endregion
         #region "Additional Column Check Unchecked"
-
-        private RelayCommand<object> _additionalColumnCheckUncheckedCommand;
         /// <summary>
         /// This is the only command here that takes a parameter. The column check or uncheck passes
         /// an object straight to SetSelectedColumnsNumber, and that argument may be null if the
         /// binding gives no CommandParameter.
         /// </summary>
         public RelayCommand<object> AdditionalColumnCheckUncheckedCommand => _additionalColumnCheckUncheckedCommand ??= new RelayCommand<object>(SetSelectedColumnsNumber);
-        #endregion
 
+        #endregion
         #region "Generate Payslip By PayId"
-        private RelayCommand _generatePayslipByPayIdCommand;
         public RelayCommand GeneratePayslipByPayIdCommand => _generatePayslipByPayIdCommand ??= new RelayCommand(GeneratePreviewPayslip);
+
         #endregion
         #region "Crew Payroll History Command"
-        private RelayCommand _payrollHistoryCommand;
         public RelayCommand PayrollHistoryCommand => _payrollHistoryCommand ??= new RelayCommand(GetPayrollHistory, CanPayrollHistory);
+
         #endregion
         #region "Download Payslip For period Command"
-        private RelayCommand _downloadPayslipForPeriodCommand;
         /// <summary>
         /// This command has no predicate and is always enabled. DownloadPayslipForPeirod must
         /// handle a state where no period is ready.
         /// </summary>
         public RelayCommand DownloadPayslipForPeriodCommand => _downloadPayslipForPeriodCommand ??= new RelayCommand(DownloadPayslipForPeirod);
-        #endregion "Download Payslip For period Command"
 
+        #endregion "Download Payslip For period Command"
         #region "Download APS Payslip For period Command"
-        private RelayCommand _downloadAPSPayslipForPeriodCommand;
         /// <summary>
         /// This command has no predicate, unlike ViewAPSPaySlipCommand, which is guarded by
         /// CanViewAPSPaySlip.
         /// </summary>
         public RelayCommand DownloadAPSPayslipForPeriodCommand => _downloadAPSPayslipForPeriodCommand ??= new RelayCommand(DownloadAPSPayslipForPeriod);
-        #endregion
 
+        #endregion
         #region "Navigate to Edit Post to Accounts Dialog Command"
-        private RelayCommand _postToAccountsCommand;
         public RelayCommand PostToAccountsCommand => _postToAccountsCommand ??= new RelayCommand(NavigatePostToAccount, CanPostToAccounts);
+
         #endregion
         #region "Navigate to Edit Post Allotment Dialog Command"
-        private RelayCommand _postAllotmentsCommand;
         /// <summary>
         /// Posting allotments has no predicate, while PostToAccountsCommand is guarded by
         /// CanPostToAccounts.
         /// </summary>
         public RelayCommand PostAllotmentsCommand => _postAllotmentsCommand ??= new RelayCommand(NavigatePostAllotments);
+
         #endregion
         #region "Edit Crew Input Command"
-        private RelayCommand _editCrewInputCommand;
         public RelayCommand EditCrewInputCommand => _editCrewInputCommand ??= new RelayCommand(EditCrewStaticInput);
-        #endregion
 
+        #endregion
         #region "Crew Excl / Incl"
-        private RelayCommand _crewExcludeIncludeCommand;
         public RelayCommand CrewExcludeIncludeCommand => _crewExcludeIncludeCommand ??= new RelayCommand(NavigateCrewExcludeInclude);
+
         #endregion
         #region "Edit Crew Initial Balace Command"
-        private RelayCommand _editCrewInitialBalaceCommand;
         public RelayCommand EditCrewInitialBalaceCommand => _editCrewInitialBalaceCommand ??= new RelayCommand(NavigateAddEditCrewInitialBalance);
+
         #endregion
         #region "Reset Payroll Period Command"
-        private RelayCommand _resetPayrollPeriodCommand;
         /// <summary>
         /// Resetting the payroll period has no CanExecute guard, so the bound control is always
         /// enabled.
         /// </summary>
         public RelayCommand ResetPayrollPeriodCommand => _resetPayrollPeriodCommand ??= new RelayCommand(ResetPayrollPeriod);
+
         #endregion
         #region "Regenerate Payroll Pay Period Payslip Command"
-        private RelayCommand _regeneratePayPeriodPayslipCommand;
         /// <summary>
         /// Regenerating the period preview has no guard. Regenerating a single crew payslip is
         /// guarded by CanRegenerateCrewPayslip.
         /// </summary>
         public RelayCommand RegeneratePayPeriodPayslipCommand => _regeneratePayPeriodPayslipCommand ??= new RelayCommand(RegeneratePayPeriodPreview);
+
         #endregion
         #region "Regenerate Crew Payslip Command"
-        private RelayCommand _regenerateCrewPayslipCommand;
         public RelayCommand RegenerateCrewPayslipCommand => _regenerateCrewPayslipCommand ??= new RelayCommand(RegenerateCrewPayslipPreview, CanRegenerateCrewPayslip);
-        #endregion
 
+        #endregion
         #region "ViewPeriodPayslipWithoutPassword Command"
-        private RelayCommand _viewPeriodPayslipWithoutPasswordCommand;
         /// <summary>
         /// The period view without a password has no guard. The crew variant below is guarded by
         /// CanViewCrewPayslip.
         /// </summary>
         public RelayCommand ViewPeriodPayslipWithoutPasswordCommand => _viewPeriodPayslipWithoutPasswordCommand ??= new RelayCommand(ViewPeriodPayslipWithoutPassword);
+
         #endregion
         #region "View CrewPayslipWithoutPassword Command"
-        private RelayCommand _viewCrewPayslipWithoutPasswordCommand;
         public RelayCommand ViewCrewPayslipWithoutPasswordCommand => _viewCrewPayslipWithoutPasswordCommand ??= new RelayCommand(ViewCrewPayslipWithoutPassword, CanViewCrewPayslip);
+
         #endregion
         #region "Rollback Offsigner"
-        private RelayCommand _rollbackOffsignerCommand;
         public RelayCommand RollbackOffsignerCommand => _rollbackOffsignerCommand ??= new RelayCommand(RollbackOffsigner, CanRollbackOffsigner);
-        #endregion
 
+        #endregion
         #region "Offsigner Download Portage Bill"
-        private RelayCommand _downloadOffsignerPortageBillCommand;
         public RelayCommand DownloadOffsignerPortageBillCommand => _downloadOffsignerPortageBillCommand ??= new RelayCommand(DownloadOffsignerPortageBill, CanOffsignerDownloadPortageBill);
+
         #endregion
         #region 'Re-Run Crew'
-        private RelayCommand _reRunCrewCommand;
         public RelayCommand ReRunCrewCommand => _reRunCrewCommand ??= new RelayCommand(ReRunCrew, CanReRunCrew);
-        #endregion
 
+        #endregion
         #region "Edit Single Crew OpeningBalance"
-
-        private RelayCommand _editSingleCrewOpeningBalanceCommand;
         public RelayCommand EditSingleCrewOpeningBalanceCommand => _editSingleCrewOpeningBalanceCommand ??= new RelayCommand(EditSingleCrewOpeningBalance, CanEditSingleCrewOpeningBalance);
-        #endregion
 
+        #endregion
         #region "Edit Multiple Crew Opening Balance"
-        private RelayCommand _editMultipleCrewOpeningBalanceCommand;
         /// <summary>
         /// Editing multiple opening balances has no guard, unlike the single-crew command above,
         /// which is guarded by CanEditSingleCrewOpeningBalance.
         /// </summary>
         public RelayCommand EditMultipleCrewOpeningBalanceCommand => _editMultipleCrewOpeningBalanceCommand ??= new RelayCommand(EditMultipleCrewOpeningBalance);
-        #endregion
 
+        #endregion
         #region "Navigate To Sync Mismatch Crew View"
-        private RelayCommand _navigateToSyncMismatchCrewCommand;
         public RelayCommand NavigateToSyncMismatchCrewCommand => _navigateToSyncMismatchCrewCommand ??= new RelayCommand(NavigateToSyncMismatchCrew, CanNavigateToSyncMismatchCrew);
-        #endregion
 
+        #endregion
         #region "Navigate To Pending Sync Crew Onboard View"
-        private RelayCommand _navigateToPendingSyncOnboardCommand;
         public RelayCommand NavigateToPendingSyncOnboardCommand => _navigateToPendingSyncOnboardCommand ??= new RelayCommand(NavigateToPendingSyncOnboard, CanNavigateToPendingSyncOnboard);
+
         #endregion
-
         #region "Reset Crew"
-
-        private RelayCommand _resetCrewCommand;
 
 
         public RelayCommand ResetCrewCommand => _resetCrewCommand ??= new RelayCommand(ResetCrew, CanResetCrew);
+
         #endregion
         #region "Add New Crew"
 
-        private RelayCommand _addExtraCrewCommand;
-
         public RelayCommand AddExtraCrewCommand => _addExtraCrewCommand ??= new RelayCommand(AddExtraCrew, CanAddExtraCrew);
+
         #endregion
         #region "Remove New Crew "
 
-        private RelayCommand _removeExtraCrewCommand;
-
         public RelayCommand RemoveExtraCrewCommand => _removeExtraCrewCommand ??= new RelayCommand(RemoveExtraCrew, CanRemoveExtraCrew);
+
         #endregion
         #region "Seniority Rate - Export Rate File Command"
-        private RelayCommand _exportSeniorityRateFileCommand;
         public RelayCommand ExportSeniorityRateFileCommand => _exportSeniorityRateFileCommand ??= new RelayCommand(ExportSeniorityRateFile, CanExportSeniorityRateFile);
+
         #endregion
         #region "Seniority Rate - Import Rate File Command"
-        private RelayCommand _importSeniorityRateFileCommand;
         public RelayCommand ImportSeniorityRateFileCommand => _importSeniorityRateFileCommand ??= new RelayCommand(ImportSeniorityRateFile, CanImportSeniorityRateFile);
+
         #endregion
         #region "Navigate CALNEVIO Seniority Rate Preview Command"
-        private RelayCommand _navigateCALNEVIOSeniorityRatePreviewCommand;
         /// <summary>
         /// This navigation has no predicate and is always enabled.
         /// </summary>
         public RelayCommand NavigateCALNEVIOSeniorityRatePreviewCommand => _navigateCALNEVIOSeniorityRatePreviewCommand ??= new RelayCommand(NavigateCALNEVIOSeniorityRatePreview);
+
         #endregion
         #region "Navigate To Overdue Contract Command"
-        private RelayCommand _navigateToOverDueContractCommand;
         public RelayCommand NavigateToOverDueContractCommand => _navigateToOverDueContractCommand ??= new RelayCommand(NavigateToOverDueContract, CanNavigateToOverDueContract);
         #endregion
         #endregion

@@ -30,9 +30,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {
     public partial class PayrollItemViewModel : DetailViewModel<ClientSetUpResponseViewModel>
     {
-        #region Variables
 
-        private bool _isTrackerHidden = true;
+        #region Variables
         #endregion
 
         #region Command

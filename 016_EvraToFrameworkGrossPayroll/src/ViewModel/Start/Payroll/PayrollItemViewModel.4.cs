@@ -24,73 +24,16 @@ using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {
-    public class PayrollItemViewModel : DetailViewModel<ClientSetUpResponseViewModel>
+    public partial class PayrollItemViewModel : DetailViewModel<ClientSetUpResponseViewModel>
     {
+
         #region Instance Variable
-
-        private string _payFrequencyId;
-        private ClientSetUpResponseViewModel _tempobj;
-        private string _bulkAdjustmentMultiTypeImportRequestId;
-        private string _crewDetailCALNEVIORequestId;
-        private string _importPayPeriodId;
-        private PayrollStatus? _status;
-        private ImportBulkAdjustmentMultiTypeRequest _importBulkAdjustmentMultiTypeRequest;
-        private string _syncCrewBatchResponseId;
-        private bool _isOverdueContactRestricted = false;
-        private string _vesselCurrency;
-        private string _clientId;
-
         #endregion Instance Variable
-
         #region Properties
-
-        public bool IncludeAllotmentInTransaction { get; set; }
-
-        public string VesselCurrency { get; set; }
-
-        public SpecialisedObservableCollection<GrossPayrollAdditionalColumnsWrapper> AdditionalColumnsWrapper { get; set; }
-
         #endregion Properties
-
         #region View Models
-
-        public CrewOnBoardDetailsViewModel CrewViewModel { get; set; }
-
-        public CrewTransactionCollectionViewModel EarningDeductionList { get; set; }
-
-        public PayrollPeriodHeaderViewModel PayPeriodListSelectedItem { get; set; }
-
-        public string AccountingCompany { get; set; }
-
-        public string AllotmentFileOption { get; set; }
-
-        public string PayFrequency { get; set; }
-
-        public string ClientName { get; set; }
-
-        public bool IsSeniorityRateEnabled { get; set; }
-
-        public bool IsPreProcessEstimatesRequired { get; set; }
-
         #endregion View Models
-
         #region Visibility Properties
-
-        public bool IsCrewOnBoardDetailsViewVisible { get; set; }
-
-        public bool IsRankCategoryVisible { get; set; }
-
-        public bool IsStartDateColumnVisible { get; set; }
-
-        public bool IsEndDateColumnVisible { get; set; }
-
-        public bool IsDepartmentVisible { get; set; }
-
-        public bool IsVesselOnboard { get; set; }
-
-        public bool IsExcluded { get; set; }
-
-        public bool IsImportOTHoursTA { get; set; }
 
         #endregion Visibility Properties
 

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone
     /// Attachment tab of the report work done screen; files are held against the shared report's id
     /// for this vessel.
     /// </summary>
-    public class ReportWorkDoneAttachmentsTabViewModel : TabItemViewModel
+    public partial class ReportWorkDoneAttachmentsTabViewModel : TabItemViewModel
     {
         #region --Members declaration--
         private HotelDefectReportWorkOrderViewModel _sharedObject;

@@ -29,7 +29,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone
     /// View model for the report work done attachments tab, where files and links are added, viewed
     /// and deleted.
     /// </summary>
-    public class ReportWorkDoneAttachmentsTabViewModel : ViewModelBase
+    public partial class ReportWorkDoneAttachmentsTabViewModel : ViewModelBase
     {
         #region Class/Service Members
 

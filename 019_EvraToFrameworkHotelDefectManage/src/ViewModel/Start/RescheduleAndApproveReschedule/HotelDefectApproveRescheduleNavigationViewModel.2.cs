@@ -21,7 +21,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
     using EvraTo.Framework.Resource.Properties;
     #endregion using directives
 
-    public class HotelDefectApproveRescheduleNavigationViewModel : BaseNavigationViewModel
+    public partial class HotelDefectApproveRescheduleNavigationViewModel : BaseNavigationViewModel
     {
         #region Fields
 

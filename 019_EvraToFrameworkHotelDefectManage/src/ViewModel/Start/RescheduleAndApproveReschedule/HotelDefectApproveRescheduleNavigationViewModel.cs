@@ -33,7 +33,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
     /// View model behind the approve reschedule screen; the view binds its Approve, Reject and
     /// Cancel buttons to the matching commands here.
     /// </summary>
-    public class HotelDefectApproveRescheduleNavigationViewModel : ViewModelBase
+    public partial class HotelDefectApproveRescheduleNavigationViewModel : ViewModelBase
     {
         #region Class Members
 

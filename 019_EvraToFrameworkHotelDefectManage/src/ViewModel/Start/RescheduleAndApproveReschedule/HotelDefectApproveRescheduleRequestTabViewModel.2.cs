@@ -16,7 +16,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
     /// Tab holding the pending reschedule request, the header for the job and the list of active
     /// reschedule entries for one work order.
     /// </summary>
-    public class HotelDefectApproveRescheduleRequestTabViewModel : TabItemViewModel
+    public partial class HotelDefectApproveRescheduleRequestTabViewModel : TabItemViewModel
     {
         # region Properties & Commands
 

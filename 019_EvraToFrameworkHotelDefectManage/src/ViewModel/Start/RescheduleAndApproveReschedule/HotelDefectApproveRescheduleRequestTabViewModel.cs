@@ -11,7 +11,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
     /// View model for the approver's request tab, showing the requested date, reason and comments
     /// with the approver's date and comments.
     /// </summary>
-    public class HotelDefectApproveRescheduleRequestTabViewModel : ViewModelBase
+    public partial class HotelDefectApproveRescheduleRequestTabViewModel : ViewModelBase
     {
         #region Class Members
 

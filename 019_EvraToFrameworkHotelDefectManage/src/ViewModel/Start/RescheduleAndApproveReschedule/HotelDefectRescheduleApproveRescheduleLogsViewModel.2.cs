@@ -14,7 +14,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
     /// Tab listing every reschedule entry for the work order, active and inactive, under the same
     /// job header.
     /// </summary>
-    public class HotelDefectRescheduleApproveRescheduleLogsViewModel : TabItemViewModel
+    public partial class HotelDefectRescheduleApproveRescheduleLogsViewModel : TabItemViewModel
     {
         # region Properties & Commands
 

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
     /// <summary>
     /// View model for the reschedule audit log grid, which is read only.
     /// </summary>
-    public class HotelDefectRescheduleApproveRescheduleLogsViewModel : ViewModelBase
+    public partial class HotelDefectRescheduleApproveRescheduleLogsViewModel : ViewModelBase
     {
         #region Class Members
 

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
     /// <summary>
     /// Work Order Reschedule Navigation View Model
     /// </summary>
-    public class HotelDefectRescheduleNavigationViewModel : BaseNavigationViewModel
+    public partial class HotelDefectRescheduleNavigationViewModel : BaseNavigationViewModel
     {
 
          #region Class Members

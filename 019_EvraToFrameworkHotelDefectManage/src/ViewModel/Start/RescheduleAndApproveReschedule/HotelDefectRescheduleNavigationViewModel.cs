@@ -33,7 +33,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
     /// View model for sending a reschedule request; the Send Request and Cancel buttons bind to the
     /// two commands below.
     /// </summary>
-    public class HotelDefectRescheduleNavigationViewModel : ViewModelBase
+    public partial class HotelDefectRescheduleNavigationViewModel : ViewModelBase
     {
         #region Class Members
 

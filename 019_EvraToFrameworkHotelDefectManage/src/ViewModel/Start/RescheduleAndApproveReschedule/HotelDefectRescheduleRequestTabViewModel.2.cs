@@ -19,7 +19,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
     /// Tab that gathers a due-date move request for one job: header details, reason choices and the
     /// active past requests.
     /// </summary>
-    public class HotelDefectRescheduleRequestTabViewModel : TabItemViewModel
+    public partial class HotelDefectRescheduleRequestTabViewModel : TabItemViewModel
     {
         #region --Variable declaration--
         public Action<bool> Selected;

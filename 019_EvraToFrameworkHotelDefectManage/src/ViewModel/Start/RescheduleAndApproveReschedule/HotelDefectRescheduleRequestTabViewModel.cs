@@ -12,7 +12,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
     /// View model for the tab where crew pick a reason, a next due date and comments for a
     /// reschedule request.
     /// </summary>
-    public class HotelDefectRescheduleRequestTabViewModel : ViewModelBase
+    public partial class HotelDefectRescheduleRequestTabViewModel : ViewModelBase
     {
         #region Class Members
 

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RoundWorkOrder
     /// dialog, lets the remark be edited, and on save notifies listeners registered under the
     /// parent id, then closes.
     /// </summary>
-    public class HmmRoundsEditRwdNavigationViewModel : BaseNavigationViewModel
+    public partial class HmmRoundsEditRwdNavigationViewModel : BaseNavigationViewModel
     {
         #region Private Variable
         private Dictionary<string, object> _parameter;

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RoundWorkOrder
     /// View model behind the round or work order edit screen; the view binds FinishCommand and
     /// CancelCommand to its Finish and Cancel buttons.
     /// </summary>
-    public class HmmRoundsEditRwdNavigationViewModel : ViewModelBase
+    public partial class HmmRoundsEditRwdNavigationViewModel : ViewModelBase
     {
         #region Class Members
 

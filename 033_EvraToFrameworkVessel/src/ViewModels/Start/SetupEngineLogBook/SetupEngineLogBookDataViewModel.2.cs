@@ -7,38 +7,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 {
     public partial class SetupEngineLogBookDataViewModel : BaseViewModel
     {
+
         #region Property Declaration
-        /// <summary>
-        /// This field is set only in the parameterised constructor. It stays null after the
-        /// design-time constructor runs.
-        /// </summary>
-        private SpecialisedObservableCollection<EngineLogBookVesselSetupViewModel> _entityCollection;
-        private string _vesselId;
-        /// <summary>
-        /// The collection-typed properties start as null until something assigns them, so bindings
-        /// and readers must allow for null before setup data is loaded.
-        /// </summary>
-        private SpecialisedObservableCollection<TankDataViewModel> _refCompartments;
-        private bool _isAirConditionAvailable;
-        private int _airConditionCount;
-        private SpecialisedObservableCollection<ComponentDetailViewModel> _airConditionMappingCollection;
-        private bool _isAccomodationBlowerAvailable;
-        private int _accomodationBlowerCount;
-        private SpecialisedObservableCollection<ComponentDetailViewModel> _accomodationBlowerMappingCollection;
-        private int _meSumpTankCount;
-        private int _dgSumpTankCount;
-        private int _meExpansionTankCount;
-        private int _dgExpansionTankCount;
-        private int _tcDrainTanksCount;
-        private int _sternTubeDrainTanksCount;
-        private int _fvCoolingTanksCount;
-        private int _meCamShaftLubOilSumpTankCount;
-        private int _fuelOilSettlingTankCount;
-        private int _fuelOilServiceTankCount;
-        private int _fwTankCount;
-        private SpecialisedObservableCollection<TankDataViewModel> _waterTankList;
-        private int _marpolTankCount;
-        private SpecialisedObservableCollection<TankDataViewModel> _marpolTankList;
 
         public SpecialisedObservableCollection<TankDataViewModel> RefCompartments
         {

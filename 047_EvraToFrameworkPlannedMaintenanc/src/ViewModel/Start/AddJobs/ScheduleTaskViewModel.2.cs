@@ -24,26 +24,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 {
     public partial class ScheduleTaskViewModel : BaseEntityWrapper<ScheduleTask>
     {
-        public Action ValuesChanged;
         private int _loadItemsCount = 0;
-        private bool isApproverInitialReset;
-        private string _previousApproverId;
-        bool _isCbmTask = false;
-        string _cbmTaskId;
         bool _isCbmValuesInitialload = true;
-
-        BaseScrollItem<Lookup> _selectedOilGrade;
-        public BaseScrollItem<Lookup> SelectedOilGrade { get; set; }
-
-        string _selectedFuelOilSourceId;
-        public string SelectedFuelOilSourceId { get; set; }
-
-        string _selectedAnalyseCompanyId;
-        public string SelectedAnalyseCompanyId { get; set; }
-
-        public FuelOilSourceCollectionViewModel FuelOilParameterList { get; set; }
-
-        int? _revolutionValue;
         public int? RevolutionValue
         {
             get
@@ -61,8 +43,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 }
             }
         }
-
-        int? _eventsValue;
         public int? EventsValue
         {
             get
@@ -80,8 +60,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 }
             }
         }
-
-        MaintenanceAttributeLookup _selectedJobIntervalType;
         public MaintenanceAttributeLookup SelectedJobIntervalType
         {
             get
@@ -186,8 +164,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         }
 
         #region ViewModelProperties
-
-        bool _isScheduleTaskCritical;
         public bool IsScheduleTaskCritical
         {
             get => _isScheduleTaskCritical;
@@ -204,8 +180,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         }
 
         #region Reference fields
-
-        string _approverRankId;
         public string ApproverRankId
         {
             get => _approverRankId;
@@ -227,8 +201,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     }
             }
         }
-
-        bool _externalContractorRequired;
         public bool ExternalContractorRequired
         {
             get => _externalContractorRequired;
@@ -244,8 +216,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 }
             }
         }
-
-        bool _externalContractorNotRequired;
         public bool ExternalContractorNotRequired
         {
             get => _externalContractorNotRequired;
@@ -789,11 +759,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 }
             }
         }
-
-        /// <summary>
-        /// Local flag, not stored on the entity and not marked dirty. Only the Changed hook runs.
-        /// </summary>
-        bool _isJobCopied;
         public bool IsJobCopied
         {
             get => _isJobCopied;
@@ -911,14 +876,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         }
 
         #endregion ConditionalDirty Value
-
         #endregion Data Fields
-
         #endregion ViewModelProperties
-
         #region Commands
-
-        private RelayCommand _viewImagesCommand;
         public RelayCommand ViewImagesCommand
         {
             get
@@ -928,8 +888,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 return _viewImagesCommand ?? (_viewImagesCommand = new RelayCommand(ViewImage, CanViewImage));
             }
         }
-
-        RelayCommand _addResourceMappingCommand;
         public RelayCommand AddResourceMappingCommand
         {
             get
@@ -937,8 +895,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 return _addResourceMappingCommand ?? (_addResourceMappingCommand = new RelayCommand(AddResourceMapping));
             }
         }
-
-        private RelayCommand _addImageCommand;
         public RelayCommand AddImageCommand
         {
             get
@@ -946,8 +902,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 return _addImageCommand ?? (_addImageCommand = new RelayCommand(AddImage));
             }
         }
-
-        private RelayCommand _eddImageCommand;
         public RelayCommand EditImageCommand
         {
             get
@@ -955,8 +909,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 return _eddImageCommand ?? (_eddImageCommand = new RelayCommand(EditImage));
             }
         }
-
-        private RelayCommand _getFuelParamterListCommand;
         public RelayCommand GetFuelParamterListCommand
         {
             get
@@ -966,8 +918,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 return _getFuelParamterListCommand ?? (_getFuelParamterListCommand = new RelayCommand(GetFuelParamterList, CanGetFuelParamterList));
             }
         }
-
-        RelayCommand _editCBMStandardsCommand;
         public RelayCommand EditCBMStandardsCommand
         {
             get
@@ -975,8 +925,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 return _editCBMStandardsCommand ?? (_editCBMStandardsCommand = new RelayCommand(EditCBMStandards, CanEditCBMStandards));
             }
         }
-
-        private RelayCommand _downloadImageCommand;
         public RelayCommand DownloadImageCommand
         {
             get

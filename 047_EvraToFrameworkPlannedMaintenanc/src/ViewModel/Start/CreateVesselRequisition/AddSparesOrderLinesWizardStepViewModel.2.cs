@@ -54,10 +54,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         private bool _locateComponent = true;
         private bool _updateQuantityChangeAction = true;
         private bool _isDataLoaded = false;
-        private bool _isSystemAreaTreeOpen = true;
-        private bool _isPendingOrderVisible = true;
-        private bool _isIncludeChildComponent = true;
-        private bool _canAddOrderLineFromInventory = true;
         #endregion
 
         #region Constructor

@@ -16,57 +16,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
     /// </summary>
     public partial class AddSparesOrderLinesWizardStepViewModel : WizardStepViewModel<CreateRequisitionRequestViewModelWrapper>
     {
+
         #region Properties      
-
-        /// <summary>
-        /// Gets or sets the selected category component.
-        /// </summary>
-        /// <value>
-        /// The selected category component.
-        /// </value>
-        public ComponentCategoryTreeResponseViewModel SelectedCategoryComponent { get; set; }
-
-        /// <summary>
-        /// Gets or sets the part list.
-        /// </summary>
-        /// <value>
-        /// The part list.
-        /// </value>
-        public SparePartScrollCollectionViewModel PartList { get; set; }
-
-        /// <summary>
-        /// Gets or sets the name of the currency.
-        /// </summary>
-        /// <value>
-        /// The name of the currency.
-        /// </value>
-        public string CurrencyName { get; set; }
-
-        /// <summary>
-        /// Gets or sets the excluded order line.
-        /// </summary>
-        /// <value>
-        /// The excluded order line.
-        /// </value>
-        public int ExcludedOrderLine { get; set; }
-
-        /// <summary>
-        /// Gets or sets the name of the part.
-        /// </summary>
-        /// <value>
-        /// The name of the part.
-        /// </value>
-        public string PartName { get; set; }
         #endregion
-
         #region Methods
-
-        private string _vesselName;
-        private OrderLineParameters _orderLineParameters;
-        private int _orderSequenceCount;
-        private bool isFromValidateSpares = false;
-        private string _supplierList;
-        private bool _updateQuantityChangeAction;
 
         /// <summary>
         /// Adds a chosen spare to the order lines, or refreshes it if it is already listed, then

@@ -27,7 +27,7 @@ using MobilisationOverviewEnum = EvraTo.Framework.Common.Module.ViewModel.Data.E
 
 namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.MobilisationOverview.MobilisationOverviewSubTabs
 {
-    public class MobilisationOverviewOperationsViewModel : TabItemViewModel<MobilisationTabRefreshParameter>
+    public partial class MobilisationOverviewOperationsViewModel : TabItemViewModel<MobilisationTabRefreshParameter>
     {
         /// <summary>
         /// Handles a click on a summary count. The first click on a count opens its detail section,

@@ -19,28 +19,6 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
 
     public partial class MainGeneratorMonthlyPerformanceDetailsTabViewModel : TabItemViewModel
     {
-        public VesselPerformanceViewModel SharedObject { get; set; }
-
-        public decimal? AverageMaxPressure { get; set; }
-        public decimal? AverageCompressedPressure { get; set; }
-        public decimal? AverageExhaustGas { get; set; }
-
-        public System.Action ValuesChanged;
-
-        public VesselEngineDetailResponse SelectedGeneratorDetails { get; set; }
-
-        public SpecialisedObservableCollection<VesPerformanceTurboChargerViewModel> TurboChargerList { get; set; }
-
-        public SpecialisedObservableCollection<VesPerformanceAirCoolerViewModel> AirCoolerList { get; set; }
-
-        public SpecialisedObservableCollection<VesPerformanceCylinderViewModel> CylinderList { get; set; }
-
-        private string _generatorId;
-        private bool _isFirstTimeEdit;
-        public decimal? AverageFuelRack { get; set; }
-        public decimal? AverageMFIOffset { get; set; }
-        public decimal? AveragePFIOffset { get; set; }
-        private bool isMarkDirty;
 
         private int ConvertStringToInt(string numericString)
         {

@@ -27,10 +27,6 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.En
         /// Starts false and is not changed in this file.
         /// </summary>
         private bool _isFirstTimeEdit = false;
-        /// <summary>
-        /// Starts true, so by default the cylinder check requires the diagram area and length.
-        /// </summary>
-        private bool? _isCalculateIndicativePressure = true;
         public decimal? EngineRevolution
         {
             get

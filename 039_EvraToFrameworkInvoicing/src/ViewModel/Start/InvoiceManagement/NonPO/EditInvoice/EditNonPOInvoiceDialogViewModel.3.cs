@@ -47,20 +47,6 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
     public partial class EditNonPOInvoiceDialogViewModel : BaseNavigationViewModel
     {
 
-        private EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectLookupSearchResponseViewModel _projectCode;
-
-        public EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectLookupSearchResponseViewModel ProjectCode
-        {
-            get
-            {
-                return this._projectCode;
-            }
-            set
-            {
-                this._projectCode = value;
-            }
-        }
-
         #region Private Methods
         private void CreatePOInvoiceInComparator(bool IsFreightOrder)
         {

@@ -7,15 +7,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing.EvraTo.Framewor
     /// CompanyLookup live only on this view model. The other properties go through Entity with the
     /// same dirty and notification rules.
     /// </summary>
-    public class BillInputsSalesInvResponseViewModel : global::EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<global::EvraTo.Framework.Common.Model.Finance.RNRAndHOBSummaryResponse>
+    public partial class BillInputsSalesInvResponseViewModel : global::EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<global::EvraTo.Framework.Common.Model.Finance.RNRAndHOBSummaryResponse>
     {
-        /// <summary>
-        /// Held on the view model rather than the entity. Their setters never call
-        /// AddConditionalIsDirty.
-        /// </summary>
-        private string _coyId;
-        private int? _scheduleDayOfMonth;
-        private global::EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel _companyLookup;
 
         public string CustomerCompanyId
         {
@@ -51,40 +44,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing.EvraTo.Framewor
             }
         }
 
-        public int? RnrlineCount
-        {
-            get => this.Entity?.RnrlineCount;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals((object)this.Entity.RnrlineCount, (object)value))
-                    {
-                        this.Entity.RnrlineCount = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged<int?>((System.Linq.Expressions.Expression<System.Func<int?>>)(() => this.RnrlineCount));
-                }
-            }
-        }
-
-        public int? HoblineCount
-        {
-            get => this.Entity?.HoblineCount;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals((object)this.Entity.HoblineCount, (object)value))
-                    {
-                        this.Entity.HoblineCount = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged<int?>((System.Linq.Expressions.Expression<System.Func<int?>>)(() => this.HoblineCount));
-                }
-            }
-        }
-
         public string Errors
         {
             get => this.Entity?.Errors;
@@ -113,23 +72,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing.EvraTo.Framewor
                 if (string.IsNullOrWhiteSpace(this.Errors))
                     return false;
                 return true;
-            }
-        }
-
-        public DateTime? ScheduleDate
-        {
-            get => this.Entity?.ScheduleDate;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals((object)this.Entity.ScheduleDate, (object)value))
-                    {
-                        this.Entity.ScheduleDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => this.ScheduleDate));
-                }
             }
         }
 
@@ -195,23 +137,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing.EvraTo.Framewor
             }
         }
 
-        public DateTime? HOBCutOffDate
-        {
-            get => this.Entity?.HOBCutOffDate;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals((object)this.Entity.HOBCutOffDate, (object)value))
-                    {
-                        this.Entity.HOBCutOffDate = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<System.Func<DateTime?>>)(() => this.HOBCutOffDate));
-                }
-            }
-        }
-
         /// <summary>
         /// The setter accepts any value, including out-of-range ones. The 1 to 31 range is enforced
         /// only by the validation rule.
@@ -231,23 +156,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing.EvraTo.Framewor
             set
             {
                 this.Set<global::EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel>((System.Linq.Expressions.Expression<System.Func<global::EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel>>)(() => this.CompanyLookup), ref this._companyLookup, value);
-            }
-        }
-
-        public bool? IsDefaultCustomer
-        {
-            get => this.Entity?.IsDefaultCustomer;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals((object)this.Entity.IsDefaultCustomer, (object)value))
-                    {
-                        this.Entity.IsDefaultCustomer = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged<bool?>((System.Linq.Expressions.Expression<System.Func<bool?>>)(() => this.IsDefaultCustomer));
-                }
             }
         }
 
@@ -311,55 +219,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing.EvraTo.Framewor
                 CustomerCmpName = null;
                 CustomerCoyId = null;
             }
-        }
-
-        private void AddValidationRules()
-        {
-            // The rule is attached to CustomerCmpName but tests CustomerCompanyId. The message
-            // therefore shows on the name field whenever the id is blank, even if a name is
-            // present.
-            this.AddPropertyValidation<string>((System.Linq.Expressions.Expression<System.Func<string>>)(() => this.CustomerCmpName), (System.Func<string>)(() => string.IsNullOrWhiteSpace(this.CustomerCompanyId) ? "Customer company cannot be blank." : null));
-            this.AddPropertyValidation<int?>((System.Linq.Expressions.Expression<System.Func<int?>>)(() => this.ScheduleDayOfMonth), (System.Func<string>)(() =>
-            {
-                if (!this.ScheduleDayOfMonth.HasValue)
-                    return "Schedule day of month cannot be blank.";
-                // No month-length check: 31 passes for every month. 0 and 32 fail with the range
-                // message, and null fails with the blank message above.
-                if (this.ScheduleDayOfMonth.Value < 1 || this.ScheduleDayOfMonth.Value > 31)
-                    return "Schedule day of month should have a value between 1 and 31.";
-                return null;
-            }));
-        }
-
-        /// <summary>
-        /// Builds the customer picker and then registers validation. The picker is limited to the
-        /// listed company types and to activated accounting companies, and it starts with an empty
-        /// selection.
-        /// </summary>
-        private void OnInitialised()
-        {
-            // Uses NavigationContext from the base, which the constructor chain has already set by
-            // the time this runs.
-            CompanyLookup = new global::EvraTo.Framework.Common.Module.ViewModel.Lookups.CompanyLookupControlViewModel(base.NavigationContext, 
-                new global::EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.CompanyLookupParameters
-                {
-                    CompanyTypes = new System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum>
-                    { 
-                        global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum.CU, 
-                        global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum.EC,
-                        global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum.OW, 
-                        global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum.OA
-                    },
-                    FetchOnlyActivatedAccountingCompanies = true, ShowCredit = true,
-                    SelectedItem = new global::EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse()
-                    {
-                        CompanyId = null,
-                        CompanyName = null
-                    }
-                }, 
-                CompanyLookup_SelectedItemChanged, false);
-            // Runs once per construction. Constructors that skip OnInitialised get no rules.
-            AddValidationRules();
         }
     }
 }
