@@ -28,7 +28,7 @@ using EvraTo.Framework.Inspection.ViewModel.Start.Reports.ViewSectionDetail;
 using EvraTo.Framework.Inspection.ViewModel.Start.Screenings;
 using EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels;
 using EvraTo.Framework.Inspection.View.Start.Overview;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Inspection.View.Start.InspectionFindings;
 using EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings;
 

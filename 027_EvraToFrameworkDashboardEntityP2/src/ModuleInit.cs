@@ -1,5 +1,5 @@
 using EvraTo.Framework.Common.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Dashboard.EntityP2P.ViewModel;
 using EvraTo.Framework.Dashboard.EntityP2P.View;

@@ -1,6 +1,7 @@
 namespace EvraTo.Framework.Vessel
 {
-    using Microsoft.Practices.Unity;
+    using Unity;
+    using Unity.Injection;
 
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Icons;

@@ -7,7 +7,7 @@ using EvraTo.Framework.Dashboard.EntityO2C.View;
 using EvraTo.Framework.Common.Messages;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Ioc;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.Dashboard.EntityO2C
 {

@@ -1,5 +1,5 @@
-using Microsoft.Practices.Unity;
-using Microsoft.Practices.ServiceLocation;
+using Unity;
+using CommonServiceLocator;
 using EvraTo.Framework.CrewHOB.View;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;

@@ -2,7 +2,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor
 {

@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Contracts.Accounts;

@@ -4,7 +4,7 @@ using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

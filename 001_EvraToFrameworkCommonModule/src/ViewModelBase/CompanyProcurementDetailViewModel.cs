@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Util;
 using EvraTo.Framework.Common.Model;

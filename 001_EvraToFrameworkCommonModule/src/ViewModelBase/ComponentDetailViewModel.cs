@@ -1,6 +1,6 @@
 using System;
 using System.Linq.Expressions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.Contracts;
 using EvraTo.Framework.Common.Util;

@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts;
-using Microsoft.Practices.Unity;
+using Unity;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

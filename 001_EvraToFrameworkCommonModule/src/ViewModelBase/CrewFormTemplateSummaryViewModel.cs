@@ -2,7 +2,7 @@ using System;
 using System.Linq.Expressions;
 using System.Windows;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 

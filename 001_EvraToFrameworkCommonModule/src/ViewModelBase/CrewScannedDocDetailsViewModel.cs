@@ -35,8 +35,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     using CrewScannedDocDetails = EvraTo.Contracts.Custom.Crew.CrewScannedDocDetails;
 
-    using Microsoft.Practices.ServiceLocation;
-    using Microsoft.Practices.Unity;
+    using CommonServiceLocator;
+    using Unity;
 
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;

@@ -4,7 +4,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using System.Runtime.CompilerServices;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     using EvraTo.Common.Services;
     using EvraTo.Contracts.Custom.ZENNOZA;

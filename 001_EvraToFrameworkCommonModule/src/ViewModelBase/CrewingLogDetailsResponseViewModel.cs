@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Linq.Expressions;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using EvraTo.Contracts.Custom.Common;

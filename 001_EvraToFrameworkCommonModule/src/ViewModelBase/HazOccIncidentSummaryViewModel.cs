@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts.Common.Purchasing;
 using EvraTo.Contracts.Custom.PortPlanning;
 using EvraTo.Contracts.DtoClasses;

@@ -3,7 +3,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     #region Namespace
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System;
     using EvraTo.DataServices.Shared.Contracts.Accounts;
     using EvraTo.Framework.Common.ViewModel;

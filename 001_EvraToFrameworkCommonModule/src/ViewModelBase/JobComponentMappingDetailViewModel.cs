@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.Common.Module.View.Forms.Schedule;
 using EvraTo.Framework.Common.Module.ViewModel.Data;

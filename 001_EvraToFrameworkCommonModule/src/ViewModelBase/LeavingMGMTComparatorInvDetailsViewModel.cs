@@ -3,7 +3,7 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts;
 using System.Linq.Expressions;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 

@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.Module;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.ShipSure.DAL;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Crew;
 

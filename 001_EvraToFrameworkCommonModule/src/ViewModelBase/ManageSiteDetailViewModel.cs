@@ -8,7 +8,7 @@ using Telerik.Windows.Controls;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Replication;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using EvraTo.Contracts.Common.Documents;

@@ -12,7 +12,7 @@ using GalaSoft.MvvmLight;
 using EvraTo.DataServices.Dto;
 using Microsoft.Practices.Prism.PubSubEvents;
 using EvraTo.Framework.Common.Events.AECommandHistory;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.Events.AEInitializeComplete;

@@ -14,7 +14,7 @@ using EvraTo.Framework.Common.Util;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Controls;
 using EvraTo.Framework.Resource;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Windows;
 using EvraTo.Framework.Common.DataAccess.AdhocData;

@@ -1,6 +1,6 @@
 using System;
 using System.Linq.Expressions;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.EnvironmentalManagement;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

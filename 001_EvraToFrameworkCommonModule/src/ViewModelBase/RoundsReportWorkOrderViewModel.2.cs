@@ -29,7 +29,7 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Contracts.Common.PlannedMaintenance;
 using EvraTo.Contracts.Common.Document;
 using EvraTo.DataServices.Shared.Helpers;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;

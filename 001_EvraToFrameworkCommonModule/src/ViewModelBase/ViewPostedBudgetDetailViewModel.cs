@@ -1,7 +1,7 @@
 #region Usings
 
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using System.ComponentModel;

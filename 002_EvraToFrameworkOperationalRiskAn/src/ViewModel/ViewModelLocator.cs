@@ -1,7 +1,7 @@
 namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel
 {
-    using Microsoft.Practices.ServiceLocation;
-    using Microsoft.Practices.Unity;
+    using CommonServiceLocator;
+    using Unity;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Start;
 

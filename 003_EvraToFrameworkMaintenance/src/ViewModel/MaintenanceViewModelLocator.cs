@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Maintenance.ViewModel
 {
     public class MaintenanceViewModelLocator
     {
-        private static Microsoft.Practices.Unity.IUnityContainer _container;
+        private static Unity.IUnityContainer _container;
 
         /// <summary>
         /// Design-time services are registered once per app domain, before the container is first
@@ -22,13 +22,13 @@ namespace EvraTo.Framework.Maintenance.ViewModel
             ServiceRegistry.RegisterDesignTimeServices();
         }
 
-        private static Microsoft.Practices.Unity.IUnityContainer Container
+        private static Unity.IUnityContainer Container
         {
             get
             {
                 // Resolved lazily on first use and cached; ServiceLocator.Current must be set by
                 // then, and concurrent first calls may each resolve.
-                return _container ?? (_container = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Microsoft.Practices.Unity.IUnityContainer>());
+                return _container ?? (_container = CommonServiceLocator.ServiceLocator.Current.GetInstance<Unity.IUnityContainer>());
             }
         }
     }

@@ -1,7 +1,7 @@
 using GalaSoft.MvvmLight.Ioc;
 
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 
 using EvraTo.Framework.Common.Services;
 

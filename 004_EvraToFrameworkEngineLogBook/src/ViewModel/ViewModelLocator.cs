@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Ioc;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel
 {

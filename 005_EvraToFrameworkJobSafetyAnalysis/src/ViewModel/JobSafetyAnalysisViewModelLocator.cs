@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using EvraTo.Framework.Common.Interface.ViewModel;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;

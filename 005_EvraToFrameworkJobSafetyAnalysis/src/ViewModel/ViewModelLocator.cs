@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Helpers;

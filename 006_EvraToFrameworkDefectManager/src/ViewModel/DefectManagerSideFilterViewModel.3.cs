@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Service;
 using Constant = EvraTo.Framework.Common.Constant;
 

@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 using System.Linq;
 using EvraTo.Contracts.Custom.DefectManager;

@@ -2,8 +2,8 @@ using EvraTo.Framework.Common.Module.Helper.Data;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface;
 using EvraTo.Framework.Inspection.ViewModel.Start;
 using EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 
 namespace EvraTo.Framework.Inspection.ViewModel
 {

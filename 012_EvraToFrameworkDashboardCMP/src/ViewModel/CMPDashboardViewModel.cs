@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 using System.Linq;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Command;
 
 #endregion Core System Reference

@@ -18,7 +18,7 @@ using EvraTo.Framework.Common.Constants;
 using System.Windows;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Constants.NamedMessages;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.Dashboard.EntitySeniorManager.View
 {

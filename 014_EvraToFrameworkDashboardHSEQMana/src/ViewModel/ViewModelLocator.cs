@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Threading;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities;
@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
         /// <summary>
         ///     Gets the Start view model
         /// </summary>
-        public static StartViewModel Start => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<StartViewModel>(Container);
+        public static StartViewModel Start => Unity.UnityContainerExtensions.Resolve<StartViewModel>(Container);
 
 
 
@@ -71,83 +71,83 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
         /// with. Unity's default for a concrete type is transient, so each read builds a new view
         /// model.
         /// </summary>
-        public static ActivitiesViewModel Activities => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<ActivitiesViewModel>(Container);
-        public static ActivitiesChartViewModel ActivitiesChart => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<ActivitiesChartViewModel>(Container);
-        public static KpiViewModel Kpi => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<KpiViewModel>(Container);
-        public static CultureComplianceChartViewModel CultureComplianceChart => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<CultureComplianceChartViewModel>(Container);
-        public static InspectionsChartViewModel InspectionsChart => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<InspectionsChartViewModel>(Container);
-        public static SafetyChartViewModel SafetyChart => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<SafetyChartViewModel>(Container);
-        public static ActivitiesListViewModel ActivitiesList => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<ActivitiesListViewModel>(Container);
-        public static ActivitiesCalendarViewModel ActivitiesCalendar => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<ActivitiesCalendarViewModel>(Container);
+        public static ActivitiesViewModel Activities => Unity.UnityContainerExtensions.Resolve<ActivitiesViewModel>(Container);
+        public static ActivitiesChartViewModel ActivitiesChart => Unity.UnityContainerExtensions.Resolve<ActivitiesChartViewModel>(Container);
+        public static KpiViewModel Kpi => Unity.UnityContainerExtensions.Resolve<KpiViewModel>(Container);
+        public static CultureComplianceChartViewModel CultureComplianceChart => Unity.UnityContainerExtensions.Resolve<CultureComplianceChartViewModel>(Container);
+        public static InspectionsChartViewModel InspectionsChart => Unity.UnityContainerExtensions.Resolve<InspectionsChartViewModel>(Container);
+        public static SafetyChartViewModel SafetyChart => Unity.UnityContainerExtensions.Resolve<SafetyChartViewModel>(Container);
+        public static ActivitiesListViewModel ActivitiesList => Unity.UnityContainerExtensions.Resolve<ActivitiesListViewModel>(Container);
+        public static ActivitiesCalendarViewModel ActivitiesCalendar => Unity.UnityContainerExtensions.Resolve<ActivitiesCalendarViewModel>(Container);
 
        
         /// <summary>
         /// The property name leaves out "Details", unlike the type name. Bindings refer to the
         /// property name, so both must be kept in step when either is renamed.
         /// </summary>
-        public static FSCrewAppraisalDetailsViewModel FSCrewAppraisal => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<FSCrewAppraisalDetailsViewModel>(Container);
+        public static FSCrewAppraisalDetailsViewModel FSCrewAppraisal => Unity.UnityContainerExtensions.Resolve<FSCrewAppraisalDetailsViewModel>(Container);
 
-        public static OfficeInspectionsODMaxViewModel OfficeInspectionsODMax => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<OfficeInspectionsODMaxViewModel>(Container);
-        public static OilMajorVettingViewModel OilMajorVetting => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<OilMajorVettingViewModel>(Container);
+        public static OfficeInspectionsODMaxViewModel OfficeInspectionsODMax => Unity.UnityContainerExtensions.Resolve<OfficeInspectionsODMaxViewModel>(Container);
+        public static OilMajorVettingViewModel OilMajorVetting => Unity.UnityContainerExtensions.Resolve<OilMajorVettingViewModel>(Container);
 
-        public static WorkAndRestHoursViewModel WorkAndRestHours => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<WorkAndRestHoursViewModel>(Container);
+        public static WorkAndRestHoursViewModel WorkAndRestHours => Unity.UnityContainerExtensions.Resolve<WorkAndRestHoursViewModel>(Container);
 
-        public static HazardousOccurrencesMaxViewModel HazardousOccurrencesMax => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<HazardousOccurrencesMaxViewModel>(Container);
+        public static HazardousOccurrencesMaxViewModel HazardousOccurrencesMax => Unity.UnityContainerExtensions.Resolve<HazardousOccurrencesMaxViewModel>(Container);
 
-        public static HazardousOccurrencesViewModel HazardousOccurrences => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<HazardousOccurrencesViewModel>(Container);
-        public static CrewMaxViewModel CrewMax => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<CrewMaxViewModel>(Container);
-        public static CertificatesMaxViewModel CertificatesMax => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<CertificatesMaxViewModel>(Container);
+        public static HazardousOccurrencesViewModel HazardousOccurrences => Unity.UnityContainerExtensions.Resolve<HazardousOccurrencesViewModel>(Container);
+        public static CrewMaxViewModel CrewMax => Unity.UnityContainerExtensions.Resolve<CrewMaxViewModel>(Container);
+        public static CertificatesMaxViewModel CertificatesMax => Unity.UnityContainerExtensions.Resolve<CertificatesMaxViewModel>(Container);
 
-        public static OverviewViewModel Overview => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<OverviewViewModel>(Container);
+        public static OverviewViewModel Overview => Unity.UnityContainerExtensions.Resolve<OverviewViewModel>(Container);
 
-        public static VesselStatusViewModel VesselStatus => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<VesselStatusViewModel>(Container);
+        public static VesselStatusViewModel VesselStatus => Unity.UnityContainerExtensions.Resolve<VesselStatusViewModel>(Container);
 
-        public static VesselStatusTimelineViewModel VesselStatusTimeline => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<VesselStatusTimelineViewModel>(Container);
+        public static VesselStatusTimelineViewModel VesselStatusTimeline => Unity.UnityContainerExtensions.Resolve<VesselStatusTimelineViewModel>(Container);
 
-        public static VesselStatusMapViewModel VesselStatusMap => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<VesselStatusMapViewModel>(Container);
+        public static VesselStatusMapViewModel VesselStatusMap => Unity.UnityContainerExtensions.Resolve<VesselStatusMapViewModel>(Container);
 
-        public static VesselStatusMaxViewModel VesselStatusMax => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<VesselStatusMaxViewModel>(Container);
+        public static VesselStatusMaxViewModel VesselStatusMax => Unity.UnityContainerExtensions.Resolve<VesselStatusMaxViewModel>(Container);
 
-        public static VesselReplicationMaxViewModel VesselReplicationMax => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<VesselReplicationMaxViewModel>(Container);
+        public static VesselReplicationMaxViewModel VesselReplicationMax => Unity.UnityContainerExtensions.Resolve<VesselReplicationMaxViewModel>(Container);
 
-        public static JobSafetyAnalysisMaxViewModel JobSafetyAnalysisMax => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<JobSafetyAnalysisMaxViewModel>(Container);
+        public static JobSafetyAnalysisMaxViewModel JobSafetyAnalysisMax => Unity.UnityContainerExtensions.Resolve<JobSafetyAnalysisMaxViewModel>(Container);
 
-        public static OfficeSafetyAnalysisMaxViewModel OfficeSafetyAnalysisMax => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<OfficeSafetyAnalysisMaxViewModel>(Container);
-        public static JobSafetyAnalysisViewModel JobSafetyAnalysis => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<JobSafetyAnalysisViewModel>(Container);
+        public static OfficeSafetyAnalysisMaxViewModel OfficeSafetyAnalysisMax => Unity.UnityContainerExtensions.Resolve<OfficeSafetyAnalysisMaxViewModel>(Container);
+        public static JobSafetyAnalysisViewModel JobSafetyAnalysis => Unity.UnityContainerExtensions.Resolve<JobSafetyAnalysisViewModel>(Container);
 
-        public static PortStateControlViewModel PortStateControl => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<PortStateControlViewModel>(Container);
+        public static PortStateControlViewModel PortStateControl => Unity.UnityContainerExtensions.Resolve<PortStateControlViewModel>(Container);
 
 
-        public static TargetsViewModel Targets => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<TargetsViewModel>(Container);
+        public static TargetsViewModel Targets => Unity.UnityContainerExtensions.Resolve<TargetsViewModel>(Container);
 
-        public static FeedViewModel Feed => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<FeedViewModel>(Container);
+        public static FeedViewModel Feed => Unity.UnityContainerExtensions.Resolve<FeedViewModel>(Container);
 
-        public static TargetsMaxViewModel TargetsMax => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<TargetsMaxViewModel>(Container);
+        public static TargetsMaxViewModel TargetsMax => Unity.UnityContainerExtensions.Resolve<TargetsMaxViewModel>(Container);
 
-        public static WorkAndRestDetailsViewModel WorkAndRestDetails => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<WorkAndRestDetailsViewModel>(Container);
+        public static WorkAndRestDetailsViewModel WorkAndRestDetails => Unity.UnityContainerExtensions.Resolve<WorkAndRestDetailsViewModel>(Container);
 
-        public static HSEQMgrDrillsAndCampaignActivitiesViewModel HSEQMgrDrillsAndCampaignActivities => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<HSEQMgrDrillsAndCampaignActivitiesViewModel>(Container);
+        public static HSEQMgrDrillsAndCampaignActivitiesViewModel HSEQMgrDrillsAndCampaignActivities => Unity.UnityContainerExtensions.Resolve<HSEQMgrDrillsAndCampaignActivitiesViewModel>(Container);
 
         /// <summary>
         /// The property has the same name as its type. Inside this class the bare name binds to the
         /// property. Cleanup relies on this when it passes ManagementOfChangeMaxViewModel to
         /// Teardown.
         /// </summary>
-        public static ManagementOfChangeMaxViewModel ManagementOfChangeMaxViewModel => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<ManagementOfChangeMaxViewModel>(Container);
+        public static ManagementOfChangeMaxViewModel ManagementOfChangeMaxViewModel => Unity.UnityContainerExtensions.Resolve<ManagementOfChangeMaxViewModel>(Container);
 
-        public static CrewPendingApprovalDetailsViewModel CrewPendingApproval => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<CrewPendingApprovalDetailsViewModel>(Container);
+        public static CrewPendingApprovalDetailsViewModel CrewPendingApproval => Unity.UnityContainerExtensions.Resolve<CrewPendingApprovalDetailsViewModel>(Container);
 
         /// <summary>
         /// The property name keeps the "Campaing" spelling of its type. Bindings depend on this
         /// exact spelling.
         /// </summary>
         public static HSEQMgrDrillsAndCampaingActivitiesListViewModel
-            HSEQMgrDrillsAndCampaingActivitiesList => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<HSEQMgrDrillsAndCampaingActivitiesListViewModel>(Container);
+            HSEQMgrDrillsAndCampaingActivitiesList => Unity.UnityContainerExtensions.Resolve<HSEQMgrDrillsAndCampaingActivitiesListViewModel>(Container);
         /// <summary>
         /// The property name ends in "View" rather than "ViewModel". Bindings must use it as
         /// written.
         /// </summary>
-        public static ControlOfWorkDashboardMaxViewModel ControlOfWorkDashboardMaxView => Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<ControlOfWorkDashboardMaxViewModel>(Container);
+        public static ControlOfWorkDashboardMaxViewModel ControlOfWorkDashboardMaxView => Unity.UnityContainerExtensions.Resolve<ControlOfWorkDashboardMaxViewModel>(Container);
 
         /// <summary>
         ///     Cleans up all the resources.
@@ -160,87 +160,87 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
             // resolves at this moment. It reaches the instance a screen is using only when the
             // registration reuses instances. The guards are independent of each other, so the
             // order of the blocks carries no dependency.
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<ActivitiesViewModel>(Container)) Container.Teardown(Activities);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<ActivitiesChartViewModel>(Container)) Container.Teardown(ActivitiesChart);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<KpiViewModel>(Container)) Container.Teardown(Kpi);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<CultureComplianceChartViewModel>(Container)) Container.Teardown(CultureComplianceChart);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<InspectionsChartViewModel>(Container)) Container.Teardown(InspectionsChart);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<SafetyChartViewModel>(Container)) Container.Teardown(SafetyChart);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<ActivitiesListViewModel>(Container)) Container.Teardown(ActivitiesList);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<ActivitiesCalendarViewModel>(Container)) Container.Teardown(ActivitiesCalendar);
+            if (Unity.UnityContainerExtensions.IsRegistered<ActivitiesViewModel>(Container)) Container.Teardown(Activities);
+            if (Unity.UnityContainerExtensions.IsRegistered<ActivitiesChartViewModel>(Container)) Container.Teardown(ActivitiesChart);
+            if (Unity.UnityContainerExtensions.IsRegistered<KpiViewModel>(Container)) Container.Teardown(Kpi);
+            if (Unity.UnityContainerExtensions.IsRegistered<CultureComplianceChartViewModel>(Container)) Container.Teardown(CultureComplianceChart);
+            if (Unity.UnityContainerExtensions.IsRegistered<InspectionsChartViewModel>(Container)) Container.Teardown(InspectionsChart);
+            if (Unity.UnityContainerExtensions.IsRegistered<SafetyChartViewModel>(Container)) Container.Teardown(SafetyChart);
+            if (Unity.UnityContainerExtensions.IsRegistered<ActivitiesListViewModel>(Container)) Container.Teardown(ActivitiesList);
+            if (Unity.UnityContainerExtensions.IsRegistered<ActivitiesCalendarViewModel>(Container)) Container.Teardown(ActivitiesCalendar);
             // The block form here behaves the same as the single-line guards above. Register a
             // type and take its pair of lines together, or Cleanup skips that view model.
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<FSCrewAppraisalDetailsViewModel>(Container))
+            if (Unity.UnityContainerExtensions.IsRegistered<FSCrewAppraisalDetailsViewModel>(Container))
             {
                 Container.Teardown(FSCrewAppraisal);
             }
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<OfficeInspectionsODMaxViewModel>(Container))
+            if (Unity.UnityContainerExtensions.IsRegistered<OfficeInspectionsODMaxViewModel>(Container))
             {
                 Container.Teardown(OfficeInspectionsODMax);
             }
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<OilMajorVettingViewModel>(Container)) Container.Teardown(OilMajorVetting);
+            if (Unity.UnityContainerExtensions.IsRegistered<OilMajorVettingViewModel>(Container)) Container.Teardown(OilMajorVetting);
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<WorkAndRestHoursViewModel>(Container)) Container.Teardown(WorkAndRestHours);
+            if (Unity.UnityContainerExtensions.IsRegistered<WorkAndRestHoursViewModel>(Container)) Container.Teardown(WorkAndRestHours);
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<HazardousOccurrencesMaxViewModel>(Container)) Container.Teardown(HazardousOccurrencesMax);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<HazardousOccurrencesViewModel>(Container)) Container.Teardown(HazardousOccurrences);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<CrewMaxViewModel>(Container)) Container.Teardown(CrewMax);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<CertificatesMaxViewModel>(Container)) Container.Teardown(CertificatesMax);
+            if (Unity.UnityContainerExtensions.IsRegistered<HazardousOccurrencesMaxViewModel>(Container)) Container.Teardown(HazardousOccurrencesMax);
+            if (Unity.UnityContainerExtensions.IsRegistered<HazardousOccurrencesViewModel>(Container)) Container.Teardown(HazardousOccurrences);
+            if (Unity.UnityContainerExtensions.IsRegistered<CrewMaxViewModel>(Container)) Container.Teardown(CrewMax);
+            if (Unity.UnityContainerExtensions.IsRegistered<CertificatesMaxViewModel>(Container)) Container.Teardown(CertificatesMax);
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<OverviewViewModel>(Container)) Container.Teardown(Overview);
+            if (Unity.UnityContainerExtensions.IsRegistered<OverviewViewModel>(Container)) Container.Teardown(Overview);
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<VesselStatusViewModel>(Container)) Container.Teardown(VesselStatus);
+            if (Unity.UnityContainerExtensions.IsRegistered<VesselStatusViewModel>(Container)) Container.Teardown(VesselStatus);
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<VesselStatusTimelineViewModel>(Container)) Container.Teardown(VesselStatusTimeline);
+            if (Unity.UnityContainerExtensions.IsRegistered<VesselStatusTimelineViewModel>(Container)) Container.Teardown(VesselStatusTimeline);
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<VesselStatusMapViewModel>(Container)) Container.Teardown(VesselStatusMap);
+            if (Unity.UnityContainerExtensions.IsRegistered<VesselStatusMapViewModel>(Container)) Container.Teardown(VesselStatusMap);
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<VesselStatusMaxViewModel>(Container)) Container.Teardown(VesselStatusMax);
+            if (Unity.UnityContainerExtensions.IsRegistered<VesselStatusMaxViewModel>(Container)) Container.Teardown(VesselStatusMax);
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<VesselReplicationMaxViewModel>(Container)) Container.Teardown(VesselReplicationMax);
+            if (Unity.UnityContainerExtensions.IsRegistered<VesselReplicationMaxViewModel>(Container)) Container.Teardown(VesselReplicationMax);
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<JobSafetyAnalysisMaxViewModel>(Container)) Container.Teardown(JobSafetyAnalysisMax);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<JobSafetyAnalysisViewModel>(Container)) Container.Teardown(JobSafetyAnalysis);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<PortStateControlViewModel>(Container)) Container.Teardown(PortStateControl);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<TargetsViewModel>(Container)) Container.Teardown(Targets);
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<TargetsMaxViewModel>(Container)) Container.Teardown(TargetsMax);
+            if (Unity.UnityContainerExtensions.IsRegistered<JobSafetyAnalysisMaxViewModel>(Container)) Container.Teardown(JobSafetyAnalysisMax);
+            if (Unity.UnityContainerExtensions.IsRegistered<JobSafetyAnalysisViewModel>(Container)) Container.Teardown(JobSafetyAnalysis);
+            if (Unity.UnityContainerExtensions.IsRegistered<PortStateControlViewModel>(Container)) Container.Teardown(PortStateControl);
+            if (Unity.UnityContainerExtensions.IsRegistered<TargetsViewModel>(Container)) Container.Teardown(Targets);
+            if (Unity.UnityContainerExtensions.IsRegistered<TargetsMaxViewModel>(Container)) Container.Teardown(TargetsMax);
 
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<WorkAndRestDetailsViewModel>(Container))
+            if (Unity.UnityContainerExtensions.IsRegistered<WorkAndRestDetailsViewModel>(Container))
             {
                 Container.Teardown(WorkAndRestDetails);
             }
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<CrewPendingApprovalDetailsViewModel>(Container))
+            if (Unity.UnityContainerExtensions.IsRegistered<CrewPendingApprovalDetailsViewModel>(Container))
             {
                 Container.Teardown(CrewPendingApproval);
             }
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<HSEQMgrDrillsAndCampaignActivitiesViewModel>(Container))
+            if (Unity.UnityContainerExtensions.IsRegistered<HSEQMgrDrillsAndCampaignActivitiesViewModel>(Container))
             {
                 Container.Teardown(HSEQMgrDrillsAndCampaignActivities);
             }
 
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<HSEQMgrDrillsAndCampaingActivitiesListViewModel>(Container))
+            if (Unity.UnityContainerExtensions.IsRegistered<HSEQMgrDrillsAndCampaingActivitiesListViewModel>(Container))
             {
                 Container.Teardown(HSEQMgrDrillsAndCampaingActivitiesList);
             }
 
             // Feed is torn down after the drills lists, though it is declared with the targets.
             // Nothing in this method makes the order matter.
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<FeedViewModel>(Container))
+            if (Unity.UnityContainerExtensions.IsRegistered<FeedViewModel>(Container))
             {
                 Container.Teardown(Feed);
             }            
             // This passes the property, not the type. The bare name binds to the property, so the
             // argument is the resolved instance.
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<ManagementOfChangeMaxViewModel>(Container))
+            if (Unity.UnityContainerExtensions.IsRegistered<ManagementOfChangeMaxViewModel>(Container))
             {
                 Container.Teardown(ManagementOfChangeMaxViewModel);
             }
             // The last guard covers the last property. A new view model property needs a matching
             // guard here too, or Cleanup skips it.
-            if (Microsoft.Practices.Unity.UnityContainerExtensions.IsRegistered<ControlOfWorkDashboardMaxViewModel>(Container))
+            if (Unity.UnityContainerExtensions.IsRegistered<ControlOfWorkDashboardMaxViewModel>(Container))
             {
                 Container.Teardown(ControlOfWorkDashboardMaxView);
             }

@@ -1,5 +1,5 @@
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter;

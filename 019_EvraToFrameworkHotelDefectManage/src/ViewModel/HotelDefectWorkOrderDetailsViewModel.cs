@@ -1,6 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.Definition;
 using EvraTo.Framework.Common.Module.ViewModel;

@@ -1,5 +1,5 @@
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.JobReportWorkDone;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetails;
 

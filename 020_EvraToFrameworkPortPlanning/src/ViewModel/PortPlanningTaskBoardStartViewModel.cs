@@ -21,7 +21,7 @@ using EvraTo.Framework.PortPlanning.ViewModel.Start.SideFilter;
 using EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface;
 using EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks;
 

@@ -1,6 +1,6 @@
 using EvraTo.Framework.Common.Services;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 
 namespace EvraTo.Framework.Reports.ViewModel
 {

@@ -1,7 +1,7 @@
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Services;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.VesselsIntoMang.View;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.DtoClasses;

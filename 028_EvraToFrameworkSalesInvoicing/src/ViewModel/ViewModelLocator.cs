@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.AutoConfigs;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summary.CopyQuote;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations;
@@ -22,12 +22,12 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel
     public static class ViewModelLocator
     {
 
-        private static Microsoft.Practices.Unity.IUnityContainer _container;
+        private static Unity.IUnityContainer _container;
         /// <summary>
         /// The container is fetched from the service locator on first use and cached, so the
         /// locator must be set up before any view binds to these properties.
         /// </summary>
-        private static Microsoft.Practices.Unity.IUnityContainer Container => _container ?? (_container = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Microsoft.Practices.Unity.IUnityContainer>());
+        private static Unity.IUnityContainer Container => _container ?? (_container = CommonServiceLocator.ServiceLocator.Current.GetInstance<Unity.IUnityContainer>());
 
         /// <summary>
         /// Every property below resolves on each get; reading one twice may build two separate view

@@ -1,6 +1,6 @@
 namespace EvraTo.Framework.CrewMaintenance.Model
 {
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Module.ViewModel.Data;

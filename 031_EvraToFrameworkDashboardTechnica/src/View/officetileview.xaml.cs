@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;

@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.Model.Dashboards;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModels;
 using Telerik.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Practices.Prism.PubSubEvents;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common;

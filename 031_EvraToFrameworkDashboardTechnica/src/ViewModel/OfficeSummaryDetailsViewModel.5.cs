@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Contracts.Dashboards.TechnicalManager;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModels;

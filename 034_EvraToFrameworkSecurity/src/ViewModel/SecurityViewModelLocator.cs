@@ -1,7 +1,7 @@
 namespace EvraTo.Framework.Security.ViewModel
 {
-    using Microsoft.Practices.ServiceLocation;
-    using Microsoft.Practices.Unity;
+    using CommonServiceLocator;
+    using Unity;
     using EvraTo.Framework.Common.Services;
 
     /// <summary>

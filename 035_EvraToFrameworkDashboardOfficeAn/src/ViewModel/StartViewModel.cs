@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
         private RelayCommand _vesselResponsibilitiesCommand;
         private MenuItem _otherFilter;
         private MenuItem _analysisActions;
-        private static Microsoft.Practices.Unity.IUnityContainer _container;
+        private static Unity.IUnityContainer _container;
         private bool _showVesselResposibility;
         private MenuItem _overviewSectionMenu;
 
@@ -143,9 +143,9 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
         /// The container is static, so it is resolved once through the service locator and shared
         /// by every instance. The locator must be set before the first access.
         /// </summary>
-        private static Microsoft.Practices.Unity.IUnityContainer Container
+        private static Unity.IUnityContainer Container
         {
-            get { return _container ?? (_container = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Microsoft.Practices.Unity.IUnityContainer>()); }
+            get { return _container ?? (_container = CommonServiceLocator.ServiceLocator.Current.GetInstance<Unity.IUnityContainer>()); }
         }
 
         public bool ShowVesselResposibility

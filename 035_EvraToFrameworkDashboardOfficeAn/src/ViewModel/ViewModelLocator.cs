@@ -1,7 +1,7 @@
 using GalaSoft.MvvmLight.Ioc;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Overview;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 
 namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 {

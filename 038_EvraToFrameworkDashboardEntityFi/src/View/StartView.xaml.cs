@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls.Chart;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Events;

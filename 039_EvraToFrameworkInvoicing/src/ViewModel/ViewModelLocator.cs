@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Ioc;

@@ -1,5 +1,5 @@
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using System.ComponentModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Ledger.ViewModel.Start;

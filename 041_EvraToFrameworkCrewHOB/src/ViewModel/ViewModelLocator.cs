@@ -1,7 +1,7 @@
 namespace EvraTo.Framework.CrewHOB.ViewModel
 {
-    using Microsoft.Practices.ServiceLocation;
-    using Microsoft.Practices.Unity;
+    using CommonServiceLocator;
+    using Unity;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.CrewHOB.ViewModel.Start.HOBCrewReport;
     using EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager;

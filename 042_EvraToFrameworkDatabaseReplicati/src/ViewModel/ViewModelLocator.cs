@@ -1,7 +1,7 @@
 namespace EvraTo.Framework.DatabaseReplication.ViewModel
 {
-    using Microsoft.Practices.ServiceLocation;
-    using Microsoft.Practices.Unity;
+    using CommonServiceLocator;
+    using Unity;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ApplicationTracking;
     using EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.CertificatesOnVessel;

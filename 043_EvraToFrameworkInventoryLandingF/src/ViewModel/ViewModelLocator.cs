@@ -1,7 +1,7 @@
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Start;
-using Microsoft.Practices.Unity;
-using Microsoft.Practices.ServiceLocation;
+using Unity;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel
 {

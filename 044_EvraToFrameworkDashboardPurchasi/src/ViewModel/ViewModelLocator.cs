@@ -1,5 +1,5 @@
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 
 namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor.ViewModel
 {

@@ -1,6 +1,6 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Calendar;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Chart;

@@ -1,8 +1,8 @@
 namespace EvraTo.Framework.Insurance.ViewModel
 {
     using EvraTo.Framework.Insurance.ViewModel.Start;
-    using Microsoft.Practices.ServiceLocation;
-    using Microsoft.Practices.Unity;
+    using CommonServiceLocator;
+    using Unity;
 
     /// <summary>
     /// Insurance view model locator

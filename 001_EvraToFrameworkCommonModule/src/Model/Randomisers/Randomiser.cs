@@ -4,7 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.AuthAccessLeveling;
 using EvraTo.DataServices.Shared.Enumerations.Navigation;

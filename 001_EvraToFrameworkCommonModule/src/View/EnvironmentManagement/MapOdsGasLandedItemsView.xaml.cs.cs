@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.Common.Module.View.EnvironmentManagement
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using EvraTo.Framework.Resource;
 using Microsoft.Practices.Prism;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 using Telerik.Windows;
 

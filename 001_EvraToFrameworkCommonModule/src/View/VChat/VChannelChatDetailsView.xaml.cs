@@ -1,6 +1,6 @@
 namespace EvraTo.Framework.Common.Module.View.VChat
 {
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System.Windows.Controls;
     using Telerik.Windows.Controls;
 

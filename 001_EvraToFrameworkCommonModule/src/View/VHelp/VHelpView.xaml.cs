@@ -1,7 +1,7 @@
 using System.Windows;
 using EvraTo.Framework.Common.Module.ViewModel.VHelp;
 using EvraTo.Framework.Resource;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace EvraTo.Framework.Common.Module.View.VHelp
 {

@@ -1,6 +1,6 @@
 using System.Windows;
 using EvraTo.Framework.Resource;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 using Microsoft.Practices.Prism;
 

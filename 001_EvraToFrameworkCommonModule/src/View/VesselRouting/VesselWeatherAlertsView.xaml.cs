@@ -1,6 +1,6 @@
 using System.Windows;
 using EvraTo.Framework.Resource;
-using Microsoft.Practices.Unity;
+using Unity;
 using CefSharp.Wpf;
 using Microsoft.Practices.Prism;
 

@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;

@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Resources;
 using EvraTo.Framework.Common.ModuleNavigation.Crew;

@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using GalaSoft.MvvmLight.Command;
 using CommonLogging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Resource;
 using Directory = System.IO.Directory;
 using EvraTo.DataServices.Shared.Extensions;

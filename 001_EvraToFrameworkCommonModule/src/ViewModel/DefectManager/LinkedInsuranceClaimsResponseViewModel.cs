@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Threading;
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {

@@ -537,7 +537,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
             {
                 // Resolved through the service locator because this method is static and has no
                 // instance services.
-                var VMService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IViewModelService>();
+                var VMService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IViewModelService>();
                 VMService.DialogService.AlertOnUI(MessageType.Error, errorMessage.Trim());
             }
 

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;

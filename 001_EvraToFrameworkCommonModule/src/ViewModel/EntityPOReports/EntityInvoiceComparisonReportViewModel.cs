@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;

@@ -2,7 +2,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
 {
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -243,7 +243,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
             {
                 var dialogParameters = new SelectFormViewModelParameters(_parameters.ReloadAction, _parameters.ParentId, _parameters.ParentTable);
 
-                var overrides = new Microsoft.Practices.Unity.ParameterOverrides
+                var overrides = new Unity.Resolution.ParameterOverrides
                     {
                         { "parameters", dialogParameters },
                         { "navigationContext", NavigationContext }

@@ -1,7 +1,7 @@
 namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 {
     using GalaSoft.MvvmLight.Command;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using System;
     using System.Collections.Generic;
     using System.Linq;

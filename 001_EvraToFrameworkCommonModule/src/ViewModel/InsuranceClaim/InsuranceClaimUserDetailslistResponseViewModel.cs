@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight.CommandWpf;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using EvraTo.Framework.Common.Conversion;
@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.Maintenance;
 using EvraTo.Framework.Common.Model.Common;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Model.Marine.Logbook;
 using EvraTo.Framework.Common.Header;
 using System.Xml.Serialization;

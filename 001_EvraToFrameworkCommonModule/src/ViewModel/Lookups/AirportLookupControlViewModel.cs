@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             if (_loadPersitentCacheTask == null)
             {
                 // Try loading Cached Items into memory(Only once)
-                var vmService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IViewModelService>();
+                var vmService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IViewModelService>();
                 // Drops any previous list before reloading, so no caller sees stale data mixed
                 // with the new load.
                 CleanupPersitentCache();

@@ -14,7 +14,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.DocumentAPI;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows;
 using System.ComponentModel;
 using System.Windows.Controls;

@@ -2,7 +2,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
 {
     using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using System.ComponentModel.Composition;
     using EvraTo.Contracts.Custom.OfficeManagementOfChange;
     using EvraTo.Framework.Common.Model.Marine.OfficeMoc;

@@ -11,7 +11,7 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts.Custom.MenuPermission;
 using EvraTo.Contracts.Custom.PcInventory;
 using EvraTo.DataServices.Shared.Contracts.Common;

@@ -18,7 +18,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Model.VesselSharedService;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Reports

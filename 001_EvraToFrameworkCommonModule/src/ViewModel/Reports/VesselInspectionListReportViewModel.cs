@@ -3,7 +3,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
     using System;
     using System.Threading.Tasks;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     using GalaSoft.MvvmLight.Command;
 

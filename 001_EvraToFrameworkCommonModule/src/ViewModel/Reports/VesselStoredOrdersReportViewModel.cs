@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;

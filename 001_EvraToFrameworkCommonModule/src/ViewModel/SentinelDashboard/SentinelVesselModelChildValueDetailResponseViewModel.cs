@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard;
 using EvraTo.Framework.Common.Model;

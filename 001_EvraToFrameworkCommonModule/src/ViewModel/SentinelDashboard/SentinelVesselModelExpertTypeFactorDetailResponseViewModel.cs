@@ -602,7 +602,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         /// </summary>
         private void SetModuleNavigation()
         {
-            var navigationService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<NavigationService>();
+            var navigationService = CommonServiceLocator.ServiceLocator.Current.GetInstance<NavigationService>();
             // This goes through the ModuleNavigation setter, so bindings are notified of the new
             // instance. The four values assigned below are then set on that instance, not on the
             // view model itself.

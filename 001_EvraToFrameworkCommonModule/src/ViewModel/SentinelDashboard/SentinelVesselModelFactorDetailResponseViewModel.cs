@@ -489,7 +489,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         {
             // Resolved through the global service locator, which throws if NavigationService
             // cannot be resolved.
-            NavigationService _navigationService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<NavigationService>();
+            NavigationService _navigationService = CommonServiceLocator.ServiceLocator.Current.GetInstance<NavigationService>();
             // The filter is passed at construction. The module, view, type and link text are
             // copied afterwards, so they reflect the values at this moment only.
             this.ModuleNavigation = new ModuleNavigationViewModel(_navigationService, this.NavigationFilter);

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Contracts;

@@ -1,6 +1,6 @@
 using CefSharp;
 using CefSharp.Wpf;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Configuration;
 using System.Windows;

@@ -8,7 +8,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.VHelp;
 using CefSharp;
 using CefSharp.Wpf;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VHelp
 {

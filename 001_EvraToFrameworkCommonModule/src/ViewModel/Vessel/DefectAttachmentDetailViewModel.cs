@@ -3,7 +3,7 @@ using System;
 using System.Threading.Tasks;
 using System.ComponentModel.DataAnnotations;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.DataServices.Shared;

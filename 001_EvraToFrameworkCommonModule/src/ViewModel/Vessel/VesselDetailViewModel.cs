@@ -2648,7 +2648,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         private async Task GetGeneralDetails()
         {
-            EvraTo.Framework.Common.Services.IFlagService flagService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<EvraTo.Framework.Common.Services.IFlagService>();
+            EvraTo.Framework.Common.Services.IFlagService flagService = CommonServiceLocator.ServiceLocator.Current.GetInstance<EvraTo.Framework.Common.Services.IFlagService>();
 
             if (this.Entity.Vessaccomps != null)
             {

@@ -3,7 +3,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using GalaSoft.MvvmLight.Command;
 

@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ToEnums.Common;
 using EvraTo.Framework.Common.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Model.SharedAPI;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselQuickLinks

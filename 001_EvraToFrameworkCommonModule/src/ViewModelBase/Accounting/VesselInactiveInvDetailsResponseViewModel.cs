@@ -1,7 +1,7 @@
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 {
     using Microsoft.Practices.ObjectBuilder2;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System.Linq;
     using System.Linq.Expressions;
     using System.Threading.Tasks;

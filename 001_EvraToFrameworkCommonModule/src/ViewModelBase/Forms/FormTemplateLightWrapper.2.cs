@@ -2,7 +2,7 @@
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Module.ViewModel.Forms.Data;
 using EvraTo.Framework.Common.Services;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Forms
 {

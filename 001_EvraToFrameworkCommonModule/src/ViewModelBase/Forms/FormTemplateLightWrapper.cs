@@ -2,7 +2,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Forms.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.DtoClasses;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Forms
 {

@@ -1,5 +1,5 @@
 using System;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Services;

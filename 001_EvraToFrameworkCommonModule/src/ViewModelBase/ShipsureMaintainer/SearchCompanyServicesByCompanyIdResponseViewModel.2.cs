@@ -8,7 +8,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using System.ComponentModel;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Model.ShipSureOperator;
 using EvraTo.Framework.Common.Common;
 

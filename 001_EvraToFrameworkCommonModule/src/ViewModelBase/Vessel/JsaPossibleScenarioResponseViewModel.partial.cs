@@ -8,7 +8,7 @@ using EvraTo.Framework.Common.Enum;
 using EvraTo.Framework.Common.Model.Marine.JSA;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.DataServices.Shared.Contracts.MetadataGateway;
 using EvraTo.DataServices.Shared.Contracts.Vessel.Jsa;
 using System.Collections.Generic;

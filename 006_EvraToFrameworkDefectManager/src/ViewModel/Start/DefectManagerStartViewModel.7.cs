@@ -38,7 +38,7 @@ using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Module.Data.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.Defects;
 using EvraTo.Framework.Common.Converter.Ems.Defects;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.DataServices.Shared.Contracts.Common;

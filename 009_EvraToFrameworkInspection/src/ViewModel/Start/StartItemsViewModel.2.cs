@@ -43,7 +43,7 @@ using EvraTo.Framework.Inspection.ViewModel.Start.FindingWizard;
 using EvraTo.Framework.Inspection.ViewModel.Start.InspectionWizard;
 using EvraTo.Framework.Resource.UserControlItems;
 using EvraTo.Framework.Resource.ViewActivation;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.Contracts.Custom.Vessel;

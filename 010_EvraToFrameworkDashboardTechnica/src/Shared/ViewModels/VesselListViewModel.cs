@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Dashboard.TechnicalDirector.Shared.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.ViewModel.DataService;
 using System.Windows;
 

@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.ViewModel;
 using Microsoft.Practices.Prism.PubSubEvents;
 using EvraTo.Framework.Dashboard.TechnicalDirector.Shared.Events;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Dashboard.TechnicalDirector.Shared.ViewModels;
 using EvraTo.Framework.Dashboard.TechnicalDirector.Model;
 using EvraTo.Framework.Common;

@@ -2,7 +2,7 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Data;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.Shared.Events

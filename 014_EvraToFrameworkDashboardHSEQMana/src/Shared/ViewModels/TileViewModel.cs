@@ -2,7 +2,7 @@ using System;
 using Microsoft.Practices.Prism.PubSubEvents;
 using System.Threading.Tasks;
 using System.ComponentModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.Events;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;

@@ -9,7 +9,7 @@ using EvraTo.DataServices.Shared;
 using System.Linq;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
-using Microsoft.Practices.Unity;
+using Unity;
 using GalaSoft.MvvmLight;
 using System.Windows;
 using Contracts.Custom;

@@ -14,7 +14,7 @@ using EvraTo.Framework.Common.ModuleNavigation.WorkAndRest;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Data

@@ -8,7 +8,7 @@ using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
 {

@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Spire.Pdf.Security;
 using System;
 using System.Collections.Generic;
@@ -491,7 +491,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             // Unsubscribes from the notification service. Without this, the singleton event keeps
             // this instance alive, and queue replies would still call
             // RefreshAfterQueuingProcessCompleted on a disposed screen.
-            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<EvraTo.Framework.Common.Services.INotificationService>().OnQueueResponseReceived -= RefreshAfterQueuingProcessCompleted;
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<EvraTo.Framework.Common.Services.INotificationService>().OnQueueResponseReceived -= RefreshAfterQueuingProcessCompleted;
             // The unregister tokens must match the register tokens exactly, or the messenger keeps
             // these handlers.
             Messenger.Default.Unregister<string>(this, "SendAllotmentToken", SendValidAllotments);

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Microsoft.Practices.Unity;
+using Unity;
 
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;

@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.DataServices.Shared;

@@ -56,7 +56,7 @@ using EvraTo.Framework.HotelDefectManager.ViewModel.MonthlyComponent;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Helpers;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.Common;

@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.Maintainer;

@@ -1,5 +1,5 @@
-using Microsoft.Practices.Unity;
-using Microsoft.Practices.ServiceLocation;
+using Unity;
+using CommonServiceLocator;
 using EvraTo.Framework.VesselsIntoMang.ViewModels;
 using EvraTo.Framework.Common.Services;
 

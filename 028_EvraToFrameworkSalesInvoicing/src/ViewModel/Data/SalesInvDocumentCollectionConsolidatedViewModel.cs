@@ -8,7 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using EvraTo.Contracts.Custom.Accounting;
 using EvraTo.Contracts.Custom.Document;

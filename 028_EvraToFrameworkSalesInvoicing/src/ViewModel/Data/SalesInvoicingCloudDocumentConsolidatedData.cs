@@ -468,7 +468,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
             {
                 // This is a static method with no instance services, so the dialog service is
                 // taken from the service locator.
-                Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IViewModelService>().DialogService.AlertOnUI(MessageType.Error, alertMessage);
+                CommonServiceLocator.ServiceLocator.Current.GetInstance<IViewModelService>().DialogService.AlertOnUI(MessageType.Error, alertMessage);
             }
 
             return retVal;

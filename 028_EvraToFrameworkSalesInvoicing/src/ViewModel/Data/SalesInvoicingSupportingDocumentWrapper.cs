@@ -16,7 +16,7 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Contracts;
 using System.IO;
 using EvraTo.Framework.Resource;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Utilities;
 using EvraTo.Contracts.Custom.Document;

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Helper
     /// </summary>
     public static class FileProcessingHelper
     {
-        private static Common.Services.IViewModelService VMService => Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Common.Services.IViewModelService>();
+        private static Common.Services.IViewModelService VMService => CommonServiceLocator.ServiceLocator.Current.GetInstance<Common.Services.IViewModelService>();
         private static string _directory;
 
         private static List<string> GetConvertedImagesFromPdfFileInternal(string pdfFilePath, string saveFolderPath, bool isSaveAsJpeg)

@@ -2,7 +2,7 @@ using System.Windows.Controls;
 using System.Windows;
 using GalaSoft.MvvmLight;
 using EvraTo.Framework.Resource.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Domain;

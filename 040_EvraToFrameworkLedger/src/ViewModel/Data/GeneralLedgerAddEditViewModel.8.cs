@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
     using Framework.Common.Module.ViewModel.Lookups;
     using Framework.Ledger.Methods;
     using Framework.Ledger.Model;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using System;
     using System.Linq;
     using System.Threading.Tasks;

@@ -10,7 +10,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
 using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModelBase.Event.MessageToken;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Resource.Resources;
 using EvraTo.Framework.Common.Services.HttpServiceClient;

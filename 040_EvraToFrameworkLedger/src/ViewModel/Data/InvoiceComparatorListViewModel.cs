@@ -30,7 +30,7 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.Views;
 using EvraTo.DataServices.DataManager;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Interfaces.V2;
 using EvraTo.Framework.Common.Module.ViewModelBase.Common.WorkFlow;
 

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 	using DataServices.Shared.Enumerations;
 	using DataServices.Shared.Enumerations.Accounts;
 	using GalaSoft.MvvmLight.Command;
-	using Microsoft.Practices.ServiceLocation;
+	using CommonServiceLocator;
 	using Model;
 	using Telerik.Windows.Documents.Spreadsheet.FormatProviders;
 	using Telerik.Windows.Documents.Spreadsheet.Model;

@@ -19,7 +19,7 @@ using EvraTo.Framework.Resource.DisplayMessage;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Navigation;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Enumerations.GlobalSettings;
 using EvraTo.Framework.Ledger.ViewModel.Details;
 using Telerik.Windows.Controls.GridView;

@@ -1,7 +1,7 @@
 using Microsoft.Practices.Prism.PubSubEvents;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Data;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Collections.Generic;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.Events

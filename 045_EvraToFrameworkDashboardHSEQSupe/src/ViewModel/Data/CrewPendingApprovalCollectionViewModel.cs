@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.DtoClasses;

@@ -2,7 +2,7 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.TypeMaintainer
 {
     using System;
     using System.Windows;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using EvraTo.Framework.Common.Model.ReportFilter;
     using EvraTo.Framework.Common.Module.AsyncOperation;
     using EvraTo.Framework.Common.Module.Commands;

@@ -2,7 +2,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using System;
     using System.Collections.Generic;
     using System.IO;

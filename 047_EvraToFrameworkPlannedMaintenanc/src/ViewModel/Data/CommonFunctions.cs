@@ -10,7 +10,7 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel.Services;
 using EvraTo.Framework.Common.Services;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -11,7 +11,7 @@ using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using System.Threading;
 using EvraTo.DataServices.Shared.LiteEntities;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Module.Base;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.ComponentModel;

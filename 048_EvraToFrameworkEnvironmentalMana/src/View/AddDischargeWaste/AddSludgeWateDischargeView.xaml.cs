@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common;

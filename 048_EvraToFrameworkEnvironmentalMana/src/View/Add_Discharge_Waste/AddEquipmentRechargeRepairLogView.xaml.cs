@@ -1,5 +1,5 @@
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls.ChartView;

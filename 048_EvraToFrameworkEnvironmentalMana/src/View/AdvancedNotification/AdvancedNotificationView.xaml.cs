@@ -10,7 +10,7 @@ using System.Windows.Ink;
 using EvraTo.Framework.Common.Context;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Resource.CM;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.ProxyProvider;
 using EvraTo.Framework.Common.ServiceContracts.KPIDashboard;
 

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows.Threading;
 using Telerik.Windows.Controls;
 using Telerik.Windows;

@@ -1,5 +1,5 @@
 namespace EvraTo.Framework.EnvironmentalManagement.View.Summary {
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System;
     using System.CodeDom.Compiler;
     using System.Diagnostics;

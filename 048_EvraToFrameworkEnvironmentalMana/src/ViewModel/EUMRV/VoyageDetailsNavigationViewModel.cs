@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model;

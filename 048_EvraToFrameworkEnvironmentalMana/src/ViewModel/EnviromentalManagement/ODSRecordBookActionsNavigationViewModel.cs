@@ -30,7 +30,7 @@ using EvraTo.Framework.Common.ViewModelHelper.VesselSpecificAttribute;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Entities;
 using EvraTo.DataServices.Shared.ExportDataTypes.VesselReportData;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.DataServices.Shared.Enumerations.Common;

@@ -7,7 +7,7 @@ using GalaSoft.MvvmLight.Command;
 
 using EvraTo.Framework.Common.Constants;
 using Telerik.Windows.Controls.GridView;
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Telerik.Windows.Documents.Spreadsheet.Model;
 using System.Windows;

@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 #endregion namespace
 

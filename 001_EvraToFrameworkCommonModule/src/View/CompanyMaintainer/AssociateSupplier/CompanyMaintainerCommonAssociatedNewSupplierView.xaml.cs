@@ -11,7 +11,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Module.Common.Constants;
 using EvraTo.Framework.Common.Module.Messages;

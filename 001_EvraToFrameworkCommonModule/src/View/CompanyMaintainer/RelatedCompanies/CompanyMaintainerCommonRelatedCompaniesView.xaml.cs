@@ -12,7 +12,7 @@ using System.Windows.Media.Animation;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Module.Common.Constants;
 using EvraTo.Framework.Common.Module.Common.Util;

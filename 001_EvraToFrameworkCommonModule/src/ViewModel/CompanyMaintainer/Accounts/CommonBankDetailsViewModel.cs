@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer;
 using static EvraTo.Framework.Common.Module.Statics.ShipsureMaintainerResources;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts

@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Contracts.DtoClasses;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSupplier
 {

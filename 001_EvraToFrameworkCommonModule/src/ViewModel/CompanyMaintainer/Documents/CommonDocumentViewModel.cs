@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.DataServices.Shared.Contracts;

@@ -254,7 +254,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew.UserPreference
             {
                 // Resolved through the service locator on first use, because a static class cannot
                 // take constructor injection.
-                return _vmService ?? (_vmService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IViewModelService>());
+                return _vmService ?? (_vmService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IViewModelService>());
             }
         }
         private static string UserID

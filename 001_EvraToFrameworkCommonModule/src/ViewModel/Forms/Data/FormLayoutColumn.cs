@@ -2,7 +2,7 @@ using EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.DataServices.Shared.Contracts.Banking;
 using EvraTo.Framework.Common.Model.Kpi;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using static Microsoft.Practices.ServiceLocation.ServiceLocator;
+using static CommonServiceLocator.ServiceLocator;
 using EvraTo.Framework.Common.IService;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data

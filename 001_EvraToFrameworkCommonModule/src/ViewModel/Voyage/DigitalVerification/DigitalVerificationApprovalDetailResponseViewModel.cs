@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Approval;

@@ -20,7 +20,7 @@ using System.Windows.Interop;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.TemplateProviders;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Behaviors;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification

@@ -3,7 +3,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     using System.Collections.Generic;
     using System.Linq;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight.CommandWpf;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Shared.Enumerations;
 using EvraTo.Framework.Common.ViewModel;

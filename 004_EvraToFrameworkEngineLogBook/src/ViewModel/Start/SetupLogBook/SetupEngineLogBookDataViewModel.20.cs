@@ -17,7 +17,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
     using Framework.EngineLogBook.ViewModel.Data.Enumerations;
     using Framework.EngineLogBook.ViewModel.Data.Equipments;
     using Framework.EngineLogBook.ViewModel.Start.Confirmation;
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     public partial class SetupEngineLogBookDataViewModel : BaseViewModel
     {

@@ -7,7 +7,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel.Equipment;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.Module.Utility;

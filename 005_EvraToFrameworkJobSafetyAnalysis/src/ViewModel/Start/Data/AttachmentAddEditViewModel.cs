@@ -418,7 +418,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data {
             }
 
             if (!result) {
-                Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IViewModelService>().DialogService.AlertOnUI(MessageType.Warning, message.Trim());
+                CommonServiceLocator.ServiceLocator.Current.GetInstance<IViewModelService>().DialogService.AlertOnUI(MessageType.Warning, message.Trim());
             }
 
             return result;

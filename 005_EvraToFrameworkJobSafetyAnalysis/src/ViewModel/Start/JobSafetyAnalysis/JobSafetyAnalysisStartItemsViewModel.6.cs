@@ -5,7 +5,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using EvraTo.Contracts.Custom.JobSafetyAnalysis;
     using EvraTo.Contracts.Custom.Vessel;
     using EvraTo.DataServices.Shared.Contracts;

@@ -791,7 +791,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels
         private void EditInspection()
         {
             AddInspectionParameters p = new AddInspectionParameters(Inspection.Entity, RefreshSummary, _vesselMappingEnabled);
-            var parameters = new Microsoft.Practices.Unity.ParameterOverrides
+            var parameters = new Unity.Resolution.ParameterOverrides
             {
                 {"parameters", p}
             };

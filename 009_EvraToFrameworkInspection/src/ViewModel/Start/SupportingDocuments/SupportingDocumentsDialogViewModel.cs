@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.SupportingDocuments
             }
             if(!result)
             {
-                Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IViewModelService>().DialogService.AlertOnUI(MessageType.Warning,message.Trim());
+                CommonServiceLocator.ServiceLocator.Current.GetInstance<IViewModelService>().DialogService.AlertOnUI(MessageType.Warning,message.Trim());
             }
             return result;            
         }

@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;

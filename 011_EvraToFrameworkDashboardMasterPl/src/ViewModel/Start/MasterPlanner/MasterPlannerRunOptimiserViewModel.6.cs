@@ -1,7 +1,7 @@
 namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
 {
-    using Microsoft.Practices.ServiceLocation;
-    using Microsoft.Practices.Unity;
+    using CommonServiceLocator;
+    using Unity;
     using Newtonsoft.Json;
     using System;
     using System.Linq;

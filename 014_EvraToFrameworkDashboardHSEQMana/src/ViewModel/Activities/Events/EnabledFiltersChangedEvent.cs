@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Events
             {
                 List<IEventSubscription> currentSubscriptions = new List<IEventSubscription>(Subscriptions);
 
-                INavigationService navigationService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<INavigationService>();
+                INavigationService navigationService = CommonServiceLocator.ServiceLocator.Current.GetInstance<INavigationService>();
 
                 // The lookup key is the class name, so records must be stored under this same name
                 // to be found.

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Events
             {
                 List<IEventSubscription> currentSubscriptions = new List<IEventSubscription>(Subscriptions);
 
-                INavigationService navigationService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<INavigationService>();
+                INavigationService navigationService = CommonServiceLocator.ServiceLocator.Current.GetInstance<INavigationService>();
 
                 // A null result means nothing was recorded; the loop is skipped.
                 List<EventAggregatorData> listOfEventDataToRemove = navigationService.GetEventArrregatorDataByTypeAndVM(nameof(ListFilterSelectionChangedEvent), VMName);

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Events
             {
                 List<IEventSubscription> currentSubscriptions = new List<IEventSubscription>(Subscriptions);
 
-                INavigationService navigationService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<INavigationService>();
+                INavigationService navigationService = CommonServiceLocator.ServiceLocator.Current.GetInstance<INavigationService>();
 
                 // Records are matched by this class name and the screen name together.
                 List<EventAggregatorData> listOfEventDataToRemove = navigationService.GetEventArrregatorDataByTypeAndVM(nameof(SelectCurrentDayEvent), VMName);

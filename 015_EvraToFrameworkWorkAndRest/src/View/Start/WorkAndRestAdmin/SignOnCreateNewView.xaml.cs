@@ -2,7 +2,7 @@ using Telerik.Windows.Controls;
 using EvraTo.Framework.WorkAndRest.ViewModel;
 using EvraTo.Framework.Resource;
 using System.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.WorkAndRest.View.Start.WorkAndRestAdmin
 {

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;

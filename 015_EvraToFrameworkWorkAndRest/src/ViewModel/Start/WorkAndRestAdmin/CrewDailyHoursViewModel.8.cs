@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Contracts.Custom.WorkAndRest;

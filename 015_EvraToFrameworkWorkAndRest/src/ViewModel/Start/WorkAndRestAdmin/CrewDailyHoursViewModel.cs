@@ -32,7 +32,7 @@ using EvraTo.Framework.Common.ViewModel.Extensions;
 using Newtonsoft.Json;
 using System.Collections;
 using Telerik.Windows.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

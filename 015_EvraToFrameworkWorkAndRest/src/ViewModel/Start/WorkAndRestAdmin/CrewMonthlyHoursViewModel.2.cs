@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model.Icons;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows.Controls;
 using System.Windows;
 using GalaSoft.MvvmLight.Command;

@@ -18,7 +18,7 @@ using EvraTo.Framework.WorkAndRest.View.Start;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.WorkAndRest.Service;
 using EvraTo.Framework.WorkAndRest.Constants;
 using System.Windows;

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using EvraToResource = EvraTo.Framework.Resource.Controls;
 #endregion

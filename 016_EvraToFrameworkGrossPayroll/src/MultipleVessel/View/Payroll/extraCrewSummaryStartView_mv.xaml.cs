@@ -1,6 +1,6 @@
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.View.Payroll
 {
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
@@ -14,7 +14,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.View.Payroll
     using EvraTo.Framework.Resource.Events;
     using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll;
     using static EvraTo.Framework.GrossPayroll.MultipleVessel.Data.PayrollData;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using EvraTo.Framework.Common.Module.Gross_Vars;
     using EvraTo.Framework.GrossPayroll.View.Payroll;
     using EvraTo.Framework.GrossPayroll.OTP;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Module.Dialog;

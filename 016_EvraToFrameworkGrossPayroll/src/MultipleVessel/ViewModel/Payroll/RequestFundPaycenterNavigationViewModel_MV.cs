@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Navigation;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model;

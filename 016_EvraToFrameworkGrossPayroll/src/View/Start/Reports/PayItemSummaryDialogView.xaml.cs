@@ -2,7 +2,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.GrossPayroll.ViewModel;

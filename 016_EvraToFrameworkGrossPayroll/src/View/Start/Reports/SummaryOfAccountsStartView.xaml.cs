@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.GrossPayroll.ViewModel; 

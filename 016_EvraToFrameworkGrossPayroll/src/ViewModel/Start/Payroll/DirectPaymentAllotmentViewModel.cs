@@ -366,7 +366,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             // but it sends the token string itself as the message, so
             // RefreshOnDirectInvoiceCreation stores that string as _createRequestId.
             Messenger.Default.Register<string>(this, "RefreshOnDirectInvoiceCreationToken", RefreshOnDirectInvoiceCreation);
-            var notificationService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<INotificationService>();
+            var notificationService = CommonServiceLocator.ServiceLocator.Current.GetInstance<INotificationService>();
             // This handler is attached to a service resolved from the container, and Cleanup never
             // detaches it. After Cleanup the service still holds a reference to this instance.
             notificationService.OnQueueResponseReceived += RefreshAfterQueuingProcessCompleted;

@@ -25,7 +25,7 @@ using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Common;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {

@@ -24,7 +24,7 @@ using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.UserView.Contract;
 using EvraTo.Framework.Common.Module.ViewModelBase.Commands;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.GrossPayroll.ViewModel.Setup.LockController;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll

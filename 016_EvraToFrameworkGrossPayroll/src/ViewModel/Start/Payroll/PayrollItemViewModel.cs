@@ -9,7 +9,7 @@ using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewProxy.Payroll;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using System.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts;
 using EvraTo.Framework.Common.Utilities.MessageUtils;
 using EvraTo.Framework.Common.Utilities.PrivilegeUtilities;

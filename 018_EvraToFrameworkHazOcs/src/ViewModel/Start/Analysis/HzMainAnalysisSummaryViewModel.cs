@@ -3,7 +3,7 @@ using DevExpress.DataAccess;
 using DevExpress.Mvvm.DataAnnotations;
 using DevExpress.Mvvm.POCO;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Resource.Controls;
 namespace EvraTo.Framework.HotelDefectManager.View.Start.AddHotelDefect

@@ -8,7 +8,7 @@ using EvraTo.Framework.HotelDefectManager.ViewModel.Start.Component;
 using DAL = EvraTo.DataServices.ShipSure.DAL;
 using Shared = EvraTo.DataServices.Shared;
 using Telerik.Windows.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.HotelDefectManager.View.Start.Component
 {

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using System.Windows.Media;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Contracts;

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common.Module;

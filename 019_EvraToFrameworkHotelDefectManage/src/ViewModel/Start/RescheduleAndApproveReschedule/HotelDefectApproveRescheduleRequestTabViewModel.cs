@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.HotelDefectManager.Model.Start.RescheduleAndApproveReschedule;

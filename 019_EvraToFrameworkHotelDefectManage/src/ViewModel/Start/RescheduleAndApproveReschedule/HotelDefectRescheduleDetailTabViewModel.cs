@@ -1,6 +1,6 @@
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.ShipSure.Enum;
 using EvraTo.Framework.HotelDefectManager.Model.Start.RescheduleAndApproveReschedule;

@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.HotelDefectManager.Model.Start.RescheduleAndApproveReschedule;
 using EvraTo.Framework.HotelDefectManager.Service;

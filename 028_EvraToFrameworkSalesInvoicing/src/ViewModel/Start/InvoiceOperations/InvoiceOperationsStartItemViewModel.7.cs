@@ -10,7 +10,7 @@ using System.Windows;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Telerik.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml;
 using EvraTo.Framework.Common.Messaging;

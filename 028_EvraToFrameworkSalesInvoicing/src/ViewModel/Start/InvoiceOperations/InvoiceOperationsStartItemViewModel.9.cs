@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using System.Collections.Generic;
@@ -364,7 +364,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
         public override void Cleanup()
         {
             //unregistering on demand quue response
-            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<INotificationService>().OnQueueResponseReceived -= OnQueueResponseReceived;
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<INotificationService>().OnQueueResponseReceived -= OnQueueResponseReceived;
 
             // Each Unregister call must use the same message type and token as its registration,
             // or the messenger keeps a reference to this view model after it closes.

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using System.Threading;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.Unity;
+using Unity;
 
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Messaging;

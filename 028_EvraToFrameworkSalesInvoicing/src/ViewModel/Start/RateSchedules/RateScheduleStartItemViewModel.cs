@@ -18,7 +18,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.SalesInvoicing.ViewModelInterfaces.ModuleNavigationServices;
 using EvraTo.Framework.Common.Module.Messages;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Resource.Properties;
 using EvraTo.Framework.Common.Model;
 using System.Diagnostics;

@@ -7,7 +7,7 @@ using System.Windows;
 
 using GalaSoft.MvvmLight.Command ;
 using GalaSoft.MvvmLight.Messaging ;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts.Controls;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;

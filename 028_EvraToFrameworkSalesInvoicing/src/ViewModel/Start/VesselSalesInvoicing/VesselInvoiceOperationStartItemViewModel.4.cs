@@ -28,7 +28,7 @@ using EvraTo.DataServices.Shared.Contracts.Report;
 using EvraTo.Framework.Common.Model.Report;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.QMS;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Quoting.Report.Quotation;
 using EvraTo.Framework.Common.Extensions;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Telerik.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Model.Log;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Entity;

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Helpers;

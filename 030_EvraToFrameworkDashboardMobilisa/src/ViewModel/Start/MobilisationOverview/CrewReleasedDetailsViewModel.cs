@@ -21,7 +21,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Dashboard.MobilisationOverview.View.Start.MobilisationOverview;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
 using EvraTo.Framework.Resource.Helpers;
-using static Microsoft.Practices.ServiceLocation.ServiceLocator;
+using static CommonServiceLocator.ServiceLocator;
 
 namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.MobilisationOverview
 {

@@ -25,7 +25,7 @@ using EvraTo.Contracts;
 using System.Windows;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Enumerations;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.ViewModel.Administration;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 

@@ -19,7 +19,7 @@ using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.Utilities.Extensions;
 using EvraTo.DataServices.Shared.Interface.Vessel;
 using EvraTo.DataServices.Shared.Helpers;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Module.Entitysearch;
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
 {

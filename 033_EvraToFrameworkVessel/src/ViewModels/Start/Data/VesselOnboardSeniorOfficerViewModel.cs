@@ -15,7 +15,6 @@ using EvraTo.Framework.Vessel.Module;
 using System.Windows;
 using EvraTo.Framework.Common.Module.Entitysearch;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.Unity.Configuration;
 using EvraTo.Framework.Resource.Enums;
 using EvraTo.Framework.Vessel.Views.Specifications;
 using EvraTo.Framework.Vessel.Views.Start;

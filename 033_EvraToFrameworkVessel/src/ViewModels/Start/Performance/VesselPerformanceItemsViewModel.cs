@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
     using System.Windows;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.DataServices.Shared.Contracts.Vessel;

@@ -7,7 +7,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.ShipSure.DAL.v600;
 using System.Windows;
 using EvraTo.Framework.Vessel.Views.Start.VesselSetup;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows.Controls;
 using EvraTo.Framework.Common.Module.Event;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.XPath;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Microsoft.Win32;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;

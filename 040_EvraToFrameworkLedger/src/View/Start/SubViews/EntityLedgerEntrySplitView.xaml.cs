@@ -10,8 +10,8 @@ using EvraTo.Framework.Ledger.Core.Common;
 using EvraTo.Core.Helpers;
 using EvraTo.Core.Templates.LogExceptions;
 using EvraTo.Framework.Ledger.Core;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 
 namespace EvraTo.Framework.Ledger.View.Start.SubViews
 {

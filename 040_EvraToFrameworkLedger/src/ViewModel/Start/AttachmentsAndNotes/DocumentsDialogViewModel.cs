@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Other;

@@ -992,7 +992,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes
             {
                 // This method is static and has no VMService, so it gets the dialog service from
                 // the service locator.
-                EvraTo.Framework.Common.Services.IViewModelService viewModelService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<EvraTo.Framework.Common.Services.IViewModelService>();
+                EvraTo.Framework.Common.Services.IViewModelService viewModelService = CommonServiceLocator.ServiceLocator.Current.GetInstance<EvraTo.Framework.Common.Services.IViewModelService>();
                 viewModelService.DialogService.AlertOnUI(MessageType.Error, errorMsgs);
             }
 

@@ -39,7 +39,7 @@ using Telerik.Windows.Data;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders;
 using Telerik.Windows.Documents.Spreadsheet.Helpers;
 using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 {

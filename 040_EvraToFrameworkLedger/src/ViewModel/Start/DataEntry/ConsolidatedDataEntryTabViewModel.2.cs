@@ -7,7 +7,7 @@ using System.Windows;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.CollectionValues;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;

@@ -24,7 +24,7 @@ using EvraTo.Framework.Ledger.Email.ViewModel.Data;
 using EvraTo.Framework.Ledger.EmailSender.Model.Helper;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.DataServices.ShipSure.Contracts;
 using EvraTo.DataServices.ShipSure.DAL.EntityLogic;
 using EvraTo.Framework.Common.Module.Model;

@@ -10,7 +10,7 @@ using EvraTo.Framework.Ledger.ViewModel.Data;
 
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Ioc;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Threading;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.Security.DatabaseSpecific;

@@ -11,7 +11,7 @@ using EvraTo.DataServices.Shared.ServiceContracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.DTOs.Results;
 using EvraTo.Contracts.Custom.Accounts;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using Telerik.Windows.Controls.Spreadsheet.Documents.Model;
 using EvraTo.Framework.Common.Enumerations;

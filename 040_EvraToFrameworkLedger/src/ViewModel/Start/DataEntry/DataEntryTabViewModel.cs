@@ -16,7 +16,7 @@ using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Interface;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
-using CommonServiceLocator = Microsoft.Practices.ServiceLocation.ServiceLocator;
+using CommonServiceLocator = CommonServiceLocator.ServiceLocator;
 using Formatting = Newtonsoft.Json.Formatting;
 using EvraTo.Framework.Common.Model.AccountingModule;
 using EvraTo.Framework.Common.Model.DocumentAPI;

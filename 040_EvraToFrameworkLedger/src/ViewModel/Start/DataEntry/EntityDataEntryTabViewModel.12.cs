@@ -2,7 +2,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry {
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using SD.LLBLGen.Pro.ORMSupportClasses;
     using System;
     using System.Windows;

@@ -1,7 +1,7 @@
 namespace EvraTo.Framework.Ledger.ViewModel.Start.EntityGeneralLedger
 {
     using GalaSoft.MvvmLight.Command;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Model.Input;

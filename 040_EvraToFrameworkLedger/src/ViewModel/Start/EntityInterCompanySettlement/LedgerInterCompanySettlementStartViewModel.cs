@@ -3,7 +3,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntityInterCompanySettlement
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using EvraTo.Framework.Common.Messaging;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Icons;

@@ -10,7 +10,7 @@ using System.Windows;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;

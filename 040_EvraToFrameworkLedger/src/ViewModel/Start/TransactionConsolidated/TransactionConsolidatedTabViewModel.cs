@@ -34,7 +34,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using Microsoft.Win32;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows.Media;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;

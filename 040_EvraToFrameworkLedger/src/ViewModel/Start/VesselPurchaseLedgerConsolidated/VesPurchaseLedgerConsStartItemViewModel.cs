@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
     using System.Threading;
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Command;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using EvraTo.DataServices.Shared.Contracts.Accounts;
     using EvraTo.Framework.Common.DataServices;
     using EvraTo.Framework.Common.DataServices.CoreApiServices;

@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace EvraTo.Framework.CrewHOB.View.Start.HOBReportManager
 {

@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ObjectBuilder2;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,8 +2,8 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ControlRoom
 {
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
-    using Microsoft.Practices.ServiceLocation;
-    using Microsoft.Practices.Unity;
+    using CommonServiceLocator;
+    using Unity;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -1,7 +1,7 @@
 extern alias Beta;
-using Beta::Microsoft.Practices.Unity;
+using Beta::Unity;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 extern alias Beta;
-using Beta::Microsoft.Practices.Unity;
+using Beta::Unity;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;

@@ -3,7 +3,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.TableAndFieldMapp
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Ioc;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using EvraTo.DataServices.Model;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows.Threading;
 using EvraTo.Framework.InventoryLandingForm.Helpers;
 using Telerik.Windows.Controls;

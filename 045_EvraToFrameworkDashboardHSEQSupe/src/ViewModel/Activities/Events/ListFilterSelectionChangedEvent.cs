@@ -1,5 +1,5 @@
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Sdcontracts.Enums.Inspections;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;

@@ -1,5 +1,5 @@
 using Microsoft.Practices.Prism.PubSubEvents;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,7 +1,7 @@
 using System.Windows.Controls;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent;
 using Telerik.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.DataServices.Shared;
 using System.Windows;
 using EvraTo.Framework.Common;

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Xaml;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;

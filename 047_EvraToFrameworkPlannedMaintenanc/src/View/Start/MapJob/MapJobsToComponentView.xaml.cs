@@ -2,7 +2,7 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.MapJob
 {
     using System;
     using System.Windows;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System.Windows.Controls;
 
     using EvraTo.Framework.PlannedMaintenance.Resource.Resource;

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportForms
     using System.Windows.Controls;
     using Telerik.Windows.Controls;
     using System.Windows;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms;
     using EvraTo.DataServices.Infrastructure;
     using GalaSoft.MvvmLight;

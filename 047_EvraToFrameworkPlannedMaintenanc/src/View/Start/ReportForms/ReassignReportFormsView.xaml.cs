@@ -6,7 +6,7 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportForms {
     using EvraTo.Framework.PlannedMaintenance.Resource.Resource;
     using EvraTo.Framework.Resource.Controls;
     using System.Windows.Controls.Primitives;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System.Runtime.CompilerServices;
     using EvraTo.DataServices.Infrastructure;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms;

@@ -4,7 +4,7 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportForms {
     using System.Windows.Controls;
     using Telerik.Windows.Controls;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using EvraTo.Framework.PlannedMaintenance.Resource.Resource;
     using EvraTo.Framework.Resource.Controls;
 

@@ -6,7 +6,7 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportForms
     using EvraTo.Framework.Resource.Controls;
     using System.Windows;
     using System.Windows.Controls;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms;
     using EvraTo.Framework.Resource.Utilities;
     using EvraTo.DataServices.Infrastructure;

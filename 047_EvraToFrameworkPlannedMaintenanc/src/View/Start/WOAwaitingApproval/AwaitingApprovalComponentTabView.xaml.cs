@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.WOAwaitingApproval

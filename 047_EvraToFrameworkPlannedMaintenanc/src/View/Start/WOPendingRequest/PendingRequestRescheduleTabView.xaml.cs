@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOPendingRequest;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.WOPendingRequest

@@ -1,7 +1,7 @@
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.WorkBasket
 {
     using System.Windows.Controls;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Telerik.Windows.Controls;
     using EvraTo.Framework.Common.Module;
 

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Common;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory;
 using System.Windows;

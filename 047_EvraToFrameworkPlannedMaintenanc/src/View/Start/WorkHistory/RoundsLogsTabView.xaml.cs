@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory;
 using System.Windows;
 using System.Windows.Controls;

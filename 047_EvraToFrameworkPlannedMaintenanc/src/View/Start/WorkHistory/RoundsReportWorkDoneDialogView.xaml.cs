@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 using System.Windows;
 using System.Windows.Controls;

@@ -24,7 +24,7 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.NonCBM;
 using EvraTo.Framework.Resource;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
     using System.Linq;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
     using EvraTo.DataServices.Shared.Contracts.Common;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.Contracts.Custom.Administration;

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 
     using GalaSoft.MvvmLight.CommandWpf;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.DataServices.Shared.Enumerations.Purchasing;

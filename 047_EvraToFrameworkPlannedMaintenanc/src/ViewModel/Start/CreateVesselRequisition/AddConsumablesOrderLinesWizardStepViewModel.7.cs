@@ -29,7 +29,7 @@ using EvraTo.Framework.Common.Module.Infrastructure.NavigationParameter.PlannedM
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Module.Infrastructure.NavigationParameter.Admin;
 using EvraTo.Framework.Common.Module.AppRegion;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Module.Interface.Registry;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition

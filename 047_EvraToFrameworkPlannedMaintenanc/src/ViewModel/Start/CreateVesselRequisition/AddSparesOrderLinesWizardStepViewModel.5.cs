@@ -1,8 +1,8 @@
 #region Namespaces
 
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ using System.IO;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Messaging;

@@ -11,7 +11,7 @@ using Telerik.Windows.Documents.Spreadsheet.FormatProviders;
 using System.Diagnostics;
 using Telerik.Windows.Documents.Media;
 using Telerik.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Practices.ObjectBuilder2;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Model;

@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using Framework;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows;
 using EvraTo.Framework.Common.Common;
 using EvraTo.Framework.Common.DataAccess;

@@ -6,7 +6,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
     using System.Collections.Generic;
     using System.Globalization;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.CommandWpf;

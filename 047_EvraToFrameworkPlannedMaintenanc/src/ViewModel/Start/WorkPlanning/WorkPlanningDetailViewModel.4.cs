@@ -44,7 +44,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 using Telerik.Windows.Controls.DragDrop;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Linq;
 using System.Collections.Generic;
 using System;

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.AddEumrv
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     using Telerik.Windows;
     using Telerik.Windows.Controls;

@@ -17,7 +17,7 @@ using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Contracts.Custom.DocumentManagentResponses;
 using EvraTo.Framework.Common.Module.ViewModel.RepairRequests;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.Insurance.ViewModel.Start.Attachment
 {

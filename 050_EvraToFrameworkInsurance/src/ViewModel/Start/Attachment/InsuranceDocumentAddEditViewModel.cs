@@ -12,7 +12,7 @@ using System.IO;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Command;
 using System.Threading;
 using EvraTo.Contracts.Custom.Document;

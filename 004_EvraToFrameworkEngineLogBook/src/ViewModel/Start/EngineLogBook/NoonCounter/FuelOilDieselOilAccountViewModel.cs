@@ -12,7 +12,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
     using DataServices.Shared.Enumerations;
     using DataServices.Shared.Enumerations.Vessel;
     using GalaSoft.MvvmLight.CommandWpf;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System;
     using System.Collections.Generic;
     using System.Linq;

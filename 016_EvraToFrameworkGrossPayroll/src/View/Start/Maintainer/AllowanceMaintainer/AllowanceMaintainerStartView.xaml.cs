@@ -4,7 +4,7 @@ namespace EvraTo.Framework.GrossPayroll.View.Start.Maintainer.AllowanceMaintaine
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     using EvraTo.Framework.Resource.Controls;
     using EvraTo.Framework.GrossPayroll.View.Lookups;

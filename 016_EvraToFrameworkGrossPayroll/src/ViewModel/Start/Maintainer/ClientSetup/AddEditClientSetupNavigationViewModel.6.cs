@@ -15,7 +15,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
     using DataServices.Shared.Enumerations;
     using DataServices.Shared.Enumerations.GrossPayroll;
     using GalaSoft.MvvmLight.Command;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Module.Constants;
     using Newtonsoft.Json;
     using System.Linq;

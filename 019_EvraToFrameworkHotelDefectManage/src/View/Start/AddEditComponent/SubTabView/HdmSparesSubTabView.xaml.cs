@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Common;
 using Telerik.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Resource.Controls;
 using System.Windows.Controls.Primitives;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent;

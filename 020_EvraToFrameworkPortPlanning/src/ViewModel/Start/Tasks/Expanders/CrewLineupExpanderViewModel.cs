@@ -7,7 +7,7 @@ using EvraTo.Framework.PortPlanning.Resources.Properties;
 using EvraTo.Framework.Resource.Resource;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Contracts.Custom.PortPlanning;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.Expanders
 {

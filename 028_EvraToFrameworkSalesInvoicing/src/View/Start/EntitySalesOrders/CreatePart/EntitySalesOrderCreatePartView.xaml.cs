@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace EvraTo.Framework.SalesInvoicing.View.Start.EntitySalesOrders.CreatePart
 {

@@ -28,7 +28,7 @@ using EvraTo.Framework.Common.Function;
 using EvraTo.Framework.Common.View.Controls;
 using System.Dynamic;
 using EvraTo.Framework.Common.Module.Services;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.View.Data;
 using EvraTo.Contracts.Custom.RiskModeling;
 using EvraTo.Framework.Common.Module.DataVirtualization.ListAdapters.VesselSelectors;

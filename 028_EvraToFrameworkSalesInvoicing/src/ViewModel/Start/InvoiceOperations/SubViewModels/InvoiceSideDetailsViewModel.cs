@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Accounts;

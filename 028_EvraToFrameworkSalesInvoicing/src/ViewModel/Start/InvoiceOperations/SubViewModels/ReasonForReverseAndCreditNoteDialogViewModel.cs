@@ -18,7 +18,7 @@ using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.DtoClasses;

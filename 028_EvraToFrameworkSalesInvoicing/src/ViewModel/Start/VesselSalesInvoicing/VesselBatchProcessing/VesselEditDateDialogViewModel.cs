@@ -20,7 +20,7 @@ using EvraTo.DataServices.Shared.Common.Search;
 using EvraTo.Framework.Common.Converters;
 using EvraTo.Framework.Resource.Images;
 using System.Linq.Expressions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.SalesInvoicing.Services;
 using GalaSoft.MvvmLight.Messaging;

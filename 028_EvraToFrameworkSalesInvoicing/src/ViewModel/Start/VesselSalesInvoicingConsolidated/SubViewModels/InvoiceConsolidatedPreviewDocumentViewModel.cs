@@ -1,6 +1,6 @@
 using System;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;

@@ -97,7 +97,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
             }
 
             List<CrewTrainingMatrixTemplateDetailsResponse> response = null;
-            var vmService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IViewModelService>();
+            var vmService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IViewModelService>();
 
             try
             {

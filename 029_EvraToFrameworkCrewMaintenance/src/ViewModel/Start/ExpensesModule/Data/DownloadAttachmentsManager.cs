@@ -6,7 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using GalaSoft.MvvmLight.Threading;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Download;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Helper;

@@ -1,6 +1,6 @@
 namespace EvraTo.Framework.Dashboard.MobilisationOverview.View.Start.MobilisationOverview.MobilisationOverviewSubTabs
 {
-    using Microsoft.Practices.Unity;
+    using Unity;
     using EvraTo.Framework.Common.Module;
     using System.Windows.Controls;
 

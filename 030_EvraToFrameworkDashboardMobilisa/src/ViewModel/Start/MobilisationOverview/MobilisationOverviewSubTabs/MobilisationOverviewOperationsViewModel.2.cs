@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.Windows;
@@ -38,7 +38,7 @@ using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Interfaces.Gener
 using EvraTo.Contracts.Custom.APS;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.EntityWrapper.APS;
 using EvraTo.Framework.Common.Module.ViewModelBase.Planning;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Contracts.Crew;
 using static System.Collections.Specialized.BitVector32;
 using System.Windows.Documents;

@@ -40,9 +40,9 @@ using EvraToCrewQueryData = EvraTo.Framework.Dashboard.MobilisationOverview.View
 using CrewDebriefingNoteModel = EvraTo.Framework.Common.Module.ViewModelBase.CrewDebriefingNoteModel;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.Crew;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Model.Extensions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.WcfProxyBase;
 using EvraTo.Framework.Resource.Helper;
 using EvraTo.Framework.Dashboard.MobilisationOverview.Helper.AppHelper;

@@ -4,7 +4,7 @@ using EvraTo.Framework.Common;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Linq;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 

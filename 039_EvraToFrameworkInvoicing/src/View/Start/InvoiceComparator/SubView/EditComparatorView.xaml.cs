@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Telerik.Windows.Controls;
 
 namespace EvraTo.Framework.Invoicing.View.Start.InvoiceComparator.SubView

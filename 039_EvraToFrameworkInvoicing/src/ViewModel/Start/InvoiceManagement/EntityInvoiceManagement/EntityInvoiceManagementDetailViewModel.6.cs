@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System;
@@ -14,7 +14,7 @@ using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Invoicing.ViewModel;
 using EvraTo.Framework.Common.Services;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Resource.Translate;
 using EvraTo.Contracts.Custom.Dashboard;

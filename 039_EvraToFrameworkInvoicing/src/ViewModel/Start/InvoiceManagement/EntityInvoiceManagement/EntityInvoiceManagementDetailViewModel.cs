@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     using Telerik.Windows.Documents.Spreadsheet.FormatProviders;
     using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;

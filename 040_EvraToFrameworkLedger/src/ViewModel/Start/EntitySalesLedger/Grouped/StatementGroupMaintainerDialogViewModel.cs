@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Grouped
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using EvraTo.Contracts.Custom.Accounts;
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.Framework.Common.Infrastructure.Service;

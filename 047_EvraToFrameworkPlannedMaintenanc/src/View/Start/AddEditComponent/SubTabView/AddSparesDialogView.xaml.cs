@@ -5,7 +5,7 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Resource;
 using ViewModelBase = GalaSoft.MvvmLight.ViewModelBase;
 using EvraTo.Framework.Common.Module;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.AddEditComponent.SubTabView

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common;
 using ViewModelBase = GalaSoft.MvvmLight.ViewModelBase;
 using EvraTo.Framework.Resource;

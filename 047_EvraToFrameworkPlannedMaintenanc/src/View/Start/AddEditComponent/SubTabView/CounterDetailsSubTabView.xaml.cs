@@ -1,4 +1,4 @@
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Resources.Localization;
 using System.Windows;
 using System.Windows.Controls;

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using ViewModelBase = GalaSoft.MvvmLight.ViewModelBase;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Resource;

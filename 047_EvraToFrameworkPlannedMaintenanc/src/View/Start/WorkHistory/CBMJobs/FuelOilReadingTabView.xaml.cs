@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Practices.Unity;
-using Microsoft.Practices.ServiceLocation;
+using Unity;
+using CommonServiceLocator;
 
 using View = EvraTo.Framework.Common.View;
 using VGridView = EvraTo.Framework.Resource.Controls.VGridView;

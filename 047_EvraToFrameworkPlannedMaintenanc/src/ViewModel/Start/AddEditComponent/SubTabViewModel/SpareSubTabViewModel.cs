@@ -4,7 +4,7 @@ using System.Linq;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Enum;
 using EvraTo.Framework.Common.Enum.ViewNameEnum.PMS;
 using EvraTo.Framework.Common.Events.StatusBar;

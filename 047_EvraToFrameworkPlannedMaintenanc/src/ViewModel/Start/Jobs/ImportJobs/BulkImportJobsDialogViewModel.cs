@@ -8,7 +8,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs.ImportJobs
     using System.Threading;
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Command;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Telerik.Windows.Controls;
     using Telerik.Windows.Controls.GridView;
     using Telerik.Windows.Documents.Spreadsheet.FormatProviders;

@@ -2,7 +2,7 @@
 
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ObjectBuilder2;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Helper.Exceptions;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;

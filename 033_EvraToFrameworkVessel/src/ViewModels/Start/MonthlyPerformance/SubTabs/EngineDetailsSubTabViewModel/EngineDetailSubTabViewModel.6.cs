@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Practices.Unity;
+using Unity;
 using GalaSoft.MvvmLight.Command;
 using System.Windows.Input;
 using System.Windows;

@@ -1,7 +1,7 @@
 using System.Windows.Controls;
 
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Telerik.Windows.Controls;
 
