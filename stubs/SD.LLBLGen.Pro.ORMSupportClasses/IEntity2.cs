@@ -3,5 +3,8 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
 {
     public interface IEntity2
     {
+        bool IsNew { get; set; }
+
+        bool IsDirty { get; set; }
     }
 }

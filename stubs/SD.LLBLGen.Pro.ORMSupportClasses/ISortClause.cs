@@ -3,5 +3,8 @@ namespace SD.LLBLGen.Pro.ORMSupportClasses
 {
     public interface ISortClause
     {
+        IEntityField2 FieldToSortCore { get; }
+
+        SortOperator SortOperatorToUse { get; set; }
     }
 }
