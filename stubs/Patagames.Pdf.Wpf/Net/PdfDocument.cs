@@ -47,9 +47,11 @@ namespace Patagames.Pdf.Net
         private static PdfDocument Load(Stream stream, PdfForms forms)
         {
             PdfSharp.Pdf.PdfDocument document = PdfReader.Open(stream, PdfDocumentOpenMode.Modify);
-            if (document.AcroForm != null)
+            // Values are stored without drawing the fields, so the form asks viewers to draw them.
+            PdfDictionary form = PdfInteractiveForms.Resolve(document.Internals.Catalog.Elements["/AcroForm"]) as PdfDictionary;
+            if (form != null)
             {
-                document.AcroForm.Elements["/NeedAppearances"] = new PdfBoolean(true);
+                form.Elements["/NeedAppearances"] = new PdfBoolean(true);
             }
 
             return new PdfDocument(document, forms);

@@ -1,7 +1,5 @@
 // Stand-in for Patagames' PdfField: one form field with its full name and value, read and written through PDFsharp.
 using PdfSharp.Pdf;
-using PdfSharp.Pdf.AcroForms;
-using PdfSharp.Pdf.Advanced;
 
 namespace Patagames.Pdf.Net
 {
@@ -9,9 +7,9 @@ namespace Patagames.Pdf.Net
     {
         private const string ValueKey = "/V";
 
-        private readonly PdfAcroField _field;
+        private readonly PdfDictionary _field;
 
-        internal PdfField(PdfAcroField field, string fullName)
+        internal PdfField(PdfDictionary field, string fullName)
         {
             _field = field;
             FullName = fullName;
@@ -23,11 +21,7 @@ namespace Patagames.Pdf.Net
         {
             get
             {
-                PdfItem item = _field.Elements[ValueKey];
-                if (item is PdfReference reference)
-                {
-                    item = reference.Value;
-                }
+                PdfItem item = PdfInteractiveForms.Resolve(_field.Elements[ValueKey]);
 
                 if (item == null)
                 {
@@ -49,7 +43,6 @@ namespace Patagames.Pdf.Net
 
             set
             {
-                // The value is stored without drawing the field; the form asks viewers to draw it (NeedAppearances).
                 _field.Elements.SetString(ValueKey, value ?? string.Empty);
             }
         }

@@ -1,19 +1,21 @@
-// Stand-in for Patagames' PdfInteractiveForms: the document's form, listing its terminal fields by full name (read through PDFsharp).
+// Stand-in for Patagames' PdfInteractiveForms: the document's form, listing its terminal fields by full name (read from the PDFsharp object tree).
 using System.Collections.Generic;
-using PdfSharp.Pdf.AcroForms;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.Advanced;
 
 namespace Patagames.Pdf.Net
 {
     public class PdfInteractiveForms
     {
+        private const string AcroFormKey = "/AcroForm";
         private readonly List<PdfField> _fields = new List<PdfField>();
 
         internal PdfInteractiveForms(PdfSharp.Pdf.PdfDocument document)
         {
-            PdfAcroForm form = document.AcroForm;
+            PdfDictionary form = Resolve(document.Internals.Catalog.Elements[AcroFormKey]) as PdfDictionary;
             if (form != null)
             {
-                AddFields(form.Fields, null);
+                AddFields(Resolve(form.Elements["/Fields"]) as PdfArray, null);
             }
         }
 
@@ -22,17 +24,36 @@ namespace Patagames.Pdf.Net
             get { return _fields; }
         }
 
-        private void AddFields(PdfAcroField.PdfAcroFieldCollection fields, string parentName)
+        internal static PdfItem Resolve(PdfItem item)
         {
-            for (int i = 0; i < fields.Count; i++)
+            PdfReference reference = item as PdfReference;
+            return reference != null ? reference.Value : item;
+        }
+
+        // Fields are read from their dictionaries rather than PDFsharp's field classes, which need fonts to be set up.
+        private void AddFields(PdfArray fields, string parentName)
+        {
+            if (fields == null)
             {
-                PdfAcroField field = fields[i];
-                string fullName = string.IsNullOrEmpty(field.Name)
-                    ? parentName
-                    : string.IsNullOrEmpty(parentName) ? field.Name : parentName + "." + field.Name;
-                if (HasNamedKids(field))
+                return;
+            }
+
+            foreach (PdfItem item in fields.Elements)
+            {
+                PdfDictionary field = Resolve(item) as PdfDictionary;
+                if (field == null)
                 {
-                    AddFields(field.Fields, fullName);
+                    continue;
+                }
+
+                string name = field.Elements.GetString("/T");
+                string fullName = string.IsNullOrEmpty(name)
+                    ? parentName
+                    : string.IsNullOrEmpty(parentName) ? name : parentName + "." + name;
+                PdfArray kids = Resolve(field.Elements["/Kids"]) as PdfArray;
+                if (HasNamedKids(kids))
+                {
+                    AddFields(kids, fullName);
                 }
                 else if (!string.IsNullOrEmpty(fullName))
                 {
@@ -41,17 +62,17 @@ namespace Patagames.Pdf.Net
             }
         }
 
-        private static bool HasNamedKids(PdfAcroField field)
+        private static bool HasNamedKids(PdfArray kids)
         {
-            if (!field.HasKids)
+            if (kids == null)
             {
                 return false;
             }
 
-            PdfAcroField.PdfAcroFieldCollection kids = field.Fields;
-            for (int i = 0; i < kids.Count; i++)
+            foreach (PdfItem kid in kids.Elements)
             {
-                if (!string.IsNullOrEmpty(kids[i].Name))
+                PdfDictionary dictionary = Resolve(kid) as PdfDictionary;
+                if (dictionary != null && !string.IsNullOrEmpty(dictionary.Elements.GetString("/T")))
                 {
                     return true;
                 }
