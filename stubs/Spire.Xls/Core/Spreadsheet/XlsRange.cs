@@ -46,6 +46,12 @@ namespace Spire.Xls.Core.Spreadsheet
             get { return ToText(Sheet.Cell(Row, Column).Value); }
         }
 
+        /// <summary>The first cell's text as its number format shows it.</summary>
+        public string DisplayedText
+        {
+            get { return Sheet.Cell(Row, Column).GetFormattedString(CultureInfo.CurrentCulture); }
+        }
+
         internal IXLWorksheet Sheet { get; }
 
         internal static string ToText(XLCellValue value)
