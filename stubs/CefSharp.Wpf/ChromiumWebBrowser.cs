@@ -12,7 +12,7 @@ namespace CefSharp.Wpf
     {
         public static readonly DependencyProperty AddressProperty = DependencyProperty.Register(
             nameof(Address), typeof(string), typeof(ChromiumWebBrowser),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnAddressChanged));
+            new PropertyMetadata(null, OnAddressChanged));
 
         private readonly WebBrowser _host;
         private readonly BrowserFrame _mainFrame;
@@ -73,12 +73,20 @@ namespace CefSharp.Wpf
 
         public void Load(string url)
         {
-            Address = url;
+            LoadUrl(url);
         }
 
+        /// <summary>Navigates to the address, keeping any binding on Address; the same address loads again.</summary>
         public void LoadUrl(string url)
         {
-            Address = url;
+            if (string.Equals(Address, url, StringComparison.Ordinal))
+            {
+                Navigate(url);
+            }
+            else
+            {
+                SetCurrentValue(AddressProperty, url);
+            }
         }
 
         public IFrame GetMainFrame()
