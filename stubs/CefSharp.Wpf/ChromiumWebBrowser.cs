@@ -89,6 +89,38 @@ namespace CefSharp.Wpf
             }
         }
 
+        /// <summary>Navigates to the address; the task ends with true when the page has loaded, false when the load failed.</summary>
+        public Task<bool> LoadUrlAsync(string url)
+        {
+            if (IsDisposed || string.IsNullOrWhiteSpace(url))
+            {
+                return Task.FromResult(false);
+            }
+
+            var completion = new TaskCompletionSource<bool>();
+            EventHandler<LoadingStateChangedEventArgs> loaded = null;
+            EventHandler<LoadErrorEventArgs> failed = null;
+            loaded = (sender, e) =>
+            {
+                if (!e.IsLoading)
+                {
+                    LoadingStateChanged -= loaded;
+                    LoadError -= failed;
+                    completion.TrySetResult(true);
+                }
+            };
+            failed = (sender, e) =>
+            {
+                LoadingStateChanged -= loaded;
+                LoadError -= failed;
+                completion.TrySetResult(false);
+            };
+            LoadingStateChanged += loaded;
+            LoadError += failed;
+            LoadUrl(url);
+            return completion.Task;
+        }
+
         public IFrame GetMainFrame()
         {
             return IsDisposed ? null : _mainFrame;

@@ -28,6 +28,8 @@ namespace CefSharp.Wpf
 
         void LoadUrl(string url);
 
+        Task<bool> LoadUrlAsync(string url);
+
         IFrame GetMainFrame();
 
         void ExecuteScriptAsync(string script);
