@@ -1,0 +1,7 @@
+// Stand-in for the DevExpress dashboard model's measure calculation.
+namespace DevExpress.DashboardCommon
+{
+    public abstract class MeasureCalculation
+    {
+    }
+}
