@@ -80,16 +80,6 @@ namespace DevExpress.DashboardCommon
             return new DevExpress.DashboardCommon.ViewModel.DashboardTitleViewModel(_title.Text, _title.Visible, _title.ShowMasterFilterState);
         }
 
-        /// <summary>
-        /// Asks the handlers for a data source's data and returns what they set.
-        /// </summary>
-        protected internal object RaiseDataLoading(IDashboardDataSource dataSource)
-        {
-            DashboardDataLoadingEventArgs args = new DashboardDataLoadingEventArgs(dataSource);
-            DataLoading?.Invoke(this, args);
-            return args.Data;
-        }
-
         void ISupportInitialize.BeginInit()
         {
         }
