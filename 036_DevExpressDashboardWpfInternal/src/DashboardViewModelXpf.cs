@@ -558,7 +558,7 @@ namespace DevExpress.DashboardWpf.Internal {
         /// empty.
         /// </summary>
         internal IEnumerable<DashboardParameterState> GetParametersStates() {
-            Dashboard dashboard = this.DashboardControl.Dashboard;
+            DashboardCommon.Dashboard dashboard = this.DashboardControl.Dashboard;
             if (dashboard != null) {
                 return dashboard.Parameters.Select(p => new DashboardParameterState(p.Name, p.Value, p.Type));
             }
@@ -585,7 +585,7 @@ namespace DevExpress.DashboardWpf.Internal {
         /// </summary>
         List<string> GetAffectedItems() {
             List<string> result = models.Keys.ToList();
-            Dashboard dashboard = this.DashboardControl.Dashboard;
+            DashboardCommon.Dashboard dashboard = this.DashboardControl.Dashboard;
             if(dashboard != null) {
                 foreach(DashboardItem item in dashboard.Items) {
                     TabContainerDashboardItem containerItem = item as TabContainerDashboardItem;

@@ -1,0 +1,7 @@
+// Stand-in for the DevExpress WPF dashboard's print preview settings of treemap items: the item settings, with nothing added.
+namespace DevExpress.DashboardWpf.Internal
+{
+    public class TreemapPrintPreviewPropertiesViewModel : DashboardItemPrintPreviewPropertiesViewModel
+    {
+    }
+}
