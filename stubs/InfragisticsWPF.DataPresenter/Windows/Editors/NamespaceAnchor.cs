@@ -1,0 +1,7 @@
+// Stand-in for the Infragistics.Windows.Editors namespace, which this tree imports but takes no type from.
+namespace Infragistics.Windows.Editors
+{
+    internal static class NamespaceAnchor
+    {
+    }
+}

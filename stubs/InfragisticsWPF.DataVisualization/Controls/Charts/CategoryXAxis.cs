@@ -1,0 +1,7 @@
+// Stand-in for Infragistics' horizontal category axis.
+namespace Infragistics.Controls.Charts
+{
+    public class CategoryXAxis : Axis
+    {
+    }
+}

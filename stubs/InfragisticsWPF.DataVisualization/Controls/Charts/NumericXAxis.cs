@@ -1,0 +1,7 @@
+// Stand-in for Infragistics' horizontal numeric axis.
+namespace Infragistics.Controls.Charts
+{
+    public class NumericXAxis : Axis
+    {
+    }
+}
