@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// ViewModel that represents a check box button and its corresponding text within the ApprovedJobDetailsButtonsControl
     /// </summary>
-    public class ApprovedJobDetailsButtonsViewModel : BaseViewModel
+    public partial class ApprovedJobDetailsButtonsViewModel : BaseViewModel
     {
         #region ON Click Action
 

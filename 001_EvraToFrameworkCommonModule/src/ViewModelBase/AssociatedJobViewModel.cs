@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// setter runs its Changing hook, writes the value and marks the record changed only when the
     /// value differs, and then raises PropertyChanged.
     /// </summary>
-    public class AssociatedJobViewModel : BaseEntityWrapper<AssociatedJob>
+    public partial class AssociatedJobViewModel : BaseEntityWrapper<AssociatedJob>
     {
         #region Partial Codes
 

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a CertificateIssueDetail for data binding. IssueDate and ExpiryDate are non-nullable,
     /// so ExpiryDateForm supplies an empty-capable date for the form.
     /// </summary>
-    public class CertificateIssueDetailViewModel : BaseEntityWrapper<CertificateIssueDetail>
+    public partial class CertificateIssueDetailViewModel : BaseEntityWrapper<CertificateIssueDetail>
     {
         #region For Validation
         /// <summary>

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// entity-backed property reads and writes straight through to Entity. When Entity is null,
     /// getters return the type's default and setters do nothing.
     /// </summary>
-    public class CertificateReportWorkOrderViewModel : BaseEntityWrapper<CertificateReportWorkOrder>
+    public partial class CertificateReportWorkOrderViewModel : BaseEntityWrapper<CertificateReportWorkOrder>
     {
         /// <summary>
         /// Set only in OnInitialised from JobIntervalTypeId. There is no setter, so later changes

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wraps one purchase history line for a component; all fields are nullable and unvalidated.
     /// </summary>
-    public class ComponentPurchaseHistoryResponseViewModel:BaseEntityWrapper<ComponentPurchaseHistoryResponse>
+    public partial class ComponentPurchaseHistoryResponseViewModel:BaseEntityWrapper<ComponentPurchaseHistoryResponse>
     {
         /// <summary>
         /// The name is spelled as on the entity contract, so binding paths must use this spelling.

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a DefectDocument. UniqueIdentifier is non-nullable and reads as Guid.Empty when no
     /// entity is attached.
     /// </summary>
-    public class DefectDocumentViewModel : BaseEntityWrapper<DefectDocument>
+    public partial class DefectDocumentViewModel : BaseEntityWrapper<DefectDocument>
     {
         #region Properties
 

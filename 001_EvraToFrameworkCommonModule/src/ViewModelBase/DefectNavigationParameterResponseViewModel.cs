@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a DefectNavigationParameterResponse. Both dates read as null with no entity attached,
     /// and writes are ignored until one is set.
     /// </summary>
-    public class DefectNavigationParameterResponseViewModel : BaseEntityWrapper<DefectNavigationParameterResponse>
+    public partial class DefectNavigationParameterResponseViewModel : BaseEntityWrapper<DefectNavigationParameterResponse>
     {
         #region Properties
 

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a DischargeTankSummaryRequest. With no entity DischargeDate reads as
     /// DateTime.MinValue, and writes are ignored.
     /// </summary>
-    public class DischargeTankSummaryRequestViewModel : BaseEntityWrapper<DischargeTankSummaryRequest>
+    public partial class DischargeTankSummaryRequestViewModel : BaseEntityWrapper<DischargeTankSummaryRequest>
     {
         #region Properties
 

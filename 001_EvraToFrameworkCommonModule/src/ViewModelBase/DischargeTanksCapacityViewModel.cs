@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a DischargeTanksCapacity. Each capacity reads as 0 without an entity, so a missing
     /// entity cannot be told apart from an empty tank.
     /// </summary>
-    public class DischargeTanksCapacityViewModel : BaseEntityWrapper<DischargeTanksCapacity>
+    public partial class DischargeTanksCapacityViewModel : BaseEntityWrapper<DischargeTanksCapacity>
     {
         #region Properties
 

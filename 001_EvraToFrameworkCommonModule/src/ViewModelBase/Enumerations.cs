@@ -9,17 +9,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public enum AccommodationTypes
     {
-        [EnumValue(Name = "Officers", KeyValue = "VSHP00000001")]
+        [EnumValueData(Name = "Officers", KeyValue = "VSHP00000001")]
         Officers,
-        [EnumValue(Name = "Petty Officers", KeyValue = "VSHP00000002")]
+        [EnumValueData(Name = "Petty Officers", KeyValue = "VSHP00000002")]
         PettyOfficers,
-        [EnumValue(Name = "Ratings", KeyValue = "VSHP00000003")]
+        [EnumValueData(Name = "Ratings", KeyValue = "VSHP00000003")]
         Ratings,
-        [EnumValue(Name = "Hotel Staff", KeyValue = "VSHP00000004")]
+        [EnumValueData(Name = "Hotel Staff", KeyValue = "VSHP00000004")]
         HotelStaff,
-        [EnumValue(Name = "Passengers", KeyValue = "VSHP00000005")]
+        [EnumValueData(Name = "Passengers", KeyValue = "VSHP00000005")]
         Passengers,
-        [EnumValue(Name = "Others", KeyValue = "VSHP00000006")]
+        [EnumValueData(Name = "Others", KeyValue = "VSHP00000006")]
         Others,
     }
 
@@ -31,13 +31,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// This is a static value for Active.
         /// </summary>
-        [EnumValue(Name = "Active", KeyValue = "GLAS00000027")]
+        [EnumValueData(Name = "Active", KeyValue = "GLAS00000027")]
         Active,
 
         /// <summary>
         /// This is a static value for Deleted.
         /// </summary>
-        [EnumValue(Name = "Deleted", KeyValue = "GLAS00000028")]
+        [EnumValueData(Name = "Deleted", KeyValue = "GLAS00000028")]
         Deleted
     }
 }

@@ -160,28 +160,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps the bad-weather record and exposes its detail entries as a list of child view models
     /// built at construction.
     /// </summary>
-    public class VoyageEventBadWeatherDetailsWrapperViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.VoyageReporting.VoyageEventBadWeatherDetailsWrapper>
+    public partial class VoyageEventBadWeatherDetailsWrapperViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.VoyageReporting.VoyageEventBadWeatherDetailsWrapper>
     {
-
-        private List<VoyageEventBadWeatherDetailsViewModel> _badWeatherDetails;
-        public int? CharterWindForceScale
-        {
-            get { return this.Entity != null ? this.Entity.CharterWindForceScale : default(int?); }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Object.Equals compares the boxed int? values. Null against null counts as no
-                    // change, and null against a number counts as a change.
-                    if (!Object.Equals(this.Entity.CharterWindForceScale, value))
-                    {
-                        this.Entity.CharterWindForceScale = value;
-                        this.AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.CharterWindForceScale);
-                }
-            }
-        }
 
         public string CharterWindForce
         {
@@ -280,26 +260,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// OnInitialised is not called here, so BadWeatherDetails stays null rather than empty.
         /// </summary>
         public VoyageEventBadWeatherDetailsWrapperViewModel() {}
-
-        private void OnInitialised()
-        {
-            // A missing record or a null detail collection yields an empty list. After the other
-            // constructors, bindings always get a list.
-            if(this.Entity != null && this.Entity.BadWeatherDetails != null)
-            {
-                // Each child is built with false as its third argument. The list is a fresh copy,
-                // so adding or removing items leaves the record's collection untouched. Such
-                // changes also raise no notification, since List<T> does not report collection
-                // changes.
-                this.BadWeatherDetails = new List<VoyageEventBadWeatherDetailsViewModel>(this.Entity.BadWeatherDetails.Select(x => new VoyageEventBadWeatherDetailsViewModel(x, NavigationContext, false)));
-            }
-            else
-            {
-                this.BadWeatherDetails = new List<VoyageEventBadWeatherDetailsViewModel>();
-            }
-
-            
-        }
 
         /// <summary>
         /// Notifies only when a different list instance is assigned. The record's collection is not

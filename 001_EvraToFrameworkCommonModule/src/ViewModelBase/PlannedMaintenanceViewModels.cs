@@ -466,7 +466,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one ComponentPurchaseHistoryResponse row under the same null-entity, dirty and notify
     /// rules as the wrappers above.
     /// </summary>
-    public class ComponentPurchaseHistoryResponseViewModel : BaseEntityWrapper<ComponentPurchaseHistoryResponse>
+    public partial class ComponentPurchaseHistoryResponseViewModel : BaseEntityWrapper<ComponentPurchaseHistoryResponse>
     {
         public string OrderId
         {
@@ -574,28 +574,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// For nullable DateTime, Equals is true for two nulls and otherwise compares ticks only.
-        /// The same instant with a different DateTimeKind does not mark dirty, while any change in
-        /// time of day does.
-        /// </summary>
-        public System.Nullable<System.DateTime> RequesitionDate
-        {
-            get { return Entity == null ? default : Entity.RequesitionDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.RequesitionDate, value))
-                    {
-                        Entity.RequesitionDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => RequesitionDate);
-                }
-            }
-        }
-
         public string OrderName
         {
             get { return Entity == null ? default : Entity.OrderName; }
@@ -609,27 +587,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => OrderName);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Null and any priority differ, so clearing a set priority marks dirty, while null over
-        /// null only notifies.
-        /// </summary>
-        public System.Nullable<PurchaseOrderPriority> OrderPriority
-        {
-            get { return Entity == null ? default : Entity.OrderPriority; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.OrderPriority, value))
-                    {
-                        Entity.OrderPriority = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OrderPriority);
                 }
             }
         }
@@ -664,43 +621,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PortReceivedName);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Follows the same nullable DateTime comparison as RequesitionDate.
-        /// </summary>
-        public System.Nullable<System.DateTime> OrderDeliveryDate
-        {
-            get { return Entity == null ? default : Entity.OrderDeliveryDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.OrderDeliveryDate, value))
-                    {
-                        Entity.OrderDeliveryDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => OrderDeliveryDate);
-                }
-            }
-        }
-
-        public System.Nullable<System.DateTime> ReceivedDate
-        {
-            get { return Entity == null ? default : Entity.ReceivedDate; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.ReceivedDate, value))
-                    {
-                        Entity.ReceivedDate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ReceivedDate);
                 }
             }
         }

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Bindable wrapper over a fleet search request. While no request is attached, reads return
     /// null or false and every assignment is dropped.
     /// </summary>
-    public class SearchFleetRequestViewModel : BaseEntityWrapper<SearchFleetRequest>
+    public partial class SearchFleetRequestViewModel : BaseEntityWrapper<SearchFleetRequest>
     {
         public string SearchText
         { 
@@ -33,23 +33,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // Raised whenever a request is attached, even when the value was equal, so
                     // bound controls read the property again.
                     this.RaisePropertyChanged(() => this.SearchText);                   
-                }
-            }
-        }
-
-        public SearchFleetRequestType? SearchRequestType
-        { 
-            get => this.Entity?.SearchRequestType;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.SearchRequestType, value))
-                    {
-                       this.Entity.SearchRequestType = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.SearchRequestType);                   
                 }
             }
         }

@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-	public class SearchFleetRequestViewModel : BaseEntityWrapper<SearchFleetRequest>
+	public partial class SearchFleetRequestViewModel : BaseEntityWrapper<SearchFleetRequest>
 	{
 		public SearchFleetRequestType? SearchRequestType
 		{

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wrapper over the settings record. Every property reads through to the record, writes only
     /// when the value differs, and then raises a notification for itself.
     /// </summary>
-    public class SettingsEntityViewModel : BaseEntityWrapper<SettingsEntity>
+    public partial class SettingsEntityViewModel : BaseEntityWrapper<SettingsEntity>
     {
         public string B2BUrl
         { 
@@ -35,66 +35,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // property keeps the notification in step. The lambda must name this wrapper's
                     // property, not the record's.
                     this.RaisePropertyChanged(() => this.B2BUrl);                   
-                }
-            }
-        }
-
-        public decimal? StgAccrualLimit
-        { 
-            // Returns null both when the record holds null and when no record is attached. The two
-            // cannot be told apart here.
-            get => this.Entity?.StgAccrualLimit;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Boxed decimals compare by value, not by scale. Going from 100.0 to 100.00
-                    // counts as equal, so the record keeps 100.0 and is not marked changed.
-                    if (!Equals(this.Entity.StgAccrualLimit, value))
-                    {
-                       this.Entity.StgAccrualLimit = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgAccrualLimit);                   
-                }
-            }
-        }
-
-        public System.DateTime? StgApprovalDate
-        { 
-            get => this.Entity?.StgApprovalDate;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // DateTime equality compares ticks and ignores Kind. The same moment
-                    // re-entered as Utc instead of Local does not mark the record changed.
-                    if (!Equals(this.Entity.StgApprovalDate, value))
-                    {
-                       this.Entity.StgApprovalDate = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgApprovalDate);                   
-                }
-            }
-        }
-
-        public decimal StgAuthCost
-        { 
-            // Reads 0 without a record, the same as a stored zero.
-            get => this.Entity?.StgAuthCost ?? default;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // The property is non-nullable, so a binding can only pass it a number and
-                    // null never reaches this setter.
-                    if (!Equals(this.Entity.StgAuthCost, value))
-                    {
-                       this.Entity.StgAuthCost = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgAuthCost);                   
                 }
             }
         }
@@ -134,42 +74,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int? StgExactEquipment
-        { 
-            // StgExactEquipment and StgExactPart are independent nullable integers. Each setter
-            // changes and reports only its own field.
-            get => this.Entity?.StgExactEquipment;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.StgExactEquipment, value))
-                    {
-                       this.Entity.StgExactEquipment = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgExactEquipment);                   
-                }
-            }
-        }
-
-        public int? StgExactPart
-        { 
-            get => this.Entity?.StgExactPart;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.StgExactPart, value))
-                    {
-                       this.Entity.StgExactPart = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgExactPart);                   
-                }
-            }
-        }
-
         public string StgFaxPrefix
         { 
             get => this.Entity?.StgFaxPrefix;
@@ -204,62 +108,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public decimal? StgFreightLimit
-        { 
-            get => this.Entity?.StgFreightLimit;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Null to 0 counts as a change, but 0 to 0.00 does not.
-                    if (!Equals(this.Entity.StgFreightLimit, value))
-                    {
-                       this.Entity.StgFreightLimit = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgFreightLimit);                   
-                }
-            }
-        }
-
-        public bool? StgGraphicalcomms
-        { 
-            // Has three states: true, false and null. It also reads null when no record is
-            // attached.
-            get => this.Entity?.StgGraphicalcomms;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Null to false counts as a change, so touching a three-state check box once
-                    // marks the record changed.
-                    if (!Equals(this.Entity.StgGraphicalcomms, value))
-                    {
-                       this.Entity.StgGraphicalcomms = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgGraphicalcomms);                   
-                }
-            }
-        }
-
-        public System.DateTime? StgIamapprovalDate
-        { 
-            get => this.Entity?.StgIamapprovalDate;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.StgIamapprovalDate, value))
-                    {
-                       this.Entity.StgIamapprovalDate = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgIamapprovalDate);                   
-                }
-            }
-        }
-
         public string StgId
         { 
             get => this.Entity?.StgId;
@@ -273,117 +121,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                        this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.StgId);                   
-                }
-            }
-        }
-
-        /// <summary>
-        /// Any int is accepted, including negatives and zero. No range is enforced here.
-        /// </summary>
-        public int? StgInvoiceHigh
-        { 
-            get => this.Entity?.StgInvoiceHigh;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.StgInvoiceHigh, value))
-                    {
-                       this.Entity.StgInvoiceHigh = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgInvoiceHigh);                   
-                }
-            }
-        }
-
-        public System.DateTime? StgIssueDate
-        { 
-            get => this.Entity?.StgIssueDate;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.StgIssueDate, value))
-                    {
-                       this.Entity.StgIssueDate = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgIssueDate);                   
-                }
-            }
-        }
-
-        public decimal? StgMincost
-        { 
-            get => this.Entity?.StgMincost;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // As with the other decimals, a change in scale alone is not a change in
-                    // value.
-                    if (!Equals(this.Entity.StgMincost, value))
-                    {
-                       this.Entity.StgMincost = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgMincost);                   
-                }
-            }
-        }
-
-        /// <summary>
-        /// StgNoInvoiceDays is a nullable int with no range check, so null, 0 and negative values
-        /// are all stored as given.
-        /// </summary>
-        public int? StgNoInvoiceDays
-        { 
-            get => this.Entity?.StgNoInvoiceDays;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.StgNoInvoiceDays, value))
-                    {
-                       this.Entity.StgNoInvoiceDays = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgNoInvoiceDays);                   
-                }
-            }
-        }
-
-        public int? StgNoPricePo
-        { 
-            get => this.Entity?.StgNoPricePo;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.StgNoPricePo, value))
-                    {
-                       this.Entity.StgNoPricePo = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgNoPricePo);                   
-                }
-            }
-        }
-
-        public int? StgOrdInvBal
-        { 
-            get => this.Entity?.StgOrdInvBal;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!Equals(this.Entity.StgOrdInvBal, value))
-                    {
-                       this.Entity.StgOrdInvBal = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgOrdInvBal);                   
                 }
             }
         }
@@ -490,26 +227,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public System.DateTime StgUpdatedOn
-        { 
-            // Without a record this reads DateTime.MinValue (1 January 0001), not null.
-            get => this.Entity?.StgUpdatedOn ?? default;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Compared by ticks only, so setting the same instant with a different Kind
-                    // leaves the record untouched.
-                    if (!Equals(this.Entity.StgUpdatedOn, value))
-                    {
-                       this.Entity.StgUpdatedOn = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgUpdatedOn);                   
-                }
-            }
-        }
-
         /// <summary>
         /// The three VAT codes are separate strings with no check between them, so the same code
         /// may sit in more than one.
@@ -561,24 +278,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                        this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.StgVatcode3);                   
-                }
-            }
-        }
-
-        public System.DateTime? StgVatdate
-        { 
-            get => this.Entity?.StgVatdate;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Uses the same tick-only comparison as the other dates.
-                    if (!Equals(this.Entity.StgVatdate, value))
-                    {
-                       this.Entity.StgVatdate = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.StgVatdate);                   
                 }
             }
         }

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// writes through and marks the wrapper dirty only when the value differs, and raises change
     /// notification whenever a record is attached, even for an unchanged value.
     /// </summary>
-    public class SettingsEntityViewModel : BaseEntityWrapper<SettingsEntity>
+    public partial class SettingsEntityViewModel : BaseEntityWrapper<SettingsEntity>
     {
         /// <summary>
         /// Nullable, so a missing record reads as null rather than zero.

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Wrapper over a test contract: an int Identifier, two text fields and an optional date.
     /// </summary>
-    public class TesterContractViewModel : BaseEntityWrapper<TesterContract>
+    public partial class TesterContractViewModel : BaseEntityWrapper<TesterContract>
     {
         public int Identifier
         { 
@@ -49,25 +49,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                        this.AddConditionalIsDirty();
                     }
                     this.RaisePropertyChanged(() => this.Description);                   
-                }
-            }
-        }
-
-        public System.DateTime? UpdatedDate
-        { 
-            get => this.Entity?.UpdatedDate;
-            set
-            {
-                if (this.Entity != null)
-                {
-                    // Tick comparison ignores DateTime.Kind, so the same moment with another Kind
-                    // is not a change.
-                    if (!Equals(this.Entity.UpdatedDate, value))
-                    {
-                       this.Entity.UpdatedDate = value;
-                       this.AddConditionalIsDirty();
-                    }
-                    this.RaisePropertyChanged(() => this.UpdatedDate);                   
                 }
             }
         }

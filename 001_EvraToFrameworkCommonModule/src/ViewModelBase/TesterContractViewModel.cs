@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps a tester contract; a missing record reads as null and edits are ignored until one is
     /// attached.
     /// </summary>
-    public class TesterContractViewModel : BaseEntityWrapper<TesterContract>
+    public partial class TesterContractViewModel : BaseEntityWrapper<TesterContract>
     {
         public Nullable<DateTime> UpdatedDate
         {

@@ -15,10 +15,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// Wraps one dry-dock stay of a vessel. Type, port, yard and both dates are required, and From
     /// must not be later than To.
     /// </summary>
-    public class VesselDryDockIwsdetailViewModel : BaseEntityWrapper<VesselDryDockIwsdetail>
+    public partial class VesselDryDockIwsdetailViewModel : BaseEntityWrapper<VesselDryDockIwsdetail>
     {
+
         #region Events
-        private Action onDryDockDetailsUpdated;
         #endregion
 
         #region Entity Properties
@@ -109,48 +109,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public bool? VdiDeleted
-        {
-            get
-            {
-                return Entity == null ? (bool?)null : Entity.VdiDeleted;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.VdiDeleted, value))
-                    {
-                        Entity.VdiDeleted = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => VdiDeleted);
-                }
-            }
-        }
-
-        public System.DateTime? VdiFromDate
-        {
-            get
-            {
-                return Entity == null ? (DateTime?)null : Entity.VdiFromDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.VdiFromDate, value))
-                    {
-                        Entity.VdiFromDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => VdiFromDate);
-                }
-            }
-        }
-
         public string VdiId
         {
             get
@@ -192,27 +150,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => VdiRemark);
-                }
-            }
-        }
-
-        public System.DateTime? VdiToDate
-        {
-            get
-            {
-                return Entity == null ? (DateTime?)null : Entity.VdiToDate;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.VdiToDate, value))
-                    {
-                        Entity.VdiToDate = value;
-                        AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => VdiToDate);
                 }
             }
         }
@@ -419,18 +356,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
-
-
         #region Events Handlers
-        /// <summary>
-        /// This does nothing until the five-argument constructor has supplied a callback, and again
-        /// after Cleanup.
-        /// </summary>
-        private void OnVdiRemarkChanged()
-        {
-            if (onDryDockDetailsUpdated != null)
-                onDryDockDetailsUpdated();
-        }
 
         private void OnYardCompanyNameChanged()
         {
@@ -479,11 +405,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             return Equals(vm.VdiId, VdiId);
         }
-        #endregion
 
+        #endregion
         #region Other
         #region Properties
-        private string _sequenceNo;
         public string SequenceNo
         {
             get { return _sequenceNo; }
@@ -491,155 +416,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // only when the value differs, and never marks the entity dirty.
             set { Set(() => SequenceNo, ref _sequenceNo, value); }
         }
-
-        private PortLookupControlViewModel _portLookupControl;
         public PortLookupControlViewModel PortLookupControl
         {
             get { return _portLookupControl; }
             set { Set(() => PortLookupControl, ref _portLookupControl, value); }
         }
-
-        private CompanyLookupControlViewModel _yardLookup;
         public CompanyLookupControlViewModel YardLookup
         {
             get { return _yardLookup; }
             set { Set(() => YardLookup, ref _yardLookup, value); }
         }
-
-        private string _vmaId;
         public string VmaId
         {
             get { return _vmaId; }
             set { Set(() => VmaId, ref _vmaId, value); }
         }
-        #endregion
 
+        #endregion
         #region Constructor
-        public VesselDryDockIwsdetailViewModel(VesselDryDockIwsdetail entity, INavigationContext context, string vesselId, bool isStartMarkingDirty, Action dryDockDetailsUpdated)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            // The port lookup always starts with no selection, even when the entity already holds
-            // a Port. Port is set before PrtId because only PrtId is checked by the "Port is
-            // mandatory" rule.
-            PortLookupControl = new PortLookupControlViewModel(context, (PortLookupWrapper)null, vesselId, (PortLookupWrapper selectedItem) =>
-              {
-
-                  // A null or empty selection leaves Port and PrtId as they were, so clearing the
-                  // lookup does not clear the stored port.
-                  if (selectedItem != null && selectedItem.Entity != null)
-                  {
-                      this.Port = new VesselDryDockIwsdetailTypes.Port
-                      {
-                          CntId = selectedItem.Entity.CountryCode,
-                          PrtId = selectedItem.Entity.PortIdentifier,
-                          PrtName = selectedItem.Entity.PortName
-                      };
-                      this.PrtId = selectedItem.Entity.PortIdentifier;
-                  }
-
-              });
-
-            CompanySearchResponse selectedItem1 = null;
-            // The yard lookup opens on the entity's current company, if any, so an existing yard
-            // shows as selected.
-            if (entity != null && entity.Company != null)
-            {
-                selectedItem1 = new CompanySearchResponse()
-                {
-                    CompanyId = entity.Company.CmpId,
-                    CompanyName = entity.Company.CmpName
-                };
-                selectedItem1 = new CompanySearchResponse()
-                {
-                    CompanyId = entity.Company.CmpId,
-                    CompanyName = entity.Company.CmpName
-                };
-            }
-
-            var searchParameters = new CompanyLookupParameters();
-            searchParameters.CompanyType = CompanyTypeEnum.Yard;
-            searchParameters.SelectedItem = selectedItem1;
-            searchParameters.CompanyTypes = new List<CompanyTypeEnum> { CompanyTypeEnum.Yard };
-            YardLookup = new CompanyLookupControlViewModel(NavigationContext,
-                                                          searchParameters,
-                                                          YardLookupOnSelectedItemChanged, false);
-
-            // Only this constructor stores an owner callback. Wrappers built by the other
-            // constructors never notify anyone when the remark changes.
-            onDryDockDetailsUpdated = dryDockDetailsUpdated;
-            // Validations are created last, after both lookups exist.
-            OnInitialised();
-        }
         #endregion
-
         #region Destructor
-        private void CreateValidations()
-        {
-            AddPropertyValidation(() => VlkIdType, () => string.IsNullOrWhiteSpace(VlkIdType) ? "Type connot be blank." : string.Empty);
-            AddPropertyValidation(() => PrtId, () => string.IsNullOrWhiteSpace(PrtId) ? "Port is mandatory." : string.Empty);
-            AddPropertyValidation(() => CmpIdYard, () => string.IsNullOrWhiteSpace(CmpIdYard) ? "Yard is mandatory." : string.Empty);
-            // The lifted comparison VdiFromDate > VdiToDate is false when either date is null, so
-            // with only From set, only the To rule fails, as "blank". With From 10 March and To 5
-            // March both rules fail; equal dates pass.
-            AddPropertyValidation(() => VdiFromDate, () => VdiFromDate == null ? "From date cannot be blank." : VdiFromDate > VdiToDate ? "From date cannot be greater than To Date." : string.Empty);
-            // This mirrors the From rule, so one reversed pair of dates marks both fields invalid
-            // together.
-            AddPropertyValidation(() => VdiToDate, () => VdiToDate == null ? "To date cannot be blank." : (VdiFromDate > VdiToDate) ? "To date cannot be less than From date." : string.Empty);
-        }
-
-        /// <summary>
-        /// A usable pick needs a non-empty CompanyId. Anything else clears Company only; CmpIdYard
-        /// keeps its last value, and the Yard rule reads CmpIdYard.
-        /// </summary>
-        private void YardLookupOnSelectedItemChanged(BaseScrollItem<CompanySearchResponse> selectedItem)
-        {
-            if (selectedItem != null && selectedItem.Entity != null && !string.IsNullOrEmpty(selectedItem.Entity.CompanyId))
-            {
-                Company = new VesselDryDockIwsdetailTypes.Company
-                {
-                    CmpId = selectedItem.Entity.CompanyId,
-                    CmpName = selectedItem.Entity.CompanyName
-
-                };
-                // CmpIdYard is set after Company because the Yard validation reads CmpIdYard, not
-                // Company.
-                CmpIdYard = selectedItem.Entity.CompanyId;
-            }
-            else
-            {
-                Company = null;
-            }
-        }
-
-        /// <summary>
-        /// Cleanup everything in here, for instance by deregistering message registrations that have been made.
-        /// </summary>
-        public override void Cleanup()
-        {
-
-            // The lookups are released through their fields, so no change notification is raised
-            // for PortLookupControl or YardLookup.
-            if (_portLookupControl != null)
-            {
-                _portLookupControl.Cleanup();
-                _portLookupControl = null;
-            }
-            if (_yardLookup != null)
-            {
-                _yardLookup.Cleanup();
-                _yardLookup = null;
-            }
-
-            // The owner callback is dropped so that a remark edited after cleanup no longer
-            // reaches the owner.
-            if (onDryDockDetailsUpdated != null)
-            {
-                onDryDockDetailsUpdated = null;
-            }
-
-            // Base cleanup runs last, after this class has released what it owns.
-            base.Cleanup();
-        }
 
         #endregion
 

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// when Entity is null, and its setter then drops the value and raises nothing. The three
     /// Is...Updated flags are held here rather than on the entity.
     /// </summary>
-    public class VesselManagementOfficeHistoryResponseViewModel : BaseEntityWrapper<VesselManagementOfficeHistoryResponse>
+    public partial class VesselManagementOfficeHistoryResponseViewModel : BaseEntityWrapper<VesselManagementOfficeHistoryResponse>
     {
         #region Properties
 
@@ -244,119 +244,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DateTime? PreviousValidFrom
-        {
-            get
-            {
-                return (Entity != null ? Entity.PreviousValidFrom : (DateTime?)null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnPreviousValidFromChanging(ref value);
-                    // Nullable dates compare through boxing. Two nulls are equal, and a value
-                    // against null is unequal. Two values compare by ticks only, so a change of
-                    // Kind alone neither stores the value nor marks the wrapper dirty.
-                    if (!Object.Equals(Entity.PreviousValidFrom, value))
-                    {
-                        Entity.PreviousValidFrom = value;
-                        AddConditionalIsDirty();
-                        OnPreviousValidFromChanged();
-                    }
-                    RaisePropertyChanged(() => PreviousValidFrom);
-                }
-            }
-        }
-
-        public DateTime? PreviousValidTo
-        {
-            get
-            {
-                return (Entity != null ? Entity.PreviousValidTo : (DateTime?)null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnPreviousValidToChanging(ref value);
-                    if (!Object.Equals(Entity.PreviousValidTo, value))
-                    {
-                        Entity.PreviousValidTo = value;
-                        AddConditionalIsDirty();
-                        OnPreviousValidToChanged();
-                    }
-                    RaisePropertyChanged(() => PreviousValidTo);
-                }
-            }
-        }
-
-        public DateTime? NewValidFrom
-        {
-            get
-            {
-                return (Entity != null ? Entity.NewValidFrom : (DateTime?)null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnNewValidFromChanging(ref value);
-                    if (!Object.Equals(Entity.NewValidFrom, value))
-                    {
-                        Entity.NewValidFrom = value;
-                        AddConditionalIsDirty();
-                        OnNewValidFromChanged();
-                    }
-                    RaisePropertyChanged(() => NewValidFrom);
-                }
-            }
-        }
-
-        public DateTime? NewValidTo
-        {
-            get
-            {
-                return (Entity != null ? Entity.NewValidTo : (DateTime?)null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnNewValidToChanging(ref value);
-                    if (!Object.Equals(Entity.NewValidTo, value))
-                    {
-                        Entity.NewValidTo = value;
-                        AddConditionalIsDirty();
-                        OnNewValidToChanged();
-                    }
-                    RaisePropertyChanged(() => NewValidTo);
-                }
-            }
-        }
-
-        public DateTime? UploadDate
-        {
-            get
-            {
-                return (Entity != null ? Entity.UploadDate : (DateTime?)null);
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    OnUploadDateChanging(ref value);
-                    if (!Object.Equals(Entity.UploadDate, value))
-                    {
-                        Entity.UploadDate = value;
-                        AddConditionalIsDirty();
-                        OnUploadDateChanged();
-                    }
-                    RaisePropertyChanged(() => UploadDate);
-                }
-            }
-        }
-
         public string UploadedById
         {
             get
@@ -533,8 +420,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private bool _isNewNameValueUpdated;
-
         public bool IsNewNameValueUpdated
         {
             get
@@ -548,8 +433,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 this.Set(() => this.IsNewNameValueUpdated, ref this._isNewNameValueUpdated, value);
             }
         }
-
-        private bool _isNewValidFromUpdated;
 
         /// <summary>
         /// Change notification is raised under this exact property name, not the backing field's
@@ -568,8 +451,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 this.Set(() => this.IsNewVlidFromUpdated, ref this._isNewValidFromUpdated, value);
             }
         }
-
-        private bool _isNewValidToDateUpdated;
 
         public bool IsNewValidToDateUpdated
         {
@@ -860,43 +741,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private void OnEventTypeChanged()
         {
-        }
-
-        /// <summary>
-        /// Runs only from OnInitialised, so the flags describe the values present at construction.
-        /// None of the setters call it, so later edits to NewName, NewValidFrom or NewValidTo leave
-        /// the flags as they were.
-        /// </summary>
-        private void CheckUpdatedValues()
-        {
-            // A blank or whitespace NewName skips the check, and the flag keeps its prior value,
-            // which is false at construction.
-            if (!string.IsNullOrWhiteSpace(this.NewName))
-            {
-                // The comparison is ordinal and case-sensitive. PreviousName "Alpha" with NewName
-                // "alpha" sets the flag, and so does a blank PreviousName with any non-blank
-                // NewName.
-                this.IsNewNameValueUpdated = string.IsNullOrWhiteSpace(this.PreviousName) || !this.NewName.Equals(this.PreviousName);
-            }
-
-            // With no NewValidFrom the flag is left untouched, even when PreviousValidFrom has a
-            // value.
-            if (this.NewValidFrom.HasValue)
-            {
-                // DateTime != compares ticks only and ignores Kind. Two dates with equal ticks but
-                // different Kind count as unchanged, while a one-second difference counts as
-                // updated.
-                this.IsNewVlidFromUpdated = !this.PreviousValidFrom.HasValue || this.NewValidFrom.Value != this.PreviousValidFrom.Value;
-            }
-
-            // With no NewValidTo the flag is left untouched, even when PreviousValidTo has a
-            // value.
-            if (this.NewValidTo.HasValue)
-            {
-                // Same rule as NewValidFrom: a missing PreviousValidTo, or any tick difference,
-                // sets the flag.
-                this.IsNewValidToDateUpdated = !this.PreviousValidTo.HasValue || this.NewValidTo.Value != this.PreviousValidTo.Value;
-            }
         }
 
         #endregion

@@ -280,90 +280,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkJobMaintainer
 
     public partial class JobLinksMaintainerScrollCollectionViewModel : BaseScrollCollection<GenericSearchJobResponseViewModel>
     {
+
         #region Properties
-
         #region Properties - Privates
-
-        private string _categoryId;
-        private string _jobIntervalTypeId;
-        private string _jobName;
-        private string _jobTypeId;
-
         #endregion
-
         #region Properties - Protected
-
-        private List<string> _mappedJobs;
-
         #region Commands
-
-        private RelayCommand _searchCommand;
-        public RelayCommand SearchCommand
-        {
-            get { return _searchCommand ?? (_searchCommand = new RelayCommand(SearchJob, CanSearchJob)); }
-        }
-
-        private RelayCommand _clearCommand;
-        public RelayCommand ClearCommand
-        {
-            get { return _clearCommand ?? (_clearCommand = new RelayCommand(ClearSearch)); }
-        }
-
         #endregion
-
         #endregion
-
         #endregion
-
         #region Methods
-
         #region Methods - Private
-
-        private void RaiseCommandChanges()
-        {
-            if (OnRaiseChanges != null)
-            {
-                OnRaiseChanges();
-            }
-        }
-
-        /// <summary>
-        /// Resets filters to their defaults; criticality goes back to All rather than null so
-        /// CanSearchJob stays true.
-        /// </summary>
-        private void ClearSearch()
-        {
-            JobName = null;
-            SelectedCriticality = Criticality.All;
-            JobTypeId = null;
-            JobIntervalTypeId = null;
-        }
-
-        /// <summary>
-        /// Search needs a criticality; All counts as a valid choice.
-        /// </summary>
-        private bool CanSearchJob()
-        {
-            return SelectedCriticality != null;
-        }
-
-        public override void Cleanup()
-        {
-            if (OnRaiseChanges != null)
-            {
-                OnRaiseChanges = null;
-            }
-            if (_searchCommand != null)
-            {
-                _searchCommand = null;
-            }
-            if (_clearCommand != null)
-            {
-                _clearCommand = null;
-            }
-            
-            base.Cleanup();
-        }
 
         #endregion
 

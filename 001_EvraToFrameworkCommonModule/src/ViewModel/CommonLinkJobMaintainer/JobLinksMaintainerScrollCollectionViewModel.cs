@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkJobMaintainer
     /// Paged list of generic maintenance jobs, filtered by the search properties below. Jobs whose
     /// JobId is in MappedJobs are flagged as already linked.
     /// </summary>
-    public class JobLinksMaintainerScrollCollectionViewModel : BaseScrollCollection<GenericSearchJobResponseViewModel>
+    public partial class JobLinksMaintainerScrollCollectionViewModel : BaseScrollCollection<GenericSearchJobResponseViewModel>
     {
         /// <summary>
         /// Starts at All so the Search command is enabled at once, because CanSearchJob rejects

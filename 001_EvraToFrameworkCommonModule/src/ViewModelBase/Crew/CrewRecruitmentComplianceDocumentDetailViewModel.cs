@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
     /// View model wrapping one recruitment compliance document. It forwards edits to the entity and
     /// derives a display status and an update date that are not stored on the entity.
     /// </summary>
-    public class CrewRecruitmentComplianceDocumentDetailViewModel : BaseEntityWrapper<CrewRecruitmentComplianceDocumentDetail>
+    public partial class CrewRecruitmentComplianceDocumentDetailViewModel : BaseEntityWrapper<CrewRecruitmentComplianceDocumentDetail>
     {
         private string _documentStatus = null;
         private DateTime? _updatedOnDate = null;

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
     /// to the entity. CrewFullName, DaysTillExpiry, ExpiryDate and IssuedDate are computed on every
     /// read and are never stored.
     /// </summary>
-    public class DocumentExpiryDetailsViewModel : BaseEntityWrapper<DocumentExpiryDetails>
+    public partial class DocumentExpiryDetailsViewModel : BaseEntityWrapper<DocumentExpiryDetails>
     {
         private int _serialNumber;
         private SpecialisedObservableCollection<CrewPlanningPreviewViewModel> _crewPlanningPreviewList;

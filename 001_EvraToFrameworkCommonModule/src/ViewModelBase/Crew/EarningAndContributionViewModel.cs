@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
     #endregion
 
     // ReSharper disable once CheckNamespace
-    public class EarningAndContributionViewModel : BaseEntityWrapper<EarningAndContribution>
+    public partial class EarningAndContributionViewModel : BaseEntityWrapper<EarningAndContribution>
     {
           #region Model Accessors
         #region PayScaleNo

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
     /// Editable wrapper over a SeniorityBandingDetails entity. Every property reads and writes the
     /// entity directly; the selected rank lookup is the only state held here.
     /// </summary>
-    public class SeniorityBandingDetailsViewModel : BaseEntityWrapper<SeniorityBandingDetails>
+    public partial class SeniorityBandingDetailsViewModel : BaseEntityWrapper<SeniorityBandingDetails>
     {
         #region Private variables
 

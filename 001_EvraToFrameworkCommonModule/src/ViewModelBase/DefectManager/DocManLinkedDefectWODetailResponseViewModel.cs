@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DefectManager
 	/// Changed hook, which runs only after a real change has been stored and AddConditionalIsDirty
 	/// called. Every hook in this class is empty.
 	/// </summary>
-	public class DocManLinkedDefectWODetailResponseViewModel : BaseEntityWrapper<DocManLinkedDefectWODetailResponse>
+	public partial class DocManLinkedDefectWODetailResponseViewModel : BaseEntityWrapper<DocManLinkedDefectWODetailResponse>
 	{
 		private void OnVesIdChanging(ref string value) { }
 		private void OnVesIdChanged() { }

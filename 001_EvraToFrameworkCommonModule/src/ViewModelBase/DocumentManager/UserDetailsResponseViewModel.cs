@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager
 	/// Otherwise the value is stored and the item marked dirty only when Object.Equals reports a
 	/// difference. The change notification is raised on every set.
 	/// </summary>
-	public class UserDetailsResponseViewModel : BaseEntityWrapper<UserDetailsResponse>
+	public partial class UserDetailsResponseViewModel : BaseEntityWrapper<UserDetailsResponse>
 	{
         /// <summary>
         /// True for any OwnerId with non-space text. Null, empty or "  " give false, as does a

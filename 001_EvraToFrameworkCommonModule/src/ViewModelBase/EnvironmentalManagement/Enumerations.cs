@@ -15,17 +15,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
         /// </summary>
         public enum AnnexIDischargeTypes
         {
-            [EnumValue(Name = "Dirty ballast water", KeyValue = "ENV_MAN00064")]
+            [EnumValueData(Name = "Dirty ballast water", KeyValue = "ENV_MAN00064")]
             DirtyBallastWater,
-            [EnumValue(Name = "Oily bilge water", KeyValue = "ENV_MAN00061")] 
+            [EnumValueData(Name = "Oily bilge water", KeyValue = "ENV_MAN00061")] 
             OilyBilgeWater,
-            [EnumValue(Name = "Oily residues (sludge)", KeyValue = "ENV_MAN00062")] 
+            [EnumValueData(Name = "Oily residues (sludge)", KeyValue = "ENV_MAN00062")] 
             OilyResidues,
-            [EnumValue(Name = "Oily tank washings", KeyValue = "ENV_MAN00063")] 
+            [EnumValueData(Name = "Oily tank washings", KeyValue = "ENV_MAN00063")] 
             OilyTankWashings,
-            [EnumValue(Name = "Other (please specify)", KeyValue = "ENV_MAN00066")] 
+            [EnumValueData(Name = "Other (please specify)", KeyValue = "ENV_MAN00066")] 
             Other,
-            [EnumValue(Name = "Scale and sludge from tank cleaning", KeyValue = "ENV_MAN00065")] 
+            [EnumValueData(Name = "Scale and sludge from tank cleaning", KeyValue = "ENV_MAN00065")] 
             SludgeFromTankCleaning
         }   
 
@@ -35,15 +35,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
         /// </summary>
         public enum PortRestrictionsType
         {
-            [EnumValue(Name = "Advanced Notifications", KeyValue = "Advanced Notifications")]
+            [EnumValueData(Name = "Advanced Notifications", KeyValue = "Advanced Notifications")]
             AdvancedNotifications,
-            [EnumValue(Name = "Inadequacy", KeyValue = "Inadequacy")]
+            [EnumValueData(Name = "Inadequacy", KeyValue = "Inadequacy")]
             Inadequacies
         }
 
         public enum EnvLAndingCountType
         {
-            [EnumValue(Name = "Attachment Outstanding", KeyValue = "AttachmentOutstanding")]
+            [EnumValueData(Name = "Attachment Outstanding", KeyValue = "AttachmentOutstanding")]
             AttachmentOutstanding,
         }
     }

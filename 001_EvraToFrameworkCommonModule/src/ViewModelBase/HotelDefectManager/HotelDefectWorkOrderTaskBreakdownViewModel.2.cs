@@ -15,21 +15,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager
     /// the wrapper dirty on a real change and, except HdtId and HdwId, notify ExternalChanges.
     /// SeqNo, ResponsiblePerson, Selected and the date fields live only on this view model.
     /// </summary>
-    public class HotelDefectWorkOrderTaskBreakdownViewModel : BaseEntityWrapper<HotelDefectWorkOrderTaskBreakdown>
+    public partial class HotelDefectWorkOrderTaskBreakdownViewModel : BaseEntityWrapper<HotelDefectWorkOrderTaskBreakdown>
     {
-        /// <summary>
-        /// Invoked once per changed entity field that has a change hook, so one crew selection can
-        /// fire it several times. Cleanup sets it to null.
-        /// </summary>
-        public Action ExternalChanges;
-        private String _vesselId;
-        private OnBoardCrewLookupControlViewModel _crewLookup;
-        private DateTime? _proposedStartDate;
-        private DateTime? _estimatedEndDate;
-        private Int32 _seqNo;
-        private String _responsiblePerson;
-        private CrewSearchResultViewModel _selected;
-        public Int32 _seqnumber;
 
         public String VesselId
         {
@@ -198,23 +185,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager
                 }
             }
         }
-        public DateTime? EstimatedCompletionDateTime
-        {
-            get { return this.Entity == null ? default(DateTime?) : this.Entity.EstimatedCompletionDateTime; }
-            set
-            {
-                if (this.Entity != null)
-                {
-                    if (!object.Equals(this.Entity.EstimatedCompletionDateTime, value))
-                    {
-                        this.Entity.EstimatedCompletionDateTime = value;
-                        this.AddConditionalIsDirty();
-                        this.OnEstimatedCompletionDateTimeChanged();
-                    }
-                    this.RaisePropertyChanged(() => EstimatedCompletionDateTime );
-                }
-            }
-        }
         public Boolean IsDeleted
         {
             get { return this.Entity != null ? this.Entity.IsDeleted : default(Boolean); }
@@ -379,95 +349,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager
         private void OnCreated()
         {
 
-        }
-
-        private void OnInitialised()
-        {
-            // Format is "last, first", e.g. "Smith, Anna". With neither name set the result is ",
-            // ".
-            ResponsiblePerson = this.CrewLastName + ", " + CrewFirstName;
-            // The lookup calls SelectedCrew on a choice. Its VesselId is pushed later by
-            // OnVesselIdChanged, because the vessel cannot be set before construction.
-            CrewLookup = new OnBoardCrewLookupControlViewModel(base.NavigationContext, SelectedCrew, false);
-            CreateValidations();
-        }
-
-        private void CreateValidations()
-        {
-            // Rules are added only when the base supplies a rule collection. Otherwise the step
-            // carries no required-field checks.
-            if (this.ValidationRules != null)
-            {
-                // An empty string means valid. A non-empty string is the message shown for the
-                // property.
-                AddPropertyValidation(() => StepDescription, () => string.IsNullOrWhiteSpace(StepDescription) ? "Step description cannot be blank" : string.Empty);
-                AddPropertyValidation(() => EstimatedCompletionDateTime, () => !EstimatedCompletionDateTime.HasValue ? "Completion date cannot be blank." : string.Empty);
-                AddPropertyValidation(() => CrewId, () => string.IsNullOrWhiteSpace(CrewId) ? "Crew cannot be blank" : string.Empty);
-            }
-        }
-
-        /// <summary>
-        /// Copies the chosen crew member onto the step. A null item or an item with no entity
-        /// clears every crew field instead, which leaves CrewId empty and fails the "Crew cannot be
-        /// blank" rule.
-        /// </summary>
-        private void SelectedCrew(BaseScrollItem<OnboardCrewSearchResponseViewModel> selectedCrew)
-        {
-            if (selectedCrew != null && selectedCrew.Entity != null)
-            {
-                this.CrewId = selectedCrew.Entity.CrewId;
-                this.ResponsiblePerson = selectedCrew.Entity.FullName;
-                this.CrewFirstName = selectedCrew.Entity.FirstName;
-                this.CrewLastName = selectedCrew.Entity.LastName;
-                // RankDescription receives the result's RankShortCode. ResponsibleRankShortCode is
-                // not touched by a selection.
-                this.RankDescription = selectedCrew.Entity.RankShortCode;
-                this.RankId = selectedCrew.Entity.Rank;
-            }
-            else
-            {
-                CrewId = string.Empty;
-                ResponsiblePerson = string.Empty;
-                CrewFirstName = "";
-                CrewLastName = "";
-                RankDescription = string.Empty;
-                // RankId is cleared to null, while the text fields are cleared to empty strings.
-                RankId = null;
-            }
-        }
-
-        private void OnVesselIdChanged()
-        {
-            if (this.CrewLookup != null)
-            {
-                // Keeps the lookup's crew search on the same vessel as this step.
-                this.CrewLookup.VesselId = this._vesselId;
-            }
-        }
-
-        private void RaiseExternalChanges()
-        {
-            if (this.ExternalChanges != null)
-            {
-                ExternalChanges();
-            }
-        }
-
-        public override void Cleanup()
-        {
-            // Detached first so the owner gets no further notifications from this instance while
-            // it is torn down.
-            ExternalChanges = null;
-
-            if (_crewLookup != null)
-            {
-                // The lookup is created by this view model, so it is cleaned up and released here
-                // before the base cleanup.
-                _crewLookup.Cleanup();
-                _crewLookup = null;
-            }
-
-            base.Cleanup();
         }
     }
 }

@@ -4,7 +4,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
     /// Wraps one equipment model record. Getters return defaults and setters do nothing while no
     /// contract is attached.
     /// </summary>
-    public class SQLModelDatabaseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Module.ViewModel.Data.SQLModelDatabaseContract>
+    public partial class SQLModelDatabaseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Module.ViewModel.Data.SQLModelDatabaseContract>
     {
         public string ModelName
         {
@@ -106,36 +106,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
                         this.OnUpdatedByChanged();
                     }
                     this.RaisePropertyChanged(() => this.UpdatedBy);
-                }
-            }
-        }
-
-        public System.Nullable<System.DateTime> UpdatedOn
-        {
-            get
-            {
-                return this.Entity != null ? this.Entity.UpdatedOn : default(System.Nullable<System.DateTime>);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    this.OnUpdatedOnChanging(ref value);
-
-                    // Nullable dates compare by value: two nulls are equal and null differs from
-                    // any date. DateTime equality compares ticks and ignores Kind, so 10:00 Local
-                    // over 10:00 Utc counts as no change.
-                    if (!object.Equals(this.Entity.UpdatedOn, value))
-                    {
-                        this.Entity.UpdatedOn = value;
-                        // Marked dirty only after the new value is stored and only when it
-                        // differs.
-                        this.AddConditionalIsDirty();
-
-                        this.OnUpdatedOnChanged();
-                    }
-                    this.RaisePropertyChanged(() => this.UpdatedOn);
                 }
             }
         }

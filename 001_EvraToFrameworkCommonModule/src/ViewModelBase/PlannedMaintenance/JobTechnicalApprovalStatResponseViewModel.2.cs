@@ -9,66 +9,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
     /// Holds approval counts for technical jobs. Every count is nullable and reads as null when
     /// there is no entity.
     /// </summary>
-    public class JobtechnicalApprovalStatResponseViewModel : BaseEntityWrapper<JobtechnicalApprovalStatResponse>
+    public partial class JobtechnicalApprovalStatResponseViewModel : BaseEntityWrapper<JobtechnicalApprovalStatResponse>
     {
+
         #region Properties
-
-        public Nullable<int> AwaitingApprovalCount
-        {
-            get { return Entity != null ? Entity.AwaitingApprovalCount : null; }
-            set
-            {
-                if (Entity == null) return;
-                // The changing hook runs before the equality check and can rewrite the value by
-                // reference. Whatever it leaves decides whether a change is recorded.
-                OnAwaitingApprovalCountChanging(ref value);
-                if (!Equals(Entity.AwaitingApprovalCount, value))
-                {
-                    Entity.AwaitingApprovalCount = value;
-                    AddConditionalIsDirty();
-                    OnAwaitingApprovalCountChanged();
-                }
-
-                // Raised even when the value is unchanged.
-                RaisePropertyChanged(() => AwaitingApprovalCount);
-            }
-        }
-
-        public Nullable<int> ShortlistedCount
-        {
-            get { return Entity != null ? Entity.ShortlistedCount : null; }
-            set
-            {
-                if (Entity == null) return;
-                OnShortlistedCountChanging(ref value);
-                if (!Equals(Entity.ShortlistedCount, value))
-                {
-                    Entity.ShortlistedCount = value;
-                    AddConditionalIsDirty();
-                    OnShortlistedCountChanged();
-                }
-
-                RaisePropertyChanged(() => ShortlistedCount);
-            }
-        }
-
-        public Nullable<int> PendingLibraryUpdateCount
-        {
-            get { return Entity != null ? Entity.PendingLibraryUpdateCount : null; }
-            set
-            {
-                if (Entity == null) return;
-                OnPendingLibraryUpdateCountChanging(ref value);
-                if (!Equals(Entity.PendingLibraryUpdateCount, value))
-                {
-                    Entity.PendingLibraryUpdateCount = value;
-                    AddConditionalIsDirty();
-                    OnPendingLibraryUpdateCountChanged();
-                }
-
-                RaisePropertyChanged(() => PendingLibraryUpdateCount);
-            }
-        }
         #endregion
 
         #region Constructors

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     /// Entity wrapper class for the <see cref="CreateRequisitionLineDetails" />  class. Notifies when properties are changed and tracks when changes happen.
     /// </summary>
     
-    public class CreateRequisitionLineDetailsViewModel : BaseEntityWrapper<CreateRequisitionLineDetails>
+    public partial class CreateRequisitionLineDetailsViewModel : BaseEntityWrapper<CreateRequisitionLineDetails>
     {
         /// <summary>
         /// This wrapper has no Changing or Changed hooks, so a value goes straight to the

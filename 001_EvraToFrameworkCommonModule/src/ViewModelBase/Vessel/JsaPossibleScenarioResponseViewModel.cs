@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {
-	public class JsaPossibleScenarioResponseViewModel : BaseEntityWrapper<JsaPossibleScenarioResponse>
+	public partial class JsaPossibleScenarioResponseViewModel : BaseEntityWrapper<JsaPossibleScenarioResponse>
 	{
 		public string WfdId
 		{

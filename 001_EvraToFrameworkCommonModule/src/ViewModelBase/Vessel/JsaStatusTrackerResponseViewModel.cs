@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 	/// Wraps a JsaStatusTrackerResponse. Without an Entity, every getter returns the type default
 	/// (false, 0 or null) and every setter does nothing.
 	/// </summary>
-	public class JsaStatusTrackerResponseViewModel : BaseEntityWrapper<JsaStatusTrackerResponse>
+	public partial class JsaStatusTrackerResponseViewModel : BaseEntityWrapper<JsaStatusTrackerResponse>
 	{
 		public bool IsCompleted
 		{

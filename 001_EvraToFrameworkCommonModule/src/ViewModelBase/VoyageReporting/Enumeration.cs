@@ -19,25 +19,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
             /// <summary>
             /// This is a static value for BOILER FLOWMETER.
             /// </summary>
-            [EnumValue(Name = "Boiler Flowmeter", KeyValue = "GLAS00000403")]
+            [EnumValueData(Name = "Boiler Flowmeter", KeyValue = "GLAS00000403")]
             BoilerFlowmeter,
 
             /// <summary>
             /// This is a static value for DRIVE UNIT FLOWMETER.
             /// </summary>
-            [EnumValue(Name = "Drive Unit Flowmeter", KeyValue = "GLAS00000315")]
+            [EnumValueData(Name = "Drive Unit Flowmeter", KeyValue = "GLAS00000315")]
             DriveUnitFlowmeter,
 
             /// <summary>
             /// This is a static value for KWH METER.
             /// </summary>
-            [EnumValue(Name = "KWH meter", KeyValue = "GLAS00000316")]
+            [EnumValueData(Name = "KWH meter", KeyValue = "GLAS00000316")]
             KWHmeter,
 
             /// <summary>
             /// This is a static value for TANK SOUNDING.
             /// </summary>
-            [EnumValue(Name = "Tank Sounding", KeyValue = "GLAS00000368")]
+            [EnumValueData(Name = "Tank Sounding", KeyValue = "GLAS00000368")]
             TankSounding
         }
 
@@ -49,19 +49,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
             /// <summary>
             /// This is a static value for ReeferCounter.
             /// </summary>
-            [EnumValue(Name = "ReeferCounter", KeyValue = "GLAS00000389")]
+            [EnumValueData(Name = "ReeferCounter", KeyValue = "GLAS00000389")]
             ReeferCounter,
 
             /// <summary>
             /// This is a static value for Readings.
             /// </summary>
-            [EnumValue(Name = "Readings", KeyValue = "GLAS00000390")]
+            [EnumValueData(Name = "Readings", KeyValue = "GLAS00000390")]
             Readings,
 
             /// <summary>
             /// This is a static value for ShorePower.
             /// </summary>
-            [EnumValue(Name = "ShorePower", KeyValue = "GLAS00000391")]
+            [EnumValueData(Name = "ShorePower", KeyValue = "GLAS00000391")]
             ShorePower
         }
 
@@ -73,13 +73,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
             /// <summary>
             /// This is a static value for Container.
             /// </summary>
-            [EnumValue(Name = "Container", KeyValue = "Container")]
+            [EnumValueData(Name = "Container", KeyValue = "Container")]
             Container,
 
             /// <summary>
             /// This is a static value for Reading.
             /// </summary>
-            [EnumValue(Name = "Reading", KeyValue = "Reading")]
+            [EnumValueData(Name = "Reading", KeyValue = "Reading")]
             Reading
         }
 

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
     /// * 	On&lt;PropertyName&gt;Changed / this method is called after the primitive property gets the new value.
     /// </summary>
 
-    public class VesselPrimaryCharterDetailResponseViewModel : BaseEntityWrapper<VesselPrimaryCharterDetailResponse>
+    public partial class VesselPrimaryCharterDetailResponseViewModel : BaseEntityWrapper<VesselPrimaryCharterDetailResponse>
     {
         /// <summary>
         /// Every property here follows the same rules. With no Entity, the getter returns null or

@@ -2,19 +2,6 @@ using System;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Forms.Data
 {
-    /// <summary>
-    /// Implicit values run 0 to 5 in declaration order, so inserting a member renumbers those after
-    /// it.
-    /// </summary>
-    public enum ControlType
-    {
-        TextBox,
-        DateTimePicker,
-        CheckBox,
-        Dropdown,
-        VGridView,
-        RadioButton
-    }
     public static partial class FormXamlMarkupConstants
     {
         /// <summary>

@@ -3,18 +3,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
-    /// <summary>
-    /// The integer values are only indexes, and the byte count lives in KeyValue. One megabyte is
-    /// 1024 × 1024 = 1048576 bytes, so 5 MB is 5242880 bytes.
-    /// </summary>
-    public enum MemoryUnitInBytes
-    {
-        [EnumValueData(Name = "Kilobyte", KeyValue = "1024")]
-        KB = 0,
-
-        [EnumValueData(Name = "Megabyte", KeyValue = "1048576")]
-        MB = 1
-    }
 
     public static class Enumerations
     {

@@ -14,39 +14,65 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
         /// <summary>
         /// This is a static value for PreviousMonthTotalGradesInUseByGradeCategory.
         /// </summary>
-        [EnumValue(Name = "PreviousMonthTotalGradesInUseByGradeCategory", KeyValue = "PreviousMonthTotalGradesInUseByGradeCategory")]
+        [EnumValueData(Name = "PreviousMonthTotalGradesInUseByGradeCategory", KeyValue = "PreviousMonthTotalGradesInUseByGradeCategory")]
         PreviousMonthTotalGradesInUseByGradeCategory,
         
         /// <summary>
         /// This is a static value for PreviousMonthTotalSupplyByGradeCategory.
         /// </summary>
-        [EnumValue(Name = "PreviousMonthTotalSupplyByGradeCategory", KeyValue = "PreviousMonthTotalSupplyByGradeCategory")]
+        [EnumValueData(Name = "PreviousMonthTotalSupplyByGradeCategory", KeyValue = "PreviousMonthTotalSupplyByGradeCategory")]
         PreviousMonthTotalSupplyByGradeCategory,
 
         /// <summary>
         /// This is a static value for PreviousMonthTotalAdjustmentByGradeCategory.
         /// </summary>
-        [EnumValue(Name = "PreviousMonthTotalAdjustmentByGradeCategory", KeyValue = "PreviousMonthTotalAdjustmentByGradeCategory")]
+        [EnumValueData(Name = "PreviousMonthTotalAdjustmentByGradeCategory", KeyValue = "PreviousMonthTotalAdjustmentByGradeCategory")]
         PreviousMonthTotalAdjustmentByGradeCategory,
 
         /// <summary>
         /// This is a static value for PreviousMonthTotalConsumptionByGradeCategory.
         /// </summary>
-        [EnumValue(Name = "PreviousMonthTotalConsumptionByGradeCategory", KeyValue = "PreviousMonthTotalConsumptionByGradeCategory")]
+        [EnumValueData(Name = "PreviousMonthTotalConsumptionByGradeCategory", KeyValue = "PreviousMonthTotalConsumptionByGradeCategory")]
         PreviousMonthTotalConsumptionByGradeCategory,
 
 
         /// <summary>
         /// This is a static value for MappedComponents.
         /// </summary>
-        [EnumValue(Name = "MappedComponents", KeyValue = "MappedComponents")]
+        [EnumValueData(Name = "MappedComponents", KeyValue = "MappedComponents")]
         MappedComponents,
         
           
         /// <summary>
         /// This is a static value for PreviousMonthTotalClosingStockByGradeCategory.
         /// </summary>
-        [EnumValue(Name = "PreviousMonthTotalClosingStockByGradeCategory", KeyValue = "PreviousMonthTotalClosingStockByGradeCategory")]
+        [EnumValueData(Name = "PreviousMonthTotalClosingStockByGradeCategory", KeyValue = "PreviousMonthTotalClosingStockByGradeCategory")]
         PreviousMonthTotalClosingStockByGradeCategory,
+        [EnumValueData(Name = "CurrentMonthRobLtr", KeyValue = "CurrentMonthRobLtr")]
+        CurrentMonthRobLtr,
+
+        [EnumValueData(Name = "CurrentMonthRobValue", KeyValue = "CurrentMonthRobValue" )]
+        CurrentMonthRobValue,
+
+        [EnumValueData(Name = "CurrentMonthReceivedQtyLtr", KeyValue = "CurrentMonthReceivedQtyLtr")]
+        CurrentMonthReceivedQtyLtr,
+
+        [EnumValueData(Name = "CurrentMonthReceivedQtyValue", KeyValue = "CurrentMonthReceivedQtyValue")]
+        CurrentMonthReceivedQtyValue,
+
+        [EnumValueData(Name = "CurrentMonthPendingOilConversations", KeyValue = "CurrentMonthPendingOilConversations")]
+        CurrentMonthPendingOilConversations,
+
+        [EnumValueData(Name = "LastMonthRobLtr", KeyValue = "LastMonthRobLtr")]
+        LastMonthRobLtr,
+
+        [EnumValueData(Name = "LastMonthRobValue", KeyValue = "LastMonthRobValue")]
+        LastMonthRobValue,
+
+        [EnumValueData(Name = "LastMonthReceivedQtyLtr", KeyValue = "LastMonthReceivedQtyLtr")]
+        LastMonthReceivedQtyLtr,
+
+        [EnumValueData(Name = "LastMonthReceivedQtyValue", KeyValue = "LastMonthReceivedQtyValue")]
+        LastMonthReceivedQtyValue,
     }
 }

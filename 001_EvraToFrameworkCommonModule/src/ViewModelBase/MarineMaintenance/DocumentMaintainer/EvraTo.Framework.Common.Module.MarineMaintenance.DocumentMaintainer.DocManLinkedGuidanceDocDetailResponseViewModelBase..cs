@@ -6,13 +6,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.Documen
     /// Wraps one linked guidance document detail. It adds a module list split from the category
     /// description, alongside the forwarded entity fields.
     /// </summary>
-    public class DocManLinkedGuidanceDocDetailResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.DataServiceContracts.Custom.MarineDocumentMaintainer.DocManLinkedGuidanceDocDetailResponse>
+    public partial class DocManLinkedGuidanceDocDetailResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.DataServiceContracts.Custom.MarineDocumentMaintainer.DocManLinkedGuidanceDocDetailResponse>
     {
-        /// <summary>
-        /// Held on the wrapper, not on the entity. It is null until a non-blank description has
-        /// been split.
-        /// </summary>
-        private System.Collections.Generic.List<string> _categoryModuleList;
 
         public string DctId
         {
@@ -181,21 +176,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.Documen
 
         private void OnDctIdChanged()
         {
-        }
-
-        private void SetCategoryModuleList()
-        {
-            // A null, empty or whitespace description leaves the list as it was, which is null in
-            // a new instance.
-            if (!string.IsNullOrWhiteSpace(this.CategoryDescription))
-            {
-                // Empty pieces are removed before trimming, so blank pieces survive as empty
-                // strings. For example, "Deck, ,Engine,,Galley " gives "Deck", "", "Engine",
-                // "Galley". Duplicates are kept in order.
-                CategoryModuleList = CategoryDescription.Split(new char[] { ',' },
-                                System.StringSplitOptions.RemoveEmptyEntries)
-                                .Select(x => x.Trim()).ToList();
-            }
         }
     }
 }

@@ -4,7 +4,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.JSALibr
     /// Wraps one job safety analysis audit-log entry. Every field forwards to the contract. Without
     /// a contract, reads return null and writes are dropped silently.
     /// </summary>
-    public class JsaLibraryMaintainerAuditLogResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.DataServiceContracts.Custom.JSALibrary.JsaLibraryMaintainerAuditLogResponse>
+    public partial class JsaLibraryMaintainerAuditLogResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.DataServiceContracts.Custom.JSALibrary.JsaLibraryMaintainerAuditLogResponse>
     {
         public string JjdId
         {
@@ -137,63 +137,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.JSALibr
                         this.OnDescriptionChanged();
                     }
                     this.RaisePropertyChanged(() => this.Description);
-                }
-            }
-        }
-
-        public System.Nullable<System.DateTime> LogDateLocal
-        {
-            get
-            {
-                return this.Entity != null ? this.Entity.LogDateLocal : default(System.Nullable<System.DateTime>);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    this.OnLogDateLocalChanging(ref value);
-
-                    // Equality ignores DateTime.Kind, so a value with the same ticks but a
-                    // different Kind is not a change: 08:00 Utc over 08:00 Local leaves the entry
-                    // clean.
-                    if (!object.Equals(this.Entity.LogDateLocal, value))
-                    {
-                        this.Entity.LogDateLocal = value;
-                        this.AddConditionalIsDirty();
-
-                        this.OnLogDateLocalChanged();
-                    }
-                    this.RaisePropertyChanged(() => this.LogDateLocal);
-                }
-            }
-        }
-
-        public System.Nullable<System.DateTime> LogDateUTC
-        {
-            get
-            {
-                return this.Entity != null ? this.Entity.LogDateUTC : default(System.Nullable<System.DateTime>);
-            }
-
-            set
-            {
-                if (this.Entity != null)
-                {
-                    this.OnLogDateUTCChanging(ref value);
-
-                    // Equality works as for the local date: null equals null, and Kind is not
-                    // compared.
-                    if (!object.Equals(this.Entity.LogDateUTC, value))
-                    {
-                        this.Entity.LogDateUTC = value;
-                        // The local and UTC dates are stored independently; changing one never
-                        // updates the other.
-                        this.AddConditionalIsDirty();
-
-                        this.OnLogDateUTCChanged();
-                    }
-                    this.RaisePropertyChanged(() => this.LogDateUTC);
                 }
             }
         }
