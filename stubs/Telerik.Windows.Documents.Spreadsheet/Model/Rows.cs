@@ -1,0 +1,22 @@
+// Stand-in for Telerik's spreadsheet document library: the rows of a worksheet, indexed into selections.
+namespace Telerik.Windows.Documents.Spreadsheet.Model
+{
+    public class Rows
+    {
+        private readonly Worksheet _worksheet;
+
+        internal Rows(Worksheet worksheet)
+        {
+            _worksheet = worksheet;
+        }
+
+        /// <summary>The number of rows up to the last one used.</summary>
+        public int Count => _worksheet.UsedCellRange.RowCount;
+
+        public RowSelection this[int rowIndex] => new RowSelection(_worksheet, rowIndex, rowIndex);
+
+        public RowSelection this[int fromIndex, int toIndex] => new RowSelection(_worksheet, fromIndex, toIndex);
+
+        public RowSelection this[CellIndex cellIndex] => this[cellIndex.RowIndex];
+    }
+}
