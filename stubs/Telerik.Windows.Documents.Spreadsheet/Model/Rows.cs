@@ -18,5 +18,11 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
         public RowSelection this[int fromIndex, int toIndex] => new RowSelection(_worksheet, fromIndex, toIndex);
 
         public RowSelection this[CellIndex cellIndex] => this[cellIndex.RowIndex];
+
+        /// <summary>Inserts an empty row at the index; the rows from there on move down by one.</summary>
+        public void Insert(int index)
+        {
+            _worksheet.InsertRows(index, 1);
+        }
     }
 }

@@ -160,6 +160,48 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             return result;
         }
 
+        /// <summary>Moves cells, row records, merged ranges and validation ranges at or below the index down by the count.</summary>
+        internal void InsertRows(int index, int count)
+        {
+            var moved = _cells.Values.Where(c => c.Row >= index).ToList();
+            foreach (var cell in moved)
+            {
+                _cells.Remove(Key(cell.Row, cell.Column));
+            }
+
+            foreach (var cell in moved)
+            {
+                var copy = new CellData(cell.Row + count, cell.Column) { Value = cell.Value };
+                copy.Properties.Inherit(cell.Properties);
+                _cells[Key(copy.Row, copy.Column)] = copy;
+            }
+
+            var rows = _rows.Where(r => r.Key >= index).OrderByDescending(r => r.Key).ToList();
+            foreach (var row in rows)
+            {
+                _rows.Remove(row.Key);
+                _rows[row.Key + count] = row.Value;
+            }
+
+            for (var i = 0; i < _mergedRanges.Count; i++)
+            {
+                _mergedRanges[i] = ShiftDown(_mergedRanges[i], index, count);
+            }
+
+            for (var i = 0; i < _validationRules.Count; i++)
+            {
+                var rule = _validationRules[i];
+                _validationRules[i] = new KeyValuePair<CellRange, IDataValidationRule>(ShiftDown(rule.Key, index, count), rule.Value);
+            }
+        }
+
+        private static CellRange ShiftDown(CellRange range, int index, int count)
+        {
+            var from = range.FromIndex.RowIndex >= index ? range.FromIndex.RowIndex + count : range.FromIndex.RowIndex;
+            var to = range.ToIndex.RowIndex >= index ? range.ToIndex.RowIndex + count : range.ToIndex.RowIndex;
+            return new CellRange(from, range.FromIndex.ColumnIndex, to, range.ToIndex.ColumnIndex);
+        }
+
         internal void AddMergedRange(CellRange range)
         {
             RemoveMergedRanges(range);
