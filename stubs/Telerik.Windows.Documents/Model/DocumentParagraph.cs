@@ -1,7 +1,6 @@
 // Stand-in for Telerik's flow-document library: a paragraph of runs (internal model).
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows;
 
 namespace Telerik.Windows.Documents.Model
 {
@@ -9,7 +8,7 @@ namespace Telerik.Windows.Documents.Model
     {
         public List<DocumentRun> Runs { get; } = new List<DocumentRun>();
 
-        public TextAlignment Alignment { get; set; } = TextAlignment.Left;
+        public DocumentAlignment Alignment { get; set; } = DocumentAlignment.Left;
 
         /// <summary>Left indent in device-independent pixels.</summary>
         public double LeftIndent { get; set; }

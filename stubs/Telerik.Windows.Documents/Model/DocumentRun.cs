@@ -1,6 +1,4 @@
 // Stand-in for Telerik's flow-document library: a run of text with one character format (internal model).
-using System.Windows.Media;
-
 namespace Telerik.Windows.Documents.Model
 {
     internal sealed class DocumentRun
@@ -18,7 +16,8 @@ namespace Telerik.Windows.Documents.Model
         /// <summary>Font size in device-independent pixels, or null for the default.</summary>
         public double? FontSize { get; set; }
 
-        public Color? ForeColor { get; set; }
+        /// <summary>The text colour as 0xAARRGGBB, or null for the default.</summary>
+        public uint? ForeColor { get; set; }
 
         public DocumentRun CloneFormat(string text)
         {

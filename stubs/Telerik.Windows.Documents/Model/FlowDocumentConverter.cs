@@ -20,7 +20,7 @@ namespace Telerik.Windows.Documents.Model
             List currentList = null;
             foreach (var paragraph in document.Paragraphs)
             {
-                var target = new WpfParagraph { TextAlignment = paragraph.Alignment, Margin = new Thickness(paragraph.LeftIndent, 0, 0, 0) };
+                var target = new WpfParagraph { TextAlignment = (TextAlignment)paragraph.Alignment, Margin = new Thickness(paragraph.LeftIndent, 0, 0, 0) };
                 foreach (var run in paragraph.Runs)
                 {
                     target.Inlines.Add(ToRun(run));
@@ -91,7 +91,7 @@ namespace Telerik.Windows.Documents.Model
         {
             var result = new DocumentParagraph
             {
-                Alignment = paragraph.TextAlignment,
+                Alignment = (DocumentAlignment)paragraph.TextAlignment,
                 LeftIndent = paragraph.Margin.Left > 0 && !double.IsNaN(paragraph.Margin.Left) ? paragraph.Margin.Left : 0,
                 ListType = listType
             };
@@ -148,7 +148,8 @@ namespace Telerik.Windows.Documents.Model
 
             if (run.ForeColor != null)
             {
-                target.Foreground = new SolidColorBrush(run.ForeColor.Value);
+                var argb = run.ForeColor.Value;
+                target.Foreground = new SolidColorBrush(Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb));
             }
 
             return target;
@@ -176,7 +177,7 @@ namespace Telerik.Windows.Documents.Model
 
             if (run.ReadLocalValue(TextElement.ForegroundProperty) != DependencyProperty.UnsetValue && run.Foreground is SolidColorBrush brush)
             {
-                result.ForeColor = brush.Color;
+                result.ForeColor = ((uint)brush.Color.A << 24) | ((uint)brush.Color.R << 16) | ((uint)brush.Color.G << 8) | brush.Color.B;
             }
 
             return result;

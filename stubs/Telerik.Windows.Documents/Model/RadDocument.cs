@@ -15,7 +15,7 @@ namespace Telerik.Windows.Documents.Model
         /// <summary>The document's text, paragraphs separated by new lines.</summary>
         internal string GetPlainText()
         {
-            return string.Join(Environment.NewLine, Paragraphs.Select(p => p.Text));
+            return string.Join(Environment.NewLine, Paragraphs.Select(p => p.Text.Replace("\v", Environment.NewLine)));
         }
 
         /// <summary>A document with one paragraph per line of the text.</summary>
