@@ -5,4 +5,3 @@ using System.Windows.Markup;
 [assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Documents.FormatProviders.Html")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Documents.FormatProviders.OpenXml")]
-[assembly: InternalsVisibleTo("Telerik.Windows.Controls.RichTextBoxUI")]

@@ -1,0 +1,4 @@
+// Stand-in for Telerik's rich text box UI: XAML namespace map.
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]
