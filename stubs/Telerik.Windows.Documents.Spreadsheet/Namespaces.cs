@@ -1,4 +1,4 @@
-// Stand-in for Telerik's spreadsheet document library: namespaces the tree names in using directives without using any of their types;
+// Stand-in for Telerik's spreadsheet document library (and its unused spreadsheet control): namespaces the tree names in using directives without using any of their types;
 // each holds an internal marker so the usings resolve.
 
 namespace Telerik.Documents.Spreadsheet.Utilities
@@ -198,6 +198,41 @@ namespace Telerik.Windows.Documents.Spreadsheet.Utilities
 }
 
 namespace Telerik.Windows.Documents.Spreadsheet.Worksheets
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Telerik.Windows.Controls.Spreadsheet
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Telerik.Windows.Controls.Spreadsheet.Dialogs
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Telerik.Windows.Controls.Spreadsheet.Documents.Model
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Telerik.Windows.Controls.Spreadsheet.Model
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Telerik.Windows.Spreadsheet.Dialogs
 {
     internal static class NamespaceMarker
     {
