@@ -7,7 +7,8 @@ namespace Telerik.Windows.Documents.FormatProviders.Html
 {
     /// <summary>
     /// An invisible element: setting Html loads it into the rich text box, and edits in the box write the
-    /// box's content back to Html as HTML (a TwoWay binding carries it on to the source).
+    /// box's content back to Html as HTML (a TwoWay binding carries it on to the source). Attaching a box
+    /// while Html is unset leaves the box's content as it is.
     /// </summary>
     public class HtmlDataProvider : FrameworkElement
     {
@@ -49,7 +50,10 @@ namespace Telerik.Windows.Documents.FormatProviders.Html
             if (newBox != null)
             {
                 newBox.TextChanged += OnRichTextBoxTextChanged;
-                OnHtmlChanged();
+                if (Html != null)
+                {
+                    OnHtmlChanged();
+                }
             }
         }
 
