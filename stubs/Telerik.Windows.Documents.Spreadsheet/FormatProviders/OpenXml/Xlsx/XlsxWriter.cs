@@ -26,17 +26,36 @@ namespace Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx
 
                 foreach (var worksheet in workbook.Worksheets)
                 {
-                    WriteWorksheet(book.AddWorksheet(worksheet.Name), worksheet);
-                }
-
-                var active = workbook.ActiveWorksheet;
-                if (active != null)
-                {
-                    book.Worksheet(active.Name).SetTabActive();
+                    var sheet = book.AddWorksheet(SheetName(book, worksheet.Name));
+                    WriteWorksheet(sheet, worksheet);
+                    if (worksheet == workbook.ActiveWorksheet)
+                    {
+                        sheet.SetTabActive();
+                    }
                 }
 
                 book.SaveAs(output);
             }
+        }
+
+        /// <summary>Excel's sheet-name rules: at most 31 characters, none of : \\ / ? * [ ], unique in the book.</summary>
+        private static string SheetName(XLWorkbook book, string name)
+        {
+            var clean = new string((name ?? string.Empty).Select(c => ":\\/?*[]".IndexOf(c) >= 0 ? '_' : c).ToArray()).Trim('\'');
+            if (clean.Length == 0)
+            {
+                clean = "Sheet";
+            }
+
+            clean = clean.Length > 31 ? clean.Substring(0, 31) : clean;
+            var candidate = clean;
+            for (var i = 2; book.Worksheets.Contains(candidate); i++)
+            {
+                var suffix = " (" + i + ")";
+                candidate = (clean.Length + suffix.Length > 31 ? clean.Substring(0, 31 - suffix.Length) : clean) + suffix;
+            }
+
+            return candidate;
         }
 
         private static void WriteWorksheet(IXLWorksheet sheet, Worksheet worksheet)
