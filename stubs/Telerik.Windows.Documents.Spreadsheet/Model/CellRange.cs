@@ -16,9 +16,9 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             ToIndex = new CellIndex(Math.Max(fromIndex.RowIndex, toIndex.RowIndex), Math.Max(fromIndex.ColumnIndex, toIndex.ColumnIndex));
         }
 
-        public CellIndex FromIndex { get; }
+        internal CellIndex FromIndex { get; }
 
-        public CellIndex ToIndex { get; }
+        internal CellIndex ToIndex { get; }
 
         public int RowCount => ToIndex.RowIndex - FromIndex.RowIndex + 1;
 

@@ -15,7 +15,7 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             CellRanges = ranges.ToList();
         }
 
-        public IEnumerable<CellRange> CellRanges { get; }
+        internal IEnumerable<CellRange> CellRanges { get; }
 
         private IEnumerable<CellIndex> Indexes()
         {
@@ -73,23 +73,17 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             }
         }
 
-        public void SetValue(ICellValue value)
-        {
-            SetCellValue(value as CellValue ?? (value == null ? CellValue.Empty : CellValue.FromText(value.RawValue)));
-        }
 
         public RangePropertyValue<ICellValue> GetValue()
         {
-            var values = Indexes().Select(index => (ICellValue)(Worksheet.GetCell(index.RowIndex, index.ColumnIndex)?.Value ?? CellValue.Empty)).ToList();
-            var first = values.FirstOrDefault() ?? CellValue.Empty;
-            return new RangePropertyValue<ICellValue>(values.Any(v => v.RawValue != first.RawValue), first);
+            var first = Indexes().First();
+            return new RangePropertyValue<ICellValue>(Worksheet.GetCell(first.RowIndex, first.ColumnIndex)?.Value ?? CellValue.Empty);
         }
 
         public RangePropertyValue<CellValueFormat> GetFormat()
         {
-            var formats = Indexes().Select(index => Worksheet.GetEffectiveProperties(index.RowIndex, index.ColumnIndex).Format ?? CellValueFormat.GeneralFormat).ToList();
-            var first = formats.FirstOrDefault() ?? CellValueFormat.GeneralFormat;
-            return new RangePropertyValue<CellValueFormat>(formats.Any(f => !f.Equals(first)), first);
+            var first = Indexes().First();
+            return new RangePropertyValue<CellValueFormat>(Worksheet.GetEffectiveProperties(first.RowIndex, first.ColumnIndex).Format ?? CellValueFormat.GeneralFormat);
         }
 
         /// <summary>Merges each range into one cell; ranges that overlap an earlier merge replace it.</summary>
@@ -104,13 +98,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             }
         }
 
-        public void Unmerge()
-        {
-            foreach (var range in CellRanges)
-            {
-                Worksheet.RemoveMergedRanges(range);
-            }
-        }
 
         public void SetBorders(CellBorders borders)
         {
@@ -144,13 +131,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             }
         }
 
-        public void Clear()
-        {
-            foreach (var index in Indexes())
-            {
-                Worksheet.RemoveCell(index.RowIndex, index.ColumnIndex);
-            }
-        }
 
         private static IEnumerable<CellIndex> IndexesOf(CellRange range)
         {

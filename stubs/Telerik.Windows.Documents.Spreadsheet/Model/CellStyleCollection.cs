@@ -1,12 +1,11 @@
 // Stand-in for Telerik's spreadsheet document library: the named styles of a workbook.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
 
 namespace Telerik.Windows.Documents.Spreadsheet.Model
 {
-    public class CellStyleCollection : IEnumerable<CellStyle>
+    public class CellStyleCollection
     {
         private readonly Dictionary<string, CellStyle> _styles = new Dictionary<string, CellStyle>(StringComparer.OrdinalIgnoreCase);
 
@@ -14,10 +13,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
         {
             Add("Normal", CellStyleCategory.GoodBadAndNeutral, false);
         }
-
-        public int Count => _styles.Count;
-
-        public CellStyle this[string styleName] => GetByName(styleName);
 
         public CellStyle Add(string styleName, CellStyleCategory category = CellStyleCategory.Custom, bool isRemovable = true)
         {
@@ -46,19 +41,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             return styleName != null && _styles.TryGetValue(styleName, out var style) ? style : null;
         }
 
-        public bool Remove(string styleName)
-        {
-            return styleName != null && _styles.TryGetValue(styleName, out var style) && style.IsRemovable && _styles.Remove(styleName);
-        }
 
-        public IEnumerator<CellStyle> GetEnumerator()
-        {
-            return _styles.Values.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
     }
 }

@@ -1,6 +1,4 @@
 // Stand-in for Telerik's spreadsheet document library: the cells of a worksheet, indexed into selections.
-using System.Collections.Generic;
-
 namespace Telerik.Windows.Documents.Spreadsheet.Model
 {
     public class Cells
@@ -22,7 +20,5 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             this[new CellRange(fromRowIndex, fromColumnIndex, toRowIndex, toColumnIndex)];
 
         public CellSelection this[CellRange cellRange] => new CellSelection(_worksheet, new[] { cellRange });
-
-        public CellSelection this[IEnumerable<CellRange> cellRanges] => new CellSelection(_worksheet, cellRanges);
     }
 }

@@ -39,10 +39,5 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
                 column.IsHidden = value;
             }
         }
-
-        public ColumnWidth GetWidth()
-        {
-            return Worksheet.GetOrAddColumn(_fromIndex).Width;
-        }
     }
 }

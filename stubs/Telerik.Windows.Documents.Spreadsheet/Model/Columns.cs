@@ -10,9 +10,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             _worksheet = worksheet;
         }
 
-        /// <summary>The number of columns up to the last one used.</summary>
-        public int Count => _worksheet.UsedCellRange.ColumnCount;
-
         public ColumnSelection this[int columnIndex] => new ColumnSelection(_worksheet, columnIndex, columnIndex);
 
         public ColumnSelection this[int fromIndex, int toIndex] => new ColumnSelection(_worksheet, fromIndex, toIndex);

@@ -3,15 +3,12 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
 {
     public class RangePropertyValue<T>
     {
-        public RangePropertyValue(bool isIndeterminate, T value)
+        internal RangePropertyValue(T value)
         {
-            IsIndeterminate = isIndeterminate;
             Value = value;
         }
 
-        /// <summary>True when the cells of the range hold different values; Value is then the first cell's.</summary>
-        public bool IsIndeterminate { get; }
-
+        /// <summary>The value of the range's first cell.</summary>
         public T Value { get; }
     }
 }

@@ -15,9 +15,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
 
         public RowSelection this[int rowIndex] => new RowSelection(_worksheet, rowIndex, rowIndex);
 
-        public RowSelection this[int fromIndex, int toIndex] => new RowSelection(_worksheet, fromIndex, toIndex);
-
-        public RowSelection this[CellIndex cellIndex] => this[cellIndex.RowIndex];
 
         /// <summary>Inserts an empty row at the index; the rows from there on move down by one.</summary>
         public void Insert(int index)

@@ -35,10 +35,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             Apply(p => p.IsBold = value);
         }
 
-        public void SetIsItalic(bool value)
-        {
-            Apply(p => p.IsItalic = value);
-        }
 
         public void SetUnderline(UnderlineType value)
         {

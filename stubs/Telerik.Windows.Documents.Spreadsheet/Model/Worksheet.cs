@@ -100,10 +100,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             return cell;
         }
 
-        internal void RemoveCell(int row, int column)
-        {
-            _cells.Remove(Key(row, column));
-        }
 
         internal ColumnData GetOrAddColumn(int column)
         {

@@ -16,8 +16,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             _workbook = workbook;
         }
 
-        public int Count => _worksheets.Count;
-
         public Worksheet this[int index] => _worksheets[index];
 
         public Worksheet this[string name] => _worksheets.FirstOrDefault(w => string.Equals(w.Name, name, StringComparison.OrdinalIgnoreCase));
@@ -46,16 +44,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             return worksheet;
         }
 
-        public bool Remove(Worksheet worksheet)
-        {
-            var removed = _worksheets.Remove(worksheet);
-            if (removed && _workbook.ActiveWorksheet == worksheet)
-            {
-                _workbook.ActiveWorksheet = _worksheets.FirstOrDefault();
-            }
-
-            return removed;
-        }
 
         public IEnumerator<Worksheet> GetEnumerator()
         {

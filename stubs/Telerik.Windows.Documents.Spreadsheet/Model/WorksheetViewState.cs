@@ -8,16 +8,11 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
         }
 
         /// <summary>Rows above this row and columns left of this column stay in view.</summary>
-        public CellIndex FrozenTopLeftCellIndex { get; private set; }
+        internal CellIndex FrozenTopLeftCellIndex { get; private set; }
 
         public void FreezePanes(int frozenRowsCount, int frozenColumnsCount)
         {
             FrozenTopLeftCellIndex = frozenRowsCount > 0 || frozenColumnsCount > 0 ? new CellIndex(frozenRowsCount, frozenColumnsCount) : null;
-        }
-
-        public void FreezePanes(CellIndex topLeftCellIndex)
-        {
-            FrozenTopLeftCellIndex = topLeftCellIndex;
         }
     }
 }

@@ -22,9 +22,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.PropertySystem
 
         internal CellProperties Properties { get; } = new CellProperties();
 
-        /// <summary>True between BeginUpdate and EndUpdate.</summary>
-        public bool IsUpdateInProgress => _updateDepth > 0;
-
         public CellValueFormat Format
         {
             get => Properties.Format;

@@ -13,7 +13,7 @@ namespace Telerik.Windows.Documents.FormatProviders
         /// <summary>Kept for callers that switch it off before registering their own providers; nothing is loaded automatically.</summary>
         public static bool AutomaticallyLoadFormatProviders { get; set; } = true;
 
-        public static IEnumerable<IDocumentFormatProvider> FormatProviders
+        internal static IEnumerable<IDocumentFormatProvider> FormatProviders
         {
             get
             {
@@ -36,14 +36,6 @@ namespace Telerik.Windows.Documents.FormatProviders
             {
                 _providers.RemoveAll(p => p.GetType() == provider.GetType());
                 _providers.Add(provider);
-            }
-        }
-
-        public static IDocumentFormatProvider GetProviderByExtension(string extension)
-        {
-            lock (_sync)
-            {
-                return _providers.FirstOrDefault(p => p.SupportedExtensions.Any(e => string.Equals(e, extension, StringComparison.OrdinalIgnoreCase)));
             }
         }
     }

@@ -9,9 +9,6 @@ namespace Telerik.Windows.Documents.Model
     {
         internal List<DocumentParagraph> Paragraphs { get; } = new List<DocumentParagraph>();
 
-        /// <summary>True when no paragraph holds any text.</summary>
-        public bool IsEmpty => Paragraphs.All(p => p.Text.Length == 0);
-
         /// <summary>The document's text, paragraphs separated by new lines.</summary>
         internal string GetPlainText()
         {
