@@ -73,7 +73,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             }
         }
 
-
         public RangePropertyValue<ICellValue> GetValue()
         {
             var first = Indexes().First();
@@ -97,7 +96,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
                 }
             }
         }
-
 
         public void SetBorders(CellBorders borders)
         {
@@ -130,7 +128,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
                 Worksheet.AddDataValidationRule(range, rule);
             }
         }
-
 
         private static IEnumerable<CellIndex> IndexesOf(CellRange range)
         {

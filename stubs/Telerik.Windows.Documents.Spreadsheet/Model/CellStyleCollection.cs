@@ -40,7 +40,5 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
         {
             return styleName != null && _styles.TryGetValue(styleName, out var style) ? style : null;
         }
-
-
     }
 }

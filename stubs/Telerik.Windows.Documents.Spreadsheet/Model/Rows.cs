@@ -15,7 +15,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
 
         public RowSelection this[int rowIndex] => new RowSelection(_worksheet, rowIndex, rowIndex);
 
-
         /// <summary>Inserts an empty row at the index; the rows from there on move down by one.</summary>
         public void Insert(int index)
         {

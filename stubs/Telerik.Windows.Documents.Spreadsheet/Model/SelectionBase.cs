@@ -35,7 +35,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             Apply(p => p.IsBold = value);
         }
 
-
         public void SetUnderline(UnderlineType value)
         {
             Apply(p => p.Underline = value);

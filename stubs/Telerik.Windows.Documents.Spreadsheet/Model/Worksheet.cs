@@ -100,7 +100,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             return cell;
         }
 
-
         internal ColumnData GetOrAddColumn(int column)
         {
             if (!_columns.TryGetValue(column, out var data))

@@ -44,7 +44,6 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             return worksheet;
         }
 
-
         public IEnumerator<Worksheet> GetEnumerator()
         {
             return _worksheets.GetEnumerator();
