@@ -1,6 +1,7 @@
 #region usings
 
 using GalaSoft.MvvmLight;
+using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Unity;
