@@ -3,7 +3,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     #region Namespace
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System;
     using EvraTo.DataServices.Shared.Contracts.Accounts;
     using EvraTo.Framework.Common.ViewModel;
@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <summary>
     /// Class provides property change and validation support for object InvoiceDetail.
     /// </summary>
-    public class InvoiceDetailViewModel : BaseEntityWrapper<InvoiceDetail>
+    public partial class InvoiceDetailViewModel : BaseEntityWrapper<InvoiceDetail>
     {
         #region Constructors
         /// <summary>
@@ -148,85 +148,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Sets and gets the GoodsAmount
-        /// </summary>
-        public decimal GoodsAmount
-        {
-            get
-            {
-                // GoodsAmount is non-nullable, so with no entity the getter returns zero, and a
-                // view cannot tell a missing record from a zero amount.
-                return this.Entity == null ? Decimal.Zero : this.Entity.GoodsAmount;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                // Decimal equality compares value, not scale. Changing 10.5 to 10.50 counts as
-                // unchanged, so the entity keeps its old scale and no dirty mark is added.
-                if(!object.Equals((object)this.Entity.GoodsAmount, (object)value))
-                {
-                    this.Entity.GoodsAmount = value;
-                    this.AddConditionalIsDirty();
-                }
-                this.RaisePropertyChanged<decimal>((System.Linq.Expressions.Expression<Func<decimal>>)(() => GoodsAmount));
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the FreightAmount
-        /// </summary>
-        public Decimal? FreightAmount
-        {
-            get
-            {
-                // With no entity an empty Decimal? is returned, the same as a freight amount that
-                // was never set.
-                return this.Entity == null ? new Decimal?() : this.Entity.FreightAmount;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                // A boxed Decimal? with no value becomes null, so null to null is equal and adds
-                // no dirty mark. Null to 0 does count as a change.
-                if(!object.Equals((object)this.Entity.FreightAmount, (object)value))
-                {
-                    this.Entity.FreightAmount = value;
-                    this.AddConditionalIsDirty();
-                }
-                this.RaisePropertyChanged<Decimal?>((System.Linq.Expressions.Expression<Func<Decimal?>>)(() => FreightAmount));
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the TaxAmount
-        /// </summary>
-        public Decimal? TaxAmount
-        {
-            get
-            {
-                // Same as FreightAmount: no entity and an unset tax amount both read as an empty
-                // Decimal?.
-                return this.Entity == null ? new Decimal?() : this.Entity.TaxAmount;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                if(!object.Equals((object)this.Entity.TaxAmount, (object)value))
-                {
-                    this.Entity.TaxAmount = value;
-                    this.AddConditionalIsDirty();
-                }
-                this.RaisePropertyChanged<Decimal?>((System.Linq.Expressions.Expression<Func<Decimal?>>)(() => TaxAmount));
-            }
-        }
-
-        /// <summary>
         /// Sets and gets the SupplierName
         /// </summary>
         public string SupplierName
@@ -292,104 +213,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.AddConditionalIsDirty();
                 }
                 this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => Comments));
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the InvoiceDate
-        /// </summary>
-        public DateTime? InvoiceDate
-        {
-            get
-            {
-                // With no entity the date reads as empty, the same as an invoice with no date set.
-                return this.Entity == null ? new DateTime?() : this.Entity.InvoiceDate;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                // DateTime equality compares ticks only and ignores Kind. Replacing a local value
-                // with a UTC value of the same ticks is treated as unchanged, so the entity keeps
-                // the original Kind.
-                if(!object.Equals((object)this.Entity.InvoiceDate, (object)value))
-                {
-                    this.Entity.InvoiceDate = value;
-                    this.AddConditionalIsDirty();
-                }
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => InvoiceDate));
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the RecordedDate
-        /// </summary>
-        public DateTime? RecordedDate
-        {
-            get
-            {
-                return this.Entity == null ? new DateTime?() : this.Entity.RecordedDate;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                // Same tick-only comparison as InvoiceDate, so a change of Kind alone is not
-                // stored.
-                if(!object.Equals((object)this.Entity.RecordedDate, (object)value))
-                {
-                    this.Entity.RecordedDate = value;
-                    this.AddConditionalIsDirty();
-                }
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => RecordedDate));
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the PostedDate
-        /// </summary>
-        public DateTime? PostedDate
-        {
-            get
-            {
-                return this.Entity == null ? new DateTime?() : this.Entity.PostedDate;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                if(!object.Equals((object)this.Entity.PostedDate, (object)value))
-                {
-                    this.Entity.PostedDate = value;
-                    this.AddConditionalIsDirty();
-                }
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => PostedDate));
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the PaidDate
-        /// </summary>
-        public DateTime? PaidDate
-        {
-            get
-            {
-                return this.Entity == null ? new DateTime?() : this.Entity.PaidDate;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                if(!object.Equals((object)this.Entity.PaidDate, (object)value))
-                {
-                    this.Entity.PaidDate = value;
-                    this.AddConditionalIsDirty();
-                }
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => PaidDate));
             }
         }
 
@@ -645,106 +468,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     this.AddConditionalIsDirty();
                 }
                 this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>)(() => OcrDocumentId));
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the OcrCreatedOn
-        /// </summary>
-        public DateTime? OcrCreatedOn
-        {
-            get
-            {
-                return this.Entity == null ? new DateTime?() : this.Entity.OcrCreatedOn;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                if(!object.Equals((object)this.Entity.OcrCreatedOn, (object)value))
-                {
-                    this.Entity.OcrCreatedOn = value;
-                    this.AddConditionalIsDirty();
-                }
-                this.RaisePropertyChanged<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>)(() => OcrCreatedOn));
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the OcrStatus
-        /// </summary>
-        public int? OcrStatus
-        {
-            get
-            {
-                // OcrStatus is nullable, so no entity and an unset status both read as empty. A
-                // stored 0 is a distinct value.
-                return this.Entity == null ? new int?() : this.Entity.OcrStatus;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                if(!object.Equals((object)this.Entity.OcrStatus, (object)value))
-                {
-                    this.Entity.OcrStatus = value;
-                    this.AddConditionalIsDirty();
-                }
-                this.RaisePropertyChanged<int?>((System.Linq.Expressions.Expression<Func<int?>>)(() => OcrStatus));
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the PackagingAmount
-        /// </summary>
-        public Decimal? PackagingAmount
-        {
-            get
-            {
-                // Same nullable rule as the other amounts: null to 0 is a change, and null to null
-                // is not.
-                return this.Entity == null ? new Decimal?() : this.Entity.PackagingAmount;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                if(!object.Equals((object)this.Entity.PackagingAmount, (object)value))
-                {
-                    this.Entity.PackagingAmount = value;
-                    this.AddConditionalIsDirty();
-                }
-                this.RaisePropertyChanged<Decimal?>((System.Linq.Expressions.Expression<Func<Decimal?>>)(() => PackagingAmount));
-            }
-        }
-
-        /// <summary>
-        /// Sets and gets the IsProforma
-        /// </summary>
-        public bool? IsProforma
-        {
-            get
-            {
-                // IsProforma has three states. With no entity it reads as null, the same as "not
-                // set" rather than false.
-                return this.Entity == null ? new bool?() : this.Entity.IsProforma;
-            }
-            set
-            {
-                if(this.Entity == null)
-                    return;
-
-                // Null, false and true all compare as distinct, so moving from null to false marks
-                // the record dirty.
-                if(!object.Equals((object)this.Entity.IsProforma, (object)value))
-                {
-                    this.Entity.IsProforma = value;
-                    this.AddConditionalIsDirty();
-                }
-                this.RaisePropertyChanged<bool?>((System.Linq.Expressions.Expression<Func<bool?>>)(() => IsProforma));
             }
         }
 

@@ -1,9 +1,10 @@
 #region usings
 
 using GalaSoft.MvvmLight;
+using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.Unity;
+using Unity;
 using Spire.Pdf;
 using System;
 using System.Collections.Generic;
