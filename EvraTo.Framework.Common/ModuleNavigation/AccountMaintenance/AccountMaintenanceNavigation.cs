@@ -100,9 +100,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateFundRequestStartView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateFundRequestStartView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateFundRequestStartView), dictionary);
+            Navigate(nameof(NavigateFundRequestStartView), items);
         }
 
         /// <inheritdoc />
@@ -154,9 +154,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateMappedEntityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateMappedEntityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateMappedEntityDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateMappedEntityDialog), navigationContext, items);
         }
 
         /// <inheritdoc />

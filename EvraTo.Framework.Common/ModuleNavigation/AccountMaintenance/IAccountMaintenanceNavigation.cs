@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         /// <summary>
         /// Opens the view NavigateFundRequestStartView stands for.
         /// </summary>
-        void NavigateFundRequestStartView(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateFundRequestStartView(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateFundingPositionReportView stands for.
@@ -123,7 +123,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         /// <summary>
         /// Opens the view NavigateMappedEntityDialog stands for.
         /// </summary>
-        void NavigateMappedEntityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateMappedEntityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateOutStandingInvoiceReportDialogView stands for.

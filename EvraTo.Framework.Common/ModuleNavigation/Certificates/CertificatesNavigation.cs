@@ -16,27 +16,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
         }
 
         /// <inheritdoc />
-        public void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkRequisition), navigationContext, dictionary);
+            Navigate(nameof(NavigateLinkRequisition), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToPlanningDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter certificatesStartParameter)
+        public void NavigateToPlanningDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter parameter)
         {
-            Navigate(nameof(NavigateToPlanningDetails), navigationContext, certificatesStartParameter);
+            Navigate(nameof(NavigateToPlanningDetails), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToViewLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToViewLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToViewLinkRequisition), navigationContext, dictionary);
+            Navigate(nameof(NavigateToViewLinkRequisition), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateVesselCertificates(EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter certificatesStartParameter)
+        public void NavigateVesselCertificates(EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter parameter)
         {
-            Navigate(nameof(NavigateVesselCertificates), certificatesStartParameter);
+            Navigate(nameof(NavigateVesselCertificates), parameter);
         }
 
         /// <inheritdoc />

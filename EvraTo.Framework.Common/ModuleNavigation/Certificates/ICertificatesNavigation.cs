@@ -8,22 +8,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
         /// <summary>
         /// Opens the view NavigateLinkRequisition stands for.
         /// </summary>
-        void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToPlanningDetails stands for.
         /// </summary>
-        void NavigateToPlanningDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter certificatesStartParameter);
+        void NavigateToPlanningDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToViewLinkRequisition stands for.
         /// </summary>
-        void NavigateToViewLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToViewLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateVesselCertificates stands for.
         /// </summary>
-        void NavigateVesselCertificates(EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter certificatesStartParameter);
+        void NavigateVesselCertificates(EvraTo.Framework.Common.ModuleNavigation.Certificates.CertificatesStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigatetoLandingPage stands for.

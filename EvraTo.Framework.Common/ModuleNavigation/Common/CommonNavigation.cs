@@ -28,15 +28,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void CancelServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback)
+        public void CancelServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
         {
-            Navigate(nameof(CancelServiceDialogView), navigationContext, dictionary, callback);
+            Navigate(nameof(CancelServiceDialogView), navigationContext, items, callback);
         }
 
         /// <inheritdoc />
-        public void CloseServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback)
+        public void CloseServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
         {
-            Navigate(nameof(CloseServiceDialogView), navigationContext, dictionary, callback);
+            Navigate(nameof(CloseServiceDialogView), navigationContext, items, callback);
         }
 
         /// <inheritdoc />
@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateAddEditBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, object value)
+        public void CompanyMaintainerNavigateAddEditBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, object value)
         {
-            Navigate(nameof(CompanyMaintainerNavigateAddEditBankDetailsView), navigationContext, dictionary, value);
+            Navigate(nameof(CompanyMaintainerNavigateAddEditBankDetailsView), navigationContext, items, value);
         }
 
         /// <inheritdoc />
@@ -106,9 +106,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateViewBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void CompanyMaintainerNavigateViewBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(CompanyMaintainerNavigateViewBankDetailsView), navigationContext, dictionary);
+            Navigate(nameof(CompanyMaintainerNavigateViewBankDetailsView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -142,9 +142,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void FinanceBatchDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void FinanceBatchDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(FinanceBatchDetailDialog), navigationContext, dictionary);
+            Navigate(nameof(FinanceBatchDetailDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -172,9 +172,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigatToVesselLocationMapView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigatToVesselLocationMapView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigatToVesselLocationMapView), navigationContext, dictionary);
+            Navigate(nameof(NavigatToVesselLocationMapView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -196,9 +196,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters attachmentParameters, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, object value)
+        public void NavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> items, string text, object value)
         {
-            Navigate(nameof(NavigateAddAttachments), navigationContext, attachmentParameters, iEnumerable, text, value);
+            Navigate(nameof(NavigateAddAttachments), navigationContext, parameter, items, text, value);
         }
 
         /// <inheritdoc />
@@ -214,9 +214,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddEditDocument), navigationContext, dictionary);
+            Navigate(nameof(NavigateAddEditDocument), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -238,33 +238,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAddInvoiceOrderLineTaxDeliveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateAddInvoiceOrderLineTaxDeliveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddInvoiceOrderLineTaxDeliveryDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateAddInvoiceOrderLineTaxDeliveryDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateAddLink(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters attachmentParameters, object value, string text, object value2, object value3)
+        public void NavigateAddLink(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, object value, string text, object value2, object value3)
         {
-            Navigate(nameof(NavigateAddLink), navigationContext, attachmentParameters, value, text, value2, value3);
+            Navigate(nameof(NavigateAddLink), navigationContext, parameter, value, text, value2, value3);
         }
 
         /// <inheritdoc />
-        public void NavigateAddPortCallActivityAgainstInspectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateAddPortCallActivityAgainstInspectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddPortCallActivityAgainstInspectionView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateAddPortCallActivityAgainstInspectionView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddPortCallView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateAddPortCallView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddPortCallView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateAddPortCallView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddSupportingDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateAddSupportingDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddSupportingDocument), navigationContext, dictionary);
+            Navigate(nameof(NavigateAddSupportingDocument), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -286,9 +286,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAuthorisationOrderTrackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateAuthorisationOrderTrackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAuthorisationOrderTrackDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateAuthorisationOrderTrackDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -328,9 +328,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateCommonAddCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateCommonAddCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCommonAddCrewDialog), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateCommonAddCrewDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -352,21 +352,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateCommonLinkJobMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateCommonLinkJobMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCommonLinkJobMaintainerDialogView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateCommonLinkJobMaintainerDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCommonLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> list, bool isStorePartLink = default)
+        public void NavigateCommonLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> items, bool isStorePartLink = default)
         {
-            Navigate(nameof(NavigateCommonLinkSpare), navigationContext, text, text2, value, list, isStorePartLink);
+            Navigate(nameof(NavigateCommonLinkSpare), navigationContext, text, text2, value, items, isStorePartLink);
         }
 
         /// <inheritdoc />
-        public void NavigateCommonMapUserDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateCommonMapUserDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCommonMapUserDialog), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateCommonMapUserDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -418,15 +418,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateCrewTeamHierarchyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateCrewTeamHierarchyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCrewTeamHierarchyDialog), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateCrewTeamHierarchyDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateDesignerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateDesignerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateDesignerLookup), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateDesignerLookup), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -442,15 +442,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<string> list)
+        public void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<string> items)
         {
-            Navigate(nameof(NavigateEmailDialog), navigationContext, text, list);
+            Navigate(nameof(NavigateEmailDialog), navigationContext, text, items);
         }
 
         /// <inheritdoc />
-        public void NavigateEntStockAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateEntStockAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntStockAddToPurchaseBasket), navigationContext, dictionary);
+            Navigate(nameof(NavigateEntStockAddToPurchaseBasket), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -460,15 +460,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateEntityPOAddEditRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateEntityPOAddEditRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntityPOAddEditRecoveryDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateEntityPOAddEditRecoveryDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityPOEditRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateEntityPOEditRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntityPOEditRechargeDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateEntityPOEditRechargeDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -478,9 +478,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateEntityServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateEntityServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntityServiceLookupView), navigationContext, dictionary);
+            Navigate(nameof(NavigateEntityServiceLookupView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -508,9 +508,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateHazOcsToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> list, System.Delegate callback)
+        public void NavigateHazOcsToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateHazOcsToExportToPdfAndExcelView), navigationContext, text, list, callback);
+            Navigate(nameof(NavigateHazOcsToExportToPdfAndExcelView), navigationContext, text, items, callback);
         }
 
         /// <inheritdoc />
@@ -550,9 +550,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateLinkCompanyContactDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateLinkCompanyContactDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkCompanyContactDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateLinkCompanyContactDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -562,9 +562,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateLinkGenericSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateLinkGenericSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkGenericSparesDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateLinkGenericSparesDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -580,9 +580,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateLinkLandingPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateLinkLandingPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateLinkLandingPortDialog), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateLinkLandingPortDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -592,21 +592,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkVesselRequisitionDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateLinkVesselRequisitionDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateLinkWorkOrderHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateLinkWorkOrderHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateLinkWorkOrderHistoryDialog), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateLinkWorkOrderHistoryDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateLinkWorkOrderHistoryNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateLinkWorkOrderHistoryNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateLinkWorkOrderHistoryNavigationView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateLinkWorkOrderHistoryNavigationView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -622,33 +622,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateLinkedVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateLinkedVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkedVesselDefectsDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateLinkedVesselDefectsDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateLinkedVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateLinkedVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkedVesselRequisitionDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateLinkedVesselRequisitionDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateMakerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateMakerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMakerLookup), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateMakerLookup), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> list, bool flag, bool flag2, bool flag3, bool flag4, string text3, bool flag5)
+        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> items, bool flag, bool flag2, bool flag3, bool flag4, string text3, bool flag5)
         {
-            Navigate(nameof(NavigateMapComponent), navigationContext, text, text2, value, list, flag, flag2, flag3, flag4, text3, flag5);
+            Navigate(nameof(NavigateMapComponent), navigationContext, text, text2, value, items, flag, flag2, flag3, flag4, text3, flag5);
         }
 
         /// <inheritdoc />
-        public void NavigateMapGenericRanksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateMapGenericRanksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateMapGenericRanksDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateMapGenericRanksDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -658,9 +658,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters riskAssessmentParameters)
+        public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters parameter)
         {
-            Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, riskAssessmentParameters);
+            Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -670,15 +670,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateMapSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, System.Collections.Generic.List<object> list)
+        public void NavigateMapSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, System.Collections.Generic.List<object> items)
         {
-            Navigate(nameof(NavigateMapSparesDialog), navigationContext, text, value, text2, list);
+            Navigate(nameof(NavigateMapSparesDialog), navigationContext, text, value, text2, items);
         }
 
         /// <inheritdoc />
-        public void NavigateMarineProjectLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateMarineProjectLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMarineProjectLookupDialogView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateMarineProjectLookupDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -688,33 +688,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateMexpHrsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateMexpHrsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateMexpHrsView), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateMexpHrsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateMocLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateMocLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMocLookup), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateMocLookup), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateModelLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateModelLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateModelLookup), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateModelLookup), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateMultipleFleetSelectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateMultipleFleetSelectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMultipleFleetSelectionDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateMultipleFleetSelectionDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateOilGradeTypeListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> list, bool flag)
+        public void NavigateOilGradeTypeListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, bool flag)
         {
-            Navigate(nameof(NavigateOilGradeTypeListView), navigationContext, value, list, flag);
+            Navigate(nameof(NavigateOilGradeTypeListView), navigationContext, value, items, flag);
         }
 
         /// <inheritdoc />
@@ -766,9 +766,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigatePreviewDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigatePreviewDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigatePreviewDocument), navigationContext, dictionary);
+            Navigate(nameof(NavigatePreviewDocument), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -808,9 +808,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateSearchLocationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateSearchLocationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSearchLocationDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateSearchLocationDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -826,15 +826,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateSupplierVesselDeliveryFeedback(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateSupplierVesselDeliveryFeedback(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSupplierVesselDeliveryFeedback), navigationContext, dictionary);
+            Navigate(nameof(NavigateSupplierVesselDeliveryFeedback), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateSystemAreaComponentTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateSystemAreaComponentTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSystemAreaComponentTreeView), navigationContext, dictionary);
+            Navigate(nameof(NavigateSystemAreaComponentTreeView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -862,9 +862,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToAddDisputeMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam crewNavParam)
+        public void NavigateToAddDisputeMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam parameter)
         {
-            Navigate(nameof(NavigateToAddDisputeMemoDialog), navigationContext, crewNavParam);
+            Navigate(nameof(NavigateToAddDisputeMemoDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -874,9 +874,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditMaintainerAdditionalHazardDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditMaintainerAdditionalHazardDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditMaintainerAdditionalHazardDialog), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditMaintainerAdditionalHazardDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -886,21 +886,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditStaff), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAddEditStaff), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditSurveyServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToAddEditSurveyServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditSurveyServicesDialog), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToAddEditSurveyServicesDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddFurterControlMeasureView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters riskAssessmentParameters)
+        public void NavigateToAddFurterControlMeasureView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters parameter)
         {
-            Navigate(nameof(NavigateToAddFurterControlMeasureView), navigationContext, riskAssessmentParameters);
+            Navigate(nameof(NavigateToAddFurterControlMeasureView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -910,117 +910,117 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToAddMaintainerEPermitsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddMaintainerEPermitsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddMaintainerEPermitsDialog), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddMaintainerEPermitsDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddMaintainerFcmDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddMaintainerFcmDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddMaintainerFcmDetailsDialog), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddMaintainerFcmDetailsDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddNewLandingBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter landingBasketNavigationParameter)
+        public void NavigateToAddNewLandingBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddNewLandingBasketItemView), navigationContext, landingBasketNavigationParameter);
+            Navigate(nameof(NavigateToAddNewLandingBasketItemView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddStakeholderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateToAddStakeholderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddStakeholderDialogView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateToAddStakeholderDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddToLandingBasketView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter landingBasketNavigationParameter)
+        public void NavigateToAddToLandingBasketView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddToLandingBasketView), navigationContext, landingBasketNavigationParameter);
+            Navigate(nameof(NavigateToAddToLandingBasketView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAllocateSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToAllocateSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAllocateSpareView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToAllocateSpareView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAllocatedSpareDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToAllocatedSpareDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAllocatedSpareDetailView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToAllocatedSpareDetailView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCIIWithCorrectionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToCIIWithCorrectionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToCIIWithCorrectionDialogView), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToCIIWithCorrectionDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCommonAddPortCallActivityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateToCommonAddPortCallActivityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCommonAddPortCallActivityDialog), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateToCommonAddPortCallActivityDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCommonAttachSupplierNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateToCommonAttachSupplierNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCommonAttachSupplierNavigationView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateToCommonAttachSupplierNavigationView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCommonMapLandingItemWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateToCommonMapLandingItemWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCommonMapLandingItemWizardView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateToCommonMapLandingItemWizardView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCommonMappedLandingFormItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateToCommonMappedLandingFormItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCommonMappedLandingFormItemDialog), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateToCommonMappedLandingFormItemDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCommonPostponeToNextPortCallDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateToCommonPostponeToNextPortCallDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCommonPostponeToNextPortCallDialog), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateToCommonPostponeToNextPortCallDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCommonSearchSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToCommonSearchSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCommonSearchSpareView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToCommonSearchSpareView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToComponentAdvanceLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.ComponentLookupNavigationParameter componentLookupNavigationParameter)
+        public void NavigateToComponentAdvanceLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.ComponentLookupNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToComponentAdvanceLookup), navigationContext, componentLookupNavigationParameter);
+            Navigate(nameof(NavigateToComponentAdvanceLookup), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCopyAgentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateToCopyAgentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCopyAgentDetailView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateToCopyAgentDetailView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDefectRequiredSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToDefectRequiredSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToDefectRequiredSparesView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToDefectRequiredSparesView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToDefectWorkOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateToDefectWorkOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToDefectWorkOrdersView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateToDefectWorkOrdersView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDocManSubFolderMissingRolesAlertDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToDocManSubFolderMissingRolesAlertDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToDocManSubFolderMissingRolesAlertDialog), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToDocManSubFolderMissingRolesAlertDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1042,21 +1042,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToEntityOrderSearchDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary = default)
+        public void NavigateToEntityOrderSearchDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = default)
         {
-            Navigate(nameof(NavigateToEntityOrderSearchDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToEntityOrderSearchDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToEntityPOOrderLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToEntityPOOrderLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToEntityPOOrderLookupDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToEntityPOOrderLookupDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> list, System.Delegate callback)
+        public void NavigateToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToExportToPdfAndExcelView), navigationContext, text, list, callback);
+            Navigate(nameof(NavigateToExportToPdfAndExcelView), navigationContext, text, items, callback);
         }
 
         /// <inheritdoc />
@@ -1078,15 +1078,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToLandingBasketView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter landingBasketNavigationParameter)
+        public void NavigateToLandingBasketView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLandingBasketView), navigationContext, landingBasketNavigationParameter);
+            Navigate(nameof(NavigateToLandingBasketView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLinkCertificateDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CertificateDocumentNavigationParameter certificateDocumentNavigationParameter)
+        public void NavigateToLinkCertificateDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CertificateDocumentNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkCertificateDocument), navigationContext, certificateDocumentNavigationParameter);
+            Navigate(nameof(NavigateToLinkCertificateDocument), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1096,39 +1096,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToLinkHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToLinkHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkHSEAssessment), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToLinkHSEAssessment), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLinkInsuranceClaimDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkInsuranceClaimParameter linkInsuranceClaimParameter)
+        public void NavigateToLinkInsuranceClaimDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkInsuranceClaimParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkInsuranceClaimDialogView), navigationContext, linkInsuranceClaimParameter);
+            Navigate(nameof(NavigateToLinkInsuranceClaimDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLinkSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToLinkSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkSpareView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToLinkSpareView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLinkVesselEPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkEPermitNavigationParameter linkEPermitNavigationParameter)
+        public void NavigateToLinkVesselEPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkEPermitNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkVesselEPermitView), navigationContext, linkEPermitNavigationParameter);
+            Navigate(nameof(NavigateToLinkVesselEPermitView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkRequisitionParameter linkRequisitionParameter)
+        public void NavigateToLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkRequisitionParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkVesselRequisitionDialog), navigationContext, linkRequisitionParameter);
+            Navigate(nameof(NavigateToLinkVesselRequisitionDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMaintainerComponentLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateToMaintainerComponentLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToMaintainerComponentLookup), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateToMaintainerComponentLookup), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1138,9 +1138,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToMapAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToMapAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToMapAssociatedJobs), navigationContext, dictionary);
+            Navigate(nameof(NavigateToMapAssociatedJobs), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -1150,21 +1150,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToMapOdsGasLandedItemsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToMapOdsGasLandedItemsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToMapOdsGasLandedItemsView), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToMapOdsGasLandedItemsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapRiskAssessmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToMapRiskAssessmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToMapRiskAssessmentDialog), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToMapRiskAssessmentDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapUnmapRolesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToMapUnmapRolesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToMapUnmapRolesDialog), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToMapUnmapRolesDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1174,9 +1174,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToOrderDeliveriesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateToOrderDeliveriesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToOrderDeliveriesView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateToOrderDeliveriesView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1186,33 +1186,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToPortAlertLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToPortAlertLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToPortAlertLogsDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToPortAlertLogsDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToPortCallAgentsDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToPortCallAgentsDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToPortCallAgentsDetails), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToPortCallAgentsDetails), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToPortServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToPortServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToPortServicesDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToPortServicesDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToRejectLandingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter landingBasketNavigationParameter)
+        public void NavigateToRejectLandingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToRejectLandingView), navigationContext, landingBasketNavigationParameter);
+            Navigate(nameof(NavigateToRejectLandingView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToSearchInventoryWithSerialNumberView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToSearchInventoryWithSerialNumberView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToSearchInventoryWithSerialNumberView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToSearchInventoryWithSerialNumberView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1252,9 +1252,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToViewAccidentReportsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToViewAccidentReportsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToViewAccidentReportsDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToViewAccidentReportsDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1264,9 +1264,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToYardDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToYardDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToYardDetailsDialog), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToYardDetailsDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1276,15 +1276,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateUpdateJobDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateUpdateJobDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateUpdateJobDescriptionDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateUpdateJobDescriptionDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateUsageHistory), navigationContext, dictionary);
+            Navigate(nameof(NavigateUsageHistory), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -1300,9 +1300,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateVesselInspectionNeverDoneView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters inspectionsStartParameters)
+        public void NavigateVesselInspectionNeverDoneView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter)
         {
-            Navigate(nameof(NavigateVesselInspectionNeverDoneView), navigationContext, inspectionsStartParameters);
+            Navigate(nameof(NavigateVesselInspectionNeverDoneView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1312,15 +1312,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateVesselOperationalIndexDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateVesselOperationalIndexDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateVesselOperationalIndexDetailsDialogView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateVesselOperationalIndexDetailsDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateVesselOperationalIndexDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateVesselOperationalIndexDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateVesselOperationalIndexDialogView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateVesselOperationalIndexDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1330,9 +1330,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateVesselSentinelRatingDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter sentinelDashboardNavigationParameter)
+        public void NavigateVesselSentinelRatingDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateVesselSentinelRatingDetailView), navigationContext, sentinelDashboardNavigationParameter);
+            Navigate(nameof(NavigateVesselSentinelRatingDetailView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1348,27 +1348,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateViewAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateViewAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateViewAttachmentsDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateViewAttachmentsDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateViewLinkedServiceRequisitionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateViewLinkedServiceRequisitionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateViewLinkedServiceRequisitionDialogView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateViewLinkedServiceRequisitionDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateViewSpareImageView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateViewSpareImageView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateViewSpareImageView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateViewSpareImageView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateViewVOIRatingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void NavigateViewVOIRatingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateViewVOIRatingDetailsDialogView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(NavigateViewVOIRatingDetailsDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1378,9 +1378,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters riskAssessmentParameters)
+        public void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters parameter)
         {
-            Navigate(nameof(NavigationAddEditHazard), navigationContext, riskAssessmentParameters);
+            Navigate(nameof(NavigationAddEditHazard), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1390,27 +1390,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void UploadCloudDocuments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> list, string text, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, object value)
+        public void UploadCloudDocuments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, object value)
         {
-            Navigate(nameof(UploadCloudDocuments), navigationContext, list, text, documentCategory, value);
+            Navigate(nameof(UploadCloudDocuments), navigationContext, items, text, documentCategory, value);
         }
 
         /// <inheritdoc />
-        public void VesselConsolidatedARInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void VesselConsolidatedARInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(VesselConsolidatedARInvoiceDialog), navigationContext, dictionary);
+            Navigate(nameof(VesselConsolidatedARInvoiceDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void VesselNavigationAuthorizeContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void VesselNavigationAuthorizeContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(VesselNavigationAuthorizeContractSupplier), navigationContext, dictionary);
+            Navigate(nameof(VesselNavigationAuthorizeContractSupplier), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void VesselOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void VesselOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(VesselOrderCreateInvoiceManually), navigationContext, dictionary);
+            Navigate(nameof(VesselOrderCreateInvoiceManually), navigationContext, items);
         }
     }
 }

@@ -18,12 +18,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view CancelServiceDialogView stands for.
         /// </summary>
-        void CancelServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback);
+        void CancelServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback);
 
         /// <summary>
         /// Opens the view CloseServiceDialogView stands for.
         /// </summary>
-        void CloseServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback);
+        void CloseServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback);
 
         /// <summary>
         /// Opens the view CommonNavigationMapCompanyPorts stands for.
@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateAddEditBankDetailsView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateAddEditBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, object value);
+        void CompanyMaintainerNavigateAddEditBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, object value);
 
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateAddEditContactView stands for.
@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateViewBankDetailsView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateViewBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void CompanyMaintainerNavigateViewBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view CrewingHOBGroupVesselLookupViewNavigate stands for.
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view FinanceBatchDetailDialog stands for.
         /// </summary>
-        void FinanceBatchDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void FinanceBatchDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view FixedAssetProjectLookupView stands for.
@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigatToVesselLocationMapView stands for.
         /// </summary>
-        void NavigatToVesselLocationMapView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigatToVesselLocationMapView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateAccountCodeLookup stands for.
@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAddAttachments stands for.
         /// </summary>
-        void NavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters attachmentParameters, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, object value);
+        void NavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> items, string text, object value);
 
         /// <summary>
         /// Opens the view NavigateAddEditAlertMaintainerQuestionView stands for.
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAddEditDocument stands for.
         /// </summary>
-        void NavigateAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateAddEditQuestionView stands for.
@@ -193,27 +193,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAddInvoiceOrderLineTaxDeliveryDialogView stands for.
         /// </summary>
-        void NavigateAddInvoiceOrderLineTaxDeliveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateAddInvoiceOrderLineTaxDeliveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateAddLink stands for.
         /// </summary>
-        void NavigateAddLink(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters attachmentParameters, object value, string text, object value2, object value3);
+        void NavigateAddLink(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, object value, string text, object value2, object value3);
 
         /// <summary>
         /// Opens the view NavigateAddPortCallActivityAgainstInspectionView stands for.
         /// </summary>
-        void NavigateAddPortCallActivityAgainstInspectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateAddPortCallActivityAgainstInspectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAddPortCallView stands for.
         /// </summary>
-        void NavigateAddPortCallView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateAddPortCallView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAddSupportingDocument stands for.
         /// </summary>
-        void NavigateAddSupportingDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateAddSupportingDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateAdjustInventoryStock stands for.
@@ -233,7 +233,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAuthorisationOrderTrackDialog stands for.
         /// </summary>
-        void NavigateAuthorisationOrderTrackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateAuthorisationOrderTrackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateBankDetailView stands for.
@@ -268,7 +268,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateCommonAddCrewDialog stands for.
         /// </summary>
-        void NavigateCommonAddCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateCommonAddCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateCommonAssignedStakeholderDialog stands for.
@@ -288,17 +288,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateCommonLinkJobMaintainerDialogView stands for.
         /// </summary>
-        void NavigateCommonLinkJobMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateCommonLinkJobMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateCommonLinkSpare stands for.
         /// </summary>
-        void NavigateCommonLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> list, bool isStorePartLink = default);
+        void NavigateCommonLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> items, bool isStorePartLink = default);
 
         /// <summary>
         /// Opens the view NavigateCommonMapUserDialog stands for.
         /// </summary>
-        void NavigateCommonMapUserDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateCommonMapUserDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateCommonVesselLookup stands for.
@@ -343,12 +343,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateCrewTeamHierarchyDialog stands for.
         /// </summary>
-        void NavigateCrewTeamHierarchyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateCrewTeamHierarchyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateDesignerLookup stands for.
         /// </summary>
-        void NavigateDesignerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateDesignerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateDocumentHistoryRequest stands for.
@@ -363,12 +363,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateEmailDialog stands for.
         /// </summary>
-        void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<string> list);
+        void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<string> items);
 
         /// <summary>
         /// Opens the view NavigateEntStockAddToPurchaseBasket stands for.
         /// </summary>
-        void NavigateEntStockAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateEntStockAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEntityAdditionalDocumentsDialogView stands for.
@@ -378,12 +378,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateEntityPOAddEditRecoveryDialogView stands for.
         /// </summary>
-        void NavigateEntityPOAddEditRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateEntityPOAddEditRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEntityPOEditRechargeDialogView stands for.
         /// </summary>
-        void NavigateEntityPOEditRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateEntityPOEditRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEntityRecoveryLinesView stands for.
@@ -393,7 +393,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateEntityServiceLookupView stands for.
         /// </summary>
-        void NavigateEntityServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateEntityServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateGenericScheduleTaskAddThirdPartyDialog stands for.
@@ -418,7 +418,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateHazOcsToExportToPdfAndExcelView stands for.
         /// </summary>
-        void NavigateHazOcsToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> list, System.Delegate callback);
+        void NavigateHazOcsToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateHierarchyExplorer stands for.
@@ -453,7 +453,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateLinkCompanyContactDialogView stands for.
         /// </summary>
-        void NavigateLinkCompanyContactDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateLinkCompanyContactDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateLinkDrillsAndCampaignsDialog stands for.
@@ -463,7 +463,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateLinkGenericSparesDialog stands for.
         /// </summary>
-        void NavigateLinkGenericSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateLinkGenericSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateLinkHazoccDialogView stands for.
@@ -478,7 +478,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateLinkLandingPortDialog stands for.
         /// </summary>
-        void NavigateLinkLandingPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter);
+        void NavigateLinkLandingPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkVesselDefectsDialog stands for.
@@ -488,17 +488,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateLinkVesselRequisitionDialog stands for.
         /// </summary>
-        void NavigateLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateLinkWorkOrderHistoryDialog stands for.
         /// </summary>
-        void NavigateLinkWorkOrderHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateLinkWorkOrderHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkWorkOrderHistoryNavigationView stands for.
         /// </summary>
-        void NavigateLinkWorkOrderHistoryNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateLinkWorkOrderHistoryNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkWorkOrdersDialog stands for.
@@ -513,27 +513,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateLinkedVesselDefectsDialog stands for.
         /// </summary>
-        void NavigateLinkedVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateLinkedVesselDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateLinkedVesselRequisitionDialog stands for.
         /// </summary>
-        void NavigateLinkedVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateLinkedVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateMakerLookup stands for.
         /// </summary>
-        void NavigateMakerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateMakerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateMapComponent stands for.
         /// </summary>
-        void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> list, bool flag, bool flag2, bool flag3, bool flag4, string text3, bool flag5);
+        void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> items, bool flag, bool flag2, bool flag3, bool flag4, string text3, bool flag5);
 
         /// <summary>
         /// Opens the view NavigateMapGenericRanksDialog stands for.
         /// </summary>
-        void NavigateMapGenericRanksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateMapGenericRanksDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateMapQuestionsView stands for.
@@ -543,7 +543,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateMapRiskAssessmentView stands for.
         /// </summary>
-        void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters riskAssessmentParameters);
+        void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters parameter);
 
         /// <summary>
         /// Opens the view NavigateMapSparesDailogue stands for.
@@ -553,12 +553,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateMapSparesDialog stands for.
         /// </summary>
-        void NavigateMapSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, System.Collections.Generic.List<object> list);
+        void NavigateMapSparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, System.Collections.Generic.List<object> items);
 
         /// <summary>
         /// Opens the view NavigateMarineProjectLookupDialogView stands for.
         /// </summary>
-        void NavigateMarineProjectLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateMarineProjectLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateMarineRankLookupView stands for.
@@ -568,27 +568,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateMexpHrsView stands for.
         /// </summary>
-        void NavigateMexpHrsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter);
+        void NavigateMexpHrsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateMocLookup stands for.
         /// </summary>
-        void NavigateMocLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateMocLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateModelLookup stands for.
         /// </summary>
-        void NavigateModelLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateModelLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateMultipleFleetSelectionDialog stands for.
         /// </summary>
-        void NavigateMultipleFleetSelectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+        void NavigateMultipleFleetSelectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateOilGradeTypeListView stands for.
         /// </summary>
-        void NavigateOilGradeTypeListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> list, bool flag);
+        void NavigateOilGradeTypeListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, bool flag);
 
         /// <summary>
         /// Opens the view NavigateOilGradeTypeLookup stands for.
@@ -633,7 +633,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigatePreviewDocument stands for.
         /// </summary>
-        void NavigatePreviewDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigatePreviewDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateRankLookupView stands for.
@@ -668,7 +668,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateSearchLocationDialog stands for.
         /// </summary>
-        void NavigateSearchLocationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateSearchLocationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateShipyardCompanyLookupView stands for.
@@ -683,12 +683,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateSupplierVesselDeliveryFeedback stands for.
         /// </summary>
-        void NavigateSupplierVesselDeliveryFeedback(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateSupplierVesselDeliveryFeedback(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateSystemAreaComponentTreeView stands for.
         /// </summary>
-        void NavigateSystemAreaComponentTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateSystemAreaComponentTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateTOMSystemAreaLookupView stands for.
@@ -713,7 +713,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToAddDisputeMemoDialog stands for.
         /// </summary>
-        void NavigateToAddDisputeMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam crewNavParam);
+        void NavigateToAddDisputeMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditGuidanceDocumentLinkDialogView stands for.
@@ -723,7 +723,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToAddEditMaintainerAdditionalHazardDialog stands for.
         /// </summary>
-        void NavigateToAddEditMaintainerAdditionalHazardDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditMaintainerAdditionalHazardDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditManageDiscountsDialogView stands for.
@@ -733,17 +733,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToAddEditStaff stands for.
         /// </summary>
-        void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToAddEditSurveyServicesDialog stands for.
         /// </summary>
-        void NavigateToAddEditSurveyServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToAddEditSurveyServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddFurterControlMeasureView stands for.
         /// </summary>
-        void NavigateToAddFurterControlMeasureView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters riskAssessmentParameters);
+        void NavigateToAddFurterControlMeasureView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddLinkGuidanceDocDialogView stands for.
@@ -753,97 +753,97 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToAddMaintainerEPermitsDialog stands for.
         /// </summary>
-        void NavigateToAddMaintainerEPermitsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddMaintainerEPermitsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddMaintainerFcmDetailsDialog stands for.
         /// </summary>
-        void NavigateToAddMaintainerFcmDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddMaintainerFcmDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddNewLandingBasketItemView stands for.
         /// </summary>
-        void NavigateToAddNewLandingBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter landingBasketNavigationParameter);
+        void NavigateToAddNewLandingBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddStakeholderDialogView stands for.
         /// </summary>
-        void NavigateToAddStakeholderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateToAddStakeholderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddToLandingBasketView stands for.
         /// </summary>
-        void NavigateToAddToLandingBasketView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter landingBasketNavigationParameter);
+        void NavigateToAddToLandingBasketView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAllocateSpareView stands for.
         /// </summary>
-        void NavigateToAllocateSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+        void NavigateToAllocateSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAllocatedSpareDetailView stands for.
         /// </summary>
-        void NavigateToAllocatedSpareDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+        void NavigateToAllocatedSpareDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCIIWithCorrectionDialogView stands for.
         /// </summary>
-        void NavigateToCIIWithCorrectionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter);
+        void NavigateToCIIWithCorrectionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCommonAddPortCallActivityDialog stands for.
         /// </summary>
-        void NavigateToCommonAddPortCallActivityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateToCommonAddPortCallActivityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCommonAttachSupplierNavigationView stands for.
         /// </summary>
-        void NavigateToCommonAttachSupplierNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateToCommonAttachSupplierNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCommonMapLandingItemWizardView stands for.
         /// </summary>
-        void NavigateToCommonMapLandingItemWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateToCommonMapLandingItemWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCommonMappedLandingFormItemDialog stands for.
         /// </summary>
-        void NavigateToCommonMappedLandingFormItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateToCommonMappedLandingFormItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCommonPostponeToNextPortCallDialog stands for.
         /// </summary>
-        void NavigateToCommonPostponeToNextPortCallDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateToCommonPostponeToNextPortCallDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCommonSearchSpareView stands for.
         /// </summary>
-        void NavigateToCommonSearchSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+        void NavigateToCommonSearchSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToComponentAdvanceLookup stands for.
         /// </summary>
-        void NavigateToComponentAdvanceLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.ComponentLookupNavigationParameter componentLookupNavigationParameter);
+        void NavigateToComponentAdvanceLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.ComponentLookupNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCopyAgentDetailView stands for.
         /// </summary>
-        void NavigateToCopyAgentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateToCopyAgentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToDefectRequiredSparesView stands for.
         /// </summary>
-        void NavigateToDefectRequiredSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToDefectRequiredSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToDefectWorkOrdersView stands for.
         /// </summary>
-        void NavigateToDefectWorkOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateToDefectWorkOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToDocManSubFolderMissingRolesAlertDialog stands for.
         /// </summary>
-        void NavigateToDocManSubFolderMissingRolesAlertDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToDocManSubFolderMissingRolesAlertDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToDocumentHierarchyExplorerDialog stands for.
@@ -863,17 +863,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToEntityOrderSearchDialogView stands for.
         /// </summary>
-        void NavigateToEntityOrderSearchDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary = default);
+        void NavigateToEntityOrderSearchDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = default);
 
         /// <summary>
         /// Opens the view NavigateToEntityPOOrderLookupDialogView stands for.
         /// </summary>
-        void NavigateToEntityPOOrderLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToEntityPOOrderLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToExportToPdfAndExcelView stands for.
         /// </summary>
-        void NavigateToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> list, System.Delegate callback);
+        void NavigateToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateToGetWorkingListTypeFromUserView stands for.
@@ -893,12 +893,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToLandingBasketView stands for.
         /// </summary>
-        void NavigateToLandingBasketView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter landingBasketNavigationParameter);
+        void NavigateToLandingBasketView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLinkCertificateDocument stands for.
         /// </summary>
-        void NavigateToLinkCertificateDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CertificateDocumentNavigationParameter certificateDocumentNavigationParameter);
+        void NavigateToLinkCertificateDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CertificateDocumentNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLinkEFormDialogView stands for.
@@ -908,32 +908,32 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToLinkHSEAssessment stands for.
         /// </summary>
-        void NavigateToLinkHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+        void NavigateToLinkHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLinkInsuranceClaimDialogView stands for.
         /// </summary>
-        void NavigateToLinkInsuranceClaimDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkInsuranceClaimParameter linkInsuranceClaimParameter);
+        void NavigateToLinkInsuranceClaimDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkInsuranceClaimParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLinkSpareView stands for.
         /// </summary>
-        void NavigateToLinkSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+        void NavigateToLinkSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLinkVesselEPermitView stands for.
         /// </summary>
-        void NavigateToLinkVesselEPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkEPermitNavigationParameter linkEPermitNavigationParameter);
+        void NavigateToLinkVesselEPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkEPermitNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLinkVesselRequisitionDialog stands for.
         /// </summary>
-        void NavigateToLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkRequisitionParameter linkRequisitionParameter);
+        void NavigateToLinkVesselRequisitionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkRequisitionParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToMaintainerComponentLookup stands for.
         /// </summary>
-        void NavigateToMaintainerComponentLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateToMaintainerComponentLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToMakerDetailsView stands for.
@@ -943,7 +943,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToMapAssociatedJobs stands for.
         /// </summary>
-        void NavigateToMapAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToMapAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToMapCompanyAccountPayableGroupDialogViewModel stands for.
@@ -953,17 +953,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToMapOdsGasLandedItemsView stands for.
         /// </summary>
-        void NavigateToMapOdsGasLandedItemsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToMapOdsGasLandedItemsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToMapRiskAssessmentDialog stands for.
         /// </summary>
-        void NavigateToMapRiskAssessmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToMapRiskAssessmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToMapUnmapRolesDialog stands for.
         /// </summary>
-        void NavigateToMapUnmapRolesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToMapUnmapRolesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToMaximiseVChat stands for.
@@ -973,7 +973,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToOrderDeliveriesView stands for.
         /// </summary>
-        void NavigateToOrderDeliveriesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateToOrderDeliveriesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToPayrollVesselLookupView stands for.
@@ -983,27 +983,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToPortAlertLogsDialog stands for.
         /// </summary>
-        void NavigateToPortAlertLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToPortAlertLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToPortCallAgentsDetails stands for.
         /// </summary>
-        void NavigateToPortCallAgentsDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter);
+        void NavigateToPortCallAgentsDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToPortServicesDialog stands for.
         /// </summary>
-        void NavigateToPortServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToPortServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToRejectLandingView stands for.
         /// </summary>
-        void NavigateToRejectLandingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter landingBasketNavigationParameter);
+        void NavigateToRejectLandingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LandingBasketNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToSearchInventoryWithSerialNumberView stands for.
         /// </summary>
-        void NavigateToSearchInventoryWithSerialNumberView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+        void NavigateToSearchInventoryWithSerialNumberView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToSelectedView stands for.
@@ -1038,7 +1038,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToViewAccidentReportsDialog stands for.
         /// </summary>
-        void NavigateToViewAccidentReportsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+        void NavigateToViewAccidentReportsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToViewManageDiscountsDialogView stands for.
@@ -1048,7 +1048,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToYardDetailsDialog stands for.
         /// </summary>
-        void NavigateToYardDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToYardDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateTypeLookupView stands for.
@@ -1058,12 +1058,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateUpdateJobDescriptionDialog stands for.
         /// </summary>
-        void NavigateUpdateJobDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+        void NavigateUpdateJobDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateUsageHistory stands for.
         /// </summary>
-        void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateVesselCompaniesLookup stands for.
@@ -1078,7 +1078,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateVesselInspectionNeverDoneView stands for.
         /// </summary>
-        void NavigateVesselInspectionNeverDoneView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters inspectionsStartParameters);
+        void NavigateVesselInspectionNeverDoneView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselLookup stands for.
@@ -1088,12 +1088,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateVesselOperationalIndexDetailsDialogView stands for.
         /// </summary>
-        void NavigateVesselOperationalIndexDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateVesselOperationalIndexDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselOperationalIndexDialogView stands for.
         /// </summary>
-        void NavigateVesselOperationalIndexDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateVesselOperationalIndexDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselOrderStatusReport stands for.
@@ -1103,7 +1103,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateVesselSentinelRatingDetailView stands for.
         /// </summary>
-        void NavigateVesselSentinelRatingDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter sentinelDashboardNavigationParameter);
+        void NavigateVesselSentinelRatingDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselServiceLookupView stands for.
@@ -1118,22 +1118,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateViewAttachmentsDialog stands for.
         /// </summary>
-        void NavigateViewAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateViewAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateViewLinkedServiceRequisitionDialogView stands for.
         /// </summary>
-        void NavigateViewLinkedServiceRequisitionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateViewLinkedServiceRequisitionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateViewSpareImageView stands for.
         /// </summary>
-        void NavigateViewSpareImageView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter);
+        void NavigateViewSpareImageView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateViewVOIRatingDetailsDialogView stands for.
         /// </summary>
-        void NavigateViewVOIRatingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void NavigateViewVOIRatingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateVoyageLookup stands for.
@@ -1143,7 +1143,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigationAddEditHazard stands for.
         /// </summary>
-        void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters riskAssessmentParameters);
+        void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters parameter);
 
         /// <summary>
         /// Opens the view ReportFleetTreeDialogNavigate stands for.
@@ -1153,21 +1153,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view UploadCloudDocuments stands for.
         /// </summary>
-        void UploadCloudDocuments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> list, string text, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, object value);
+        void UploadCloudDocuments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, object value);
 
         /// <summary>
         /// Opens the view VesselConsolidatedARInvoiceDialog stands for.
         /// </summary>
-        void VesselConsolidatedARInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void VesselConsolidatedARInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view VesselNavigationAuthorizeContractSupplier stands for.
         /// </summary>
-        void VesselNavigationAuthorizeContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void VesselNavigationAuthorizeContractSupplier(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view VesselOrderCreateInvoiceManually stands for.
         /// </summary>
-        void VesselOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void VesselOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
     }
 }

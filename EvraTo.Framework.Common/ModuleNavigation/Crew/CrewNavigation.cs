@@ -34,9 +34,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         }
 
         /// <inheritdoc />
-        public void CrewNavigateWorkingLists(EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam crewNavParam)
+        public void CrewNavigateWorkingLists(EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam parameter)
         {
-            Navigate(nameof(CrewNavigateWorkingLists), crewNavParam);
+            Navigate(nameof(CrewNavigateWorkingLists), parameter);
         }
 
         /// <inheritdoc />
@@ -100,9 +100,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateLineUpStartView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void CrewingNavigateLineUpStartView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(CrewingNavigateLineUpStartView), dictionary);
+            Navigate(nameof(CrewingNavigateLineUpStartView), items);
         }
 
         /// <inheritdoc />
@@ -160,9 +160,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditCentralisedRequestViewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam crewNavParam)
+        public void NavigateToAddEditCentralisedRequestViewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam parameter)
         {
-            Navigate(nameof(NavigateToAddEditCentralisedRequestViewDialogView), navigationContext, crewNavParam);
+            Navigate(nameof(NavigateToAddEditCentralisedRequestViewDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -190,9 +190,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         }
 
         /// <inheritdoc />
-        public void NavigateToEditCrewRecruitmentStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToEditCrewRecruitmentStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToEditCrewRecruitmentStatusDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToEditCrewRecruitmentStatusDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />

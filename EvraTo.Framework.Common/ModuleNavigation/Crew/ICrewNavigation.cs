@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <summary>
         /// Opens the view CrewNavigateWorkingLists stands for.
         /// </summary>
-        void CrewNavigateWorkingLists(EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam crewNavParam);
+        void CrewNavigateWorkingLists(EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam parameter);
 
         /// <summary>
         /// Opens the view CrewingNavigateAddContactedDetail stands for.
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <summary>
         /// Opens the view CrewingNavigateLineUpStartView stands for.
         /// </summary>
-        void CrewingNavigateLineUpStartView(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void CrewingNavigateLineUpStartView(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view CrewingNavigateLineup stands for.
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <summary>
         /// Opens the view NavigateToAddEditCentralisedRequestViewDialogView stands for.
         /// </summary>
-        void NavigateToAddEditCentralisedRequestViewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam crewNavParam);
+        void NavigateToAddEditCentralisedRequestViewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewNavParam parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditDeBriefingView stands for.
@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <summary>
         /// Opens the view NavigateToEditCrewRecruitmentStatusDialogView stands for.
         /// </summary>
-        void NavigateToEditCrewRecruitmentStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToEditCrewRecruitmentStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToUpdateRequirementStatus stands for.

@@ -34,15 +34,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, object value, System.Delegate callback, System.Delegate callback2 = default, object value2 = default)
+        public void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, object value, System.Delegate callback, System.Delegate callback2 = default, object value2 = default)
         {
-            Navigate(nameof(NavigateAddAttachment), navigationContext, iEnumerable, value, callback, callback2, value2);
+            Navigate(nameof(NavigateAddAttachment), navigationContext, items, value, callback, callback2, value2);
         }
 
         /// <inheritdoc />
-        public void NavigateAddCrewExpenseAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters attachmentParameters, System.Collections.Generic.IEnumerable<string> iEnumerable, object value, object value2, int number, int number2)
+        public void NavigateAddCrewExpenseAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> items, object value, object value2, int number, int number2)
         {
-            Navigate(nameof(NavigateAddCrewExpenseAttachments), navigationContext, attachmentParameters, iEnumerable, value, value2, number, number2);
+            Navigate(nameof(NavigateAddCrewExpenseAttachments), navigationContext, parameter, items, value, value2, number, number2);
         }
 
         /// <inheritdoc />
@@ -106,15 +106,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateExpenseLineItemRejectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Collections.Generic.List<string> list, System.Delegate callback)
+        public void NavigateExpenseLineItemRejectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Collections.Generic.List<string> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateExpenseLineItemRejectView), navigationContext, value, flag, list, callback);
+            Navigate(nameof(NavigateExpenseLineItemRejectView), navigationContext, value, flag, items, callback);
         }
 
         /// <inheritdoc />
-        public void NavigateExpensePayRunIdDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<int> list, System.Delegate callback)
+        public void NavigateExpensePayRunIdDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<int> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateExpensePayRunIdDialogView), navigationContext, list, callback);
+            Navigate(nameof(NavigateExpensePayRunIdDialogView), navigationContext, items, callback);
         }
 
         /// <inheritdoc />
@@ -142,21 +142,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditSectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter crewMaintenanceStartParameter)
+        public void NavigateToAddEditSectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditSectionView), navigationContext, crewMaintenanceStartParameter);
+            Navigate(nameof(NavigateToAddEditSectionView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditTravelCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback)
+        public void NavigateToAddEditTravelCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToAddEditTravelCostDialogView), navigationContext, dictionary, callback);
+            Navigate(nameof(NavigateToAddEditTravelCostDialogView), navigationContext, items, callback);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddSubSection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> list, object value, object value2, object value3, object value4, string text, bool flag = default)
+        public void NavigateToAddSubSection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items, object value, object value2, object value3, object value4, string text, bool flag = default)
         {
-            Navigate(nameof(NavigateToAddSubSection), navigationContext, list, value, value2, value3, value4, text, flag);
+            Navigate(nameof(NavigateToAddSubSection), navigationContext, items, value, value2, value3, value4, text, flag);
         }
 
         /// <inheritdoc />
@@ -178,9 +178,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToMapAppraisalQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter crewMaintenanceStartParameter)
+        public void NavigateToMapAppraisalQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToMapAppraisalQuestionsView), navigationContext, crewMaintenanceStartParameter);
+            Navigate(nameof(NavigateToMapAppraisalQuestionsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -196,9 +196,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToMappedQuestionToAnswerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter crewMaintenanceStartParameter)
+        public void NavigateToMappedQuestionToAnswerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToMappedQuestionToAnswerView), navigationContext, crewMaintenanceStartParameter);
+            Navigate(nameof(NavigateToMappedQuestionToAnswerView), navigationContext, parameter);
         }
     }
 }

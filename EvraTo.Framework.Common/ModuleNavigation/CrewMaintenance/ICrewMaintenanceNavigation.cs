@@ -23,12 +23,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <summary>
         /// Opens the view NavigateAddAttachment stands for.
         /// </summary>
-        void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, object value, System.Delegate callback, System.Delegate callback2 = default, object value2 = default);
+        void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, object value, System.Delegate callback, System.Delegate callback2 = default, object value2 = default);
 
         /// <summary>
         /// Opens the view NavigateAddCrewExpenseAttachments stands for.
         /// </summary>
-        void NavigateAddCrewExpenseAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters attachmentParameters, System.Collections.Generic.IEnumerable<string> iEnumerable, object value, object value2, int number, int number2);
+        void NavigateAddCrewExpenseAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> items, object value, object value2, int number, int number2);
 
         /// <summary>
         /// Opens the view NavigateAddCrewExpenseDetailsDialogView stands for.
@@ -83,12 +83,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <summary>
         /// Opens the view NavigateExpenseLineItemRejectView stands for.
         /// </summary>
-        void NavigateExpenseLineItemRejectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Collections.Generic.List<string> list, System.Delegate callback);
+        void NavigateExpenseLineItemRejectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Collections.Generic.List<string> items, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateExpensePayRunIdDialogView stands for.
         /// </summary>
-        void NavigateExpensePayRunIdDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<int> list, System.Delegate callback);
+        void NavigateExpensePayRunIdDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<int> items, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateLetterMaintainerAddEditTypeView stands for.
@@ -113,17 +113,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <summary>
         /// Opens the view NavigateToAddEditSectionView stands for.
         /// </summary>
-        void NavigateToAddEditSectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter crewMaintenanceStartParameter);
+        void NavigateToAddEditSectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditTravelCostDialogView stands for.
         /// </summary>
-        void NavigateToAddEditTravelCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback);
+        void NavigateToAddEditTravelCostDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateToAddSubSection stands for.
         /// </summary>
-        void NavigateToAddSubSection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> list, object value, object value2, object value3, object value4, string text, bool flag = default);
+        void NavigateToAddSubSection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items, object value, object value2, object value3, object value4, string text, bool flag = default);
 
         /// <summary>
         /// Opens the view NavigateToAppraisalSystem stands for.
@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <summary>
         /// Opens the view NavigateToMapAppraisalQuestionsView stands for.
         /// </summary>
-        void NavigateToMapAppraisalQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter crewMaintenanceStartParameter);
+        void NavigateToMapAppraisalQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToMapClientView stands for.
@@ -158,6 +158,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <summary>
         /// Opens the view NavigateToMappedQuestionToAnswerView stands for.
         /// </summary>
-        void NavigateToMappedQuestionToAnswerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter crewMaintenanceStartParameter);
+        void NavigateToMappedQuestionToAnswerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter);
     }
 }

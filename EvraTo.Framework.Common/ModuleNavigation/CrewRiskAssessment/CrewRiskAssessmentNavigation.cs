@@ -16,39 +16,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         }
 
         /// <inheritdoc />
-        public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter)
+        public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, torvalixNavigationParameter);
+            Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditCrewAnswerDetailsDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter)
+        public void NavigateToAddEditCrewAnswerDetailsDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditCrewAnswerDetailsDialogViewModel), navigationContext, torvalixNavigationParameter);
+            Navigate(nameof(NavigateToAddEditCrewAnswerDetailsDialogViewModel), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditTORVALIXAdditionalHazardsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter)
+        public void NavigateToAddEditTORVALIXAdditionalHazardsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditTORVALIXAdditionalHazardsDialogView), navigationContext, torvalixNavigationParameter);
+            Navigate(nameof(NavigateToAddEditTORVALIXAdditionalHazardsDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToTORVALIXStartView(EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter = default)
+        public void NavigateToTORVALIXStartView(EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter = default)
         {
-            Navigate(nameof(NavigateToTORVALIXStartView), torvalixNavigationParameter);
+            Navigate(nameof(NavigateToTORVALIXStartView), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToViewCrewHazardAnswerDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter)
+        public void NavigateToViewCrewHazardAnswerDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToViewCrewHazardAnswerDetailsDialogView), navigationContext, torvalixNavigationParameter);
+            Navigate(nameof(NavigateToViewCrewHazardAnswerDetailsDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, object value, object value2, bool flag, object value3)
+        public void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, object value, object value2, bool flag, object value3)
         {
-            Navigate(nameof(TORVALIXNavigateAddAttachmentEditableDialogView), navigationContext, iEnumerable, text, value, value2, flag, value3);
+            Navigate(nameof(TORVALIXNavigateAddAttachmentEditableDialogView), navigationContext, items, text, value, value2, flag, value3);
         }
     }
 }

@@ -8,31 +8,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         /// <summary>
         /// Opens the view NavigateMapRiskAssessmentView stands for.
         /// </summary>
-        void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter);
+        void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditCrewAnswerDetailsDialogViewModel stands for.
         /// </summary>
-        void NavigateToAddEditCrewAnswerDetailsDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter);
+        void NavigateToAddEditCrewAnswerDetailsDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditTORVALIXAdditionalHazardsDialogView stands for.
         /// </summary>
-        void NavigateToAddEditTORVALIXAdditionalHazardsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter);
+        void NavigateToAddEditTORVALIXAdditionalHazardsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToTORVALIXStartView stands for.
         /// </summary>
-        void NavigateToTORVALIXStartView(EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter = default);
+        void NavigateToTORVALIXStartView(EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter = default);
 
         /// <summary>
         /// Opens the view NavigateToViewCrewHazardAnswerDetailsDialogView stands for.
         /// </summary>
-        void NavigateToViewCrewHazardAnswerDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter torvalixNavigationParameter);
+        void NavigateToViewCrewHazardAnswerDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view TORVALIXNavigateAddAttachmentEditableDialogView stands for.
         /// </summary>
-        void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, object value, object value2, bool flag, object value3);
+        void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, object value, object value2, bool flag, object value3);
     }
 }

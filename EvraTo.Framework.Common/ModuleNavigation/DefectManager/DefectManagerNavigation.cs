@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateAddDefectAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> iEnumerable, object value2)
+        public void NavigateAddDefectAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> items, object value2)
         {
-            Navigate(nameof(NavigateAddDefectAttachments), navigationContext, text, text2, value, iEnumerable, value2);
+            Navigate(nameof(NavigateAddDefectAttachments), navigationContext, text, text2, value, items, value2);
         }
 
         /// <inheritdoc />
@@ -58,9 +58,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateCheckSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> dictionary)
+        public void NavigateCheckSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items)
         {
-            Navigate(nameof(NavigateCheckSpares), navigationContext, dictionary);
+            Navigate(nameof(NavigateCheckSpares), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -76,9 +76,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateDefectReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateDefectReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateDefectReportWorkOrder), navigationContext, dictionary);
+            Navigate(nameof(NavigateDefectReportWorkOrder), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -112,27 +112,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLinkRequisition), navigationContext, dictionary);
+            Navigate(nameof(NavigateLinkRequisition), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateMapAdditionalJob(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateMapAdditionalJob(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateMapAdditionalJob), navigationContext, dictionary);
+            Navigate(nameof(NavigateMapAdditionalJob), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateReopenDefectWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        public void NavigateReopenDefectWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateReopenDefectWorkOrderView), navigationContext, defectManagerStartParameter);
+            Navigate(nameof(NavigateReopenDefectWorkOrderView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateRequireCOCRequestNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        public void NavigateRequireCOCRequestNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateRequireCOCRequestNavigationView), navigationContext, defectManagerStartParameter);
+            Navigate(nameof(NavigateRequireCOCRequestNavigationView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -142,21 +142,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditDefectCorrectiveActionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        public void NavigateToAddEditDefectCorrectiveActionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditDefectCorrectiveActionDialogView), navigationContext, defectManagerStartParameter);
+            Navigate(nameof(NavigateToAddEditDefectCorrectiveActionDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditDefectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.AddDefectNavigationViewParameters addDefectNavigationViewParameters)
+        public void NavigateToAddEditDefectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.AddDefectNavigationViewParameters parameter)
         {
-            Navigate(nameof(NavigateToAddEditDefectDialog), navigationContext, addDefectNavigationViewParameters);
+            Navigate(nameof(NavigateToAddEditDefectDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDefectCorrectiveActionViewLiksView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        public void NavigateToDefectCorrectiveActionViewLiksView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateToDefectCorrectiveActionViewLiksView), navigationContext, defectManagerStartParameter);
+            Navigate(nameof(NavigateToDefectCorrectiveActionViewLiksView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -166,27 +166,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateToDefectManagerPlanning(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        public void NavigateToDefectManagerPlanning(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateToDefectManagerPlanning), navigationContext, defectManagerStartParameter);
+            Navigate(nameof(NavigateToDefectManagerPlanning), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDefectManagerRelatedEquipmentSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        public void NavigateToDefectManagerRelatedEquipmentSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateToDefectManagerRelatedEquipmentSpareView), navigationContext, defectManagerStartParameter);
+            Navigate(nameof(NavigateToDefectManagerRelatedEquipmentSpareView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDefectOpenActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        public void NavigateToDefectOpenActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateToDefectOpenActionsDialogView), navigationContext, defectManagerStartParameter);
+            Navigate(nameof(NavigateToDefectOpenActionsDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDefectOpenOrdersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter)
+        public void NavigateToDefectOpenOrdersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
         {
-            Navigate(nameof(NavigateToDefectOpenOrdersDialogView), navigationContext, defectManagerStartParameter);
+            Navigate(nameof(NavigateToDefectOpenOrdersDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -196,9 +196,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateUpdateDefectCOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateUpdateDefectCOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateUpdateDefectCOC), navigationContext, dictionary);
+            Navigate(nameof(NavigateUpdateDefectCOC), navigationContext, items);
         }
 
         /// <inheritdoc />

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Opens the view NavigateAddDefectAttachments stands for.
         /// </summary>
-        void NavigateAddDefectAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> iEnumerable, object value2);
+        void NavigateAddDefectAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> items, object value2);
 
         /// <summary>
         /// Opens the view NavigateAddEditAction stands for.
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Opens the view NavigateCheckSpares stands for.
         /// </summary>
-        void NavigateCheckSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> dictionary);
+        void NavigateCheckSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items);
 
         /// <summary>
         /// Opens the view NavigateDefectApproveReschedule stands for.
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Opens the view NavigateDefectReportWorkOrder stands for.
         /// </summary>
-        void NavigateDefectReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateDefectReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateDefectReschedule stands for.
@@ -88,22 +88,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Opens the view NavigateLinkRequisition stands for.
         /// </summary>
-        void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateLinkRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateMapAdditionalJob stands for.
         /// </summary>
-        void NavigateMapAdditionalJob(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateMapAdditionalJob(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateReopenDefectWorkOrderView stands for.
         /// </summary>
-        void NavigateReopenDefectWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+        void NavigateReopenDefectWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateRequireCOCRequestNavigationView stands for.
         /// </summary>
-        void NavigateRequireCOCRequestNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+        void NavigateRequireCOCRequestNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateRequisition stands for.
@@ -113,17 +113,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Opens the view NavigateToAddEditDefectCorrectiveActionDialogView stands for.
         /// </summary>
-        void NavigateToAddEditDefectCorrectiveActionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+        void NavigateToAddEditDefectCorrectiveActionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditDefectDialog stands for.
         /// </summary>
-        void NavigateToAddEditDefectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.AddDefectNavigationViewParameters addDefectNavigationViewParameters);
+        void NavigateToAddEditDefectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.AddDefectNavigationViewParameters parameter);
 
         /// <summary>
         /// Opens the view NavigateToDefectCorrectiveActionViewLiksView stands for.
         /// </summary>
-        void NavigateToDefectCorrectiveActionViewLiksView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+        void NavigateToDefectCorrectiveActionViewLiksView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToDefectManager stands for.
@@ -133,22 +133,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Opens the view NavigateToDefectManagerPlanning stands for.
         /// </summary>
-        void NavigateToDefectManagerPlanning(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+        void NavigateToDefectManagerPlanning(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToDefectManagerRelatedEquipmentSpareView stands for.
         /// </summary>
-        void NavigateToDefectManagerRelatedEquipmentSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+        void NavigateToDefectManagerRelatedEquipmentSpareView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToDefectOpenActionsDialogView stands for.
         /// </summary>
-        void NavigateToDefectOpenActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+        void NavigateToDefectOpenActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToDefectOpenOrdersDialogView stands for.
         /// </summary>
-        void NavigateToDefectOpenOrdersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter defectManagerStartParameter);
+        void NavigateToDefectOpenOrdersDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToRejectDefectView stands for.
@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Opens the view NavigateUpdateDefectCOC stands for.
         /// </summary>
-        void NavigateUpdateDefectCOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateUpdateDefectCOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateUpdateDefectDueDate stands for.

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns
         }
 
         /// <inheritdoc />
-        public void NavigateDrillHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter drillsAndCampaignsParameter)
+        public void NavigateDrillHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter parameter)
         {
-            Navigate(nameof(NavigateDrillHistoryDialog), navigationContext, drillsAndCampaignsParameter);
+            Navigate(nameof(NavigateDrillHistoryDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -28,15 +28,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditDrills(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter drillsAndCampaignsParameter)
+        public void NavigateToAddEditDrills(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditDrills), navigationContext, drillsAndCampaignsParameter);
+            Navigate(nameof(NavigateToAddEditDrills), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToBrowsePage(EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter drillsAndCampaignsParameter)
+        public void NavigateToBrowsePage(EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter parameter)
         {
-            Navigate(nameof(NavigateToBrowsePage), drillsAndCampaignsParameter);
+            Navigate(nameof(NavigateToBrowsePage), parameter);
         }
 
         /// <inheritdoc />

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns
         /// <summary>
         /// Opens the view NavigateDrillHistoryDialog stands for.
         /// </summary>
-        void NavigateDrillHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter drillsAndCampaignsParameter);
+        void NavigateDrillHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateDrillMaintainerView stands for.
@@ -18,12 +18,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns
         /// <summary>
         /// Opens the view NavigateToAddEditDrills stands for.
         /// </summary>
-        void NavigateToAddEditDrills(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter drillsAndCampaignsParameter);
+        void NavigateToAddEditDrills(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToBrowsePage stands for.
         /// </summary>
-        void NavigateToBrowsePage(EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter drillsAndCampaignsParameter);
+        void NavigateToBrowsePage(EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns.DrillsAndCampaignsParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToDrillAndCampignOverviewPage stands for.

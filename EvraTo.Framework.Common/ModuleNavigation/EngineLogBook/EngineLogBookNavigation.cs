@@ -22,27 +22,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         }
 
         /// <inheritdoc />
-        public void NavigateSetupEngineLogBook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateSetupEngineLogBook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSetupEngineLogBook), navigationContext, dictionary);
+            Navigate(nameof(NavigateSetupEngineLogBook), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAddEditTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditTestDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAddEditTestDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapDrillAndCampaignDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToMapDrillAndCampaignDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToMapDrillAndCampaignDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToMapDrillAndCampaignDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapEnvironmentSludgeBilgeEventDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToMapEnvironmentSludgeBilgeEventDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToMapEnvironmentSludgeBilgeEventDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToMapEnvironmentSludgeBilgeEventDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -52,15 +52,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         }
 
         /// <inheritdoc />
-        public void NavigateToReportedTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToReportedTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToReportedTestDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToReportedTestDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToUpdateCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToUpdateCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToUpdateCommentView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToUpdateCommentView), navigationContext, items);
         }
     }
 }

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void EnvironmentalManagementNavigationBrowsePage(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void EnvironmentalManagementNavigationBrowsePage(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(EnvironmentalManagementNavigationBrowsePage), dictionary);
+            Navigate(nameof(EnvironmentalManagementNavigationBrowsePage), items);
         }
 
         /// <inheritdoc />
@@ -28,21 +28,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditFuelTankView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter eumrvNavParameter)
+        public void NavigateAddEditFuelTankView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditFuelTankView), navigationContext, eumrvNavParameter);
+            Navigate(nameof(NavigateAddEditFuelTankView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditFuelTypeEmissionFactorNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter eumrvNavParameter)
+        public void NavigateAddEditFuelTypeEmissionFactorNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditFuelTypeEmissionFactorNavigationView), navigationContext, eumrvNavParameter);
+            Navigate(nameof(NavigateAddEditFuelTypeEmissionFactorNavigationView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateAdvanceNotification), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateAdvanceNotification), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -58,27 +58,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToAddApproveSEEMPNavigationView(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter seempNavParameter)
+        public void NavigateToAddApproveSEEMPNavigationView(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
         {
-            Navigate(nameof(NavigateToAddApproveSEEMPNavigationView), seempNavParameter);
+            Navigate(nameof(NavigateToAddApproveSEEMPNavigationView), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddBallastingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddBallastingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddBallastingView), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddBallastingView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddEditAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditAdvanceNotification), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddEditAdvanceNotification), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditCargoWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddEditCargoWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditCargoWasteDischarge), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddEditCargoWasteDischarge), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -88,33 +88,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditEventTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter, string text)
+        public void NavigateToAddEditEventTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, string text)
         {
-            Navigate(nameof(NavigateToAddEditEventTypeView), navigationContext, environmentalManagementParameter, text);
+            Navigate(nameof(NavigateToAddEditEventTypeView), navigationContext, parameter, text);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditFailureMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddEditFailureMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditFailureMonitoring), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddEditFailureMonitoring), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditGarbage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddEditGarbage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditGarbage), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddEditGarbage), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddEditInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditInadequacyDialog), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddEditInadequacyDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditInadequacyMarpolDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddEditInadequacyMarpolDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditInadequacyMarpolDialog), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddEditInadequacyMarpolDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -124,57 +124,57 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditOilyWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddEditOilyWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditOilyWasteDischarge), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddEditOilyWasteDischarge), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditOzoneDepletingSubstances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddEditOzoneDepletingSubstances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditOzoneDepletingSubstances), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddEditOzoneDepletingSubstances), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditSewage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddEditSewage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditSewage), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddEditSewage), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditSludgeWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddEditSludgeWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditSludgeWasteDischarge), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddEditSludgeWasteDischarge), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddODSGasSupplyLog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddODSGasSupplyLog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddODSGasSupplyLog), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddODSGasSupplyLog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddSEEMPWitRemark(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter seempNavParameter)
+        public void NavigateToAddSEEMPWitRemark(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
         {
-            Navigate(nameof(NavigateToAddSEEMPWitRemark), navigationContext, seempNavParameter);
+            Navigate(nameof(NavigateToAddSEEMPWitRemark), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddServiceMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddServiceMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddServiceMonitoring), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddServiceMonitoring), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddSupplyDetailsOdsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAddSupplyDetailsOdsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddSupplyDetailsOdsView), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAddSupplyDetailsOdsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAdtalteFenWeeklyRobReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToAdtalteFenWeeklyRobReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAdtalteFenWeeklyRobReportView), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToAdtalteFenWeeklyRobReportView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -190,15 +190,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToEditOdsGasLandedItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter, object value)
+        public void NavigateToEditOdsGasLandedItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, object value)
         {
-            Navigate(nameof(NavigateToEditOdsGasLandedItemView), navigationContext, environmentalManagementParameter, value);
+            Navigate(nameof(NavigateToEditOdsGasLandedItemView), navigationContext, parameter, value);
         }
 
         /// <inheritdoc />
-        public void NavigateToEnviromentApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToEnviromentApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToEnviromentApproveView), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToEnviromentApproveView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -208,27 +208,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToEnvironmentFileAttachments), navigationContext, dictionary);
+            Navigate(nameof(NavigateToEnvironmentFileAttachments), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToEumrvEditCommentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter eumrvNavParameter)
+        public void NavigateToEumrvEditCommentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
-            Navigate(nameof(NavigateToEumrvEditCommentsNavigationView), navigationContext, eumrvNavParameter);
+            Navigate(nameof(NavigateToEumrvEditCommentsNavigationView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToInadequacyDialog), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToInadequacyDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLogBookSelectionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToLogBookSelectionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToLogBookSelectionDialogView), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToLogBookSelectionDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -238,21 +238,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToMasterVerificationNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToMasterVerificationNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToMasterVerificationNavigationView), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToMasterVerificationNavigationView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToSECA(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToSECA(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToSECA), environmentalManagementParameter);
+            Navigate(nameof(NavigateToSECA), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToSEEMP(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToSEEMP(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToSEEMP), dictionary);
+            Navigate(nameof(NavigateToSEEMP), items);
         }
 
         /// <inheritdoc />
@@ -262,21 +262,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToSummaryInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter)
+        public void NavigateToSummaryInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToSummaryInadequacyDialog), navigationContext, environmentalManagementParameter);
+            Navigate(nameof(NavigateToSummaryInadequacyDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToVoyageDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter seempNavParameter)
+        public void NavigateToVoyageDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
         {
-            Navigate(nameof(NavigateToVoyageDetails), navigationContext, seempNavParameter);
+            Navigate(nameof(NavigateToVoyageDetails), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToVoyageDetailsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter eumrvNavParameter)
+        public void NavigateToVoyageDetailsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
-            Navigate(nameof(NavigateToVoyageDetailsNavigationView), navigationContext, eumrvNavParameter);
+            Navigate(nameof(NavigateToVoyageDetailsNavigationView), navigationContext, parameter);
         }
 
         /// <inheritdoc />

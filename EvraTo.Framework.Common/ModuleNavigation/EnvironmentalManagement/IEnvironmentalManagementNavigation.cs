@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view EnvironmentalManagementNavigationBrowsePage stands for.
         /// </summary>
-        void EnvironmentalManagementNavigationBrowsePage(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void EnvironmentalManagementNavigationBrowsePage(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateAddEditEumrvDetails stands for.
@@ -18,17 +18,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateAddEditFuelTankView stands for.
         /// </summary>
-        void NavigateAddEditFuelTankView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter eumrvNavParameter);
+        void NavigateAddEditFuelTankView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAddEditFuelTypeEmissionFactorNavigationView stands for.
         /// </summary>
-        void NavigateAddEditFuelTypeEmissionFactorNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter eumrvNavParameter);
+        void NavigateAddEditFuelTypeEmissionFactorNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAdvanceNotification stands for.
         /// </summary>
-        void NavigateAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateLandingPagegenerateXML stands for.
@@ -43,22 +43,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToAddApproveSEEMPNavigationView stands for.
         /// </summary>
-        void NavigateToAddApproveSEEMPNavigationView(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter seempNavParameter);
+        void NavigateToAddApproveSEEMPNavigationView(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddBallastingView stands for.
         /// </summary>
-        void NavigateToAddBallastingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddBallastingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditAdvanceNotification stands for.
         /// </summary>
-        void NavigateToAddEditAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddEditAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditCargoWasteDischarge stands for.
         /// </summary>
-        void NavigateToAddEditCargoWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddEditCargoWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditEmissionSourceDetails stands for.
@@ -68,27 +68,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToAddEditEventTypeView stands for.
         /// </summary>
-        void NavigateToAddEditEventTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter, string text);
+        void NavigateToAddEditEventTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, string text);
 
         /// <summary>
         /// Opens the view NavigateToAddEditFailureMonitoring stands for.
         /// </summary>
-        void NavigateToAddEditFailureMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddEditFailureMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditGarbage stands for.
         /// </summary>
-        void NavigateToAddEditGarbage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddEditGarbage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditInadequacyDialog stands for.
         /// </summary>
-        void NavigateToAddEditInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddEditInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditInadequacyMarpolDialog stands for.
         /// </summary>
-        void NavigateToAddEditInadequacyMarpolDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddEditInadequacyMarpolDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditMeasuringEquipment stands for.
@@ -98,47 +98,47 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToAddEditOilyWasteDischarge stands for.
         /// </summary>
-        void NavigateToAddEditOilyWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddEditOilyWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditOzoneDepletingSubstances stands for.
         /// </summary>
-        void NavigateToAddEditOzoneDepletingSubstances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddEditOzoneDepletingSubstances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditSewage stands for.
         /// </summary>
-        void NavigateToAddEditSewage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddEditSewage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditSludgeWasteDischarge stands for.
         /// </summary>
-        void NavigateToAddEditSludgeWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddEditSludgeWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddODSGasSupplyLog stands for.
         /// </summary>
-        void NavigateToAddODSGasSupplyLog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddODSGasSupplyLog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddSEEMPWitRemark stands for.
         /// </summary>
-        void NavigateToAddSEEMPWitRemark(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter seempNavParameter);
+        void NavigateToAddSEEMPWitRemark(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddServiceMonitoring stands for.
         /// </summary>
-        void NavigateToAddServiceMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddServiceMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddSupplyDetailsOdsView stands for.
         /// </summary>
-        void NavigateToAddSupplyDetailsOdsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAddSupplyDetailsOdsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAdtalteFenWeeklyRobReportView stands for.
         /// </summary>
-        void NavigateToAdtalteFenWeeklyRobReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToAdtalteFenWeeklyRobReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToComponentImageDialog stands for.
@@ -153,12 +153,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToEditOdsGasLandedItemView stands for.
         /// </summary>
-        void NavigateToEditOdsGasLandedItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter, object value);
+        void NavigateToEditOdsGasLandedItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, object value);
 
         /// <summary>
         /// Opens the view NavigateToEnviromentApproveView stands for.
         /// </summary>
-        void NavigateToEnviromentApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToEnviromentApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToEnviromentNotificationApproveView stands for.
@@ -168,22 +168,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToEnvironmentFileAttachments stands for.
         /// </summary>
-        void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToEumrvEditCommentsNavigationView stands for.
         /// </summary>
-        void NavigateToEumrvEditCommentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter eumrvNavParameter);
+        void NavigateToEumrvEditCommentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToInadequacyDialog stands for.
         /// </summary>
-        void NavigateToInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLogBookSelectionDialogView stands for.
         /// </summary>
-        void NavigateToLogBookSelectionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToLogBookSelectionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLogbookSetupView stands for.
@@ -193,17 +193,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToMasterVerificationNavigationView stands for.
         /// </summary>
-        void NavigateToMasterVerificationNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToMasterVerificationNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToSECA stands for.
         /// </summary>
-        void NavigateToSECA(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToSECA(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToSEEMP stands for.
         /// </summary>
-        void NavigateToSEEMP(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToSEEMP(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToSEEMPVesselParameterView stands for.
@@ -213,17 +213,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToSummaryInadequacyDialog stands for.
         /// </summary>
-        void NavigateToSummaryInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter environmentalManagementParameter);
+        void NavigateToSummaryInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToVoyageDetails stands for.
         /// </summary>
-        void NavigateToVoyageDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter seempNavParameter);
+        void NavigateToVoyageDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToVoyageDetailsNavigationView stands for.
         /// </summary>
-        void NavigateToVoyageDetailsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter eumrvNavParameter);
+        void NavigateToVoyageDetailsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselWasteEmissionListingReport stands for.

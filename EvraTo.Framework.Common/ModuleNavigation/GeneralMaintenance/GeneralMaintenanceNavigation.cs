@@ -40,9 +40,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditReportParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAddEditReportParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditReportParameterView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAddEditReportParameterView), navigationContext, items);
         }
 
         /// <inheritdoc />

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
         /// <summary>
         /// Opens the view NavigateToAddEditReportParameterView stands for.
         /// </summary>
-        void NavigateToAddEditReportParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToAddEditReportParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToAddStakeholdersDialogView stands for.

@@ -16,15 +16,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
-        public void AddCrewAdjustmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void AddCrewAdjustmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(AddCrewAdjustmentDialog), navigationContext, dictionary);
+            Navigate(nameof(AddCrewAdjustmentDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void BulkAdjustmentNavigateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void BulkAdjustmentNavigateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(BulkAdjustmentNavigateDialog), navigationContext, dictionary);
+            Navigate(nameof(BulkAdjustmentNavigateDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -40,9 +40,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
-        public void NavigaeToCrewValidationCheckDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigaeToCrewValidationCheckDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigaeToCrewValidationCheckDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigaeToCrewValidationCheckDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -76,9 +76,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
-        public void NavigateCrewAllotmentDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateCrewAllotmentDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateCrewAllotmentDetailsView), navigationContext, dictionary);
+            Navigate(nameof(NavigateCrewAllotmentDetailsView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -88,81 +88,81 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
-        public void NavigateDuplicateImportAllotments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateDuplicateImportAllotments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateDuplicateImportAllotments), navigationContext, dictionary);
+            Navigate(nameof(NavigateDuplicateImportAllotments), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateEditCrewInput(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter grossPayrollNavParameter)
+        public void NavigateEditCrewInput(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter)
         {
-            Navigate(nameof(NavigateEditCrewInput), navigationContext, grossPayrollNavParameter);
+            Navigate(nameof(NavigateEditCrewInput), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateExportAllotmentsValidations(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateExportAllotmentsValidations(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateExportAllotmentsValidations), navigationContext, dictionary);
+            Navigate(nameof(NavigateExportAllotmentsValidations), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateImportAllotmentsValidation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateImportAllotmentsValidation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateImportAllotmentsValidation), navigationContext, dictionary);
+            Navigate(nameof(NavigateImportAllotmentsValidation), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigatePayrollStartView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigatePayrollStartView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigatePayrollStartView), dictionary);
+            Navigate(nameof(NavigatePayrollStartView), items);
         }
 
         /// <inheritdoc />
-        public void NavigateToAccumulatorHistoryDailog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAccumulatorHistoryDailog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAccumulatorHistoryDailog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAccumulatorHistoryDailog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToAccumulatorHistoryDailog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAccumulatorHistoryDailog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAccumulatorHistoryDailog_MV), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAccumulatorHistoryDailog_MV), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditCrewAccumulatorDetailsDailog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAddEditCrewAccumulatorDetailsDailog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditCrewAccumulatorDetailsDailog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAddEditCrewAccumulatorDetailsDailog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditCrewAccumulatorDetailsDailog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAddEditCrewAccumulatorDetailsDailog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditCrewAccumulatorDetailsDailog_MV), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAddEditCrewAccumulatorDetailsDailog_MV), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToAllowanceRequestForRevisionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAllowanceRequestForRevisionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAllowanceRequestForRevisionDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAllowanceRequestForRevisionDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToEarningsAndContributionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToEarningsAndContributionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToEarningsAndContributionsDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToEarningsAndContributionsDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToEarningsAndContributionsDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToEarningsAndContributionsDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToEarningsAndContributionsDialogView_MV), navigationContext, dictionary);
+            Navigate(nameof(NavigateToEarningsAndContributionsDialogView_MV), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToEditCrewOpeningBalance(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter grossPayrollNavParameter)
+        public void NavigateToEditCrewOpeningBalance(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter)
         {
-            Navigate(nameof(NavigateToEditCrewOpeningBalance), navigationContext, grossPayrollNavParameter);
+            Navigate(nameof(NavigateToEditCrewOpeningBalance), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -172,9 +172,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
-        public void NavigateToImportValidationsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToImportValidationsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToImportValidationsDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToImportValidationsDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -184,9 +184,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
-        public void NavigateToMissingCrewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToMissingCrewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToMissingCrewDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToMissingCrewDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -196,27 +196,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
-        public void NavigateToRequestForRevisionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToRequestForRevisionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToRequestForRevisionDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToRequestForRevisionDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToSeniorityRateConfirmationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToSeniorityRateConfirmationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToSeniorityRateConfirmationDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToSeniorityRateConfirmationDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToTimesheetCrewLogsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToTimesheetCrewLogsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToTimesheetCrewLogsDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToTimesheetCrewLogsDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToTimesheetSelectStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToTimesheetSelectStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToTimesheetSelectStatusDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateToTimesheetSelectStatusDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />

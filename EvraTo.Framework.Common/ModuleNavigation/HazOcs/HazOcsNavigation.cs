@@ -16,15 +16,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         }
 
         /// <inheritdoc />
-        public void NavigateAddAccidentReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateAddAccidentReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddAccidentReportDialog), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateAddAccidentReportDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddHazOccDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateAddHazOccDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddHazOccDialog), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateAddHazOccDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -34,21 +34,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         }
 
         /// <inheritdoc />
-        public void NavigateAddIncidentReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateAddIncidentReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddIncidentReportDialog), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateAddIncidentReportDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddNearMissDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateAddNearMissDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddNearMissDialog), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateAddNearMissDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddSafeActDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateAddSafeActDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddSafeActDialog), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateAddSafeActDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -58,39 +58,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         }
 
         /// <inheritdoc />
-        public void NavigateAddUnsafeActDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateAddUnsafeActDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddUnsafeActDialog), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateAddUnsafeActDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddUnsafeConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateAddUnsafeConditionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAddUnsafeConditionDialog), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateAddUnsafeConditionDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateAnalysis), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateAnalysis), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCloseAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateCloseAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateCloseAction), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateCloseAction), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCopyToChildView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateCopyToChildView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateCopyToChildView), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateCopyToChildView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateDetail(EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateDetail(EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateDetail), hazOcsParameter);
+            Navigate(nameof(NavigateDetail), parameter);
         }
 
         /// <inheritdoc />
@@ -100,57 +100,57 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         }
 
         /// <inheritdoc />
-        public void NavigateManagerCommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateManagerCommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateManagerCommentsView), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateManagerCommentsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditHazoccActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateToAddEditHazoccActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditHazoccActionView), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateToAddEditHazoccActionView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToNotificationEdit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateToNotificationEdit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateToNotificationEdit), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateToNotificationEdit), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToStatementDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateToStatementDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateToStatementDetails), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateToStatementDetails), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToWitnessDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateToWitnessDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateToWitnessDetails), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateToWitnessDetails), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateVesselStartExisting(EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateVesselStartExisting(EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateVesselStartExisting), hazOcsParameter);
+            Navigate(nameof(NavigateVesselStartExisting), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateViewDescriptionAndCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateViewDescriptionAndCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateViewDescriptionAndCommentView), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateViewDescriptionAndCommentView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateViewPendingActionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateViewPendingActionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateViewPendingActionsView), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateViewPendingActionsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateViewRelatedEventsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter hazOcsParameter)
+        public void NavigateViewRelatedEventsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateViewRelatedEventsView), navigationContext, hazOcsParameter);
+            Navigate(nameof(NavigateViewRelatedEventsView), navigationContext, parameter);
         }
     }
 }

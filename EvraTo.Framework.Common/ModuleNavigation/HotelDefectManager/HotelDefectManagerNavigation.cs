@@ -16,15 +16,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditHotelDefectMapSparesNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> list, bool flag)
+        public void NavigateAddEditHotelDefectMapSparesNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> items, bool flag)
         {
-            Navigate(nameof(NavigateAddEditHotelDefectMapSparesNavigationView), navigationContext, text, text2, text3, list, flag);
+            Navigate(nameof(NavigateAddEditHotelDefectMapSparesNavigationView), navigationContext, text, text2, text3, items, flag);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter hotelDefectManagerStartParameter, bool flag = default, bool flag2 = default)
+        public void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool flag = default, bool flag2 = default)
         {
-            Navigate(nameof(NavigateAddEditHotelDefectNavigationView), navigationContext, text, value, text2, hotelDefectManagerStartParameter, flag, flag2);
+            Navigate(nameof(NavigateAddEditHotelDefectNavigationView), navigationContext, text, value, text2, parameter, flag, flag2);
         }
 
         /// <inheritdoc />
@@ -124,9 +124,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateHmmCloseWorkOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateHmmCloseWorkOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateHmmCloseWorkOrderDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateHmmCloseWorkOrderDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -136,9 +136,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateHotelDefectReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateHotelDefectReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateHotelDefectReportWorkDone), navigationContext, dictionary);
+            Navigate(nameof(NavigateHotelDefectReportWorkDone), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -196,9 +196,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateToHeadOfDepartmentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter hotelDefectManagerStartParameter, bool flag)
+        public void NavigateToHeadOfDepartmentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool flag)
         {
-            Navigate(nameof(NavigateToHeadOfDepartmentView), userMenuItem, hotelDefectManagerStartParameter, flag);
+            Navigate(nameof(NavigateToHeadOfDepartmentView), userMenuItem, parameter, flag);
         }
 
         /// <inheritdoc />
@@ -220,9 +220,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToMapJobDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToMapJobDialog), navigationContext, items);
         }
 
         /// <inheritdoc />

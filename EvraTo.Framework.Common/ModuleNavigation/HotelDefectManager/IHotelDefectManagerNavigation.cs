@@ -8,12 +8,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Opens the view NavigateAddEditHotelDefectMapSparesNavigationView stands for.
         /// </summary>
-        void NavigateAddEditHotelDefectMapSparesNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> list, bool flag);
+        void NavigateAddEditHotelDefectMapSparesNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> items, bool flag);
 
         /// <summary>
         /// Opens the view NavigateAddEditHotelDefectNavigationView stands for.
         /// </summary>
-        void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter hotelDefectManagerStartParameter, bool flag = default, bool flag2 = default);
+        void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool flag = default, bool flag2 = default);
 
         /// <summary>
         /// Opens the view NavigateAddEditJobs stands for.
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Opens the view NavigateHmmCloseWorkOrderDialog stands for.
         /// </summary>
-        void NavigateHmmCloseWorkOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateHmmCloseWorkOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateHotelDefectApproveReschedule stands for.
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Opens the view NavigateHotelDefectReportWorkDone stands for.
         /// </summary>
-        void NavigateHotelDefectReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateHotelDefectReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateHotelDefectReschedule stands for.
@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Opens the view NavigateToHeadOfDepartmentView stands for.
         /// </summary>
-        void NavigateToHeadOfDepartmentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter hotelDefectManagerStartParameter, bool flag);
+        void NavigateToHeadOfDepartmentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool flag);
 
         /// <summary>
         /// Opens the view NavigateToHotelDefectCrewTaskView stands for.
@@ -178,7 +178,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Opens the view NavigateToMapJobDialog stands for.
         /// </summary>
-        void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToRemoveComponentAcrossCabinDialogView stands for.

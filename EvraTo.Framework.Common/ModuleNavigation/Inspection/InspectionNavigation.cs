@@ -22,15 +22,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void InspectionNavigateStart(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters inspectionsStartParameters)
+        public void InspectionNavigateStart(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter)
         {
-            Navigate(nameof(InspectionNavigateStart), inspectionsStartParameters);
+            Navigate(nameof(InspectionNavigateStart), parameter);
         }
 
         /// <inheritdoc />
-        public void InspectionNavigateStartExisting(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters inspectionsStartParameters)
+        public void InspectionNavigateStartExisting(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter)
         {
-            Navigate(nameof(InspectionNavigateStartExisting), inspectionsStartParameters);
+            Navigate(nameof(InspectionNavigateStartExisting), parameter);
         }
 
         /// <inheritdoc />
@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void InspectionSIRENatNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, int number2, System.Collections.Generic.List<string> list)
+        public void InspectionSIRENatNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, int number2, System.Collections.Generic.List<string> items)
         {
-            Navigate(nameof(InspectionSIRENatNavigateAnalysis), navigationContext, number, number2, list);
+            Navigate(nameof(InspectionSIRENatNavigateAnalysis), navigationContext, number, number2, items);
         }
 
         /// <inheritdoc />
@@ -64,9 +64,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void InspectionSIREPerfNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, int number2, System.Collections.Generic.List<string> list)
+        public void InspectionSIREPerfNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, int number2, System.Collections.Generic.List<string> items)
         {
-            Navigate(nameof(InspectionSIREPerfNavigateAnalysis), navigationContext, number, number2, list);
+            Navigate(nameof(InspectionSIREPerfNavigateAnalysis), navigationContext, number, number2, items);
         }
 
         /// <inheritdoc />
@@ -82,69 +82,69 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void NavigateConfirmCompleteReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateConfirmCompleteReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateConfirmCompleteReportView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateConfirmCompleteReportView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateDeleteInspectionReason(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateDeleteInspectionReason(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateDeleteInspectionReason), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateDeleteInspectionReason), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEditRatings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateEditRatings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEditRatings), navigationContext, dictionary);
+            Navigate(nameof(NavigateEditRatings), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateImageViewer), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateImageViewer), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateInspectionDashboard(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters inspectionsStartParameters = default)
+        public void NavigateInspectionDashboard(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter = default)
         {
-            Navigate(nameof(NavigateInspectionDashboard), inspectionsStartParameters);
+            Navigate(nameof(NavigateInspectionDashboard), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateInspectionTemplateAttachmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateInspectionTemplateAttachmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateInspectionTemplateAttachmentView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateInspectionTemplateAttachmentView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateInspectorDetailsReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateInspectorDetailsReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateInspectorDetailsReportView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateInspectorDetailsReportView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateInspectorDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateInspectorDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateInspectorDetailsView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateInspectorDetailsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateManageActionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateManageActionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateManageActionDialog), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateManageActionDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateReopenInspReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateReopenInspReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateReopenInspReportView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateReopenInspReportView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSelectInspectionTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateSelectInspectionTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateSelectInspectionTemplate), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateSelectInspectionTemplate), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -154,9 +154,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAddEditAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditAgreedStdScaleDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAddEditAgreedStdScaleDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -172,39 +172,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditInspectionCorrectiveActionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateToAddEditInspectionCorrectiveActionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditInspectionCorrectiveActionDialogView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateToAddEditInspectionCorrectiveActionDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditInspectionFindingActionClosureDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateToAddEditInspectionFindingActionClosureDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditInspectionFindingActionClosureDialogView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateToAddEditInspectionFindingActionClosureDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditOilMajorScreeningDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateToAddEditOilMajorScreeningDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditOilMajorScreeningDialogView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateToAddEditOilMajorScreeningDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAgreedStdScaleDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAgreedStdScaleDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToApplyToAllDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToApplyToAllDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToApplyToAllDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToApplyToAllDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToFindingActionReopenDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateToFindingActionReopenDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToFindingActionReopenDialogView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateToFindingActionReopenDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -214,63 +214,63 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
-        public void NavigateToOutstandingFindingsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateToOutstandingFindingsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToOutstandingFindingsView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateToOutstandingFindingsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToUpdateDetentionDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateToUpdateDetentionDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToUpdateDetentionDetailsDialogView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateToUpdateDetentionDetailsDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateUpdateCaption(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateUpdateCaption(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateUpdateCaption), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateUpdateCaption), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateUpdateQuestionAnswerCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateUpdateQuestionAnswerCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateUpdateQuestionAnswerCommentView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateUpdateQuestionAnswerCommentView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateUpdateSectionRatingCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateUpdateSectionRatingCommentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateUpdateSectionRatingCommentView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateUpdateSectionRatingCommentView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateViewInspectionReportDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateViewInspectionReportDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateViewInspectionReportDetail), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateViewInspectionReportDetail), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateViewSectionDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateViewSectionDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateViewSectionDetails), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateViewSectionDetails), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateViewSectionPhotograph(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateViewSectionPhotograph(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateViewSectionPhotograph), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateViewSectionPhotograph), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateViewSeniorCrewListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateViewSeniorCrewListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateViewSeniorCrewListDialogView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateViewSeniorCrewListDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateWorkflowAlertReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter inspectionNavigationParameter)
+        public void NavigateWorkflowAlertReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateWorkflowAlertReportView), navigationContext, inspectionNavigationParameter);
+            Navigate(nameof(NavigateWorkflowAlertReportView), navigationContext, parameter);
         }
     }
 }

@@ -38,11 +38,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
         /// <summary>
         /// Opens the view NavigateInsuranceClaimsView stands for.
         /// </summary>
-        void NavigateInsuranceClaimsView(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateInsuranceClaimsView(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToInsuranceFileAttachments stands for.
         /// </summary>
-        void NavigateToInsuranceFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToInsuranceFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
     }
 }

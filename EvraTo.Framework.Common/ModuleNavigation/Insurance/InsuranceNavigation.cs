@@ -52,15 +52,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
         }
 
         /// <inheritdoc />
-        public void NavigateInsuranceClaimsView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateInsuranceClaimsView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateInsuranceClaimsView), dictionary);
+            Navigate(nameof(NavigateInsuranceClaimsView), items);
         }
 
         /// <inheritdoc />
-        public void NavigateToInsuranceFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToInsuranceFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToInsuranceFileAttachments), navigationContext, dictionary);
+            Navigate(nameof(NavigateToInsuranceFileAttachments), navigationContext, items);
         }
     }
 }

@@ -16,99 +16,99 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         }
 
         /// <inheritdoc />
-        public void NavigatSearchSparesForLandingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigatSearchSparesForLandingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigatSearchSparesForLandingView), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigatSearchSparesForLandingView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditLandingFormDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateAddEditLandingFormDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditLandingFormDialog), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateAddEditLandingFormDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddNewLandingItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateAddNewLandingItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddNewLandingItem), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateAddNewLandingItem), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateConfirmLandingFormDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateConfirmLandingFormDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateConfirmLandingFormDialog), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateConfirmLandingFormDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEditLandingItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateEditLandingItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateEditLandingItemDialog), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateEditLandingItemDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateExpectedItemsBackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateExpectedItemsBackDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateExpectedItemsBackDialog), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateExpectedItemsBackDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateItemLocationDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateItemLocationDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateItemLocationDetail), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateItemLocationDetail), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateLandSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateLandSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateLandSparesView), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateLandSparesView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateLandingFormStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateLandingFormStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateLandingFormStartView), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateLandingFormStartView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateNewReceiveItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateNewReceiveItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateNewReceiveItemDialog), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateNewReceiveItemDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateReceiveLandingItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateReceiveLandingItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateReceiveLandingItemDialog), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateReceiveLandingItemDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateReturnIncorrectItemsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateReturnIncorrectItemsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateReturnIncorrectItemsView), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateReturnIncorrectItemsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateReturnOfDamagedGoodsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateReturnOfDamagedGoodsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateReturnOfDamagedGoodsDialog), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateReturnOfDamagedGoodsDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLandingFormBrowseView(EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateToLandingFormBrowseView(EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLandingFormBrowseView), landingFormNavigationParameter);
+            Navigate(nameof(NavigateToLandingFormBrowseView), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToPrintPackagingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateToPrintPackagingDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToPrintPackagingDetailsDialogView), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateToPrintPackagingDetailsDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToScrapLandedItemPendingQuantity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter landingFormNavigationParameter)
+        public void NavigateToScrapLandedItemPendingQuantity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToScrapLandedItemPendingQuantity), navigationContext, landingFormNavigationParameter);
+            Navigate(nameof(NavigateToScrapLandedItemPendingQuantity), navigationContext, parameter);
         }
     }
 }

@@ -63,17 +63,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view EntityReplaceAccountCodesDialogViewModel stands for.
         /// </summary>
-        void EntityReplaceAccountCodesDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void EntityReplaceAccountCodesDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view EntityUnmatchedViewOrderDialogView stands for.
         /// </summary>
-        void EntityUnmatchedViewOrderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void EntityUnmatchedViewOrderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view InvoicingApproveInvoice stands for.
         /// </summary>
-        void InvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void InvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view InvoicingApproveInvoiceForNonPO stands for.
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view InvoicingNavigateEntityInvoiceManagement stands for.
         /// </summary>
-        void InvoicingNavigateEntityInvoiceManagement(System.Collections.Generic.Dictionary<string, object> dictionary = default);
+        void InvoicingNavigateEntityInvoiceManagement(System.Collections.Generic.Dictionary<string, object> items = default);
 
         /// <summary>
         /// Opens the view InvoicingNavigateInvoiceManagement stands for.
@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view NavigateAddEditCommitmentsDialogView stands for.
         /// </summary>
-        void NavigateAddEditCommitmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateAddEditCommitmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateAllocateAccount stands for.
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view NavigateCashAccountApprovedLogDetailsDialogView stands for.
         /// </summary>
-        void NavigateCashAccountApprovedLogDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateCashAccountApprovedLogDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateDisputedIncoicesView stands for.
@@ -138,12 +138,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view NavigateEntityAddNonPoDocument stands for.
         /// </summary>
-        void NavigateEntityAddNonPoDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateEntityAddNonPoDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEntityAuthoriseDisputeComparator stands for.
         /// </summary>
-        void NavigateEntityAuthoriseDisputeComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateEntityAuthoriseDisputeComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEntityEditUnmatchedInvoiceView stands for.
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view NavigateSaveSeafarerRecoverySummary stands for.
         /// </summary>
-        void NavigateSaveSeafarerRecoverySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> dictionary, System.Delegate callback);
+        void NavigateSaveSeafarerRecoverySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateSeafarerRecoveriesDialog stands for.
@@ -193,7 +193,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view NavigateSeafarerRecoveryAuditLogsDialog stands for.
         /// </summary>
-        void NavigateSeafarerRecoveryAuditLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateSeafarerRecoveryAuditLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateSeafarerRecoveryDuplicatesDialog stands for.
@@ -203,12 +203,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view NavigateSeafarerRecoveryLinkInvoiceDetailDialog stands for.
         /// </summary>
-        void NavigateSeafarerRecoveryLinkInvoiceDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<System.Tuple<string, string>> list);
+        void NavigateSeafarerRecoveryLinkInvoiceDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<System.Tuple<string, string>> items);
 
         /// <summary>
         /// Opens the view NavigateToAgentAdvances stands for.
         /// </summary>
-        void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToEditEntityComparatorInvoice stands for.
@@ -218,6 +218,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view ReplaceAccountCodesDialogView stands for.
         /// </summary>
-        void ReplaceAccountCodesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void ReplaceAccountCodesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
     }
 }

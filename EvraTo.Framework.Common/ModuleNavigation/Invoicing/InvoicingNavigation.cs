@@ -82,21 +82,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void EntityReplaceAccountCodesDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void EntityReplaceAccountCodesDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(EntityReplaceAccountCodesDialogViewModel), navigationContext, dictionary);
+            Navigate(nameof(EntityReplaceAccountCodesDialogViewModel), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void EntityUnmatchedViewOrderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void EntityUnmatchedViewOrderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(EntityUnmatchedViewOrderDialogView), navigationContext, dictionary);
+            Navigate(nameof(EntityUnmatchedViewOrderDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void InvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void InvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(InvoicingApproveInvoice), navigationContext, dictionary);
+            Navigate(nameof(InvoicingApproveInvoice), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -124,9 +124,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void InvoicingNavigateEntityInvoiceManagement(System.Collections.Generic.Dictionary<string, object> dictionary = default)
+        public void InvoicingNavigateEntityInvoiceManagement(System.Collections.Generic.Dictionary<string, object> items = default)
         {
-            Navigate(nameof(InvoicingNavigateEntityInvoiceManagement), dictionary);
+            Navigate(nameof(InvoicingNavigateEntityInvoiceManagement), items);
         }
 
         /// <inheritdoc />
@@ -148,9 +148,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditCommitmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateAddEditCommitmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddEditCommitmentsDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateAddEditCommitmentsDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -160,9 +160,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateCashAccountApprovedLogDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateCashAccountApprovedLogDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateCashAccountApprovedLogDetailsDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateCashAccountApprovedLogDetailsDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -172,15 +172,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateEntityAddNonPoDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateEntityAddNonPoDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntityAddNonPoDocument), navigationContext, dictionary);
+            Navigate(nameof(NavigateEntityAddNonPoDocument), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityAuthoriseDisputeComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateEntityAuthoriseDisputeComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntityAuthoriseDisputeComparator), navigationContext, dictionary);
+            Navigate(nameof(NavigateEntityAuthoriseDisputeComparator), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -226,9 +226,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateSaveSeafarerRecoverySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> dictionary, System.Delegate callback)
+        public void NavigateSaveSeafarerRecoverySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateSaveSeafarerRecoverySummary), navigationContext, dictionary, callback);
+            Navigate(nameof(NavigateSaveSeafarerRecoverySummary), navigationContext, items, callback);
         }
 
         /// <inheritdoc />
@@ -238,9 +238,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateSeafarerRecoveryAuditLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateSeafarerRecoveryAuditLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSeafarerRecoveryAuditLogsDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateSeafarerRecoveryAuditLogsDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -250,15 +250,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateSeafarerRecoveryLinkInvoiceDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<System.Tuple<string, string>> list)
+        public void NavigateSeafarerRecoveryLinkInvoiceDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<System.Tuple<string, string>> items)
         {
-            Navigate(nameof(NavigateSeafarerRecoveryLinkInvoiceDetailDialog), navigationContext, value, value2, list);
+            Navigate(nameof(NavigateSeafarerRecoveryLinkInvoiceDetailDialog), navigationContext, value, value2, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAgentAdvances), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAgentAdvances), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -268,9 +268,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void ReplaceAccountCodesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void ReplaceAccountCodesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(ReplaceAccountCodesDialogView), navigationContext, dictionary);
+            Navigate(nameof(ReplaceAccountCodesDialogView), navigationContext, items);
         }
     }
 }

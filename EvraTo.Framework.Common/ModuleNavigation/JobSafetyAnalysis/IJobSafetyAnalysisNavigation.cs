@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view JSAPendingWOReportDialog stands for.
         /// </summary>
-        void JSAPendingWOReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void JSAPendingWOReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateAddCrew stands for.
@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view NavigateFileAttachments stands for.
         /// </summary>
-        void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable, object value, bool flag);
+        void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, object value, bool flag);
 
         /// <summary>
         /// Opens the view NavigateJobSafetyAnalysisView stands for.
@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view NavigateMapComponent stands for.
         /// </summary>
-        void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.List<string> list, object value, string text3);
+        void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.List<string> items, object value, string text3);
 
         /// <summary>
         /// Opens the view NavigateMapRiskAssessmentView stands for.
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view NavigateSimultaneousJobsDialog stands for.
         /// </summary>
-        void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToAcknowledgeCrewDetailsViewDialog stands for.

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void JSAPendingWOReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void JSAPendingWOReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(JSAPendingWOReportDialog), navigationContext, dictionary);
+            Navigate(nameof(JSAPendingWOReportDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable, object value, bool flag)
+        public void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, object value, bool flag)
         {
-            Navigate(nameof(NavigateFileAttachments), navigationContext, text, text2, iEnumerable, value, flag);
+            Navigate(nameof(NavigateFileAttachments), navigationContext, text, text2, items, value, flag);
         }
 
         /// <inheritdoc />
@@ -70,9 +70,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.List<string> list, object value, string text3)
+        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.List<string> items, object value, string text3)
         {
-            Navigate(nameof(NavigateMapComponent), navigationContext, text, text2, list, value, text3);
+            Navigate(nameof(NavigateMapComponent), navigationContext, text, text2, items, value, text3);
         }
 
         /// <inheritdoc />
@@ -82,9 +82,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSimultaneousJobsDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateSimultaneousJobsDialog), navigationContext, items);
         }
 
         /// <inheritdoc />

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view AddAttachmentLedgerNavigation stands for.
         /// </summary>
-        void AddAttachmentLedgerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> iEnumerable);
+        void AddAttachmentLedgerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> items);
 
         /// <summary>
         /// Opens the view AddEditEntityLedgerRecoveryDialogView stands for.
@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view AddEditStatementGroupDialogView stands for.
         /// </summary>
-        void AddEditStatementGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void AddEditStatementGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view AddVoucherHeaderDocumentView stands for.
@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view ConsolidatedGLCoyListingDialogView stands for.
         /// </summary>
-        void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view ConsolidatedVoucherActionsDialogView stands for.
@@ -93,17 +93,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view CustomerStatementReportConsolidatedDialogView stands for.
         /// </summary>
-        void CustomerStatementReportConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void CustomerStatementReportConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view CustomerStatementReportDialogView stands for.
         /// </summary>
-        void CustomerStatementReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void CustomerStatementReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view EntityLedgerEntryEditDateView stands for.
         /// </summary>
-        void EntityLedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback);
+        void EntityLedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback);
 
         /// <summary>
         /// Opens the view EntityLedgerEntrySplitView stands for.
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view EntityPurchaseLedgerInvoicesListDialogView stands for.
         /// </summary>
-        void EntityPurchaseLedgerInvoicesListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void EntityPurchaseLedgerInvoicesListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view EntityTransactionEditDialogView stands for.
@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view GenerateConsolidatedPrepamentDialog stands for.
         /// </summary>
-        void GenerateConsolidatedPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void GenerateConsolidatedPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view JournalLedgerNavigation stands for.
@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view NavigateGenerateEntityPrepamentDialog stands for.
         /// </summary>
-        void NavigateGenerateEntityPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateGenerateEntityPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigatePostToLedgerDialogView stands for.
@@ -208,7 +208,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view NavigateVesselAddPromiseDateDialog stands for.
         /// </summary>
-        void NavigateVesselAddPromiseDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateVesselAddPromiseDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view OpenEntityPurchaseLedger stands for.
@@ -238,17 +238,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view PrepamentsConsolidatedDialogView stands for.
         /// </summary>
-        void PrepamentsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void PrepamentsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view SalesLedgerConsolidatedInvListDailogView stands for.
         /// </summary>
-        void SalesLedgerConsolidatedInvListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void SalesLedgerConsolidatedInvListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view SalesLedgerInvoicesListDailogView stands for.
         /// </summary>
-        void SalesLedgerInvoicesListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void SalesLedgerInvoicesListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view SaveDataEntry stands for.
@@ -258,7 +258,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view SaveInterCoDataEntry stands for.
         /// </summary>
-        void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? gLVoucherStatus, System.Delegate callback, System.Delegate callback2);
+        void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? glVoucherStatus, System.Delegate callback, System.Delegate callback2);
 
         /// <summary>
         /// Opens the view SearchVoucherConsoTransactionDetail stands for.
@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view StatementGroupMaintainerDailogView stands for.
         /// </summary>
-        void StatementGroupMaintainerDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void StatementGroupMaintainerDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view TransactionEditDialogueView stands for.
@@ -293,32 +293,32 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view TransactionVesselAccountLedgerNavigation stands for.
         /// </summary>
-        void TransactionVesselAccountLedgerNavigation(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void TransactionVesselAccountLedgerNavigation(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view VesPurchaseLedgerConsInvoiceListDialogView stands for.
         /// </summary>
-        void VesPurchaseLedgerConsInvoiceListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void VesPurchaseLedgerConsInvoiceListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view ViewInvoiceConsolidatedDialogView stands for.
         /// </summary>
-        void ViewInvoiceConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void ViewInvoiceConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view ViewPaymentHistoryDialogView stands for.
         /// </summary>
-        void ViewPaymentHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void ViewPaymentHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view ViewSalesInvoiceDialogView stands for.
         /// </summary>
-        void ViewSalesInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void ViewSalesInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view VoyageCostCenterDialogView stands for.
         /// </summary>
-        void VoyageCostCenterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void VoyageCostCenterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view VoyageTransListView stands for.

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void AddAttachmentLedgerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> iEnumerable)
+        public void AddAttachmentLedgerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> items)
         {
-            Navigate(nameof(AddAttachmentLedgerNavigation), navigationContext, text, text2, value, iEnumerable);
+            Navigate(nameof(AddAttachmentLedgerNavigation), navigationContext, text, text2, value, items);
         }
 
         /// <inheritdoc />
@@ -34,9 +34,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void AddEditStatementGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void AddEditStatementGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(AddEditStatementGroupDialogView), navigationContext, dictionary);
+            Navigate(nameof(AddEditStatementGroupDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(ConsolidatedGLCoyListingDialogView), navigationContext, dictionary);
+            Navigate(nameof(ConsolidatedGLCoyListingDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -118,21 +118,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void CustomerStatementReportConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void CustomerStatementReportConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(CustomerStatementReportConsolidatedDialogView), navigationContext, dictionary);
+            Navigate(nameof(CustomerStatementReportConsolidatedDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void CustomerStatementReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void CustomerStatementReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(CustomerStatementReportDialogView), navigationContext, dictionary);
+            Navigate(nameof(CustomerStatementReportDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void EntityLedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback)
+        public void EntityLedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
         {
-            Navigate(nameof(EntityLedgerEntryEditDateView), navigationContext, dictionary, callback);
+            Navigate(nameof(EntityLedgerEntryEditDateView), navigationContext, items, callback);
         }
 
         /// <inheritdoc />
@@ -142,9 +142,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void EntityPurchaseLedgerInvoicesListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void EntityPurchaseLedgerInvoicesListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(EntityPurchaseLedgerInvoicesListDialogView), navigationContext, dictionary);
+            Navigate(nameof(EntityPurchaseLedgerInvoicesListDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -172,9 +172,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void GenerateConsolidatedPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void GenerateConsolidatedPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(GenerateConsolidatedPrepamentDialog), navigationContext, dictionary);
+            Navigate(nameof(GenerateConsolidatedPrepamentDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -244,9 +244,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void NavigateGenerateEntityPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateGenerateEntityPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateGenerateEntityPrepamentDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateGenerateEntityPrepamentDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -256,9 +256,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void NavigateVesselAddPromiseDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateVesselAddPromiseDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateVesselAddPromiseDateDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateVesselAddPromiseDateDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -292,21 +292,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void PrepamentsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void PrepamentsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(PrepamentsConsolidatedDialogView), navigationContext, dictionary);
+            Navigate(nameof(PrepamentsConsolidatedDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void SalesLedgerConsolidatedInvListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void SalesLedgerConsolidatedInvListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(SalesLedgerConsolidatedInvListDailogView), navigationContext, dictionary);
+            Navigate(nameof(SalesLedgerConsolidatedInvListDailogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void SalesLedgerInvoicesListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void SalesLedgerInvoicesListDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(SalesLedgerInvoicesListDailogView), navigationContext, dictionary);
+            Navigate(nameof(SalesLedgerInvoicesListDailogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -316,9 +316,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? gLVoucherStatus, System.Delegate callback, System.Delegate callback2)
+        public void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? glVoucherStatus, System.Delegate callback, System.Delegate callback2)
         {
-            Navigate(nameof(SaveInterCoDataEntry), navigationContext, value, value2, number, gLVoucherStatus, callback, callback2);
+            Navigate(nameof(SaveInterCoDataEntry), navigationContext, value, value2, number, glVoucherStatus, callback, callback2);
         }
 
         /// <inheritdoc />
@@ -334,9 +334,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void StatementGroupMaintainerDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void StatementGroupMaintainerDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(StatementGroupMaintainerDailogView), navigationContext, dictionary);
+            Navigate(nameof(StatementGroupMaintainerDailogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -358,39 +358,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void TransactionVesselAccountLedgerNavigation(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void TransactionVesselAccountLedgerNavigation(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(TransactionVesselAccountLedgerNavigation), dictionary);
+            Navigate(nameof(TransactionVesselAccountLedgerNavigation), items);
         }
 
         /// <inheritdoc />
-        public void VesPurchaseLedgerConsInvoiceListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void VesPurchaseLedgerConsInvoiceListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(VesPurchaseLedgerConsInvoiceListDialogView), navigationContext, dictionary);
+            Navigate(nameof(VesPurchaseLedgerConsInvoiceListDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void ViewInvoiceConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void ViewInvoiceConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(ViewInvoiceConsolidatedDialogView), navigationContext, dictionary);
+            Navigate(nameof(ViewInvoiceConsolidatedDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void ViewPaymentHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void ViewPaymentHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(ViewPaymentHistoryDialogView), navigationContext, dictionary);
+            Navigate(nameof(ViewPaymentHistoryDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void ViewSalesInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void ViewSalesInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(ViewSalesInvoiceDialogView), navigationContext, dictionary);
+            Navigate(nameof(ViewSalesInvoiceDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void VoyageCostCenterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void VoyageCostCenterDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(VoyageCostCenterDialogView), navigationContext, dictionary);
+            Navigate(nameof(VoyageCostCenterDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />

@@ -34,33 +34,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange
         }
 
         /// <inheritdoc />
-        public void ManagementOfChangeNavigationMOC(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void ManagementOfChangeNavigationMOC(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(ManagementOfChangeNavigationMOC), dictionary);
+            Navigate(nameof(ManagementOfChangeNavigationMOC), items);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditTaskPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateAddEditTaskPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddEditTaskPermitView), navigationContext, dictionary);
+            Navigate(nameof(NavigateAddEditTaskPermitView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateChecklistDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateChecklistDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateCompleteTaskDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateCompleteTaskDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateManageActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateManageActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateManageActionView), navigationContext, dictionary);
+            Navigate(nameof(NavigateManageActionView), navigationContext, items);
         }
 
         /// <inheritdoc />

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view MOCLTaskAddEditPermitView stands for.
         /// </summary>
-        void MOCLTaskAddEditPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void MOCLTaskAddEditPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateAddEditComponent stands for.
@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateAddEditInspectionType stands for.
         /// </summary>
-        void NavigateAddEditInspectionType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateAddEditInspectionType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAddEditJobsMaintainer stands for.
@@ -33,12 +33,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateGenericCopyDescriptionDialog stands for.
         /// </summary>
-        void NavigateGenericCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateGenericCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateInspectionMappedVesselTypeView stands for.
         /// </summary>
-        void NavigateInspectionMappedVesselTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateInspectionMappedVesselTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateJobsMaintainer stands for.
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateMOCLChecklistDialogView stands for.
         /// </summary>
-        void NavigateMOCLChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateMOCLChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateMapComponentToJobDialog stands for.
@@ -63,77 +63,77 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateToAddEditCIICorrectionSetupDialogView stands for.
         /// </summary>
-        void NavigateToAddEditCIICorrectionSetupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditCIICorrectionSetupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditEnvironmentalManagementWorkflowView stands for.
         /// </summary>
-        void NavigateToAddEditEnvironmentalManagementWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditEnvironmentalManagementWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditHazOccWorkflowView stands for.
         /// </summary>
-        void NavigateToAddEditHazOccWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditHazOccWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditInspectionTemplateView stands for.
         /// </summary>
-        void NavigateToAddEditInspectionTemplateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditInspectionTemplateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditInspectionWorkflowView stands for.
         /// </summary>
-        void NavigateToAddEditInspectionWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditInspectionWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditJSAWorkflowView stands for.
         /// </summary>
-        void NavigateToAddEditJSAWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditJSAWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditMOCWorkflowView stands for.
         /// </summary>
-        void NavigateToAddEditMOCWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditMOCWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditOfficeHazOccWorkflowView stands for.
         /// </summary>
-        void NavigateToAddEditOfficeHazOccWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditOfficeHazOccWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditOfficeMOCWorkflowView stands for.
         /// </summary>
-        void NavigateToAddEditOfficeMOCWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditOfficeMOCWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditPurchasingWorkflowView stands for.
         /// </summary>
-        void NavigateToAddEditPurchasingWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditPurchasingWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditSEEMPWorkflowView stands for.
         /// </summary>
-        void NavigateToAddEditSEEMPWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditSEEMPWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditVoyageReportingWorkflowView stands for.
         /// </summary>
-        void NavigateToAddEditVoyageReportingWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditVoyageReportingWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditWeeklyMinutesWorkflowView stands for.
         /// </summary>
-        void NavigateToAddEditWeeklyMinutesWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditWeeklyMinutesWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditYardBerthDetailView stands for.
         /// </summary>
-        void NavigateToAddEditYardBerthDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddEditYardBerthDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddProjectDialogView stands for.
         /// </summary>
-        void NavigateToAddProjectDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToAddProjectDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToComponentExplorerSearchView stands for.
@@ -143,22 +143,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateToCreateJSALibraryWizardView stands for.
         /// </summary>
-        void NavigateToCreateJSALibraryWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToCreateJSALibraryWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToEditEPermitDialog stands for.
         /// </summary>
-        void NavigateToEditEPermitDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToEditEPermitDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToInspectionTypeMappedRolesDialog stands for.
         /// </summary>
-        void NavigateToInspectionTypeMappedRolesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToInspectionTypeMappedRolesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLinkedOrderDefectNavigateView stands for.
         /// </summary>
-        void NavigateToLinkedOrderDefectNavigateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToLinkedOrderDefectNavigateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToMakerModelUsageDialog stands for.
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateToMapResponsibleOfficeNavigationView stands for.
         /// </summary>
-        void NavigateToMapResponsibleOfficeNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateToMapResponsibleOfficeNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToMappedAdditionalDetailsDialog stands for.
@@ -198,6 +198,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateViewMappedQuestionsDialogView stands for.
         /// </summary>
-        void NavigateViewMappedQuestionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter);
+        void NavigateViewMappedQuestionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter);
     }
 }

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void MOCLTaskAddEditPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void MOCLTaskAddEditPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(MOCLTaskAddEditPermitView), navigationContext, dictionary);
+            Navigate(nameof(MOCLTaskAddEditPermitView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -28,9 +28,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditInspectionType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateAddEditInspectionType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditInspectionType), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateAddEditInspectionType), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -46,15 +46,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateGenericCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateGenericCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateGenericCopyDescriptionDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateGenericCopyDescriptionDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateInspectionMappedVesselTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateInspectionMappedVesselTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateInspectionMappedVesselTypeView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateInspectionMappedVesselTypeView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -64,9 +64,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateMOCLChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateMOCLChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateMOCLChecklistDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateMOCLChecklistDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -82,93 +82,93 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditCIICorrectionSetupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditCIICorrectionSetupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditCIICorrectionSetupDialogView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditCIICorrectionSetupDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditEnvironmentalManagementWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditEnvironmentalManagementWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditEnvironmentalManagementWorkflowView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditEnvironmentalManagementWorkflowView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditHazOccWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditHazOccWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditHazOccWorkflowView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditHazOccWorkflowView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditInspectionTemplateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditInspectionTemplateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditInspectionTemplateView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditInspectionTemplateView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditInspectionWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditInspectionWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditInspectionWorkflowView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditInspectionWorkflowView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditJSAWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditJSAWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditJSAWorkflowView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditJSAWorkflowView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditMOCWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditMOCWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditMOCWorkflowView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditMOCWorkflowView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditOfficeHazOccWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditOfficeHazOccWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditOfficeHazOccWorkflowView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditOfficeHazOccWorkflowView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditOfficeMOCWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditOfficeMOCWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditOfficeMOCWorkflowView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditOfficeMOCWorkflowView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditPurchasingWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditPurchasingWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditPurchasingWorkflowView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditPurchasingWorkflowView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditSEEMPWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditSEEMPWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditSEEMPWorkflowView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditSEEMPWorkflowView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditVoyageReportingWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditVoyageReportingWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditVoyageReportingWorkflowView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditVoyageReportingWorkflowView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditWeeklyMinutesWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditWeeklyMinutesWorkflowView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditWeeklyMinutesWorkflowView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditWeeklyMinutesWorkflowView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditYardBerthDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddEditYardBerthDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditYardBerthDetailView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddEditYardBerthDetailView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddProjectDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToAddProjectDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddProjectDialogView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToAddProjectDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -178,27 +178,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToCreateJSALibraryWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToCreateJSALibraryWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToCreateJSALibraryWizardView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToCreateJSALibraryWizardView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToEditEPermitDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToEditEPermitDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToEditEPermitDialog), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToEditEPermitDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToInspectionTypeMappedRolesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToInspectionTypeMappedRolesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToInspectionTypeMappedRolesDialog), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToInspectionTypeMappedRolesDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLinkedOrderDefectNavigateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToLinkedOrderDefectNavigateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkedOrderDefectNavigateView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToLinkedOrderDefectNavigateView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -214,9 +214,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToMapResponsibleOfficeNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateToMapResponsibleOfficeNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToMapResponsibleOfficeNavigationView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateToMapResponsibleOfficeNavigationView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -244,9 +244,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateViewMappedQuestionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter marineMaintenanceParameter)
+        public void NavigateViewMappedQuestionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateViewMappedQuestionsDialogView), navigationContext, marineMaintenanceParameter);
+            Navigate(nameof(NavigateViewMappedQuestionsDialogView), navigationContext, parameter);
         }
     }
 }

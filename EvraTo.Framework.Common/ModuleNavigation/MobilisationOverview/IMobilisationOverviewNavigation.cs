@@ -18,6 +18,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MobilisationOverview
         /// <summary>
         /// Opens the view MobilisationOverviewNavigationCrewScheduleActivityView stands for.
         /// </summary>
-        void MobilisationOverviewNavigationCrewScheduleActivityView(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void MobilisationOverviewNavigationCrewScheduleActivityView(System.Collections.Generic.Dictionary<string, object> items);
     }
 }

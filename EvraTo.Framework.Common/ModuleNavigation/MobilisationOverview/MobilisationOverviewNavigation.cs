@@ -28,9 +28,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MobilisationOverview
         }
 
         /// <inheritdoc />
-        public void MobilisationOverviewNavigationCrewScheduleActivityView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void MobilisationOverviewNavigationCrewScheduleActivityView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(MobilisationOverviewNavigationCrewScheduleActivityView), dictionary);
+            Navigate(nameof(MobilisationOverviewNavigationCrewScheduleActivityView), items);
         }
     }
 }

@@ -16,33 +16,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OfficeManagementOfChange
         }
 
         /// <inheritdoc />
-        public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateCompleteTaskDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateCompleteTaskDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateCompleteTaskDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateOfficeAddEditTaskPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateOfficeAddEditTaskPermitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateOfficeAddEditTaskPermitView), navigationContext, dictionary);
+            Navigate(nameof(NavigateOfficeAddEditTaskPermitView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateOfficeChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateOfficeChecklistDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateOfficeChecklistDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateOfficeChecklistDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateOfficeManageActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateOfficeManageActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateOfficeManageActionView), navigationContext, dictionary);
+            Navigate(nameof(NavigateOfficeManageActionView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void OfficeManagementOfChangeNavigationEscalate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OfficeManagementOfChange.OfficeManagementOfChangeParameter officeManagementOfChangeParameter)
+        public void OfficeManagementOfChangeNavigationEscalate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OfficeManagementOfChange.OfficeManagementOfChangeParameter parameter)
         {
-            Navigate(nameof(OfficeManagementOfChangeNavigationEscalate), navigationContext, officeManagementOfChangeParameter);
+            Navigate(nameof(OfficeManagementOfChangeNavigationEscalate), navigationContext, parameter);
         }
     }
 }

@@ -13,27 +13,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         /// <summary>
         /// Opens the view CrewChangeNavigation stands for.
         /// </summary>
-        void CrewChangeNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter);
+        void CrewChangeNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter);
 
         /// <summary>
         /// Opens the view CrewDetailsNavigation stands for.
         /// </summary>
-        void CrewDetailsNavigation(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter);
+        void CrewDetailsNavigation(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter);
 
         /// <summary>
         /// Opens the view EditCrewNavigation stands for.
         /// </summary>
-        void EditCrewNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter);
+        void EditCrewNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter);
 
         /// <summary>
         /// Opens the view ManageCrewDocumentNavigation stands for.
         /// </summary>
-        void ManageCrewDocumentNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter);
+        void ManageCrewDocumentNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateCrewAppraisalListing stands for.
         /// </summary>
-        void NavigateCrewAppraisalListing(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter);
+        void NavigateCrewAppraisalListing(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateObjectiveHistoryView stands for.
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         /// <summary>
         /// Opens the view NavigateOnboardAlertCrewChangeView stands for.
         /// </summary>
-        void NavigateOnboardAlertCrewChangeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter);
+        void NavigateOnboardAlertCrewChangeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddObjective stands for.
@@ -63,16 +63,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         /// <summary>
         /// Opens the view NavigateToOnboardCrewPersonalDetailView stands for.
         /// </summary>
-        void NavigateToOnboardCrewPersonalDetailView(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter);
+        void NavigateToOnboardCrewPersonalDetailView(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselCashAccountView stands for.
         /// </summary>
-        void NavigateVesselCashAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateVesselCashAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateViewTeamResponsibilityDialog stands for.
         /// </summary>
-        void NavigateViewTeamResponsibilityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter);
+        void NavigateViewTeamResponsibilityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter);
     }
 }

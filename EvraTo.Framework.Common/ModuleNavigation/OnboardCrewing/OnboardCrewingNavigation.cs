@@ -22,33 +22,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         }
 
         /// <inheritdoc />
-        public void CrewChangeNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        public void CrewChangeNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(CrewChangeNavigation), navigationContext, onboardCrewingStartParameter);
+            Navigate(nameof(CrewChangeNavigation), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void CrewDetailsNavigation(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        public void CrewDetailsNavigation(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(CrewDetailsNavigation), onboardCrewingStartParameter);
+            Navigate(nameof(CrewDetailsNavigation), parameter);
         }
 
         /// <inheritdoc />
-        public void EditCrewNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        public void EditCrewNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(EditCrewNavigation), navigationContext, onboardCrewingStartParameter);
+            Navigate(nameof(EditCrewNavigation), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void ManageCrewDocumentNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        public void ManageCrewDocumentNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(ManageCrewDocumentNavigation), navigationContext, onboardCrewingStartParameter);
+            Navigate(nameof(ManageCrewDocumentNavigation), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCrewAppraisalListing(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        public void NavigateCrewAppraisalListing(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(NavigateCrewAppraisalListing), navigationContext, onboardCrewingStartParameter);
+            Navigate(nameof(NavigateCrewAppraisalListing), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -58,9 +58,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         }
 
         /// <inheritdoc />
-        public void NavigateOnboardAlertCrewChangeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        public void NavigateOnboardAlertCrewChangeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(NavigateOnboardAlertCrewChangeView), navigationContext, onboardCrewingStartParameter);
+            Navigate(nameof(NavigateOnboardAlertCrewChangeView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -82,21 +82,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing
         }
 
         /// <inheritdoc />
-        public void NavigateToOnboardCrewPersonalDetailView(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        public void NavigateToOnboardCrewPersonalDetailView(EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(NavigateToOnboardCrewPersonalDetailView), onboardCrewingStartParameter);
+            Navigate(nameof(NavigateToOnboardCrewPersonalDetailView), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateVesselCashAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateVesselCashAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateVesselCashAccountView), navigationContext, dictionary);
+            Navigate(nameof(NavigateVesselCashAccountView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateViewTeamResponsibilityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter onboardCrewingStartParameter)
+        public void NavigateViewTeamResponsibilityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing.OnboardCrewingStartParameter parameter)
         {
-            Navigate(nameof(NavigateViewTeamResponsibilityDialog), navigationContext, onboardCrewingStartParameter);
+            Navigate(nameof(NavigateViewTeamResponsibilityDialog), navigationContext, parameter);
         }
     }
 }

@@ -16,33 +16,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void ConsumptionApprovalConfirmationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter lubeOilNavigationParameter)
+        public void ConsumptionApprovalConfirmationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter)
         {
-            Navigate(nameof(ConsumptionApprovalConfirmationDialog), navigationContext, lubeOilNavigationParameter);
+            Navigate(nameof(ConsumptionApprovalConfirmationDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void LubeOilMappedConsumablesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void LubeOilMappedConsumablesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(LubeOilMappedConsumablesDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(LubeOilMappedConsumablesDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NaviagteFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, int? number, int number2)
+        public void NaviagteFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int? number, int number2)
         {
-            Navigate(nameof(NaviagteFileAttachments), navigationContext, iEnumerable, text, number, number2);
+            Navigate(nameof(NaviagteFileAttachments), navigationContext, items, text, number, number2);
         }
 
         /// <inheritdoc />
-        public void NaviagtePlannedMaintenanceAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory)
+        public void NaviagtePlannedMaintenanceAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory)
         {
-            Navigate(nameof(NaviagtePlannedMaintenanceAttachments), navigationContext, iEnumerable, text, number, number2, documentCategory);
+            Navigate(nameof(NaviagtePlannedMaintenanceAttachments), navigationContext, items, text, number, number2, documentCategory);
         }
 
         /// <inheritdoc />
-        public void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> list, string text, object value, string text2, string text3, object value2, object value3, string text4, object value4, string text5)
+        public void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, object value, string text2, string text3, object value2, object value3, string text4, object value4, string text5)
         {
-            Navigate(nameof(NaviagteSupportingDocumentsAddEditView), navigationContext, list, text, value, text2, text3, value2, value3, text4, value4, text5);
+            Navigate(nameof(NaviagteSupportingDocumentsAddEditView), navigationContext, items, text, value, text2, text3, value2, value3, text4, value4, text5);
         }
 
         /// <inheritdoc />
@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddComponentToLandingBasketDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateAddComponentToLandingBasketDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddComponentToLandingBasketDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateAddComponentToLandingBasketDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -130,21 +130,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddVesselEPermitDetail(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateAddVesselEPermitDetail(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddVesselEPermitDetail), pMSNavigationParameter);
+            Navigate(nameof(NavigateAddVesselEPermitDetail), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddVesselEPermitDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateAddVesselEPermitDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddVesselEPermitDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateAddVesselEPermitDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAdjustStock(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateAdjustStock(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAdjustStock), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateAdjustStock), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -154,21 +154,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAwaitingApprovalPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateAwaitingApprovalPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAwaitingApprovalPopup), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateAwaitingApprovalPopup), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateBulkImport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateBulkImport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateBulkImport), navigationContext, dictionary);
+            Navigate(nameof(NavigateBulkImport), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateBulkImportSummaryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateBulkImportSummaryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateBulkImportSummaryView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateBulkImportSummaryView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -214,9 +214,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateCloseWorkOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateCloseWorkOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCloseWorkOrderDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateCloseWorkOrderDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -274,9 +274,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateCopySparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateCopySparesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCopySparesDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateCopySparesDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -286,9 +286,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateEPermitLinkedDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateEPermitLinkedDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateEPermitLinkedDetailsDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateEPermitLinkedDetailsDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -328,9 +328,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateGlobalPartsSearchDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateGlobalPartsSearchDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateGlobalPartsSearchDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateGlobalPartsSearchDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -340,9 +340,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateHseAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateHseAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateHseAssessment), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateHseAssessment), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -358,15 +358,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateInsufficientSparesWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateInsufficientSparesWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateInsufficientSparesWorkOrderView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateInsufficientSparesWorkOrderView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateInventoryByComponentReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateInventoryByComponentReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateInventoryByComponentReport), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateInventoryByComponentReport), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -388,9 +388,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateInventoryValueReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateInventoryValueReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateInventoryValueReport), navigationContext, dictionary);
+            Navigate(nameof(NavigateInventoryValueReport), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -400,15 +400,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> list, bool flag = default, bool flag2 = default)
+        public void NavigateLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> items, bool flag = default, bool flag2 = default)
         {
-            Navigate(nameof(NavigateLinkSpare), navigationContext, text, text2, text3, list, flag, flag2);
+            Navigate(nameof(NavigateLinkSpare), navigationContext, text, text2, text3, items, flag, flag2);
         }
 
         /// <inheritdoc />
-        public void NavigateManageBarcodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateManageBarcodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateManageBarcodeDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateManageBarcodeDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -418,15 +418,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateMapComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMapComponent), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateMapComponent), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateMapComponentDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateMapComponentDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -442,9 +442,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateMapJsaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateMapJsaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateMapJsaDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateMapJsaDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -454,9 +454,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateMoveSparesPartialQuantityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateMoveSparesPartialQuantityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateMoveSparesPartialQuantityDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateMoveSparesPartialQuantityDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -466,9 +466,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateOrderLinesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateOrderLinesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateOrderLinesDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateOrderLinesDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -478,9 +478,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateParameterPerformanceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateParameterPerformanceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateParameterPerformanceDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateParameterPerformanceDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -502,15 +502,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigatePendingRequestPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigatePendingRequestPopup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigatePendingRequestPopup), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigatePendingRequestPopup), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigatePmsOverviewReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigatePmsOverviewReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigatePmsOverviewReport), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigatePmsOverviewReport), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -616,15 +616,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateRoundsReportWorkOrder), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateRoundsReportWorkOrder), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSearchSpareComponentTreeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateSearchSpareComponentTreeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateSearchSpareComponentTreeDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateSearchSpareComponentTreeDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -652,9 +652,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateSparesCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateSparesCategorySystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSparesCategorySystemAreaTree), navigationContext, dictionary);
+            Navigate(nameof(NavigateSparesCategorySystemAreaTree), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -670,9 +670,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateStockAgeingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateStockAgeingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateStockAgeingReport), navigationContext, dictionary);
+            Navigate(nameof(NavigateStockAgeingReport), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -688,9 +688,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateSupplierPreferredReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateSupplierPreferredReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSupplierPreferredReasonView), navigationContext, dictionary);
+            Navigate(nameof(NavigateSupplierPreferredReasonView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -706,93 +706,93 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToAcknowledgeCrewDetailsViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToAcknowledgeCrewDetailsViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAcknowledgeCrewDetailsViewDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToAcknowledgeCrewDetailsViewDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToAddEditAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditAdhocJobNavigationViewDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToAddEditAdhocJobNavigationViewDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditAdhocJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToAddEditAdhocJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditAdhocJobView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToAddEditAdhocJobView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAddEditStaff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditStaff), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAddEditStaff), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddThirdParty(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToAddThirdParty(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddThirdParty), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToAddThirdParty), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAdhocjobsForCopyDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToAdhocjobsForCopyDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAdhocjobsForCopyDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToAdhocjobsForCopyDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAwaitingApprovalJobDescriptionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToAwaitingApprovalJobDescriptionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAwaitingApprovalJobDescriptionDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToAwaitingApprovalJobDescriptionDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAwaitingApprovalReviewCommentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToAwaitingApprovalReviewCommentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAwaitingApprovalReviewCommentDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToAwaitingApprovalReviewCommentDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCancelWorkPlanningJobDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToCancelWorkPlanningJobDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCancelWorkPlanningJobDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToCancelWorkPlanningJobDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToChangePerformingAuthorityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToChangePerformingAuthorityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToChangePerformingAuthorityDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToChangePerformingAuthorityDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCompleteAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToCompleteAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCompleteAdhocJobNavigationViewDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToCompleteAdhocJobNavigationViewDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCompleteFluidAnalysisWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToCompleteFluidAnalysisWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCompleteFluidAnalysisWorkOrderView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToCompleteFluidAnalysisWorkOrderView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToComponentCounterReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToComponentCounterReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToComponentCounterReport), navigationContext, dictionary);
+            Navigate(nameof(NavigateToComponentCounterReport), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToComponentCounterResetMeter(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToComponentCounterResetMeter(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToComponentCounterResetMeter), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToComponentCounterResetMeter), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToConfirmMapCatalogueItemToInventoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToConfirmMapCatalogueItemToInventoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToConfirmMapCatalogueItemToInventoryView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToConfirmMapCatalogueItemToInventoryView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -802,105 +802,105 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToDailyPlanningReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToDailyPlanningReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToDailyPlanningReportDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToDailyPlanningReportDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDeleteWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToDeleteWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToDeleteWorkOrder), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToDeleteWorkOrder), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToEditComponentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToEditComponentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToEditComponentDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToEditComponentDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToFluidAnalysisReportWorkDoneView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToFluidAnalysisReportWorkDoneView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToFluidAnalysisReportWorkDoneView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToFluidAnalysisReportWorkDoneView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToImportJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToImportJobView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToImportJobView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToImportJobView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToInactiveComponentWorkOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToInactiveComponentWorkOrdersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToInactiveComponentWorkOrdersView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToInactiveComponentWorkOrdersView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLinkOrderLinesWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter lubeOilNavigationParameter)
+        public void NavigateToLinkOrderLinesWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkOrderLinesWizardDialogView), navigationContext, lubeOilNavigationParameter);
+            Navigate(nameof(NavigateToLinkOrderLinesWizardDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLubeOilConsumptionStartView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        public void NavigateToLubeOilConsumptionStartView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToLubeOilConsumptionStartView), plannedMaintenanceStartParameter);
+            Navigate(nameof(NavigateToLubeOilConsumptionStartView), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLubeOilMapGradesWizardViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToLubeOilMapGradesWizardViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLubeOilMapGradesWizardViewDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToLubeOilMapGradesWizardViewDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLubeOilOpeningStockView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter lubeOilNavigationParameter)
+        public void NavigateToLubeOilOpeningStockView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLubeOilOpeningStockView), lubeOilNavigationParameter);
+            Navigate(nameof(NavigateToLubeOilOpeningStockView), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLubeOilSetupMapGradesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToLubeOilSetupMapGradesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLubeOilSetupMapGradesDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToLubeOilSetupMapGradesDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLubeOilVesselSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToLubeOilVesselSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLubeOilVesselSetup), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToLubeOilVesselSetup), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLubeOilViewGradesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToLubeOilViewGradesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLubeOilViewGradesDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToLubeOilViewGradesDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToManageParameters), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToManageParameters), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapAuthoritiesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        public void NavigateToMapAuthoritiesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToMapAuthoritiesDialogView), navigationContext, plannedMaintenanceStartParameter);
+            Navigate(nameof(NavigateToMapAuthoritiesDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapComponentsToJobsWizard(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToMapComponentsToJobsWizard(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToMapComponentsToJobsWizard), pMSNavigationParameter);
+            Navigate(nameof(NavigateToMapComponentsToJobsWizard), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToMapJobDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToMapJobDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -910,27 +910,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToMappedCertificatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToMappedCertificatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToMappedCertificatesDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToMappedCertificatesDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMappedCrewListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        public void NavigateToMappedCrewListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToMappedCrewListDialogView), navigationContext, plannedMaintenanceStartParameter);
+            Navigate(nameof(NavigateToMappedCrewListDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMappedCrewWithoutCertificateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        public void NavigateToMappedCrewWithoutCertificateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToMappedCrewWithoutCertificateDialogView), navigationContext, plannedMaintenanceStartParameter);
+            Navigate(nameof(NavigateToMappedCrewWithoutCertificateDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMappedToolsAndJigsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToMappedToolsAndJigsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToMappedToolsAndJigsDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToMappedToolsAndJigsDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -940,9 +940,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToMergePurchaseBasketItemView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToMergePurchaseBasketItemView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -952,9 +952,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToOpenViewSSLinkDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToOpenViewSSLinkDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToOpenViewSSLinkDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToOpenViewSSLinkDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -964,9 +964,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToPendingOfficeApprovalDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToPendingOfficeApprovalDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToPendingOfficeApprovalDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToPendingOfficeApprovalDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -976,21 +976,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToPlanCOWDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToPlanCOWDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToPlanCOWDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToPlanCOWDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToPlannedForWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToPlannedForWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToPlannedForWorkOrder), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToPlannedForWorkOrder), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToPostponeWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToPostponeWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToPostponeWorkOrder), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToPostponeWorkOrder), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1000,21 +1000,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToPrintVesselEPermitDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToPrintVesselEPermitDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToPrintVesselEPermitDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToPrintVesselEPermitDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToReactivationWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToReactivationWODialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToReactivationWODialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToReactivationWODialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToRejectedRWDDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToRejectedRWDDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToRejectedRWDDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToRejectedRWDDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1024,9 +1024,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToRescheduleViaMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToRescheduleViaMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToRescheduleViaMOC), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToRescheduleViaMOC), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1048,159 +1048,159 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToReviewWorkOrderDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToReviewWorkOrderDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToReviewWorkOrderDetailsView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToReviewWorkOrderDetailsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToRoundWOPlannedForDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToRoundWOPlannedForDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToRoundWOPlannedForDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToRoundWOPlannedForDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToRoundsPostponeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToRoundsPostponeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToRoundsPostponeDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToRoundsPostponeDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToSelectRelatedJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToSelectRelatedJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToSelectRelatedJobsDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToSelectRelatedJobsDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToShipWorkOrderRWDDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToShipWorkOrderRWDDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToShipWorkOrderRWDDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToShipWorkOrderRWDDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToSimultaneousOperationsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToSimultaneousOperationsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToSimultaneousOperationsDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToSimultaneousOperationsDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToSpareForecastView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToSpareForecastView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToSpareForecastView), pMSNavigationParameter);
+            Navigate(nameof(NavigateToSpareForecastView), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToSpareUsageListReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToSpareUsageListReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToSpareUsageListReportView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToSpareUsageListReportView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToSpareUsedListReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToSpareUsedListReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToSpareUsedListReportDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToSpareUsedListReportDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToStartAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToStartAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToStartAdhocJobNavigationViewDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToStartAdhocJobNavigationViewDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToStopAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToStopAdhocJobNavigationViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToStopAdhocJobNavigationViewDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToStopAdhocJobNavigationViewDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToSupportingWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToSupportingWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToSupportingWorkOrder), navigationContext, dictionary);
+            Navigate(nameof(NavigateToSupportingWorkOrder), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToUnlinkRelatedJobsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToUnlinkRelatedJobsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToUnlinkRelatedJobsDialogView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToUnlinkRelatedJobsDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToUpdatePreviousReadingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToUpdatePreviousReadingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToUpdatePreviousReadingView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToUpdatePreviousReadingView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToViewCounterMeterBrokenDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToViewCounterMeterBrokenDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToViewCounterMeterBrokenDetail), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToViewCounterMeterBrokenDetail), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToViewCounterMeterCalibrationDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToViewCounterMeterCalibrationDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToViewCounterMeterCalibrationDetail), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToViewCounterMeterCalibrationDetail), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToViewHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToViewHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToViewHSEAssessment), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToViewHSEAssessment), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToViewJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToViewJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToViewJobDescription), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToViewJobDescription), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToViewLubeOilSupplyOrderLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter lubeOilNavigationParameter)
+        public void NavigateToViewLubeOilSupplyOrderLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToViewLubeOilSupplyOrderLinesDialogView), navigationContext, lubeOilNavigationParameter);
+            Navigate(nameof(NavigateToViewLubeOilSupplyOrderLinesDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToViewReportEform(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.EformNavigationParameter eformNavigationParameter)
+        public void NavigateToViewReportEform(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.EformNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToViewReportEform), navigationContext, eformNavigationParameter);
+            Navigate(nameof(NavigateToViewReportEform), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToViewWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToViewWorkHistoryDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToViewWorkHistoryDetail), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToViewWorkHistoryDetail), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToWorkBasketAwaitingApprovalView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToWorkBasketAwaitingApprovalView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToWorkBasketAwaitingApprovalView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToWorkBasketAwaitingApprovalView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToWorkPlanningHistoryView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        public void NavigateToWorkPlanningHistoryView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToWorkPlanningHistoryView), plannedMaintenanceStartParameter);
+            Navigate(nameof(NavigateToWorkPlanningHistoryView), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToWorkPlanningLinksNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateToWorkPlanningLinksNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToWorkPlanningLinksNavigationView), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateToWorkPlanningLinksNavigationView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToWorkPlanningStartView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        public void NavigateToWorkPlanningStartView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToWorkPlanningStartView), plannedMaintenanceStartParameter);
+            Navigate(nameof(NavigateToWorkPlanningStartView), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToWorkPlanningView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter plannedMaintenanceStartParameter)
+        public void NavigateToWorkPlanningView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateToWorkPlanningView), plannedMaintenanceStartParameter);
+            Navigate(nameof(NavigateToWorkPlanningView), parameter);
         }
 
         /// <inheritdoc />
@@ -1216,9 +1216,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateUnplannedWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateUnplannedWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateUnplannedWorkOrder), navigationContext, dictionary);
+            Navigate(nameof(NavigateUnplannedWorkOrder), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -1240,9 +1240,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateUsageHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateUsageHistory), navigationContext, dictionary);
+            Navigate(nameof(NavigateUsageHistory), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -1282,9 +1282,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateViewUniqueIdentifierDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateViewUniqueIdentifierDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateViewUniqueIdentifierDialog), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateViewUniqueIdentifierDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1318,9 +1318,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateWorkOrder(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateWorkOrder(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateWorkOrder), pMSNavigationParameter);
+            Navigate(nameof(NavigateWorkOrder), parameter);
         }
 
         /// <inheritdoc />
@@ -1336,15 +1336,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateWorkOrderRequiredSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter pMSNavigationParameter)
+        public void NavigateWorkOrderRequiredSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateWorkOrderRequiredSpares), navigationContext, pMSNavigationParameter);
+            Navigate(nameof(NavigateWorkOrderRequiredSpares), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void ReportWorkDoneNavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable)
+        public void ReportWorkDoneNavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items)
         {
-            Navigate(nameof(ReportWorkDoneNavigateAddAttachments), navigationContext, text, text2, iEnumerable);
+            Navigate(nameof(ReportWorkDoneNavigateAddAttachments), navigationContext, text, text2, items);
         }
     }
 }

@@ -16,63 +16,63 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PortPlanning
         }
 
         /// <inheritdoc />
-        public void NavigateAddCountriesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateAddCountriesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddCountriesDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateAddCountriesDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditPortActivity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateAddEditPortActivity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddEditPortActivity), navigationContext, dictionary);
+            Navigate(nameof(NavigateAddEditPortActivity), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateAddPortsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateAddPortsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddPortsDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateAddPortsDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateCrewLineupList(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PortPlanning.PortPlanningStartParameter portPlanningStartParameter)
+        public void NavigateCrewLineupList(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PortPlanning.PortPlanningStartParameter parameter)
         {
-            Navigate(nameof(NavigateCrewLineupList), navigationContext, portPlanningStartParameter);
+            Navigate(nameof(NavigateCrewLineupList), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEditPortActivity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateEditPortActivity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEditPortActivity), navigationContext, dictionary);
+            Navigate(nameof(NavigateEditPortActivity), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateLoadSearchTemplatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateLoadSearchTemplatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateLoadSearchTemplatesDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateLoadSearchTemplatesDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateOverviewSeachDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateOverviewSeachDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateOverviewSeachDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateOverviewSeachDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigatePortPlanning(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigatePortPlanning(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigatePortPlanning), dictionary);
+            Navigate(nameof(NavigatePortPlanning), items);
         }
 
         /// <inheritdoc />
-        public void NavigateSelectPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateSelectPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSelectPortDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateSelectPortDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateViewPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateViewPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateViewPortDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateViewPortDialog), navigationContext, items);
         }
     }
 }

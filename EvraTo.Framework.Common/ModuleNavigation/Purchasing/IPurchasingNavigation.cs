@@ -8,12 +8,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         /// <summary>
         /// Opens the view NavigateCreateEntityRequisition stands for.
         /// </summary>
-        void NavigateCreateEntityRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateCreateEntityRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEntMergePurchaseBasketItemView stands for.
         /// </summary>
-        void NavigateEntMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateEntMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEntityAddEditSpare stands for.
@@ -78,12 +78,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         /// <summary>
         /// Opens the view PurchasingNavigateStart stands for.
         /// </summary>
-        void PurchasingNavigateStart(EvraTo.Framework.Common.ModuleNavigation.Purchasing.PurchasingStartParameter purchasingStartParameter);
+        void PurchasingNavigateStart(EvraTo.Framework.Common.ModuleNavigation.Purchasing.PurchasingStartParameter parameter);
 
         /// <summary>
         /// Opens the view PurchasingNavigationVesselOwnerPartSearch stands for.
         /// </summary>
-        void PurchasingNavigationVesselOwnerPartSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> dictionary);
+        void PurchasingNavigationVesselOwnerPartSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items);
 
         /// <summary>
         /// Opens the view PurchasingProcurementOverviewView stands for.

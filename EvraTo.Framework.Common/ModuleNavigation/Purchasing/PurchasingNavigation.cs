@@ -16,15 +16,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         }
 
         /// <inheritdoc />
-        public void NavigateCreateEntityRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateCreateEntityRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateCreateEntityRequisition), navigationContext, dictionary);
+            Navigate(nameof(NavigateCreateEntityRequisition), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateEntMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateEntMergePurchaseBasketItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntMergePurchaseBasketItemView), navigationContext, dictionary);
+            Navigate(nameof(NavigateEntMergePurchaseBasketItemView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -100,15 +100,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         }
 
         /// <inheritdoc />
-        public void PurchasingNavigateStart(EvraTo.Framework.Common.ModuleNavigation.Purchasing.PurchasingStartParameter purchasingStartParameter)
+        public void PurchasingNavigateStart(EvraTo.Framework.Common.ModuleNavigation.Purchasing.PurchasingStartParameter parameter)
         {
-            Navigate(nameof(PurchasingNavigateStart), purchasingStartParameter);
+            Navigate(nameof(PurchasingNavigateStart), parameter);
         }
 
         /// <inheritdoc />
-        public void PurchasingNavigationVesselOwnerPartSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> dictionary)
+        public void PurchasingNavigationVesselOwnerPartSearch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items)
         {
-            Navigate(nameof(PurchasingNavigationVesselOwnerPartSearch), navigationContext, dictionary);
+            Navigate(nameof(PurchasingNavigationVesselOwnerPartSearch), navigationContext, items);
         }
 
         /// <inheritdoc />

@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Reports
         /// <summary>
         /// Opens the view NavigateToModuleSummary stands for.
         /// </summary>
-        void NavigateToModuleSummary(string text, System.Collections.Generic.Dictionary<string, object> dictionary, EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+        void NavigateToModuleSummary(string text, System.Collections.Generic.Dictionary<string, object> items, EvraTo.Framework.Common.Services.INavigationContext navigationContext);
     }
 }

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Reports
         }
 
         /// <inheritdoc />
-        public void NavigateToModuleSummary(string text, System.Collections.Generic.Dictionary<string, object> dictionary, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        public void NavigateToModuleSummary(string text, System.Collections.Generic.Dictionary<string, object> items, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateToModuleSummary), text, dictionary, navigationContext);
+            Navigate(nameof(NavigateToModuleSummary), text, items, navigationContext);
         }
     }
 }

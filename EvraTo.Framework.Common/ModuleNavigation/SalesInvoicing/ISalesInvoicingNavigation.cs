@@ -23,12 +23,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view AddInvoiceRateScheduleDetailDialogView stands for.
         /// </summary>
-        void AddInvoiceRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, object value3, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list, object value4);
+        void AddInvoiceRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, object value3, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items, object value4);
 
         /// <summary>
         /// Opens the view AddInvoiceRateScheduleDetailForHOBRatesDialogView stands for.
         /// </summary>
-        void AddInvoiceRateScheduleDetailForHOBRatesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list, object value5);
+        void AddInvoiceRateScheduleDetailForHOBRatesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items, object value5);
 
         /// <summary>
         /// Opens the view AddPeriodDescGroupMaintainerDialogView stands for.
@@ -38,12 +38,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view AddRateScheduleDetailDialogView stands for.
         /// </summary>
-        void AddRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, bool flag, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list, object value5);
+        void AddRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, bool flag, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items, object value5);
 
         /// <summary>
         /// Opens the view AddRateScheduleDialogView stands for.
         /// </summary>
-        void AddRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list);
+        void AddRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items);
 
         /// <summary>
         /// Opens the view AddSupplierDetailsDialogView stands for.
@@ -53,12 +53,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view AllEntityProjectCodeLookupDialogView stands for.
         /// </summary>
-        void AllEntityProjectCodeLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void AllEntityProjectCodeLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view AttachToEmailDialogView stands for.
         /// </summary>
-        void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> list, string text);
+        void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text);
 
         /// <summary>
         /// Opens the view CompleteAuxCodeDialog stands for.
@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view CopyRateScheduleDialogView stands for.
         /// </summary>
-        void CopyRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list);
+        void CopyRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items);
 
         /// <summary>
         /// Opens the view CopyVesselSalesInvoiceWithAuxiliaryDialogView stands for.
@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view CreateFromMasterVesselDialogView stands for.
         /// </summary>
-        void CreateFromMasterVesselDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void CreateFromMasterVesselDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view CreateInvoiceOperations stands for.
@@ -103,17 +103,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view CreateVesselSalesInvoiceConsolidatedView stands for.
         /// </summary>
-        void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view CreateVesselSalesInvoiceView stands for.
         /// </summary>
-        void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> dictionary, object value);
+        void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> items, object value);
 
         /// <summary>
         /// Opens the view CustomerGroupAccValidationView stands for.
         /// </summary>
-        void CustomerGroupAccValidationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void CustomerGroupAccValidationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view EntViewProjectForEntityView stands for.
@@ -123,7 +123,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view EntityProjectCodeLookupDialogView stands for.
         /// </summary>
-        void EntityProjectCodeLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter);
+        void EntityProjectCodeLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view EntitySalesInvoiceDetailsDialog stands for.
@@ -133,32 +133,32 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view EntitySalesOrderNavItemView stands for.
         /// </summary>
-        void EntitySalesOrderNavItemView(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void EntitySalesOrderNavItemView(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view EntitySalesQuoteApproveWizardDialogView stands for.
         /// </summary>
-        void EntitySalesQuoteApproveWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void EntitySalesQuoteApproveWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view EntitySalesQuoteCloseReasonDialogView stands for.
         /// </summary>
-        void EntitySalesQuoteCloseReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void EntitySalesQuoteCloseReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view EntitySalesQuoteEmailView stands for.
         /// </summary>
-        void EntitySalesQuoteEmailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void EntitySalesQuoteEmailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view EntitySalesQuoteRejectReasonDialogView stands for.
         /// </summary>
-        void EntitySalesQuoteRejectReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void EntitySalesQuoteRejectReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view EntitySalesQuoteWonDialogView stands for.
         /// </summary>
-        void EntitySalesQuoteWonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void EntitySalesQuoteWonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view GenerateInvoiceSummaryDialog stands for.
@@ -178,17 +178,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view NavigateCreateSalesOrderEntityMemo stands for.
         /// </summary>
-        void NavigateCreateSalesOrderEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateCreateSalesOrderEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEntityConfirmShipment stands for.
         /// </summary>
-        void NavigateEntityConfirmShipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateEntityConfirmShipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEntityEditPoDialogView stands for.
         /// </summary>
-        void NavigateEntityEditPoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateEntityEditPoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEntitySalesOrderCreatePart stands for.
@@ -198,17 +198,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view NavigateSalesShipmentDetailView stands for.
         /// </summary>
-        void NavigateSalesShipmentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateSalesShipmentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateStatusChangeSummaryDialogView stands for.
         /// </summary>
-        void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToAddEditAttachmentDialog stands for.
         /// </summary>
-        void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable, object value);
+        void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, object value);
 
         /// <summary>
         /// Opens the view NavigateToCopyInvoiceTab stands for.
@@ -218,7 +218,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view NavigateToEditInvoiceTab stands for.
         /// </summary>
-        void NavigateToEditInvoiceTab(object value, object value2, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToEditInvoiceTab(object value, object value2, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToEntityPreviewQuoteDocumentView stands for.
@@ -243,27 +243,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view OpenCreateEntityQuotation stands for.
         /// </summary>
-        void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback, object value);
+        void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback, object value);
 
         /// <summary>
         /// Opens the view OpenVesselAddEditCopyBasicLineItemDialogView stands for.
         /// </summary>
-        void OpenVesselAddEditCopyBasicLineItemDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void OpenVesselAddEditCopyBasicLineItemDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view SalesInvoicePreviewDocumentView stands for.
         /// </summary>
-        void SalesInvoicePreviewDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void SalesInvoicePreviewDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view SalesInvoicingDocumentsAddEditConsolidatedView stands for.
         /// </summary>
-        void SalesInvoicingDocumentsAddEditConsolidatedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void SalesInvoicingDocumentsAddEditConsolidatedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view SalesOrderNavigateCopyOrder stands for.
         /// </summary>
-        void SalesOrderNavigateCopyOrder(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void SalesOrderNavigateCopyOrder(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view SalesOrderNavigateInvoiceSearch stands for.
@@ -273,12 +273,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view VesselBasicLineItemsConsolidatedDialogView stands for.
         /// </summary>
-        void VesselBasicLineItemsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void VesselBasicLineItemsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view VesselBasicLineItemsDialogView stands for.
         /// </summary>
-        void VesselBasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void VesselBasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view VesselIssueInvoiceSummaryDialog stands for.
@@ -298,6 +298,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view VesselSalesInvoicingDocumentsAddEditView stands for.
         /// </summary>
-        void VesselSalesInvoicingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable, double doubleValue);
+        void VesselSalesInvoicingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, double doubleValue);
     }
 }

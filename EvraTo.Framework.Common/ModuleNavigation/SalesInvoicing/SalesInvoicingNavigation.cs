@@ -34,15 +34,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void AddInvoiceRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, object value3, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list, object value4)
+        public void AddInvoiceRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, object value3, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items, object value4)
         {
-            Navigate(nameof(AddInvoiceRateScheduleDetailDialogView), navigationContext, value, value2, flag, value3, list, value4);
+            Navigate(nameof(AddInvoiceRateScheduleDetailDialogView), navigationContext, value, value2, flag, value3, items, value4);
         }
 
         /// <inheritdoc />
-        public void AddInvoiceRateScheduleDetailForHOBRatesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list, object value5)
+        public void AddInvoiceRateScheduleDetailForHOBRatesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items, object value5)
         {
-            Navigate(nameof(AddInvoiceRateScheduleDetailForHOBRatesDialogView), navigationContext, value, value2, value3, value4, list, value5);
+            Navigate(nameof(AddInvoiceRateScheduleDetailForHOBRatesDialogView), navigationContext, value, value2, value3, value4, items, value5);
         }
 
         /// <inheritdoc />
@@ -52,15 +52,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void AddRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, bool flag, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list, object value5)
+        public void AddRateScheduleDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, bool flag, object value4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items, object value5)
         {
-            Navigate(nameof(AddRateScheduleDetailDialogView), navigationContext, value, value2, value3, flag, value4, list, value5);
+            Navigate(nameof(AddRateScheduleDetailDialogView), navigationContext, value, value2, value3, flag, value4, items, value5);
         }
 
         /// <inheritdoc />
-        public void AddRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list)
+        public void AddRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items)
         {
-            Navigate(nameof(AddRateScheduleDialogView), navigationContext, value, value2, list);
+            Navigate(nameof(AddRateScheduleDialogView), navigationContext, value, value2, items);
         }
 
         /// <inheritdoc />
@@ -70,15 +70,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void AllEntityProjectCodeLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void AllEntityProjectCodeLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(AllEntityProjectCodeLookupDialogView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(AllEntityProjectCodeLookupDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> list, string text)
+        public void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text)
         {
-            Navigate(nameof(AttachToEmailDialogView), navigationContext, list, text);
+            Navigate(nameof(AttachToEmailDialogView), navigationContext, items, text);
         }
 
         /// <inheritdoc />
@@ -94,9 +94,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void CopyRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> list)
+        public void CopyRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items)
         {
-            Navigate(nameof(CopyRateScheduleDialogView), navigationContext, value, list);
+            Navigate(nameof(CopyRateScheduleDialogView), navigationContext, value, items);
         }
 
         /// <inheritdoc />
@@ -112,9 +112,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void CreateFromMasterVesselDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void CreateFromMasterVesselDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(CreateFromMasterVesselDialogView), navigationContext, dictionary);
+            Navigate(nameof(CreateFromMasterVesselDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -130,21 +130,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void CreateVesselSalesInvoiceConsolidatedView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(CreateVesselSalesInvoiceConsolidatedView), dictionary);
+            Navigate(nameof(CreateVesselSalesInvoiceConsolidatedView), items);
         }
 
         /// <inheritdoc />
-        public void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> dictionary, object value)
+        public void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> items, object value)
         {
-            Navigate(nameof(CreateVesselSalesInvoiceView), dictionary, value);
+            Navigate(nameof(CreateVesselSalesInvoiceView), items, value);
         }
 
         /// <inheritdoc />
-        public void CustomerGroupAccValidationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void CustomerGroupAccValidationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(CustomerGroupAccValidationView), navigationContext, dictionary);
+            Navigate(nameof(CustomerGroupAccValidationView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -154,9 +154,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void EntityProjectCodeLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter commonViewNavigationParameter)
+        public void EntityProjectCodeLookupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(EntityProjectCodeLookupDialogView), navigationContext, commonViewNavigationParameter);
+            Navigate(nameof(EntityProjectCodeLookupDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -166,39 +166,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void EntitySalesOrderNavItemView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void EntitySalesOrderNavItemView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(EntitySalesOrderNavItemView), dictionary);
+            Navigate(nameof(EntitySalesOrderNavItemView), items);
         }
 
         /// <inheritdoc />
-        public void EntitySalesQuoteApproveWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void EntitySalesQuoteApproveWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(EntitySalesQuoteApproveWizardDialogView), navigationContext, dictionary);
+            Navigate(nameof(EntitySalesQuoteApproveWizardDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void EntitySalesQuoteCloseReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void EntitySalesQuoteCloseReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(EntitySalesQuoteCloseReasonDialogView), navigationContext, dictionary);
+            Navigate(nameof(EntitySalesQuoteCloseReasonDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void EntitySalesQuoteEmailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void EntitySalesQuoteEmailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(EntitySalesQuoteEmailView), navigationContext, dictionary);
+            Navigate(nameof(EntitySalesQuoteEmailView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void EntitySalesQuoteRejectReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void EntitySalesQuoteRejectReasonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(EntitySalesQuoteRejectReasonDialogView), navigationContext, dictionary);
+            Navigate(nameof(EntitySalesQuoteRejectReasonDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void EntitySalesQuoteWonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void EntitySalesQuoteWonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(EntitySalesQuoteWonDialogView), navigationContext, dictionary);
+            Navigate(nameof(EntitySalesQuoteWonDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -220,21 +220,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void NavigateCreateSalesOrderEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateCreateSalesOrderEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateCreateSalesOrderEntityMemo), navigationContext, dictionary);
+            Navigate(nameof(NavigateCreateSalesOrderEntityMemo), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityConfirmShipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateEntityConfirmShipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntityConfirmShipment), navigationContext, dictionary);
+            Navigate(nameof(NavigateEntityConfirmShipment), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateEntityEditPoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateEntityEditPoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntityEditPoDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateEntityEditPoDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -244,21 +244,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void NavigateSalesShipmentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateSalesShipmentDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSalesShipmentDetailView), navigationContext, dictionary);
+            Navigate(nameof(NavigateSalesShipmentDetailView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateStatusChangeSummaryDialogView), navigationContext, dictionary);
+            Navigate(nameof(NavigateStatusChangeSummaryDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable, object value)
+        public void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, object value)
         {
-            Navigate(nameof(NavigateToAddEditAttachmentDialog), navigationContext, text, text2, iEnumerable, value);
+            Navigate(nameof(NavigateToAddEditAttachmentDialog), navigationContext, text, text2, items, value);
         }
 
         /// <inheritdoc />
@@ -268,9 +268,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void NavigateToEditInvoiceTab(object value, object value2, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToEditInvoiceTab(object value, object value2, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToEditInvoiceTab), value, value2, dictionary);
+            Navigate(nameof(NavigateToEditInvoiceTab), value, value2, items);
         }
 
         /// <inheritdoc />
@@ -298,33 +298,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> dictionary, System.Delegate callback, object value)
+        public void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback, object value)
         {
-            Navigate(nameof(OpenCreateEntityQuotation), dictionary, callback, value);
+            Navigate(nameof(OpenCreateEntityQuotation), items, callback, value);
         }
 
         /// <inheritdoc />
-        public void OpenVesselAddEditCopyBasicLineItemDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void OpenVesselAddEditCopyBasicLineItemDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(OpenVesselAddEditCopyBasicLineItemDialogView), navigationContext, dictionary);
+            Navigate(nameof(OpenVesselAddEditCopyBasicLineItemDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void SalesInvoicePreviewDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void SalesInvoicePreviewDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(SalesInvoicePreviewDocumentView), navigationContext, dictionary);
+            Navigate(nameof(SalesInvoicePreviewDocumentView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void SalesInvoicingDocumentsAddEditConsolidatedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void SalesInvoicingDocumentsAddEditConsolidatedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(SalesInvoicingDocumentsAddEditConsolidatedView), navigationContext, dictionary);
+            Navigate(nameof(SalesInvoicingDocumentsAddEditConsolidatedView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void SalesOrderNavigateCopyOrder(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void SalesOrderNavigateCopyOrder(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(SalesOrderNavigateCopyOrder), dictionary);
+            Navigate(nameof(SalesOrderNavigateCopyOrder), items);
         }
 
         /// <inheritdoc />
@@ -334,15 +334,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void VesselBasicLineItemsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void VesselBasicLineItemsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(VesselBasicLineItemsConsolidatedDialogView), navigationContext, dictionary);
+            Navigate(nameof(VesselBasicLineItemsConsolidatedDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void VesselBasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void VesselBasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(VesselBasicLineItemsDialogView), navigationContext, dictionary);
+            Navigate(nameof(VesselBasicLineItemsDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -364,9 +364,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void VesselSalesInvoicingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> iEnumerable, double doubleValue)
+        public void VesselSalesInvoicingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, double doubleValue)
         {
-            Navigate(nameof(VesselSalesInvoicingDocumentsAddEditView), navigationContext, text, text2, iEnumerable, doubleValue);
+            Navigate(nameof(VesselSalesInvoicingDocumentsAddEditView), navigationContext, text, text2, items, doubleValue);
         }
     }
 }

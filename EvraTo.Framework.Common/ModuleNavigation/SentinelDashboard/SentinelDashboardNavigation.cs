@@ -16,15 +16,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard
         }
 
         /// <inheritdoc />
-        public void NavigateActiveOverrideDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter sentinelDashboardNavigationParameter)
+        public void NavigateActiveOverrideDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateActiveOverrideDetails), navigationContext, sentinelDashboardNavigationParameter);
+            Navigate(nameof(NavigateActiveOverrideDetails), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateSentinelDashboardStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter sentinelDashboardNavigationParameter)
+        public void NavigateSentinelDashboardStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard.SentinelDashboardNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateSentinelDashboardStartView), navigationContext, sentinelDashboardNavigationParameter);
+            Navigate(nameof(NavigateSentinelDashboardStartView), navigationContext, parameter);
         }
     }
 }

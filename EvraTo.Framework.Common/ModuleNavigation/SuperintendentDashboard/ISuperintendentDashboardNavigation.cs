@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
         /// <summary>
         /// Opens the view NavigateInspections stands for.
         /// </summary>
-        void NavigateInspections(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters inspectionsStartParameters);
+        void NavigateInspections(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter);
 
         /// <summary>
         /// Opens the view NavigateToModule stands for.

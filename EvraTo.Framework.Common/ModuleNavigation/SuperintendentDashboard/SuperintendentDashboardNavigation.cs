@@ -22,9 +22,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SuperintendentDashboard
         }
 
         /// <inheritdoc />
-        public void NavigateInspections(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters inspectionsStartParameters)
+        public void NavigateInspections(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter)
         {
-            Navigate(nameof(NavigateInspections), inspectionsStartParameters);
+            Navigate(nameof(NavigateInspections), parameter);
         }
 
         /// <inheritdoc />

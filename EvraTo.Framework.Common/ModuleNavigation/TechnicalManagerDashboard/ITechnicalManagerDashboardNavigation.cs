@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.TechnicalManagerDashboard
         /// <summary>
         /// Opens the view NavigateHazoccLandingPage stands for.
         /// </summary>
-        void NavigateHazoccLandingPage(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateHazoccLandingPage(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view OpenEnvironmentalManagementLandingPage stands for.
@@ -18,6 +18,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.TechnicalManagerDashboard
         /// <summary>
         /// Opens the view OpenVoyageReportingLandingPage stands for.
         /// </summary>
-        void OpenVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void OpenVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> items);
     }
 }

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.TechnicalManagerDashboard
         }
 
         /// <inheritdoc />
-        public void NavigateHazoccLandingPage(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateHazoccLandingPage(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateHazoccLandingPage), dictionary);
+            Navigate(nameof(NavigateHazoccLandingPage), items);
         }
 
         /// <inheritdoc />
@@ -28,9 +28,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.TechnicalManagerDashboard
         }
 
         /// <inheritdoc />
-        public void OpenVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void OpenVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(OpenVoyageReportingLandingPage), dictionary);
+            Navigate(nameof(OpenVoyageReportingLandingPage), items);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NaviagteVesselAttachments stands for.
         /// </summary>
-        void NaviagteVesselAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, string text2);
+        void NaviagteVesselAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, string text2);
 
         /// <summary>
         /// Opens the view NavigatToAddEditCrewView stands for.
@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateAddEditOdsEquipmentView stands for.
         /// </summary>
-        void NavigateAddEditOdsEquipmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateAddEditOdsEquipmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateCOBConfigurationDialog stands for.
@@ -43,17 +43,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateSelectRollingPOOrder stands for.
         /// </summary>
-        void NavigateSelectRollingPOOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateSelectRollingPOOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToAddEditNonTradingPeriod stands for.
         /// </summary>
-        void NavigateToAddEditNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToAddEditNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToBunkerFuelOilTypesDialog stands for.
         /// </summary>
-        void NavigateToBunkerFuelOilTypesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToBunkerFuelOilTypesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToCapacitiesAndDimensionsView stands for.
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToChangeResponsibilityDialog stands for.
         /// </summary>
-        void NavigateToChangeResponsibilityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToChangeResponsibilityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToContainerHoldsView stands for.
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToCopyCurrentOwnerDetailView stands for.
         /// </summary>
-        void NavigateToCopyCurrentOwnerDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToCopyCurrentOwnerDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCopyStandardLimitsDialog stands for.
@@ -93,22 +93,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToCraftSummaryCertificatesDialog stands for.
         /// </summary>
-        void NavigateToCraftSummaryCertificatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToCraftSummaryCertificatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCraftSummaryDefectsDialog stands for.
         /// </summary>
-        void NavigateToCraftSummaryDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToCraftSummaryDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCraftSummaryInspectionDialog stands for.
         /// </summary>
-        void NavigateToCraftSummaryInspectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToCraftSummaryInspectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCraftSummaryWorkOrdersDialog stands for.
         /// </summary>
-        void NavigateToCraftSummaryWorkOrdersDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToCraftSummaryWorkOrdersDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCraneDetailsView stands for.
@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToDeactivateNonTradingPeriod stands for.
         /// </summary>
-        void NavigateToDeactivateNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToDeactivateNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToEditCylinderLoadPointDialog stands for.
@@ -128,12 +128,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToEditFleetDialog stands for.
         /// </summary>
-        void NavigateToEditFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToEditFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToEditVesselManagementServicesWizard stands for.
         /// </summary>
-        void NavigateToEditVesselManagementServicesWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToEditVesselManagementServicesWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToEformLinkedShowDialog stands for.
@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToEformPrintPreviewDialogView stands for.
         /// </summary>
-        void NavigateToEformPrintPreviewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToEformPrintPreviewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToManageDryDockView stands for.
@@ -153,27 +153,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToManageNonTradingPeriod stands for.
         /// </summary>
-        void NavigateToManageNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToManageNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToManageServiceFleetDialog stands for.
         /// </summary>
-        void NavigateToManageServiceFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToManageServiceFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToManagementHistoryDialog stands for.
         /// </summary>
-        void NavigateToManagementHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToManagementHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToMapNewServiceFleetDialog stands for.
         /// </summary>
-        void NavigateToMapNewServiceFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToMapNewServiceFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToMapUnassignedCraftsDialog stands for.
         /// </summary>
-        void NavigateToMapUnassignedCraftsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToMapUnassignedCraftsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToSlopDetailsView stands for.
@@ -188,27 +188,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateToUpdateCraftMovementDialog stands for.
         /// </summary>
-        void NavigateToUpdateCraftMovementDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToUpdateCraftMovementDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToViewHistoricServices stands for.
         /// </summary>
-        void NavigateToViewHistoricServices(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateToViewHistoricServices(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToViewNonTradingPeriod stands for.
         /// </summary>
-        void NavigateToViewNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateToViewNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateVesselDetailImage stands for.
         /// </summary>
-        void NavigateVesselDetailImage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter);
+        void NavigateVesselDetailImage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateVesselDetailView stands for.
         /// </summary>
-        void NavigateVesselDetailView(System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateVesselDetailView(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateVesselManagementAddEditView stands for.
@@ -223,7 +223,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Opens the view NavigateVesselOdsSetup stands for.
         /// </summary>
-        void NavigateVesselOdsSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary);
+        void NavigateVesselOdsSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateVessels stands for.

@@ -22,9 +22,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NaviagteVesselAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> iEnumerable, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, string text2)
+        public void NaviagteVesselAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, string text2)
         {
-            Navigate(nameof(NaviagteVesselAttachments), navigationContext, iEnumerable, text, number, number2, documentCategory, text2);
+            Navigate(nameof(NaviagteVesselAttachments), navigationContext, items, text, number, number2, documentCategory, text2);
         }
 
         /// <inheritdoc />
@@ -46,9 +46,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditOdsEquipmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateAddEditOdsEquipmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddEditOdsEquipmentView), navigationContext, dictionary);
+            Navigate(nameof(NavigateAddEditOdsEquipmentView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -58,21 +58,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateSelectRollingPOOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateSelectRollingPOOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSelectRollingPOOrder), navigationContext, dictionary);
+            Navigate(nameof(NavigateSelectRollingPOOrder), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToAddEditNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditNonTradingPeriod), navigationContext, dictionary);
+            Navigate(nameof(NavigateToAddEditNonTradingPeriod), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToBunkerFuelOilTypesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToBunkerFuelOilTypesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToBunkerFuelOilTypesDialog), navigationContext, dictionary);
+            Navigate(nameof(NavigateToBunkerFuelOilTypesDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -88,9 +88,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToChangeResponsibilityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToChangeResponsibilityDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToChangeResponsibilityDialog), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToChangeResponsibilityDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -100,9 +100,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToCopyCurrentOwnerDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToCopyCurrentOwnerDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToCopyCurrentOwnerDetailView), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToCopyCurrentOwnerDetailView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -118,27 +118,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToCraftSummaryCertificatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToCraftSummaryCertificatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToCraftSummaryCertificatesDialog), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToCraftSummaryCertificatesDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCraftSummaryDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToCraftSummaryDefectsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToCraftSummaryDefectsDialog), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToCraftSummaryDefectsDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCraftSummaryInspectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToCraftSummaryInspectionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToCraftSummaryInspectionDialog), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToCraftSummaryInspectionDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCraftSummaryWorkOrdersDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToCraftSummaryWorkOrdersDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToCraftSummaryWorkOrdersDialog), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToCraftSummaryWorkOrdersDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -148,9 +148,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToDeactivateNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToDeactivateNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToDeactivateNonTradingPeriod), navigationContext, dictionary);
+            Navigate(nameof(NavigateToDeactivateNonTradingPeriod), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -160,15 +160,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToEditFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToEditFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToEditFleetDialog), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToEditFleetDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToEditVesselManagementServicesWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToEditVesselManagementServicesWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToEditVesselManagementServicesWizard), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToEditVesselManagementServicesWizard), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -178,9 +178,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToEformPrintPreviewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToEformPrintPreviewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToEformPrintPreviewDialogView), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToEformPrintPreviewDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -190,33 +190,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToManageNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToManageNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToManageNonTradingPeriod), navigationContext, dictionary);
+            Navigate(nameof(NavigateToManageNonTradingPeriod), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToManageServiceFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToManageServiceFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToManageServiceFleetDialog), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToManageServiceFleetDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToManagementHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToManagementHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToManagementHistoryDialog), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToManagementHistoryDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapNewServiceFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToMapNewServiceFleetDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToMapNewServiceFleetDialog), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToMapNewServiceFleetDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToMapUnassignedCraftsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToMapUnassignedCraftsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToMapUnassignedCraftsDialog), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToMapUnassignedCraftsDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -232,33 +232,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateToUpdateCraftMovementDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToUpdateCraftMovementDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToUpdateCraftMovementDialog), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToUpdateCraftMovementDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToViewHistoricServices(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateToViewHistoricServices(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateToViewHistoricServices), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateToViewHistoricServices), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToViewNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToViewNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToViewNonTradingPeriod), navigationContext, dictionary);
+            Navigate(nameof(NavigateToViewNonTradingPeriod), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateVesselDetailImage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter vesselListParameter)
+        public void NavigateVesselDetailImage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
-            Navigate(nameof(NavigateVesselDetailImage), navigationContext, vesselListParameter);
+            Navigate(nameof(NavigateVesselDetailImage), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateVesselDetailView(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateVesselDetailView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateVesselDetailView), dictionary);
+            Navigate(nameof(NavigateVesselDetailView), items);
         }
 
         /// <inheritdoc />
@@ -274,9 +274,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
-        public void NavigateVesselOdsSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateVesselOdsSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateVesselOdsSetup), navigationContext, dictionary);
+            Navigate(nameof(NavigateVesselOdsSetup), navigationContext, items);
         }
 
         /// <inheritdoc />

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         }
 
         /// <inheritdoc />
-        public void CreatePortCall(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void CreatePortCall(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(CreatePortCall), navigationContext, voyageListParameter);
+            Navigate(nameof(CreatePortCall), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -34,69 +34,69 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         }
 
         /// <inheritdoc />
-        public void NavigateStart(EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateStart(EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateStart), voyageListParameter);
+            Navigate(nameof(NavigateStart), parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditCorrectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToAddEditCorrectionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditCorrectionView), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToAddEditCorrectionView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditLaunchDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToAddEditLaunchDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditLaunchDetailView), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToAddEditLaunchDetailView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditPortCallEvents(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToAddEditPortCallEvents(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditPortCallEvents), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToAddEditPortCallEvents), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditReturnDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToAddEditReturnDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditReturnDetailView), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToAddEditReturnDetailView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditSeaPassageNoonReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToAddEditSeaPassageNoonReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditSeaPassageNoonReport), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToAddEditSeaPassageNoonReport), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditVoyageCruise(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToAddEditVoyageCruise(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditVoyageCruise), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToAddEditVoyageCruise), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAdvancePortPlanning(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToAdvancePortPlanning(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToAdvancePortPlanning), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToAdvancePortPlanning), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAwaitingActivitySignOffStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToAwaitingActivitySignOffStartView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToAwaitingActivitySignOffStartView), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToAwaitingActivitySignOffStartView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCharterAdvancedLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToCharterAdvancedLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToCharterAdvancedLookup), navigationContext, dictionary);
+            Navigate(nameof(NavigateToCharterAdvancedLookup), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void NavigateToClarificationDetailsRemarkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToClarificationDetailsRemarkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToClarificationDetailsRemarkDialogView), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToClarificationDetailsRemarkDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -106,63 +106,63 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         }
 
         /// <inheritdoc />
-        public void NavigateToDigitalVerificationReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToDigitalVerificationReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToDigitalVerificationReportDialogView), navigationContext, text, voyageListParameter);
+            Navigate(nameof(NavigateToDigitalVerificationReportDialogView), navigationContext, text, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDigitalVerificationViewCertificateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToDigitalVerificationViewCertificateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToDigitalVerificationViewCertificateDialog), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToDigitalVerificationViewCertificateDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToEospFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToEospFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToEospFuelConsumptionVerificationDialogView), navigationContext, text, voyageListParameter);
+            Navigate(nameof(NavigateToEospFuelConsumptionVerificationDialogView), navigationContext, text, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToEventReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToEventReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToEventReasonView), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToEventReasonView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToLinkSurveyAndServicesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToLinkSurveyAndServicesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkSurveyAndServicesDialogView), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToLinkSurveyAndServicesDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToPortEventView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToPortEventView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToPortEventView), navigationContext, text, voyageListParameter);
+            Navigate(nameof(NavigateToPortEventView), navigationContext, text, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToPortFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToPortFuelConsumptionVerificationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToPortFuelConsumptionVerificationDialogView), navigationContext, text, voyageListParameter);
+            Navigate(nameof(NavigateToPortFuelConsumptionVerificationDialogView), navigationContext, text, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToSignOffClarificationDetailsRemarkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToSignOffClarificationDetailsRemarkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToSignOffClarificationDetailsRemarkDialogView), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToSignOffClarificationDetailsRemarkDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToVerificationCertificateTotalConsumptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void NavigateToVerificationCertificateTotalConsumptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(NavigateToVerificationCertificateTotalConsumptionDialog), navigationContext, voyageListParameter);
+            Navigate(nameof(NavigateToVerificationCertificateTotalConsumptionDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void NavigateToVoyageReportingLandingPage(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToVoyageReportingLandingPage), dictionary);
+            Navigate(nameof(NavigateToVoyageReportingLandingPage), items);
         }
 
         /// <inheritdoc />
@@ -172,27 +172,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         }
 
         /// <inheritdoc />
-        public void OpenCharterCruiseList(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void OpenCharterCruiseList(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(OpenCharterCruiseList), navigationContext, voyageListParameter);
+            Navigate(nameof(OpenCharterCruiseList), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void OpenDialoguespeedorder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void OpenDialoguespeedorder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(OpenDialoguespeedorder), navigationContext, dictionary);
+            Navigate(nameof(OpenDialoguespeedorder), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void OpenViewSpeedOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> dictionary)
+        public void OpenViewSpeedOrderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(OpenViewSpeedOrderDialog), navigationContext, dictionary);
+            Navigate(nameof(OpenViewSpeedOrderDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
-        public void OpenVoyageActivityDetailsDialogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter)
+        public void OpenVoyageActivityDetailsDialogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter parameter)
         {
-            Navigate(nameof(OpenVoyageActivityDetailsDialogue), navigationContext, voyageListParameter);
+            Navigate(nameof(OpenVoyageActivityDetailsDialogue), navigationContext, parameter);
         }
     }
 }

@@ -23,17 +23,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <summary>
         /// Opens the view NavigateMedicalLeaveDialog stands for.
         /// </summary>
-        void NavigateMedicalLeaveDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters restAndWorkStartParameters);
+        void NavigateMedicalLeaveDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters parameter);
 
         /// <summary>
         /// Opens the view NavigateToCrewClearHoursAfterSignOff stands for.
         /// </summary>
-        void NavigateToCrewClearHoursAfterSignOff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters restAndWorkStartParameters);
+        void NavigateToCrewClearHoursAfterSignOff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters parameter);
 
         /// <summary>
         /// Opens the view NavigateToRemoveDrillHoursDialogView stands for.
         /// </summary>
-        void NavigateToRemoveDrillHoursDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters restAndWorkStartParameters);
+        void NavigateToRemoveDrillHoursDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters parameter);
 
         /// <summary>
         /// Opens the view WorkAndRestAddDeleteComments stands for.

@@ -34,21 +34,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         }
 
         /// <inheritdoc />
-        public void NavigateMedicalLeaveDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters restAndWorkStartParameters)
+        public void NavigateMedicalLeaveDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters parameter)
         {
-            Navigate(nameof(NavigateMedicalLeaveDialog), navigationContext, restAndWorkStartParameters);
+            Navigate(nameof(NavigateMedicalLeaveDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCrewClearHoursAfterSignOff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters restAndWorkStartParameters)
+        public void NavigateToCrewClearHoursAfterSignOff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters parameter)
         {
-            Navigate(nameof(NavigateToCrewClearHoursAfterSignOff), navigationContext, restAndWorkStartParameters);
+            Navigate(nameof(NavigateToCrewClearHoursAfterSignOff), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToRemoveDrillHoursDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters restAndWorkStartParameters)
+        public void NavigateToRemoveDrillHoursDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters parameter)
         {
-            Navigate(nameof(NavigateToRemoveDrillHoursDialogView), navigationContext, restAndWorkStartParameters);
+            Navigate(nameof(NavigateToRemoveDrillHoursDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
