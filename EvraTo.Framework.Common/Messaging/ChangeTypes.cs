@@ -165,6 +165,12 @@ namespace EvraTo.Framework.Common.Messaging
         UpdateCompleted,
 
         /// <summary>UpdatedList.</summary>
-        UpdatedList
+        UpdatedList,
+
+        /// <summary>PropertyUpdated.</summary>
+        PropertyUpdated,
+
+        /// <summary>Requested.</summary>
+        Requested
     }
 }

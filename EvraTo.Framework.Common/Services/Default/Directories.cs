@@ -17,6 +17,14 @@ namespace EvraTo.Framework.Common.Services.Default
         }
 
         /// <summary>
+        /// Gets the folder of the user's preferences, beside the application.
+        /// </summary>
+        public static string GetUserPreferencesDirectory()
+        {
+            return Path.Combine(GetAppDirectory(), "UserPreferences");
+        }
+
+        /// <summary>
         /// Gets the user's local (not roaming) application-data folder.
         /// </summary>
         public static string GetLocalDirectory()

@@ -1,0 +1,43 @@
+namespace EvraTo.Framework.Common.ModuleNavigation.Common
+{
+    /// <summary>
+    /// The values a link dialog for voyage break-in-passage records is opened with.
+    /// </summary>
+    public class LinkVoyageBreakInPassageParameter
+    {
+        /// <summary>
+        /// Gets or sets whether removing a link deletes it at once.
+        /// </summary>
+        public bool IsFinalDelete { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the link-type tag is shown.
+        /// </summary>
+        public bool ShowLinkTypeTag { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the unlink button is shown.
+        /// </summary>
+        public bool ShowUnlinkButton { get; set; }
+
+        /// <summary>
+        /// Gets or sets the text of the tag.
+        /// </summary>
+        public string TagText { get; set; }
+
+        /// <summary>
+        /// Gets or sets the request for the linked break-in-passage records.
+        /// </summary>
+        public object LinkedModuleRequest { get; set; }
+
+        /// <summary>
+        /// Gets or sets the request for the linked port records.
+        /// </summary>
+        public object LinkedModulePortRequest { get; set; }
+
+        /// <summary>
+        /// Gets or sets the request for the linked port-break records.
+        /// </summary>
+        public object LinkedModulePortBreakRequest { get; set; }
+    }
+}
