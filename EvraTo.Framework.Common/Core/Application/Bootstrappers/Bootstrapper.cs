@@ -61,12 +61,13 @@ namespace EvraTo.Framework.Common.Core.Application.Bootstrappers
         }
 
         /// <summary>
-        /// Runs the bootstrapper over the EvraTo.Framework assemblies beside the application (and
-        /// those already loaded).
+        /// Runs the bootstrapper over the part assemblies beside the application (and those already
+        /// loaded): the files matching the "ModuleAssemblyPattern" setting, by default "EvraTo.*.dll".
         /// </summary>
         public void Run()
         {
-            Run(FindFrameworkAssemblies(AppDomain.CurrentDomain.BaseDirectory));
+            var pattern = System.Configuration.ConfigurationManager.AppSettings["ModuleAssemblyPattern"];
+            Run(FindFrameworkAssemblies(AppDomain.CurrentDomain.BaseDirectory, string.IsNullOrWhiteSpace(pattern) ? "EvraTo.*.dll" : pattern));
         }
 
         /// <summary>
@@ -145,15 +146,15 @@ namespace EvraTo.Framework.Common.Core.Application.Bootstrappers
         }
 
         /// <summary>
-        /// Gets the EvraTo.Framework assemblies already loaded and loads those found in
-        /// <paramref name="directory"/>.
+        /// Gets the EvraTo assemblies already loaded and loads those in <paramref name="directory"/>
+        /// whose file name matches <paramref name="searchPattern"/>.
         /// </summary>
-        public static IEnumerable<Assembly> FindFrameworkAssemblies(string directory)
+        public static IEnumerable<Assembly> FindFrameworkAssemblies(string directory, string searchPattern = "EvraTo.*.dll")
         {
             var assemblies = AppDomain.CurrentDomain.GetAssemblies().Where(IsFrameworkAssembly).ToList();
             if (!string.IsNullOrEmpty(directory) && Directory.Exists(directory))
             {
-                foreach (var file in Directory.GetFiles(directory, "EvraTo.Framework.*.dll"))
+                foreach (var file in Directory.GetFiles(directory, searchPattern))
                 {
                     var name = AssemblyName.GetAssemblyName(file);
                     if (assemblies.Any(a => a.GetName().Name == name.Name))
@@ -210,7 +211,7 @@ namespace EvraTo.Framework.Common.Core.Application.Bootstrappers
         private static bool IsFrameworkAssembly(Assembly assembly)
         {
             var name = assembly.GetName().Name;
-            return name.StartsWith("EvraTo.Framework.", StringComparison.Ordinal);
+            return name.StartsWith("EvraTo.", StringComparison.Ordinal);
         }
 
         private static void RegisterSingleton<TFrom, TTo>(IUnityContainer container)
