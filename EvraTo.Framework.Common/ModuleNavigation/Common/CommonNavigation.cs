@@ -202,15 +202,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditAlertMaintainerQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditAlertMaintainerQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditAlertMaintainerQuestionView), navigationContext, value);
+            Navigate(nameof(NavigateAddEditAlertMaintainerQuestionView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditAlertMaintainerUserDefinedListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditAlertMaintainerUserDefinedListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditAlertMaintainerUserDefinedListView), navigationContext, value);
+            Navigate(nameof(NavigateAddEditAlertMaintainerUserDefinedListView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -220,15 +220,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditQuestionView), navigationContext, value);
+            Navigate(nameof(NavigateAddEditQuestionView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditUserDefinedListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditUserDefinedListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditUserDefinedListView), navigationContext, value);
+            Navigate(nameof(NavigateAddEditUserDefinedListView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -268,9 +268,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAdjustInventoryStock(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAdjustInventoryStock(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AdjustInventoryStockParameter parameter)
         {
-            Navigate(nameof(NavigateAdjustInventoryStock), navigationContext, value);
+            Navigate(nameof(NavigateAdjustInventoryStock), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -388,21 +388,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateCreateEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCreateEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CreateEntityMemoNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCreateEntityMemo), navigationContext, value);
+            Navigate(nameof(NavigateCreateEntityMemo), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCreateMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCreateMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CreateMemoParameter parameter)
         {
-            Navigate(nameof(NavigateCreateMemo), navigationContext, value);
+            Navigate(nameof(NavigateCreateMemo), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCreateOrderMemoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCreateOrderMemoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CreateMemoParameter parameter)
         {
-            Navigate(nameof(NavigateCreateOrderMemoView), navigationContext, value);
+            Navigate(nameof(NavigateCreateOrderMemoView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -457,6 +457,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         public void NavigateEntityAdditionalDocumentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
             Navigate(nameof(NavigateEntityAdditionalDocumentsDialogView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateEntityOrderCreateInvoiceManually), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -526,9 +532,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.UploadImageParameter parameter)
         {
-            Navigate(nameof(NavigateImageEditorDialogView), navigationContext, value);
+            Navigate(nameof(NavigateImageEditorDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -574,9 +580,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateLinkJSADialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateLinkJSADialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateLinkJSADialog), navigationContext, value);
+            Navigate(nameof(NavigateLinkJSADialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -652,9 +658,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateMapQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateMapQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMapQuestionsView), navigationContext, value);
+            Navigate(nameof(NavigateMapQuestionsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -850,9 +856,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToAddAttachmentGuidanceDocDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToAddAttachmentGuidanceDocDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddAttachmentGuidanceDocDialogView), navigationContext, value);
+            Navigate(nameof(NavigateToAddAttachmentGuidanceDocDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -868,9 +874,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditGuidanceDocumentLinkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToAddEditGuidanceDocumentLinkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditGuidanceDocumentLinkDialogView), navigationContext, value);
+            Navigate(nameof(NavigateToAddEditGuidanceDocumentLinkDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -904,9 +910,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToAddLinkGuidanceDocDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToAddLinkGuidanceDocDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddLinkGuidanceDocDialogView), navigationContext, value);
+            Navigate(nameof(NavigateToAddLinkGuidanceDocDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1072,9 +1078,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToJsaLibraryTaskBreakdownDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToJsaLibraryTaskBreakdownDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.JsaTaskBreakdownNavigationParameters parameter)
         {
-            Navigate(nameof(NavigateToJsaLibraryTaskBreakdownDialog), navigationContext, value);
+            Navigate(nameof(NavigateToJsaLibraryTaskBreakdownDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1090,9 +1096,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToLinkEFormDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToLinkEFormDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkEFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLinkEFormDialogView), navigationContext, value);
+            Navigate(nameof(NavigateToLinkEFormDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1168,9 +1174,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToMaximiseVChat(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToMaximiseVChat(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CreateChannelParameters parameter)
         {
-            Navigate(nameof(NavigateToMaximiseVChat), navigationContext, value);
+            Navigate(nameof(NavigateToMaximiseVChat), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1222,15 +1228,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToUploadGuidanceDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToUploadGuidanceDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToUploadGuidanceDocumentView), navigationContext, value);
+            Navigate(nameof(NavigateToUploadGuidanceDocumentView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToUploadPurchGuidanceDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToUploadPurchGuidanceDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToUploadPurchGuidanceDocumentView), navigationContext, value);
+            Navigate(nameof(NavigateToUploadPurchGuidanceDocumentView), navigationContext, parameter);
         }
 
         /// <inheritdoc />

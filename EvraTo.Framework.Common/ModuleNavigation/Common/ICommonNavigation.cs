@@ -163,12 +163,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAddEditAlertMaintainerQuestionView stands for.
         /// </summary>
-        void NavigateAddEditAlertMaintainerQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddEditAlertMaintainerQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAddEditAlertMaintainerUserDefinedListView stands for.
         /// </summary>
-        void NavigateAddEditAlertMaintainerUserDefinedListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddEditAlertMaintainerUserDefinedListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAddEditDocument stands for.
@@ -178,12 +178,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAddEditQuestionView stands for.
         /// </summary>
-        void NavigateAddEditQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddEditQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAddEditUserDefinedListView stands for.
         /// </summary>
-        void NavigateAddEditUserDefinedListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddEditUserDefinedListView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAddInventoryLocation stands for.
@@ -218,7 +218,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAdjustInventoryStock stands for.
         /// </summary>
-        void NavigateAdjustInventoryStock(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAdjustInventoryStock(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AdjustInventoryStockParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAllPostingAccountCodeLookup stands for.
@@ -318,17 +318,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateCreateEntityMemo stands for.
         /// </summary>
-        void NavigateCreateEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCreateEntityMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CreateEntityMemoNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateCreateMemo stands for.
         /// </summary>
-        void NavigateCreateMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCreateMemo(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CreateMemoParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateCreateOrderMemoView stands for.
         /// </summary>
-        void NavigateCreateOrderMemoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCreateOrderMemoView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CreateMemoParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateCrewExpenseAllVesselLookup stands for.
@@ -374,6 +374,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// Opens the view NavigateEntityAdditionalDocumentsDialogView stands for.
         /// </summary>
         void NavigateEntityAdditionalDocumentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateEntityOrderCreateInvoiceManually stands for.
+        /// </summary>
+        void NavigateEntityOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEntityPOAddEditRecoveryDialogView stands for.
@@ -433,7 +438,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateImageEditorDialogView stands for.
         /// </summary>
-        void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.UploadImageParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateInspectionRefNoLookup stands for.
@@ -473,7 +478,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateLinkJSADialog stands for.
         /// </summary>
-        void NavigateLinkJSADialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateLinkJSADialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateLinkLandingPortDialog stands for.
@@ -538,7 +543,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateMapQuestionsView stands for.
         /// </summary>
-        void NavigateMapQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateMapQuestionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateMapRiskAssessmentView stands for.
@@ -703,7 +708,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToAddAttachmentGuidanceDocDialogView stands for.
         /// </summary>
-        void NavigateToAddAttachmentGuidanceDocDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToAddAttachmentGuidanceDocDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddCrewAdministrationSupplierView stands for.
@@ -718,7 +723,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToAddEditGuidanceDocumentLinkDialogView stands for.
         /// </summary>
-        void NavigateToAddEditGuidanceDocumentLinkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToAddEditGuidanceDocumentLinkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditMaintainerAdditionalHazardDialog stands for.
@@ -748,7 +753,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToAddLinkGuidanceDocDialogView stands for.
         /// </summary>
-        void NavigateToAddLinkGuidanceDocDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToAddLinkGuidanceDocDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddMaintainerEPermitsDialog stands for.
@@ -888,7 +893,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToJsaLibraryTaskBreakdownDialog stands for.
         /// </summary>
-        void NavigateToJsaLibraryTaskBreakdownDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToJsaLibraryTaskBreakdownDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.JsaTaskBreakdownNavigationParameters parameter);
 
         /// <summary>
         /// Opens the view NavigateToLandingBasketView stands for.
@@ -903,7 +908,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToLinkEFormDialogView stands for.
         /// </summary>
-        void NavigateToLinkEFormDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToLinkEFormDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkEFormNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLinkHSEAssessment stands for.
@@ -968,7 +973,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToMaximiseVChat stands for.
         /// </summary>
-        void NavigateToMaximiseVChat(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToMaximiseVChat(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CreateChannelParameters parameter);
 
         /// <summary>
         /// Opens the view NavigateToOrderDeliveriesView stands for.
@@ -1013,12 +1018,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToUploadGuidanceDocumentView stands for.
         /// </summary>
-        void NavigateToUploadGuidanceDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToUploadGuidanceDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToUploadPurchGuidanceDocumentView stands for.
         /// </summary>
-        void NavigateToUploadPurchGuidanceDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToUploadPurchGuidanceDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToVNotificationHistoryDialog stands for.

@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         public bool IsFinalDelete { get; set; }
 
         /// <summary>
+        /// Gets or sets whether adding a link saves it at once.
+        /// </summary>
+        public bool IsFinalSave { get; set; }
+
+        /// <summary>
         /// Gets or sets whether the link-type tag is shown.
         /// </summary>
         public bool ShowLinkTypeTag { get; set; }

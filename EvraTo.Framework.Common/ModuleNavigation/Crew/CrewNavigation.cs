@@ -172,9 +172,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         }
 
         /// <inheritdoc />
-        public void NavigateToCrewBackDatePayDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToCrewBackDatePayDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewBackDateNavParam parameter)
         {
-            Navigate(nameof(NavigateToCrewBackDatePayDetailsDialogView), navigationContext, value);
+            Navigate(nameof(NavigateToCrewBackDatePayDetailsDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <summary>
         /// Opens the view NavigateToCrewBackDatePayDetailsDialogView stands for.
         /// </summary>
-        void NavigateToCrewBackDatePayDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToCrewBackDatePayDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Crew.CrewBackDateNavParam parameter);
 
         /// <summary>
         /// Opens the view NavigateToCrewLogDetailsView stands for.

@@ -28,9 +28,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         }
 
         /// <inheritdoc />
-        public void NavigateMapHOBGroupVesselRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateMapHOBGroupVesselRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewHOB.HOBGroupNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMapHOBGroupVesselRulesDialogView), navigationContext, value);
+            Navigate(nameof(NavigateMapHOBGroupVesselRulesDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         /// <summary>
         /// Opens the view NavigateMapHOBGroupVesselRulesDialogView stands for.
         /// </summary>
-        void NavigateMapHOBGroupVesselRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateMapHOBGroupVesselRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewHOB.HOBGroupNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateRemoveVesselFromActiveHobReportConfirmationView stands for.

@@ -34,9 +34,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, object value, System.Delegate callback, System.Delegate callback2 = default, object value2 = default)
+        public void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceAttachmentParameter parameter, System.Delegate callback, System.Delegate callback2 = default, object value = default)
         {
-            Navigate(nameof(NavigateAddAttachment), navigationContext, items, value, callback, callback2, value2);
+            Navigate(nameof(NavigateAddAttachment), navigationContext, items, parameter, callback, callback2, value);
         }
 
         /// <inheritdoc />

@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <summary>
         /// Opens the view NavigateAddAttachment stands for.
         /// </summary>
-        void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, object value, System.Delegate callback, System.Delegate callback2 = default, object value2 = default);
+        void NavigateAddAttachment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceAttachmentParameter parameter, System.Delegate callback, System.Delegate callback2 = default, object value = default);
 
         /// <summary>
         /// Opens the view NavigateAddCrewExpenseAttachments stands for.

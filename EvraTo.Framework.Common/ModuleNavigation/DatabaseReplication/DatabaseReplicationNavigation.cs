@@ -82,9 +82,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditCertificatesOnVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToAddEditCertificatesOnVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication.DatabaseReplicationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditCertificatesOnVesselDialog), navigationContext, value);
+            Navigate(nameof(NavigateToAddEditCertificatesOnVesselDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />

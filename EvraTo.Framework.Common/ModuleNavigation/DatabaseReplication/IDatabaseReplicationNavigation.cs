@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         /// <summary>
         /// Opens the view NavigateToAddEditCertificatesOnVesselDialog stands for.
         /// </summary>
-        void NavigateToAddEditCertificatesOnVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToAddEditCertificatesOnVesselDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication.DatabaseReplicationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditReleaseVersionHistoryDialog stands for.

@@ -16,81 +16,81 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DocumentManager
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditFolderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddEditFolderDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditFolderDialog), navigationContext, value);
+            Navigate(nameof(NavigateAddEditFolderDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateAddFileDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddFileDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateAddFileDialogView), navigationContext, value);
+            Navigate(nameof(NavigateAddFileDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateFilePropertiesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateFilePropertiesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateFilePropertiesDialogView), navigationContext, value);
+            Navigate(nameof(NavigateFilePropertiesDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateMoveToAnotherDirectorDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateMoveToAnotherDirectorDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateMoveToAnotherDirectorDialog), navigationContext, value);
+            Navigate(nameof(NavigateMoveToAnotherDirectorDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToBookmarkPdfDocumentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToBookmarkPdfDocumentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToBookmarkPdfDocumentDialog), navigationContext, value);
+            Navigate(nameof(NavigateToBookmarkPdfDocumentDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToDocumentTemplateViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToDocumentTemplateViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToDocumentTemplateViewer), navigationContext, value);
+            Navigate(nameof(NavigateToDocumentTemplateViewer), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToImageDocumentProcessingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToImageDocumentProcessingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToImageDocumentProcessingView), navigationContext, value);
+            Navigate(nameof(NavigateToImageDocumentProcessingView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToPdfDocumentProcessingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToPdfDocumentProcessingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToPdfDocumentProcessingView), navigationContext, value);
+            Navigate(nameof(NavigateToPdfDocumentProcessingView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToPublishFileDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToPublishFileDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToPublishFileDialog), navigationContext, value);
+            Navigate(nameof(NavigateToPublishFileDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToTextDocumentViewerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToTextDocumentViewerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToTextDocumentViewerView), navigationContext, value);
+            Navigate(nameof(NavigateToTextDocumentViewerView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToWordDocumentProcessingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToWordDocumentProcessingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToWordDocumentProcessingView), navigationContext, value);
+            Navigate(nameof(NavigateToWordDocumentProcessingView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToWordDocumentViewerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToWordDocumentViewerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateToWordDocumentViewerView), navigationContext, value);
+            Navigate(nameof(NavigateToWordDocumentViewerView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateUploadNewFileVersionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateUploadNewFileVersionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DocumentManager.DocumentManagerParameter parameter)
         {
-            Navigate(nameof(NavigateUploadNewFileVersionDialogView), navigationContext, value);
+            Navigate(nameof(NavigateUploadNewFileVersionDialogView), navigationContext, parameter);
         }
     }
 }

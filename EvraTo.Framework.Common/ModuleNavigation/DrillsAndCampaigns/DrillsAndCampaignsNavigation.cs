@@ -22,9 +22,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns
         }
 
         /// <inheritdoc />
-        public void NavigateDrillMaintainerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateDrillMaintainerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceStartParameter parameter)
         {
-            Navigate(nameof(NavigateDrillMaintainerView), navigationContext, value);
+            Navigate(nameof(NavigateDrillMaintainerView), navigationContext, parameter);
         }
 
         /// <inheritdoc />

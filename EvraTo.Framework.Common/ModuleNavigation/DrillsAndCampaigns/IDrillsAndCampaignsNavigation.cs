@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns
         /// <summary>
         /// Opens the view NavigateDrillMaintainerView stands for.
         /// </summary>
-        void NavigateDrillMaintainerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateDrillMaintainerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditDrills stands for.

@@ -16,6 +16,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
+        public void NavigateAddDeleteRejectComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag)
+        {
+            Navigate(nameof(NavigateAddDeleteRejectComment), navigationContext, text, text2, flag);
+        }
+
+        /// <inheritdoc />
         public void NavigateAddEditHotelDefectMapSparesNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> items, bool flag)
         {
             Navigate(nameof(NavigateAddEditHotelDefectMapSparesNavigationView), navigationContext, text, text2, text3, items, flag);
@@ -151,6 +157,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         public void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateMapComponentDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReopenWOComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateReopenWOComment), navigationContext, value);
         }
 
         /// <inheritdoc />

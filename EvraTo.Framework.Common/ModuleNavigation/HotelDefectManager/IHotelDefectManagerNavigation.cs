@@ -6,6 +6,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
     public interface IHotelDefectManagerNavigation
     {
         /// <summary>
+        /// Opens the view NavigateAddDeleteRejectComment stands for.
+        /// </summary>
+        void NavigateAddDeleteRejectComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag);
+
+        /// <summary>
         /// Opens the view NavigateAddEditHotelDefectMapSparesNavigationView stands for.
         /// </summary>
         void NavigateAddEditHotelDefectMapSparesNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> items, bool flag);
@@ -119,6 +124,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// Opens the view NavigateMapComponentDialog stands for.
         /// </summary>
         void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateReopenWOComment stands for.
+        /// </summary>
+        void NavigateReopenWOComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
         /// Opens the view NavigateReportWorkDone stands for.

@@ -146,6 +146,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         void NavigateEntityAuthoriseDisputeComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view NavigateEntityDeleteComparator stands for.
+        /// </summary>
+        void NavigateEntityDeleteComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigateEntityEditUnmatchedInvoiceView stands for.
         /// </summary>
         void NavigateEntityEditUnmatchedInvoiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);

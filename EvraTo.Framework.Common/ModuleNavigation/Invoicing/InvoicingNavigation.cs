@@ -184,6 +184,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
+        public void NavigateEntityDeleteComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateEntityDeleteComparator), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void NavigateEntityEditUnmatchedInvoiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
             Navigate(nameof(NavigateEntityEditUnmatchedInvoiceView), navigationContext, value, callback);

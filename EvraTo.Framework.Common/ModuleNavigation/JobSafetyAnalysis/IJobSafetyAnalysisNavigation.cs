@@ -13,27 +13,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view NavigateAddCrew stands for.
         /// </summary>
-        void NavigateAddCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAddCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateCancelJobSafetyAnalysis stands for.
         /// </summary>
-        void NavigateCancelJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCancelJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateCreateJobWizardView stands for.
         /// </summary>
-        void NavigateCreateJobWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateCreateJobWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateEditJSACommentsView stands for.
         /// </summary>
-        void NavigateEditJSACommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateEditJSACommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateEditJobSafetyAnalysis stands for.
         /// </summary>
-        void NavigateEditJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateEditJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateFileAttachments stands for.
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view NavigateMapRiskAssessmentView stands for.
         /// </summary>
-        void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateSimultaneousJobsDialog stands for.
@@ -68,27 +68,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Opens the view NavigateToAcknowledgeCrewDetailsViewDialog stands for.
         /// </summary>
-        void NavigateToAcknowledgeCrewDetailsViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToAcknowledgeCrewDetailsViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAcknowledgeToolBoxTalkDialogView stands for.
         /// </summary>
-        void NavigateToAcknowledgeToolBoxTalkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToAcknowledgeToolBoxTalkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAcknowledgeToolBoxTalkLoginDialogView stands for.
         /// </summary>
-        void NavigateToAcknowledgeToolBoxTalkLoginDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToAcknowledgeToolBoxTalkLoginDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCompleteTaskDialogView stands for.
         /// </summary>
-        void NavigateToCompleteTaskDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToCompleteTaskDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCreateJsaFromLibraryDialog stands for.
         /// </summary>
-        void NavigateToCreateJsaFromLibraryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToCreateJsaFromLibraryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLinkedComponentDetailsDialog stands for.

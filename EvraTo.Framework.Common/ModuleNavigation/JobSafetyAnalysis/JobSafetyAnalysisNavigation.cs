@@ -22,33 +22,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void NavigateAddCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAddCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddCrew), navigationContext, value);
+            Navigate(nameof(NavigateAddCrew), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCancelJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCancelJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCancelJobSafetyAnalysis), navigationContext, value);
+            Navigate(nameof(NavigateCancelJobSafetyAnalysis), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateCreateJobWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateCreateJobWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCreateJobWizardView), navigationContext, value);
+            Navigate(nameof(NavigateCreateJobWizardView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEditJSACommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateEditJSACommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateEditJSACommentsView), navigationContext, value);
+            Navigate(nameof(NavigateEditJSACommentsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateEditJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateEditJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateEditJobSafetyAnalysis), navigationContext, value);
+            Navigate(nameof(NavigateEditJobSafetyAnalysis), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -76,9 +76,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, value);
+            Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -88,33 +88,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
-        public void NavigateToAcknowledgeCrewDetailsViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToAcknowledgeCrewDetailsViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAcknowledgeCrewDetailsViewDialog), navigationContext, value);
+            Navigate(nameof(NavigateToAcknowledgeCrewDetailsViewDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAcknowledgeToolBoxTalkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToAcknowledgeToolBoxTalkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAcknowledgeToolBoxTalkDialogView), navigationContext, value);
+            Navigate(nameof(NavigateToAcknowledgeToolBoxTalkDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToAcknowledgeToolBoxTalkLoginDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToAcknowledgeToolBoxTalkLoginDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAcknowledgeToolBoxTalkLoginDialogView), navigationContext, value);
+            Navigate(nameof(NavigateToAcknowledgeToolBoxTalkLoginDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCompleteTaskDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToCompleteTaskDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCompleteTaskDialogView), navigationContext, value);
+            Navigate(nameof(NavigateToCompleteTaskDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateToCreateJsaFromLibraryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToCreateJsaFromLibraryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCreateJsaFromLibraryDialog), navigationContext, value);
+            Navigate(nameof(NavigateToCreateJsaFromLibraryDialog), navigationContext, parameter);
         }
 
         /// <inheritdoc />

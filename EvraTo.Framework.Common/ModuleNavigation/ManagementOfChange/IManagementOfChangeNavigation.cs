@@ -8,17 +8,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange
         /// <summary>
         /// Opens the view ManagementOfChangeNavigationAddMOC stands for.
         /// </summary>
-        void ManagementOfChangeNavigationAddMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void ManagementOfChangeNavigationAddMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange.ManagementOfChangeParameter parameter);
 
         /// <summary>
         /// Opens the view ManagementOfChangeNavigationAddNewMOC stands for.
         /// </summary>
-        void ManagementOfChangeNavigationAddNewMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void ManagementOfChangeNavigationAddNewMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange.ManagementOfChangeParameter parameter);
 
         /// <summary>
         /// Opens the view ManagementOfChangeNavigationEscalate stands for.
         /// </summary>
-        void ManagementOfChangeNavigationEscalate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void ManagementOfChangeNavigationEscalate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange.ManagementOfChangeParameter parameter);
 
         /// <summary>
         /// Opens the view ManagementOfChangeNavigationMOC stands for.

@@ -16,21 +16,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange
         }
 
         /// <inheritdoc />
-        public void ManagementOfChangeNavigationAddMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void ManagementOfChangeNavigationAddMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange.ManagementOfChangeParameter parameter)
         {
-            Navigate(nameof(ManagementOfChangeNavigationAddMOC), navigationContext, value);
+            Navigate(nameof(ManagementOfChangeNavigationAddMOC), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void ManagementOfChangeNavigationAddNewMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void ManagementOfChangeNavigationAddNewMOC(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange.ManagementOfChangeParameter parameter)
         {
-            Navigate(nameof(ManagementOfChangeNavigationAddNewMOC), navigationContext, value);
+            Navigate(nameof(ManagementOfChangeNavigationAddNewMOC), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void ManagementOfChangeNavigationEscalate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void ManagementOfChangeNavigationEscalate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange.ManagementOfChangeParameter parameter)
         {
-            Navigate(nameof(ManagementOfChangeNavigationEscalate), navigationContext, value);
+            Navigate(nameof(ManagementOfChangeNavigationEscalate), navigationContext, parameter);
         }
 
         /// <inheritdoc />

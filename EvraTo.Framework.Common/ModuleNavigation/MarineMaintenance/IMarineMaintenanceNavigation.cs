@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateAddEditComponent stands for.
         /// </summary>
-        void NavigateAddEditComponent(object value);
+        void NavigateAddEditComponent(EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.PMSLibraryNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAddEditInspectionType stands for.
@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateAddEditSpare stands for.
         /// </summary>
-        void NavigateAddEditSpare(object value);
+        void NavigateAddEditSpare(EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.PMSLibraryNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateGenericCopyDescriptionDialog stands for.
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateMultiSelectHierarchyView stands for.
         /// </summary>
-        void NavigateMultiSelectHierarchyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateMultiSelectHierarchyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditCIICorrectionSetupDialogView stands for.
@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateToComponentExplorerSearchView stands for.
         /// </summary>
-        void NavigateToComponentExplorerSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToComponentExplorerSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.PMSLibraryNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCreateJSALibraryWizardView stands for.
@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Opens the view NavigateToUpdateCrewMeetingGuidelinesView stands for.
         /// </summary>
-        void NavigateToUpdateCrewMeetingGuidelinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateToUpdateCrewMeetingGuidelinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateUnmapComponentFromVesselDialog stands for.

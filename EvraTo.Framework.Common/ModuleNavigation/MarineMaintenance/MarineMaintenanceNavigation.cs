@@ -22,9 +22,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditComponent(object value)
+        public void NavigateAddEditComponent(EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.PMSLibraryNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditComponent), value);
+            Navigate(nameof(NavigateAddEditComponent), parameter);
         }
 
         /// <inheritdoc />
@@ -40,9 +40,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditSpare(object value)
+        public void NavigateAddEditSpare(EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.PMSLibraryNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddEditSpare), value);
+            Navigate(nameof(NavigateAddEditSpare), parameter);
         }
 
         /// <inheritdoc />
@@ -76,9 +76,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateMultiSelectHierarchyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateMultiSelectHierarchyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.InspectionMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMultiSelectHierarchyView), navigationContext, value);
+            Navigate(nameof(NavigateMultiSelectHierarchyView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -172,9 +172,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToComponentExplorerSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToComponentExplorerSearchView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.PMSLibraryNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToComponentExplorerSearchView), navigationContext, value);
+            Navigate(nameof(NavigateToComponentExplorerSearchView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -232,9 +232,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateToUpdateCrewMeetingGuidelinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateToUpdateCrewMeetingGuidelinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToUpdateCrewMeetingGuidelinesView), navigationContext, value);
+            Navigate(nameof(NavigateToUpdateCrewMeetingGuidelinesView), navigationContext, parameter);
         }
 
         /// <inheritdoc />

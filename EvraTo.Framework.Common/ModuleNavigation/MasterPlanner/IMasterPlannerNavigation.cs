@@ -6,6 +6,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MasterPlanner
     public interface IMasterPlannerNavigation
     {
         /// <summary>
+        /// Opens the view NavigatesToOptimiserResultView stands for.
+        /// </summary>
+        void NavigatesToOptimiserResultView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
         /// Opens the view NavigatesToSolvedBerthDetailDialogView stands for.
         /// </summary>
         void NavigatesToSolvedBerthDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2);

@@ -16,6 +16,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MasterPlanner
         }
 
         /// <inheritdoc />
+        public void NavigatesToOptimiserResultView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigatesToOptimiserResultView), navigationContext);
+        }
+
+        /// <inheritdoc />
         public void NavigatesToSolvedBerthDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
         {
             Navigate(nameof(NavigatesToSolvedBerthDetailDialogView), navigationContext, text, value, value2);

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OfficeInspection
         /// <summary>
         /// Opens the view InspectionNavigateStartExisting stands for.
         /// </summary>
-        void InspectionNavigateStartExisting(object value);
+        void InspectionNavigateStartExisting(EvraTo.Framework.Common.ModuleNavigation.OfficeInspection.OfficeInspectionsStartParameters parameter);
 
         /// <summary>
         /// Opens the view NavigateInspectionDashboard stands for.

@@ -16,9 +16,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.OfficeInspection
         }
 
         /// <inheritdoc />
-        public void InspectionNavigateStartExisting(object value)
+        public void InspectionNavigateStartExisting(EvraTo.Framework.Common.ModuleNavigation.OfficeInspection.OfficeInspectionsStartParameters parameter)
         {
-            Navigate(nameof(InspectionNavigateStartExisting), value);
+            Navigate(nameof(InspectionNavigateStartExisting), parameter);
         }
 
         /// <inheritdoc />

@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateBulkSpareImportBeyondMaxLengthView stands for.
         /// </summary>
-        void NavigateBulkSpareImportBeyondMaxLengthView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateBulkSpareImportBeyondMaxLengthView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.BulkImportSparesNavigationParameters parameter);
 
         /// <summary>
         /// Opens the view NavigateCatalogueMappedComponentDetailsView stands for.

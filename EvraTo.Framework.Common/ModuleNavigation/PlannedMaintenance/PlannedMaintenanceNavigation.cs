@@ -172,9 +172,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateBulkSpareImportBeyondMaxLengthView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateBulkSpareImportBeyondMaxLengthView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.BulkImportSparesNavigationParameters parameter)
         {
-            Navigate(nameof(NavigateBulkSpareImportBeyondMaxLengthView), navigationContext, value);
+            Navigate(nameof(NavigateBulkSpareImportBeyondMaxLengthView), navigationContext, parameter);
         }
 
         /// <inheritdoc />

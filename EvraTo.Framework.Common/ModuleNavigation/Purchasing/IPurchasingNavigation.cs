@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         /// <summary>
         /// Opens the view PurchasingNavigateCreateFreightOrder stands for.
         /// </summary>
-        void PurchasingNavigateCreateFreightOrder(object value);
+        void PurchasingNavigateCreateFreightOrder(EvraTo.Framework.Common.ModuleNavigation.Purchasing.PurchasingFreightOrderParameter parameter);
 
         /// <summary>
         /// Opens the view PurchasingNavigateCreateRequisition stands for.

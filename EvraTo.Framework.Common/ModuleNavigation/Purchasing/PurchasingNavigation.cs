@@ -58,9 +58,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
         }
 
         /// <inheritdoc />
-        public void PurchasingNavigateCreateFreightOrder(object value)
+        public void PurchasingNavigateCreateFreightOrder(EvraTo.Framework.Common.ModuleNavigation.Purchasing.PurchasingFreightOrderParameter parameter)
         {
-            Navigate(nameof(PurchasingNavigateCreateFreightOrder), value);
+            Navigate(nameof(PurchasingNavigateCreateFreightOrder), parameter);
         }
 
         /// <inheritdoc />

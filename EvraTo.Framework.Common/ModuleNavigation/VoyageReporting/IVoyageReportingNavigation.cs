@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Opens the view NavigateAttachmentsPopupView stands for.
         /// </summary>
-        void NavigateAttachmentsPopupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void NavigateAttachmentsPopupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageAttachmentParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateEditProjectOrderView stands for.

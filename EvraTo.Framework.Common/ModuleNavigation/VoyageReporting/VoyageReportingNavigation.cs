@@ -22,9 +22,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         }
 
         /// <inheritdoc />
-        public void NavigateAttachmentsPopupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void NavigateAttachmentsPopupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageAttachmentParameter parameter)
         {
-            Navigate(nameof(NavigateAttachmentsPopupView), navigationContext, value);
+            Navigate(nameof(NavigateAttachmentsPopupView), navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -1,0 +1,78 @@
+namespace EvraTo.Framework.Common.ModuleNavigation.Common
+{
+    /// <summary>
+    /// The values a view of the Common area is opened with.
+    /// </summary>
+    public class LinkGuidanceDocumentManagerParameter
+    {
+        /// <summary>
+        /// Gets or sets ShowUnlinkButton.
+        /// </summary>
+        public bool ShowUnlinkButton { get; set; }
+
+        /// <summary>
+        /// Gets or sets LinkedModuleRequest.
+        /// </summary>
+        public object LinkedModuleRequest { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowLinkTypeTag.
+        /// </summary>
+        public bool ShowLinkTypeTag { get; set; }
+
+        /// <summary>
+        /// Gets or sets TagText.
+        /// </summary>
+        public string TagText { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowActionTitle.
+        /// </summary>
+        public bool ShowActionTitle { get; set; }
+
+        /// <summary>
+        /// Gets or sets VesselId.
+        /// </summary>
+        public string VesselId { get; set; }
+
+        /// <summary>
+        /// Gets or sets ActionTitle.
+        /// </summary>
+        public object ActionTitle { get; set; }
+
+        /// <summary>
+        /// Gets or sets DmfIds.
+        /// </summary>
+        public System.Collections.Generic.List<string> DmfIds { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsFinalDelete.
+        /// </summary>
+        public bool IsFinalDelete { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsFinalSave.
+        /// </summary>
+        public bool IsFinalSave { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsMultiSelect.
+        /// </summary>
+        public bool IsMultiSelect { get; set; }
+
+        /// <summary>
+        /// Gets or sets OnGuidanceDocumentsSelected.
+        /// </summary>
+        public System.Action<object> OnGuidanceDocumentsSelected { get; set; }
+
+        /// <summary>
+        /// Gets or sets VesselName.
+        /// </summary>
+        public string VesselName { get; set; }
+
+        /// <summary>
+        /// Gets or sets OnGuidanceDocumentsMappingSaved.
+        /// </summary>
+        public object OnGuidanceDocumentsMappingSaved { get; set; }
+    }
+}

@@ -1,0 +1,68 @@
+namespace EvraTo.Framework.Common.ModuleNavigation.Common
+{
+    /// <summary>
+    /// The values a view of the Common area is opened with.
+    /// </summary>
+    public class LinkHazoccModuleParameter
+    {
+        /// <summary>
+        /// Gets or sets LinkedModuleRequest.
+        /// </summary>
+        public object LinkedModuleRequest { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowUnlinkButton.
+        /// </summary>
+        public bool ShowUnlinkButton { get; set; }
+
+        /// <summary>
+        /// Gets or sets VesselId.
+        /// </summary>
+        public string VesselId { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowLinkTypeTag.
+        /// </summary>
+        public bool ShowLinkTypeTag { get; set; }
+
+        /// <summary>
+        /// Gets or sets ActionTitle.
+        /// </summary>
+        public object ActionTitle { get; set; }
+
+        /// <summary>
+        /// Gets or sets HazoccIds.
+        /// </summary>
+        public object HazoccIds { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsFinalDelete.
+        /// </summary>
+        public object IsFinalDelete { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsFinalSave.
+        /// </summary>
+        public bool IsFinalSave { get; set; }
+
+        /// <summary>
+        /// Gets or sets OnHazoccMappingSaved.
+        /// </summary>
+        public object OnHazoccMappingSaved { get; set; }
+
+        /// <summary>
+        /// Gets or sets OnHazoccsSelected.
+        /// </summary>
+        public object OnHazoccsSelected { get; set; }
+
+        /// <summary>
+        /// Gets or sets ShowActionTitle.
+        /// </summary>
+        public object ShowActionTitle { get; set; }
+
+        /// <summary>
+        /// Gets or sets TagText.
+        /// </summary>
+        public object TagText { get; set; }
+    }
+}
