@@ -7,9 +7,9 @@ namespace EvraTo.Framework.Common.Services.Default
 {
     /// <summary>
     /// Hands a created view model its navigation context and parameter, and sets a view's data
-    /// context. View models are reached by convention: a writable NavigationContext property of type
-    /// <see cref="INavigationContext"/>, a writable Parameter property, and a RefreshAsync(object) or
-    /// Refresh(object) method that loads the view model for the parameter.
+    /// context. View models are reached by convention: HookContext(INavigationContext) (else a writable
+    /// NavigationContext property) takes the context; OnNavigatedTo(object) (else a writable Parameter
+    /// property with RefreshAsync(object) or Refresh(object)) loads the view model for the parameter.
     /// </summary>
     public static class ViewModelBinder
     {
@@ -24,30 +24,42 @@ namespace EvraTo.Framework.Common.Services.Default
             }
 
             var type = viewModel.GetType();
-            var contextProperty = type.GetProperty("NavigationContext", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (navigationContext != null && contextProperty != null && contextProperty.CanWrite && contextProperty.PropertyType.IsAssignableFrom(navigationContext.GetType()))
+            const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            if (navigationContext != null)
             {
-                contextProperty.SetValue(viewModel, navigationContext);
+                var hook = type.GetMethod("HookContext", Flags, null, new[] { typeof(INavigationContext) }, null);
+                var contextProperty = type.GetProperty("NavigationContext", Flags);
+                if (hook != null)
+                {
+                    hook.Invoke(viewModel, new object[] { navigationContext });
+                }
+                else if (contextProperty != null && contextProperty.CanWrite && contextProperty.PropertyType.IsAssignableFrom(navigationContext.GetType()))
+                {
+                    contextProperty.SetValue(viewModel, navigationContext);
+                }
             }
 
-            var parameterProperty = type.GetProperty("Parameter", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var navigatedTo = type.GetMethod("OnNavigatedTo", Flags, null, new[] { typeof(object) }, null);
+            if (navigatedTo != null)
+            {
+                Observe(navigatedTo.Invoke(viewModel, new[] { parameter }) as Task);
+                return;
+            }
+
+            var parameterProperty = type.GetProperty("Parameter", Flags);
             if (parameter != null && parameterProperty != null && parameterProperty.CanWrite && parameterProperty.PropertyType.IsInstanceOfType(parameter))
             {
                 parameterProperty.SetValue(viewModel, parameter);
             }
 
-            var refreshAsync = type.GetMethod("RefreshAsync", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(object) }, null);
+            var refreshAsync = type.GetMethod("RefreshAsync", Flags, null, new[] { typeof(object) }, null);
             if (refreshAsync != null)
             {
-                if (refreshAsync.Invoke(viewModel, new[] { parameter }) is Task task)
-                {
-                    task.ContinueWith(t => GC.KeepAlive(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
-                }
-
+                Observe(refreshAsync.Invoke(viewModel, new[] { parameter }) as Task);
                 return;
             }
 
-            var refresh = type.GetMethod("Refresh", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(object) }, null);
+            var refresh = type.GetMethod("Refresh", Flags, null, new[] { typeof(object) }, null);
             refresh?.Invoke(viewModel, new[] { parameter });
         }
 
@@ -60,6 +72,11 @@ namespace EvraTo.Framework.Common.Services.Default
             {
                 element.DataContext = viewModel;
             }
+        }
+
+        private static void Observe(Task task)
+        {
+            task?.ContinueWith(t => GC.KeepAlive(t.Exception), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
