@@ -36,8 +36,8 @@ namespace EvraTo.Framework.Common.Model
         public bool LayoutAnchorable { get; private set; }
 
         /// <summary>
-        /// Gets or sets the name of the view opened when the module is chosen; by default the first
-        /// view registered whose name ends with "StartView", or else the first one registered.
+        /// Gets or sets the name of the view opened when the module is chosen; when not set the module
+        /// service picks the module's start view by name.
         /// </summary>
         public string StartViewName { get; set; }
 

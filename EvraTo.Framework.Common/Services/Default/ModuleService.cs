@@ -181,8 +181,9 @@ namespace EvraTo.Framework.Common.Services.Default
         }
 
         /// <summary>
-        /// Gets the name of the view that opens a module: the name set on the module, else the first
-        /// registered view whose name ends with "StartView", else the first registered view.
+        /// Gets the name of the view that opens a module: the name set on the module, else the view named
+        /// after the module ("PlannedMaintenanceStartView"), else "StartView", else the first view whose
+        /// name ends with "StartView", else the first registered view.
         /// </summary>
         public string GetStartViewName(string modulePath)
         {
@@ -193,7 +194,11 @@ namespace EvraTo.Framework.Common.Services.Default
             }
 
             var views = GetViewRegistrations(modulePath).ToList();
-            var start = views.FirstOrDefault(v => v.ViewName.EndsWith("StartView", StringComparison.OrdinalIgnoreCase)) ?? views.FirstOrDefault();
+            var named = new string((modulePath ?? string.Empty).Where(char.IsLetterOrDigit).ToArray()) + "StartView";
+            var start = views.FirstOrDefault(v => string.Equals(v.ViewName, named, StringComparison.OrdinalIgnoreCase))
+                ?? views.FirstOrDefault(v => string.Equals(v.ViewName, "StartView", StringComparison.OrdinalIgnoreCase))
+                ?? views.FirstOrDefault(v => v.ViewName.EndsWith("StartView", StringComparison.OrdinalIgnoreCase))
+                ?? views.FirstOrDefault();
             return start?.ViewName;
         }
 
