@@ -1,0 +1,407 @@
+using System;
+using System.ComponentModel;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Events;
+using EvraTo.Framework.Common.Services;
+using GalaSoft.MvvmLight.Command;
+
+namespace EvraTo.Framework.Common.ViewModel
+{
+    /// <summary>
+    /// A view model that wraps an entity (a data contract) with change tracking, validation and the save, delete
+    /// and edit workflow. Property setters of subclasses call <see cref="AddConditionalIsDirty"/>, which marks the
+    /// wrapper dirty once marking has started (from construction, or from <see cref="SetStartMarkDirty"/>).
+    /// </summary>
+    /// <typeparam name="T">The type of the wrapped entity.</typeparam>
+    public abstract class BaseEntityWrapper<T> : BaseViewModel
+    {
+        private readonly bool _validateOnPropertyChanged;
+        private T _entity;
+        private bool _isNew;
+        private bool _isMarkingDirty;
+        private bool _isRevalidating;
+        private RelayCommand _saveCommand;
+        private RelayCommand _deleteCommand;
+        private RelayCommand _editCommand;
+
+        /// <summary>
+        /// Creates a wrapper for a new entity of type <typeparamref name="T"/> (when it has a parameterless constructor).
+        /// </summary>
+        protected BaseEntityWrapper()
+            : this(CreateEntity(), null, true, true, true)
+        {
+        }
+
+        /// <summary>
+        /// Creates a wrapper for an entity.
+        /// </summary>
+        /// <param name="entity">The wrapped entity.</param>
+        /// <param name="context">The navigation context of the view.</param>
+        /// <param name="isNew">Whether the entity has not been saved yet.</param>
+        /// <param name="isStartMarkingDirty">Whether changes mark the wrapper dirty from now on; otherwise marking
+        /// starts with <see cref="SetStartMarkDirty"/>.</param>
+        /// <param name="validateOnPropertyChanged">Whether, once validated, a change to a property with a rule
+        /// validates again.</param>
+        protected BaseEntityWrapper(T entity, INavigationContext context = null, bool isNew = false, bool isStartMarkingDirty = true, bool validateOnPropertyChanged = true)
+            : base(context)
+        {
+            _entity = entity;
+            _isNew = isNew;
+            _isMarkingDirty = isStartMarkingDirty;
+            _validateOnPropertyChanged = validateOnPropertyChanged;
+            PropertyChanged += OnWrapperPropertyChanged;
+        }
+
+        /// <summary>
+        /// Raised after a save; the argument tells whether it succeeded.
+        /// </summary>
+        public event EventHandler<EventArgs<bool>> SaveExecuted;
+
+        /// <summary>
+        /// Raised after a delete; the argument tells whether it succeeded.
+        /// </summary>
+        public event EventHandler<EventArgs<bool>> DeleteExecuted;
+
+        /// <summary>
+        /// Gets or sets the wrapped entity; setting it raises a change of every property.
+        /// </summary>
+        public T Entity
+        {
+            get
+            {
+                return _entity;
+            }
+
+            set
+            {
+                _entity = value;
+                OnEntityChanged();
+                RaisePropertyChanged(string.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Gets whether the entity has not been saved yet.
+        /// </summary>
+        public bool IsNew
+        {
+            get { return _isNew; }
+            protected set { Set(() => IsNew, ref _isNew, value); }
+        }
+
+        /// <summary>
+        /// Gets whether changes mark the wrapper dirty.
+        /// </summary>
+        public bool IsMarkDirty
+        {
+            get { return _isMarkingDirty; }
+        }
+
+        /// <summary>
+        /// Gets the message of the last save or delete.
+        /// </summary>
+        public string LastOperationMessage { get; private set; }
+
+        /// <summary>
+        /// Gets the command that saves the entity.
+        /// </summary>
+        public RelayCommand SaveCommand
+        {
+            get { return _saveCommand ?? (_saveCommand = new RelayCommand(async () => await Save(), CanSave)); }
+        }
+
+        /// <summary>
+        /// Gets the command that deletes the entity.
+        /// </summary>
+        public RelayCommand DeleteCommand
+        {
+            get { return _deleteCommand ?? (_deleteCommand = new RelayCommand(async () => await Delete(), CanDelete)); }
+        }
+
+        /// <summary>
+        /// Gets the command that edits the entity.
+        /// </summary>
+        public RelayCommand EditCommand
+        {
+            get { return _editCommand ?? (_editCommand = new RelayCommand(() => ExecuteEdit(Entity), CanEdit)); }
+        }
+
+        #region Change tracking
+
+        /// <summary>
+        /// Starts marking the wrapper dirty on changes (used after loading, so that loading is not a change).
+        /// </summary>
+        public void SetStartMarkDirty()
+        {
+            _isMarkingDirty = true;
+        }
+
+        /// <summary>
+        /// Stops marking the wrapper dirty on changes.
+        /// </summary>
+        public void SetStopMarkDirty()
+        {
+            _isMarkingDirty = false;
+        }
+
+        /// <summary>
+        /// Marks the wrapper dirty when marking has started; property setters call it after a change.
+        /// </summary>
+        public void AddConditionalIsDirty()
+        {
+            if (_isMarkingDirty)
+            {
+                AddIsDirty();
+            }
+        }
+
+        /// <inheritdoc />
+        protected override void OnIsDirtyChanged()
+        {
+            RaiseCommandChanges();
+        }
+
+        #endregion
+
+        #region Save, delete, edit
+
+        /// <summary>
+        /// Gets whether the entity can be saved: it has changes or is new, and nothing runs.
+        /// </summary>
+        public virtual bool CanSave()
+        {
+            return !IsBusy && (IsDirty || IsNew);
+        }
+
+        /// <summary>
+        /// Gets whether the entity can be deleted: it has been saved and nothing runs.
+        /// </summary>
+        public virtual bool CanDelete()
+        {
+            return !IsBusy && !IsNew;
+        }
+
+        /// <summary>
+        /// Gets whether the entity can be edited.
+        /// </summary>
+        public virtual bool CanEdit()
+        {
+            return !IsBusy;
+        }
+
+        /// <summary>
+        /// Validates and saves the entity: on success the saved entity replaces the wrapped one, the wrapper is no
+        /// longer new nor dirty, and <see cref="SaveExecuted"/> tells the outcome.
+        /// </summary>
+        public async Task Save()
+        {
+            if (!Validate())
+            {
+                SaveExecuted?.Invoke(this, new EventArgs<bool>(false));
+                return;
+            }
+
+            var wasNew = IsNew;
+            var success = false;
+            AddIsBusy();
+            try
+            {
+                var response = await ExecuteSave(Entity, CreateCurrentCancelationToken());
+                success = response != null && response.OperationSuccess;
+                if (success)
+                {
+                    if (response.Result != null)
+                    {
+                        _entity = response.Result;
+                        RaisePropertyChanged(string.Empty);
+                    }
+
+                    IsNew = false;
+                    ClearIsDirty();
+                    LastOperationMessage = wasNew ? GetSuccessCreateMessage(Entity) : GetSuccessSaveMessage(Entity);
+                }
+            }
+            catch (OperationCanceledException)
+            {
+                success = false;
+            }
+            finally
+            {
+                ReleaseCurrentCancelationToken();
+                RemoveIsBusy();
+            }
+
+            SaveExecuted?.Invoke(this, new EventArgs<bool>(success));
+        }
+
+        /// <summary>
+        /// Deletes the entity; <see cref="DeleteExecuted"/> tells the outcome.
+        /// </summary>
+        public async Task Delete()
+        {
+            var success = false;
+            AddIsBusy();
+            try
+            {
+                var response = await ExecuteDelete(Entity, CreateCurrentCancelationToken());
+                success = response != null && response.OperationSuccess;
+                if (success)
+                {
+                    ClearIsDirty();
+                    LastOperationMessage = GetSuccessDeleteMessage(Entity);
+                }
+            }
+            catch (OperationCanceledException)
+            {
+                success = false;
+            }
+            finally
+            {
+                ReleaseCurrentCancelationToken();
+                RemoveIsBusy();
+            }
+
+            DeleteExecuted?.Invoke(this, new EventArgs<bool>(success));
+        }
+
+        /// <summary>
+        /// Saves the entity through the data service; the default keeps it as it is.
+        /// </summary>
+        protected virtual Task<UpdateResponse<T>> ExecuteSave(T entity, CancellationToken token)
+        {
+            return Task.FromResult(new UpdateResponse<T> { Result = entity });
+        }
+
+        /// <summary>
+        /// Deletes the entity through the data service; the default deletes nothing remote.
+        /// </summary>
+        protected virtual Task<UpdateResponse<T>> ExecuteDelete(T entity, CancellationToken token)
+        {
+            return Task.FromResult(new UpdateResponse<T> { Result = entity });
+        }
+
+        /// <summary>
+        /// Opens the entity for editing.
+        /// </summary>
+        protected virtual void ExecuteEdit(T entity)
+        {
+        }
+
+        /// <summary>
+        /// Gets the message shown after a new entity is saved.
+        /// </summary>
+        protected virtual string GetSuccessCreateMessage(T entity)
+        {
+            return "The record has been created.";
+        }
+
+        /// <summary>
+        /// Gets the message shown after an entity is saved.
+        /// </summary>
+        protected virtual string GetSuccessSaveMessage(T entity)
+        {
+            return "The record has been saved.";
+        }
+
+        /// <summary>
+        /// Gets the message shown after an entity is deleted.
+        /// </summary>
+        protected virtual string GetSuccessDeleteMessage(T entity)
+        {
+            return "The record has been deleted.";
+        }
+
+        /// <summary>
+        /// Gets the question asked before an entity is deleted.
+        /// </summary>
+        protected virtual string GetConfirmDeleteMessage(T entity)
+        {
+            return "Are you sure you want to delete this record?";
+        }
+
+        /// <summary>
+        /// Re-evaluates the commands' CanExecute.
+        /// </summary>
+        protected virtual void RaiseCommandChanges()
+        {
+            _saveCommand?.RaiseCanExecuteChanged();
+            _deleteCommand?.RaiseCanExecuteChanged();
+            _editCommand?.RaiseCanExecuteChanged();
+        }
+
+        #endregion
+
+        #region Lifecycle hooks
+
+        /// <summary>
+        /// Called when a subclass has created its entity.
+        /// </summary>
+        protected virtual void OnCreated()
+        {
+        }
+
+        /// <summary>
+        /// Called when a subclass has initialised itself from its entity.
+        /// </summary>
+        protected virtual void OnInitialised()
+        {
+        }
+
+        /// <summary>
+        /// Called after the initialisation has finished.
+        /// </summary>
+        protected virtual void AfterInitialised()
+        {
+        }
+
+        /// <summary>
+        /// Called when <see cref="Entity"/> is replaced.
+        /// </summary>
+        protected virtual void OnEntityChanged()
+        {
+        }
+
+        /// <inheritdoc />
+        public override void Cleanup()
+        {
+            PropertyChanged -= OnWrapperPropertyChanged;
+            SaveExecuted = null;
+            DeleteExecuted = null;
+            base.Cleanup();
+        }
+
+        #endregion
+
+        private void OnWrapperPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (_isRevalidating || !_validateOnPropertyChanged || !IsValidated || string.IsNullOrEmpty(e.PropertyName)
+                || !ValidationRules.ContainsKey(e.PropertyName))
+            {
+                return;
+            }
+
+            _isRevalidating = true;
+            try
+            {
+                Validate();
+            }
+            finally
+            {
+                _isRevalidating = false;
+            }
+        }
+
+        private static T CreateEntity()
+        {
+            var type = typeof(T);
+            if (type.IsAbstract || type.IsInterface || (type.IsClass && type.GetConstructor(Type.EmptyTypes) == null))
+            {
+                return default(T);
+            }
+
+            return (T)Activator.CreateInstance(type);
+        }
+    }
+}

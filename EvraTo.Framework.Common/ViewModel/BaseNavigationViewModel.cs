@@ -1,0 +1,190 @@
+using System;
+using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Icons;
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ViewModel
+{
+    /// <summary>
+    /// Base of the view models that a view is navigated to (start views, dialogs, wizards): title, icon,
+    /// the navigation lifecycle (hooked context, initialise once, refresh per parameter) and closing.
+    /// </summary>
+    public abstract class BaseNavigationViewModel : BaseViewModel
+    {
+        private BaseIconViewModel _icon;
+        private bool _isInitialised;
+        private bool _isDataLoaded;
+
+        /// <summary>
+        /// Creates a view model without title.
+        /// </summary>
+        protected BaseNavigationViewModel()
+            : this(null, null, null)
+        {
+        }
+
+        /// <summary>
+        /// Creates a view model with a title.
+        /// </summary>
+        protected BaseNavigationViewModel(string title)
+            : this(title, null, null)
+        {
+        }
+
+        /// <summary>
+        /// Creates a view model with a title and description.
+        /// </summary>
+        protected BaseNavigationViewModel(string title, string description)
+            : this(title, description, null)
+        {
+        }
+
+        /// <summary>
+        /// Creates a view model with a title, description and icon.
+        /// </summary>
+        protected BaseNavigationViewModel(string title, string description, BaseIconViewModel icon)
+        {
+            Title = title;
+            Description = description;
+            _icon = icon;
+        }
+
+        /// <summary>
+        /// Raised when the view model asks its view to close.
+        /// </summary>
+        public event EventHandler Closed;
+
+        /// <summary>
+        /// Gets or sets the icon shown with the title.
+        /// </summary>
+        public BaseIconViewModel Icon
+        {
+            get { return _icon; }
+            set { Set(() => Icon, ref _icon, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the data of the view has been loaded.
+        /// </summary>
+        public bool IsDataLoaded
+        {
+            get { return _isDataLoaded; }
+            set { Set(() => IsDataLoaded, ref _isDataLoaded, value); }
+        }
+
+        /// <summary>
+        /// Gets whether <see cref="Initialise"/> has run.
+        /// </summary>
+        public bool IsInitialised
+        {
+            get { return _isInitialised; }
+        }
+
+        /// <summary>
+        /// Joins the view model to the context of the view that shows it.
+        /// </summary>
+        public virtual void HookContext(INavigationContext navigationContext)
+        {
+            NavigationContext = navigationContext;
+        }
+
+        /// <summary>
+        /// Called by navigation when the view is shown with a parameter: the model is initialised the first
+        /// time, then refreshed for the parameter.
+        /// </summary>
+        public async Task OnNavigatedTo(object parameter)
+        {
+            if (!_isInitialised)
+            {
+                _isInitialised = true;
+                Initialise();
+                await InitialiseAsync(parameter);
+            }
+
+            Parameter = parameter;
+            Refresh(parameter);
+            await RefreshAsync(parameter);
+            IsDataLoaded = true;
+        }
+
+        /// <summary>
+        /// Initialises the model; runs once, before the first refresh.
+        /// </summary>
+        protected new virtual void Initialise()
+        {
+        }
+
+        /// <summary>
+        /// Initialises the model asynchronously; runs once, before the first refresh.
+        /// </summary>
+        public virtual Task InitialiseAsync(object parameter)
+        {
+            return Task.FromResult<object>(null);
+        }
+
+        /// <summary>
+        /// Reloads the model for the parameter.
+        /// </summary>
+        protected new virtual void Refresh(object parameter)
+        {
+        }
+
+        /// <summary>
+        /// Reloads the model asynchronously for the parameter.
+        /// </summary>
+        public virtual Task RefreshAsync(object parameter)
+        {
+            return Task.FromResult<object>(null);
+        }
+
+        /// <summary>
+        /// Re-evaluates the commands' CanExecute.
+        /// </summary>
+        public virtual void RaiseCommandChanges()
+        {
+        }
+
+        /// <summary>
+        /// Navigates from this view with a parameter.
+        /// </summary>
+        public virtual void NavigateTo(object parameter)
+        {
+            Refresh(parameter);
+        }
+
+        /// <summary>
+        /// Gets whether the view may close now; a view with unsaved changes may not.
+        /// </summary>
+        public virtual bool CanClose()
+        {
+            return !IsBusy && (NavigationContext == null || !NavigationContext.IsDirty);
+        }
+
+        /// <summary>
+        /// Prepares the model for a cancel by the user: unsaved changes are dropped.
+        /// </summary>
+        public virtual void PrepareCancel()
+        {
+            ClearIsDirty();
+            NavigationContext?.ClearIsDirty();
+        }
+
+        /// <summary>
+        /// Asks the view to close.
+        /// </summary>
+        public virtual void Close()
+        {
+            Closed?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Closes the view after a successful save: the changes are saved, so the dirty state is cleared first.
+        /// </summary>
+        public void CloseAfterSave()
+        {
+            ClearIsDirty();
+            NavigationContext?.ClearIsDirty();
+            Close();
+        }
+    }
+}

@@ -1,0 +1,343 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ViewModel
+{
+    /// <summary>
+    /// A collection that loads its items page by page from a paged query (<see cref="GetItems(PagedRequest, CancellationToken)"/>):
+    /// a refresh starts again at page 1, further pages load on demand (when the view scrolls to the end) or all
+    /// together when <see cref="AutoPage"/> is set.
+    /// </summary>
+    /// <typeparam name="T">The item type.</typeparam>
+    public abstract class BaseScrollCollection<T> : SpecialisedObservableCollection<T>
+    {
+        /// <summary>
+        /// The page size used when none is set.
+        /// </summary>
+        public const int DefaultPageSize = 50;
+
+        private readonly bool _enableLoadOnDemand;
+        private object _parameter;
+        private string _searchText;
+        private T _previousSelectedItem;
+        private bool _autoPage;
+        private bool _isAllPagesLoaded;
+        private bool _isFilteringEnabled;
+        private int _pageSize = DefaultPageSize;
+        private int _pageNumber;
+        private int _totalPages;
+        private int? _totalRecords;
+
+        /// <summary>
+        /// Creates a collection that loads further pages on demand.
+        /// </summary>
+        protected BaseScrollCollection()
+            : this(null, true)
+        {
+        }
+
+        /// <summary>
+        /// Creates a collection in a navigation context that loads further pages on demand.
+        /// </summary>
+        protected BaseScrollCollection(INavigationContext navigationContext)
+            : this(navigationContext, true)
+        {
+        }
+
+        /// <summary>
+        /// Creates a collection.
+        /// </summary>
+        /// <param name="enableLoadOnDemand">Whether further pages load when the view asks for them.</param>
+        protected BaseScrollCollection(bool enableLoadOnDemand)
+            : this(null, enableLoadOnDemand)
+        {
+        }
+
+        /// <summary>
+        /// Creates a collection in a navigation context.
+        /// </summary>
+        /// <param name="navigationContext">The context of the view the collection belongs to.</param>
+        /// <param name="enableLoadOnDemand">Whether further pages load when the view asks for them.</param>
+        protected BaseScrollCollection(INavigationContext navigationContext, bool enableLoadOnDemand)
+            : base(navigationContext)
+        {
+            _enableLoadOnDemand = enableLoadOnDemand;
+        }
+
+        /// <summary>
+        /// Called after a refresh has loaded its pages.
+        /// </summary>
+        public Action OnRefreshComplete { get; set; }
+
+        /// <summary>
+        /// Gets whether further pages load when the view asks for them.
+        /// </summary>
+        public bool EnableLoadOnDemand
+        {
+            get { return _enableLoadOnDemand; }
+        }
+
+        /// <summary>
+        /// Gets or sets whether a refresh loads every page, one after another.
+        /// </summary>
+        public bool AutoPage
+        {
+            get { return _autoPage; }
+            set { Set(() => AutoPage, ref _autoPage, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the view may filter the items.
+        /// </summary>
+        public bool IsFilteringEnabled
+        {
+            get { return _isFilteringEnabled; }
+            set { Set(() => IsFilteringEnabled, ref _isFilteringEnabled, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the parameter of the query.
+        /// </summary>
+        public object Parameter
+        {
+            get { return _parameter; }
+            set { Set(() => Parameter, ref _parameter, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the search text of the query.
+        /// </summary>
+        public string SearchText
+        {
+            get { return _searchText; }
+            set { Set(() => SearchText, ref _searchText, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the size of a page.
+        /// </summary>
+        public int PageSize
+        {
+            get { return _pageSize; }
+            set { Set(() => PageSize, ref _pageSize, value > 0 ? value : DefaultPageSize); }
+        }
+
+        /// <summary>
+        /// Gets the number of the last loaded page (0 before the first).
+        /// </summary>
+        public int PageNumber
+        {
+            get { return _pageNumber; }
+        }
+
+        /// <summary>
+        /// Gets the number of pages the query has.
+        /// </summary>
+        public int TotalPages
+        {
+            get { return _totalPages; }
+        }
+
+        /// <summary>
+        /// Gets the number of records the query has.
+        /// </summary>
+        public int? TotalRecords
+        {
+            get { return _totalRecords; }
+        }
+
+        /// <summary>
+        /// Gets whether the last page has been loaded.
+        /// </summary>
+        public bool IsAllPagesLoaded
+        {
+            get { return _isAllPagesLoaded; }
+        }
+
+        /// <summary>
+        /// Gets the item selected before the current one.
+        /// </summary>
+        public T PreviousSelectedItem
+        {
+            get { return _previousSelectedItem; }
+        }
+
+        /// <inheritdoc />
+        public override T SelectedItem
+        {
+            get
+            {
+                return base.SelectedItem;
+            }
+
+            set
+            {
+                if (EqualityComparer<T>.Default.Equals(_selectedItem, value))
+                {
+                    return;
+                }
+
+                _previousSelectedItem = _selectedItem;
+                base.SelectedItem = value;
+                OnSelectedItemChanged();
+            }
+        }
+
+        /// <summary>
+        /// Called after the selected item changes.
+        /// </summary>
+        protected new virtual void OnSelectedItemChanged()
+        {
+        }
+
+        /// <summary>
+        /// Prepares the collection before its first refresh.
+        /// </summary>
+        public virtual void Initialise()
+        {
+        }
+
+        /// <summary>
+        /// Reloads from page 1 with a new parameter.
+        /// </summary>
+        public virtual void Refresh(object parameter)
+        {
+            Parameter = parameter;
+            Refresh();
+        }
+
+        /// <summary>
+        /// Reloads from page 1.
+        /// </summary>
+        public override void Refresh()
+        {
+            var task = RefreshAsync();
+        }
+
+        /// <summary>
+        /// Reloads from page 1: the running load is cancelled, the items are cleared and the first page (every page
+        /// when <see cref="AutoPage"/> is set) is loaded.
+        /// </summary>
+        public async Task RefreshAsync()
+        {
+            var token = CreateCurrentCancelationToken();
+            ResetPaging();
+            Clear();
+            await LoadPagesAsync(token);
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
+
+            IsInitialLoad = false;
+            OnRefreshComplete?.Invoke();
+        }
+
+        /// <summary>
+        /// Loads the next page when the view asks for more items.
+        /// </summary>
+        public async Task LoadNextPageAsync()
+        {
+            if (!_enableLoadOnDemand || _isAllPagesLoaded || IsBusy)
+            {
+                return;
+            }
+
+            await LoadPagesAsync(GetCurrentCancellationToken());
+        }
+
+        /// <summary>
+        /// Clears the items, the selection and the paging.
+        /// </summary>
+        public override void Reset()
+        {
+            ResetPaging();
+            base.Reset();
+        }
+
+        /// <summary>
+        /// Gets one page of items for the parameter; by default it asks the search-text overload.
+        /// </summary>
+        protected virtual Task<ScrollResult<List<T>>> GetItems(PagedRequest request, object parameter, CancellationToken token)
+        {
+            return GetItems(request, SearchText, token);
+        }
+
+        /// <summary>
+        /// Gets one page of items for the search text; by default it asks the plain overload.
+        /// </summary>
+        protected virtual Task<ScrollResult<List<T>>> GetItems(PagedRequest request, string searchText, CancellationToken token)
+        {
+            return GetItems(request, token);
+        }
+
+        /// <summary>
+        /// Gets one page of items; by default there are none.
+        /// </summary>
+        protected virtual Task<ScrollResult<List<T>>> GetItems(PagedRequest request, CancellationToken token)
+        {
+            return Task.FromResult(ScrollResult<List<T>>.EmptyResult());
+        }
+
+        private void ResetPaging()
+        {
+            _pageNumber = 0;
+            _totalPages = 0;
+            _totalRecords = null;
+            _isAllPagesLoaded = false;
+            RaisePropertyChanged(nameof(PageNumber));
+            RaisePropertyChanged(nameof(TotalPages));
+            RaisePropertyChanged(nameof(TotalRecords));
+            RaisePropertyChanged(nameof(IsAllPagesLoaded));
+        }
+
+        private async Task LoadPagesAsync(CancellationToken token)
+        {
+            do
+            {
+                var request = new PagedRequest
+                {
+                    PageNumber = _pageNumber + 1,
+                    PageSize = PageSize,
+                    TotalRecords = _totalRecords
+                };
+
+                ScrollResult<List<T>> result;
+                AddIsBusy();
+                try
+                {
+                    result = await GetItems(request, Parameter, token);
+                }
+                catch (OperationCanceledException)
+                {
+                    return;
+                }
+                finally
+                {
+                    RemoveIsBusy();
+                }
+
+                if (token.IsCancellationRequested)
+                {
+                    return;
+                }
+
+                var items = result?.Result ?? new List<T>();
+                AddRange(items);
+                _pageNumber = request.PageNumber;
+                _totalPages = result?.TotalPages ?? _pageNumber;
+                _totalRecords = result?.TotalRecords ?? Count;
+                _isAllPagesLoaded = items.Count == 0 || _pageNumber >= _totalPages;
+                RaisePropertyChanged(nameof(PageNumber));
+                RaisePropertyChanged(nameof(TotalPages));
+                RaisePropertyChanged(nameof(TotalRecords));
+                RaisePropertyChanged(nameof(IsAllPagesLoaded));
+            }
+            while (_autoPage && !_isAllPagesLoaded);
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ViewModel
+{
+    /// <summary>
+    /// An item of a scrolling collection that wraps an entity and knows its position.
+    /// </summary>
+    /// <typeparam name="T">The type of the wrapped entity.</typeparam>
+    public class BaseScrollItem<T> : BaseViewModel
+    {
+        private T _entity;
+        private int _index;
+
+        /// <summary>
+        /// Creates an item without entity.
+        /// </summary>
+        public BaseScrollItem()
+        {
+        }
+
+        /// <summary>
+        /// Creates an item for an entity.
+        /// </summary>
+        public BaseScrollItem(T entity)
+        {
+            _entity = entity;
+        }
+
+        /// <summary>
+        /// Creates an item for an entity in a navigation context.
+        /// </summary>
+        public BaseScrollItem(T entity, INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+            _entity = entity;
+        }
+
+        /// <summary>
+        /// Gets or sets the wrapped entity.
+        /// </summary>
+        public T Entity
+        {
+            get { return _entity; }
+            set { Set(() => Entity, ref _entity, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the position of the item in its collection.
+        /// </summary>
+        public int Index
+        {
+            get
+            {
+                return _index;
+            }
+
+            set
+            {
+                if (Set(() => Index, ref _index, value))
+                {
+                    OnIndexChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Called when <see cref="Index"/> changes.
+        /// </summary>
+        protected virtual void OnIndexChanged()
+        {
+        }
+
+        /// <inheritdoc />
+        public override string ToString()
+        {
+            return _entity == null ? string.Empty : _entity.ToString();
+        }
+    }
+}

@@ -1,0 +1,534 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Configuration;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Threading;
+using CommonServiceLocator;
+using EvraTo.Framework.Common.Services;
+using GalaSoft.MvvmLight;
+
+namespace EvraTo.Framework.Common.ViewModel
+{
+    /// <summary>
+    /// Base of every view model: busy and dirty tracking shared with the navigation context, property
+    /// validation (<see cref="IDataErrorInfo"/>), cancellation of the current operation and the view-model services.
+    /// </summary>
+    public abstract class BaseViewModel : ViewModelBase, IDataErrorInfo
+    {
+        private static bool? _isVesselView;
+
+        private readonly string _id = Guid.NewGuid().ToString();
+        private readonly Dictionary<string, Func<string>> _validationRules = new Dictionary<string, Func<string>>();
+        private INavigationContext _navigationContext;
+        private IViewModelService _vmService;
+        private CancellationTokenSource _cancellationTokenSource;
+        private object _parameter;
+        private int _busyCount;
+        private bool _isDirty;
+        private bool _isValidated;
+        private bool _isSelected;
+        private bool _isVisible = true;
+        private bool _isTabValid = true;
+        private string _title;
+        private string _description;
+
+        /// <summary>
+        /// Creates a view model that has no navigation context yet.
+        /// </summary>
+        protected BaseViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Creates a view model inside the given navigation context.
+        /// </summary>
+        /// <param name="navigationContext">The context of the view the model belongs to.</param>
+        protected BaseViewModel(INavigationContext navigationContext)
+        {
+            _navigationContext = navigationContext;
+        }
+
+        /// <summary>
+        /// Raised when <see cref="IsDirty"/> changes.
+        /// </summary>
+        public event EventHandler IsDirtyChanged;
+
+        /// <summary>
+        /// Raised when <see cref="IsBusy"/> changes.
+        /// </summary>
+        public event EventHandler IsBusyChanged;
+
+        /// <summary>
+        /// Gets the unique identifier of this instance, used as a messaging token.
+        /// </summary>
+        public string ID
+        {
+            get { return _id; }
+        }
+
+        /// <summary>
+        /// Gets or sets the navigation context of the view this model belongs to.
+        /// </summary>
+        public INavigationContext NavigationContext
+        {
+            get { return _navigationContext; }
+            set { Set(() => NavigationContext, ref _navigationContext, value); }
+        }
+
+        /// <summary>
+        /// Gets the view-model services (data, dialogs, navigation, session).
+        /// </summary>
+        public IViewModelService VMService
+        {
+            get
+            {
+                if (_vmService == null && !IsInDesignMode)
+                {
+                    _vmService = ServiceLocator.Current.GetInstance<IViewModelService>();
+                }
+
+                return _vmService;
+            }
+        }
+
+        /// <summary>
+        /// Gets whether the program runs on board (vessel) rather than in the office; set by the
+        /// "IsVesselView" application setting.
+        /// </summary>
+        public bool IsVesselView
+        {
+            get
+            {
+                if (!_isVesselView.HasValue)
+                {
+                    bool value;
+                    _isVesselView = bool.TryParse(ConfigurationManager.AppSettings["IsVesselView"], out value) && value;
+                }
+
+                return _isVesselView.Value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the parameter the view model was opened or refreshed with.
+        /// </summary>
+        public object Parameter
+        {
+            get
+            {
+                return _parameter;
+            }
+
+            set
+            {
+                if (Set(() => Parameter, ref _parameter, value))
+                {
+                    OnParameterChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the title.
+        /// </summary>
+        public virtual string Title
+        {
+            get { return _title; }
+            set { Set(() => Title, ref _title, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the description.
+        /// </summary>
+        public virtual string Description
+        {
+            get { return _description; }
+            set { Set(() => Description, ref _description, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the item is selected.
+        /// </summary>
+        public virtual bool IsSelected
+        {
+            get
+            {
+                return _isSelected;
+            }
+
+            set
+            {
+                if (Set(() => IsSelected, ref _isSelected, value))
+                {
+                    OnIsSelectedChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the item is visible.
+        /// </summary>
+        public virtual bool IsVisible
+        {
+            get { return _isVisible; }
+            set { Set(() => IsVisible, ref _isVisible, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the tab that shows this model is valid.
+        /// </summary>
+        public bool IsTabValid
+        {
+            get { return _isTabValid; }
+            set { Set(() => IsTabValid, ref _isTabValid, value); }
+        }
+
+        #region Busy
+
+        /// <summary>
+        /// Gets whether an operation of this model is running.
+        /// </summary>
+        public bool IsBusy
+        {
+            get { return _busyCount > 0; }
+        }
+
+        /// <summary>
+        /// Marks the start of an operation; the model and its context stay busy until every start is matched by
+        /// <see cref="RemoveIsBusy"/>.
+        /// </summary>
+        public void AddIsBusy()
+        {
+            _busyCount++;
+            _navigationContext?.AddIsBusy();
+            if (_busyCount == 1)
+            {
+                RaiseIsBusyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Marks the end of an operation.
+        /// </summary>
+        public void RemoveIsBusy()
+        {
+            if (_busyCount == 0)
+            {
+                return;
+            }
+
+            _busyCount--;
+            _navigationContext?.RemoveIsBusy();
+            if (_busyCount == 0)
+            {
+                RaiseIsBusyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Ends every running operation of this model.
+        /// </summary>
+        public void ClearIsBusy()
+        {
+            while (_busyCount > 0)
+            {
+                _busyCount--;
+                _navigationContext?.RemoveIsBusy();
+            }
+
+            RaiseIsBusyChanged();
+        }
+
+        /// <summary>
+        /// Called when <see cref="IsBusy"/> changes.
+        /// </summary>
+        protected virtual void OnIsBusyChanged()
+        {
+        }
+
+        private void RaiseIsBusyChanged()
+        {
+            RaisePropertyChanged(nameof(IsBusy));
+            OnIsBusyChanged();
+            IsBusyChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        #endregion
+
+        #region Dirty
+
+        /// <summary>
+        /// Gets whether this model has unsaved changes.
+        /// </summary>
+        public bool IsDirty
+        {
+            get { return _isDirty; }
+        }
+
+        /// <summary>
+        /// Marks the model, and through it its navigation context, as changed.
+        /// </summary>
+        public void AddIsDirty()
+        {
+            _navigationContext?.AddIsDirty(ID);
+            SetIsDirty(true);
+        }
+
+        /// <summary>
+        /// Takes this model's change off its navigation context.
+        /// </summary>
+        public void RemoveIsDirty()
+        {
+            _navigationContext?.RemoveIsDirty(ID);
+            SetIsDirty(false);
+        }
+
+        /// <summary>
+        /// Marks the model as saved.
+        /// </summary>
+        public virtual void ClearIsDirty()
+        {
+            _navigationContext?.RemoveIsDirty(ID);
+            SetIsDirty(false);
+        }
+
+        /// <summary>
+        /// Called when <see cref="IsDirty"/> changes.
+        /// </summary>
+        protected virtual void OnIsDirtyChanged()
+        {
+        }
+
+        private void SetIsDirty(bool value)
+        {
+            if (_isDirty == value)
+            {
+                return;
+            }
+
+            _isDirty = value;
+            RaisePropertyChanged(nameof(IsDirty));
+            OnIsDirtyChanged();
+            IsDirtyChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        #endregion
+
+        #region Validation
+
+        /// <summary>
+        /// Gets the validation rules by property name; a rule returns the error message, or null when valid.
+        /// </summary>
+        public Dictionary<string, Func<string>> ValidationRules
+        {
+            get { return _validationRules; }
+        }
+
+        /// <summary>
+        /// Gets whether <see cref="Validate"/> has run, after which errors are shown as properties change.
+        /// </summary>
+        public bool IsValidated
+        {
+            get { return _isValidated; }
+        }
+
+        /// <summary>
+        /// Gets whether every validation rule passes.
+        /// </summary>
+        public virtual bool IsValid
+        {
+            get { return _validationRules.Values.All(rule => string.IsNullOrEmpty(rule())); }
+        }
+
+        /// <summary>
+        /// Gets the messages of every failing rule once the model has been validated.
+        /// </summary>
+        public virtual string Error
+        {
+            get
+            {
+                if (!_isValidated)
+                {
+                    return null;
+                }
+
+                var errors = _validationRules.Values.Select(rule => rule()).Where(e => !string.IsNullOrEmpty(e)).ToList();
+                return errors.Any() ? string.Join(Environment.NewLine, errors) : null;
+            }
+        }
+
+        /// <summary>
+        /// Gets the error of a property once the model has been validated.
+        /// </summary>
+        /// <param name="columnName">The property name.</param>
+        public virtual string this[string columnName]
+        {
+            get
+            {
+                Func<string> rule;
+                if (!_isValidated || columnName == null || !_validationRules.TryGetValue(columnName, out rule))
+                {
+                    return null;
+                }
+
+                return rule();
+            }
+        }
+
+        /// <summary>
+        /// Adds (or replaces) the rule of a property.
+        /// </summary>
+        public void AddPropertyValidation<T>(Expression<Func<T>> propertyExpression, Func<string> validationFunc)
+        {
+            _validationRules[GetPropertyName(propertyExpression)] = validationFunc;
+        }
+
+        /// <summary>
+        /// Removes the rule of a property.
+        /// </summary>
+        public void RemovePropertyValidation<T>(Expression<Func<T>> propertyExpression)
+        {
+            var name = GetPropertyName(propertyExpression);
+            if (_validationRules.Remove(name))
+            {
+                RaisePropertyChanged(name);
+            }
+        }
+
+        /// <summary>
+        /// Runs every rule, shows the errors and returns whether all passed.
+        /// </summary>
+        public virtual bool Validate()
+        {
+            _isValidated = true;
+            foreach (var name in _validationRules.Keys.ToList())
+            {
+                RaisePropertyChanged(name);
+            }
+
+            return IsValid;
+        }
+
+        /// <summary>
+        /// Hides the errors again until the next <see cref="Validate"/>.
+        /// </summary>
+        public virtual void ResetValidation()
+        {
+            _isValidated = false;
+            foreach (var name in _validationRules.Keys.ToList())
+            {
+                RaisePropertyChanged(name);
+            }
+        }
+
+        #endregion
+
+        #region Cancellation
+
+        /// <summary>
+        /// Cancels the running operation, if any, and starts a new one.
+        /// </summary>
+        public CancellationToken CreateCurrentCancelationToken()
+        {
+            _cancellationTokenSource?.Cancel();
+            _cancellationTokenSource = new CancellationTokenSource();
+            return _cancellationTokenSource.Token;
+        }
+
+        /// <summary>
+        /// Gets the token of the running operation, starting one when none runs.
+        /// </summary>
+        public CancellationToken GetCurrentCancellationToken()
+        {
+            if (_cancellationTokenSource == null)
+            {
+                _cancellationTokenSource = new CancellationTokenSource();
+            }
+
+            return _cancellationTokenSource.Token;
+        }
+
+        /// <summary>
+        /// Ends the running operation without cancelling it.
+        /// </summary>
+        public void ReleaseCurrentCancelationToken()
+        {
+            _cancellationTokenSource?.Dispose();
+            _cancellationTokenSource = null;
+        }
+
+        /// <summary>
+        /// Cancels the running operation.
+        /// </summary>
+        public void CancelCurrentOperation()
+        {
+            _cancellationTokenSource?.Cancel();
+        }
+
+        #endregion
+
+        #region Lifecycle
+
+        /// <summary>
+        /// Initialises the model; called once before the first refresh.
+        /// </summary>
+        public virtual void Initialise()
+        {
+        }
+
+        /// <summary>
+        /// Reloads the model for the given parameter.
+        /// </summary>
+        public virtual void Refresh(object parameter)
+        {
+        }
+
+        /// <summary>
+        /// Called when <see cref="Parameter"/> changes.
+        /// </summary>
+        protected virtual void OnParameterChanged()
+        {
+        }
+
+        /// <summary>
+        /// Called when <see cref="IsSelected"/> changes.
+        /// </summary>
+        protected virtual void OnIsSelectedChanged()
+        {
+        }
+
+        /// <summary>
+        /// Raises the change of a property given by an expression.
+        /// </summary>
+        protected new virtual void RaisePropertyChanged<T>(Expression<Func<T>> propertyExpression)
+        {
+            base.RaisePropertyChanged(propertyExpression);
+        }
+
+        /// <summary>
+        /// Cancels the running operation, ends busy and dirty state, drops the rules and unregisters from the messenger.
+        /// </summary>
+        public override void Cleanup()
+        {
+            _cancellationTokenSource?.Cancel();
+            ReleaseCurrentCancelationToken();
+            if (_busyCount > 0)
+            {
+                ClearIsBusy();
+            }
+
+            if (_isDirty)
+            {
+                _navigationContext?.RemoveIsDirty(ID);
+                _isDirty = false;
+            }
+
+            _validationRules.Clear();
+            base.Cleanup();
+        }
+
+        #endregion
+    }
+}
