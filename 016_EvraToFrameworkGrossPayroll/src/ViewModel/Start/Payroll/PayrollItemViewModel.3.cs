@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -30,9 +30,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {
     public partial class PayrollItemViewModel : DetailViewModel<ClientSetUpResponseViewModel>
     {
-        #region Variables
 
-        private bool _isTrackerHidden = true;
+        #region Variables
         #endregion
 
         #region Command
