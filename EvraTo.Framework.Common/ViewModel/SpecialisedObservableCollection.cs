@@ -70,6 +70,11 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Raised after a range of items has been added or removed in one operation.
+        /// </summary>
+        public event EventHandler<NotifyCollectionRangeChangedEventArgs<T>> CollectionRangeChanged;
+
+        /// <summary>
         /// Called after the selected item changes, with the new item.
         /// </summary>
         public Action<T> OnSelectedItemChanged { get; set; }
@@ -289,6 +294,7 @@ namespace EvraTo.Framework.Common.ViewModel
             OnPropertyChanged(new PropertyChangedEventArgs(nameof(Count)));
             OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
             OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            CollectionRangeChanged?.Invoke(this, new NotifyCollectionRangeChangedEventArgs<T>(action, items));
         }
 
         /// <inheritdoc />
@@ -585,6 +591,7 @@ namespace EvraTo.Framework.Common.ViewModel
             _selectedItem = default(T);
             OnSelectedItemChanged = null;
             OnSelectedItemsChanged = null;
+            CollectionRangeChanged = null;
         }
 
         #endregion
