@@ -25,6 +25,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private RelayCommand _deleteCommand;
         private List<MenuItem> _contextMenu;
         private bool _isLoading;
+        private bool _isInEditMode;
 
         /// <summary>
         /// Creates the collection in a navigation context.
@@ -32,6 +33,15 @@ namespace EvraTo.Framework.Common.ViewModel
         protected BaseEditableCollection(INavigationContext navigationContext)
             : base(navigationContext)
         {
+        }
+
+        /// <summary>
+        /// Gets or sets whether the items are being edited.
+        /// </summary>
+        public bool IsInEditMode
+        {
+            get { return _isInEditMode; }
+            set { Set(() => IsInEditMode, ref _isInEditMode, value); }
         }
 
         /// <summary>

@@ -260,6 +260,25 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Shows the changes of an item that was updated elsewhere: the item is replaced by itself, so the views
+        /// redraw it, and the selection is notified when it is the selected item.
+        /// </summary>
+        protected virtual void EntityUpdated(T entity)
+        {
+            var index = IndexOf(entity);
+            if (index < 0)
+            {
+                return;
+            }
+
+            SetItem(index, entity);
+            if (EqualityComparer<T>.Default.Equals(_selectedItem, entity))
+            {
+                RaisePropertyChanged(nameof(SelectedItem));
+            }
+        }
+
+        /// <summary>
         /// Gets one page of items for the parameter; by default it asks the search-text overload.
         /// </summary>
         protected virtual Task<ScrollResult<List<T>>> GetItems(PagedRequest request, object parameter, CancellationToken token)

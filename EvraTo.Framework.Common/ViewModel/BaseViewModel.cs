@@ -268,6 +268,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Gets whether this model has no unsaved changes.
+        /// </summary>
+        public bool IsClean
+        {
+            get { return !_isDirty; }
+        }
+
+        /// <summary>
         /// Marks the model, and through it its navigation context, as changed.
         /// </summary>
         public void AddIsDirty()
@@ -310,6 +318,7 @@ namespace EvraTo.Framework.Common.ViewModel
 
             _isDirty = value;
             RaisePropertyChanged(nameof(IsDirty));
+            RaisePropertyChanged(nameof(IsClean));
             OnIsDirtyChanged();
             IsDirtyChanged?.Invoke(this, EventArgs.Empty);
         }

@@ -114,6 +114,21 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Selects the first node, this one or one below it, whose entity equals the value; returns whether one
+        /// was found.
+        /// </summary>
+        public bool SelectItemByValue(T value)
+        {
+            if (Equals(_entity, value))
+            {
+                IsSelected = true;
+                return true;
+            }
+
+            return _items.Any(item => item.SelectItemByValue(value));
+        }
+
+        /// <summary>
         /// Sets the selected state without telling the group.
         /// </summary>
         public void SetSelectedWithoutRaise(bool isSelected)

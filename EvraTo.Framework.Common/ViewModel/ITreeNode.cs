@@ -22,5 +22,10 @@ namespace EvraTo.Framework.Common.ViewModel
         /// Gets the child nodes.
         /// </summary>
         ObservableCollection<ITreeNode<T>> Children { get; }
+
+        /// <summary>
+        /// Gets or sets whether the node is expanded in the view.
+        /// </summary>
+        bool IsNodeExpandedViewModel { get; set; }
     }
 }

@@ -111,6 +111,26 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Sets the checked state of this node only, without changing its children or parent.
+        /// </summary>
+        public void UpdateIsCheckedInternally(bool isChecked)
+        {
+            if (_isChecked != isChecked)
+            {
+                _isChecked = isChecked;
+                RaisePropertyChanged(() => IsChecked);
+            }
+        }
+
+        /// <summary>
+        /// Recomputes the checked state of a node from its children, and of its parents above it.
+        /// </summary>
+        public void SetParentCheckState(TreeViewFilterItem item)
+        {
+            item?.UpdateFromChildren();
+        }
+
+        /// <summary>
         /// Gets this node and every node below it.
         /// </summary>
         public IEnumerable<TreeViewFilterItem> Flatten()

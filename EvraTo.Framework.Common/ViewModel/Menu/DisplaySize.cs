@@ -101,6 +101,7 @@ namespace EvraTo.Framework.Common.ViewModel.Menu
         FullOnly,
         FirstLevelText,
         Detailed,
-        Context
+        Context,
+        txtOnlyWithSingleIcon
     }
 }

@@ -28,6 +28,21 @@ namespace EvraTo.Framework.Common.ViewModel.Menu
         /// </summary>
         public MenuItem Parent { get; private set; }
 
+        /// <summary>
+        /// Gets whether a separator is drawn on the left of the item.
+        /// </summary>
+        public bool HasLeftSeparator { get; private set; }
+
+        /// <summary>
+        /// Draws a separator on the left of the item; returns the item.
+        /// </summary>
+        public MenuItemCheckbox LeftSeparator()
+        {
+            HasLeftSeparator = true;
+            RaisePropertyChanged(() => HasLeftSeparator);
+            return this;
+        }
+
         /// <inheritdoc />
         protected override void OnIsCheckedChanged(bool isChecked)
         {
