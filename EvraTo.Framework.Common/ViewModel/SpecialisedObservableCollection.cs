@@ -421,6 +421,22 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Takes the collection's change off its navigation context.
+        /// </summary>
+        public void RemoveIsDirty()
+        {
+            _navigationContext?.RemoveIsDirty(ID);
+            SetIsDirty(false);
+        }
+
+        /// <summary>
+        /// Called when <see cref="IsDirty"/> changes.
+        /// </summary>
+        protected virtual void OnIsDirtyChanged()
+        {
+        }
+
+        /// <summary>
         /// Marks the collection as saved.
         /// </summary>
         public virtual void ClearIsDirty()
@@ -435,6 +451,7 @@ namespace EvraTo.Framework.Common.ViewModel
             {
                 _isDirty = value;
                 RaisePropertyChanged(nameof(IsDirty));
+                OnIsDirtyChanged();
             }
         }
 

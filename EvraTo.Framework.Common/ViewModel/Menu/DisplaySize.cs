@@ -102,6 +102,7 @@ namespace EvraTo.Framework.Common.ViewModel.Menu
         FirstLevelText,
         Detailed,
         Context,
-        txtOnlyWithSingleIcon
+        txtOnlyWithSingleIcon,
+        xSmall
     }
 }
