@@ -145,6 +145,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Called when a selection the view model listens to changes.
+        /// </summary>
+        protected virtual void OnSelectedItemChanged()
+        {
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
         /// Navigates from this view with a parameter.
         /// </summary>
         public virtual void NavigateTo(object parameter)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Configuration;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
@@ -17,8 +16,6 @@ namespace EvraTo.Framework.Common.ViewModel
     /// </summary>
     public abstract class BaseViewModel : ViewModelBase, IDataErrorInfo
     {
-        private static bool? _isVesselView;
-
         private readonly string _id = Guid.NewGuid().ToString();
         private readonly Dictionary<string, Func<string>> _validationRules = new Dictionary<string, Func<string>>();
         private INavigationContext _navigationContext;
@@ -99,16 +96,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         public bool IsVesselView
         {
-            get
-            {
-                if (!_isVesselView.HasValue)
-                {
-                    bool value;
-                    _isVesselView = bool.TryParse(ConfigurationManager.AppSettings["IsVesselView"], out value) && value;
-                }
-
-                return _isVesselView.Value;
-            }
+            get { return InstallationSettings.IsVesselView; }
         }
 
         /// <summary>

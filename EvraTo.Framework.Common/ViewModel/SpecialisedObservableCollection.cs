@@ -118,6 +118,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Gets whether the program runs on board (vessel) rather than in the office.
+        /// </summary>
+        public bool IsVesselView
+        {
+            get { return InstallationSettings.IsVesselView; }
+        }
+
+        /// <summary>
         /// Gets whether the collection is used by a designer.
         /// </summary>
         public bool IsInDesignMode
