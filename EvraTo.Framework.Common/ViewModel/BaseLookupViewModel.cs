@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;
 
@@ -184,6 +185,25 @@ namespace EvraTo.Framework.Common.ViewModel
         protected override void OnSelectedItemChanged()
         {
             _selectionAction?.Invoke(SelectedItem);
+        }
+
+        /// <summary>
+        /// Selects the item a selection message carries (registered with this lookup's ID as the token).
+        /// </summary>
+        protected void SelectedItemChanged(SelectionMessage<T> message)
+        {
+            if (message != null)
+            {
+                SelectedItem = message.SelectedItem;
+            }
+        }
+
+        /// <summary>
+        /// Selects an item sent to this lookup.
+        /// </summary>
+        protected void SetSelectedItem(T item)
+        {
+            SelectedItem = item;
         }
 
         /// <summary>
