@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ViewModel
@@ -31,6 +32,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private int _pageNumber;
         private int _totalPages;
         private int? _totalRecords;
+        private List<GroupedItemSummary> _groupSummaries = new List<GroupedItemSummary>();
 
         /// <summary>
         /// Creates a collection that loads further pages on demand.
@@ -276,6 +278,44 @@ namespace EvraTo.Framework.Common.ViewModel
             {
                 RaisePropertyChanged(nameof(SelectedItem));
             }
+        }
+
+        /// <summary>
+        /// Gets the summaries of the groups loaded by <see cref="RefreshGroupsAsync"/>.
+        /// </summary>
+        public List<GroupedItemSummary> GroupSummaries
+        {
+            get { return _groupSummaries; }
+        }
+
+        /// <summary>
+        /// Loads the summaries of the groups of a grouping (<see cref="GetGroups(GroupInfo, CancellationToken)"/>).
+        /// </summary>
+        public async Task RefreshGroupsAsync(GroupInfo groupInfo)
+        {
+            AddIsBusy();
+            try
+            {
+                _groupSummaries = groupInfo == null
+                    ? new List<GroupedItemSummary>()
+                    : await GetGroups(groupInfo, GetCurrentCancellationToken()) ?? new List<GroupedItemSummary>();
+                RaisePropertyChanged(nameof(GroupSummaries));
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
+        }
+
+        /// <summary>
+        /// Gets the summaries of the groups of a grouping; by default there are none.
+        /// </summary>
+        protected virtual Task<List<GroupedItemSummary>> GetGroups(GroupInfo item, CancellationToken token)
+        {
+            return Task.FromResult(new List<GroupedItemSummary>());
         }
 
         /// <summary>
