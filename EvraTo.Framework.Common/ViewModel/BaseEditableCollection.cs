@@ -106,10 +106,18 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Reloads the items (see <see cref="RefreshAsync"/>).
+        /// </summary>
+        public override void Refresh()
+        {
+            var task = RefreshAsync();
+        }
+
+        /// <summary>
         /// Reloads the items: the list is cleared, <see cref="RefreshItems"/> fills it, and the change tracking
         /// starts again from the loaded state.
         /// </summary>
-        public new async Task Refresh()
+        public async Task RefreshAsync()
         {
             var token = CreateCurrentCancelationToken();
             AddIsBusy();

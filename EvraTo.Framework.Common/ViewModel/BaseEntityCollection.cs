@@ -83,9 +83,17 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Reloads the items (see <see cref="RefreshAsync"/>).
+        /// </summary>
+        public override void Refresh()
+        {
+            var task = RefreshAsync();
+        }
+
+        /// <summary>
         /// Reloads the items: the running load is cancelled and <see cref="Refresh(CancellationToken)"/> runs with a new token.
         /// </summary>
-        public new async Task Refresh()
+        public async Task RefreshAsync()
         {
             var token = CreateCurrentCancelationToken();
             AddIsBusy();

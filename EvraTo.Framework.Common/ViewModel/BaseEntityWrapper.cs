@@ -22,6 +22,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private bool _isNew;
         private bool _isMarkingDirty;
         private bool _isRevalidating;
+        private int _index;
         private RelayCommand _saveCommand;
         private RelayCommand _deleteCommand;
         private RelayCommand _editCommand;
@@ -89,6 +90,15 @@ namespace EvraTo.Framework.Common.ViewModel
         {
             get { return _isNew; }
             protected set { Set(() => IsNew, ref _isNew, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the position of the wrapper in its list.
+        /// </summary>
+        public int Index
+        {
+            get { return _index; }
+            set { Set(() => Index, ref _index, value); }
         }
 
         /// <summary>

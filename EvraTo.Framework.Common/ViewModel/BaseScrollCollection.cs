@@ -196,6 +196,21 @@ namespace EvraTo.Framework.Common.ViewModel
         {
         }
 
+        /// <inheritdoc />
+        public override void SelectedItemsChanged(System.Collections.ObjectModel.ObservableCollection<T> selectedItems)
+        {
+            base.SelectedItemsChanged(selectedItems);
+            OnSelectedItemsChanged(SelectedItems);
+        }
+
+        /// <summary>
+        /// Called after the multi-selection changes (code outside the collection subscribes to the
+        /// <see cref="SpecialisedObservableCollection{T}.OnSelectedItemsChanged"/> callback instead).
+        /// </summary>
+        protected new virtual void OnSelectedItemsChanged(IEnumerable<T> items)
+        {
+        }
+
         /// <summary>
         /// Prepares the collection before its first refresh.
         /// </summary>

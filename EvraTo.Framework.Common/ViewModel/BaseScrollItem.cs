@@ -1,3 +1,4 @@
+using System;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ViewModel
@@ -6,10 +7,12 @@ namespace EvraTo.Framework.Common.ViewModel
     /// An item of a scrolling collection that wraps an entity and knows its position.
     /// </summary>
     /// <typeparam name="T">The type of the wrapped entity.</typeparam>
-    public class BaseScrollItem<T> : BaseViewModel
+    public class BaseScrollItem<T> : BaseViewModel, IScrollItem
     {
         private T _entity;
         private int _index;
+        private ScrollGroup _group;
+        private bool _isDummy;
 
         /// <summary>
         /// Creates an item without entity.
@@ -42,6 +45,37 @@ namespace EvraTo.Framework.Common.ViewModel
         {
             get { return _entity; }
             set { Set(() => Entity, ref _entity, value); }
+        }
+
+        /// <summary>
+        /// Raised when the view of the item has loaded.
+        /// </summary>
+        public event EventHandler ViewLoaded;
+
+        /// <summary>
+        /// Gets or sets the group of the item.
+        /// </summary>
+        public ScrollGroup Group
+        {
+            get { return _group; }
+            set { Set(() => Group, ref _group, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the item is a placeholder for an item not loaded yet.
+        /// </summary>
+        public bool IsDummy
+        {
+            get { return _isDummy; }
+            set { Set(() => IsDummy, ref _isDummy, value); }
+        }
+
+        /// <summary>
+        /// Tells that the view of the item has loaded.
+        /// </summary>
+        public void OnViewLoaded()
+        {
+            ViewLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>

@@ -232,7 +232,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <summary>
         /// Adds the items with a single reset notification.
         /// </summary>
-        public void AddRange(IEnumerable<T> items)
+        public virtual void AddRange(IEnumerable<T> items)
         {
             if (items == null)
             {
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <summary>
         /// Removes the items with a single reset notification.
         /// </summary>
-        public void RemoveRange(IEnumerable<T> items)
+        public virtual void RemoveRange(IEnumerable<T> items)
         {
             if (items == null)
             {
