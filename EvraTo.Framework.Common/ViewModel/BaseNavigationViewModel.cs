@@ -14,6 +14,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private BaseIconViewModel _icon;
         private bool _isInitialised;
         private bool _isDataLoaded;
+        private object _pageSource;
 
         /// <summary>
         /// Creates a view model without title.
@@ -64,6 +65,16 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Gets the description of the page the view shows (its tags and how to navigate back to it), set by
+        /// <see cref="SetURL"/>; the chat and the links to the page use it.
+        /// </summary>
+        public object PageSource
+        {
+            get { return _pageSource; }
+            private set { Set(() => PageSource, ref _pageSource, value); }
+        }
+
+        /// <summary>
         /// Gets or sets whether the data of the view has been loaded.
         /// </summary>
         public bool IsDataLoaded
@@ -105,6 +116,14 @@ namespace EvraTo.Framework.Common.ViewModel
             Refresh(parameter);
             await RefreshAsync(parameter);
             IsDataLoaded = true;
+        }
+
+        /// <summary>
+        /// Records the description of the page the view shows (page source parameters).
+        /// </summary>
+        public void SetURL(object pageSourceParameters)
+        {
+            PageSource = pageSourceParameters;
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.ViewModel.Data
         public enum Recipe
         {
             ChromePdf,
+            chrome_pdf,
             PDF
         }
 
@@ -19,7 +20,8 @@ namespace EvraTo.Framework.Common.ViewModel.Data
         /// </summary>
         public enum ReportShortId
         {
-            ProjectCodeAnalysis
+            ProjectCodeAnalysis,
+            StoredOrders
         }
     }
 }
