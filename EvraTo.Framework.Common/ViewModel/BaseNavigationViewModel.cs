@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
+using GalaSoft.MvvmLight.Command;
 
 namespace EvraTo.Framework.Common.ViewModel
 {
@@ -15,6 +16,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private bool _isInitialised;
         private bool _isDataLoaded;
         private object _pageSource;
+        private RelayCommand _backCommand;
 
         /// <summary>
         /// Creates a view model without title.
@@ -62,6 +64,14 @@ namespace EvraTo.Framework.Common.ViewModel
         {
             get { return _icon; }
             set { Set(() => Icon, ref _icon, value); }
+        }
+
+        /// <summary>
+        /// Gets the command that leaves the view (closes it when it may close).
+        /// </summary>
+        public virtual RelayCommand BackCommand
+        {
+            get { return _backCommand ?? (_backCommand = new RelayCommand(Close, CanClose)); }
         }
 
         /// <summary>
@@ -161,6 +171,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         public virtual void RaiseCommandChanges()
         {
+            _backCommand?.RaiseCanExecuteChanged();
         }
 
         /// <summary>
