@@ -35,6 +35,11 @@ namespace EvraTo.Framework.Common.Services
         NavigationInfo CurrentView { get; }
 
         /// <summary>
+        /// Gets the view model of the current view, which describes the page shown (its page source).
+        /// </summary>
+        EvraTo.Framework.Common.ViewModel.BaseNavigationViewModel PageSourceDetails { get; }
+
+        /// <summary>
         /// Gets whether the context or a child context holds unsaved changes.
         /// </summary>
         bool IsDirty { get; }

@@ -9,6 +9,11 @@ namespace EvraTo.Framework.Common.Services
     public interface INavigationService
     {
         /// <summary>
+        /// Gets or sets the navigation context the user works in (the shell's active tab).
+        /// </summary>
+        INavigationContext ActiveContext { get; set; }
+
+        /// <summary>
         /// Records a subscription.
         /// </summary>
         void AddEventData(EventAggregatorData eventData);

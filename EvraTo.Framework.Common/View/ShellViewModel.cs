@@ -17,14 +17,16 @@ namespace EvraTo.Framework.Common.View
     {
         private readonly IModuleService _moduleService;
         private readonly IDialogService _dialogService;
+        private readonly INavigationService _navigationService;
         private ShellTab _selectedTab;
         private string _status;
 
         /// <summary>
         /// Creates the view model over the registered modules.
         /// </summary>
-        public ShellViewModel(IModuleService moduleService, IDialogService dialogService)
+        public ShellViewModel(IModuleService moduleService, IDialogService dialogService, INavigationService navigationService)
         {
+            _navigationService = navigationService;
             _moduleService = moduleService ?? throw new ArgumentNullException(nameof(moduleService));
             _dialogService = dialogService;
             Modules = new ObservableCollection<ModuleInfo>(moduleService.Modules.OrderBy(m => m.Name, StringComparer.CurrentCultureIgnoreCase));
@@ -62,6 +64,11 @@ namespace EvraTo.Framework.Common.View
             {
                 if (Set(() => SelectedTab, ref _selectedTab, value))
                 {
+                    if (_navigationService != null)
+                    {
+                        _navigationService.ActiveContext = value?.NavigationContext;
+                    }
+
                     value?.NavigationContext.Activate();
                 }
             }

@@ -234,7 +234,7 @@ namespace EvraTo.Framework.Common.Services.Default
                 ViewModelBinder.Attach(ViewModelBinder.GetDataContext(view), navigationContext, parameter);
             }
 
-            navigationContext?.NavigateTo(new NavigationInfo(registration.ModuleName, registration.ViewName, parameter) { View = view, ViewModel = viewModel });
+            navigationContext?.NavigateTo(new NavigationInfo(registration.ModuleName, registration.ViewName, parameter) { View = view, ViewModel = viewModel ?? ViewModelBinder.GetDataContext(view) });
             return view;
         }
 

@@ -65,6 +65,12 @@ namespace EvraTo.Framework.Common.Services.Default
         /// <inheritdoc />
         public NavigationInfo CurrentView { get; private set; }
 
+        /// <inheritdoc />
+        public EvraTo.Framework.Common.ViewModel.BaseNavigationViewModel PageSourceDetails
+        {
+            get { return CurrentView?.ViewModel as EvraTo.Framework.Common.ViewModel.BaseNavigationViewModel; }
+        }
+
         /// <summary>
         /// Gets whether the context has been closed.
         /// </summary>

@@ -12,6 +12,9 @@ namespace EvraTo.Framework.Common.Services.Default
         private readonly List<EventAggregatorData> _eventData = new List<EventAggregatorData>();
 
         /// <inheritdoc />
+        public INavigationContext ActiveContext { get; set; }
+
+        /// <inheritdoc />
         public void AddEventData(EventAggregatorData eventData)
         {
             if (eventData == null)
