@@ -10,16 +10,20 @@ namespace EvraTo.Framework.Common.ModuleNavigation
 {
     /// <summary>
     /// Base of the navigation of one module area. A navigation method opens the registered view its
-    /// name stands for: "NavigateToPlanCOWDialogView" opens the view registered as "PlanCOWDialogView"
-    /// (else one whose name contains "PlanCOW"), preferring the modules of the area. With a navigation
+    /// name stands for: the name without its navigation words ("NavigateTo", "Dialog", "View", ...) is
+    /// matched against the registered view names the same way, first exactly, then as part of a view
+    /// name, then word by word, preferring the modules of the area; "NavigateToPlanCOWDialogView" opens
+    /// the view registered as "PlanCOWDialogView" (or "PlanCOWView"). With a navigation
     /// context among the arguments the view opens as a dialog from that context; otherwise it opens as
     /// a top-level view of the shell. The other arguments become the view model's parameter: the one
     /// argument itself, or all of them as an array.
     /// </summary>
     public abstract class BaseModuleNavigation
     {
+        private static readonly Regex Lead = new Regex("^.*?(NavigateTo|Navigate|Navigation)(?=[A-Z])", RegexOptions.Compiled);
         private static readonly Regex Prefix = new Regex("^(NavigateTo|Navigate|Navigation|OpenView|Open|ShowView|Show)", RegexOptions.Compiled);
-        private static readonly Regex Suffix = new Regex("(DialogView|NavigationView|View|Dialog|Navigation|Popup|Window)$", RegexOptions.Compiled);
+        private static readonly Regex Suffix = new Regex("(DialogView|NavigationView|View|Dialog|Navigation|Navigate|Popup|Window)$", RegexOptions.Compiled);
+        private static readonly Regex Word = new Regex("[A-Z]+(?![a-z])|[A-Z]?[a-z]+|[0-9]+", RegexOptions.Compiled);
         private readonly IModuleService _moduleService;
 
         /// <summary>
@@ -41,13 +45,20 @@ namespace EvraTo.Framework.Common.ModuleNavigation
         /// </summary>
         public ViewRegistration FindView(string navigationName)
         {
-            var stem = Stem(navigationName);
+            var stem = Stem(Lead.Replace(navigationName ?? string.Empty, string.Empty));
+            if (stem.Length == 0)
+            {
+                return null;
+            }
+
             var views = _moduleService.Modules.SelectMany(m => _moduleService.GetViewRegistrations(m.Name))
                 .OrderByDescending(v => Normalise(v.ModuleName).Contains(Normalise(Area)))
                 .ToList();
+            var words = Words(stem);
             return views.FirstOrDefault(v => string.Equals(Stem(v.ViewName), stem, StringComparison.OrdinalIgnoreCase))
                 ?? views.FirstOrDefault(v => v.ViewName.IndexOf(stem, StringComparison.OrdinalIgnoreCase) >= 0)
-                ?? views.FirstOrDefault(v => Stem(v.ViewName).Length > 3 && stem.IndexOf(Stem(v.ViewName), StringComparison.OrdinalIgnoreCase) >= 0);
+                ?? (words.Count >= 2 ? views.Where(v => words.IsSubsetOf(Words(v.ViewName))).OrderBy(v => v.ViewName.Length).FirstOrDefault() : null)
+                ?? views.FirstOrDefault(v => Stem(v.ViewName).Length * 5 >= stem.Length * 3 && stem.IndexOf(Stem(v.ViewName), StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
         /// <summary>
@@ -87,8 +98,20 @@ namespace EvraTo.Framework.Common.ModuleNavigation
 
         private static string Stem(string name)
         {
-            var stem = Prefix.Replace(name ?? string.Empty, string.Empty);
-            return Suffix.Replace(stem, string.Empty);
+            var stem = name ?? string.Empty;
+            string previous = null;
+            while (previous != stem)
+            {
+                previous = stem;
+                stem = Suffix.Replace(Prefix.Replace(stem, string.Empty), string.Empty);
+            }
+
+            return stem;
+        }
+
+        private static HashSet<string> Words(string name)
+        {
+            return new HashSet<string>(Word.Matches(name).Cast<Match>().Select(m => m.Value.ToLowerInvariant()));
         }
 
         private static string Normalise(string name)
