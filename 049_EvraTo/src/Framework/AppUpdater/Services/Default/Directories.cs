@@ -1,11 +1,11 @@
 using System;
 
-namespace EvraTo.Framework.AppUpdater.Services.Default
+namespace EvraTo.Framework.Common.Services.Default
 {
     /// <summary>
     /// Contains logic to get the directories on the PC
     /// </summary>
-    public static class Directories
+    public static partial class Directories
     {
         /// <summary>
         /// Path for the server
