@@ -1,0 +1,35 @@
+// Stand-in for Telerik UI for WPF's CollectionExtensions: list helpers.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media;
+
+namespace Telerik.Windows.Controls
+{
+    public static class CollectionExtensions
+    {
+        public static void RemoveAll<T>(this IList<T> list, Predicate<T> match)
+        {
+            for (int i = list.Count - 1; i >= 0; i--)
+            {
+                if (match(list[i]))
+                {
+                    list.RemoveAt(i);
+                }
+            }
+        }
+
+        public static void AddRange<T>(this IList<T> list, IEnumerable<T> items)
+        {
+            foreach (T item in items)
+            {
+                list.Add(item);
+            }
+        }
+    }
+}

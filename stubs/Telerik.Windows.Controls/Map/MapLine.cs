@@ -1,0 +1,34 @@
+// Stand-in for Telerik UI for WPF's MapLine: a line between two points.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media;
+
+namespace Telerik.Windows.Controls.Map
+{
+    public class MapLine : MapShape
+    {
+        public static readonly DependencyProperty Point1Property =
+            DependencyProperty.Register(nameof(Point1), typeof(Location), typeof(MapLine), new PropertyMetadata(default(Location)));
+
+        public Location Point1
+        {
+            get { return (Location)GetValue(Point1Property); }
+            set { SetValue(Point1Property, value); }
+        }
+
+        public static readonly DependencyProperty Point2Property =
+            DependencyProperty.Register(nameof(Point2), typeof(Location), typeof(MapLine), new PropertyMetadata(default(Location)));
+
+        public Location Point2
+        {
+            get { return (Location)GetValue(Point2Property); }
+            set { SetValue(Point2Property, value); }
+        }
+    }
+}

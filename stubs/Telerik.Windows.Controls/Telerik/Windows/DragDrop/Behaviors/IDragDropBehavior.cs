@@ -1,0 +1,28 @@
+// Stand-in for Telerik UI for WPF's IDragDropBehavior: the rules of a drag-and-drop operation.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media;
+
+namespace Telerik.Windows.DragDrop.Behaviors
+{
+    public interface IDragDropBehavior<T>
+    {
+        bool CanStartDrag(T state);
+
+        bool CanDrop(T state);
+
+        void Drop(T state);
+
+        void DragDropCanceled(T state);
+
+        void DragDropCompleted(T state);
+
+        IEnumerable CoerceDraggedItems(T state);
+    }
+}
