@@ -1,0 +1,39 @@
+// Stand-in for Telerik UI for WPF's AggregateFunction: a function computed over the values of a column.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media;
+
+namespace Telerik.Windows.Data
+{
+    public abstract class AggregateFunction
+    {
+        public string Caption { get; set; }
+
+        public string SourceField { get; set; }
+
+        public DataTemplate ResultTemplate { get; set; }
+
+        /// <summary>
+        /// Computes the function over the items; the value of each item is read from SourceField.
+        /// </summary>
+        public abstract object Calculate(IEnumerable items);
+
+        protected object GetSourceValue(object item)
+        {
+            if (item == null || string.IsNullOrEmpty(SourceField))
+            {
+                return item;
+            }
+
+            PropertyInfo property = item.GetType().GetProperty(SourceField);
+            return property == null ? null : property.GetValue(item, null);
+        }
+    }
+}
