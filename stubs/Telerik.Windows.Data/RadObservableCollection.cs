@@ -1,4 +1,4 @@
-// Stand-in for Telerik UI for WPF's RadObservableCollection: an observable collection whose change notifications can be held back and sent as one reset.
+// Stand-in for Telerik UI for WPF's RadObservableCollection: an observable collection whose change notifications can be held back; resuming sends one reset.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -60,7 +60,7 @@ namespace Telerik.Windows.Data
             }
 
             _suspendCount--;
-            if (_suspendCount == 0 && _changedWhileSuspended)
+            if (_suspendCount == 0)
             {
                 _changedWhileSuspended = false;
                 OnPropertyChanged(new PropertyChangedEventArgs("Count"));

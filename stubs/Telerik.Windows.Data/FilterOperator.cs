@@ -1,0 +1,9 @@
+// Stand-in for Telerik UI for WPF's FilterOperator: how a filter compares a value.
+namespace Telerik.Windows.Data
+{
+    public enum FilterOperator
+    {
+        IsEqualTo,
+        Contains
+    }
+}
