@@ -1,0 +1,7 @@
+// Stand-in for Telerik UI for WPF's input assembly: XAML namespace mappings and theme location.
+using System.Windows;
+using System.Windows.Markup;
+
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
+[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]
+[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation/input", "Telerik.Windows.Controls")]
