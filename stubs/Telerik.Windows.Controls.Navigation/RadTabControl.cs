@@ -1,0 +1,26 @@
+// Stand-in for Telerik UI for WPF's RadTabControl: a tab control.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media;
+
+namespace Telerik.Windows.Controls
+{
+    public class RadTabControl : TabControl
+    {
+        protected override DependencyObject GetContainerForItemOverride()
+        {
+            return new RadTabItem();
+        }
+
+        protected override bool IsItemItsOwnContainerOverride(object item)
+        {
+            return item is TabItem;
+        }
+    }
+}
