@@ -21,6 +21,7 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty TextAlignmentProperty = Register(nameof(TextAlignment), typeof(TextAlignment), TextAlignment.Left);
         public static readonly DependencyProperty HeaderTextAlignmentProperty = Register(nameof(HeaderTextAlignment), typeof(TextAlignment), TextAlignment.Left);
         public static readonly DependencyProperty TextWrappingProperty = Register(nameof(TextWrapping), typeof(TextWrapping), TextWrapping.NoWrap);
+        public static readonly DependencyProperty TextTrimmingProperty = Register(nameof(TextTrimming), typeof(TextTrimming), TextTrimming.None);
         public static readonly DependencyProperty PaddingProperty = Register(nameof(Padding), typeof(Thickness), default(Thickness));
         public static readonly DependencyProperty IsFilterableProperty = Register(nameof(IsFilterable), typeof(bool), true);
         public static readonly DependencyProperty IsSortableProperty = Register(nameof(IsSortable), typeof(bool), true);
@@ -77,6 +78,8 @@ namespace Telerik.Windows.Controls
         public TextAlignment HeaderTextAlignment { get { return (TextAlignment)GetValue(HeaderTextAlignmentProperty); } set { SetValue(HeaderTextAlignmentProperty, value); } }
 
         public TextWrapping TextWrapping { get { return (TextWrapping)GetValue(TextWrappingProperty); } set { SetValue(TextWrappingProperty, value); } }
+
+        public TextTrimming TextTrimming { get { return (TextTrimming)GetValue(TextTrimmingProperty); } set { SetValue(TextTrimmingProperty, value); } }
 
         public Thickness Padding { get { return (Thickness)GetValue(PaddingProperty); } set { SetValue(PaddingProperty, value); } }
 

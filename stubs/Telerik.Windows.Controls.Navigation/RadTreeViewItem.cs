@@ -1,4 +1,5 @@
 // Stand-in for Telerik UI for WPF's RadTreeViewItem: an item of a RadTreeView; selecting it selects its data in the tree.
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -14,9 +15,43 @@ namespace Telerik.Windows.Controls
             get { return this.ParentOfType<RadTreeView>(); }
         }
 
+        /// <summary>
+        /// The texts of this item and its parent items, from the root down, joined by a backslash.
+        /// </summary>
+        public string FullPath
+        {
+            get
+            {
+                var parts = new System.Collections.Generic.List<string>();
+                for (RadTreeViewItem item = this; item != null; item = ItemsControl.ItemsControlFromItemContainer(item) as RadTreeViewItem)
+                {
+                    parts.Insert(0, item.Text());
+                }
+
+                return string.Join("\\", parts);
+            }
+        }
+
         internal ItemsControl ParentItemsControl()
         {
             return ItemsControl.ItemsControlFromItemContainer(this) ?? ParentTreeView;
+        }
+
+        private string Text()
+        {
+            if (Header is string text)
+            {
+                return text;
+            }
+
+            string searchText = TextSearch.GetText(this);
+            if (!string.IsNullOrEmpty(searchText))
+            {
+                return searchText;
+            }
+
+            object item = ParentItemsControl()?.ItemContainerGenerator.ItemFromContainer(this);
+            return item == null || item == DependencyProperty.UnsetValue ? Convert.ToString(Header) : item.ToString();
         }
 
         internal void Prepared(RadTreeView tree)

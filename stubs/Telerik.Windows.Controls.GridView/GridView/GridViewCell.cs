@@ -27,6 +27,22 @@ namespace Telerik.Windows.Controls.GridView
 
         public bool IsInEditMode { get; private set; }
 
+        /// <summary>
+        /// The column of the cell.
+        /// </summary>
+        public GridViewColumn DataColumn
+        {
+            get { return Column; }
+        }
+
+        /// <summary>
+        /// The column's value for the row's item.
+        /// </summary>
+        public object Value
+        {
+            get { return Column == null ? null : Column.GetCellValue(Item); }
+        }
+
         internal void Prepare(GridViewRow row, GridViewColumn column)
         {
             _row = row;
@@ -37,6 +53,11 @@ namespace Telerik.Windows.Controls.GridView
             }
 
             Padding = column.Padding;
+            if (column.TextTrimming != TextTrimming.None)
+            {
+                TextTrimming = column.TextTrimming;
+            }
+
             ShowValue();
         }
 
@@ -56,6 +77,15 @@ namespace Telerik.Windows.Controls.GridView
             ShowValue();
             _row?.DataControl?.OnRowEditEnded(_row.Item);
             return true;
+        }
+
+        protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnPreviewMouseLeftButtonDown(e);
+            if (_row?.DataControl != null)
+            {
+                _row.DataControl.CurrentCell = this;
+            }
         }
 
         protected override void OnMouseDoubleClick(MouseButtonEventArgs e)

@@ -118,6 +118,11 @@ namespace Telerik.Windows.Controls.GridView
 
         public ObservableCollection<ControlPanelItem> ControlPanelItems { get; }
 
+        /// <summary>
+        /// The cell last clicked.
+        /// </summary>
+        public GridViewCell CurrentCell { get; internal set; }
+
         public object SelectedItem { get { return GetValue(SelectedItemProperty); } set { SetValue(SelectedItemProperty, value); } }
 
         public SelectionMode SelectionMode { get { return (SelectionMode)GetValue(SelectionModeProperty); } set { SetValue(SelectionModeProperty, value); } }

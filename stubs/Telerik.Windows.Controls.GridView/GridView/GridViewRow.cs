@@ -23,6 +23,14 @@ namespace Telerik.Windows.Controls.GridView
 
         public object Item { get; private set; }
 
+        /// <summary>
+        /// The grid the row belongs to.
+        /// </summary>
+        public GridViewDataControl GridViewDataControl
+        {
+            get { return DataControl; }
+        }
+
         internal void Prepare(GridViewDataControl grid, object item)
         {
             DataControl = grid;
