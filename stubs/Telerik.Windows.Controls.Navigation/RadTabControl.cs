@@ -11,7 +11,7 @@ using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
 {
-    public class RadTabControl : TabControl
+    public class RadTabControl : System.Windows.Controls.TabControl
     {
         protected override DependencyObject GetContainerForItemOverride()
         {

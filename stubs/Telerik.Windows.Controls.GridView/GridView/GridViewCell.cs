@@ -16,6 +16,12 @@ namespace Telerik.Windows.Controls.GridView
         public static readonly DependencyProperty TextTrimmingProperty =
             DependencyProperty.Register(nameof(TextTrimming), typeof(TextTrimming), typeof(GridViewCell), new PropertyMetadata(TextTrimming.None));
 
+        public static readonly DependencyProperty IsSelectedProperty =
+            DependencyProperty.Register(nameof(IsSelected), typeof(bool), typeof(GridViewCell), new PropertyMetadata(false));
+
+        public static readonly DependencyProperty IsCurrentProperty =
+            DependencyProperty.Register(nameof(IsCurrent), typeof(bool), typeof(GridViewCell), new PropertyMetadata(false));
+
         private GridViewRow _row;
         private BindingExpressionBase _editBinding;
 
@@ -26,6 +32,18 @@ namespace Telerik.Windows.Controls.GridView
         }
 
         public bool IsInEditMode { get; private set; }
+
+        public bool IsSelected
+        {
+            get { return (bool)GetValue(IsSelectedProperty); }
+            set { SetValue(IsSelectedProperty, value); }
+        }
+
+        public bool IsCurrent
+        {
+            get { return (bool)GetValue(IsCurrentProperty); }
+            set { SetValue(IsCurrentProperty, value); }
+        }
 
         /// <summary>
         /// The column of the cell.

@@ -22,5 +22,25 @@ namespace Telerik.Windows.Controls.Map
         public Location Northwest { get; set; }
 
         public Location Southeast { get; set; }
+
+        public double Top
+        {
+            get { return Northwest.Latitude; }
+        }
+
+        public double Left
+        {
+            get { return Northwest.Longitude; }
+        }
+
+        public double Bottom
+        {
+            get { return Southeast.Latitude; }
+        }
+
+        public double Right
+        {
+            get { return Southeast.Longitude; }
+        }
     }
 }
