@@ -1,13 +1,6 @@
 // Stand-in for Telerik UI for WPF's RadLegend: a legend listing the entries in Items.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 using Telerik.Windows.Controls.Legend;
 
 namespace Telerik.Windows.Controls

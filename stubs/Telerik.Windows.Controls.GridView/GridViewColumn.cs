@@ -1,7 +1,6 @@
 // Stand-in for Telerik UI for WPF's GridViewColumn: a grid column (header, footer, width, templates, filter state).
 using System;
 using System.Windows;
-using System.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;
 

@@ -1,15 +1,9 @@
 // Stand-in for Telerik UI for WPF's RadAutoCompleteBox: an editable box that narrows its items to those matching the typed text.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using System.Windows.Data;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
 {

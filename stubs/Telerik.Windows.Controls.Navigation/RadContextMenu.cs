@@ -1,14 +1,7 @@
 // Stand-in for Telerik UI for WPF's RadContextMenu: a context menu; RadContextMenu.ContextMenu attaches one to an element and GetClickedElement finds what was right-clicked.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
 using System.Windows.Input;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
 {

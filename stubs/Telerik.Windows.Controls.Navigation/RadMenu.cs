@@ -1,13 +1,6 @@
 // Stand-in for Telerik UI for WPF's RadMenu: a menu bar; Orientation lays its items out in a row or a column.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
 {

@@ -1,6 +1,5 @@
 // Stand-in for Telerik UI for WPF's RadTreeView: a tree of RadTreeViewItems with a bindable SelectedItem and load-on-demand.
 using System;
-using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
 

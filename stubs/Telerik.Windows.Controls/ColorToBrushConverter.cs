@@ -1,12 +1,6 @@
 // Stand-in for Telerik UI for WPF's ColorToBrushConverter: converts a Color to a SolidColorBrush and back.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Globalization;
-using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
 

@@ -1,13 +1,5 @@
 // Stand-in for Telerik UI for WPF's RadBarcode128: a Code 128 barcode; a plain stand-in that draws nothing.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
-using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
 {

@@ -1,14 +1,7 @@
 // Stand-in for Telerik UI for WPF's RadDropDownButton: a button that opens its DropDownContent in a popup when clicked.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using System.Windows.Data;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
 {

@@ -1,13 +1,6 @@
 // Stand-in for Telerik UI for WPF's RadImageEditor: an image editor; shows its image.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Telerik.Windows.Media.Imaging;
 

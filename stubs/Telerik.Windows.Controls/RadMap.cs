@@ -1,13 +1,7 @@
 // Stand-in for Telerik UI for WPF's RadMap: a map; a plain stand-in that shows its layers over each other.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 using Telerik.Windows.Controls.Map;
 
 namespace Telerik.Windows.Controls

@@ -1,14 +1,7 @@
 // Stand-in for Telerik UI for WPF's AggregateFunction: a function computed over the values of a column.
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Reflection;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Data
 {

@@ -1,14 +1,8 @@
 // Stand-in for Telerik UI for WPF's RadObservableCollection: an observable collection whose change notifications can be held back; resuming sends one reset.
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Data
 {

@@ -1,14 +1,7 @@
 // Stand-in for Telerik UI for WPF's SumFunction: the sum of a column's values.
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Globalization;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Data
 {

@@ -1,13 +1,4 @@
 // Stand-in for Telerik UI for WPF's CategoricalAxis: a category axis.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Controls.ChartView
 {

@@ -1,15 +1,9 @@
 // Stand-in for Telerik UI for WPF's DefaultGanttTimeLineVisualizationBehavior: yields the time line bars: one for each task that is a span of time.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Linq.Expressions;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 using Telerik.Windows.Controls.Scheduling;
 using Telerik.Windows.Core;
 

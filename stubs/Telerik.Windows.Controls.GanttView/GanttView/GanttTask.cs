@@ -1,15 +1,8 @@
 // Stand-in for Telerik UI for WPF's GanttTask: a task of a Gantt view.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Linq.Expressions;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 using Telerik.Windows.Controls.Scheduling;
 
 namespace Telerik.Windows.Controls.GanttView

@@ -1,5 +1,4 @@
 // Stand-in for Telerik UI for WPF's column filter descriptor: a column's distinct-value and field filters.
-using System;
 using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls.GridView

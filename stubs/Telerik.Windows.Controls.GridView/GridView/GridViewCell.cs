@@ -1,6 +1,5 @@
 // Stand-in for Telerik UI for WPF's GridViewCell: shows a column's value for a row's item and edits it on double-click.
 using System;
-using System.Collections;
 using System.Globalization;
 using System.Reflection;
 using System.Windows;

@@ -1,5 +1,4 @@
 // Stand-in for Telerik UI for WPF's GridViewHeaderCell: a column header; clicking it sorts by the column.
-using System.Windows;
 using System.Windows.Input;
 
 namespace Telerik.Windows.Controls.GridView

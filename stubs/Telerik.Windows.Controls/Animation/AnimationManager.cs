@@ -1,13 +1,5 @@
 // Stand-in for Telerik UI for WPF's AnimationManager: the animation settings of a control (animations are not played by the stand-in).
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Controls.Animation
 {

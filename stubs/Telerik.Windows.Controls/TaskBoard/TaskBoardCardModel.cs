@@ -1,14 +1,8 @@
 // Stand-in for Telerik UI for WPF's TaskBoardCardModel: a task board card.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq.Expressions;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Controls.TaskBoard
 {

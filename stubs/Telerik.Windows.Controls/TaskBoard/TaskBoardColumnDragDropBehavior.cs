@@ -1,14 +1,6 @@
 // Stand-in for Telerik UI for WPF's TaskBoardColumnDragDropBehavior: moves cards between task board columns by setting their State.
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Linq;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 using Telerik.Windows.DragDrop.Behaviors;
 
 namespace Telerik.Windows.Controls.TaskBoard

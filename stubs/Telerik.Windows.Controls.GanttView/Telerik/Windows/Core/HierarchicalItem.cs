@@ -1,13 +1,4 @@
 // Stand-in for Telerik UI for WPF's HierarchicalItem: an item of a hierarchy as the Gantt view lays it out in rows.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 
 namespace Telerik.Windows.Core
 {

@@ -1,13 +1,4 @@
 // Stand-in for Telerik UI for WPF's RadBitmap: an editable bitmap.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
 namespace Telerik.Windows.Media.Imaging
@@ -20,6 +11,5 @@ namespace Telerik.Windows.Media.Imaging
         }
 
         public BitmapSource Bitmap { get; private set; }
-
     }
 }
