@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using Telerik.Windows.Controls.GanttView;
 using Telerik.Windows.Controls.Scheduling;
 
@@ -19,19 +20,15 @@ namespace Telerik.Windows.Controls
 
         private readonly List<TimeRulerLine> _timeRulerLines;
 
-        static RadGanttView()
-        {
-            var list = new FrameworkElementFactory(typeof(ListBox));
-            list.SetBinding(ItemsControl.ItemsSourceProperty, new System.Windows.Data.Binding(nameof(TasksSource)) { RelativeSource = System.Windows.Data.RelativeSource.TemplatedParent });
-            list.SetValue(ItemsControl.DisplayMemberPathProperty, nameof(GanttTask.Title));
-            TemplateProperty.OverrideMetadata(typeof(RadGanttView), new FrameworkPropertyMetadata(new ControlTemplate(typeof(RadGanttView)) { VisualTree = list }));
-        }
-
         public RadGanttView()
         {
             var majorLine = new MajorTickLine();
             majorLine.Intervals.Add(new TickInterval { Interval = TimeRulerTickInterval.Auto });
             _timeRulerLines = new List<TimeRulerLine> { majorLine };
+            var list = new FrameworkElementFactory(typeof(ListBox));
+            list.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(TasksSource)) { RelativeSource = RelativeSource.TemplatedParent });
+            list.SetValue(ItemsControl.DisplayMemberPathProperty, nameof(GanttTask.Title));
+            Template = new ControlTemplate(typeof(RadGanttView)) { VisualTree = list };
         }
 
         public event SelectionChangedEventHandler SelectionChanged

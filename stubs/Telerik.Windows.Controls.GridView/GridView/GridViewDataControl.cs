@@ -21,7 +21,7 @@ namespace Telerik.Windows.Controls.GridView
     [ContentProperty(nameof(Columns))]
     [TemplatePart(Name = "PART_HeaderRow", Type = typeof(GridViewHeaderRow))]
     [TemplatePart(Name = "PART_FooterRow", Type = typeof(GridViewRowItem))]
-    public class GridViewDataControl : ItemsControl
+    public class GridViewDataControl : DataControl
     {
         public static readonly DependencyProperty SelectedItemProperty =
             DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(GridViewDataControl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnSelectedItemChanged));
