@@ -26,6 +26,11 @@ namespace Telerik.Windows.Controls
         private RadTreeViewItem _selectedContainer;
         private bool _selecting;
 
+        static RadTreeView()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(RadTreeView), new FrameworkPropertyMetadata(typeof(RadTreeView)));
+        }
+
         public event SelectionChangedEventHandler SelectionChanged
         {
             add { AddHandler(SelectionChangedEvent, value); }
