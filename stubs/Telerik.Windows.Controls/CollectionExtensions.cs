@@ -16,13 +16,5 @@ namespace Telerik.Windows.Controls
                 }
             }
         }
-
-        public static void AddRange<T>(this IList<T> list, IEnumerable<T> items)
-        {
-            foreach (T item in items)
-            {
-                list.Add(item);
-            }
-        }
     }
 }

@@ -60,6 +60,7 @@ namespace Telerik.Windows.Controls.GridView
         private GridViewHeaderRow _headerRow;
         private GridViewRowItem _footerRow;
         private bool _layoutPending;
+        private bool _footerPending;
         private bool _syncingSelection;
 
         static GridViewDataControl()
@@ -82,6 +83,7 @@ namespace Telerik.Windows.Controls.GridView
             ControlPanelItems = new ObservableCollection<ControlPanelItem>();
             SetValue(Grid.IsSharedSizeScopeProperty, true);
             GroupStyle.Add(CreateGroupStyle());
+            ((INotifyCollectionChanged)Items).CollectionChanged += (sender, e) => ScheduleFooter();
         }
 
         public event EventHandler<SelectionChangeEventArgs> SelectionChanged;
@@ -202,11 +204,11 @@ namespace Telerik.Windows.Controls.GridView
         }
 
         /// <summary>
-        /// Recomputes what depends on the items (the view is refreshed, so totals bound to it are read again).
+        /// Recomputes the columns' aggregate functions shown in the footer line.
         /// </summary>
         public void CalculateAggregates()
         {
-            Items.Refresh();
+            RebuildFooter();
         }
 
         /// <summary>
@@ -424,6 +426,71 @@ namespace Telerik.Windows.Controls.GridView
             RefreshFilter();
         }
 
+        private void ScheduleFooter()
+        {
+            if (_footerPending || _footerRow == null || !ShowColumnFooters)
+            {
+                return;
+            }
+
+            _footerPending = true;
+            Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
+            {
+                _footerPending = false;
+                RebuildFooter();
+            }));
+        }
+
+        private void RebuildFooter()
+        {
+            if (_footerRow == null || !ShowColumnFooters)
+            {
+                return;
+            }
+
+            _footerRow.DataControl = this;
+            _footerRow.Layout(ShownColumns().ToList(), column =>
+            {
+                var cell = new GridViewFooterCell { Column = column, Content = column.Footer ?? AggregateContent(column), Padding = new Thickness(4, 2, 4, 2) };
+                if (column.FooterCellStyle != null)
+                {
+                    cell.Style = column.FooterCellStyle;
+                }
+
+                return cell;
+            });
+        }
+
+        /// <summary>
+        /// The results of the column's aggregate functions over the shown items; null when it has none.
+        /// </summary>
+        private object AggregateContent(GridViewColumn column)
+        {
+            if (column.AggregateFunctions.Count == 0)
+            {
+                return null;
+            }
+
+            List<object> items = Items.Cast<object>().ToList();
+            List<object> values = items.Select(column.GetCellValue).ToList();
+            var panel = new StackPanel();
+            foreach (AggregateFunction function in column.AggregateFunctions)
+            {
+                object result = function.Calculate(string.IsNullOrEmpty(function.SourceField) ? values : items);
+                if (function.ResultTemplate != null)
+                {
+                    panel.Children.Add(new ContentPresenter { Content = result, ContentTemplate = function.ResultTemplate });
+                }
+                else
+                {
+                    string text = result is IFormattable formattable ? formattable.ToString("N2", System.Globalization.CultureInfo.CurrentCulture) : Convert.ToString(result, System.Globalization.CultureInfo.CurrentCulture);
+                    panel.Children.Add(new TextBlock { Text = string.IsNullOrEmpty(function.Caption) ? text : function.Caption + " " + text, TextAlignment = column.TextAlignment });
+                }
+            }
+
+            return panel;
+        }
+
         private static DependencyProperty Register(string name, Type type, object defaultValue)
         {
             return DependencyProperty.Register(name, type, typeof(GridViewDataControl), new PropertyMetadata(defaultValue, OnLookChanged));
@@ -431,7 +498,7 @@ namespace Telerik.Windows.Controls.GridView
 
         private static void OnLookChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (e.Property == GridLinesVisibilityProperty || e.Property == IsReadOnlyProperty)
+            if (e.Property == GridLinesVisibilityProperty || e.Property == IsReadOnlyProperty || e.Property == ShowColumnFootersProperty)
             {
                 ((GridViewDataControl)d).OnColumnLayoutChanged();
             }
@@ -593,21 +660,7 @@ namespace Telerik.Windows.Controls.GridView
         private void RebuildLines()
         {
             _headerRow?.Build(this);
-            if (_footerRow != null)
-            {
-                _footerRow.DataControl = this;
-                _footerRow.Layout(ShownColumns().ToList(), column =>
-                {
-                    var cell = new GridViewFooterCell { Column = column, Content = column.Footer, Padding = new Thickness(4, 2, 4, 2) };
-                    if (column.FooterCellStyle != null)
-                    {
-                        cell.Style = column.FooterCellStyle;
-                    }
-
-                    return cell;
-                });
-            }
-
+            RebuildFooter();
             for (int i = 0; i < Items.Count; i++)
             {
                 if (ItemContainerGenerator.ContainerFromIndex(i) is GridViewRow row)
