@@ -16,5 +16,13 @@ namespace Telerik.Windows.Controls
                 }
             }
         }
+
+        public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (T item in items)
+            {
+                collection.Add(item);
+            }
+        }
     }
 }
