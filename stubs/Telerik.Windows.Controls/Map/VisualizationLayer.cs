@@ -1,0 +1,9 @@
+// Stand-in for Telerik UI for WPF's VisualizationLayer: a map layer of templated items.
+using System.Windows.Controls;
+
+namespace Telerik.Windows.Controls.Map
+{
+    public class VisualizationLayer : ItemsControl
+    {
+    }
+}
