@@ -7,6 +7,7 @@ using System.Threading;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight;
+using Microsoft.Practices.Prism.PubSubEvents;
 
 namespace EvraTo.Framework.Common.ViewModel
 {
@@ -462,6 +463,32 @@ namespace EvraTo.Framework.Common.ViewModel
         public void CancelCurrentOperation()
         {
             _cancellationTokenSource?.Cancel();
+        }
+
+        #endregion
+
+        #region Event aggregator
+
+        /// <summary>
+        /// Records an event-aggregator subscription of a view model with the navigation service, so that a later
+        /// instance can find and remove it (the subscriptions outlive the view model).
+        /// </summary>
+        /// <param name="eventName">The name of the event.</param>
+        /// <param name="viewModelName">The name of the subscribing view model.</param>
+        /// <param name="token">The subscription token.</param>
+        protected void AddEventAggregatorDetails(string eventName, string viewModelName, SubscriptionToken token)
+        {
+            if (IsInDesignMode)
+            {
+                return;
+            }
+
+            ServiceLocator.Current.GetInstance<INavigationService>().AddEventData(new EventAggregatorData
+            {
+                EventName = eventName,
+                ViewModelName = viewModelName,
+                Token = token
+            });
         }
 
         #endregion
