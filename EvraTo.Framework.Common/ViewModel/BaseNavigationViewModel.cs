@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
 using GalaSoft.MvvmLight.Command;
 
 namespace EvraTo.Framework.Common.ViewModel
@@ -180,6 +181,25 @@ namespace EvraTo.Framework.Common.ViewModel
         protected virtual void OnSelectedItemChanged()
         {
             RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// Runs the navigation of this view model itself: it joins the navigation context of the navigation
+        /// information (at design time a design context) and is shown with the parameter.
+        /// </summary>
+        public void NavigateTo(NavigationInfo navigationInfo, object parameter = null)
+        {
+            if (navigationInfo == null)
+            {
+                return;
+            }
+
+            if (navigationInfo.NavigationContext != null)
+            {
+                HookContext(navigationInfo.NavigationContext);
+            }
+
+            var task = OnNavigatedTo(parameter ?? navigationInfo.Parameter);
         }
 
         /// <summary>
