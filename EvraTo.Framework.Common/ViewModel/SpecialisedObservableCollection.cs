@@ -219,7 +219,7 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Gets or sets whether the grouping of the view is reset when the items are reset.
+        /// Gets or sets whether <see cref="Reset"/> also removes the grouping of the view.
         /// </summary>
         public bool IsResetGroup
         {
@@ -556,6 +556,11 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         public virtual void Reset()
         {
+            if (_isResetGroup)
+            {
+                View?.GroupDescriptions.Clear();
+            }
+
             Clear();
             _selectedItem = default(T);
             RaisePropertyChanged(nameof(SelectedItem));
