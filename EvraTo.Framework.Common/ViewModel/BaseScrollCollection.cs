@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.ViewModel
 {
@@ -33,6 +34,8 @@ namespace EvraTo.Framework.Common.ViewModel
         private int _totalPages;
         private int? _totalRecords;
         private List<GroupedItemSummary> _groupSummaries = new List<GroupedItemSummary>();
+        private SortDefinitionCollection _sortDefinitions;
+        private GroupDefinitionCollection _groupDefinitions;
 
         /// <summary>
         /// Creates a collection that loads further pages on demand.
@@ -68,6 +71,40 @@ namespace EvraTo.Framework.Common.ViewModel
             : base(navigationContext)
         {
             _enableLoadOnDemand = enableLoadOnDemand;
+        }
+
+        /// <summary>
+        /// Gets the sorts the list offers (from <see cref="CreateSorts"/>); choosing another reloads the list.
+        /// </summary>
+        public SortDefinitionCollection SortDefinitions
+        {
+            get
+            {
+                if (_sortDefinitions == null)
+                {
+                    _sortDefinitions = CreateSorts() ?? new SortDefinitionCollection();
+                    _sortDefinitions.SortChanged += OnSortOrGroupChanged;
+                }
+
+                return _sortDefinitions;
+            }
+        }
+
+        /// <summary>
+        /// Gets the groupings the list offers (from <see cref="CreateGroups"/>); choosing another reloads the list.
+        /// </summary>
+        public GroupDefinitionCollection GroupDefinitions
+        {
+            get
+            {
+                if (_groupDefinitions == null)
+                {
+                    _groupDefinitions = CreateGroups() ?? new GroupDefinitionCollection();
+                    _groupDefinitions.GroupChanged += OnSortOrGroupChanged;
+                }
+
+                return _groupDefinitions;
+            }
         }
 
         /// <summary>
@@ -251,6 +288,12 @@ namespace EvraTo.Framework.Common.ViewModel
             }
 
             IsInitialLoad = false;
+            var previous = GetMatchingRecordForPreviousSelection();
+            if (previous != null)
+            {
+                SelectedItem = previous;
+            }
+
             OnRefreshComplete?.Invoke();
         }
 
@@ -265,6 +308,23 @@ namespace EvraTo.Framework.Common.ViewModel
             }
 
             await LoadPagesAsync(GetCurrentCancellationToken());
+        }
+
+        /// <inheritdoc />
+        public override void Cleanup()
+        {
+            if (_sortDefinitions != null)
+            {
+                _sortDefinitions.SortChanged -= OnSortOrGroupChanged;
+            }
+
+            if (_groupDefinitions != null)
+            {
+                _groupDefinitions.GroupChanged -= OnSortOrGroupChanged;
+            }
+
+            OnRefreshComplete = null;
+            base.Cleanup();
         }
 
         /// <summary>
@@ -293,6 +353,46 @@ namespace EvraTo.Framework.Common.ViewModel
             {
                 RaisePropertyChanged(nameof(SelectedItem));
             }
+        }
+
+        /// <summary>
+        /// Creates the sorts the list offers; none by default.
+        /// </summary>
+        protected virtual SortDefinitionCollection CreateSorts()
+        {
+            return new SortDefinitionCollection();
+        }
+
+        /// <summary>
+        /// Creates the groupings the list offers; none by default.
+        /// </summary>
+        protected virtual GroupDefinitionCollection CreateGroups()
+        {
+            return new GroupDefinitionCollection();
+        }
+
+        /// <summary>
+        /// Creates the actions menu of a list that shows one; none by default.
+        /// </summary>
+        protected virtual MenuItem CreateActions()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Gets the item that matches the one selected before a refresh (<see cref="PreviousSelectedItem"/>), to
+        /// select it again; none by default.
+        /// </summary>
+        protected virtual T GetMatchingRecordForPreviousSelection()
+        {
+            return default(T);
+        }
+
+        /// <summary>
+        /// Called when the last page has been loaded.
+        /// </summary>
+        protected virtual void OnAllPagesLoaded()
+        {
         }
 
         /// <summary>
@@ -377,7 +477,8 @@ namespace EvraTo.Framework.Common.ViewModel
                 {
                     PageNumber = _pageNumber + 1,
                     PageSize = PageSize,
-                    TotalRecords = _totalRecords
+                    TotalRecords = _totalRecords,
+                    Sorts = GetCurrentSorts()
                 };
 
                 ScrollResult<List<T>> result;
@@ -410,8 +511,23 @@ namespace EvraTo.Framework.Common.ViewModel
                 RaisePropertyChanged(nameof(TotalPages));
                 RaisePropertyChanged(nameof(TotalRecords));
                 RaisePropertyChanged(nameof(IsAllPagesLoaded));
+                if (_isAllPagesLoaded)
+                {
+                    OnAllPagesLoaded();
+                }
             }
             while (_autoPage && !_isAllPagesLoaded);
+        }
+
+        private List<SortInfo> GetCurrentSorts()
+        {
+            var sort = _sortDefinitions?.SelectedSort;
+            return sort == null || sort.ListSortDirection == null ? null : new List<SortInfo> { sort.GetSortInfo() };
+        }
+
+        private void OnSortOrGroupChanged(object sender, EventArgs e)
+        {
+            Refresh();
         }
     }
 }

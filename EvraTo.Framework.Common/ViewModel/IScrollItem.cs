@@ -14,14 +14,14 @@ namespace EvraTo.Framework.Common.ViewModel
         event EventHandler ViewLoaded;
 
         /// <summary>
-        /// Gets the group of the item.
+        /// Gets or sets the group of the item.
         /// </summary>
-        ScrollGroup Group { get; }
+        ScrollGroup Group { get; set; }
 
         /// <summary>
-        /// Gets the position of the item in the whole list.
+        /// Gets or sets the position of the item in the whole list.
         /// </summary>
-        int Index { get; }
+        int Index { get; set; }
 
         /// <summary>
         /// Gets whether the item is a placeholder for an item not loaded yet.
