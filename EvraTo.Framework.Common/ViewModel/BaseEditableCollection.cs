@@ -6,6 +6,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using GalaSoft.MvvmLight.Command;
@@ -17,7 +18,7 @@ namespace EvraTo.Framework.Common.ViewModel
     /// removed or updated item marks the collection (and its navigation context) dirty until it is saved or reloaded.
     /// </summary>
     /// <typeparam name="T">The item type.</typeparam>
-    public abstract class BaseEditableCollection<T> : SpecialisedObservableCollection<T>
+    public abstract class BaseEditableCollection<T> : SpecialisedObservableCollection<T>, IEditableCollection
     {
         private readonly List<T> _addedItems = new List<T>();
         private readonly List<T> _removedItems = new List<T>();
@@ -40,8 +41,18 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         public bool IsInEditMode
         {
-            get { return _isInEditMode; }
-            set { Set(() => IsInEditMode, ref _isInEditMode, value); }
+            get
+            {
+                return _isInEditMode;
+            }
+
+            set
+            {
+                if (Set(() => IsInEditMode, ref _isInEditMode, value))
+                {
+                    RaiseCommandChanges();
+                }
+            }
         }
 
         /// <summary>
@@ -162,6 +173,74 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Starts editing a row: adding and deleting wait until the edit ends.
+        /// </summary>
+        public void BeginEdit(object item, ref bool cancel)
+        {
+            if (item is T)
+            {
+                IsInEditMode = true;
+                RaiseCommandChanges();
+            }
+        }
+
+        /// <summary>
+        /// Ends editing a row.
+        /// </summary>
+        public void EndEdit(object item)
+        {
+            if (item is T)
+            {
+                IsInEditMode = false;
+                RaiseCommandChanges();
+            }
+        }
+
+        /// <summary>
+        /// Cancels the edit of a row; <paramref name="oldValues"/> holds the values before the edit.
+        /// </summary>
+        public void CancelEdit(object item, IDictionary<string, object> oldValues)
+        {
+            if (item is T)
+            {
+                Cancel((T)item, oldValues);
+                RaiseCommandChanges();
+            }
+        }
+
+        /// <summary>
+        /// Validates an edited row; an item of another type fails.
+        /// </summary>
+        public bool Validate(object item, IDictionary<string, object> oldValues)
+        {
+            return item is T && ValidateItem((T)item, oldValues);
+        }
+
+        /// <summary>
+        /// Commits the edit of a row.
+        /// </summary>
+        public void Update(object item)
+        {
+            if (item is T)
+            {
+                Update((T)item);
+            }
+
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// Deletes a row.
+        /// </summary>
+        public void Delete(object item)
+        {
+            if (item is T)
+            {
+                DeleteItem((T)item);
+            }
+        }
+
+        /// <summary>
         /// Records an edited item as updated.
         /// </summary>
         public void Update(T item)
@@ -222,7 +301,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         protected virtual bool CanDelete()
         {
-            return !IsBusy && (SelectedItem != null || SelectedItems.Any());
+            return !IsBusy && !IsInEditMode && (SelectedItem != null || SelectedItems.Any());
         }
 
         /// <summary>
@@ -238,7 +317,16 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         protected virtual List<MenuItem> InitialiseContextMenu()
         {
-            return new List<MenuItem>();
+            return new List<MenuItem>
+            {
+                new MenuItem
+                {
+                    Label = "Delete",
+                    Command = DeleteCommand,
+                    Icon = new ResourceIcon("DeleteGeometry"),
+                    EllipseSize = 16
+                }
+            };
         }
 
         /// <summary>
