@@ -1,8 +1,7 @@
 namespace EvraTo.Framework.Common.Model
 {
     /// <summary>
-    /// Placeholder for the filter item interface (written with the models): an item of a filter tree or list that
-    /// a filter change event carries.
+    /// An item of a filter tree or list; filter change events carry it.
     /// </summary>
     public interface IFilterItem
     {
