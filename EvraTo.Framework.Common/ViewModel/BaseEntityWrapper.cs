@@ -23,6 +23,8 @@ namespace EvraTo.Framework.Common.ViewModel
         private bool _isMarkingDirty;
         private bool _isRevalidating;
         private int _index;
+        private ScrollGroup _group;
+        private bool _isDummy;
         private RelayCommand _saveCommand;
         private RelayCommand _deleteCommand;
         private RelayCommand _editCommand;
@@ -90,6 +92,37 @@ namespace EvraTo.Framework.Common.ViewModel
         {
             get { return _isNew; }
             protected set { Set(() => IsNew, ref _isNew, value); }
+        }
+
+        /// <summary>
+        /// Raised when the view of the wrapper has loaded (a placeholder row then asks for its page).
+        /// </summary>
+        public event EventHandler ViewLoaded;
+
+        /// <summary>
+        /// Gets or sets the group of the wrapper in a grouped, scrolling list.
+        /// </summary>
+        public ScrollGroup Group
+        {
+            get { return _group; }
+            set { Set(() => Group, ref _group, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the wrapper is a placeholder row for an item not loaded yet.
+        /// </summary>
+        public bool IsDummy
+        {
+            get { return _isDummy; }
+            set { Set(() => IsDummy, ref _isDummy, value); }
+        }
+
+        /// <summary>
+        /// Tells that the view of the wrapper has loaded.
+        /// </summary>
+        public void OnViewLoaded()
+        {
+            ViewLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -379,6 +412,7 @@ namespace EvraTo.Framework.Common.ViewModel
             PropertyChanged -= OnWrapperPropertyChanged;
             SaveExecuted = null;
             DeleteExecuted = null;
+            ViewLoaded = null;
             base.Cleanup();
         }
 
