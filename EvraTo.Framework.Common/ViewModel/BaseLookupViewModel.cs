@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Services;
@@ -137,6 +138,19 @@ namespace EvraTo.Framework.Common.ViewModel
         {
             get { return _showPreferredCountriesOnTop; }
             set { Set(() => ShowPreferredCountriesOnTop, ref _showPreferredCountriesOnTop, value); }
+        }
+
+        /// <summary>
+        /// Gets the error of the lookup: for a lookup that validates its properties (<see cref="IDataErrorInfo"/>),
+        /// the error of its selection.
+        /// </summary>
+        public string Error
+        {
+            get
+            {
+                var info = this as IDataErrorInfo;
+                return info == null ? null : info[nameof(SelectedItem)];
+            }
         }
 
         /// <summary>
