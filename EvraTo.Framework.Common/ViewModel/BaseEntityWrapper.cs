@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.ViewModel
     /// wrapper dirty once marking has started (from construction, or from <see cref="SetStartMarkDirty"/>).
     /// </summary>
     /// <typeparam name="T">The type of the wrapped entity.</typeparam>
-    public abstract class BaseEntityWrapper<T> : BaseViewModel
+    public abstract class BaseEntityWrapper<T> : BaseViewModel, IScrollItem
     {
         private readonly bool _validateOnPropertyChanged;
         private T _entity;
