@@ -160,6 +160,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Reloads the model for its current parameter.
+        /// </summary>
+        public override void Refresh()
+        {
+            Refresh(Parameter);
+        }
+
+        /// <summary>
         /// Reloads the model asynchronously for the parameter.
         /// </summary>
         public virtual Task RefreshAsync(object parameter)

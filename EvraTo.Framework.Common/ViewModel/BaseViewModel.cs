@@ -522,6 +522,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Reloads the model for its current <see cref="Parameter"/>.
+        /// </summary>
+        public virtual void Refresh()
+        {
+            Refresh(Parameter);
+        }
+
+        /// <summary>
         /// Called when <see cref="Parameter"/> changes.
         /// </summary>
         protected virtual void OnParameterChanged()
