@@ -54,6 +54,15 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Creates a view model with a title, description and icon, already in a navigation context.
+        /// </summary>
+        protected BaseNavigationViewModel(string title, string description, INavigationContext navigationContext, BaseIconViewModel icon)
+            : this(title, description, icon)
+        {
+            NavigationContext = navigationContext;
+        }
+
+        /// <summary>
         /// Raised when the view model asks its view to close.
         /// </summary>
         public event EventHandler Closed;
