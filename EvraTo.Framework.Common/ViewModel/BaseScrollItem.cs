@@ -22,6 +22,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Creates an item without entity in a navigation context.
+        /// </summary>
+        public BaseScrollItem(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
+        /// <summary>
         /// Creates an item for an entity.
         /// </summary>
         public BaseScrollItem(T entity)

@@ -18,6 +18,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Creates a wrapper for a model.
+        /// </summary>
+        protected BaseWrapper(T entity)
+        {
+            _entity = entity;
+        }
+
+        /// <summary>
         /// Creates a wrapper in a navigation context.
         /// </summary>
         protected BaseWrapper(INavigationContext navigationContext)
