@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
 using GalaSoft.MvvmLight.Command;
 
 namespace EvraTo.Framework.Common.ViewModel
@@ -50,6 +51,15 @@ namespace EvraTo.Framework.Common.ViewModel
             Title = title;
             Description = description;
             _icon = icon;
+        }
+
+        /// <summary>
+        /// Creates a view model with a title, description and icon, already in a navigation context.
+        /// </summary>
+        protected BaseNavigationViewModel(string title, string description, INavigationContext navigationContext, BaseIconViewModel icon)
+            : this(title, description, icon)
+        {
+            NavigationContext = navigationContext;
         }
 
         /// <summary>
@@ -159,6 +169,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Reloads the model for its current parameter.
+        /// </summary>
+        public override void Refresh()
+        {
+            Refresh(Parameter);
+        }
+
+        /// <summary>
         /// Reloads the model asynchronously for the parameter.
         /// </summary>
         public virtual Task RefreshAsync(object parameter)
@@ -180,6 +198,25 @@ namespace EvraTo.Framework.Common.ViewModel
         protected virtual void OnSelectedItemChanged()
         {
             RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// Runs the navigation of this view model itself: it joins the navigation context of the navigation
+        /// information (at design time a design context) and is shown with the parameter.
+        /// </summary>
+        public void NavigateTo(NavigationInfo navigationInfo, object parameter = null)
+        {
+            if (navigationInfo == null)
+            {
+                return;
+            }
+
+            if (navigationInfo.NavigationContext != null)
+            {
+                HookContext(navigationInfo.NavigationContext);
+            }
+
+            var task = OnNavigatedTo(parameter ?? navigationInfo.Parameter);
         }
 
         /// <summary>
