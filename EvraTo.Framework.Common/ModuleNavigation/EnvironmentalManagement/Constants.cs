@@ -115,5 +115,10 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// The key WaterBallastActionsNavigationView.
         /// </summary>
         public const string WaterBallastActionsNavigationView = "WaterBallastActionsNavigationView";
+
+        /// <summary>
+        /// The seconds of a time entered to the minute.
+        /// </summary>
+        public const int ZeroSecond = 0;
     }
 }
