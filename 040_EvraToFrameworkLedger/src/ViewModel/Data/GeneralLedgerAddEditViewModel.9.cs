@@ -10,7 +10,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
 using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModelBase.Event.MessageToken;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Resource.Resources;
 using EvraTo.Framework.Common.Services.HttpServiceClient;
@@ -22,11 +22,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 {
     public partial class GeneralLedgerAddEditViewModel : GeneralLedgerVoucherDetailViewModel
     {
-        /// <summary>
-        /// Callback type for filling HFM auxiliary details for one voucher account from the
-        /// accounts' applicable auxiliaries.
-        /// </summary>
-        public delegate void GetHfmAuxDetails(GeneralLedgerVoucherAccountViewModel ledgerVoucherAccount, ApplicableAccountAuxiliariesViewModel applicableAccountAuxiliaries);
 
         async Task GetRecoveryLines(string gltId)
         {

@@ -5,7 +5,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using EvraTo.Contracts.Custom.JobSafetyAnalysis;
     using EvraTo.Contracts.Custom.Vessel;
     using EvraTo.DataServices.Shared.Contracts;
@@ -78,112 +78,6 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
                 this._isRefreshJSADetail = false;
                 this._sideFilter = null;
                 this.Refresh(startParameter);
-            }
-        }
-
-        /// <summary>
-        /// gets vessel configuration details async task
-        /// </summary>
-        /// <param name="vesId">vessel id</param>
-        /// <param name="cancellationToken">cancellation token</param>
-        /// <returns>returns task</returns>
-        private async Task GetVesselConfigurationDetails(string vesId, CancellationToken cancellationToken)
-        {
-            this.AddIsBusy();
-            try
-            {
-                if (!string.IsNullOrWhiteSpace(vesId))
-                {
-                    this._vesselConfigurationDetails = await this.VMService.DataService.VesselServiceCoreAPI
-                        .GetVesselConfigurationDetailsByVesselId(vesId, cancellationToken);
-                }
-            }
-            catch (OperationCanceledException)
-            {
-            }
-            finally
-            {
-                this.RemoveIsBusy();
-            }
-
-            // The flag keeps its earlier value when the configuration is missing or the request
-            // was cancelled.
-            if (this._vesselConfigurationDetails != null)
-            {
-                this._crewToolboxTalkAcknowledgementWithPINPassword = this._vesselConfigurationDetails != null && this._vesselConfigurationDetails.ToolboxTalkCrewAcknowledgementWithPINPassword;
-            }
-        }
-
-        /// <summary>
-        /// gets user details async task
-        /// </summary>
-        /// <returns>returns task</returns>
-        private async Task GetCurrentUser(CancellationToken cancellationToken)
-        {
-            // Configuration is fetched once per vessel. It is fetched again only when the cached
-            // details belong to another vessel.
-            if (this._vesselConfigurationDetails == null
-                    || !this._vesselConfigurationDetails.VesselId.Equals(this._vesselId))
-            {
-                await this.GetVesselConfigurationDetails(this._vesselId, cancellationToken);
-            }
-
-            // The status and type filters depend on the vessel configuration, so they are set up
-            // after it loads.
-            this.SetUpJobTypeAndStatusFilter();
-            
-            if (this._checkOverdueClosure)
-            {
-                // Not awaited. This method refreshes the list and raises command changes itself
-                // once the alert check finishes.
-                _ = this.GetOverdueJSAClosureAlertAsync(this._vesselId, cancellationToken);
-            }
-            else
-            {
-                this.Refresh();
-                this.RaiseCommandChange();
-            }
-        }
-
-        /// <summary>
-        /// Gets overdue jsa detail when user navigates to jsa listview from vessel dashboard closure
-        /// </summary>
-        /// <param name="vesselId">vessel id</param>
-        /// <param name="cancellationToken">cancellation token</param>
-        /// <returns>returns task</returns>
-        private async Task GetOverdueJSAClosureAlertAsync(string vesselId, CancellationToken cancellationToken)
-        {
-            // Stays null when the request is cancelled, which then opens no alert.
-            List<JsaJobDetailResponse> jsaOverdueClosureAlert = null;
-            if (!string.IsNullOrWhiteSpace(vesselId))
-            {
-                jsaOverdueClosureAlert = null;
-                this.AddIsBusy();
-                try
-                {
-                    jsaOverdueClosureAlert = await this.VMService.DataService.VesselJSAService.GetOverdueClosureJSADetail(vesselId, cancellationToken);
-                }
-                catch (OperationCanceledException)
-                {
-                }
-                finally
-                {
-                    this.RemoveIsBusy();
-                }
-
-                // The alert view opens only when at least one overdue job is returned. It receives
-                // the jobs through the start parameter's shared object.
-                if (jsaOverdueClosureAlert != null && jsaOverdueClosureAlert.Any())
-                {
-                    this._startParameter.SharedObject = jsaOverdueClosureAlert;
-                    this.VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateOverdueClosureAlertView(this.NavigationContext, this._startParameter);
-                }
-
-                // The list is refreshed whether or not an alert was shown. The flag is cleared so
-                // later refreshes do not show the alert again.
-                this.Refresh();
-                this.RaiseCommandChange();
-                this._checkOverdueClosure = false;
             }
         }
 
