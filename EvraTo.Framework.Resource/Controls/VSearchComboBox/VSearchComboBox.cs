@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 
 namespace EvraTo.Framework.Resource.Controls.VSearchComboBox
 {
@@ -24,6 +25,12 @@ namespace EvraTo.Framework.Resource.Controls.VSearchComboBox
             typeof(VSearchComboBox),
             new PropertyMetadata(null));
 
+        public VSearchComboBox()
+        {
+            IsEditable = true;
+            IsTextSearchEnabled = false;
+            AddHandler(TextBoxBase.TextChangedEvent, new TextChangedEventHandler(OnTextChanged));
+        }
 
         /// <summary>
         /// The text the items are searched with.
@@ -71,6 +78,15 @@ namespace EvraTo.Framework.Resource.Controls.VSearchComboBox
         {
             base.OnItemsSourceChanged(oldValue, newValue);
             UpdateSelectedText();
+        }
+
+        private void OnTextChanged(object sender, TextChangedEventArgs e)
+        {
+            // Only what the user types searches; a chosen item's text does not.
+            if (IsKeyboardFocusWithin && !(SelectedItem != null && Equals(Text, SelectedItem.ToString())))
+            {
+                SearchText = Text;
+            }
         }
 
         private static void OnSearchTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
