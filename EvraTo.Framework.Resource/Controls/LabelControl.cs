@@ -4,7 +4,8 @@ using System.Windows.Controls;
 namespace EvraTo.Framework.Resource.Controls
 {
     /// <summary>
-    /// A captioned field: the caption (Label, Text, ContentText, DisplayName or Header) beside the content, with a star when the field is mandatory.
+    /// A captioned field: the caption (Label, Text, ContentText, DisplayName or Header) beside the content,
+    /// with a star when the field is mandatory.
     /// </summary>
     public class LabelControl : HeaderedContentControl
     {

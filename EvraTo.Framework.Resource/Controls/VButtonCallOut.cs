@@ -5,7 +5,8 @@ using System.Windows.Input;
 namespace EvraTo.Framework.Resource.Controls
 {
     /// <summary>
-    /// A button group that opens a bubble of more buttons (PopupContent) when clicked; CallOutOpened, set on it or on a button inside, opens or closes the bubble.
+    /// A button group that opens a bubble of more buttons (PopupContent) when clicked; CallOutOpened, set on
+    /// it or on a button inside, opens or closes the bubble.
     /// </summary>
     public class VButtonCallOut : ContentControl
     {

@@ -6,7 +6,8 @@ using System.Windows.Media;
 namespace EvraTo.Framework.Resource.Controls
 {
     /// <summary>
-    /// A callout: shows OpenCompanent (or its content) in place and, while the mouse is over it, a bubble holding VCallOutContent, PopupContent, DropDownContent or Contents.
+    /// A callout: shows OpenCompanent (or its content) in place and, while the mouse is over it, a bubble
+    /// holding VCallOutContent, PopupContent, DropDownContent or Contents.
     /// </summary>
     public class VCallOut : ContentControl
     {
