@@ -1,5 +1,5 @@
-// Namespaces that code names in using directives without using any of their types; each holds
-// an internal marker so that the usings resolve.
+// Namespaces that code names in using directives (or as targets of unused using aliases) without using
+// any of their types; each holds an internal marker so that the directives resolve.
 
 namespace EvraTo.Framework.Resource.API
 {
@@ -113,6 +113,13 @@ namespace EvraTo.Framework.Resource.Common.Marine.DPIR
     }
 }
 
+namespace EvraTo.Framework.Resource.Common.Marine.Defects
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
 namespace EvraTo.Framework.Resource.Common.Models.Ledger
 {
     internal static class NamespaceMarker
@@ -128,6 +135,13 @@ namespace EvraTo.Framework.Resource.Common.Services
 }
 
 namespace EvraTo.Framework.Resource.Common.Utilities
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.CommonEnums
 {
     internal static class NamespaceMarker
     {
@@ -281,6 +295,13 @@ namespace EvraTo.Framework.Resource.Controls.ListViewBase
     }
 }
 
+namespace EvraTo.Framework.Resource.Controls.MessageBox
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
 namespace EvraTo.Framework.Resource.Controls.Model
 {
     internal static class NamespaceMarker
@@ -323,6 +344,20 @@ namespace EvraTo.Framework.Resource.Controls.Skins.VComponentAPVF.Common
     }
 }
 
+namespace EvraTo.Framework.Resource.Controls.Storage
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.Controls.StyleManager
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
 namespace EvraTo.Framework.Resource.Controls.StyleSelectors
 {
     internal static class NamespaceMarker
@@ -345,6 +380,13 @@ namespace EvraTo.Framework.Resource.Controls.TreeGridView
 }
 
 namespace EvraTo.Framework.Resource.Controls.UserControls.Dialog
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.Controls.VGridViewTemplateColumn
 {
     internal static class NamespaceMarker
     {
@@ -428,6 +470,13 @@ namespace EvraTo.Framework.Resource.CustomControls.Control
     }
 }
 
+namespace EvraTo.Framework.Resource.Customs.IControlRegionAdapter
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
 namespace EvraTo.Framework.Resource.Dashboard.Enum
 {
     internal static class NamespaceMarker
@@ -442,7 +491,21 @@ namespace EvraTo.Framework.Resource.DataAccess
     }
 }
 
+namespace EvraTo.Framework.Resource.DataGrid.GridViewTitles
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
 namespace EvraTo.Framework.Resource.DataTemplates
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.DefectManager.Constant
 {
     internal static class NamespaceMarker
     {
@@ -624,7 +687,7 @@ namespace EvraTo.Framework.Resource.Events
     }
 }
 
-namespace EvraTo.Framework.Resource.Exceptions
+namespace EvraTo.Framework.Resource.Exceptions.Exceptions
 {
     internal static class NamespaceMarker
     {
@@ -953,6 +1016,41 @@ namespace EvraTo.Framework.Resource.LogProvider
     }
 }
 
+namespace EvraTo.Framework.Resource.Lookup.Asset
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.Lookup.Catalogues
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.Lookup.GetLookupKeys
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.MASC.EvraToResource
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.MASC.Strings.ShellForm.Elements
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
 namespace EvraTo.Framework.Resource.Main.Properties
 {
     internal static class NamespaceMarker
@@ -975,6 +1073,13 @@ namespace EvraTo.Framework.Resource.Manager
 }
 
 namespace EvraTo.Framework.Resource.Marine.OfficeManagementOfChange
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.Marine.WorkPlanningManagementResources
 {
     internal static class NamespaceMarker
     {
@@ -1052,6 +1157,20 @@ namespace EvraTo.Framework.Resource.Module.Helpers
 }
 
 namespace EvraTo.Framework.Resource.Module.PlannedMaintenance.Language
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.Module.ViewModel.CommonAddThirdPartyCrew.CommonAddThirdPartyCrewDialogResources
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.Module.ViewModel.Vessel.VesselResourceManager
 {
     internal static class NamespaceMarker
     {
@@ -1143,6 +1262,13 @@ namespace EvraTo.Framework.Resource.Port.Planning
 }
 
 namespace EvraTo.Framework.Resource.Properties.Fluent
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.Properties.Widgets
 {
     internal static class NamespaceMarker
     {
@@ -1521,6 +1647,13 @@ namespace EvraTo.Framework.Resource.StringResources
 }
 
 namespace EvraTo.Framework.Resource.Strings
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace EvraTo.Framework.Resource.Styles
 {
     internal static class NamespaceMarker
     {
