@@ -247,6 +247,11 @@ namespace EvraTo.Framework.Resource.Controls
         }
 
         /// <summary>
+        /// Commands waiting to be run on the grid by <see cref="ExecutePendingCommand"/>.
+        /// </summary>
+        public ObservableCollection<ICommand> PendingCommands { get; } = new ObservableCollection<ICommand>();
+
+        /// <summary>
         /// Behaviours listed in XAML; each one that is an interactivity behaviour is attached to the grid.
         /// </summary>
         public ObservableCollection<object> Behaviors { get; }
@@ -295,6 +300,33 @@ namespace EvraTo.Framework.Resource.Controls
                 }
 
                 return UIHelper.FindVisualParent<GridViewRow>(focused);
+            }
+        }
+
+        /// <summary>
+        /// Runs the pending commands on the grid, in order, and empties the list. A routed command
+        /// named BeginInsert starts a new row; other routed commands are run with the grid as target.
+        /// </summary>
+        public void ExecutePendingCommand()
+        {
+            foreach (ICommand command in PendingCommands.ToList())
+            {
+                PendingCommands.Remove(command);
+                if (command is RoutedCommand routed)
+                {
+                    if (routed.Name == nameof(BeginInsert))
+                    {
+                        BeginInsert();
+                    }
+                    else if (routed.CanExecute(null, this))
+                    {
+                        routed.Execute(null, this);
+                    }
+                }
+                else if (command.CanExecute(null))
+                {
+                    command.Execute(null);
+                }
             }
         }
 
