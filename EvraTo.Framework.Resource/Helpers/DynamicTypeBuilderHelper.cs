@@ -12,8 +12,8 @@ namespace EvraTo.Framework.Resource.Helpers
 {
     /// <summary>
     /// Builds grid rows for columns known only at run time: a class is emitted with one property
-    /// per column (named by the column's bound member, typed by its DataType) plus RowIndex, and
-    /// one object of it is made per row of the field/value data.
+    /// per column (named by the column's bound member, typed by its DataType), and RowIndex on
+    /// request, and one object of it is made per row of the field/value data.
     /// </summary>
     public static class DynamicTypeBuilderHelper
     {
@@ -29,7 +29,20 @@ namespace EvraTo.Framework.Resource.Helpers
         /// Makes the rows: the data are items with FieldName, FieldValue and RowIndex members; each
         /// distinct RowIndex gives one row whose properties take the values of its fields.
         /// </summary>
+        public static IList CreateNewObject(IList<GridViewDataColumn> columns, IEnumerable data)
+        {
+            return CreateRows(columns, data, false);
+        }
+
+        /// <summary>
+        /// Makes the rows as <see cref="CreateNewObject"/> does, each also carrying its RowIndex.
+        /// </summary>
         public static IList CreateNewObjectWithRowIndex(IList<GridViewDataColumn> columns, IEnumerable data)
+        {
+            return CreateRows(columns, data, true);
+        }
+
+        private static IList CreateRows(IList<GridViewDataColumn> columns, IEnumerable data, bool withRowIndex)
         {
             var properties = new Dictionary<string, Type>(StringComparer.Ordinal);
             foreach (GridViewDataColumn column in columns ?? new List<GridViewDataColumn>())
@@ -41,7 +54,7 @@ namespace EvraTo.Framework.Resource.Helpers
                 }
             }
 
-            if (!properties.ContainsKey(RowIndexName))
+            if (withRowIndex && !properties.ContainsKey(RowIndexName))
             {
                 properties.Add(RowIndexName, typeof(int?));
             }
@@ -57,7 +70,7 @@ namespace EvraTo.Framework.Resource.Helpers
             foreach (var row in fields.GroupBy(field => field.RowIndex).OrderBy(group => group.Key))
             {
                 object instance = Activator.CreateInstance(rowType);
-                rowType.GetProperty(RowIndexName).SetValue(instance, row.Key, null);
+                rowType.GetProperty(RowIndexName)?.SetValue(instance, row.Key, null);
                 foreach (var field in row.Where(f => f.Name != null && properties.ContainsKey(f.Name) && f.Name != RowIndexName))
                 {
                     PropertyInfo property = rowType.GetProperty(field.Name);
