@@ -14,7 +14,8 @@ namespace EvraTo.Framework.Resource.Helpers
 {
     /// <summary>
     /// Layout of the grid exports: the header block, column widths and formats, and the styles of
-    /// header, data and footer rows. Works on the spreadsheet model, which writes xlsx through ClosedXML.
+    /// header, data and footer rows, as extension methods of worksheets and cell styles. Works on the
+    /// spreadsheet model, which writes xlsx through ClosedXML.
     /// </summary>
     public static class SpreadsheetHelper
     {
@@ -57,7 +58,7 @@ namespace EvraTo.Framework.Resource.Helpers
         /// Sets each exported column's width from its grid column: its fixed width, a wider default
         /// for star columns, a default otherwise.
         /// </summary>
-        public static Worksheet SetWidthOfColumns(Worksheet worksheet, int numberOfGroupDescriptors, IList<GridViewBoundColumnBase> columns)
+        public static Worksheet SetWidthOfColumns(this Worksheet worksheet, int numberOfGroupDescriptors, IList<GridViewBoundColumnBase> columns)
         {
             if (worksheet == null || columns == null)
             {
@@ -75,7 +76,7 @@ namespace EvraTo.Framework.Resource.Helpers
         /// <summary>
         /// Sets each exported column's font, wrapping, visibility and alignment from its grid column.
         /// </summary>
-        public static Worksheet SetFormatForColumn(Worksheet worksheet, IList<GridViewBoundColumnBase> columns)
+        public static Worksheet SetFormatForColumn(this Worksheet worksheet, IList<GridViewBoundColumnBase> columns)
         {
             if (worksheet == null || columns == null)
             {
@@ -108,7 +109,7 @@ namespace EvraTo.Framework.Resource.Helpers
         /// Reserves the header block above the exported rows: rows of a fixed height merged across
         /// the exported columns.
         /// </summary>
-        public static Worksheet AddImageHeader(Worksheet worksheet, int columnCount)
+        public static Worksheet AddImageHeader(this Worksheet worksheet, int columnCount)
         {
             if (worksheet == null)
             {
@@ -130,7 +131,7 @@ namespace EvraTo.Framework.Resource.Helpers
         /// <summary>
         /// Styles the column header row: bold white text on the fleet colour, centred, wrapped, framed.
         /// </summary>
-        public static CellStyle SetGridHeaderRowStyle(CellStyle style)
+        public static CellStyle SetGridHeaderRowStyle(this CellStyle style)
         {
             if (style == null)
             {
@@ -153,7 +154,7 @@ namespace EvraTo.Framework.Resource.Helpers
         /// <summary>
         /// Styles the data rows: plain text, top aligned, wrapped, framed.
         /// </summary>
-        public static CellStyle SetGridDataRowStyle(CellStyle style)
+        public static CellStyle SetGridDataRowStyle(this CellStyle style)
         {
             if (style == null)
             {
@@ -172,7 +173,7 @@ namespace EvraTo.Framework.Resource.Helpers
         /// <summary>
         /// Styles the footer (totals) row: bold on light grey, framed.
         /// </summary>
-        public static CellStyle SetFooterStyle(CellStyle style)
+        public static CellStyle SetFooterStyle(this CellStyle style)
         {
             if (style == null)
             {

@@ -9,16 +9,17 @@ namespace EvraTo.Framework.Resource.Helpers
     public static class UIHelper
     {
         /// <summary>
-        /// Finds the nearest ancestor of the given type, the element itself included; null when there
-        /// is none. Content elements (text runs) are left through their logical parent.
+        /// Finds the nearest ancestor of the given type (and name, when one is given), the element
+        /// itself included; null when there is none. Content elements (text runs) are left through
+        /// their logical parent.
         /// </summary>
-        public static T FindVisualParent<T>(DependencyObject element)
+        public static T FindVisualParent<T>(this DependencyObject element, string name = null)
             where T : DependencyObject
         {
             DependencyObject current = element;
             while (current != null)
             {
-                if (current is T found)
+                if (current is T found && (name == null || (found as FrameworkElement)?.Name == name))
                 {
                     return found;
                 }
