@@ -41,6 +41,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (Style)GetValue(HeaderStyleProperty); }
             set { SetValue(HeaderStyleProperty, value); }
         }
+
         public static readonly DependencyProperty RowMinHeightProperty = DependencyProperty.Register(
             "RowMinHeight",
             typeof(double),
@@ -55,6 +56,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (double)GetValue(RowMinHeightProperty); }
             set { SetValue(RowMinHeightProperty, value); }
         }
+
         public static readonly DependencyProperty ShowFooterProperty = DependencyProperty.Register(
             "ShowFooter",
             typeof(bool),
@@ -69,6 +71,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (bool)GetValue(ShowFooterProperty); }
             set { SetValue(ShowFooterProperty, value); }
         }
+
         public static readonly DependencyProperty ShowInGroupFooterProperty = DependencyProperty.Register(
             "ShowInGroupFooter",
             typeof(bool),
@@ -83,6 +86,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (bool)GetValue(ShowInGroupFooterProperty); }
             set { SetValue(ShowInGroupFooterProperty, value); }
         }
+
         public static readonly DependencyProperty GroupMemberPathProperty = DependencyProperty.Register(
             "GroupMemberPath",
             typeof(string),
@@ -97,6 +101,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (string)GetValue(GroupMemberPathProperty); }
             set { SetValue(GroupMemberPathProperty, value); }
         }
+
         public static readonly DependencyProperty HeaderVisibilityProperty = DependencyProperty.Register(
             "HeaderVisibility",
             typeof(Visibility),
@@ -111,6 +116,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (Visibility)GetValue(HeaderVisibilityProperty); }
             set { SetValue(HeaderVisibilityProperty, value); }
         }
+
         public static readonly DependencyProperty IsCustomSortingEnabledProperty = DependencyProperty.Register(
             "IsCustomSortingEnabled",
             typeof(bool),
@@ -125,6 +131,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (bool)GetValue(IsCustomSortingEnabledProperty); }
             set { SetValue(IsCustomSortingEnabledProperty, value); }
         }
+
         public static readonly DependencyProperty ShowFilteringRowProperty = DependencyProperty.Register(
             "ShowFilteringRow",
             typeof(bool),
@@ -139,6 +146,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (bool)GetValue(ShowFilteringRowProperty); }
             set { SetValue(ShowFilteringRowProperty, value); }
         }
+
         public static readonly DependencyProperty ShowInsertRowProperty = DependencyProperty.Register(
             "ShowInsertRow",
             typeof(bool),
@@ -153,6 +161,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (bool)GetValue(ShowInsertRowProperty); }
             set { SetValue(ShowInsertRowProperty, value); }
         }
+
         public static readonly DependencyProperty CanUserGroupProperty = DependencyProperty.Register(
             "CanUserGroup",
             typeof(bool),
@@ -167,6 +176,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (bool)GetValue(CanUserGroupProperty); }
             set { SetValue(CanUserGroupProperty, value); }
         }
+
         public static readonly DependencyProperty DataLoadModeProperty = DependencyProperty.Register(
             "DataLoadMode",
             typeof(GridDataLoadMode),
@@ -181,6 +191,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (GridDataLoadMode)GetValue(DataLoadModeProperty); }
             set { SetValue(DataLoadModeProperty, value); }
         }
+
         public static readonly DependencyProperty FooterRowHeightProperty = DependencyProperty.Register(
             "FooterRowHeight",
             typeof(double),
@@ -195,6 +206,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (double)GetValue(FooterRowHeightProperty); }
             set { SetValue(FooterRowHeightProperty, value); }
         }
+
         public static readonly DependencyProperty ShowGroupByControlProperty = DependencyProperty.Register(
             "ShowGroupByControl",
             typeof(bool),
@@ -209,6 +221,7 @@ namespace EvraTo.Framework.Resource.Controls
             get { return (bool)GetValue(ShowGroupByControlProperty); }
             set { SetValue(ShowGroupByControlProperty, value); }
         }
+
         public static readonly DependencyProperty VerticalScrollBarVisibilityProperty = DependencyProperty.Register(
             "VerticalScrollBarVisibility",
             typeof(ScrollBarVisibility),
