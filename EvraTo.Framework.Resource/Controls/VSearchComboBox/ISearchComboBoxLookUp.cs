@@ -9,8 +9,6 @@ namespace EvraTo.Framework.Resource.Controls.VSearchComboBox
 
         string Description { get; }
 
-        string LongDescription { get; }
-
         string Identifier { get; }
 
         int Index { get; }
