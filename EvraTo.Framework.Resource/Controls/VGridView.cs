@@ -31,10 +31,10 @@ namespace EvraTo.Framework.Resource.Controls
             "HeaderStyle",
             typeof(Style),
             typeof(VGridView),
-            new PropertyMetadata(default(Style)));
+            new PropertyMetadata(default(Style), OnHeaderStyleChanged));
 
         /// <summary>
-        /// Style of the column header cells.
+        /// Style of the column header cells: applied to the grid's elements of the style's target type.
         /// </summary>
         public Style HeaderStyle
         {
@@ -349,6 +349,20 @@ namespace EvraTo.Framework.Resource.Controls
         public void Rebind()
         {
             Items.Refresh();
+        }
+
+        private static void OnHeaderStyleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var grid = (VGridView)d;
+            if (e.OldValue is Style oldStyle && oldStyle.TargetType != null && grid.Resources[oldStyle.TargetType] == oldStyle)
+            {
+                grid.Resources.Remove(oldStyle.TargetType);
+            }
+
+            if (e.NewValue is Style newStyle && newStyle.TargetType != null)
+            {
+                grid.Resources[newStyle.TargetType] = newStyle;
+            }
         }
 
         private static void OnGroupMemberPathChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
