@@ -574,6 +574,8 @@ namespace EvraTo.Framework.Resource.Controls
             grid.NewRowPosition = NewRowPosition;
             grid.SelectionMode = SelectionMode;
             grid.ShowGroupPanel = ShowGroupPanel;
+            grid.HeaderStyle = HeaderStyle ?? grid.HeaderStyle;
+            grid.RowMinHeight = RowMinHeight;
             grid.SetBinding(GridViewDataControl.SelectedItemProperty, new Binding(nameof(SelectedItem)) { Source = this, Mode = BindingMode.TwoWay });
             grid.SelectionChanged += (sender, e) => IsDropDownOpen = false;
         }
