@@ -7,6 +7,7 @@ using System.Threading;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight;
+using Microsoft.Practices.Prism.PubSubEvents;
 
 namespace EvraTo.Framework.Common.ViewModel
 {
@@ -97,6 +98,18 @@ namespace EvraTo.Framework.Common.ViewModel
         public bool IsVesselView
         {
             get { return InstallationSettings.IsVesselView; }
+        }
+
+        /// <summary>
+        /// Gets whether daughter craft (boats carried by a vessel) are managed: the global setting of the same name.
+        /// </summary>
+        public bool IsDaughterCraftApplicable
+        {
+            get
+            {
+                var settings = VMService?.ModuleService?.GlobalSettings;
+                return settings != null && settings.IsDaughterCraftApplicable;
+            }
         }
 
         /// <summary>
@@ -466,6 +479,32 @@ namespace EvraTo.Framework.Common.ViewModel
 
         #endregion
 
+        #region Event aggregator
+
+        /// <summary>
+        /// Records an event-aggregator subscription of a view model with the navigation service, so that a later
+        /// instance can find and remove it (the subscriptions outlive the view model).
+        /// </summary>
+        /// <param name="eventName">The name of the event.</param>
+        /// <param name="viewModelName">The name of the subscribing view model.</param>
+        /// <param name="token">The subscription token.</param>
+        protected void AddEventAggregatorDetails(string eventName, string viewModelName, SubscriptionToken token)
+        {
+            if (IsInDesignMode)
+            {
+                return;
+            }
+
+            ServiceLocator.Current.GetInstance<INavigationService>().AddEventData(new EventAggregatorData
+            {
+                EventName = eventName,
+                ViewModelName = viewModelName,
+                Token = token
+            });
+        }
+
+        #endregion
+
         #region Lifecycle
 
         /// <summary>
@@ -480,6 +519,14 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         public virtual void Refresh(object parameter)
         {
+        }
+
+        /// <summary>
+        /// Reloads the model for its current <see cref="Parameter"/>.
+        /// </summary>
+        public virtual void Refresh()
+        {
+            Refresh(Parameter);
         }
 
         /// <summary>
