@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Contracts.Common
+{
+    public enum DateSelectionMode
+    {
+        Single,
+        Multiple,
+    }
+}

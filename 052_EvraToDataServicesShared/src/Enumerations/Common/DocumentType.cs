@@ -1,0 +1,11 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Common
+{
+    public enum DocumentType
+    {
+        WebAddress,
+        Link,
+        DocumentManagerItem,
+        File,
+        Weblink,
+    }
+}

@@ -1,0 +1,12 @@
+namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
+{
+    public enum TransactionPayrollStatus
+    {
+        Cashed,
+        Initial,
+        ProcessCompleted,
+        ProcessInProgress,
+        Settled,
+        Transferred,
+    }
+}

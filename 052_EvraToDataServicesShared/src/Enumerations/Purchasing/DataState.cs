@@ -1,0 +1,12 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
+{
+    public enum DataState
+    {
+        Complete,
+        InProgress,
+        Loaded,
+        Loading,
+        Error,
+        NeedsRefresh,
+    }
+}

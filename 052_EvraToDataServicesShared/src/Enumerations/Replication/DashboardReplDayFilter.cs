@@ -1,0 +1,12 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Replication
+{
+    public enum DashboardReplDayFilter
+    {
+        ForLast24HoursOnly,
+        Within120Hours,
+        Within48Hours,
+        In120Hours,
+        In24Hours,
+        In48Hours,
+    }
+}

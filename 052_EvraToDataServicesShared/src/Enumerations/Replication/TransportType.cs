@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Replication
+{
+    public enum TransportType
+    {
+        Satcom,
+        ftp,
+        vsat,
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Enumerations
+{
+    [DataContract]
+    public class UserLoginLogDetail
+    {
+        [DataMember]
+        public string UserId { get; set; }
+    }
+}

@@ -1,0 +1,30 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum DischargeMethod
+    {
+        InPort,
+        Overboard,
+        Automatic,
+        None,
+        Disposal,
+        Internal,
+        NearestLand,
+        NotApplicable,
+        OWS,
+        Ocean,
+        OverBoardDischarge,
+        PortTerminal,
+        SeaTuminal,
+        ATPORT,
+        ATSEA,
+        Atmos,
+        Directly,
+        Discharge,
+        Incinerator,
+        Manual,
+        OverTheSide,
+        PortReception,
+        PumpedToShore,
+        Transfer,
+    }
+}

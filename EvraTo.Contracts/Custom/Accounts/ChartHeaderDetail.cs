@@ -1,0 +1,24 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Accounts
+{
+    [DataContract]
+    public class ChartHeaderDetail
+    {
+        [DataMember]
+        public string ChhId { get; set; }
+        [DataMember]
+        public string ChhDesc { get; set; }
+        [DataMember]
+        public string ChhCoyType { get; set; }
+        [DataMember]
+        public DateTime ChhUpdatedOn { get; set; }
+        [DataMember]
+        public string ChhUpdatedBy { get; set; }
+        [DataMember]
+        public byte ChhRenumber { get; set; }
+        [DataMember]
+        public bool ChhRebuildRequired { get; set; }
+    }
+}

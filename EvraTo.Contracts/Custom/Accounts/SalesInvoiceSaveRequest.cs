@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses;
+
+namespace EvraTo.Contracts.Custom.Accounts
+{
+    [DataContract]
+    public class SalesInvoiceSaveRequest
+    {
+        [DataMember]
+        public string InvoiceTemporaryDetail { get; set; }
+        [DataMember]
+        public InvoiceHeaderTemporaryMain InvoiceTemporaryHeader { get; set; }
+        [DataMember]
+        public List<string> InvoiceDetailLinesRowGuidToDelete { get; set; }
+        [DataMember]
+        public bool IsMultiPartInvoiceEdited { get; set; }
+        [DataMember]
+        public CreateScheduleRequest InvoiceScheduleDetail { get; set; }
+        [DataMember]
+        public List<object> RechargeRecoveryDocuments { get; set; }
+        [DataMember]
+        public string InvoiceIdDocumentCopy { get; set; }
+    }
+}

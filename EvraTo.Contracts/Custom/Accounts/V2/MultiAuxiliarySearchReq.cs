@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Accounts.V2
+{
+    [DataContract]
+    public class MultiAuxiliarySearchReq
+    {
+        [DataMember]
+        public List<string> ShortCodes { get; set; }
+        [DataMember]
+        public string AuxCodeType { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Replication;
+
+namespace EvraTo.Contracts.Custom.Replication
+{
+    [DataContract]
+    public class ReplicationNewRequest
+    {
+        [DataMember]
+        public ExportImportRequestType RequestTypeId { get; set; }
+        [DataMember]
+        public string SiteId { get; set; }
+        [DataMember]
+        public List<object> RegeneratePackagesInfo { get; set; }
+    }
+}

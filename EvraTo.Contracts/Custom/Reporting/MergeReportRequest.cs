@@ -1,0 +1,25 @@
+using System;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses;
+
+namespace EvraTo.Contracts.Custom.Reporting
+{
+    [DataContract]
+    public class MergeReportRequest
+    {
+        [DataMember]
+        public string AttributeType { get; set; }
+        [DataMember]
+        public string DocumentCategory { get; set; }
+        [DataMember]
+        public DateTime FileCreationDate { get; set; }
+        [DataMember]
+        public string LogbookTypeId { get; set; }
+        [DataMember]
+        public ReportLight ReportRequest { get; set; }
+        [DataMember]
+        public string SubModule { get; set; }
+        [DataMember]
+        public string AnnexureId { get; set; }
+    }
+}

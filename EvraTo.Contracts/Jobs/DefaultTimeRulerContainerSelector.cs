@@ -1,0 +1,14 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Jobs
+{
+    [DataContract]
+    public class DefaultTimeRulerContainerSelector
+    {
+        public void GetContainerType(object arg0)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

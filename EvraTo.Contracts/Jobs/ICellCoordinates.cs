@@ -1,0 +1,6 @@
+namespace EvraTo.Contracts.Jobs
+{
+    public interface ICellCoordinates
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace EvraTo.Contracts.Jobs
+{
+    public interface IDateRange
+    {
+        DateTime End { get; set; }
+        DateTime Start { get; set; }
+    }
+}
