@@ -25,13 +25,13 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public DateTime? SpaEtaDate { get; set; }
         [DataMember]
-        public string SpaLat1 { get; set; }
+        public short? SpaLat1 { get; set; }
         [DataMember]
-        public string SpaLat2 { get; set; }
+        public short? SpaLat2 { get; set; }
         [DataMember]
-        public string SpaLong1 { get; set; }
+        public short? SpaLong1 { get; set; }
         [DataMember]
-        public string SpaLong2 { get; set; }
+        public short? SpaLong2 { get; set; }
         [DataMember]
         public decimal? SpaNewLat1 { get; set; }
         [DataMember]

@@ -7,41 +7,41 @@ namespace EvraTo.Contracts.DtoClasses
     public class ChartDetailAuditLog
     {
         [DataMember]
-        public string AccOrder { get; set; }
+        public int? AccOrder { get; set; }
         [DataMember]
         public string AccountId { get; set; }
         [DataMember]
-        public string AccReportLevel { get; set; }
+        public int? AccReportLevel { get; set; }
         [DataMember]
-        public string AccReportSequence { get; set; }
+        public int? AccReportSequence { get; set; }
         [DataMember]
-        public string Aux { get; set; }
+        public byte? Aux { get; set; }
         [DataMember]
-        public string AuxClaims { get; set; }
+        public byte? AuxClaims { get; set; }
         [DataMember]
-        public string AuxGen1 { get; set; }
+        public byte? AuxGen1 { get; set; }
         [DataMember]
-        public string AuxGen2 { get; set; }
+        public byte? AuxGen2 { get; set; }
         [DataMember]
-        public string AuxGen3 { get; set; }
+        public byte? AuxGen3 { get; set; }
         [DataMember]
-        public string AuxNationality { get; set; }
+        public byte? AuxNationality { get; set; }
         [DataMember]
-        public string AuxRank { get; set; }
+        public byte? AuxRank { get; set; }
         [DataMember]
-        public string AuxSeasonal { get; set; }
+        public byte? AuxSeasonal { get; set; }
         [DataMember]
-        public string AuxVessel { get; set; }
+        public byte? AuxVessel { get; set; }
         [DataMember]
-        public string Bank { get; set; }
+        public byte Bank { get; set; }
         [DataMember]
         public string BdpId { get; set; }
         [DataMember]
-        public string Budget { get; set; }
+        public byte Budget { get; set; }
         [DataMember]
-        public string BudgetNode { get; set; }
+        public byte? BudgetNode { get; set; }
         [DataMember]
-        public string BudgetSuffix { get; set; }
+        public byte? BudgetSuffix { get; set; }
         [DataMember]
         public string CalcType { get; set; }
         [DataMember]
@@ -49,59 +49,59 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string ChhId { get; set; }
         [DataMember]
-        public string CrewAcc { get; set; }
+        public byte CrewAcc { get; set; }
         [DataMember]
         public string Currency { get; set; }
         [DataMember]
         public string CurrencyType { get; set; }
         [DataMember]
-        public string DebtorsAcc { get; set; }
+        public byte? DebtorsAcc { get; set; }
         [DataMember]
         public string DeprecAccumAcc { get; set; }
         [DataMember]
         public string DeprecChgAcc { get; set; }
         [DataMember]
-        public decimal? DeprecRate { get; set; }
+        public float? DeprecRate { get; set; }
         [DataMember]
         public string DeprecType { get; set; }
         [DataMember]
         public string Description { get; set; }
         [DataMember]
-        public decimal? ExceptCost { get; set; }
+        public byte? ExceptCost { get; set; }
         [DataMember]
-        public string FixedAsset { get; set; }
+        public byte FixedAsset { get; set; }
         [DataMember]
-        public string Inactive { get; set; }
+        public byte Inactive { get; set; }
         [DataMember]
-        public string Level { get; set; }
+        public int? Level { get; set; }
         [DataMember]
-        public string OtherBudgetNode { get; set; }
+        public byte? OtherBudgetNode { get; set; }
         [DataMember]
         public string Parent { get; set; }
         [DataMember]
         public string Posting { get; set; }
         [DataMember]
-        public string PurchaseOrder { get; set; }
+        public byte PurchaseOrder { get; set; }
         [DataMember]
-        public string Rechargeable { get; set; }
+        public byte Rechargeable { get; set; }
         [DataMember]
         public string ReportDescription { get; set; }
         [DataMember]
-        public string RevalExch { get; set; }
+        public byte RevalExch { get; set; }
         [DataMember]
         public Guid Rowguid { get; set; }
         [DataMember]
-        public string SalesInvAcc { get; set; }
+        public byte? SalesInvAcc { get; set; }
         [DataMember]
-        public string Sequence { get; set; }
+        public int? Sequence { get; set; }
         [DataMember]
         public string SName { get; set; }
         [DataMember]
-        public string Spare3 { get; set; }
+        public byte Spare3 { get; set; }
         [DataMember]
         public string Spare4 { get; set; }
         [DataMember]
-        public string TCharter { get; set; }
+        public byte TCharter { get; set; }
         [DataMember]
         public string Type { get; set; }
         [DataMember]
@@ -115,10 +115,10 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string UserName { get; set; }
         [DataMember]
-        public string VesselSubAcc { get; set; }
+        public byte VesselSubAcc { get; set; }
         [DataMember]
         public string VoyAccGroup { get; set; }
         [DataMember]
-        public string Voyage { get; set; }
+        public byte Voyage { get; set; }
     }
 }

@@ -202,7 +202,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string ChhAccVoyagesIp { get; set; }
         [DataMember]
-        public Nullable<int> ChhBudgetSuff { get; set; }
+        public int? ChhBudgetSuff { get; set; }
         [DataMember]
         public string ChhBudgetSuffixE { get; set; }
         [DataMember]
@@ -216,7 +216,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string ChhCoyType { get; set; }
         [DataMember]
-        public Nullable<bool> ChhDeleted { get; set; }
+        public bool? ChhDeleted { get; set; }
         [DataMember]
         public string ChhDesc { get; set; }
         [DataMember]

@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public DateTime UpdatedOn { get; set; }
         [DataMember]
-        public Nullable<DateTime> UpdatedOnUtc { get; set; }
+        public DateTime? UpdatedOnUtc { get; set; }
         [DataMember]
         public string UserDetail { get; set; }
     }

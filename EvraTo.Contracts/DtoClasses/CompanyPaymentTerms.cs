@@ -43,7 +43,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string PreferredCommunication { get; set; }
         [DataMember]
-        public string CopCreditLimit { get; set; }
+        public decimal? CopCreditLimit { get; set; }
         [DataMember]
         public string CopId { get; set; }
         [DataMember]
@@ -61,11 +61,11 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string ChhId { get; set; }
         [DataMember]
-        public string ExpectedMonthlyBilling { get; set; }
+        public decimal? ExpectedMonthlyBilling { get; set; }
         [DataMember]
         public decimal? ProjectValue { get; set; }
         [DataMember]
-        public string YearsInBusiness { get; set; }
+        public decimal? YearsInBusiness { get; set; }
         [DataMember]
         public string SupplierInvoiceMethodId { get; set; }
         [DataMember]

@@ -21,6 +21,6 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public int? TemplateSequence { get; set; }
         [DataMember]
-        public string UsesDynamicSignaturePosition { get; set; }
+        public bool UsesDynamicSignaturePosition { get; set; }
     }
 }

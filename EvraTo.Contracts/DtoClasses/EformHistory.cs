@@ -31,17 +31,17 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public DateTime? DateSent { get; set; }
         [DataMember]
-        public string Deleted { get; set; }
+        public bool? Deleted { get; set; }
         [DataMember]
-        public string Locked { get; set; }
+        public bool? Locked { get; set; }
         [DataMember]
         public DateTime? LockedOn { get; set; }
         [DataMember]
         public DateTime? UnlockedOn { get; set; }
         [DataMember]
-        public bool IsApplicableForCopy { get; set; }
+        public bool? IsApplicableForCopy { get; set; }
         [DataMember]
-        public string Deprecated { get; set; }
+        public bool? Deprecated { get; set; }
         [DataMember]
         public DateTime? ManagementStartDate { get; set; }
         [DataMember]

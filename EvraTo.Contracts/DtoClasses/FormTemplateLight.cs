@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.DtoClasses
@@ -15,12 +14,12 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public bool Isdeleted { get; set; }
         [DataMember]
-        public bool IsSplitVertically { get; set; }
+        public bool? IsSplitVertically { get; set; }
         [DataMember]
-        public bool IsTopLabel { get; set; }
+        public bool? IsTopLabel { get; set; }
         [DataMember]
-        public string NumberOfColumns { get; set; }
+        public int? NumberOfColumns { get; set; }
         [DataMember]
-        public string NumberOfRows { get; set; }
+        public int? NumberOfRows { get; set; }
     }
 }

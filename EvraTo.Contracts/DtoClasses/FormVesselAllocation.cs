@@ -17,7 +17,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public DateTime FormDateCreated { get; set; }
         [DataMember]
-        public string FormIsActive { get; set; }
+        public bool FormIsActive { get; set; }
         [DataMember]
         public string FormName { get; set; }
         [DataMember]

@@ -17,7 +17,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string GeneralLedgerMemoId { get; set; }
         [DataMember]
-        public Nullable<bool> IsReplyRequested { get; set; }
+        public bool? IsReplyRequested { get; set; }
         [DataMember]
         public string MemoNoteTypeId { get; set; }
         [DataMember]

@@ -20,8 +20,8 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string Parent { get; set; }
         [DataMember]
-        public string Deleted { get; set; }
+        public bool Deleted { get; set; }
         [DataMember]
-        public string Order { get; set; }
+        public int Order { get; set; }
     }
 }

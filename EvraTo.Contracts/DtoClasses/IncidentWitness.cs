@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.DtoClasses
@@ -8,7 +7,7 @@ namespace EvraTo.Contracts.DtoClasses
     public class IncidentWitness
     {
         [DataMember]
-        public bool IcwDeleted { get; set; }
+        public bool? IcwDeleted { get; set; }
         [DataMember]
         public string AccidentLocation { get; set; }
         [DataMember]
@@ -30,7 +29,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string ImrId { get; set; }
         [DataMember]
-        public string InjPersonStatement { get; set; }
+        public bool? InjPersonStatement { get; set; }
         [DataMember]
         public string InvComments { get; set; }
         [DataMember]
@@ -40,7 +39,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string Occupation { get; set; }
         [DataMember]
-        public List<object> OccurrenceDetails { get; set; }
+        public string OccurrenceDetails { get; set; }
         [DataMember]
         public string PassportNo { get; set; }
         [DataMember]

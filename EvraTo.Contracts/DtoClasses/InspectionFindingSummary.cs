@@ -11,13 +11,13 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string CategoryId { get; set; }
         [DataMember]
-        public Nullable<DateTime> DateCleared { get; set; }
+        public DateTime? DateCleared { get; set; }
         [DataMember]
-        public Nullable<DateTime> DateIssued { get; set; }
+        public DateTime? DateIssued { get; set; }
         [DataMember]
         public string DefectWorkOrderName { get; set; }
         [DataMember]
-        public Nullable<DateTime> DueDate { get; set; }
+        public DateTime? DueDate { get; set; }
         [DataMember]
         public string DwoId { get; set; }
         [DataMember]

@@ -17,13 +17,13 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public Nullable<DateTime> ActionDate { get; set; }
+        public DateTime? ActionDate { get; set; }
         [DataMember]
         public string Comments { get; set; }
         [DataMember]
         public DateTime ScreeningDate { get; set; }
         [DataMember]
-        public Nullable<bool> StatusId { get; set; }
+        public bool? StatusId { get; set; }
         [DataMember]
         public string CompanyName { get; set; }
         [DataMember]

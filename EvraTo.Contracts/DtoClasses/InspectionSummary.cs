@@ -39,10 +39,10 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public DateTime? VesselManagementStart { get; set; }
         [DataMember]
-        public string Totalfindings { get; set; }
+        public int Totalfindings { get; set; }
         [DataMember]
-        public string TotalOutstanding { get; set; }
+        public int TotalOutstanding { get; set; }
         [DataMember]
-        public string TotalOverdue { get; set; }
+        public int TotalOverdue { get; set; }
     }
 }

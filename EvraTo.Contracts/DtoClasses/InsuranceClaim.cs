@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.DtoClasses
     public class InsuranceClaim
     {
         [DataMember]
-        public Nullable<DateTime> OpenDate { get; set; }
+        public DateTime? OpenDate { get; set; }
         [DataMember]
         public string Name { get; set; }
         [DataMember]
@@ -19,11 +19,11 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string AccNumber { get; set; }
         [DataMember]
-        public Nullable<DateTime> ClosedDate { get; set; }
+        public DateTime? ClosedDate { get; set; }
         [DataMember]
-        public Nullable<decimal> Costs { get; set; }
+        public decimal? Costs { get; set; }
         [DataMember]
-        public Nullable<DateTime> Date { get; set; }
+        public DateTime? Date { get; set; }
         [DataMember]
         public string Description { get; set; }
         [DataMember]
@@ -35,12 +35,12 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string Where { get; set; }
         [DataMember]
-        public Nullable<bool> AtSea { get; set; }
+        public bool? AtSea { get; set; }
         [DataMember]
-        public Nullable<bool> HasDocument { get; set; }
+        public bool? HasDocument { get; set; }
         [DataMember]
-        public Nullable<bool> IsDeleted { get; set; }
+        public bool? IsDeleted { get; set; }
         [DataMember]
-        public Nullable<DateTime> UpdatedOn { get; set; }
+        public DateTime? UpdatedOn { get; set; }
     }
 }

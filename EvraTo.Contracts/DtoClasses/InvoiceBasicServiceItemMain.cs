@@ -17,7 +17,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string LineItemDescription { get; set; }
         [DataMember]
-        public decimal? LineItemQuantity { get; set; }
+        public double? LineItemQuantity { get; set; }
         [DataMember]
         public decimal? LineItemRate { get; set; }
         [DataMember]

@@ -20,23 +20,23 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public int Attribute { get; set; }
         [DataMember]
-        public Nullable<bool> IsAux7 { get; set; }
+        public bool? IsAux7 { get; set; }
         [DataMember]
-        public Nullable<bool> IsAux8 { get; set; }
+        public bool? IsAux8 { get; set; }
         [DataMember]
-        public Nullable<bool> IsAux9 { get; set; }
+        public bool? IsAux9 { get; set; }
         [DataMember]
-        public Nullable<bool> IsDepartment { get; set; }
+        public bool? IsDepartment { get; set; }
         [DataMember]
-        public Nullable<bool> IsEmployee { get; set; }
+        public bool? IsEmployee { get; set; }
         [DataMember]
-        public Nullable<bool> IsExpense { get; set; }
+        public bool? IsExpense { get; set; }
         [DataMember]
-        public Nullable<bool> IsGroup { get; set; }
+        public bool? IsGroup { get; set; }
         [DataMember]
-        public Nullable<bool> IsProject { get; set; }
+        public bool? IsProject { get; set; }
         [DataMember]
-        public Nullable<bool> IsVessel { get; set; }
+        public bool? IsVessel { get; set; }
         [DataMember]
         public string UnitOfMeasure { get; set; }
         [DataMember]
@@ -62,43 +62,43 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string AuxiliaryVesselAux { get; set; }
         [DataMember]
-        public Nullable<DateTime> Date { get; set; }
+        public DateTime? Date { get; set; }
         [DataMember]
-        public Nullable<decimal> MultipliedBy { get; set; }
+        public decimal? MultipliedBy { get; set; }
         [DataMember]
-        public Nullable<double> Quantity { get; set; }
+        public double? Quantity { get; set; }
         [DataMember]
-        public Nullable<decimal> Rate { get; set; }
+        public decimal? Rate { get; set; }
         [DataMember]
-        public Nullable<bool> IsAuxHfmc1 { get; set; }
+        public bool? IsAuxHfmc1 { get; set; }
         [DataMember]
-        public Nullable<bool> IsAuxHfmc3 { get; set; }
+        public bool? IsAuxHfmc3 { get; set; }
         [DataMember]
-        public Nullable<decimal> DiscountPercentage { get; set; }
+        public decimal? DiscountPercentage { get; set; }
         [DataMember]
-        public Nullable<decimal> Amount { get; set; }
+        public decimal? Amount { get; set; }
         [DataMember]
-        public Nullable<decimal> DiscountAmount { get; set; }
+        public decimal? DiscountAmount { get; set; }
         [DataMember]
-        public Nullable<decimal> HeaderCurrencyAmount { get; set; }
+        public decimal? HeaderCurrencyAmount { get; set; }
         [DataMember]
         public string TaxCode { get; set; }
         [DataMember]
-        public Nullable<decimal> AmountInEuro { get; set; }
+        public decimal? AmountInEuro { get; set; }
         [DataMember]
-        public Nullable<decimal> AmountInUsd { get; set; }
+        public decimal? AmountInUsd { get; set; }
         [DataMember]
-        public Nullable<decimal> BaseAmount { get; set; }
+        public decimal? BaseAmount { get; set; }
         [DataMember]
-        public Nullable<byte> GoodsOrServicesIndicator { get; set; }
+        public byte? GoodsOrServicesIndicator { get; set; }
         [DataMember]
         public int LineNumber { get; set; }
         [DataMember]
-        public Nullable<decimal> TaxAmount { get; set; }
+        public decimal? TaxAmount { get; set; }
         [DataMember]
         public bool IsCurrencyReadOnly { get; set; }
         [DataMember]
-        public Nullable<byte> AuxiliaryVatable { get; set; }
+        public byte? AuxiliaryVatable { get; set; }
         [DataMember]
         public string GLTransactionRecoveryDetailId { get; set; }
         [DataMember]
@@ -110,17 +110,17 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string InvoiceId { get; set; }
         [DataMember]
-        public Nullable<bool> IsAuxGeneral1 { get; set; }
+        public bool? IsAuxGeneral1 { get; set; }
         [DataMember]
-        public Nullable<bool> IsAuxGeneral3 { get; set; }
+        public bool? IsAuxGeneral3 { get; set; }
         [DataMember]
-        public Nullable<bool> IsAuxNationality { get; set; }
+        public bool? IsAuxNationality { get; set; }
         [DataMember]
-        public Nullable<bool> IsAuxRank { get; set; }
+        public bool? IsAuxRank { get; set; }
         [DataMember]
-        public Nullable<bool> IsAuxSeasonal { get; set; }
+        public bool? IsAuxSeasonal { get; set; }
         [DataMember]
-        public Nullable<bool> IsAuxVessel { get; set; }
+        public bool? IsAuxVessel { get; set; }
         [DataMember]
         public Guid Rowguid { get; set; }
         [DataMember]
@@ -128,6 +128,6 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public Guid InvoiceDetailRowguid { get; set; }
         [DataMember]
-        public Nullable<bool> IsAuxClaims { get; set; }
+        public bool? IsAuxClaims { get; set; }
     }
 }

@@ -33,7 +33,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string InvoiceNoteNote { get; set; }
         [DataMember]
-        public Nullable<DateTime> TaxPointDate { get; set; }
+        public DateTime? TaxPointDate { get; set; }
         [DataMember]
         public string InvoiceAddressPreamblePreamble { get; set; }
         [DataMember]
@@ -41,13 +41,13 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string CustomerCompanyName { get; set; }
         [DataMember]
-        public Nullable<DateTime> InhSrvPeriodFrom { get; set; }
+        public DateTime? InhSrvPeriodFrom { get; set; }
         [DataMember]
-        public Nullable<DateTime> InhSrvPeriodTo { get; set; }
+        public DateTime? InhSrvPeriodTo { get; set; }
         [DataMember]
-        public Nullable<DateTime> InvoiceDate { get; set; }
+        public DateTime? InvoiceDate { get; set; }
         [DataMember]
-        public int? InvoiceNumber { get; set; }
+        public string InvoiceNumber { get; set; }
         [DataMember]
         public string ProjectId { get; set; }
         [DataMember]
@@ -63,7 +63,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string InvoiceDocumentId { get; set; }
         [DataMember]
-        public Nullable<DateTime> IssueDate { get; set; }
+        public DateTime? IssueDate { get; set; }
         [DataMember]
         public int ReversedInvoiceAttribute { get; set; }
         [DataMember]
@@ -71,11 +71,11 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string SalesOrderNo { get; set; }
         [DataMember]
-        public int? VoucherNumber { get; set; }
+        public string VoucherNumber { get; set; }
         [DataMember]
-        public int? CustomerReferenceNumber { get; set; }
+        public string CustomerReferenceNumber { get; set; }
         [DataMember]
-        public int? PoNumber { get; set; }
+        public string PoNumber { get; set; }
         [DataMember]
         public bool IsCustomerAPEnabled { get; set; }
         [DataMember]

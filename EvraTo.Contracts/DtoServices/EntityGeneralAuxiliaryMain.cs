@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.DtoServices
@@ -7,7 +6,7 @@ namespace EvraTo.Contracts.DtoServices
     public class EntityGeneralAuxiliaryMain
     {
         [DataMember]
-        public string Active { get; set; }
+        public byte? Active { get; set; }
         [DataMember]
         public string AuxId { get; set; }
         [DataMember]

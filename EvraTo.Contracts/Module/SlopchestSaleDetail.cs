@@ -17,7 +17,7 @@ namespace EvraTo.Contracts.Module
         [DataMember]
         public string CountryCode { get; set; }
         [DataMember]
-        public string NoOfOfficals { get; set; }
+        public int? NoOfOfficals { get; set; }
         [DataMember]
         public string Reason { get; set; }
         [DataMember]

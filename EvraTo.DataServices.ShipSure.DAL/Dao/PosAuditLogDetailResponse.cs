@@ -12,9 +12,9 @@ namespace EvraTo.DataServices.ShipSure.DAL.Dao
         public string EventType { get; set; }
         public string Description { get; set; }
         public string OldId { get; set; }
-        public decimal? OldValue { get; set; }
+        public string OldValue { get; set; }
         public string NewId { get; set; }
-        public decimal? NewValue { get; set; }
+        public string NewValue { get; set; }
         public string UserId { get; set; }
         public string UserName { get; set; }
         public string RoleId { get; set; }

@@ -10,7 +10,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.DataAccess
         public string VesselFlag { get; set; }
         public DateTime? ContractStartDate { get; set; }
         public DateTime? ContractEndDate { get; set; }
-        public string ContractLength { get; set; }
+        public int? ContractLength { get; set; }
         public string ContractLengthUnit { get; set; }
         public string CrewStatusId { get; set; }
         public string CrewStatus { get; set; }
@@ -28,7 +28,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.DataAccess
         public string ForegroundColor { get; set; }
         public string BorderColor { get; set; }
         public string CrewId { get; set; }
-        public string RestrictType { get; set; }
+        public int? RestrictType { get; set; }
         public bool IsOverlap { get; set; }
         public bool IsAvailabilityRecord { get; set; }
         public bool IsCrewAvailable { get; set; }

@@ -10,7 +10,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public Guid Rowguid { get; set; }
         public string CatId { get; set; }
         public string CraId { get; set; }
-        public int? CraNumber { get; set; }
+        public string CraNumber { get; set; }
         public string CraUpdatedBy { get; set; }
         public string CrtId { get; set; }
         public CertificateAssociationTypeEntity CertificateAssociationType { get; set; }

@@ -24,7 +24,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public string ChhAccDebtorControl { get; set; }
         public string ChhAccDebtors { get; set; }
         public string ChhAccdisbaccrual { get; set; }
-        public int? ChhAccEarlyDiscount { get; set; }
+        public string ChhAccEarlyDiscount { get; set; }
         public string ChhAccEntitySuspense { get; set; }
         public string ChhAccExchDiff { get; set; }
         public string ChhAccFreight { get; set; }
@@ -52,19 +52,19 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public string ChhAccvesselcash { get; set; }
         public string ChhAccVesselRecharge { get; set; }
         public string ChhAccVoyagesIp { get; set; }
-        public string ChhBudgetSuff { get; set; }
+        public int? ChhBudgetSuff { get; set; }
         public string ChhBudgetSuffixE { get; set; }
         public string ChhBudgetSuffixL { get; set; }
         public string ChhBudgetSuffixS { get; set; }
         public string ChhCharttype { get; set; }
         public string ChhCoyGroup { get; set; }
         public string ChhCoyType { get; set; }
-        public string ChhDeleted { get; set; }
+        public bool? ChhDeleted { get; set; }
         public string ChhDesc { get; set; }
         public string ChhId { get; set; }
         public string ChhPurchasePriceVariance { get; set; }
-        public string ChhRebuildRequired { get; set; }
-        public int? ChhRenumber { get; set; }
+        public bool ChhRebuildRequired { get; set; }
+        public byte ChhRenumber { get; set; }
         public string ChhSuffixEDesc { get; set; }
         public string ChhSuffixLDesc { get; set; }
         public string ChhSuffixSDesc { get; set; }

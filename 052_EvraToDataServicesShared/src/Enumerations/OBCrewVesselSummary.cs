@@ -21,13 +21,13 @@ namespace EvraTo.DataServices.Shared.Enumerations
         [DataMember]
         public string CountryName { get; set; }
         [DataMember]
-        public string VesselDeadWeightTonnage { get; set; }
+        public int? VesselDeadWeightTonnage { get; set; }
         [DataMember]
         public float? GrossTon { get; set; }
         [DataMember]
         public string ManagementOfficeType { get; set; }
         [DataMember]
-        public string NumberOfCrewOnBoard { get; set; }
+        public int? NumberOfCrewOnBoard { get; set; }
         [DataMember]
         public DateTime? VesselBuildYear { get; set; }
         [DataMember]

@@ -47,7 +47,7 @@ namespace EvraTo.DataServices.Shared.EvraToServiceClasses
         [DataMember]
         public decimal? CashAdvanceAmount { get; set; }
         [DataMember]
-        public string SasId { get; set; }
+        public int? SasId { get; set; }
         [DataMember]
         public string SetId { get; set; }
         [DataMember]
@@ -55,25 +55,25 @@ namespace EvraTo.DataServices.Shared.EvraToServiceClasses
         [DataMember]
         public DateTime? SignOffDate { get; set; }
         [DataMember]
-        public string OverTimeHrs { get; set; }
+        public decimal? OverTimeHrs { get; set; }
         [DataMember]
-        public string TravelDays { get; set; }
+        public decimal? TravelDays { get; set; }
         [DataMember]
         public string StsId { get; set; }
         [DataMember]
-        public string OnboardDays { get; set; }
+        public decimal? OnboardDays { get; set; }
         [DataMember]
         public string PsnId { get; set; }
         [DataMember]
         public decimal? StaticValue { get; set; }
         [DataMember]
-        public string MaxTravelDays { get; set; }
+        public int? MaxTravelDays { get; set; }
         [DataMember]
         public decimal? PFPercentage { get; set; }
         [DataMember]
         public decimal? RollOverBalance { get; set; }
         [DataMember]
-        public int? RankSequenceNumber { get; set; }
+        public int RankSequenceNumber { get; set; }
         [DataMember]
         public string ColumnDetail { get; set; }
     }

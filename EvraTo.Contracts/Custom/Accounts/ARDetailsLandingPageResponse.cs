@@ -14,14 +14,14 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string Description { get; set; }
         [DataMember]
-        public int? OutstandingInvoicePostedCount { get; set; }
+        public int OutstandingInvoicePostedCount { get; set; }
         [DataMember]
-        public int? OutstandingPartialPaidCount { get; set; }
+        public int OutstandingPartialPaidCount { get; set; }
         [DataMember]
-        public int? PaymentsToBeAppliedInvoicePostedCount { get; set; }
+        public int PaymentsToBeAppliedInvoicePostedCount { get; set; }
         [DataMember]
-        public string SupplierInvoiceStatus { get; set; }
+        public int SupplierInvoiceStatus { get; set; }
         [DataMember]
-        public int? SupplierInvoiceCount { get; set; }
+        public int SupplierInvoiceCount { get; set; }
     }
 }

@@ -27,21 +27,21 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public DateTime? CoyGeneralLedgerCutoffDate { get; set; }
         [DataMember]
-        public decimal? CoyReqApproval { get; set; }
+        public bool? CoyReqApproval { get; set; }
         [DataMember]
         public DateTime? CoyFinYearEnd { get; set; }
         [DataMember]
-        public decimal? CoyPostFixtureDataLoy { get; set; }
+        public bool? CoyPostFixtureDataLoy { get; set; }
         [DataMember]
         public string CoyCmpName { get; set; }
         [DataMember]
-        public string CoyMultiVessel { get; set; }
+        public byte CoyMultiVessel { get; set; }
         [DataMember]
         public string CoyName { get; set; }
         [DataMember]
         public List<object> AccountingFinancialYears { get; set; }
         [DataMember]
-        public decimal? CoyReqApprovalBankVoucher { get; set; }
+        public bool? CoyReqApprovalBankVoucher { get; set; }
         [DataMember]
         public byte CoyInactive { get; set; }
         [DataMember]
@@ -49,11 +49,11 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string AccountingCompanyStatusCode { get; set; }
         [DataMember]
-        public DateTime? CoySalesInvServicePeriodDates { get; set; }
+        public bool? CoySalesInvServicePeriodDates { get; set; }
         [DataMember]
         public DateTime? CoyMgmtStart { get; set; }
         [DataMember]
-        public decimal? CoyDocForVoucherSubmitRequired { get; set; }
+        public bool? CoyDocForVoucherSubmitRequired { get; set; }
         [DataMember]
         public ChartHeaderDetail ChartHeader { get; set; }
         [DataMember]
@@ -65,13 +65,13 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string ClhId { get; set; }
         [DataMember]
-        public string CoyFinYearPeriod { get; set; }
+        public short? CoyFinYearPeriod { get; set; }
         [DataMember]
-        public int? CoyBankAccount { get; set; }
+        public string CoyBankAccount { get; set; }
         [DataMember]
         public string CoyLogoFileName { get; set; }
         [DataMember]
-        public string CoyAltInvAddress { get; set; }
+        public bool CoyAltInvAddress { get; set; }
         [DataMember]
         public string CoyInvaddr1 { get; set; }
         [DataMember]
@@ -91,21 +91,21 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string CoyHomeServer { get; set; }
         [DataMember]
-        public string CoyClient { get; set; }
+        public byte CoyClient { get; set; }
         [DataMember]
-        public string CoyVoyage { get; set; }
+        public byte CoyVoyage { get; set; }
         [DataMember]
-        public string CoyPledger { get; set; }
+        public byte CoyPledger { get; set; }
         [DataMember]
-        public string CoySledger { get; set; }
+        public byte CoySledger { get; set; }
         [DataMember]
         public DateTime CoyUpdatedOn { get; set; }
         [DataMember]
         public string CoyUpdatedBy { get; set; }
         [DataMember]
-        public int? CoyFreightAccount { get; set; }
+        public byte CoyFreightAccount { get; set; }
         [DataMember]
-        public string CoySecured { get; set; }
+        public byte CoySecured { get; set; }
         [DataMember]
         public ClientChartHeaderDetail ClientChartHeader { get; set; }
         [DataMember]
@@ -115,33 +115,33 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string CoyOwnerId { get; set; }
         [DataMember]
-        public string CoyEntityApvalid { get; set; }
+        public byte? CoyEntityApvalid { get; set; }
         [DataMember]
         public string CoyClientGrp1 { get; set; }
         [DataMember]
         public string CoyClientGrp2 { get; set; }
         [DataMember]
-        public string CoySplitFreight { get; set; }
+        public int? CoySplitFreight { get; set; }
         [DataMember]
-        public string CoyPoreceivedOnly { get; set; }
+        public byte? CoyPoreceivedOnly { get; set; }
         [DataMember]
-        public decimal? CoyClientRate { get; set; }
+        public float? CoyClientRate { get; set; }
         [DataMember]
-        public string CoyClientRates { get; set; }
+        public bool? CoyClientRates { get; set; }
         [DataMember]
         public string CoyClientCurr { get; set; }
         [DataMember]
-        public string CoyEnableExcel { get; set; }
+        public bool? CoyEnableExcel { get; set; }
         [DataMember]
-        public string CoyGrpIntCmpStlmntPart { get; set; }
+        public byte? CoyGrpIntCmpStlmntPart { get; set; }
         [DataMember]
-        public string TravelType { get; set; }
+        public bool? TravelType { get; set; }
         [DataMember]
-        public string CoyApsupplierGroup { get; set; }
+        public bool? CoyApsupplierGroup { get; set; }
         [DataMember]
-        public string CoyPrchLineInv { get; set; }
+        public bool? CoyPrchLineInv { get; set; }
         [DataMember]
-        public string CoyExcludeFromAutoScheduleClose { get; set; }
+        public bool? CoyExcludeFromAutoScheduleClose { get; set; }
         [DataMember]
         public string CoyFinYearPeriodUnit { get; set; }
         [DataMember]
@@ -149,8 +149,8 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string CoyOfficeSubGroup { get; set; }
         [DataMember]
-        public List<object> CoyConsolidateDetItems { get; set; }
+        public bool? CoyConsolidateDetItems { get; set; }
         [DataMember]
-        public string CoyExcludeVesNameInPaymentXml { get; set; }
+        public bool? CoyExcludeVesNameInPaymentXml { get; set; }
     }
 }

@@ -12,14 +12,14 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public int VmoSequence { get; set; }
         [DataMember]
-        public string VmoGroup { get; set; }
+        public bool VmoGroup { get; set; }
         [DataMember]
-        public string VmoTech { get; set; }
+        public bool VmoTech { get; set; }
         [DataMember]
-        public string VmoCrew { get; set; }
+        public bool VmoCrew { get; set; }
         [DataMember]
-        public string VmoThird { get; set; }
+        public bool VmoThird { get; set; }
         [DataMember]
-        public string VmoApplicableForGeneratingCompany { get; set; }
+        public bool VmoApplicableForGeneratingCompany { get; set; }
     }
 }

@@ -24,7 +24,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public DateTime? PurchMgmtEndDate { get; set; }
         [DataMember]
-        public decimal? WelnerenDeleted { get; set; }
+        public bool? WelnerenDeleted { get; set; }
         [DataMember]
         public string BaseCurrency { get; set; }
         [DataMember]
@@ -70,7 +70,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public DateTime? SundyCommitDate { get; set; }
         [DataMember]
-        public string POReceivedOnly { get; set; }
+        public bool POReceivedOnly { get; set; }
         [DataMember]
         public string WELNERENOwner { get; set; }
         [DataMember]

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public Nullable<DateTime> AccrualDate { get; set; }
+        public DateTime? AccrualDate { get; set; }
         [DataMember]
         public bool IsCommit { get; set; }
         [DataMember]
@@ -17,7 +17,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string ProcessedBy { get; set; }
         [DataMember]
-        public Nullable<DateTime> ProcessedOn { get; set; }
+        public DateTime? ProcessedOn { get; set; }
         [DataMember]
         public string CloudDocumentIds { get; set; }
     }

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public DateTime Date { get; set; }
         [DataMember]
-        public int? LineNumber { get; set; }
+        public int LineNumber { get; set; }
         [DataMember]
         public string AccountId { get; set; }
         [DataMember]
@@ -21,13 +21,13 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string Reference { get; set; }
         [DataMember]
-        public decimal? Quantity { get; set; }
+        public double? Quantity { get; set; }
         [DataMember]
         public decimal? Rate { get; set; }
         [DataMember]
         public string UnitOfMeasure { get; set; }
         [DataMember]
-        public string MultipliedBy { get; set; }
+        public decimal? MultipliedBy { get; set; }
         [DataMember]
         public decimal? DiscountAmount { get; set; }
         [DataMember]
@@ -37,17 +37,17 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string TaxCode { get; set; }
         [DataMember]
-        public int? AuxCount { get; set; }
+        public int AuxCount { get; set; }
         [DataMember]
-        public string AuxMissing { get; set; }
+        public bool AuxMissing { get; set; }
         [DataMember]
         public bool IsTaxLine { get; set; }
         [DataMember]
-        public string DetailStatusAttribute { get; set; }
+        public int DetailStatusAttribute { get; set; }
         [DataMember]
         public decimal? BaseAmount { get; set; }
         [DataMember]
-        public string TaxLine { get; set; }
+        public bool TaxLine { get; set; }
         [DataMember]
         public Guid RowGUID { get; set; }
         [DataMember]

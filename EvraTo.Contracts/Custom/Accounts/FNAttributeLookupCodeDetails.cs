@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Accounts
@@ -17,6 +16,6 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string FlnLookupCode { get; set; }
         [DataMember]
-        public Nullable<int> FlnSortOrder { get; set; }
+        public int? FlnSortOrder { get; set; }
     }
 }

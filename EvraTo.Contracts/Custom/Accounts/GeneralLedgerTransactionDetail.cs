@@ -37,7 +37,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public AccountCompanyDetail Company { get; set; }
         [DataMember]
-        public int? DocumentCount { get; set; }
+        public int DocumentCount { get; set; }
         [DataMember]
         public string InvoiceDocumentId { get; set; }
         [DataMember]
@@ -69,7 +69,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string UserDetailGLTransactionUpdatedBy { get; set; }
         [DataMember]
-        public decimal? GltExcptCost { get; set; }
+        public string GltExcptCost { get; set; }
         [DataMember]
         public string PaymentType { get; set; }
         [DataMember]
@@ -103,7 +103,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string GltUpdatedBy { get; set; }
         [DataMember]
-        public string GltPayRun { get; set; }
+        public int? GltPayRun { get; set; }
         [DataMember]
         public string GltOrigCurr { get; set; }
         [DataMember]

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string Company { get; set; }
         [DataMember]
-        public int? Account { get; set; }
+        public string Account { get; set; }
         [DataMember]
         public string AccountDesc { get; set; }
         [DataMember]

@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.Custom.Accounts
     public class IncomeStmntDet
     {
         [DataMember]
-        public bool IsaId { get; set; }
+        public string IsaId { get; set; }
         [DataMember]
         public string AccountId { get; set; }
         [DataMember]

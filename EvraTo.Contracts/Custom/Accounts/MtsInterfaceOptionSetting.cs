@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Accounts
@@ -25,11 +24,11 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string SalesCustomerAccount { get; set; }
         [DataMember]
-        public string SalesInhStatus { get; set; }
+        public int? SalesInhStatus { get; set; }
         [DataMember]
         public string SalesInhOrigin { get; set; }
         [DataMember]
-        public DateTime? SalesDueDate { get; set; }
+        public int? SalesDueDate { get; set; }
         [DataMember]
         public string SalesVatNominal { get; set; }
         [DataMember]
@@ -39,7 +38,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string SalesVatNOK { get; set; }
         [DataMember]
-        public string RechargeInhStatus { get; set; }
+        public int? RechargeInhStatus { get; set; }
         [DataMember]
         public string RechargeInhOrigin { get; set; }
         [DataMember]
@@ -51,13 +50,13 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
-        public string INDAuxGen1 { get; set; }
+        public int? INDAuxGen1 { get; set; }
         [DataMember]
-        public string INDAuxGen2 { get; set; }
+        public int? INDAuxGen2 { get; set; }
         [DataMember]
-        public string INDAuxGen3 { get; set; }
+        public int? INDAuxGen3 { get; set; }
         [DataMember]
-        public string INDSeasonal { get; set; }
+        public int? INDSeasonal { get; set; }
         [DataMember]
         public string Aux7Prefix1 { get; set; }
         [DataMember]

@@ -13,7 +13,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string SupplierName { get; set; }
         [DataMember]
-        public string NoOfInvoices { get; set; }
+        public int NoOfInvoices { get; set; }
         [DataMember]
         public string Currency { get; set; }
         [DataMember]

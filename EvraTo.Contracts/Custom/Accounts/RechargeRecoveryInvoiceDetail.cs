@@ -7,17 +7,17 @@ namespace EvraTo.Contracts.Custom.Accounts
     public class RechargeRecoveryInvoiceDetail
     {
         [DataMember]
-        public int? InvoiceVoucherNumber { get; set; }
+        public string InvoiceVoucherNumber { get; set; }
         [DataMember]
-        public int? InvoiceDetailRecordNumber { get; set; }
+        public int InvoiceDetailRecordNumber { get; set; }
         [DataMember]
         public string AccountCode { get; set; }
         [DataMember]
         public string DetailCurrencyId { get; set; }
         [DataMember]
-        public decimal? DetailCurrencyAmount { get; set; }
+        public decimal DetailCurrencyAmount { get; set; }
         [DataMember]
-        public decimal? DetailCurrencyBaseAmount { get; set; }
+        public decimal DetailCurrencyBaseAmount { get; set; }
         [DataMember]
         public string DetailLineDescription { get; set; }
         [DataMember]

@@ -29,7 +29,7 @@ namespace EvraTo.Contracts.Custom.AppraisalManagement
         [DataMember]
         public string Description { get; set; }
         [DataMember]
-        public bool IsAgreed { get; set; }
+        public bool? IsAgreed { get; set; }
         [DataMember]
         public DateTime? DueDate { get; set; }
         [DataMember]
@@ -39,9 +39,9 @@ namespace EvraTo.Contracts.Custom.AppraisalManagement
         [DataMember]
         public string StatusDesc { get; set; }
         [DataMember]
-        public string SourceTypeId { get; set; }
+        public int? SourceTypeId { get; set; }
         [DataMember]
-        public string HasHistory { get; set; }
+        public bool HasHistory { get; set; }
         [DataMember]
         public string ReviewedBy { get; set; }
         [DataMember]

@@ -9,17 +9,17 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string BidRequestId { get; set; }
         [DataMember]
-        public int? BidRequestNumber { get; set; }
+        public string BidRequestNumber { get; set; }
         [DataMember]
         public string RequestType { get; set; }
         [DataMember]
-        public string ManagementFees { get; set; }
+        public decimal? ManagementFees { get; set; }
         [DataMember]
         public string StrManagementFees { get; set; }
         [DataMember]
         public string NameOfVessels { get; set; }
         [DataMember]
-        public string VesselBuiltYear { get; set; }
+        public int? VesselBuiltYear { get; set; }
         [DataMember]
         public string StrVesselBuiltYear { get; set; }
         [DataMember]
@@ -29,7 +29,7 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string MainEngineModel { get; set; }
         [DataMember]
-        public string MainEngineMaximumContinuousRating { get; set; }
+        public decimal? MainEngineMaximumContinuousRating { get; set; }
         [DataMember]
         public string StrMainEngineMaximumContinuousRating { get; set; }
         [DataMember]
@@ -37,19 +37,19 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string AuxillaryEngineModel { get; set; }
         [DataMember]
-        public string AuxillaryEngineMaximumContinuousRating { get; set; }
+        public decimal? AuxillaryEngineMaximumContinuousRating { get; set; }
         [DataMember]
         public string StrAuxillaryEngineMaximumContinuousRating { get; set; }
         [DataMember]
-        public int? VesselIMONumber { get; set; }
+        public string VesselIMONumber { get; set; }
         [DataMember]
-        public string VesselDeadWeight { get; set; }
+        public decimal? VesselDeadWeight { get; set; }
         [DataMember]
         public string StrVesselDeadWeight { get; set; }
         [DataMember]
         public string Flag { get; set; }
         [DataMember]
-        public string BudgetPeriod { get; set; }
+        public int? BudgetPeriod { get; set; }
         [DataMember]
         public string StrBudgetPeriod { get; set; }
         [DataMember]
@@ -61,15 +61,15 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public decimal? HullValue { get; set; }
         [DataMember]
-        public decimal? StrHullValue { get; set; }
+        public string StrHullValue { get; set; }
         [DataMember]
         public string AdditionalRemarks { get; set; }
         [DataMember]
-        public string CrewComplement { get; set; }
+        public int? CrewComplement { get; set; }
         [DataMember]
         public string StrCrewComplement { get; set; }
         [DataMember]
-        public string CBA { get; set; }
+        public bool? CBA { get; set; }
         [DataMember]
         public string StrCBA { get; set; }
         [DataMember]
@@ -79,31 +79,31 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string ClientName { get; set; }
         [DataMember]
-        public string NumberOfVessels { get; set; }
+        public int? NumberOfVessels { get; set; }
         [DataMember]
         public string StrNumberOfVessels { get; set; }
         [DataMember]
-        public bool IsExistingClient { get; set; }
+        public bool? IsExistingClient { get; set; }
         [DataMember]
         public string StrIsExistingClient { get; set; }
         [DataMember]
         public DateTime? BudgetFromDate { get; set; }
         [DataMember]
-        public DateTime? StrBudgetFromDate { get; set; }
+        public string StrBudgetFromDate { get; set; }
         [DataMember]
         public DateTime? BudgetToDate { get; set; }
         [DataMember]
-        public DateTime? StrBudgetToDate { get; set; }
+        public string StrBudgetToDate { get; set; }
         [DataMember]
         public string OwnerName { get; set; }
         [DataMember]
         public DateTime? CreatedDate { get; set; }
         [DataMember]
-        public DateTime? StrCreatedDate { get; set; }
+        public string StrCreatedDate { get; set; }
         [DataMember]
         public DateTime? RequestedDate { get; set; }
         [DataMember]
-        public DateTime? StrRequestedDate { get; set; }
+        public string StrRequestedDate { get; set; }
         [DataMember]
         public string VesselType { get; set; }
         [DataMember]
@@ -111,11 +111,11 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string SFBidRequestId { get; set; }
         [DataMember]
-        public string BidBudgetYear { get; set; }
+        public int? BidBudgetYear { get; set; }
         [DataMember]
         public string StrBidBudgetYear { get; set; }
         [DataMember]
-        public string BidBudgetMonths { get; set; }
+        public decimal? BidBudgetMonths { get; set; }
         [DataMember]
         public string VesselSubTypeId { get; set; }
         [DataMember]

@@ -10,38 +10,38 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string AccountDescription { get; set; }
         [DataMember]
-        public string Month1 { get; set; }
+        public decimal? Month1 { get; set; }
         [DataMember]
-        public string Month2 { get; set; }
+        public decimal? Month2 { get; set; }
         [DataMember]
-        public string Month3 { get; set; }
+        public decimal? Month3 { get; set; }
         [DataMember]
-        public string Month4 { get; set; }
+        public decimal? Month4 { get; set; }
         [DataMember]
-        public string Month5 { get; set; }
+        public decimal? Month5 { get; set; }
         [DataMember]
-        public string Month6 { get; set; }
+        public decimal? Month6 { get; set; }
         [DataMember]
-        public string Month7 { get; set; }
+        public decimal? Month7 { get; set; }
         [DataMember]
-        public string Month8 { get; set; }
+        public decimal? Month8 { get; set; }
         [DataMember]
-        public string Month9 { get; set; }
+        public decimal? Month9 { get; set; }
         [DataMember]
-        public string Month10 { get; set; }
+        public decimal? Month10 { get; set; }
         [DataMember]
-        public string Month11 { get; set; }
+        public decimal? Month11 { get; set; }
         [DataMember]
-        public string Month12 { get; set; }
+        public decimal? Month12 { get; set; }
         [DataMember]
         public decimal? Total { get; set; }
         [DataMember]
         public decimal? BudgetedTotal { get; set; }
         [DataMember]
-        public string Variance { get; set; }
+        public decimal? Variance { get; set; }
         [DataMember]
-        public string Level { get; set; }
+        public int Level { get; set; }
         [DataMember]
-        public string ReportLine { get; set; }
+        public int ReportLine { get; set; }
     }
 }

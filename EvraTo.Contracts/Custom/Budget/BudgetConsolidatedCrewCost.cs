@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public decimal? Rate { get; set; }
         [DataMember]
-        public string NumberOfCrew { get; set; }
+        public int? NumberOfCrew { get; set; }
         [DataMember]
         public string Remark { get; set; }
         [DataMember]
@@ -18,13 +18,13 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string AccountId { get; set; }
         [DataMember]
-        public string NumberOfDays { get; set; }
+        public int? NumberOfDays { get; set; }
         [DataMember]
         public string BudgetOptionId { get; set; }
         [DataMember]
         public decimal? Cost { get; set; }
         [DataMember]
-        public string BudgetYear { get; set; }
+        public int BudgetYear { get; set; }
         [DataMember]
         public bool IsAssumption { get; set; }
         [DataMember]

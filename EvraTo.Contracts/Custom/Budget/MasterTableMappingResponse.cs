@@ -12,9 +12,9 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string Identifier { get; set; }
         [DataMember]
-        public int? RankSequenceNumber { get; set; }
+        public decimal RankSequenceNumber { get; set; }
         [DataMember]
-        public int? RankCategorySequenceNumber { get; set; }
+        public decimal RankCategorySequenceNumber { get; set; }
         [DataMember]
         public MasterMappingTablesEnum? TableName { get; set; }
         [DataMember]

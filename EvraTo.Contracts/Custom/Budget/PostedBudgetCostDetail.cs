@@ -16,11 +16,11 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public decimal? BudgetCost { get; set; }
         [DataMember]
-        public decimal? DailyCost { get; set; }
+        public decimal DailyCost { get; set; }
         [DataMember]
-        public decimal? MonthlyCost { get; set; }
+        public decimal MonthlyCost { get; set; }
         [DataMember]
-        public string SortOrder { get; set; }
+        public int SortOrder { get; set; }
         [DataMember]
         public bool IsPosting { get; set; }
     }

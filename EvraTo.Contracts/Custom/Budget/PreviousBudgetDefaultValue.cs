@@ -18,24 +18,24 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string Currency { get; set; }
         [DataMember]
-        public int? ChartOfAccount { get; set; }
+        public string ChartOfAccount { get; set; }
         [DataMember]
-        public string BuiltYear { get; set; }
+        public int BuiltYear { get; set; }
         [DataMember]
-        public string DeadWeight { get; set; }
+        public float DeadWeight { get; set; }
         [DataMember]
-        public string BudgetYear { get; set; }
+        public int BudgetYear { get; set; }
         [DataMember]
-        public string FromBuiltYear { get; set; }
+        public int FromBuiltYear { get; set; }
         [DataMember]
-        public string ToBuiltYear { get; set; }
+        public int ToBuiltYear { get; set; }
         [DataMember]
-        public string FromDeadWeight { get; set; }
+        public decimal FromDeadWeight { get; set; }
         [DataMember]
-        public string ToDeadWeight { get; set; }
+        public decimal ToDeadWeight { get; set; }
         [DataMember]
-        public string FromBudgetYear { get; set; }
+        public int FromBudgetYear { get; set; }
         [DataMember]
-        public string ToBudgetYear { get; set; }
+        public int ToBudgetYear { get; set; }
     }
 }

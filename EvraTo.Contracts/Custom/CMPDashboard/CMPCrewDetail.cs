@@ -17,7 +17,7 @@ namespace EvraTo.Contracts.Custom.CMPDashboard
         [DataMember]
         public string RankShortCode { get; set; }
         [DataMember]
-        public int? PersonalCompanyNumber { get; set; }
+        public string PersonalCompanyNumber { get; set; }
         [DataMember]
         public string CrewId { get; set; }
         [DataMember]
@@ -37,11 +37,11 @@ namespace EvraTo.Contracts.Custom.CMPDashboard
         [DataMember]
         public DateTime? ServiceEndDate { get; set; }
         [DataMember]
-        public string DaysLeft { get; set; }
+        public int? DaysLeft { get; set; }
         [DataMember]
         public DateTime? AvailableFromDate { get; set; }
         [DataMember]
-        public bool IsEstimated { get; set; }
+        public bool? IsEstimated { get; set; }
         [DataMember]
         public string PlanningStatusId { get; set; }
         [DataMember]
@@ -73,13 +73,13 @@ namespace EvraTo.Contracts.Custom.CMPDashboard
         [DataMember]
         public DateTime? PlannedEndDate { get; set; }
         [DataMember]
-        public string PlanningSearchType { get; set; }
+        public int? PlanningSearchType { get; set; }
         [DataMember]
-        public string ServiceActiveStatusId { get; set; }
+        public int ServiceActiveStatusId { get; set; }
         [DataMember]
         public bool IsOfficer { get; set; }
         [DataMember]
-        public int? RankSequenceNumber { get; set; }
+        public long RankSequenceNumber { get; set; }
         [DataMember]
         public bool IsPlannedVesselOfTechnicalOffice { get; set; }
     }

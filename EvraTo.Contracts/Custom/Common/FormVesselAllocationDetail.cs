@@ -14,7 +14,7 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public int? VesselImonumber { get; set; }
+        public string VesselImonumber { get; set; }
         [DataMember]
         public string VesselVesFlag { get; set; }
         [DataMember]

@@ -23,7 +23,7 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public string ServiceId { get; set; }
         [DataMember]
-        public bool IsContractActive { get; set; }
+        public bool? IsContractActive { get; set; }
         [DataMember]
         public bool IsContractExistsInPolicyPeriodTransHeader { get; set; }
         [DataMember]

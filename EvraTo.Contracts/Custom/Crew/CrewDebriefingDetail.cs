@@ -22,19 +22,19 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public string CanId { get; set; }
         [DataMember]
-        public Nullable<int> StatusId { get; set; }
+        public int? StatusId { get; set; }
         [DataMember]
         public string Comments { get; set; }
         [DataMember]
         public string UserDisplayName { get; set; }
         [DataMember]
-        public Nullable<DateTime> CrcDate { get; set; }
+        public DateTime? CrcDate { get; set; }
         [DataMember]
-        public Nullable<DateTime> AvailableFrom { get; set; }
+        public DateTime? AvailableFrom { get; set; }
         [DataMember]
-        public Nullable<DateTime> PreferredOnBoardDate { get; set; }
+        public DateTime? PreferredOnBoardDate { get; set; }
         [DataMember]
-        public Nullable<int> ContractLength { get; set; }
+        public int? ContractLength { get; set; }
         [DataMember]
         public string ContractLengthUnit { get; set; }
         [DataMember]
@@ -42,6 +42,6 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public string ContactedById { get; set; }
         [DataMember]
-        public Nullable<DateTime> ContactedOn { get; set; }
+        public DateTime? ContactedOn { get; set; }
     }
 }

@@ -19,12 +19,12 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public string RankShortDescription { get; set; }
         [DataMember]
-        public Nullable<int> ContractDays { get; set; }
+        public int? ContractDays { get; set; }
         [DataMember]
         public string ContractLengthUnit { get; set; }
         [DataMember]
-        public Nullable<DateTime> StartDate { get; set; }
+        public DateTime? StartDate { get; set; }
         [DataMember]
-        public Nullable<DateTime> EndDate { get; set; }
+        public DateTime? EndDate { get; set; }
     }
 }

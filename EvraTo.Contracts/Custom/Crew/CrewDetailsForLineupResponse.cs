@@ -61,7 +61,7 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public DateTime? OffsignerCrewDueRelief { get; set; }
         [DataMember]
-        public string OffsignerCrewDaysLeft { get; set; }
+        public int? OffsignerCrewDaysLeft { get; set; }
         [DataMember]
         public string OffsignerLineupId { get; set; }
         [DataMember]

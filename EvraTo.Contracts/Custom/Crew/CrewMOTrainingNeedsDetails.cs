@@ -17,7 +17,7 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public DateTime? DueDate { get; set; }
         [DataMember]
-        public bool IsMandatory { get; set; }
+        public bool? IsMandatory { get; set; }
         [DataMember]
         public DateTime? RaisedOnDate { get; set; }
         [DataMember]

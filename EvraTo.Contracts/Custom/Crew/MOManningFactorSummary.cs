@@ -10,8 +10,8 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public string RankCategoryDescription { get; set; }
         [DataMember]
-        public int? OnboardCount { get; set; }
+        public int OnboardCount { get; set; }
         [DataMember]
-        public int? OnshoreCount { get; set; }
+        public int OnshoreCount { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public bool IsCrewActive { get; set; }
         [DataMember]
-        public int? ServiceStatusCount { get; set; }
+        public int ServiceStatusCount { get; set; }
         [DataMember]
         public string ServiceStatusId { get; set; }
         [DataMember]

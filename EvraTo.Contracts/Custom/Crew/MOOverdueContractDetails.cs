@@ -23,21 +23,21 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public string RankDescription { get; set; }
         [DataMember]
-        public string ServiceExtension { get; set; }
+        public int? ServiceExtension { get; set; }
         [DataMember]
         public string ServiceExtensionUnit { get; set; }
         [DataMember]
         public DateTime? ServiceEndDate { get; set; }
         [DataMember]
-        public string OverdueDays { get; set; }
+        public int? OverdueDays { get; set; }
         [DataMember]
-        public string ContractLength { get; set; }
+        public int? ContractLength { get; set; }
         [DataMember]
         public string ContractLengthUnit { get; set; }
         [DataMember]
         public string ReasonDescription { get; set; }
         [DataMember]
-        public bool IsAgreed { get; set; }
+        public bool? IsAgreed { get; set; }
         [DataMember]
         public DateTime? ValidTillDate { get; set; }
         [DataMember]

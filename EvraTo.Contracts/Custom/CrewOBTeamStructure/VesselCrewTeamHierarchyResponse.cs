@@ -12,7 +12,7 @@ namespace EvraTo.Contracts.Custom.CrewOBTeamStructure
         [DataMember]
         public string ParentCthId { get; set; }
         [DataMember]
-        public string TeamSeqNo { get; set; }
+        public int TeamSeqNo { get; set; }
         [DataMember]
         public string ChildDetail { get; set; }
     }

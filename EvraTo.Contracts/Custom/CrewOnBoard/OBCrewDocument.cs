@@ -25,7 +25,7 @@ namespace EvraTo.Contracts.Custom.CrewOnBoard
         [DataMember]
         public string ApprovedBy { get; set; }
         [DataMember]
-        public int? DocumentNumber { get; set; }
+        public string DocumentNumber { get; set; }
         [DataMember]
         public bool IsPrimary { get; set; }
         [DataMember]

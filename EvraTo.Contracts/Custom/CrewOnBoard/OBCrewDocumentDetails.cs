@@ -15,7 +15,7 @@ namespace EvraTo.Contracts.Custom.CrewOnBoard
         [DataMember]
         public string DocumentName { get; set; }
         [DataMember]
-        public int? DocumentNumber { get; set; }
+        public string DocumentNumber { get; set; }
         [DataMember]
         public string CountryShortCode { get; set; }
         [DataMember]

@@ -54,7 +54,7 @@ namespace EvraTo.Contracts.Custom.CrewOnBoard
         [DataMember]
         public bool Active { get; set; }
         [DataMember]
-        public string SasId { get; set; }
+        public int SasId { get; set; }
         [DataMember]
         public string ContractId { get; set; }
         [DataMember]

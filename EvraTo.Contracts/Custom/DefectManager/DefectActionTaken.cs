@@ -19,6 +19,6 @@ namespace EvraTo.Contracts.Custom.DefectManager
         [DataMember]
         public string ReportedById { get; set; }
         [DataMember]
-        public string Cleared { get; set; }
+        public bool Cleared { get; set; }
     }
 }

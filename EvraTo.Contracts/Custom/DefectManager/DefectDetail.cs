@@ -26,7 +26,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
         [DataMember]
         public string CurId { get; set; }
         [DataMember]
-        public string DispensationInPlace { get; set; }
+        public bool DispensationInPlace { get; set; }
         [DataMember]
         public decimal? EstimatedCost { get; set; }
         [DataMember]
@@ -58,7 +58,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
         [DataMember]
         public string PlkIdOffHireType { get; set; }
         [DataMember]
-        public int? YardGuaranteeNumber { get; set; }
+        public string YardGuaranteeNumber { get; set; }
         [DataMember]
         public string OffHireType { get; set; }
     }

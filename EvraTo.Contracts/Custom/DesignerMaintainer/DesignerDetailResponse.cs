@@ -17,6 +17,6 @@ namespace EvraTo.Contracts.Custom.DesignerMaintainer
         [DataMember]
         public DateTime? UpdatedOn { get; set; }
         [DataMember]
-        public int? UsageCount { get; set; }
+        public int UsageCount { get; set; }
     }
 }

@@ -20,7 +20,7 @@ namespace EvraTo.Contracts.Custom.Document
         [DataMember]
         public string DocumentCateogoryId { get; set; }
         [DataMember]
-        public string DocumentSizeInBytes { get; set; }
+        public int DocumentSizeInBytes { get; set; }
         [DataMember]
         public DateTime UploadDate { get; set; }
         [DataMember]
@@ -34,7 +34,7 @@ namespace EvraTo.Contracts.Custom.Document
         [DataMember]
         public string CrewId { get; set; }
         [DataMember]
-        public string CanRequestDocument { get; set; }
+        public bool CanRequestDocument { get; set; }
         [DataMember]
         public string CompanyId { get; set; }
         [DataMember]

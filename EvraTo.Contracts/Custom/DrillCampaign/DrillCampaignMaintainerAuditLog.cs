@@ -15,9 +15,9 @@ namespace EvraTo.Contracts.Custom.DrillCampaign
         [DataMember]
         public string Description { get; set; }
         [DataMember]
-        public decimal? OldValue { get; set; }
+        public string OldValue { get; set; }
         [DataMember]
-        public decimal? NewValue { get; set; }
+        public string NewValue { get; set; }
         [DataMember]
         public string UserName { get; set; }
         [DataMember]

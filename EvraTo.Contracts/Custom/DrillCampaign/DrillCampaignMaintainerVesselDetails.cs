@@ -13,13 +13,13 @@ namespace EvraTo.Contracts.Custom.DrillCampaign
         [DataMember]
         public string ImoNumber { get; set; }
         [DataMember]
-        public Nullable<DateTime> BuiltDate { get; set; }
+        public DateTime? BuiltDate { get; set; }
         [DataMember]
         public string Size { get; set; }
         [DataMember]
         public string VesselType { get; set; }
         [DataMember]
-        public Nullable<int> TotalRecords { get; set; }
+        public int? TotalRecords { get; set; }
         [DataMember]
         public string OfficeName { get; set; }
         [DataMember]
@@ -29,7 +29,7 @@ namespace EvraTo.Contracts.Custom.DrillCampaign
         [DataMember]
         public string Flag { get; set; }
         [DataMember]
-        public Nullable<int> OnBoardCount { get; set; }
+        public int? OnBoardCount { get; set; }
         [DataMember]
         public string VtyId { get; set; }
         [DataMember]

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.DrillCampaign
         [DataMember]
         public string Description { get; set; }
         [DataMember]
-        public decimal? Value { get; set; }
+        public int Value { get; set; }
         [DataMember]
         public bool IsDefault { get; set; }
     }

@@ -6,8 +6,8 @@ namespace EvraTo.Contracts.Custom.DrillCampaign
     public class DrillCampaignStatistics
     {
         [DataMember]
-        public int? DueCount { get; set; }
+        public int DueCount { get; set; }
         [DataMember]
-        public int? OverDueCount { get; set; }
+        public int OverDueCount { get; set; }
     }
 }

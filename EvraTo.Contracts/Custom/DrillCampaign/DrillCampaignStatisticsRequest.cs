@@ -16,8 +16,8 @@ namespace EvraTo.Contracts.Custom.DrillCampaign
         [DataMember]
         public DateTime? ToDate { get; set; }
         [DataMember]
-        public string ViewType { get; set; }
+        public int ViewType { get; set; }
         [DataMember]
-        public string InDays { get; set; }
+        public int InDays { get; set; }
     }
 }

@@ -28,6 +28,6 @@ namespace EvraTo.Contracts.Custom.DrillCampaign
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public int? VesselGroupChildCount { get; set; }
+        public int VesselGroupChildCount { get; set; }
     }
 }

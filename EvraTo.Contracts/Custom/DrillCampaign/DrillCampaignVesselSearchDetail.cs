@@ -20,7 +20,7 @@ namespace EvraTo.Contracts.Custom.DrillCampaign
         [DataMember]
         public string RefNo { get; set; }
         [DataMember]
-        public decimal? IntervalValue { get; set; }
+        public int? IntervalValue { get; set; }
         [DataMember]
         public string IntervalType { get; set; }
         [DataMember]
@@ -64,14 +64,14 @@ namespace EvraTo.Contracts.Custom.DrillCampaign
         [DataMember]
         public string ReasonToDelete { get; set; }
         [DataMember]
-        public string CategoryDeleted { get; set; }
+        public bool CategoryDeleted { get; set; }
         [DataMember]
-        public string GroupDeleted { get; set; }
+        public bool GroupDeleted { get; set; }
         [DataMember]
-        public string TypeDeleted { get; set; }
+        public bool TypeDeleted { get; set; }
         [DataMember]
-        public string MappingDeleted { get; set; }
+        public bool MappingDeleted { get; set; }
         [DataMember]
-        public string DcdDeleted { get; set; }
+        public bool DcdDeleted { get; set; }
     }
 }

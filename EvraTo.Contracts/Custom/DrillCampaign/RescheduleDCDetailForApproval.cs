@@ -22,7 +22,7 @@ namespace EvraTo.Contracts.Custom.DrillCampaign
         [DataMember]
         public string RefNo { get; set; }
         [DataMember]
-        public decimal? IntervalValue { get; set; }
+        public int? IntervalValue { get; set; }
         [DataMember]
         public string IntervalShortcode { get; set; }
         [DataMember]

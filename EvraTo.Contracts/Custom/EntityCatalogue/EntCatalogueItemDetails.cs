@@ -16,7 +16,7 @@ namespace EvraTo.Contracts.Custom.EntityCatalogue
         [DataMember]
         public string PartName { get; set; }
         [DataMember]
-        public int? MakerReferenceNumber { get; set; }
+        public string MakerReferenceNumber { get; set; }
         [DataMember]
         public string DglId { get; set; }
         [DataMember]
@@ -26,25 +26,25 @@ namespace EvraTo.Contracts.Custom.EntityCatalogue
         [DataMember]
         public string Description { get; set; }
         [DataMember]
-        public string CertificateRequired { get; set; }
+        public bool? CertificateRequired { get; set; }
         [DataMember]
         public string CertificateName { get; set; }
         [DataMember]
-        public int? HarmonizedNumber { get; set; }
+        public string HarmonizedNumber { get; set; }
         [DataMember]
-        public string HarmonizedWeight { get; set; }
+        public decimal? HarmonizedWeight { get; set; }
         [DataMember]
         public string UnitOfMeasurement { get; set; }
         [DataMember]
-        public decimal? RequiredQuantity { get; set; }
+        public int? RequiredQuantity { get; set; }
         [DataMember]
         public decimal? UnitPrice { get; set; }
         [DataMember]
         public decimal? BaseUnitCost { get; set; }
         [DataMember]
-        public bool IsDeleted { get; set; }
+        public bool? IsDeleted { get; set; }
         [DataMember]
-        public bool IsDangerousGoods { get; set; }
+        public bool? IsDangerousGoods { get; set; }
         [DataMember]
         public string SupplierId { get; set; }
         [DataMember]
@@ -52,13 +52,13 @@ namespace EvraTo.Contracts.Custom.EntityCatalogue
         [DataMember]
         public string ComponentName { get; set; }
         [DataMember]
-        public decimal? MinOrderQuantity { get; set; }
+        public int? MinOrderQuantity { get; set; }
         [DataMember]
         public string EttId { get; set; }
         [DataMember]
-        public string CloudDocumentStatus { get; set; }
+        public int? CloudDocumentStatus { get; set; }
         [DataMember]
-        public decimal? UnitCost { get; set; }
+        public string UnitCost { get; set; }
         [DataMember]
         public string ParentSectionName { get; set; }
         [DataMember]
@@ -70,16 +70,16 @@ namespace EvraTo.Contracts.Custom.EntityCatalogue
         [DataMember]
         public string SectionDocumentId { get; set; }
         [DataMember]
-        public string SectionCloudDocumentStatus { get; set; }
+        public int SectionCloudDocumentStatus { get; set; }
         [DataMember]
         public bool IsDiscontinued { get; set; }
         [DataMember]
-        public string PackSize { get; set; }
+        public decimal? PackSize { get; set; }
         [DataMember]
         public string PackSizeUnit { get; set; }
         [DataMember]
         public string EanNo { get; set; }
         [DataMember]
-        public string EppRob { get; set; }
+        public int? EppRob { get; set; }
     }
 }

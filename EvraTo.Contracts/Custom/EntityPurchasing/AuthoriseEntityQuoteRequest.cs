@@ -17,6 +17,6 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string OrderName { get; set; }
         [DataMember]
-        public string Accruals { get; set; }
+        public decimal Accruals { get; set; }
     }
 }

@@ -13,7 +13,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
         public string OrderTitle { get; set; }
         [DataMember]
@@ -25,7 +25,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public decimal OrderFreightAmount { get; set; }
         [DataMember]
-        public int? InvoiceNumber { get; set; }
+        public string InvoiceNumber { get; set; }
         [DataMember]
         public string InvoiceSupplier { get; set; }
         [DataMember]

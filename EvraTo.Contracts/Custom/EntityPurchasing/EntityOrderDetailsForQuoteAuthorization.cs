@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
         public string OrderTitle { get; set; }
         [DataMember]

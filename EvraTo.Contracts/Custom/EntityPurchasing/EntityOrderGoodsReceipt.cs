@@ -21,7 +21,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string OrderTypeDescription { get; set; }
         [DataMember]
-        public string CertificateReceived { get; set; }
+        public bool? CertificateReceived { get; set; }
         [DataMember]
         public string GRNIVoucher { get; set; }
     }

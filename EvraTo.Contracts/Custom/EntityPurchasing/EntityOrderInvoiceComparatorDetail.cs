@@ -11,51 +11,51 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public List<object> ComparatorWarningDetails { get; set; }
         [DataMember]
-        public Nullable< int> InvoiceStatus { get; set; }
+        public int? InvoiceStatus { get; set; }
         [DataMember]
         public string SupplierId { get; set; }
         [DataMember]
         public string SupplierName { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
         public string InvoiceCurrency { get; set; }
         [DataMember]
-        public Nullable< decimal> TotalAmount { get; set; }
+        public decimal? TotalAmount { get; set; }
         [DataMember]
-        public Nullable< decimal> MaterialsServicesAmount { get; set; }
+        public decimal? MaterialsServicesAmount { get; set; }
         [DataMember]
-        public Nullable< decimal> FreightAmount { get; set; }
+        public decimal? FreightAmount { get; set; }
         [DataMember]
-        public Nullable< decimal> Tax1 { get; set; }
+        public decimal? Tax1 { get; set; }
         [DataMember]
-        public Nullable< decimal> Tax2 { get; set; }
+        public decimal? Tax2 { get; set; }
         [DataMember]
-        public Nullable< decimal> Tax3 { get; set; }
+        public decimal? Tax3 { get; set; }
         [DataMember]
         public string Source { get; set; }
         [DataMember]
         public DateTime InvoiceDate { get; set; }
         [DataMember]
-        public Nullable< DateTime> DueDate { get; set; }
+        public DateTime? DueDate { get; set; }
         [DataMember]
         public EntityComparatorWarningPriority ComparatorWarningType { get; set; }
         [DataMember]
         public string DocumentIdentifier { get; set; }
         [DataMember]
-        public Nullable< decimal> TotalAmountInUSD { get; set; }
+        public decimal? TotalAmountInUSD { get; set; }
         [DataMember]
-        public Nullable< decimal> FreightInUSD { get; set; }
+        public decimal? FreightInUSD { get; set; }
         [DataMember]
         public EntityInvoiceComparatorStatus StatusInComparator { get; set; }
         [DataMember]
-        public Nullable< int> PaymentTerms { get; set; }
+        public int? PaymentTerms { get; set; }
         [DataMember]
         public bool IsAuthorised { get; set; }
         [DataMember]
         public bool IsPartInvoice { get; set; }
         [DataMember]
-        public string AuthorisationLevel { get; set; }
+        public int AuthorisationLevel { get; set; }
         [DataMember]
         public string DisputeReason { get; set; }
         [DataMember]
@@ -63,7 +63,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string DisputedBy { get; set; }
         [DataMember]
-        public Nullable< DateTime> DisputedDate { get; set; }
+        public DateTime? DisputedDate { get; set; }
         [DataMember]
         public bool IsFinalInvoice { get; set; }
         [DataMember]
@@ -71,8 +71,8 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public EntityComparatorOrderDetail ComparatorOrderDetail { get; set; }
         [DataMember]
-        public Nullable< decimal> Tax4 { get; set; }
+        public decimal? Tax4 { get; set; }
         [DataMember]
-        public Nullable< decimal> InvoiceTaxAmount { get; set; }
+        public decimal? InvoiceTaxAmount { get; set; }
     }
 }

@@ -12,9 +12,9 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
-        public string OrderRating { get; set; }
+        public int? OrderRating { get; set; }
         [DataMember]
         public string OrderComment { get; set; }
         [DataMember]

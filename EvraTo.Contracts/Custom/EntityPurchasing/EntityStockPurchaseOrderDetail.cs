@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
         public string EpiId { get; set; }
         [DataMember]
@@ -33,15 +33,15 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string AccountCodeDescription { get; set; }
         [DataMember]
-        public decimal? OrderedQuantity { get; set; }
+        public int? OrderedQuantity { get; set; }
         [DataMember]
-        public decimal? EnquiredQuantity { get; set; }
+        public int? EnquiredQuantity { get; set; }
         [DataMember]
-        public decimal? RequestedQuantity { get; set; }
+        public int? RequestedQuantity { get; set; }
         [DataMember]
-        public decimal? ReceivedQuantity { get; set; }
+        public int? ReceivedQuantity { get; set; }
         [DataMember]
-        public decimal? DisplayOrderQuantity { get; set; }
+        public int? DisplayOrderQuantity { get; set; }
         [DataMember]
         public DateTime? RequestedDate { get; set; }
         [DataMember]
@@ -51,9 +51,9 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public DateTime? ReceivedDate { get; set; }
         [DataMember]
-        public string CountOfReceipts { get; set; }
+        public int CountOfReceipts { get; set; }
         [DataMember]
-        public string SumOfAmountsOfReceipts { get; set; }
+        public decimal? SumOfAmountsOfReceipts { get; set; }
         [DataMember]
         public string OrderCurId { get; set; }
     }

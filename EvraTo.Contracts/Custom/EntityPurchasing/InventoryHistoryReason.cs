@@ -31,9 +31,9 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public DateTime? UpdatedOn { get; set; }
         [DataMember]
-        public string IhAttribute { get; set; }
+        public int IhAttribute { get; set; }
         [DataMember]
-        public string Attribute { get; set; }
+        public int Attribute { get; set; }
         [DataMember]
         public bool ReasonCodeActive { get; set; }
     }

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
@@ -11,19 +10,19 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string WasteTypeId { get; set; }
         [DataMember]
-        public Nullable<decimal> ArrivalDischargeVol { get; set; }
+        public decimal? ArrivalDischargeVol { get; set; }
         [DataMember]
         public bool DischargeToPort { get; set; }
         [DataMember]
-        public Nullable<decimal> DischargedRetained { get; set; }
+        public decimal? DischargedRetained { get; set; }
         [DataMember]
         public string WasteType { get; set; }
         [DataMember]
         public string EndId { get; set; }
         [DataMember]
-        public Nullable<decimal> MaximumCapacity { get; set; }
+        public decimal? MaximumCapacity { get; set; }
         [DataMember]
-        public Nullable<decimal> PlannedQty { get; set; }
+        public decimal? PlannedQty { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
     }

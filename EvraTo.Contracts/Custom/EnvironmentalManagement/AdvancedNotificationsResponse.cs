@@ -15,7 +15,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string Location { get; set; }
         [DataMember]
-        public Nullable<int> NotificationDays { get; set; }
+        public int? NotificationDays { get; set; }
         [DataMember]
         public string Port { get; set; }
         [DataMember]

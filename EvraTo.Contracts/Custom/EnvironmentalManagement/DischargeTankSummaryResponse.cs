@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
@@ -7,8 +6,8 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
     public class DischargeTankSummaryResponse
     {
         [DataMember]
-        public Nullable<decimal> FreeCapacity { get; set; }
+        public decimal? FreeCapacity { get; set; }
         [DataMember]
-        public Nullable<decimal> TankCapacity { get; set; }
+        public decimal? TankCapacity { get; set; }
     }
 }

@@ -30,21 +30,21 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public DateTime? ToDate { get; set; }
         [DataMember]
-        public string StartLatitudeDeg { get; set; }
+        public decimal? StartLatitudeDeg { get; set; }
         [DataMember]
-        public string StartLatitudeMin { get; set; }
+        public decimal? StartLatitudeMin { get; set; }
         [DataMember]
-        public string EndLatitudeDeg { get; set; }
+        public decimal? EndLatitudeDeg { get; set; }
         [DataMember]
-        public string EndLatitudeMin { get; set; }
+        public decimal? EndLatitudeMin { get; set; }
         [DataMember]
-        public string StartLongitudeDeg { get; set; }
+        public decimal? StartLongitudeDeg { get; set; }
         [DataMember]
-        public string StartLongitudeMin { get; set; }
+        public decimal? StartLongitudeMin { get; set; }
         [DataMember]
-        public string EndLongitudeDeg { get; set; }
+        public decimal? EndLongitudeDeg { get; set; }
         [DataMember]
-        public string EndLongitudeMin { get; set; }
+        public decimal? EndLongitudeMin { get; set; }
         [DataMember]
         public string PrtId { get; set; }
         [DataMember]
@@ -54,7 +54,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string EntId { get; set; }
         [DataMember]
-        public string EntCode { get; set; }
+        public int EntCode { get; set; }
         [DataMember]
         public string Remarks { get; set; }
         [DataMember]

@@ -21,7 +21,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string CountryName { get; set; }
         [DataMember]
-        public int? FormNumber { get; set; }
+        public string FormNumber { get; set; }
         [DataMember]
         public string LfiId { get; set; }
         [DataMember]
@@ -45,13 +45,13 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string PilId { get; set; }
         [DataMember]
-        public int? SerialNumber { get; set; }
+        public string SerialNumber { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
         public string VivId { get; set; }
         [DataMember]
-        public string Volume { get; set; }
+        public decimal? Volume { get; set; }
         [DataMember]
         public string ComponentId { get; set; }
         [DataMember]
@@ -59,15 +59,15 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string DrawingPosition { get; set; }
         [DataMember]
-        public int? PlateSheetNumber { get; set; }
+        public string PlateSheetNumber { get; set; }
         [DataMember]
         public string ReasonForLanding { get; set; }
         [DataMember]
-        public int? RowNumber { get; set; }
+        public int RowNumber { get; set; }
         [DataMember]
         public string EnzId { get; set; }
         [DataMember]
-        public string TotalRecords { get; set; }
+        public int TotalRecords { get; set; }
         [DataMember]
         public string UniqueIdentifier { get; set; }
     }

@@ -16,6 +16,6 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string ChartererName { get; set; }
         [DataMember]
-        public int? ChartererNumber { get; set; }
+        public string ChartererNumber { get; set; }
     }
 }

@@ -18,11 +18,11 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string TankName { get; set; }
         [DataMember]
-        public string PreviousROB { get; set; }
+        public decimal? PreviousROB { get; set; }
         [DataMember]
-        public string CurrentROB { get; set; }
+        public decimal? CurrentROB { get; set; }
         [DataMember]
-        public string TankCapacity { get; set; }
+        public decimal? TankCapacity { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
     }

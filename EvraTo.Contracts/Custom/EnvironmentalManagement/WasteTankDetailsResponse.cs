@@ -30,9 +30,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string ToTankName { get; set; }
         [DataMember]
-        public string PreviousROB { get; set; }
+        public decimal? PreviousROB { get; set; }
         [DataMember]
-        public string CurrentROB { get; set; }
+        public decimal? CurrentROB { get; set; }
         [DataMember]
         public decimal? InitialQty { get; set; }
         [DataMember]
@@ -42,11 +42,11 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public string TankCapacity { get; set; }
+        public decimal? TankCapacity { get; set; }
         [DataMember]
-        public string ToTankCapacity { get; set; }
+        public decimal? ToTankCapacity { get; set; }
         [DataMember]
-        public string VtaDeleted { get; set; }
+        public bool? VtaDeleted { get; set; }
         [DataMember]
         public string EalIdMethodType { get; set; }
         [DataMember]

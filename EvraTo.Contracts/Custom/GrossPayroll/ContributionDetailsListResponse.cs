@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
@@ -17,7 +16,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public string PayScaleItemName { get; set; }
         [DataMember]
-        public string PayScalePayAttribute { get; set; }
+        public int PayScalePayAttribute { get; set; }
         [DataMember]
         public string PayScaleFormula { get; set; }
         [DataMember]

@@ -12,7 +12,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         [DataMember]
         public string VlkIdClosedBy { get; set; }
         [DataMember]
-        public Nullable<DateTime> ClosureDate { get; set; }
+        public DateTime? ClosureDate { get; set; }
         [DataMember]
         public string ActionTaken { get; set; }
         [DataMember]

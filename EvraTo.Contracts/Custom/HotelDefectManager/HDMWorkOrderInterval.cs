@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.HotelDefectManager
@@ -13,9 +12,9 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         [DataMember]
         public string HdwId { get; set; }
         [DataMember]
-        public Nullable<int> IntervalValue { get; set; }
+        public int? IntervalValue { get; set; }
         [DataMember]
-        public Nullable<int> IntervalToValue { get; set; }
+        public int? IntervalToValue { get; set; }
         [DataMember]
         public string IntervalType { get; set; }
         [DataMember]

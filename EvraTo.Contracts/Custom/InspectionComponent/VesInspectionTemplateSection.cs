@@ -22,7 +22,7 @@ namespace EvraTo.Contracts.Custom.InspectionComponent
         [DataMember]
         public string SectionCode { get; set; }
         [DataMember]
-        public int? SectionSequenceNumber { get; set; }
+        public decimal? SectionSequenceNumber { get; set; }
         [DataMember]
         public string IalIdConductInspection { get; set; }
         [DataMember]
@@ -36,11 +36,11 @@ namespace EvraTo.Contracts.Custom.InspectionComponent
         [DataMember]
         public bool IsUserDefinedSubSection { get; set; }
         [DataMember]
-        public string InspectionInterval { get; set; }
+        public int? InspectionInterval { get; set; }
         [DataMember]
         public string SyaId { get; set; }
         [DataMember]
-        public string StandardScale { get; set; }
+        public decimal? StandardScale { get; set; }
         [DataMember]
         public bool? IsApplicableForVessel { get; set; }
         [DataMember]

@@ -16,7 +16,7 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string Chapter { get; set; }
         [DataMember]
-        public int? QuestionNumber { get; set; }
+        public string QuestionNumber { get; set; }
         [DataMember]
         public string RiskAssessmentArea { get; set; }
     }

@@ -10,13 +10,13 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public bool IsAuditInspection { get; set; }
         [DataMember]
-        public Nullable<DateTime> FromDate { get; set; }
+        public DateTime? FromDate { get; set; }
         [DataMember]
         public List<string> InspectionTypeIds { get; set; }
         [DataMember]
         public bool PendingClosure { get; set; }
         [DataMember]
-        public Nullable<DateTime> ToDate { get; set; }
+        public DateTime? ToDate { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

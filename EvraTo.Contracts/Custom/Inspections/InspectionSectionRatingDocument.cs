@@ -64,7 +64,7 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string SdlId { get; set; }
         [DataMember]
-        public string TransferToOffice { get; set; }
+        public bool TransferToOffice { get; set; }
         [DataMember]
         public string ThbFilePath { get; set; }
     }

@@ -10,15 +10,15 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string InspectionName { get; set; }
         [DataMember]
-        public string TypeId { get; set; }
+        public int TypeId { get; set; }
         [DataMember]
         public string TypeName { get; set; }
         [DataMember]
-        public string CategoryId { get; set; }
+        public int CategoryId { get; set; }
         [DataMember]
         public string CategoryName { get; set; }
         [DataMember]
-        public string IntervalMonths { get; set; }
+        public int IntervalMonths { get; set; }
         [DataMember]
         public string ApplicableForId { get; set; }
         [DataMember]
@@ -28,7 +28,7 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public bool IsActive { get; set; }
         [DataMember]
-        public string InitialInterval { get; set; }
+        public int InitialInterval { get; set; }
         [DataMember]
         public bool IsApplicableForOffice { get; set; }
         [DataMember]
@@ -38,21 +38,21 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public bool IsActivateChapterReferenceNumber { get; set; }
         [DataMember]
-        public string ConductByOfficeOrThirdParty { get; set; }
+        public bool ConductByOfficeOrThirdParty { get; set; }
         [DataMember]
-        public string ApplicableForThirdParty { get; set; }
+        public bool ApplicableForThirdParty { get; set; }
         [DataMember]
-        public string ApplicableForShipStaff { get; set; }
+        public bool ApplicableForShipStaff { get; set; }
         [DataMember]
-        public string VrpOther1 { get; set; }
+        public int VrpOther1 { get; set; }
         [DataMember]
-        public string VrpOther2 { get; set; }
+        public int VrpOther2 { get; set; }
         [DataMember]
         public string VrpOther3 { get; set; }
         [DataMember]
         public bool IsActivateCompanyReply { get; set; }
         [DataMember]
-        public string RemoveNextDueDateAfterClosed { get; set; }
+        public bool RemoveNextDueDateAfterClosed { get; set; }
         [DataMember]
         public bool IsAttachmentMandatory { get; set; }
         [DataMember]
@@ -60,7 +60,7 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string VrpApplicableFor { get; set; }
         [DataMember]
-        public int? MappedVesselTypeCount { get; set; }
+        public int MappedVesselTypeCount { get; set; }
         [DataMember]
         public bool IsNextDueDateEditable { get; set; }
         [DataMember]
@@ -76,10 +76,10 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public int? MappedRanksCount { get; set; }
         [DataMember]
-        public bool IsApplicableForAllOfficeRoles { get; set; }
+        public bool? IsApplicableForAllOfficeRoles { get; set; }
         [DataMember]
-        public bool IsApplicableForAllVesselRoles { get; set; }
+        public bool? IsApplicableForAllVesselRoles { get; set; }
         [DataMember]
-        public int? MappedVesselCount { get; set; }
+        public int MappedVesselCount { get; set; }
     }
 }

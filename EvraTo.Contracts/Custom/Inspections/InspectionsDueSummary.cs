@@ -22,6 +22,6 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string InspectionTypeId { get; set; }
         [DataMember]
-        public string InspectionInterval { get; set; }
+        public int InspectionInterval { get; set; }
     }
 }

@@ -10,9 +10,9 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string RiskRatingType { get; set; }
         [DataMember]
-        public string EndRange { get; set; }
+        public int EndRange { get; set; }
         [DataMember]
-        public string StartRange { get; set; }
+        public int StartRange { get; set; }
         [DataMember]
         public string RiskRatingDescription { get; set; }
         [DataMember]

@@ -8,11 +8,11 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string SectionName { get; set; }
         [DataMember]
-        public int Sequence { get; set; }
+        public decimal? Sequence { get; set; }
         [DataMember]
         public string SectionCode { get; set; }
         [DataMember]
-        public string Index { get; set; }
+        public int Index { get; set; }
         [DataMember]
         public string SectionId { get; set; }
         [DataMember]

@@ -23,6 +23,6 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string VstId { get; set; }
         [DataMember]
-        public string Findings { get; set; }
+        public int Findings { get; set; }
     }
 }

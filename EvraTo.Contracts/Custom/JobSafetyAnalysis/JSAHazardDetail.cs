@@ -14,7 +14,7 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         [DataMember]
         public bool HazardActive { get; set; }
         [DataMember]
-        public Nullable<DateTime> ReportedDate { get; set; }
+        public DateTime? ReportedDate { get; set; }
         [DataMember]
         public string RiskFactorDescription { get; set; }
         [DataMember]

@@ -54,9 +54,9 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         [DataMember]
         public string Comment { get; set; }
         [DataMember]
-        public bool IsRaAdquatelyDefined { get; set; }
+        public bool? IsRaAdquatelyDefined { get; set; }
         [DataMember]
-        public bool IsCriticalOperation { get; set; }
+        public bool? IsCriticalOperation { get; set; }
         [DataMember]
         public string OfficeComments { get; set; }
         [DataMember]
@@ -86,7 +86,7 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         [DataMember]
         public string Rank { get; set; }
         [DataMember]
-        public string JobActive { get; set; }
+        public bool JobActive { get; set; }
         [DataMember]
         public bool IsWorkAuthorityResponsiblePerson { get; set; }
         [DataMember]

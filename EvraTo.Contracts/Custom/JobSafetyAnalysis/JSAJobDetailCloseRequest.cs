@@ -10,11 +10,11 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         [DataMember]
         public string Comment { get; set; }
         [DataMember]
-        public Nullable<DateTime> CompletionDateTime { get; set; }
+        public DateTime? CompletionDateTime { get; set; }
         [DataMember]
         public List<JSACrewDetail> CrewDetail { get; set; }
         [DataMember]
-        public Nullable<bool> IsRaAdquatelyDefined { get; set; }
+        public bool? IsRaAdquatelyDefined { get; set; }
         [DataMember]
         public string JobId { get; set; }
         [DataMember]

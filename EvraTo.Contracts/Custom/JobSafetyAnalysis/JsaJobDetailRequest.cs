@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public Nullable<RiskAssessment> riskType { get; set; }
+        public RiskAssessment? riskType { get; set; }
         [DataMember]
         public List<string> StatusIdList { get; set; }
         [DataMember]
@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         [DataMember]
         public List<string> JobTypeIdList { get; set; }
         [DataMember]
-        public Nullable<DateTime> FromDate { get; set; }
+        public DateTime? FromDate { get; set; }
         [DataMember]
         public bool IsFromOverviewCompletedJobs { get; set; }
         [DataMember]
@@ -27,7 +27,7 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         [DataMember]
         public bool IsOverdueForClosure { get; set; }
         [DataMember]
-        public Nullable<DateTime> ToDate { get; set; }
+        public DateTime? ToDate { get; set; }
         [DataMember]
         public bool IsReducedRisk { get; set; }
     }

@@ -16,7 +16,7 @@ namespace EvraTo.Contracts.Custom.Maintainer
         [DataMember]
         public string ShortCode { get; set; }
         [DataMember]
-        public string SortOrder { get; set; }
+        public decimal? SortOrder { get; set; }
         [DataMember]
         public string PathButtonImage { get; set; }
         [DataMember]

@@ -12,7 +12,7 @@ namespace EvraTo.Contracts.Custom.Maintainer
         [DataMember]
         public string VrpId { get; set; }
         [DataMember]
-        public int? VersionNumber { get; set; }
+        public decimal? VersionNumber { get; set; }
         [DataMember]
         public bool IsActiveTemplate { get; set; }
         [DataMember]

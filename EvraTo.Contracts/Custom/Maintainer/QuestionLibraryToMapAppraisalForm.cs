@@ -32,7 +32,7 @@ namespace EvraTo.Contracts.Custom.Maintainer
         [DataMember]
         public string QuestionName { get; set; }
         [DataMember]
-        public int? ReferenceNumber { get; set; }
+        public string ReferenceNumber { get; set; }
         [DataMember]
         public int? SequenceNumber { get; set; }
     }

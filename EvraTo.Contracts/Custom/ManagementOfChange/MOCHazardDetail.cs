@@ -21,7 +21,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public string RagId { get; set; }
         [DataMember]
-        public int? HazardNumber { get; set; }
+        public int HazardNumber { get; set; }
         [DataMember]
         public string Description { get; set; }
         [DataMember]
@@ -41,7 +41,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public string RiskFactorDescription { get; set; }
         [DataMember]
-        public int? RiskCount { get; set; }
+        public int RiskCount { get; set; }
         [DataMember]
         public bool IsAdditionalHazard { get; set; }
         [DataMember]
@@ -57,7 +57,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public int? InitialRiskCount { get; set; }
+        public int InitialRiskCount { get; set; }
         [DataMember]
         public string InitialRiskFactorDescription { get; set; }
         [DataMember]

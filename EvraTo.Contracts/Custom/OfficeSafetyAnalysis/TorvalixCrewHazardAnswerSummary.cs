@@ -31,11 +31,11 @@ namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
         [DataMember]
         public string FirstName { get; set; }
         [DataMember]
-        public string HasMeetingAttended { get; set; }
+        public bool? HasMeetingAttended { get; set; }
         [DataMember]
-        public string HasWorkInstructionUnderstood { get; set; }
+        public bool? HasWorkInstructionUnderstood { get; set; }
         [DataMember]
-        public string HasSatisfiedWithPrecaution { get; set; }
+        public bool? HasSatisfiedWithPrecaution { get; set; }
         [DataMember]
         public string Notes { get; set; }
         [DataMember]
@@ -81,18 +81,18 @@ namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
         [DataMember]
         public string JchRiskDescription { get; set; }
         [DataMember]
-        public int? RankSequenceNumber { get; set; }
+        public int RankSequenceNumber { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public string Cca_IsOfficer { get; set; }
+        public bool Cca_IsOfficer { get; set; }
         [DataMember]
-        public int? JchRiskCount { get; set; }
+        public int JchRiskCount { get; set; }
         [DataMember]
-        public string JchIsDeleted { get; set; }
+        public bool JchIsDeleted { get; set; }
         [DataMember]
-        public int? LikelihoodRiskCount { get; set; }
+        public int LikelihoodRiskCount { get; set; }
         [DataMember]
-        public int? SeverityRiskCount { get; set; }
+        public int SeverityRiskCount { get; set; }
     }
 }

@@ -17,9 +17,9 @@ namespace EvraTo.Contracts.Custom.PMSLibrary
         [DataMember]
         public string UserName { get; set; }
         [DataMember]
-        public decimal? OldValue { get; set; }
+        public string OldValue { get; set; }
         [DataMember]
-        public decimal? NewValue { get; set; }
+        public string NewValue { get; set; }
         [DataMember]
         public string UserRole { get; set; }
     }

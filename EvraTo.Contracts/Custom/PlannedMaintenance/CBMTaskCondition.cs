@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -7,9 +6,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class CBMTaskCondition
     {
         [DataMember]
-        public Nullable<decimal> FromValue { get; set; }
+        public decimal? FromValue { get; set; }
         [DataMember]
-        public Nullable<decimal> ToValue { get; set; }
+        public decimal? ToValue { get; set; }
         [DataMember]
         public string TcmId { get; set; }
         [DataMember]
@@ -17,7 +16,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string TcmDescription { get; set; }
         [DataMember]
-        public Nullable<int> SortOrder { get; set; }
+        public int? SortOrder { get; set; }
         [DataMember]
         public string TtvId { get; set; }
         [DataMember]

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -13,13 +12,13 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string SectionNumber { get; set; }
         [DataMember]
-        public Nullable<bool> AcceptUserInput { get; set; }
+        public bool? AcceptUserInput { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public Nullable<decimal> MaximumRange { get; set; }
+        public decimal? MaximumRange { get; set; }
         [DataMember]
-        public Nullable<decimal> MinimumRange { get; set; }
+        public decimal? MinimumRange { get; set; }
         [DataMember]
         public string MlaSource { get; set; }
         [DataMember]

@@ -55,19 +55,19 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string ComponentName { get; set; }
         [DataMember]
-        public Nullable<DateTime> RequesitionDate { get; set; }
+        public DateTime? RequesitionDate { get; set; }
         [DataMember]
         public string OrderName { get; set; }
         [DataMember]
-        public Nullable<global::EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority> OrderPriority { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority? OrderPriority { get; set; }
         [DataMember]
         public string PortReceivedId { get; set; }
         [DataMember]
         public string PortReceivedName { get; set; }
         [DataMember]
-        public Nullable<DateTime> OrderDeliveryDate { get; set; }
+        public DateTime? OrderDeliveryDate { get; set; }
         [DataMember]
-        public Nullable<DateTime> ReceivedDate { get; set; }
+        public DateTime? ReceivedDate { get; set; }
         [DataMember]
         public string IsPartial { get; set; }
         [DataMember]

@@ -112,11 +112,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string PorId { get; set; }
         [DataMember]
-        public int? RescheduleRequestNumber { get; set; }
+        public string RescheduleRequestNumber { get; set; }
         [DataMember]
         public decimal? RescheduleRequestSortIndex { get; set; }
         [DataMember]
-        public int? RequestNumber { get; set; }
+        public string RequestNumber { get; set; }
         [DataMember]
         public bool HasAllocatedSpare { get; set; }
         [DataMember]

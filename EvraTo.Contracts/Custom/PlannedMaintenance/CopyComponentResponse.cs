@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -7,18 +6,18 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class CopyComponentResponse
     {
         [DataMember]
-        public string CanCopySpares { get; set; }
+        public bool CanCopySpares { get; set; }
         [DataMember]
-        public string CanCopyParameters { get; set; }
+        public bool CanCopyParameters { get; set; }
         [DataMember]
-        public string CanCopyMaintenance { get; set; }
+        public bool CanCopyMaintenance { get; set; }
         [DataMember]
-        public List<object> CanCopyPurchaseDetails { get; set; }
+        public bool CanCopyPurchaseDetails { get; set; }
         [DataMember]
-        public List<object> CanCopyWarrentyDetails { get; set; }
+        public bool CanCopyWarrentyDetails { get; set; }
         [DataMember]
-        public string CanCopyChildComponents { get; set; }
+        public bool CanCopyChildComponents { get; set; }
         [DataMember]
-        public List<object> CanCopyOdsContainingDetails { get; set; }
+        public bool CanCopyOdsContainingDetails { get; set; }
     }
 }

@@ -7,14 +7,14 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class CounterMeterBrokenResponse
     {
         [DataMember]
-        public int CumulativeReading { get; set; }
+        public int? CumulativeReading { get; set; }
         [DataMember]
-        public int CurrentReading { get; set; }
+        public int? CurrentReading { get; set; }
         [DataMember]
         public DateTime? MeterBrokenDate { get; set; }
         [DataMember]
         public string Remarks { get; set; }
         [DataMember]
-        public int TotalMeterReading { get; set; }
+        public int? TotalMeterReading { get; set; }
     }
 }

@@ -9,14 +9,14 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public DateTime? CalibrationDate { get; set; }
         [DataMember]
-        public int CumulativeReading { get; set; }
+        public int? CumulativeReading { get; set; }
         [DataMember]
-        public int CurrentReading { get; set; }
+        public int? CurrentReading { get; set; }
         [DataMember]
         public string MeterConditionId { get; set; }
         [DataMember]
         public string Remarks { get; set; }
         [DataMember]
-        public int TotalMeterReading { get; set; }
+        public int? TotalMeterReading { get; set; }
     }
 }

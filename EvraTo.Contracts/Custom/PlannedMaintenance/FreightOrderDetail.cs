@@ -13,13 +13,13 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string AccountId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
-        public string CBM { get; set; }
+        public decimal? CBM { get; set; }
         [DataMember]
-        public string Weight { get; set; }
+        public decimal? Weight { get; set; }
         [DataMember]
-        public string Pieces { get; set; }
+        public int? Pieces { get; set; }
         [DataMember]
         public DateTime? ExpectedDeliveryDate { get; set; }
         [DataMember]

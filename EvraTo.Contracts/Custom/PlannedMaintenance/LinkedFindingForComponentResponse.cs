@@ -13,7 +13,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string InspectionType { get; set; }
         [DataMember]
-        public Nullable<DateTime> InspectionDoneDate { get; set; }
+        public DateTime? InspectionDoneDate { get; set; }
         [DataMember]
         public string FindingId { get; set; }
         [DataMember]
@@ -23,9 +23,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string FindingDescription { get; set; }
         [DataMember]
-        public Nullable<DateTime> FindingDueDate { get; set; }
+        public DateTime? FindingDueDate { get; set; }
         [DataMember]
-        public Nullable<DateTime> FindingClearDate { get; set; }
+        public DateTime? FindingClearDate { get; set; }
         [DataMember]
         public string ComponentId { get; set; }
         [DataMember]

@@ -8,10 +8,10 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string MaxRiskFactorDesc { get; set; }
         [DataMember]
-        public int? SafetyPrecautionsCount { get; set; }
+        public int SafetyPrecautionsCount { get; set; }
         [DataMember]
         public string MaxRiskFactorRatId { get; set; }
         [DataMember]
-        public string MaxRiskFactor { get; set; }
+        public int MaxRiskFactor { get; set; }
     }
 }

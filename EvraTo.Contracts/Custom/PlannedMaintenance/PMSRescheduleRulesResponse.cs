@@ -22,6 +22,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string JobIntervalTypeId { get; set; }
         [DataMember]
-        public string CanReschedule { get; set; }
+        public bool CanReschedule { get; set; }
     }
 }

@@ -37,7 +37,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string WorkActivityId { get; set; }
         [DataMember]
-        public string Interval { get; set; }
+        public int Interval { get; set; }
         [DataMember]
         public string SystemAreaId { get; set; }
         [DataMember]

@@ -27,6 +27,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string FilePath { get; set; }
         [DataMember]
-        public string TransferToOffice { get; set; }
+        public bool TransferToOffice { get; set; }
     }
 }

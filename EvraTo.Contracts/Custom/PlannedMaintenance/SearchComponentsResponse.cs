@@ -47,9 +47,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string ParentComponentId { get; set; }
         [DataMember]
-        public int? SerialNumber { get; set; }
+        public string SerialNumber { get; set; }
         [DataMember]
-        public int? AlternativeNumber { get; set; }
+        public string AlternativeNumber { get; set; }
         [DataMember]
         public string AlternateName { get; set; }
         [DataMember]
@@ -57,7 +57,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string LfdId { get; set; }
         [DataMember]
-        public int? LandingFormNumber { get; set; }
+        public string LandingFormNumber { get; set; }
         [DataMember]
         public string LandingPortName { get; set; }
         [DataMember]
@@ -79,6 +79,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string AlternativePartNumberDescription { get; set; }
         [DataMember]
-        public string TotalRecords { get; set; }
+        public int TotalRecords { get; set; }
     }
 }

@@ -40,7 +40,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string Title { get; set; }
         [DataMember]
-        public string TransferToOffice { get; set; }
+        public bool TransferToOffice { get; set; }
         [DataMember]
         public string VesId { get; set; }
         [DataMember]

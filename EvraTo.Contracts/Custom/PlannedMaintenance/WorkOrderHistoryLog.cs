@@ -19,11 +19,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string Remarks { get; set; }
         [DataMember]
-        public Nullable<int> PwhRunningHours { get; set; }
+        public int? PwhRunningHours { get; set; }
         [DataMember]
-        public Nullable<int> PwhRevolutions { get; set; }
+        public int? PwhRevolutions { get; set; }
         [DataMember]
-        public Nullable<int> PwhEvents { get; set; }
+        public int? PwhEvents { get; set; }
         [DataMember]
         public string WorkOrderId { get; set; }
         [DataMember]

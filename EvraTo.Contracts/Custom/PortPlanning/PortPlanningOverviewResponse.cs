@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.Custom.PortPlanning
     public class PortPlanningOverviewResponse
     {
         [DataMember]
-        public Nullable<bool> HUBPort { get; set; }
+        public bool? HUBPort { get; set; }
         [DataMember]
         public string PortId { get; set; }
         [DataMember]
@@ -27,17 +27,17 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public string Activity { get; set; }
         [DataMember]
-        public Nullable<DateTime> FromDate { get; set; }
+        public DateTime? FromDate { get; set; }
         [DataMember]
-        public Nullable<DateTime> ToDate { get; set; }
+        public DateTime? ToDate { get; set; }
         [DataMember]
-        public Nullable<DateTime> ActivityDate1 { get; set; }
+        public DateTime? ActivityDate1 { get; set; }
         [DataMember]
-        public Nullable<DateTime> ActivityDate2 { get; set; }
+        public DateTime? ActivityDate2 { get; set; }
         [DataMember]
-        public Nullable<DateTime> ActivityDate3 { get; set; }
+        public DateTime? ActivityDate3 { get; set; }
         [DataMember]
-        public Nullable<DateTime> ActivityDate4 { get; set; }
+        public DateTime? ActivityDate4 { get; set; }
         [DataMember]
         public string ActivityStatus1 { get; set; }
         [DataMember]
@@ -47,19 +47,19 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public string ActivityStatus4 { get; set; }
         [DataMember]
-        public Nullable<bool> HasPortAgent { get; set; }
+        public bool? HasPortAgent { get; set; }
         [DataMember]
-        public Nullable<int> ExpectedDeliveryCount { get; set; }
+        public int? ExpectedDeliveryCount { get; set; }
         [DataMember]
-        public Nullable<int> CertificateOverdueCount { get; set; }
+        public int? CertificateOverdueCount { get; set; }
         [DataMember]
-        public Nullable<int> CertificateDueNowCount { get; set; }
+        public int? CertificateDueNowCount { get; set; }
         [DataMember]
-        public Nullable<int> CrewSignOnCount { get; set; }
+        public int? CrewSignOnCount { get; set; }
         [DataMember]
-        public Nullable<int> CrewSignOffCount { get; set; }
+        public int? CrewSignOffCount { get; set; }
         [DataMember]
-        public Nullable<int> PortActivityCount { get; set; }
+        public int? PortActivityCount { get; set; }
         [DataMember]
         public string TechnicalOfficeName { get; set; }
         [DataMember]
@@ -113,17 +113,17 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public string Agent3Notes { get; set; }
         [DataMember]
-        public Nullable<bool> PortAlertAdded { get; set; }
+        public bool? PortAlertAdded { get; set; }
         [DataMember]
-        public Nullable<bool> PortServiceMapped { get; set; }
+        public bool? PortServiceMapped { get; set; }
         [DataMember]
-        public Nullable<bool> PortAgentMapped { get; set; }
+        public bool? PortAgentMapped { get; set; }
         [DataMember]
-        public Nullable<bool> CompanyPortMapped { get; set; }
+        public bool? CompanyPortMapped { get; set; }
         [DataMember]
-        public Nullable<int> TotalRecords { get; set; }
+        public int? TotalRecords { get; set; }
         [DataMember]
-        public Nullable<int> VesselAge { get; set; }
+        public int? VesselAge { get; set; }
         [DataMember]
         public string VesselType { get; set; }
         [DataMember]
@@ -131,7 +131,7 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public int PSCRiskScore { get; set; }
         [DataMember]
-        public Nullable<DateTime> LastPSCDate { get; set; }
+        public DateTime? LastPSCDate { get; set; }
         [DataMember]
         public string VesselFlagName { get; set; }
         [DataMember]
@@ -139,6 +139,6 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public string PriorityId { get; set; }
         [DataMember]
-        public Nullable<bool> AlertAcknowledgementPending { get; set; }
+        public bool? AlertAcknowledgementPending { get; set; }
     }
 }

@@ -18,7 +18,7 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public string VesselTreeText { get; set; }
         [DataMember]
-        public string HasHighPortAlerts { get; set; }
+        public bool? HasHighPortAlerts { get; set; }
         [DataMember]
         public DateTime FromDate { get; set; }
         [DataMember]

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.Purchasing
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
         public string Notes { get; set; }
         [DataMember]

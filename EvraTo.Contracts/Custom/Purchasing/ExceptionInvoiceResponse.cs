@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.Custom.Purchasing
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
         public string VesselName { get; set; }
         [DataMember]
@@ -21,7 +21,7 @@ namespace EvraTo.Contracts.Custom.Purchasing
         [DataMember]
         public string OfficeName { get; set; }
         [DataMember]
-        public int? InvoiceNumber { get; set; }
+        public string InvoiceNumber { get; set; }
         [DataMember]
         public string Currency { get; set; }
         [DataMember]

@@ -43,12 +43,12 @@ namespace EvraTo.Contracts.Custom.Purchasing
         [DataMember]
         public decimal? FreightBalance { get; set; }
         [DataMember]
-        public string AmountBalanceProposed { get; set; }
+        public decimal? AmountBalanceProposed { get; set; }
         [DataMember]
-        public string FreightBalanceProposed { get; set; }
+        public decimal? FreightBalanceProposed { get; set; }
         [DataMember]
         public decimal? PackagingBalance { get; set; }
         [DataMember]
-        public string PackagingBalanceProposed { get; set; }
+        public decimal? PackagingBalanceProposed { get; set; }
     }
 }

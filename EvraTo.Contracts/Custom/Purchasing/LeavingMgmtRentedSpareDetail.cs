@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.Purchasing
         [DataMember]
         public string VesselInventoryName { get; set; }
         [DataMember]
-        public string RemainingOnBoard { get; set; }
+        public int? RemainingOnBoard { get; set; }
         [DataMember]
         public string MeasurementUnitId { get; set; }
         [DataMember]

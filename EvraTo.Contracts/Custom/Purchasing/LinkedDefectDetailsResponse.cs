@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.Custom.Purchasing
         [DataMember]
         public DateTime? CurrentDueDate { get; set; }
         [DataMember]
-        public int? DefectWorkNumber { get; set; }
+        public string DefectWorkNumber { get; set; }
         [DataMember]
         public string DefectWorkOrderId { get; set; }
         [DataMember]
@@ -21,7 +21,7 @@ namespace EvraTo.Contracts.Custom.Purchasing
         [DataMember]
         public string SiteType { get; set; }
         [DataMember]
-        public int? DamageFormNumber { get; set; }
+        public string DamageFormNumber { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

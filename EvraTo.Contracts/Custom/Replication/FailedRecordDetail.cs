@@ -21,7 +21,7 @@ namespace EvraTo.Contracts.Custom.Replication
         [DataMember]
         public string UniqueIdentifierField { get; set; }
         [DataMember]
-        public decimal? UniqueIdentifierValue { get; set; }
+        public string UniqueIdentifierValue { get; set; }
         [DataMember]
         public string PrimaryKeyValues { get; set; }
         [DataMember]

@@ -15,7 +15,7 @@ namespace EvraTo.Contracts.Custom.Replication
         [DataMember]
         public long LastUpdateId { get; set; }
         [DataMember]
-        public Nullable<DateTime> InsertDate { get; set; }
+        public DateTime? InsertDate { get; set; }
         [DataMember]
         public string TableName { get; set; }
         [DataMember]

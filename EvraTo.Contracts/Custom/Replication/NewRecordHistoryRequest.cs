@@ -7,13 +7,13 @@ namespace EvraTo.Contracts.Custom.Replication
     public class NewRecordHistoryRequest
     {
         [DataMember]
-        public Nullable<int> SiteId { get; set; }
+        public int? SiteId { get; set; }
         [DataMember]
-        public Nullable<DateTime> FromDate { get; set; }
+        public DateTime? FromDate { get; set; }
         [DataMember]
-        public Nullable<DateTime> ToDate { get; set; }
+        public DateTime? ToDate { get; set; }
         [DataMember]
-        public Nullable<int> TableId { get; set; }
+        public int? TableId { get; set; }
         [DataMember]
         public string UniqueIdentifierValue { get; set; }
         [DataMember]

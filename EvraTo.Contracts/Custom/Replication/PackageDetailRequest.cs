@@ -8,18 +8,18 @@ namespace EvraTo.Contracts.Custom.Replication
     public class PackageDetailRequest
     {
         [DataMember]
-        public Nullable<PackageType> PackageType { get; set; }
+        public PackageType? PackageType { get; set; }
         [DataMember]
-        public Nullable<int> SiteId { get; set; }
+        public int? SiteId { get; set; }
         [DataMember]
-        public Nullable<DateTime> FromDate { get; set; }
+        public DateTime? FromDate { get; set; }
         [DataMember]
-        public Nullable<DateTime> ToDate { get; set; }
+        public DateTime? ToDate { get; set; }
         [DataMember]
-        public Nullable<PackageSubType> PackageSubType { get; set; }
+        public PackageSubType? PackageSubType { get; set; }
         [DataMember]
-        public Nullable<PackageInStatus> PackageInStatus { get; set; }
+        public PackageInStatus? PackageInStatus { get; set; }
         [DataMember]
-        public Nullable<PackageOutStatus> PackageOutStatus { get; set; }
+        public PackageOutStatus? PackageOutStatus { get; set; }
     }
 }

@@ -29,15 +29,15 @@ namespace EvraTo.Contracts.Custom.Replication
         [DataMember]
         public string ResendRemarks { get; set; }
         [DataMember]
-        public Nullable<int> PackageSize { get; set; }
+        public int? PackageSize { get; set; }
         [DataMember]
-        public Nullable<int> NumberOfRows { get; set; }
+        public int? NumberOfRows { get; set; }
         [DataMember]
         public int TotalRecords { get; set; }
         [DataMember]
-        public Nullable<DateTime> CreatedDate { get; set; }
+        public DateTime? CreatedDate { get; set; }
         [DataMember]
-        public Nullable<DateTime> TransferDate { get; set; }
+        public DateTime? TransferDate { get; set; }
         [DataMember]
         public long PackageGuid { get; set; }
         [DataMember]

@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.Custom.Replication
     public class RunningProcessDetail
     {
         [DataMember]
-        public string RunningProcessLogId { get; set; }
+        public long RunningProcessLogId { get; set; }
         [DataMember]
         public DateTime? LogDate { get; set; }
         [DataMember]

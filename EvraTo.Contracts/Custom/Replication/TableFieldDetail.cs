@@ -18,23 +18,23 @@ namespace EvraTo.Contracts.Custom.Replication
         [DataMember]
         public string UniqueIdentifier { get; set; }
         [DataMember]
-        public string UniqueIdentifierId { get; set; }
+        public int? UniqueIdentifierId { get; set; }
         [DataMember]
         public string MediaFilePath { get; set; }
         [DataMember]
-        public string MediaFilePathId { get; set; }
+        public int? MediaFilePathId { get; set; }
         [DataMember]
         public string BlobFile { get; set; }
         [DataMember]
-        public string BlobFileId { get; set; }
+        public int? BlobFileId { get; set; }
         [DataMember]
         public string MediaSyncFlag { get; set; }
         [DataMember]
-        public string MediaSyncFlagId { get; set; }
+        public int? MediaSyncFlagId { get; set; }
         [DataMember]
         public string TableSyncType { get; set; }
         [DataMember]
-        public string TableSyncTypeId { get; set; }
+        public int? TableSyncTypeId { get; set; }
         [DataMember]
         public string UpdateQuery { get; set; }
     }

@@ -6,18 +6,18 @@ namespace EvraTo.Contracts.Custom.Replication
     public class VesselProfilerDetail
     {
         [DataMember]
-        public decimal? VesselProfileId { get; set; }
+        public int? VesselProfileId { get; set; }
         [DataMember]
-        public string UpperLimitSizeInKB { get; set; }
+        public int? UpperLimitSizeInKB { get; set; }
         [DataMember]
         public string VesselProfileName { get; set; }
         [DataMember]
-        public bool IsFileSync { get; set; }
+        public bool? IsFileSync { get; set; }
         [DataMember]
-        public bool IsActive { get; set; }
+        public bool? IsActive { get; set; }
         [DataMember]
         public bool IsFileAutoSync { get; set; }
         [DataMember]
-        public string AutoSyncAttachmentLimitInKB { get; set; }
+        public int? AutoSyncAttachmentLimitInKB { get; set; }
     }
 }

@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         [DataMember]
         public string BklId { get; set; }
         [DataMember]
-        public int? BklNumber { get; set; }
+        public string BklNumber { get; set; }
         [DataMember]
         public string BklTitle { get; set; }
         [DataMember]

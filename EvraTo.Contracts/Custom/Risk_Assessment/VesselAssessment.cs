@@ -25,13 +25,13 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         [DataMember]
         public DateTime NextAssessment { get; set; }
         [DataMember]
-        public string Active { get; set; }
+        public bool Active { get; set; }
         [DataMember]
         public string UpdatedSite { get; set; }
         [DataMember]
-        public string CRM { get; set; }
+        public bool CRM { get; set; }
         [DataMember]
-        public string Moc { get; set; }
+        public bool Moc { get; set; }
         [DataMember]
         public string ReviewTeam { get; set; }
         [DataMember]

@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         [DataMember]
         public string BklDocumentUrl { get; set; }
         [DataMember]
-        public int? BklNumber { get; set; }
+        public string BklNumber { get; set; }
         [DataMember]
         public string BklTitle { get; set; }
         [DataMember]
@@ -24,6 +24,6 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         [DataMember]
         public string UpdatedSite { get; set; }
         [DataMember]
-        public string RvbDeleted { get; set; }
+        public bool RvbDeleted { get; set; }
     }
 }

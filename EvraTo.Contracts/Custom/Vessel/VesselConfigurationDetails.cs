@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Vessel
@@ -21,36 +20,36 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public string DefectRiskAndSafetyMandatory { get; set; }
+        public bool DefectRiskAndSafetyMandatory { get; set; }
         [DataMember]
         public bool? HasAccessToVPlatform { get; set; }
         [DataMember]
-        public string HasHotelDefectManager { get; set; }
+        public bool HasHotelDefectManager { get; set; }
         [DataMember]
-        public string HasEngineLogBook { get; set; }
+        public bool HasEngineLogBook { get; set; }
         [DataMember]
         public string VseId { get; set; }
         [DataMember]
         public bool IsEnableBelvitoCatalogue { get; set; }
         [DataMember]
-        public string HasAccessToVLink { get; set; }
+        public bool HasAccessToVLink { get; set; }
         [DataMember]
-        public string DonotShowServiceSparesInInventoryValueReport { get; set; }
+        public bool DonotShowServiceSparesInInventoryValueReport { get; set; }
         [DataMember]
-        public string EnableCargoBoilOffForConsumption { get; set; }
+        public bool EnableCargoBoilOffForConsumption { get; set; }
         [DataMember]
-        public string DefectCausationManadatory { get; set; }
+        public bool DefectCausationManadatory { get; set; }
         [DataMember]
-        public string DefectCorrectiveActionManadatory { get; set; }
+        public bool DefectCorrectiveActionManadatory { get; set; }
         [DataMember]
-        public string RequiredEformForReportWorkDone { get; set; }
+        public bool RequiredEformForReportWorkDone { get; set; }
         [DataMember]
-        public string CrewAcknowledgementMandatoryForToolboxTalk { get; set; }
+        public bool CrewAcknowledgementMandatoryForToolboxTalk { get; set; }
         [DataMember]
-        public string ConsiderRiskFactorInJsaWorkflow { get; set; }
+        public bool ConsiderRiskFactorInJsaWorkflow { get; set; }
         [DataMember]
-        public string NewTreeWithComponentHierarchy { get; set; }
+        public bool NewTreeWithComponentHierarchy { get; set; }
         [DataMember]
-        public string InspectionVersionNoInt { get; set; }
+        public int InspectionVersionNoInt { get; set; }
     }
 }

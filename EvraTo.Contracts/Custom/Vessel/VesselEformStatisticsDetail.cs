@@ -8,12 +8,12 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public int? TotalCount { get; set; }
+        public int TotalCount { get; set; }
         [DataMember]
-        public int? DueCount { get; set; }
+        public int DueCount { get; set; }
         [DataMember]
-        public int? OverDueCount { get; set; }
+        public int OverDueCount { get; set; }
         [DataMember]
-        public int? NeverDoneCount { get; set; }
+        public int NeverDoneCount { get; set; }
     }
 }

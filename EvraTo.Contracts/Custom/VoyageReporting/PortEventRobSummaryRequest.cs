@@ -17,6 +17,6 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public string PpfId { get; set; }
         [DataMember]
-        public string IncludeAdditionalConsumptions { get; set; }
+        public bool IncludeAdditionalConsumptions { get; set; }
     }
 }

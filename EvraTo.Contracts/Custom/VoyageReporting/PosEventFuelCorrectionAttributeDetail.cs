@@ -29,13 +29,13 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public string ContainerConsumptionTypeName { get; set; }
         [DataMember]
-        public string ContainerCountChecked { get; set; }
+        public bool? ContainerCountChecked { get; set; }
         [DataMember]
         public int? DepartureContainerCount { get; set; }
         [DataMember]
         public DateTime? EndDate { get; set; }
         [DataMember]
-        public string EndReading { get; set; }
+        public decimal? EndReading { get; set; }
         [DataMember]
         public string EquipmentName { get; set; }
         [DataMember]
@@ -61,9 +61,9 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public DateTime? StartDate { get; set; }
         [DataMember]
-        public string StartReading { get; set; }
+        public decimal? StartReading { get; set; }
         [DataMember]
-        public string TankCapacity { get; set; }
+        public decimal? TankCapacity { get; set; }
         [DataMember]
         public string TankId { get; set; }
         [DataMember]

@@ -7,9 +7,9 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
     public class PosPortSTSVesselDetail
     {
         [DataMember]
-        public int? AttachmentCount { get; set; }
+        public int AttachmentCount { get; set; }
         [DataMember]
-        public string HasAttachment { get; set; }
+        public bool HasAttachment { get; set; }
         [DataMember]
         public string PlkIdActivityType { get; set; }
         [DataMember]

@@ -7,124 +7,124 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
     public class PreviousSeaPassageDetails
     {
         [DataMember]
-        public string DistanceTravelled { get; set; }
+        public float? DistanceTravelled { get; set; }
         [DataMember]
-        public string CharterSpeed { get; set; }
+        public float? CharterSpeed { get; set; }
         [DataMember]
-        public string TotalDistance { get; set; }
+        public float? TotalDistance { get; set; }
         [DataMember]
-        public string DistanceToGo { get; set; }
+        public float? DistanceToGo { get; set; }
         [DataMember]
-        public string ClyLubeOilRob { get; set; }
+        public decimal? ClyLubeOilRob { get; set; }
         [DataMember]
-        public string CrankCaseRob { get; set; }
+        public decimal? CrankCaseRob { get; set; }
         [DataMember]
-        public string AuxLubOilRob { get; set; }
+        public decimal? AuxLubOilRob { get; set; }
         [DataMember]
-        public string GeneralLubOilRob { get; set; }
+        public decimal? GeneralLubOilRob { get; set; }
         [DataMember]
-        public string SludgeRob { get; set; }
+        public decimal? SludgeRob { get; set; }
         [DataMember]
-        public string SlopRob { get; set; }
+        public decimal? SlopRob { get; set; }
         [DataMember]
-        public string BilgeRob { get; set; }
+        public decimal? BilgeRob { get; set; }
         [DataMember]
-        public string SewageRob { get; set; }
+        public decimal? SewageRob { get; set; }
         [DataMember]
-        public string FwRob { get; set; }
+        public decimal? FwRob { get; set; }
         [DataMember]
-        public string FwTech { get; set; }
+        public float? FwTech { get; set; }
         [DataMember]
-        public string TotalRev { get; set; }
+        public float? TotalRev { get; set; }
         [DataMember]
         public DateTime? SpaDate { get; set; }
         [DataMember]
-        public string VesPropellerPitch { get; set; }
+        public float? VesPropellerPitch { get; set; }
         [DataMember]
-        public string AtmosphericPressure { get; set; }
+        public decimal? AtmosphericPressure { get; set; }
         [DataMember]
-        public string Fo { get; set; }
+        public float? Fo { get; set; }
         [DataMember]
-        public string Lsfo { get; set; }
+        public float? Lsfo { get; set; }
         [DataMember]
-        public string Go { get; set; }
+        public float? Go { get; set; }
         [DataMember]
-        public string Do { get; set; }
+        public float? Do { get; set; }
         [DataMember]
-        public string Lng { get; set; }
+        public decimal? Lng { get; set; }
         [DataMember]
-        public string LngCargo { get; set; }
+        public decimal? LngCargo { get; set; }
         [DataMember]
-        public string FoCapacity { get; set; }
+        public float? FoCapacity { get; set; }
         [DataMember]
-        public string LsfoCapacity { get; set; }
+        public float? LsfoCapacity { get; set; }
         [DataMember]
-        public string GoCapacity { get; set; }
+        public float? GoCapacity { get; set; }
         [DataMember]
-        public string DoCapacity { get; set; }
+        public float? DoCapacity { get; set; }
         [DataMember]
-        public string LngCapacity { get; set; }
+        public float? LngCapacity { get; set; }
         [DataMember]
-        public string LpgPropaneCapacity { get; set; }
+        public float? LpgPropaneCapacity { get; set; }
         [DataMember]
-        public string LpgButaneCapacity { get; set; }
+        public float? LpgButaneCapacity { get; set; }
         [DataMember]
-        public string LngCargoCapacity { get; set; }
+        public float? LngCargoCapacity { get; set; }
         [DataMember]
-        public string BilgeCapacity { get; set; }
+        public float? BilgeCapacity { get; set; }
         [DataMember]
-        public string SludgeCapacity { get; set; }
+        public float? SludgeCapacity { get; set; }
         [DataMember]
-        public string SlopCapacity { get; set; }
+        public float? SlopCapacity { get; set; }
         [DataMember]
-        public string SewageCapacity { get; set; }
+        public float? SewageCapacity { get; set; }
         [DataMember]
-        public string FWDomesticCapacity { get; set; }
+        public float? FWDomesticCapacity { get; set; }
         [DataMember]
-        public string FWTechnicalCapacity { get; set; }
+        public float? FWTechnicalCapacity { get; set; }
         [DataMember]
-        public string AuxLuboilCapacity { get; set; }
+        public float? AuxLuboilCapacity { get; set; }
         [DataMember]
-        public string CLOLuboilCapacity { get; set; }
+        public float? CLOLuboilCapacity { get; set; }
         [DataMember]
-        public string CrankLuboilCapacity { get; set; }
+        public float? CrankLuboilCapacity { get; set; }
         [DataMember]
-        public string GeneralLuboilCapacity { get; set; }
+        public float? GeneralLuboilCapacity { get; set; }
         [DataMember]
-        public string DistByEngine { get; set; }
+        public decimal? DistByEngine { get; set; }
         [DataMember]
-        public string VesMinDrft { get; set; }
+        public double? VesMinDrft { get; set; }
         [DataMember]
-        public string MCR { get; set; }
+        public decimal? MCR { get; set; }
         [DataMember]
-        public string MCRRevolution { get; set; }
+        public decimal? MCRRevolution { get; set; }
         [DataMember]
-        public string NCR { get; set; }
+        public decimal? NCR { get; set; }
         [DataMember]
-        public string NCRRevolution { get; set; }
+        public decimal? NCRRevolution { get; set; }
         [DataMember]
-        public string ElectricalLoad { get; set; }
+        public decimal? ElectricalLoad { get; set; }
         [DataMember]
-        public string TotalTimeSailedD { get; set; }
+        public float? TotalTimeSailedD { get; set; }
         [DataMember]
-        public string FoSulphur { get; set; }
+        public float? FoSulphur { get; set; }
         [DataMember]
-        public string GoSulphur { get; set; }
+        public float? GoSulphur { get; set; }
         [DataMember]
-        public string DoSulphur { get; set; }
+        public float? DoSulphur { get; set; }
         [DataMember]
-        public string LsfoSulphur { get; set; }
+        public float? LsfoSulphur { get; set; }
         [DataMember]
-        public string FwdDraft { get; set; }
+        public float? FwdDraft { get; set; }
         [DataMember]
-        public string AftDraft { get; set; }
+        public float? AftDraft { get; set; }
         [DataMember]
-        public string MidDraft { get; set; }
+        public float? MidDraft { get; set; }
         [DataMember]
         public DateTime? EtaDate { get; set; }
         [DataMember]
-        public string RobSewageGreyWater { get; set; }
+        public decimal? RobSewageGreyWater { get; set; }
         [DataMember]
-        public string SewageCapacityGreyWater { get; set; }
+        public float? SewageCapacityGreyWater { get; set; }
     }
 }

@@ -10,6 +10,6 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public string Name { get; set; }
         [DataMember]
-        public string SortIndex { get; set; }
+        public int? SortIndex { get; set; }
     }
 }

@@ -12,7 +12,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public string TankName { get; set; }
         [DataMember]
-        public string TankCapacity { get; set; }
+        public decimal? TankCapacity { get; set; }
         [DataMember]
         public string FuelType { get; set; }
     }

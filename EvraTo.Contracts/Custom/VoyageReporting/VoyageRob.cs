@@ -6,14 +6,14 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
     public class VoyageRob
     {
         [DataMember]
-        public string Fo { get; set; }
+        public decimal? Fo { get; set; }
         [DataMember]
-        public string Lsfo { get; set; }
+        public decimal? Lsfo { get; set; }
         [DataMember]
-        public string Do { get; set; }
+        public decimal? Do { get; set; }
         [DataMember]
-        public string Go { get; set; }
+        public decimal? Go { get; set; }
         [DataMember]
-        public string Lng { get; set; }
+        public decimal? Lng { get; set; }
     }
 }

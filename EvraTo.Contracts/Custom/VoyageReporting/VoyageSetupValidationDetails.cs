@@ -6,24 +6,24 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
     public class VoyageSetupValidationDetails
     {
         [DataMember]
-        public bool IsCargoDetailMissing { get; set; }
+        public bool? IsCargoDetailMissing { get; set; }
         [DataMember]
-        public bool IsDraftDetailMissing { get; set; }
+        public bool? IsDraftDetailMissing { get; set; }
         [DataMember]
-        public bool IsEquipmentCountDetailMissing { get; set; }
+        public bool? IsEquipmentCountDetailMissing { get; set; }
         [DataMember]
-        public bool IsFWTypeDetailMissing { get; set; }
+        public bool? IsFWTypeDetailMissing { get; set; }
         [DataMember]
-        public bool IsFreshWaterTankDetailMissing { get; set; }
+        public bool? IsFreshWaterTankDetailMissing { get; set; }
         [DataMember]
-        public bool IsFuelTankDetailMissing { get; set; }
+        public bool? IsFuelTankDetailMissing { get; set; }
         [DataMember]
-        public bool IsLuboilTypeDetailMissing { get; set; }
+        public bool? IsLuboilTypeDetailMissing { get; set; }
         [DataMember]
-        public bool IsMarpolTankDetailMissing { get; set; }
+        public bool? IsMarpolTankDetailMissing { get; set; }
         [DataMember]
-        public bool IsPropellerDetailMissing { get; set; }
+        public bool? IsPropellerDetailMissing { get; set; }
         [DataMember]
-        public bool IsVesselDesignParameterDetailMissing { get; set; }
+        public bool? IsVesselDesignParameterDetailMissing { get; set; }
     }
 }

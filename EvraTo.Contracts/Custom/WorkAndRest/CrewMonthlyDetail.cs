@@ -31,9 +31,9 @@ namespace EvraTo.Contracts.Custom.WorkAndRest
         [DataMember]
         public int DrillHoursCount { get; set; }
         [DataMember]
-        public string HasDrill { get; set; }
+        public bool HasDrill { get; set; }
         [DataMember]
-        public string HasMedicalLeave { get; set; }
+        public bool HasMedicalLeave { get; set; }
         [DataMember]
         public bool IsErrorWithNoComment { get; set; }
     }

@@ -11,69 +11,69 @@ namespace EvraTo.Contracts.Custom.ZENNOZA
         [DataMember]
         public List<CrewTimesheetPayscaleDetail> CrewPayscaleDetail { get; set; }
         [DataMember]
-        public Nullable<global::EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus> CrewPayrollStatus { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? CrewPayrollStatus { get; set; }
         [DataMember]
-        public Nullable<decimal> Day1 { get; set; }
+        public decimal? Day1 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day10 { get; set; }
+        public decimal? Day10 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day11 { get; set; }
+        public decimal? Day11 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day12 { get; set; }
+        public decimal? Day12 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day13 { get; set; }
+        public decimal? Day13 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day14 { get; set; }
+        public decimal? Day14 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day15 { get; set; }
+        public decimal? Day15 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day16 { get; set; }
+        public decimal? Day16 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day17 { get; set; }
+        public decimal? Day17 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day18 { get; set; }
+        public decimal? Day18 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day19 { get; set; }
+        public decimal? Day19 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day2 { get; set; }
+        public decimal? Day2 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day20 { get; set; }
+        public decimal? Day20 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day21 { get; set; }
+        public decimal? Day21 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day22 { get; set; }
+        public decimal? Day22 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day23 { get; set; }
+        public decimal? Day23 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day24 { get; set; }
+        public decimal? Day24 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day25 { get; set; }
+        public decimal? Day25 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day26 { get; set; }
+        public decimal? Day26 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day27 { get; set; }
+        public decimal? Day27 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day28 { get; set; }
+        public decimal? Day28 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day29 { get; set; }
+        public decimal? Day29 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day3 { get; set; }
+        public decimal? Day3 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day30 { get; set; }
+        public decimal? Day30 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day31 { get; set; }
+        public decimal? Day31 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day4 { get; set; }
+        public decimal? Day4 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day5 { get; set; }
+        public decimal? Day5 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day6 { get; set; }
+        public decimal? Day6 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day7 { get; set; }
+        public decimal? Day7 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day8 { get; set; }
+        public decimal? Day8 { get; set; }
         [DataMember]
-        public Nullable<decimal> Day9 { get; set; }
+        public decimal? Day9 { get; set; }
         [DataMember]
         public string CrwId { get; set; }
         [DataMember]
@@ -81,13 +81,13 @@ namespace EvraTo.Contracts.Custom.ZENNOZA
         [DataMember]
         public string SetId { get; set; }
         [DataMember]
-        public Nullable<DateTime> ActingDate { get; set; }
+        public DateTime? ActingDate { get; set; }
         [DataMember]
         public string Comments { get; set; }
         [DataMember]
         public string PtsId { get; set; }
         [DataMember]
-        public Nullable<DateTime> StationArrivedDate { get; set; }
+        public DateTime? StationArrivedDate { get; set; }
         [DataMember]
         public string TimesheetStatusId { get; set; }
         [DataMember]
@@ -109,7 +109,7 @@ namespace EvraTo.Contracts.Custom.ZENNOZA
         [DataMember]
         public string UpdatedBy { get; set; }
         [DataMember]
-        public Nullable<DateTime> UpdatedOn { get; set; }
+        public DateTime? UpdatedOn { get; set; }
         [DataMember]
         public string CrewForeName { get; set; }
         [DataMember]
@@ -125,24 +125,24 @@ namespace EvraTo.Contracts.Custom.ZENNOZA
         [DataMember]
         public string DepartmentShortCode { get; set; }
         [DataMember]
-        public Nullable<DateTime> SignOnDate { get; set; }
+        public DateTime? SignOnDate { get; set; }
         [DataMember]
-        public Nullable<DateTime> SignOffDate { get; set; }
+        public DateTime? SignOffDate { get; set; }
         [DataMember]
         public string Station { get; set; }
         [DataMember]
         public bool IsCancelled { get; set; }
         [DataMember]
-        public Nullable<TimesheetValidations> CrewTimesheetValidationError { get; set; }
+        public TimesheetValidations? CrewTimesheetValidationError { get; set; }
         [DataMember]
         public string PayId { get; set; }
         [DataMember]
         public string PayName { get; set; }
         [DataMember]
-        public Nullable<bool> IsLeaver { get; set; }
+        public bool? IsLeaver { get; set; }
         [DataMember]
-        public Nullable<DateTime> FDS { get; set; }
+        public DateTime? FDS { get; set; }
         [DataMember]
-        public Nullable<DateTime> LDS { get; set; }
+        public DateTime? LDS { get; set; }
     }
 }

@@ -9,13 +9,13 @@ namespace EvraTo.Contracts.DtoClasses.BidRequestMainTypes
         [DataMember]
         public string AuxiliaryEngineMaker { get; set; }
         [DataMember]
-        public Nullable<double> AuxiliaryEngineMcr { get; set; }
+        public double? AuxiliaryEngineMcr { get; set; }
         [DataMember]
         public string AuxiliaryEngineModel { get; set; }
         [DataMember]
-        public Nullable<bool> BidCba { get; set; }
+        public bool? BidCba { get; set; }
         [DataMember]
-        public Nullable<DateTime> BidDueDate { get; set; }
+        public DateTime? BidDueDate { get; set; }
         [DataMember]
         public string BidRequestId { get; set; }
         [DataMember]
@@ -27,15 +27,15 @@ namespace EvraTo.Contracts.DtoClasses.BidRequestMainTypes
         [DataMember]
         public string BtaId { get; set; }
         [DataMember]
-        public Nullable<DateTime> BudgetFrom { get; set; }
+        public DateTime? BudgetFrom { get; set; }
         [DataMember]
-        public Nullable<decimal> BudgetMonth { get; set; }
+        public decimal? BudgetMonth { get; set; }
         [DataMember]
-        public Nullable<DateTime> BudgetTo { get; set; }
+        public DateTime? BudgetTo { get; set; }
         [DataMember]
-        public Nullable<int> BudgetYear { get; set; }
+        public int? BudgetYear { get; set; }
         [DataMember]
-        public Nullable<int> BuiltYear { get; set; }
+        public int? BuiltYear { get; set; }
         [DataMember]
         public string ClientName { get; set; }
         [DataMember]
@@ -43,31 +43,31 @@ namespace EvraTo.Contracts.DtoClasses.BidRequestMainTypes
         [DataMember]
         public string CntId { get; set; }
         [DataMember]
-        public Nullable<int> CrewComplement { get; set; }
+        public int? CrewComplement { get; set; }
         [DataMember]
         public string CurId { get; set; }
         [DataMember]
-        public Nullable<double> DeadWeight { get; set; }
+        public double? DeadWeight { get; set; }
         [DataMember]
-        public Nullable<double> HullValue { get; set; }
+        public double? HullValue { get; set; }
         [DataMember]
         public string Imonumber { get; set; }
         [DataMember]
-        public Nullable<bool> IsDirectEmployment { get; set; }
+        public bool? IsDirectEmployment { get; set; }
         [DataMember]
         public string MainEngineMaker { get; set; }
         [DataMember]
-        public Nullable<double> MainEngineMcr { get; set; }
+        public double? MainEngineMcr { get; set; }
         [DataMember]
         public string MainEngineModel { get; set; }
         [DataMember]
-        public Nullable<decimal> ManagementFees { get; set; }
+        public decimal? ManagementFees { get; set; }
         [DataMember]
         public string ManagementTypeId { get; set; }
         [DataMember]
         public string MarineOperationsTechnicalOffice { get; set; }
         [DataMember]
-        public Nullable<int> NoOfVessels { get; set; }
+        public int? NoOfVessels { get; set; }
         [DataMember]
         public string VesselGroupTypeId { get; set; }
         [DataMember]

@@ -11,15 +11,15 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
         [DataMember]
         public string AccountId { get; set; }
         [DataMember]
-        public Nullable<DateTime> PurchaseDate { get; set; }
+        public DateTime? PurchaseDate { get; set; }
         [DataMember]
         public string Supplier { get; set; }
         [DataMember]
         public string AssetDescription { get; set; }
         [DataMember]
-        public Nullable<int> Quantity { get; set; }
+        public int? Quantity { get; set; }
         [DataMember]
-        public Nullable<decimal> Value { get; set; }
+        public decimal? Value { get; set; }
         [DataMember]
         public string AccountingCompanyId { get; set; }
     }

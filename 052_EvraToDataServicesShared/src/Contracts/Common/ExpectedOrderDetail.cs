@@ -9,7 +9,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
         public string OrderTitle { get; set; }
         [DataMember]
@@ -19,9 +19,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         [DataMember]
         public string SupplierName { get; set; }
         [DataMember]
-        public int? AirWayBillNumber { get; set; }
+        public string AirWayBillNumber { get; set; }
         [DataMember]
-        public int? ExternalRequisitionNumber { get; set; }
+        public string ExternalRequisitionNumber { get; set; }
         [DataMember]
         public string OrderId { get; set; }
         [DataMember]

@@ -53,9 +53,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Crew
         [DataMember]
         public string DocumentId { get; set; }
         [DataMember]
-        public bool IsOnboardCrewTpacrew { get; set; }
+        public bool? IsOnboardCrewTpacrew { get; set; }
         [DataMember]
-        public bool IsRelieverCrewTpacrew { get; set; }
+        public bool? IsRelieverCrewTpacrew { get; set; }
         [DataMember]
         public string Notes { get; set; }
         [DataMember]
@@ -111,11 +111,11 @@ namespace EvraTo.DataServices.Shared.Contracts.Crew
         [DataMember]
         public int? SlotNumber { get; set; }
         [DataMember]
-        public int? RecruitmentIdCount { get; set; }
+        public int RecruitmentIdCount { get; set; }
         [DataMember]
-        public string WageScaleRequiredType { get; set; }
+        public int? WageScaleRequiredType { get; set; }
         [DataMember]
-        public bool IsWageScaleSettingRequired { get; set; }
+        public bool? IsWageScaleSettingRequired { get; set; }
         [DataMember]
         public bool IsOnboardCrewTPA { get; set; }
         [DataMember]
@@ -127,21 +127,21 @@ namespace EvraTo.DataServices.Shared.Contracts.Crew
         [DataMember]
         public bool IsBerthPlanTPA { get; set; }
         [DataMember]
-        public bool IsNANProcessRequired { get; set; }
+        public bool? IsNANProcessRequired { get; set; }
         [DataMember]
-        public bool IsRestrictNAN { get; set; }
+        public bool? IsRestrictNAN { get; set; }
         [DataMember]
-        public int? AgreedPolicyCount { get; set; }
+        public int AgreedPolicyCount { get; set; }
         [DataMember]
-        public int? TotalPolicyCount { get; set; }
+        public int TotalPolicyCount { get; set; }
         [DataMember]
         public DateTime? RelieverStartDate { get; set; }
         [DataMember]
         public DateTime? RelieverEndDate { get; set; }
         [DataMember]
-        public int? USAVisaCount { get; set; }
+        public int USAVisaCount { get; set; }
         [DataMember]
-        public int? SchengenVisaCount { get; set; }
+        public int SchengenVisaCount { get; set; }
         [DataMember]
         public bool IsRefreshFromGanttView { get; set; }
         [DataMember]
@@ -151,11 +151,11 @@ namespace EvraTo.DataServices.Shared.Contracts.Crew
         [DataMember]
         public DateTime? PlannedStartDate { get; set; }
         [DataMember]
-        public string NumberOfRecordsPlanned { get; set; }
+        public int NumberOfRecordsPlanned { get; set; }
         [DataMember]
         public bool IsRelieverWageScaleAssigned { get; set; }
         [DataMember]
-        public string RelieverWageScaleSeniorityYear { get; set; }
+        public int? RelieverWageScaleSeniorityYear { get; set; }
         [DataMember]
         public bool IsOnBoardPermanentContract { get; set; }
         [DataMember]

@@ -9,7 +9,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Purchasing
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
         public string OrderTitle { get; set; }
         [DataMember]

@@ -30,7 +30,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Purchasing
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public int BaseOrderAmount { get; set; }
+        public decimal BaseOrderAmount { get; set; }
         [DataMember]
         public string CurrencyId { get; set; }
         [DataMember]
@@ -58,7 +58,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Purchasing
         [DataMember]
         public string SupplierReferenceNumber { get; set; }
         [DataMember]
-        public int TotalOrderBaseAmount { get; set; }
+        public decimal TotalOrderBaseAmount { get; set; }
         [DataMember]
         public string TransportMode { get; set; }
         [DataMember]

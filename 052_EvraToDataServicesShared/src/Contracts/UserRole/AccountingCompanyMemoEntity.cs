@@ -15,7 +15,7 @@ namespace EvraTo.DataServices.Shared.Contracts.UserRole
         [DataMember]
         public string AcmMessage { get; set; }
         [DataMember]
-        public string AcmReplied { get; set; }
+        public int? AcmReplied { get; set; }
         [DataMember]
         public string AcmTitle { get; set; }
         [DataMember]

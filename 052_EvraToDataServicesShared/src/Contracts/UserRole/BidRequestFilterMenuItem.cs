@@ -12,7 +12,7 @@ namespace EvraTo.DataServices.Shared.Contracts.UserRole
         [DataMember]
         public string Identifier { get; set; }
         [DataMember]
-        public int? Count { get; set; }
+        public int Count { get; set; }
         [DataMember]
         public string MenuItemType { get; set; }
     }

@@ -43,7 +43,7 @@ namespace EvraTo.DataServices.Shared.Contracts.UserRole
         [DataMember]
         public string InvoiceCurrency { get; set; }
         [DataMember]
-        public Nullable<DateTime> DateStateChange { get; set; }
+        public DateTime? DateStateChange { get; set; }
         [DataMember]
         public int InvoiceCount { get; set; }
         [DataMember]

@@ -9,9 +9,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public int ResidualRiskLowCount { get; set; }
+        public int? ResidualRiskLowCount { get; set; }
         [DataMember]
-        public int ResidualRiskMediumAndHighCount { get; set; }
+        public int? ResidualRiskMediumAndHighCount { get; set; }
         [DataMember]
         public DateTime? VesselBuiltDate { get; set; }
         [DataMember]
@@ -21,7 +21,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public bool IsNextPositionAvailable { get; set; }
         [DataMember]
-        public decimal? VoiRatingValue { get; set; }
+        public int? VoiRatingValue { get; set; }
         [DataMember]
         public string VoiRatingColor { get; set; }
         [DataMember]
@@ -47,9 +47,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public string PLKIDRecordType { get; set; }
         [DataMember]
-        public int OpenCount { get; set; }
+        public int? OpenCount { get; set; }
         [DataMember]
-        public int PendingOfficeApprovalCount { get; set; }
+        public int? PendingOfficeApprovalCount { get; set; }
         [DataMember]
         public int? ReOpenedCount { get; set; }
         [DataMember]
@@ -57,12 +57,12 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public int? PendingApprovalCount { get; set; }
         [DataMember]
-        public int CompletedCount { get; set; }
+        public int? CompletedCount { get; set; }
         [DataMember]
-        public int OverdueForClosureCount { get; set; }
+        public int? OverdueForClosureCount { get; set; }
         [DataMember]
-        public int PendingWorkOrderWithRequiredJSACount { get; set; }
+        public int? PendingWorkOrderWithRequiredJSACount { get; set; }
         [DataMember]
-        public int WorkOrderWithRequiredJSALinkedCount { get; set; }
+        public int? WorkOrderWithRequiredJSALinkedCount { get; set; }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared.Contracts.Vessel
@@ -29,12 +28,12 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public string ParentCertificateId { get; set; }
         [DataMember]
-        public int? CertificateNumber { get; set; }
+        public string CertificateNumber { get; set; }
         [DataMember]
         public bool IsRestrictionsAvailable { get; set; }
         [DataMember]
         public string CertificateImpact { get; set; }
         [DataMember]
-        public string RequireShipVisit { get; set; }
+        public bool RequireShipVisit { get; set; }
     }
 }

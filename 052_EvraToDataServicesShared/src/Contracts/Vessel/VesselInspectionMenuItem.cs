@@ -27,7 +27,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public string TplId { get; set; }
         [DataMember]
-        public string Cleared { get; set; }
+        public int Cleared { get; set; }
         [DataMember]
         public string CompanyId { get; set; }
         [DataMember]
@@ -37,9 +37,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public DateTime? NextDueDate { get; set; }
         [DataMember]
-        public string Outstanding { get; set; }
+        public int Outstanding { get; set; }
         [DataMember]
-        public string Overdue { get; set; }
+        public int Overdue { get; set; }
         [DataMember]
         public string ScreeningCompanyName { get; set; }
         [DataMember]
@@ -51,7 +51,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public string Status { get; set; }
         [DataMember]
-        public decimal? Total { get; set; }
+        public int Total { get; set; }
         [DataMember]
         public string VesselAge { get; set; }
         [DataMember]
@@ -69,13 +69,13 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public string ActionCode { get; set; }
         [DataMember]
-        public int? LinkedDefectCount { get; set; }
+        public int LinkedDefectCount { get; set; }
         [DataMember]
-        public string TotalRecords { get; set; }
+        public int TotalRecords { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public int? TotalFindingCount { get; set; }
+        public int TotalFindingCount { get; set; }
         [DataMember]
         public string InspectionRequiredDateTypeDetail { get; set; }
         [DataMember]

@@ -19,6 +19,6 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
         [DataMember]
         public DateTime? LastEumrvReportDate { get; set; }
         [DataMember]
-        public int? RowNumber { get; set; }
+        public int RowNumber { get; set; }
     }
 }

@@ -28,7 +28,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
         [DataMember]
         public int GrossTon { get; set; }
         [DataMember]
-        public string Deadweight { get; set; }
+        public decimal Deadweight { get; set; }
         [DataMember]
         public string Flag { get; set; }
         [DataMember]

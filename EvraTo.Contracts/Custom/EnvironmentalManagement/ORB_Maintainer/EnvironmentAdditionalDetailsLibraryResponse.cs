@@ -16,9 +16,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.ORB_Maintainer
         [DataMember]
         public string AnswerTypeName { get; set; }
         [DataMember]
-        public string EadIsActive { get; set; }
+        public bool EadIsActive { get; set; }
         [DataMember]
-        public string EamIsMandatory { get; set; }
+        public bool EamIsMandatory { get; set; }
         [DataMember]
         public string EllId { get; set; }
     }

@@ -12,6 +12,6 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.ORB_Maintainer
         [DataMember]
         public string Description { get; set; }
         [DataMember]
-        public int? MappedAdditionalDetailsCount { get; set; }
+        public int MappedAdditionalDetailsCount { get; set; }
     }
 }

@@ -10,8 +10,8 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA
         [DataMember]
         public string RegionName { get; set; }
         [DataMember]
-        public string LatitudeCoordinate { get; set; }
+        public decimal? LatitudeCoordinate { get; set; }
         [DataMember]
-        public string LongitudeCoordinate { get; set; }
+        public decimal? LongitudeCoordinate { get; set; }
     }
 }

@@ -21,7 +21,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common.EFormMaintainer
         [DataMember]
         public string VlkAttributeDescription { get; set; }
         [DataMember]
-        public string VlkAttributeDataType { get; set; }
+        public int VlkAttributeDataType { get; set; }
         [DataMember]
         public bool EtaDeleted { get; set; }
         [DataMember]
@@ -29,7 +29,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common.EFormMaintainer
         [DataMember]
         public decimal EtaAttributeValueNumeric { get; set; }
         [DataMember]
-        public string VlkSortOrder { get; set; }
+        public int VlkSortOrder { get; set; }
         [DataMember]
         public DateTime? EtaAttributeValueDate { get; set; }
     }

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Accounts
+{
+    [DataContract]
+    public class ValidateInterCoVoucherImportDetailsRequest
+    {
+        [DataMember]
+        public string AccountingCompanyId { get; set; }
+        [DataMember]
+        public string JournalType { get; set; }
+        [DataMember]
+        public string VoucherDetails { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
+{
+    [DataContract]
+    public class PMSTechnicalDryDockDetails
+    {
+        [DataMember]
+        public string CoyId { get; set; }
+
+        public void Cleanup()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

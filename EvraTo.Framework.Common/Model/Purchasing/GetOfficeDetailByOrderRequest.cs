@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class GetOfficeDetailByOrderRequest
+    {
+        [DataMember]
+        public string AccountingCompanyId { get; set; }
+        [DataMember]
+        public string OrderNumber { get; set; }
+        [DataMember]
+        public string VesselOfficeType { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace EvraTo.Framework.Common.Model.VesselHDM
+{
+    public interface IVesselHDMServiceCoreAPI
+    {
+    }
+}
