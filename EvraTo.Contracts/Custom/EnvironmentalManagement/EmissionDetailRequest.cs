@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
 {
@@ -137,7 +136,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public bool IsCrewContractExpired { get; set; }
         [DataMember]
-        public TransactionPayrollStatus? CrewVCAStatus { get; set; }
+        public string CrewVCAStatus { get; set; }
         [DataMember]
         public string CrewVCAStatusDescription { get; set; }
         [DataMember]

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
 {
@@ -126,7 +125,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public decimal? GroupFinalBalance { get; set; }
         [DataMember]
-        public TransactionPayrollStatus? CrewVCAStatus { get; set; }
+        public string CrewVCAStatus { get; set; }
         [DataMember]
         public string CrewVCAStatusDescription { get; set; }
         [DataMember]

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations.Replication;
 
 namespace EvraTo.Contracts.Custom.Replication
 {

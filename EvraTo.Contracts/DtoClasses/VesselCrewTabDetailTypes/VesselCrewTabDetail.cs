@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes
 {

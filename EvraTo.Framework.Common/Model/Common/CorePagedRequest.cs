@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Replication;
-using EvraTo.DataServices.Shared;
 
 namespace EvraTo.Framework.Common.Model.Common
 {

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.Common.Model.VesselDetails
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
 {

@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.Custom.UserTask.DataTypes
         [DataMember]
         public int AdditionalDataTypeId { get; set; }
         [DataMember]
-        public string Information { get; set; }
+        public Information Information { get; set; }
         [DataMember]
         public Appointment Appointment { get; set; }
         [DataMember]

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.Model.Marine.VesselEPermit
 {
@@ -7,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselEPermit
     public class VesselEPermitStatusTrackerResponse
     {
         [DataMember]
-        public string Status { get; set; }
+        public VesEPermitStatus Status { get; set; }
         [DataMember]
         public string EphId { get; set; }
         [DataMember]

@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Replication
-{
-    public enum ConflictPendingOrOther
-    {
-        Other,
-        Pending,
-    }
-}

@@ -1,9 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Vessel
-{
-    public enum PurchaseBasketSource
-    {
-        PreventiveMaintenance,
-        GlobalPartsSearch,
-        RepairReport,
-    }
-}

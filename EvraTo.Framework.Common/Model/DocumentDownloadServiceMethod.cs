@@ -1,0 +1,7 @@
+namespace EvraTo.Framework.Common.Model
+{
+    public enum DocumentDownloadServiceMethod
+    {
+        ENT_SALES_LEDGER_DOCUMENT,
+    }
+}
