@@ -44,7 +44,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public Acccrwwaccrual Acccrwwaccrual { get; set; }
         [DataMember]
-        public string AccDebtorControl { get; set; }
+        public AccDebtorControl AccDebtorControl { get; set; }
         [DataMember]
         public AccDebtors AccDebtors { get; set; }
         [DataMember]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses.FormAssignmentTypes;
 
 namespace EvraTo.Contracts.DtoClasses
 {
@@ -8,7 +9,7 @@ namespace EvraTo.Contracts.DtoClasses
     public class FormTemplate
     {
         [DataMember]
-        public List<object> FormTemplateControls { get; set; }
+        public List<FormTemplateControl> FormTemplateControls { get; set; }
         [DataMember]
         public string Name { get; set; }
         [DataMember]

@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.DataServiceWeb.Client.Service;
 using System;
 using System.Threading.Tasks;
-using CommonContracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels

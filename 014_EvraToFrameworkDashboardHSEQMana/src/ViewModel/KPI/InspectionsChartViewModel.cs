@@ -1,4 +1,4 @@
-using CommonContracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using Microsoft.Practices.Prism.Regions;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -18,7 +18,7 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
 
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
-using CommonContracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.Events;
 using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;

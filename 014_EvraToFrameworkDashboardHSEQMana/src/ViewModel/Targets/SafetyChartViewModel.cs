@@ -1,4 +1,4 @@
-using CommonContracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;

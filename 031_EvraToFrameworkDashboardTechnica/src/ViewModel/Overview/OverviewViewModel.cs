@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using CommonContracts;
+using CommonContracts = EvraTo.DataServices.Shared.Contracts.Common;
 using Contracts.Enums;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;

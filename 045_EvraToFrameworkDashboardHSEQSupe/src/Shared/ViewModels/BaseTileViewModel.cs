@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.Events;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Model;
-using CommonContracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using System;
 using System.ComponentModel;
 using System.Linq.Expressions;

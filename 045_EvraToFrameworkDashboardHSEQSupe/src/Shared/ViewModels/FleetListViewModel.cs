@@ -1,4 +1,4 @@
-using CommonContracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Collections.Generic;
