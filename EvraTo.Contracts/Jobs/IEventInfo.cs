@@ -1,6 +1,0 @@
-namespace EvraTo.Contracts.Jobs
-{
-    public interface IEventInfo
-    {
-    }
-}

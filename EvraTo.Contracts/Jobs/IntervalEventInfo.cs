@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace EvraTo.Contracts.Jobs
-{
-    [DataContract]
-    public class IntervalEventInfo
-    {
-    }
-}
