@@ -1,15 +1,19 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Replication;
 
 namespace EvraTo.Contracts.Custom.Replication
 {
+    /// <summary>
+    /// The answer to a replication change: its status, a message for the user and the result.
+    /// </summary>
     [DataContract]
     public class ReplicationUpdateResponse<T>
     {
         [DataMember]
+        public ReplicationResponseStatus Status { get; set; }
+        [DataMember]
         public string Message { get; set; }
         [DataMember]
-        public string Status { get; set; }
-        [DataMember]
-        public bool Result { get; set; }
+        public T Result { get; set; }
     }
 }

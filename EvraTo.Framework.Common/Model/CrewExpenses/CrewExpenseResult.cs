@@ -2,12 +2,17 @@ using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.CrewExpenses
 {
+    /// <summary>
+    /// The outcome of a crew expense call: its result, or the error that stopped it.
+    /// </summary>
     [DataContract]
     public class CrewExpenseResult<T>
     {
         [DataMember]
         public bool Success { get; set; }
         [DataMember]
-        public string Error { get; set; }
+        public T Result { get; set; }
+        [DataMember]
+        public CrewExpenseError Error { get; set; }
     }
 }

@@ -3,10 +3,13 @@ using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.Common
 {
+    /// <summary>
+    /// The items an internet-facing service returned.
+    /// </summary>
     [DataContract]
     public class InternetResponse<T>
     {
         [DataMember]
-        public List<object> Result { get; set; }
+        public List<T> Result { get; set; }
     }
 }
