@@ -7,6 +7,8 @@ namespace EvraTo.Contracts.DtoClasses
     public class FaopDetail
     {
         [DataMember]
+        public string Description { get; set; }
+        [DataMember]
         public float? Aft { get; set; }
         [DataMember]
         public bool? SpaRouteChanged { get; set; }

@@ -7,6 +7,14 @@ namespace EvraTo.Contracts.DtoClasses
     public class NoonReportNavigation
     {
         [DataMember]
+        public string PlaId { get; set; }
+        [DataMember]
+        public string SpaDesc { get; set; }
+        [DataMember]
+        public string Lat3 { get; set; }
+        [DataMember]
+        public string Long3 { get; set; }
+        [DataMember]
         public float? BreakTimeD { get; set; }
         [DataMember]
         public float? Course { get; set; }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
@@ -20,5 +21,6 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public string CurId { get; set; }
         public bool IsReportableForEntity { get; set; }
         public bool IsReportableForVessel { get; set; }
+        public List<object> ChartDetails { get; set; }
     }
 }

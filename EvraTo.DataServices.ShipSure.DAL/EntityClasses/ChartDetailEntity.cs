@@ -29,6 +29,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public string ChhId { get; set; }
         public string ChtalteFen { get; set; }
         public string CurId { get; set; }
+        public string ChdPosting { get; set; }
         public string ChdDesc { get; set; }
         public string ChdParent { get; set; }
         public string ChdType { get; set; }

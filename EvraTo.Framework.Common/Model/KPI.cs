@@ -2,10 +2,12 @@ namespace EvraTo.Framework.Common.Model
 {
     public enum KPI
     {
+        Green,
         Red,
         Amber,
         None,
         Yellow,
+        Orange,
         Good,
         Warning,
         Blue,
@@ -14,6 +16,7 @@ namespace EvraTo.Framework.Common.Model
         Critical,
         Black,
         Normal,
+        White,
         Grey,
         Bad,
         Purple,
@@ -25,7 +28,9 @@ namespace EvraTo.Framework.Common.Model
         Error,
         High,
         Overdue,
+        NONE,
         Average,
+        Default,
         OK,
         OrangeColor,
         RED,
@@ -628,5 +633,8 @@ namespace EvraTo.Framework.Common.Model
         sos_8,
         warning,
         whiteColor,
+        Null,
+        AckGreen,
+        AmberFlash,
     }
 }

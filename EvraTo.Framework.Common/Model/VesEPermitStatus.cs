@@ -50,5 +50,8 @@ namespace EvraTo.Framework.Common.Model
         SAVED,
         Suspend,
         onHold,
+        AwaitingClosure,
+        AwaitingMaster,
+        AwaitingOffice,
     }
 }

@@ -9,5 +9,7 @@ namespace EvraTo.Contracts.Custom.Common
         public string Identifier { get; set; }
         [DataMember]
         public string AttributeValue { get; set; }
+        [DataMember]
+        public decimal? AttributeBoolValue { get; set; }
     }
 }

@@ -5,5 +5,7 @@ namespace EvraTo.Contracts.Custom.CrewOnBoard
     [DataContract]
     public class OBColumnDetail
     {
+        [DataMember]
+        public string Currency { get; set; }
     }
 }

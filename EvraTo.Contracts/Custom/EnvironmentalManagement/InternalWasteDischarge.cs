@@ -11,6 +11,8 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string ToTankId { get; set; }
         [DataMember]
+        public string EidId { get; set; }
+        [DataMember]
         public DateTime? FromDate { get; set; }
         [DataMember]
         public DateTime? ToDate { get; set; }

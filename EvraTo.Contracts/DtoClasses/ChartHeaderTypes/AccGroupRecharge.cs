@@ -5,5 +5,7 @@ namespace EvraTo.Contracts.DtoClasses.ChartHeaderTypes
     [DataContract]
     public class AccGroupRecharge
     {
+        [DataMember]
+        public string AccId { get; set; }
     }
 }

@@ -18,5 +18,11 @@ namespace EvraTo.Contracts.DtoClasses.FormAssignmentTypes
         public string Label { get; set; }
         [DataMember]
         public string Name { get; set; }
+        [DataMember]
+        public int RowIndex { get; set; }
+        [DataMember]
+        public int ColumnIndex { get; set; }
+        [DataMember]
+        public bool Isdeleted { get; set; }
     }
 }

@@ -7,5 +7,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         DocumentManagerItem,
         File,
         Weblink,
+        MarineGuidance,
+        WebLink,
+        WebDocument,
     }
 }

@@ -4,5 +4,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
     {
         OperationalManual,
         SafetyCard,
+        SafetyCards,
+        OperationManuals,
+        SEP,
     }
 }

@@ -2,6 +2,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
 {
     public enum DischargeMethod
     {
+        AtSea,
+        AtPort,
         InPort,
         Overboard,
         Automatic,

@@ -63,5 +63,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         WillNotBeAccepted,
         WorkComplete,
         WorkDone,
+        Automatic,
+        Requested,
     }
 }

@@ -3,5 +3,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
     public enum PosActivityTypeLookupCode
     {
         PortCall,
+        None,
+        PortLocationType,
+        SearchColumn,
     }
 }

@@ -3,5 +3,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
     public enum PosLogTableName
     {
         VoyageEvents,
+        PortStayLog,
+        SeaPassageActivityTable,
     }
 }

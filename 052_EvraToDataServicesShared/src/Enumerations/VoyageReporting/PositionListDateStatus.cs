@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
@@ -15,5 +16,14 @@ namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
         public static string Scheduled { get; set; }
         public static string NotProvided { get; set; }
         public static string Provided { get; set; }
+        [DataMember]
+        public bool HasValue { get; set; }
+        [DataMember]
+        public decimal? Value { get; set; }
+
+        public void GetValueOrDefault()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

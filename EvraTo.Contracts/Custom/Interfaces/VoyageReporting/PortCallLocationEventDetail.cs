@@ -7,6 +7,10 @@ namespace EvraTo.Contracts.Custom.Interfaces.VoyageReporting
     public class PortCallLocationEventDetail
     {
         [DataMember]
+        public string DelayReason { get; set; }
+        [DataMember]
+        public bool IsDelay { get; set; }
+        [DataMember]
         public DateTime? FromDate { get; set; }
         [DataMember]
         public DateTime? ToDate { get; set; }

@@ -5,5 +5,11 @@ namespace EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes
     [DataContract]
     public class FormGridLayoutResponse
     {
+        [DataMember]
+        public string ColumnIndex { get; set; }
+        [DataMember]
+        public string ColumnName { get; set; }
+        [DataMember]
+        public string FieldName { get; set; }
     }
 }
