@@ -1,5 +1,6 @@
 using System.Runtime.Serialization;
 using EvraTo.Contracts.DtoClasses.CompanyProcurementDetailTypes;
+using EvraTo.Framework.Common.Model.Purchasing;
 
 namespace EvraTo.Contracts.DtoClasses
 {
@@ -13,7 +14,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public PurchSupplierCategoryMappings PurchSupplierCategoryMappings { get; set; }
         [DataMember]
-        public string SupplierAssessment { get; set; }
+        public SupplierAssessment SupplierAssessment { get; set; }
         [DataMember]
         public bool? IsOneTimeSupplier { get; set; }
         [DataMember]

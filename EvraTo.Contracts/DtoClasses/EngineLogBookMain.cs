@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.Custom.EngineLogbook;
 using EvraTo.Contracts.DtoClasses.EngineLogBookMainTypes;
+using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Contracts.DtoClasses
 {
@@ -22,9 +23,9 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public List<ElbLogBookRemark> ElbLogBookRemarks { get; set; }
         [DataMember]
-        public List<object> LinkedDrillDetail { get; set; }
+        public List<VesModuleAssociationDetail> LinkedDrillDetail { get; set; }
         [DataMember]
-        public List<object> LinkedEventDetail { get; set; }
+        public List<VesModuleAssociationDetail> LinkedEventDetail { get; set; }
         [DataMember]
         public List<ELBReportedTestDetailResponse> ReportedTestDetail { get; set; }
         [DataMember]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 
@@ -13,6 +14,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public string FkMatchedId { get; set; }
         public int EttSequence { get; set; }
         public bool IsFileSync { get; set; }
+        public List<object> Thumbnails { get; set; }
         public string BudId { get; set; }
         public string CloudFolder { get; set; }
         public CloudUploadStatus? CloudStatus { get; set; }

@@ -3,6 +3,18 @@ namespace EvraTo.Framework.Common.Model
     public enum DocumentDownloadServiceMethod
     {
         ENT_SALES_LEDGER_DOCUMENT,
+        GetDocumentsByModuleId,
+        DownloadDocumentAsync,
+        DownloadInvoiceDocument,
+        DownloadVoucherDocumentAndMergeWithEttXForVesselAESimple,
+        DownloadVoucherDocumentFromCloudStorageAsynchronously,
+        DownloadVoucherDocuments,
+        DownloadZipFromCloud,
+        GetByqueue,
+        GetDocument,
+        GetInvoiceIdsAndGetAccountAsync,
+        GetVAttachment,
+        GetVoucherDocument,
         Custom,
         Invoice,
         Invoice_And_CashAccount,

@@ -732,7 +732,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             InitialiseJSAList();
             var request = new LinkedModuleDetailRequest
             {
-                AssociationTypeId = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationType.MOC),
+                AssociationTypeId = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.MOC),
                 RelatedToName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.JSA_JobDetail),
                 SourceId = MtdId,
                 SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.VESMOC_TaskBreakDown),

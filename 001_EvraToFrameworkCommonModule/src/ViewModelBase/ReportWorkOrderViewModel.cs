@@ -3545,7 +3545,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     SourceId = this.PwhId,
                     FromDate = DateTime.Today.AddMonths(-1),
                     ToDate = DateTime.Today,
-                    VlkIdAssociationType = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationType.WorkHistoryEPermit),
+                    VlkIdAssociationType = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.WorkHistoryEPermit),
                     SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.PlannedMaintenanceHistory),
                     PopupOriginModule = EnumsHelper.GetKeyValue(VesselModules.PlannedMaintenance),
                     DefaultStatusIdsToBeSelected = new List<string>

@@ -38,7 +38,7 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public partial class VesselDischargeResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.VesselDischargeResponse>
+    public partial class VesselDischargeResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.EnvironmentManager.VesselDischargeResponse>
     {
         #region [ ACTION ]
 

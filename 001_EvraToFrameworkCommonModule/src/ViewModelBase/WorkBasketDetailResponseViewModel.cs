@@ -3048,7 +3048,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 SourceId = WorkOrderId,
                 RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.BreakIn),
                 SourceName = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.WorkOrderSchedule),
-                AssociationTypeId = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationType.LinkedBreakIn),
+                AssociationTypeId = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.LinkedBreakIn),
                 IsSource = false
             };
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Purchasing;
 
 namespace EvraTo.DataServices.Shared.QueryParameters
 {
@@ -7,7 +8,7 @@ namespace EvraTo.DataServices.Shared.QueryParameters
     public class RemoveOrderLineItemsRequest
     {
         [DataMember]
-        public List<object> Items { get; set; }
+        public List<OrderLineDetail> Items { get; set; }
         [DataMember]
         public bool RefetchAfterSave { get; set; }
     }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Accounts;
 
 namespace EvraTo.Contracts.Custom.Accounts
 {
@@ -11,7 +12,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public bool IsPreCodingRequired { get; set; }
         [DataMember]
-        public List<object> AccCompanyApplicableRates { get; set; }
+        public List<AccCompanyApplicableRateRes> AccCompanyApplicableRates { get; set; }
         [DataMember]
         public int UsersMaxLimitForAuthCreditNote { get; set; }
         [DataMember]

@@ -7,6 +7,20 @@ namespace EvraTo.Contracts.Custom.Accounts
     public class ChartHeaderDetail
     {
         [DataMember]
+        public string ChhAccInvAccr { get; set; }
+        [DataMember]
+        public string ChhAccOrdAccr { get; set; }
+        [DataMember]
+        public string ChhAcccashaccrual { get; set; }
+        [DataMember]
+        public string ChhAcccrwtaccrual { get; set; }
+        [DataMember]
+        public string ChhAcccrwwaccrual { get; set; }
+        [DataMember]
+        public string ChhAccdisbaccrual { get; set; }
+        [DataMember]
+        public string ChhAccsdryaccrual { get; set; }
+        [DataMember]
         public string ChhId { get; set; }
         [DataMember]
         public string ChhDesc { get; set; }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.Framework.Common.Model.DocumentAPI;
 
 namespace EvraTo.Contracts.Custom.Accounts
 {
@@ -18,7 +19,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public CreateScheduleRequest InvoiceScheduleDetail { get; set; }
         [DataMember]
-        public List<object> RechargeRecoveryDocuments { get; set; }
+        public List<RechargeRecoveryDocumentResponse> RechargeRecoveryDocuments { get; set; }
         [DataMember]
         public string InvoiceIdDocumentCopy { get; set; }
     }

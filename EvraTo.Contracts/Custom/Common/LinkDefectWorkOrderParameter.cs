@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Contracts.Custom.Common
 {
@@ -28,7 +29,7 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public string ActionTitle { get; set; }
         [DataMember]
-        public string Association { get; set; }
+        public VesModuleAssociationDetail Association { get; set; }
         [DataMember]
         public List<string> DefectIds { get; set; }
         [DataMember]

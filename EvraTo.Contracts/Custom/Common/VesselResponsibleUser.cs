@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Purchasing;
 
 namespace EvraTo.Contracts.Custom.Common
 {
@@ -34,7 +35,7 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public string SupplierCurrency { get; set; }
         [DataMember]
-        public string Vesparticular { get; set; }
+        public VesparticularDetails Vesparticular { get; set; }
         [DataMember]
         public string VesInventory { get; set; }
         [DataMember]

@@ -10,6 +10,8 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public string AttributeValue { get; set; }
         [DataMember]
+        public int? AttributeIntValue { get; set; }
+        [DataMember]
         public decimal? AttributeBoolValue { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Contracts.Custom.DefectManager
 {
@@ -125,7 +126,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
         [DataMember]
         public string OffHirePeriod { get; set; }
         [DataMember]
-        public string DefectMapping { get; set; }
+        public VesModuleAssociationDetail DefectMapping { get; set; }
         [DataMember]
         public bool IsBlocked { get; set; }
         [DataMember]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Purchasing;
 
 namespace EvraTo.Contracts.Custom.EntityPurchasing
 {
@@ -11,7 +12,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string patIdSrc { get; set; }
         [DataMember]
-        public List<object> productsToAdd { get; set; }
+        public List<ProductResponse> productsToAdd { get; set; }
         [DataMember]
         public string userId { get; set; }
     }

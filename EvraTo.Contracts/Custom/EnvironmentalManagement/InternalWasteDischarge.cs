@@ -11,6 +11,14 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string ToTankId { get; set; }
         [DataMember]
+        public string EndLatIndicator { get; set; }
+        [DataMember]
+        public string EndLongIndicator { get; set; }
+        [DataMember]
+        public string StartLatIndicator { get; set; }
+        [DataMember]
+        public string StartLongIndicator { get; set; }
+        [DataMember]
         public string EidId { get; set; }
         [DataMember]
         public DateTime? FromDate { get; set; }

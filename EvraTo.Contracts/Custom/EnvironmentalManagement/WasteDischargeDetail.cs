@@ -51,6 +51,10 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
+        public string VoyId { get; set; }
+        [DataMember]
+        public string ParentEnhId { get; set; }
+        [DataMember]
         public decimal? ShipSpeed { get; set; }
         [DataMember]
         public string HierarchyExplorerMapping { get; set; }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.GrossPayroll;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
 {
@@ -136,7 +137,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public bool IsCrewContractExpired { get; set; }
         [DataMember]
-        public string CrewVCAStatus { get; set; }
+        public TransactionPayrollStatus? CrewVCAStatus { get; set; }
         [DataMember]
         public string CrewVCAStatusDescription { get; set; }
         [DataMember]

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.GrossPayroll;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
 {
@@ -125,7 +126,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public decimal? GroupFinalBalance { get; set; }
         [DataMember]
-        public string CrewVCAStatus { get; set; }
+        public TransactionPayrollStatus? CrewVCAStatus { get; set; }
         [DataMember]
         public string CrewVCAStatusDescription { get; set; }
         [DataMember]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.OfficeMoc;
 
 namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
 {
@@ -66,7 +67,7 @@ namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
         [DataMember]
         public string StepDescription { get; set; }
         [DataMember]
-        public string CommentDetail { get; set; }
+        public OfficeMOCTaskBreakDownCommentHistory CommentDetail { get; set; }
         [DataMember]
         public string UserIdResponsibility { get; set; }
         [DataMember]

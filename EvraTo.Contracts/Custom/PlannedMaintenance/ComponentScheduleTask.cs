@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
 {
@@ -10,7 +11,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public DateTime LastCompleteDate { get; set; }
         [DataMember]
-        public List<object> TaskIntervalValue { get; set; }
+        public List<TaskIntervalValue> TaskIntervalValue { get; set; }
         [DataMember]
         public List<TaskMappedRanks> TaskMappedRanks { get; set; }
         [DataMember]

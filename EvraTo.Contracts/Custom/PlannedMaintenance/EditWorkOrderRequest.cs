@@ -22,6 +22,22 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string NewJobType { get; set; }
         [DataMember]
+        public string NewIntervalType { get; set; }
+        [DataMember]
+        public string NewIntervalTypeId { get; set; }
+        [DataMember]
+        public string NewJobTypeId { get; set; }
+        [DataMember]
+        public string OldIntervalType { get; set; }
+        [DataMember]
+        public string OldIntervalTypeId { get; set; }
+        [DataMember]
+        public string OldJobName { get; set; }
+        [DataMember]
+        public string OldJobType { get; set; }
+        [DataMember]
+        public string OldJobTypeId { get; set; }
+        [DataMember]
         public DateTime? OtherWorkOrderToUpdate { get; set; }
     }
 }

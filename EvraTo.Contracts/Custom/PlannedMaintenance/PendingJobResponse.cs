@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
 {
@@ -76,7 +77,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string IntervalTypeId { get; set; }
         [DataMember]
-        public List<object> Interval { get; set; }
+        public List<TaskIntervalValue> Interval { get; set; }
         [DataMember]
         public string TechnicalApprovedBy { get; set; }
         [DataMember]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
 {
@@ -8,7 +9,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class ScheduleTask
     {
         [DataMember]
-        public List<object> TaskIntervalValues { get; set; }
+        public List<TaskIntervalValue> TaskIntervalValues { get; set; }
         [DataMember]
         public string PtrId { get; set; }
         [DataMember]

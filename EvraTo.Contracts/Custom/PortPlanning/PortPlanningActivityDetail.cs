@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Contracts.Custom.PortPlanning
 {
@@ -20,7 +21,7 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public string AssociationTypeId { get; set; }
         [DataMember]
-        public string ModuleAssociationDetail { get; set; }
+        public VesModuleAssociationDetail ModuleAssociationDetail { get; set; }
         [DataMember]
         public string Title { get; set; }
         [DataMember]

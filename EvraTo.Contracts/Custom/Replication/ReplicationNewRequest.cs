@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Replication;
+using EvraTo.Framework.Common.Model.DataTransferObjects.Common;
 
 namespace EvraTo.Contracts.Custom.Replication
 {
@@ -12,6 +13,6 @@ namespace EvraTo.Contracts.Custom.Replication
         [DataMember]
         public string SiteId { get; set; }
         [DataMember]
-        public List<object> RegeneratePackagesInfo { get; set; }
+        public List<RegenerateRequestPackagesInfo> RegeneratePackagesInfo { get; set; }
     }
 }

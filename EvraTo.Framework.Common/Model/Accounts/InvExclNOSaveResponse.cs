@@ -7,5 +7,7 @@ namespace EvraTo.Framework.Common.Model.Accounts
     {
         [DataMember]
         public string IndId { get; set; }
+        [DataMember]
+        public string IeoId { get; set; }
     }
 }

@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// stored. OnInitialised is therefore called again here, so the tile is rebuilt after the
         /// name is known.
         /// </summary>
-        public DefectCategoryViewModel(EvraTo.Framework.Common.Model.Marine.DefectManager.DefectCategory entity, INavigationContext context, string vesselName) : this(
+        public DefectCategoryViewModel(EvraTo.Contracts.Custom.DefectManager.DefectCategory entity, INavigationContext context, string vesselName) : this(
             entity, context)
         {
             _vesselName = vesselName;

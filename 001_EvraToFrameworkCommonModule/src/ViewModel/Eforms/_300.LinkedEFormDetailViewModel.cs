@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
 
 		private string _vesselId;
 		private string _vesselName;
-		private EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail _vesModuleAssociation;
+		private EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail _vesModuleAssociation;
 		private User _user;		
 
 		private int _linkedEformCount;

@@ -1861,7 +1861,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
         /// entity gives a zero-count tile of type Closed, with no SourceId, so it never receives
         /// the arrow flag.
         /// </summary>
-        private EnvironmentLandingPageDetails SetLogbookStatsEntity(EvraTo.Framework.Common.Model.Marine.EnvironmentManager.EnvironmentLogbookStatisticResponse entity, Enum type)
+        private EnvironmentLandingPageDetails SetLogbookStatsEntity(EvraTo.Framework.Common.Model.Marine.VesselDashboard.EnvironmentLogbookStatisticResponse entity, Enum type)
         {
             if (entity != null)
             {
@@ -1979,7 +1979,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
             }
             return foreColor;
         }
-        private int setInactiveLogbookCount(EvraTo.Framework.Common.Model.Marine.EnvironmentManager.EnvironmentLogbookStatisticResponse entity)
+        private int setInactiveLogbookCount(EvraTo.Framework.Common.Model.Marine.VesselDashboard.EnvironmentLogbookStatisticResponse entity)
         {
             int count = 0;
             if (entity != null)

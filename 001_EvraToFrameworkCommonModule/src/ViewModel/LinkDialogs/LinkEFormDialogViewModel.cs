@@ -701,7 +701,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         private string _vesselName;
         private List<EformTemplate> _allEformTemplates;
         private bool _isFinalSave;
-        private EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail _sourceDetail;
+        private EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail _sourceDetail;
         private List<string> existingIds;
         private VesselHeaderDetailViewModel _vesselHeaderDetail;
         private List<EformTemplateHierarchy> _eformTemplateHierarchy;

@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         string _hazOccId;
         List<string> _defectIds;
         string _parentId;
-        EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail _sourceId;
+        EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail _sourceId;
         bool _useTreeWithComponentHierarchy;
 
         bool _isSingleSelect;
@@ -185,7 +185,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                         _defectIds = refreshParameter.ContainsKey("DefectIds") ? refreshParameter["DefectIds"] as List<string> : null;
                         _parentId = refreshParameter.ContainsKey("ParentId") ? refreshParameter["ParentId"] as string : null;
 
-                        _sourceId = refreshParameter.ContainsKey("VesModuleAssociation") ? refreshParameter["VesModuleAssociation"] as EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail : null;
+                        _sourceId = refreshParameter.ContainsKey("VesModuleAssociation") ? refreshParameter["VesModuleAssociation"] as EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail : null;
 
                         _hazOccId = refreshParameter.ContainsKey("HazOccId") ? refreshParameter["HazOccId"] as string : null;
 

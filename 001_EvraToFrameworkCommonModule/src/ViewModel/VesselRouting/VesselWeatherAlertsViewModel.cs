@@ -488,7 +488,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselRouting
                 VoyageList = new SpecialisedObservableCollection<VoyageLandingPageDetailsViewModel>();
                 _fullVoyageList = new List<VoyageLandingPageDetailsViewModel>();
                 List<KeyValuePair<string, int>> vesselPerformanceGlobalSettings = await GetVesselPerformanceGlobalSettings();
-                List<EvraTo.Contracts.Custom.VoyageReporting.VoyageLandingPageDetails> result = null;
+                List<EvraTo.Framework.Common.Model.Marine.VoyageReporting.VoyageLandingPageDetails> result = null;
                 try
                 {
                     // One request covers all vessels, as a comma-separated id list under a fleet

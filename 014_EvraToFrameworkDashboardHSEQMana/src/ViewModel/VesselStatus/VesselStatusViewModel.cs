@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.VesselStatus
 		/// Replacing the collection raises PropertyChanged, but items added to the existing
 		/// collection are reported by ObservableCollection itself.
 		/// </summary>
-		public ObservableCollection<Sdcontracts.Custom.Activities.InspectionsDueSummary> Inspections
+		public ObservableCollection<EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary> Inspections
 		{
 			get { return _inspections; }
 			set
@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.VesselStatus
 				OnPropertyChanged();
 			}
 		}
-		private ObservableCollection<Sdcontracts.Custom.Activities.InspectionsDueSummary> _inspections;
+		private ObservableCollection<EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary> _inspections;
 		private ObservableCollection<CrewChange> _crewChanges;
 		private ObservableCollection<Sdcontracts.DtoClasses.PurchaseOrderStatusDetails> _orderDeliveries;
 		private string _agent;

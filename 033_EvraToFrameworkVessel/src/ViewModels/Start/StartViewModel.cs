@@ -506,7 +506,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start
         /// </summary>
         private async Task RefreshDetails(string vesselId)
         {
-            EvraTo.Framework.Common.Model.Marine.VesselDashboard.VesselPreview vesselHeader = null;
+            EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview vesselHeader = null;
             ReleaseCurrentCancelationToken();
             var cancelToken = CreateCurrentCancelationToken();
             try

@@ -1370,8 +1370,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             }
         }
 
-        private EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookup _selectedOperationalMinumumType;
-        public EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookup SelectedOperationalMinimumType
+        private EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup _selectedOperationalMinumumType;
+        public EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup SelectedOperationalMinimumType
         {
             get { return _selectedOperationalMinumumType; }
             set

@@ -233,7 +233,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
         {
             VesselModuleAssociationRequest request = new VesselModuleAssociationRequest();
             request.SourcePkId = Parameter.DischargeId;
-            request.DischargeType =  EvraTo.Framework.Common.Model.Marine.Common.DischargeType.Monitor_Control;
+            request.DischargeType =  EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.Monitor_Control;
             // SelectedDefect must be non-null here. OnUnlinkConfirmationClosed checks this before
             // starting the unlink. Matching on DwoId picks every association row for that defect,
             // so duplicate rows are all marked deleted together.

@@ -315,7 +315,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
         {
             VesselModuleAssociationRequest request = new VesselModuleAssociationRequest();
             request.SourcePkId = Parameter.DischargeId;
-            request.DischargeType = EvraTo.Framework.Common.Model.Marine.Common.DischargeType.ServiceMonitoringControlFailure;
+            request.DischargeType = EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.ServiceMonitoringControlFailure;
 
             // Only association rows whose RelatedId matches the selected defect's DwoId are sent.
             // If none match, the request stays empty and nothing is saved.

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 
 namespace EvraTo.DataServices.Shared.Contracts.Imo
@@ -40,7 +41,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Imo
         [DataMember]
         public AuxiliaryDetail AuxiliaryDetail { get; set; }
         [DataMember]
-        public string SupplierDetail { get; set; }
+        public EntitySupplierOrderDetail SupplierDetail { get; set; }
         [DataMember]
         public string CatlogueId { get; set; }
         [DataMember]

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.DataServices.Shared.Contracts.Query
@@ -9,6 +10,6 @@ namespace EvraTo.DataServices.Shared.Contracts.Query
         [DataMember]
         public PagedRequest PagedRequest { get; set; }
         [DataMember]
-        public string Request { get; set; }
+        public SalesInvoiceRequest Request { get; set; }
     }
 }

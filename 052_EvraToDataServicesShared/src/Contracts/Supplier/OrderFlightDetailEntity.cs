@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 
 namespace EvraTo.DataServices.Shared.Contracts.Supplier
 {
@@ -23,7 +24,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Supplier
         [DataMember]
         public string OtdId { get; set; }
         [DataMember]
-        public string OrderFreightDetail { get; set; }
+        public OrderFreightDetailEntity OrderFreightDetail { get; set; }
         [DataMember]
         public bool IsValid { get; set; }
         [DataMember]

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 
 namespace EvraTo.DataServices.Shared.Contracts.UserRole
 {
@@ -33,9 +34,9 @@ namespace EvraTo.DataServices.Shared.Contracts.UserRole
         [DataMember]
         public Guid Rowguid { get; set; }
         [DataMember]
-        public string MemoNoteType { get; set; }
+        public MemoNoteTypeEntity MemoNoteType { get; set; }
         [DataMember]
-        public string Role { get; set; }
+        public RoleEntity Role { get; set; }
         [DataMember]
         public bool ByPassAutoAuditing { get; set; }
     }

@@ -71,5 +71,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         Vessel,
         VesselImage,
         VesselRequisition,
+        AnalysisReport,
     }
 }

@@ -327,6 +327,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         public static string WeeklyRobReportCME { get; set; }
         public static string inter_admin_Ship_mgmt_Company_Manager { get; set; }
         public static string peb { get; set; }
+        [DataMember]
+        public decimal? Value { get; set; }
+        [DataMember]
+        public bool HasValue { get; set; }
 
         public void GetDescription()
         {

@@ -1,11 +1,20 @@
+using System;
+using System.Runtime.Serialization;
+
 namespace EvraTo.DataServices.Shared.Enumerations.Vessel
 {
-    public enum WorkOrderSymptom
+    [DataContract]
+    public class WorkOrderSymptom
     {
-        Other,
-        OTHER,
-        Others,
-        OtherSymptoms,
-        None,
+        public static string Other { get; set; }
+        public static string OTHER { get; set; }
+        public static string Others { get; set; }
+        public static string OtherSymptoms { get; set; }
+        public static string None { get; set; }
+
+        public void GetKeyValue()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

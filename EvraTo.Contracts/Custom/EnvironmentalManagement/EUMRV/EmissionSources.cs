@@ -11,5 +11,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
         public string EmissionSourceId { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
+        [DataMember]
+        public string EasId { get; set; }
     }
 }

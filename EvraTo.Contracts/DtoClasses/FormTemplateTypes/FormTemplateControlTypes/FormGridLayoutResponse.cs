@@ -6,6 +6,8 @@ namespace EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes
     public class FormGridLayoutResponse
     {
         [DataMember]
+        public string ColumnType { get; set; }
+        [DataMember]
         public string ColumnIndex { get; set; }
         [DataMember]
         public string ColumnName { get; set; }

@@ -91,7 +91,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 
         private bool _isGuaranteeClaim = false;
 
-        private EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail _associationDetail = null;
+        private EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail _associationDetail = null;
 
         private AddDefectNavigationViewParameters _defectParameters = null;
 
@@ -850,7 +850,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                     _isGuaranteeClaim = (bool)param["IsGuaranteeClaim"];
                     _isViewMode = (bool)param["IsViewMode"];
                     _canAddAttachmentInViewMode = (bool)param["CanAddAttachmentInViewMode"];
-                    _associationDetail = param.ContainsKey("VesModuleAssociation") ? param["VesModuleAssociation"] as EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail : null;
+                    _associationDetail = param.ContainsKey("VesModuleAssociation") ? param["VesModuleAssociation"] as EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail : null;
                     _parentId = param["ParentId"] as string;
                     _imrId = param.ContainsKey("HazOccId") ? param["HazOccId"] as string : null;
                     _hdwId = param.ContainsKey("HotelDefectWorkOrderId") ? param["HotelDefectWorkOrderId"] as string : null;

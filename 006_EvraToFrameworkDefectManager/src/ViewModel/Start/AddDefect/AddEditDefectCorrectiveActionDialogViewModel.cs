@@ -796,7 +796,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 },
                 { "IsFinalSave", false },
                 { "IsSingleSelect", false},
-                { "VesModuleAssociation", new EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail()
+                { "VesModuleAssociation", new EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail()
                         {
                             SourceId = _param != null && !string.IsNullOrWhiteSpace(_param.DwoId) ? _param.DwoId : null,
                             SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.MarineCorrectiveAction),

@@ -414,7 +414,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
                     // as part of the report.
                     if (DefectCOCDetails != null && DefectCOCDetails.Entity != null && DefectCOCDetails.Entity.LinkDetailList != null && DefectCOCDetails.Entity.LinkDetailList.Any())
                     {
-                        EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail finding = DefectCOCDetails.Entity.LinkDetailList.FirstOrDefault(x => x.AssociationTypeId == EnumsHelper.GetKeyValue(VesselModuleAssociationType.InspectionFindingLinked));
+                        EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail finding = DefectCOCDetails.Entity.LinkDetailList.FirstOrDefault(x => x.AssociationTypeId == EnumsHelper.GetKeyValue(VesselModuleAssociationType.InspectionFindingLinked));
                         if (finding != null)
                         {
                             SharedData.FindingId = finding.SourceId;
@@ -920,7 +920,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
                 SourceId = _defectWorkOrderId,
                 RelatedTo = EnumsHelper.GetKeyValue(DataEnumerations.VesselModuleAssociationTable.SeaPassage),
                 SourceName = EnumsHelper.GetKeyValue(DataEnumerations.VesselModuleAssociationTable.DefectWorkOrder),
-                AssociationTypeId = EnumsHelper.GetKeyValue(DataEnumerations.VesselModuleAssociationType.Original),
+                AssociationTypeId = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.Original),
                 IsSource = false
             };
         }
@@ -1019,7 +1019,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
         {
             if (DefectCOCDetails != null && DefectCOCDetails.Entity != null && DefectCOCDetails.Entity.LinkDetailList != null)
             {
-                EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail finding = DefectCOCDetails.Entity.LinkDetailList.FirstOrDefault(x => x.AssociationTypeId == EnumsHelper.GetKeyValue(VesselModuleAssociationType.InspectionFindingLinked));
+                EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail finding = DefectCOCDetails.Entity.LinkDetailList.FirstOrDefault(x => x.AssociationTypeId == EnumsHelper.GetKeyValue(VesselModuleAssociationType.InspectionFindingLinked));
                 string findingId = finding != null ? finding.SourceId : null;
                 UpdateResponse<InspectionFindingLite> result = null;
                 AddIsBusy();

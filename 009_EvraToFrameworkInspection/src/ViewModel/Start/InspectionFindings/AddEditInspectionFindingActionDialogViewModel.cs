@@ -819,7 +819,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
                 {
                     MarineCorrectiveAction.LinkedRequisition = new SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel>();
                 }
-                EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedModuleDetailRequest request = new EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedModuleDetailRequest()
+                EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest request = new EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest()
                 {
                     VesselId = _vesselId,
                     IsSource = false,
@@ -1368,7 +1368,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
                 // Starts as an empty list. If the call is cancelled, nothing is added and the
                 // empty collection created above stays.
                 List<LinkedDefectWorkOrderDetail> response = new List<LinkedDefectWorkOrderDetail>();
-                EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedModuleDetailRequest request = new EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedModuleDetailRequest()
+                EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest request = new EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest()
                 {
                     VesselId = _vesselId,
                     SourceName = VesselModuleAssociationTable.InspectionManager.GetKeyValue(),

@@ -454,7 +454,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 				}
 				// This request uses the PMSOrders request type. The work-order fetch uses the
 				// Contracts type with the same name.
-				EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedModuleDetailRequest request = new EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedModuleDetailRequest()
+				EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest request = new EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest()
 				{
 					VesselId = _vesselId,
 					IsSource = false,
@@ -625,7 +625,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 				// Starts as an empty list, but the awaited call replaces it. On cancellation it
 				// keeps the empty list, which the Any check skips.
 				List<LinkedDefectWorkOrderDetail> response = new List<LinkedDefectWorkOrderDetail>();
-				EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedModuleDetailRequest request = new EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedModuleDetailRequest()
+				EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest request = new EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest()
 				{
 					VesselId = _vesselId,
 					SourceName = VesselModuleAssociationTable.FIH.GetKeyValue(),

@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.View.Activities.Layout
         public bool HandlesType(Type type)
         {
             // Exact type match only; subclasses of InspectionSummary are not handled.
-            return type == typeof(Sdcontracts.DtoClasses.InspectionSummary);
+            return type == typeof(EvraTo.Contracts.DtoClasses.InspectionSummary);
         }
     }
 }

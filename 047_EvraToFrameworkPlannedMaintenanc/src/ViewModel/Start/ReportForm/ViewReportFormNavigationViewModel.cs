@@ -388,7 +388,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForm
         /// </summary>
         private async Task GetVesselHeaderDetail(CancellationToken cancelToken)
         {
-            EvraTo.Framework.Common.Model.Marine.VesselDashboard.VesselPreview vesselDetail = null;
+            EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview vesselDetail = null;
             try
             {
                 if (!string.IsNullOrWhiteSpace(_vesselId))

@@ -141,7 +141,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForm
             {
                 this.ReportForm = new ReportFormMainViewModel();
                 this.HeaderDetail = new VesselPreviewViewModel(
-                    new EvraTo.Framework.Common.Model.Marine.VesselDashboard.VesselPreview()
+                    new EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview()
                     {
                         Id = "MASS00008349",
                         Name = "CYVOFEN",
@@ -252,7 +252,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForm
 
         private async Task GetVesselHeaderDetail(CancellationToken cancelToken)
         {
-            EvraTo.Framework.Common.Model.Marine.VesselDashboard.VesselPreview vesselDetail = null;
+            EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview vesselDetail = null;
             try
             {
                 if (!string.IsNullOrWhiteSpace(_vesselId))

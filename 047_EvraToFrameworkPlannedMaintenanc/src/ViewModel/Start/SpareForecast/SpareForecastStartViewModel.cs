@@ -407,8 +407,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
         }
 
 
-        private SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.Data.SymptomsWrapper<EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookup>> _operationalMinimumTypeList;
-        public SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.Data.SymptomsWrapper<EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookup>> OperationalMinimumTypeList
+        private SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.Data.SymptomsWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup>> _operationalMinimumTypeList;
+        public SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.Data.SymptomsWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup>> OperationalMinimumTypeList
         {
             get { return _operationalMinimumTypeList; }
             set { Set(() => this.OperationalMinimumTypeList, ref _operationalMinimumTypeList, value); }

@@ -26,7 +26,7 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Module.ModuleNavigation.MessengerDataContracts;
 using EvraTo.Framework.Common.Model.Marine;
-using MaintenanceAttributeLookup = EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookup;
+using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 using PartTypeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 using MaintenanceAttributeLookupCode = EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookupCode;
 using VesselMaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;

@@ -120,9 +120,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 
         private bool _isParentInfoVisible;
 
-        private List<EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookup> _operationalMinimumTypeList;
+        private List<EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup> _operationalMinimumTypeList;
 
-        private EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookup _selectedOperationalMinumumType;
+        private EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup _selectedOperationalMinumumType;
 
         private BitmapImage _spareImage;
 
@@ -570,7 +570,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             }
 		}
 
-		public List<EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookup> OperationalMinimumTypeList
+		public List<EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup> OperationalMinimumTypeList
 		{
             get
             {
@@ -582,7 +582,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             }
 		}
 
-		public EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookup SelectedOperationalMinimumType
+		public EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup SelectedOperationalMinimumType
 		{
             get
             {

@@ -214,7 +214,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
                     VesId = _vesselId,
                     SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.Ves_EPH),
                     RelatedTo = EnumsHelper.GetKeyValue(DE.VesselModuleAssociationTable.Table200_Ten_PlannedJob),
-                    AssociationTypeId = EnumsHelper.GetKeyValue(HelperEnums.VesselModuleAssociationType.Ephl_Lworders),
+                    AssociationTypeId = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.Ephl_Lworders),
                     RelatedId = _permitId,
                     IsSource=false
                 };

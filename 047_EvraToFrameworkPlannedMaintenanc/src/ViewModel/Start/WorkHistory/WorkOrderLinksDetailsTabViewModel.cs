@@ -29,7 +29,7 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Module.ViewModel.HazOcc;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
-using LinkedModuleDetailRequest = EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedModuleDetailRequest;
+using LinkedModuleDetailRequest = EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest;
 using VesselModuleAssociationType = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType;
 using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
@@ -267,7 +267,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
                     VesModuleAssociation = new VesModuleAssociationDetail()
                     {
                         SourceId = _workOrderHistoryId,
-                        AssociationTypeId = EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationType.EFormWithWorkOrderHistoryModule.GetKeyValue(),
+                        AssociationTypeId = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.EFormWithWorkOrderHistoryModule.GetKeyValue(),
                         SourceName= EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.eForms.GetKeyValue()
                     }
                 });
@@ -285,7 +285,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
                 {
                     VesselId = _vesselId,
                     SourceId = _workOrderHistoryId,
-                    VlkIdAssociationType = EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationType.EPermitWithWorkOrderHistoryModule.GetKeyValue(),
+                    VlkIdAssociationType = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.EPermitWithWorkOrderHistoryModule.GetKeyValue(),
                     SourceName = VesselModuleAssociationTable.WorkOrderHistory.GetKeyValue(),
                     IsViewMode = true
                 });

@@ -679,7 +679,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
             {
                 LookupCodes = new List<string>() { EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookupCode.SecurityStatus) },
             };
-            List<EvraTo.Framework.Common.Model.Marine.Common.MaintenanceAttributeLookup> result = null;
+            List<EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup> result = null;
             try
             {
                 result = await VMService.DataService.SSMarineAPI.GetMaintenanceAttributeDetail(request, token);

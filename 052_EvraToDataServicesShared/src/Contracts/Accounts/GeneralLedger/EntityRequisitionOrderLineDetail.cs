@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 
 namespace EvraTo.DataServices.Shared.Contracts.Accounts.GeneralLedger
@@ -37,7 +38,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts.GeneralLedger
         [DataMember]
         public int PendingOrdersCount { get; set; }
         [DataMember]
-        public string EquipmentDetail { get; set; }
+        public EntityOrderLineEquipmentDetail EquipmentDetail { get; set; }
         [DataMember]
         public string AccId { get; set; }
         [DataMember]

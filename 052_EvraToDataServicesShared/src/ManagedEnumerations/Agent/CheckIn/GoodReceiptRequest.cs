@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.DataServices.Shared.ManagedEnumerations.Agent.CheckIn
 {
@@ -6,7 +7,7 @@ namespace EvraTo.DataServices.Shared.ManagedEnumerations.Agent.CheckIn
     public class GoodReceiptRequest
     {
         [DataMember]
-        public string Item { get; set; }
+        public GoodReceipt Item { get; set; }
         [DataMember]
         public bool RefetchAfterSave { get; set; }
     }

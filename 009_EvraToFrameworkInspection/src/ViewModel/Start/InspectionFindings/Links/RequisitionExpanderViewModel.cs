@@ -267,7 +267,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings.Links
 
         private Dictionary<string, object> GetRequisitionParameters()
         {
-            EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail findingRequisitionDetail = new EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail()
+            EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail findingRequisitionDetail = new EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail()
             {
                 SourceId = _findingId,
                 SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.InsFinding),

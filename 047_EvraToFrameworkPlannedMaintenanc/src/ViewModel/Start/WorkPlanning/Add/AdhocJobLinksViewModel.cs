@@ -1379,7 +1379,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 string epmId = await CheckEpermitApplicableOnVesselAsync(requiredPermit.Identifier);
                 if (!string.IsNullOrWhiteSpace(epmId))
                 {
-                    EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail moduleAssociationDetail = new EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail
+                    EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail moduleAssociationDetail = new EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail
                     {
                         SourceId = SharedObject.PpwId,
                         AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.WorkPlanning__WorkPlanning_LinkedePermit),

@@ -305,7 +305,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.Incident
         {
             AddIsBusy();
 
-            EvraTo.Framework.Common.Model.Marine.VesselDashboard.VesselPreview vesselDetail = null;
+            EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview vesselDetail = null;
             try
             {
                 // With no vessel id there is no lookup, and SelectedVessel stays unset. CanSave

@@ -153,7 +153,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                     LastCompleteDate = DateTime.Now,
                     JobIntervalTypeId = "GLAS00000012",
                     JobScheduleId = "GLAS00000007",
-                    TaskIntervalValue = new List<EvraTo.Contracts.Custom.PlannedMaintenance.TaskIntervalValue>() { new EvraTo.Contracts.Custom.PlannedMaintenance.TaskIntervalValue() { PjiId = "SYST00000001", IntervalValue = 1 } },
+                    TaskIntervalValue = new List<EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue>() { new EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue() { PjiId = "SYST00000001", IntervalValue = 1 } },
                     TaskMappedRanks = new List<EvraTo.Contracts.Custom.PlannedMaintenance.TaskMappedRanks>() { new EvraTo.Contracts.Custom.PlannedMaintenance.TaskMappedRanks() { RnkId = "VSHP00000025", ManHours = 7, Rank = "1st Engineer" } },
                         TaskSparePart = new List<EvraTo.Contracts.Custom.PlannedMaintenance.TaskSparePart> { new EvraTo.Contracts.Custom.PlannedMaintenance.TaskSparePart { PartName = "Time-lag relay", MakerReferenceNo = "Art: T11,12,13, Dwg: AU 40016-23A, Pos: 15", MeasurUnit = "pcs", QuantityNeeded = 10, PartNo = "110" } },
 

@@ -1,12 +1,16 @@
 using System;
-using SD.LLBLGen.Pro.ORMSupportClasses;
+using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class MemoNoteTypeEntity : IEntity2
+    [DataContract]
+    public class MemoNoteTypeEntity
     {
+        [DataMember]
         public string MntId { get; set; }
+        [DataMember]
         public string MntName { get; set; }
+        [DataMember]
         public DateTime MntUpdatedOn { get; set; }
     }
 }
