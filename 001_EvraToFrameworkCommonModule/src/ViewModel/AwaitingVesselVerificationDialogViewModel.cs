@@ -21,6 +21,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using ControlPermission = EvraTo.DataServices.Shared.Contracts.Common.ControlPermission;
 
 namespace EvraTo.Framework.Common.Module.ViewModel
 {

@@ -15,6 +15,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using ViewModel;
     using EvraTo.Contracts.Custom.Purchasing;
     using EvraTo.Framework.Common.Model;
+    using PurchaseOrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType;
+    using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
+    using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority;
 
     #endregion USING STATEMENTS
 

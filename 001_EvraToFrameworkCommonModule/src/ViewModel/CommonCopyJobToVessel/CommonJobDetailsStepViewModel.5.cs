@@ -22,6 +22,7 @@ using EvraTo.Contracts.Custom.MaintenanceAttributes;
 using Constant = EvraTo.Framework.Common.Module.Utility.Constants.TokenConstant;
 using EventConstant = EvraTo.Framework.Common.Module.ViewModel.Patterns.Constant;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
 {

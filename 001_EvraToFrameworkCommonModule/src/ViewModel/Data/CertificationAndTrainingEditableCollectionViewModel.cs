@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.DataServices.Shared.Enumerations;
+using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

@@ -14,6 +14,8 @@ using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
+using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {

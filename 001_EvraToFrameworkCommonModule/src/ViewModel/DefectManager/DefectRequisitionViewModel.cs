@@ -5,6 +5,9 @@ using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using PurchaseOrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType;
+using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
+using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {

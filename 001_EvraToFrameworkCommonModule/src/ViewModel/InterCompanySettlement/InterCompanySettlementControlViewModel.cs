@@ -26,6 +26,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Framework.Resource.ViewModel;
+using CompanyDetails = EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.InterCompanySettlement
 {

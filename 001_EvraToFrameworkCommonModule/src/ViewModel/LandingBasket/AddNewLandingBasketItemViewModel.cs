@@ -12,6 +12,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
 {

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using System;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Contracts;
+using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority;
 #endregion NameSpace
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders

@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.PlatformSpecificServices;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Encoding;
+using ControlPermission = EvraTo.DataServices.Shared.Contracts.Common.ControlPermission;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Port
 {

@@ -3,6 +3,7 @@ using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.ViewModel;
+using InvDetail = EvraTo.DataServices.Shared.Contracts.Accounts.InvDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
 {

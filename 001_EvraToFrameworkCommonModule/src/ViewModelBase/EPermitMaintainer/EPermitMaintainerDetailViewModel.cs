@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
+using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
 {

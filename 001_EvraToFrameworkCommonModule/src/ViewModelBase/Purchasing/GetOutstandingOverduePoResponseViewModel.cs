@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.Windows;
+using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

@@ -4,6 +4,8 @@ using Sdcontracts.Enums.ProcurementBudget;
 using System;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
+using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
+using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

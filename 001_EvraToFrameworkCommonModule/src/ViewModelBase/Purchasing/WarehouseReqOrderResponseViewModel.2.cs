@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Services;
+using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
+using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

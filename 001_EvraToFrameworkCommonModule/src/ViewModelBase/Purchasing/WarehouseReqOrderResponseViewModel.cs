@@ -7,6 +7,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
     using EvraTo.Framework.Common.Model.Purchasing;
     using EvraTo.Framework.Common.ViewModel;
     using System.Collections.Generic;
+    using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
+    using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority;
 
     /// <summary>
     /// View model for WarehouseReqOrderResponse

@@ -11,6 +11,7 @@ using GalaSoft.MvvmLight.Messaging;
 using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using ControlPermission = EvraTo.DataServices.Shared.Contracts.Common.ControlPermission;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
 {

@@ -15,6 +15,8 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition;
 using static EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using static EvraTo.Framework.Common.Module.CommonModel.CommonModelFactory;
+using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
+using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Model.BaseContracts;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

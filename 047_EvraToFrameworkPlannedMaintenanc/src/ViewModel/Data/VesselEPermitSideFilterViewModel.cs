@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
 using static EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
+using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

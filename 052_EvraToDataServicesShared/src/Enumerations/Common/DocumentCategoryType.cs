@@ -71,6 +71,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         Vessel,
         VesselImage,
         VesselRequisition,
+        CocApproval,
+        CoeApproval,
         AnalysisReport,
     }
 }

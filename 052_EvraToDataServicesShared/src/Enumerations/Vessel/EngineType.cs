@@ -37,6 +37,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         public static string Steam_Turbine { get; set; }
         public static string Turbine { get; set; }
         public static string TwoStrokeMainEngine { get; set; }
+        [DataMember]
+        public bool HasValue { get; set; }
+        [DataMember]
+        public EngineType Value { get; set; }
 
         public void GetKeyValue()
         {

@@ -4,6 +4,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
     {
         OfficeApproval,
         SafetyPrecaution,
+        Permit,
+        Precaution,
+        AttachmentReference,
+        EPermit,
+        JSAPrecaution,
         Safety_Precautions,
     }
 }

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.DtoClasses;
+using CompanyDetails = EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAndServices
 {

@@ -19,6 +19,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Vessel.ViewModels.Start.AddVessel.AddSubViewModel;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
+using VesselManagementDetail = EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.AddVessel
 {

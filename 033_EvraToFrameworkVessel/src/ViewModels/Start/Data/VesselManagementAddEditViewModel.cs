@@ -16,6 +16,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.Module.ViewModel;
+using VesselManagementDetail = EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
 {

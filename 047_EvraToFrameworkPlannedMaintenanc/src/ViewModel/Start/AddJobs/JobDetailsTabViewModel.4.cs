@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.Message;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 #pragma warning disable 1591
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs

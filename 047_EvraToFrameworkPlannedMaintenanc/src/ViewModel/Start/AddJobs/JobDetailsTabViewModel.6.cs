@@ -16,6 +16,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.Contracts.Custom.PlannedMaintenance.Tables;
+    using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
     public partial class JobDetailsTabViewModel : TabItemViewModel {
         /// <summary>

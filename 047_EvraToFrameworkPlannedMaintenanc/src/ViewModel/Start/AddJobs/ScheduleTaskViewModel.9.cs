@@ -23,6 +23,7 @@ using System.Diagnostics;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.RichTextBoxUI.Commands;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 {

@@ -25,6 +25,7 @@ using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 #endregion
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MapJob

@@ -33,6 +33,7 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.Common;
+using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 {

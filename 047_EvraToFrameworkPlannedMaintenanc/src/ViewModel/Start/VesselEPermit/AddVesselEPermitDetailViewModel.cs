@@ -41,6 +41,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
     using DataServices.Shared.Enumerations.Document;
     using DataServices.Shared.Enumerations.Vessel;
     using ViewModel;
+    using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
 
     public class AddVesselEPermitDetailViewModel : BaseNavigationViewModel
     {

@@ -34,6 +34,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.SalesOrderDetails;
 using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModelBase.Summary;
 using EvraTo.Framework.Common.Module.ViewModel.Logic.QueueLog;
+using PurchAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchAttributeLookupCode;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summary
 {

@@ -24,6 +24,7 @@ using EvraTo.Framework.PlannedMaintenance.Response;
 using EvraTo.Framework.PlannedMaintenance.Services;
 using EvraTo.Framework.Resource;
 using WorkPlanningManagementResources = EvraTo.Framework.Resource.Marine.WorkPlanningManagementResources;
+using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {

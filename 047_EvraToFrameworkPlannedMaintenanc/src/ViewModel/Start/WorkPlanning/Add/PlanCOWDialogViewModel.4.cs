@@ -22,6 +22,7 @@ using static EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.AdhocWo
 using static EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningCompleteWorkViewModel;
 using static EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningPermitApprovalViewModel;
 using static EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningStopWorkViewModel;
+using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {

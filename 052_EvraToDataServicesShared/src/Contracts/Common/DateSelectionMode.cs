@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Contracts.Common
-{
-    public enum DateSelectionMode
-    {
-        Single,
-        Multiple,
-    }
-}

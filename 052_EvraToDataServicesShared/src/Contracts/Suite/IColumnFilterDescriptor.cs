@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Contracts.Suite
-{
-    public interface IColumnFilterDescriptor
-    {
-        string DistinctFilter { get; set; }
-    }
-}

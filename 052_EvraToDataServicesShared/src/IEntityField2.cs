@@ -1,6 +1,0 @@
-namespace EvraTo.DataServices.Shared
-{
-    public interface IEntityField2
-    {
-    }
-}

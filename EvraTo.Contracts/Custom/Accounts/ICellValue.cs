@@ -1,6 +1,0 @@
-namespace EvraTo.Contracts.Custom.Accounts
-{
-    public interface ICellValue
-    {
-    }
-}

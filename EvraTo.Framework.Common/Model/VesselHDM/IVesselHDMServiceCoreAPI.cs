@@ -1,6 +1,0 @@
-namespace EvraTo.Framework.Common.Model.VesselHDM
-{
-    public interface IVesselHDMServiceCoreAPI
-    {
-    }
-}
