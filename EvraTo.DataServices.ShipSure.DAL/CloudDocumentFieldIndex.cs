@@ -11,5 +11,6 @@ namespace EvraTo.DataServices.ShipSure.DAL
         DocumentId,
         DocumentKeyNameValue,
         DocumentManagement_Line1,
+        OrganisationalStructureIdSubsidiary,
     }
 }

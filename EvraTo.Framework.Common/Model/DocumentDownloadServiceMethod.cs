@@ -4,6 +4,9 @@ namespace EvraTo.Framework.Common.Model
     {
         ENT_SALES_LEDGER_DOCUMENT,
         GetDocumentsByModuleId,
+        Cloud,
+        CompressedDownload,
+        DownloadEntSalesDocumentsFromCloud,
         DownloadDocumentAsync,
         DownloadInvoiceDocument,
         DownloadVoucherDocumentAndMergeWithEttXForVesselAESimple,

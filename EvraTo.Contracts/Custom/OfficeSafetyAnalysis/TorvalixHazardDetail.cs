@@ -58,6 +58,8 @@ namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
         [DataMember]
         public string RghId { get; set; }
         [DataMember]
+        public string JraId { get; set; }
+        [DataMember]
         public string JahId { get; set; }
         [DataMember]
         public string RahId { get; set; }

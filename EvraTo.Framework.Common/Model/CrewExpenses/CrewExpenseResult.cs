@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.CrewNotifications;
 
 namespace EvraTo.Framework.Common.Model.CrewExpenses
 {

@@ -5,5 +5,7 @@ namespace EvraTo.Framework.Common.Model.CrewNotifications
     [DataContract]
     public class CrewExpenseError
     {
+        [DataMember]
+        public string ErrorMessage { get; set; }
     }
 }

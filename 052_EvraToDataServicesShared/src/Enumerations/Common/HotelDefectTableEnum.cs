@@ -1,7 +1,9 @@
 namespace EvraTo.DataServices.Shared.Enumerations.Common
 {
-    public enum HotelDefectTableEnum
+    public static class HotelDefectTableEnum
     {
-        Component,
+        public const string Component = "Component";
+        public const string DefectWorkOrder = "DefectWorkOrder";
+        public const string Hotel_Defect_Work_Order_Details = "Hotel_Defect_Work_Order_Details";
     }
 }

@@ -4,5 +4,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Replication
     {
         DBBackup,
         Inbox,
+        Export,
+        Request,
     }
 }

@@ -5,5 +5,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Replication
         Satcom,
         ftp,
         vsat,
+        AllTransport,
+        ChangeReady,
     }
 }

@@ -38,9 +38,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         public static string Turbine { get; set; }
         public static string TwoStrokeMainEngine { get; set; }
         [DataMember]
-        public bool HasValue { get; set; }
-        [DataMember]
         public EngineType Value { get; set; }
+        [DataMember]
+        public bool HasValue { get; set; }
 
         public void GetKeyValue()
         {
