@@ -54,5 +54,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
         [DataMember]
         public bool IsVoyage { get; set; }
 
+        [DataMember]
+        public string GltOpen { get; set; }
     }
 }

@@ -244,5 +244,11 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
         /// Gets or Sets Inv Id
         /// </summary>
         [DataMember] public string InvId { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string InvoiceDirection { get; set; }
+        [DataMember]
+        public string SourceShipId { get; set; }
     }
 }

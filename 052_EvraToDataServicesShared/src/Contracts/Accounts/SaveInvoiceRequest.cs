@@ -85,5 +85,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
         /// Gets or Sets JournalTye
         /// </summary>
         [DataMember] public Nullable<JournalType> JournalType { get; set; }
+        [DataMember]
+        public bool IsApplicableForAccCompanyRate { get; set; }
     }
 }

@@ -38,5 +38,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
         /// Gets or sets Officetitle For Memo
         /// </summary>
         [DataMember] public String OfficeTitleForMemo { get; set; }
+        [DataMember]
+        public bool IsApplicableForAccCompanyRate { get; set; }
+        [DataMember]
+        public string CoyCurrency { get; set; }
     }
 }

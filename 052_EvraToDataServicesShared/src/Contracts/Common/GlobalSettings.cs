@@ -824,5 +824,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         public bool AccountCodeChangePoStage { get; set; }
         [DataMember]
         public bool IsVesselAlternateIdMandatory { get; set; }
+        [DataMember]
+        public string GblSettings { get; set; }
     }
 }

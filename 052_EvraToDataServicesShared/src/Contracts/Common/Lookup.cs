@@ -22,5 +22,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
 
         [DataMember]
         public string Display { get; set; }
+        [DataMember]
+        public bool IsAccessible { get; set; }
+        [DataMember]
+        public string LookupText { get; set; }
     }
 }

@@ -19,5 +19,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
                
         [DataMember]
         public string TableName { get; set; }
+        [DataMember]
+        public string DisplayName { get; set; }
     }
 }

@@ -32,5 +32,19 @@ namespace EvraTo.DataServices.Shared.Contracts.Purchasing
 
         [DataMember]
         public SupplierRating? SupplierRating { get; set; }
+        [DataMember]
+        public string CmpAddr { get; set; }
+        [DataMember]
+        public string CmpId { get; set; }
+        [DataMember]
+        public string CmpName { get; set; }
+        [DataMember]
+        public string CntId { get; set; }
+        [DataMember]
+        public string Country { get; set; }
+        [DataMember]
+        public string Telephone { get; set; }
+        [DataMember]
+        public string Town { get; set; }
     }
 }

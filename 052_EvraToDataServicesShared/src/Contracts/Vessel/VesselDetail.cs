@@ -42,6 +42,8 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         /// </summary>
         [DataMember]
         public Shared.Enumerations.Vessel.VesselHistoryType HistoryType { get; set; }
+        [DataMember]
+        public string VesselIMONumber { get; set; }
     }
 
     /// <summary>

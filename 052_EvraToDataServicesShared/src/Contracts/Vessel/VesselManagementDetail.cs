@@ -122,5 +122,45 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         /// </summary>
         [DataMember]
         public decimal? FreightLimit { get; set; }
+        [DataMember]
+        public List<object> VesselOfficeServices { get; set; }
+        [DataMember]
+        public List<object> VesselResponsibilityServices { get; set; }
+        [DataMember]
+        public decimal? WelnerenAuthOfficeLimit { get; set; }
+        [DataMember]
+        public string BeneficiaryOwner { get; set; }
+        [DataMember]
+        public DateTime? ManagementEstimatedStartDate { get; set; }
+        [DataMember]
+        public DateTime? ManagementStartDate { get; set; }
+        [DataMember]
+        public string Owner { get; set; }
+        [DataMember]
+        public DateTime? PurchaseStartDate { get; set; }
+        [DataMember]
+        public string RegisteredOwner { get; set; }
+        [DataMember]
+        public string VesselManagementOfficeType { get; set; }
+        [DataMember]
+        public string VesselManagementOfficeTypeId { get; set; }
+        [DataMember]
+        public string VmoId { get; set; }
+        [DataMember]
+        public string WelnerenId { get; set; }
+        [DataMember]
+        public DateTime WelnerenManEstdateEnd { get; set; }
+        [DataMember]
+        public DateTime WelnerenManEstdateStart { get; set; }
+        [DataMember]
+        public DateTime WelnerenManageEnd { get; set; }
+        [DataMember]
+        public DateTime WelnerenManageStart { get; set; }
+        [DataMember]
+        public DateTime WelnerenPurchEnd { get; set; }
+        [DataMember]
+        public DateTime WelnerenPurchStart { get; set; }
+        [DataMember]
+        public string WelnerenVesselName { get; set; }
     }
 }

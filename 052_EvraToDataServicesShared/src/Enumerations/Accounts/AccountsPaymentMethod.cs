@@ -10,6 +10,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(Name = "Manual", KeyValue = "M")]
         Manual,
         [EnumValueData(Name = "System Generated", KeyValue = "S")]
-        SystemGenerated
+        SystemGenerated,
+        BankTransfer = 2,
     }
 }

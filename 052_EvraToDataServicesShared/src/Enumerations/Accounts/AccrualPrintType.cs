@@ -8,6 +8,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
     {
         InvoiceAccrualPrint,
         ReceivedOrderAccrualPrint,
-        NotReceivedOrderAccrualPrint
+        NotReceivedOrderAccrualPrint,
+        Invoice = 3,
+        NotReceived = 4,
+        Received = 5,
     }
 }

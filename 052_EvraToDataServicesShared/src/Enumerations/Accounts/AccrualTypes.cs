@@ -15,6 +15,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(Name = "PO Accrual", KeyValue = "POAccrual")]
         POAccrual,
         [EnumValueData(Name = "Other Accruals", KeyValue = "OtherAccruals")]
-        OtherAccruals
+        OtherAccruals,
+        InvoiceOrderAccruals = 3,
+        OtherAccrual = 4,
+        POAccruals = 5,
     }
 }

@@ -11,6 +11,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 		Victualing,
 
 		[EnumValueData(Name = "Other Type", KeyValue = "OT")]
-		OtherType
+		OtherType,
+		Steward = 2,
 	}
 }

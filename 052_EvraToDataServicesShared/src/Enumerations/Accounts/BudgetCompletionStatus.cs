@@ -24,7 +24,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 		ClearSignOff,
 
 		[EnumValueData(Name = "Pending", KeyValue = "P")]
-		Pending
+		Pending,
+		Adjusted = 6,
+		Mapped = 7,
+		MappedWithAssumption = 8,
+		NoChanges = 9,
+		OperationalCostMissing = 10,
+		Unmapped = 11,
 
 	}
 }

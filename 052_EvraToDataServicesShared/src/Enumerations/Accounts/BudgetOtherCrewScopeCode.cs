@@ -17,6 +17,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         PER_MAN_PER_ANNUM = 2,
         [EnumValueData(Name = "Per contract", KeyValue = "GLAS00000004")]
         PER_CONTRACT = 3,
+        Monthly = 4,
+        NA = 5,
+        OnceYear = 6,
+        Quarterly = 7,
+        Semiannually = 8,
     }
 #pragma warning restore CS1591 // Missing XML comment for publicly visible type or member
 }

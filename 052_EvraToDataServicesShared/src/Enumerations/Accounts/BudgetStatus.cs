@@ -13,6 +13,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         DraftBudget = 0,
         [EnumValueData(Name = "Budget Comitted", KeyValue = "GLAS00000073")]
         BudgetComitted = 1,
+        Draft = 2,
+        Pending = 3,
     }
 #pragma warning restore CS1591 // Missing XML comment for publicly visible type or member
 }

@@ -16,6 +16,16 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Income = 3,
         [EnumValueData(Name = "Expense", KeyValue = "4")]
         Expense = 4,
+        Assets = 5,
+        Balance = 6,
+        Credit = 7,
+        Debit = 8,
+        Expenses = 9,
+        Group = 10,
+        MemberOfGroup = 11,
+        PositionAccount = 12,
+        Profit = 13,
+        TradeDebtor = 14,
 
     }
 #pragma warning restore CS1591 // Missing XML comment for publicly visible type or member

@@ -12,6 +12,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Purchasing = 0,
         [EnumValueData(Name = "Invoice Approval", KeyValue = "InvAppr")]
         InvoiceApproval = 1,
+        DirectUnmatched = 2,
+        Ship = 3,
+        Shipsure = 4,
+        Web = 5,
     }
 #pragma warning restore CS1591 // Missing XML comment for publicly visible type or member
 }

@@ -19,7 +19,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(Name = "Port Agency Costs", KeyValue = "PORT_AGENCY_COSTS")]
         PORT_AGENCY_COSTS = 4,
         [EnumValueData(Name = "Seniority Bonus", KeyValue = "SENIORITY_BONUS")]
-        SENIORITY_BONUS = 5
+        SENIORITY_BONUS = 5,
+        None = 6,
     }
 #pragma warning restore CS1591 // Missing XML comment for publicly visible type or member
 }

@@ -13,7 +13,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(Name = "Crew Payroll", KeyValue = "CRW-P")]
         CrewPayroll = 1,
         [EnumValueData(Name = "Crew Fund Request", KeyValue = "CRW-F")]
-        CrewFundRequest = 2
+        CrewFundRequest = 2,
+        Crew = 3,
+        PositionTimePlanAllotmentReference = 4,
     }
 #pragma warning restore CS1591 // Missing XML comment for publicly visible type or member
 }

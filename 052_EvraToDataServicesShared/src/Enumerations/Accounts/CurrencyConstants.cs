@@ -35,7 +35,28 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(Name = "CanadianDollar", KeyValue = "CAD")]
         CAD = 10,
         [EnumValueData(Name = "United Kingdom", KeyValue = "GBP")]
-        GBP = 11
+        GBP = 11,
+        BC = 12,
+        BaseCurrencyUSD = 13,
+        CompanyDefaultEuroValue = 14,
+        CompanyDefaultUsdValue = 15,
+        Cre = 16,
+        Deb = 17,
+        DefaultCurrencyCodeUsed = 18,
+        Dollar = 19,
+        EURCurrency = 20,
+        EURO = 21,
+        Eur = 22,
+        Euro = 23,
+        GroupCurrency = 24,
+        HostCurrency = 25,
+        MYR = 26,
+        SGD = 27,
+        TC = 28,
+        USDCurrency = 29,
+        USDollars = 30,
+        Usd = 31,
+        UtilitySystemCode = 32,
 
     }
 #pragma warning restore CS1591 // Missing XML comment for publicly visible type or member

@@ -18,7 +18,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(Name = "Failed", KeyValue = "3")]
         Failed = 3,
         [EnumValueData(Name = "Error", KeyValue = "99")]
-        Error = 4
+        Error = 4,
+        OcrFailed = 5,
+        OcrPass = 6,
+        OcrPassed = 7,
     }
 #pragma warning restore CS1591 // Missing XML comment for publicly visible type or member
 }

@@ -18,7 +18,19 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(KeyValue = "4", Name = "Disputed")]
         Disputed,
         [EnumValueData(KeyValue = "5", Name = "Total Invoices")]
-        TotalInvoice
+        TotalInvoice,
+        Aged = 5,
+        AgedInvoice = 6,
+        All = 7,
+        AwaitingApproval = 8,
+        AwaitingApprovalInvoice = 9,
+        DisputedInvoice = 10,
+        InProcessRequestor = 11,
+        NonCodedAccount = 12,
+        NonDraftInvoices = 13,
+        NthApproval = 14,
+        QueryReview = 15,
+        Undefined = 16,
     }
     /// <summary>
     /// Keys share one prefix and a zero-padded counter, 00000001 to 00000008 in declaration order.
@@ -144,7 +156,17 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(KeyValue = "Low", Name = "Low")]
         Low,
         [EnumValueData(KeyValue = "None", Name = "None")]
-        None
+        None,
+        ACommError = 4,
+        APriceError = 5,
+        Amber = 6,
+        Declined = 7,
+        Ready = 8,
+        Red = 9,
+        RedWarning = 10,
+        Stop = 11,
+        Warning = 12,
+        YellowWarning = 13,
     }
     /// <summary>
     /// Every KeyValue equals its member name and serves as a lookup code. Changing either string
@@ -183,7 +205,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         /// FRAs as of date
         /// </summary>
         [EnumValueData(KeyValue="FRAsDate", Name="FRAsDate")]
-        FRAsDate
+        FRAsDate,
+        AccountType = 13,
+        CALCULATIONGROUP = 14,
+        CalculationType = 15,
+        CrewServiceType = 16,
+        CrewSpecific = 17,
+        F0182 = 18,
+        NonPoInvoiceReason = 19,
+        SeafarerRecoveriesRecoveryAction = 20,
     }
 
     /// <summary>
@@ -232,7 +262,25 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(KeyValue = "CR3", Name = "CR3")]
         CR3=17,
         [EnumValueData(KeyValue = "CostCenter", Name = "Cost Center")]
-        CostCenter = 18
+        CostCenter = 18,
+        AUXILIARY_CODE = 19,
+        Age = 20,
+        CardNumber = 21,
+        ChartAccount = 22,
+        DueDate = 23,
+        EffectiveClient = 24,
+        INV_CR_CUST_ADD1 = 25,
+        INV_CR_CUST_ADD2 = 26,
+        INV_CR_CUST_COUNTRY = 27,
+        INV_CR_CUST_POSTAL_CODE = 28,
+        INV_CR_CUST_STATE = 29,
+        INV_CR_CUST_TAX_NUMBER = 30,
+        InvoiceDescription = 31,
+        PaymentTerms = 32,
+        Reference1 = 33,
+        Reference2 = 34,
+        Reference3 = 35,
+        StatementDate = 36,
     }
     /// <summary>
     /// Ordinals follow the listed order, from Office at 0 to Budget at 3. Inserting a member in the
@@ -281,7 +329,28 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         DisputeDelivery,
         [EnumValueData(KeyValue = "13",Name="Disputed")]
         [ShortCode(ShortCode = "D")]
-        Disputed
+        Disputed,
+        Accepted = 6,
+        Acknowledged = 7,
+        AuthorisationPending = 8,
+        Authorised = 9,
+        AwaitingSupplier = 10,
+        BlockedByAccountsAssessmentQueries = 11,
+        BlockedByAccountsAssessmentYes = 12,
+        BlockedByRuleFlag = 13,
+        CommercialError = 14,
+        CreditNote = 15,
+        Match = 16,
+        Memo = 17,
+        PO_Not_Found = 18,
+        Pending = 19,
+        PendingForAuthorisation = 20,
+        PriceError = 21,
+        QueryIssuedToSuppier = 22,
+        RecordNotFound = 23,
+        RejectVoid = 24,
+        Rejected = 25,
+        Unmatched = 26,
     }
     /// <summary>
     /// Keys equal the member names, and Names add spaces for display.
@@ -372,7 +441,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         ForceOwnerAddress,
         ShowZeroTtlLines,
         StripSupportingCovers,
-        Goods
+        Goods,
+        CreateAPInv = 6,
+        ForceOwnerAdd = 7,
+        RemoveExchRate = 8,
+        ShowLIDate = 9,
+        ShowZeroTotal = 10,
     }
 
     /// <summary>
@@ -430,7 +504,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(Name = "Issued on behalf of vessel company", KeyValue = "GLAS00000001")]
         IssuedOnBehalfOfVesselCompany,
         [EnumValueData(Name = "Issued directly by vessel company", KeyValue = "GLAS00000002")]
-        IssuedDirectlyByVesselCompany
+        IssuedDirectlyByVesselCompany,
+        BYVES = 2,
+        BYVOY = 3,
     }
     
     /// <summary>
@@ -690,7 +766,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         /// Transferred
         /// </summary>
         [EnumValueData(Name = "Transferred", KeyValue = "TFR")]
-        TFR
+        TFR,
+        OpeningBalance = 5,
     }
     
     /// <summary>

@@ -16,5 +16,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Duplicate,
         [EnumValueData(Name = "Reverse Suspense", KeyValue = "GLAS00000093")]
         ReverseSuspense,
+        ChangePCN = 4,
+        ConsumingOrRecovering = 5,
+        CreditReceived = 6,
+        EffectiveDebitNote = 7,
+        Local = 8,
+        Others = 9,
+        PASS_THROUGH = 10,
+        Recover = 11,
+        SUSPENSE = 12,
+        Voyage = 13,
     }
 }

@@ -15,6 +15,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         [EnumValueData(Name = "Exchange Revaluation", KeyValue = "Exchange Revaluation")]
         ExchangeRevaluation,
         [EnumValueData(Name = "Accruals", KeyValue = "Accruals")]
-        Accruals
+        Accruals,
+        ExchangeReval = 4,
+        ExchangeRevalulation = 5,
     }
 }

@@ -24,6 +24,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 		[EnumValueDataAttribute(Name = "Standard", KeyValue = "GLAS00000088")]
 		Standard,
 		[EnumValueDataAttribute(Name = "HOB Rates", KeyValue = "GLAS00000089")]
-		HOBRates
+		HOBRates,
+		ARules = 2,
+		HOB = 3,
+		RateDetail = 4,
 	}
 }

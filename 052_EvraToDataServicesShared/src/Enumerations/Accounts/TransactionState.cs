@@ -13,6 +13,16 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
       [EnumValueData(Name = "Opened", KeyValue = "1")]
       Open,
       [EnumValueData(Name = "All", KeyValue = "2")]
-      All
+      All,
+      AllTransactions = 3,
+      AtoZ = 4,
+      Both = 5,
+      Closed = 6,
+      PostedRevised = 7,
+      Reversed = 8,
+      System = 9,
+      TransactionsClosed = 10,
+      TransactionsOpen = 11,
+      Valid = 12,
    }
 }

@@ -10,6 +10,18 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 		[EnumValueDataAttribute(Name = "Entity", KeyValue = "A")]
 		Entity,
 		[EnumValueDataAttribute(Name = "Vessel", KeyValue = "V")]
-		Vessel
+		Vessel,
+		APL = 2,
+		AccountingCompany = 3,
+		CAR = 4,
+		Company = 5,
+		MarineOperator = 6,
+		Master = 7,
+		Office = 8,
+		Owner = 9,
+		Ship = 10,
+		ShipManager = 11,
+		TheShip = 12,
+		VesselAccount = 13,
 	};
 }

@@ -18,6 +18,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Low,
 
         [EnumValueData(Name = "None", KeyValue = "None")]
-        None
+        None,
+        Error = 4,
+        Success = 5,
+        Warning = 6,
     }
 }

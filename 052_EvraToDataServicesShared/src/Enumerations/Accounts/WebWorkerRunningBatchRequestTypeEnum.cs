@@ -34,6 +34,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         ProcessBotLedgerTemplate,
 
         [EnumValueData(Name = "Process Bot Non Po Invoice Template", KeyValue = "GLAS00000123")]
-        ProcessBotNonPoInvoiceTemplate
+        ProcessBotNonPoInvoiceTemplate,
+        BotTemplateUploadStatus = 8,
+        CostApprovalEntityInvoiceBatchImport = 9,
+        Ledger = 10,
     }
 }

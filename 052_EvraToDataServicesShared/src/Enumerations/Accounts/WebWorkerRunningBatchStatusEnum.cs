@@ -24,6 +24,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         /// The key jumps from GLAS00000040 to GLAS00000096, so no arithmetic links ordinal and key.
         /// </summary>
         [EnumValueData(Name = "Invoice Deleted", KeyValue = "GLAS00000096")]
-        InvoiceDeleted
+        InvoiceDeleted,
+        Running = 5,
+        complete = 6,
     }
 }

@@ -114,6 +114,14 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         /// The key carries a "Crew" prefix that the display name lacks.
         /// </summary>
         [EnumValueData(Name = "Cadet Study Stage", KeyValue = "CrewCadetStudyStage")]
-        CrewCadetStudyStage = 39
+        CrewCadetStudyStage = 39,
+        ApplicableSourceCategory = 40,
+        CrewDocArchivedMethod = 41,
+        Density = 42,
+        Fuel = 43,
+        GlobalConstraint = 44,
+        IndustryType = 45,
+        Methodology = 46,
+        MonitoringMethod = 47,
     }
 }

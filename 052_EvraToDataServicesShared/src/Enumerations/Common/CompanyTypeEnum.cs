@@ -266,6 +266,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         Warehouse,
         Yardexpense,
         deletecompany,
-        deletecontact
+        deletecontact,
+        CU = 265,
+        EC = 266,
+        OA = 267,
+        OW = 268,
     }
 }

@@ -22,5 +22,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
 
         [EnumValueData(Name = "Delivery Date", KeyValue = "DeliveryDate")]
         DeliveryDate,
+        ExpextedDeliveryDate = 5,
     }
 }

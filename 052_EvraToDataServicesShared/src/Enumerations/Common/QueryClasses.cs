@@ -141,7 +141,35 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         /// Post Fixture Fleet
         /// </summary>
         [DataServices.Shared.DataAttributes.EnumValueData(Name = "Post Fixture Fleet", KeyValue = "Y")]
-        PostFixtureFleet
+        PostFixtureFleet,
+        Account = 11,
+        AccountsFleet = 12,
+        AccountsManagers = 13,
+        C = 14,
+        ClaimsManagers = 15,
+        ClientFleet = 16,
+        Clientfleet = 17,
+        CompanyFleet = 18,
+        Dynamic = 19,
+        DynamicOffice = 20,
+        FleetMessage = 21,
+        Management = 22,
+        Manager = 23,
+        NoValue = 24,
+        Owned = 25,
+        Owner = 26,
+        Owning = 27,
+        Payroll = 28,
+        PlanningFleet = 29,
+        PostFixture = 30,
+        QuadenixMaintainerFleet = 31,
+        Request = 32,
+        ShipFleet = 33,
+        Technical = 34,
+        TechnicalFleet = 35,
+        UserFleet = 36,
+        Users = 37,
+        UsersFleet = 38,
     }
 
     /// <summary>
@@ -159,7 +187,24 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         /// PPM Work Order History
         /// </summary>
         [DataServices.Shared.DataAttributes.EnumValueData(Name = "PPMWorkOrderHistory", KeyValue = "GLAS00000002")]
-        PPMWorkOrderHistory
+        PPMWorkOrderHistory,
+        Group = 2,
+        HDM = 3,
+        HDMWorkOrder = 4,
+        HOTEL_DEFECT = 5,
+        HOTEL_DEFECT_WO_MAINTENANCE_HISTORY = 6,
+        HotelDefect = 7,
+        Inspection = 8,
+        Job = 9,
+        PJL = 10,
+        ParentGroup = 11,
+        PlannedJobLayout = 12,
+        PlannedMaintenanceSystemVesselWorkOrderReport = 13,
+        UserReportedDefects = 14,
+        Vsl_PMS_WorkOrderAllocation = 15,
+        WorkBasket = 16,
+        WorkOrder = 17,
+        WorkOrderDailyLog = 18,
     }
 
     /// <summary>
@@ -183,7 +228,23 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         /// PPM Job Layout
         /// </summary>
         [DataServices.Shared.DataAttributes.EnumValueData(Name = "PPMJobLayout", KeyValue = "GLAS00000003")]
-        PPMJobLayout
+        PPMJobLayout,
+        Component = 3,
+        FormTypeRWD = 4,
+        HOTEL_DEFECT_JOB = 5,
+        HotelDefectManager = 6,
+        PMS = 7,
+        PWO = 8,
+        PlannedJobs = 9,
+        PlanningJobLayoutGroup = 10,
+        PmsComponent = 11,
+        SystemArea = 12,
+        UNDEFINED = 13,
+        Vsl_PMS_WorkOrderSignature = 14,
+        WOVessel = 15,
+        WorkOrder = 16,
+        WorkOrderType = 17,
+        c_HDM_PlannedJobSchedule = 18,
     }
 
     /// <summary>
@@ -482,7 +543,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         /// it with the next unused key.
         /// </summary>
         [DataServices.Shared.DataAttributes.EnumValueData(Name = "Sales Quote Order Acknowledgement", KeyValue = "GLAS00000057")]
-        SalesQuoteOrderAcknowledgement
+        SalesQuoteOrderAcknowledgement,
+        SendOrderAcknowledgementEmail = 44,
+        SendQuoteEmail = 45,
+        TemplateForSIORequestQueueJob = 46,
     }
 
     /// <summary>
@@ -496,6 +560,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         /// </summary>
         [DataServices.Shared.DataAttributes.EnumValueData(Name = "BUDGET", KeyValue = "BUDGET")]
         BUDGET,
+        Default = 1,
     }
 
     /// <summary>
@@ -528,7 +593,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         /// context of this enum.
         /// </summary>
         [DataServices.Shared.DataAttributes.EnumValueData(Name = "Packaging", KeyValue = "P")]
-        Packaging
+        Packaging,
+        Amount = 4,
+        Delivery = 5,
+        None = 6,
+        Order = 7,
     }        
     
     /// <summary>
@@ -589,7 +658,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         [DataServices.Shared.DataAttributes.EnumValueData(Name = "OfficeHazOcc", KeyValue = "MRMA00000007")]
         OfficeHazOcc,
         [DataServices.Shared.DataAttributes.EnumValueData(Name = "PlannedMaintenance", KeyValue = "GLAS00000019")]
-        PlannedMaintenance
+        PlannedMaintenance,
+        Account = 14,
+        Accounting = 15,
+        Accounts = 16,
+        Financial = 17,
+        LDG = 18,
+        SS_Purchasing = 19,
+        SalesInvoice = 20,
+        Sales_Invoicing = 21,
     }    
     
     /// <summary>

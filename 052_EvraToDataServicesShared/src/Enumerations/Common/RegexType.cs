@@ -44,6 +44,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         AlphanumericRegex,
 
         [EnumValueData(Name = "ContactNumberRegex", KeyValue = "^[0-9*#+() -]+$")]
-        ContactNumberRegex
+        ContactNumberRegex,
+        Email = 9,
+        EmailPattern = 10,
     }
 }

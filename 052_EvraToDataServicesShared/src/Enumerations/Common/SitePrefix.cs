@@ -11,6 +11,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         Office,
 
         [EnumValueData(Name = "V", KeyValue = "V")]
-        Vessel
+        Vessel,
+        OFFICE = 2,
+        VESSEL = 3,
     }
 }

@@ -6,6 +6,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
     public enum SortDirection
     {
         Ascending,
-        Descending
+        Descending,
+        ASC = 2,
     }
 }

@@ -551,6 +551,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         XXCOY_VESSEL,
         XXCOY_VESSEL_UNDER_COY_SELF,
         Yours,
-        none
+        none,
+        LibraryVesselsByFleet = 550,
     }
 }

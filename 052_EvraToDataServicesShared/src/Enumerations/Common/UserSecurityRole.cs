@@ -48,5 +48,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         [EnumValueData(Name = "Variance Approver", KeyValue = "FNRA00000044")] VarianceApprover,
         [EnumValueData(Name = "Managing Director", KeyValue = "GLAS00000040")] ManagingDirector,
         [EnumValueData(Name = "Chief Executive Officer (CEO)", KeyValue = "MRRA00000063")] ChiefExecutiveOfficerCEO,
+        CreatorOffice = 29,
+        ExalisSuperUser = 30,
+        InformationSystems = 31,
+        _10_Manager_OfficeManager = 32,
     }
 }

@@ -11,5 +11,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
     {
         [EnumValueData(Name = "Tech Mgmt", KeyValue = "GLAS00000003")] TechMgmt,
         [EnumValueData(Name = "Full Management", KeyValue = "GLAS00000007")] FullManagement,
+        DirectManagement = 2,
+        Marcview = 3,
     }
 }

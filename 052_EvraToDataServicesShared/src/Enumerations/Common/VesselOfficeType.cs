@@ -17,6 +17,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         [EnumValueData(Name = "Technical Office", KeyValue = "GLAS00000005")] TechnicalOffice,
         [EnumValueData(Name = "Crew Office", KeyValue = "GLAS00000006")] CrewOffice,
         [EnumValueData(Name = "Operations Office", KeyValue = "GLAS00000007")] OperationsOffice,
-        [EnumValueData(Name = "Post Fixtures", KeyValue = "GLAS00000008")] PostFixtures
+        [EnumValueData(Name = "Post Fixtures", KeyValue = "GLAS00000008")] PostFixtures,
+        FLEET_MANAGER = 8,
+        ManagementOfficeType = 9,
+        Office = 10,
+        Technical = 11,
     }
 }

@@ -28,6 +28,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         [EnumValueData(Name = "HSEQ Superintendent (DPA)", KeyValue = "GLAS00000011")] HSEQSuperintendentDPA,
         [EnumValueData(Name = "Crew Accounts Admin", KeyValue = "GLAS00000014")] CrewAccountsAdmin,
         [EnumValueData(Name = "Crew Payroll", KeyValue = "GLAS00000015")] CrewPayroll,
-        [EnumValueData(Name = "Variance Approver", KeyValue = "GLAS00000020")] VarianceApprover
+        [EnumValueData(Name = "Variance Approver", KeyValue = "GLAS00000020")] VarianceApprover,
+        AccountingContact = 15,
+        Buyer = 16,
+        MANAGER = 17,
+        PrimaryAccountsContact = 18,
+        Superintendent = 19,
+        Technical_Controller = 20,
     }
 }

@@ -18,6 +18,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         [EnumValueData(Name = "Entering Management", KeyValue = "06")] EnteringManagement,
         [EnumValueData(Name = "Deleted", KeyValue = "07")] Deleted,
         [EnumValueData(Name = "Fairplay", KeyValue = "08")] Fairplay,
-        [EnumValueData(Name = "MOTO & MOCO offices", KeyValue = "09")] MotoMocoOffices
+        [EnumValueData(Name = "MOTO & MOCO offices", KeyValue = "09")] MotoMocoOffices,
+        Out = 9,
     }
 }

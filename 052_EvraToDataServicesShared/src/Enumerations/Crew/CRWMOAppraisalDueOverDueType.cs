@@ -11,6 +11,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
     public enum CRWMOAppraisalDueOverDueType
     {
         [EnumValueData(Name = "AppraisalDue", KeyValue = "1")] AppraisalDue = 1,
-        [EnumValueData(Name = "AppraisalOverDue", KeyValue = "2")] AppraisalOverDue = 2
+        [EnumValueData(Name = "AppraisalOverDue", KeyValue = "2")] AppraisalOverDue = 2,
+        DueLessThan30Days = 3,
+        DueOver30Days = 4,
     }
 }

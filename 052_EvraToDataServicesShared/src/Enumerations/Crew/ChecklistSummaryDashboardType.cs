@@ -8,6 +8,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
     public enum ChecklistSummaryDashboardType
     {
         [EnumValueData(Name = "Mobilisation Dashboard", KeyValue = "1")] MobilisationDashboard = 1,
-        [EnumValueData(Name = "Planning Dashboard", KeyValue = "2")] PlanningDashboard = 2
+        [EnumValueData(Name = "Planning Dashboard", KeyValue = "2")] PlanningDashboard = 2,
+        Mobilisation = 3,
     }
 }

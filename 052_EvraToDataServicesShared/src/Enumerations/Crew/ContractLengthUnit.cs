@@ -24,6 +24,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// The months
         /// </summary>
         [EnumValueData(Name = "M", KeyValue = "M")]
-        Months = 30
+        Months = 30,
+        DAYS = 31,
+        Day = 32,
+        Month = 33,
+        SERVICE = 34,
+        Week = 35,
     }
 }

@@ -23,5 +23,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// </summary>
         [EnumValueData(Name = "Not Submitted", KeyValue = "3")]
         NotSubmitted = 3,
+        LessThan6Months = 4,
+        NotSeaService = 5,
+        NotVessel = 6,
     }
 }

@@ -30,5 +30,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [EnumValueData(Name = "VMS 3 Rating - New", KeyValue = "GLAS00000014")]
         RatingTemplateNew = 4,
+        MSOC = 5,
+        NewShipAssignedTemplate = 6,
+        NewTemplate = 7,
+        VSOC = 8,
     }
 }

@@ -15,6 +15,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         [EnumValueData(Name = "Vessel", KeyValue ="Vessel3")]
         Vessel =0,
         [EnumValueData(Name = "Superintendent", KeyValue = "Superintendent3")]
-        Superintendent =1
+        Superintendent =1,
+        OPA = 2,
     }
 }

@@ -16,6 +16,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         [EnumValueData(Name = "Completed", KeyValue = "GLAS00000003")]
         Completed = 3,
         [EnumValueData(Name = "Cancelled", KeyValue = "GLAS00000004")]
-        Cancelled = 4
+        Cancelled = 4,
+        Closed = 5,
     }
 }

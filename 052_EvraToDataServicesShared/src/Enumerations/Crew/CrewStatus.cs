@@ -56,6 +56,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Pending Status Decision", KeyValue = "PX")]
         PendingStatusDecision = 13,
+        Active = 14,
+        ActiveOnboard = 15,
+        Available = 16,
+        Deboarded = 17,
+        Embarked = 18,
+        OnBoard = 19,
+        Optimised = 20,
+        RequiredRelief = 21,
+        WaitingForVessel = 22,
     }
 
 }

@@ -14,5 +14,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "ForDebriefing", KeyValue = "2")]
         ForDebriefing = 2,
+        AllPendingCrewTrainingNeed = 3,
+        AllTrainings = 4,
     }
 }

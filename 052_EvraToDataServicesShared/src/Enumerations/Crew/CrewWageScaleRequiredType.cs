@@ -12,6 +12,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         AllBerths = 1,
 
         [DataAttributes.EnumValueData(Name = "Specified Budgeted Berth", KeyValue = "2")]
-        SpecificBerths = 2
+        SpecificBerths = 2,
+        G = 3,
+        Mandatory = 4,
+        Manual = 5,
+        Optional = 6,
     }     
 }

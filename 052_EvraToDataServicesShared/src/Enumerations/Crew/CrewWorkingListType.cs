@@ -13,5 +13,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Mobilisation List", KeyValue = "LIST00000002")]
         MobilisationList = 1,
+        Mobilisation = 2,
+        Standard = 3,
+        Working = 4,
     }
 }

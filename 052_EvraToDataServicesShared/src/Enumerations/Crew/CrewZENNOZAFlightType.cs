@@ -18,6 +18,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// The outbound
         /// </summary>
         [EnumValueData(Name = "Outbound / LDS", KeyValue = "1")]
-        Outbound =1
+        Outbound =1,
+        Eta = 2,
     }
 }

@@ -36,5 +36,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "CRWOBAppraisal", KeyValue = "GLAS00000009")]
         CRWOBAppraisal = 9,
+        DrillExcercise = 10,
+        MobilisationChecklistHeader = 11,
     }
 }

@@ -20,5 +20,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Cancelled", KeyValue = "5")]
         Cancelled = 4,
+        Expired = 5,
+        Extended = 6,
+        Pending = 7,
     }
 }

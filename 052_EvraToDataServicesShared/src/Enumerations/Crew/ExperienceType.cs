@@ -23,5 +23,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "VesselType", KeyValue = "VesselType")]
         VesselType = 5,
+        Company = 6,
+        Vessel = 7,
     }
 }

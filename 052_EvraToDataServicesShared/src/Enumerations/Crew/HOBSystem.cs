@@ -8,5 +8,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
     {
         [DataAttributes.EnumValueData(Name = "HOB Group", KeyValue = "4")]
         HOBGroup = 0,
+        CrewReport = 1,
     }
 }

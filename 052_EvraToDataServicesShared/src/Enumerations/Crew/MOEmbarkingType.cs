@@ -31,5 +31,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Debriefings", KeyValue = "9")]
         Debriefings = 8,
+        AltCrewAvail = 9,
     }
 }

@@ -32,5 +32,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Released Crew", KeyValue = "8")]
         ReleasedCrew = 8,
+        AwaitingAcceptance = 9,
+        CrewApprovedAcceptance = 10,
+        Released = 11,
     }
 }

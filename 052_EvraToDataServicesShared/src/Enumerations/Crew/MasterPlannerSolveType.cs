@@ -13,5 +13,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "What If Scenario", KeyValue = "3")]
         WhatIfScenario = 2,
+        BestEfficientSolution = 3,
+        Critical = 4,
+        Full = 5,
+        Solve = 6,
+        WithPredeployment = 7,
     }
 }

@@ -17,5 +17,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Rejected", KeyValue = "GLAS00000004")]
         Rejected = 3,
+        InvalidEmployment = 4,
+        MedicalCheckRequired = 5,
+        RecertDue = 6,
+        ScheduledButNotDone = 7,
     }
 }

@@ -63,5 +63,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Allotment Amount Confirmation", KeyValue = "GLAS00000017")]
         AllotmentAmountConfirmation = 16,
+        Crew = 17,
     }
 }

@@ -20,5 +20,14 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "DCE", KeyValue = "DCE")]
         DCE = 4,
+        CRACompletion = 5,
+        CertificateExpiring = 6,
+        CommenceOfContract = 7,
+        DischargeCompletion = 8,
+        Docs = 9,
+        ParticipationExpired = 10,
+        ParticipationExpiringSoon = 11,
+        PendingEmploymentMedical = 12,
+        TravelDocsNotUpdated = 13,
     }
 }

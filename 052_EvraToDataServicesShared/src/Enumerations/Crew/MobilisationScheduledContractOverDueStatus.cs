@@ -23,5 +23,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Due", KeyValue = "5")]
         ScheduleContactsDue = 5,
+        All = 6,
+        DueThisWeek = 7,
+        DueToday = 8,
+        OverDue = 9,
     }
 }

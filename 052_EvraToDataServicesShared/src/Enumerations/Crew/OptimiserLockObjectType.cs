@@ -13,5 +13,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Slot", KeyValue = "SLOT")]
         Slot = 2,
+        Seafarer = 3,
     }
 }

@@ -10,5 +10,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Under Review", KeyValue = "UR")]
         UnderReview = 1,
+        AlreadyLocked = 2,
+        LOCKED = 3,
     }
 }

@@ -16,5 +16,14 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Override All", KeyValue = "3")]
         OverrideAll = 3,
+        Client = 4,
+        MandatoryForJoin = 5,
+        MandatoryForJoinAndRelief = 6,
+        MandatoryForRelief = 7,
+        NoDefault = 8,
+        NotOverride = 9,
+        OverrideMinCompMatrixTime = 10,
+        Vessel = 11,
+        VesselType = 12,
     }
 }

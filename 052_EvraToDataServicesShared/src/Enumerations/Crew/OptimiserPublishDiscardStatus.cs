@@ -15,5 +15,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
 
         [DataAttributes.EnumValueData(Name = "Discard", KeyValue = "2")]
         Discard = 2,
+        Optimised = 3,
+        Optimized = 4,
+        Published = 5,
+        ToBePublished = 6,
     }
 }

@@ -25,6 +25,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         Vetting,
 
         [EnumValueData(Name = "Standard Note", KeyValue = "Standard")]
-        Standard
+        Standard,
+        General = 5,
+        JobAsApplied = 6,
+        Medical = 7,
+        OtherInformation = 8,
+        VesselExperience = 9,
     }
 }

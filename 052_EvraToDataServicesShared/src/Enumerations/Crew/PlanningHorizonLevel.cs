@@ -18,6 +18,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         PHLevel2 = 1,
 
         [EnumValueData(Name = "PHLevel3", KeyValue = "3")]
-        PHLevel3 = 2
+        PHLevel3 = 2,
+        Unsubstantiated = 3,
+        Urgent = 4,
+        Warning = 5,
     }
 }

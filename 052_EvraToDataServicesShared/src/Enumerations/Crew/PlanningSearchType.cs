@@ -23,6 +23,18 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// Suggested Reliever
         /// </summary>
         [EnumValueData(Name = "Suggested Reliever", KeyValue = "2")]
-        SuggestedReliever = 2
+        SuggestedReliever = 2,
+        All = 3,
+        Endorsement = 4,
+        InSigner = 5,
+        Mandatory = 6,
+        MovementReason = 7,
+        Off = 8,
+        Optimum = 9,
+        Optional = 10,
+        OutSigner = 11,
+        ShortMatch = 12,
+        Substitute = 13,
+        Supplementary = 14,
     }
 }

@@ -41,6 +41,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// Represents Endorsed.
         /// </summary>
         [EnumValueData(Name = "Endorsed", KeyValue = "60")]
-        Endorsed
+        Endorsed,
+        ContractStarted = 6,
+        JoiningPapersIssued = 7,
+        On = 8,
     }
 }

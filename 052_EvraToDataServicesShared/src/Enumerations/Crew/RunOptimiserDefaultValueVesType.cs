@@ -35,6 +35,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// Represents Forward Planning
         /// </summary>
         [EnumValueData(Name = "Forward Planning", KeyValue = "FP")]
-        ForwardPlanning = 4
+        ForwardPlanning = 4,
+        Crew = 5,
+        General = 6,
+        Officer = 7,
+        Operational = 8,
     }
 }

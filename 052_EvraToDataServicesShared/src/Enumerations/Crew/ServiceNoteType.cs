@@ -17,6 +17,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// Planning Note
         /// </summary>
         [EnumValueData(Name = "Planning", KeyValue = "2")]
-        Planning = 1
+        Planning = 1,
+        BroadCastNote = 2,
+        CrewServicePlanning = 3,
+        Mobilisation = 4,
+        OnBoardNote = 5,
+        PayOffReason = 6,
     }
 }

@@ -17,6 +17,16 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// Represents Historical status.
         /// </summary>
         [EnumValueData(Name = "Historical", KeyValue = "Historical")]
-        Historical
+        Historical,
+        ACTIVE = 2,
+        ActiveOnly = 3,
+        All = 4,
+        INACTIVE = 5,
+        InActive = 6,
+        InActiveOnly = 7,
+        InUse = 8,
+        ShowActiveOnly = 9,
+        ShowAll = 10,
+        Unused = 11,
     }
 }

@@ -71,6 +71,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// Represents task assignment updated.
         /// </summary>
         [EnumValueData(Name = "Assignment Updated", KeyValue = "11")]
-        AssignmentUpdated
+        AssignmentUpdated,
+        AllCommentsResolved = 11,
     }
 }

@@ -42,5 +42,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         /// </summary>
         [EnumValueData(Name = "Unassigned", KeyValue = "50")]
         Unassigned = 50,
+        AwaitingAcceptance = 51,
+        InProgress = 52,
+        New = 53,
+        NotApplicable = 54,
+        NotStarted = 55,
     }
 }

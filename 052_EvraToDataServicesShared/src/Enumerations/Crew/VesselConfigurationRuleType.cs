@@ -18,7 +18,18 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         RestrictedAndEscalated,
 
         [EnumValueData(Name = "Open-Esc", KeyValue = "3")]
-        OpenEsc
+        OpenEsc,
+        ActiveSetRule = 4,
+        AgentPool = 5,
+        AlwaysEligible = 6,
+        Crew = 7,
+        General = 8,
+        Relief = 9,
+        Unrestricted = 10,
+        lockedOut = 11,
+        red = 12,
+        white = 13,
+        yellow = 14,
 
     }
 }

@@ -49,7 +49,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         VLCCandULCC,
 
         [EnumValueData(Name = "Wet Vessels", KeyValue = "W")]
-        WetVessels
+        WetVessels,
+        OffShore = 14,
 
     }
 

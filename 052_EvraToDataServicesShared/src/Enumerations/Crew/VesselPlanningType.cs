@@ -11,6 +11,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         NextReliever,
 
         [EnumValueData(Name = "Forward Planning", KeyValue = "2")]
-        ForwardPlanning
+        ForwardPlanning,
+        Cargo = 2,
+        Commercial = 3,
+        Crew = 4,
+        General = 5,
+        Officer = 6,
+        Operational = 7,
+        Plan = 8,
+        PossibleReliefs = 9,
+        Tanker = 10,
     }
 }

@@ -24,7 +24,36 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         [EnumValueData(Name = "InFileSystem", KeyValue = "3")]
         InFileSystem,
         [EnumValueData(Name = "Deleted", KeyValue = "4")]
-        Deleted
+        Deleted,
+        Approved = 7,
+        AttachmentConfirmed = 8,
+        Available = 9,
+        Completed = 10,
+        Copied = 11,
+        Delete = 12,
+        DocumentInCloud = 13,
+        EditInProgress = 14,
+        Inserted = 15,
+        Mapped = 16,
+        OutOfScope = 17,
+        Paused = 18,
+        PendingAcknowledgeDelete = 19,
+        PendingDeleted = 20,
+        PushSucceeded = 21,
+        ReadyForUploadToCloud = 22,
+        SAVED = 23,
+        Saved = 24,
+        SentSuccess = 25,
+        Succeeded = 26,
+        Success = 27,
+        Successful = 28,
+        SuccessfullyUploaded = 29,
+        UPLOAD_FINISHED = 30,
+        Updated = 31,
+        UploadSuccess = 32,
+        UploadSuccessful = 33,
+        Uploaded = 34,
+        UploadedToCloud = 35,
     }
 
 

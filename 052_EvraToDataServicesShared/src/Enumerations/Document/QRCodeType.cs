@@ -15,7 +15,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         Component = 1,
 
         [EnumValueData(Name = "Location", KeyValue = "LOC")]
-        Location = 2
+        Location = 2,
+        InventoryList = 3,
+        MarineSpares = 4,
+        SpareItem = 5,
 
     }
 }

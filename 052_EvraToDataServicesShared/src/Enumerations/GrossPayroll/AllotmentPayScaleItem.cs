@@ -17,7 +17,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         [EnumValueData(Name = "Final BOW", KeyValue = "GLAZ00000002", LiveKeyValue = "Final BOW")]
         FinalBOW,
         [EnumValueData(Name = "Other Deduction", KeyValue = "ODES00000001", LiveKeyValue = "Other Deduction")]
-        OtherDeduction
+        OtherDeduction,
+        Allotment = 5,
+        Fixed_Allotment = 6,
 
 
     }

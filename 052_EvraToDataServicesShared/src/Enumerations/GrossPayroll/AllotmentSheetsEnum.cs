@@ -15,6 +15,16 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         [EnumValueData(Name = "Add Extra Allotment Sheet", KeyValue = "AddExtraAllotmentSheet")]
         AddExtraAllotmentSheet,
         [EnumValueData(Name = "Payment Card sheet", KeyValue = "PaymentCardSheet")]
-        PaymentCardSheet
+        PaymentCardSheet,
+        AddExtra = 4,
+        Add_Extra = 5,
+        EXTRA = 6,
+        EXTRA_ALLOTMENTS = 7,
+        ExtraAllotment = 8,
+        FIXED = 9,
+        FIX_ALLOTMENTS = 10,
+        FixedAllotment = 11,
+        None = 12,
+        PaymentCard = 13,
     }
 }

@@ -13,6 +13,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         [EnumValueData(Name = "Earning and Deduction", KeyValue = "EarningDeduction")]
         EarningDeduction,
         [EnumValueData(Name = "Summary", KeyValue = "Summary")]
-        Summary
+        Summary,
+        Custom = 3,
+        Default = 4,
+        EarningAndDeduction = 5,
+        EarningsAndDeductions = 6,
+        Payscale = 7,
+        Simple = 8,
+        SummaryOfTrackers = 9,
     }
 }

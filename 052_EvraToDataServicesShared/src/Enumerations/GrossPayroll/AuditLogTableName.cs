@@ -24,6 +24,18 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         [EnumValueData(Name = "PRLPeriodHeader", KeyValue = "GLAS00000044")]
         PRLPeriodHeader,
         [EnumValueData(Name = "PRLPeriodExtraCrewTranHeader", KeyValue = "GLAS00000047")]
-        PRLPeriodExtraCrewTranHeader
+        PRLPeriodExtraCrewTranHeader,
+        CrewMasterFile = 7,
+        EVRATO_PRL_CREW_PAYROLL_DETAIL = 8,
+        PAY_PRCES_CREW_TRAN = 9,
+        PAY_PRCES_HEADER = 10,
+        PayrollCalculationChild = 11,
+        PayrollCrewDetail = 12,
+        PayrollCrewEvent = 13,
+        PayrollExtraCrewSummary = 14,
+        PayrollHeader = 15,
+        PayrollPostingCrewManual = 16,
+        PayrollTimesheetStaging = 17,
+        TimesheetPortHourDetails = 18,
     }
 }

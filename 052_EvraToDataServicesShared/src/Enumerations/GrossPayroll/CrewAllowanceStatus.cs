@@ -17,6 +17,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         [EnumValueData(Name = "Approved", KeyValue = "GLAS00000042")]
         Approved,
         [EnumValueData(Name = "Revision In Progress", KeyValue = "GLAS00000041")]
-        RevisionInProgress
+        RevisionInProgress,
+        APPROVED = 4,
+        ApprovedCompleted = 5,
+        Draft = 6,
+        FILLED = 7,
+        INPROGRESS = 8,
+        NEW = 9,
+        RevisionRequested = 10,
     }
 }

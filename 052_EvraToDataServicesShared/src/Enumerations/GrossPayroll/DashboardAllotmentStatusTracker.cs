@@ -19,6 +19,29 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         [EnumValueData(Name = "Bank File Generation Pending", KeyValue = "5")]
         BankFileGenerationPending = 4,
         [EnumValueData(Name = "Bank File Generated", KeyValue = "6")]
-        BankFileGenerated = 5
+        BankFileGenerated = 5,
+        All = 6,
+        AllCount = 7,
+        AllCrew = 8,
+        ApsPushedAllotments = 9,
+        BankFilePending = 10,
+        BankFileReceived = 11,
+        Created = 12,
+        CrewListWithNoOutstandingAllotments = 13,
+        FAILED = 14,
+        FundRequestPartialProcessed = 15,
+        FundRequestPending = 16,
+        FundRequestProcessed = 17,
+        FundRequested = 18,
+        InProgressBatchedAllotments = 19,
+        NoAllotments = 20,
+        PENDING = 21,
+        Paid = 22,
+        Pending = 23,
+        PendingAllotments = 24,
+        PendingStage = 25,
+        READYTOSEND = 26,
+        RecievedStage = 27,
+        RequestedStage = 28,
     }
 }

@@ -35,5 +35,16 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
 
         [EnumValueData(Name = "Other Deduction", KeyValue = "<OtherDeduction>")]
         OtherDeduction = 8,
+        A = 9,
+        Allotment = 10,
+        DefinedAllotmentAdditionalAllotment = 11,
+        DefinedAllotmentFixedAllotment = 12,
+        DefinedAllotmentPaymentCards = 13,
+        FixedAllotments = 14,
+        FixedPayments = 15,
+        Fixed_allotment = 16,
+        MMA = 17,
+        OWD = 18,
+        PC = 19,
     }
 }

@@ -32,5 +32,18 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         BulkAdjustmentMVMultiType = 8,
         [EnumValueData(Name = "Seniority Rate File", KeyValue = "GLAS00000061")]
         SeniorityRateFile = 9,
+        Allotment_Template = 10,
+        BULK_ADJUSTMENT_DETAILS_MV = 11,
+        BulkAdjustmentExcel = 12,
+        BulkAdjustmentMulti = 13,
+        Bulkadjustment = 14,
+        CrewAdjustmentBulkUploadMasterExcelAccessMV = 15,
+        NonEvratoCrewPayroll = 16,
+        Payroll = 17,
+        PayrollAllotments = 18,
+        PayrollCrewAllotmentExportTemplate = 19,
+        PayrollCrewCALNEVIODetails = 20,
+        SSMPayroll = 21,
+        Standard = 22,
     }
 }

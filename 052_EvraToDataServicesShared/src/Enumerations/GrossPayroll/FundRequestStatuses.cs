@@ -18,5 +18,16 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         BankFileGenerated = 3,
         [EnumValueData(Name = "Bank File Generation Failed", KeyValue = "GLAS00000005")]
         BankFileGenerationFailed = 4,
+        BankFileGenerationPending = 5,
+        Batched = 6,
+        ClosurePending = 7,
+        DONE = 8,
+        FAIL = 9,
+        FundRequested = 10,
+        Open = 11,
+        PENDING = 12,
+        PartiallyProcessed = 13,
+        Processed = 14,
+        Pushed = 15,
     }
 }

@@ -108,5 +108,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         /// </summary>
         [EnumValueData(Name = "Crew AR Recovered", KeyValue = "GLAS00000025")]
         CrewARRecovered = 43,
+        AlotmentFileSent = 44,
+        CalculateCrewPayrollEvent = 45,
+        Event_Was_Added = 46,
+        Failure = 47,
+        FileSentToMaster = 48,
     }
 }

@@ -11,5 +11,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         Earning = 0,
         [EnumValueData(Name = "Deduction", KeyValue = "2")]
         Deduction = 1,
+        Deductions = 2,
     }
 }

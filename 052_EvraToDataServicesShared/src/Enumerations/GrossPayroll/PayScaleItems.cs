@@ -20,5 +20,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         RankSeniorityAllowance = 4,
         [EnumValueData(Name = "Company Seniority Allowance", KeyValue = "VSHP00000062")]
         CompanySeniorityAllowance = 5,
+        BasicSalary = 6,
+        NoticePayBasicSalary = 7,
+        ONBOARDDAYS = 8,
+        OVERTIMEHOURS = 9,
+        TRAVELDAYS = 10,
     }
 }

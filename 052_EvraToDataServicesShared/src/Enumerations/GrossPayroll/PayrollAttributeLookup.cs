@@ -12,5 +12,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         TravelPay = 0,
         [EnumValueData(Name = "Configurable Email Features", KeyValue = "Configurable Email Features")]
         ConfigurableEmailFeatures = 1,
+        EmailFeatureLookup = 2,
     }
 }

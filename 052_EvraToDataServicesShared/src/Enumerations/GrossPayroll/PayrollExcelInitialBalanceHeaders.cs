@@ -14,5 +14,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         KPIBonus = 1,
         [EnumValueData(Name = "Leave Pay", KeyValue = "VSHP00000008")]
         LeavePay = 2,
+        CrewName = 3,
+        Empty = 4,
+        OutstandingBalanceDays = 5,
+        RolloverBalanceDays = 6,
     }
 }

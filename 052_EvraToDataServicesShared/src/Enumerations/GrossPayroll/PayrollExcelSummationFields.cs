@@ -30,5 +30,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         OtherEarningPayComments = 8,
         [EnumValueData(Name = "Other Deduction Pay Comments", KeyValue = "Other Deduction Pay Comments")]
         OtherDeductionPayComments = 9,
+        OverTime = 10,
+        OverTimeInUSD = 11,
+        SignOffDateComment = 12,
+        SignOnDateComment = 13,
     }
 }

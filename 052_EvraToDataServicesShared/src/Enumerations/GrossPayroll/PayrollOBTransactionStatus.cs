@@ -12,5 +12,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         Imported = 0,
         [EnumValueData(Name = "Pending Import", KeyValue = "PendingImport")]
         PendingImport = 1,
+        APPROVED = 2,
+        SavedToPayroll = 3,
+        ToBeSaved = 4,
     }
 }

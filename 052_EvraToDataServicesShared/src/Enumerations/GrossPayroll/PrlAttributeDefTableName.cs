@@ -20,5 +20,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         AllotmentFileOption = 4,
         [EnumValueData(Name = "ZENNOZA_FlightType", KeyValue = "ZENNOZA_FlightType")]
         ZENNOZAFlightType = 5,
+        ALLOTMENT_FILE_OPTIONS = 6,
+        CURRENT_GROSS_PAYROLL_PERIOD = 7,
+        PAYSCALE = 8,
+        PAYSLIP_FORMAT = 9,
+        PaySacleType = 10,
+        PayScaleItemAvailableAttributes = 11,
+        PaySlipFormat = 12,
     }
 }

@@ -9,5 +9,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
     {
         [EnumValueData(Name = "PtsComments", KeyValue = "PtsComments")]
         PtsComments = 2,
+        CrewComments = 3,
     }
 }

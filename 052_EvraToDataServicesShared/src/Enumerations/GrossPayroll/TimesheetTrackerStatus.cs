@@ -27,5 +27,18 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         [EnumValueData(Name = "Revision In Progress", KeyValue = "GLAS00000037")]
         [ShortCode(ShortCode = "RR")]
         RequestForRevision = 4,
+        AwaitingApproval = 5,
+        AwaitingForApproval = 6,
+        AwaitingReceiptFromOffice = 7,
+        AwaitingSendToOffice = 8,
+        Completed = 9,
+        Draft = 10,
+        Exported = 11,
+        InProgress = 12,
+        PREPARATION = 13,
+        PendingExport = 14,
+        RESEND = 15,
+        RejectedByOfficePendingExport = 16,
+        ReviewRequestPending = 17,
     }
 }

@@ -11,5 +11,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         SubsidiaryCompanyOf,
         [EnumValueData(Name = "Accounting Company Of", KeyValue = "GLAS00000005")]
         AccountingCompanyOf,
+        Account = 2,
+        Asset = 3,
+        Ownership = 4,
     }
 }

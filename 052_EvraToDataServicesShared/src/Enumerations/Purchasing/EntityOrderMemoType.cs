@@ -33,5 +33,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         UrgentOrder,
         [EnumValueData(Name = "Client Authorisation Rejected", KeyValue = "GLAS00000012")]
         ClientAuthorisationRejected,
+        EntityPurchasingModuleMemo = 12,
+        Memos = 13,
     }
 }

@@ -14,5 +14,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         Local,
         [EnumValueData(Name = "Normal", KeyValue = "GLAS00000017")]
         Normal,
+        CRIT = 3,
+        Critical = 4,
+        ENG = 5,
+        High = 6,
+        Hot = 7,
+        SLP = 8,
+        VEP = 9,
     }
 }

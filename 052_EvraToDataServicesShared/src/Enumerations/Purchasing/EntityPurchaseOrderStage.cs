@@ -17,5 +17,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         PurchaseOrder,
         [EnumValueData(Name = "Freight Order", KeyValue = "GLAS00000005")]
         FreightOrder,
+        Authorisation = 5,
+        Authorise = 6,
     }
 }

@@ -102,6 +102,26 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         Rejected,
 
         [EnumValueData(Name = "Order Closed", KeyValue = "OC")]
-        OrderClosed
+        OrderClosed,
+        AcceptedForDelivery = 28,
+        AcceptedForDeliveryWithRestrictions = 29,
+        Accrued = 30,
+        Active = 31,
+        CertReceived = 32,
+        Closed = 33,
+        CompletedRFQ = 34,
+        EntityAtHm = 35,
+        FinalApproval = 36,
+        InitialApproval = 37,
+        InvOutstanding = 38,
+        InvPartDone = 39,
+        OrderNotRecieved = 40,
+        OrderRejected = 41,
+        Ordered = 42,
+        PartiallyReceived = 43,
+        PendingApprovalByAccountDepartment = 44,
+        Received = 45,
+        Reconciled = 46,
+        UnderReconciliation = 47,
     }
 }

@@ -23,5 +23,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         //Stock
         [EnumValueData(Name = "Stock", KeyValue = "GLAS00000013")]
         Stock,
+        AppStock = 4,
+        FixedAssets = 5,
+        General = 6,
+        General_Service = 7,
+        Quote = 8,
+        Reimbursement = 9,
+        Service = 10,
     }
 }

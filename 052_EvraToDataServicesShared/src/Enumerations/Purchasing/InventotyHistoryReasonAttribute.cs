@@ -38,6 +38,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         [EnumValueData(Name = "RequireVessel", KeyValue = "8192")]
         RequireVessel = 13,
         [EnumValueData(Name = "RequireOffice", KeyValue = "16384")]
-        RequireOffice = 14
+        RequireOffice = 14,
+        HasFromAndToWarehouses = 15,
+        HasObsoleteWarehouse = 16,
+        HasVessel = 17,
+        Required = 18,
+        UseMovementReason = 19,
+        UseReasonAsInstruction = 20,
     }
 }

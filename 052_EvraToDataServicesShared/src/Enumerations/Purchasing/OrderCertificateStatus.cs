@@ -21,5 +21,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
 
         [EnumValueData(Name = "Received", KeyValue = "Received")]
         Received,
+        None = 5,
+        PartialSurveyorApproval = 6,
+        Pending = 7,
     }
 }

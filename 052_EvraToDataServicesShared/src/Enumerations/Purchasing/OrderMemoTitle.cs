@@ -37,5 +37,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
 
         [EnumValueData(Name = "Delete Invoice", KeyValue = "Delete Invoice")]
         DeleteInvoice,
+        DeleteInvoiceFromAccounts = 9,
+        InvoiceAuthorisedAndReceived = 10,
+        InvoiceDeleted = 11,
+        InvoiceIsMatched = 12,
+        InvoiceIsNotMatched = 13,
+        InvoiceNotAuthorisedAndNotReceived = 14,
+        ProposedAccruals = 15,
+        PurchaseOrderSent = 16,
     }
 }

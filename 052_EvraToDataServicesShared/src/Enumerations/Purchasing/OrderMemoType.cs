@@ -32,5 +32,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         UrgentOrder,
         [EnumValueData(Name = "Client Authorisation Rejected", KeyValue = "GLAS00000012")]
         ClientAuthorisationRejected,
+        ACC = 12,
+        InfoOnly = 13,
+        Memo = 14,
+        PurchaseOrderRequestAuthorisation = 15,
+        Purchasing = 16,
+        REP = 17,
+        RQSN = 18,
+        System = 19,
     }
 }

@@ -57,5 +57,25 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
 
         [EnumValueData(Name = "EntityShipmentType", KeyValue = "EntityShipmentType")]
         EntityShipmentType,
+        CmpHoldRefused = 17,
+        CompanyHoldReason = 18,
+        DELIVERYTYPE = 19,
+        DeliveryType = 20,
+        EntityOrderExcludingReason = 21,
+        EntityQuoteExcludingReason = 22,
+        EosType = 23,
+        PAT_SALES_SAVCLREASON = 24,
+        PURSTAG = 25,
+        PURSTS = 26,
+        PorderLnStatus = 27,
+        SAILBOOKING_PRIORITY_JUSTIFICATOIN_REASON = 28,
+        SALES_ADMIN_PRIORITY_JUSTIFICATION_REASON = 29,
+        SO = 30,
+        SOSTATUS = 31,
+        SalesOrderStatus = 32,
+        StageCode = 33,
+        Status = 34,
+        StatusCode = 35,
+        Type = 36,
     }
 }

@@ -19,5 +19,24 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
 
         [EnumValueData(Name = "Urgent", KeyValue = "Urgent")]
         Urgent,
+        AOG = 4,
+        AOGCharterer = 5,
+        Critical = 6,
+        Emergency = 7,
+        FIRM = 8,
+        First = 9,
+        High = 10,
+        IMMEDIATE = 11,
+        IMMEDIATE_WS = 12,
+        Important = 13,
+        Low = 14,
+        ManagementOverride = 15,
+        Medium = 16,
+        Routine = 17,
+        Standard = 18,
+        StandardPlus = 19,
+        Stat = 20,
+        URGENT = 21,
+        VeryUrgent = 22,
     }
 }

@@ -44,6 +44,27 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         /// </summary>
         [EnumValueData(Name = "Belvito", KeyValue = "Belvito")]
         Belvito = 15,
+        BackOfficeStaff = 16,
+        Broker = 17,
+        CAP = 18,
+        CPO = 19,
+        DC = 20,
+        DCO = 21,
+        DP = 22,
+        Forwarder = 23,
+        HRManager = 24,
+        MarketPlaceBuyer = 25,
+        Master = 26,
+        None = 27,
+        Office = 28,
+        PortAgent = 29,
+        RVShip = 30,
+        Ship = 31,
+        SpecificFunctionalDepartmentEnquiry = 32,
+        Super = 33,
+        System = 34,
+        ThirdParty = 35,
+        Vendor = 36,
         #endregion
     }
 }

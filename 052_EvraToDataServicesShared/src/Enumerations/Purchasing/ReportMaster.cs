@@ -37,6 +37,21 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         /// Separate report file from the plain cancel order report above.
         /// </summary>
         [EnumValueData(Name = "Purchasing Entity Cancel Order Report", KeyValue = "Purchasing_Entity_CancelOrderReport.rpt")]
-        PurchasingEntityCancelOrderReport = 7
+        PurchasingEntityCancelOrderReport = 7,
+        ManifestReport = 8,
+        Memo = 9,
+        OMinSparesReport = 10,
+        OrderDetailReport = 11,
+        SHIP_WORKORDER_REPORT = 12,
+        SpareBarcodeReport = 13,
+        SpareCriticalListingExcelReport = 14,
+        SpareCriticalListingPdfReport = 15,
+        SpareListingExcelReport = 16,
+        SpareListingPdfReport = 17,
+        Spare_Barcode_Listing_Report = 18,
+        Spare_Part_Label_Report = 19,
+        WKB_RPT = 20,
+        WKB_SPARE_FORECAST_DETAILS = 21,
+        WORK_BASKET_LIST = 22,
     }
 }

@@ -17,6 +17,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         Contract = 2,
         [EnumValueData(Name = "GroupCompany", KeyValue = "G")]
         GroupCompany = 3,
+        CommercialManager = 4,
+        None = 5,
+        Supplier = 6,
         #endregion
     }
 }

@@ -8,5 +8,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         UpdateType = 0,
         UpdateCategory = 1,
         UpdateTypeAndCategory = 2,
+        Category = 3,
+        CategoryUpdation = 4,
+        Default = 5,
+        SystemArea = 6,
+        Unmaptype = 7,
     }
 }

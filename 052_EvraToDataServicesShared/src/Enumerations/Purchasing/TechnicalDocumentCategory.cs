@@ -10,6 +10,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         #region Combobox data items
         [EnumValueData(Name = "Receipt of Order", KeyValue = "GLAS00000002")]
         ReceiptOfOrder = 0,
+        Undefined = 1,
         #endregion
 
 

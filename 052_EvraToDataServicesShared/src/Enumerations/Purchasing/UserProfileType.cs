@@ -46,5 +46,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
 
         [EnumValueData(Name = "Client External", KeyValue = "CE")]
         ClientExternal = 10,
+        Site = 11,
     }
 }

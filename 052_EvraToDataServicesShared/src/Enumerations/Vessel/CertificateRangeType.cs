@@ -33,6 +33,28 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Total = 7,
 
         [EnumValueData(Name = "Unsynced", KeyValue = "Unsynced")]
-        Unsynced = 8
+        Unsynced = 8,
+        All = 9,
+        ClassNeedsAttention = 10,
+        Due = 11,
+        Due30DaysAndOverdue = 12,
+        EXPIREDWITHINSURVEYRANGE = 13,
+        EXPIRINGIN30DAYS = 14,
+        ExpiringActual = 15,
+        ExpiringInThirtyDays = 16,
+        InProgress = 17,
+        InRange = 18,
+        Missing = 19,
+        OVERDUE = 20,
+        OutOfDate = 21,
+        OutOfRange = 22,
+        Overdue = 23,
+        Past = 24,
+        StatutoryNeedsAttention = 25,
+        TOTALCERTIFICATES = 26,
+        UNSYNCED = 27,
+        UnSynced = 28,
+        UpComing = 29,
+        Upcoming = 30,
     }
 }

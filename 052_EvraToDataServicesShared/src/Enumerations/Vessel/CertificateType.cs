@@ -17,7 +17,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Permanent = 1,
 
         [EnumValueData(Name = "Renewal", KeyValue = "Renewal")]
-        Renewal = 2
+        Renewal = 2,
+        Historic = 3,
+        Main = 4,
+        Perpetual = 5,
+        TimeLimited = 6,
 
         #endregion
     }

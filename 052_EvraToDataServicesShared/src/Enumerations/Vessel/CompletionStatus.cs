@@ -14,6 +14,14 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Complete = 1,
 
         [EnumValueData(Name = "Incomplete", KeyValue = "Incomplete")]
-        Incomplete = 2
+        Incomplete = 2,
+        Completed = 3,
+        Done = 4,
+        InProgress = 5,
+        IncompleteTabsWithData = 6,
+        IncompleteTabsWithoutData = 7,
+        NA = 8,
+        NotDone = 9,
+        Progress = 10,
     }
 }

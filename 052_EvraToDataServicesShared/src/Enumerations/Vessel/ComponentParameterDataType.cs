@@ -27,7 +27,14 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Date = 5,
 
         [EnumValueData(Name = "NumericCountPopup", KeyValue = "6")]
-        NumericCountPopup = 6
+        NumericCountPopup = 6,
+        Boolean = 7,
+        DropDown = 8,
+        MultiSelectList = 9,
+        Number = 10,
+        Popup = 11,
+        String = 12,
+        Text = 13,
 
         #endregion
     }

@@ -12,5 +12,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
 
         [EnumValueData(Name = "On Vessel", KeyValue = "OV")]
         OnVessel = 1,
+        On = 2,
+        OnContract = 3,
+        PlanningCrew = 4,
+        SignOnCrew = 5,
+        Sign_Off = 6,
     }
 }

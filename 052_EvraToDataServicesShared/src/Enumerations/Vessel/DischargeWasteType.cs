@@ -27,6 +27,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         TreatedSewage = 5,
 
         [EnumValueData(Name = "Type 2: Untreated Sewage", KeyValue = "1")]
-        UntreatedSewage = 6
+        UntreatedSewage = 6,
+        Discharged = 7,
+        HoldingTank = 8,
+        Incinerator = 9,
+        ProvisionalReceiver = 10,
+        SewageTrappingTank = 11,
     }
 }

@@ -26,7 +26,20 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         [EnumValueData(Name = "In Progress", KeyValue = "GLAS00000111")]
         InProgress = 6,
         [EnumValueData(Name = "Inactive", KeyValue = "GLAS00000113")]
-        Inactive = 7
+        Inactive = 7,
+        Activated = 8,
+        Cancelled = 9,
+        Confirmed = 10,
+        Deleted = 11,
+        NotStarted = 12,
+        OutStanding = 13,
+        PartiallyCompleted = 14,
+        PendingApproval = 15,
+        Prioritised = 16,
+        Rejected = 17,
+        Rescheduled = 18,
+        Submitted = 19,
+        ToBeReviewed = 20,
 
         #endregion
     }

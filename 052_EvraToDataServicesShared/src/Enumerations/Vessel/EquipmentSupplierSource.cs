@@ -16,7 +16,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         SparesSupplier = 0,
 
         [EnumValueData(Name = "Service Supplier", KeyValue = "SYST00000302")]
-        ServiceSupplier = 1
+        ServiceSupplier = 1,
+        SERVICE = 2,
+        SPARE = 3,
 
         #endregion
     }

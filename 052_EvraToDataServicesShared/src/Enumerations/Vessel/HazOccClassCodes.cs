@@ -51,6 +51,17 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         [EnumValueData(Name = "Unsafe Condition-Mobile", KeyValue = "INCMAN000150")]
         UCM = 18,
         [EnumValueData(Name = "Safe Act-Mobile", KeyValue = "INCMAN000151")]
-        SAM = 19
+        SAM = 19,
+        Accidental = 20,
+        S_LT_Accident = 21,
+        S_LT_Illness = 22,
+        S_LT_Incident = 23,
+        SafeAct = 24,
+        SafeCondition = 25,
+        SafeConditions = 26,
+        UNDETERMINED = 27,
+        Unsafe = 28,
+        UnsafeAct = 29,
+        UnsafeCondition = 30,
     }
 }

@@ -32,7 +32,26 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         /// Uses the same key as Critical, so looking up a member by this key can return either one.
         /// </summary>
         [EnumValueData(Name = "Very Serious", KeyValue = "INCMAN000002")]
-        SS = 10
+        SS = 10,
+        First_Aid = 11,
+        Good = 12,
+        LTI = 13,
+        LowRisk = 14,
+        MINOR = 15,
+        MajorAccident = 16,
+        Minimal = 17,
+        Minor = 18,
+        Minorinjury = 19,
+        NA = 20,
+        NM = 21,
+        NearMiss = 22,
+        NoOfficeReview = 23,
+        NoSeverityApplied = 24,
+        NonReportable = 25,
+        Observation = 26,
+        SeniorOfficersOnboard = 27,
+        Significant = 28,
+        Unsafe = 29,
         #endregion
     }
 }

@@ -22,5 +22,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         /// </summary>
         [EnumValueData(Name = "Suggestion For Improvement", KeyValue = "SIM")]
         Improvement = 5,
+        NonConformity = 6,
     }
 }

@@ -11,5 +11,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Draft = 0,
         [EnumValueData(Name = "Submitted", KeyValue = "GLAS00000002")]
         Submitted = 1,
+        Active = 2,
+        Template = 3,
     }
 }

@@ -15,5 +15,20 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         ReportComplete = 2,
         [EnumValueData(Name = "Reopen", KeyValue = "GLAS00000048")]
         Reopen = 3,
+        CLOSED = 4,
+        Complete = 5,
+        Completed = 6,
+        Final = 7,
+        ManagerReviewedFromOffice = 8,
+        ManagerReviewedToOffice = 9,
+        Original = 10,
+        Pending = 11,
+        ReportDraft = 12,
+        ReturnedForUpdate = 13,
+        Reviewed = 14,
+        STQC = 15,
+        Saved = 16,
+        Submitted = 17,
+        SubmittedToOffice = 18,
     }
 }

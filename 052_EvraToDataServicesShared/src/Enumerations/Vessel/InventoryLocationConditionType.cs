@@ -20,5 +20,18 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         /// </summary>
         [EnumValueData(Name = "Scrapped", KeyValue = "SYST00000248")]
         Scrapped = 4,
+        NAS = 5,
+        NEW = 6,
+        Normal = 7,
+        Opened = 8,
+        RECONDITIONED = 9,
+        Refurbished = 10,
+        Repaired = 11,
+        SLC = 12,
+        Sealed = 13,
+        Serviceable = 14,
+        USED = 15,
+        Unserviceable = 16,
+        WriteOff = 17,
     }
 }

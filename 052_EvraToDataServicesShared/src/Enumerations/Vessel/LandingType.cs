@@ -14,5 +14,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Received = 1,
         [EnumValueData(Name = "ODS Landing", KeyValue = "SYST00000244")]
         ODSLanding = 2,
+        Normal = 3,
+        OtherDepartmentInspection = 4,
+        PMItems = 5,
+        POS = 6,
+        Supply = 7,
     }
 }

@@ -13,5 +13,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         LogbookRequestApproved = 1,
         [EnumValueData(Name = "Logbook Created", KeyValue = "GLAS00000003")]
         LogbookCreated = 2,
+        Generated = 3,
     }
 }

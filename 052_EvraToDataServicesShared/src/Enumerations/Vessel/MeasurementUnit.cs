@@ -25,5 +25,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
 
         [EnumValueData(Name = "bbl", KeyValue = "BBL")]
         Barrel = 5,
+        Barrels = 6,
+        LITR = 7,
+        M3 = 8,
+        MT = 9,
+        Mt = 10,
+        Mtcbm = 11,
+        RunningHour = 12,
     }
 }

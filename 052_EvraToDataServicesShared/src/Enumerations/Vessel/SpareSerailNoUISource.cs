@@ -20,5 +20,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
 
         [EnumValueData(Name = "Landing Form", KeyValue = "SYST00000188")]
         LandingForm = 3,
+        Waste = 4,
     }
 }

@@ -18,6 +18,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
 
         [EnumValueData(Name = "Fitted", KeyValue = "SYST00000192")]
         Fitted = 3,
+        Active = 4,
+        Mounted = 5,
+        OnBoard = 6,
+        OutOfService = 7,
+        Reserved = 8,
+        Scrapped = 9,
+        ServiceDue = 10,
+        Serviceable = 11,
+        Used = 12,
 
     }
 }

@@ -15,6 +15,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         [EnumValueData(Name = "Owner", KeyValue = "O")]
         Owner = 2,
         [EnumValueData(Name = "", KeyValue = "")]
-        Blank = 3
+        Blank = 3,
+        General = 4,
+        Local = 5,
+        LocalAgent = 6,
+        Owners = 7,
+        Primary = 8,
     }
 }

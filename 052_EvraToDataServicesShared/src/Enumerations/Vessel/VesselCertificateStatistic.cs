@@ -22,4 +22,8 @@ public enum VesselCertificateStatistic
     
     [EnumValueData(Name="Within Survey Range", KeyValue = null)]
     WithinSurveyRange,
+    APPROACHINGSURVEYWITHINSURVEYRANGE = 4,
+    EXPIRINGCERTIFICATE = 5,
+    ExpiringInNextThirtyDays = 6,
+    OVERDUECERTIFICATE = 7,
 }

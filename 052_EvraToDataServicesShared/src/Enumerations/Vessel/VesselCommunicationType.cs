@@ -18,5 +18,7 @@ public enum VesselCommunicationType
     TLXSATC,
     
     [EnumValueData(Name="V-SAT", KeyValue = "OSLO24" )]
-    VSAT
+    VSAT,
+    SatelliteTelex = 4,
+    VSat = 5,
 }

@@ -53,5 +53,11 @@ public enum VesselComponentKeys
     StoreConsumables,
     
     [EnumValueData(Name =$"SURVEYS & SERVICES", KeyValue = "SYST00000190")]
-    SurveysAndServices
+    SurveysAndServices,
+    DieselElectricMainEngineGenerator = 13,
+    Engine = 14,
+    MainEngineId = 15,
+    MotorPropulsionMainEngine = 16,
+    SteamEngine = 17,
+    Thruster = 18,
 }

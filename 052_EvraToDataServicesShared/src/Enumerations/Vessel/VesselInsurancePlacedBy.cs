@@ -18,5 +18,12 @@ public enum VesselInsurancePlacedBy
     Client,
 
     [EnumValueData(Name = "Manager", KeyValue = "V")]
-    Manager
+    Manager,
+    BYMANAGERMARSH = 3,
+    BYOWNERS = 4,
+    HullMachinery = 5,
+    Office = 6,
+    Owner = 7,
+    ProtectAndIndemnity = 8,
+    Vessel = 9,
 }

@@ -23,6 +23,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         RotationComponents = 4,
         [EnumValueData(Name = "Repair Work Order", KeyValue = "SYST00000006")]
         RepairWorkOrder = 5,
+        Unplanned = 6,
     }
 
    
