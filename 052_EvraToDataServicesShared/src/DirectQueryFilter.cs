@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared
@@ -6,9 +5,5 @@ namespace EvraTo.DataServices.Shared
     [DataContract]
     public class DirectQueryFilter
     {
-        public void AddPredicate(object arg0, object arg1, bool arg2)
-        {
-            throw new NotImplementedException();
-        }
     }
 }

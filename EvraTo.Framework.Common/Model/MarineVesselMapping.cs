@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model
@@ -15,10 +14,5 @@ namespace EvraTo.Framework.Common.Model
         public static string PendingJob { get; set; }
         public static string PlannedMaintenanceJob { get; set; }
         public static string PortOfRegistry { get; set; }
-
-        public void GetKeyValue()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

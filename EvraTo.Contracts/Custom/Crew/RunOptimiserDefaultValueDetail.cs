@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Crew
@@ -15,9 +14,9 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public string RvdId { get; set; }
 
-        public void GetClone()
+        public RunOptimiserDefaultValueDetail GetClone()
         {
-            throw new NotImplementedException();
+            return (RunOptimiserDefaultValueDetail)MemberwiseClone();
         }
     }
 }

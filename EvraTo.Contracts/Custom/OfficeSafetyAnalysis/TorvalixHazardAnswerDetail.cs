@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
@@ -34,10 +33,5 @@ namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
         public int JchRiskCount { get; set; }
         [DataMember]
         public string JchRiskDescription { get; set; }
-
-        public void UpdateAnswerDetails(object arg0, object arg1, object arg2)
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -92,9 +92,9 @@ namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
         [DataMember]
         public List<object> HazardAnswerDetails { get; set; }
 
-        public void GetClone()
+        public TorvalixHazardDetail GetClone()
         {
-            throw new NotImplementedException();
+            return (TorvalixHazardDetail)MemberwiseClone();
         }
     }
 }

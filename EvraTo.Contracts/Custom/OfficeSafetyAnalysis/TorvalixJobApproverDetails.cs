@@ -65,9 +65,9 @@ namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
         [DataMember]
         public DateTime? JoiningDate { get; set; }
 
-        public void GetClone()
+        public TorvalixJobApproverDetails GetClone()
         {
-            throw new NotImplementedException();
+            return (TorvalixJobApproverDetails)MemberwiseClone();
         }
     }
 }

@@ -28,10 +28,5 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public decimal? Weight { get; set; }
         [DataMember]
         public string OfhId { get; set; }
-
-        public static void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

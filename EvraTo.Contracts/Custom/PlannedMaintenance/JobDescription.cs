@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -14,10 +13,5 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string GuidelineText { get; set; }
         [DataMember]
         public string PjdId { get; set; }
-
-        public static bool StartsWith(string arg0)
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -12,10 +12,5 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public DateTime? Date { get; set; }
         [DataMember]
         public string VesId { get; set; }
-
-        public static void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -66,10 +66,5 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public byte[] PartImageByteData { get; set; }
         [DataMember]
         public string PartImageEttId { get; set; }
-
-        public static void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

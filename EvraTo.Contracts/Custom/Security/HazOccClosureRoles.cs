@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Security
@@ -8,10 +7,5 @@ namespace EvraTo.Contracts.Custom.Security
     {
         public static string FleetManager { get; set; }
         public static string HSEQManager { get; set; }
-
-        public void GetKeyValue()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -60,10 +60,5 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string AssignedTeamNames { get; set; }
         [DataMember]
         public int TotalRecords { get; set; }
-
-        public void TransformToWorkPlanningCrewViewModel()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -29,10 +29,5 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public string CharterSeaPassageWindForce { get; set; }
         [DataMember]
         public string CharterSeaPassageSwellLength { get; set; }
-
-        public static void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -74,10 +74,5 @@ namespace EvraTo.Framework.Common.Model.Crew
         public string SetId { get; set; }
         [DataMember]
         public string RankDepartment { get; set; }
-
-        public void MapToTrainingBookingDetails(object arg0)
-        {
-            throw new NotImplementedException();
-        }
     }
 }

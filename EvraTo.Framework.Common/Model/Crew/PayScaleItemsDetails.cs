@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Crew
@@ -27,9 +26,9 @@ namespace EvraTo.Framework.Common.Model.Crew
         [DataMember]
         public string ShortCode { get; set; }
 
-        public void GetClone()
+        public PayScaleItemsDetails GetClone()
         {
-            throw new NotImplementedException();
+            return (PayScaleItemsDetails)MemberwiseClone();
         }
     }
 }

@@ -16,10 +16,5 @@ namespace EvraTo.Framework.Common.Model.Crew
         public string CrewDetail { get; set; }
         [DataMember]
         public string CrewServiceDetail { get; set; }
-
-        public void MapToTrainingBookingDetails()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.CrewCompliance
@@ -35,9 +34,9 @@ namespace EvraTo.Framework.Common.Model.CrewCompliance
         [DataMember]
         public bool TmiAnyRank { get; set; }
 
-        public void GetClone()
+        public ComplianceTemplateMaintainerMappingCellItemDetails GetClone()
         {
-            throw new NotImplementedException();
+            return (ComplianceTemplateMaintainerMappingCellItemDetails)MemberwiseClone();
         }
     }
 }

@@ -62,10 +62,5 @@ namespace EvraTo.Framework.Common.Model.CrewCompliance
         public bool ValidAtSignOn { get; set; }
         [DataMember]
         public bool ValidThroughSignOff { get; set; }
-
-        public void ConvertToTrainingMatrixComplianceItem()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.CrewExpenses
@@ -14,10 +13,5 @@ namespace EvraTo.Framework.Common.Model.CrewExpenses
         public string Name { get; set; }
         [DataMember]
         public string ShortCode { get; set; }
-
-        public void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

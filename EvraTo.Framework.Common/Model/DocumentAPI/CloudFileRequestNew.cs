@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.DocumentAPI
@@ -35,9 +34,9 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public string Labels { get; set; }
 
-        public void GetClone()
+        public CloudFileRequestNew GetClone()
         {
-            throw new NotImplementedException();
+            return (CloudFileRequestNew)MemberwiseClone();
         }
     }
 }

@@ -16,10 +16,5 @@ namespace EvraTo.Framework.Common.Model.VesselPMS
         public string VesselName { get; set; }
         [DataMember]
         public string WorkOrderId { get; set; }
-
-        public void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared.Contracts.Purchasing
@@ -9,10 +8,5 @@ namespace EvraTo.DataServices.Shared.Contracts.Purchasing
         [DataMember]
         public string VesselPartId { get; set; }
         public static string BarcodeText { get; set; }
-
-        public static void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared.Enumerations.Crew
@@ -8,10 +7,5 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
     {
         [DataMember]
         public CrewWorkingListType DefaultTypeSelectionOnLoad { get; set; }
-
-        public void OnApplyType(object arg0)
-        {
-            throw new NotImplementedException();
-        }
     }
 }

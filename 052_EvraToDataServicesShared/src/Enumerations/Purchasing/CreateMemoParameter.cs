@@ -26,15 +26,5 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         public RecipientType? RecipientType { get; set; }
         [DataMember]
         public bool IsReturnOfGoods { get; set; }
-
-        public void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void OnMemoSentAction()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

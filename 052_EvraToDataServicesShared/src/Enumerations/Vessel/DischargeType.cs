@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
@@ -331,15 +330,5 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         public decimal? Value { get; set; }
         [DataMember]
         public bool HasValue { get; set; }
-
-        public void GetDescription()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void GetKeyValue()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared.Enumerations.Vessel
@@ -41,10 +40,5 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         public EngineType Value { get; set; }
         [DataMember]
         public bool HasValue { get; set; }
-
-        public void GetKeyValue()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

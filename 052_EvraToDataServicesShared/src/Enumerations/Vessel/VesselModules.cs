@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
@@ -69,10 +68,5 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         public static string Vessel { get; set; }
         public static string VesselSetting { get; set; }
         public static string WorkRequest { get; set; }
-
-        public void GetKeyValue()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

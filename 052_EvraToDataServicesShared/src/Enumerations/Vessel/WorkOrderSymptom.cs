@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared.Enumerations.Vessel
@@ -11,10 +10,5 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         public static string Others { get; set; }
         public static string OtherSymptoms { get; set; }
         public static string None { get; set; }
-
-        public void GetKeyValue()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
@@ -20,10 +19,5 @@ namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
         public bool HasValue { get; set; }
         [DataMember]
         public decimal? Value { get; set; }
-
-        public void GetValueOrDefault()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

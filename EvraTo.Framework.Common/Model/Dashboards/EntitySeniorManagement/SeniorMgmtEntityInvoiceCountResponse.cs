@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement
@@ -26,10 +25,5 @@ namespace EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement
         public string PurchaseInvoiceDisputedAmtUSD { get; set; }
         [DataMember]
         public int PurchaseInvoiceDisputedCnt { get; set; }
-
-        public void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 using Sdcontracts.Enums.Common;
 
@@ -27,10 +26,5 @@ namespace EvraTo.Framework.Common.Model.Dashboards.Superintendent
         public bool IsShowNotPlanned { get; set; }
         [DataMember]
         public bool IsShowOverDue { get; set; }
-
-        public void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

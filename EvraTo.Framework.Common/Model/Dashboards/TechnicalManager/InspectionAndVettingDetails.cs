@@ -18,10 +18,5 @@ namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
         public string InspectionId { get; set; }
         [DataMember]
         public string VesselName { get; set; }
-
-        public void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -14,10 +14,5 @@ namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
         public string DefectId { get; set; }
         [DataMember]
         public string VesselName { get; set; }
-
-        public void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

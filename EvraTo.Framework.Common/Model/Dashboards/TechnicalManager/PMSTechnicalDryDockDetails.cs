@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
@@ -8,10 +7,5 @@ namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
     {
         [DataMember]
         public string CoyId { get; set; }
-
-        public void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

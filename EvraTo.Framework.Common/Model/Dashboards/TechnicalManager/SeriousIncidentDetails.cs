@@ -18,10 +18,5 @@ namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
         public string SeverityId { get; set; }
         [DataMember]
         public string VesselId { get; set; }
-
-        public void Cleanup()
-        {
-            throw new NotImplementedException();
-        }
     }
 }

@@ -16,10 +16,5 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselEPermit
         public static string Permit { get; set; }
         public static string SHORESIDE { get; set; }
         public static string VESSEL { get; set; }
-
-        public void GetKeyValue()
-        {
-            throw new NotImplementedException();
-        }
     }
 }
