@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
 
 namespace EvraTo.Contracts.Custom.Crew
 {
@@ -10,7 +11,7 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public string CrewPoolDescription { get; set; }
         [DataMember]
-        public string CrewPoolType { get; set; }
+        public CrewPoolType CrewPoolType { get; set; }
         [DataMember]
         public bool IsDefaultCell { get; set; }
     }

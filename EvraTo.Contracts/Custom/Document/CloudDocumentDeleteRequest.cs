@@ -11,6 +11,6 @@ namespace EvraTo.Contracts.Custom.Document
         [DataMember]
         public DocumentCategory DocumentCategory { get; set; }
         [DataMember]
-        public string DocumentFileType { get; set; }
+        public DocumentFileType DocumentFileType { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
 {
@@ -15,7 +16,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string CertifiedBy { get; set; }
         [DataMember]
-        public string DischargeMethod { get; set; }
+        public DischargeMethod DischargeMethod { get; set; }
         [DataMember]
         public DateTime? EndDate { get; set; }
         [DataMember]

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.Custom.OfficeInspection
 {
@@ -38,6 +39,6 @@ namespace EvraTo.Contracts.Custom.OfficeInspection
         [DataMember]
         public string VesselName { get; set; }
         [DataMember]
-        public string VesselType { get; set; }
+        public VesselType VesselType { get; set; }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.DataServices.Shared.Enumerations.Document;
 
 namespace EvraTo.Contracts.Custom.Reporting
 {
@@ -10,7 +12,7 @@ namespace EvraTo.Contracts.Custom.Reporting
         [DataMember]
         public string AttributeType { get; set; }
         [DataMember]
-        public string DocumentCategory { get; set; }
+        public DocumentCategory DocumentCategory { get; set; }
         [DataMember]
         public DateTime FileCreationDate { get; set; }
         [DataMember]
@@ -18,7 +20,7 @@ namespace EvraTo.Contracts.Custom.Reporting
         [DataMember]
         public ReportLight ReportRequest { get; set; }
         [DataMember]
-        public string SubModule { get; set; }
+        public SubModule SubModule { get; set; }
         [DataMember]
         public string AnnexureId { get; set; }
     }

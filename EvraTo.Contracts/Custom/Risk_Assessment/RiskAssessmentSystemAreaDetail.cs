@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.Custom.Risk_Assessment
 {
@@ -6,6 +7,6 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
     public class RiskAssessmentSystemAreaDetail
     {
         [DataMember]
-        public string VesselType { get; set; }
+        public VesselType VesselType { get; set; }
     }
 }

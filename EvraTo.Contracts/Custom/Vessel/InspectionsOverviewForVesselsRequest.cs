@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.Custom.Vessel
 {
@@ -13,7 +14,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public DateTime? StartDate { get; set; }
         [DataMember]
-        public string InspectionsFilter { get; set; }
+        public InspectionsFilter InspectionsFilter { get; set; }
         [DataMember]
         public bool IsAllSelected { get; set; }
         [DataMember]
@@ -71,7 +72,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public string VesselFlag { get; set; }
         [DataMember]
-        public string VesselType { get; set; }
+        public VesselType VesselType { get; set; }
         [DataMember]
         public string Where { get; set; }
         [DataMember]

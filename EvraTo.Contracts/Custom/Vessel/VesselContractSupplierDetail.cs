@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Contracts.Custom.Vessel
 {
@@ -18,7 +19,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public string Area { get; set; }
         [DataMember]
-        public string ContractSupplierType { get; set; }
+        public ContractSupplierType ContractSupplierType { get; set; }
         [DataMember]
         public string CstId { get; set; }
         [DataMember]

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Sdcontracts.Enums.Activities;
 
 namespace Sdcontracts.Custom
 {
@@ -11,7 +12,7 @@ namespace Sdcontracts.Custom
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public string ActivityType { get; set; }
+        public ActivityType ActivityType { get; set; }
         [DataMember]
         public string Details { get; set; }
         [DataMember]

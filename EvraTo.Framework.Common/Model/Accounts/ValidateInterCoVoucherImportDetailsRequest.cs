@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
 
 namespace EvraTo.Framework.Common.Model.Accounts
 {
@@ -8,7 +9,7 @@ namespace EvraTo.Framework.Common.Model.Accounts
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public string JournalType { get; set; }
+        public JournalType JournalType { get; set; }
         [DataMember]
         public string VoucherDetails { get; set; }
     }

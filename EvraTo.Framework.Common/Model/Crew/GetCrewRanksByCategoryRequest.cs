@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.Common.Model.Crew
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Crew
     public class GetCrewRanksByCategoryRequest
     {
         [DataMember]
-        public string Departments { get; set; }
+        public Departments Departments { get; set; }
         [DataMember]
         public string RankCategories { get; set; }
     }

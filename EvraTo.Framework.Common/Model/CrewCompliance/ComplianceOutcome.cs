@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.Common.Model.CrewCompliance
 {
@@ -12,6 +13,6 @@ namespace EvraTo.Framework.Common.Model.CrewCompliance
         [DataMember]
         public string AppliedMatrix { get; set; }
         [DataMember]
-        public string DocumentType { get; set; }
+        public DocumentType DocumentType { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.Common.Model.Purchasing
 {
@@ -10,6 +11,6 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string OrderNumber { get; set; }
         [DataMember]
-        public string VesselOfficeType { get; set; }
+        public VesselOfficeType VesselOfficeType { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 
 namespace EvraTo.Framework.Common.Model.Purchasing
 {
@@ -9,6 +10,6 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public List<PTOMPPMVesselComponentMain> SystemAreaTypeAndCategoryDetailsList { get; set; }
         [DataMember]
-        public string SystemAreaUpdateType { get; set; }
+        public SystemAreaUpdateType SystemAreaUpdateType { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 
 namespace EvraTo.Framework.Common.Model.Purchasing
 {
@@ -45,7 +46,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string CreatedBy { get; set; }
         [DataMember]
-        public string TechnicalDocumentCategory { get; set; }
+        public TechnicalDocumentCategory TechnicalDocumentCategory { get; set; }
         [DataMember]
         public string UpdatedBy { get; set; }
         [DataMember]

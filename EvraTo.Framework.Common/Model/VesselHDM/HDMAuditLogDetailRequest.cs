@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.Common.Model.VesselHDM
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.VesselHDM
     public class HDMAuditLogDetailRequest
     {
         [DataMember]
-        public string HotelDefectTableEnum { get; set; }
+        public HotelDefectTableEnum HotelDefectTableEnum { get; set; }
         [DataMember]
         public string PrimaryKey { get; set; }
     }

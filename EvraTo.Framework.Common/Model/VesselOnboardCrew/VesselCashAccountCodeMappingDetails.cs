@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
 
 namespace EvraTo.Framework.Common.Model.VesselOnboardCrew
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.VesselOnboardCrew
     public class VesselCashAccountCodeMappingDetails
     {
         [DataMember]
-        public string AccountType { get; set; }
+        public AccountType AccountType { get; set; }
         [DataMember]
         public string ChartDetailId { get; set; }
         [DataMember]

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
 
 namespace EvraTo.DataServices.Shared.Contracts.FormsEditors
 {
@@ -10,6 +11,6 @@ namespace EvraTo.DataServices.Shared.Contracts.FormsEditors
         [DataMember]
         public string Rowguid { get; set; }
         [DataMember]
-        public string ScheduleRateType { get; set; }
+        public ScheduleRateType ScheduleRateType { get; set; }
     }
 }

@@ -1,9 +1,9 @@
 namespace EvraTo.DataServices.Shared.Enumerations.Common
 {
-    public static class HotelDefectTableEnum
+    public enum HotelDefectTableEnum
     {
-        public const string Component = "Component";
-        public const string DefectWorkOrder = "DefectWorkOrder";
-        public const string Hotel_Defect_Work_Order_Details = "Hotel_Defect_Work_Order_Details";
+        Component,
+        DefectWorkOrder,
+        Hotel_Defect_Work_Order_Details,
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
 
 namespace EvraTo.Contracts.Custom.Accounts.V2
 {
@@ -9,6 +10,6 @@ namespace EvraTo.Contracts.Custom.Accounts.V2
         [DataMember]
         public List<string> ShortCodes { get; set; }
         [DataMember]
-        public string AuxCodeType { get; set; }
+        public AuxCodeType AuxCodeType { get; set; }
     }
 }
