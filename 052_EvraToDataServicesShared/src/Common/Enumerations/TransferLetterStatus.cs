@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Common.Enumerations
-{
-    public enum TransferLetterStatus
-    {
-        Pending,
-    }
-}

@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.CommonServices
-{
-    public enum BunkeringType
-    {
-        Bunker,
-    }
-}

@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.DataAttributes
-{
-    public enum OcrDocumentUploadStatus
-    {
-        Passed,
-    }
-}

@@ -1,9 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Accounts
-{
-    public enum ApprovalInvoiceStatusEnum
-    {
-        PayableInvoiceAccepted,
-        PaymentProcessed,
-        WaitingFirstApproval,
-    }
-}

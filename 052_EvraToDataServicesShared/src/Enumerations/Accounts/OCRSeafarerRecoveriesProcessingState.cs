@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Accounts
-{
-    public enum OCRSeafarerRecoveriesProcessingState
-    {
-        Reprocess,
-    }
-}

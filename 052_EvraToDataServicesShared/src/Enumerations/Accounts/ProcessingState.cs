@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Accounts
-{
-    public enum ProcessingState
-    {
-        Processed,
-        Unprocessed,
-    }
-}

@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Common
-{
-    public enum ContractSupplierType
-    {
-        CstArea,
-        CstContractSupplierType,
-    }
-}

@@ -1,9 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Common
-{
-    public enum MeauringEquipmentSource
-    {
-        MonitoringPlan,
-        MonitoringPlanFuelTank,
-        Vessel,
-    }
-}

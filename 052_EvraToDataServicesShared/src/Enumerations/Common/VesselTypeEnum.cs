@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Common
-{
-    public enum VesselTypeEnum
-    {
-        DryBulk,
-    }
-}

@@ -1,9 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Crew
-{
-    public enum CrewContactCommunicationType
-    {
-        Email,
-        Mobile,
-        Phone,
-    }
-}

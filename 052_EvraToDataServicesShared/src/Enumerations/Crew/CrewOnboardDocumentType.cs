@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Crew
-{
-    public enum CrewOnboardDocumentType
-    {
-        APPROVALLETTER,
-        CONTRACT,
-    }
-}

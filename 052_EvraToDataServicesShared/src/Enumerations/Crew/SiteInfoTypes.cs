@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Crew
-{
-    public enum SiteInfoTypes
-    {
-        TPA,
-    }
-}

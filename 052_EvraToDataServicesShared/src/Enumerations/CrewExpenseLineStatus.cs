@@ -1,9 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations
-{
-    public enum CrewExpenseLineStatus
-    {
-        Corrected,
-        Rejected,
-        Valid,
-    }
-}

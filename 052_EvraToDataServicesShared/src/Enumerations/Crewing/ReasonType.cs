@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Crewing
-{
-    public enum ReasonType
-    {
-        ExcludeFromOpexNonPOReason,
-    }
-}

@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Document
-{
-    public enum DocumentStatus
-    {
-        Active,
-        Archived,
-    }
-}

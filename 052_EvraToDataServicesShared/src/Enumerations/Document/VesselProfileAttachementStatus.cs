@@ -1,9 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Document
-{
-    public enum VesselProfileAttachementStatus
-    {
-        AddToOffice,
-        TransferToAndAddToOffice,
-        TransferToOffice,
-    }
-}

@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations
-{
-    public enum DocumentManagerFileStatus
-    {
-        Draft,
-        Publish,
-    }
-}

@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
-{
-    public enum OffsignerSubmissionStatus
-    {
-        Submitted,
-    }
-}

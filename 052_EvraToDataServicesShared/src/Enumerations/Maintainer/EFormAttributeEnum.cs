@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Maintainer
-{
-    public enum EFormAttributeEnum
-    {
-        FormGroup,
-        Main,
-    }
-}

@@ -1,9 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Maintainer
-{
-    public enum QuestionnaireLibrarySourceType
-    {
-        Alert,
-        Alerts,
-        Rules,
-    }
-}

@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Marine
-{
-    public enum SectionDetailType
-    {
-        Image,
-        SystemArea,
-    }
-}

@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Marine.SignalR
-{
-    public enum DataCorrectionLogActionType
-    {
-        CommentChanges,
-        Edit,
-    }
-}

@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance
-{
-    public enum DBEnum
-    {
-        SchedulingInterval_Category,
-    }
-}

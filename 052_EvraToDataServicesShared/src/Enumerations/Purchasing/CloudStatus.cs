@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
-{
-    public enum CloudStatus
-    {
-        Success,
-    }
-}

@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
-{
-    public enum MarketPlaceOrderStatus
-    {
-        AllOrderLinesPriced,
-        PartialQuotaionReceived,
-    }
-}

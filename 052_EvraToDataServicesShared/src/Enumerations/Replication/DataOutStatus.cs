@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Replication
-{
-    public enum DataOutStatus
-    {
-        FAILED,
-    }
-}

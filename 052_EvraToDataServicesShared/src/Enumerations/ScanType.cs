@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations
-{
-    public enum ScanType
-    {
-        GetCatalogue,
-    }
-}

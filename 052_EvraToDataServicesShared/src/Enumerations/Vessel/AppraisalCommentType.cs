@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Vessel
-{
-    public enum AppraisalCommentType
-    {
-        TextBox,
-        TextBoxComment,
-    }
-}

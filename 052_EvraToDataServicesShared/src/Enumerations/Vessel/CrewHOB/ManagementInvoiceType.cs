@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Vessel.CrewHOB
-{
-    public enum ManagementInvoiceType
-    {
-        Budget,
-    }
-}

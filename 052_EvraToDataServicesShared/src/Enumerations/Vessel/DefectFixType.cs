@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace EvraTo.DataServices.Shared.Enumerations.Vessel
-{
-    [DataContract]
-    public class DefectFixType
-    {
-    }
-}

@@ -1,9 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Vessel
-{
-    public enum DrillCampaignTableViewType
-    {
-        Details,
-        ItemList,
-        Vessel,
-    }
-}

@@ -1,9 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Vessel
-{
-    public enum LandingBasketUISource
-    {
-        NavigatedPageRecord,
-        SpareDetails,
-        VesselStocks,
-    }
-}

@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Vessel
-{
-    public enum VesselPmsAttributeSource
-    {
-        Job,
-    }
-}

@@ -1,8 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
-{
-    public enum BreakInPassageType
-    {
-        DryDocking,
-        Drybunker,
-    }
-}

@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
-{
-    public enum GradeType
-    {
-        PlkId,
-    }
-}

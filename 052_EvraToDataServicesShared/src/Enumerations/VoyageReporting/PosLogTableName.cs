@@ -1,9 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
-{
-    public enum PosLogTableName
-    {
-        VoyageEvents,
-        PortStayLog,
-        SeaPassageActivityTable,
-    }
-}

@@ -1,7 +1,0 @@
-namespace EvraTo.Contracts.Custom.Accounts
-{
-    public enum InvoiceHeaderAttribute
-    {
-        CreatedInInvoiceApproval,
-    }
-}

@@ -1,7 +1,0 @@
-namespace EvraTo.Contracts.Custom.AppraisalManagement
-{
-    public enum CrewAppraisalQuestionAnswerSource
-    {
-        Question,
-    }
-}

@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace EvraTo.Contracts.Custom.Budget
-{
-    [DataContract]
-    public class CopyExistingBudgetResponse
-    {
-    }
-}

@@ -1,9 +1,0 @@
-namespace EvraTo.Contracts.Custom.Common
-{
-    public enum SearchFleetRequestType
-    {
-        FleetCode,
-        ShipsureChartHeaders,
-        Vessels,
-    }
-}

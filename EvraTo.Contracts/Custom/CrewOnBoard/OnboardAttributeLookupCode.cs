@@ -1,8 +1,0 @@
-namespace EvraTo.Contracts.Custom.CrewOnBoard
-{
-    public enum OnboardAttributeLookupCode
-    {
-        AccountType,
-        TransactionType,
-    }
-}

@@ -1,8 +1,0 @@
-namespace EvraTo.Contracts.Custom.Document
-{
-    public enum DocumentDetailFilter
-    {
-        DatId,
-        IsDeleted,
-    }
-}

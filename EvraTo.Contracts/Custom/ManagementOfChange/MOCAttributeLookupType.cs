@@ -1,7 +1,0 @@
-namespace EvraTo.Contracts.Custom.ManagementOfChange
-{
-    public enum MOCAttributeLookupType
-    {
-        Category,
-    }
-}

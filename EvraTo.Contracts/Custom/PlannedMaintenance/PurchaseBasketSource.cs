@@ -1,9 +1,0 @@
-namespace EvraTo.Contracts.Custom.PlannedMaintenance
-{
-    public enum PurchaseBasketSource
-    {
-        PreventiveMaintenance,
-        GlobalPartsSearch,
-        RepairReport,
-    }
-}

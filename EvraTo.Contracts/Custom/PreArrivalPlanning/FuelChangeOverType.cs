@@ -1,7 +1,0 @@
-namespace EvraTo.Contracts.Custom.PreArrivalPlanning
-{
-    public enum FuelChangeOverType
-    {
-        ChangeOverAtSea,
-    }
-}

@@ -1,8 +1,0 @@
-namespace EvraTo.Contracts.Custom.Replication
-{
-    public enum ConflictPendingOrOther
-    {
-        Other,
-        Pending,
-    }
-}

@@ -1,7 +1,0 @@
-namespace EvraTo.Contracts.Custom.Replication
-{
-    public enum ConflictRetryExceed
-    {
-        Yes,
-    }
-}

@@ -1,8 +1,0 @@
-namespace EvraTo.Contracts.Custom.Risk_Assessment
-{
-    public enum RAAttributeLookupCodes
-    {
-        RagRaLookupCodes,
-        WorkType,
-    }
-}

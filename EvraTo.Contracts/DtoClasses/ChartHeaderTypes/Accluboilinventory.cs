@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace EvraTo.Contracts.DtoClasses.ChartHeaderTypes
-{
-    [DataContract]
-    public class Accluboilinventory
-    {
-    }
-}

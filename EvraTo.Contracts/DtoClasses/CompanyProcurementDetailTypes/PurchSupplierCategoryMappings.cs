@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace EvraTo.Contracts.DtoClasses.CompanyProcurementDetailTypes
-{
-    [DataContract]
-    public class PurchSupplierCategoryMappings
-    {
-    }
-}

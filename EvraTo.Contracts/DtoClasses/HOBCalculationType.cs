@@ -1,8 +1,0 @@
-namespace EvraTo.Contracts.DtoClasses
-{
-    public enum HOBCalculationType
-    {
-        AndGreater,
-        DailyAverage,
-    }
-}

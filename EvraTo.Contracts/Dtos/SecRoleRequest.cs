@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace EvraTo.Contracts.Dtos
-{
-    [DataContract]
-    public class SecRoleRequest
-    {
-    }
-}

@@ -1,8 +1,0 @@
-namespace EvraTo.Contracts.Models.CrewOnboard
-{
-    public enum LinkedAccountTypes
-    {
-        Crew,
-        None,
-    }
-}

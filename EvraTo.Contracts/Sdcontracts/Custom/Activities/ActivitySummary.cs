@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace Sdcontracts.Custom.Activities
-{
-    [DataContract]
-    public class ActivitySummary
-    {
-    }
-}

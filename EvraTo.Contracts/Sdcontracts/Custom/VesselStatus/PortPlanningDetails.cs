@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace Sdcontracts.Custom.VesselStatus
-{
-    [DataContract]
-    public class PortPlanningDetails
-    {
-    }
-}

@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace Sdcontracts.Enums.Common
-{
-    [DataContract]
-    public class NavigationParameters
-    {
-    }
-}

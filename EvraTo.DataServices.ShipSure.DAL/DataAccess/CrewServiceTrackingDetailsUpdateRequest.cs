@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.ShipSure.DAL.DataAccess
-{
-    public class CrewServiceTrackingDetailsUpdateRequest
-    {
-        public string Notes { get; set; }
-    }
-}

@@ -1,8 +1,0 @@
-using SD.LLBLGen.Pro.ORMSupportClasses;
-
-namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
-{
-    public class VescertificateEntity : IEntity2
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace EvraTo.DataServices.ShipSure.DAL.TypedViewClasses
-{
-    public class ProcSsftpPRLRollbackCrewProjectionRow
-    {
-    }
-}

@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.ShipSure.DAL.TypedViewClasses
-{
-    public class ShipSureDocumentDownloadDetailResponse
-    {
-        public byte[] DocumentBytes { get; set; }
-    }
-}

@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace EvraTo.Framework.Common.Model.Crew
-{
-    [DataContract]
-    public class CrewDocumentTypeDetails
-    {
-    }
-}

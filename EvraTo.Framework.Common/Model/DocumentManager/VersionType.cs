@@ -1,8 +1,0 @@
-namespace EvraTo.Framework.Common.Model.DocumentManager
-{
-    public enum VersionType
-    {
-        MajorVersion,
-        MinorVersion,
-    }
-}

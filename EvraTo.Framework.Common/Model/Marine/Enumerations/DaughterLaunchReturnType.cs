@@ -1,8 +1,0 @@
-namespace EvraTo.Framework.Common.Model.Marine.Enumerations
-{
-    public enum DaughterLaunchReturnType
-    {
-        Launch,
-        Return,
-    }
-}

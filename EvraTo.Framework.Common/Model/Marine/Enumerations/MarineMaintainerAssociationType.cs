@@ -1,7 +1,0 @@
-namespace EvraTo.Framework.Common.Model.Marine.Enumerations
-{
-    public enum MarineMaintainerAssociationType
-    {
-        JobSafetyAnalysis,
-    }
-}
