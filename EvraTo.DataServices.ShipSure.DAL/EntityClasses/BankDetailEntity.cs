@@ -31,7 +31,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public Guid Rowguid { get; set; }
         public PurposeCodeEntity PurposeCode { get; set; }
         public CountryEntity Country { get; set; }
-        public string Currency { get; set; }
+        public CurrencyEntity Currency { get; set; }
         public BankPaymentTypeEntity BankPaymentType { get; set; }
         public bool ByPassAutoAuditing { get; set; }
     }

@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Common.Enumerations
+{
+    public enum TransferLetterStatus
+    {
+        Pending,
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.CommonServices
+{
+    public enum BunkeringType
+    {
+        Bunker,
+    }
+}

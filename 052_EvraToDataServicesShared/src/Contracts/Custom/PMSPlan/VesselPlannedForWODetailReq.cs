@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Contracts.Custom.PMSPlan
+{
+    [DataContract]
+    public class VesselPlannedForWODetailReq
+    {
+        [DataMember]
+        public DateTime FromDate { get; set; }
+        [DataMember]
+        public DateTime ToDate { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

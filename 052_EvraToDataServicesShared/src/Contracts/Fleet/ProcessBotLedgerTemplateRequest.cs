@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Contracts.Fleet
+{
+    [DataContract]
+    public class ProcessBotLedgerTemplateRequest
+    {
+        [DataMember]
+        public string FileName { get; set; }
+        [DataMember]
+        public List<object> TransactionList { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Contracts.Fleet
+{
+    [DataContract]
+    public class ValidateEntityTransactionVoucherDetailsRequest
+    {
+        [DataMember]
+        public List<object> DetailAccountRequest { get; set; }
+        [DataMember]
+        public string HasControlAccountRights { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Contracts.FormManagement
+{
+    [DataContract]
+    public class DMLabelTag
+    {
+        [DataMember]
+        public string key { get; set; }
+        [DataMember]
+        public decimal? value { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
+
+namespace EvraTo.DataServices.Shared.Contracts.FormsEditors
+{
+    [DataContract]
+    public class InvSchRateDetReq
+    {
+        [DataMember]
+        public bool IsrId { get; set; }
+        [DataMember]
+        public string Rowguid { get; set; }
+        [DataMember]
+        public ScheduleRateType ScheduleRateType { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Contracts.Modules.Accounts
+{
+    [DataContract]
+    public class RegenerateSalesInvoiceDocumentRequest
+    {
+        [DataMember]
+        public string AccountingCompanyId { get; set; }
+        [DataMember]
+        public string InvoiceIds { get; set; }
+    }
+}

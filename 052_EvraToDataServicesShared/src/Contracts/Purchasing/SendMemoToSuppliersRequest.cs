@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Contracts.Purchasing
+{
+    [DataContract]
+    public class SendMemoToSuppliersRequest
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Contracts.UserRole
+{
+    [DataContract]
+    public class BidRequestFilterMenuItem
+    {
+        [DataMember]
+        public string DisplayText { get; set; }
+        [DataMember]
+        public bool HasChildren { get; set; }
+        [DataMember]
+        public string Identifier { get; set; }
+        [DataMember]
+        public int Count { get; set; }
+        [DataMember]
+        public string MenuItemType { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Contracts.Vessel
+{
+    [DataContract]
+    public class IncidentMonthSummary
+    {
+        [DataMember]
+        public List<object> MonthTotal { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS
+{
+    [DataContract]
+    public class VesselTechnicalOfficeRequest
+    {
+        [DataMember]
+        public List<string> vesselIds { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.DataAttributes
+{
+    public enum OcrDocumentUploadStatus
+    {
+        Passed,
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Datacontracts.Custom.Document
+{
+    [DataContract]
+    public class ValidateELBOnCompleteResponse
+    {
+        [DataMember]
+        public string TimeSlot { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Definitions
+{
+    [DataContract]
+    public class NextOfKinContactDetails
+    {
+        [DataMember]
+        public string CcnValue { get; set; }
+        [DataMember]
+        public string CcnNote { get; set; }
+        [DataMember]
+        public string Country { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Accounts
+{
+    public enum ApprovalInvoiceStatusEnum
+    {
+        PayableInvoiceAccepted,
+        PaymentProcessed,
+        WaitingFirstApproval,
+    }
+}

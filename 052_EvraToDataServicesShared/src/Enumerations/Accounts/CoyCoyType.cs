@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Accounts
+{
+    public enum CoyCoyType
+    {
+        ShipOwner,
+    }
+}

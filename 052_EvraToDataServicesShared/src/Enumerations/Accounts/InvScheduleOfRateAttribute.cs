@@ -1,0 +1,14 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Accounts
+{
+    public enum InvScheduleOfRateAttribute
+    {
+        IsActive,
+        HasNoChild,
+        Internal,
+        External,
+        IsScheduleOfRate,
+        ChargesPadding,
+        InternalHandlingFee,
+        InvoiceRechargeAndPrecoding,
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Accounts
+{
+    public enum ProcessingState
+    {
+        Processed,
+        Unprocessed,
+    }
+}

@@ -1,0 +1,12 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Common
+{
+    public enum DocumentTypeSearchTag
+    {
+        CM_OrderLine,
+        QF,
+        TQ,
+        ATTACHMENTS,
+        VESSELS,
+        VesselDocuments,
+    }
+}

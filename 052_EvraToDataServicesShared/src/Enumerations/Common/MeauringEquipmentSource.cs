@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Common
+{
+    public enum MeauringEquipmentSource
+    {
+        MonitoringPlan,
+        MonitoringPlanFuelTank,
+        Vessel,
+    }
+}

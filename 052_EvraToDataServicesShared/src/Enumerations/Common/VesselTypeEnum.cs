@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Common
+{
+    public enum VesselTypeEnum
+    {
+        DryBulk,
+    }
+}

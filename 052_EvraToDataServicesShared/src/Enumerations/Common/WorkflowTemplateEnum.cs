@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Common
+{
+    public enum WorkflowTemplateEnum
+    {
+        AdvNoti,
+        Inadequacy,
+    }
+}

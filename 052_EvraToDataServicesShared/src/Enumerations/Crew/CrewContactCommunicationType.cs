@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Crew
+{
+    public enum CrewContactCommunicationType
+    {
+        Email,
+        Mobile,
+        Phone,
+    }
+}

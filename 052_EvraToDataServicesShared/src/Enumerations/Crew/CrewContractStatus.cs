@@ -1,0 +1,10 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Crew
+{
+    public enum CrewContractStatus
+    {
+        Cancelled,
+        Rejected,
+        Resigned,
+        Draft,
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Crew
+{
+    public enum CrewDebriefingAnswerType
+    {
+        Date,
+        ValueBased,
+        YesNo,
+    }
+}

@@ -1,0 +1,29 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Crew
+{
+    public enum CrewEmploymentType
+    {
+        BareBoat,
+        DOCEmployment,
+        ThirdPartyEmployment,
+        SignOff,
+        SignOn,
+        Wages,
+        Direct,
+        ThirdPartyAgent,
+        DirectEmployment,
+        Employee,
+        DEM,
+        FreeLance,
+        OWM,
+        Owner,
+        TP,
+        TPA,
+        Agency,
+        Agent,
+        OnContract,
+        OnTemporaryContract,
+        OwnerSupplied,
+        OwnersPool,
+        Supplier,
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Crew
+{
+    public enum UpdateCrewSeafarerNotificationStatusEnum
+    {
+        ExistingUnseenNotification,
+    }
+}

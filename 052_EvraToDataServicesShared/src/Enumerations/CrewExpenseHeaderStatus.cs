@@ -1,0 +1,10 @@
+namespace EvraTo.DataServices.Shared.Enumerations
+{
+    public enum CrewExpenseHeaderStatus
+    {
+        Draft,
+        SentBackToCrew,
+        ValidateAwaitingPaymentApproval,
+        ValidatePending,
+    }
+}

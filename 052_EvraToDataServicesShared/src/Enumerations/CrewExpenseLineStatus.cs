@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations
+{
+    public enum CrewExpenseLineStatus
+    {
+        Corrected,
+        Rejected,
+        Valid,
+    }
+}

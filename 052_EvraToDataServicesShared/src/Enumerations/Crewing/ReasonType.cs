@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Crewing
+{
+    public enum ReasonType
+    {
+        ExcludeFromOpexNonPOReason,
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Document
+{
+    public enum AttachmentProfileStatus
+    {
+        BeingProfiled,
+        Failed,
+        NewFilter,
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Document
+{
+    public enum DocFileType
+    {
+        Mpp,
+        PREPARER_SKETCHES,
+        Unknown,
+    }
+}

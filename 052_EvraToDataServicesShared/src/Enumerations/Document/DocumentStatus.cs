@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Document
+{
+    public enum DocumentStatus
+    {
+        Active,
+        Archived,
+    }
+}

@@ -1,0 +1,12 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Document
+{
+    public enum MOCApproverType
+    {
+        External,
+        Fleet,
+        Internal,
+        Office,
+        ThirdParty,
+        VesselHead,
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Document
+{
+    public enum VesselDocumentType
+    {
+        NewAttachment,
+    }
+}

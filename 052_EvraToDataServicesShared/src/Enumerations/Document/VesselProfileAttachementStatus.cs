@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Document
+{
+    public enum VesselProfileAttachementStatus
+    {
+        AddToOffice,
+        TransferToAndAddToOffice,
+        TransferToOffice,
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Enumerations
+{
+    public enum DocumentManagerFileStatus
+    {
+        Draft,
+        Publish,
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
+{
+    public enum CrewActiveStatus
+    {
+        OnBoard,
+    }
+}

@@ -1,0 +1,10 @@
+namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
+{
+    public enum Reference
+    {
+        ExtraColumnIdentifierColumn,
+        PayscaleCodeColumn,
+        PayscaleNameColumn,
+        PayscaleTemplateColumn,
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Maintainer
+{
+    public enum EFormAttributeEnum
+    {
+        FormGroup,
+        Main,
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Maintainer
+{
+    public enum WorkFlowRoleType
+    {
+        AnyRole,
+        NA,
+        NotApplicable,
+    }
+}

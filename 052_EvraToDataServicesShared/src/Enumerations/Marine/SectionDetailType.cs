@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Marine
+{
+    public enum SectionDetailType
+    {
+        Image,
+        SystemArea,
+    }
+}

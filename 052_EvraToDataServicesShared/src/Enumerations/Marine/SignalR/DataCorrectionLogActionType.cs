@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Marine.SignalR
+{
+    public enum DataCorrectionLogActionType
+    {
+        CommentChanges,
+        Edit,
+    }
+}

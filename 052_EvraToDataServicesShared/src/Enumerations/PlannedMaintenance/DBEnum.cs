@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance
+{
+    public enum DBEnum
+    {
+        SchedulingInterval_Category,
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
+{
+    public enum MarketPlaceOrderStatus
+    {
+        AllOrderLinesPriced,
+        PartialQuotaionReceived,
+    }
+}

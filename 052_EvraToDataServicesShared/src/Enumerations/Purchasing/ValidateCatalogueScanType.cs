@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
+{
+    public enum ValidateCatalogueScanType
+    {
+        Spares,
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Replication
+{
+    public enum PackageInStatus
+    {
+        Awaiting,
+        IN_PROGRESS,
+        InProgress,
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Replication
+{
+    public enum ReplicationResponseStatus
+    {
+        Success,
+    }
+}

@@ -1,0 +1,10 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Replication
+{
+    public enum SharedPathRequestType
+    {
+        DBBackup,
+        Inbox,
+        Export,
+        Request,
+    }
+}

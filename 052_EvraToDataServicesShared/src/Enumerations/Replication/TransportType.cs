@@ -1,0 +1,11 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Replication
+{
+    public enum TransportType
+    {
+        Satcom,
+        ftp,
+        vsat,
+        AllTransport,
+        ChangeReady,
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Enumerations
+{
+    public enum ScanType
+    {
+        GetCatalogue,
+    }
+}

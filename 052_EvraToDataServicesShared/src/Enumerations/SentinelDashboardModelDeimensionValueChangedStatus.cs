@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations
+{
+    public enum SentinelDashboardModelDeimensionValueChangedStatus
+    {
+        Down,
+        NoChange,
+        Up,
+    }
+}

@@ -1,0 +1,30 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum DefectCocStatus
+    {
+        Approved,
+        Open,
+        AwaitingClassCoC,
+        AwaitingClassNotification,
+        Issued,
+        Requested,
+        Required,
+        Yes,
+        Pending,
+        COCRequired,
+        CoCIssued,
+        CocIssued,
+        CocRequired,
+        Completed,
+        IssueLater,
+        Overdue,
+        PENDING_APPROVAL,
+        Rejected,
+        Escalated,
+        InProgress,
+        NOTREQUIRED,
+        NotOpen,
+        NotRequired,
+        PENDING_FOR_APPROVAL,
+    }
+}

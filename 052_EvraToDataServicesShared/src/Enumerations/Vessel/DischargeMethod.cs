@@ -1,0 +1,32 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum DischargeMethod
+    {
+        AtSea,
+        AtPort,
+        InPort,
+        Overboard,
+        Automatic,
+        None,
+        Disposal,
+        Internal,
+        NearestLand,
+        NotApplicable,
+        OWS,
+        Ocean,
+        OverBoardDischarge,
+        PortTerminal,
+        SeaTuminal,
+        ATPORT,
+        ATSEA,
+        Atmos,
+        Directly,
+        Discharge,
+        Incinerator,
+        Manual,
+        OverTheSide,
+        PortReception,
+        PumpedToShore,
+        Transfer,
+    }
+}

@@ -1,0 +1,33 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum EnvironmentAttributeLookup
+    {
+        ODSCategory,
+        ODSDischargeFrom,
+        Annexure,
+        BilgeWaterDischarge,
+        Logbook,
+        LogbookStatus,
+        LogbookType,
+        Ocean,
+        SludgeDischarge,
+        Status,
+        ATNAT,
+        AddDischargeOfDirtyBallast,
+        AttachmentRequired,
+        AttachmentsMandatory,
+        Bilge,
+        EAWST,
+        EntryProof,
+        EnvironmentAttachmentType,
+        EquipmentRechargeRepairActitvity,
+        EquipmentRepairActivity,
+        EventType,
+        LogbookRaisedUnit,
+        MethodApplied,
+        OdsAnnexure,
+        SewageDischarge,
+        Sludge,
+        ValidateQty,
+    }
+}

@@ -1,0 +1,10 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum EscalationType
+    {
+        Escalate,
+        MOCLevel1,
+        MOCLevel2,
+        RaiseExternally,
+    }
+}

@@ -1,0 +1,33 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum HazOccReportCodes
+    {
+        Illness,
+        Incident,
+        NearMiss,
+        REF1,
+        CraftUnsafeAct,
+        HazPag,
+        INCIDENT,
+        Incidents,
+        NearMissEvent,
+        Observation,
+        OffhireIncident,
+        ACC,
+        Accident,
+        DaughterCraftSafeObservation,
+        FahsReport,
+        InternalAuditNonConformitiesObservations,
+        InvestigationReport,
+        IundReport,
+        MoccCorrectiveAction,
+        OFFHIRE,
+        OFFHIREEVENTS,
+        OffHire,
+        Offhire,
+        OffhireReport,
+        OffhireType,
+        SafeObservation,
+        SafetyReport,
+    }
+}

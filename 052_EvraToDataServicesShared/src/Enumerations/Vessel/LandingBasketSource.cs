@@ -1,0 +1,14 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum LandingBasketSource
+    {
+        Component,
+        Issue,
+        LandedByShip,
+        Manual,
+        None,
+        ReceiveItem,
+        UpdateEquipment,
+        WorkOrder,
+    }
+}

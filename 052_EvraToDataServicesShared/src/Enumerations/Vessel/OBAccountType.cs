@@ -1,0 +1,29 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum OBAccountType
+    {
+        Donation,
+        Payroll,
+        Transfers,
+        AccountPayable,
+        Allotment,
+        Captain,
+        Cash,
+        ConfirmedCrewAllotments,
+        EngineRoom,
+        GLTransfers,
+        None,
+        Payables,
+        Receivables,
+        CashAccount,
+        CrewAllotmentAccount,
+        CurrencyManagement,
+        Deductions,
+        Earnings,
+        Inventory,
+        OwnersCrewAccount,
+        PettyCash,
+        SubsistenceAccount,
+        WageAccount,
+    }
+}

@@ -1,0 +1,30 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum ODSAnnexure
+    {
+        Annex2,
+        ODSAnnexureIII,
+        AnnexureII,
+        AnnexureIII,
+        I,
+        II,
+        OdsChargingAnnexureVI,
+        OdsSupplyingAnnexureVI,
+        PartA,
+        PartB,
+        ANNEXUREI,
+        ANNEXUREII,
+        AnnexII,
+        AnnexIII,
+        Annexure1,
+        G,
+        None,
+        AnnexureIand2,
+        Annexure_I_Oil,
+        EquipmentMaintenanceLog,
+        ODSGasSupplyLog,
+        ODSLandingForm,
+        OilyMixtures,
+        OilyWaterMixtures,
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum PcInventoryDeviceType
+    {
+        Desktop,
+        Workstation,
+    }
+}

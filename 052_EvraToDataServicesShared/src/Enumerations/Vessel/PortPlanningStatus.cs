@@ -1,0 +1,33 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum PortPlanningStatus
+    {
+        Completed,
+        Planned,
+        Recommended,
+        InProgress,
+        NoActivity,
+        NotStarted,
+        VesselReceived,
+        Canceled,
+        Cancelled,
+        LandingForm,
+        PortTask_Recommended,
+        YetToConduct,
+        Inprogress,
+        PortTask_Completed,
+        PortTask_InProgress,
+        PortTask_Planned,
+        Rescheduled,
+        Unplanned,
+        Closed,
+        CompletedActivities,
+        Confirmed,
+        Future,
+        PortTask_Pause,
+        Required,
+        Review,
+        Current,
+        Optional,
+    }
+}

@@ -1,0 +1,12 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum PositionActivityType
+    {
+        AtSea,
+        BerthMain,
+        NoonReport,
+        PortStay,
+        SeaPassage,
+        Voyage,
+    }
+}

@@ -1,0 +1,14 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum PropellerType
+    {
+        FPP,
+        FixedPitch,
+        Fixed,
+        FixedPitchPropeller,
+        VariablePitchPropeller,
+        CPP,
+        ControllablePitch,
+        ControllablePitchPropeller,
+    }
+}

@@ -1,0 +1,12 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum RENTEVIAStatus
+    {
+        Cancelled,
+        Completed,
+        CompletedChangeOver,
+        In,
+        Out,
+        StartChangeOver,
+    }
+}

@@ -1,0 +1,11 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum ReportEformStatus
+    {
+        Completed,
+        Done,
+        Draft,
+        InDraft,
+        ReportEformDraft,
+    }
+}

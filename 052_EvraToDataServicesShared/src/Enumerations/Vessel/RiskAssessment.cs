@@ -1,0 +1,32 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum RiskAssessment
+    {
+        Average,
+        Low,
+        Total,
+        Medium,
+        MediumOrHigher,
+        None,
+        ReducedRisk,
+        All,
+        MediumAndAbove,
+        MediumAndAboveNoControl,
+        MediumHigh,
+        UpdatedInLast30Days,
+        Void,
+        Green,
+        Handover,
+        High,
+        MediumAndHigh,
+        N,
+        NEW,
+        OLD,
+        Outstanding,
+        OverDue,
+        Overdue,
+        Planning,
+        Red,
+        Undefined,
+    }
+}

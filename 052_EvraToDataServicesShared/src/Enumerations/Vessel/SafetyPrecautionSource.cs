@@ -1,0 +1,34 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum SafetyPrecautionSource
+    {
+        Defect,
+        WorkOrder,
+        WorkOrderHistory,
+        PlannedMaintenance,
+        HistoricalWorkOrder,
+        RiskAssessment,
+        WorkOrderCard,
+        DeitcWorkOrder,
+        Job,
+        PMS_Hist,
+        WO,
+        CommonComponentHierarchy,
+        Default,
+        DefectManager,
+        JobGuideline,
+        LinkHSE,
+        None,
+        PMS,
+        PMS_Workorder,
+        PostWork,
+        PreWorkPlanning,
+        RWDHistory,
+        Round,
+        RoundsCounting,
+        SafetyPacurationByTask,
+        WORKORDER,
+        WorkOrderPTW,
+        WorkPlanning,
+    }
+}

@@ -1,0 +1,12 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum SeaPassageActivityType
+    {
+        D,
+        Eosp,
+        Noon,
+        SeaPassage,
+        SeaPassageNoonReport,
+        WeatherRoutingByThirdParty,
+    }
+}

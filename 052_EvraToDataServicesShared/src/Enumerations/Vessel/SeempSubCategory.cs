@@ -1,0 +1,12 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum SeempSubCategory
+    {
+        AnnualEfficiencyRatioOfShip,
+        CurrentPerformance,
+        DesignEEOI,
+        GenElectricalLoads,
+        HOPTT,
+        Target,
+    }
+}

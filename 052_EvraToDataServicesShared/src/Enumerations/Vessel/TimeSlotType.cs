@@ -1,0 +1,12 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum TimeSlotType
+    {
+        Auto,
+        Engine,
+        Hours,
+        Minutes,
+        Off,
+        Revolutions,
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
+{
+    public enum BreakInPassageType
+    {
+        DryDocking,
+        Drybunker,
+    }
+}

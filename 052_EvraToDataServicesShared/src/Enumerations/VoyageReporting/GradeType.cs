@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
+{
+    public enum GradeType
+    {
+        PlkId,
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
+{
+    public enum PosLogTableName
+    {
+        VoyageEvents,
+        PortStayLog,
+        SeaPassageActivityTable,
+    }
+}

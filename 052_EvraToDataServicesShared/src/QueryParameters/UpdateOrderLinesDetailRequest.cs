@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.QueryParameters
+{
+    [DataContract]
+    public class UpdateOrderLinesDetailRequest
+    {
+        [DataMember]
+        public List<object> Items { get; set; }
+        [DataMember]
+        public bool RefetchAfterSave { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Seafarers
+{
+    [DataContract]
+    public class SaveWorkPlanningReviewDetailRequest
+    {
+        [DataMember]
+        public List<object> ReviewDetails { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

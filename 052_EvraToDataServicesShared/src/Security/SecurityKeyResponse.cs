@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Security
+{
+    [DataContract]
+    public class SecurityKeyResponse
+    {
+        [DataMember]
+        public bool Permission { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Accounts
+{
+    [DataContract]
+    public class AccountMasterEntityDetail
+    {
+        [DataMember]
+        public string AccId { get; set; }
+    }
+}

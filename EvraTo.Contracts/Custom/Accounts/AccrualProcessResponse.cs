@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Accounts
+{
+    [DataContract]
+    public class AccrualProcessResponse
+    {
+        [DataMember]
+        public string AccrualPrintIdentifier { get; set; }
+        [DataMember]
+        public string PrintType { get; set; }
+    }
+}

@@ -1,0 +1,38 @@
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
+
+namespace EvraTo.Contracts.Custom.Accounts
+{
+    [DataContract]
+    public class ChartAccountDetailResponse
+    {
+        [DataMember]
+        public string AccountId { get; set; }
+        [DataMember]
+        public string ChartHeaderId { get; set; }
+        [DataMember]
+        public string ChartDescription { get; set; }
+        [DataMember]
+        public string ChartCurrencyId { get; set; }
+        [DataMember]
+        public ChartDetailCurrencyType? ChartCurrencyType { get; set; }
+        [DataMember]
+        public string CrewType { get; set; }
+        [DataMember]
+        public bool? IsIntercompany { get; set; }
+        [DataMember]
+        public string ChartType { get; set; }
+        [DataMember]
+        public bool IsBankAccount { get; set; }
+        [DataMember]
+        public bool IsVoyAccount { get; set; }
+        [DataMember]
+        public string ChartPosting { get; set; }
+        [DataMember]
+        public string ChartDetailParentId { get; set; }
+        [DataMember]
+        public string ChartDetailId { get; set; }
+        [DataMember]
+        public string ChartAccountDisplay { get; set; }
+    }
+}

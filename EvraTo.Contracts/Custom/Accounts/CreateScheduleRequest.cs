@@ -1,0 +1,21 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Accounts
+{
+    [DataContract]
+    public class CreateScheduleRequest
+    {
+        [DataMember]
+        public string ParentInvoiceId { get; set; }
+        [DataMember]
+        public string SupplierAccountingCompanyId { get; set; }
+        [DataMember]
+        public bool IsGrouped { get; set; }
+        [DataMember]
+        public bool IsCopyCustomerReferenceNumber { get; set; }
+        [DataMember]
+        public string InvoiceScheduleId { get; set; }
+        [DataMember]
+        public string CopyType { get; set; }
+    }
+}

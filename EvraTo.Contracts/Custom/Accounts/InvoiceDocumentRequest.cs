@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Accounts
+{
+    [DataContract]
+    public class InvoiceDocumentRequest
+    {
+        [DataMember]
+        public string InvoiceId { get; set; }
+        [DataMember]
+        public string Status { get; set; }
+    }
+}

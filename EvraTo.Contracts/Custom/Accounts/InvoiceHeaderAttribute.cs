@@ -1,0 +1,7 @@
+namespace EvraTo.Contracts.Custom.Accounts
+{
+    public enum InvoiceHeaderAttribute
+    {
+        CreatedInInvoiceApproval,
+    }
+}

@@ -1,0 +1,16 @@
+using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses;
+
+namespace EvraTo.Contracts.Custom.Accounts
+{
+    [DataContract]
+    public class InvoiceTemplateRequest
+    {
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public InvoiceTemplateStringMain InvoiceTemplateString { get; set; }
+        [DataMember]
+        public InvoiceAccCompanyApinhOriginMain InvoiceAccCompanyApinhOrigin { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+
+namespace EvraTo.Contracts.Custom.Accounts
+{
+    [DataContract]
+    public class SalesInvoiceSaveRequest
+    {
+        [DataMember]
+        public string InvoiceTemporaryDetail { get; set; }
+        [DataMember]
+        public InvoiceHeaderTemporaryMain InvoiceTemporaryHeader { get; set; }
+        [DataMember]
+        public List<string> InvoiceDetailLinesRowGuidToDelete { get; set; }
+        [DataMember]
+        public bool IsMultiPartInvoiceEdited { get; set; }
+        [DataMember]
+        public CreateScheduleRequest InvoiceScheduleDetail { get; set; }
+        [DataMember]
+        public List<RechargeRecoveryDocumentResponse> RechargeRecoveryDocuments { get; set; }
+        [DataMember]
+        public string InvoiceIdDocumentCopy { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Accounts.V2
+{
+    [DataContract]
+    public class AccCompanyEntityAuxDetailRequest
+    {
+        [DataMember]
+        public bool IsPagingNotRequire { get; set; }
+        [DataMember]
+        public string SearchRequest { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.Contracts.Custom.AppraisalManagement
+{
+    public enum CrewAppraisalQuestionAnswerSource
+    {
+        Question,
+    }
+}

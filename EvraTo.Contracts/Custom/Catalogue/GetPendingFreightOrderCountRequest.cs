@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Catalogue
+{
+    [DataContract]
+    public class GetPendingFreightOrderCountRequest
+    {
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+
+namespace EvraTo.Contracts.Custom.Certificates
+{
+    [DataContract]
+    public class OrderCertificateDetail
+    {
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string SourceEntity { get; set; }
+        [DataMember]
+        public string RelatedEntity { get; set; }
+        [DataMember]
+        public VesselModuleAssociationType AssociationType { get; set; }
+        [DataMember]
+        public string SourceId { get; set; }
+    }
+}

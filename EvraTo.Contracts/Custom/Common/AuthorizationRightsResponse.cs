@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Common
+{
+    [DataContract]
+    public class AuthorizationRightsResponse
+    {
+        [DataMember]
+        public string RoleIdentifier { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Common
+{
+    [DataContract]
+    public class LinkedHazoccListRequest
+    {
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VlkAssociationType { get; set; }
+        [DataMember]
+        public string RelatedEntity { get; set; }
+        [DataMember]
+        public string RelatedToId { get; set; }
+        [DataMember]
+        public string SourceEntity { get; set; }
+        [DataMember]
+        public string SourceId { get; set; }
+    }
+}

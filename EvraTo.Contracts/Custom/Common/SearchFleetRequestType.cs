@@ -1,0 +1,9 @@
+namespace EvraTo.Contracts.Custom.Common
+{
+    public enum SearchFleetRequestType
+    {
+        FleetCode,
+        ShipsureChartHeaders,
+        Vessels,
+    }
+}

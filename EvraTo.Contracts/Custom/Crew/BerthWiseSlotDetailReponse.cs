@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Crew
+{
+    [DataContract]
+    public class BerthWiseSlotDetailReponse
+    {
+        [DataMember]
+        public string BerthId { get; set; }
+        [DataMember]
+        public string RankId { get; set; }
+        [DataMember]
+        public string RankDescription { get; set; }
+        [DataMember]
+        public int SlotCount { get; set; }
+        [DataMember]
+        public List<object> SlotDetailList { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Crew
+{
+    [DataContract]
+    public class CrewCellDocActionResponse
+    {
+        [DataMember]
+        public int? ResultCount { get; set; }
+        [DataMember]
+        public List<object> DetailsList { get; set; }
+    }
+}

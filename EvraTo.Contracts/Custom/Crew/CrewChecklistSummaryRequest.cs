@@ -1,0 +1,16 @@
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
+
+namespace EvraTo.Contracts.Custom.Crew
+{
+    [DataContract]
+    public class CrewChecklistSummaryRequest
+    {
+        [DataMember]
+        public string CplId { get; set; }
+        [DataMember]
+        public string DashboardType { get; set; }
+        [DataMember]
+        public ChecklistSummaryType ChecklistType { get; set; }
+    }
+}

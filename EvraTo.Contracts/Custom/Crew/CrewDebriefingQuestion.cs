@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Crew
+{
+    [DataContract]
+    public class CrewDebriefingQuestion
+    {
+        [DataMember]
+        public string AnswerDataType { get; set; }
+        [DataMember]
+        public string DbqId { get; set; }
+        [DataMember]
+        public bool IsAnswerMandatory { get; set; }
+        [DataMember]
+        public bool IsRemarksMandatory { get; set; }
+        [DataMember]
+        public bool IsRemarksVisible { get; set; }
+        [DataMember]
+        public string Question { get; set; }
+        [DataMember]
+        public string QuestionType { get; set; }
+    }
+}

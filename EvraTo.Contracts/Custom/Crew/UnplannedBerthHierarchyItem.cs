@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Crew
+{
+    [DataContract]
+    public class UnplannedBerthHierarchyItem
+    {
+        [DataMember]
+        public List<object> Children { get; set; }
+        [DataMember]
+        public string DisplayText { get; set; }
+        [DataMember]
+        public bool HasChildren { get; set; }
+        [DataMember]
+        public string Identifier { get; set; }
+        [DataMember]
+        public bool IsExpanded { get; set; }
+        [DataMember]
+        public bool IsSelected { get; set; }
+        [DataMember]
+        public string UnplannedBerthItemType { get; set; }
+        [DataMember]
+        public int SlotsCount { get; set; }
+        [DataMember]
+        public int UnplannedBerthCount { get; set; }
+        [DataMember]
+        public string ParentIdentifier { get; set; }
+    }
+}

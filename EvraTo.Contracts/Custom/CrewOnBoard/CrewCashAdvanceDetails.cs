@@ -1,0 +1,67 @@
+using System;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+
+namespace EvraTo.Contracts.Custom.CrewOnBoard
+{
+    [DataContract]
+    public class CrewCashAdvanceDetails
+    {
+        [DataMember]
+        public string ObaId { get; set; }
+        [DataMember]
+        public string CrewId { get; set; }
+        [DataMember]
+        public string FirstName { get; set; }
+        [DataMember]
+        public string MiddleName { get; set; }
+        [DataMember]
+        public string SurName { get; set; }
+        [DataMember]
+        public string RnkId { get; set; }
+        [DataMember]
+        public string RankDescription { get; set; }
+        [DataMember]
+        public string RankShortCode { get; set; }
+        [DataMember]
+        public string DepId { get; set; }
+        [DataMember]
+        public string DepartmentName { get; set; }
+        [DataMember]
+        public DateTime? TransactionDate { get; set; }
+        [DataMember]
+        public DateTime? CashAdvanceRequiredDate { get; set; }
+        [DataMember]
+        public decimal? TransactionAmount { get; set; }
+        [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
+        public string PortName { get; set; }
+        [DataMember]
+        public string CountryCode { get; set; }
+        [DataMember]
+        public string AccountCurrencyId { get; set; }
+        [DataMember]
+        public string Note { get; set; }
+        [DataMember]
+        public string TransactionTypeId { get; set; }
+        [DataMember]
+        public string SetId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string InputCurrencyId { get; set; }
+        [DataMember]
+        public OBTransactionStatus? TransactionStatus { get; set; }
+        [DataMember]
+        public int? SasId { get; set; }
+        [DataMember]
+        public DateTime? SignOffDate { get; set; }
+        [DataMember]
+        public OBAccountType AccountType { get; set; }
+        [DataMember]
+        public OBAccountStatus AccountStatus { get; set; }
+        [DataMember]
+        public string PortIdentifier { get; set; }
+    }
+}

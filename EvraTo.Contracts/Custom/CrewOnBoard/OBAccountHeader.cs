@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.CrewOnBoard
+{
+    [DataContract]
+    public class OBAccountHeader
+    {
+        [DataMember]
+        public decimal? OpeningBalance { get; set; }
+    }
+}

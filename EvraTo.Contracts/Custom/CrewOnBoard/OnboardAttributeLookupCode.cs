@@ -1,0 +1,8 @@
+namespace EvraTo.Contracts.Custom.CrewOnBoard
+{
+    public enum OnboardAttributeLookupCode
+    {
+        AccountType,
+        TransactionType,
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.DefectManager
+{
+    [DataContract]
+    public class DefectReportWorkOrderSymptom
+    {
+        [DataMember]
+        public string SymptomComment { get; set; }
+        [DataMember]
+        public string SymptomDescription { get; set; }
+        [DataMember]
+        public string DrwId { get; set; }
+        [DataMember]
+        public string PwsId { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Document;
+
+namespace EvraTo.Contracts.Custom.Document
+{
+    [DataContract]
+    public class CloudDocumentDownloadRequest
+    {
+        [DataMember]
+        public string Identifier { get; set; }
+        [DataMember]
+        public DocumentCategory DocumentCategory { get; set; }
+        [DataMember]
+        public DocumentFileType DocumentFileType { get; set; }
+        [DataMember]
+        public string FileName { get; set; }
+    }
+}

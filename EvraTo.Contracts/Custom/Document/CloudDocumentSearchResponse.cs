@@ -1,0 +1,55 @@
+using System;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Document;
+
+namespace EvraTo.Contracts.Custom.Document
+{
+    [DataContract]
+    public class CloudDocumentSearchResponse
+    {
+        [DataMember]
+        public string CloudDocumentIdentifier { get; set; }
+        [DataMember]
+        public string MatchedId { get; set; }
+        [DataMember]
+        public string DocumentDescription { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string DocumentFilename { get; set; }
+        [DataMember]
+        public string DocumentCateogoryId { get; set; }
+        [DataMember]
+        public int DocumentSizeInBytes { get; set; }
+        [DataMember]
+        public DateTime UploadDate { get; set; }
+        [DataMember]
+        public DocumentCategory DocumentCategory { get; set; }
+        [DataMember]
+        public string UploadBy { get; set; }
+        [DataMember]
+        public CloudUploadStatus CloudUploadStatus { get; set; }
+        [DataMember]
+        public string EntityReference2 { get; set; }
+        [DataMember]
+        public string CrewId { get; set; }
+        [DataMember]
+        public bool CanRequestDocument { get; set; }
+        [DataMember]
+        public string CompanyId { get; set; }
+        [DataMember]
+        public string DocumentCateogoryDescription { get; set; }
+        [DataMember]
+        public string EntityReference1 { get; set; }
+        [DataMember]
+        public bool IsFileSync { get; set; }
+        [DataMember]
+        public string ThumbnailIdentifier { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public DocumentFileType FileType { get; set; }
+        [DataMember]
+        public string CloudFolderName { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Document
+{
+    [DataContract]
+    public class CloudFile
+    {
+        [DataMember]
+        public string DocumentByteStream { get; set; }
+        [DataMember]
+        public string FileName { get; set; }
+        [DataMember]
+        public string MatchedId { get; set; }
+        [DataMember]
+        public string CrewId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string CmpId { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string DocumentCategory { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.Contracts.Custom.Document
+{
+    public enum DocumentDetailFilter
+    {
+        DatId,
+        IsDeleted,
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Document
+{
+    [DataContract]
+    public class VesselReport
+    {
+        [DataMember]
+        public string ByteStream { get; set; }
+        [DataMember]
+        public string FileName { get; set; }
+        [DataMember]
+        public string MimeTypeString { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.DrillCampaign
+{
+    [DataContract]
+    public class DrillCampaignVesselTrackerRequest
+    {
+        [DataMember]
+        public string MaintainerId { get; set; }
+    }
+}

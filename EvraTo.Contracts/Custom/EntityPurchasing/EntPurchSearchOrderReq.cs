@@ -1,0 +1,24 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.EntityPurchasing
+{
+    [DataContract]
+    public class EntPurchSearchOrderReq
+    {
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public DateTime? FromOrderDate { get; set; }
+        [DataMember]
+        public DateTime? ToOrderDate { get; set; }
+        [DataMember]
+        public string OrderNumber { get; set; }
+        [DataMember]
+        public string SupplierId { get; set; }
+        [DataMember]
+        public string OrderTitle { get; set; }
+        [DataMember]
+        public string TypeId { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.EntityPurchasing
+{
+    [DataContract]
+    public class SaveOrderTrackingRequest
+    {
+        [DataMember]
+        public string AccountingCompanyId { get; set; }
+        [DataMember]
+        public int? OrderNumber { get; set; }
+        [DataMember]
+        public bool RefetchAfterSave { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement
+{
+    [DataContract]
+    public class AccidentallyOilDischargeDetailsResponse
+    {
+        [DataMember]
+        public WasteDischargeDetail WasteDischargeDetail { get; set; }
+        [DataMember]
+        public string OilRecord { get; set; }
+    }
+}

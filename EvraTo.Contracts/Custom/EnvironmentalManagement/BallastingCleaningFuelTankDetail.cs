@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement
+{
+    [DataContract]
+    public class BallastingCleaningFuelTankDetail
+    {
+        [DataMember]
+        public WasteDischargeDetail WasteDischargeDetail { get; set; }
+        [DataMember]
+        public InternalWasteDischarge CleaningTankDetail { get; set; }
+        [DataMember]
+        public string OilRecord { get; set; }
+        [DataMember]
+        public bool IsAutoApproved { get; set; }
+    }
+}

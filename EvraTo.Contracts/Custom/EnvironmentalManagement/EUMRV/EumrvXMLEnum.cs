@@ -1,0 +1,10 @@
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
+{
+    public enum EumrvXMLEnum
+    {
+        DescriptionAttribute,
+        Json,
+        MonitoringPlan,
+        PostMonitoringPlan,
+    }
+}

@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
+{
+    [DataContract]
+    public class ProcedureAnnexure
+    {
+        [DataMember]
+        public string ProcedureName { get; set; }
+        [DataMember]
+        public string ProcedureValue { get; set; }
+        [DataMember]
+        public string ProcedureTitleId { get; set; }
+        [DataMember]
+        public string ProceureTitle { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string EpaId { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
+{
+    [DataContract]
+    public class VerifierAndMonitoringMethods
+    {
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public VerifierInformation VerifierDetails { get; set; }
+    }
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement
+{
+    [DataContract]
+    public class EnvironmentODSLogbookResponse
+    {
+        [DataMember]
+        public string RecordId { get; set; }
+        [DataMember]
+        public DateTime? StartDate { get; set; }
+        [DataMember]
+        public DateTime? EndDate { get; set; }
+        [DataMember]
+        public string StartLatitude { get; set; }
+        [DataMember]
+        public string StartLongitude { get; set; }
+        [DataMember]
+        public string EndLatitude { get; set; }
+        [DataMember]
+        public string EndLongitude { get; set; }
+        [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
+        public string PortName { get; set; }
+        [DataMember]
+        public string Berth { get; set; }
+        [DataMember]
+        public string StatusId { get; set; }
+        [DataMember]
+        public string StatusShortCode { get; set; }
+        [DataMember]
+        public string StatusDescription { get; set; }
+        [DataMember]
+        public string Remark { get; set; }
+        [DataMember]
+        public string ReportedById { get; set; }
+        [DataMember]
+        public string Reporter { get; set; }
+        [DataMember]
+        public string ReporterRank { get; set; }
+        [DataMember]
+        public DateTime? ReportedDate { get; set; }
+        [DataMember]
+        public string ApproverId { get; set; }
+        [DataMember]
+        public string Approver { get; set; }
+        [DataMember]
+        public string ApproverRank { get; set; }
+        [DataMember]
+        public DateTime? ApprovedDate { get; set; }
+        [DataMember]
+        public string VerifierId { get; set; }
+        [DataMember]
+        public string Verifier { get; set; }
+        [DataMember]
+        public string VerifierRank { get; set; }
+        [DataMember]
+        public DateTime? VerifiedDate { get; set; }
+        [DataMember]
+        public string ReopenComment { get; set; }
+        [DataMember]
+        public string DeleteReason { get; set; }
+        [DataMember]
+        public string DeletedByName { get; set; }
+        [DataMember]
+        public string DeletedByRank { get; set; }
+        [DataMember]
+        public DateTime? DeleteDate { get; set; }
+        [DataMember]
+        public string TypeDescription { get; set; }
+        [DataMember]
+        public string ManufacturerName { get; set; }
+        [DataMember]
+        public string PartName { get; set; }
+        [DataMember]
+        public string Maker { get; set; }
+        [DataMember]
+        public string DrawingPosition { get; set; }
+        [DataMember]
+        public string SerialNumber { get; set; }
+        [DataMember]
+        public string GasType { get; set; }
+        [DataMember]
+        public decimal? Quantity { get; set; }
+        [DataMember]
+        public string EquipmentId { get; set; }
+        [DataMember]
+        public string EquipmentName { get; set; }
+        [DataMember]
+        public string EquipmentMaker { get; set; }
+        [DataMember]
+        public string EquipmentSerialNumber { get; set; }
+        [DataMember]
+        public string Model { get; set; }
+        [DataMember]
+        public string ActivityDescription { get; set; }
+        [DataMember]
+        public string PwhId { get; set; }
+        [DataMember]
+        public string PjbId { get; set; }
+        [DataMember]
+        public string PstId { get; set; }
+        [DataMember]
+        public string PwoId { get; set; }
+        [DataMember]
+        public string WorkOrderName { get; set; }
+        [DataMember]
+        public DateTime? WorkDoneDate { get; set; }
+        [DataMember]
+        public string EntId { get; set; }
+        [DataMember]
+        public DischargeType DischargeType { get; set; }
+        [DataMember]
+        public string VivId { get; set; }
+        [DataMember]
+        public string PartComponentId { get; set; }
+        [DataMember]
+        public string PgrId { get; set; }
+        [DataMember]
+        public bool AtPort { get; set; }
+        [DataMember]
+        public bool AtSea { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public bool IsValidated { get; set; }
+        [DataMember]
+        public int RowNumber { get; set; }
+        [DataMember]
+        public int DischargeTypeCode { get; set; }
+        [DataMember]
+        public bool IsOriginalRecord { get; set; }
+        [DataMember]
+        public bool CreateEventUsingLandingForm { get; set; }
+    }
+}

@@ -1,0 +1,41 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement
+{
+    [DataContract]
+    public class EnvironmentOfficeLogbookSetupResponse
+    {
+        [DataMember]
+        public bool IsLogbookActivated { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string LogbookTypeId { get; set; }
+        [DataMember]
+        public string VesselShipsureVersion { get; set; }
+        [DataMember]
+        public string ActivationDescription { get; set; }
+        [DataMember]
+        public string ActivationMessage { get; set; }
+        [DataMember]
+        public string ElsId { get; set; }
+        [DataMember]
+        public bool IsLogbookApplicable { get; set; }
+        [DataMember]
+        public string PrimaryClassSociety { get; set; }
+        [DataMember]
+        public string TechnicalOffice { get; set; }
+        [DataMember]
+        public string VesselFlag { get; set; }
+        [DataMember]
+        public string VesselImoNumber { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+        [DataMember]
+        public string VesselType { get; set; }
+        [DataMember]
+        public string LogbookTypeName { get; set; }
+        [DataMember]
+        public decimal? SortOrder { get; set; }
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement
+{
+    [DataContract]
+    public class EquipmentMaintenanceLogDetail
+    {
+        [DataMember]
+        public string EndLatDirection { get; set; }
+        [DataMember]
+        public string EndLongDirection { get; set; }
+        [DataMember]
+        public string StartLatDirection { get; set; }
+        [DataMember]
+        public string StartLongDirection { get; set; }
+        [DataMember]
+        public string PtrId { get; set; }
+        [DataMember]
+        public string DischargeId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public DischargeMethod DischargeMethod { get; set; }
+        [DataMember]
+        public DateTime? FromDate { get; set; }
+        [DataMember]
+        public DateTime? ToDate { get; set; }
+        [DataMember]
+        public string PrtId { get; set; }
+        [DataMember]
+        public string PortName { get; set; }
+        [DataMember]
+        public string BerthName { get; set; }
+        [DataMember]
+        public string EntId { get; set; }
+        [DataMember]
+        public int EntCode { get; set; }
+        [DataMember]
+        public string Remarks { get; set; }
+        [DataMember]
+        public string PwhId { get; set; }
+        [DataMember]
+        public decimal? StartLatitudeDeg { get; set; }
+        [DataMember]
+        public decimal? StartLatitudeMin { get; set; }
+        [DataMember]
+        public decimal? EndLatitudeDeg { get; set; }
+        [DataMember]
+        public decimal? EndLatitudeMin { get; set; }
+        [DataMember]
+        public decimal? StartLongitudeDeg { get; set; }
+        [DataMember]
+        public decimal? StartLongitudeMin { get; set; }
+        [DataMember]
+        public decimal? EndLongitudeDeg { get; set; }
+        [DataMember]
+        public decimal? EndLongitudeMin { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public string PortIdentifier { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement
+{
+    [DataContract]
+    public class FailureOfMonitoringControlDetail
+    {
+        [DataMember]
+        public WasteDischargeDetail WasteDischargeDetail { get; set; }
+        [DataMember]
+        public FailureOfMonitoringControlDetail LinkedEventDetail { get; set; }
+        [DataMember]
+        public List<object> DefectDetail { get; set; }
+        [DataMember]
+        public string OilRecord { get; set; }
+        [DataMember]
+        public string DischargeTypeId { get; set; }
+        [DataMember]
+        public bool IsAutoApproved { get; set; }
+        [DataMember]
+        public DischargeType DischargeType { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement
+{
+    [DataContract]
+    public class InternalTransferViewDetailsResponse
+    {
+        [DataMember]
+        public WasteDischargeDetail WasteDischargeDetail { get; set; }
+        [DataMember]
+        public string OilRecord { get; set; }
+        [DataMember]
+        public InternalWasteDischarge InternalWasteDischarge { get; set; }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement
+{
+    [DataContract]
+    public class PortInadequacies
+    {
+        [DataMember]
+        public DateTime ArrivalDate { get; set; }
+        [DataMember]
+        public string Berth { get; set; }
+        [DataMember]
+        public string CompanyEmail { get; set; }
+        [DataMember]
+        public string CompanyName { get; set; }
+        [DataMember]
+        public DateTime DepartureDate { get; set; }
+        [DataMember]
+        public DateTime OccurenceDate { get; set; }
+        [DataMember]
+        public string Port { get; set; }
+        [DataMember]
+        public string PortType { get; set; }
+        [DataMember]
+        public bool Confirmation { get; set; }
+        [DataMember]
+        public string PortTypeOtherDesc { get; set; }
+        [DataMember]
+        public bool PriorNotification { get; set; }
+        [DataMember]
+        public List<PortInadequacyRecords> PortInadequcyRecords { get; set; }
+        [DataMember]
+        public string PortIdentifier { get; set; }
+        [DataMember]
+        public string PortName { get; set; }
+        [DataMember]
+        public string CompanyId { get; set; }
+        [DataMember]
+        public string Email { get; set; }
+    }
+}

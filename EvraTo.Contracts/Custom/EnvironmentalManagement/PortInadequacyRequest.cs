@@ -1,0 +1,26 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement
+{
+    [DataContract]
+    public class PortInadequacyRequest
+    {
+        [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
+        public string Location { get; set; }
+        [DataMember]
+        public DateTime? StartDate { get; set; }
+        [DataMember]
+        public DateTime? EndDate { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public bool ShowDeleted { get; set; }
+        [DataMember]
+        public bool ShowPendingInadequacy { get; set; }
+        [DataMember]
+        public string PortIdentifier { get; set; }
+    }
+}

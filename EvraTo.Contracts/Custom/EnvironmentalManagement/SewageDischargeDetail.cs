@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement
+{
+    [DataContract]
+    public class SewageDischargeDetail
+    {
+        [DataMember]
+        public bool? OverBoardMethod { get; set; }
+        [DataMember]
+        public decimal DischargeVolume { get; set; }
+        [DataMember]
+        public decimal? InitialVolume { get; set; }
+        [DataMember]
+        public string SewageType { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement
+{
+    [DataContract]
+    public class VoyageWeeklyROBReportDetail
+    {
+        [DataMember]
+        public WasteDischargeDetail WasteDischargeDetail { get; set; }
+        [DataMember]
+        public string OilRecord { get; set; }
+        [DataMember]
+        public bool IsAutoApproved { get; set; }
+        [DataMember]
+        public DischargeType DischargeType { get; set; }
+    }
+}

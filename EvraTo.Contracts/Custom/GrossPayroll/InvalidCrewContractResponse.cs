@@ -1,0 +1,29 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.GrossPayroll
+{
+    [DataContract]
+    public class InvalidCrewContractResponse
+    {
+        [DataMember]
+        public string PayId { get; set; }
+        [DataMember]
+        public string SetId { get; set; }
+        [DataMember]
+        public string CrewId { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+        [DataMember]
+        public string CrewForeName { get; set; }
+        [DataMember]
+        public string CrewMiddleName { get; set; }
+        [DataMember]
+        public string CrewLastName { get; set; }
+        [DataMember]
+        public string CrewStatus { get; set; }
+        [DataMember]
+        public int ContractCount { get; set; }
+        [DataMember]
+        public string RankDescription { get; set; }
+    }
+}

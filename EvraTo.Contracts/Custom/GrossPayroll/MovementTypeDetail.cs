@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.GrossPayroll
+{
+    [DataContract]
+    public class MovementTypeDetail
+    {
+        [DataMember]
+        public string MovementTypeId { get; set; }
+        [DataMember]
+        public string MovementTypeDescription { get; set; }
+        [DataMember]
+        public bool IsActive { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.HazardousOccurrences
+{
+    [DataContract]
+    public class HazOccApplicableWorkflowDetail
+    {
+        [DataMember]
+        public List<object> ApplicableRolesStatusPriority { get; set; }
+        [DataMember]
+        public string NoOfApprovalsRequired { get; set; }
+    }
+}

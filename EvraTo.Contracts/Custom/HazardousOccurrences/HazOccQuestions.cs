@@ -1,0 +1,23 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.HazardousOccurrences
+{
+    [DataContract]
+    public class HazOccQuestions
+    {
+        [DataMember]
+        public string ParentIadId { get; set; }
+        [DataMember]
+        public string IadId { get; set; }
+        [DataMember]
+        public int? Value { get; set; }
+        [DataMember]
+        public string LookupCode { get; set; }
+        [DataMember]
+        public string LongDescription { get; set; }
+        [DataMember]
+        public string IdcId { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+    }
+}

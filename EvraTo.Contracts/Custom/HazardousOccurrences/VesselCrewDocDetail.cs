@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.HazardousOccurrences
+{
+    [DataContract]
+    public class VesselCrewDocDetail
+    {
+        [DataMember]
+        public string Number { get; set; }
+    }
+}

@@ -1,0 +1,55 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.InspectionComponent
+{
+    [DataContract]
+    public class VesInspectionTemplateSection
+    {
+        [DataMember]
+        public string SectionName { get; set; }
+        [DataMember]
+        public string SecId { get; set; }
+        [DataMember]
+        public string TplId { get; set; }
+        [DataMember]
+        public string SecIdParent { get; set; }
+        [DataMember]
+        public string IalIdProfile { get; set; }
+        [DataMember]
+        public string ProfileDescription { get; set; }
+        [DataMember]
+        public string ProfilePath { get; set; }
+        [DataMember]
+        public string SectionCode { get; set; }
+        [DataMember]
+        public decimal? SectionSequenceNumber { get; set; }
+        [DataMember]
+        public string IalIdConductInspection { get; set; }
+        [DataMember]
+        public string ConductInspectionDescription { get; set; }
+        [DataMember]
+        public bool IsChaperReferenceRequired { get; set; }
+        [DataMember]
+        public string PgrId { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public bool IsUserDefinedSubSection { get; set; }
+        [DataMember]
+        public int? InspectionInterval { get; set; }
+        [DataMember]
+        public string SyaId { get; set; }
+        [DataMember]
+        public decimal? StandardScale { get; set; }
+        [DataMember]
+        public bool? IsApplicableForVessel { get; set; }
+        [DataMember]
+        public string ItcId { get; set; }
+        [DataMember]
+        public string ChildSections { get; set; }
+        [DataMember]
+        public string MappedComponents { get; set; }
+        [DataMember]
+        public string SubSectionAttributes { get; set; }
+    }
+}

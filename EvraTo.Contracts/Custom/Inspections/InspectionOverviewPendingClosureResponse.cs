@@ -1,0 +1,40 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Inspections
+{
+    [DataContract]
+    public class InspectionOverviewPendingClosureResponse
+    {
+        [DataMember]
+        public string CompanyName { get; set; }
+        [DataMember]
+        public int? DefaultInterval { get; set; }
+        [DataMember]
+        public string FromLocation { get; set; }
+        [DataMember]
+        public string InspectionType { get; set; }
+        [DataMember]
+        public DateTime? NextDueDate { get; set; }
+        [DataMember]
+        public DateTime? OccuredDate { get; set; }
+        [DataMember]
+        public string ToLocation { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string InspectionId { get; set; }
+        [DataMember]
+        public string InspectionTypeId { get; set; }
+        [DataMember]
+        public int TotalFindingCount { get; set; }
+        [DataMember]
+        public int OutStandingFindingCount { get; set; }
+        [DataMember]
+        public int OverdueFindingCount { get; set; }
+        [DataMember]
+        public bool IsAuditInspection { get; set; }
+        [DataMember]
+        public int ClearedFindingCount { get; set; }
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Inspections
+{
+    [DataContract]
+    public class InspectionOverviewStatisticResponse
+    {
+        [DataMember]
+        public string CompanyName { get; set; }
+        [DataMember]
+        public int? DefaultInterval { get; set; }
+        [DataMember]
+        public string FromLocation { get; set; }
+        [DataMember]
+        public string InspectionType { get; set; }
+        [DataMember]
+        public DateTime? NextDueDate { get; set; }
+        [DataMember]
+        public DateTime? OccuredDate { get; set; }
+        [DataMember]
+        public string ToLocation { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string InspectionId { get; set; }
+        [DataMember]
+        public string InspectionTypeId { get; set; }
+        [DataMember]
+        public bool IsDetention { get; set; }
+        [DataMember]
+        public int TotalFindingCount { get; set; }
+        [DataMember]
+        public int OutStandingFindingCount { get; set; }
+        [DataMember]
+        public int OverdueFindingCount { get; set; }
+        [DataMember]
+        public string StatusShortCode { get; set; }
+        [DataMember]
+        public string StatusDescription { get; set; }
+        [DataMember]
+        public string Source { get; set; }
+        [DataMember]
+        public string InspectorName { get; set; }
+        [DataMember]
+        public string InspectorTitle { get; set; }
+        [DataMember]
+        public string InspectorDepartment { get; set; }
+        [DataMember]
+        public bool IsInspectedByShipStaff { get; set; }
+        [DataMember]
+        public bool IsInspectedByOffice { get; set; }
+        [DataMember]
+        public bool IsInspectedByThirdParty { get; set; }
+        [DataMember]
+        public int? DetainedDays { get; set; }
+        [DataMember]
+        public string DetentionStatus { get; set; }
+    }
+}

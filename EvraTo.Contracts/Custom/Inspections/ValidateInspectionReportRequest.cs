@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Inspections
+{
+    [DataContract]
+    public class ValidateInspectionReportRequest
+    {
+        [DataMember]
+        public string InspectionId { get; set; }
+        [DataMember]
+        public string TemplateId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Interfaces.VoyageReporting
+{
+    [DataContract]
+    public class PortCallLocationEventDetail
+    {
+        [DataMember]
+        public string DelayReason { get; set; }
+        [DataMember]
+        public bool IsDelay { get; set; }
+        [DataMember]
+        public DateTime? FromDate { get; set; }
+        [DataMember]
+        public DateTime? ToDate { get; set; }
+        [DataMember]
+        public TimeSpan? TimeElapsed { get; set; }
+        [DataMember]
+        public bool? Lop { get; set; }
+        [DataMember]
+        public bool? OffHire { get; set; }
+        [DataMember]
+        public decimal? Distance { get; set; }
+        [DataMember]
+        public decimal? TotalFo { get; set; }
+        [DataMember]
+        public decimal? TotalLsfo { get; set; }
+        [DataMember]
+        public decimal? TotalDo { get; set; }
+        [DataMember]
+        public decimal? TotalGo { get; set; }
+        [DataMember]
+        public decimal? TotalLng { get; set; }
+        [DataMember]
+        public decimal? TotalLngCargo { get; set; }
+        [DataMember]
+        public bool? PsfIsIncompleteEvent { get; set; }
+        [DataMember]
+        public decimal? TotalPropane { get; set; }
+        [DataMember]
+        public decimal? TotalButane { get; set; }
+        [DataMember]
+        public bool? ApplicableForRob { get; set; }
+        [DataMember]
+        public decimal? DelayDuration { get; set; }
+        [DataMember]
+        public decimal FwDomestic { get; set; }
+        [DataMember]
+        public decimal FwTechnical { get; set; }
+        [DataMember]
+        public string FuelConsumptions { get; set; }
+    }
+}

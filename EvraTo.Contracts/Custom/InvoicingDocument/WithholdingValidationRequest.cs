@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.InvoicingDocument
+{
+    [DataContract]
+    public class WithholdingValidationRequest
+    {
+        [DataMember]
+        public List<object> WithholdingSuppliersAndCoy { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.JSALibrary
+{
+    [DataContract]
+    public class SaveJSAJobDetailRequest
+    {
+        [DataMember]
+        public bool RefetchAfterSave { get; set; }
+        [DataMember]
+        public string Request { get; set; }
+    }
+}

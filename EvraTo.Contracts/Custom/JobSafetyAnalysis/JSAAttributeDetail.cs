@@ -1,0 +1,34 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
+{
+    [DataContract]
+    public class JSAAttributeDetail
+    {
+        [DataMember]
+        public DateTime? ValidityFromDateTime { get; set; }
+        [DataMember]
+        public string AttributeType { get; set; }
+        [DataMember]
+        public string JslId { get; set; }
+        [DataMember]
+        public DateTime? PermitRequestDateTime { get; set; }
+        [DataMember]
+        public DateTime? ValidityToDateTime { get; set; }
+        [DataMember]
+        public string AttributeName { get; set; }
+        [DataMember]
+        public string Other { get; set; }
+        [DataMember]
+        public string PermitNumber { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public string JadId { get; set; }
+        [DataMember]
+        public string JobId { get; set; }
+        [DataMember]
+        public int? SortOrder { get; set; }
+    }
+}

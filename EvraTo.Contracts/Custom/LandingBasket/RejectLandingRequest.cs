@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.LandingBasket
+{
+    [DataContract]
+    public class RejectLandingRequest
+    {
+        [DataMember]
+        public string MlaIdRejectReason { get; set; }
+        [DataMember]
+        public string RejectReason { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.Contracts.Custom.ManagementOfChange
+{
+    public enum MOCAttributeLookupType
+    {
+        Category,
+    }
+}

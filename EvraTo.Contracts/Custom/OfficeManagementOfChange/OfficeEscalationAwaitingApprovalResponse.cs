@@ -1,0 +1,34 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
+{
+    [DataContract]
+    public class OfficeEscalationAwaitingApprovalResponse
+    {
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+        [DataMember]
+        public string ModId { get; set; }
+        [DataMember]
+        public string UpdatedSite { get; set; }
+        [DataMember]
+        public int? ReferenceNumber { get; set; }
+        [DataMember]
+        public string Objective { get; set; }
+        [DataMember]
+        public DateTime? StartDate { get; set; }
+        [DataMember]
+        public DateTime? EndDate { get; set; }
+        [DataMember]
+        public int? RiskFactor { get; set; }
+        [DataMember]
+        public string RiskFactorDescription { get; set; }
+        [DataMember]
+        public string MedId { get; set; }
+        [DataMember]
+        public string EscalateToUserId { get; set; }
+    }
+}

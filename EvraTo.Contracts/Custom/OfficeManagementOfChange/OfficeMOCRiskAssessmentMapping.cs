@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
+{
+    [DataContract]
+    public class OfficeMOCRiskAssessmentMapping
+    {
+        [DataMember]
+        public string ModId { get; set; }
+    }
+}

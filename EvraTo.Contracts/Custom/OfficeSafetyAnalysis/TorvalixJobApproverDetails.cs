@@ -1,0 +1,73 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
+{
+    [DataContract]
+    public class TorvalixJobApproverDetails
+    {
+        [DataMember]
+        public string JjpId { get; set; }
+        [DataMember]
+        public string TorvalixJobStatusId { get; set; }
+        [DataMember]
+        public string ErrorMessage { get; set; }
+        [DataMember]
+        public bool IsCancelled { get; set; }
+        [DataMember]
+        public string Remarks { get; set; }
+        [DataMember]
+        public string JjdId { get; set; }
+        [DataMember]
+        public string VjrId { get; set; }
+        [DataMember]
+        public string RoleIdentifier { get; set; }
+        [DataMember]
+        public string RoleName { get; set; }
+        [DataMember]
+        public string TorvalixJobStatusDescription { get; set; }
+        [DataMember]
+        public string ApprovedBy { get; set; }
+        [DataMember]
+        public DateTime? ApprovedOn { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string JobId { get; set; }
+        [DataMember]
+        public string JobType { get; set; }
+        [DataMember]
+        public string JobTypeId { get; set; }
+        [DataMember]
+        public int RiskFactor { get; set; }
+        [DataMember]
+        public string RiskFactorDescription { get; set; }
+        [DataMember]
+        public string RiskColorCode { get; set; }
+        [DataMember]
+        public string Status { get; set; }
+        [DataMember]
+        public string StatusId { get; set; }
+        [DataMember]
+        public string StatusShortCode { get; set; }
+        [DataMember]
+        public string StatusColorCode { get; set; }
+        [DataMember]
+        public string JobName { get; set; }
+        [DataMember]
+        public string UpdatedSite { get; set; }
+        [DataMember]
+        public int RefNumber { get; set; }
+        [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
+        public string PortName { get; set; }
+        [DataMember]
+        public DateTime? JoiningDate { get; set; }
+
+        public TorvalixJobApproverDetails GetClone()
+        {
+            return (TorvalixJobApproverDetails)MemberwiseClone();
+        }
+    }
+}

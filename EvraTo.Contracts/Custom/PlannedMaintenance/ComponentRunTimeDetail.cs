@@ -1,0 +1,38 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class ComponentRunTimeDetail
+    {
+        [DataMember]
+        public string PjiId { get; set; }
+        [DataMember]
+        public string InitialRunningHours { get; set; }
+        [DataMember]
+        public string ForecastAverage { get; set; }
+        [DataMember]
+        public DateTime InitialDate { get; set; }
+        [DataMember]
+        public string ParentPprId { get; set; }
+        [DataMember]
+        public int? ActualAverage { get; set; }
+        [DataMember]
+        public string MeterRunningHours { get; set; }
+        [DataMember]
+        public DateTime? ReadingDate { get; set; }
+        [DataMember]
+        public string CumulativeRunningHours { get; set; }
+        [DataMember]
+        public bool? IsDeleted { get; set; }
+        [DataMember]
+        public string PprId { get; set; }
+        [DataMember]
+        public string PtrId { get; set; }
+        [DataMember]
+        public int? TotalMeterReading { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+    }
+}

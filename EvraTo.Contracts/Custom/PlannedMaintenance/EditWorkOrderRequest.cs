@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class EditWorkOrderRequest
+    {
+        [DataMember]
+        public List<object> NewInterval { get; set; }
+        [DataMember]
+        public List<object> OldInterval { get; set; }
+        [DataMember]
+        public string IntervalChangedStatus { get; set; }
+        [DataMember]
+        public string JobNameChangedStatus { get; set; }
+        [DataMember]
+        public string JobTypeChangedStatus { get; set; }
+        [DataMember]
+        public string NewJobName { get; set; }
+        [DataMember]
+        public string NewJobType { get; set; }
+        [DataMember]
+        public string NewIntervalType { get; set; }
+        [DataMember]
+        public string NewIntervalTypeId { get; set; }
+        [DataMember]
+        public string NewJobTypeId { get; set; }
+        [DataMember]
+        public string OldIntervalType { get; set; }
+        [DataMember]
+        public string OldIntervalTypeId { get; set; }
+        [DataMember]
+        public string OldJobName { get; set; }
+        [DataMember]
+        public string OldJobType { get; set; }
+        [DataMember]
+        public string OldJobTypeId { get; set; }
+        [DataMember]
+        public DateTime? OtherWorkOrderToUpdate { get; set; }
+    }
+}

@@ -1,0 +1,30 @@
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    public enum JobAttributeEnum
+    {
+        JobIntervalType,
+        IntervalType,
+        Interval,
+        JobSchedule,
+        JobScheduleBasedOn,
+        NextDueOn,
+        RUNNING_HOURS,
+        Rescheduling,
+        Schedule,
+        ScheduleBasedOn,
+        ScheduleJobIntervalType,
+        ScheduleType,
+        ConditionBasedMonitoringParameter,
+        HD,
+        INTERVAL_TYPE,
+        JOBINTERVALTYPE,
+        JOB_INTERVAL_FREQUENCY,
+        JobCategories,
+        JobInterval,
+        JobSortOrder,
+        JobType,
+        Priority,
+        StandardJobTemplate,
+        TimeBased,
+    }
+}

@@ -1,0 +1,33 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class JobDescriptionResponse
+    {
+        [DataMember]
+        public string JobDescription { get; set; }
+        [DataMember]
+        public string JobName { get; set; }
+        [DataMember]
+        public string JobType { get; set; }
+        [DataMember]
+        public bool? ApproverRequired { get; set; }
+        [DataMember]
+        public bool? IsCritical { get; set; }
+        [DataMember]
+        public string JobId { get; set; }
+        [DataMember]
+        public string JobDescriptionId { get; set; }
+        [DataMember]
+        public string JobGuidelineTemplateId { get; set; }
+        [DataMember]
+        public string JobGuidelineTemplateText { get; set; }
+        [DataMember]
+        public string JobIntervalTypeId { get; set; }
+        [DataMember]
+        public string JobIntervalType { get; set; }
+        [DataMember]
+        public string JobIntervalValues { get; set; }
+    }
+}

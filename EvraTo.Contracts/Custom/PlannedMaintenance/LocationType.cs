@@ -1,0 +1,34 @@
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    public enum LocationType
+    {
+        AE1,
+        AE2,
+        AE3,
+        AE4,
+        Aground,
+        Anchored,
+        CO2_Bottle,
+        CO2__FM200__Clean_Agent__Fire_Extinguisher,
+        Drifting,
+        Dry_Powder__Fire_Extinguisher,
+        LiquidForge,
+        Liquid_Foam__Fire_Extinguisher,
+        ME,
+        Mooring,
+        Norwegian,
+        OXY_Acetylene_bottle,
+        Others,
+        OutsideRENTEVIA,
+        Panama,
+        PortSide,
+        RENTEVIA,
+        Shipyard,
+        StarboardSide,
+        Suez,
+        Towing,
+        Travelling,
+        USGC,
+        Water__Fire_Extinguisher,
+    }
+}

@@ -1,0 +1,45 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class MaintenanceJob
+    {
+        [DataMember]
+        public string Comments { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public bool IsShortlisted { get; set; }
+        [DataMember]
+        public string PjbId { get; set; }
+        [DataMember]
+        public string TechnicalApprovalStatusId { get; set; }
+        [DataMember]
+        public bool? Criticality { get; set; }
+        [DataMember]
+        public bool? HSEAssessment { get; set; }
+        [DataMember]
+        public bool? RequiredOfficeApproval { get; set; }
+        [DataMember]
+        public bool? RequiredHODApproval { get; set; }
+        [DataMember]
+        public bool? ReportFormRequired { get; set; }
+        [DataMember]
+        public bool? IsJsaRequired { get; set; }
+        [DataMember]
+        public bool? IsJsaPermit { get; set; }
+        [DataMember]
+        public bool? ToolsAndJigsRequired { get; set; }
+        [DataMember]
+        public bool? CertificationAndTrainingRequired { get; set; }
+        [DataMember]
+        public bool? GoThroughControlOfWork { get; set; }
+        [DataMember]
+        public string IndicationtypeId { get; set; }
+        [DataMember]
+        public string ScheduleTask { get; set; }
+        [DataMember]
+        public decimal? JobIntervalValue { get; set; }
+    }
+}

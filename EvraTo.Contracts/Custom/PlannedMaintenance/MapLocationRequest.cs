@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class MapLocationRequest
+    {
+        [DataMember]
+        public string LocationGroupId { get; set; }
+        [DataMember]
+        public string Locations { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

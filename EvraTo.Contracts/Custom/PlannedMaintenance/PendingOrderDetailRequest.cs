@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class PendingOrderDetailRequest
+    {
+        [DataMember]
+        public string VivId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class PostponementSetupRequest
+    {
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

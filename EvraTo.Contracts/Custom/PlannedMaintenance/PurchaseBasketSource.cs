@@ -1,0 +1,9 @@
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    public enum PurchaseBasketSource
+    {
+        PreventiveMaintenance,
+        GlobalPartsSearch,
+        RepairReport,
+    }
+}

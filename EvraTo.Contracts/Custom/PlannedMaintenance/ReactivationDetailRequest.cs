@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class ReactivationDetailRequest
+    {
+        [DataMember]
+        public string ReactivateWorkOrders { get; set; }
+        [DataMember]
+        public DateTime? ReactivationDate { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

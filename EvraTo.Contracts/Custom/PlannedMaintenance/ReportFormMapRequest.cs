@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class ReportFormMapRequest
+    {
+        [DataMember]
+        public string PgrId { get; set; }
+        [DataMember]
+        public string ReportForm { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class RoundScheduleTaskHistoryResponse
+    {
+        [DataMember]
+        public string ComponentName { get; set; }
+        [DataMember]
+        public string DepartmentShortCode { get; set; }
+        [DataMember]
+        public DateTime? DoneDate { get; set; }
+        [DataMember]
+        public DateTime? DueDate { get; set; }
+        [DataMember]
+        public string ResponsibilityShortCode { get; set; }
+        [DataMember]
+        public DateTime? UpdatedOn { get; set; }
+        [DataMember]
+        public string Parameters { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class RoundWorkOrderRanksRequest
+    {
+        [DataMember]
+        public string ParentWorkOrderHistoryId { get; set; }
+        [DataMember]
+        public string WorkOrderRanks { get; set; }
+    }
+}

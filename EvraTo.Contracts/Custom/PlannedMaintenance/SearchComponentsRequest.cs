@@ -1,0 +1,53 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class SearchComponentsRequest
+    {
+        [DataMember]
+        public string SyatemAreaId { get; set; }
+        [DataMember]
+        public int IsAssigned { get; set; }
+        [DataMember]
+        public int IsCritical { get; set; }
+        [DataMember]
+        public string ModuleId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string ComponentId { get; set; }
+        [DataMember]
+        public string ClassCode { get; set; }
+        [DataMember]
+        public string ComponentName { get; set; }
+        [DataMember]
+        public string DesignerId { get; set; }
+        [DataMember]
+        public bool IsFullTextSearch { get; set; }
+        [DataMember]
+        public string MakerId { get; set; }
+        [DataMember]
+        public string AlternativeNumber { get; set; }
+        [DataMember]
+        public string AlternativeType { get; set; }
+        [DataMember]
+        public string ConditionId { get; set; }
+        [DataMember]
+        public string EquipmentCategory { get; set; }
+        [DataMember]
+        public bool IsFullTextSearchForClassCode { get; set; }
+        [DataMember]
+        public bool IsHDMComponentLinked { get; set; }
+        [DataMember]
+        public string ModelId { get; set; }
+        [DataMember]
+        public int OnlyWithClassCode { get; set; }
+        [DataMember]
+        public string TopSystemAreaId { get; set; }
+        [DataMember]
+        public string AlternateName { get; set; }
+        [DataMember]
+        public string AlternateTreeTemplateId { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class ValidatePlannedForRequest
+    {
+        [DataMember]
+        public string DueDateIntervalTypeId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string WorkOrderId { get; set; }
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Document;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class WorkOrderHistoryDocument
+    {
+        [DataMember]
+        public DateTime? CreatedDate { get; set; }
+        [DataMember]
+        public bool CanRequestDocument { get; set; }
+        [DataMember]
+        public string CategoryName { get; set; }
+        [DataMember]
+        public CloudUploadStatus? CloudDocumentStatus { get; set; }
+        [DataMember]
+        public string CloudFileName { get; set; }
+        [DataMember]
+        public string DatId { get; set; }
+        [DataMember]
+        public string DctId { get; set; }
+        [DataMember]
+        public int? DocumentType { get; set; }
+        [DataMember]
+        public string EttId { get; set; }
+        [DataMember]
+        public string FileDescription { get; set; }
+        [DataMember]
+        public string Originator { get; set; }
+        [DataMember]
+        public string PwhId { get; set; }
+        [DataMember]
+        public string SourceId { get; set; }
+        [DataMember]
+        public string SsmId { get; set; }
+        [DataMember]
+        public string ThbId { get; set; }
+        [DataMember]
+        public string Title { get; set; }
+        [DataMember]
+        public bool TransferToOffice { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string WebAddress { get; set; }
+        [DataMember]
+        public DateTime? WorkDoneDate { get; set; }
+        [DataMember]
+        public string FilePath { get; set; }
+        [DataMember]
+        public string WhdId { get; set; }
+        [DataMember]
+        public string MlaId { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public Guid UniqueIdentifier { get; set; }
+    }
+}

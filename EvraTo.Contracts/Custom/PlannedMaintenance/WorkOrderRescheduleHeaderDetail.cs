@@ -1,0 +1,22 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class WorkOrderRescheduleHeaderDetail
+    {
+        [DataMember]
+        public string IntervalTypeShortName { get; set; }
+        [DataMember]
+        public DateTime? DueDate { get; set; }
+        [DataMember]
+        public int? IntervalValue { get; set; }
+        [DataMember]
+        public int? IntervalToValue { get; set; }
+        [DataMember]
+        public int? RescheduleCount { get; set; }
+        [DataMember]
+        public bool? IsCritical { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PortPlanning
+{
+    [DataContract]
+    public class PortPlanningOverviewRequest
+    {
+        [DataMember]
+        public List<string> PortId { get; set; }
+        [DataMember]
+        public List<string> CountryId { get; set; }
+        [DataMember]
+        public DateTime FromDate { get; set; }
+        [DataMember]
+        public string Identifier { get; set; }
+        [DataMember]
+        public string MenuType { get; set; }
+        [DataMember]
+        public DateTime ToDate { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string AlertPriority { get; set; }
+    }
+}

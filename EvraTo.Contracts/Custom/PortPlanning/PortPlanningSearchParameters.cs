@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.PortPlanning
+{
+    [DataContract]
+    public class PortPlanningSearchParameters
+    {
+        [DataMember]
+        public List<object> TemplateCountryObject { get; set; }
+        [DataMember]
+        public string MenuType { get; set; }
+        [DataMember]
+        public string Identifier { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VesselTreeText { get; set; }
+        [DataMember]
+        public bool? HasHighPortAlerts { get; set; }
+        [DataMember]
+        public DateTime FromDate { get; set; }
+        [DataMember]
+        public DateTime ToDate { get; set; }
+        [DataMember]
+        public string AlertPriority { get; set; }
+        [DataMember]
+        public string VesselTreeObject { get; set; }
+    }
+}

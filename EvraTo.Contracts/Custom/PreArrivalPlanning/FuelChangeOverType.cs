@@ -1,0 +1,7 @@
+namespace EvraTo.Contracts.Custom.PreArrivalPlanning
+{
+    public enum FuelChangeOverType
+    {
+        ChangeOverAtSea,
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.Contracts.Custom.Replication
+{
+    public enum ConflictPendingOrOther
+    {
+        Other,
+        Pending,
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.Contracts.Custom.Replication
+{
+    public enum ConflictRetryExceed
+    {
+        Yes,
+    }
+}

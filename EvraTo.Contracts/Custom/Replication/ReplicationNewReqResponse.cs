@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Replication
+{
+    [DataContract]
+    public class ReplicationNewReqResponse
+    {
+        [DataMember]
+        public string ValidationMessage { get; set; }
+        [DataMember]
+        public decimal? ValidationSuccess { get; set; }
+        [DataMember]
+        public int? RequestId { get; set; }
+    }
+}

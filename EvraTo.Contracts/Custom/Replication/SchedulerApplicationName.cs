@@ -1,0 +1,35 @@
+namespace EvraTo.Contracts.Custom.Replication
+{
+    public enum SchedulerApplicationName
+    {
+        AppStart,
+        Archive,
+        Logs,
+        ReadLogs,
+        ReadStatus,
+        WriteLogs,
+        WriteStatus,
+        ApplicationName,
+        ArchiveJob,
+        CargoSmartSchedular,
+        CentraSchedular,
+        CrewSchedular,
+        FrictionSchedular,
+        IntouchSchedular,
+        IotHubSchedular,
+        IotSchedular,
+        LogDestinationGateway,
+        LogSchedularService,
+        ReadDoc,
+        ReadDocs,
+        TimeSeriesSchedular,
+        TransportDrift,
+        TransportStatus,
+        Transpose,
+        TransposeDelete,
+        TransposeSave,
+        TutumSchedular,
+        WriteDoc,
+        WriteDocs,
+    }
+}

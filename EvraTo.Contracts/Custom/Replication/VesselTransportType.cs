@@ -1,0 +1,10 @@
+namespace EvraTo.Contracts.Custom.Replication
+{
+    public enum VesselTransportType
+    {
+        Internet,
+        Satellite,
+        Incoming,
+        Outgoing,
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.Contracts.Custom.Risk_Assessment
+{
+    public enum RAAttributeLookupCodes
+    {
+        RagRaLookupCodes,
+        WorkType,
+    }
+}

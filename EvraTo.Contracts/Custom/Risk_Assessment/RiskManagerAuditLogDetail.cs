@@ -1,0 +1,26 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Risk_Assessment
+{
+    [DataContract]
+    public class RiskManagerAuditLogDetail
+    {
+        [DataMember]
+        public DateTime LogDateLocal { get; set; }
+        [DataMember]
+        public DateTime? LogDateUTC { get; set; }
+        [DataMember]
+        public string Action { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public string NewValue { get; set; }
+        [DataMember]
+        public string OldValue { get; set; }
+        [DataMember]
+        public string UserName { get; set; }
+        [DataMember]
+        public string UserRole { get; set; }
+    }
+}

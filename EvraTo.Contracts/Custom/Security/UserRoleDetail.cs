@@ -1,0 +1,24 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Security
+{
+    [DataContract]
+    public class UserRoleDetail
+    {
+        [DataMember]
+        public string Name { get; set; }
+        [DataMember]
+        public string Identifier { get; set; }
+        [DataMember]
+        public bool IsPrimary { get; set; }
+        [DataMember]
+        public Guid Id { get; set; }
+        [DataMember]
+        public bool? HasPermission { get; set; }
+        [DataMember]
+        public string ModuleName { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Vessel
+{
+    [DataContract]
+    public class VesselCargoDetail
+    {
+        [DataMember]
+        public string VesselCargoDeckCapacityHatchAndManofold { get; set; }
+        [DataMember]
+        public string VgtId { get; set; }
+        [DataMember]
+        public bool? IsProjectCargoRequired { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+
+namespace EvraTo.Contracts.Custom.Vessel
+{
+    [DataContract]
+    public class VesselContractSupplierDetail
+    {
+        [DataMember]
+        public List<object> ContractValueDetails { get; set; }
+        [DataMember]
+        public string CmpId { get; set; }
+        [DataMember]
+        public bool? IsAuthorised { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string Area { get; set; }
+        [DataMember]
+        public ContractSupplierType ContractSupplierType { get; set; }
+        [DataMember]
+        public string CstId { get; set; }
+        [DataMember]
+        public string CurrenyId { get; set; }
+        [DataMember]
+        public string VcsId { get; set; }
+        [DataMember]
+        public DateTime? StartDate { get; set; }
+        [DataMember]
+        public DateTime? EndDate { get; set; }
+        [DataMember]
+        public int? ContractLength { get; set; }
+        [DataMember]
+        public bool? IsRollingPoRequired { get; set; }
+        [DataMember]
+        public bool? SameAsContractValue { get; set; }
+        [DataMember]
+        public string Identifier { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+    }
+}

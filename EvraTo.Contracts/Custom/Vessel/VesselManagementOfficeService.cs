@@ -1,0 +1,32 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Vessel
+{
+    [DataContract]
+    public class VesselManagementOfficeService
+    {
+        [DataMember]
+        public string OfficeTypeId { get; set; }
+        [DataMember]
+        public DateTime? ValidFromDate { get; set; }
+        [DataMember]
+        public string OfficeServiceId { get; set; }
+        [DataMember]
+        public string OfficeType { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public bool IsPrimary { get; set; }
+        [DataMember]
+        public string ServiceCompany { get; set; }
+        [DataMember]
+        public DateTime? ValidToDate { get; set; }
+        [DataMember]
+        public int? Sequence { get; set; }
+        [DataMember]
+        public string MinDateValidateFrom { get; set; }
+        [DataMember]
+        public string MaxDateValidateTo { get; set; }
+    }
+}

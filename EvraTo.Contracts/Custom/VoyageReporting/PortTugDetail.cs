@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.VoyageReporting
+{
+    [DataContract]
+    public class PortTugDetail
+    {
+        [DataMember]
+        public DateTime? FromDate { get; set; }
+        [DataMember]
+        public bool? IsDeleted { get; set; }
+        [DataMember]
+        public DateTime? ToDate { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.VoyageReporting
+{
+    [DataContract]
+    public class PosListSpecificRequest
+    {
+        [DataMember]
+        public string PlaId { get; set; }
+        [DataMember]
+        public string PosId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+    }
+}

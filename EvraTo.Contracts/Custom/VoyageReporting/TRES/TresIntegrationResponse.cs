@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.VoyageReporting.TRES
+{
+    [DataContract]
+    public class TresIntegrationResponse
+    {
+        [DataMember]
+        public string SuccessOrErrorMessage { get; set; }
+    }
+}

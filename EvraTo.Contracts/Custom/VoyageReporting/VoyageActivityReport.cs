@@ -1,0 +1,108 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.VoyageReporting
+{
+    [DataContract]
+    public class VoyageActivityReport
+    {
+        [DataMember]
+        public string ActivityId { get; set; }
+        [DataMember]
+        public string ChtId { get; set; }
+        [DataMember]
+        public string VoyId { get; set; }
+        [DataMember]
+        public bool IsVesselLoadedFlag { get; set; }
+        [DataMember]
+        public float? Course { get; set; }
+        [DataMember]
+        public DateTime? Date { get; set; }
+        [DataMember]
+        public float? Distance { get; set; }
+        [DataMember]
+        public float? DistanceToGo { get; set; }
+        [DataMember]
+        public float? Do { get; set; }
+        [DataMember]
+        public float? Fo { get; set; }
+        [DataMember]
+        public float? Go { get; set; }
+        [DataMember]
+        public float? Lsfo { get; set; }
+        [DataMember]
+        public float? Rpm { get; set; }
+        [DataMember]
+        public float? Speed { get; set; }
+        [DataMember]
+        public float? TrueSlip { get; set; }
+        [DataMember]
+        public DateTime? LastReportEventDate { get; set; }
+        [DataMember]
+        public DateTime? PortEventToDate { get; set; }
+        [DataMember]
+        public int? CharterWindForceScale { get; set; }
+        [DataMember]
+        public int? MaxSeaPassageWindForceScale { get; set; }
+        [DataMember]
+        public DateTime? BadWeatherDate { get; set; }
+        [DataMember]
+        public DateTime? Date2 { get; set; }
+        [DataMember]
+        public DateTime? Date1 { get; set; }
+        [DataMember]
+        public bool? PortAlertAdded { get; set; }
+        [DataMember]
+        public bool? PortServiceMapped { get; set; }
+        [DataMember]
+        public bool? ToPortAlertAdded { get; set; }
+        [DataMember]
+        public bool? ToPortServiceMapped { get; set; }
+        [DataMember]
+        public bool? PortAgentMapped { get; set; }
+        [DataMember]
+        public bool? CompanyPortMapped { get; set; }
+        [DataMember]
+        public decimal? SrvPpeValue { get; set; }
+        [DataMember]
+        public DateTime? PosDate1 { get; set; }
+        [DataMember]
+        public DateTime? PosDate2 { get; set; }
+        [DataMember]
+        public DateTime? PosDate3 { get; set; }
+        [DataMember]
+        public DateTime? PosDate4 { get; set; }
+        [DataMember]
+        public float FreshWaterConsumptionDomestic { get; set; }
+        [DataMember]
+        public float FreshWaterConsumptionTechnial { get; set; }
+        [DataMember]
+        public float LiquefiedNaturalGas { get; set; }
+        [DataMember]
+        public float TotalDistance { get; set; }
+        [DataMember]
+        public float AverageSpeed { get; set; }
+        [DataMember]
+        public float TotalFo { get; set; }
+        [DataMember]
+        public float TotalLsfo { get; set; }
+        [DataMember]
+        public float TotalDo { get; set; }
+        [DataMember]
+        public float TotalGo { get; set; }
+        [DataMember]
+        public float TotalFreshWaterDomestic { get; set; }
+        [DataMember]
+        public float TotalFreshWaterTechnical { get; set; }
+        [DataMember]
+        public float TotalLng { get; set; }
+        [DataMember]
+        public string ActivityStatusName { get; set; }
+        [DataMember]
+        public string Events { get; set; }
+        [DataMember]
+        public bool IsSeaPassageEvent { get; set; }
+        [DataMember]
+        public DateTime? AlertAcknowledgementStartDate { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.VoyageReporting
+{
+    [DataContract]
+    public class VoyageDailyOrderDetailsResponse
+    {
+        [DataMember]
+        public DateTime? StartDate { get; set; }
+        [DataMember]
+        public DateTime? EndDate { get; set; }
+        [DataMember]
+        public decimal? OrderedSpeed { get; set; }
+        [DataMember]
+        public decimal? OrderedRPM { get; set; }
+        [DataMember]
+        public List<object> FuelConsumptionDetails { get; set; }
+    }
+}

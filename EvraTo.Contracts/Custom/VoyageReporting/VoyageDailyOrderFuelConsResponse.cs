@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.VoyageReporting
+{
+    [DataContract]
+    public class VoyageDailyOrderFuelConsResponse
+    {
+        [DataMember]
+        public decimal? VocValue { get; set; }
+    }
+}

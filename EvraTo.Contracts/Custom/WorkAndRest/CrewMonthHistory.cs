@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.WorkAndRest
+{
+    [DataContract]
+    public class CrewMonthHistory
+    {
+        [DataMember]
+        public List<object> CrewMonthHistoryDetail { get; set; }
+    }
+}

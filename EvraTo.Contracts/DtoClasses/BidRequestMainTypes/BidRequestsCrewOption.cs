@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses.BidRequestMainTypes
+{
+    [DataContract]
+    public class BidRequestsCrewOption
+    {
+        [DataMember]
+        public string BidRequestId { get; set; }
+        [DataMember]
+        public string OptionNumber { get; set; }
+    }
+}

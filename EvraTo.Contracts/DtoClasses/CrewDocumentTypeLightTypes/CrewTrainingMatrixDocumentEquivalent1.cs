@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses.CrewDocumentTypeLightTypes
+{
+    [DataContract]
+    public class CrewTrainingMatrixDocumentEquivalent1
+    {
+        [DataMember]
+        public string Active { get; set; }
+        [DataMember]
+        public string DocumentIdEquivalent2 { get; set; }
+        [DataMember]
+        public string Id { get; set; }
+    }
+}

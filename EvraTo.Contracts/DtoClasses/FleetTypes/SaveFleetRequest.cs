@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses.FleetTypes
+{
+    [DataContract]
+    public class SaveFleetRequest
+    {
+        [DataMember]
+        public global::EvraTo.Contracts.DtoClasses.Fleet Fleet { get; set; }
+        [DataMember]
+        public string FleetVesselId { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses.FormAssignmentTypes
+{
+    [DataContract]
+    public class FormData
+    {
+        [DataMember]
+        public string FieldName { get; set; }
+        [DataMember]
+        public decimal? FieldValue { get; set; }
+        [DataMember]
+        public string RowIndex { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.Contracts.DtoClasses
+{
+    public enum HOBCalculationType
+    {
+        AndGreater,
+        DailyAverage,
+    }
+}

@@ -1,0 +1,19 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses
+{
+    [DataContract]
+    public class IncidentType
+    {
+        [DataMember]
+        public string ImdId { get; set; }
+        [DataMember]
+        public string Attributes { get; set; }
+        [DataMember]
+        public string ImdEuipRequired { get; set; }
+        [DataMember]
+        public string Comment { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses
+{
+    [DataContract]
+    public class NoonReport24Hweather
+    {
+        [DataMember]
+        public DateTime? PhwRecordedAt { get; set; }
+        [DataMember]
+        public decimal? PhwWindSpeed { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses.PayrollContractMainTypes
+{
+    [DataContract]
+    public class PayrollContractLine
+    {
+        [DataMember]
+        public string ContractItemNameId { get; set; }
+    }
+}

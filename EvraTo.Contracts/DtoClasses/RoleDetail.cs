@@ -1,0 +1,22 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses
+{
+    [DataContract]
+    public class RoleDetail
+    {
+        [DataMember]
+        public bool? IsApplicableForVessel { get; set; }
+        [DataMember]
+        public bool? IsDefaultRoleForVessel { get; set; }
+        [DataMember]
+        public string RoleIdentifier { get; set; }
+        [DataMember]
+        public string RoleName { get; set; }
+        [DataMember]
+        public string StartupModuleIdentifier { get; set; }
+        [DataMember]
+        public Guid RoleId { get; set; }
+    }
+}

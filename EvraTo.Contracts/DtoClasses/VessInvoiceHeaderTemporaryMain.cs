@@ -1,0 +1,58 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses
+{
+    [DataContract]
+    public class VessInvoiceHeaderTemporaryMain
+    {
+        [DataMember]
+        public string InvoiceNumber { get; set; }
+        [DataMember]
+        public int Attribute { get; set; }
+        [DataMember]
+        public string CurrencyId { get; set; }
+        [DataMember]
+        public string DestinationCompanyId { get; set; }
+        [DataMember]
+        public string DestinationCoyId { get; set; }
+        [DataMember]
+        public string InvoiceCustomerRefNumber { get; set; }
+        [DataMember]
+        public DateTime? InvoiceDate { get; set; }
+        [DataMember]
+        public DateTime? IssueDate { get; set; }
+        [DataMember]
+        public string NoteDescription { get; set; }
+        [DataMember]
+        public string Voucher { get; set; }
+        [DataMember]
+        public string BankDetailId { get; set; }
+        [DataMember]
+        public string CountryId { get; set; }
+        [DataMember]
+        public string DefaultTaxCode { get; set; }
+        [DataMember]
+        public string DepartmentId { get; set; }
+        [DataMember]
+        public string IndId { get; set; }
+        [DataMember]
+        public string InvId { get; set; }
+        [DataMember]
+        public string InvoiceAddressPreamble { get; set; }
+        [DataMember]
+        public string PONumber { get; set; }
+        [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
+        public string SourceCompanyId { get; set; }
+        [DataMember]
+        public string SourceCoyId { get; set; }
+        [DataMember]
+        public DateTime? TaxPointDate { get; set; }
+        [DataMember]
+        public decimal? Total { get; set; }
+        [DataMember]
+        public int PaymentTerm { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Dtos
+{
+    [DataContract]
+    public class SecRoleRequest
+    {
+    }
+}

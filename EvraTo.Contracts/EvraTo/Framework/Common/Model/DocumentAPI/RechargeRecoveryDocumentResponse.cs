@@ -1,0 +1,34 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.DocumentAPI
+{
+    [DataContract]
+    public class RechargeRecoveryDocumentResponse
+    {
+        [DataMember]
+        public string DocumentId { get; set; }
+        [DataMember]
+        public decimal? DocumentCategory { get; set; }
+        [DataMember]
+        public decimal? FileType { get; set; }
+        [DataMember]
+        public bool IsCloudDoc { get; set; }
+        [DataMember]
+        public string CloudDocSize { get; set; }
+        [DataMember]
+        public string EtxId { get; set; }
+        [DataMember]
+        public string FileName { get; set; }
+        [DataMember]
+        public bool IncludeOnInvoice { get; set; }
+        [DataMember]
+        public string DocumentDescription { get; set; }
+        [DataMember]
+        public string LinkedId { get; set; }
+        [DataMember]
+        public string UpdatedBy { get; set; }
+        [DataMember]
+        public DateTime? UpdatedOn { get; set; }
+    }
+}

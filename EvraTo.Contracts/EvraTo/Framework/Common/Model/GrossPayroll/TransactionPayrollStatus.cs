@@ -1,0 +1,12 @@
+namespace EvraTo.Framework.Common.Model.GrossPayroll
+{
+    public enum TransactionPayrollStatus
+    {
+        Cashed,
+        Initial,
+        ProcessCompleted,
+        ProcessInProgress,
+        Settled,
+        Transferred,
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.Contracts.Models.CrewOnboard
+{
+    public enum LinkedAccountTypes
+    {
+        Crew,
+        None,
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace Sdcontracts.Custom.Activities
+{
+    [DataContract]
+    public class ActivitySummary
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace Sdcontracts.Custom.VesselStatus
+{
+    [DataContract]
+    public class PortPlanningDetails
+    {
+    }
+}

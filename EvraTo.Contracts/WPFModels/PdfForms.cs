@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.WPFModels
+{
+    [DataContract]
+    public class PdfForms
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.ShipSure.DAL.DataAccess
+{
+    public class CrewServiceTrackingDetailsUpdateRequest
+    {
+        public string Notes { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using SD.LLBLGen.Pro.ORMSupportClasses;
+
+namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
+{
+    public class VesparticularEntity : IEntity2
+    {
+        public List<object> PtrDetails { get; set; }
+        public string ParticularType { get; set; }
+        public string PtrType { get; set; }
+    }
+}

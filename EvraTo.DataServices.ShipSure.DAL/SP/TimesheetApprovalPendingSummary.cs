@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.ShipSure.DAL.SP
+{
+    public class TimesheetApprovalPendingSummary
+    {
+        public int CrewCount { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.ShipSure.DAL.TypedViewClasses
+{
+    public class ShipSureDocumentDownloadDetailResponse
+    {
+        public byte[] DocumentBytes { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace EvraTo.DataServices.ShipSure.DAL.TypedViewClasses
+{
+    public class UploadDocumentResponse
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Finance;
+
+namespace EvraTo.Framework.Common.Model.Accounts
+{
+    [DataContract]
+    public class ValidateInterCoVoucherImportDetailsResponse
+    {
+        [DataMember]
+        public IEnumerable<GeneralLedgerIntercoVoucherDetail> DetailsList { get; set; }
+        [DataMember]
+        public bool IsError { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Accounts
+{
+    [DataContract]
+    public class VesselCommunicationRequest
+    {
+        [DataMember]
+        public string Entity { get; set; }
+        [DataMember]
+        public bool RefetchAfterSave { get; set; }
+    }
+}

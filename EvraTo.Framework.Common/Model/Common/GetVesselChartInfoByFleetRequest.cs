@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Common
+{
+    [DataContract]
+    public class GetVesselChartInfoByFleetRequest
+    {
+        [DataMember]
+        public string FleetId { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Company.NodeJs
+{
+    [DataContract]
+    public class VettingDocumentMetaDataResponse
+    {
+        [DataMember]
+        public List<object> tags { get; set; }
+        [DataMember]
+        public List<object> labels { get; set; }
+    }
+}

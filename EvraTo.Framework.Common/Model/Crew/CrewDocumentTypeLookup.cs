@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Crew
+{
+    [DataContract]
+    public class CrewDocumentTypeLookup
+    {
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public string Identifier { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace EvraTo.Framework.Common.Model.Crew.Enums
+{
+    public enum TravelSummaryFilterDays
+    {
+        FilterDays30,
+        FilterDays60,
+        FilterDays90,
+        Fortnight,
+    }
+}

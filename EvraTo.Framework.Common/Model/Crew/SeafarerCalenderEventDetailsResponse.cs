@@ -1,0 +1,20 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Crew
+{
+    [DataContract]
+    public class SeafarerCalenderEventDetailsResponse
+    {
+        [DataMember]
+        public string Request { get; set; }
+        [DataMember]
+        public DateTime? EndDateTime { get; set; }
+        [DataMember]
+        public DateTime? StartDateTime { get; set; }
+        [DataMember]
+        public string CrewDetail { get; set; }
+        [DataMember]
+        public string CrewServiceDetail { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Dashboards.HSEQManager
+{
+    [DataContract]
+    public class SentinelVesselHistoryGraphDetailRequest
+    {
+        [DataMember]
+        public int ForMonths { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string CategoryId { get; set; }
+    }
+}

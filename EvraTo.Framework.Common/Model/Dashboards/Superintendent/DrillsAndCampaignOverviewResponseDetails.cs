@@ -1,0 +1,27 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Dashboards.Superintendent
+{
+    [DataContract]
+    public class DrillsAndCampaignOverviewResponseDetails
+    {
+        [DataMember]
+        public string GroupName { get; set; }
+        [DataMember]
+        public decimal? TotalIsDue { get; set; }
+        [DataMember]
+        public decimal? TotalIsNotPlanned { get; set; }
+        [DataMember]
+        public decimal? TotalIsOverdue { get; set; }
+        [DataMember]
+        public decimal? TotalIsReschedule { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string CategoryId { get; set; }
+        [DataMember]
+        public string VdcId { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Dashboards.Superintendent
+{
+    [DataContract]
+    public class VesselUnderperformanceSpeedDetails
+    {
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+    }
+}

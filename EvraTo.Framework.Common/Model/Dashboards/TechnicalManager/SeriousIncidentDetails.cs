@@ -1,0 +1,22 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
+{
+    [DataContract]
+    public class SeriousIncidentDetails
+    {
+        [DataMember]
+        public DateTime? IncidentDate { get; set; }
+        [DataMember]
+        public string IncidentId { get; set; }
+        [DataMember]
+        public string CategoryId { get; set; }
+        [DataMember]
+        public string IncidentStatusId { get; set; }
+        [DataMember]
+        public string SeverityId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace EvraTo.Framework.Common.Model.DefectManager.Response
+{
+    public interface IDefectManagerNavigation
+    {
+    }
+}

@@ -1,0 +1,25 @@
+namespace EvraTo.Framework.Common.Model
+{
+    public enum DocumentDownloadServiceMethod
+    {
+        ENT_SALES_LEDGER_DOCUMENT,
+        GetDocumentsByModuleId,
+        Cloud,
+        CompressedDownload,
+        DownloadEntSalesDocumentsFromCloud,
+        DownloadDocumentAsync,
+        DownloadInvoiceDocument,
+        DownloadVoucherDocumentAndMergeWithEttXForVesselAESimple,
+        DownloadVoucherDocumentFromCloudStorageAsynchronously,
+        DownloadVoucherDocuments,
+        DownloadZipFromCloud,
+        GetByqueue,
+        GetDocument,
+        GetInvoiceIdsAndGetAccountAsync,
+        GetVAttachment,
+        GetVoucherDocument,
+        Custom,
+        Invoice,
+        Invoice_And_CashAccount,
+    }
+}

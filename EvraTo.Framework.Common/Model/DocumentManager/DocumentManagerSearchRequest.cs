@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.DocumentManager
+{
+    [DataContract]
+    public class DocumentManagerSearchRequest
+    {
+        [DataMember]
+        public string FolderId { get; set; }
+        [DataMember]
+        public DateTime? EndDate { get; set; }
+        [DataMember]
+        public string HasViewAllFolderRights { get; set; }
+        [DataMember]
+        public List<string> DocumentTypeList { get; set; }
+        [DataMember]
+        public List<string> FileVersionStatusId { get; set; }
+    }
+}

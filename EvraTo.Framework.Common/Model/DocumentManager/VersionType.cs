@@ -1,0 +1,8 @@
+namespace EvraTo.Framework.Common.Model.DocumentManager
+{
+    public enum VersionType
+    {
+        MajorVersion,
+        MinorVersion,
+    }
+}

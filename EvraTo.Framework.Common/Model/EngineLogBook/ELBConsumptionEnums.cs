@@ -1,0 +1,12 @@
+namespace EvraTo.Framework.Common.Model.EngineLogBook
+{
+    public enum ELBConsumptionEnums
+    {
+        PrevRemainCon,
+        TotalInHandCon,
+        BunkeringCon,
+        RemainCon,
+        Total,
+        TotalCon,
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.EngineLogBook
+{
+    [DataContract]
+    public class EngineLogDetailsRequest
+    {
+        [DataMember]
+        public DateTime LogDate { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

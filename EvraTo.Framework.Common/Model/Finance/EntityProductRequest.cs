@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class EntityProductRequest
+    {
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string ProductId { get; set; }
+    }
+}

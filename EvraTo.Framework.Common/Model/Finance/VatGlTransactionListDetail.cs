@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class VatGlTransactionListDetail
+    {
+        [DataMember]
+        public string DocId { get; set; }
+        [DataMember]
+        public string GltOpen { get; set; }
+        [DataMember]
+        public string AccountId { get; set; }
+        [DataMember]
+        public string AccountIdDesc { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.GrossPayroll
+{
+    [DataContract]
+    public class CrewPayrollPeriodInputsDetail
+    {
+        [DataMember]
+        public bool? IsCancelled { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.GrossPayroll
+{
+    [DataContract]
+    public class PayPeriodDetails
+    {
+        [DataMember]
+        public decimal? DaysPayable { get; set; }
+        [DataMember]
+        public DateTime? PaidUptoDate { get; set; }
+        [DataMember]
+        public DateTime? EmploymentStartDate { get; set; }
+        [DataMember]
+        public DateTime? EmploymentEndDate { get; set; }
+        [DataMember]
+        public DateTime? LastClosedPeriod { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.GrossPayroll
+{
+    [DataContract]
+    public class TRExcelExportRequest
+    {
+        [DataMember]
+        public string PayId { get; set; }
+        [DataMember]
+        public string PpcIds { get; set; }
+    }
+}

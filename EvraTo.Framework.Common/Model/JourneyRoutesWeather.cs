@@ -1,0 +1,26 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model
+{
+    [DataContract]
+    public class JourneyRoutesWeather
+    {
+        [DataMember]
+        public int Distance { get; set; }
+        [DataMember]
+        public string Longitude { get; set; }
+        [DataMember]
+        public string Latitude { get; set; }
+        [DataMember]
+        public long TrackDistance { get; set; }
+        [DataMember]
+        public string Direction { get; set; }
+        [DataMember]
+        public string LocationStr { get; set; }
+        [DataMember]
+        public string SpeedBeaufort { get; set; }
+        [DataMember]
+        public DateTime? WeatherDate { get; set; }
+    }
+}

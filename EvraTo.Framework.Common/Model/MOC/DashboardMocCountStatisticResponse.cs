@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.MOC
+{
+    [DataContract]
+    public class DashboardMocCountStatisticResponse
+    {
+        [DataMember]
+        public int? approvalPendingCount { get; set; }
+        [DataMember]
+        public decimal? finalApprovalPending { get; set; }
+        [DataMember]
+        public int? requestForChangeCount { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.Common
+{
+    [DataContract]
+    public class MarineCausationDetailRequest
+    {
+        [DataMember]
+        public string SourceId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string VlkIdSourceType { get; set; }
+    }
+}

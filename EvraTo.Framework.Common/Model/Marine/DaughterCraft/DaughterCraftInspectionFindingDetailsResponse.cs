@@ -1,0 +1,36 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.DaughterCraft
+{
+    [DataContract]
+    public class DaughterCraftInspectionFindingDetailsResponse
+    {
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+        [DataMember]
+        public string AssignedToId { get; set; }
+        [DataMember]
+        public string InspectionId { get; set; }
+        [DataMember]
+        public string InspectionTypeId { get; set; }
+        [DataMember]
+        public string InspectionType { get; set; }
+        [DataMember]
+        public DateTime? InspectionDoneDate { get; set; }
+        [DataMember]
+        public string FindingId { get; set; }
+        [DataMember]
+        public string VesRefNo { get; set; }
+        [DataMember]
+        public string ChapterInspRefNo { get; set; }
+        [DataMember]
+        public DateTime? FindingDueDate { get; set; }
+        [DataMember]
+        public string FindingDescription { get; set; }
+        [DataMember]
+        public string CorrectionActionAssignedTo { get; set; }
+    }
+}

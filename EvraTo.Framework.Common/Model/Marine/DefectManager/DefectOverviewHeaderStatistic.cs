@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.DefectManager
+{
+    [DataContract]
+    public class DefectOverviewHeaderStatistic
+    {
+        [DataMember]
+        public int Count { get; set; }
+        [DataMember]
+        public string Id { get; set; }
+        [DataMember]
+        public string Statistic { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.DefectManager
+{
+    [DataContract]
+    public class ReopenReportedDefectWorkOrderRequest
+    {
+        [DataMember]
+        public string DwoId { get; set; }
+        [DataMember]
+        public string ReopenComment { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

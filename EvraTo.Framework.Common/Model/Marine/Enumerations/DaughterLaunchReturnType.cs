@@ -1,0 +1,8 @@
+namespace EvraTo.Framework.Common.Model.Marine.Enumerations
+{
+    public enum DaughterLaunchReturnType
+    {
+        Launch,
+        Return,
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvraTo.Framework.Common.Model.Marine.Enumerations
+{
+    public enum ScreeningReasons
+    {
+        Other,
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.EnvironmentManager
+{
+    [DataContract]
+    public class VesselDischargeResponse
+    {
+        [DataMember]
+        public List<object> LogbookDetail { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VesselDescription { get; set; }
+        [DataMember]
+        public DateTime? VesselBuiltDate { get; set; }
+        [DataMember]
+        public bool? IsNextPositionAvailable { get; set; }
+        [DataMember]
+        public int? VoiRatingValue { get; set; }
+        [DataMember]
+        public string VoiRatingColor { get; set; }
+        [DataMember]
+        public string VoiRatingId { get; set; }
+        [DataMember]
+        public string VoiRatingImpact { get; set; }
+        [DataMember]
+        public decimal? RightShipValue { get; set; }
+        [DataMember]
+        public string GHGRating { get; set; }
+        [DataMember]
+        public string GHGRatingBackgroundColor { get; set; }
+        [DataMember]
+        public string GHGRatingFontColor { get; set; }
+        [DataMember]
+        public decimal? CIIRatingValue { get; set; }
+        [DataMember]
+        public string CIIRatingGrade { get; set; }
+        [DataMember]
+        public string CIIRatingColor { get; set; }
+        [DataMember]
+        public decimal? CIIAttainedValue { get; set; }
+        [DataMember]
+        public string PLKIDRecordType { get; set; }
+        [DataMember]
+        public int? GarbageDischargeCount { get; set; }
+        [DataMember]
+        public int? SewageDischargeCount { get; set; }
+        [DataMember]
+        public int? CargoDischargeCount { get; set; }
+        [DataMember]
+        public int? SludgeDischargeCount { get; set; }
+        [DataMember]
+        public int? OilyDischargeCount { get; set; }
+        [DataMember]
+        public int? OzoneWasteDischargeCount { get; set; }
+        [DataMember]
+        public decimal EEOI { get; set; }
+        [DataMember]
+        public decimal CoEmission { get; set; }
+        [DataMember]
+        public decimal NoEmission { get; set; }
+        [DataMember]
+        public decimal SoEmission { get; set; }
+        [DataMember]
+        public decimal PMEmission { get; set; }
+        [DataMember]
+        public int AdvancedNotificationCount { get; set; }
+        [DataMember]
+        public int InadequaciesCount { get; set; }
+        [DataMember]
+        public decimal? BilgePercent { get; set; }
+        [DataMember]
+        public decimal? SludgePercent { get; set; }
+        [DataMember]
+        public decimal? SlopPercent { get; set; }
+        [DataMember]
+        public decimal? SewagePercent { get; set; }
+        [DataMember]
+        public string SeempHeaderDetail { get; set; }
+    }
+}

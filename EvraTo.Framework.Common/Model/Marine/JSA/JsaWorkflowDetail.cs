@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.JSA
+{
+    [DataContract]
+    public class JsaWorkflowDetail
+    {
+        [DataMember]
+        public string RoleName { get; set; }
+    }
+}

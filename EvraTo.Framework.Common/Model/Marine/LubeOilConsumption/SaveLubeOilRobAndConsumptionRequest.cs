@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.LubeOilConsumption
+{
+    [DataContract]
+    public class SaveLubeOilRobAndConsumptionRequest
+    {
+        [DataMember]
+        public List<LubeOilGradeConsumptionRobDetail> GradeRobData { get; set; }
+        [DataMember]
+        public string LosId { get; set; }
+        [DataMember]
+        public string MlaIdSourceType { get; set; }
+        [DataMember]
+        public DateTime? ReadingDate { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string MlaIdStatus { get; set; }
+        [DataMember]
+        public string Remarks { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.MOCLibrary
+{
+    [DataContract]
+    public class MOCLibraryTaskDocumentChecklistResponse
+    {
+        [DataMember]
+        public string ChecklistDescription { get; set; }
+        [DataMember]
+        public string ChecklistStatusId { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public bool IsRequired { get; set; }
+        [DataMember]
+        public string MoaIdChecklist { get; set; }
+        [DataMember]
+        public string MtcId { get; set; }
+        [DataMember]
+        public string MtdId { get; set; }
+        [DataMember]
+        public string ChecklistStatusDescription { get; set; }
+    }
+}

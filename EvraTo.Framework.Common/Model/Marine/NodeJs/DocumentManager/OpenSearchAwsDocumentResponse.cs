@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager
+{
+    [DataContract]
+    public class OpenSearchAwsDocumentResponse
+    {
+        [DataMember]
+        public string _source { get; set; }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
+{
+    [DataContract]
+    public class OfficeAccidentSummary
+    {
+        [DataMember]
+        public string ImrId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public DateTime? ReportDate { get; set; }
+        [DataMember]
+        public DateTime? UpdatedDate { get; set; }
+        [DataMember]
+        public string CreatedBy { get; set; }
+        [DataMember]
+        public DateTime? AccidentDateTime { get; set; }
+        [DataMember]
+        public string SafetyOfficer { get; set; }
+        [DataMember]
+        public string ParentReportId { get; set; }
+        [DataMember]
+        public string ClassificationId { get; set; }
+        [DataMember]
+        public string Classification { get; set; }
+        [DataMember]
+        public string MasterName { get; set; }
+        [DataMember]
+        public string ShipRefNo { get; set; }
+        [DataMember]
+        public string PotentialSeverityId { get; set; }
+        [DataMember]
+        public string ActualSeverityId { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public string InvestigateName { get; set; }
+        [DataMember]
+        public string InvestigateRank { get; set; }
+        [DataMember]
+        public string InvestigateRankName { get; set; }
+        [DataMember]
+        public DateTime? InvestigateDate { get; set; }
+        [DataMember]
+        public DateTime? LogBookDate { get; set; }
+        [DataMember]
+        public bool? IsAccidentWorkRelated { get; set; }
+        [DataMember]
+        public DateTime? ClosedDate { get; set; }
+        [DataMember]
+        public string MsqComments { get; set; }
+        [DataMember]
+        public string FleetManagerComments { get; set; }
+        [DataMember]
+        public string ReportTypeId { get; set; }
+        [DataMember]
+        public DateTime? MsqCommentDate { get; set; }
+        [DataMember]
+        public DateTime? FleetManagerCommentDate { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
+{
+    [DataContract]
+    public class OfficeHazOccDirectCause
+    {
+        [DataMember]
+        public string SubStandardActComment { get; set; }
+        [DataMember]
+        public string SubStandardConditionComment { get; set; }
+        [DataMember]
+        public string DirectCauses { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
+{
+    [DataContract]
+    public class OfficeUserDoctorsReport
+    {
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string ImrId { get; set; }
+        [DataMember]
+        public string MedicalManagerId { get; set; }
+        [DataMember]
+        public string DoctorName { get; set; }
+        [DataMember]
+        public int? RestrictionDays { get; set; }
+        [DataMember]
+        public int? DisabilityDays { get; set; }
+        [DataMember]
+        public bool HospitalisationRequired { get; set; }
+        [DataMember]
+        public string SymptomDescription { get; set; }
+        [DataMember]
+        public string DoctorAddress { get; set; }
+        [DataMember]
+        public string HospitalDetail { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.OfficeMoc
+{
+    [DataContract]
+    public class OfficeMocTaskAttributeDetail
+    {
+        [DataMember]
+        public string MsaId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string MoaId { get; set; }
+        [DataMember]
+        public string SsmId { get; set; }
+        [DataMember]
+        public string ReferenceId { get; set; }
+        [DataMember]
+        public string TextValue { get; set; }
+        [DataMember]
+        public bool? BitValue { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public string AttributeDescription { get; set; }
+    }
+}

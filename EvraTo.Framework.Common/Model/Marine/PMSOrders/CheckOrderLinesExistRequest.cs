@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.PMSOrders
+{
+    [DataContract]
+    public class CheckOrderLinesExistRequest
+    {
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string OrderNo { get; set; }
+    }
+}

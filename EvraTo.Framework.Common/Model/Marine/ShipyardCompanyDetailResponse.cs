@@ -1,0 +1,39 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine
+{
+    [DataContract]
+    public class ShipyardCompanyDetailResponse
+    {
+        [DataMember]
+        public string CompanyId { get; set; }
+        [DataMember]
+        public string CompanyName { get; set; }
+        [DataMember]
+        public string CountryId { get; set; }
+        [DataMember]
+        public string Address { get; set; }
+        [DataMember]
+        public string Country { get; set; }
+        [DataMember]
+        public string State { get; set; }
+        [DataMember]
+        public string Town { get; set; }
+        [DataMember]
+        public string Email { get; set; }
+        [DataMember]
+        public string Fax { get; set; }
+        [DataMember]
+        public string Telephone { get; set; }
+        [DataMember]
+        public string WebAddress { get; set; }
+        [DataMember]
+        public string PostCode { get; set; }
+        [DataMember]
+        public string AccountingCompanyId { get; set; }
+        [DataMember]
+        public string CompanyTypeAssigned { get; set; }
+        [DataMember]
+        public string AuxCode { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance
+{
+    [DataContract]
+    public class OilBrandResponse
+    {
+        [DataMember]
+        public int BrandId { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.VesselEPermit
+{
+    [DataContract]
+    public class LinkedEpermitDetailRequest
+    {
+        [DataMember]
+        public string LinkedPkId { get; set; }
+        [DataMember]
+        public string LinkedTable { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string VlkIdAssociationType { get; set; }
+    }
+}

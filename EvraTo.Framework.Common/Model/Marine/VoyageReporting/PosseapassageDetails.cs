@@ -1,0 +1,35 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
+{
+    [DataContract]
+    public class PosseapassageDetails
+    {
+        [DataMember]
+        public decimal? SpaDo { get; set; }
+        [DataMember]
+        public decimal? SpaDoDiesAlt { get; set; }
+        [DataMember]
+        public decimal? SpaFoDiesAlt { get; set; }
+        [DataMember]
+        public decimal? SpaFoMe { get; set; }
+        [DataMember]
+        public decimal? SpaGoDiesAlt { get; set; }
+        [DataMember]
+        public decimal? SpaGoMe { get; set; }
+        [DataMember]
+        public decimal? SpaLsfoDiesAlt { get; set; }
+        [DataMember]
+        public decimal? SpaLsfoMe { get; set; }
+        [DataMember]
+        public decimal? SpaSteamD { get; set; }
+        [DataMember]
+        public string LngCargoDies { get; set; }
+        [DataMember]
+        public string LngCargoMain { get; set; }
+        [DataMember]
+        public string SpaLngDiesAlt { get; set; }
+        [DataMember]
+        public string SpaLngMainEng { get; set; }
+    }
+}

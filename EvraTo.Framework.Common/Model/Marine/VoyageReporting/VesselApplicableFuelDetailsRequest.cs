@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
+{
+    [DataContract]
+    public class VesselApplicableFuelDetailsRequest
+    {
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
+{
+    [DataContract]
+    public class COWPendingJsaApprovalDetailRequest
+    {
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class CompanyInfoDetail
+    {
+        [DataMember]
+        public string CmpId { get; set; }
+        [DataMember]
+        public List<object> Compservs { get; set; }
+        [DataMember]
+        public string CmpName { get; set; }
+        [DataMember]
+        public string CmpEmail { get; set; }
+        [DataMember]
+        public decimal? AvRating { get; set; }
+        [DataMember]
+        public string CmpAddr { get; set; }
+        [DataMember]
+        public string CmpFax { get; set; }
+        [DataMember]
+        public string CntId { get; set; }
+        [DataMember]
+        public bool CmpBelvito { get; set; }
+        [DataMember]
+        public string CmpPostCode { get; set; }
+        [DataMember]
+        public string CmpTelephone { get; set; }
+        [DataMember]
+        public string CmpTown { get; set; }
+        [DataMember]
+        public string CmpWww { get; set; }
+        [DataMember]
+        public string CmpAlternateCode { get; set; }
+        [DataMember]
+        public string CmpAuxcode { get; set; }
+        [DataMember]
+        public string CmpAuxiliaryCode { get; set; }
+        [DataMember]
+        public string CmpBelvitoTier { get; set; }
+        [DataMember]
+        public string CmpBlocked { get; set; }
+        [DataMember]
+        public string CmpCoyId { get; set; }
+        [DataMember]
+        public string CmpCurrent { get; set; }
+        [DataMember]
+        public string CmpDateActive { get; set; }
+        [DataMember]
+        public string CmpDateExpiry { get; set; }
+        [DataMember]
+        public string CmpDeleted { get; set; }
+        [DataMember]
+        public string CmpEcommerceId { get; set; }
+        [DataMember]
+        public string CmpFacebookId { get; set; }
+        [DataMember]
+        public string CmpHeadOffice { get; set; }
+        [DataMember]
+        public string CmpHoldingAccId { get; set; }
+        [DataMember]
+        public string CmpHoldingCoy { get; set; }
+        [DataMember]
+        public int? CmpImonumber { get; set; }
+        [DataMember]
+        public string CmpInvTravelType { get; set; }
+        [DataMember]
+        public string CmpIso9000 { get; set; }
+        [DataMember]
+        public string CmpLegalEntity { get; set; }
+        [DataMember]
+        public string CmpLocCode { get; set; }
+        [DataMember]
+        public string CmpLocaloffice { get; set; }
+        [DataMember]
+        public string CmpLogo { get; set; }
+        [DataMember]
+        public string CmpLogoName { get; set; }
+        [DataMember]
+        public string CmpMgmtType { get; set; }
+        [DataMember]
+        public string CmpMobile { get; set; }
+        [DataMember]
+        public string CmpNote { get; set; }
+        [DataMember]
+        public string CmpParentId { get; set; }
+        [DataMember]
+        public string CmpPreferredCom { get; set; }
+        [DataMember]
+        public string CmpRatingId { get; set; }
+        [DataMember]
+        public string CmpRegno { get; set; }
+        [DataMember]
+        public string CmpShortname { get; set; }
+        [DataMember]
+        public string CmpSkypeId { get; set; }
+        [DataMember]
+        public string CmpState { get; set; }
+        [DataMember]
+        public string CmpSuptype { get; set; }
+        [DataMember]
+        public string CmpTaxRegistered { get; set; }
+        [DataMember]
+        public int? CmpTaxnumber { get; set; }
+        [DataMember]
+        public string CmpTelex { get; set; }
+        [DataMember]
+        public string CmpTitle { get; set; }
+        [DataMember]
+        public string CmpUpdatedBy { get; set; }
+        [DataMember]
+        public DateTime? CmpUpdatedOn { get; set; }
+        [DataMember]
+        public string CmpVesselCostCentre { get; set; }
+        [DataMember]
+        public string DefaultCurrency { get; set; }
+        [DataMember]
+        public bool IsCompanyCertified { get; set; }
+        [DataMember]
+        public bool IsGroupCompany { get; set; }
+        [DataMember]
+        public bool IsLogoAvailable { get; set; }
+        [DataMember]
+        public bool IsSDocCompliance { get; set; }
+        [DataMember]
+        public bool IsSupplierAuditCompleted { get; set; }
+        [DataMember]
+        public string NonMarine { get; set; }
+        [DataMember]
+        public string ProcurementType { get; set; }
+        [DataMember]
+        public string SDocComplianceDocumentId { get; set; }
+        [DataMember]
+        public DateTime? SupplierAuditEndDate { get; set; }
+        [DataMember]
+        public DateTime? SupplierAuditStartDate { get; set; }
+    }
+}

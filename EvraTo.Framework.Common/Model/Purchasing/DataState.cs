@@ -1,0 +1,12 @@
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    public enum DataState
+    {
+        Complete,
+        InProgress,
+        Loaded,
+        Loading,
+        Error,
+        NeedsRefresh,
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class GetEntityAuxiliaryDetailByEolIdRequest
+    {
+        [DataMember]
+        public string EntityOrderLineId { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class GetEntityOrderNotesRequest
+    {
+        [DataMember]
+        public string AccountingCompayId { get; set; }
+        [DataMember]
+        public int? OrderNumber { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class PoOrdlineDetails
+    {
+        [DataMember]
+        public DateTime? OrdDateExpectDelivery { get; set; }
+        [DataMember]
+        public DateTime OrdDateEntered { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class ProcMaintenanceAuditLogDetails
+    {
+        [DataMember]
+        public string Action { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public string UpdatedBy { get; set; }
+        [DataMember]
+        public DateTime? UpdatedOn { get; set; }
+        [DataMember]
+        public string RoleIdentifier { get; set; }
+        [DataMember]
+        public DateTime? LocalDateTime { get; set; }
+        [DataMember]
+        public DateTime? UTCDateTime { get; set; }
+        [DataMember]
+        public DateTime? LocalDate { get; set; }
+        [DataMember]
+        public DateTime? UTCDate { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class TrackedOrderByCoyRequest
+    {
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+    }
+}

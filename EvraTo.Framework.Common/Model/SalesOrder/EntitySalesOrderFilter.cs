@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.SalesOrder
+{
+    [DataContract]
+    public class EntitySalesOrderFilter
+    {
+        [DataMember]
+        public string AccountingCompanyId { get; set; }
+        [DataMember]
+        public string OrderNumber { get; set; }
+        [DataMember]
+        public string StageId { get; set; }
+        [DataMember]
+        public string StatusIds { get; set; }
+        [DataMember]
+        public string Title { get; set; }
+        [DataMember]
+        public PagingGroupsFieldCore GroupDetail { get; set; }
+        [DataMember]
+        public string SortDetail { get; set; }
+    }
+}

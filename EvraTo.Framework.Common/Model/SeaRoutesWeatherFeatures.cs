@@ -1,0 +1,21 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model
+{
+    [DataContract]
+    public class SeaRoutesWeatherFeatures
+    {
+        [DataMember]
+        public string weather { get; set; }
+        [DataMember]
+        public string CurrentSeverityColour { get; set; }
+        [DataMember]
+        public string WaveSeverityColour { get; set; }
+        [DataMember]
+        public string WindSeverityColour { get; set; }
+        [DataMember]
+        public string VesselTrackDirection { get; set; }
+        [DataMember]
+        public string VesselTrackDistance { get; set; }
+    }
+}

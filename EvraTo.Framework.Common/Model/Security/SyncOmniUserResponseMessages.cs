@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Security
+{
+    [DataContract]
+    public class SyncOmniUserResponseMessages
+    {
+        [DataMember]
+        public string Message { get; set; }
+    }
+}

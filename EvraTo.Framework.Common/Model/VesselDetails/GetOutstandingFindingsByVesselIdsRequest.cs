@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.VesselDetails
+{
+    [DataContract]
+    public class GetOutstandingFindingsByVesselIdsRequest
+    {
+        [DataMember]
+        public List<string> VesselIds { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.VesselHDM
+{
+    [DataContract]
+    public class GetScheduledHotelWODetailRequest
+    {
+        [DataMember]
+        public string HdwId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.VesselHDM
+{
+    [DataContract]
+    public class HMMWorkOrderRequiredSpareRequest
+    {
+        [DataMember]
+        public string HdwId { get; set; }
+        [DataMember]
+        public string PtrId { get; set; }
+        [DataMember]
+        public string SpareParts { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.VesselPMS
+{
+    [DataContract]
+    public class GetWorkOrderAuditLogDetailRequest
+    {
+        [DataMember]
+        public string WorkOrderId { get; set; }
+    }
+}

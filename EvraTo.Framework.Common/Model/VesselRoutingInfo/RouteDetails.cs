@@ -1,0 +1,36 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.VesselRoutingInfo
+{
+    [DataContract]
+    public class RouteDetails
+    {
+        [DataMember]
+        public decimal? averageNoonReportFuelOil { get; set; }
+        [DataMember]
+        public decimal? averageNoonReportSpeed { get; set; }
+        [DataMember]
+        public decimal? charterFuelOil { get; set; }
+        [DataMember]
+        public decimal? charterSpeed { get; set; }
+        [DataMember]
+        public bool journeyCompleted { get; set; }
+        [DataMember]
+        public string endPortCountry { get; set; }
+        [DataMember]
+        public string endPortName { get; set; }
+        [DataMember]
+        public string eta { get; set; }
+        [DataMember]
+        public string imo { get; set; }
+        [DataMember]
+        public DateTime? journeyCompletedDate { get; set; }
+        [DataMember]
+        public DateTime? journeyStartDate { get; set; }
+        [DataMember]
+        public string startPortCountry { get; set; }
+        [DataMember]
+        public string startPortName { get; set; }
+    }
+}

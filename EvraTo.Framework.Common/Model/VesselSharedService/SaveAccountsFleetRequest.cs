@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.VesselSharedService
+{
+    [DataContract]
+    public class SaveAccountsFleetRequest
+    {
+        [DataMember]
+        public string FleetDetail { get; set; }
+        [DataMember]
+        public List<string> VesselManagementIds { get; set; }
+    }
+}

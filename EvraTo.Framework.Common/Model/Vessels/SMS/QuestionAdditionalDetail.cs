@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Vessels.SMS
+{
+    [DataContract]
+    public class QuestionAdditionalDetail
+    {
+        [DataMember]
+        public bool IsAnswerMandatory { get; set; }
+    }
+}
