@@ -9,6 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using System;
+    using AccountTransactionAmountOverview = EvraTo.Framework.Common.Model.Marine.OnboardCrewing.AccountTransactionAmountOverview;
 
     public partial class AccountTransactionAmountOverviewViewModel : BaseEntityWrapper<AccountTransactionAmountOverview>
     {

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
 using EvraTo.Framework.Common.ModuleNavigation.Certificates;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using CertificatePreviewFilter = EvraTo.DataServices.Shared.Contracts.Common.CertificatePreviewFilter;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

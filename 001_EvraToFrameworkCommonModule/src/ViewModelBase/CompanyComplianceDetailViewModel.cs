@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.IO;
     using System.Linq;
     using System.Threading.Tasks;
+    using CloudDocumentDeleteRequest = EvraTo.Contracts.Custom.Document.CloudDocumentDeleteRequest;
+    using CloudDocumentDetailsSearchRequest = EvraTo.Framework.Common.Model.DocumentAPI.CloudDocumentDetailsSearchRequest;
+    using CloudDocumentDetailsSearchResponse = EvraTo.Framework.Common.Model.DocumentAPI.CloudDocumentDetailsSearchResponse;
+    using DocumentDetail = EvraTo.Contracts.Custom.Document.DocumentDetail;
+    using SaveDocumentRequest = EvraTo.Contracts.Custom.Document.SaveDocumentRequest;
     using global::EvraTo.Contracts.Custom.Document;
     using global::EvraTo.DataServices.Shared.Enumerations;
     using global::EvraTo.Framework.Common.Model.DocumentAPI;

@@ -35,6 +35,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using MaintenanceSettings = EvraTo.DataServices.Shared.Enumerations.Vessel;
+using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

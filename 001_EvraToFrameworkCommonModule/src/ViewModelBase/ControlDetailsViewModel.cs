@@ -1,6 +1,7 @@
 using System;
 using GalaSoft.MvvmLight;
 using EvraTo.Contracts.DtoClasses;
+using ControlDetails = EvraTo.Framework.Common.Model.SharedAPI.ControlDetails;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

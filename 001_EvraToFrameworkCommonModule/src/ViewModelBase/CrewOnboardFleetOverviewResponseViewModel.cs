@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
+using AccountTransactionAmountOverview = EvraTo.Framework.Common.Model.Marine.OnboardCrewing.AccountTransactionAmountOverview;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model;
+using CrewServiceDetailResponse = EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -22,6 +22,7 @@ using DateTimeExtensions = EvraTo.Framework.Common.Module.Helper.DateTimeExtensi
 using DialogParameters = EvraTo.Framework.Common.Model.DialogParameters;
 using KPI = EvraTo.Framework.Common.Model.KPI;
 using NavigationHelper = EvraTo.Framework.Common.Module.Helper.NavigationHelper;
+using CrewServiceNote = EvraTo.Contracts.DtoClasses.CrewServicePlannedTypes.CrewServiceNote;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -14,6 +14,8 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.Model;
+using DefectDashboardResponse = EvraTo.Framework.Common.Model.Marine.DefectManager.DefectDashboardResponse;
+using DefectSystemArea = EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DefectSystemArea = EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using DefectSystemArea = EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

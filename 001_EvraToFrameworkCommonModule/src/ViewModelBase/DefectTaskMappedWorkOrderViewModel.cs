@@ -4,6 +4,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using Model;
     using ViewModel;
     using System;
+    using KPI = EvraTo.Framework.Common.Model.KPI;
 
     /// <summary>
     /// Wraps one work order linked to a defect task for the screen. Every setter writes straight

@@ -24,6 +24,7 @@ using EvraTo.Framework.Common.Services.ViewModelService;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
+using VesselModuleAssociationType = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

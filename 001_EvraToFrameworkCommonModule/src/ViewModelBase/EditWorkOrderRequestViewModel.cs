@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.ViewModel;
+    using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
 
     /// <summary>
     /// EditWorkOrderRequestViewModel class.

@@ -3,6 +3,7 @@ using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement;
+using EnvironmentLogbookStatisticResponse = EvraTo.Framework.Common.Model.Marine.VesselDashboard.EnvironmentLogbookStatisticResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using GalaSoft.MvvmLight.Command;
     using Telerik.Windows.Controls;
     using System.Threading;
+    using KPI = EvraTo.Framework.Common.Model.KPI;
 
     ///<summary>
     /// GenericHazardsDetailViewModel

@@ -16,6 +16,7 @@ using EvraTo.DataServices.Shared.Utilities;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common;
+using JobDescription = EvraTo.Contracts.Custom.PlannedMaintenance.JobDescription;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -4,6 +4,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using EvraTo.Contracts.Custom.HazardousOccurrences;
     using EvraTo.Framework.Common.ViewModel;
+    using HazOccDashboardHeaderDetail = EvraTo.Framework.Common.Model.Marine.HazOcc.HazOccDashboardHeaderDetail;
 
     /// <summary>
     /// Exposes each header figure of the wrapped HazOccDashboardHeaderDetail as a bindable

@@ -14,6 +14,7 @@ using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using HazoccDashboardResponse = EvraTo.Framework.Common.Model.Marine.HazOcc.HazoccDashboardResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

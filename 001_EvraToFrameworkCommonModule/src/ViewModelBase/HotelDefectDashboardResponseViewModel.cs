@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager;
 using EvraTo.Framework.Common.ViewModel;
+using HotelDefectDashboardResponse = EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectDashboardResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

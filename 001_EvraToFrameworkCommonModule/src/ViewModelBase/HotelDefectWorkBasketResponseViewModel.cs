@@ -1,5 +1,6 @@
 using System;
 using EvraTo.Contracts.Custom.HotelDefectManager;
+using HotelDefectWorkBasketResponse = EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

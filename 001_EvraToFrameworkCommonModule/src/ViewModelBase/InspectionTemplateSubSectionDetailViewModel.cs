@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Messages;
 using GalaSoft.MvvmLight.Command;
+using SectionDetailType = EvraTo.DataServices.Shared.Enumerations.Marine.SectionDetailType;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using SystemArea = EvraTo.DataServices.Shared.Constant.SystemArea;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -5,6 +5,7 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.Constant;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Services;
+using MemoDetail = EvraTo.Contracts.Custom.Crew.MemoDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

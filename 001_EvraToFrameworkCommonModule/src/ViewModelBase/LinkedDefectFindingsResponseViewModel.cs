@@ -4,6 +4,7 @@ using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel;
+using LinkedDefectFindingsResponse = EvraTo.Framework.Common.Model.Marine.DefectManager.LinkedDefectFindingsResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

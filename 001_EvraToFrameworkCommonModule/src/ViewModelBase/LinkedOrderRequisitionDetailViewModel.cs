@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.Model.VesselSharedService;
 using EvraTo.Framework.Common.ModuleService;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
+using LinkedOrderRequisitionDetail = EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.ViewModel;
+using LinkedDefectWorkOrderDetail = EvraTo.Contracts.Custom.Common.LinkedDefectWorkOrderDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

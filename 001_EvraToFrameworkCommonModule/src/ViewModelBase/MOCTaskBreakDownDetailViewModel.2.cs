@@ -45,6 +45,7 @@ using EvraTo.Framework.Common.ViewModel.Common;
 using EvraTo.Framework.Common.ViewModel.ManagementOfChange;
 using EvraTo.Framework.Common.ViewModel.Shared;
 using EvraTo.Framework.Resource;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -24,6 +24,8 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Base;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 using EvraTo.Contracts.Marine.Custom.ManagementOfChange;
+using LinkedOrderRequisitionDetail = EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail;
+using VesselModuleAssociationType = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

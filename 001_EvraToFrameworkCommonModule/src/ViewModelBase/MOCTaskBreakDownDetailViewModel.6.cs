@@ -18,6 +18,8 @@ using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Properties;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
+using VesselModuleAssociationType = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase.ManagementOfChange;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Enumerations;
+using MOCApproverType = EvraTo.DataServices.Shared.Enumerations.Document.MOCApproverType;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.Framework.Common.ViewModel;
+using OfficeMOCBookmarkDetail = EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCBookmarkDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -3,6 +3,7 @@ using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 using System;
+using OfficeMOCRiskAssessmentDetail = EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCRiskAssessmentDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.Framework.Common.ViewModel;
+using OfficeMOCTaskBreakDownCommentHistory = EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCTaskBreakDownCommentHistory;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Main;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.ViewModel;
+using OfficeMOCTaskPermit = EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCTaskPermit;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

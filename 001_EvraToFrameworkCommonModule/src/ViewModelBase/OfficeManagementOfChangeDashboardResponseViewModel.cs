@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.UI;
+using OfficeManagementOfChangeDashboardResponse = EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeManagementOfChangeDashboardResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

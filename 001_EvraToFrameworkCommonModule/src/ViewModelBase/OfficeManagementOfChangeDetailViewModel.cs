@@ -14,6 +14,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange;
 using EvraTo.Framework.Common.ViewModel;
+using MOCApproverType = EvraTo.DataServices.Shared.Enumerations.Document.MOCApproverType;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

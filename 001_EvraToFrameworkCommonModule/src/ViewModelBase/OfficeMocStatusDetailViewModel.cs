@@ -2,6 +2,7 @@ using System;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ViewModel;
+using OfficeMocStatusDetail = EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMocStatusDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

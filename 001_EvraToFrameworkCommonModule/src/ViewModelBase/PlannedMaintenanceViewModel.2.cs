@@ -7,6 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
+    using PlannedMaintenance = EvraTo.Framework.Common.Model.Marine.VesselDashboard.PlannedMaintenance;
 
     /// <summary>
     /// Dashboard tile set for planned maintenance: work orders due, overdue and awaiting approval,

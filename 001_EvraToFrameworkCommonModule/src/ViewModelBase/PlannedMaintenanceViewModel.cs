@@ -10,6 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Module.ViewModel.Data;
     using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Contracts;
+    using PlannedMaintenance = EvraTo.Framework.Common.Model.Marine.VesselDashboard.PlannedMaintenance;
 
     #endregion
 

@@ -25,6 +25,8 @@ using EvraTo.Framework.Resource.Helpers;
 
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
+using SwellHeight = EvraTo.Contracts.DtoClasses.SwellHeight;
+using SwellLength = EvraTo.Contracts.DtoClasses.SwellLength;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -2,6 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.ViewModel;
+using ReplicationDetail = EvraTo.Framework.Common.Model.Dashboards.Superintendent.ReplicationDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

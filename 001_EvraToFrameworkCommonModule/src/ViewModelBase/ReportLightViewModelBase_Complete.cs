@@ -27,6 +27,7 @@ using ShipSureDAL.EntityClasses;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Services;
+using ReportParameter = EvraTo.Contracts.DtoClasses.ReportLightTypes.ReportParameter;
 
 
 

@@ -32,6 +32,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Repositories;
 using EvraTo.Framework.Common.ViewModel;
+using LinkedModuleDetailRequest = EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -3,6 +3,7 @@ using EvraTo.Contracts.DtoClasses.VesselPerformanceTrialTypes.VesselPerformanceT
 using EvraTo.DataServices.Interfaces.Services;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using VesPerformanceTrialCylinder = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesPerformanceTrialCylinder;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase 
 {

@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.DtoClasses.VesselPerformanceTrialTypes.VesselPerformanceTrialLoadPointDetailTypes;
 using EvraTo.Contracts.Grid;
 using EvraTo.Framework.Common.ViewModel;
+using VesPerformanceTrialCylinder = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesPerformanceTrialCylinder;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

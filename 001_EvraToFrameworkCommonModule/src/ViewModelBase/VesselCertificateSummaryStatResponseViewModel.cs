@@ -5,6 +5,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
+using VesselCertificateSummaryStatResponse = EvraTo.Framework.Common.Model.Marine.VesselDashboard.VesselCertificateSummaryStatResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -2,6 +2,7 @@ using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Linq.Expressions;
+using VesselDashboardEngineLogbookResponse = EvraTo.Framework.Common.Model.Marine.VesselDashboard.VesselDashboardEngineLogbookResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -5,6 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using VesselDashboardLandingFormResponse = EvraTo.Framework.Common.Model.Marine.VesselDashboard.VesselDashboardLandingFormResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -4,6 +4,7 @@ using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Services;
+using VesselInventoryRequest = EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselInventoryRequest;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <summary>

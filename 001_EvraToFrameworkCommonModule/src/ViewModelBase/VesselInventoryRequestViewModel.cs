@@ -4,6 +4,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.Linq.Expressions;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.Framework.Common.ViewModel;
+    using VesselInventoryRequest = EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselInventoryRequest;
 
     /// <summary>
     /// Wraps an inventory request so edits to the requested quantity mark it dirty. Setting

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.ResourceClass.Resources.CommonModule;
+using VesselOrderSearchResponse = EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

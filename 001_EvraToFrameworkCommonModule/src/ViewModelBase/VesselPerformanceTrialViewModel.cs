@@ -7,6 +7,7 @@ using EvraTo.Contracts.Enums;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.ViewModel;
+using VesselPerformanceTrial = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesselPerformanceTrial;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -8,6 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using global::EvraTo.Framework.Common.Services;
     using System;
     using ResourceStrings = Resource.ResourceStrings;
+    using KPI = EvraTo.Framework.Common.Model.KPI;
     using global::EvraTo.Framework.Common.ViewModel;
     using global::EvraTo.DataServices.Shared.Contracts.Common;
 

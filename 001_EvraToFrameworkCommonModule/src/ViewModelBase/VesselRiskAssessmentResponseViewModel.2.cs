@@ -9,6 +9,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.Collections.Generic;
     using ResourceStrings = Resource.ResourceStrings;
     using System.Reflection;
+    using KPI = EvraTo.Framework.Common.Model.KPI;
+    using RiskAssessment = EvraTo.DataServices.Shared.Enumerations.Vessel.RiskAssessment;
     using global::EvraTo.Framework.Common.ViewModel;
     using global::EvraTo.Framework.Common.Model;
 

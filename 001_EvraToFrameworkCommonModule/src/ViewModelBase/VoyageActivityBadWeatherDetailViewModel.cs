@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using EvraTo.Framework.Common.Base;
 using GalaSoft.MvvmLight.Command;
+using VoyageActivityBadWeatherDetail = EvraTo.Framework.Common.Model.Marine.VesselDashboard.VoyageActivityBadWeatherDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -26,6 +26,8 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
+using PosType = EvraTo.Contracts.Custom.EnvironmentalManagement.PosType;
+using VoyageActivityBadWeatherDetail = EvraTo.Framework.Common.Model.Marine.VesselDashboard.VoyageActivityBadWeatherDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -19,6 +19,7 @@ using EvraTo.DataServices.Shared.Cache;
 using EvraTo.DataServices.Shared.Enumerations.InventoryAndMaintenance;
 using EvraTo.Framework.Resource.Dialog;
 using VesselProfileTypeEnum = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselProfileType;
+using VoyageActivityBadWeatherDetail = EvraTo.Framework.Common.Model.Marine.VesselDashboard.VoyageActivityBadWeatherDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ViewModel;
+using Report = EvraTo.Contracts.DtoClasses.ReportGroupLightTypes.Report;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel
 {

@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Dashboard.TechnicalDirector.Model;
 using EvraTo.Framework.Dashboard.TechnicalDirector.Shared.Events;
+using UserFleet = EvraTo.DataServices.Shared.Contracts.Common.UserFleet;
 
 namespace EvraTo.Framework.Dashboard.TechnicalDirector.ViewModel
 {

@@ -42,6 +42,7 @@ using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Regs4Ships;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.VesselStatus;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRestHours;
+using UserFleet = EvraTo.DataServices.Shared.Contracts.Common.UserFleet;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
 {

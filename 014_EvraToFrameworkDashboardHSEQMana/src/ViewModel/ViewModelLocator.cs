@@ -25,6 +25,8 @@ using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.VesselStatus;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRest;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRestHours;
+using OilMajorVetting = EvraTo.Framework.Common.Model.Dashboards.HSEQManager.OilMajorVetting;
+using PortStateControl = EvraTo.Framework.Common.Model.Dashboards.HSEQManager.PortStateControl;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
 {

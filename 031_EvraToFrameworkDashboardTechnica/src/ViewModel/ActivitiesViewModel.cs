@@ -23,6 +23,8 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
     using EvraTo.Framework.Common.Services.UI;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.Activities;
+    using InspectionSummary = EvraTo.Contracts.DtoClasses.InspectionSummary;
+    using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
     public partial class ActivitiesViewModel : BaseNavigationViewModel
     {

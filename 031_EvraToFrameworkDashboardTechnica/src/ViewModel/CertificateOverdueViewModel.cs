@@ -14,6 +14,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
     using EvraTo.Framework.Dashboard.TechnicalManager.Model;
     using System;
     using System.Collections.Generic;
+    using CertificateDetails = Sdcontracts.DtoClasses.CertificateDetails;
 
     public class CertificateOverdueViewModel : BaseTileViewModel
     {

@@ -9,6 +9,7 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using System;
+using CertificateDetails = Sdcontracts.DtoClasses.CertificateDetails;
 
 namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 {

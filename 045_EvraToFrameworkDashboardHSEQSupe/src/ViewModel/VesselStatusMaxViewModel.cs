@@ -38,6 +38,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Model;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.ViewModels;
 using VoyageLandingPageDetailsViewModel = EvraTo.Framework.Common.Module.ViewModel.Voyage.VoyageLandingPageDetailsViewModel;
+using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel
 {

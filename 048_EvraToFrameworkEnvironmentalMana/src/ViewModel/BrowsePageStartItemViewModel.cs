@@ -28,6 +28,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Attachment;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Logs;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary;
+using EnvironmentLogbookStatisticResponse = EvraTo.Framework.Common.Model.Marine.VesselDashboard.EnvironmentLogbookStatisticResponse;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
 {

@@ -7,5 +7,9 @@ namespace EvraTo.Contracts.Custom.CrewOnBoard
     {
         [DataMember]
         public string Currency { get; set; }
+        [DataMember]
+        public string HeaderId { get; set; }
+        [DataMember]
+        public bool ImportedToPayroll { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.Enumerations;
 
 namespace EvraTo.Contracts.Custom.PortPlanning
 {
@@ -22,6 +23,6 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public string AlertPriority { get; set; }
+        public AlertPriority AlertPriority { get; set; }
     }
 }

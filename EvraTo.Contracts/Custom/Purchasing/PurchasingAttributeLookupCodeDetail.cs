@@ -13,5 +13,7 @@ namespace EvraTo.Contracts.Custom.Purchasing
         public string PatName { get; set; }
         [DataMember]
         public string LookupCode { get; set; }
+        [DataMember]
+        public string SortOrder { get; set; }
     }
 }

@@ -22,6 +22,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
     using DataServices.Shared.Contracts;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+    using CompanyPortMapResponse = EvraTo.Framework.Common.Model.Port.CompanyPortMapResponse;
+    using YardDetail = EvraTo.Framework.Common.Model.Port.YardDetail;
 
     public partial class AddEditYardDetailViewModel : BaseNavigationViewModel
     {

@@ -6,6 +6,8 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.LandingForm;
 using System.Collections.Generic;
+using LandingFormDetail = EvraTo.Contracts.Custom.LandingForm.LandingFormDetail;
+using LandingFormItemDetail = EvraTo.Contracts.Custom.LandingForm.LandingFormItemDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem
 {

@@ -32,6 +32,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls.Map;
 using System.Collections.ObjectModel;
+using VoyageLandingPageDetails = EvraTo.Framework.Common.Model.Marine.VoyageReporting.VoyageLandingPageDetails;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
 {

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Maintainer;
 using static EvraTo.Framework.Resource.Statics;
 using VSProtoContractsMaintainer = EvraTo.DataServices.Shared.Contracts.Maintainer;
+using DocumentManagerRoleMappingDetail = EvraTo.Framework.Common.Model.Marine.VoyageReporting.DocumentManagerRoleMappingDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

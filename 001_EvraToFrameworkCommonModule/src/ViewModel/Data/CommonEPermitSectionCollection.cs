@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Maintainer;
+using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

@@ -19,6 +19,7 @@ using EvraTo.Framework.Common.Module.Enumerations;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using DocumentManagerRoleMappingDetail = EvraTo.Framework.Common.Model.Marine.VoyageReporting.DocumentManagerRoleMappingDetail;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data

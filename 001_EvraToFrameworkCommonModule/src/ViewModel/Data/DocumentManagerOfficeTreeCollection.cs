@@ -23,6 +23,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.UserTask;
 using EvraTo.Framework.Common.Module.ViewModel.Document.Filters;
+using DocumentManagerRoleMappingDetail = EvraTo.Framework.Common.Model.Marine.VoyageReporting.DocumentManagerRoleMappingDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     using EvraTo.Framework.Common.Utility;
+    using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
 
     /// <summary>
     /// The import job interval details.

@@ -17,6 +17,7 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Index.Marine.TDLV;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism;
+using DefectCategory = EvraTo.Contracts.Custom.DefectManager.DefectCategory;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
 using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.ViewModel;
 using PurchaseOrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType;
 using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
 using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority;
+using DefectRequisition = EvraTo.Contracts.Custom.DefectManager.DefectRequisition;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {

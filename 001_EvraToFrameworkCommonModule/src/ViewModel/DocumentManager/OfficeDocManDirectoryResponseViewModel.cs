@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using DocumentManagerRoleMappingDetail = EvraTo.Framework.Common.Model.Marine.VoyageReporting.DocumentManagerRoleMappingDetail;
 
 #endregion
 

@@ -10,6 +10,8 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Maintainer;
 using EvraTo.DataServices.Shared.Contracts.Common.EFormMaintainer;
 using System.Collections.Generic;
+using EformTemplate = EvraTo.Contracts.DtoClasses.EformTemplate;
+using EformType = EvraTo.Contracts.DtoClasses.EformType;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
 {

@@ -26,6 +26,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using static EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
+using CmpCurrDetail = EvraTo.Contracts.Custom.Accounts.CmpCurrDetail;
 
 
 #endregion

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
+using MemoDetail = EvraTo.Contracts.Custom.Crew.MemoDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
 {

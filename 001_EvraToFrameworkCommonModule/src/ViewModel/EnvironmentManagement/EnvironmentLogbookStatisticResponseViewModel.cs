@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Framework.Common.Model.Marine.EnvironmentManager;
 using EvraTo.Framework.Common.ViewModel;
+using EnvironmentLogbookStatisticResponse = EvraTo.Framework.Common.Model.Marine.VesselDashboard.EnvironmentLogbookStatisticResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
 {

@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.Model.Marine.EnvironmentManager;
 using EvraTo.Framework.Common.Model.Marine.WorkOrderManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
+using SEEMPDetailResponse = EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP.SEEMPDetailResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
 {

@@ -2,6 +2,7 @@ using System;
 using EvraTo.Framework.Common.Model.Marine.HDM;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using HotelDefectAttributeDetail = EvraTo.Contracts.Custom.HotelDefectManager.HotelDefectAttributeDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
 {

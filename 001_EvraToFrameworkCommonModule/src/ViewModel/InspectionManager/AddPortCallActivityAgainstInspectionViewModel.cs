@@ -18,6 +18,7 @@ using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PortPlanning;
 using EvraTo.Framework.Common.ViewModel;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 {
     public class AddPortCallActivityAgainstInspectionViewModel : BaseNavigationViewModel

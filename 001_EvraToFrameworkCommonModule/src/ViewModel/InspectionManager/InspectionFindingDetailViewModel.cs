@@ -8,6 +8,7 @@ using System.ComponentModel.DataAnnotations;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.Common;
+using HierarchyExplorerMappingDetail = EvraTo.Contracts.Custom.Common.HierarchyExplorerMappingDetail;
 namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 {
     public partial class InspectionFindingDetailViewModel : BaseEntityWrapper<InspectionFindingDetail>

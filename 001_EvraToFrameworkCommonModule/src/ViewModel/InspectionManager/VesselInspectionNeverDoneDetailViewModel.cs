@@ -31,6 +31,7 @@ using EvraTo.Framework.Common.ViewModel.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Drawing;
 using EvraTo.Framework.Resource.Helpers;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 {

@@ -18,6 +18,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using LandingFormDetail = EvraTo.Contracts.Custom.LandingForm.LandingFormDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LandingForm
 {

@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Services.Exceptions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using LandingFormItemDetail = EvraTo.Contracts.Custom.LandingForm.LandingFormItemDetail;
 #endregion
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LandingForm

@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 {

@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
     using EvraTo.DataServices.Shared.Contracts.Vessel;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
+    using LinkedOrderRequisitionDetail = EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail;
     #endregion
 
     public class LinkedVesselRequisitionViewModel : BaseNavigationViewModel

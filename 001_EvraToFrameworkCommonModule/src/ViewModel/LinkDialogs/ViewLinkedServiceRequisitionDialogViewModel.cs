@@ -28,6 +28,7 @@ using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.API;
+using LinkedModuleDetailRequest = EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 {

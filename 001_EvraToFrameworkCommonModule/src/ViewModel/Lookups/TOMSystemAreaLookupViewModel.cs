@@ -10,6 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     using Microsoft.Practices.Prism.ViewModel;
     using EvraTo.Framework.Common.ViewModel;
     using System.Threading.Tasks;
+    using GetPTOMSystemAreaListForLookupRequest = EvraTo.Framework.Common.Model.Purchasing.GetPTOMSystemAreaListForLookupRequest;
 
     /// <summary>
     /// Search-and-pick dialog for system areas; the caller passes an "Action" callback through

@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     using DataServices.Shared.Contracts;
     using Model.Purchasing;
     using EvraTo.Framework.Common.ViewModel;
+    using GetTOMTypeListRequest = EvraTo.Framework.Common.Model.Purchasing.GetTOMTypeListRequest;
 
     /// <summary>
     /// Inline type lookup box with typed search plus a button that opens the full type lookup

@@ -10,6 +10,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     using System.Linq;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
+    using GetTOMTypeListRequest = EvraTo.Framework.Common.Model.Purchasing.GetTOMTypeListRequest;
 
     public partial class TOMTypeLookupViewModel : BaseNavigationViewModel
     {

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.DataServices.Shared.Contracts;
+using RiskAssessment = EvraTo.DataServices.Shared.Enumerations.Vessel.RiskAssessment;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
 {

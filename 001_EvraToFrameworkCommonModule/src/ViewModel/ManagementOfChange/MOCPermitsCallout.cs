@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Enumerations;
+using VesselModuleAssociationType = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
 {

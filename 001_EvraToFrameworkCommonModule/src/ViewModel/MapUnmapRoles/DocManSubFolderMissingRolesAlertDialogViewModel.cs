@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 using EvraTo.Framework.Common.ViewModel;
+using DocumentManagerRoleMappingDetail = EvraTo.Framework.Common.Model.Marine.VoyageReporting.DocumentManagerRoleMappingDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.MapUnmapRoles
 {

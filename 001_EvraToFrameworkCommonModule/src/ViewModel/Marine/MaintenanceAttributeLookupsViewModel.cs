@@ -5,6 +5,7 @@ using System;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
+using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 
 #endregion
 

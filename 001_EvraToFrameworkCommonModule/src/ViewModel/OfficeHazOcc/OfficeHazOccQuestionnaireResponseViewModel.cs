@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ViewModel.Common;
 using EvraTo.DataServices.Shared.Contracts;
+using HazOccQuestionnaireResponse = EvraTo.Contracts.Custom.HazardousOccurrences.HazOccQuestionnaireResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 {

@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Module.ViewModelBase;
+    using OfficeMOCTaskPermit = EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCTaskPermit;
 
     public partial class OfficeMOCPermitsCallout : BaseViewModel
     {

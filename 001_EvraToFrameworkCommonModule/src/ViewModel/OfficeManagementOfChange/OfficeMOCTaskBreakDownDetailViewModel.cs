@@ -4,6 +4,7 @@ using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.OfficeMoc;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using OfficeMOCTaskBreakDownDetail = EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCTaskBreakDownDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
 {

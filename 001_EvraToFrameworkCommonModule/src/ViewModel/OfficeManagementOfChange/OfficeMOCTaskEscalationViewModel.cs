@@ -14,6 +14,8 @@ using EvraTo.Framework.Common.ModuleNavigation.OfficeManagementOfChange;
 using EvraTo.Framework.Common.Model.Resources;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Events;
+using OfficeMOCTaskBreakDownDetail = EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCTaskBreakDownDetail;
+using OfficeMOCTaskEscalation = EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCTaskEscalation;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
 {

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
+using CashAccountOverview = EvraTo.Contracts.Custom.CrewOnBoard.CashAccountOverview;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
 {

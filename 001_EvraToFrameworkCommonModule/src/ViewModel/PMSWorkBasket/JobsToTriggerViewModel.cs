@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Services.PersistenceService;
 using EvraTo.Framework.Common.Services.ServiceAgent.WebMethod;
 using EvraTo.Framework.Common.Services.SessionService;
 using EvraTo.Framework.Common.ViewModel;
+using JobsToTrigger = EvraTo.Contracts.Custom.PlannedMaintenance.JobsToTrigger;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 {

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.Common;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 {
     public partial class LinkedDefectWorkOrderDetailViewModel : BaseEntityWrapper<LinkedDefectWorkOrderDetail>

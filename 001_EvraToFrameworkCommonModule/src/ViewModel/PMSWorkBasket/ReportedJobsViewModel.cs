@@ -2,6 +2,7 @@ using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
+using ReportedJobs = EvraTo.Contracts.Custom.PlannedMaintenance.ReportedJobs;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 {

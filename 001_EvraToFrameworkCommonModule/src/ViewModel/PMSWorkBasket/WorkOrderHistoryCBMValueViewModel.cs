@@ -31,6 +31,7 @@ using EvraTo.Framework.Common.ViewModel.Planner;
 using EvraTo.Framework.Resource.Localization;
 using Sdcontracts;
 using EvraTo.Framework.Common.ViewModel.Report;
+using WorkOrderHistoryCBMValue = EvraTo.Contracts.Custom.PlannedMaintenance.WorkOrderHistoryCBMValue;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket

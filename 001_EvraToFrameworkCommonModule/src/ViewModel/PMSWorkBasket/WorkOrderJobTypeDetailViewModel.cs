@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using WorkOrderJobTypeDetail = EvraTo.Contracts.Custom.PlannedMaintenance.WorkOrderJobTypeDetail;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket

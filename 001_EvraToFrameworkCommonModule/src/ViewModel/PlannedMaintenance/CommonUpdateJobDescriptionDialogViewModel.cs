@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.TypeConverters;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Constant;
+using JobDescription = EvraTo.Contracts.Custom.PlannedMaintenance.JobDescription;
 
 #endregion Using Directives
 

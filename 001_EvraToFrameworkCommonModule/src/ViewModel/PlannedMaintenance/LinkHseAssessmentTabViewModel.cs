@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using System;
 using System.Threading.Tasks;
+using RiskAssessment = EvraTo.DataServices.Shared.Enumerations.Vessel.RiskAssessment;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 {

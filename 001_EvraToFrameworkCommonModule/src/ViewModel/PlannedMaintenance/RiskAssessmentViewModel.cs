@@ -19,6 +19,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using RiskAssessment = EvraTo.DataServices.Shared.Enumerations.Vessel.RiskAssessment;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 {

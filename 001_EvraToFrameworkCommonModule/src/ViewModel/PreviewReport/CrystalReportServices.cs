@@ -8,6 +8,7 @@ using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting;
 using EvraTo.Framework.Common.Model.Custom;
 using EvraTo.Framework.Common.ViewModel;
+using CustomQueueRequest = EvraTo.Framework.Common.Model.CustomQueueRequest;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PreviewReport
 {

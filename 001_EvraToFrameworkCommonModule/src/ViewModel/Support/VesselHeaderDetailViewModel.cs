@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.ViewModel;
+using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
 #endregion
 

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Module.Model.Helpers;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using VesselPerformance = EvraTo.Contracts.DtoClasses.VesselPerformance;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 {

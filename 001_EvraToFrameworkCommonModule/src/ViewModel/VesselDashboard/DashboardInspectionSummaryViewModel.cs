@@ -5,6 +5,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using Enumerations = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using DashboardInspectionSummary = EvraTo.Contracts.Custom.Vessel.DashboardInspectionSummary;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {

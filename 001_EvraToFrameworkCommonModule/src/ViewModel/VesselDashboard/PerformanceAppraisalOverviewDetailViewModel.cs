@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Services;
+using PerformanceAppraisalOverviewDetail = EvraTo.Contracts.Custom.AppraisalManagement.PerformanceAppraisalOverviewDetail;
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {
     /// <summary>

@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
+using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {

@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.ProcessData.EnvironmentalManagement.SEEMP;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using VoyageReporting = EvraTo.Contracts.Custom.VesselDashboard.VoyageReporting;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {

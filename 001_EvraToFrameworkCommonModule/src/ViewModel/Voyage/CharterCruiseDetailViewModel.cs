@@ -22,6 +22,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
+using WindForce = EvraTo.Contracts.DtoClasses.WindForce;
 #endregion
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
+using PosType = EvraTo.Contracts.Custom.EnvironmentalManagement.PosType;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 {

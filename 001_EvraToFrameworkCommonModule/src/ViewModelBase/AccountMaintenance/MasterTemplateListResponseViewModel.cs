@@ -4,6 +4,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.UI;
 using EvraTo.Framework.Common.ViewModel;
 using System;
+using KPI = EvraTo.Framework.Common.Model.KPI;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 {

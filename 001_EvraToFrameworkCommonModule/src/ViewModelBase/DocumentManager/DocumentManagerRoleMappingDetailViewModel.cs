@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.ViewModel;
+using DocumentManagerRoleMappingDetail = EvraTo.Framework.Common.Model.Marine.VoyageReporting.DocumentManagerRoleMappingDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager {
     public partial class DocumentManagerRoleMappingDetailViewModel : BaseEntityWrapper<DocumentManagerRoleMappingDetail> {

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
 using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
+using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
 {

@@ -28,6 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     using System.Linq;
     using Contracts.BusinessPartner;
     using Contracts.Custom.Purchasing;
+    using KPI = EvraTo.Framework.Common.Model.KPI;
 
     /// <summary>
     /// Wraps a ConfirmShipmentDetailRequest for shipment confirmation. The entity-backed properties

@@ -3,6 +3,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {

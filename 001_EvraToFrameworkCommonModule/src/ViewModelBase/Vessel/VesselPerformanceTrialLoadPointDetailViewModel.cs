@@ -1,5 +1,6 @@
 using EvraTo.Contracts.DtoClasses.VesselPerformanceTrialTypes;
 using EvraTo.Framework.Common.ViewModel;
+using VesselPerformanceTrialLoadPointDetail = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesselPerformanceTrialLoadPointDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
+using DataCorrectionLogActionType = EvraTo.DataServices.Shared.Enumerations.Marine.SignalR.DataCorrectionLogActionType;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
 {

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.Model.Analysis;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common;
+using KPI = EvraTo.Framework.Common.Model.KPI;
 
 namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Data
 {

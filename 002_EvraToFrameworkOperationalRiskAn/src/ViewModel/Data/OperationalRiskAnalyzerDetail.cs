@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.ViewModel;
+using KPI = EvraTo.Framework.Common.Model.KPI;
 
 namespace EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Data
 {

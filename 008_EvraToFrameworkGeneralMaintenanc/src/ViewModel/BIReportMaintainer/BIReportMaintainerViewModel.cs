@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.ViewModel;
 using MessageType = EvraTo.Framework.Common.Model.MessageType;
 using DialogParameters = EvraTo.Framework.Common.Model.DialogParameters;
 using Icon = EvraTo.Framework.Common.Model.Icons.ResourceIcon;
+using ControlDetails = EvraTo.Framework.Common.Model.SharedAPI.ControlDetails;
 
 namespace EvraTo.Framework.GeneralMaintenance.ViewModel.BIReportMaintainer
 {

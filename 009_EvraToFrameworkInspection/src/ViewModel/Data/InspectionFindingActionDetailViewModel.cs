@@ -35,6 +35,8 @@ using EvraTo.Framework.Common.Modules.Helper;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Inspection.ViewModel.Start.Findings;
+using LinkedDefectWorkOrderDetail = EvraTo.Contracts.Custom.Common.LinkedDefectWorkOrderDetail;
+using LinkedModuleDetailRequest = EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Data
 {

@@ -32,6 +32,7 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModel.ChangeListWizard;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Resource;
+using InspectionOMVActionType = EvraTo.DataServices.Shared.Enumerations.Common.InspectionOMVActionType;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start
 {

@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ResourceHelpers;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+using InspectionOMVActionType = EvraTo.DataServices.Shared.Enumerations.Common.InspectionOMVActionType;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start
 {

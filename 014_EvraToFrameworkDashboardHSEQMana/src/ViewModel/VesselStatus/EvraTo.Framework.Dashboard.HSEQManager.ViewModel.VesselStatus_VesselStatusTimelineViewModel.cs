@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using Sdcontracts.Custom.Activities;
 using Sdcontracts.DtoClasses;
 using System;
+using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.VesselStatus
 {

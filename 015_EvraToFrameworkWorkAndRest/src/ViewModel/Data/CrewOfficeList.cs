@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using CrewServiceDetailResponse = EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Data
 {

@@ -46,6 +46,7 @@ using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using System.Threading;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using System.Dynamic;
+using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start

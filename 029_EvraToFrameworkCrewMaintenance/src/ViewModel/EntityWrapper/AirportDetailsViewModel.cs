@@ -7,6 +7,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Services;
     using Common.Model.Crew;
+    using AirportDetails = EvraTo.Framework.Common.Model.Crew.AirportDetails;
 
 	/// <summary>
 	/// Wraps an AirportDetails record for binding. Every setter follows one pattern: with no entity

@@ -7,6 +7,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Services;
     using Common.Model.CrewCompliance;
+    using ComplianceTemplateExcludedVesselDetails = EvraTo.Framework.Common.Model.CrewCompliance.ComplianceTemplateExcludedVesselDetails;
 
 	/// <summary>
 	/// Wraps a vessel excluded from a compliance template. Setters write and mark dirty only on a

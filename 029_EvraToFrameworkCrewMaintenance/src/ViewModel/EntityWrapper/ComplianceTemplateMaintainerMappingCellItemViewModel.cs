@@ -7,6 +7,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Services;
     using Common.Model.CrewCompliance;
+    using ComplianceTemplateMaintainerMappingCellItem = EvraTo.Framework.Common.Model.CrewCompliance.ComplianceTemplateMaintainerMappingCellItem;
 
 	/// <summary>
 	/// Wraps one template mapping cell. A setter changes the entity and the dirty state only when

@@ -7,6 +7,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Services;
     using Common.Model.CrewCompliance;
+    using ComplianceTemplateVesselDetails = EvraTo.Framework.Common.Model.CrewCompliance.ComplianceTemplateVesselDetails;
 
 	/// <summary>
 	/// Wraps a vessel included in a compliance template. Setters mark dirty only on a change and

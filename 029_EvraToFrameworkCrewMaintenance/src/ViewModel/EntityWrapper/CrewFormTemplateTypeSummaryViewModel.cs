@@ -7,6 +7,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Services;
     using Common.Model.Crew;
+    using CrewFormTemplateTypeSummary = EvraTo.Framework.Common.Model.Crew.CrewFormTemplateTypeSummary;
 
 	/// <summary>
 	/// Wraps a crew form template type summary. Setters write and mark dirty only on a changed

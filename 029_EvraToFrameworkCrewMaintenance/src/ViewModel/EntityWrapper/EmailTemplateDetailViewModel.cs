@@ -7,6 +7,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Services;
     using Common.Model.Crew;
+    using EmailTemplateDetail = EvraTo.Framework.Common.Model.EmailTemplateDetail;
 
 	/// <summary>
 	/// Wraps an e-mail template detail. Setters write and mark dirty only on a change and always

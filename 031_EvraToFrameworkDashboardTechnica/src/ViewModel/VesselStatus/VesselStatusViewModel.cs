@@ -26,6 +26,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.TechnicalManager.Shared.ViewModels;
 using EvraTo.Framework.Resource.Helpers;
 using Sdcontracts.DtoClasses;
+using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
 namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.VesselStatus
 {

@@ -35,6 +35,7 @@ using EvraTo.Framework.Vessel.ViewModels.Start.History;
 using EvraTo.Framework.Vessel.ViewModels.Start.Insurance;
 using EvraTo.Framework.Vessel.ViewModels.Start.Management;
 using EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels;
+using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
 #endregion
 

@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Security.ViewModel.Data;
 using EvraTo.Framework.Security.ViewModel.EntityWrapper;
+using MappingDetails = EvraTo.Contracts.Custom.Security.MappingDetails;
 
 namespace EvraTo.Framework.Security.ViewModel.Controls
 {

@@ -2,6 +2,7 @@ using System;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using MappingDetails = EvraTo.Contracts.Custom.Security.MappingDetails;
 
 namespace EvraTo.Framework.Security.ViewModel.EntityWrapper
 {

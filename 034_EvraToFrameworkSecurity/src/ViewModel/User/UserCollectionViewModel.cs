@@ -33,6 +33,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Contracts.Custom.WorkAndRest;
+using SiteInfo = EvraTo.Contracts.Custom.Common.SiteInfo;
 
 namespace EvraTo.Framework.Security.ViewModel.User
 {

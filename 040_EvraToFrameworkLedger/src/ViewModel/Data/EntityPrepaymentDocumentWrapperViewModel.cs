@@ -1,5 +1,6 @@
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Services;
+using EntityPrepaymentLineDetailResponse = EvraTo.Contracts.Custom.Accounts.EntityPrepaymentLineDetailResponse;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

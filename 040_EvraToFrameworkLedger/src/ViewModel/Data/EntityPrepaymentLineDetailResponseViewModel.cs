@@ -2,6 +2,7 @@ using System;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EntityPrepaymentLineDetailResponse = EvraTo.Contracts.Custom.Accounts.EntityPrepaymentLineDetailResponse;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

@@ -28,6 +28,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 	using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
 	using EvraTo.Framework.Resource.Helpers;
 	using MenuItem = Common.ViewModel.Menu.MenuItem;
+	using AccCompanyHierarchyResponse = EvraTo.Framework.Common.Model.Finance.AccCompanyHierarchyResponse;
+	using KPI = EvraTo.Framework.Common.Model.KPI;
 	#endregion Namespaces
 
 	/// <summary>

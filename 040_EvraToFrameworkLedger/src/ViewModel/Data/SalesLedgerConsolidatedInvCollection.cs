@@ -22,6 +22,7 @@ using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Uicomponent;
 using EvraTo.Framework.Ledger.Enumerations;
 using EvraTo.Framework.Ledger.Module;
+using DownloadInvoiceDocument = EvraTo.Contracts.Custom.Accounts.DownloadInvoiceDocument;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

@@ -14,6 +14,7 @@ using System.Diagnostics;
 using System.Threading;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Command;
+using DownloadInvoiceDocument = EvraTo.Contracts.Custom.Accounts.DownloadInvoiceDocument;
 
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data

@@ -28,6 +28,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.VesselStatus
 {

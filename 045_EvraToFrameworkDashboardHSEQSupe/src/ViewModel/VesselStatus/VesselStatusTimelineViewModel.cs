@@ -10,6 +10,7 @@ using Sdcontracts.Custom.Activities;
 using Newtonsoft.Json.Linq;
 using EvraTo.Framework.Service;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.ViewModels;
+using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.VesselStatus
 {

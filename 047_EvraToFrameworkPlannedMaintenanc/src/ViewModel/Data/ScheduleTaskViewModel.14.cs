@@ -67,6 +67,7 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.MeasurementPoint;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.PlannedMaintenanceMaintenance;
 using EvraTo.Framework.PlannedMaintenance.ViewModelBase.Data;
 using Convert = System.Convert;
+using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -18,6 +18,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 
 using static EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
+using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -12,6 +12,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using System.Collections.Generic;
 using static EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
+using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 {

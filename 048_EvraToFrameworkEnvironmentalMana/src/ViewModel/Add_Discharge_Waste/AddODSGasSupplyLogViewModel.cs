@@ -31,6 +31,7 @@ using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
 {
     public class AddODSGasSupplyLogViewModel : Common.ViewModel.BaseNavigationViewModel

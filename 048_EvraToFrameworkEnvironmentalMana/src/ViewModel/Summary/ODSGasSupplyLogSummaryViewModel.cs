@@ -23,6 +23,7 @@ using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.PlannedAndBreakdownMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.PMB;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary

@@ -329,6 +329,46 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
         [DataMember] public decimal? Level2Limit { get; set; }
         [DataMember] public decimal? Level3Limit { get; set; }
         [DataMember] public DateTime? CreatedDate { get; set; }
+        [DataMember]
+        public string CurId { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string Currency { get; set; }
+        [DataMember]
+        public decimal? InvoiceAmount { get; set; }
+        [DataMember]
+        public decimal? Poamount { get; set; }
+        [DataMember]
+        public string PONo { get; set; }
+        [DataMember]
+        public string AuthStatus { get; set; }
+        [DataMember]
+        public DateTime? InvoiceDueDate { get; set; }
+        [DataMember]
+        public string OrdOrderNo { get; set; }
+        [DataMember]
+        public string Status { get; set; }
+        [DataMember]
+        public string TotalLocal { get; set; }
+        [DataMember]
+        public string TotalUSD { get; set; }
+        [DataMember]
+        public string FleetDescription { get; set; }
+        [DataMember]
+        public string FltDesc { get; set; }
+        [DataMember]
+        public string Office { get; set; }
+        [DataMember]
+        public int? Ponumber { get; set; }
+        [DataMember]
+        public string Posupplier { get; set; }
+        [DataMember]
+        public string SitName { get; set; }
+        [DataMember]
+        public string SupplierName { get; set; }
+        [DataMember]
+        public string VesName { get; set; }
     }
 
     /// <summary>

@@ -271,5 +271,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         WF = 212,
         WarehouseOrderDispatched = 213,
         WarrantyClaimed = 214,
+        Unknown = 215,
     }
 }

@@ -73,6 +73,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         VendorService = 57,
         VesselConsumable = 58,
         WorkRequest = 59,
+        Component = 60,
+        PrivateItem = 61,
+        SpareItem = 62,
+        StoreItem = 63,
         #endregion
     }
 

@@ -250,5 +250,16 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         WorkOrderPriority = 116,
         WorkPlanningSafetyPrecaution = 117,
         WorkPlanningSafetyPrecautions = 118,
+        APPROVAL_STATUS = 119,
+        ApprovalParameterWithoutAnyApprovalDetails = 120,
+        AuthorityAttributeParameter = 121,
+        CertificatesAndTrainingOrdersTasks = 122,
+        CommunicationProtocolMethod = 123,
+        EPermitSection = 124,
+        INCORRECTITEMUSABILITY = 125,
+        PMSImpact = 126,
+        PermitStatus = 127,
+        RiskAssessmentActivity = 128,
+        RiskFactor = 129,
     }
 }

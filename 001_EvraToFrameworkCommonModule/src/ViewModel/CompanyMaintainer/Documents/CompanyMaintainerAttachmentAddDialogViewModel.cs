@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.ViewModel;
+using DocumentType = EvraTo.DataServices.Shared.Enumerations.Common.DocumentType;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
 {

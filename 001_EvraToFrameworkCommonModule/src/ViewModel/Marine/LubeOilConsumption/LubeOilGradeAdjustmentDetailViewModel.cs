@@ -5,6 +5,7 @@ using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 {
     /// <summary>

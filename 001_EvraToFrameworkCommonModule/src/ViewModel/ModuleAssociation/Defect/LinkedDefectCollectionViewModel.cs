@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Defect
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.ViewModel;
+using RiskAssessment = EvraTo.DataServices.Shared.Enumerations.Vessel.RiskAssessment;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.MapRA
 {

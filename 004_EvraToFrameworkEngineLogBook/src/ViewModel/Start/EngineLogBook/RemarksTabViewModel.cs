@@ -22,6 +22,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 using EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.Remarks;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
 {

@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.JobSafetyAnalysis.Model;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
+using VesselAttributeSpecificValue = EvraTo.Contracts.Custom.PlannedMaintenance.VesselAttributeSpecificValue;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
 {

@@ -38,6 +38,7 @@ using EvraTo.Framework.Common.ViewModel.Common;
 using EvraTo.Framework.Common.ViewModel.ShortcutHandling;
 using EvraTo.Framework.DefectManager.ModuleNavigation.Start;
 using Entities = EvraTo.Contracts.Custom;
+using LinkedModuleDetailRequest = EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest;
 
 #endregion Using Directives
 

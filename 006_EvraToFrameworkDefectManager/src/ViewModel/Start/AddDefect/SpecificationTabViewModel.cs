@@ -16,6 +16,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
+    using DefectWorkOrderAttribute = EvraTo.Contracts.Custom.DefectManager.DefectWorkOrderAttribute;
     #endregion
 
     /// <summary>

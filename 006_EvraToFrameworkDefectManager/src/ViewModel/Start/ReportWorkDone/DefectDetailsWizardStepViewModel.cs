@@ -30,6 +30,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using DesignNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
+using DefectAttribute = EvraTo.DataServices.Shared.Enumerations.Vessel.DefectAttribute;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
 {

@@ -27,6 +27,7 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.UpdateCOC
 {
     /// <summary>

@@ -18,6 +18,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using IO = System.IO;
 using GalaSoft.MvvmLight.Messaging;
+using SiteInfo = EvraTo.Contracts.Custom.Common.SiteInfo;
 
 namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewModels.ReportAddEditViewModel
 {

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewModels.ReportBrowserViewModel;
 using EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewModels.ReportSetupViewModel;
 using EvraTo.Framework.Common.Model.SharedAPI;
+using SiteInfo = EvraTo.Contracts.Custom.Common.SiteInfo;
 
 namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewModels.ReportAddEditViewModel
 {

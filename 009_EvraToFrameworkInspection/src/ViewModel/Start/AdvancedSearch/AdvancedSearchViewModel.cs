@@ -13,6 +13,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AdvancedSearch {
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using EvraTo.Framework.Common.ViewModel;
+    using VesselType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselType;
 
     public class AdvancedSearchViewModel : BaseNavigationViewModel {
         #region Fields

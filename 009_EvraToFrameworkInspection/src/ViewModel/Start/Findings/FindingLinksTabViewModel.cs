@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
     using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
+    using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
     /// <summary>
     /// Defines the <see cref="FindingLinksTabViewModel" />

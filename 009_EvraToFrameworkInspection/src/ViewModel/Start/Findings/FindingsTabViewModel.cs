@@ -46,6 +46,7 @@ using EvraTo.Framework.Common.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 using VesselModuleAssociationType = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType;
+using LinkedOrderRequisitionDetail = EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
 {

@@ -43,6 +43,7 @@ using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
+using HierarchyExplorerMappingDetail = EvraTo.Contracts.Custom.Common.HierarchyExplorerMappingDetail;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 {

@@ -37,6 +37,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using CorrectiveActionResponsibilitySource = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ResponsibilitySource;
 using CorrectiveActionStatus = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CorrectiveActionStatus;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using EvraTo.Framework.Resource.Common.Behaviors;
 using Sdcontracts.Custom.Activities;
+using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.View.Activities.Layout
 {

@@ -25,6 +25,7 @@ using Contracts.Custom;
 using System.Linq.Expressions;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Statistics;
 using EvraTo.DataServices.Shared.Contracts.SuperintendentDashboard;
+using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Chart
 {

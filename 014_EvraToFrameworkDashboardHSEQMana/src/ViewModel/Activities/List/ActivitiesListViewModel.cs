@@ -21,6 +21,7 @@ using Telerik.Windows.Data;
 using Sdcontracts.DtoClasses;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Events;
 using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
+using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.List
 {

@@ -12,6 +12,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using  EvraTo.Framework.Common.Module.ViewModelBase;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.WorkAndRest;
+using CrewServiceDetailResponse = EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

@@ -19,6 +19,7 @@ using EvraTo.Contracts.Custom.WorkAndRest;
 using System.Windows;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model.Icons;
+using CrewServiceDetailResponse = EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

@@ -21,6 +21,7 @@ using EvraTo.Framework.WorkAndRest.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
+using CrewServiceDetailResponse = EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

@@ -16,6 +16,7 @@ using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.Custom.Common;
+using MenuDetail = EvraTo.Framework.Common.Model.SharedAPI.MenuDetail;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

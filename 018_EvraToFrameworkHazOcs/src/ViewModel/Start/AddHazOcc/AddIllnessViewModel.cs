@@ -23,6 +23,7 @@ using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
+using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.AddHazOcc
 {

@@ -31,6 +31,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using DefaultNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
+using CrewRank = EvraTo.Contracts.DtoClasses.CrewRank;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Summary
 {

@@ -26,6 +26,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Summary
     using System.Threading.Tasks;
     using Contracts.Custom.HazardousOccurrences;
     using System.ComponentModel;
+    using CrewRank = EvraTo.Contracts.DtoClasses.CrewRank;
 
     public class ObsSummaryViewModel : BaseViewModel
     {

@@ -4,6 +4,7 @@ using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
+using Incident = EvraTo.Contracts.DtoClasses.Incident;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Summary
 {

@@ -19,6 +19,9 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Summary
     using Common.Model.Marine.Common;
     using Common.Module.ViewModelBase.PlannedMaintenance;
     using Microsoft.Practices.ObjectBuilder2;
+    using PmsLibraryPjdIdDetail = EvraTo.Framework.Common.Model.Marine.HazOcc.PmsLibraryPjdIdDetail;
+    using SaveHazoccReportedOnJobRequest = EvraTo.Framework.Common.Model.Marine.HazOcc.SaveHazoccReportedOnJobRequest;
+    using VesselModuleAssociationRequest = EvraTo.Framework.Common.Model.Marine.Common.VesselModuleAssociationRequest;
 
     public class SummaryTabViewModel : TabItemViewModel<HazOccPreviewResponseViewModel>
     {

@@ -15,6 +15,7 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using System.Collections.Generic;
 using System.Linq;
+using RescheduleRequest = EvraTo.Contracts.Custom.PlannedMaintenance.RescheduleRequest;
 
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndApproveReschedule

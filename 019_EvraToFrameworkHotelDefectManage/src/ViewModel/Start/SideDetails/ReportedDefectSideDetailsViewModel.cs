@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Model.VesselHDM;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using HotelDefectWorkBasketResponse = EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketResponse;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.SideDetails
 {

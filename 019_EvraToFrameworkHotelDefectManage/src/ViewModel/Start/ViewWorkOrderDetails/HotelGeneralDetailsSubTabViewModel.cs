@@ -4,6 +4,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.UI;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetails.NonCBMJobs;
+using WorkOrderDetail = EvraTo.Contracts.Custom.PlannedMaintenance.WorkOrderDetail;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetails
 {

@@ -23,6 +23,7 @@ using EvraTo.Framework.Common.Model.Vessel;
 using EvraTo.Framework.Common.Utility.Converters;
 using EvraTo.Framework.Common.ModuleConstants;
 using EvraTo.Contracts.Custom.Report;
+using WorkOrderDetail = EvraTo.Contracts.Custom.PlannedMaintenance.WorkOrderDetail;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetails;
 

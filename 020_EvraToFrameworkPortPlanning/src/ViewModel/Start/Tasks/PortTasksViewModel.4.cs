@@ -29,6 +29,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using Newtonsoft.Json;
 using System.Collections.Concurrent;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks
 {

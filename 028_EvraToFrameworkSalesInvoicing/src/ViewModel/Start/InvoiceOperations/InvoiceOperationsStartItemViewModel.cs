@@ -24,6 +24,7 @@ using EvraTo.Framework.Resource.Services;
 using EvraTo.Framework.Resource.Services.Dialog;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubViewModels;
+using DownloadInvoiceDocument = EvraTo.Contracts.Custom.Accounts.DownloadInvoiceDocument;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
 {

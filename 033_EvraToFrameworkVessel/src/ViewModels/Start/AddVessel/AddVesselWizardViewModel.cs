@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Vessel.ViewModels.Start.AddVessel.AddSubViewModel;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 using VesselManagementDetail = EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail;
+using VesselResponsibilityService = Sdcontracts.DtoClasses.VesselResponsibilityService;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.AddVessel
 {

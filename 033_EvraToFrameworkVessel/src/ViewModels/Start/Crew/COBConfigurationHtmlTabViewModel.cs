@@ -6,6 +6,8 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
 using System.Collections.Generic;
+using VesselSpecificAttribute = EvraTo.Contracts.Custom.Common.VesselSpecificAttribute;
+using VesselSpecificAttributeDetail = EvraTo.Contracts.Custom.Common.VesselSpecificAttributeDetail;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
 {

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.VesselDetails;
+using VesselSpecificAttribute = EvraTo.Contracts.Custom.Common.VesselSpecificAttribute;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
 {

@@ -28,6 +28,8 @@ using EvraTo.DataServices.Shared.Enumerations;
 using Microsoft.Practices.ServiceLocation;
 using EvraTo.Framework.Common.ViewModel.Administration;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using VesselSpecificAttribute = EvraTo.Contracts.Custom.Common.VesselSpecificAttribute;
+using VesselSpecificAttributeDetail = EvraTo.Contracts.Custom.Common.VesselSpecificAttributeDetail;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
 {

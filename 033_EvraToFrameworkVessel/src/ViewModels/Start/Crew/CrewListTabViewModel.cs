@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Vessel.ViewModels.Start.VesselListing;
 using GalaCommand = GalaSoft.MvvmLight.Command;
+using CrewServiceDetailResponse = EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
 {

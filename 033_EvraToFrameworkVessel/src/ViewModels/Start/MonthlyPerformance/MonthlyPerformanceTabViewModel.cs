@@ -21,6 +21,7 @@ using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs;
 using EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.EngineDetailsSubTabViewModel;
+using VesselPerformance = EvraTo.Contracts.DtoClasses.VesselPerformance;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance
 {

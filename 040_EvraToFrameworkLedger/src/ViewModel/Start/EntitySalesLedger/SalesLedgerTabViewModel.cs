@@ -12,6 +12,7 @@ using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Invoices;
+using DownloadInvoiceDocument = EvraTo.Contracts.Custom.Accounts.DownloadInvoiceDocument;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger
 {

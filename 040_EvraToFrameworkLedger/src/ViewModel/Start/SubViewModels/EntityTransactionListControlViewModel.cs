@@ -27,6 +27,7 @@ using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Controls.Model;
 using EvraTo.Framework.Resource.Controls.StyleSelectors;
+using DownloadInvoiceDocument = EvraTo.Contracts.Custom.Accounts.DownloadInvoiceDocument;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 {

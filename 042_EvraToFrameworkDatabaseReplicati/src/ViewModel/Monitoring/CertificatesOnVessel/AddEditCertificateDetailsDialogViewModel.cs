@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication;
 using GalaSoft.MvvmLight.Command;
+using CertificateDetails = Sdcontracts.DtoClasses.CertificateDetails;
 
 namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.CertificatesOnVessel
 {

@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using ReplicationDetail = EvraTo.Framework.Common.Model.Dashboards.Superintendent.ReplicationDetail;
 
 namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.Replication
 {

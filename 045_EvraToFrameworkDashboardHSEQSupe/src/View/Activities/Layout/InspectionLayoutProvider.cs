@@ -4,6 +4,7 @@ using System.ComponentModel;
 using Infragistics.Windows.DataPresenter;
 using Sdcontracts.Custom.Activities;
 using EvraTo.Framework.Resource.Common.Behaviors;
+using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.View.Activities.Layout
 {

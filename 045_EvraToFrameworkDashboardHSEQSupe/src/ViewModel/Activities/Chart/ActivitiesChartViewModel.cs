@@ -22,6 +22,7 @@ using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.Events;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Enumerations;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Events;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Model;
+using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Chart
 {

@@ -30,6 +30,7 @@ using Telerik.Windows.Diagrams.Extensions;
 using Telerik.Windows.Controls.DataVisualization;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
+using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
     public class RequiredComponentListViewModel : BaseEntityCollection<ScheduleTaskViewModel> {

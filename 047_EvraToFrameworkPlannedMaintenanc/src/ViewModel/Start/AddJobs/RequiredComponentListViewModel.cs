@@ -32,6 +32,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
     using System.Threading.Tasks;
     using System.Threading;
     using EvraTo.Framework.Common.Model.Icons;
+    using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
 
     /// <summary>
     /// Holds the components mapped to one maintenance job. It reacts to messages from the

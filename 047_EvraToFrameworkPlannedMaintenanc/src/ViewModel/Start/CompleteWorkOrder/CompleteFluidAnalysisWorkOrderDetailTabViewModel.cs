@@ -18,6 +18,7 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
+using LandingFormDetail = EvraTo.Contracts.Custom.LandingForm.LandingFormDetail;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CompleteWorkOrder
 {

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
+using UploadStates = EvraTo.Framework.Common.Model.UploadStates;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

@@ -32,6 +32,7 @@ using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.DataServices.Shared.Enumerations;
+using LandingFormDetail = EvraTo.Contracts.Custom.LandingForm.LandingFormDetail;
 
 #endregion
 

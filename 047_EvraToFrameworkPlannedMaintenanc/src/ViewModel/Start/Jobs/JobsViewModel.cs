@@ -43,6 +43,7 @@ using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.ShipSure.DAL.DaoClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
+using SystemArea = EvraTo.DataServices.Shared.Constant.SystemArea;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
 {

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs;
 using EvraTo.Framework.Common.Services.Default;
+using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MapJob
 {

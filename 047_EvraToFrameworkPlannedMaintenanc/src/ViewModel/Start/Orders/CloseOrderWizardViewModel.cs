@@ -21,6 +21,8 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition;
 using System.IO;
 using EvraTo.DataServices.Shared.Enumerations;
+using GetOrdersByAccountingCompanyIdAndOrderNumberRequest = EvraTo.Framework.Common.Model.Purchasing.GetOrdersByAccountingCompanyIdAndOrderNumberRequest;
+using GetReceiptFeedbackTypeRequest = EvraTo.Framework.Common.Model.Purchasing.GetReceiptFeedbackTypeRequest;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
 {

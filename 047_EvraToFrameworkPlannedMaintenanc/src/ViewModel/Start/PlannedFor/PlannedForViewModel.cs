@@ -8,6 +8,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PlannedFor
     using System.Threading;
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Command;
+    using ComponentHierarchyResponse = EvraTo.Contracts.Custom.PlannedMaintenance.ComponentHierarchyResponse;
+    using ComponentSearchResponse = EvraTo.Contracts.Custom.PlannedMaintenance.ComponentSearchResponse;
+    using GetComponentHierarchyRequest = EvraTo.Framework.Common.Model.VesselDetails.GetComponentHierarchyRequest;
+    using GetVesselSpecificAttributesRequest = EvraTo.Framework.Common.Model.VesselDetails.GetVesselSpecificAttributesRequest;
+    using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
+    using VesselSpecificAttribute = EvraTo.Contracts.Custom.Common.VesselSpecificAttribute;
+    using WorkOrderHeaderDetail = EvraTo.Contracts.Custom.PlannedMaintenance.WorkOrderHeaderDetail;
     using global::EvraTo.Contracts.Custom.Common;
     using global::EvraTo.Contracts.Custom.PlannedMaintenance;
     using global::EvraTo.DataServices.Shared.Contracts.Common;

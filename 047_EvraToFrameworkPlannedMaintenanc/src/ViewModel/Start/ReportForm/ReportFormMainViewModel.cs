@@ -31,6 +31,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Markup;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using FormData = EvraTo.Contracts.DtoClasses.FormAssignmentTypes.FormData;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForm
 {

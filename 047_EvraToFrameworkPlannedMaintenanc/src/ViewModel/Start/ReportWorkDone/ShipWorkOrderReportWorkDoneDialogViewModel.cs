@@ -38,6 +38,7 @@ using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel.Notification;
 using EvraTo.Framework.PlannedMaintenance.ServiceAgent;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SearchMaster;
+using VesselModuleAssociationType = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
 {

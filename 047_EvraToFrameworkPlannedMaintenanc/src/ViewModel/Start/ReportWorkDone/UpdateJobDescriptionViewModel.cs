@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.ViewModel;
+using JobDescription = EvraTo.Contracts.Custom.PlannedMaintenance.JobDescription;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
 {

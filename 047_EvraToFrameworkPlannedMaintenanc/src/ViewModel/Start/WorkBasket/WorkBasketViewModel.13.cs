@@ -19,6 +19,8 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
+using PMSRescheduleRulesRequest = EvraTo.Contracts.Custom.PlannedMaintenance.PMSRescheduleRulesRequest;
+using PMSRescheduleRulesResponse = EvraTo.Contracts.Custom.PlannedMaintenance.PMSRescheduleRulesResponse;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 {

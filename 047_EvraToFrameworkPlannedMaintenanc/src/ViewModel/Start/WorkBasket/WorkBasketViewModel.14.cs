@@ -49,6 +49,7 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.VesselSchedule.WorkOrder.Sto
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Framework.Resource.PlannedMaintenance.Common;
 using EvraTo.Integration.Shared.Contracts.CrewInformation;
+using LinkedModuleDetailRequest = EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest;
 
 #endregion
 

@@ -18,6 +18,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
     using DataServices.Shared.Enumerations.Vessel;
     using GalaSoft.MvvmLight.Command;
     using Common.Module.ViewModelBase;
+    using GetWorkOrderHistoryLogRequest = EvraTo.Framework.Common.Model.VesselDetails.GetWorkOrderHistoryLogRequest;
 
     /// <summary>
     /// Class WorkOrderJobDetailViewModel.

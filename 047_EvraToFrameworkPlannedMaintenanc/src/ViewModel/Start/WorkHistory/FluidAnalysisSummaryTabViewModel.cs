@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
+using LandingFormDetail = EvraTo.Contracts.Custom.LandingForm.LandingFormDetail;
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory;
 
 public class FluidAnalysisSummaryTabViewModel : TabItemViewModel

@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Contracts.Data;
 using EvraTo.Framework.Common.Helper.Extensions;
+using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
 namespace EvraTo.Framework.Insurance.ViewModel.Start.InsuranceMaintainer
 {

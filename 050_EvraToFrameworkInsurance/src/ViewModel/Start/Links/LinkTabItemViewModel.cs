@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Links
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Model.Finance;
     using EvraTo.Framework.Common.Model.SharedAPI;
+    using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
     /// <summary>
     /// View model for Link tab item.

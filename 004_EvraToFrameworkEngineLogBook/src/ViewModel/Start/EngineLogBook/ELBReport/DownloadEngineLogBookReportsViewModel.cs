@@ -16,6 +16,7 @@ using EvraTo.Contracts.Custom.EngineLogbook;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using DocumentDetail = EvraTo.Contracts.Custom.Document.DocumentDetail;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.ELBReport
 {

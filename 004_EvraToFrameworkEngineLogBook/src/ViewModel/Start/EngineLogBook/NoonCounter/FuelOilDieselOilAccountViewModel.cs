@@ -20,6 +20,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
     using System.Threading.Tasks;
     using ViewModel.Data.FuelConsumption;
     using EvraTo.Framework.EngineLogBook.ViewModel.Data;
+    using ELBFuelAttributeDetail = EvraTo.Framework.Common.Model.EngineLogBook.ELBFuelAttributeDetail;
+    using GetELBParameterByGroupIdRequest = EvraTo.Framework.Common.Model.EngineLogBook.GetELBParameterByGroupIdRequest;
+    using VesselApplicableFuelDetailsResponse = EvraTo.Framework.Common.Model.Marine.VoyageReporting.VesselApplicableFuelDetailsResponse;
 
     /// <summary>
     /// View model for the fuel consumption grid; each applicable fuel type is a selectable column

@@ -15,6 +15,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
     using Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
     using global::EvraTo.Contracts.Custom.JobSafetyAnalysis;
     using GalaSoft.MvvmLight.Command;
+    using JsaJobDetailResponse = EvraTo.Contracts.Custom.JobSafetyAnalysis.JsaJobDetailResponse;
 
     /// <summary>
     /// Builds the step list for the job's approval history. Each refresh discards the previous list

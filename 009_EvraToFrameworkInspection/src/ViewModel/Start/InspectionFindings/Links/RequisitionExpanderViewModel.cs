@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using LinkedOrderRequisitionDetail = EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings.Links
 {

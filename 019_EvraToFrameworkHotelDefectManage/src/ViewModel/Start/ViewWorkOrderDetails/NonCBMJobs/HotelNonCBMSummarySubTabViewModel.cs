@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Modules.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
+using WorkOrderDetail = EvraTo.Contracts.Custom.PlannedMaintenance.WorkOrderDetail;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetails.NonCBMJobs
 {

@@ -27,6 +27,7 @@ using EvraTo.Contracts.Custom.PortPlanning;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Base;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.AddTasks
 {

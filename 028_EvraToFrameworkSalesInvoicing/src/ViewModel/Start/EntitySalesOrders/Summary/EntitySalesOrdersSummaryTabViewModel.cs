@@ -35,6 +35,7 @@ using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModelBase.Summary;
 using EvraTo.Framework.Common.Module.ViewModel.Logic.QueueLog;
 using PurchAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchAttributeLookupCode;
+using ReportLight = EvraTo.Contracts.DtoClasses.ReportLight;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summary
 {

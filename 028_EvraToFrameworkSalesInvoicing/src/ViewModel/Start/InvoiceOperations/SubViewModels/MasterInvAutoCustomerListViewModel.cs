@@ -13,6 +13,7 @@ using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase.Helpers;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.Runtime.CompilerServices;
+using VesselManagementType = EvraTo.Contracts.Custom.Vessel.VesselManagementType;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubViewModels
 {

@@ -8,6 +8,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
     using DataServices.Shared.Contracts.Common;
     using DataServices.Shared.Contracts.CrewCompliance;
     using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
+    using ComplianceTemplateReportingDetails = EvraTo.Framework.Common.Model.CrewCompliance.ComplianceTemplateReportingDetails;
 
     /// <summary>
     /// Reporting tab of the compliance template editor: holds the documents mapped to the template

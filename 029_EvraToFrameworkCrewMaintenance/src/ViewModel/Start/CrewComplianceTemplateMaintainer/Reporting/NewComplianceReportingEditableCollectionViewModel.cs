@@ -9,6 +9,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
     using Common.ViewModel;
     using DataServices.Shared.Contracts.Common;
     using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
+    using ComplianceTemplateReportingDetails = EvraTo.Framework.Common.Model.CrewCompliance.ComplianceTemplateReportingDetails;
 
     /// <summary>
     /// Editable grid of reporting rows; blocks a document from appearing twice and rows with a

@@ -15,6 +15,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddVessel.AddSubViewModel
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Vessel.ViewModels.Start.Data;
+    using CompanyEntityDetails = EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails;
     #endregion
 
     public class AddManagementDetailsViewModel : Common.Module.Patterns.Wizard.WizardStepViewModel

@@ -19,6 +19,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using FleetVessel = EvraTo.Contracts.DtoClasses.FleetTypes.FleetVessel;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.AddVessel.AddSubViewModel
 {

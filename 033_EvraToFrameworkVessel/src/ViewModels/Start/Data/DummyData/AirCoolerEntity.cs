@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.DtoClasses.VesselPerformanceTypes;
 using EvraTo.Framework.Common.ViewModel;
+using VesPerformanceAirCooler = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesPerformanceAirCooler;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Data.DummyData
 {

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.DtoClasses.VesselPerformanceTypes;
 using EvraTo.Framework.Common.ViewModel;
+using VesPerformanceTurboCharger = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesPerformanceTurboCharger;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Data.DummyData
 {

@@ -24,6 +24,7 @@ using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModel.SiteComputingModule.VoyagePerformanceSummary;
+using VoyageReporting = EvraTo.Contracts.Custom.VesselDashboard.VoyageReporting;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
 {

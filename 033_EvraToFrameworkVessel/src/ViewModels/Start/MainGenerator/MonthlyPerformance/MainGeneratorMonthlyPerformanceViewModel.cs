@@ -24,6 +24,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
     using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
+    using VesselPerformance = EvraTo.Contracts.DtoClasses.VesselPerformance;
 
     public class MainGeneratorMonthlyPerformanceViewModel : BaseNavigationViewModel
     {

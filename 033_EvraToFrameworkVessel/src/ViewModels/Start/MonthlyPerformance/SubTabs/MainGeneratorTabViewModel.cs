@@ -8,6 +8,9 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.DtoClasses.VesselPerformanceTypes;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.DummyData;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using VesPerformanceAirCooler = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesPerformanceAirCooler;
+using VesPerformanceCylinder = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesPerformanceCylinder;
+using VesPerformanceTurboCharger = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesPerformanceTurboCharger;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs
 {

@@ -59,6 +59,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
     using EvraTo.Framework.Common.Module.ViewModel.Glossary;
     using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.SubViewModels;
     using Worksheet = Telerik.Windows.Documents.Spreadsheet.Model.Worksheet;
+    using ClientDetailReponse = EvraTo.Framework.Common.Model.SharedAPI.ClientDetailReponse;
+    using CustomQueueRequest = EvraTo.Framework.Common.Model.CustomQueueRequest;
+    using DownloadInvoiceDocumentRequest = EvraTo.Framework.Common.Model.DocumentAPI.DownloadInvoiceDocumentRequest;
+    using GetMaxAuthLevelOfUserByWorkRequest = EvraTo.Framework.Common.Model.SharedAPI.GetMaxAuthLevelOfUserByWorkRequest;
+    using RoleDetailRequest = EvraTo.Framework.Common.Model.Security.RoleDetailRequest;
+    using RoleDetailResponse = EvraTo.Framework.Common.Model.Security.RoleDetailResponse;
 
     public class TreeDetailNonPOViewModel : BaseScrollCollection<NonPOInvoiceForApprovalViewModel>
     {

@@ -29,6 +29,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Controls;
+using DownloadInvoiceDocument = EvraTo.Contracts.Custom.Accounts.DownloadInvoiceDocument;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Invoices
 {

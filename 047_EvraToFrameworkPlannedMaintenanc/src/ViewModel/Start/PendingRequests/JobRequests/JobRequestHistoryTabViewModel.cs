@@ -29,6 +29,9 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
+using PMSRequestStatus = EvraTo.DataServices.Shared.Enumerations.Vessel.PMSRequestStatus;
+using PMSRequestType = EvraTo.Contracts.Custom.PlannedMaintenance.PMSRequestType;
+using PendingJobResponse = EvraTo.Contracts.Custom.PlannedMaintenance.PendingJobResponse;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.JobRequests
 {

@@ -9,6 +9,8 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using LandingFormDetail = EvraTo.Contracts.Custom.LandingForm.LandingFormDetail;
+using LandingFormItemDetail = EvraTo.Contracts.Custom.LandingForm.LandingFormItemDetail;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
 {

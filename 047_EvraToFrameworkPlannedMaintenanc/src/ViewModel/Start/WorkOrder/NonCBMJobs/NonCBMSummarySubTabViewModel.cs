@@ -47,6 +47,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.Marine;
 using System.Windows.Controls;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Base;
 using TextAlignment = System.Windows.TextAlignment;
+using LinkedModuleDetailRequest = EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJobs
 {

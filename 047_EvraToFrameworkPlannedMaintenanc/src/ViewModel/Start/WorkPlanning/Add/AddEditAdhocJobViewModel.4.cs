@@ -25,6 +25,7 @@ using EvraTo.Framework.PlannedMaintenance.Services;
 using EvraTo.Framework.Resource;
 using WorkPlanningManagementResources = EvraTo.Framework.Resource.Marine.WorkPlanningManagementResources;
 using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
+using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {

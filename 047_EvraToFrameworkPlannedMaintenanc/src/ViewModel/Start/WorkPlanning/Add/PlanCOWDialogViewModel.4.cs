@@ -23,6 +23,7 @@ using static EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningC
 using static EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningPermitApprovalViewModel;
 using static EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningStopWorkViewModel;
 using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
+using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {

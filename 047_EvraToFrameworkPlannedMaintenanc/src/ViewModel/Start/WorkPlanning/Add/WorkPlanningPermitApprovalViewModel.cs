@@ -22,6 +22,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
     using EvraTo.Framework.Resource.Models.WorkPlanning;
 
     using EnumsHelper = EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
+    using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 
     /// <summary>
     /// The work planning permit approval view model.

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.Data;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV;
+using MeauringEquipmentSource = EvraTo.DataServices.Shared.Enumerations.Common.MeauringEquipmentSource;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPlan.FuelTank
 {

@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.DataServices.Shared.Enumerations.Common;
+using FuelType = EvraTo.DataServices.Shared.Enumerations.VoyageReporting.FuelType;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPlan.FuelTypeEmissionFactor
 {

@@ -29,6 +29,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.Accident
     using EvraTo.Framework.Common.Reports.Filters;
     using EvraTo.Framework.Common.Service;
     using EvraTo.Framework.Common.ViewModel;
+    using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
     /// <summary>
     /// Defines the <see cref="AddAccidentViewModel" />.

@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.ViewModel;
+using Report = EvraTo.Contracts.DtoClasses.ReportGroupLightTypes.Report;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.Incident
 {

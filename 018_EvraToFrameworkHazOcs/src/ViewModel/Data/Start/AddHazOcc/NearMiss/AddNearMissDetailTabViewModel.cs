@@ -51,6 +51,7 @@ using DevExpress.XtraPrinting.Native;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Administration.Lookups;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
+using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.NearMiss;
 

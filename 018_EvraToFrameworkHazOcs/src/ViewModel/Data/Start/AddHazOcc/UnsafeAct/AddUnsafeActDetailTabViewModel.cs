@@ -24,6 +24,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System.Threading;
 using EvraTo.Framework.Common.Module.Return;
 using DesignNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
+using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.UnsafeAct
 {

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.UnsafeCondition
 {

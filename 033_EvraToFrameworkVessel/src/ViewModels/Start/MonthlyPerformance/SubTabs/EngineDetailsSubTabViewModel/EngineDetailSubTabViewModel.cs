@@ -34,6 +34,7 @@ using EvraTo.Framework.Resource.Common;
 using EvraTo.Framework.Vessel.Services.VesselComponentPerformance.Request;
 using System.Windows.Documents;
 using EvraTo.Framework.Common.ViewModel.Patterns.Validation;
+using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 
 #endregion
 

@@ -38,6 +38,7 @@ using EvraTo.Framework.Common.ValidationRules;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Resource.Controls;
+using CompanyEntityDetails = EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails;
 
 #endregion
 
