@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.ViewModel;
+using Report = EvraTo.Contracts.DtoClasses.ReportGroupLightTypes.Report;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.Incident
 {
@@ -305,7 +306,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.Incident
         {
             AddIsBusy();
 
-            EvraTo.Framework.Common.Model.Marine.VesselDashboard.VesselPreview vesselDetail = null;
+            EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview vesselDetail = null;
             try
             {
                 // With no vessel id there is no lookup, and SelectedVessel stays unset. CanSave

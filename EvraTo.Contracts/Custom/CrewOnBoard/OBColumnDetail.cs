@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.CrewOnBoard
+{
+    [DataContract]
+    public class OBColumnDetail
+    {
+        [DataMember]
+        public string Currency { get; set; }
+        [DataMember]
+        public string HeaderId { get; set; }
+        [DataMember]
+        public bool ImportedToPayroll { get; set; }
+    }
+}
