@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class AccountMasterEntity : IEntity2
+    public class AccountMasterEntity : EntityBase2
     {
         public string AccBank { get; set; }
         public string AccBudget { get; set; }

@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class BankDetailEntity : IEntity2
+    public class BankDetailEntity : EntityBase2
     {
         public string BadAccountNo { get; set; }
         public string BadAddress { get; set; }

@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class CertificateAssociationEntity : IEntity2
+    public class CertificateAssociationEntity : EntityBase2
     {
         public bool? CraDeleted { get; set; }
         public DateTime CraUpdatedOn { get; set; }

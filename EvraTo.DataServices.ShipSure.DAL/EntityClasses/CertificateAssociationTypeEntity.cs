@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class CertificateAssociationTypeEntity : IEntity2
+    public class CertificateAssociationTypeEntity : EntityBase2
     {
         public bool? CatDeleted { get; set; }
         public string CatId { get; set; }

@@ -2,7 +2,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class ChartDetailEntity : IEntity2
+    public class ChartDetailEntity : EntityBase2
     {
         public string AccId { get; set; }
         public string BdpId { get; set; }

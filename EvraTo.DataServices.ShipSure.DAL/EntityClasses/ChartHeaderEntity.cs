@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class ChartHeaderEntity : IEntity2
+    public class ChartHeaderEntity : EntityBase2
     {
         public string ChhAccAccruedCharges { get; set; }
         public string ChhAccAccruedVoyExp { get; set; }

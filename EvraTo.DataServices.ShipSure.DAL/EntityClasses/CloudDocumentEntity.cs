@@ -5,7 +5,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class CloudDocumentEntity : IEntity2
+    public class CloudDocumentEntity : EntityBase2
     {
         public string EttDesc { get; set; }
         public string EttId { get; set; }

@@ -2,7 +2,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class CompanyEntity : IEntity2
+    public class CompanyEntity : EntityBase2
     {
         public string CmpName { get; set; }
         public string CmpId { get; set; }

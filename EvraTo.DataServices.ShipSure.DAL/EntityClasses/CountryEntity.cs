@@ -2,7 +2,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class CountryEntity : IEntity2
+    public class CountryEntity : EntityBase2
     {
     }
 }

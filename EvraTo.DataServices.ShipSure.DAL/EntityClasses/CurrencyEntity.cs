@@ -2,7 +2,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class CurrencyEntity : IEntity2
+    public class CurrencyEntity : EntityBase2
     {
     }
 }

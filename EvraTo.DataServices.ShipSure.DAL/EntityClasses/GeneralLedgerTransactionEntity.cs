@@ -2,7 +2,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class GeneralLedgerTransactionEntity : IEntity2
+    public class GeneralLedgerTransactionEntity : EntityBase2
     {
         public string GltAuxGen1 { get; set; }
         public string GltAuxVessel { get; set; }

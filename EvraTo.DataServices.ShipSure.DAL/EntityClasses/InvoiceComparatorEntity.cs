@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class InvoiceComparatorEntity : IEntity2
+    public class InvoiceComparatorEntity : EntityBase2
     {
         public string Currency { get; set; }
         public string SupplierName { get; set; }

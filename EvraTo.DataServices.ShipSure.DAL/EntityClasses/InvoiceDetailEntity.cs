@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class InvoiceDetailEntity : IEntity2
+    public class InvoiceDetailEntity : EntityBase2
     {
         public decimal? RecoveryTotal { get; set; }
         public string AdvanceIndId { get; set; }

@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class InvoiceDetailRechargeEntity : IEntity2
+    public class InvoiceDetailRechargeEntity : EntityBase2
     {
         public AccountMasterEntity AccountMaster { get; set; }
         public string IndNationality { get; set; }

@@ -2,7 +2,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class InvoiceDetailTemporaryRechargeMappingEntity : IEntity2
+    public class InvoiceDetailTemporaryRechargeMappingEntity : EntityBase2
     {
     }
 }

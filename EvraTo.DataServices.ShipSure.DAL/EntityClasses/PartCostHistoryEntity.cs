@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class PartCostHistoryEntity : IEntity2
+    public class PartCostHistoryEntity : EntityBase2
     {
         public string CoyId { get; set; }
         public string CurId { get; set; }

@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class PartEntity : IEntity2
+    public class PartEntity : EntityBase2
     {
         public DateTime ParUpdatedOn { get; set; }
         public string ParName { get; set; }

@@ -2,7 +2,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class PurchorderEntity : IEntity2
+    public class PurchorderEntity : EntityBase2
     {
         public string CoyId { get; set; }
         public string OrdOrderNo { get; set; }

@@ -2,7 +2,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class PurposeCodeEntity : IEntity2
+    public class PurposeCodeEntity : EntityBase2
     {
     }
 }

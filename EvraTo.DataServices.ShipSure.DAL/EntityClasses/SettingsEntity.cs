@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class SettingsEntity : IEntity2
+    public class SettingsEntity : EntityBase2
     {
         public decimal? StgAccrualLimit { get; set; }
         public DateTime? StgApprovalDate { get; set; }

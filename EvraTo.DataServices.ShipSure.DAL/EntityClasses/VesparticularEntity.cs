@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class VesparticularEntity : IEntity2
+    public class VesparticularEntity : EntityBase2
     {
         public List<object> PtrDetails { get; set; }
         public string ParticularType { get; set; }

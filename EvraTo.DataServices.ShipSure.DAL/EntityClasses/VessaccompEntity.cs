@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class VessaccompEntity : IEntity2
+    public class VessaccompEntity : EntityBase2
     {
         public Guid Rowguid { get; set; }
         public DateTime? VccMgmtEnd { get; set; }

@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class VesselCertificateRestrictionEntity : IEntity2
+    public class VesselCertificateRestrictionEntity : EntityBase2
     {
         public DateTime? CrtrestDate { get; set; }
         public bool? CrtRestDelete { get; set; }

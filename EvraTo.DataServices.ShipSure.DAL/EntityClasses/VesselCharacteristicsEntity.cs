@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class VesselCharacteristicsEntity : IEntity2
+    public class VesselCharacteristicsEntity : EntityBase2
     {
         public Guid Rowguid { get; set; }
         public byte? VcsAlcoholProhibited { get; set; }

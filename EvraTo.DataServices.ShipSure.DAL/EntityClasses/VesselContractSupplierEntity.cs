@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class VesselContractSupplierEntity : IEntity2
+    public class VesselContractSupplierEntity : EntityBase2
     {
         public Guid? Rowguid { get; set; }
         public bool? VcsDeleted { get; set; }

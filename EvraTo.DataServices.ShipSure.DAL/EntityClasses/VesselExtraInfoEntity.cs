@@ -4,7 +4,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class VesselExtraInfoEntity : IEntity2
+    public class VesselExtraInfoEntity : EntityBase2
     {
         public decimal? VesInsHmAmount { get; set; }
         public decimal? VesInsHmDeduct { get; set; }

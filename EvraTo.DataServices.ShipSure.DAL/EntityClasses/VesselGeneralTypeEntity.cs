@@ -2,7 +2,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class VesselGeneralTypeEntity : IEntity2
+    public class VesselGeneralTypeEntity : EntityBase2
     {
     }
 }

@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class VesselOfficeTypeEntity : IEntity2
+    public class VesselOfficeTypeEntity : EntityBase2
     {
         public string VotUpdateBy { get; set; }
         public DateTime VotUpdatedOn { get; set; }

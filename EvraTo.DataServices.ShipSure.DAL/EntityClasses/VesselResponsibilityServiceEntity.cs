@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class VesselResponsibilityServiceEntity : IEntity2
+    public class VesselResponsibilityServiceEntity : EntityBase2
     {
         public string RoleIdentifier { get; set; }
         public Guid Rowguid { get; set; }

@@ -3,7 +3,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
-    public class VesselResponsibilityTypeEntity : IEntity2
+    public class VesselResponsibilityTypeEntity : EntityBase2
     {
         public bool? VrtDeleted { get; set; }
         public bool? VrtKeyContact { get; set; }
