@@ -127,6 +127,13 @@ namespace EvraTo.Framework.Resource.Common.Models.Ledger
     }
 }
 
+namespace EvraTo.Framework.Resource.Common.Resources
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
 namespace EvraTo.Framework.Resource.Common.Services
 {
     internal static class NamespaceMarker
