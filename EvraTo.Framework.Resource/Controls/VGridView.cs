@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Resource.Controls
             new PropertyMetadata(default(Style), OnHeaderStyleChanged));
 
         /// <summary>
-        /// Style of the column header cells: applied to the grid's elements of the style's target type.
+        /// Style of the column header cells: applied to the grid's header cells when it targets them.
         /// </summary>
         public Style HeaderStyle
         {
@@ -354,15 +354,20 @@ namespace EvraTo.Framework.Resource.Controls
         private static void OnHeaderStyleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var grid = (VGridView)d;
-            if (e.OldValue is Style oldStyle && oldStyle.TargetType != null && grid.Resources[oldStyle.TargetType] == oldStyle)
+            if (e.OldValue is Style oldStyle && IsHeaderCellStyle(oldStyle) && grid.Resources[oldStyle.TargetType] == oldStyle)
             {
                 grid.Resources.Remove(oldStyle.TargetType);
             }
 
-            if (e.NewValue is Style newStyle && newStyle.TargetType != null)
+            if (e.NewValue is Style newStyle && IsHeaderCellStyle(newStyle))
             {
                 grid.Resources[newStyle.TargetType] = newStyle;
             }
+        }
+
+        private static bool IsHeaderCellStyle(Style style)
+        {
+            return style.TargetType != null && typeof(GridViewHeaderCell).IsAssignableFrom(style.TargetType);
         }
 
         private static void OnGroupMemberPathChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
