@@ -22,10 +22,8 @@ using EvraTo.DataServices.ShipSure.EntityClasses;
 using Contracts = EvraTo.Contracts;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Helpers.Common;
-using EvraTo.Framework.Resources.ComponentManagement;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Resources.PlannendMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

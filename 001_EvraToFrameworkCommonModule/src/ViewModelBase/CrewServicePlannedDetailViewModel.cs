@@ -22,7 +22,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ModuleNavigation.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Resources;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

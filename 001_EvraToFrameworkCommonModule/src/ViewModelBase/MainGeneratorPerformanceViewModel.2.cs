@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Regions;
-using EvraTo.Framework.Resources.Translations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

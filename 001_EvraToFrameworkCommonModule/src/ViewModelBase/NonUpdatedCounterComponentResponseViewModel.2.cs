@@ -9,7 +9,6 @@ using Telerik.Windows.Controls.GridView;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Framework.Common.DAL;
-using EvraTo.Framework.Resources;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Attachment;
 using EvraTo.Framework.Common.ViewModel.AppTables;

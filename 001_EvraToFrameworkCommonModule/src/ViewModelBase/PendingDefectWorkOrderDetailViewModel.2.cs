@@ -183,7 +183,8 @@ public string VesId
                     RaisePropertyChanged(() => SystemAreaName);
                 }
             }
-        }        #endregion
+        }
+        #endregion
 
         #region Constructors
 public PendingDefectWorkOrderDetailViewModel(PendingDefectWorkOrderDetail entity, INavigationContext context) : this(entity, context, true)

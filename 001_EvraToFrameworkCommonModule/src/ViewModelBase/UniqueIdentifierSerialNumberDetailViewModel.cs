@@ -12,7 +12,6 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.Historical;
-using EvraTo.Framework.Resources;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -17,7 +17,6 @@ using EvraTo.Framework.Common.Module.IAppSettingServices;
 using EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Resources;
 #endregion
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

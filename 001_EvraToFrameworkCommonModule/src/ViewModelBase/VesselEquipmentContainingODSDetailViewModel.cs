@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Resources;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

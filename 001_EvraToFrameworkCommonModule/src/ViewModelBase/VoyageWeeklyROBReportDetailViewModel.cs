@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Resources;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Response;
 using EvraTo.Framework.Common.Module.ModuleNavigation.WeeklyROB.Common;

@@ -4,7 +4,6 @@ using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewRiskAssessment.ViewModel;
-using EvraTo.Framework.Resource.Control.Helper;
 using EvraTo.Framework.Resource.Helper;
 using EvraTo.Framework.Resource.Services;
 using EvraTo.Framework.Resource.ViewModel;

@@ -13,7 +13,6 @@ using EvraTo.Framework.Dashboard.TechnicalManager.Enumerations;
 using EvraTo.Framework.Dashboard.TechnicalManager.Model;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.Activities;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModels;
-using EvraTo.Framework.Resources.StaticResources.HighriskAction;
 
 namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
 {

@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Rest;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Resources.Resources.Messages;
 
 namespace EvraTo.Framework.DatabaseReplication.Data
 {

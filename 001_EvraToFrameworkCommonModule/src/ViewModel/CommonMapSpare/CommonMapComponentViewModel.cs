@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Resources;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

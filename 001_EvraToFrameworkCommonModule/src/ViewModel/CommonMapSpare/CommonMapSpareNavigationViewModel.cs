@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Resources;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Threading;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Resources;
 using EvraTo.Framework.Common.Model;
 
 using EvraTo.DataServices.Shared;

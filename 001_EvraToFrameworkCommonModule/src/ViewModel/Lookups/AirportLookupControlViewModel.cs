@@ -15,7 +15,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Resources;
 using EvraTo.DataServices.Shared.Enumerations;
 using CommonTypes.Adapters;
 using EvraTo.Utility;

@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Resources.UIResource.Resources;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;

@@ -27,7 +27,6 @@ using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EnvironmentalManagement.Properties;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
-using EvraTo.Framework.Resources;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 {

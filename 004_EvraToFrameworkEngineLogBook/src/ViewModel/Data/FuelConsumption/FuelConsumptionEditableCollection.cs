@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EngineLogBook.Helper;
-using EvraTo.Framework.Resources;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Data.FuelConsumption
 {

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Purchase;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Resources.Constants;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.Util;
 using EvraTo.Framework.Common.Module.Constants.Marine;

@@ -22,7 +22,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.BaseWrapper;
 using EvraTo.Framework.Inspection.Helper;
-using EvraTo.Framework.Resources;
 using EvraTo.Framework.Inspection.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts.Theatre;
 using EvraTo.DataServices.Shared.Enumerations.Theatre;

@@ -25,7 +25,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Input;
-using EvraTo.Framework.Resources.LocalStore;
 using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data;
 using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data.Enumerations;
 

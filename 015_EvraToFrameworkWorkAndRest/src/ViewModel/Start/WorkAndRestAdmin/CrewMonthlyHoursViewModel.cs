@@ -31,7 +31,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 
 using EvraTo.ErrorLogService.Contracts.EnumType;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Resource.Application;
 using EvraTo.Framework.Common.Module.ViewModel.Enums;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;

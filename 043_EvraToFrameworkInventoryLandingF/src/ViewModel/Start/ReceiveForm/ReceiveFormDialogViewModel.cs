@@ -22,7 +22,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Resources.Keys;
 using EvraTo.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.LandingForm;

@@ -23,7 +23,6 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel.Parameters;
 using EvraTo.Framework.PlannedMaintenance.Constants;
-using EvraTo.Framework.Resources.Messages;
 using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 

@@ -16,7 +16,6 @@ using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.Resources.Properties;
 using EvraTo.Framework.View.Data.Invoice;
 
 #endregion Using directives

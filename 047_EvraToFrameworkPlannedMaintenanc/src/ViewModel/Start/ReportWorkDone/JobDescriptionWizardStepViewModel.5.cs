@@ -12,7 +12,6 @@ using NavigationHelper = EvraTo.Framework.Common.Module.Helper.NavigationHelper;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using System;
-using EvraTo.Framework.Resources;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.DataServices.Shared.Contracts.Start;
 

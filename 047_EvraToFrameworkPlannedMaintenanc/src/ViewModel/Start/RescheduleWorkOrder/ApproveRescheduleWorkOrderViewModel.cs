@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Resources.Common;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;

@@ -46,10 +46,6 @@ using EvraTo.Framework.EnvironmentalManagement.Enums;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Wizard;
-using EvraTo.Framework.Resources.Controls;
-using EvraTo.Framework.Resources.Controls.Vessel.Wizards;
-using EvraTo.Framework.Resources.EnviornmentalManagement.Resources;
-using EvraTo.Framework.Resources.EnviornmentalManagement.Views;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 {

@@ -44,7 +44,6 @@ using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Framework.Common.Common;
-using EvraTo.Framework.Resource.Style;
 using EvraTo.Framework.Resource.Resources;
 using Microsoft.Practices.ObjectBuilder2;
 

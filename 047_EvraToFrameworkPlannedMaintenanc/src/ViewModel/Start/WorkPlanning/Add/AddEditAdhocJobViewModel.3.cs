@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.ViewModel.Services;
 using EvraTo.Framework.Common.ViewModel.Services.PredefinedTask;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning;
 using EvraTo.Framework.Resource.Language;
-using EvraTo.Framework.Resource.Style;
 using EvraTo.Contracts.Permission;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Controls;

@@ -26,7 +26,6 @@ using EvraTo.Framework.Common.Services.Interfaces;
 using EvraTo.Framework.Common.Services.WindowsPositionServices;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data;
-using EvraTo.Framework.Resources.Constants;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubViewModels.AddCrewExpense
 {

@@ -15,7 +15,6 @@ using EvraTo.Framework.Common.IRuleSets;
 using EvraTo.Framework.Common.IServices.Vessel.MonthlyPerformance.EngineDetail;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.VoyageReporting;
-using EvraTo.Framework.Resources.Localization;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
