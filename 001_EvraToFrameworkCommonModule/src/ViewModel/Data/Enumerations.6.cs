@@ -12,160 +12,160 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum MobilisationOverview
         {
-            [Shared.DataAttributes.EnumValueData(Name = "Awaiting Response", KeyValue = "AwaitingResponse")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Awaiting Response", KeyValue = "AwaitingResponse")]
             AwaitingResponse, //0
-            [Shared.DataAttributes.EnumValueData(Name = "Due To Expire", KeyValue = "DueToExpire")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Due To Expire", KeyValue = "DueToExpire")]
             DueToExpire, //1
-            [Shared.DataAttributes.EnumValueData(Name = "Expired", KeyValue = "Expired")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Expired", KeyValue = "Expired")]
             Expired, //2
-            [Shared.DataAttributes.EnumValueData(Name = "Crew Proposed", KeyValue = "CrewProposed")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Crew Proposed", KeyValue = "CrewProposed")]
             CrewProposed, //3
-            [Shared.DataAttributes.EnumValueData(Name = "Crew Approved", KeyValue = "CrewApproved")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Crew Approved", KeyValue = "CrewApproved")]
             CrewApproved, //4
-            [Shared.DataAttributes.EnumValueData(Name = "NAN Awaiting", KeyValue = "NANAwaiting")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "NAN Awaiting", KeyValue = "NANAwaiting")]
             NANAwaiting, //5
-            [Shared.DataAttributes.EnumValueData(Name = "Contracts Signed", KeyValue = "ContractsSigned")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Contracts Signed", KeyValue = "ContractsSigned")]
             ContractsSigned, //6
-            [Shared.DataAttributes.EnumValueData(Name = "Contracts Pending", KeyValue = "ContractsPending")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Contracts Pending", KeyValue = "ContractsPending")]
             ContractsPending, //7
-            [Shared.DataAttributes.EnumValueData(Name = "Missing Travel", KeyValue = "MissingTravel")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Missing Travel", KeyValue = "MissingTravel")]
             MissingTravel, //8
-            [Shared.DataAttributes.EnumValueData(Name = "Promotions", KeyValue = "Promotions")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Promotions", KeyValue = "Promotions")]
             Promotions,//9
-            [Shared.DataAttributes.EnumValueData(Name = "New Hires", KeyValue = "NewHires")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "New Hires", KeyValue = "NewHires")]
             NewHires, //10
-            [Shared.DataAttributes.EnumValueData(Name = "Signed On", KeyValue = "SignedOn")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Signed On", KeyValue = "SignedOn")]
             SignedOn, //11
-            [Shared.DataAttributes.EnumValueData(Name = "Signed Off", KeyValue = "SignedOff")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Signed Off", KeyValue = "SignedOff")]
             SignedOff, //12
-            [Shared.DataAttributes.EnumValueData(Name = "Availability", KeyValue = "Availability")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Availability", KeyValue = "Availability")]
             Availability, //13
-            [Shared.DataAttributes.EnumValueData(Name = "Debriefing Due", KeyValue = "DebriefingDue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Debriefing Due", KeyValue = "DebriefingDue")]
             DebriefingDue,//14
             /// <summary>
             /// From here to AssignedToMyCrewpoolDue the label is the same as the key and has no
             /// spaces.
             /// </summary>
-            [Shared.DataAttributes.EnumValueData(Name = "OwnedByMeActive", KeyValue = "OwnedByMeActive")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "OwnedByMeActive", KeyValue = "OwnedByMeActive")]
             OwnedByMeActive,//15
-            [Shared.DataAttributes.EnumValueData(Name = "OwnedByMeOverdue", KeyValue = "OwnedByMeOverdue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "OwnedByMeOverdue", KeyValue = "OwnedByMeOverdue")]
             OwnedByMeOverdue,//16
-            [Shared.DataAttributes.EnumValueData(Name = "OwnedByMeDue", KeyValue = "OwnedByMeDue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "OwnedByMeDue", KeyValue = "OwnedByMeDue")]
             OwnedByMeDue,//17
-            [Shared.DataAttributes.EnumValueData(Name = "AssignedToMeActive", KeyValue = "AssignedToMeActive")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "AssignedToMeActive", KeyValue = "AssignedToMeActive")]
             AssignedToMeActive,//18
-            [Shared.DataAttributes.EnumValueData(Name = "AssignedToMeOverdue", KeyValue = "AssignedToMeOverdue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "AssignedToMeOverdue", KeyValue = "AssignedToMeOverdue")]
             AssignedToMeOverdue,//19
-            [Shared.DataAttributes.EnumValueData(Name = "AssignedToMeDue", KeyValue = "AssignedToMeDue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "AssignedToMeDue", KeyValue = "AssignedToMeDue")]
             AssignedToMeDue,//20
-            [Shared.DataAttributes.EnumValueData(Name = "AssignedToMyCrewpoolActive", KeyValue = "AssignedToMyCrewpoolActive")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "AssignedToMyCrewpoolActive", KeyValue = "AssignedToMyCrewpoolActive")]
             AssignedToMyCrewpoolActive,//21
-            [Shared.DataAttributes.EnumValueData(Name = "AssignedToMyCrewpoolOverdue", KeyValue = "AssignedToMyCrewpoolOverdue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "AssignedToMyCrewpoolOverdue", KeyValue = "AssignedToMyCrewpoolOverdue")]
             AssignedToMyCrewpoolOverdue,//22
-            [Shared.DataAttributes.EnumValueData(Name = "AssignedToMyCrewpoolDue", KeyValue = "AssignedToMyCrewpoolDue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "AssignedToMyCrewpoolDue", KeyValue = "AssignedToMyCrewpoolDue")]
             AssignedToMyCrewpoolDue,//23
-            [Shared.DataAttributes.EnumValueData(Name = "OneDayOverdue", KeyValue = "OneDayOverdue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "OneDayOverdue", KeyValue = "OneDayOverdue")]
             OneDayOverdue,//24
-            [Shared.DataAttributes.EnumValueData(Name = "Extension", KeyValue = "Extension")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Extension", KeyValue = "Extension")]
             Extension,//25
-            [Shared.DataAttributes.EnumValueData(Name = "CriticalOverdue", KeyValue = "CriticalOverdue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "CriticalOverdue", KeyValue = "CriticalOverdue")]
             CriticalOverdue,//26
-            [Shared.DataAttributes.EnumValueData(Name = "CriticalOverdue", KeyValue = "CriticalOverdue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "CriticalOverdue", KeyValue = "CriticalOverdue")]
             WarningOverdue,//27
-            [Shared.DataAttributes.EnumValueData(Name = "DigitalPresenceMobile", KeyValue = "DigitalPresenceMobile")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "DigitalPresenceMobile", KeyValue = "DigitalPresenceMobile")]
             DigitalPresenceMobile,//28
-            [Shared.DataAttributes.EnumValueData(Name = "NOK Active Crew", KeyValue = "NOKActiveCrew")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "NOK Active Crew", KeyValue = "NOKActiveCrew")]
             NOKActiveCrew,//29
-            [Shared.DataAttributes.EnumValueData(Name = "NOK Inactive Crew", KeyValue = "NOKInactiveCrew")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "NOK Inactive Crew", KeyValue = "NOKInactiveCrew")]
             NOKInactiveCrew,//30
-            [Shared.DataAttributes.EnumValueData(Name = "PEME", KeyValue = "PEME")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "PEME", KeyValue = "PEME")]
             PEME,//31
-            [Shared.DataAttributes.EnumValueData(Name = "COC", KeyValue = "COC")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "COC", KeyValue = "COC")]
             COC,//32
-            [Shared.DataAttributes.EnumValueData(Name = "CRA", KeyValue = "CRA")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "CRA", KeyValue = "CRA")]
             CRA,//33
-            [Shared.DataAttributes.EnumValueData(Name = "Travel Docs", KeyValue = "TravelDocs")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Travel Docs", KeyValue = "TravelDocs")]
             TravelDocs, //34
-            [Shared.DataAttributes.EnumValueData(Name = "DCE", KeyValue = "DCE")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "DCE", KeyValue = "DCE")]
             DCE,//35
-            [Shared.DataAttributes.EnumValueData(Name = "ApprovedAndAwaitingAcceptance", KeyValue = "ApprovedAndAwaitingAcceptance")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "ApprovedAndAwaitingAcceptance", KeyValue = "ApprovedAndAwaitingAcceptance")]
             ApprovedAndAwaitingAcceptance,//36
-            [Shared.DataAttributes.EnumValueData(Name = "ApprovedAndAccepted", KeyValue = "ApprovedAndAccepted")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "ApprovedAndAccepted", KeyValue = "ApprovedAndAccepted")]
             ApprovedAndAccepted,//37
             /// <summary>
             /// Labels in this group and the dispensation group below are short, such as "All" and
             /// "Draft". The group is carried only by the key prefix, so the key, not the label,
             /// tells these counters apart.
             /// </summary>
-            [Shared.DataAttributes.EnumValueData(Name = "All", KeyValue = "ScheduleContactsAll")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "All", KeyValue = "ScheduleContactsAll")]
             ScheduleContactsAll,//38
-            [Shared.DataAttributes.EnumValueData(Name = "Due (7D)", KeyValue = "ScheduleContactsDueWeekly")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Due (7D)", KeyValue = "ScheduleContactsDueWeekly")]
             ScheduleContactsDueWeekly,//39
-            [Shared.DataAttributes.EnumValueData(Name = "Due Today", KeyValue = "ScheduleContactsDueToday")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Due Today", KeyValue = "ScheduleContactsDueToday")]
             ScheduleContactsDueToday,//40
-            [Shared.DataAttributes.EnumValueData(Name = "OverDue", KeyValue = "ScheduleContactsOverDue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "OverDue", KeyValue = "ScheduleContactsOverDue")]
             ScheduleContactsOverDue,//41
-            [Shared.DataAttributes.EnumValueData(Name = "Debriefing Overdue", KeyValue = "DebriefingOverdue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Debriefing Overdue", KeyValue = "DebriefingOverdue")]
             DebriefingOverdue,//42
-            [Shared.DataAttributes.EnumValueData(Name = "Draft", KeyValue = "DispensationDraft")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Draft", KeyValue = "DispensationDraft")]
             DispensationDraft,//43
-            [Shared.DataAttributes.EnumValueData(Name = "Active Onboard", KeyValue = "DispensationActiveOnboard")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Active Onboard", KeyValue = "DispensationActiveOnboard")]
             DispensationActiveOnboard,//44
-            [Shared.DataAttributes.EnumValueData(Name = "Expiring/Expired", KeyValue = "DispensationExpiringExpired")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Expiring/Expired", KeyValue = "DispensationExpiringExpired")]
             DispensationExpiringExpired,//45
-            [Shared.DataAttributes.EnumValueData(Name = "ICE Active Crew", KeyValue = "ICEActiveCrew")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "ICE Active Crew", KeyValue = "ICEActiveCrew")]
             ICEActiveCrew,//46
-            [Shared.DataAttributes.EnumValueData(Name = "ICE Inactive Crew", KeyValue = "ICEInactiveCrew")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "ICE Inactive Crew", KeyValue = "ICEInactiveCrew")]
             ICEInactiveCrew,//47
-            [Shared.DataAttributes.EnumValueData(Name = "Phone Active Crew", KeyValue = "PhoneActiveCrew")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Phone Active Crew", KeyValue = "PhoneActiveCrew")]
             PhoneActiveCrew,//48
-            [Shared.DataAttributes.EnumValueData(Name = "Phone Inactive Crew", KeyValue = "PhoneInactiveCrew")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Phone Inactive Crew", KeyValue = "PhoneInactiveCrew")]
             PhoneInactiveCrew,//49
-            [Shared.DataAttributes.EnumValueData(Name = "Photo Active Crew", KeyValue = "PhotoActiveCrew")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Photo Active Crew", KeyValue = "PhotoActiveCrew")]
             PhotoActiveCrew,//50
-            [Shared.DataAttributes.EnumValueData(Name = "Photo Inactive Crew", KeyValue = "PhotoInactiveCrew")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Photo Inactive Crew", KeyValue = "PhotoInactiveCrew")]
             PhotoInactiveCrew,//51
-            [Shared.DataAttributes.EnumValueData(Name = "Training Needs Total", KeyValue = "TrainingNeedsTotal")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Training Needs Total", KeyValue = "TrainingNeedsTotal")]
             TrainingNeedsTotal,//52
-            [Shared.DataAttributes.EnumValueData(Name = "Training Needs Mandatory", KeyValue = "TrainingNeedsMandatory")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Training Needs Mandatory", KeyValue = "TrainingNeedsMandatory")]
             TrainingNeedsMandatory,//53
-            [Shared.DataAttributes.EnumValueData(Name = "DigitalPresenceNoMobile", KeyValue = "DigitalPresenceNoMobile")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "DigitalPresenceNoMobile", KeyValue = "DigitalPresenceNoMobile")]
             DigitalPresenceNoMobile,//54
-            [Shared.DataAttributes.EnumValueData(Name = "Onboard Missing Checklist", KeyValue = "OnboardMissingChecklist")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Onboard Missing Checklist", KeyValue = "OnboardMissingChecklist")]
             OnboardMissingChecklist,//55
-            [Shared.DataAttributes.EnumValueData(Name = "Missing Checklist", KeyValue = "MissingChecklist")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Missing Checklist", KeyValue = "MissingChecklist")]
             MissingChecklist,//56
-            [Shared.DataAttributes.EnumValueData(Name = "Active Checklist", KeyValue = "ActiveChecklist")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Active Checklist", KeyValue = "ActiveChecklist")]
             ActiveChecklist,//57
-            [Shared.DataAttributes.EnumValueData(Name = "Singed Off Checklist", KeyValue = "SingedOffChecklist")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Singed Off Checklist", KeyValue = "SingedOffChecklist")]
             SignedOffChecklist,//58
-            [Shared.DataAttributes.EnumValueData(Name = "Completed Checklist", KeyValue = "CompletedChecklist")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Completed Checklist", KeyValue = "CompletedChecklist")]
             CompletedChecklist,//59
-            [Shared.DataAttributes.EnumValueData(Name = "Rejected Checklist", KeyValue = "RejectedChecklist")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Rejected Checklist", KeyValue = "RejectedChecklist")]
             RejectedChecklist,//60
             /// <summary>
             /// The label and the key differ here. The key names the allotment approval counter, and
             /// the label shows it as bank account approvals.
             /// </summary>
-            [Shared.DataAttributes.EnumValueData(Name = "Bank Account Pending Approvals", KeyValue = "CrewApprovalPendingAllotment")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Bank Account Pending Approvals", KeyValue = "CrewApprovalPendingAllotment")]
             CrewApprovalPendingAllotment,//61
-            [Shared.DataAttributes.EnumValueData(Name = "Appraisal Count SigningOff", KeyValue = "AppraisalCountSigningOff")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Appraisal Count SigningOff", KeyValue = "AppraisalCountSigningOff")]
             AppraisalCountSigningOff,//62
-            [Shared.DataAttributes.EnumValueData(Name = "Appraisal Count SignedOff", KeyValue = "AppraisalCountSignedOff")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Appraisal Count SignedOff", KeyValue = "AppraisalCountSignedOff")]
             AppraisalCountSignedOff,//63
-            [Shared.DataAttributes.EnumValueData(Name = "Appraisal Count NotSubmitted", KeyValue = "AppraisalCountNotSubmitted")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Appraisal Count NotSubmitted", KeyValue = "AppraisalCountNotSubmitted")]
             AppraisalCountNotSubmitted,//64
-            [Shared.DataAttributes.EnumValueData(Name = "Appraisal Due", KeyValue = "AppraisalDue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Appraisal Due", KeyValue = "AppraisalDue")]
             AppraisalDue,//65
-            [Shared.DataAttributes.EnumValueData(Name = "Appraisal Overdue", KeyValue = "AppraisalOverDue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Appraisal Overdue", KeyValue = "AppraisalOverDue")]
             AppraisalOverDue,//66
-            [Shared.DataAttributes.EnumValueData(Name = "Missing Policies", KeyValue = "MissingPolicies")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Missing Policies", KeyValue = "MissingPolicies")]
             MissingPolicies,//67
-            [Shared.DataAttributes.EnumValueData(Name = "Overdue Policies", KeyValue = "OverduePolicies")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Overdue Policies", KeyValue = "OverduePolicies")]
             OverduePolicies,//68
-            [Shared.DataAttributes.EnumValueData(Name = "Policies Not Sent Nor Overdue", KeyValue = "PoliciesNotSentNorOverdue")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Policies Not Sent Nor Overdue", KeyValue = "PoliciesNotSentNorOverdue")]
             PoliciesNotSentNorOverdue,//69
-            [Shared.DataAttributes.EnumValueData(Name = "APS Validation", KeyValue = "APSValidation")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "APS Validation", KeyValue = "APSValidation")]
             APSValidation, //70
         }
 
@@ -176,11 +176,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum NationalityTypes
         {
-            [Shared.DataAttributes.EnumValueData(Name = "Any", KeyValue = "3")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Any", KeyValue = "3")]
             AnyNationality = 3,
-            [Shared.DataAttributes.EnumValueData(Name = "Multi", KeyValue = "1")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Multi", KeyValue = "1")]
             MultiNationality = 1,
-            [Shared.DataAttributes.EnumValueData(Name = "Specific", KeyValue = "2")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Specific", KeyValue = "2")]
             SpecificNationality = 2,
         }
 
@@ -190,7 +190,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum NotToBeReEmployedId
         {
-            [Shared.DataAttributes.EnumValueData(Name = "NotToBeReEmployedId", KeyValue = "VSHP00000001")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "NotToBeReEmployedId", KeyValue = "VSHP00000001")]
             NotToBeReEmployedId,
         }
         /// <summary>
@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum NotToBeReEmployedIdIcon
         {
-            [Shared.DataAttributes.EnumValueData(Name = "NotToBeReEmployedIdIcon", KeyValue = "X")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "NotToBeReEmployedIdIcon", KeyValue = "X")]
             NotToBeReEmployedIdIcon,
         }
         /// <summary>
@@ -207,9 +207,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OCRConfigurationAccountingCompanyType
         {
-            [Shared.DataAttributes.EnumValueData(Name = "Entity Company", KeyValue = "GLAS00000045")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Entity Company", KeyValue = "GLAS00000045")]
             EntityCompany,
-            [Shared.DataAttributes.EnumValueData(Name = "Coy Company", KeyValue = "GLAS00000044")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Coy Company", KeyValue = "GLAS00000044")]
             CoyCompany,
         }
 
@@ -218,7 +218,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OfficeKeyEnum
         {
-            [Shared.DataAttributes.EnumValueData(Name = "OfficeKeyUserPosition", KeyValue = "OfficeKeyUserPosition")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "OfficeKeyUserPosition", KeyValue = "OfficeKeyUserPosition")]
             OfficeKeyUserPosition,
         }
 
@@ -228,9 +228,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OfficeKeyUserPosition
         {
-            [Shared.DataAttributes.EnumValueData(Name = "CEO", KeyValue = "MRAA00000093")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "CEO", KeyValue = "MRAA00000093")]
             CEO,
-            [Shared.DataAttributes.EnumValueData(Name = "Managing Director", KeyValue = "MRAA00000094")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Managing Director", KeyValue = "MRAA00000094")]
             ManagingDirector,
         }
 
@@ -239,13 +239,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OilBrandMaintenanceAttributeLookupCode
         {
-            [Shared.DataAttributes.EnumValueData(Name = "LubOilType", KeyValue = "LubOilType")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "LubOilType", KeyValue = "LubOilType")]
             LubOilType,
-            [Shared.DataAttributes.EnumValueData(Name = "BunkerFuelType", KeyValue = "BunkerFuelType")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "BunkerFuelType", KeyValue = "BunkerFuelType")]
             BunkerFuelType,
-            [Shared.DataAttributes.EnumValueData(Name = "OilType", KeyValue = "OilType")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "OilType", KeyValue = "OilType")]
             OilType,
-            [Shared.DataAttributes.EnumValueData(Name = "OilTypeStatus", KeyValue = "OilTypeStatus")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "OilTypeStatus", KeyValue = "OilTypeStatus")]
             OilTypeStatus,
         }
 
@@ -254,9 +254,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OilBrandStatus
         {
-            [Shared.DataAttributes.EnumValueData(Name = "Active", KeyValue = "D90200000002")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Active", KeyValue = "D90200000002")]
             Active,
-            [Shared.DataAttributes.EnumValueData(Name = "Deactive", KeyValue = "D90200000003")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Deactive", KeyValue = "D90200000003")]
             Deactive,
         }
 
@@ -267,9 +267,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OnShoreBriefingType
         {
-            [Shared.DataAttributes.EnumValueData(Name = "JoiningBriefing", KeyValue = "1")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "JoiningBriefing", KeyValue = "1")]
             JoiningBriefing = 1,
-            [Shared.DataAttributes.EnumValueData(Name = "MidTermBriefing", KeyValue = "2")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "MidTermBriefing", KeyValue = "2")]
             MidTermBriefing = 2,
         }
 
@@ -280,11 +280,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OrderNoteType
         {
-            [Shared.DataAttributes.EnumValueData( Name = "Delivery Information", KeyValue = "GLAS00000003")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Delivery Information", KeyValue = "GLAS00000003")]
             DeliveryInformation,
-            [Shared.DataAttributes.EnumValueData( Name = "For information Only", KeyValue = "GLAS00000001")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "For information Only", KeyValue = "GLAS00000001")]
             ForInformationOnly,
-            [Shared.DataAttributes.EnumValueData( Name = "Technical Information", KeyValue = "GLAS00000009")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Technical Information", KeyValue = "GLAS00000009")]
             TechnicalInformation,
         }
 
@@ -294,9 +294,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OrderPriorityAlertMessage
         {
-            [Shared.DataAttributes.EnumValueData( Name = "Urgent", KeyValue = "SYST00000323")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Urgent", KeyValue = "SYST00000323")]
             Urgent,
-            [Shared.DataAttributes.EnumValueData( Name = "Fast Track", KeyValue = "SYST00000324")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Fast Track", KeyValue = "SYST00000324")]
             FastTrack,
         }
 
@@ -308,25 +308,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OrderTracker
         {
-            [Shared.DataAttributes.EnumValueData( Name = "Created", KeyValue = "1")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Created", KeyValue = "1")]
             Created,
-            [Shared.DataAttributes.EnumValueData( Name = "Requested", KeyValue = "2")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Requested", KeyValue = "2")]
             Requested,
-            [Shared.DataAttributes.EnumValueData( Name = "Convert To Enquiry", KeyValue = "3")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Convert To Enquiry", KeyValue = "3")]
             ConvertToEnquiry,
-            [Shared.DataAttributes.EnumValueData( Name = "Enquiry In Progress", KeyValue = "4")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Enquiry In Progress", KeyValue = "4")]
             EnquiryInProgress,
-            [Shared.DataAttributes.EnumValueData( Name = "Quote Available", KeyValue = "5")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Quote Available", KeyValue = "5")]
             QuoteAvailable,
-            [Shared.DataAttributes.EnumValueData( Name = "Authorised", KeyValue = "6")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Authorised", KeyValue = "6")]
             Authorised,
-            [Shared.DataAttributes.EnumValueData( Name = "Ordered", KeyValue = "7")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Ordered", KeyValue = "7")]
             Ordered,
-            [Shared.DataAttributes.EnumValueData( Name = "Expected Delivery", KeyValue = "8")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Expected Delivery", KeyValue = "8")]
             ExpectedDelivery,
-            [Shared.DataAttributes.EnumValueData( Name = "Partially Received", KeyValue = "9")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Partially Received", KeyValue = "9")]
             PartiallyReceived,
-            [Shared.DataAttributes.EnumValueData( Name = "Closed", KeyValue = "10")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData( Name = "Closed", KeyValue = "10")]
             Closed,
         }
 
@@ -337,57 +337,57 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OfficeHazOccLookupCodes
         {
-            [Shared.DataAttributes.EnumValueData(Name = "Operation", KeyValue = "ONMOP")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Operation", KeyValue = "ONMOP")]
             ONMOP,
-            [Shared.DataAttributes.EnumValueData(Name = "PossConsequences", KeyValue = "ONMPC")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "PossConsequences", KeyValue = "ONMPC")]
             ONMPC,
-            [Shared.DataAttributes.EnumValueData(Name = "Conditions", KeyValue = "ODASC")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Conditions", KeyValue = "ODASC")]
             ODASC,
-            [Shared.DataAttributes.EnumValueData(Name = "Substandard Acts", KeyValue = "OSBACT")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Substandard Acts", KeyValue = "OSBACT")]
             OSBACT,
-            [Shared.DataAttributes.EnumValueData(Name = "Substandard Conditions", KeyValue = "OSBCON")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Substandard Conditions", KeyValue = "OSBCON")]
             OSBCON,
-            [Shared.DataAttributes.EnumValueData(Name = "Human Factors", KeyValue = "ORCHUM")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Human Factors", KeyValue = "ORCHUM")]
             ORCHUM,
-            [Shared.DataAttributes.EnumValueData(Name = "Job Factors", KeyValue = "ORCJOB")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Job Factors", KeyValue = "ORCJOB")]
             ORCJOB,
-            [Shared.DataAttributes.EnumValueData(Name = "Management Failure", KeyValue = "ORCMAN")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Management Failure", KeyValue = "ORCMAN")]
             ORCMAN,
-            [Shared.DataAttributes.EnumValueData(Name = "InjuryType", KeyValue = "OTpInj")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "InjuryType", KeyValue = "OTpInj")]
             OTpInj,
-            [Shared.DataAttributes.EnumValueData(Name = "BodyAreas", KeyValue = "OBDAR")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "BodyAreas", KeyValue = "OBDAR")]
             OBDAR,
-            [Shared.DataAttributes.EnumValueData(Name = "VisitType", KeyValue = "OMMVT")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "VisitType", KeyValue = "OMMVT")]
             OMMVT,
-            [Shared.DataAttributes.EnumValueData(Name = "Limitation", KeyValue = "OMMD1")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Limitation", KeyValue = "OMMD1")]
             OMMD1,
-            [Shared.DataAttributes.EnumValueData(Name = "DutyStatus", KeyValue = "ODUT")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "DutyStatus", KeyValue = "ODUT")]
             ODUT,
-            [Shared.DataAttributes.EnumValueData(Name = "Department", KeyValue = "ODEP")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Department", KeyValue = "ODEP")]
             ODEP,
-            [Shared.DataAttributes.EnumValueData(Name = "AccidentType", KeyValue = "OTpcAc")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "AccidentType", KeyValue = "OTpcAc")]
             OTpcAc,
-            [Shared.DataAttributes.EnumValueData(Name = "PPE", KeyValue = "OPPE")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "PPE", KeyValue = "OPPE")]
             OPPE,
-            [Shared.DataAttributes.EnumValueData(Name = "Familiarity", KeyValue = "OJFFA")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Familiarity", KeyValue = "OJFFA")]
             OJFFA,
-            [Shared.DataAttributes.EnumValueData(Name = "Planning", KeyValue = "OPLPR")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Planning", KeyValue = "OPLPR")]
             OPLPR,
-            [Shared.DataAttributes.EnumValueData(Name = "Tools", KeyValue = "OVEEQ")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Tools", KeyValue = "OVEEQ")]
             OVEEQ,
-            [Shared.DataAttributes.EnumValueData(Name = "Jobs", KeyValue = "OJFTS")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Jobs", KeyValue = "OJFTS")]
             OJFTS,
-            [Shared.DataAttributes.EnumValueData(Name = "Factors", KeyValue = "OPEFA")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Factors", KeyValue = "OPEFA")]
             OPEFA,
-            [Shared.DataAttributes.EnumValueData(Name = "Training", KeyValue = "OTRSK")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Training", KeyValue = "OTRSK")]
             OTRSK,
-            [Shared.DataAttributes.EnumValueData(Name = "ActionTypes", KeyValue = "OACTT")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "ActionTypes", KeyValue = "OACTT")]
             OACTT,
-            [Shared.DataAttributes.EnumValueData(Name = "SystemAreas", KeyValue = "OSYSA")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "SystemAreas", KeyValue = "OSYSA")]
             OSYSA,
-            [Shared.DataAttributes.EnumValueData(Name = "Acts", KeyValue = "ODCSA")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Acts", KeyValue = "ODCSA")]
             ODCSA,
-            [Shared.DataAttributes.EnumValueData(Name = "Positive Observation", KeyValue = "OPoObs")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Positive Observation", KeyValue = "OPoObs")]
             OPoObs,
         }
 
@@ -399,13 +399,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OfficeHazOccReportCodes
         {
-            [Shared.DataAttributes.EnumValueData(Name = "Accident", KeyValue = "INCMAN000049")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Accident", KeyValue = "INCMAN000049")]
             Accident = 1,
-            [Shared.DataAttributes.EnumValueData(Name = "Incident", KeyValue = "INCMAN000050")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Incident", KeyValue = "INCMAN000050")]
             Incident = 2,
-            [Shared.DataAttributes.EnumValueData(Name = "Near Miss", KeyValue = "INCMAN000051")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Near Miss", KeyValue = "INCMAN000051")]
             NearMiss = 3,
-            [Shared.DataAttributes.EnumValueData(Name = "Observation", KeyValue = "INCMAN000052")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Observation", KeyValue = "INCMAN000052")]
             Observation = 4,
         }
 
@@ -416,40 +416,40 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OfficeHazOccTypeCodes
         {
-            [Shared.DataAttributes.EnumValueData(Name = "Accident", KeyValue = "INCMAN000049")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Accident", KeyValue = "INCMAN000049")]
             AC = 1,
-            [Shared.DataAttributes.EnumValueData(Name = "Near Miss", KeyValue = "INCMAN000051")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Near Miss", KeyValue = "INCMAN000051")]
             NM = 4,
-            [Shared.DataAttributes.EnumValueData(Name = "Incident", KeyValue = "INCMAN000050")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Incident", KeyValue = "INCMAN000050")]
             IP = 6,
-            [Shared.DataAttributes.EnumValueData(Name = "Incident (Fire)", KeyValue = "INCMAN000055")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Incident (Fire)", KeyValue = "INCMAN000055")]
             IF = 7,
-            [Shared.DataAttributes.EnumValueData(Name = "Incident (Grounding/Collision/Contact)", KeyValue = "INCMAN000056")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Incident (Grounding/Collision/Contact)", KeyValue = "INCMAN000056")]
             IC = 8,
-            [Shared.DataAttributes.EnumValueData(Name = "Incident (Equipment Failure)", KeyValue = "INCMAN000057")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Incident (Equipment Failure)", KeyValue = "INCMAN000057")]
             IE = 9,
-            [Shared.DataAttributes.EnumValueData(Name = "Incident (Process Loss / Failure)", KeyValue = "INCMAN000058")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Incident (Process Loss / Failure)", KeyValue = "INCMAN000058")]
             IL = 10,
-            [Shared.DataAttributes.EnumValueData(Name = "Incident (Environmental)", KeyValue = "INCMAN000059")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Incident (Environmental)", KeyValue = "INCMAN000059")]
             IV= 11,
-            [Shared.DataAttributes.EnumValueData(Name = "Incident (Security)", KeyValue = "INCMAN000060")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Incident (Security)", KeyValue = "INCMAN000060")]
             IS = 12,
-            [Shared.DataAttributes.EnumValueData(Name = "Positive Observations/Condition", KeyValue = "INCMAN000063")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Positive Observations/Condition", KeyValue = "INCMAN000063")]
             SA = 13,
-            [Shared.DataAttributes.EnumValueData(Name = "Unsafe Act/Condition", KeyValue = "INCMAN000062")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Unsafe Act/Condition", KeyValue = "INCMAN000062")]
             OB = 14,
-            [Shared.DataAttributes.EnumValueData(Name = "Office User Accident", KeyValue = "INCMAN000053")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Office User Accident", KeyValue = "INCMAN000053")]
             CA = 15,
-            [Shared.DataAttributes.EnumValueData(Name = "Third Party Accident", KeyValue = "INCMAN000054")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Third Party Accident", KeyValue = "INCMAN000054")]
             TA = 17,
-            [Shared.DataAttributes.EnumValueData(Name = "Observation", KeyValue = "INCMAN000052")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Observation", KeyValue = "INCMAN000052")]
             SO = 18,
             /// <summary>
             /// This entry sits with the record types but its key does not follow the pattern of the
             /// other keys. Any step that passes the chosen key on as a real type has to handle it
             /// separately.
             /// </summary>
-            [Shared.DataAttributes.EnumValueData(Name = "All", KeyValue = "AllTypes")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "All", KeyValue = "AllTypes")]
             ALL = 19,
         }
 
@@ -459,38 +459,38 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OfficeHazoccType
         {
-            [Shared.DataAttributes.EnumValueData(Name = "Near Miss", KeyValue = "NearMiss")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Near Miss", KeyValue = "NearMiss")]
             NearMiss,
-            [Shared.DataAttributes.EnumValueData(Name = "Positive Observations", KeyValue = "PositiveObservations")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Positive Observations", KeyValue = "PositiveObservations")]
             PositiveObservations,
-            [Shared.DataAttributes.EnumValueData(Name = "UnSafety Acts", KeyValue = "UnSafetyActs")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "UnSafety Acts", KeyValue = "UnSafetyActs")]
             UnSafetyActs,
-            [Shared.DataAttributes.EnumValueData(Name = "UnSafety Conditions", KeyValue = "UnSafetyConditions")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "UnSafety Conditions", KeyValue = "UnSafetyConditions")]
             UnSafetyConditions,
-            [Shared.DataAttributes.EnumValueData(Name = "MExpHs", KeyValue = "MExpHs")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "MExpHs", KeyValue = "MExpHs")]
             MExpHs,
-            [Shared.DataAttributes.EnumValueData(Name = "OpenAccidents", KeyValue = "OpenAccidents")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "OpenAccidents", KeyValue = "OpenAccidents")]
             OpenAccidents,
-            [Shared.DataAttributes.EnumValueData(Name = "OpenIncidents", KeyValue = "OpenIncidents")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "OpenIncidents", KeyValue = "OpenIncidents")]
             OpenIncidents,
-            [Shared.DataAttributes.EnumValueData(Name = "Open Items", KeyValue = "OpenItems")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Open Items", KeyValue = "OpenItems")]
             OpenItems,
-            [Shared.DataAttributes.EnumValueData(Name = "LTI", KeyValue = "LTI")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "LTI", KeyValue = "LTI")]
             LTI,
-            [Shared.DataAttributes.EnumValueData(Name = "TRC", KeyValue = "TRC")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "TRC", KeyValue = "TRC")]
             TRC,
             /// <summary>
             /// Unlike the other members, this key is the same as the label and contains spaces.
             /// </summary>
-            [Shared.DataAttributes.EnumValueData(Name = "Crew Medical Fatality", KeyValue = "Crew Medical Fatality")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Crew Medical Fatality", KeyValue = "Crew Medical Fatality")]
             CrewMedicalFatality,
-            [Shared.DataAttributes.EnumValueData(Name = "ThirdPartyAccidents", KeyValue = "ThirdPartyAccidents")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "ThirdPartyAccidents", KeyValue = "ThirdPartyAccidents")]
             ThirdPartyAccidents,
-            [Shared.DataAttributes.EnumValueData(Name = "PassengerAccidents", KeyValue = "PassengerAccidents")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "PassengerAccidents", KeyValue = "PassengerAccidents")]
             PassengerAccidents,
-            [Shared.DataAttributes.EnumValueData(Name = "Illness", KeyValue = "Illness")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Illness", KeyValue = "Illness")]
             Illness,
-            [Shared.DataAttributes.EnumValueData(Name = "Open Actions", KeyValue = "OpenActions")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Open Actions", KeyValue = "OpenActions")]
             OpenActions,
         }
 
@@ -500,9 +500,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum OtherStandards
         {
-            [Shared.DataAttributes.EnumValueData(Name = "Act", KeyValue = "INCMAN003279")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Act", KeyValue = "INCMAN003279")]
             Act = 0,
-            [Shared.DataAttributes.EnumValueData(Name = "Condition", KeyValue = "INCMAN003300")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Condition", KeyValue = "INCMAN003300")]
             Condition = 1,
         }
 
@@ -512,9 +512,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public enum POSActivityStatus
         {
-            [Shared.DataAttributes.EnumValueData(Name = "Proposed", KeyValue = "GLAS00000441")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Proposed", KeyValue = "GLAS00000441")]
             Proposed,
-            [Shared.DataAttributes.EnumValueData(Name = "Confirmed", KeyValue = "GLAS00000442")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Confirmed", KeyValue = "GLAS00000442")]
             Confirmed,
         }
     }
