@@ -30,6 +30,11 @@ namespace EvraTo.Framework.Common.Services
         VesselDetails VesselDetails { get; set; }
 
         /// <summary>
+        /// Gets or sets the signed-in user as the vessel's user list knows them.
+        /// </summary>
+        EvraTo.Contracts.DtoClasses.VesselUserMain VesselUserDetail { get; set; }
+
+        /// <summary>
         /// Gets the permission of the control <paramref name="securityKey"/> in <paramref name="moduleName"/>.
         /// </summary>
         ControlPermission GetSecurityKey(string moduleName, string securityKey);

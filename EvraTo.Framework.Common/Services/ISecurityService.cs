@@ -24,6 +24,11 @@ namespace EvraTo.Framework.Common.Services
         string LoggedInUser { get; }
 
         /// <summary>
+        /// Gets the record of the current login.
+        /// </summary>
+        EvraTo.Contracts.Custom.Common.UserLoginLogDetail UserLoginLogDetail { get; }
+
+        /// <summary>
         /// Gets the token for the framework's web APIs.
         /// </summary>
         AccessToken GetCurrentJWTToken();

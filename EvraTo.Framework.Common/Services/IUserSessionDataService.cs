@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Services
         Task<User> GetCurrentUser();
 
         /// <summary>
+        /// Gets the site (office or vessel) the user works at.
+        /// </summary>
+        Task<EvraTo.Contracts.Custom.Common.SiteInfo> GetCurrentSiteInfo();
+
+        /// <summary>
         /// Gets the global settings of the installation.
         /// </summary>
         Task<GlobalSettings> GetGlobalSettings();

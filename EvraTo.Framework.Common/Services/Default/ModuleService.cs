@@ -57,6 +57,9 @@ namespace EvraTo.Framework.Common.Services.Default
         public VesselDetails VesselDetails { get; set; } = CreateConfiguredVessel();
 
         /// <inheritdoc />
+        public EvraTo.Contracts.DtoClasses.VesselUserMain VesselUserDetail { get; set; } = new EvraTo.Contracts.DtoClasses.VesselUserMain();
+
+        /// <inheritdoc />
         public ControlPermission GetSecurityKey(string moduleName, string securityKey)
         {
             Guid.TryParse(securityKey, out var controlId);

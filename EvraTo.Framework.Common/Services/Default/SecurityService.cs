@@ -31,6 +31,9 @@ namespace EvraTo.Framework.Common.Services.Default
         public string LoggedInUser { get; private set; }
 
         /// <inheritdoc />
+        public EvraTo.Contracts.Custom.Common.UserLoginLogDetail UserLoginLogDetail { get; private set; }
+
+        /// <inheritdoc />
         public AccessToken GetCurrentJWTToken()
         {
             return _jwtToken;
@@ -64,6 +67,7 @@ namespace EvraTo.Framework.Common.Services.Default
         public void SetLogin(string userName, AccessToken jwtToken, AccessToken messagingToken)
         {
             LoggedInUser = jwtToken == null ? null : userName;
+            UserLoginLogDetail = jwtToken == null ? null : new EvraTo.Contracts.Custom.Common.UserLoginLogDetail { UserId = userName };
             _jwtToken = jwtToken;
             _messagingToken = messagingToken;
             LoginChanged?.Invoke(this, EventArgs.Empty);

@@ -23,6 +23,17 @@ namespace EvraTo.Framework.Common.Services.Default
         /// </summary>
         public User CurrentUser { get; set; }
 
+        /// <summary>
+        /// Gets or sets the site the user works at.
+        /// </summary>
+        public EvraTo.Contracts.Custom.Common.SiteInfo CurrentSiteInfo { get; set; }
+
+        /// <inheritdoc />
+        public Task<EvraTo.Contracts.Custom.Common.SiteInfo> GetCurrentSiteInfo()
+        {
+            return Task.FromResult(CurrentSiteInfo);
+        }
+
         /// <inheritdoc />
         public Task<User> GetCurrentUser()
         {
