@@ -12,6 +12,24 @@ namespace EvraTo.Framework.Common.Helpers
     /// </summary>
     public static class ContextDataHelper
     {
+        private static string[] _currentContextData = new string[0];
+
+        /// <summary>
+        /// Gets the identifiers of the record the user works on now (a copy).
+        /// </summary>
+        public static string[] CurrentContextData
+        {
+            get { return (string[])_currentContextData.Clone(); }
+        }
+
+        /// <summary>
+        /// Records the identifiers of the record the user works on now.
+        /// </summary>
+        public static void SetCurrentContextData(string[] contextData)
+        {
+            _currentContextData = contextData == null ? new string[0] : (string[])contextData.Clone();
+        }
+
         /// <summary>
         /// Writes the public properties of <paramref name="source"/> as tags.
         /// </summary>
