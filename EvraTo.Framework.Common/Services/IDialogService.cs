@@ -21,6 +21,11 @@ namespace EvraTo.Framework.Common.Services
         Task AlertOnUI(string messagePrompt);
 
         /// <summary>
+        /// Asks <paramref name="messagePrompt"/> as a yes/no question and returns the answer.
+        /// </summary>
+        MessageDialog QuestionOnUI(MessageType type, string messagePrompt);
+
+        /// <summary>
         /// Shows a message the user must acknowledge.
         /// </summary>
         void Alert(string message);
