@@ -45,6 +45,16 @@ namespace EvraTo.Framework.Common.Services
         void SetPermissions(IEnumerable<ControlPermission> permissions);
 
         /// <summary>
+        /// Whether the user may run the report in <paramref name="fileName"/>.
+        /// </summary>
+        bool GetReportSecurityByFileName(string fileName);
+
+        /// <summary>
+        /// Replaces the reports the signed-in user may run.
+        /// </summary>
+        void SetReportPermissions(IEnumerable<ReportPermission> reportPermissions);
+
+        /// <summary>
         /// Gets the modules available to the user, as the module list shows them.
         /// </summary>
         Task<List<Module>> GetModules();

@@ -120,6 +120,11 @@ namespace EvraTo.Framework.Common.Services
         INavigationContext CreateChildContext(string moduleName, string title);
 
         /// <summary>
+        /// Gets the parameter the current view was opened with, as <typeparamref name="T"/> (or the default).
+        /// </summary>
+        T GetNavigationParameter<T>();
+
+        /// <summary>
         /// Gets a value stored in the context (or, failing that, in a parent), or null.
         /// </summary>
         object GetContextVariable(string key);

@@ -94,9 +94,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateFixedAssetMaintenanceStartView(object value)
+        public void NavigateFixedAssetMaintenanceStartView(EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard.PendingActivitiesOverviewDetails pendingActivitiesOverviewDetails)
         {
-            Navigate(nameof(NavigateFixedAssetMaintenanceStartView), value);
+            Navigate(nameof(NavigateFixedAssetMaintenanceStartView), pendingActivitiesOverviewDetails);
         }
 
         /// <inheritdoc />

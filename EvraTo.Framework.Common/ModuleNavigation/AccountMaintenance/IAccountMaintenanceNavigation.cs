@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.AccountMaintenance
         /// <summary>
         /// Opens the view NavigateFixedAssetMaintenanceStartView stands for.
         /// </summary>
-        void NavigateFixedAssetMaintenanceStartView(object value);
+        void NavigateFixedAssetMaintenanceStartView(EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard.PendingActivitiesOverviewDetails pendingActivitiesOverviewDetails);
 
         /// <summary>
         /// Opens the view NavigateFundRequestStartView stands for.

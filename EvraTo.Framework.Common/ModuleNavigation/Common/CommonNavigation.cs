@@ -346,6 +346,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
+        public void NavigateCommonLinkCertificateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateCommonLinkCertificateDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateCommonLinkFindingWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateCommonLinkFindingWizardView), navigationContext, value);
@@ -376,6 +382,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
+        public void NavigateCommonVesselMappingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateCommonVesselMappingDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateCompanyChildMappingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateCompanyChildMappingView), navigationContext, value);
@@ -385,6 +397,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         public void NavigateCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateCompanyLookupView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateComparisonInvoiceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateComparisonInvoiceReport), navigationContext);
         }
 
         /// <inheritdoc />
@@ -430,6 +448,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
+        public void NavigateDisputedInvoiceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateDisputedInvoiceReport), navigationContext);
+        }
+
+        /// <inheritdoc />
         public void NavigateDocumentHistoryRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateDocumentHistoryRequest), navigationContext, value);
@@ -445,6 +469,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         public void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<string> items)
         {
             Navigate(nameof(NavigateEmailDialog), navigationContext, text, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateEntPurchaseBasket), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -532,7 +562,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.UploadImageParameter parameter)
+        public void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.DocumentAPI.UploadImageParameter parameter)
         {
             Navigate(nameof(NavigateImageEditorDialogView), navigationContext, parameter);
         }
@@ -904,6 +934,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
+        public void NavigateToAddEditTorvalixJobApproversView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditTorvalixJobApproversView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToAddFurterControlMeasureView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters parameter)
         {
             Navigate(nameof(NavigateToAddFurterControlMeasureView), navigationContext, parameter);
@@ -1048,6 +1084,18 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
+        public void NavigateToDynamicReportListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToDynamicReportListingView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDynamicReportParametersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToDynamicReportParametersView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateToEntityOrderSearchDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = default)
         {
             Navigate(nameof(NavigateToEntityOrderSearchDialogView), navigationContext, items);
@@ -1111,6 +1159,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         public void NavigateToLinkInsuranceClaimDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkInsuranceClaimParameter parameter)
         {
             Navigate(nameof(NavigateToLinkInsuranceClaimDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLinkOffHireDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkOffHireParameter parameter)
+        {
+            Navigate(nameof(NavigateToLinkOffHireDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1393,6 +1447,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         public void ReportFleetTreeDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value, object value2)
         {
             Navigate(nameof(ReportFleetTreeDialogNavigate), navigationContext, callback, value, value2);
+        }
+
+        /// <inheritdoc />
+        public void SeaRoutesWeatherDetailNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.SeaRoutesWeatherFeatures seaRoutesWeatherFeatures, double doubleValue, double doubleValue2)
+        {
+            Navigate(nameof(SeaRoutesWeatherDetailNavigation), navigationContext, seaRoutesWeatherFeatures, doubleValue, doubleValue2);
         }
 
         /// <inheritdoc />

@@ -281,6 +281,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         void NavigateCommonAttachmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
+        /// Opens the view NavigateCommonLinkCertificateDialogView stands for.
+        /// </summary>
+        void NavigateCommonLinkCertificateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateCommonLinkFindingWizardView stands for.
         /// </summary>
         void NavigateCommonLinkFindingWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
@@ -306,6 +311,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         void NavigateCommonVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
+        /// Opens the view NavigateCommonVesselMappingDialogView stands for.
+        /// </summary>
+        void NavigateCommonVesselMappingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateCompanyChildMappingView stands for.
         /// </summary>
         void NavigateCompanyChildMappingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
@@ -314,6 +324,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// Opens the view NavigateCompanyLookupView stands for.
         /// </summary>
         void NavigateCompanyLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateComparisonInvoiceReport stands for.
+        /// </summary>
+        void NavigateComparisonInvoiceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
 
         /// <summary>
         /// Opens the view NavigateCreateEntityMemo stands for.
@@ -351,6 +366,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         void NavigateDesignerLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateDisputedInvoiceReport stands for.
+        /// </summary>
+        void NavigateDisputedInvoiceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
         /// Opens the view NavigateDocumentHistoryRequest stands for.
         /// </summary>
         void NavigateDocumentHistoryRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
@@ -364,6 +384,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// Opens the view NavigateEmailDialog stands for.
         /// </summary>
         void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<string> items);
+
+        /// <summary>
+        /// Opens the view NavigateEntPurchaseBasket stands for.
+        /// </summary>
+        void NavigateEntPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEntStockAddToPurchaseBasket stands for.
@@ -438,7 +463,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateImageEditorDialogView stands for.
         /// </summary>
-        void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.UploadImageParameter parameter);
+        void NavigateImageEditorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.DocumentAPI.UploadImageParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateInspectionRefNoLookup stands for.
@@ -746,6 +771,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         void NavigateToAddEditSurveyServicesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToAddEditTorvalixJobApproversView stands for.
+        /// </summary>
+        void NavigateToAddEditTorvalixJobApproversView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToAddFurterControlMeasureView stands for.
         /// </summary>
         void NavigateToAddFurterControlMeasureView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters parameter);
@@ -866,6 +896,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         void NavigateToDocumentPreviewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
+        /// Opens the view NavigateToDynamicReportListingView stands for.
+        /// </summary>
+        void NavigateToDynamicReportListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToDynamicReportParametersView stands for.
+        /// </summary>
+        void NavigateToDynamicReportParametersView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
         /// Opens the view NavigateToEntityOrderSearchDialogView stands for.
         /// </summary>
         void NavigateToEntityOrderSearchDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = default);
@@ -919,6 +959,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// Opens the view NavigateToLinkInsuranceClaimDialogView stands for.
         /// </summary>
         void NavigateToLinkInsuranceClaimDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkInsuranceClaimParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToLinkOffHireDialogView stands for.
+        /// </summary>
+        void NavigateToLinkOffHireDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.LinkOffHireParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLinkSpareView stands for.
@@ -1154,6 +1199,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// Opens the view ReportFleetTreeDialogNavigate stands for.
         /// </summary>
         void ReportFleetTreeDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value, object value2);
+
+        /// <summary>
+        /// Opens the view SeaRoutesWeatherDetailNavigation stands for.
+        /// </summary>
+        void SeaRoutesWeatherDetailNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.SeaRoutesWeatherFeatures seaRoutesWeatherFeatures, double doubleValue, double doubleValue2);
 
         /// <summary>
         /// Opens the view UploadCloudDocuments stands for.

@@ -118,9 +118,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         }
 
         /// <inheritdoc />
-        public void CrewingNavigateTrainingBookingServiceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.DateTime dateTime)
+        public void CrewingNavigatePropose(object value, object value2)
         {
-            Navigate(nameof(CrewingNavigateTrainingBookingServiceDetailsView), navigationContext, value, flag, dateTime);
+            Navigate(nameof(CrewingNavigatePropose), value, value2);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateTrainingBookingServiceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails> items, bool flag, System.DateTime dateTime)
+        {
+            Navigate(nameof(CrewingNavigateTrainingBookingServiceDetailsView), navigationContext, items, flag, dateTime);
         }
 
         /// <inheritdoc />

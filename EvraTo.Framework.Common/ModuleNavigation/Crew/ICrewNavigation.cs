@@ -91,9 +91,14 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         void CrewingNavigateOverlapServiceRecord(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag, System.Delegate callback, System.DateTime dateTime, object value2, bool flag2);
 
         /// <summary>
+        /// Opens the view CrewingNavigatePropose stands for.
+        /// </summary>
+        void CrewingNavigatePropose(object value, object value2);
+
+        /// <summary>
         /// Opens the view CrewingNavigateTrainingBookingServiceDetailsView stands for.
         /// </summary>
-        void CrewingNavigateTrainingBookingServiceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.DateTime dateTime);
+        void CrewingNavigateTrainingBookingServiceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.Crew.CrewTraingBookingDetails> items, bool flag, System.DateTime dateTime);
 
         /// <summary>
         /// Opens the view CrewingNavigateTrainingBookingStartView stands for.

@@ -16,6 +16,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         }
 
         /// <inheritdoc />
+        public void NavigateAddEditHOBGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddEditHOBGroupDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateAddEditHOBManageRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateAddEditHOBManageRulesDialogView), navigationContext, value);
@@ -28,15 +34,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         }
 
         /// <inheritdoc />
+        public void NavigateHOBManageRulesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateHOBManageRulesView), navigationContext);
+        }
+
+        /// <inheritdoc />
         public void NavigateMapHOBGroupVesselRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewHOB.HOBGroupNavigationParameter parameter)
         {
             Navigate(nameof(NavigateMapHOBGroupVesselRulesDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
-        public void NavigateRemoveVesselFromActiveHobReportConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback)
+        public void NavigateRemoveVesselFromActiveHobReportConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> items, object value2, System.Delegate callback)
         {
-            Navigate(nameof(NavigateRemoveVesselFromActiveHobReportConfirmationView), navigationContext, value, value2, value3, callback);
+            Navigate(nameof(NavigateRemoveVesselFromActiveHobReportConfirmationView), navigationContext, value, items, value2, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSyncVesselDetailsHobGroupConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> items, object value, string text, string text2, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateSyncVesselDetailsHobGroupConfirmationView), navigationContext, items, value, text, text2, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToHOBSystemMaintainer()
+        {
+            Navigate(nameof(NavigateToHOBSystemMaintainer));
         }
     }
 }

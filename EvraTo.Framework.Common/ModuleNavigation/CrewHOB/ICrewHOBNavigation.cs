@@ -6,6 +6,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
     public interface ICrewHOBNavigation
     {
         /// <summary>
+        /// Opens the view NavigateAddEditHOBGroupDialogView stands for.
+        /// </summary>
+        void NavigateAddEditHOBGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
         /// Opens the view NavigateAddEditHOBManageRulesDialogView stands for.
         /// </summary>
         void NavigateAddEditHOBManageRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
@@ -16,6 +21,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         void NavigateAddEditHOBReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Action<string, string> action);
 
         /// <summary>
+        /// Opens the view NavigateHOBManageRulesView stands for.
+        /// </summary>
+        void NavigateHOBManageRulesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
         /// Opens the view NavigateMapHOBGroupVesselRulesDialogView stands for.
         /// </summary>
         void NavigateMapHOBGroupVesselRulesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewHOB.HOBGroupNavigationParameter parameter);
@@ -23,6 +33,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         /// <summary>
         /// Opens the view NavigateRemoveVesselFromActiveHobReportConfirmationView stands for.
         /// </summary>
-        void NavigateRemoveVesselFromActiveHobReportConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.Delegate callback);
+        void NavigateRemoveVesselFromActiveHobReportConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> items, object value2, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateSyncVesselDetailsHobGroupConfirmationView stands for.
+        /// </summary>
+        void NavigateSyncVesselDetailsHobGroupConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> items, object value, string text, string text2, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateToHOBSystemMaintainer stands for.
+        /// </summary>
+        void NavigateToHOBSystemMaintainer();
     }
 }

@@ -28,9 +28,63 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
+        public void CrewMaintainenceRankMaintainerAddEditDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(CrewMaintainenceRankMaintainerAddEditDailogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddContract(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(CrewingNavigateAddContract), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddContractTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(CrewingNavigateAddContractTemplate), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddCrewDocumentGroupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(CrewingNavigateAddCrewDocumentGroupView), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddCrewPoolDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(CrewingNavigateAddCrewPoolDetail), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddEditDepartment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool editMode)
+        {
+            Navigate(nameof(CrewingNavigateAddEditDepartment), navigationContext, text, editMode);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddFleetDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(CrewingNavigateAddFleetDialogView), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateAddPayscaleTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default)
+        {
+            Navigate(nameof(CrewingNavigateAddPayscaleTemplate), navigationContext, value);
+        }
+
+        /// <inheritdoc />
         public void CrewingNavigateCrewPoolVesselConfiguration(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
             Navigate(nameof(CrewingNavigateCrewPoolVesselConfiguration), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void CrewingNavigateDocMaintainerAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        {
+            Navigate(nameof(CrewingNavigateDocMaintainerAddEditDocument), navigationContext, value, text);
         }
 
         /// <inheritdoc />
@@ -64,6 +118,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateAddEditCombinedExperienceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddEditCombinedExperienceDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateAddEditComplianceRuleDialogViewView), navigationContext, number, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditComplianceTemplateDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateAddEditComplianceTemplateDailogView), navigationContext, value, flag, callback);
+        }
+
+        /// <inheritdoc />
         public void NavigateAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
             Navigate(nameof(NavigateAddEditComplianceTemplateMappingItemDetailView), navigationContext, value, callback);
@@ -76,9 +148,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateAddEditReliefRuleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddEditReliefRuleTemplateDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateAppraisalQuestionLibraryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateAppraisalQuestionLibraryView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCopyComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateCopyComplianceRuleDialogViewView), navigationContext, value, items, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCopyComplianceTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateCopyComplianceTemplateDialogView), navigationContext, value, callback);
         }
 
         /// <inheritdoc />
@@ -124,15 +214,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateLetterMaintainerAddTemplateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateLetterMaintainerAddTemplateView), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLetterMaintainerManageTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateLetterMaintainerManageTypeView), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateNewAddEditComplianceTemplateDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateNewAddEditComplianceTemplateDailogView), navigationContext, value, flag, callback);
+        }
+
+        /// <inheritdoc />
         public void NavigateNewAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
             Navigate(nameof(NavigateNewAddEditComplianceTemplateMappingItemDetailView), navigationContext, value, callback);
         }
 
         /// <inheritdoc />
+        public void NavigateNewCopyComplianceTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateNewCopyComplianceTemplateDialogView), navigationContext, value, items, callback);
+        }
+
+        /// <inheritdoc />
         public void NavigateToAddAppraisalForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag)
         {
             Navigate(nameof(NavigateToAddAppraisalForm), navigationContext, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditAttributeGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToAddEditAttributeGroupDialogView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditAttributeTypeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        {
+            Navigate(nameof(NavigateToAddEditAttributeTypeDialogView), navigationContext, text, text2);
         }
 
         /// <inheritdoc />
@@ -160,9 +286,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateToAddWageScaleMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToAddWageScaleMaintainerDialogView), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
         public void NavigateToAppraisalSystem(object value, bool flag, bool flag2, bool flag3)
         {
             Navigate(nameof(NavigateToAppraisalSystem), value, flag, flag2, flag3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCopyTravelCostMaintainer(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateToCopyTravelCostMaintainer), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCopyWageScaleMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToCopyWageScaleMaintainerDialogView), navigationContext, text, callback);
         }
 
         /// <inheritdoc />
@@ -190,15 +334,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateToMapEngineModelDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToMapEngineModelDialogView), navigationContext, text, text2, callback);
+        }
+
+        /// <inheritdoc />
         public void NavigateToMapRank(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
             Navigate(nameof(NavigateToMapRank), navigationContext);
         }
 
         /// <inheritdoc />
+        public void NavigateToMapRankEquivalentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Crew.PayscaleHeaderDetails payscaleHeaderDetails, System.Collections.Generic.List<string> items, string text, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToMapRankEquivalentDialogView), navigationContext, payscaleHeaderDetails, items, text, callback);
+        }
+
+        /// <inheritdoc />
         public void NavigateToMappedQuestionToAnswerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter)
         {
             Navigate(nameof(NavigateToMappedQuestionToAnswerView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewCrewExpenseAttachmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateViewCrewExpenseAttachmentsDialogView), navigationContext, value);
         }
     }
 }

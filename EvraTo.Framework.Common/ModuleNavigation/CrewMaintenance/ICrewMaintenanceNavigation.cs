@@ -16,9 +16,54 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         void CrewMaintainanceNavigateRankMaintainer();
 
         /// <summary>
+        /// Opens the view CrewMaintainenceRankMaintainerAddEditDailogView stands for.
+        /// </summary>
+        void CrewMaintainenceRankMaintainerAddEditDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddContract stands for.
+        /// </summary>
+        void CrewingNavigateAddContract(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddContractTemplate stands for.
+        /// </summary>
+        void CrewingNavigateAddContractTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddCrewDocumentGroupView stands for.
+        /// </summary>
+        void CrewingNavigateAddCrewDocumentGroupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddCrewPoolDetail stands for.
+        /// </summary>
+        void CrewingNavigateAddCrewPoolDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddEditDepartment stands for.
+        /// </summary>
+        void CrewingNavigateAddEditDepartment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool editMode);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddFleetDialogView stands for.
+        /// </summary>
+        void CrewingNavigateAddFleetDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateAddPayscaleTemplate stands for.
+        /// </summary>
+        void CrewingNavigateAddPayscaleTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default);
+
+        /// <summary>
         /// Opens the view CrewingNavigateCrewPoolVesselConfiguration stands for.
         /// </summary>
         void CrewingNavigateCrewPoolVesselConfiguration(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view CrewingNavigateDocMaintainerAddEditDocument stands for.
+        /// </summary>
+        void CrewingNavigateDocMaintainerAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
 
         /// <summary>
         /// Opens the view NavigateAddAttachment stands for.
@@ -46,6 +91,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         void NavigateAddEditAppraisalQuestionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag);
 
         /// <summary>
+        /// Opens the view NavigateAddEditCombinedExperienceDialogView stands for.
+        /// </summary>
+        void NavigateAddEditCombinedExperienceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditComplianceRuleDialogViewView stands for.
+        /// </summary>
+        void NavigateAddEditComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditComplianceTemplateDailogView stands for.
+        /// </summary>
+        void NavigateAddEditComplianceTemplateDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Delegate callback);
+
+        /// <summary>
         /// Opens the view NavigateAddEditComplianceTemplateMappingItemDetailView stands for.
         /// </summary>
         void NavigateAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
@@ -56,9 +116,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         void NavigateAddEditExpenseCategoryMappingDetailsDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
 
         /// <summary>
+        /// Opens the view NavigateAddEditReliefRuleTemplateDialogView stands for.
+        /// </summary>
+        void NavigateAddEditReliefRuleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
         /// Opens the view NavigateAppraisalQuestionLibraryView stands for.
         /// </summary>
         void NavigateAppraisalQuestionLibraryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateCopyComplianceRuleDialogViewView stands for.
+        /// </summary>
+        void NavigateCopyComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateCopyComplianceTemplateDialogView stands for.
+        /// </summary>
+        void NavigateCopyComplianceTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateCrewExpenseCategoryMappingDetailsDialogView stands for.
@@ -96,14 +171,44 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         void NavigateLetterMaintainerAddEditTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
 
         /// <summary>
+        /// Opens the view NavigateLetterMaintainerAddTemplateView stands for.
+        /// </summary>
+        void NavigateLetterMaintainerAddTemplateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateLetterMaintainerManageTypeView stands for.
+        /// </summary>
+        void NavigateLetterMaintainerManageTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateNewAddEditComplianceTemplateDailogView stands for.
+        /// </summary>
+        void NavigateNewAddEditComplianceTemplateDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, System.Delegate callback);
+
+        /// <summary>
         /// Opens the view NavigateNewAddEditComplianceTemplateMappingItemDetailView stands for.
         /// </summary>
         void NavigateNewAddEditComplianceTemplateMappingItemDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
 
         /// <summary>
+        /// Opens the view NavigateNewCopyComplianceTemplateDialogView stands for.
+        /// </summary>
+        void NavigateNewCopyComplianceTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<string> items, System.Delegate callback);
+
+        /// <summary>
         /// Opens the view NavigateToAddAppraisalForm stands for.
         /// </summary>
         void NavigateToAddAppraisalForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditAttributeGroupDialogView stands for.
+        /// </summary>
+        void NavigateToAddEditAttributeGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditAttributeTypeDialogView stands for.
+        /// </summary>
+        void NavigateToAddEditAttributeTypeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
 
         /// <summary>
         /// Opens the view NavigateToAddEditPortAirportMappedDialogView stands for.
@@ -126,9 +231,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         void NavigateToAddSubSection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items, object value, object value2, object value3, object value4, string text, bool flag = default);
 
         /// <summary>
+        /// Opens the view NavigateToAddWageScaleMaintainerDialogView stands for.
+        /// </summary>
+        void NavigateToAddWageScaleMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+
+        /// <summary>
         /// Opens the view NavigateToAppraisalSystem stands for.
         /// </summary>
         void NavigateToAppraisalSystem(object value, bool flag, bool flag2, bool flag3);
+
+        /// <summary>
+        /// Opens the view NavigateToCopyTravelCostMaintainer stands for.
+        /// </summary>
+        void NavigateToCopyTravelCostMaintainer(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateToCopyWageScaleMaintainerDialogView stands for.
+        /// </summary>
+        void NavigateToCopyWageScaleMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateToFormPreview stands for.
@@ -151,13 +271,28 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         void NavigateToMapClientView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag);
 
         /// <summary>
+        /// Opens the view NavigateToMapEngineModelDialogView stands for.
+        /// </summary>
+        void NavigateToMapEngineModelDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Delegate callback);
+
+        /// <summary>
         /// Opens the view NavigateToMapRank stands for.
         /// </summary>
         void NavigateToMapRank(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
 
         /// <summary>
+        /// Opens the view NavigateToMapRankEquivalentDialogView stands for.
+        /// </summary>
+        void NavigateToMapRankEquivalentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Crew.PayscaleHeaderDetails payscaleHeaderDetails, System.Collections.Generic.List<string> items, string text, System.Delegate callback);
+
+        /// <summary>
         /// Opens the view NavigateToMappedQuestionToAnswerView stands for.
         /// </summary>
         void NavigateToMappedQuestionToAnswerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance.CrewMaintenanceStartParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateViewCrewExpenseAttachmentsDialogView stands for.
+        /// </summary>
+        void NavigateViewCrewExpenseAttachmentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
     }
 }

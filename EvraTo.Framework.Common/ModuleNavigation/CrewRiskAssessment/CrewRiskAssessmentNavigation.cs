@@ -16,6 +16,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         }
 
         /// <inheritdoc />
+        public void NavigateCreateTORVALIXWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateCreateTORVALIXWizardView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
             Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, parameter);
@@ -34,9 +40,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         }
 
         /// <inheritdoc />
+        public void NavigateToApproveRejectJobDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToApproveRejectJobDetailsView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToReopenCancelTorvalixJobDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToReopenCancelTorvalixJobDetailsView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToTORVALIXStartView(EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter = default)
         {
             Navigate(nameof(NavigateToTORVALIXStartView), parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToUnassignedCrewDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToUnassignedCrewDetailsView), navigationContext, parameter);
         }
 
         /// <inheritdoc />

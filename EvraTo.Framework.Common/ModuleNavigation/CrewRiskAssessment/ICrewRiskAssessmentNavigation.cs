@@ -6,6 +6,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
     public interface ICrewRiskAssessmentNavigation
     {
         /// <summary>
+        /// Opens the view NavigateCreateTORVALIXWizardView stands for.
+        /// </summary>
+        void NavigateCreateTORVALIXWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateMapRiskAssessmentView stands for.
         /// </summary>
         void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter);
@@ -21,9 +26,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         void NavigateToAddEditTORVALIXAdditionalHazardsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToApproveRejectJobDetailsView stands for.
+        /// </summary>
+        void NavigateToApproveRejectJobDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToReopenCancelTorvalixJobDetailsView stands for.
+        /// </summary>
+        void NavigateToReopenCancelTorvalixJobDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToTORVALIXStartView stands for.
         /// </summary>
         void NavigateToTORVALIXStartView(EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter = default);
+
+        /// <summary>
+        /// Opens the view NavigateToUnassignedCrewDetailsView stands for.
+        /// </summary>
+        void NavigateToUnassignedCrewDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToViewCrewHazardAnswerDetailsDialogView stands for.

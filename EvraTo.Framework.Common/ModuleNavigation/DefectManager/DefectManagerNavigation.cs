@@ -100,6 +100,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
+        public void NavigateFindSparePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, object value)
+        {
+            Navigate(nameof(NavigateFindSparePart), navigationContext, text, text2, text3, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateGuaranteeClaimApproval(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
         {
             Navigate(nameof(NavigateGuaranteeClaimApproval), navigationContext, value, flag);
@@ -139,6 +145,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         public void NavigateRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
             Navigate(nameof(NavigateRequisition), navigationContext, value, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditDefectCorrectiveActionClosureDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditDefectCorrectiveActionClosureDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -193,6 +205,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         public void NavigateToRejectDefectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
         {
             Navigate(nameof(NavigateToRejectDefectView), navigationContext, value, value2, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewDefectCommentHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag = default)
+        {
+            Navigate(nameof(NavigateToViewDefectCommentHistory), navigationContext, text, flag);
         }
 
         /// <inheritdoc />

@@ -76,6 +76,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         void NavigateDefectTaskMapping(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
 
         /// <summary>
+        /// Opens the view NavigateFindSparePart stands for.
+        /// </summary>
+        void NavigateFindSparePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, object value);
+
+        /// <summary>
         /// Opens the view NavigateGuaranteeClaimApproval stands for.
         /// </summary>
         void NavigateGuaranteeClaimApproval(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag);
@@ -109,6 +114,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// Opens the view NavigateRequisition stands for.
         /// </summary>
         void NavigateRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+
+        /// <summary>
+        /// Opens the view NavigateToAddEditDefectCorrectiveActionClosureDialogView stands for.
+        /// </summary>
+        void NavigateToAddEditDefectCorrectiveActionClosureDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditDefectCorrectiveActionDialogView stands for.
@@ -154,6 +164,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// Opens the view NavigateToRejectDefectView stands for.
         /// </summary>
         void NavigateToRejectDefectView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text);
+
+        /// <summary>
+        /// Opens the view NavigateToViewDefectCommentHistory stands for.
+        /// </summary>
+        void NavigateToViewDefectCommentHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag = default);
 
         /// <summary>
         /// Opens the view NavigateUpdateDefectCOC stands for.

@@ -16,9 +16,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         }
 
         /// <inheritdoc />
+        public void EngineLogBookNavigateAcquireData(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(EngineLogBookNavigateAcquireData), navigationContext);
+        }
+
+        /// <inheritdoc />
         public void EngineLogBookNavigateEngineCondition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
             Navigate(nameof(EngineLogBookNavigateEngineCondition), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void EngineLogBookNavigateManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(EngineLogBookNavigateManageParameters), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddIncinerator(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateAddIncinerator), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddOilyWaterSeparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateAddOilyWaterSeparator), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateInitiateLogbook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateInitiateLogbook), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePropulsionTypeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigatePropulsionTypeDialog), navigationContext, text);
         }
 
         /// <inheritdoc />
@@ -31,6 +67,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         public void NavigateToAddEditTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateToAddEditTestDialog), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDownloadEngineLogBookReports(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToDownloadEngineLogBookReports), navigationContext, value);
         }
 
         /// <inheritdoc />

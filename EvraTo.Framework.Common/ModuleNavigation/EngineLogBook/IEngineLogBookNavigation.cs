@@ -6,9 +6,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
     public interface IEngineLogBookNavigation
     {
         /// <summary>
+        /// Opens the view EngineLogBookNavigateAcquireData stands for.
+        /// </summary>
+        void EngineLogBookNavigateAcquireData(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
         /// Opens the view EngineLogBookNavigateEngineCondition stands for.
         /// </summary>
         void EngineLogBookNavigateEngineCondition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view EngineLogBookNavigateManageParameters stands for.
+        /// </summary>
+        void EngineLogBookNavigateManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateAddIncinerator stands for.
+        /// </summary>
+        void NavigateAddIncinerator(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateAddOilyWaterSeparator stands for.
+        /// </summary>
+        void NavigateAddOilyWaterSeparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateInitiateLogbook stands for.
+        /// </summary>
+        void NavigateInitiateLogbook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigatePropulsionTypeDialog stands for.
+        /// </summary>
+        void NavigatePropulsionTypeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
 
         /// <summary>
         /// Opens the view NavigateSetupEngineLogBook stands for.
@@ -19,6 +49,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         /// Opens the view NavigateToAddEditTestDialog stands for.
         /// </summary>
         void NavigateToAddEditTestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToDownloadEngineLogBookReports stands for.
+        /// </summary>
+        void NavigateToDownloadEngineLogBookReports(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
         /// Opens the view NavigateToMapDrillAndCampaignDialog stands for.

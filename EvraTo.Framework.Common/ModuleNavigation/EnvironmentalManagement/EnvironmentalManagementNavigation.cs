@@ -46,6 +46,18 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
+        public void NavigateCargoWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateCargoWasteDischargeReport), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateGarbageWasteDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateGarbageWasteDetailsReport), navigationContext, text);
+        }
+
+        /// <inheritdoc />
         public void NavigateLandingPagegenerateXML(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
             Navigate(nameof(NavigateLandingPagegenerateXML), navigationContext, text);
@@ -58,6 +70,30 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
+        public void NavigateMonitoringPlanView(string text)
+        {
+            Navigate(nameof(NavigateMonitoringPlanView), text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOilyWaterWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateOilyWaterWasteDischargeReport), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOzoneDepletingSubstancesReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateOzoneDepletingSubstancesReport), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSludgeWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateSludgeWasteDischargeReport), navigationContext, text);
+        }
+
+        /// <inheritdoc />
         public void NavigateToAddApproveSEEMPNavigationView(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
         {
             Navigate(nameof(NavigateToAddApproveSEEMPNavigationView), parameter);
@@ -67,6 +103,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         public void NavigateToAddBallastingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
             Navigate(nameof(NavigateToAddBallastingView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddChangeOverHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddChangeOverHours), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -148,9 +190,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
+        public void NavigateToAddEumrvNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEumrvNavigationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToAddODSGasSupplyLog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
             Navigate(nameof(NavigateToAddODSGasSupplyLog), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddSEEMPNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddSEEMPNavigationView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -178,6 +232,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
+        public void NavigateToCompleteFuelOverChangeDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
+        {
+            Navigate(nameof(NavigateToCompleteFuelOverChangeDetails), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToComponentImageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateToComponentImageDialog), navigationContext, value);
@@ -187,6 +247,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         public void NavigateToCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Crew.CrewSearchRequest crewSearchRequest, object value)
         {
             Navigate(nameof(NavigateToCrewLookupView), navigationContext, crewSearchRequest, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToDownloadEnvironmentLogbookReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToDownloadEnvironmentLogbookReport), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -220,6 +286,30 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
+        public void NavigateToExitChangeOver(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
+        {
+            Navigate(nameof(NavigateToExitChangeOver), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToGarbageRecordBookActionsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToGarbageRecordBookActionsNavigationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToGenerateVoyageNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
+        {
+            Navigate(nameof(NavigateToGenerateVoyageNavigationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToGetVoyageNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
+        {
+            Navigate(nameof(NavigateToGetVoyageNavigationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
             Navigate(nameof(NavigateToInadequacyDialog), navigationContext, parameter);
@@ -244,9 +334,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
+        public void NavigateToORBPartAActionsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToORBPartAActionsNavigationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRENTEVIAExit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
+        {
+            Navigate(nameof(NavigateToRENTEVIAExit), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToRenteviaSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateToRenteviaSetup), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToReopenRejectSEEMPNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
+        {
+            Navigate(nameof(NavigateToReopenRejectSEEMPNavigationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToSECA(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
             Navigate(nameof(NavigateToSECA), parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSECAEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
+        {
+            Navigate(nameof(NavigateToSECAEntry), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSECAExit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
+        {
+            Navigate(nameof(NavigateToSECAExit), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -259,6 +385,18 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         public void NavigateToSEEMPVesselParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag = default)
         {
             Navigate(nameof(NavigateToSEEMPVesselParameterView), navigationContext, value, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSeempPlanningNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
+        {
+            Navigate(nameof(NavigateToSeempPlanningNavigationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToStartFuelOverChangeDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter)
+        {
+            Navigate(nameof(NavigateToStartFuelOverChangeDetails), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -277,6 +415,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         public void NavigateToVoyageDetailsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
             Navigate(nameof(NavigateToVoyageDetailsNavigationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateVesselDetails), navigationContext, text);
         }
 
         /// <inheritdoc />

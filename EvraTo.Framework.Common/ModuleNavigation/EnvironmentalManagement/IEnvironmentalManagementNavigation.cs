@@ -31,6 +31,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         void NavigateAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateCargoWasteDischargeReport stands for.
+        /// </summary>
+        void NavigateCargoWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateGarbageWasteDetailsReport stands for.
+        /// </summary>
+        void NavigateGarbageWasteDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
         /// Opens the view NavigateLandingPagegenerateXML stands for.
         /// </summary>
         void NavigateLandingPagegenerateXML(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
@@ -41,6 +51,26 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         void NavigateMaps();
 
         /// <summary>
+        /// Opens the view NavigateMonitoringPlanView stands for.
+        /// </summary>
+        void NavigateMonitoringPlanView(string text);
+
+        /// <summary>
+        /// Opens the view NavigateOilyWaterWasteDischargeReport stands for.
+        /// </summary>
+        void NavigateOilyWaterWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateOzoneDepletingSubstancesReport stands for.
+        /// </summary>
+        void NavigateOzoneDepletingSubstancesReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateSludgeWasteDischargeReport stands for.
+        /// </summary>
+        void NavigateSludgeWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
         /// Opens the view NavigateToAddApproveSEEMPNavigationView stands for.
         /// </summary>
         void NavigateToAddApproveSEEMPNavigationView(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter);
@@ -49,6 +79,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// Opens the view NavigateToAddBallastingView stands for.
         /// </summary>
         void NavigateToAddBallastingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAddChangeOverHours stands for.
+        /// </summary>
+        void NavigateToAddChangeOverHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddEditAdvanceNotification stands for.
@@ -116,9 +151,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         void NavigateToAddEditSludgeWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToAddEumrvNavigationView stands for.
+        /// </summary>
+        void NavigateToAddEumrvNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToAddODSGasSupplyLog stands for.
         /// </summary>
         void NavigateToAddODSGasSupplyLog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAddSEEMPNavigationView stands for.
+        /// </summary>
+        void NavigateToAddSEEMPNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToAddSEEMPWitRemark stands for.
@@ -141,6 +186,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         void NavigateToAdtalteFenWeeklyRobReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToCompleteFuelOverChangeDetails stands for.
+        /// </summary>
+        void NavigateToCompleteFuelOverChangeDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToComponentImageDialog stands for.
         /// </summary>
         void NavigateToComponentImageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
@@ -149,6 +199,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// Opens the view NavigateToCrewLookupView stands for.
         /// </summary>
         void NavigateToCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Crew.CrewSearchRequest crewSearchRequest, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToDownloadEnvironmentLogbookReport stands for.
+        /// </summary>
+        void NavigateToDownloadEnvironmentLogbookReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToEditOdsGasLandedItemView stands for.
@@ -176,6 +231,26 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         void NavigateToEumrvEditCommentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToExitChangeOver stands for.
+        /// </summary>
+        void NavigateToExitChangeOver(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToGarbageRecordBookActionsNavigationView stands for.
+        /// </summary>
+        void NavigateToGarbageRecordBookActionsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToGenerateVoyageNavigationView stands for.
+        /// </summary>
+        void NavigateToGenerateVoyageNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToGetVoyageNavigationView stands for.
+        /// </summary>
+        void NavigateToGetVoyageNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToInadequacyDialog stands for.
         /// </summary>
         void NavigateToInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
@@ -196,9 +271,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         void NavigateToMasterVerificationNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToORBPartAActionsNavigationView stands for.
+        /// </summary>
+        void NavigateToORBPartAActionsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToRENTEVIAExit stands for.
+        /// </summary>
+        void NavigateToRENTEVIAExit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToRenteviaSetup stands for.
+        /// </summary>
+        void NavigateToRenteviaSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateToReopenRejectSEEMPNavigationView stands for.
+        /// </summary>
+        void NavigateToReopenRejectSEEMPNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToSECA stands for.
         /// </summary>
         void NavigateToSECA(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToSECAEntry stands for.
+        /// </summary>
+        void NavigateToSECAEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToSECAExit stands for.
+        /// </summary>
+        void NavigateToSECAExit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToSEEMP stands for.
@@ -209,6 +314,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// Opens the view NavigateToSEEMPVesselParameterView stands for.
         /// </summary>
         void NavigateToSEEMPVesselParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag = default);
+
+        /// <summary>
+        /// Opens the view NavigateToSeempPlanningNavigationView stands for.
+        /// </summary>
+        void NavigateToSeempPlanningNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToStartFuelOverChangeDetails stands for.
+        /// </summary>
+        void NavigateToStartFuelOverChangeDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToSummaryInadequacyDialog stands for.
@@ -224,6 +339,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// Opens the view NavigateToVoyageDetailsNavigationView stands for.
         /// </summary>
         void NavigateToVoyageDetailsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateVesselDetails stands for.
+        /// </summary>
+        void NavigateVesselDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
 
         /// <summary>
         /// Opens the view NavigateVesselWasteEmissionListingReport stands for.

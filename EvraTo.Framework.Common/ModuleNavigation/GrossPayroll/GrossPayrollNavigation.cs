@@ -22,15 +22,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
+        public void AddCrewAdjustmentDialog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(AddCrewAdjustmentDialog_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void AddExtraCrewAdjustmentDialog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(AddExtraCrewAdjustmentDialog_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void BulkAdjustmentNavigateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(BulkAdjustmentNavigateDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
+        public void BulkAdjustmentNavigateDialog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(BulkAdjustmentNavigateDialog_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void CrewAllowanceDetailsView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(CrewAllowanceDetailsView_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void CrewTransactionDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
             Navigate(nameof(CrewTransactionDetails), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void GrossPayrollAuditLogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(GrossPayrollAuditLogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void GrossPayrollAuditLogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(GrossPayrollAuditLogView_MV), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -52,6 +88,18 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
+        public void NavigateAddEditCrewInitialBalance(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter)
+        {
+            Navigate(nameof(NavigateAddEditCrewInitialBalance), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditCrewInitialBalanceByCrewId_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter)
+        {
+            Navigate(nameof(NavigateAddEditCrewInitialBalanceByCrewId_MV), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateAddEditPayCenterMaintairDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
             Navigate(nameof(NavigateAddEditPayCenterMaintairDetailsView), navigationContext, text);
@@ -61,6 +109,18 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         public void NavigateAddEditPayscaleItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default)
         {
             Navigate(nameof(NavigateAddEditPayscaleItem), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateBulkAdjustmentMultiTypeTransactionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text3, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateBulkAdjustmentMultiTypeTransactionDialogView), navigationContext, text, text2, payrollStatus, text3, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateBulkAdjustmentMultiTypeTransactionDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateBulkAdjustmentMultiTypeTransactionDialogView_MV), navigationContext, text, payrollStatus, text2, text3, value, callback);
         }
 
         /// <inheritdoc />
@@ -76,9 +136,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
+        public void NavigateCreateDirectPaymentInvoiceNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateCreateDirectPaymentInvoiceNavigationView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCreateDirectPaymentInvoiceNavigationView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateCreateDirectPaymentInvoiceNavigationView_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void NavigateCrewAllotmentDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateCrewAllotmentDetailsView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCrewAllotmentDetailsView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateCrewAllotmentDetailsView_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCrewDetailsOffsignersView(string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus payrollStatus, System.DateTime dateTime)
+        {
+            Navigate(nameof(NavigateCrewDetailsOffsignersView), text, payrollStatus, dateTime);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCrewExcludeIncludeNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateCrewExcludeIncludeNavigationView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCrewExcludeIncludeNavigationView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateCrewExcludeIncludeNavigationView_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCrewExcludeNavigationView_NS(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateCrewExcludeNavigationView_NS), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -88,9 +190,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
+        public void NavigateCrewSummaryView_MV(System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateCrewSummaryView_MV), items);
+        }
+
+        /// <inheritdoc />
         public void NavigateDuplicateImportAllotments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateDuplicateImportAllotments), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateDuplicateImportAllotments_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateDuplicateImportAllotments_MV), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -100,9 +214,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
+        public void NavigateEditCrewInput_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter)
+        {
+            Navigate(nameof(NavigateEditCrewInput_MV), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateExportAllotmentsValidations(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateExportAllotmentsValidations), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateExportAllotmentsValidations_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateExportAllotmentsValidations_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateExternalBulkAdjustmentSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateExternalBulkAdjustmentSummaryDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateExtraCrewSummaryView_MV(System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateExtraCrewSummaryView_MV), items);
         }
 
         /// <inheritdoc />
@@ -112,9 +250,117 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
+        public void NavigateImportAllotmentsValidation_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateImportAllotmentsValidation_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateImportBulkAdjustmentValidation_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateImportBulkAdjustmentValidation_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateImportBulkAdjustmentVallidation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateImportBulkAdjustmentVallidation), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateImportCALNEVIOSeniorityRatePreviewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateImportCALNEVIOSeniorityRatePreviewDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateImportDuplicateBulkAdjustmentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateImportDuplicateBulkAdjustmentDialogView), navigationContext, text, payrollStatus, text2, text3, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateImportDuplicateBulkAdjustmentDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateImportDuplicateBulkAdjustmentDialogView_MV), navigationContext, text, payrollStatus, text2, text3, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateImportMultiTypeBulkAdjustmentVallidation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateImportMultiTypeBulkAdjustmentVallidation), navigationContext, text, payrollStatus, text2, text3, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateImportMultiTypeBulkAdjustmentVallidation_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateImportMultiTypeBulkAdjustmentVallidation_MV), navigationContext, text, payrollStatus, text2, text3, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateImportOTHoursFromTADialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateImportOTHoursFromTADialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMultiServiceCrewSummaryView_MV(System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateMultiServiceCrewSummaryView_MV), items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOpenPayrollDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateOpenPayrollDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOpenPayrollDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateOpenPayrollDialogView_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void NavigatePayrollStartView(System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigatePayrollStartView), items);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePostAllotmentView(System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigatePostAllotmentView), items);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePostAllotmentView_MV(System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigatePostAllotmentView_MV), items);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePostToAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigatePostToAccountView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigatePostToAccountView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigatePostToAccountView_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRequestFundPaycenterNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateRequestFundPaycenterNavigationView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRequestFundPaycenterNavigationView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateRequestFundPaycenterNavigationView_MV), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -142,9 +388,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
+        public void NavigateToAddExtraCrewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToAddExtraCrewDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddExtraCrewDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToAddExtraCrewDialogView_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void NavigateToAllowanceRequestForRevisionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateToAllowanceRequestForRevisionDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCrewTransactionDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToCrewTransactionDetailsDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -166,6 +430,36 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
+        public void NavigateToEditCrewOpeningBalanceByCrewId_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter)
+        {
+            Navigate(nameof(NavigateToEditCrewOpeningBalanceByCrewId_MV), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEditExtraCrewInput_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToEditExtraCrewInput_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToExportBulkAdjustmentFileDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToExportBulkAdjustmentFileDialog), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToExportBulkAdjustmentFileDialog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToExportBulkAdjustmentFileDialog_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToExtraCrewLogsDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToExtraCrewLogsDialogView_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void NavigateToGeneratePayslipPreviewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateToGeneratePayslipPreviewDialog), navigationContext, value);
@@ -184,9 +478,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
+        public void NavigateToInvalidCrewContractDailog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToInvalidCrewContractDailog_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void NavigateToMissingCrewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateToMissingCrewDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToNonApprovedCrewDetailsViewModel_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToNonApprovedCrewDetailsViewModel_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPendingPushToAPSAllotmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateToPendingPushToAPSAllotmentsDialog), navigationContext, text);
         }
 
         /// <inheritdoc />
@@ -202,9 +514,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
+        public void NavigateToResetPayPeriodValidationErrorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToResetPayPeriodValidationErrorDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToResetPayPeriodValidationErrorDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToResetPayPeriodValidationErrorDialogView_MV), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void NavigateToSeniorityRateConfirmationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateToSeniorityRateConfirmationDialog), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSyncMismatchCrewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToSyncMismatchCrewDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSyncMismatchCrewDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToSyncMismatchCrewDialogView_MV), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -223,6 +559,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         public void NavigateVesselTransactionSummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, object value3)
         {
             Navigate(nameof(NavigateVesselTransactionSummary), navigationContext, value, text, value2, value3);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselTransactionSummary_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, string text3)
+        {
+            Navigate(nameof(NavigateVesselTransactionSummary_MV), navigationContext, text, value, text2, text3);
+        }
+
+        /// <inheritdoc />
+        public void NavigatetoAddEditAllowanceTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigatetoAddEditAllowanceTemplate), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void OpenAwaitingReviewInOffice(string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus payrollStatus, System.DateTime dateTime)
+        {
+            Navigate(nameof(OpenAwaitingReviewInOffice), text, payrollStatus, dateTime);
         }
 
         /// <inheritdoc />

@@ -11,14 +11,44 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         void AddCrewAdjustmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view AddCrewAdjustmentDialog_MV stands for.
+        /// </summary>
+        void AddCrewAdjustmentDialog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view AddExtraCrewAdjustmentDialog_MV stands for.
+        /// </summary>
+        void AddExtraCrewAdjustmentDialog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view BulkAdjustmentNavigateDialog stands for.
         /// </summary>
         void BulkAdjustmentNavigateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view BulkAdjustmentNavigateDialog_MV stands for.
+        /// </summary>
+        void BulkAdjustmentNavigateDialog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view CrewAllowanceDetailsView_MV stands for.
+        /// </summary>
+        void CrewAllowanceDetailsView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view CrewTransactionDetails stands for.
         /// </summary>
         void CrewTransactionDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view GrossPayrollAuditLogView stands for.
+        /// </summary>
+        void GrossPayrollAuditLogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view GrossPayrollAuditLogView_MV stands for.
+        /// </summary>
+        void GrossPayrollAuditLogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view ImportAccountsDialogView stands for.
@@ -36,6 +66,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         void NavigateAddEditClientDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag);
 
         /// <summary>
+        /// Opens the view NavigateAddEditCrewInitialBalance stands for.
+        /// </summary>
+        void NavigateAddEditCrewInitialBalance(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditCrewInitialBalanceByCrewId_MV stands for.
+        /// </summary>
+        void NavigateAddEditCrewInitialBalanceByCrewId_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateAddEditPayCenterMaintairDetailsView stands for.
         /// </summary>
         void NavigateAddEditPayCenterMaintairDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
@@ -44,6 +84,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// Opens the view NavigateAddEditPayscaleItem stands for.
         /// </summary>
         void NavigateAddEditPayscaleItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = default);
+
+        /// <summary>
+        /// Opens the view NavigateBulkAdjustmentMultiTypeTransactionDialogView stands for.
+        /// </summary>
+        void NavigateBulkAdjustmentMultiTypeTransactionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text3, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateBulkAdjustmentMultiTypeTransactionDialogView_MV stands for.
+        /// </summary>
+        void NavigateBulkAdjustmentMultiTypeTransactionDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateChartDetailAccountsTreeLookupView stands for.
@@ -56,9 +106,44 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         void NavigateClosePayrollSummaryDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
+        /// Opens the view NavigateCreateDirectPaymentInvoiceNavigationView stands for.
+        /// </summary>
+        void NavigateCreateDirectPaymentInvoiceNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateCreateDirectPaymentInvoiceNavigationView_MV stands for.
+        /// </summary>
+        void NavigateCreateDirectPaymentInvoiceNavigationView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigateCrewAllotmentDetailsView stands for.
         /// </summary>
         void NavigateCrewAllotmentDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateCrewAllotmentDetailsView_MV stands for.
+        /// </summary>
+        void NavigateCrewAllotmentDetailsView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateCrewDetailsOffsignersView stands for.
+        /// </summary>
+        void NavigateCrewDetailsOffsignersView(string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus payrollStatus, System.DateTime dateTime);
+
+        /// <summary>
+        /// Opens the view NavigateCrewExcludeIncludeNavigationView stands for.
+        /// </summary>
+        void NavigateCrewExcludeIncludeNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateCrewExcludeIncludeNavigationView_MV stands for.
+        /// </summary>
+        void NavigateCrewExcludeIncludeNavigationView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateCrewExcludeNavigationView_NS stands for.
+        /// </summary>
+        void NavigateCrewExcludeNavigationView_NS(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateCrewSummaryView stands for.
@@ -66,9 +151,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         void NavigateCrewSummaryView(object value);
 
         /// <summary>
+        /// Opens the view NavigateCrewSummaryView_MV stands for.
+        /// </summary>
+        void NavigateCrewSummaryView_MV(System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigateDuplicateImportAllotments stands for.
         /// </summary>
         void NavigateDuplicateImportAllotments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateDuplicateImportAllotments_MV stands for.
+        /// </summary>
+        void NavigateDuplicateImportAllotments_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateEditCrewInput stands for.
@@ -76,9 +171,29 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         void NavigateEditCrewInput(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateEditCrewInput_MV stands for.
+        /// </summary>
+        void NavigateEditCrewInput_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateExportAllotmentsValidations stands for.
         /// </summary>
         void NavigateExportAllotmentsValidations(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateExportAllotmentsValidations_MV stands for.
+        /// </summary>
+        void NavigateExportAllotmentsValidations_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateExternalBulkAdjustmentSummaryDialogView stands for.
+        /// </summary>
+        void NavigateExternalBulkAdjustmentSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateExtraCrewSummaryView_MV stands for.
+        /// </summary>
+        void NavigateExtraCrewSummaryView_MV(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateImportAllotmentsValidation stands for.
@@ -86,9 +201,99 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         void NavigateImportAllotmentsValidation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view NavigateImportAllotmentsValidation_MV stands for.
+        /// </summary>
+        void NavigateImportAllotmentsValidation_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateImportBulkAdjustmentValidation_MV stands for.
+        /// </summary>
+        void NavigateImportBulkAdjustmentValidation_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateImportBulkAdjustmentVallidation stands for.
+        /// </summary>
+        void NavigateImportBulkAdjustmentVallidation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateImportCALNEVIOSeniorityRatePreviewDialogView stands for.
+        /// </summary>
+        void NavigateImportCALNEVIOSeniorityRatePreviewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateImportDuplicateBulkAdjustmentDialogView stands for.
+        /// </summary>
+        void NavigateImportDuplicateBulkAdjustmentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateImportDuplicateBulkAdjustmentDialogView_MV stands for.
+        /// </summary>
+        void NavigateImportDuplicateBulkAdjustmentDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateImportMultiTypeBulkAdjustmentVallidation stands for.
+        /// </summary>
+        void NavigateImportMultiTypeBulkAdjustmentVallidation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateImportMultiTypeBulkAdjustmentVallidation_MV stands for.
+        /// </summary>
+        void NavigateImportMultiTypeBulkAdjustmentVallidation_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateImportOTHoursFromTADialogView stands for.
+        /// </summary>
+        void NavigateImportOTHoursFromTADialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateMultiServiceCrewSummaryView_MV stands for.
+        /// </summary>
+        void NavigateMultiServiceCrewSummaryView_MV(System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateOpenPayrollDialogView stands for.
+        /// </summary>
+        void NavigateOpenPayrollDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateOpenPayrollDialogView_MV stands for.
+        /// </summary>
+        void NavigateOpenPayrollDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigatePayrollStartView stands for.
         /// </summary>
         void NavigatePayrollStartView(System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigatePostAllotmentView stands for.
+        /// </summary>
+        void NavigatePostAllotmentView(System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigatePostAllotmentView_MV stands for.
+        /// </summary>
+        void NavigatePostAllotmentView_MV(System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigatePostToAccountView stands for.
+        /// </summary>
+        void NavigatePostToAccountView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigatePostToAccountView_MV stands for.
+        /// </summary>
+        void NavigatePostToAccountView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateRequestFundPaycenterNavigationView stands for.
+        /// </summary>
+        void NavigateRequestFundPaycenterNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateRequestFundPaycenterNavigationView_MV stands for.
+        /// </summary>
+        void NavigateRequestFundPaycenterNavigationView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToAccumulatorHistoryDailog stands for.
@@ -111,9 +316,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         void NavigateToAddEditCrewAccumulatorDetailsDailog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view NavigateToAddExtraCrewDialogView stands for.
+        /// </summary>
+        void NavigateToAddExtraCrewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToAddExtraCrewDialogView_MV stands for.
+        /// </summary>
+        void NavigateToAddExtraCrewDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigateToAllowanceRequestForRevisionDialogView stands for.
         /// </summary>
         void NavigateToAllowanceRequestForRevisionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToCrewTransactionDetailsDialogView stands for.
+        /// </summary>
+        void NavigateToCrewTransactionDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToEarningsAndContributionsDialogView stands for.
@@ -131,6 +351,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         void NavigateToEditCrewOpeningBalance(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToEditCrewOpeningBalanceByCrewId_MV stands for.
+        /// </summary>
+        void NavigateToEditCrewOpeningBalanceByCrewId_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToEditExtraCrewInput_MV stands for.
+        /// </summary>
+        void NavigateToEditExtraCrewInput_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToExportBulkAdjustmentFileDialog stands for.
+        /// </summary>
+        void NavigateToExportBulkAdjustmentFileDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToExportBulkAdjustmentFileDialog_MV stands for.
+        /// </summary>
+        void NavigateToExportBulkAdjustmentFileDialog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToExtraCrewLogsDialogView_MV stands for.
+        /// </summary>
+        void NavigateToExtraCrewLogsDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigateToGeneratePayslipPreviewDialog stands for.
         /// </summary>
         void NavigateToGeneratePayslipPreviewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
@@ -146,9 +391,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         void NavigateToInvalidCrewContractDailog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
+        /// Opens the view NavigateToInvalidCrewContractDailog_MV stands for.
+        /// </summary>
+        void NavigateToInvalidCrewContractDailog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigateToMissingCrewDialogView stands for.
         /// </summary>
         void NavigateToMissingCrewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToNonApprovedCrewDetailsViewModel_MV stands for.
+        /// </summary>
+        void NavigateToNonApprovedCrewDetailsViewModel_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToPendingPushToAPSAllotmentsDialog stands for.
+        /// </summary>
+        void NavigateToPendingPushToAPSAllotmentsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
 
         /// <summary>
         /// Opens the view NavigateToReplaceAccountCodesForFundRequest stands for.
@@ -161,9 +421,29 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         void NavigateToRequestForRevisionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view NavigateToResetPayPeriodValidationErrorDialogView stands for.
+        /// </summary>
+        void NavigateToResetPayPeriodValidationErrorDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToResetPayPeriodValidationErrorDialogView_MV stands for.
+        /// </summary>
+        void NavigateToResetPayPeriodValidationErrorDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigateToSeniorityRateConfirmationDialog stands for.
         /// </summary>
         void NavigateToSeniorityRateConfirmationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToSyncMismatchCrewDialogView stands for.
+        /// </summary>
+        void NavigateToSyncMismatchCrewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToSyncMismatchCrewDialogView_MV stands for.
+        /// </summary>
+        void NavigateToSyncMismatchCrewDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToTimesheetCrewLogsDialogView stands for.
@@ -179,6 +459,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// Opens the view NavigateVesselTransactionSummary stands for.
         /// </summary>
         void NavigateVesselTransactionSummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, object value3);
+
+        /// <summary>
+        /// Opens the view NavigateVesselTransactionSummary_MV stands for.
+        /// </summary>
+        void NavigateVesselTransactionSummary_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, string text3);
+
+        /// <summary>
+        /// Opens the view NavigatetoAddEditAllowanceTemplate stands for.
+        /// </summary>
+        void NavigatetoAddEditAllowanceTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view OpenAwaitingReviewInOffice stands for.
+        /// </summary>
+        void OpenAwaitingReviewInOffice(string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus payrollStatus, System.DateTime dateTime);
 
         /// <summary>
         /// Opens the view OpenOnboardCrewddtailsWithNoContract stands for.

@@ -16,6 +16,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         }
 
         /// <inheritdoc />
+        public void CreateReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(CreateReport), navigationContext, text);
+        }
+
+        /// <inheritdoc />
         public void NavigateAddAccidentReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
             Navigate(nameof(NavigateAddAccidentReportDialog), navigationContext, parameter);
@@ -106,15 +112,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         }
 
         /// <inheritdoc />
+        public void NavigateReopenReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
+        {
+            Navigate(nameof(NavigateReopenReport), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToAddEditHazoccActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
             Navigate(nameof(NavigateToAddEditHazoccActionView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
+        public void NavigateToCloseReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
+        {
+            Navigate(nameof(NavigateToCloseReport), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToNotificationEdit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
             Navigate(nameof(NavigateToNotificationEdit), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToShowReopenComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToShowReopenComment), navigationContext, value);
         }
 
         /// <inheritdoc />

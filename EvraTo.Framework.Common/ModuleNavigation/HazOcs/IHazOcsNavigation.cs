@@ -6,6 +6,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
     public interface IHazOcsNavigation
     {
         /// <summary>
+        /// Opens the view CreateReport stands for.
+        /// </summary>
+        void CreateReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
         /// Opens the view NavigateAddAccidentReportDialog stands for.
         /// </summary>
         void NavigateAddAccidentReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter);
@@ -81,14 +86,29 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         void NavigateManagerCommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateReopenReport stands for.
+        /// </summary>
+        void NavigateReopenReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToAddEditHazoccActionView stands for.
         /// </summary>
         void NavigateToAddEditHazoccActionView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToCloseReport stands for.
+        /// </summary>
+        void NavigateToCloseReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToNotificationEdit stands for.
         /// </summary>
         void NavigateToNotificationEdit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToShowReopenComment stands for.
+        /// </summary>
+        void NavigateToShowReopenComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
         /// Opens the view NavigateToStatementDetails stands for.

@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateAssignMultipleResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
+        public void NavigateAssignMultipleResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketResponse> items, string text, object value)
         {
-            Navigate(nameof(NavigateAssignMultipleResponsibilityView), navigationContext, value, text, value2);
+            Navigate(nameof(NavigateAssignMultipleResponsibilityView), navigationContext, items, text, value);
         }
 
         /// <inheritdoc />
@@ -91,6 +91,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         public void NavigateCopyComponentsAcrossCabinAreaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
         {
             Navigate(nameof(NavigateCopyComponentsAcrossCabinAreaDialog), navigationContext, value, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        {
+            Navigate(nameof(NavigateCopyDescriptionDialog), navigationContext, text, text2, text3);
         }
 
         /// <inheritdoc />
@@ -160,6 +166,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
+        public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateMapSparesDailogue), navigationContext, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateReopenWOComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateReopenWOComment), navigationContext, value);
@@ -193,6 +205,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         public void NavigateSelectCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
             Navigate(nameof(NavigateSelectCrewDialog), navigationContext, text, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, bool flag, string text3, string text4, bool flag2)
+        {
+            Navigate(nameof(NavigateSystemAreaTreeDialog), navigationContext, userMenuItem, text, text2, flag, text3, text4, flag2);
         }
 
         /// <inheritdoc />
@@ -259,6 +277,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         public void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool flag)
         {
             Navigate(nameof(NavigateUpdateWorkOrderDescription), navigationContext, value, text, text2, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        {
+            Navigate(nameof(NavigateVesselGuidelines), navigationContext, text, text2);
         }
 
         /// <inheritdoc />

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Opens the view NavigateAssignMultipleResponsibilityView stands for.
         /// </summary>
-        void NavigateAssignMultipleResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2);
+        void NavigateAssignMultipleResponsibilityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketResponse> items, string text, object value);
 
         /// <summary>
         /// Opens the view NavigateAssignResponsibilityView stands for.
@@ -69,6 +69,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// Opens the view NavigateCopyComponentsAcrossCabinAreaDialog stands for.
         /// </summary>
         void NavigateCopyComponentsAcrossCabinAreaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2);
+
+        /// <summary>
+        /// Opens the view NavigateCopyDescriptionDialog stands for.
+        /// </summary>
+        void NavigateCopyDescriptionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3);
 
         /// <summary>
         /// Opens the view NavigateEditReportWorkDone stands for.
@@ -126,6 +131,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         void NavigateMapComponentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
+        /// Opens the view NavigateMapSparesDailogue stands for.
+        /// </summary>
+        void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
         /// Opens the view NavigateReopenWOComment stands for.
         /// </summary>
         void NavigateReopenWOComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
@@ -154,6 +164,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// Opens the view NavigateSelectCrewDialog stands for.
         /// </summary>
         void NavigateSelectCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+
+        /// <summary>
+        /// Opens the view NavigateSystemAreaTreeDialog stands for.
+        /// </summary>
+        void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, bool flag, string text3, string text4, bool flag2);
 
         /// <summary>
         /// Opens the view NavigateToComponentView stands for.
@@ -209,6 +224,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// Opens the view NavigateUpdateWorkOrderDescription stands for.
         /// </summary>
         void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateVesselGuidelines stands for.
+        /// </summary>
+        void NavigateVesselGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
 
         /// <summary>
         /// Opens the view NavigateViewRoundsReportWorkOrder stands for.

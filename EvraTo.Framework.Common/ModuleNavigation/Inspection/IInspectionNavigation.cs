@@ -86,6 +86,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         void NavigateInspectionDashboard(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter = default);
 
         /// <summary>
+        /// Opens the view NavigateInspectionSIRECausesReportNavigationView stands for.
+        /// </summary>
+        void NavigateInspectionSIRECausesReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+
+        /// <summary>
         /// Opens the view NavigateInspectionTemplateAttachmentView stands for.
         /// </summary>
         void NavigateInspectionTemplateAttachmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter);

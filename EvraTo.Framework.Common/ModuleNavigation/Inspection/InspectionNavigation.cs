@@ -112,6 +112,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
+        public void NavigateInspectionSIRECausesReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        {
+            Navigate(nameof(NavigateInspectionSIRECausesReportNavigationView), navigationContext, text, text2);
+        }
+
+        /// <inheritdoc />
         public void NavigateInspectionTemplateAttachmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
             Navigate(nameof(NavigateInspectionTemplateAttachmentView), navigationContext, parameter);

@@ -31,6 +31,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
         void NavigateAddEditClaim(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4);
 
         /// <summary>
+        /// Opens the view NavigateAddEditDamageReport stands for.
+        /// </summary>
+        void NavigateAddEditDamageReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
         /// Opens the view NavigateAddEditSurveys stands for.
         /// </summary>
         void NavigateAddEditSurveys(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);

@@ -46,6 +46,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
         }
 
         /// <inheritdoc />
+        public void NavigateAddEditDamageReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddEditDamageReport), navigationContext, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateAddEditSurveys(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateAddEditSurveys), navigationContext, value);

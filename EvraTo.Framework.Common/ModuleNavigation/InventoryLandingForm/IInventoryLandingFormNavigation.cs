@@ -71,9 +71,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         void NavigateReturnOfDamagedGoodsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToCancelLandingForm stands for.
+        /// </summary>
+        void NavigateToCancelLandingForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToLandingFormBrowseView stands for.
         /// </summary>
         void NavigateToLandingFormBrowseView(EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToLandingFormItemHistory stands for.
+        /// </summary>
+        void NavigateToLandingFormItemHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToPrintPackagingDetailsDialogView stands for.
@@ -84,5 +94,10 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// Opens the view NavigateToScrapLandedItemPendingQuantity stands for.
         /// </summary>
         void NavigateToScrapLandedItemPendingQuantity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToSupplierDetailsDialogView stands for.
+        /// </summary>
+        void NavigateToSupplierDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter);
     }
 }

@@ -94,9 +94,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         }
 
         /// <inheritdoc />
+        public void NavigateToCancelLandingForm(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToCancelLandingForm), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToLandingFormBrowseView(EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
             Navigate(nameof(NavigateToLandingFormBrowseView), parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLandingFormItemHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToLandingFormItemHistory), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -109,6 +121,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         public void NavigateToScrapLandedItemPendingQuantity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
             Navigate(nameof(NavigateToScrapLandedItemPendingQuantity), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSupplierDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToSupplierDetailsDialogView), navigationContext, parameter);
         }
     }
 }

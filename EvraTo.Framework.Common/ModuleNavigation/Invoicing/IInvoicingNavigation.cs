@@ -131,6 +131,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         void NavigateCashAccountApprovedLogDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view NavigateCopyVesselCashAccountsDialogView stands for.
+        /// </summary>
+        void NavigateCopyVesselCashAccountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigateDisputedIncoicesView stands for.
         /// </summary>
         void NavigateDisputedIncoicesView();
@@ -144,6 +149,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// Opens the view NavigateEntityAuthoriseDisputeComparator stands for.
         /// </summary>
         void NavigateEntityAuthoriseDisputeComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateEntityCostApprovalOverview stands for.
+        /// </summary>
+        void NavigateEntityCostApprovalOverview();
 
         /// <summary>
         /// Opens the view NavigateEntityDeleteComparator stands for.
@@ -161,6 +171,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         void NavigateEntityInvoiceSearchView();
 
         /// <summary>
+        /// Opens the view NavigateExceptionInvoiceReport stands for.
+        /// </summary>
+        void NavigateExceptionInvoiceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
         /// Opens the view NavigateInvoiceComparator stands for.
         /// </summary>
         void NavigateInvoiceComparator(object value = default);
@@ -171,9 +186,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         void NavigateInvoiceComparatorAnalysisView();
 
         /// <summary>
+        /// Opens the view NavigateInvoiceComparatorReport stands for.
+        /// </summary>
+        void NavigateInvoiceComparatorReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
         /// Opens the view NavigateMultiAllocateAccount stands for.
         /// </summary>
         void NavigateMultiAllocateAccount(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateOcrDocValidationInfoDialogView stands for.
+        /// </summary>
+        void NavigateOcrDocValidationInfoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigatePurchasingInvoiceAnalysisView stands for.
@@ -189,6 +214,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// Opens the view NavigateSaveSeafarerRecoverySummary stands for.
         /// </summary>
         void NavigateSaveSeafarerRecoverySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateSeafarerRecoveries stands for.
+        /// </summary>
+        void NavigateSeafarerRecoveries();
 
         /// <summary>
         /// Opens the view NavigateSeafarerRecoveriesDialog stands for.
@@ -211,6 +241,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         void NavigateSeafarerRecoveryLinkInvoiceDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<System.Tuple<string, string>> items);
 
         /// <summary>
+        /// Opens the view NavigateSeafarerSuspenseJournal stands for.
+        /// </summary>
+        void NavigateSeafarerSuspenseJournal();
+
+        /// <summary>
         /// Opens the view NavigateToAgentAdvances stands for.
         /// </summary>
         void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
@@ -219,6 +254,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// Opens the view NavigateToEditEntityComparatorInvoice stands for.
         /// </summary>
         void NavigateToEditEntityComparatorInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Action<string> action);
+
+        /// <summary>
+        /// Opens the view NavigateToPendingInvoicesReportView stands for.
+        /// </summary>
+        void NavigateToPendingInvoicesReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
 
         /// <summary>
         /// Opens the view ReplaceAccountCodesDialogView stands for.

@@ -166,6 +166,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
+        public void NavigateCopyVesselCashAccountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateCopyVesselCashAccountsDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void NavigateDisputedIncoicesView()
         {
             Navigate(nameof(NavigateDisputedIncoicesView));
@@ -181,6 +187,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         public void NavigateEntityAuthoriseDisputeComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateEntityAuthoriseDisputeComparator), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateEntityCostApprovalOverview()
+        {
+            Navigate(nameof(NavigateEntityCostApprovalOverview));
         }
 
         /// <inheritdoc />
@@ -202,6 +214,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
+        public void NavigateExceptionInvoiceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateExceptionInvoiceReport), navigationContext);
+        }
+
+        /// <inheritdoc />
         public void NavigateInvoiceComparator(object value = default)
         {
             Navigate(nameof(NavigateInvoiceComparator), value);
@@ -214,9 +232,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
+        public void NavigateInvoiceComparatorReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateInvoiceComparatorReport), navigationContext);
+        }
+
+        /// <inheritdoc />
         public void NavigateMultiAllocateAccount(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateMultiAllocateAccount), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateOcrDocValidationInfoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateOcrDocValidationInfoDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -235,6 +265,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         public void NavigateSaveSeafarerRecoverySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items, System.Delegate callback)
         {
             Navigate(nameof(NavigateSaveSeafarerRecoverySummary), navigationContext, items, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSeafarerRecoveries()
+        {
+            Navigate(nameof(NavigateSeafarerRecoveries));
         }
 
         /// <inheritdoc />
@@ -262,6 +298,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
+        public void NavigateSeafarerSuspenseJournal()
+        {
+            Navigate(nameof(NavigateSeafarerSuspenseJournal));
+        }
+
+        /// <inheritdoc />
         public void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateToAgentAdvances), navigationContext, items);
@@ -271,6 +313,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         public void NavigateToEditEntityComparatorInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Action<string> action)
         {
             Navigate(nameof(NavigateToEditEntityComparatorInvoice), navigationContext, value, value2, action);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPendingInvoicesReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateToPendingInvoicesReportView), navigationContext);
         }
 
         /// <inheritdoc />

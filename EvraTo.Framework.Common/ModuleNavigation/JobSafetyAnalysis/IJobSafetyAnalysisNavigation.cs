@@ -21,6 +21,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         void NavigateCancelJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateCloseJobSafetyAnalysis stands for.
+        /// </summary>
+        void NavigateCloseJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
         /// Opens the view NavigateCreateJobWizardView stands for.
         /// </summary>
         void NavigateCreateJobWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
@@ -61,9 +66,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateOverdueClosureAlertView stands for.
+        /// </summary>
+        void NavigateOverdueClosureAlertView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateSearchJobs stands for.
+        /// </summary>
+        void NavigateSearchJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3);
+
+        /// <summary>
         /// Opens the view NavigateSimultaneousJobsDialog stands for.
         /// </summary>
         void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateSystemArea stands for.
+        /// </summary>
+        void NavigateSystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
 
         /// <summary>
         /// Opens the view NavigateToAcknowledgeCrewDetailsViewDialog stands for.
@@ -94,6 +114,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// Opens the view NavigateToLinkedComponentDetailsDialog stands for.
         /// </summary>
         void NavigateToLinkedComponentDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToPossibleScenariosDialog stands for.
+        /// </summary>
+        void NavigateToPossibleScenariosDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToViewLibraryStartView stands for.
+        /// </summary>
+        void NavigateToViewLibraryStartView(EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateWizardSimultaneousJobsDialog stands for.
+        /// </summary>
+        void NavigateWizardSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigationAddEditHazard stands for.

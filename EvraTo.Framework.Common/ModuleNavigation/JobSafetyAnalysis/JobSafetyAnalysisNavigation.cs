@@ -34,6 +34,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
+        public void NavigateCloseJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateCloseJobSafetyAnalysis), navigationContext, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateCreateJobWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
             Navigate(nameof(NavigateCreateJobWizardView), navigationContext, parameter);
@@ -82,9 +88,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         }
 
         /// <inheritdoc />
+        public void NavigateOverdueClosureAlertView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateOverdueClosureAlertView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSearchJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
+        {
+            Navigate(nameof(NavigateSearchJobs), navigationContext, text, text2, text3);
+        }
+
+        /// <inheritdoc />
         public void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateSimultaneousJobsDialog), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        {
+            Navigate(nameof(NavigateSystemArea), navigationContext, value, value2);
         }
 
         /// <inheritdoc />
@@ -121,6 +145,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         public void NavigateToLinkedComponentDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateToLinkedComponentDetailsDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToPossibleScenariosDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToPossibleScenariosDialog), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewLibraryStartView(EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToViewLibraryStartView), parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateWizardSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateWizardSimultaneousJobsDialog), navigationContext, items);
         }
 
         /// <inheritdoc />

@@ -171,6 +171,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         void NRSGeneralLedgerReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
 
         /// <summary>
+        /// Opens the view NavigateALAllOfficesExport stands for.
+        /// </summary>
+        void NavigateALAllOfficesExport(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
         /// Opens the view NavigateBankFileDetailDialogView stands for.
         /// </summary>
         void NavigateBankFileDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
@@ -201,9 +206,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         void NavigateGenerateEntityPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view NavigatePLAllOfficesExport stands for.
+        /// </summary>
+        void NavigatePLAllOfficesExport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag);
+
+        /// <summary>
         /// Opens the view NavigatePostToLedgerDialogView stands for.
         /// </summary>
         void NavigatePostToLedgerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateToCalculatorDialog stands for.
+        /// </summary>
+        void NavigateToCalculatorDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
 
         /// <summary>
         /// Opens the view NavigateVesselAddPromiseDateDialog stands for.
@@ -231,14 +246,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         void OpenVesselAccountLedger();
 
         /// <summary>
+        /// Opens the view OpenVesselGeneralLedgerConsolidated stands for.
+        /// </summary>
+        void OpenVesselGeneralLedgerConsolidated(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
         /// Opens the view OpenVesselPurchaseLedger stands for.
         /// </summary>
         void OpenVesselPurchaseLedger();
 
         /// <summary>
+        /// Opens the view OpenVesselPurchaseLedgerConsolidated stands for.
+        /// </summary>
+        void OpenVesselPurchaseLedgerConsolidated(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view OpenVesselSalesLedgerConsolidated stands for.
+        /// </summary>
+        void OpenVesselSalesLedgerConsolidated(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view PLExportReportDialogView stands for.
+        /// </summary>
+        void PLExportReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
         /// Opens the view PrepamentsConsolidatedDialogView stands for.
         /// </summary>
         void PrepamentsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view SLExportReportDialogView stands for.
+        /// </summary>
+        void SLExportReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
 
         /// <summary>
         /// Opens the view SalesLedgerConsolidatedInvListDailogView stands for.
@@ -258,7 +298,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view SaveInterCoDataEntry stands for.
         /// </summary>
-        void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? glVoucherStatus, System.Delegate callback, System.Delegate callback2);
+        void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Finance.IntercoGeneralLedgerVoucherRequest intercoGeneralLedgerVoucherRequest, object value, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? glVoucherStatus, System.Delegate callback, System.Delegate callback2);
 
         /// <summary>
         /// Opens the view SearchVoucherConsoTransactionDetail stands for.
@@ -268,7 +308,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view ShowIntercoVouchersSummaryDailogView stands for.
         /// </summary>
-        void ShowIntercoVouchersSummaryDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+        void ShowIntercoVouchersSummaryDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Finance.IntercoGeneralLedgerVoucherRequest intercoGeneralLedgerVoucherRequest);
 
         /// <summary>
         /// Opens the view StatementGroupMaintainerDailogView stands for.

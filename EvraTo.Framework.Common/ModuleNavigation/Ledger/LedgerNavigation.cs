@@ -214,6 +214,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
+        public void NavigateALAllOfficesExport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateALAllOfficesExport), navigationContext);
+        }
+
+        /// <inheritdoc />
         public void NavigateBankFileDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateBankFileDetailDialogView), navigationContext, value);
@@ -250,9 +256,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
+        public void NavigatePLAllOfficesExport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag)
+        {
+            Navigate(nameof(NavigatePLAllOfficesExport), navigationContext, flag);
+        }
+
+        /// <inheritdoc />
         public void NavigatePostToLedgerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
             Navigate(nameof(NavigatePostToLedgerDialogView), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCalculatorDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateToCalculatorDialog), navigationContext);
         }
 
         /// <inheritdoc />
@@ -286,15 +304,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
+        public void OpenVesselGeneralLedgerConsolidated(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(OpenVesselGeneralLedgerConsolidated), navigationContext);
+        }
+
+        /// <inheritdoc />
         public void OpenVesselPurchaseLedger()
         {
             Navigate(nameof(OpenVesselPurchaseLedger));
         }
 
         /// <inheritdoc />
+        public void OpenVesselPurchaseLedgerConsolidated(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(OpenVesselPurchaseLedgerConsolidated), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void OpenVesselSalesLedgerConsolidated(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(OpenVesselSalesLedgerConsolidated), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void PLExportReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(PLExportReportDialogView), navigationContext);
+        }
+
+        /// <inheritdoc />
         public void PrepamentsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(PrepamentsConsolidatedDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void SLExportReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(SLExportReportDialogView), navigationContext);
         }
 
         /// <inheritdoc />
@@ -316,9 +364,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? glVoucherStatus, System.Delegate callback, System.Delegate callback2)
+        public void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Finance.IntercoGeneralLedgerVoucherRequest intercoGeneralLedgerVoucherRequest, object value, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? glVoucherStatus, System.Delegate callback, System.Delegate callback2)
         {
-            Navigate(nameof(SaveInterCoDataEntry), navigationContext, value, value2, number, glVoucherStatus, callback, callback2);
+            Navigate(nameof(SaveInterCoDataEntry), navigationContext, intercoGeneralLedgerVoucherRequest, value, number, glVoucherStatus, callback, callback2);
         }
 
         /// <inheritdoc />
@@ -328,9 +376,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void ShowIntercoVouchersSummaryDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        public void ShowIntercoVouchersSummaryDailogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Finance.IntercoGeneralLedgerVoucherRequest intercoGeneralLedgerVoucherRequest)
         {
-            Navigate(nameof(ShowIntercoVouchersSummaryDailogView), navigationContext, value);
+            Navigate(nameof(ShowIntercoVouchersSummaryDailogView), navigationContext, intercoGeneralLedgerVoucherRequest);
         }
 
         /// <inheritdoc />

@@ -186,6 +186,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         void NavigateToMappedEventsWithAdditionalDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
+        /// Opens the view NavigateToModelMaintainerView stands for.
+        /// </summary>
+        void NavigateToModelMaintainerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag);
+
+        /// <summary>
         /// Opens the view NavigateToUpdateCrewMeetingGuidelinesView stands for.
         /// </summary>
         void NavigateToUpdateCrewMeetingGuidelinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter);

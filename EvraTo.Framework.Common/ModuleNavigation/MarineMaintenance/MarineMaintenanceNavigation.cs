@@ -232,6 +232,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateToModelMaintainerView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag)
+        {
+            Navigate(nameof(NavigateToModelMaintainerView), navigationContext, flag);
+        }
+
+        /// <inheritdoc />
         public void NavigateToUpdateCrewMeetingGuidelinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineDocumentMaintainerNavigationParameter parameter)
         {
             Navigate(nameof(NavigateToUpdateCrewMeetingGuidelinesView), navigationContext, parameter);

@@ -5,6 +5,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PcInventory
     /// </summary>
     public interface IPcInventoryNavigation
     {
-
+        /// <summary>
+        /// Opens the view AddEditPcInventoryViewNavigation stands for.
+        /// </summary>
+        void AddEditPcInventoryViewNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PCInventory.PCInventoryNavParameter parameter);
     }
 }

@@ -15,5 +15,10 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PcInventory
         {
         }
 
+        /// <inheritdoc />
+        public void AddEditPcInventoryViewNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PCInventory.PCInventoryNavParameter parameter)
+        {
+            Navigate(nameof(AddEditPcInventoryViewNavigation), navigationContext, parameter);
+        }
     }
 }

@@ -28,7 +28,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NaviagteSupportingDocumentsAddEditView stands for.
         /// </summary>
-        void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, object value, string text2, string text3, object value2, object value3, string text4, object value4, string text5);
+        void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, object value, string text2, string text3, EvraTo.Framework.Common.Model.Purchasing.TechnicalDocumentEntityDetail technicalDocumentEntityDetail, object value2, string text4, object value3, string text5);
+
+        /// <summary>
+        /// Opens the view NavigateAddComponentCreateRequisitionService stands for.
+        /// </summary>
+        void NavigateAddComponentCreateRequisitionService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, bool flag, string text2);
 
         /// <summary>
         /// Opens the view NavigateAddComponentRotation stands for.
@@ -44,6 +49,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// Opens the view NavigateAddEditJob stands for.
         /// </summary>
         void NavigateAddEditJob(string text, string text2, string text3, string text4, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag3 = default, bool flag4 = default, bool flag5 = default, bool flag6 = default);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditUniqueIdentifierView stands for.
+        /// </summary>
+        void NavigateAddEditUniqueIdentifierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAddFromCatalogueView stands for.
@@ -99,6 +109,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// Opens the view NavigateAddToPurchaseBasket stands for.
         /// </summary>
         void NavigateAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateAddUniqueIdentifierDialogView stands for.
+        /// </summary>
+        void NavigateAddUniqueIdentifierDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateAddVesselEPermitDetail stands for.
@@ -211,6 +226,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigateConditionalTriggerDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object baseID, object componentId, object pstId);
 
         /// <summary>
+        /// Opens the view NavigateConfirmOrderDeliveryLocationView stands for.
+        /// </summary>
+        void NavigateConfirmOrderDeliveryLocationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.ConfirmRequisitionLocationParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateControlOfWorkDashboardOverview stands for.
         /// </summary>
         void NavigateControlOfWorkDashboardOverview();
@@ -291,6 +311,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text);
 
         /// <summary>
+        /// Opens the view NavigateImageViewerNavigation stands for.
+        /// </summary>
+        void NavigateImageViewerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, int number);
+
+        /// <summary>
         /// Opens the view NavigateInsufficientSparesWorkOrderView stands for.
         /// </summary>
         void NavigateInsufficientSparesWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
@@ -324,6 +349,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// Opens the view NavigateJobs stands for.
         /// </summary>
         void NavigateJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateLinkJobs stands for.
+        /// </summary>
+        void NavigateLinkJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateLinkSpare stands for.
@@ -371,6 +401,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigateMapLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
+        /// Opens the view NavigateMapSparesDailogue stands for.
+        /// </summary>
+        void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
         /// Opens the view NavigateMoveSparesPartialQuantityDialogView stands for.
         /// </summary>
         void NavigateMoveSparesPartialQuantityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
@@ -379,6 +414,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// Opens the view NavigateMoveSparesView stands for.
         /// </summary>
         void NavigateMoveSparesView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem);
+
+        /// <summary>
+        /// Opens the view NavigateNoCatalogOrderLineReasonView stands for.
+        /// </summary>
+        void NavigateNoCatalogOrderLineReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
         /// Opens the view NavigateOrderLinesDialog stands for.
@@ -421,6 +461,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigatePmsOverviewReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateProcessRequest stands for.
+        /// </summary>
+        void NavigateProcessRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigatePurchaseBasket stands for.
         /// </summary>
         void NavigatePurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = default);
@@ -444,6 +489,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// Opens the view NavigateRejectJobDialog stands for.
         /// </summary>
         void NavigateRejectJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateRelatedJobHSEAssessment stands for.
+        /// </summary>
+        void NavigateRelatedJobHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, object value, bool flag);
 
         /// <summary>
         /// Opens the view NavigateReopenReschedule stands for.
@@ -511,6 +561,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigateRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateSearchComponent stands for.
+        /// </summary>
+        void NavigateSearchComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType purchaseOrderType, bool flag);
+
+        /// <summary>
         /// Opens the view NavigateSearchSpareComponentTreeDialogView stands for.
         /// </summary>
         void NavigateSearchSpareComponentTreeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
@@ -524,6 +579,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// Opens the view NavigateSelectComponent stands for.
         /// </summary>
         void NavigateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, string text5 = default);
+
+        /// <summary>
+        /// Opens the view NavigateSelectHazardousGoodsView stands for.
+        /// </summary>
+        void NavigateSelectHazardousGoodsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateSetDefaultLocation stands for.
+        /// </summary>
+        void NavigateSetDefaultLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateSpareAttributesView stands for.
+        /// </summary>
+        void NavigateSpareAttributesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
         /// Opens the view NavigateSpareDetailsAddToPurchaseBasket stands for.
@@ -576,6 +646,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigateSurveyScheduleView(string text, bool flag);
 
         /// <summary>
+        /// Opens the view NavigateSystemAreaTree stands for.
+        /// </summary>
+        void NavigateSystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, bool flag, string text3, string text4, bool flag2);
+
+        /// <summary>
         /// Opens the view NavigateSystemAreaTreeDialog stands for.
         /// </summary>
         void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, bool flag, string text, string text2, bool flag2, string text3);
@@ -611,6 +686,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigateToAdhocjobsForCopyDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToAwaitingApprovalEditProcessRequestDialogView stands for.
+        /// </summary>
+        void NavigateToAwaitingApprovalEditProcessRequestDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAwaitingApprovalHistoryDialogView stands for.
+        /// </summary>
+        void NavigateToAwaitingApprovalHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToAwaitingApprovalJobDescriptionDialogView stands for.
         /// </summary>
         void NavigateToAwaitingApprovalJobDescriptionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
@@ -619,6 +704,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// Opens the view NavigateToAwaitingApprovalReviewCommentDialogView stands for.
         /// </summary>
         void NavigateToAwaitingApprovalReviewCommentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAwaitingApprovalReviewRequestCompleteDialogView stands for.
+        /// </summary>
+        void NavigateToAwaitingApprovalReviewRequestCompleteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAwaitingApprovalReviewRequestDialogView stands for.
+        /// </summary>
+        void NavigateToAwaitingApprovalReviewRequestDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToAwaitingApprovalReviewRequestLinkJobDialogView stands for.
+        /// </summary>
+        void NavigateToAwaitingApprovalReviewRequestLinkJobDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToCancelWorkPlanningJobDialogView stands for.
@@ -696,9 +796,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigateToLinkOrderLinesWizardDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToLocationDetailsView stands for.
+        /// </summary>
+        void NavigateToLocationDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateToLubeOilConsumptionPrintReportDialogView stands for.
+        /// </summary>
+        void NavigateToLubeOilConsumptionPrintReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToLubeOilConsumptionStartView stands for.
         /// </summary>
         void NavigateToLubeOilConsumptionStartView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToLubeOilCurrentRobSetupView stands for.
+        /// </summary>
+        void NavigateToLubeOilCurrentRobSetupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLubeOilMapGradesWizardViewDialog stands for.
@@ -714,6 +829,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// Opens the view NavigateToLubeOilSetupMapGradesDialogView stands for.
         /// </summary>
         void NavigateToLubeOilSetupMapGradesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToLubeOilSetupPendingAlertView stands for.
+        /// </summary>
+        void NavigateToLubeOilSetupPendingAlertView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToLubeOilVesselSetup stands for.
@@ -741,9 +861,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigateToMapComponentsToJobsWizard(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToMapCrewDialogView stands for.
+        /// </summary>
+        void NavigateToMapCrewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToMapCrewWithoutCertificateDialog stands for.
+        /// </summary>
+        void NavigateToMapCrewWithoutCertificateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToMapJobDialog stands for.
         /// </summary>
         void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToMapReportEform stands for.
+        /// </summary>
+        void NavigateToMapReportEform(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.EformNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToMapToInventory stands for.
@@ -829,6 +964,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// Opens the view NavigateToPrintVesselEPermitDialogView stands for.
         /// </summary>
         void NavigateToPrintVesselEPermitDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToProcessDeleteWorkOrder stands for.
+        /// </summary>
+        void NavigateToProcessDeleteWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToReactivationWODialog stands for.
@@ -931,6 +1071,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigateToUnlinkRelatedJobsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToUpdateComponentProcessRequestDialog stands for.
+        /// </summary>
+        void NavigateToUpdateComponentProcessRequestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateToUpdatePreviousReadingView stands for.
         /// </summary>
         void NavigateToUpdatePreviousReadingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
@@ -949,6 +1094,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// Opens the view NavigateToViewHSEAssessment stands for.
         /// </summary>
         void NavigateToViewHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToViewHistoryOfRemarksAndFindings stands for.
+        /// </summary>
+        void NavigateToViewHistoryOfRemarksAndFindings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view NavigateToViewJobDescription stands for.
@@ -1021,6 +1171,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigateUpdateInventoryByLocationView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2);
 
         /// <summary>
+        /// Opens the view NavigateUpdateJobDescription stands for.
+        /// </summary>
+        void NavigateUpdateJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+
+        /// <summary>
         /// Opens the view NavigateUpdateWorkOrderDescription stands for.
         /// </summary>
         void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool isVesselJobDescription = default);
@@ -1041,14 +1196,44 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         void NavigateValidateSparesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag = default, bool flag2 = default, object value3 = default, bool flag3 = default, bool flag4 = default, bool flag5 = default);
 
         /// <summary>
+        /// Opens the view NavigateVesselGuidelines stands for.
+        /// </summary>
+        void NavigateVesselGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateVesselOrderConfirmationView stands for.
+        /// </summary>
+        void NavigateVesselOrderConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool isClosing, string itemID);
+
+        /// <summary>
         /// Opens the view NavigateVesselOrders stands for.
         /// </summary>
         void NavigateVesselOrders(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default);
 
         /// <summary>
+        /// Opens the view NavigateVesselServiceListingTreeView stands for.
+        /// </summary>
+        void NavigateVesselServiceListingTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
         /// Opens the view NavigateVesselServiceListingView stands for.
         /// </summary>
         void NavigateVesselServiceListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view NavigateViewAssociatedJobs stands for.
+        /// </summary>
+        void NavigateViewAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateViewDuplicateSparePartDetails stands for.
+        /// </summary>
+        void NavigateViewDuplicateSparePartDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateViewGuidelines stands for.
+        /// </summary>
+        void NavigateViewGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
 
         /// <summary>
         /// Opens the view NavigateViewHSEAssessment stands for.

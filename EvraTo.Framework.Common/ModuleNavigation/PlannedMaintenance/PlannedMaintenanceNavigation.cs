@@ -40,9 +40,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, object value, string text2, string text3, object value2, object value3, string text4, object value4, string text5)
+        public void NaviagteSupportingDocumentsAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, object value, string text2, string text3, EvraTo.Framework.Common.Model.Purchasing.TechnicalDocumentEntityDetail technicalDocumentEntityDetail, object value2, string text4, object value3, string text5)
         {
-            Navigate(nameof(NaviagteSupportingDocumentsAddEditView), navigationContext, items, text, value, text2, text3, value2, value3, text4, value4, text5);
+            Navigate(nameof(NaviagteSupportingDocumentsAddEditView), navigationContext, items, text, value, text2, text3, technicalDocumentEntityDetail, value2, text4, value3, text5);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddComponentCreateRequisitionService(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, bool flag, string text2)
+        {
+            Navigate(nameof(NavigateAddComponentCreateRequisitionService), navigationContext, value, text, value2, flag, text2);
         }
 
         /// <inheritdoc />
@@ -61,6 +67,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         public void NavigateAddEditJob(string text, string text2, string text3, string text4, object value, bool flag, bool flag2, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag3 = default, bool flag4 = default, bool flag5 = default, bool flag6 = default)
         {
             Navigate(nameof(NavigateAddEditJob), text, text2, text3, text4, value, flag, flag2, navigationContext, flag3, flag4, flag5, flag6);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditUniqueIdentifierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateAddEditUniqueIdentifierView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -127,6 +139,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         public void NavigateAddToPurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateAddToPurchaseBasket), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddUniqueIdentifierDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateAddUniqueIdentifierDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -262,6 +280,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateConfirmOrderDeliveryLocationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.ConfirmRequisitionLocationParameter parameter)
+        {
+            Navigate(nameof(NavigateConfirmOrderDeliveryLocationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateControlOfWorkDashboardOverview()
         {
             Navigate(nameof(NavigateControlOfWorkDashboardOverview));
@@ -358,6 +382,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateImageViewerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, int number)
+        {
+            Navigate(nameof(NavigateImageViewerNavigation), navigationContext, value, number);
+        }
+
+        /// <inheritdoc />
         public void NavigateInsufficientSparesWorkOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
             Navigate(nameof(NavigateInsufficientSparesWorkOrderView), navigationContext, parameter);
@@ -397,6 +427,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         public void NavigateJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
             Navigate(nameof(NavigateJobs), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLinkJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateLinkJobs), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -454,6 +490,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateMapSparesDailogue), navigationContext, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateMoveSparesPartialQuantityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateMoveSparesPartialQuantityDialogView), navigationContext, items);
@@ -463,6 +505,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         public void NavigateMoveSparesView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
             Navigate(nameof(NavigateMoveSparesView), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateNoCatalogOrderLineReasonView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateNoCatalogOrderLineReasonView), navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -514,6 +562,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateProcessRequest(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateProcessRequest), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void NavigatePurchaseBasket(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = default)
         {
             Navigate(nameof(NavigatePurchaseBasket), navigationContext, text, value);
@@ -541,6 +595,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         public void NavigateRejectJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateRejectJobDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateRelatedJobHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, object value, bool flag)
+        {
+            Navigate(nameof(NavigateRelatedJobHSEAssessment), navigationContext, text, text2, text3, value, flag);
         }
 
         /// <inheritdoc />
@@ -622,6 +682,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateSearchComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType purchaseOrderType, bool flag)
+        {
+            Navigate(nameof(NavigateSearchComponent), navigationContext, text, purchaseOrderType, flag);
+        }
+
+        /// <inheritdoc />
         public void NavigateSearchSpareComponentTreeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
             Navigate(nameof(NavigateSearchSpareComponentTreeDialogView), navigationContext, parameter);
@@ -637,6 +703,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         public void NavigateSelectComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, string text5 = default)
         {
             Navigate(nameof(NavigateSelectComponent), navigationContext, text, text2, text3, text4, flag, text5);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSelectHazardousGoodsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateSelectHazardousGoodsView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSetDefaultLocation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateSetDefaultLocation), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateSpareAttributesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateSpareAttributesView), navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -700,6 +784,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateSystemAreaTree(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, bool flag, string text3, string text4, bool flag2)
+        {
+            Navigate(nameof(NavigateSystemAreaTree), navigationContext, text, text2, value, flag, text3, text4, flag2);
+        }
+
+        /// <inheritdoc />
         public void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, bool flag, string text, string text2, bool flag2, string text3)
         {
             Navigate(nameof(NavigateSystemAreaTreeDialog), navigationContext, userMenuItem, value, value2, flag, text, text2, flag2, text3);
@@ -742,6 +832,18 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateToAwaitingApprovalEditProcessRequestDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToAwaitingApprovalEditProcessRequestDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAwaitingApprovalHistoryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToAwaitingApprovalHistoryDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToAwaitingApprovalJobDescriptionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
             Navigate(nameof(NavigateToAwaitingApprovalJobDescriptionDialogView), navigationContext, parameter);
@@ -751,6 +853,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         public void NavigateToAwaitingApprovalReviewCommentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
             Navigate(nameof(NavigateToAwaitingApprovalReviewCommentDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAwaitingApprovalReviewRequestCompleteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToAwaitingApprovalReviewRequestCompleteDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAwaitingApprovalReviewRequestDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToAwaitingApprovalReviewRequestDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAwaitingApprovalReviewRequestLinkJobDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToAwaitingApprovalReviewRequestLinkJobDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -844,9 +964,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateToLocationDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToLocationDetailsView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLubeOilConsumptionPrintReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToLubeOilConsumptionPrintReportDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToLubeOilConsumptionStartView(EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter)
         {
             Navigate(nameof(NavigateToLubeOilConsumptionStartView), parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLubeOilCurrentRobSetupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.LubeOilNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToLubeOilCurrentRobSetupView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -865,6 +1003,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         public void NavigateToLubeOilSetupMapGradesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
             Navigate(nameof(NavigateToLubeOilSetupMapGradesDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLubeOilSetupPendingAlertView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToLubeOilSetupPendingAlertView), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -898,9 +1042,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateToMapCrewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter)
+        {
+            Navigate(nameof(NavigateToMapCrewDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapCrewWithoutCertificateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PlannedMaintenanceStartParameter parameter)
+        {
+            Navigate(nameof(NavigateToMapCrewWithoutCertificateDialog), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToMapJobDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateToMapJobDialog), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMapReportEform(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.EformNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToMapReportEform), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1003,6 +1165,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         public void NavigateToPrintVesselEPermitDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
             Navigate(nameof(NavigateToPrintVesselEPermitDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToProcessDeleteWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToProcessDeleteWorkOrder), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1126,6 +1294,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateToUpdateComponentProcessRequestDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToUpdateComponentProcessRequestDialog), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateToUpdatePreviousReadingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
             Navigate(nameof(NavigateToUpdatePreviousReadingView), navigationContext, parameter);
@@ -1147,6 +1321,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         public void NavigateToViewHSEAssessment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter parameter)
         {
             Navigate(nameof(NavigateToViewHSEAssessment), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewHistoryOfRemarksAndFindings(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToViewHistoryOfRemarksAndFindings), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -1234,6 +1414,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateUpdateJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        {
+            Navigate(nameof(NavigateUpdateJobDescription), navigationContext, text, text2);
+        }
+
+        /// <inheritdoc />
         public void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool isVesselJobDescription = default)
         {
             Navigate(nameof(NavigateUpdateWorkOrderDescription), navigationContext, value, text, text2, isVesselJobDescription);
@@ -1258,15 +1444,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
+        public void NavigateVesselGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateVesselGuidelines), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselOrderConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool isClosing, string itemID)
+        {
+            Navigate(nameof(NavigateVesselOrderConfirmationView), navigationContext, isClosing, itemID);
+        }
+
+        /// <inheritdoc />
         public void NavigateVesselOrders(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value = default)
         {
             Navigate(nameof(NavigateVesselOrders), userMenuItem, value);
         }
 
         /// <inheritdoc />
+        public void NavigateVesselServiceListingTreeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateVesselServiceListingTreeView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateVesselServiceListingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(NavigateVesselServiceListingView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewAssociatedJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateViewAssociatedJobs), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewDuplicateSparePartDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateViewDuplicateSparePartDetails), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateViewGuidelines(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateViewGuidelines), navigationContext, text);
         }
 
         /// <inheritdoc />

@@ -46,6 +46,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PortPlanning
         void NavigatePortPlanning(System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view NavigatePortPlanningOverviewFromPositionList stands for.
+        /// </summary>
+        void NavigatePortPlanningOverviewFromPositionList(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigateSelectPortDialog stands for.
         /// </summary>
         void NavigateSelectPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);

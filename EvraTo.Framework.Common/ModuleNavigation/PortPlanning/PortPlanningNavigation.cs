@@ -64,6 +64,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PortPlanning
         }
 
         /// <inheritdoc />
+        public void NavigatePortPlanningOverviewFromPositionList(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigatePortPlanningOverviewFromPositionList), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void NavigateSelectPortDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateSelectPortDialog), navigationContext, items);

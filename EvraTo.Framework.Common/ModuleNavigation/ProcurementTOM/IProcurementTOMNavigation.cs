@@ -5,6 +5,49 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementTOM
     /// </summary>
     public interface IProcurementTOMNavigation
     {
+        /// <summary>
+        /// Opens the view ProcurementTOMNavigationAddCategory stands for.
+        /// </summary>
+        void ProcurementTOMNavigationAddCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
 
+        /// <summary>
+        /// Opens the view ProcurementTOMNavigationAddEditTOMRoleView stands for.
+        /// </summary>
+        void ProcurementTOMNavigationAddEditTOMRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view ProcurementTOMNavigationAddEditType stands for.
+        /// </summary>
+        void ProcurementTOMNavigationAddEditType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view ProcurementTOMNavigationEditCategory stands for.
+        /// </summary>
+        void ProcurementTOMNavigationEditCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view ProcurementTOMNavigationMapCategoriesToRoleView stands for.
+        /// </summary>
+        void ProcurementTOMNavigationMapCategoriesToRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view ProcurementTOMNavigationMapRolesToCategoryView stands for.
+        /// </summary>
+        void ProcurementTOMNavigationMapRolesToCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view ProcurementTOMNavigationMapSystemAreasToTOMCategoryView stands for.
+        /// </summary>
+        void ProcurementTOMNavigationMapSystemAreasToTOMCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view ProcurementTOMNavigationMapSystemAreasToTOMTypeView stands for.
+        /// </summary>
+        void ProcurementTOMNavigationMapSystemAreasToTOMTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view ProcurementTOMNavigationMapUsersToRoleView stands for.
+        /// </summary>
+        void ProcurementTOMNavigationMapUsersToRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
     }
 }

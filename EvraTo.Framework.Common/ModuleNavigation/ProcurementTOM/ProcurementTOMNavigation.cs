@@ -15,5 +15,58 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementTOM
         {
         }
 
+        /// <inheritdoc />
+        public void ProcurementTOMNavigationAddCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(ProcurementTOMNavigationAddCategory), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void ProcurementTOMNavigationAddEditTOMRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(ProcurementTOMNavigationAddEditTOMRoleView), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void ProcurementTOMNavigationAddEditType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(ProcurementTOMNavigationAddEditType), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void ProcurementTOMNavigationEditCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(ProcurementTOMNavigationEditCategory), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void ProcurementTOMNavigationMapCategoriesToRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(ProcurementTOMNavigationMapCategoriesToRoleView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void ProcurementTOMNavigationMapRolesToCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        {
+            Navigate(nameof(ProcurementTOMNavigationMapRolesToCategoryView), navigationContext, text, callback);
+        }
+
+        /// <inheritdoc />
+        public void ProcurementTOMNavigationMapSystemAreasToTOMCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(ProcurementTOMNavigationMapSystemAreasToTOMCategoryView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void ProcurementTOMNavigationMapSystemAreasToTOMTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(ProcurementTOMNavigationMapSystemAreasToTOMTypeView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void ProcurementTOMNavigationMapUsersToRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(ProcurementTOMNavigationMapUsersToRoleView), navigationContext, text);
+        }
     }
 }

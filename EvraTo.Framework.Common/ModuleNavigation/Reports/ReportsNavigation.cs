@@ -16,6 +16,18 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Reports
         }
 
         /// <inheritdoc />
+        public void NavigateCustomView(string text, string text2, string text3, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateCustomView), text, text2, text3, navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateReport(string text, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateReport), text, navigationContext);
+        }
+
+        /// <inheritdoc />
         public void NavigateToModuleSummary(string text, System.Collections.Generic.Dictionary<string, object> items, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
             Navigate(nameof(NavigateToModuleSummary), text, items, navigationContext);

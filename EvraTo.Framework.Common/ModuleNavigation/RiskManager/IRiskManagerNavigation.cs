@@ -5,6 +5,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.RiskManager
     /// </summary>
     public interface IRiskManagerNavigation
     {
-
+        /// <summary>
+        /// Opens the view NavigationRiskManagerBrowseAddEditHazard stands for.
+        /// </summary>
+        void NavigationRiskManagerBrowseAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2);
     }
 }

@@ -16,9 +16,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void AddEditCopyBasicLineItemsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3, object value4);
 
         /// <summary>
+        /// Opens the view AddEditMapLegalEntityDialogView stands for.
+        /// </summary>
+        void AddEditMapLegalEntityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view AddEditVesselSaleTemplateDialogView stands for.
         /// </summary>
         void AddEditVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view AddGroupDialogView stands for.
+        /// </summary>
+        void AddGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view AddInvoiceRateScheduleDetailDialogView stands for.
@@ -61,9 +71,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void AttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text);
 
         /// <summary>
+        /// Opens the view BasicLineItemsDialogView stands for.
+        /// </summary>
+        void BasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, System.Collections.Generic.Dictionary<string, object> items, System.Collections.Generic.List<EvraTo.Framework.Common.Model.DefferedMappedAccount> items2, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view BatchProcessingDialog stands for.
+        /// </summary>
+        void BatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+
+        /// <summary>
         /// Opens the view CompleteAuxCodeDialog stands for.
         /// </summary>
         void CompleteAuxCodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view ConsolidatedAttachToEmailDialogView stands for.
+        /// </summary>
+        void ConsolidatedAttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text);
 
         /// <summary>
         /// Opens the view CopyCustGroupMaintainerDialogView stands for.
@@ -76,9 +101,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void CopyRateScheduleDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.TableAttribute> items);
 
         /// <summary>
+        /// Opens the view CopyVesselSaleTemplateDialogView stands for.
+        /// </summary>
+        void CopyVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view CopyVesselSalesInvoiceWithAuxiliaryDialogView stands for.
         /// </summary>
         void CopyVesselSalesInvoiceWithAuxiliaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view CopyWithAuxiliaryDialogView stands for.
+        /// </summary>
+        void CopyWithAuxiliaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, bool flag, System.Delegate callback2);
 
         /// <summary>
         /// Opens the view CreateAdministrativeTools stands for.
@@ -86,9 +121,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void CreateAdministrativeTools();
 
         /// <summary>
+        /// Opens the view CreateEntitySalesMemoDialog stands for.
+        /// </summary>
+        void CreateEntitySalesMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2 = default, bool flag = default);
+
+        /// <summary>
+        /// Opens the view CreateFromMasterTemplateDialogView stands for.
+        /// </summary>
+        void CreateFromMasterTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view CreateFromMasterVesselDialogView stands for.
         /// </summary>
         void CreateFromMasterVesselDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view CreateHobBillingInputDialog stands for.
+        /// </summary>
+        void CreateHobBillingInputDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view CreateInvoiceOperations stands for.
@@ -96,9 +146,34 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void CreateInvoiceOperations();
 
         /// <summary>
+        /// Opens the view CreateMasterInvoiceWizard stands for.
+        /// </summary>
+        void CreateMasterInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5);
+
+        /// <summary>
+        /// Opens the view CreateRechargeRecoveryDialog stands for.
+        /// </summary>
+        void CreateRechargeRecoveryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview accountingCompanyPreview, string text);
+
+        /// <summary>
+        /// Opens the view CreateReverseAndCreditNoteDialog stands for.
+        /// </summary>
+        void CreateReverseAndCreditNoteDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, bool flag2, object value);
+
+        /// <summary>
         /// Opens the view CreateSalesInvoiceWizard stands for.
         /// </summary>
         void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, bool flag, bool flag2, bool flag3 = default);
+
+        /// <summary>
+        /// Opens the view CreateVesConsReverseAndCreditNoteDialogView stands for.
+        /// </summary>
+        void CreateVesConsReverseAndCreditNoteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view CreateVesselMemoDialog stands for.
+        /// </summary>
+        void CreateVesselMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag, string text2);
 
         /// <summary>
         /// Opens the view CreateVesselSalesInvoiceConsolidatedView stands for.
@@ -111,6 +186,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> items, object value);
 
         /// <summary>
+        /// Opens the view CreateVesselSalesMemoDialog stands for.
+        /// </summary>
+        void CreateVesselSalesMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view CustomerGroupAccValidationView stands for.
         /// </summary>
         void CustomerGroupAccValidationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
@@ -119,6 +199,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// Opens the view EntViewProjectForEntityView stands for.
         /// </summary>
         void EntViewProjectForEntityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view EntityAttachToEmailDialogView stands for.
+        /// </summary>
+        void EntityAttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, bool flag, object value, bool flag2);
 
         /// <summary>
         /// Opens the view EntityProjectCodeLookupDialogView stands for.
@@ -161,9 +246,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void EntitySalesQuoteWonDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view GenerateBatchProcessingDialog stands for.
+        /// </summary>
+        void GenerateBatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+
+        /// <summary>
         /// Opens the view GenerateInvoiceSummaryDialog stands for.
         /// </summary>
         void GenerateInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view GetMissingRatesDialog stands for.
+        /// </summary>
+        void GetMissingRatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view InvoiceConsolidatedPreviewDocumentView stands for.
+        /// </summary>
+        void InvoiceConsolidatedPreviewDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
 
         /// <summary>
         /// Opens the view IssueInvoiceSummaryDialog stands for.
@@ -191,6 +291,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void NavigateEntityEditPoDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view NavigateEntityProjectCodeDialogView stands for.
+        /// </summary>
+        void NavigateEntityProjectCodeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigateEntitySalesOrderCreatePart stands for.
         /// </summary>
         void NavigateEntitySalesOrderCreatePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, System.Delegate callback);
@@ -206,9 +311,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void NavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view NavigateToAddAttachmentDialog stands for.
+        /// </summary>
+        void NavigateToAddAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, System.Delegate callback);
+
+        /// <summary>
         /// Opens the view NavigateToAddEditAttachmentDialog stands for.
         /// </summary>
-        void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, object value);
+        void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, System.Collections.Generic.List<EvraTo.Framework.Common.Model.DocumentAPI.CloudEntityExtensionDetail> items2);
+
+        /// <summary>
+        /// Opens the view NavigateToAddPeriodDescAutoConfigsDialogView stands for.
+        /// </summary>
+        void NavigateToAddPeriodDescAutoConfigsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToAdministrativeToolView stands for.
+        /// </summary>
+        void NavigateToAdministrativeToolView(object value = default);
+
+        /// <summary>
+        /// Opens the view NavigateToAutoConfigsNavigationView stands for.
+        /// </summary>
+        void NavigateToAutoConfigsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+
+        /// <summary>
+        /// Opens the view NavigateToCompleteAuxCodeGenerateBillsDialogView stands for.
+        /// </summary>
+        void NavigateToCompleteAuxCodeGenerateBillsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view NavigateToConfigureRateScheduleView stands for.
+        /// </summary>
+        void NavigateToConfigureRateScheduleView(object value = default);
 
         /// <summary>
         /// Opens the view NavigateToCopyInvoiceTab stands for.
@@ -216,9 +351,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void NavigateToCopyInvoiceTab(string text, object value, bool flag, string text2, object value2, bool flag2);
 
         /// <summary>
+        /// Opens the view NavigateToCopyMasterInvoiceTab stands for.
+        /// </summary>
+        void NavigateToCopyMasterInvoiceTab(string text, string text2, string text3, string text4, string text5, string text6, int number);
+
+        /// <summary>
+        /// Opens the view NavigateToCreateMasterInvoiceAutoTemplate stands for.
+        /// </summary>
+        void NavigateToCreateMasterInvoiceAutoTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view NavigateToEditInvoiceTab stands for.
         /// </summary>
         void NavigateToEditInvoiceTab(object value, object value2, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view NavigateToEditMasterInvoiceTab stands for.
+        /// </summary>
+        void NavigateToEditMasterInvoiceTab(string text, string text2, string text3, string text4, string text5, string text6);
 
         /// <summary>
         /// Opens the view NavigateToEntityPreviewQuoteDocumentView stands for.
@@ -231,14 +381,34 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void NavigateToEntityPrintQuoteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
 
         /// <summary>
+        /// Opens the view NavigateToGenerateBillingInputsView stands for.
+        /// </summary>
+        void NavigateToGenerateBillingInputsView(string text, bool flag);
+
+        /// <summary>
         /// Opens the view NavigateToInvoiceOperationsView stands for.
         /// </summary>
         void NavigateToInvoiceOperationsView(object value);
 
         /// <summary>
+        /// Opens the view NavigateToManageDescriptionOrderView stands for.
+        /// </summary>
+        void NavigateToManageDescriptionOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext);
+
+        /// <summary>
+        /// Opens the view NavigateToSalesInvoiceTemplateView stands for.
+        /// </summary>
+        void NavigateToSalesInvoiceTemplateView(object value);
+
+        /// <summary>
         /// Opens the view NavigateToSalesQuotesAndOrder stands for.
         /// </summary>
         void NavigateToSalesQuotesAndOrder(object value);
+
+        /// <summary>
+        /// Opens the view NavigateToTaxCodeDialog stands for.
+        /// </summary>
+        void NavigateToTaxCodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Finance.RNRAndHOBDetailsPagedRequest rnrAndHOBDetailsPagedRequest);
 
         /// <summary>
         /// Opens the view OpenCreateEntityQuotation stands for.
@@ -249,6 +419,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// Opens the view OpenVesselAddEditCopyBasicLineItemDialogView stands for.
         /// </summary>
         void OpenVesselAddEditCopyBasicLineItemDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
+        /// Opens the view RecoveriesAndRechargeDialogView stands for.
+        /// </summary>
+        void RecoveriesAndRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items);
+
+        /// <summary>
+        /// Opens the view SalesInvoiceDetailsDialog stands for.
+        /// </summary>
+        void SalesInvoiceDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view SalesInvoicePreviewDocumentView stands for.
@@ -271,6 +451,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void SalesOrderNavigateInvoiceSearch();
 
         /// <summary>
+        /// Opens the view ScheduleInvoiceDialog stands for.
+        /// </summary>
+        void ScheduleInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, string text2, System.Delegate callback);
+
+        /// <summary>
+        /// Opens the view UploadLogoDialog stands for.
+        /// </summary>
+        void UploadLogoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+
+        /// <summary>
         /// Opens the view VesselBasicLineItemsConsolidatedDialogView stands for.
         /// </summary>
         void VesselBasicLineItemsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
@@ -281,9 +471,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void VesselBasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
+        /// Opens the view VesselBatchProcessingDialog stands for.
+        /// </summary>
+        void VesselBatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2);
+
+        /// <summary>
+        /// Opens the view VesselEditDateDialog stands for.
+        /// </summary>
+        void VesselEditDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text);
+
+        /// <summary>
         /// Opens the view VesselIssueInvoiceSummaryDialog stands for.
         /// </summary>
         void VesselIssueInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
+        /// Opens the view VesselNavigateStatusChangeSummaryDialogView stands for.
+        /// </summary>
+        void VesselNavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
         /// Opens the view VesselSalesInvoicingAddDocumentConsolidatedDialogView stands for.

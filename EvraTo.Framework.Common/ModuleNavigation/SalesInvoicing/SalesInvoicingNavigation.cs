@@ -28,9 +28,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void AddEditMapLegalEntityDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(AddEditMapLegalEntityDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void AddEditVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
             Navigate(nameof(AddEditVesselSaleTemplateDialogView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void AddGroupDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(AddGroupDialogView), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -82,9 +94,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void BasicLineItemsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, System.Collections.Generic.Dictionary<string, object> items, System.Collections.Generic.List<EvraTo.Framework.Common.Model.DefferedMappedAccount> items2, System.Delegate callback)
+        {
+            Navigate(nameof(BasicLineItemsDialogView), navigationContext, text, text2, text3, text4, text5, items, items2, callback);
+        }
+
+        /// <inheritdoc />
+        public void BatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        {
+            Navigate(nameof(BatchProcessingDialog), navigationContext, text, text2);
+        }
+
+        /// <inheritdoc />
         public void CompleteAuxCodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(CompleteAuxCodeDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void ConsolidatedAttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text)
+        {
+            Navigate(nameof(ConsolidatedAttachToEmailDialogView), navigationContext, items, text);
         }
 
         /// <inheritdoc />
@@ -100,9 +130,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void CopyVesselSaleTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(CopyVesselSaleTemplateDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void CopyVesselSalesInvoiceWithAuxiliaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
             Navigate(nameof(CopyVesselSalesInvoiceWithAuxiliaryDialogView), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
+        public void CopyWithAuxiliaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, bool flag, System.Delegate callback2)
+        {
+            Navigate(nameof(CopyWithAuxiliaryDialogView), navigationContext, callback, flag, callback2);
         }
 
         /// <inheritdoc />
@@ -112,9 +154,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void CreateEntitySalesMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2 = default, bool flag = default)
+        {
+            Navigate(nameof(CreateEntitySalesMemoDialog), navigationContext, value, value2, flag);
+        }
+
+        /// <inheritdoc />
+        public void CreateFromMasterTemplateDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(CreateFromMasterTemplateDialogView), navigationContext, text, text2, text3, text4, text5, text6, items);
+        }
+
+        /// <inheritdoc />
         public void CreateFromMasterVesselDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(CreateFromMasterVesselDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void CreateHobBillingInputDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(CreateHobBillingInputDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -124,9 +184,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void CreateMasterInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5)
+        {
+            Navigate(nameof(CreateMasterInvoiceWizard), navigationContext, text, text2, text3, text4, text5);
+        }
+
+        /// <inheritdoc />
+        public void CreateRechargeRecoveryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview accountingCompanyPreview, string text)
+        {
+            Navigate(nameof(CreateRechargeRecoveryDialog), navigationContext, accountingCompanyPreview, text);
+        }
+
+        /// <inheritdoc />
+        public void CreateReverseAndCreditNoteDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag, bool flag2, object value)
+        {
+            Navigate(nameof(CreateReverseAndCreditNoteDialog), navigationContext, text, text2, text3, text4, flag, flag2, value);
+        }
+
+        /// <inheritdoc />
         public void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, bool flag, bool flag2, bool flag3 = default)
         {
             Navigate(nameof(CreateSalesInvoiceWizard), navigationContext, text, text2, text3, text4, text5, text6, flag, flag2, flag3);
+        }
+
+        /// <inheritdoc />
+        public void CreateVesConsReverseAndCreditNoteDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(CreateVesConsReverseAndCreditNoteDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void CreateVesselMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag, string text2)
+        {
+            Navigate(nameof(CreateVesselMemoDialog), navigationContext, text, value, flag, text2);
         }
 
         /// <inheritdoc />
@@ -142,6 +232,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void CreateVesselSalesMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(CreateVesselSalesMemoDialog), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void CustomerGroupAccValidationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(CustomerGroupAccValidationView), navigationContext, items);
@@ -151,6 +247,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         public void EntViewProjectForEntityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(EntViewProjectForEntityView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void EntityAttachToEmailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, bool flag, object value, bool flag2)
+        {
+            Navigate(nameof(EntityAttachToEmailDialogView), navigationContext, items, flag, value, flag2);
         }
 
         /// <inheritdoc />
@@ -202,9 +304,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void GenerateBatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        {
+            Navigate(nameof(GenerateBatchProcessingDialog), navigationContext, text, text2);
+        }
+
+        /// <inheritdoc />
         public void GenerateInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(GenerateInvoiceSummaryDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void GetMissingRatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(GetMissingRatesDialog), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void InvoiceConsolidatedPreviewDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(InvoiceConsolidatedPreviewDocumentView), navigationContext, text);
         }
 
         /// <inheritdoc />
@@ -238,6 +358,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void NavigateEntityProjectCodeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateEntityProjectCodeDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void NavigateEntitySalesOrderCreatePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, System.Delegate callback)
         {
             Navigate(nameof(NavigateEntitySalesOrderCreatePart), navigationContext, text, value, callback);
@@ -256,9 +382,45 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, object value)
+        public void NavigateToAddAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToAddEditAttachmentDialog), navigationContext, text, text2, items, value);
+            Navigate(nameof(NavigateToAddAttachmentDialog), navigationContext, text, text2, flag, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditAttachmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, System.Collections.Generic.List<EvraTo.Framework.Common.Model.DocumentAPI.CloudEntityExtensionDetail> items2)
+        {
+            Navigate(nameof(NavigateToAddEditAttachmentDialog), navigationContext, text, text2, items, items2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddPeriodDescAutoConfigsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToAddPeriodDescAutoConfigsDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAdministrativeToolView(object value = default)
+        {
+            Navigate(nameof(NavigateToAdministrativeToolView), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAutoConfigsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateToAutoConfigsNavigationView), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCompleteAuxCodeGenerateBillsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        {
+            Navigate(nameof(NavigateToCompleteAuxCodeGenerateBillsDialogView), navigationContext, value, callback);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToConfigureRateScheduleView(object value = default)
+        {
+            Navigate(nameof(NavigateToConfigureRateScheduleView), value);
         }
 
         /// <inheritdoc />
@@ -268,9 +430,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void NavigateToCopyMasterInvoiceTab(string text, string text2, string text3, string text4, string text5, string text6, int number)
+        {
+            Navigate(nameof(NavigateToCopyMasterInvoiceTab), text, text2, text3, text4, text5, text6, number);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCreateMasterInvoiceAutoTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToCreateMasterInvoiceAutoTemplate), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void NavigateToEditInvoiceTab(object value, object value2, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateToEditInvoiceTab), value, value2, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEditMasterInvoiceTab(string text, string text2, string text3, string text4, string text5, string text6)
+        {
+            Navigate(nameof(NavigateToEditMasterInvoiceTab), text, text2, text3, text4, text5, text6);
         }
 
         /// <inheritdoc />
@@ -286,15 +466,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void NavigateToGenerateBillingInputsView(string text, bool flag)
+        {
+            Navigate(nameof(NavigateToGenerateBillingInputsView), text, flag);
+        }
+
+        /// <inheritdoc />
         public void NavigateToInvoiceOperationsView(object value)
         {
             Navigate(nameof(NavigateToInvoiceOperationsView), value);
         }
 
         /// <inheritdoc />
+        public void NavigateToManageDescriptionOrderView(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+        {
+            Navigate(nameof(NavigateToManageDescriptionOrderView), navigationContext);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSalesInvoiceTemplateView(object value)
+        {
+            Navigate(nameof(NavigateToSalesInvoiceTemplateView), value);
+        }
+
+        /// <inheritdoc />
         public void NavigateToSalesQuotesAndOrder(object value)
         {
             Navigate(nameof(NavigateToSalesQuotesAndOrder), value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToTaxCodeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Finance.RNRAndHOBDetailsPagedRequest rnrAndHOBDetailsPagedRequest)
+        {
+            Navigate(nameof(NavigateToTaxCodeDialog), navigationContext, rnrAndHOBDetailsPagedRequest);
         }
 
         /// <inheritdoc />
@@ -307,6 +511,18 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         public void OpenVesselAddEditCopyBasicLineItemDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(OpenVesselAddEditCopyBasicLineItemDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void RecoveriesAndRechargeDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items)
+        {
+            Navigate(nameof(RecoveriesAndRechargeDialogView), navigationContext, text, text2, text3, text4, items);
+        }
+
+        /// <inheritdoc />
+        public void SalesInvoiceDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(SalesInvoiceDetailsDialog), navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -334,6 +550,18 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void ScheduleInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, string text2, System.Delegate callback)
+        {
+            Navigate(nameof(ScheduleInvoiceDialog), navigationContext, text, flag, flag2, text2, callback);
+        }
+
+        /// <inheritdoc />
+        public void UploadLogoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        {
+            Navigate(nameof(UploadLogoDialog), navigationContext, callback);
+        }
+
+        /// <inheritdoc />
         public void VesselBasicLineItemsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(VesselBasicLineItemsConsolidatedDialogView), navigationContext, items);
@@ -346,9 +574,27 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void VesselBatchProcessingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
+        {
+            Navigate(nameof(VesselBatchProcessingDialog), navigationContext, text, text2);
+        }
+
+        /// <inheritdoc />
+        public void VesselEditDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text)
+        {
+            Navigate(nameof(VesselEditDateDialog), navigationContext, items, text);
+        }
+
+        /// <inheritdoc />
         public void VesselIssueInvoiceSummaryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(VesselIssueInvoiceSummaryDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void VesselNavigateStatusChangeSummaryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(VesselNavigateStatusChangeSummaryDialogView), navigationContext, value);
         }
 
         /// <inheritdoc />

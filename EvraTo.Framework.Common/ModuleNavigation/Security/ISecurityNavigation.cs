@@ -6,6 +6,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
     public interface ISecurityNavigation
     {
         /// <summary>
+        /// Opens the view NavigateAddEditUserMapFleetClientVesselView stands for.
+        /// </summary>
+        void NavigateAddEditUserMapFleetClientVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditUserMapFleetFleetVesselView stands for.
+        /// </summary>
+        void NavigateAddEditUserMapFleetFleetVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditUserMapFleetMappedVesselView stands for.
+        /// </summary>
+        void NavigateAddEditUserMapFleetMappedVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditUserMapFleetUserFleetNavigationView stands for.
+        /// </summary>
+        void NavigateAddEditUserMapFleetUserFleetNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag, string text2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditUserMapFleetUserVesselView stands for.
+        /// </summary>
+        void NavigateAddEditUserMapFleetUserVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
         /// Opens the view NavigateAddEditUserNavigationView stands for.
         /// </summary>
         void NavigateAddEditUserNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);

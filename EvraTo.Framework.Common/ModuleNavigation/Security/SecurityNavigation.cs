@@ -16,6 +16,36 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         }
 
         /// <inheritdoc />
+        public void NavigateAddEditUserMapFleetClientVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag)
+        {
+            Navigate(nameof(NavigateAddEditUserMapFleetClientVesselView), navigationContext, text, text2, text3, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditUserMapFleetFleetVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag)
+        {
+            Navigate(nameof(NavigateAddEditUserMapFleetFleetVesselView), navigationContext, text, text2, text3, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditUserMapFleetMappedVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag)
+        {
+            Navigate(nameof(NavigateAddEditUserMapFleetMappedVesselView), navigationContext, text, text2, text3, text4, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditUserMapFleetUserFleetNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag, string text2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items)
+        {
+            Navigate(nameof(NavigateAddEditUserMapFleetUserFleetNavigationView), navigationContext, text, value, flag, text2, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditUserMapFleetUserVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateAddEditUserMapFleetUserVesselView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateAddEditUserNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
             Navigate(nameof(NavigateAddEditUserNavigationView), navigationContext, text, callback);

@@ -116,6 +116,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         void NavigateToCraneDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
 
         /// <summary>
+        /// Opens the view NavigateToCrewListTabView stands for.
+        /// </summary>
+        void NavigateToCrewListTabView();
+
+        /// <summary>
         /// Opens the view NavigateToDeactivateNonTradingPeriod stands for.
         /// </summary>
         void NavigateToDeactivateNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
@@ -144,6 +149,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// Opens the view NavigateToEformPrintPreviewDialogView stands for.
         /// </summary>
         void NavigateToEformPrintPreviewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToMaintainerSetup stands for.
+        /// </summary>
+        void NavigateToMaintainerSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
 
         /// <summary>
         /// Opens the view NavigateToManageDryDockView stands for.
@@ -189,6 +199,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// Opens the view NavigateToUpdateCraftMovementDialog stands for.
         /// </summary>
         void NavigateToUpdateCraftMovementDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToVesselConfigurationDialogView stands for.
+        /// </summary>
+        void NavigateToVesselConfigurationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter);
 
         /// <summary>
         /// Opens the view NavigateToViewHistoricServices stands for.

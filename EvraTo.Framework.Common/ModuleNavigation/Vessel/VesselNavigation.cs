@@ -148,6 +148,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
+        public void NavigateToCrewListTabView()
+        {
+            Navigate(nameof(NavigateToCrewListTabView));
+        }
+
+        /// <inheritdoc />
         public void NavigateToDeactivateNonTradingPeriod(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(NavigateToDeactivateNonTradingPeriod), navigationContext, items);
@@ -181,6 +187,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         public void NavigateToEformPrintPreviewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
             Navigate(nameof(NavigateToEformPrintPreviewDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMaintainerSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToMaintainerSetup), navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -235,6 +247,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         public void NavigateToUpdateCraftMovementDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
         {
             Navigate(nameof(NavigateToUpdateCraftMovementDialog), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToVesselConfigurationDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Vessel.VesselListParameter parameter)
+        {
+            Navigate(nameof(NavigateToVesselConfigurationDialogView), navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -5,6 +5,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WeeklyMinutes
     /// </summary>
     public interface IWeeklyMinutesNavigation
     {
-
+        /// <summary>
+        /// Opens the view NavigateAuditLogs stands for.
+        /// </summary>
+        void NavigateAuditLogs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
     }
 }

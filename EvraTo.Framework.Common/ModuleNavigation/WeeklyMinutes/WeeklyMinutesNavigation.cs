@@ -15,5 +15,10 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WeeklyMinutes
         {
         }
 
+        /// <inheritdoc />
+        public void NavigateAuditLogs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        {
+            Navigate(nameof(NavigateAuditLogs), navigationContext, value, text);
+        }
     }
 }

@@ -25,6 +25,7 @@ namespace EvraTo.Framework.Common.Services.Default
         private readonly List<ViewRegistration> _views = new List<ViewRegistration>();
         private readonly Dictionary<string, ViewRegistration> _viewsByKey = new Dictionary<string, ViewRegistration>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<Guid, bool> _permissions = new Dictionary<Guid, bool>();
+        private HashSet<string> _reportPermissions;
 
         /// <summary>
         /// Creates the service over <paramref name="container"/>.
@@ -88,6 +89,27 @@ namespace EvraTo.Framework.Common.Services.Default
                     _permissions[permission.ControlId] = permission.Permission;
                 }
             }
+        }
+
+        /// <inheritdoc />
+        public bool GetReportSecurityByFileName(string fileName)
+        {
+            var reports = _reportPermissions;
+            if (reports == null)
+            {
+                // Without a list from the security service every report follows the configured default.
+                return !string.Equals(ConfigurationManager.AppSettings["DefaultPermission"], "false", StringComparison.OrdinalIgnoreCase);
+            }
+
+            return !string.IsNullOrEmpty(fileName) && reports.Contains(System.IO.Path.GetFileName(fileName));
+        }
+
+        /// <inheritdoc />
+        public void SetReportPermissions(IEnumerable<ReportPermission> reportPermissions)
+        {
+            _reportPermissions = reportPermissions == null
+                ? null
+                : new HashSet<string>(reportPermissions.Where(r => !string.IsNullOrEmpty(r?.FileName)).Select(r => System.IO.Path.GetFileName(r.FileName)), StringComparer.OrdinalIgnoreCase);
         }
 
         /// <inheritdoc />

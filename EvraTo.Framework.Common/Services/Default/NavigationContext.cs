@@ -242,6 +242,12 @@ namespace EvraTo.Framework.Common.Services.Default
         }
 
         /// <inheritdoc />
+        public T GetNavigationParameter<T>()
+        {
+            return CurrentView?.Parameter is T parameter ? parameter : default(T);
+        }
+
+        /// <inheritdoc />
         public object GetContextVariable(string key)
         {
             lock (_sync)
