@@ -16,6 +16,18 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         }
 
         /// <inheritdoc />
+        public string ModuleName
+        {
+            get { return "HazOcs"; }
+        }
+
+        /// <inheritdoc />
+        public string StartDetailView
+        {
+            get { return "StartDetailView"; }
+        }
+
+        /// <inheritdoc />
         public void CreateReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
             Navigate(nameof(CreateReport), navigationContext, text);

@@ -6,6 +6,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
     public interface IHazOcsNavigation
     {
         /// <summary>
+        /// Gets the name the area's module is registered under.
+        /// </summary>
+        string ModuleName { get; }
+
+        /// <summary>
+        /// Gets the registered name of the area's detail view.
+        /// </summary>
+        string StartDetailView { get; }
+
+        /// <summary>
         /// Opens the view CreateReport stands for.
         /// </summary>
         void CreateReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
