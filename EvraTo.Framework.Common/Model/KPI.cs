@@ -230,6 +230,7 @@ namespace EvraTo.Framework.Common.Model
         NotMonitored,
         OKGreen,
         ORGANGE_RED,
+        OVERDUE,
         Ok,
         OnTrack,
         OrangeLight,

@@ -6,6 +6,8 @@ namespace EvraTo.Contracts.Custom.Common
     public class AuthorizationRightsResponse
     {
         [DataMember]
+        public int? Priority { get; set; }
+        [DataMember]
         public string RoleIdentifier { get; set; }
     }
 }

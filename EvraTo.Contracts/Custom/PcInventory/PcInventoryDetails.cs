@@ -12,6 +12,8 @@ namespace EvraTo.Contracts.Custom.PcInventory
         [DataMember]
         public string PciId { get; set; }
         [DataMember]
+        public string SerNo { get; set; }
+        [DataMember]
         public List<PcInventoryDriveDetails> DriveDetails { get; set; }
         [DataMember]
         public List<PhysicalDriveDetails> PhysicalDriveDetails { get; set; }
@@ -87,7 +89,5 @@ namespace EvraTo.Contracts.Custom.PcInventory
         public string UpdatedBy { get; set; }
         [DataMember]
         public DateTime UpdatedOn { get; set; }
-        [DataMember]
-        public string SerNo { get; set; }
     }
 }

@@ -3,7 +3,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
     public enum DischargeMethod
     {
         AtSea,
+        Sea,
         AtPort,
+        Port,
         InPort,
         Overboard,
         Automatic,
