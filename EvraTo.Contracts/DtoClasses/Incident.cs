@@ -255,7 +255,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string UserDetail1 { get; set; }
         [DataMember]
-        public string Vessel { get; set; }
+        public Vessel Vessel { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

@@ -163,7 +163,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string Ventilation { get; set; }
         [DataMember]
-        public string Vessel { get; set; }
+        public Vessel Vessel { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

@@ -15,7 +15,7 @@ namespace EvraTo.DataServices.Shared.Seafarers
         [DataMember]
         public bool IsJobCritical { get; set; }
         [DataMember]
-        public string JobType { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.Vessel.JobType JobType { get; set; }
         [DataMember]
         public string MlaIdRiskFactor { get; set; }
         [DataMember]

@@ -9,9 +9,9 @@ namespace EvraTo.Contracts.Custom.Certificates
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public string SourceEntity { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable SourceEntity { get; set; }
         [DataMember]
-        public string RelatedEntity { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable RelatedEntity { get; set; }
         [DataMember]
         public VesselModuleAssociationType AssociationType { get; set; }
         [DataMember]

@@ -11,9 +11,9 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public string AssociationType { get; set; }
         [DataMember]
-        public string RelatedEntity { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable RelatedEntity { get; set; }
         [DataMember]
-        public string SourceEntity { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable SourceEntity { get; set; }
         [DataMember]
         public string SourceId { get; set; }
         [DataMember]

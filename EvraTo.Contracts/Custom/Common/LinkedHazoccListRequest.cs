@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public string VlkAssociationType { get; set; }
         [DataMember]
-        public string RelatedEntity { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable RelatedEntity { get; set; }
         [DataMember]
         public string RelatedToId { get; set; }
         [DataMember]

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string DocumentKey { get; set; }
         [DataMember]
-        public string Inspection { get; set; }
+        public global::EvraTo.Contracts.DtoClasses.Inspection Inspection { get; set; }
         [DataMember]
         public DateTime? InspectionDate { get; set; }
         [DataMember]

@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum DefectStatistics
+    {
+        ApprovedTotal,
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    [DataContract]
+    public class RestrictionOperator
+    {
+    }
+}
