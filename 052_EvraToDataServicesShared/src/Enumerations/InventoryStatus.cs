@@ -5,5 +5,6 @@ namespace EvraTo.DataServices.Shared.Enumerations
     [DataContract]
     public class InventoryStatus
     {
+        public static string CANCELLED { get; set; }
     }
 }

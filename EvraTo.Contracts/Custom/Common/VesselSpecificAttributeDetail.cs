@@ -13,5 +13,7 @@ namespace EvraTo.Contracts.Custom.Common
         public int? AttributeIntValue { get; set; }
         [DataMember]
         public decimal? AttributeBoolValue { get; set; }
+        [DataMember]
+        public string AttributeIDs { get; set; }
     }
 }

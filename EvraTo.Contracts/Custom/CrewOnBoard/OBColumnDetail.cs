@@ -11,5 +11,7 @@ namespace EvraTo.Contracts.Custom.CrewOnBoard
         public string HeaderId { get; set; }
         [DataMember]
         public bool ImportedToPayroll { get; set; }
+        [DataMember]
+        public decimal? StaticInputValue { get; set; }
     }
 }

@@ -5,5 +5,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Office,
         ShipStaff,
         ThirdParty,
+        Crew,
+        Onshore,
+        UserGroup,
+        Rank,
+        Role,
+        Position,
+        Ashore,
+        OfficeStaff,
+        Vessel,
+        VesselAndAshore,
     }
 }

@@ -31,6 +31,8 @@ namespace EvraTo.Contracts.DtoClasses
         public string VesselName { get; set; }
         public static WorkOrderIndicationType WorkOrderIndicationType { get; set; }
         [DataMember]
+        public string VesName { get; set; }
+        [DataMember]
         public int? SummerDeadWeight { get; set; }
         [DataMember]
         public string CompanyId { get; set; }
