@@ -1,19 +1,33 @@
-using System.Runtime.Serialization;
-
 namespace EvraTo.Framework.Common.Model
 {
-    [DataContract]
+    /// <summary>
+    /// The answer to a queued request, delivered by the notification service.
+    /// </summary>
     public class CustomQueueResponse
     {
-        [DataMember]
+        /// <summary>
+        /// Gets or sets the id of the request answered.
+        /// </summary>
         public string ResponseId { get; set; }
-        [DataMember]
+
+        /// <summary>
+        /// Gets or sets whether the request succeeded.
+        /// </summary>
         public bool IsSuccess { get; set; }
-        [DataMember]
+
+        /// <summary>
+        /// Gets or sets the file produced, if any.
+        /// </summary>
         public string FilePath { get; set; }
-        [DataMember]
+
+        /// <summary>
+        /// Gets or sets the message text.
+        /// </summary>
         public string MessageContent { get; set; }
-        [DataMember]
-        public string AdditionalInformation { get; set; }
+
+        /// <summary>
+        /// Gets or sets further information.
+        /// </summary>
+        public object AdditionalInformation { get; set; }
     }
 }

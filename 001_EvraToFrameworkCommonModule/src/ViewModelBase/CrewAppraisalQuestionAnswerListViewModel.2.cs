@@ -9,7 +9,6 @@ using Telerik.Windows.Controls.GridView;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Framework.Common.DAL;
-using EvraTo.Framework.Resources;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Attachment;
 using EvraTo.Framework.Common.ViewModel.AppTables;
@@ -31,7 +30,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// hook before comparing. It then calls the Changed hook only when the stored value really
 	/// differs.
 	/// </summary>
-	public  class CrewAppraisalQuestionAnswerListViewModel : BaseEntityWrapper<CrewAppraisalQuestionAnswerList>
+	public  partial class CrewAppraisalQuestionAnswerListViewModel : BaseEntityWrapper<CrewAppraisalQuestionAnswerList>
 	{
 				  				  public string AqaId
 				  {
@@ -169,13 +168,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 						}
 					}
 				  }
-				  				  /// <summary>
-				  				  /// Public callback that another object can set. It fires only
-				  				  /// when IsSelectedAnswer actually changes on an existing Entity.
-				  				  /// Assigning the same value, or assigning with no Entity, never
-				  				  /// fires it.
-				  				  /// </summary>
-				  				  public Action OnSelectedAnswerChange;
 				  public bool IsSelectedAnswer
 				  {
 					get
@@ -286,18 +278,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		private void OnIsDeletedChanged() { }
 		
 		private void OnIsSelectedAnswerChanging(ref bool value) { }
-		
-		/// <summary>
-		/// The handler runs synchronously inside the setter, on the caller's thread. A null
-		/// callback is skipped.
-		/// </summary>
-		private void OnIsSelectedAnswerChanged()
-        {
-            if (OnSelectedAnswerChange != null)
-            {
-                OnSelectedAnswerChange();
-            }
-        }
 		
 		private void OnQalIdParentChanging(ref string value) { }
 		

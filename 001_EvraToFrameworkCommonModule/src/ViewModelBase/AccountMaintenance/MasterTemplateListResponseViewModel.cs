@@ -8,7 +8,7 @@ using KPI = EvraTo.Framework.Common.Model.KPI;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
 {
-    public class MasterTemplateListResponseViewModel : BaseEntityWrapper<MasterTemplateListResponse>
+    public partial class MasterTemplateListResponseViewModel : BaseEntityWrapper<MasterTemplateListResponse>
     {
 
         public bool? HMI_Active

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows.Controls;
 using System.Windows;
 using GalaSoft.MvvmLight.Command;
@@ -31,7 +31,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 
 using EvraTo.ErrorLogService.Contracts.EnumType;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Resource.Application;
 using EvraTo.Framework.Common.Module.ViewModel.Enums;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;

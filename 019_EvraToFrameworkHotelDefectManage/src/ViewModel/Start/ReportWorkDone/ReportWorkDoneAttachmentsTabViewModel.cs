@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.Unity;
+using Unity;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common.Module;
@@ -29,7 +29,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone
     /// View model for the report work done attachments tab, where files and links are added, viewed
     /// and deleted.
     /// </summary>
-    public class ReportWorkDoneAttachmentsTabViewModel : ViewModelBase
+    public partial class ReportWorkDoneAttachmentsTabViewModel : ViewModelBase
     {
         #region Class/Service Members
 

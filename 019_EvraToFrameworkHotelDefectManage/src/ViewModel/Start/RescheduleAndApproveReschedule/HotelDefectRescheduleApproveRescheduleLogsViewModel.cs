@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.HotelDefectManager.Model.Start.RescheduleAndApproveReschedule;
@@ -8,7 +8,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
     /// <summary>
     /// View model for the reschedule audit log grid, which is read only.
     /// </summary>
-    public class HotelDefectRescheduleApproveRescheduleLogsViewModel : ViewModelBase
+    public partial class HotelDefectRescheduleApproveRescheduleLogsViewModel : ViewModelBase
     {
         #region Class Members
 

@@ -1,5 +1,5 @@
-using System.Linq; using System.Threading.Tasks; using GalaSoft.MvvmLight.CommandWpf; using Microsoft.Practices.ServiceLocation; using Newtonsoft.Json; using System.Net.Http; using System.Runtime.CompilerServices; using System.Windows; using System.Windows.Media; using Telerik.Windows.Controls; using Telerik.Windows.Controls.GridView; using EvraTo.Framework.Common.Model; using EvraTo.Framework.Common.ViewModel; using EvraTo.Framework.Common.Application; using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations; using EvraTo.Framework.Common.Module.ViewModel.Data.Modules; using EvraTo.Framework.Common.Module.Bookmark; using EvraTo.Framework.Common.Extensions; using EvraTo.Framework.Common.ViewModel.Identity;
-using Microsoft.Practices.Unity;
+using System.Linq; using System.Threading.Tasks; using GalaSoft.MvvmLight.CommandWpf; using CommonServiceLocator; using Newtonsoft.Json; using System.Net.Http; using System.Runtime.CompilerServices; using System.Windows; using System.Windows.Media; using Telerik.Windows.Controls; using Telerik.Windows.Controls.GridView; using EvraTo.Framework.Common.Model; using EvraTo.Framework.Common.ViewModel; using EvraTo.Framework.Common.Application; using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations; using EvraTo.Framework.Common.Module.ViewModel.Data.Modules; using EvraTo.Framework.Common.Module.Bookmark; using EvraTo.Framework.Common.Extensions; using EvraTo.Framework.Common.ViewModel.Identity;
+using Unity;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.ViewModel.Services;
 using EvraTo.Framework.Common.ViewModel.Services.PredefinedTask;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning;
 using EvraTo.Framework.Resource.Language;
-using EvraTo.Framework.Resource.Style;
 using EvraTo.Contracts.Permission;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Controls;

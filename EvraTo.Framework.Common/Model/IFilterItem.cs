@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Common.Model
+{
+    /// <summary>
+    /// An item of a filter tree or list; filter change events carry it.
+    /// </summary>
+    public interface IFilterItem
+    {
+    }
+}

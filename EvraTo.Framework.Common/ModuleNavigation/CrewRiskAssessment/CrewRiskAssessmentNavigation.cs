@@ -1,0 +1,54 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
+{
+    /// <summary>
+    /// The navigation of the CrewRiskAssessment area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class CrewRiskAssessmentNavigation : BaseModuleNavigation, ICrewRiskAssessmentNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public CrewRiskAssessmentNavigation(IModuleService moduleService)
+            : base("CrewRiskAssessment", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditCrewAnswerDetailsDialogViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditCrewAnswerDetailsDialogViewModel), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditTORVALIXAdditionalHazardsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditTORVALIXAdditionalHazardsDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToTORVALIXStartView(EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter = default)
+        {
+            Navigate(nameof(NavigateToTORVALIXStartView), parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToViewCrewHazardAnswerDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToViewCrewHazardAnswerDetailsDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, object value, object value2, bool flag, object value3)
+        {
+            Navigate(nameof(TORVALIXNavigateAddAttachmentEditableDialogView), navigationContext, items, text, value, value2, flag, value3);
+        }
+    }
+}

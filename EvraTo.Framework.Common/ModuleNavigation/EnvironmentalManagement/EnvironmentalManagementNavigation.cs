@@ -1,0 +1,294 @@
+using EvraTo.Framework.Common.Services;
+
+namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
+{
+    /// <summary>
+    /// The navigation of the EnvironmentalManagement area: each method opens the registered view its name stands for.
+    /// </summary>
+    public class EnvironmentalManagementNavigation : BaseModuleNavigation, IEnvironmentalManagementNavigation
+    {
+        /// <summary>
+        /// Creates the navigation of the area.
+        /// </summary>
+        public EnvironmentalManagementNavigation(IModuleService moduleService)
+            : base("EnvironmentalManagement", moduleService)
+        {
+        }
+
+        /// <inheritdoc />
+        public void EnvironmentalManagementNavigationBrowsePage(System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(EnvironmentalManagementNavigationBrowsePage), items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditEumrvDetails(object value, object value2)
+        {
+            Navigate(nameof(NavigateAddEditEumrvDetails), value, value2);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditFuelTankView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
+        {
+            Navigate(nameof(NavigateAddEditFuelTankView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditFuelTypeEmissionFactorNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
+        {
+            Navigate(nameof(NavigateAddEditFuelTypeEmissionFactorNavigationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateAdvanceNotification), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateLandingPagegenerateXML(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        {
+            Navigate(nameof(NavigateLandingPagegenerateXML), navigationContext, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateMaps()
+        {
+            Navigate(nameof(NavigateMaps));
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddApproveSEEMPNavigationView(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddApproveSEEMPNavigationView), parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddBallastingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddBallastingView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditAdvanceNotification), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditCargoWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditCargoWasteDischarge), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditEmissionSourceDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, object value)
+        {
+            Navigate(nameof(NavigateToAddEditEmissionSourceDetails), navigationContext, text, flag, flag2, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditEventTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, string text)
+        {
+            Navigate(nameof(NavigateToAddEditEventTypeView), navigationContext, parameter, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditFailureMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditFailureMonitoring), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditGarbage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditGarbage), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditInadequacyDialog), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditInadequacyMarpolDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditInadequacyMarpolDialog), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditMeasuringEquipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, object value)
+        {
+            Navigate(nameof(NavigateToAddEditMeasuringEquipment), navigationContext, text, flag, flag2, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditOilyWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditOilyWasteDischarge), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditOzoneDepletingSubstances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditOzoneDepletingSubstances), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditSewage(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditSewage), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddEditSludgeWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddEditSludgeWasteDischarge), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddODSGasSupplyLog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddODSGasSupplyLog), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddSEEMPWitRemark(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddSEEMPWitRemark), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddServiceMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddServiceMonitoring), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAddSupplyDetailsOdsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAddSupplyDetailsOdsView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToAdtalteFenWeeklyRobReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToAdtalteFenWeeklyRobReportView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToComponentImageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToComponentImageDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Crew.CrewSearchRequest crewSearchRequest, object value)
+        {
+            Navigate(nameof(NavigateToCrewLookupView), navigationContext, crewSearchRequest, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEditOdsGasLandedItemView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, object value)
+        {
+            Navigate(nameof(NavigateToEditOdsGasLandedItemView), navigationContext, parameter, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEnviromentApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToEnviromentApproveView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEnviromentNotificationApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateToEnviromentNotificationApproveView), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToEnvironmentFileAttachments), navigationContext, items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToEumrvEditCommentsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
+        {
+            Navigate(nameof(NavigateToEumrvEditCommentsNavigationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToInadequacyDialog), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLogBookSelectionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToLogBookSelectionDialogView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToLogbookSetupView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            Navigate(nameof(NavigateToLogbookSetupView), userMenuItem);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMasterVerificationNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToMasterVerificationNavigationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSECA(EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToSECA), parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSEEMP(System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(NavigateToSEEMP), items);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSEEMPVesselParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag = default)
+        {
+            Navigate(nameof(NavigateToSEEMPVesselParameterView), navigationContext, value, flag);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToSummaryInadequacyDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
+        {
+            Navigate(nameof(NavigateToSummaryInadequacyDialog), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToVoyageDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
+        {
+            Navigate(nameof(NavigateToVoyageDetails), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToVoyageDetailsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
+        {
+            Navigate(nameof(NavigateToVoyageDetailsNavigationView), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselWasteEmissionListingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType)
+        {
+            Navigate(nameof(NavigateVesselWasteEmissionListingReport), navigationContext, text, text2, userMenuItemType);
+        }
+
+        /// <inheritdoc />
+        public void NavigateVesselWasteEmissionSummaryReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag, bool flag2, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType, string text4)
+        {
+            Navigate(nameof(NavigateVesselWasteEmissionSummaryReport), navigationContext, text, text2, text3, flag, flag2, userMenuItemType, text4);
+        }
+    }
+}

@@ -1,0 +1,265 @@
+using System;
+using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Icons;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
+using GalaSoft.MvvmLight.Command;
+
+namespace EvraTo.Framework.Common.ViewModel
+{
+    /// <summary>
+    /// Base of the view models that a view is navigated to (start views, dialogs, wizards): title, icon,
+    /// the navigation lifecycle (hooked context, initialise once, refresh per parameter) and closing.
+    /// </summary>
+    public abstract class BaseNavigationViewModel : BaseViewModel
+    {
+        private BaseIconViewModel _icon;
+        private bool _isInitialised;
+        private bool _isDataLoaded;
+        private object _pageSource;
+        private RelayCommand _backCommand;
+
+        /// <summary>
+        /// Creates a view model without title.
+        /// </summary>
+        protected BaseNavigationViewModel()
+            : this(null, null, null)
+        {
+        }
+
+        /// <summary>
+        /// Creates a view model with a title.
+        /// </summary>
+        protected BaseNavigationViewModel(string title)
+            : this(title, null, null)
+        {
+        }
+
+        /// <summary>
+        /// Creates a view model with a title and description.
+        /// </summary>
+        protected BaseNavigationViewModel(string title, string description)
+            : this(title, description, null)
+        {
+        }
+
+        /// <summary>
+        /// Creates a view model with a title, description and icon.
+        /// </summary>
+        protected BaseNavigationViewModel(string title, string description, BaseIconViewModel icon)
+        {
+            Title = title;
+            Description = description;
+            _icon = icon;
+        }
+
+        /// <summary>
+        /// Creates a view model with a title, description and icon, already in a navigation context.
+        /// </summary>
+        protected BaseNavigationViewModel(string title, string description, INavigationContext navigationContext, BaseIconViewModel icon)
+            : this(title, description, icon)
+        {
+            NavigationContext = navigationContext;
+        }
+
+        /// <summary>
+        /// Raised when the view model asks its view to close.
+        /// </summary>
+        public event EventHandler Closed;
+
+        /// <summary>
+        /// Gets or sets the icon shown with the title.
+        /// </summary>
+        public BaseIconViewModel Icon
+        {
+            get { return _icon; }
+            set { Set(() => Icon, ref _icon, value); }
+        }
+
+        /// <summary>
+        /// Gets the command that leaves the view (closes it when it may close).
+        /// </summary>
+        public virtual RelayCommand BackCommand
+        {
+            get { return _backCommand ?? (_backCommand = new RelayCommand(Close, CanClose)); }
+        }
+
+        /// <summary>
+        /// Gets the description of the page the view shows (its tags and how to navigate back to it), set by
+        /// <see cref="SetURL"/>; the chat and the links to the page use it.
+        /// </summary>
+        public object PageSource
+        {
+            get { return _pageSource; }
+            private set { Set(() => PageSource, ref _pageSource, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the data of the view has been loaded.
+        /// </summary>
+        public bool IsDataLoaded
+        {
+            get { return _isDataLoaded; }
+            set { Set(() => IsDataLoaded, ref _isDataLoaded, value); }
+        }
+
+        /// <summary>
+        /// Gets whether <see cref="Initialise"/> has run.
+        /// </summary>
+        public bool IsInitialised
+        {
+            get { return _isInitialised; }
+        }
+
+        /// <summary>
+        /// Joins the view model to the context of the view that shows it.
+        /// </summary>
+        public virtual void HookContext(INavigationContext navigationContext)
+        {
+            NavigationContext = navigationContext;
+        }
+
+        /// <summary>
+        /// Called by navigation when the view is shown with a parameter: the model is initialised the first
+        /// time, then refreshed for the parameter.
+        /// </summary>
+        public async Task OnNavigatedTo(object parameter)
+        {
+            if (!_isInitialised)
+            {
+                _isInitialised = true;
+                Initialise();
+                await InitialiseAsync(parameter);
+            }
+
+            Parameter = parameter;
+            Refresh(parameter);
+            await RefreshAsync(parameter);
+            IsDataLoaded = true;
+        }
+
+        /// <summary>
+        /// Records the description of the page the view shows (page source parameters).
+        /// </summary>
+        public void SetURL(object pageSourceParameters)
+        {
+            PageSource = pageSourceParameters;
+        }
+
+        /// <summary>
+        /// Initialises the model; runs once, before the first refresh.
+        /// </summary>
+        protected new virtual void Initialise()
+        {
+        }
+
+        /// <summary>
+        /// Initialises the model asynchronously; runs once, before the first refresh.
+        /// </summary>
+        public virtual Task InitialiseAsync(object parameter)
+        {
+            return Task.FromResult<object>(null);
+        }
+
+        /// <summary>
+        /// Reloads the model for the parameter.
+        /// </summary>
+        protected new virtual void Refresh(object parameter)
+        {
+        }
+
+        /// <summary>
+        /// Reloads the model for its current parameter.
+        /// </summary>
+        public override void Refresh()
+        {
+            Refresh(Parameter);
+        }
+
+        /// <summary>
+        /// Reloads the model asynchronously for the parameter.
+        /// </summary>
+        public virtual Task RefreshAsync(object parameter)
+        {
+            return Task.FromResult<object>(null);
+        }
+
+        /// <summary>
+        /// Re-evaluates the commands' CanExecute.
+        /// </summary>
+        public virtual void RaiseCommandChanges()
+        {
+            _backCommand?.RaiseCanExecuteChanged();
+        }
+
+        /// <summary>
+        /// Called when a selection the view model listens to changes.
+        /// </summary>
+        protected virtual void OnSelectedItemChanged()
+        {
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// Runs the navigation of this view model itself: it joins the navigation context of the navigation
+        /// information (at design time a design context) and is shown with the parameter.
+        /// </summary>
+        public void NavigateTo(NavigationInfo navigationInfo, object parameter = null)
+        {
+            if (navigationInfo == null)
+            {
+                return;
+            }
+
+            if (navigationInfo.NavigationContext != null)
+            {
+                HookContext(navigationInfo.NavigationContext);
+            }
+
+            var task = OnNavigatedTo(parameter ?? navigationInfo.Parameter);
+        }
+
+        /// <summary>
+        /// Navigates from this view with a parameter.
+        /// </summary>
+        public virtual void NavigateTo(object parameter)
+        {
+            Refresh(parameter);
+        }
+
+        /// <summary>
+        /// Gets whether the view may close now; a view with unsaved changes may not.
+        /// </summary>
+        public virtual bool CanClose()
+        {
+            return !IsBusy && (NavigationContext == null || !NavigationContext.IsDirty);
+        }
+
+        /// <summary>
+        /// Prepares the model for a cancel by the user: unsaved changes are dropped.
+        /// </summary>
+        public virtual void PrepareCancel()
+        {
+            ClearIsDirty();
+            NavigationContext?.ClearIsDirty();
+        }
+
+        /// <summary>
+        /// Asks the view to close.
+        /// </summary>
+        public virtual void Close()
+        {
+            Closed?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Closes the view after a successful save: the changes are saved, so the dirty state is cleared first.
+        /// </summary>
+        public void CloseAfterSave()
+        {
+            ClearIsDirty();
+            NavigationContext?.ClearIsDirty();
+            Close();
+        }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for Telerik UI for WPF's RadRoutedEventArgs: routed event arguments of the suite's controls.
+using System.Windows;
+
+namespace Telerik.Windows
+{
+    public class RadRoutedEventArgs : RoutedEventArgs
+    {
+        public RadRoutedEventArgs()
+        {
+        }
+
+        public RadRoutedEventArgs(RoutedEvent routedEvent)
+            : base(routedEvent)
+        {
+        }
+
+        public RadRoutedEventArgs(RoutedEvent routedEvent, object source)
+            : base(routedEvent, source)
+        {
+        }
+    }
+}
