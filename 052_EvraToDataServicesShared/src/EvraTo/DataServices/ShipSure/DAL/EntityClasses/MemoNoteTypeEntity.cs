@@ -1,10 +1,11 @@
 using System;
 using System.Runtime.Serialization;
+using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
     [DataContract]
-    public class MemoNoteTypeEntity
+    public class MemoNoteTypeEntity : EntityBase2
     {
         [DataMember]
         public string MntId { get; set; }

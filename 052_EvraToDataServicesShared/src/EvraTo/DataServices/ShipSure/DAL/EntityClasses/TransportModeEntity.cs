@@ -1,9 +1,10 @@
 using System.Runtime.Serialization;
+using SD.LLBLGen.Pro.ORMSupportClasses;
 
 namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
     [DataContract]
-    public class TransportModeEntity
+    public class TransportModeEntity : EntityBase2
     {
     }
 }

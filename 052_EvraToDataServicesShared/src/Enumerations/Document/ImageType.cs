@@ -1,7 +1,0 @@
-namespace EvraTo.DataServices.Shared.Enumerations.Document
-{
-    public enum ImageType
-    {
-        Bitmap,
-    }
-}

@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace EvraTo.Contracts.DtoClasses.FormAssignmentTypes
-{
-    [DataContract]
-    public class GridViewAddingNewEventArgs
-    {
-    }
-}

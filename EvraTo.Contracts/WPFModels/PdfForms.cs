@@ -1,9 +1,0 @@
-using System.Runtime.Serialization;
-
-namespace EvraTo.Contracts.WPFModels
-{
-    [DataContract]
-    public class PdfForms
-    {
-    }
-}

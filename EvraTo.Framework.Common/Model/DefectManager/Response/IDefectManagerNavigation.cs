@@ -1,6 +1,0 @@
-namespace EvraTo.Framework.Common.Model.DefectManager.Response
-{
-    public interface IDefectManagerNavigation
-    {
-    }
-}
