@@ -112,6 +112,7 @@ namespace EvraTo.Framework.Common.Core.Application.Bootstrappers
             RegisterSingleton<IConfigurationService, ConfigurationService>(container);
             RegisterSingleton<IVesselInfoService, VesselInfoService>(container);
             RegisterSingleton<IAnalysisInfoService, AnalysisInfoService>(container);
+            DataServices.DataServiceClients.Register(container);
             RegisterSingleton<DataServices.IDataService, DataServices.DataService>(container);
             RegisterSingleton<ModuleNavigation.IModuleNavigationService, ModuleNavigation.ModuleNavigationService>(container);
             RegisterSingleton<IViewModelService, ViewModelService>(container);

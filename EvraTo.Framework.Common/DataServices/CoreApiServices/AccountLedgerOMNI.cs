@@ -1,0 +1,25 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the AccountLedgerOMNI web API at the address in appSettings["AccountLedgerOMNI"].
+    /// </summary>
+    public class AccountLedgerOMNI : WebApiService, IAccountLedgerOMNI
+    {
+        public AccountLedgerOMNI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["AccountLedgerOMNI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> UpdateEntityGLTransactionAuxiliary(object auxRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountLedgerOMNI/UpdateEntityGLTransactionAuxiliary", auxRequest, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the AccountServiceOMNI web API at the address in appSettings["AccountServiceOMNI"].
+    /// </summary>
+    public class AccountServiceOMNI : WebApiService, IAccountServiceOMNI
+    {
+        public AccountServiceOMNI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["AccountServiceOMNI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> DeleteLegalEntity(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/DeleteLegalEntity", request, cancellationToken);
+        }
+
+        public Task<object> GetAccCompanyDetails(global::System.Collections.Generic.List<string> coyIds, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/AccountServiceOMNI/GetAccCompanyDetails", coyIds, cancellationToken);
+        }
+
+        public Task<object> GetCoyAuxDetails(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountServiceOMNI/GetCoyAuxDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<object> GetCoyDetailsByCoyIds(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/GetCoyDetailsByCoyIds", request, cancellationToken);
+        }
+
+        public Task<object> GetDepartmentDetailsByDeptId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/GetDepartmentDetailsByDeptId", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityChargeBearerTypeEnum(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountServiceOMNI/GetEntityChargeBearerTypeEnum", cancellationToken);
+        }
+
+        public Task<object> GetLegalEntitiesDetailsByCoyId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/GetLegalEntitiesDetailsByCoyId", request, cancellationToken);
+        }
+
+        public Task<object> GetMappedLegalEntitiesByCoyId(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountServiceOMNI/GetMappedLegalEntitiesByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<global::System.Threading.Tasks.Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetVesselAuxGeneral(object vesselAuxReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Threading.Tasks.Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, object>("api/v1/AccountServiceOMNI/GetVesselAuxGeneral", vesselAuxReq, cancellationToken);
+        }
+
+        public Task<object> SaveMappedLegalEntitiesDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/SaveMappedLegalEntitiesDetails", request, cancellationToken);
+        }
+
+        public Task<object> getAccountCompany(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/getAccountCompany", request, cancellationToken);
+        }
+    }
+}

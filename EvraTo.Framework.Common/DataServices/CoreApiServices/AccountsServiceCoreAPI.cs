@@ -1,0 +1,1905 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the AccountsAPI web API at the address in appSettings["AccountsServiceCoreAPI"].
+    /// </summary>
+    public class AccountsServiceCoreAPI : WebApiService, IAccountsServiceCoreAPI
+    {
+        public AccountsServiceCoreAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["AccountsServiceCoreAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<string> AddRateSchedule(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/AddRateSchedule", entity, cancellationToken);
+        }
+
+        public Task<object> AddUpdateStatementGroup(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/AddUpdateStatementGroup", request, cancellationToken);
+        }
+
+        public Task<object> ApproveInvoices(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ApproveInvoices", request, cancellationToken);
+        }
+
+        public Task<object> ApproveInvoicesEntity(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ApproveInvoicesEntity", request, cancellationToken);
+        }
+
+        public Task<bool> AuthoriseComparatorInvoice(global::EvraTo.DataServices.Shared.Contracts.Accounts.UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, global::EvraTo.DataServices.Shared.Contracts.Accounts.UpdateComparatorInvoiceRequest>("api/v1/AccountsAPI/AuthoriseComparatorInvoice", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>, object>("api/v1/AccountsAPI/AuthoriseEntityComparatorInvoice", request, cancellationToken);
+        }
+
+        public Task<bool> ChangeInvoiceRouting(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/ChangeInvoiceRouting", request, cancellationToken);
+        }
+
+        public Task<object> ChangeInvoiceRoutingForEntity(object global, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ChangeInvoiceRoutingForEntity", global, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ChangePartInvoiceStatus(object updatePartInvoiceReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/AccountsAPI/ChangePartInvoiceStatus", updatePartInvoiceReq, cancellationToken);
+        }
+
+        public Task<object> ChangeSalesInvoiceAtrribute(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ChangeSalesInvoiceAtrribute", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<string>>> ChangeVesselSalesInvoiceAttribute(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<string>>, object>("api/v1/AccountsAPI/ChangeVesselSalesInvoiceAttribute", request, cancellationToken);
+        }
+
+        public Task<bool> CheckCreditNoteExistsForPO(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CheckCreditNoteExistsForPO", request, cancellationToken);
+        }
+
+        public Task<string> CheckDuplicateInvoiceNumber(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/CheckDuplicateInvoiceNumber", request, cancellationToken);
+        }
+
+        public Task<bool> CheckEntityCreditNoteExistsForPO(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CheckEntityCreditNoteExistsForPO", request, cancellationToken);
+        }
+
+        public Task<bool> CheckEntityInvoiceExistsForPO(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CheckEntityInvoiceExistsForPO", request, cancellationToken);
+        }
+
+        public Task<bool> CheckFixedAssetAccountExist(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CheckFixedAssetAccountExist", request, cancellationToken);
+        }
+
+        public Task<bool> CheckInvoiceExistsForPO(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CheckInvoiceExistsForPO", request, cancellationToken);
+        }
+
+        public Task<bool> CheckOrderHasPrepaymentInvoice(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CheckOrderHasPrepaymentInvoice", request, cancellationToken);
+        }
+
+        public Task<bool> CheckVesselShortNameExist(string vccShortCode, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/AccountsAPI/CheckVesselShortNameExist?vccShortCode={0}", cancellationToken, QueryString.Value(vccShortCode));
+        }
+
+        public Task<object> CheckVoucherExist(string coyId, string linkVoucher, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType> journalTypes, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType>>(string.Format("api/v1/AccountsAPI/CheckVoucherExist?coyId={0}&linkVoucher={1}", QueryString.Value(coyId), QueryString.Value(linkVoucher)), journalTypes, cancellationToken);
+        }
+
+        public Task<object> CopyCustomerHOBInvoiceGroup(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/CopyCustomerHOBInvoiceGroup", request, cancellationToken);
+        }
+
+        public Task<string> CopyEntityPrepaymentVoucherDocProcess(object entPrepaymentVoucherDetail, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/CopyEntityPrepaymentVoucherDocProcess", entPrepaymentVoucherDetail, cancellationToken);
+        }
+
+        public Task<string> CopyInvoiceRateSchedule(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/CopyInvoiceRateSchedule", entity, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> CopySalesInvoiceTemplate(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/AccountsAPI/CopySalesInvoiceTemplate", request, cancellationToken);
+        }
+
+        public Task<object> CreateSalesInvoiceMemo(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/CreateSalesInvoiceMemo", request, cancellationToken);
+        }
+
+        public Task<bool> CreateVesselSalesInvoiceMemo(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CreateVesselSalesInvoiceMemo", request, cancellationToken);
+        }
+
+        public Task<object> DeleteBasicServiceItem(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/DeleteBasicServiceItem", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteComparatorInvoice(object invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/AccountsAPI/DeleteComparatorInvoice?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<bool> DeleteCustGroupAccMapping(global::System.Collections.Generic.List<string> gchIdList, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/DeleteCustGroupAccMapping", gchIdList, cancellationToken);
+        }
+
+        public Task<string> DeleteDraftVoucher(global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest>("api/v1/AccountsAPI/DeleteDraftVoucher", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteEntityComparatorInvoice(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/AccountsAPI/DeleteEntityComparatorInvoice", request, cancellationToken);
+        }
+
+        public Task<bool> DeleteIndirectInvoiceRelations(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/DeleteIndirectInvoiceRelations", request, cancellationToken);
+        }
+
+        public Task<bool> DeleteInvSchRateDetByRowGuID(object invSchRateDetReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/DeleteInvSchRateDetByRowGuID", invSchRateDetReq, cancellationToken);
+        }
+
+        public Task<object> DeleteInvScheduleRateDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/DeleteInvScheduleRateDetail", request, cancellationToken);
+        }
+
+        public Task<object> DeleteInvoiceComparator(object accountInvoicingServicesId)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/DeleteInvoiceComparator?accountInvoicingServicesId={0}", QueryString.Value(accountInvoicingServicesId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> DeleteInvoiceDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings, object>("api/v1/AccountsAPI/DeleteInvoiceDetails", request, cancellationToken);
+        }
+
+        public Task<object> DeleteInvoiceSupportingDoc(object cloudDocumentIdentifier, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/DeleteInvoiceSupportingDoc?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
+        }
+
+        public Task<bool> DeleteRateSchedule(object isrId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/AccountsAPI/DeleteRateSchedule?isrId={0}", cancellationToken, QueryString.Value(isrId));
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> DeleteSalesInvoices(object salesInvoiceList, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/AccountsAPI/DeleteSalesInvoices", salesInvoiceList, cancellationToken);
+        }
+
+        public Task<object> DeleteStatementGroup(object identifier, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/DeleteStatementGroup?identifier={0}", cancellationToken, QueryString.Value(identifier));
+        }
+
+        public Task<object> DeleteUnmatchedPoInvoice(object umiId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/DeleteUnmatchedPoInvoice?umiId={0}", cancellationToken, QueryString.Value(umiId));
+        }
+
+        public Task<object> DeleteVesselBasicServiceItem(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/DeleteVesselBasicServiceItem", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> DeleteVesselSalesInvoices(object request1, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>>("api/v1/AccountsAPI/DeleteVesselSalesInvoices?request1={0}", cancellationToken, QueryString.Value(request1));
+        }
+
+        public Task<string> DownloadCashAccountDocByVoucherAndCoy(object cashAccountHeaderReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/DownloadCashAccountDocByVoucherAndCoy", cashAccountHeaderReq, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> EditSalesInvoiceDate(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/AccountsAPI/EditSalesInvoiceDate", request, cancellationToken);
+        }
+
+        public Task<bool> EditVesselSalesInvoiceDate(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/EditVesselSalesInvoiceDate", request, cancellationToken);
+        }
+
+        public Task<bool> EntityDisputeOrResolveDisputeInv(object disputeInvoiceRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/EntityDisputeOrResolveDisputeInv", disputeInvoiceRequest, cancellationToken);
+        }
+
+        public Task<object> EntityInvoiceMatchOrDelete(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/EntityInvoiceMatchOrDelete", request, cancellationToken);
+        }
+
+        public Task<string> EntitySalesInvoicingAttachToEmail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/EntitySalesInvoicingAttachToEmail", request, cancellationToken);
+        }
+
+        public Task<string> ExportTransactionDetailsWithRecoveriesReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/ExportTransactionDetailsWithRecoveriesReport", request, cancellationToken);
+        }
+
+        public Task<object> FetchEntityAccrualDetailsOverview(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/FetchEntityAccrualDetailsOverview", request, cancellationToken);
+        }
+
+        public Task<object> GenerateCutomerStatementReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GenerateCutomerStatementReport", request, cancellationToken);
+        }
+
+        public Task<object> GenerateEntPrepaymentVouchers(object prepayment, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GenerateEntPrepaymentVouchers?prepayment={0}", cancellationToken, QueryString.Value(prepayment));
+        }
+
+        public Task<object> GetAPCostApprovalOverview(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAPCostApprovalOverview", request, cancellationToken);
+        }
+
+        public Task<object> GetAPPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetAPPendingInvCountDeptwise?menuItem={0}", cancellationToken, QueryString.Value(menuItem));
+        }
+
+        public Task<object> GetAccCompanyAdditionalInfo(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetAccCompanyAdditionalInfo?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<object> GetAccCompanyBasicInfoById(object accountingCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetAccCompanyBasicInfoById?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+        }
+
+        public Task<object> GetAccCompanyEntityAuxDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAccCompanyEntityAuxDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetAccCompanySettingsById(object accountingCompanyID, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetAccCompanySettingsById?accountingCompanyID={0}", cancellationToken, QueryString.Value(accountingCompanyID));
+        }
+
+        public Task<object> GetAccSourceTypes(object isForEntityAccountingCompany, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetAccSourceTypes?isForEntityAccountingCompany={0}", cancellationToken, QueryString.Value(isForEntityAccountingCompany));
+        }
+
+        public Task<object> GetAccountBalanceForAccCompany(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAccountBalanceForAccCompany", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAccountCodesForVessel(object accountCodeRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/AccountsAPI/GetAccountCodesForVessel", accountCodeRequest, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAccountDescription(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/AccountsAPI/GetAccountDescription", req, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAccountInfoByVoucher(string coyId, string voucherNumber, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetAccountInfoByVoucher?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
+        }
+
+        public Task<object> GetAccountMasterPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAccountMasterPaged", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview> GetAccountingCompanyByCoyId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview, object>("api/v1/AccountsAPI/GetAccountingCompanyByCoyId", request, cancellationToken);
+        }
+
+        public Task<object> GetAccountingCompanyById(string accountingCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetAccountingCompanyById?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+        }
+
+        public Task<object> GetAccountingCompanyMemoTypes(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetAccountingCompanyMemoTypes", cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableAccountingCompanyPreview> GetAccountsPayableAccCompany(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableAccountingCompanyPreview, object>("api/v1/AccountsAPI/GetAccountsPayableAccCompany", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>> GetActiveAccCompanyByRolePaged(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>, object>("api/v1/AccountsAPI/GetActiveAccCompanyByRolePaged", req, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>>> GetAgentAdvanceInvoices(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>>, object>("api/v1/AccountsAPI/GetAgentAdvanceInvoices", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>> GetAllEntityAccCompanyPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>, object>("api/v1/AccountsAPI/GetAllEntityAccCompanyPaged", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetAllPostingAccountCode(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/AccountsAPI/GetAllPostingAccountCode", request, cancellationToken);
+        }
+
+        public Task<object> GetApplicableAuxiliaries(string invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetApplicableAuxiliaries?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<object> GetApplicableForDetailsRateSchedule(object isrId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetApplicableForDetailsRateSchedule?isrId={0}", cancellationToken, QueryString.Value(isrId));
+        }
+
+        public Task<object> GetAtcCodeDetails(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAtcCodeDetails", searchRequest, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<int>> GetAuthLevelOfUser(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<int>>("api/v1/AccountsAPI/GetAuthLevelOfUser", cancellationToken);
+        }
+
+        public Task<object> GetAuthorisationReasons(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAuthorisationReasons", request, cancellationToken);
+        }
+
+        public Task<object> GetAuxByGlrIDGltIDAndIdrId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAuxByGlrIDGltIDAndIdrId", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>> GetAuxDetailbyAuxType(global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>, global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest>("api/v1/AccountsAPI/GetAuxDetailbyAuxType", auxRequest, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>> GetAuxValuesByGLTransFilters(object filters, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>("api/v1/AccountsAPI/GetAuxValuesByGLTransFilters?filters={0}", cancellationToken, QueryString.Value(filters));
+        }
+
+        public Task<object> GetAuxiliaryByAccountCode(object auxRequest, CancellationToken cancellationToken = default)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAuxiliaryByAccountCode", auxRequest, cancellationToken);
+        }
+
+        public Task<object> GetAuxiliaryByAccountCodes(object auxRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAuxiliaryByAccountCodes", auxRequest, cancellationToken);
+        }
+
+        public Task<object> GetAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetAuxiliaryDetailByGltId?gltId={0}", cancellationToken, QueryString.Value(gltId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail> GetAuxiliaryDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail>("api/v1/AccountsAPI/GetAuxiliaryDetails?request={0}", cancellationToken, QueryString.Value(request));
+        }
+
+        public Task<object> GetBankDetailByCoyIdAndAccID(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetBankDetailByCoyIdAndAccID", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>> GetBankDetailByCoyIdAndPayType(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>, object>("api/v1/AccountsAPI/GetBankDetailByCoyIdAndPayType", request, cancellationToken);
+        }
+
+        public Task<object> GetBatchInvIssueDetailByTaskId(object batchId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetBatchInvIssueDetailByTaskId?batchId={0}", cancellationToken, QueryString.Value(batchId));
+        }
+
+        public Task<object> GetBudIdFromBgdId(string budgetDetailId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetBudIdFromBgdId?budgetDetailId={0}", cancellationToken, QueryString.Value(budgetDetailId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetBudgetCrewTrainingCostItems(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/AccountsAPI/GetBudgetCrewTrainingCostItems", request, cancellationToken);
+        }
+
+        public Task<object> GetBudgetDistributionDetails(object budgetDistributionDetailRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetBudgetDistributionDetails", budgetDistributionDetailRequest, cancellationToken);
+        }
+
+        public Task<object> GetBudgetMasterDetailsByType(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetBudgetMasterDetailsByType", req, cancellationToken);
+        }
+
+        public Task<object> GetBulkEffectiveCurrRateByDate(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.CurrencyRateRequest> distinctrequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.CurrencyRateRequest>>("api/v1/AccountsAPI/GetBulkEffectiveCurrRateByDate", distinctrequest, cancellationToken);
+        }
+
+        public Task<object> GetCanEditGLUndoneVoucher(global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest>("api/v1/AccountsAPI/GetCanEditGLUndoneVoucher", request, cancellationToken);
+        }
+
+        public Task<object> GetCashAccountDocByVoucherAndCoy(object apiRequestPayload, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetCashAccountDocByVoucherAndCoy", apiRequestPayload, cancellationToken);
+        }
+
+        public Task<object> GetChartAccountDetailListPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetChartAccountDetailListPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetChartAccountDetailListPagedV2(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetChartAccountDetailListPagedV2", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetChartHeader(object chartHeaderId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetChartHeader?chartHeaderId={0}", cancellationToken, QueryString.Value(chartHeaderId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup> GetChartHeaderForAccCompany(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup, object>("api/v1/AccountsAPI/GetChartHeaderForAccCompany", request, cancellationToken);
+        }
+
+        public Task<object> GetClientChartAccountsPaged(object corePagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetClientChartAccountsPaged", corePagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetClientUnderfundingDetail(string parameter)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetClientUnderfundingDetail?parameter={0}", QueryString.Value(parameter));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>> GetCompanyBankDetails(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>, object>("api/v1/AccountsAPI/GetCompanyBankDetails", req, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail> GetCompanyBankDetailsByBankID(object bankId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>("api/v1/AccountsAPI/GetCompanyBankDetailsByBankID?bankId={0}", cancellationToken, QueryString.Value(bankId));
+        }
+
+        public Task<string> GetCompanyEmailByCmpId(string companyId, CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/AccountsAPI/GetCompanyEmailByCmpId?companyId={0}", cancellationToken, QueryString.Value(companyId));
+        }
+
+        public Task<object> GetComparatorDetailForProcess(string invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetComparatorDetailForProcess?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.OrderInvoiceComparatorDetail> GetComparatorDetails(object accountingCompanyId, object orderNumber, object invoiceId, object isAccountingCompanyRateApplicable, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.OrderInvoiceComparatorDetail>("api/v1/AccountsAPI/GetComparatorDetails?accountingCompanyId={0}&orderNumber={1}&invoiceId={2}&isAccountingCompanyRateApplicable={3}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber), QueryString.Value(invoiceId), QueryString.Value(isAccountingCompanyRateApplicable));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.EditInvoiceDetail> GetComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Purchasing.EditInvoiceDetail>("api/v1/AccountsAPI/GetComparatorInvoiceDetail?invoiceComparatorId={0}", cancellationToken, QueryString.Value(invoiceComparatorId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.ComparatorInvoiceSearchResponse>>> GetComparatorInvoiceSearchList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.ComparatorInvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetComparatorInvoiceSearchList", request, cancellationToken);
+        }
+
+        public Task<object> GetCostApprovalInvoiceCountHeader(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetCostApprovalInvoiceCountHeader", request, cancellationToken);
+        }
+
+        public Task<object> GetCrewComplementDetailForRank(object objDetails, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetCrewComplementDetailForRank", objDetails, cancellationToken);
+        }
+
+        public Task<object> GetCrewInvoiceSearchList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetCrewInvoiceSearchList", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetCrewRankListForAuxPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetCrewRankListForAuxPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetCrewServiceDetailBySetIds(global::System.Collections.Generic.List<string> setIds, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/GetCrewServiceDetailBySetIds", setIds, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCurrenciesForLookup(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetCurrenciesForLookup", cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> GetCurrencyListForSupplier(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<string>, global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/GetCurrencyListForSupplier", items, cancellationToken);
+        }
+
+        public Task<object> GetCustGroupAccMappingList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetCustGroupAccMappingList", request, cancellationToken);
+        }
+
+        public Task<object> GetCustGroupMappedListByCoyId(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetCustGroupMappedListByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<object> GetDefaultAuxByCustomerId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetDefaultAuxByCustomerId", request, cancellationToken);
+        }
+
+        public Task<object> GetDisputeDetailsFromLogs(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetDisputeDetailsFromLogs", request, cancellationToken);
+        }
+
+        public Task<bool> GetDocumentDataForInvoiceAuditLog(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/GetDocumentDataForInvoiceAuditLog", request, cancellationToken);
+        }
+
+        public Task<bool> GetDocumentDataForPurchaseLedgerLog(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/GetDocumentDataForPurchaseLedgerLog", request, cancellationToken);
+        }
+
+        public Task<object> GetDocumentsForRechargeRecoveryIds(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetDocumentsForRechargeRecoveryIds", request, cancellationToken);
+        }
+
+        public Task<object> GetEFDBAccCompanyByUser(global::EvraTo.DataServices.Shared.Enumerations.Accounts.PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEFDBAccCompanyByUser?period={0}", cancellationToken, QueryString.Value(period));
+        }
+
+        public Task<object> GetEffectiveCurrHistoryByDate(object currencyIds, global::System.DateTime now, CancellationToken cancellationToken = default)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate?currencyIds={0}&now={1}", cancellationToken, QueryString.Value(currencyIds), QueryString.Value(now));
+        }
+
+        public Task<object> GetEntInvRecoveryLinesByIedId(string iedId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntInvRecoveryLinesByIedId?iedId={0}", cancellationToken, QueryString.Value(iedId));
+        }
+
+        public Task<object> GetEntNonPoInvoiceByProjectId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntNonPoInvoiceByProjectId", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityARInvoiceAuditLogsPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityARInvoiceAuditLogsPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityARInvoiceMemoList(string invoiceHeaderId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntityARInvoiceMemoList?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>> GetEntityAccCompanyByUser(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>, object>("api/v1/AccountsAPI/GetEntityAccCompanyByUser", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>> GetEntityAccCompanyByUserPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>, object>("api/v1/AccountsAPI/GetEntityAccCompanyByUserPaged", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetEntityAccCompanyByUserV2(object accountingCompanySearchRequestV2, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>, object>("api/v1/AccountsAPI/GetEntityAccCompanyByUserV2", accountingCompanySearchRequestV2, cancellationToken);
+        }
+
+        public Task<object> GetEntityAccCompanyPaged(object corePagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityAccCompanyPaged", corePagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyExtraInfoResponse> GetEntityAccountingCompanyExtraInfo(object coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyExtraInfoResponse>("api/v1/AccountsAPI/GetEntityAccountingCompanyExtraInfo?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<object> GetEntityApplicableAuxPaged(object accCompanyEntityAuxDetailPagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityApplicableAuxPaged", accCompanyEntityAuxDetailPagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetEntityAuthorisationDetails(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntityAuthorisationDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<object> GetEntityAuxDetailByIdrId(string idrId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntityAuxDetailByIdrId?idrId={0}", cancellationToken, QueryString.Value(idrId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityAuxDetailByIndId(string indId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetEntityAuxDetailByIndId?indId={0}", cancellationToken, QueryString.Value(indId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>> GetEntityAuxDetailbyAuxType(global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>, global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest>("api/v1/AccountsAPI/GetEntityAuxDetailbyAuxType", auxRequest, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail> GetEntityAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail>("api/v1/AccountsAPI/GetEntityAuxiliaryDetailByGltId?gltId={0}", cancellationToken, QueryString.Value(gltId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityAuxiliaryType(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetEntityAuxiliaryType", cancellationToken);
+        }
+
+        public Task<object> GetEntityComparatorDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityComparatorDetails", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.EntityEditInvoiceDetail> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Purchasing.EntityEditInvoiceDetail>("api/v1/AccountsAPI/GetEntityComparatorInvoiceDetail?invoiceComparatorId={0}", cancellationToken, QueryString.Value(invoiceComparatorId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityComparatorInvoiceSearchResponse>>> GetEntityComparatorInvoiceSearchList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityComparatorInvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetEntityComparatorInvoiceSearchList", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityCostApprovalSummary(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityCostApprovalSummary", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetEntityDisputeInvRecipient(string invoiceHeaderId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse>("api/v1/AccountsAPI/GetEntityDisputeInvRecipient?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+        }
+
+        public Task<object> GetEntityHOBBillingDetailAuditLogs(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityHOBBillingDetailAuditLogs", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityHOBInvoiceGroupAuditLogs(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityHOBInvoiceGroupAuditLogs", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityInvoiceByCoyAndVoucher(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceByCoyAndVoucher", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityInvoiceComparatorList(object invoiceListRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceComparatorList", invoiceListRequest, cancellationToken);
+        }
+
+        public Task<object> GetEntityInvoiceComparatorListForDashboard(object invoiceListRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceComparatorListForDashboard", invoiceListRequest, cancellationToken);
+        }
+
+        public Task<object> GetEntityInvoiceComparatorSummary(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedItem, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>("api/v1/AccountsAPI/GetEntityInvoiceComparatorSummary", selectedItem, cancellationToken);
+        }
+
+        public Task<object> GetEntityInvoiceCreditNoteComparatorListForDashboard(object invoiceListRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceCreditNoteComparatorListForDashboard", invoiceListRequest, cancellationToken);
+        }
+
+        public Task<object> GetEntityInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntityInvoiceDetail?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+        }
+
+        public Task<object> GetEntityInvoiceDetailByCoyAndVoucherPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceDetailByCoyAndVoucherPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityInvoiceDetailsPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceDetailsPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityInvoiceDisputeReasons(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntityInvoiceDisputeReasons", cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader> GetEntityInvoiceHeader(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader, object>("api/v1/AccountsAPI/GetEntityInvoiceHeader", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetEntityInvoiceMemoRecipientDetail(global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceMemoRecipientRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse, global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceMemoRecipientRequest>("api/v1/AccountsAPI/GetEntityInvoiceMemoRecipientDetail", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.RecoveryEditEntityResponse>> GetEntityInvoiceRecoveryLinesByIndId(string indId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.RecoveryEditEntityResponse>>("api/v1/AccountsAPI/GetEntityInvoiceRecoveryLinesByIndId?indId={0}", cancellationToken, QueryString.Value(indId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceSearchResponse>>> GetEntityInvoiceSearchList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetEntityInvoiceSearchList", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityLedgerRecoveryLines(string gltId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntityLedgerRecoveryLines?gltId={0}", cancellationToken, QueryString.Value(gltId));
+        }
+
+        public Task<object> GetEntityLedgerTransactionDetailById(string gltId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntityLedgerTransactionDetailById?gltId={0}", cancellationToken, QueryString.Value(gltId));
+        }
+
+        public Task<object> GetEntityMultiVesselAuxList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityMultiVesselAuxList", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntityOrderDetailForInvComparator?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<object> GetEntityOrderDetailForInvUnmatched(string invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntityOrderDetailForInvUnmatched?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<object> GetEntityPrepaymentsCount(object accountingCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntityPrepaymentsCount?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+        }
+
+        public Task<object> GetEntityPrepaymentsPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityPrepaymentsPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityPurchComparatorInvoicesByProjectId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityPurchComparatorInvoicesByProjectId", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityPurchInvoicesByProjectId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityPurchInvoicesByProjectId", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntitySalesAuxDetailByInvRowguid(global::System.Guid invDetRowGuid, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetEntitySalesAuxDetailByInvRowguid?invDetRowGuid={0}", cancellationToken, QueryString.Value(invDetRowGuid));
+        }
+
+        public Task<object> GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetEntitySalesInvoiceHeader(string invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeader?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<object> GetEntitySalesInvoiceHeaderByInvId(object invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader> GetEntitySalesInvoiceHeaderDetail(object requestModel, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader, object>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderDetail", requestModel, cancellationToken);
+        }
+
+        public Task<object> GetEntitySalesInvoiceLinesPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntitySalesInvoiceLinesPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetEntitySalesOrderInvoicesList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntitySalesOrderInvoicesList", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityUnmatchedInvoiceSummary(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedMenu, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>("api/v1/AccountsAPI/GetEntityUnmatchedInvoiceSummary", selectedMenu, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetEntityVesselAuxListPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetEntityVesselAuxListPaged", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetFinanceAttributeByLookupCode(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>, object>("api/v1/AccountsAPI/GetFinanceAttributeByLookupCode", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFixedAssetClassList(object @null, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetFixedAssetClassList?null={0}", cancellationToken, QueryString.Value(@null));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFixedAssetSubclass(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/AccountsAPI/GetFixedAssetSubclass", request, cancellationToken);
+        }
+
+        public Task<object> GetFundReqValidationByFleet(object fundRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetFundReqValidationByFleet", fundRequest, cancellationToken);
+        }
+
+        public Task<object> GetGLTransByCoyIdAndVoucherNo(global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest requestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest>("api/v1/AccountsAPI/GetGLTransByCoyIdAndVoucherNo", requestParameters, cancellationToken);
+        }
+
+        public Task<object> GetGLTransactionMemoRecipient(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetGLTransactionMemoRecipient", request, cancellationToken);
+        }
+
+        public Task<object> GetGLVoucherCountByStatus(object coyId, global::System.DateTime @value, object entity, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetGLVoucherCountByStatus?coyId={0}&value={1}&entity={2}", cancellationToken, QueryString.Value(coyId), QueryString.Value(@value), QueryString.Value(entity));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoyageCostCenter>>> GetGLVoyBalance(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoyageCostCenter>>, object>("api/v1/AccountsAPI/GetGLVoyBalance", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetGeneralAuxListByTypePaged", request, cancellationToken);
+        }
+
+        public Task<object> GetGeneralLedgerMemosByCoyId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetGeneralLedgerMemosByCoyId", request, cancellationToken);
+        }
+
+        public Task<object> GetGlTranByCoyIdVoucherNoPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetGlTranByCoyIdVoucherNoPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetGltransactionAutoVoucherLineLevelDocs(string accoutingCompanyId, global::System.DateTime? transactionDate, global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType? journalType, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetGltransactionAutoVoucherLineLevelDocs?accoutingCompanyId={0}&transactionDate={1}&journalType={2}", cancellationToken, QueryString.Value(accoutingCompanyId), QueryString.Value(transactionDate), QueryString.Value(journalType));
+        }
+
+        public Task<object> GetGltransactionLineLevelDoc(string coyId, string voucherId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetGltransactionLineLevelDoc?coyId={0}&voucherId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherId));
+        }
+
+        public Task<int> GetGroupInterCompanyTotals(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<int, object>("api/v1/AccountsAPI/GetGroupInterCompanyTotals", request, cancellationToken);
+        }
+
+        public Task<object> GetHOBDefaultScheduleDateForCust(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetHOBDefaultScheduleDateForCust?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetInsuranceClaimsByCoyIdPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetInvComparatorListByMenuItem(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvComparatorListByMenuItem", request, cancellationToken);
+        }
+
+        public Task<object> GetInvDocByCoyIdAndVoucherNo(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvDocByCoyIdAndVoucherNo", request, cancellationToken);
+        }
+
+        public Task<object> GetInvHeaderMemoByInvoiceId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvHeaderMemoByInvoiceId", request, cancellationToken);
+        }
+
+        public Task<object> GetInvoiceAPOriginByCoy(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceAPOriginByCoy?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<object> GetInvoiceAuditLog(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceAuditLog", request, cancellationToken);
+        }
+
+        public Task<object> GetInvoiceBasicServiceItemByRowIdentifier(global::System.Guid? selectedBasicLineRowIdentifier, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceBasicServiceItemByRowIdentifier?selectedBasicLineRowIdentifier={0}", cancellationToken, QueryString.Value(selectedBasicLineRowIdentifier));
+        }
+
+        public Task<object> GetInvoiceByCoyAndVoucher(string accountingCompanyId, string voucherNumber, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceByCoyAndVoucher?accountingCompanyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(voucherNumber));
+        }
+
+        public Task<object> GetInvoiceCompanyLogoDetails(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceCompanyLogoDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorDetail>> GetInvoiceComparatorList(global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceListForComparatorRequest invoiceListRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorDetail>, global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceListForComparatorRequest>("api/v1/AccountsAPI/GetInvoiceComparatorList", invoiceListRequest, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorSummary> GetInvoiceComparatorSummary(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem menuItem, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorSummary, global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>("api/v1/AccountsAPI/GetInvoiceComparatorSummary", menuItem, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceDetail> GetInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceDetail>("api/v1/AccountsAPI/GetInvoiceDetail?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+        }
+
+        public Task<object> GetInvoiceDisputeReasons(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceDisputeReasons", cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetInvoiceDisputedReasons(bool @false, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetInvoiceDisputedReasons?false={0}", cancellationToken, QueryString.Value(@false));
+        }
+
+        public Task<object> GetInvoiceDocumentById(object invoiceDocumentIdentifier, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceDocumentById?invoiceDocumentIdentifier={0}", cancellationToken, QueryString.Value(invoiceDocumentIdentifier));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableInvoice> GetInvoiceHeaderByInvoiceId(string matchingInvoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableInvoice>("api/v1/AccountsAPI/GetInvoiceHeaderByInvoiceId?matchingInvoiceId={0}", cancellationToken, QueryString.Value(matchingInvoiceId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader> GetInvoiceHeaderWithDetails(object accountingCompanyID, object voucherNumber, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>("api/v1/AccountsAPI/GetInvoiceHeaderWithDetails?accountingCompanyID={0}&voucherNumber={1}", cancellationToken, QueryString.Value(accountingCompanyID), QueryString.Value(voucherNumber));
+        }
+
+        public Task<object> GetInvoiceLedgerStatusCode(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceLedgerStatusCode", cancellationToken);
+        }
+
+        public Task<object> GetInvoiceListByAuxAndCoy(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceListByAuxAndCoy", request, cancellationToken);
+        }
+
+        public Task<object> GetInvoiceMemoByHeaderId(string invoiceHeaderId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceMemoByHeaderId?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetInvoiceMemoRecipientDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse, object>("api/v1/AccountsAPI/GetInvoiceMemoRecipientDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetInvoiceReasonCategory(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceReasonCategory", cancellationToken);
+        }
+
+        public Task<object> GetInvoiceScheduleList(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceScheduleList", cancellationToken);
+        }
+
+        public Task<object> GetInvoiceScheduleRateDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceScheduleRateDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetInvoiceSearchList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceSearchList", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetInvoiceStatusCodeList(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetInvoiceStatusCodeList", cancellationToken);
+        }
+
+        public Task<object> GetInvoiceSupportingDocuments(global::System.String invoiceHeaderId, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.String>("api/v1/AccountsAPI/GetInvoiceSupportingDocuments", invoiceHeaderId, cancellationToken);
+        }
+
+        public Task<object> GetInvoiceTaskBatchByCoyId(object batchSearchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceTaskBatchByCoyId", batchSearchRequest, cancellationToken);
+        }
+
+        public Task<object> GetInvoiceTemplateStringDetail(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceTemplateStringDetail?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<object> GetInvoiceTemporaryAuditLog(object invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceTemporaryAuditLog?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<object> GetInvoicesForApprovalPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoicesForApprovalPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetIssueInvoiceSRDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetIssueInvoiceSRDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetJournalApprovalQuestion(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetJournalApprovalQuestion", cancellationToken);
+        }
+
+        public Task<bool> GetLedgerDocumentAuditLog(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/GetLedgerDocumentAuditLog", request, cancellationToken);
+        }
+
+        public Task<object> GetLedgerLogs(object coyId, object voucherNumber, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetLedgerLogs?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
+        }
+
+        public Task<object> GetLedgerNotes(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetLedgerNotes", request, cancellationToken);
+        }
+
+        public Task<object> GetLedgerRecoveryLines(string gltId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetLedgerRecoveryLines?gltId={0}", cancellationToken, QueryString.Value(gltId));
+        }
+
+        public Task<object> GetLedgerTransactionDetailById(object gltId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetLedgerTransactionDetailById?gltId={0}", cancellationToken, QueryString.Value(gltId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails>> GetLineDetailsByInvoiceDetailIds(global::System.Collections.Generic.List<string> indIds, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails>, global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/GetLineDetailsByInvoiceDetailIds", indIds, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>> GetLinkedAdvancesForAgentInvoices(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>, object>("api/v1/AccountsAPI/GetLinkedAdvancesForAgentInvoices", request, cancellationToken);
+        }
+
+        public Task<object> GetLinkedInvoicesForCreditNote(object linkedInvoiceRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetLinkedInvoicesForCreditNote", linkedInvoiceRequest, cancellationToken);
+        }
+
+        public Task<object> GetLinkedRechargeRecoveryDocuments(global::System.String invoiceHeaderId, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.String>("api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments", invoiceHeaderId, cancellationToken);
+        }
+
+        public Task<object> GetListTransactionByVoyage(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetListTransactionByVoyage", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> GetMappedPrepaymentGLVoucher(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/AccountsAPI/GetMappedPrepaymentGLVoucher", request, cancellationToken);
+        }
+
+        public Task<object> GetMultipleAuxByCodes(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetMultipleAuxByCodes", request, cancellationToken);
+        }
+
+        public Task<object> GetNationalityLookup(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetNationalityLookup", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GetOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetOrderDetailForInvComparator?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<object> GetPFFleetTree(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetPFFleetTree", cancellationToken);
+        }
+
+        public Task<object> GetPayScaleYear(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetPayScaleYear", cancellationToken);
+        }
+
+        public Task<object> GetPrepaymentGLVoucherDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetPrepaymentGLVoucherDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetRateSchedules(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetRateSchedules", request, cancellationToken);
+        }
+
+        public Task<object> GetRechargeDetailsFromChartHdr(string chhId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetRechargeDetailsFromChartHdr?chhId={0}", cancellationToken, QueryString.Value(chhId));
+        }
+
+        public Task<object> GetRechargeDetailsFromChartHdrs(global::System.Collections.Generic.List<string> request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/GetRechargeDetailsFromChartHdrs", request, cancellationToken);
+        }
+
+        public Task<object> GetRecoveryLines(string indId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetRecoveryLines?indId={0}", cancellationToken, QueryString.Value(indId));
+        }
+
+        public Task<string> GetResponsibleOfficeCountryByCoy(string supplierCoyId, CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/AccountsAPI/GetResponsibleOfficeCountryByCoy?supplierCoyId={0}", cancellationToken, QueryString.Value(supplierCoyId));
+        }
+
+        public Task<string> GetRetainedEarningsAccount(string chartHeaderId, CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/AccountsAPI/GetRetainedEarningsAccount?chartHeaderId={0}", cancellationToken, QueryString.Value(chartHeaderId));
+        }
+
+        public Task<decimal?> GetReverseInvoiceTotal(string invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<decimal?>("api/v1/AccountsAPI/GetReverseInvoiceTotal?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.AmountConversionDetail> GetRoundedCurrencyExchangeAmounts(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.AmountConversionDetail, object>("api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts", request, cancellationToken);
+        }
+
+        public Task<object> GetRunningBalanceUptoTransLine(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetRunningBalanceUptoTransLine", request, cancellationToken);
+        }
+
+        public Task<object> GetSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetSalesInvoiceDetailByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<object> GetSalesInvoiceDetailPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesInvoiceDetailPaged", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> GetSalesInvoiceHeaderDetail(string parentInvoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/GetSalesInvoiceHeaderDetail?parentInvoiceId={0}", cancellationToken, QueryString.Value(parentInvoiceId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSalesInvoiceLogoList(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetSalesInvoiceLogoList", cancellationToken);
+        }
+
+        public Task<object> GetSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesInvoiceMemoRecipient", request, cancellationToken);
+        }
+
+        public Task<object> GetSalesOrderInvDashboardDetByStatus(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesOrderInvDashboardDetByStatus", request, cancellationToken);
+        }
+
+        public Task<object> GetSalesOrderInvoicesByProjectId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesOrderInvoicesByProjectId", request, cancellationToken);
+        }
+
+        public Task<object> GetSalesQuoteOrderInvStatusCount(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesQuoteOrderInvStatusCount", request, cancellationToken);
+        }
+
+        public Task<object> GetSalesTemplateSideList(bool? isActiveStatus, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetSalesTemplateSideList?isActiveStatus={0}", cancellationToken, QueryString.Value(isActiveStatus));
+        }
+
+        public Task<object> GetSplitDetailByGltId(object gLTId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetSplitDetailByGltId?gLTId={0}", cancellationToken, QueryString.Value(gLTId));
+        }
+
+        public Task<object> GetStatementGroupListByCoyId(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetStatementGroupListByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<object> GetTaxCodesAndRates(string countryId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetTaxCodesAndRates?countryId={0}", cancellationToken, QueryString.Value(countryId));
+        }
+
+        public Task<object> GetTechCostSplitupsByBudget(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetTechCostSplitupsByBudget", request, cancellationToken);
+        }
+
+        public Task<object> GetTransactionsByAccountCodePaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetTransactionsByAccountCodePaged", request, cancellationToken);
+        }
+
+        public Task<object> GetUnitOfMeasureList(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetUnitOfMeasureList", cancellationToken);
+        }
+
+        public Task<object> GetUnmatchedComparatorInvoiceDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetUnmatchedComparatorInvoiceDetails", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> GetUserIdsFromUserAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/GetUserIdsFromUserAccountingCompanyByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<decimal?> GetVesReverseInvoiceTotal(string invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<decimal?>("api/v1/AccountsAPI/GetVesReverseInvoiceTotal?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<object> GetVesSalesInvBatchDetailsByBatchId(object batchId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetVesSalesInvBatchDetailsByBatchId?batchId={0}", cancellationToken, QueryString.Value(batchId));
+        }
+
+        public Task<object> GetVesSalesInvBatchRequestByCoyId(object batchSearchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesSalesInvBatchRequestByCoyId", batchSearchRequest, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselAuxDetailByIndId(string indId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetVesselAuxDetailByIndId?indId={0}", cancellationToken, QueryString.Value(indId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetVesselAuxListPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetVesselAuxListPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetVesselBasicServiceItem(string vbsId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetVesselBasicServiceItem?vbsId={0}", cancellationToken, QueryString.Value(vbsId));
+        }
+
+        public Task<object> GetVesselBasicServiceItemList(object accountingCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetVesselBasicServiceItemList?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+        }
+
+        public Task<object> GetVesselChartInfoByFleet(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselChartInfoByFleet", request, cancellationToken);
+        }
+
+        public Task<object> GetVesselDetailsForNRSReport(string @value, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetVesselDetailsForNRSReport?value={0}", cancellationToken, QueryString.Value(@value));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherDocumentCount>>> GetVesselGeneralLedgerTransactionsDocIds(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherDocumentCount>>, object>("api/v1/AccountsAPI/GetVesselGeneralLedgerTransactionsDocIds", request, cancellationToken);
+        }
+
+        public Task<object> GetVesselInvHeaderMemoByInvoiceId(object invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetVesselInvHeaderMemoByInvoiceId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<object> GetVesselManagementByAccId(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetVesselManagementByAccId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<object> GetVesselPurchaseInvoicesForPayrun(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselPurchaseInvoicesForPayrun", request, cancellationToken);
+        }
+
+        public Task<object> GetVesselSalesInvoiceAuditLog(object invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetVesselSalesInvoiceAuditLog?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<object> GetVesselSalesInvoiceById(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselSalesInvoiceById", request, cancellationToken);
+        }
+
+        public Task<object> GetVesselSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetVesselSalesInvoiceDetailByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<object> GetVesselSalesInvoiceFooterType(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetVesselSalesInvoiceFooterType", cancellationToken);
+        }
+
+        public Task<object> GetVesselSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselSalesInvoiceMemoRecipient", request, cancellationToken);
+        }
+
+        public Task<object> GetVesselSalesInvoicePagedList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselSalesInvoicePagedList", request, cancellationToken);
+        }
+
+        public Task<object> GetVesselSalesInvoiceTemplateType(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetVesselSalesInvoiceTemplateType", cancellationToken);
+        }
+
+        public Task<object> GetVesselSalesInvoicesForPayrun(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselSalesInvoicesForPayrun", request, cancellationToken);
+        }
+
+        public Task<object> GetVesselSalesTemplateDetail(string invoiceTemplateID, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/AccountsAPI/GetVesselSalesTemplateDetail?invoiceTemplateID={0}", cancellationToken, QueryString.Value(invoiceTemplateID));
+        }
+
+        public Task<object> GetViewPurchaseInvoiceDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetViewPurchaseInvoiceDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetViewSalesInvoiceDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetViewSalesInvoiceDetail", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>>> GetVoucherSummaryListPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>>, object>("api/v1/AccountsAPI/GetVoucherSummaryListPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetWebWorkerBatchDetails(object batchSearchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetWebWorkerBatchDetails", batchSearchRequest, cancellationToken);
+        }
+
+        public Task<object> IncludeLinkedRechargeRecoveryDocument(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/IncludeLinkedRechargeRecoveryDocument", request, cancellationToken);
+        }
+
+        public Task<object> IsAccountingCompanyRateApplicable(global::System.Collections.Generic.List<string> distinct, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/IsAccountingCompanyRateApplicable", distinct, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> IsValidForWithholdingTax(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>, object>("api/v1/AccountsAPI/IsValidForWithholdingTax", request, cancellationToken);
+        }
+
+        public Task<bool> IssueSalesInvoiceBatch(object issueRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/IssueSalesInvoiceBatch", issueRequest, cancellationToken);
+        }
+
+        public Task<object> MapCustomerToStatementGroup(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/MapCustomerToStatementGroup", request, cancellationToken);
+        }
+
+        public Task<object> MatchEntityARPayments(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/MatchEntityARPayments", request, cancellationToken);
+        }
+
+        public Task<object> MatchOrDeleteInvoice(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/MatchOrDeleteInvoice", req, cancellationToken);
+        }
+
+        public Task<object> MatchVesARConsPayments(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/MatchVesARConsPayments", req, cancellationToken);
+        }
+
+        public Task<object> PFSearchVoyageCodeForLookupPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/PFSearchVoyageCodeForLookupPaged", request, cancellationToken);
+        }
+
+        public Task<string> PrintEntitySalesInvoiceRequest(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/PrintEntitySalesInvoiceRequest", request, cancellationToken);
+        }
+
+        public Task<string> PrintSalesInvoiceRequest(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/PrintSalesInvoiceRequest", request, cancellationToken);
+        }
+
+        public Task<string> ProcessBotLedgerTemplate(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/ProcessBotLedgerTemplate", req, cancellationToken);
+        }
+
+        public Task<object> ProcessBotNonPoInvoiceTemplate(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ProcessBotNonPoInvoiceTemplate", req, cancellationToken);
+        }
+
+        public Task<object> ProcessEntityInvoiceFromComparator(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ProcessEntityInvoiceFromComparator", request, cancellationToken);
+        }
+
+        public Task<string> ProcessInterCompanySettlementBatch(global::System.DateTime settleDate, bool isCommit, CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/AccountsAPI/ProcessInterCompanySettlementBatch?settleDate={0}&isCommit={1}", cancellationToken, QueryString.Value(settleDate), QueryString.Value(isCommit));
+        }
+
+        public Task<bool> ProcessInvoiceFromComparator(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/ProcessInvoiceFromComparator", request, cancellationToken);
+        }
+
+        public Task<string> ProcessRateScheduleExcelExport(string selectedAccountingCompany, CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/AccountsAPI/ProcessRateScheduleExcelExport?selectedAccountingCompany={0}", cancellationToken, QueryString.Value(selectedAccountingCompany));
+        }
+
+        public Task<string> RegenerateConsolidatedSalesDocument(object issueRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/RegenerateConsolidatedSalesDocument", issueRequest, cancellationToken);
+        }
+
+        public Task<int?> RegenerateEntSalesDocument(object regenerateRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<int?, object>("api/v1/AccountsAPI/RegenerateEntSalesDocument", regenerateRequest, cancellationToken);
+        }
+
+        public Task<bool> RollbackPrepaymentVoucher(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/RollbackPrepaymentVoucher", request, cancellationToken);
+        }
+
+        public Task<string> SalesQuoteAndOrderSendEmail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/SalesQuoteAndOrderSendEmail", request, cancellationToken);
+        }
+
+        public Task<string> SaveAddEditSalesTemplateDetails(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/SaveAddEditSalesTemplateDetails", req, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult> SaveAgentAdvance(object saveInvoiceReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult, object>("api/v1/AccountsAPI/SaveAgentAdvance", saveInvoiceReq, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> SaveBasicServiceItem(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/AccountsAPI/SaveBasicServiceItem", entity, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceResponse> SaveComparatorInvoice(global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceResponse, global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest>("api/v1/AccountsAPI/SaveComparatorInvoice", invoiceRequest, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceResponse> SaveCreditNote(global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceResponse, global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest>("api/v1/AccountsAPI/SaveCreditNote", invoiceRequest, cancellationToken);
+        }
+
+        public Task<bool> SaveCustCoyGroupMappingDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveCustCoyGroupMappingDetails", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> SaveCustGroupAccMappingDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>, object>("api/v1/AccountsAPI/SaveCustGroupAccMappingDetails", request, cancellationToken);
+        }
+
+        public Task<bool> SaveDisputedComparatorInvoice(global::EvraTo.DataServices.Shared.Contracts.Accounts.UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, global::EvraTo.DataServices.Shared.Contracts.Accounts.UpdateComparatorInvoiceRequest>("api/v1/AccountsAPI/SaveDisputedComparatorInvoice", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEntityGLTransaction(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/AccountsAPI/SaveEntityGLTransaction", entity, cancellationToken);
+        }
+
+        public Task<object> SaveEntityGeneralLedgerVoucher(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveEntityGeneralLedgerVoucher", entity, cancellationToken);
+        }
+
+        public Task<object> SaveEntityInvoice(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveEntityInvoice", entity, cancellationToken);
+        }
+
+        public Task<object> SaveGeneralLedgerMemo(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveGeneralLedgerMemo", request, cancellationToken);
+        }
+
+        public Task<object> SaveGeneralLedgerVoucher(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveGeneralLedgerVoucher", entity, cancellationToken);
+        }
+
+        public Task<bool> SaveGenerateBillingInvScheduleDate(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveGenerateBillingInvScheduleDate", request, cancellationToken);
+        }
+
+        public Task<bool> SaveIndirectInvoiceRelations(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveIndirectInvoiceRelations", request, cancellationToken);
+        }
+
+        public Task<object> SaveInvDocument(object saveInvoiceDocumentReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveInvDocument", saveInvoiceDocumentReq, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> SaveInvScheduleRateDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/AccountsAPI/SaveInvScheduleRateDetails", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult> SaveInvoice(object saveInvoiceReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult, object>("api/v1/AccountsAPI/SaveInvoice", saveInvoiceReq, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInvoiceHeaderExtraInfoPromisedDate(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/AccountsAPI/SaveInvoiceHeaderExtraInfoPromisedDate", entity, cancellationToken);
+        }
+
+        public Task<bool> SaveInvoiceMemo(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveInvoiceMemo", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> SaveInvoiceSchedule(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/AccountsAPI/SaveInvoiceSchedule", entity, cancellationToken);
+        }
+
+        public Task<object> SaveInvoiceTemplateByCoyId(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveInvoiceTemplateByCoyId", entity, cancellationToken);
+        }
+
+        public Task<global::System.Boolean> SaveLedgerNotes(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Boolean, object>("api/v1/AccountsAPI/SaveLedgerNotes", entity, cancellationToken);
+        }
+
+        public Task<string> SaveLedgerVoucherBatch(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/SaveLedgerVoucherBatch", request, cancellationToken);
+        }
+
+        public Task<object> SavePeriodDescriptionHOBInvoiceGroup(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SavePeriodDescriptionHOBInvoiceGroup", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> SaveSalesInvoice(object saveRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings, object>("api/v1/AccountsAPI/SaveSalesInvoice", saveRequest, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveVesselBasicServiceItem(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/AccountsAPI/SaveVesselBasicServiceItem", entity, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult> SaveVesselSalesInvoice(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult, object>("api/v1/AccountsAPI/SaveVesselSalesInvoice", entity, cancellationToken);
+        }
+
+        public Task<object> SaveVesselSalesInvoiceTemplate(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveVesselSalesInvoiceTemplate", entity, cancellationToken);
+        }
+
+        public Task<global::System.Boolean> ScheduleSalesInvoice(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Boolean, object>("api/v1/AccountsAPI/ScheduleSalesInvoice", entity, cancellationToken);
+        }
+
+        public Task<object> SearchAccountMasterCode(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchAccountMasterCode", request, cancellationToken);
+        }
+
+        public Task<object> SearchFixedAssetProjectPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchFixedAssetProjectPaged", request, cancellationToken);
+        }
+
+        public Task<object> SearchInvoiceBasicServiceItemsPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchInvoiceBasicServiceItemsPaged", request, cancellationToken);
+        }
+
+        public Task<object> SearchInvoicesPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchInvoicesPaged", request, cancellationToken);
+        }
+
+        public Task<object> SearchTransactionsByVoucher(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchTransactionsByVoucher", request, cancellationToken);
+        }
+
+        public Task<object> SearchVesselCompaniesPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchVesselCompaniesPaged", request, cancellationToken);
+        }
+
+        public Task<object> SearchVesselInvoiceBasicServiceItems(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchVesselInvoiceBasicServiceItems", request, cancellationToken);
+        }
+
+        public Task<object> SearchVesselSalesLedgerInvoicePaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SearchVesselSalesLedgerInvoicePaged", request, cancellationToken);
+        }
+
+        public Task<object> SetDocumentLogsForEntitySalesInvoice(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SetDocumentLogsForEntitySalesInvoice", request, cancellationToken);
+        }
+
+        public Task<object> SetDocumentLogsForSalesInvoice(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SetDocumentLogsForSalesInvoice", request, cancellationToken);
+        }
+
+        public Task<object> UndoEntityVoucher(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/UndoEntityVoucher", request, cancellationToken);
+        }
+
+        public Task<string> UndoEntityVoucherCopyDocProcess(object copyRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/UndoEntityVoucherCopyDocProcess", copyRequest, cancellationToken);
+        }
+
+        public Task<object> UndoVoucher(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/UndoVoucher", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> UnlockProcessRecord(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/AccountsAPI/UnlockProcessRecord", request, cancellationToken);
+        }
+
+        public Task<bool> UnlockVesselConsInvWithoutBatchId(object batchList, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UnlockVesselConsInvWithoutBatchId", batchList, cancellationToken);
+        }
+
+        public Task<bool> UnlockVesselConsInvoicesByBatchId(object batchList, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UnlockVesselConsInvoicesByBatchId", batchList, cancellationToken);
+        }
+
+        public Task<int> UpdateAuxControlAccount(CancellationToken cancellationToken)
+        {
+            return this.Get<int>("api/v1/AccountsAPI/UpdateAuxControlAccount", cancellationToken);
+        }
+
+        public Task<bool> UpdateComparatorInvoiceDetail(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UpdateComparatorInvoiceDetail", entity, cancellationToken);
+        }
+
+        public Task<bool> UpdateEntityComparatorInvoiceDetail(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UpdateEntityComparatorInvoiceDetail", entity, cancellationToken);
+        }
+
+        public Task<object> UpdateEntityGLTransactionState(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/UpdateEntityGLTransactionState", request, cancellationToken);
+        }
+
+        public Task<object> UpdateGLTransactionState(object updGlTransactionStateReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/UpdateGLTransactionState", updGlTransactionStateReq, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateGLTransactions(object items, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/AccountsAPI/UpdateGLTransactions", items, cancellationToken);
+        }
+
+        public Task<bool> UpdateInvoiceHdrDocumentId(object updateInvoiceHdrReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UpdateInvoiceHdrDocumentId", updateInvoiceHdrReq, cancellationToken);
+        }
+
+        public Task<bool> UpdateMultiAllocateAccount(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UpdateMultiAllocateAccount", request, cancellationToken);
+        }
+
+        public Task<bool> UpdateVesselInactiveInvoices(object inactiveInvoiceResponseList, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UpdateVesselInactiveInvoices", inactiveInvoiceResponseList, cancellationToken);
+        }
+
+        public Task<object> ValidateEntityRecoveryDetails(object validateEntityRecoveryRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ValidateEntityRecoveryDetails", validateEntityRecoveryRequest, cancellationToken);
+        }
+
+        public Task<object> ValidateEntityTransactionVoucherDetails(object validateEntityTransactionRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ValidateEntityTransactionVoucherDetails", validateEntityTransactionRequest, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ValidatePrepaymentRollback(object prepaymentGLVoucherDetailsRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/AccountsAPI/ValidatePrepaymentRollback", prepaymentGLVoucherDetailsRequest, cancellationToken);
+        }
+
+        public Task<string> VesselSalesInvoiceIssueBatch(object issueRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/VesselSalesInvoiceIssueBatch", issueRequest, cancellationToken);
+        }
+
+        public Task<string> VesselSalesInvoicingAttachToEmail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/VesselSalesInvoicingAttachToEmail", request, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the ClassSocietyIntegration web API at the address in appSettings["ClassSocietyIntegration"].
+    /// </summary>
+    public class ClassSocietyIntegration : WebApiService, IClassSocietyIntegration
+    {
+        public ClassSocietyIntegration(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["ClassSocietyIntegration"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetEventVerificationDetailsQuery(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ClassSocietyIntegration/GetEventVerificationDetailsQuery", request, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the CrewAttendanceAPI web API at the address in appSettings["CrewAttendanceAPI"].
+    /// </summary>
+    public class CrewAttendanceAPI : WebApiService, ICrewAttendanceAPI
+    {
+        public CrewAttendanceAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["CrewAttendanceAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetAttendanceSessionTimesheetDetails(object timesheetDetailRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewAttendanceAPI/GetAttendanceSessionTimesheetDetails", timesheetDetailRequest, cancellationToken);
+        }
+
+        public Task<object> GetAttendanceSessionTimesheets(object timesheetRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewAttendanceAPI/GetAttendanceSessionTimesheets", timesheetRequest, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,105 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the CrewHOBAPI web API at the address in appSettings["CrewHOBService"].
+    /// </summary>
+    public class CrewHOBService : WebApiService, ICrewHOBService
+    {
+        public CrewHOBService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["CrewHOBService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> DeleteHobGroupVesselDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/DeleteHobGroupVesselDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetAllHobGroupReportsDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetAllHobGroupReportsDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetAllHobReportsVesselDetails(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetAllHobReportsVesselDetails", req, cancellationToken);
+        }
+
+        public Task<object> GetCrewDataDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetCrewDataDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetHOBGroupVesselsLookup(object vesselFilter, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetHOBGroupVesselsLookup", vesselFilter, cancellationToken);
+        }
+
+        public Task<object> GetHOBGroupsTreeLevel(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel", entity, cancellationToken);
+        }
+
+        public Task<string> GetHOBReportStatusList(CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/CrewHOBAPI/GetHOBReportStatusList", cancellationToken);
+        }
+
+        public Task<object> GetHOBVesselReportsDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetHOBVesselReportsDetail", request, cancellationToken);
+        }
+
+        public Task<int> GetHobReportCountByHOBId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<int, object>("api/v1/CrewHOBAPI/GetHobReportCountByHOBId", request, cancellationToken);
+        }
+
+        public Task<bool> GetVesselCrewForHobReportData(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/GetVesselCrewForHobReportData", request, cancellationToken);
+        }
+
+        public Task<object> GetVesselIdsForOverlapHobReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetVesselIdsForOverlapHobReport", request, cancellationToken);
+        }
+
+        public Task<bool> RefreshUnconfirmedCrewDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/RefreshUnconfirmedCrewDetails", request, cancellationToken);
+        }
+
+        public Task<bool> ResetHobReportCrewDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/ResetHobReportCrewDetails", request, cancellationToken);
+        }
+
+        public Task<object> SaveHobCrewReportDetails(object saveDataRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/SaveHobCrewReportDetails", saveDataRequest, cancellationToken);
+        }
+
+        public Task<bool> SaveHobReportVesselCrewDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/SaveHobReportVesselCrewDetails", request, cancellationToken);
+        }
+
+        public Task<bool> ValidateOverlappedHOBGroupReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/ValidateOverlappedHOBGroupReport", request, cancellationToken);
+        }
+
+        public Task<string> ValidateVesselManagementDetailsForInvoicing(string welnerenId, CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/CrewHOBAPI/ValidateVesselManagementDetailsForInvoicing?welnerenId={0}", cancellationToken, QueryString.Value(welnerenId));
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the CrewPayrollAPI web API at the address in appSettings["CrewPayrollAPI"].
+    /// </summary>
+    public class CrewPayrollAPI : WebApiService, ICrewPayrollAPI
+    {
+        public CrewPayrollAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["CrewPayrollAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetCrewPayscaleItemNames(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetCrewPayscaleItemNames", request, cancellationToken);
+        }
+
+        public Task<object> GetCrewPayscaleItemNamesV2(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetCrewPayscaleItemNamesV2", request, cancellationToken);
+        }
+
+        public Task<object> GetPayrollPayscaleHeaders(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetPayrollPayscaleHeaders", request, cancellationToken);
+        }
+
+        public Task<object> GetPayrollPayscaleItems(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetPayrollPayscaleItems", request, cancellationToken);
+        }
+
+        public Task<object> GetPayrollPeriodInputs(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetPayrollPeriodInputs", request, cancellationToken);
+        }
+
+        public Task<object> GetPayrollPeriodTranHeaders(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetPayrollPeriodTranHeaders", request, cancellationToken);
+        }
+
+        public Task<object> GetPayrollSeniorityRates(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetPayrollSeniorityRates", request, cancellationToken);
+        }
+
+        public Task<bool> SyncTimeAndAttendanceOTHoursToPayroll(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/CrewPayrollAPI/SyncTimeAndAttendanceOTHoursToPayroll", request, cancellationToken);
+        }
+    }
+}

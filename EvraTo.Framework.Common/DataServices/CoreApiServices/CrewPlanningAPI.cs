@@ -1,0 +1,35 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the CrewPlanningAPI web API at the address in appSettings["CrewPlanningAPI"].
+    /// </summary>
+    public class CrewPlanningAPI : WebApiService, ICrewPlanningAPI
+    {
+        public CrewPlanningAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["CrewPlanningAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetCrewContractDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewPlanningAPI/GetCrewContractDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetCrewMovementTypesDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewPlanningAPI/GetCrewMovementTypesDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetCrewServiceDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewPlanningAPI/GetCrewServiceDetails", request, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the CrewTravelAPI web API at the address in appSettings["CrewTravelAPI"].
+    /// </summary>
+    public class CrewTravelAPI : WebApiService, ICrewTravelAPI
+    {
+        public CrewTravelAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["CrewTravelAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetDestinationCountriesForTravelCost(string sourceCntId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/CrewTravelAPI/GetDestinationCountriesForTravelCost?sourceCntId={0}", cancellationToken, QueryString.Value(sourceCntId));
+        }
+
+        public Task<object> GetHeaderDetailsForTravelCost(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/CrewTravelAPI/GetHeaderDetailsForTravelCost", request, cancellationToken);
+        }
+
+        public Task<object> GetSourceCountriesForTravelCost(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/CrewTravelAPI/GetSourceCountriesForTravelCost", cancellationToken);
+        }
+
+        public Task<bool> SaveTravelCostDetails(object items, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/CrewTravelAPI/SaveTravelCostDetails", items, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the DocumentProcessingClient web API at the address in appSettings["DocumentProcessingClient"].
+    /// </summary>
+    public class DocumentProcessingClient : WebApiService, IDocumentProcessingClient
+    {
+        public DocumentProcessingClient(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["DocumentProcessingClient"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetAttachmentByHeaderAndDetailId(string inhId, string indId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/DocumentProcessingClient/GetAttachmentByHeaderAndDetailId?inhId={0}&indId={1}", cancellationToken, QueryString.Value(inhId), QueryString.Value(indId));
+        }
+
+        public Task<object> GetAttachmentByHeaderId(object inhId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/DocumentProcessingClient/GetAttachmentByHeaderId?inhId={0}", cancellationToken, QueryString.Value(inhId));
+        }
+
+        public Task<object> SearchReceivedDocuments(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/DocumentProcessingClient/SearchReceivedDocuments", new { searchRequest, request }, cancellationToken);
+        }
+
+        public Task<object> UploadOcrFile(object oCRRecoveryFileImport, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/DocumentProcessingClient/UploadOcrFile?oCRRecoveryFileImport={0}", cancellationToken, QueryString.Value(oCRRecoveryFileImport));
+        }
+    }
+}

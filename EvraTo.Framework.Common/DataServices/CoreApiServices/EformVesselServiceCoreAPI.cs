@@ -1,0 +1,35 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the EformVesselAPI web API at the address in appSettings["EformVesselServiceCoreAPI"].
+    /// </summary>
+    public class EformVesselServiceCoreAPI : WebApiService, IEformVesselServiceCoreAPI
+    {
+        public EformVesselServiceCoreAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["EformVesselServiceCoreAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<string> GetLatestReportEFormId(object parentReportEformEtpId, CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/EformVesselAPI/GetLatestReportEFormId?parentReportEformEtpId={0}", cancellationToken, QueryString.Value(parentReportEformEtpId));
+        }
+
+        public Task<object> GetReportEFormsToMap(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/EformVesselAPI/GetReportEFormsToMap", cancellationToken);
+        }
+
+        public Task<object> SavePmsReportEformHistory(object eformDetail, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/EformVesselAPI/SavePmsReportEformHistory", eformDetail, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,115 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the FinanceDashboardAPI web API at the address in appSettings["FinanceDashboardService"].
+    /// </summary>
+    public class FinanceDashboardService : WebApiService, IFinanceDashboardService
+    {
+        public FinanceDashboardService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["FinanceDashboardService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetAwaitingApprovalSalesInvoiceCount(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceCount", request, cancellationToken);
+        }
+
+        public Task<object> GetAwaitingApprovalSalesInvoiceDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetEntityFixedAssetDetail(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/FinanceDashboardAPI/GetEntityFixedAssetDetail?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
+        }
+
+        public Task<object> GetEntityGeneralLedgerAwaitingApprovalVoucherList(object invoiceRequestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetEntityGeneralLedgerAwaitingApprovalVoucherList", invoiceRequestParameters, cancellationToken);
+        }
+
+        public Task<object> GetEntityInvoiceDetailsByStatus(object invoiceDetailsRequestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetEntityInvoiceDetailsByStatus", invoiceDetailsRequestParameters, cancellationToken);
+        }
+
+        public Task<object> GetEntityInvoiceOverviewCount(object invoiceRequestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetEntityInvoiceOverviewCount", invoiceRequestParameters, cancellationToken);
+        }
+
+        public Task<object> GetEntityO2CCountSummary(object invoiceRequestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetEntityO2CCountSummary", invoiceRequestParameters, cancellationToken);
+        }
+
+        public Task<object> GetEntityPendingActivitiesOverviewCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewCount?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
+        }
+
+        public Task<object> GetEntityPendingActivitiesOverviewDetailsByType(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewDetailsByType?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
+        }
+
+        public Task<object> GetGeneralLedgerAwaitingApprovalVoucherDetails(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/FinanceDashboardAPI/GetGeneralLedgerAwaitingApprovalVoucherDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<object> GetO2CEntityDisputedInvoiceDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetO2CEntityDisputedInvoiceDetail", invoiceRequestParameters, cancellationToken);
+        }
+
+        public Task<object> GetO2CEntitySalesInvoiceCreditNoteApprovedDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetO2CEntitySalesInvoiceCreditNoteApprovedDetail", invoiceRequestParameters, cancellationToken);
+        }
+
+        public Task<object> GetO2CUnallocatedPaymentDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetO2CUnallocatedPaymentDetail", invoiceRequestParameters, cancellationToken);
+        }
+
+        public Task<object> GetSrMgmtEntityCountSummary(object invoiceRequestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityCountSummary", invoiceRequestParameters, cancellationToken);
+        }
+
+        public Task<object> GetSrMgmtEntityJournalDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityJournalDetail", invoiceRequestParameters, cancellationToken);
+        }
+
+        public Task<object> GetSrMgmtEntityNonPOInvoiceDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityNonPOInvoiceDetail", invoiceRequestParameters, cancellationToken);
+        }
+
+        public Task<object> GetSrMgmtEntityPurchaseOrderDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityPurchaseOrderDetail", invoiceRequestParameters, cancellationToken);
+        }
+
+        public Task<object> GetSrMgmtEntitySalesInvoiceDetail(object invoiceRequestParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/FinanceDashboardAPI/GetSrMgmtEntitySalesInvoiceDetail", invoiceRequestParameters, cancellationToken);
+        }
+
+        public Task<object> GetSystemAdminActivitiesCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/FinanceDashboardAPI/GetSystemAdminActivitiesCount?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the HSEQManagerDashboardAPI web API at the address in appSettings["HSEQManagerDashboardService"].
+    /// </summary>
+    public class HSEQManagerDashboardService : WebApiService, IHSEQManagerDashboardService
+    {
+        public HSEQManagerDashboardService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["HSEQManagerDashboardService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetCultureComplianceFleetSafety(object fleets, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetCultureComplianceFleetSafety?fleets={0}", cancellationToken, QueryString.Value(fleets));
+        }
+
+        public Task<object> GetIncidentFleetSafety(object fleets, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetIncidentFleetSafety?fleets={0}", cancellationToken, QueryString.Value(fleets));
+        }
+
+        public Task<object> GetJobSafetAnalysis(string selectedFleetId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetJobSafetAnalysis?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
+        }
+
+        public Task<object> GetOilMajorVetting(string selectedVesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetOilMajorVetting?selectedVesselId={0}", cancellationToken, QueryString.Value(selectedVesselId));
+        }
+
+        public Task<object> GetPortStateControl(string selectedVesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetPortStateControl?selectedVesselId={0}", cancellationToken, QueryString.Value(selectedVesselId));
+        }
+
+        public Task<object> GetThirdPartyInspections(object fleets, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetThirdPartyInspections?fleets={0}", cancellationToken, QueryString.Value(fleets));
+        }
+
+        public Task<object> GetWorkAndRestVoilations(string selectedVesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetWorkAndRestVoilations?selectedVesselId={0}", cancellationToken, QueryString.Value(selectedVesselId));
+        }
+    }
+}

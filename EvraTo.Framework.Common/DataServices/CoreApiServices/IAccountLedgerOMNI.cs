@@ -1,0 +1,15 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the AccountLedgerOMNI web API.
+    /// </summary>
+    public interface IAccountLedgerOMNI
+    {
+        /// <summary>
+        /// POST api/v1/AccountLedgerOMNI/UpdateEntityGLTransactionAuxiliary
+        /// </summary>
+        Task<object> UpdateEntityGLTransactionAuxiliary(object auxRequest, CancellationToken cancellationToken);
+    }
+}

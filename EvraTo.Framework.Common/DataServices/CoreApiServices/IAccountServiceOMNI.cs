@@ -1,0 +1,65 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the AccountServiceOMNI web API.
+    /// </summary>
+    public interface IAccountServiceOMNI
+    {
+        /// <summary>
+        /// POST api/v1/AccountServiceOMNI/DeleteLegalEntity
+        /// </summary>
+        Task<object> DeleteLegalEntity(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountServiceOMNI/GetAccCompanyDetails
+        /// </summary>
+        Task<object> GetAccCompanyDetails(global::System.Collections.Generic.List<string> coyIds, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountServiceOMNI/GetCoyAuxDetails
+        /// </summary>
+        Task<object> GetCoyAuxDetails(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountServiceOMNI/GetCoyDetailsByCoyIds
+        /// </summary>
+        Task<object> GetCoyDetailsByCoyIds(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountServiceOMNI/GetDepartmentDetailsByDeptId
+        /// </summary>
+        Task<object> GetDepartmentDetailsByDeptId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountServiceOMNI/GetEntityChargeBearerTypeEnum
+        /// </summary>
+        Task<object> GetEntityChargeBearerTypeEnum(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountServiceOMNI/GetLegalEntitiesDetailsByCoyId
+        /// </summary>
+        Task<object> GetLegalEntitiesDetailsByCoyId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountServiceOMNI/GetMappedLegalEntitiesByCoyId
+        /// </summary>
+        Task<object> GetMappedLegalEntitiesByCoyId(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountServiceOMNI/GetVesselAuxGeneral
+        /// </summary>
+        Task<global::System.Threading.Tasks.Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetVesselAuxGeneral(object vesselAuxReq, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountServiceOMNI/SaveMappedLegalEntitiesDetails
+        /// </summary>
+        Task<object> SaveMappedLegalEntitiesDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountServiceOMNI/getAccountCompany
+        /// </summary>
+        Task<object> getAccountCompany(object request, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,1895 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the AccountsAPI web API.
+    /// </summary>
+    public interface IAccountsServiceCoreAPI
+    {
+        /// <summary>
+        /// POST api/v1/AccountsAPI/AddRateSchedule
+        /// </summary>
+        Task<string> AddRateSchedule(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/AddUpdateStatementGroup
+        /// </summary>
+        Task<object> AddUpdateStatementGroup(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ApproveInvoices
+        /// </summary>
+        Task<object> ApproveInvoices(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ApproveInvoicesEntity
+        /// </summary>
+        Task<object> ApproveInvoicesEntity(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/AuthoriseComparatorInvoice
+        /// </summary>
+        Task<bool> AuthoriseComparatorInvoice(global::EvraTo.DataServices.Shared.Contracts.Accounts.UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/AuthoriseEntityComparatorInvoice
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ChangeInvoiceRouting
+        /// </summary>
+        Task<bool> ChangeInvoiceRouting(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ChangeInvoiceRoutingForEntity
+        /// </summary>
+        Task<object> ChangeInvoiceRoutingForEntity(object global, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ChangePartInvoiceStatus
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ChangePartInvoiceStatus(object updatePartInvoiceReq, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ChangeSalesInvoiceAtrribute
+        /// </summary>
+        Task<object> ChangeSalesInvoiceAtrribute(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ChangeVesselSalesInvoiceAttribute
+        /// </summary>
+        Task<global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<string>>> ChangeVesselSalesInvoiceAttribute(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CheckCreditNoteExistsForPO
+        /// </summary>
+        Task<bool> CheckCreditNoteExistsForPO(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CheckDuplicateInvoiceNumber
+        /// </summary>
+        Task<string> CheckDuplicateInvoiceNumber(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CheckEntityCreditNoteExistsForPO
+        /// </summary>
+        Task<bool> CheckEntityCreditNoteExistsForPO(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CheckEntityInvoiceExistsForPO
+        /// </summary>
+        Task<bool> CheckEntityInvoiceExistsForPO(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CheckFixedAssetAccountExist
+        /// </summary>
+        Task<bool> CheckFixedAssetAccountExist(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CheckInvoiceExistsForPO
+        /// </summary>
+        Task<bool> CheckInvoiceExistsForPO(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CheckOrderHasPrepaymentInvoice
+        /// </summary>
+        Task<bool> CheckOrderHasPrepaymentInvoice(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/CheckVesselShortNameExist
+        /// </summary>
+        Task<bool> CheckVesselShortNameExist(string vccShortCode, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CheckVoucherExist
+        /// </summary>
+        Task<object> CheckVoucherExist(string coyId, string linkVoucher, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType> journalTypes, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CopyCustomerHOBInvoiceGroup
+        /// </summary>
+        Task<object> CopyCustomerHOBInvoiceGroup(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CopyEntityPrepaymentVoucherDocProcess
+        /// </summary>
+        Task<string> CopyEntityPrepaymentVoucherDocProcess(object entPrepaymentVoucherDetail, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CopyInvoiceRateSchedule
+        /// </summary>
+        Task<string> CopyInvoiceRateSchedule(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CopySalesInvoiceTemplate
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> CopySalesInvoiceTemplate(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CreateSalesInvoiceMemo
+        /// </summary>
+        Task<object> CreateSalesInvoiceMemo(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/CreateVesselSalesInvoiceMemo
+        /// </summary>
+        Task<bool> CreateVesselSalesInvoiceMemo(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/DeleteBasicServiceItem
+        /// </summary>
+        Task<object> DeleteBasicServiceItem(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/DeleteComparatorInvoice
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteComparatorInvoice(object invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/DeleteCustGroupAccMapping
+        /// </summary>
+        Task<bool> DeleteCustGroupAccMapping(global::System.Collections.Generic.List<string> gchIdList, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/DeleteDraftVoucher
+        /// </summary>
+        Task<string> DeleteDraftVoucher(global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/DeleteEntityComparatorInvoice
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteEntityComparatorInvoice(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/DeleteIndirectInvoiceRelations
+        /// </summary>
+        Task<bool> DeleteIndirectInvoiceRelations(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/DeleteInvSchRateDetByRowGuID
+        /// </summary>
+        Task<bool> DeleteInvSchRateDetByRowGuID(object invSchRateDetReq, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/DeleteInvScheduleRateDetail
+        /// </summary>
+        Task<object> DeleteInvScheduleRateDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/DeleteInvoiceComparator
+        /// </summary>
+        Task<object> DeleteInvoiceComparator(object accountInvoicingServicesId);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/DeleteInvoiceDetails
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> DeleteInvoiceDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/DeleteInvoiceSupportingDoc
+        /// </summary>
+        Task<object> DeleteInvoiceSupportingDoc(object cloudDocumentIdentifier, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/DeleteRateSchedule
+        /// </summary>
+        Task<bool> DeleteRateSchedule(object isrId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/DeleteSalesInvoices
+        /// </summary>
+        Task<global::System.Collections.Generic.List<string>> DeleteSalesInvoices(object salesInvoiceList, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/DeleteStatementGroup
+        /// </summary>
+        Task<object> DeleteStatementGroup(object identifier, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/DeleteUnmatchedPoInvoice
+        /// </summary>
+        Task<object> DeleteUnmatchedPoInvoice(object umiId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/DeleteVesselBasicServiceItem
+        /// </summary>
+        Task<object> DeleteVesselBasicServiceItem(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/DeleteVesselSalesInvoices
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> DeleteVesselSalesInvoices(object request1, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/DownloadCashAccountDocByVoucherAndCoy
+        /// </summary>
+        Task<string> DownloadCashAccountDocByVoucherAndCoy(object cashAccountHeaderReq, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/EditSalesInvoiceDate
+        /// </summary>
+        Task<global::System.Collections.Generic.List<string>> EditSalesInvoiceDate(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/EditVesselSalesInvoiceDate
+        /// </summary>
+        Task<bool> EditVesselSalesInvoiceDate(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/EntityDisputeOrResolveDisputeInv
+        /// </summary>
+        Task<bool> EntityDisputeOrResolveDisputeInv(object disputeInvoiceRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/EntityInvoiceMatchOrDelete
+        /// </summary>
+        Task<object> EntityInvoiceMatchOrDelete(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/EntitySalesInvoicingAttachToEmail
+        /// </summary>
+        Task<string> EntitySalesInvoicingAttachToEmail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ExportTransactionDetailsWithRecoveriesReport
+        /// </summary>
+        Task<string> ExportTransactionDetailsWithRecoveriesReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/FetchEntityAccrualDetailsOverview
+        /// </summary>
+        Task<object> FetchEntityAccrualDetailsOverview(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GenerateCutomerStatementReport
+        /// </summary>
+        Task<object> GenerateCutomerStatementReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GenerateEntPrepaymentVouchers
+        /// </summary>
+        Task<object> GenerateEntPrepaymentVouchers(object prepayment, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAPCostApprovalOverview
+        /// </summary>
+        Task<object> GetAPCostApprovalOverview(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetAPPendingInvCountDeptwise
+        /// </summary>
+        Task<object> GetAPPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetAccCompanyAdditionalInfo
+        /// </summary>
+        Task<object> GetAccCompanyAdditionalInfo(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetAccCompanyBasicInfoById
+        /// </summary>
+        Task<object> GetAccCompanyBasicInfoById(object accountingCompanyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAccCompanyEntityAuxDetail
+        /// </summary>
+        Task<object> GetAccCompanyEntityAuxDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetAccCompanySettingsById
+        /// </summary>
+        Task<object> GetAccCompanySettingsById(object accountingCompanyID, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetAccSourceTypes
+        /// </summary>
+        Task<object> GetAccSourceTypes(object isForEntityAccountingCompany, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAccountBalanceForAccCompany
+        /// </summary>
+        Task<object> GetAccountBalanceForAccCompany(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAccountCodesForVessel
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAccountCodesForVessel(object accountCodeRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAccountDescription
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAccountDescription(object req, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetAccountInfoByVoucher
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAccountInfoByVoucher(string coyId, string voucherNumber, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAccountMasterPaged
+        /// </summary>
+        Task<object> GetAccountMasterPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAccountingCompanyByCoyId
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview> GetAccountingCompanyByCoyId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetAccountingCompanyById
+        /// </summary>
+        Task<object> GetAccountingCompanyById(string accountingCompanyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetAccountingCompanyMemoTypes
+        /// </summary>
+        Task<object> GetAccountingCompanyMemoTypes(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAccountsPayableAccCompany
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableAccountingCompanyPreview> GetAccountsPayableAccCompany(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetActiveAccCompanyByRolePaged
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>> GetActiveAccCompanyByRolePaged(object req, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAgentAdvanceInvoices
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>>> GetAgentAdvanceInvoices(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAllEntityAccCompanyPaged
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>> GetAllEntityAccCompanyPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAllPostingAccountCode
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetAllPostingAccountCode(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetApplicableAuxiliaries
+        /// </summary>
+        Task<object> GetApplicableAuxiliaries(string invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetApplicableForDetailsRateSchedule
+        /// </summary>
+        Task<object> GetApplicableForDetailsRateSchedule(object isrId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAtcCodeDetails
+        /// </summary>
+        Task<object> GetAtcCodeDetails(object searchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetAuthLevelOfUser
+        /// </summary>
+        Task<global::System.Collections.Generic.List<int>> GetAuthLevelOfUser(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAuthorisationReasons
+        /// </summary>
+        Task<object> GetAuthorisationReasons(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAuxByGlrIDGltIDAndIdrId
+        /// </summary>
+        Task<object> GetAuxByGlrIDGltIDAndIdrId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAuxDetailbyAuxType
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>> GetAuxDetailbyAuxType(global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetAuxValuesByGLTransFilters
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>> GetAuxValuesByGLTransFilters(object filters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAuxiliaryByAccountCode
+        /// </summary>
+        Task<object> GetAuxiliaryByAccountCode(object auxRequest, CancellationToken cancellationToken = default);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetAuxiliaryByAccountCodes
+        /// </summary>
+        Task<object> GetAuxiliaryByAccountCodes(object auxRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetAuxiliaryDetailByGltId
+        /// </summary>
+        Task<object> GetAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetAuxiliaryDetails
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail> GetAuxiliaryDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetBankDetailByCoyIdAndAccID
+        /// </summary>
+        Task<object> GetBankDetailByCoyIdAndAccID(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetBankDetailByCoyIdAndPayType
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>> GetBankDetailByCoyIdAndPayType(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetBatchInvIssueDetailByTaskId
+        /// </summary>
+        Task<object> GetBatchInvIssueDetailByTaskId(object batchId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetBudIdFromBgdId
+        /// </summary>
+        Task<object> GetBudIdFromBgdId(string budgetDetailId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetBudgetCrewTrainingCostItems
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetBudgetCrewTrainingCostItems(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetBudgetDistributionDetails
+        /// </summary>
+        Task<object> GetBudgetDistributionDetails(object budgetDistributionDetailRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetBudgetMasterDetailsByType
+        /// </summary>
+        Task<object> GetBudgetMasterDetailsByType(object req, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetBulkEffectiveCurrRateByDate
+        /// </summary>
+        Task<object> GetBulkEffectiveCurrRateByDate(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.CurrencyRateRequest> distinctrequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetCanEditGLUndoneVoucher
+        /// </summary>
+        Task<object> GetCanEditGLUndoneVoucher(global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetCashAccountDocByVoucherAndCoy
+        /// </summary>
+        Task<object> GetCashAccountDocByVoucherAndCoy(object apiRequestPayload, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetChartAccountDetailListPaged
+        /// </summary>
+        Task<object> GetChartAccountDetailListPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetChartAccountDetailListPagedV2
+        /// </summary>
+        Task<object> GetChartAccountDetailListPagedV2(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetChartHeader
+        /// </summary>
+        Task<object> GetChartHeader(object chartHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetChartHeaderForAccCompany
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup> GetChartHeaderForAccCompany(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetClientChartAccountsPaged
+        /// </summary>
+        Task<object> GetClientChartAccountsPaged(object corePagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetClientUnderfundingDetail
+        /// </summary>
+        Task<object> GetClientUnderfundingDetail(string parameter);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetCompanyBankDetails
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>> GetCompanyBankDetails(object req, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetCompanyBankDetailsByBankID
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail> GetCompanyBankDetailsByBankID(object bankId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetCompanyEmailByCmpId
+        /// </summary>
+        Task<string> GetCompanyEmailByCmpId(string companyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetComparatorDetailForProcess
+        /// </summary>
+        Task<object> GetComparatorDetailForProcess(string invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetComparatorDetails
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.OrderInvoiceComparatorDetail> GetComparatorDetails(object accountingCompanyId, object orderNumber, object invoiceId, object isAccountingCompanyRateApplicable, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetComparatorInvoiceDetail
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.EditInvoiceDetail> GetComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetComparatorInvoiceSearchList
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.ComparatorInvoiceSearchResponse>>> GetComparatorInvoiceSearchList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetCostApprovalInvoiceCountHeader
+        /// </summary>
+        Task<object> GetCostApprovalInvoiceCountHeader(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetCrewComplementDetailForRank
+        /// </summary>
+        Task<object> GetCrewComplementDetailForRank(object objDetails, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetCrewInvoiceSearchList
+        /// </summary>
+        Task<object> GetCrewInvoiceSearchList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetCrewRankListForAuxPaged
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetCrewRankListForAuxPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetCrewServiceDetailBySetIds
+        /// </summary>
+        Task<object> GetCrewServiceDetailBySetIds(global::System.Collections.Generic.List<string> setIds, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetCurrenciesForLookup
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCurrenciesForLookup(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetCurrencyListForSupplier
+        /// </summary>
+        Task<global::System.Collections.Generic.List<string>> GetCurrencyListForSupplier(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetCustGroupAccMappingList
+        /// </summary>
+        Task<object> GetCustGroupAccMappingList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetCustGroupMappedListByCoyId
+        /// </summary>
+        Task<object> GetCustGroupMappedListByCoyId(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetDefaultAuxByCustomerId
+        /// </summary>
+        Task<object> GetDefaultAuxByCustomerId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetDisputeDetailsFromLogs
+        /// </summary>
+        Task<object> GetDisputeDetailsFromLogs(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetDocumentDataForInvoiceAuditLog
+        /// </summary>
+        Task<bool> GetDocumentDataForInvoiceAuditLog(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetDocumentDataForPurchaseLedgerLog
+        /// </summary>
+        Task<bool> GetDocumentDataForPurchaseLedgerLog(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetDocumentsForRechargeRecoveryIds
+        /// </summary>
+        Task<object> GetDocumentsForRechargeRecoveryIds(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEFDBAccCompanyByUser
+        /// </summary>
+        Task<object> GetEFDBAccCompanyByUser(global::EvraTo.DataServices.Shared.Enumerations.Accounts.PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate
+        /// </summary>
+        Task<object> GetEffectiveCurrHistoryByDate(object currencyIds, global::System.DateTime now, CancellationToken cancellationToken = default);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntInvRecoveryLinesByIedId
+        /// </summary>
+        Task<object> GetEntInvRecoveryLinesByIedId(string iedId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntNonPoInvoiceByProjectId
+        /// </summary>
+        Task<object> GetEntNonPoInvoiceByProjectId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityARInvoiceAuditLogsPaged
+        /// </summary>
+        Task<object> GetEntityARInvoiceAuditLogsPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityARInvoiceMemoList
+        /// </summary>
+        Task<object> GetEntityARInvoiceMemoList(string invoiceHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityAccCompanyByUser
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>> GetEntityAccCompanyByUser(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityAccCompanyByUserPaged
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>> GetEntityAccCompanyByUserPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityAccCompanyByUserV2
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetEntityAccCompanyByUserV2(object accountingCompanySearchRequestV2, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityAccCompanyPaged
+        /// </summary>
+        Task<object> GetEntityAccCompanyPaged(object corePagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId
+        /// </summary>
+        Task<object> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityAccountingCompanyExtraInfo
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyExtraInfoResponse> GetEntityAccountingCompanyExtraInfo(object coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityApplicableAuxPaged
+        /// </summary>
+        Task<object> GetEntityApplicableAuxPaged(object accCompanyEntityAuxDetailPagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityAuthorisationDetails
+        /// </summary>
+        Task<object> GetEntityAuthorisationDetails(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityAuxDetailByIdrId
+        /// </summary>
+        Task<object> GetEntityAuxDetailByIdrId(string idrId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityAuxDetailByIndId
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityAuxDetailByIndId(string indId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityAuxDetailbyAuxType
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>> GetEntityAuxDetailbyAuxType(global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityAuxiliaryDetailByGltId
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail> GetEntityAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityAuxiliaryType
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityAuxiliaryType(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityComparatorDetails
+        /// </summary>
+        Task<object> GetEntityComparatorDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityComparatorInvoiceDetail
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.EntityEditInvoiceDetail> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityComparatorInvoiceSearchList
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityComparatorInvoiceSearchResponse>>> GetEntityComparatorInvoiceSearchList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityCostApprovalSummary
+        /// </summary>
+        Task<object> GetEntityCostApprovalSummary(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityDisputeInvRecipient
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetEntityDisputeInvRecipient(string invoiceHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityHOBBillingDetailAuditLogs
+        /// </summary>
+        Task<object> GetEntityHOBBillingDetailAuditLogs(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityHOBInvoiceGroupAuditLogs
+        /// </summary>
+        Task<object> GetEntityHOBInvoiceGroupAuditLogs(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityInvoiceByCoyAndVoucher
+        /// </summary>
+        Task<object> GetEntityInvoiceByCoyAndVoucher(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityInvoiceComparatorList
+        /// </summary>
+        Task<object> GetEntityInvoiceComparatorList(object invoiceListRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityInvoiceComparatorListForDashboard
+        /// </summary>
+        Task<object> GetEntityInvoiceComparatorListForDashboard(object invoiceListRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityInvoiceComparatorSummary
+        /// </summary>
+        Task<object> GetEntityInvoiceComparatorSummary(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedItem, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityInvoiceCreditNoteComparatorListForDashboard
+        /// </summary>
+        Task<object> GetEntityInvoiceCreditNoteComparatorListForDashboard(object invoiceListRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityInvoiceDetail
+        /// </summary>
+        Task<object> GetEntityInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityInvoiceDetailByCoyAndVoucherPaged
+        /// </summary>
+        Task<object> GetEntityInvoiceDetailByCoyAndVoucherPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityInvoiceDetailsPaged
+        /// </summary>
+        Task<object> GetEntityInvoiceDetailsPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityInvoiceDisputeReasons
+        /// </summary>
+        Task<object> GetEntityInvoiceDisputeReasons(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityInvoiceHeader
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader> GetEntityInvoiceHeader(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityInvoiceMemoRecipientDetail
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetEntityInvoiceMemoRecipientDetail(global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceMemoRecipientRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityInvoiceRecoveryLinesByIndId
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.RecoveryEditEntityResponse>> GetEntityInvoiceRecoveryLinesByIndId(string indId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityInvoiceSearchList
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceSearchResponse>>> GetEntityInvoiceSearchList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityLedgerRecoveryLines
+        /// </summary>
+        Task<object> GetEntityLedgerRecoveryLines(string gltId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityLedgerTransactionDetailById
+        /// </summary>
+        Task<object> GetEntityLedgerTransactionDetailById(string gltId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityMultiVesselAuxList
+        /// </summary>
+        Task<object> GetEntityMultiVesselAuxList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityOrderDetailForInvComparator
+        /// </summary>
+        Task<object> GetEntityOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityOrderDetailForInvUnmatched
+        /// </summary>
+        Task<object> GetEntityOrderDetailForInvUnmatched(string invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntityPrepaymentsCount
+        /// </summary>
+        Task<object> GetEntityPrepaymentsCount(object accountingCompanyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityPrepaymentsPaged
+        /// </summary>
+        Task<object> GetEntityPrepaymentsPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityPurchComparatorInvoicesByProjectId
+        /// </summary>
+        Task<object> GetEntityPurchComparatorInvoicesByProjectId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityPurchInvoicesByProjectId
+        /// </summary>
+        Task<object> GetEntityPurchInvoicesByProjectId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntitySalesAuxDetailByInvRowguid
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntitySalesAuxDetailByInvRowguid(global::System.Guid invDetRowGuid, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged
+        /// </summary>
+        Task<object> GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntitySalesInvoiceHeader
+        /// </summary>
+        Task<object> GetEntitySalesInvoiceHeader(string invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderByInvId
+        /// </summary>
+        Task<object> GetEntitySalesInvoiceHeaderByInvId(object invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderDetail
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader> GetEntitySalesInvoiceHeaderDetail(object requestModel, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntitySalesInvoiceLinesPaged
+        /// </summary>
+        Task<object> GetEntitySalesInvoiceLinesPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntitySalesOrderInvoicesList
+        /// </summary>
+        Task<object> GetEntitySalesOrderInvoicesList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityUnmatchedInvoiceSummary
+        /// </summary>
+        Task<object> GetEntityUnmatchedInvoiceSummary(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedMenu, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetEntityVesselAuxListPaged
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetEntityVesselAuxListPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetFinanceAttributeByLookupCode
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetFinanceAttributeByLookupCode(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetFixedAssetClassList
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFixedAssetClassList(object @null, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetFixedAssetSubclass
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFixedAssetSubclass(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetFundReqValidationByFleet
+        /// </summary>
+        Task<object> GetFundReqValidationByFleet(object fundRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetGLTransByCoyIdAndVoucherNo
+        /// </summary>
+        Task<object> GetGLTransByCoyIdAndVoucherNo(global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest requestParameters, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetGLTransactionMemoRecipient
+        /// </summary>
+        Task<object> GetGLTransactionMemoRecipient(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetGLVoucherCountByStatus
+        /// </summary>
+        Task<object> GetGLVoucherCountByStatus(object coyId, global::System.DateTime @value, object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetGLVoyBalance
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoyageCostCenter>>> GetGLVoyBalance(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetGeneralAuxListByTypePaged
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetGeneralLedgerMemosByCoyId
+        /// </summary>
+        Task<object> GetGeneralLedgerMemosByCoyId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetGlTranByCoyIdVoucherNoPaged
+        /// </summary>
+        Task<object> GetGlTranByCoyIdVoucherNoPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetGltransactionAutoVoucherLineLevelDocs
+        /// </summary>
+        Task<object> GetGltransactionAutoVoucherLineLevelDocs(string accoutingCompanyId, global::System.DateTime? transactionDate, global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType? journalType, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetGltransactionLineLevelDoc
+        /// </summary>
+        Task<object> GetGltransactionLineLevelDoc(string coyId, string voucherId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetGroupInterCompanyTotals
+        /// </summary>
+        Task<int> GetGroupInterCompanyTotals(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetHOBDefaultScheduleDateForCust
+        /// </summary>
+        Task<object> GetHOBDefaultScheduleDateForCust(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInsuranceClaimsByCoyIdPaged
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvComparatorListByMenuItem
+        /// </summary>
+        Task<object> GetInvComparatorListByMenuItem(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvDocByCoyIdAndVoucherNo
+        /// </summary>
+        Task<object> GetInvDocByCoyIdAndVoucherNo(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvHeaderMemoByInvoiceId
+        /// </summary>
+        Task<object> GetInvHeaderMemoByInvoiceId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceAPOriginByCoy
+        /// </summary>
+        Task<object> GetInvoiceAPOriginByCoy(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvoiceAuditLog
+        /// </summary>
+        Task<object> GetInvoiceAuditLog(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceBasicServiceItemByRowIdentifier
+        /// </summary>
+        Task<object> GetInvoiceBasicServiceItemByRowIdentifier(global::System.Guid? selectedBasicLineRowIdentifier, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceByCoyAndVoucher
+        /// </summary>
+        Task<object> GetInvoiceByCoyAndVoucher(string accountingCompanyId, string voucherNumber, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceCompanyLogoDetails
+        /// </summary>
+        Task<object> GetInvoiceCompanyLogoDetails(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvoiceComparatorList
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorDetail>> GetInvoiceComparatorList(global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceListForComparatorRequest invoiceListRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvoiceComparatorSummary
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorSummary> GetInvoiceComparatorSummary(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem menuItem, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceDetail
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceDetail> GetInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceDisputeReasons
+        /// </summary>
+        Task<object> GetInvoiceDisputeReasons(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceDisputedReasons
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetInvoiceDisputedReasons(bool @false, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceDocumentById
+        /// </summary>
+        Task<object> GetInvoiceDocumentById(object invoiceDocumentIdentifier, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceHeaderByInvoiceId
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableInvoice> GetInvoiceHeaderByInvoiceId(string matchingInvoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceHeaderWithDetails
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader> GetInvoiceHeaderWithDetails(object accountingCompanyID, object voucherNumber, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceLedgerStatusCode
+        /// </summary>
+        Task<object> GetInvoiceLedgerStatusCode(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvoiceListByAuxAndCoy
+        /// </summary>
+        Task<object> GetInvoiceListByAuxAndCoy(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceMemoByHeaderId
+        /// </summary>
+        Task<object> GetInvoiceMemoByHeaderId(string invoiceHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvoiceMemoRecipientDetail
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetInvoiceMemoRecipientDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceReasonCategory
+        /// </summary>
+        Task<object> GetInvoiceReasonCategory(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceScheduleList
+        /// </summary>
+        Task<object> GetInvoiceScheduleList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvoiceScheduleRateDetails
+        /// </summary>
+        Task<object> GetInvoiceScheduleRateDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvoiceSearchList
+        /// </summary>
+        Task<object> GetInvoiceSearchList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceStatusCodeList
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetInvoiceStatusCodeList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvoiceSupportingDocuments
+        /// </summary>
+        Task<object> GetInvoiceSupportingDocuments(global::System.String invoiceHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvoiceTaskBatchByCoyId
+        /// </summary>
+        Task<object> GetInvoiceTaskBatchByCoyId(object batchSearchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceTemplateStringDetail
+        /// </summary>
+        Task<object> GetInvoiceTemplateStringDetail(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetInvoiceTemporaryAuditLog
+        /// </summary>
+        Task<object> GetInvoiceTemporaryAuditLog(object invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetInvoicesForApprovalPaged
+        /// </summary>
+        Task<object> GetInvoicesForApprovalPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetIssueInvoiceSRDetails
+        /// </summary>
+        Task<object> GetIssueInvoiceSRDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetJournalApprovalQuestion
+        /// </summary>
+        Task<object> GetJournalApprovalQuestion(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetLedgerDocumentAuditLog
+        /// </summary>
+        Task<bool> GetLedgerDocumentAuditLog(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetLedgerLogs
+        /// </summary>
+        Task<object> GetLedgerLogs(object coyId, object voucherNumber, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetLedgerNotes
+        /// </summary>
+        Task<object> GetLedgerNotes(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetLedgerRecoveryLines
+        /// </summary>
+        Task<object> GetLedgerRecoveryLines(string gltId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetLedgerTransactionDetailById
+        /// </summary>
+        Task<object> GetLedgerTransactionDetailById(object gltId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetLineDetailsByInvoiceDetailIds
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails>> GetLineDetailsByInvoiceDetailIds(global::System.Collections.Generic.List<string> indIds, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetLinkedAdvancesForAgentInvoices
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>> GetLinkedAdvancesForAgentInvoices(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetLinkedInvoicesForCreditNote
+        /// </summary>
+        Task<object> GetLinkedInvoicesForCreditNote(object linkedInvoiceRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments
+        /// </summary>
+        Task<object> GetLinkedRechargeRecoveryDocuments(global::System.String invoiceHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetListTransactionByVoyage
+        /// </summary>
+        Task<object> GetListTransactionByVoyage(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetMappedPrepaymentGLVoucher
+        /// </summary>
+        Task<global::System.Collections.Generic.List<string>> GetMappedPrepaymentGLVoucher(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetMultipleAuxByCodes
+        /// </summary>
+        Task<object> GetMultipleAuxByCodes(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetNationalityLookup
+        /// </summary>
+        Task<object> GetNationalityLookup(object searchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetOrderDetailForInvComparator
+        /// </summary>
+        Task<object> GetOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetPFFleetTree
+        /// </summary>
+        Task<object> GetPFFleetTree(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetPayScaleYear
+        /// </summary>
+        Task<object> GetPayScaleYear(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetPrepaymentGLVoucherDetails
+        /// </summary>
+        Task<object> GetPrepaymentGLVoucherDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetRateSchedules
+        /// </summary>
+        Task<object> GetRateSchedules(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetRechargeDetailsFromChartHdr
+        /// </summary>
+        Task<object> GetRechargeDetailsFromChartHdr(string chhId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetRechargeDetailsFromChartHdrs
+        /// </summary>
+        Task<object> GetRechargeDetailsFromChartHdrs(global::System.Collections.Generic.List<string> request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetRecoveryLines
+        /// </summary>
+        Task<object> GetRecoveryLines(string indId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetResponsibleOfficeCountryByCoy
+        /// </summary>
+        Task<string> GetResponsibleOfficeCountryByCoy(string supplierCoyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetRetainedEarningsAccount
+        /// </summary>
+        Task<string> GetRetainedEarningsAccount(string chartHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetReverseInvoiceTotal
+        /// </summary>
+        Task<decimal?> GetReverseInvoiceTotal(string invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Common.AmountConversionDetail> GetRoundedCurrencyExchangeAmounts(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetRunningBalanceUptoTransLine
+        /// </summary>
+        Task<object> GetRunningBalanceUptoTransLine(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetSalesInvoiceDetailByInvId
+        /// </summary>
+        Task<object> GetSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetSalesInvoiceDetailPaged
+        /// </summary>
+        Task<object> GetSalesInvoiceDetailPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetSalesInvoiceHeaderDetail
+        /// </summary>
+        Task<global::System.Collections.Generic.List<string>> GetSalesInvoiceHeaderDetail(string parentInvoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetSalesInvoiceLogoList
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSalesInvoiceLogoList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetSalesInvoiceMemoRecipient
+        /// </summary>
+        Task<object> GetSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetSalesOrderInvDashboardDetByStatus
+        /// </summary>
+        Task<object> GetSalesOrderInvDashboardDetByStatus(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetSalesOrderInvoicesByProjectId
+        /// </summary>
+        Task<object> GetSalesOrderInvoicesByProjectId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetSalesQuoteOrderInvStatusCount
+        /// </summary>
+        Task<object> GetSalesQuoteOrderInvStatusCount(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetSalesTemplateSideList
+        /// </summary>
+        Task<object> GetSalesTemplateSideList(bool? isActiveStatus, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetSplitDetailByGltId
+        /// </summary>
+        Task<object> GetSplitDetailByGltId(object gLTId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetStatementGroupListByCoyId
+        /// </summary>
+        Task<object> GetStatementGroupListByCoyId(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetTaxCodesAndRates
+        /// </summary>
+        Task<object> GetTaxCodesAndRates(string countryId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetTechCostSplitupsByBudget
+        /// </summary>
+        Task<object> GetTechCostSplitupsByBudget(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetTransactionsByAccountCodePaged
+        /// </summary>
+        Task<object> GetTransactionsByAccountCodePaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetUnitOfMeasureList
+        /// </summary>
+        Task<object> GetUnitOfMeasureList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetUnmatchedComparatorInvoiceDetails
+        /// </summary>
+        Task<object> GetUnmatchedComparatorInvoiceDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetUserIdsFromUserAccountingCompanyByCoyId
+        /// </summary>
+        Task<global::System.Collections.Generic.List<string>> GetUserIdsFromUserAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesReverseInvoiceTotal
+        /// </summary>
+        Task<decimal?> GetVesReverseInvoiceTotal(string invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesSalesInvBatchDetailsByBatchId
+        /// </summary>
+        Task<object> GetVesSalesInvBatchDetailsByBatchId(object batchId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetVesSalesInvBatchRequestByCoyId
+        /// </summary>
+        Task<object> GetVesSalesInvBatchRequestByCoyId(object batchSearchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesselAuxDetailByIndId
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselAuxDetailByIndId(string indId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetVesselAuxListPaged
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetVesselAuxListPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesselBasicServiceItem
+        /// </summary>
+        Task<object> GetVesselBasicServiceItem(string vbsId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesselBasicServiceItemList
+        /// </summary>
+        Task<object> GetVesselBasicServiceItemList(object accountingCompanyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetVesselChartInfoByFleet
+        /// </summary>
+        Task<object> GetVesselChartInfoByFleet(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesselDetailsForNRSReport
+        /// </summary>
+        Task<object> GetVesselDetailsForNRSReport(string @value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetVesselGeneralLedgerTransactionsDocIds
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherDocumentCount>>> GetVesselGeneralLedgerTransactionsDocIds(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesselInvHeaderMemoByInvoiceId
+        /// </summary>
+        Task<object> GetVesselInvHeaderMemoByInvoiceId(object invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesselManagementByAccId
+        /// </summary>
+        Task<object> GetVesselManagementByAccId(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetVesselPurchaseInvoicesForPayrun
+        /// </summary>
+        Task<object> GetVesselPurchaseInvoicesForPayrun(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesselSalesInvoiceAuditLog
+        /// </summary>
+        Task<object> GetVesselSalesInvoiceAuditLog(object invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetVesselSalesInvoiceById
+        /// </summary>
+        Task<object> GetVesselSalesInvoiceById(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesselSalesInvoiceDetailByInvId
+        /// </summary>
+        Task<object> GetVesselSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesselSalesInvoiceFooterType
+        /// </summary>
+        Task<object> GetVesselSalesInvoiceFooterType(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetVesselSalesInvoiceMemoRecipient
+        /// </summary>
+        Task<object> GetVesselSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetVesselSalesInvoicePagedList
+        /// </summary>
+        Task<object> GetVesselSalesInvoicePagedList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesselSalesInvoiceTemplateType
+        /// </summary>
+        Task<object> GetVesselSalesInvoiceTemplateType(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetVesselSalesInvoicesForPayrun
+        /// </summary>
+        Task<object> GetVesselSalesInvoicesForPayrun(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/GetVesselSalesTemplateDetail
+        /// </summary>
+        Task<object> GetVesselSalesTemplateDetail(string invoiceTemplateID, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetViewPurchaseInvoiceDetail
+        /// </summary>
+        Task<object> GetViewPurchaseInvoiceDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetViewSalesInvoiceDetail
+        /// </summary>
+        Task<object> GetViewSalesInvoiceDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetVoucherSummaryListPaged
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>>> GetVoucherSummaryListPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/GetWebWorkerBatchDetails
+        /// </summary>
+        Task<object> GetWebWorkerBatchDetails(object batchSearchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/IncludeLinkedRechargeRecoveryDocument
+        /// </summary>
+        Task<object> IncludeLinkedRechargeRecoveryDocument(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/IsAccountingCompanyRateApplicable
+        /// </summary>
+        Task<object> IsAccountingCompanyRateApplicable(global::System.Collections.Generic.List<string> distinct, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/IsValidForWithholdingTax
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> IsValidForWithholdingTax(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/IssueSalesInvoiceBatch
+        /// </summary>
+        Task<bool> IssueSalesInvoiceBatch(object issueRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/MapCustomerToStatementGroup
+        /// </summary>
+        Task<object> MapCustomerToStatementGroup(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/MatchEntityARPayments
+        /// </summary>
+        Task<object> MatchEntityARPayments(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/MatchOrDeleteInvoice
+        /// </summary>
+        Task<object> MatchOrDeleteInvoice(object req, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/MatchVesARConsPayments
+        /// </summary>
+        Task<object> MatchVesARConsPayments(object req, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/PFSearchVoyageCodeForLookupPaged
+        /// </summary>
+        Task<object> PFSearchVoyageCodeForLookupPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/PrintEntitySalesInvoiceRequest
+        /// </summary>
+        Task<string> PrintEntitySalesInvoiceRequest(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/PrintSalesInvoiceRequest
+        /// </summary>
+        Task<string> PrintSalesInvoiceRequest(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ProcessBotLedgerTemplate
+        /// </summary>
+        Task<string> ProcessBotLedgerTemplate(object req, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ProcessBotNonPoInvoiceTemplate
+        /// </summary>
+        Task<object> ProcessBotNonPoInvoiceTemplate(object req, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ProcessEntityInvoiceFromComparator
+        /// </summary>
+        Task<object> ProcessEntityInvoiceFromComparator(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/ProcessInterCompanySettlementBatch
+        /// </summary>
+        Task<string> ProcessInterCompanySettlementBatch(global::System.DateTime settleDate, bool isCommit, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ProcessInvoiceFromComparator
+        /// </summary>
+        Task<bool> ProcessInvoiceFromComparator(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/ProcessRateScheduleExcelExport
+        /// </summary>
+        Task<string> ProcessRateScheduleExcelExport(string selectedAccountingCompany, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/RegenerateConsolidatedSalesDocument
+        /// </summary>
+        Task<string> RegenerateConsolidatedSalesDocument(object issueRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/RegenerateEntSalesDocument
+        /// </summary>
+        Task<int?> RegenerateEntSalesDocument(object regenerateRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/RollbackPrepaymentVoucher
+        /// </summary>
+        Task<bool> RollbackPrepaymentVoucher(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SalesQuoteAndOrderSendEmail
+        /// </summary>
+        Task<string> SalesQuoteAndOrderSendEmail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveAddEditSalesTemplateDetails
+        /// </summary>
+        Task<string> SaveAddEditSalesTemplateDetails(object req, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveAgentAdvance
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult> SaveAgentAdvance(object saveInvoiceReq, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveBasicServiceItem
+        /// </summary>
+        Task<global::System.Collections.Generic.List<string>> SaveBasicServiceItem(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveComparatorInvoice
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceResponse> SaveComparatorInvoice(global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveCreditNote
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceResponse> SaveCreditNote(global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveCustCoyGroupMappingDetails
+        /// </summary>
+        Task<bool> SaveCustCoyGroupMappingDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveCustGroupAccMappingDetails
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> SaveCustGroupAccMappingDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveDisputedComparatorInvoice
+        /// </summary>
+        Task<bool> SaveDisputedComparatorInvoice(global::EvraTo.DataServices.Shared.Contracts.Accounts.UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveEntityGLTransaction
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEntityGLTransaction(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveEntityGeneralLedgerVoucher
+        /// </summary>
+        Task<object> SaveEntityGeneralLedgerVoucher(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveEntityInvoice
+        /// </summary>
+        Task<object> SaveEntityInvoice(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveGeneralLedgerMemo
+        /// </summary>
+        Task<object> SaveGeneralLedgerMemo(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveGeneralLedgerVoucher
+        /// </summary>
+        Task<object> SaveGeneralLedgerVoucher(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveGenerateBillingInvScheduleDate
+        /// </summary>
+        Task<bool> SaveGenerateBillingInvScheduleDate(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveIndirectInvoiceRelations
+        /// </summary>
+        Task<bool> SaveIndirectInvoiceRelations(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveInvDocument
+        /// </summary>
+        Task<object> SaveInvDocument(object saveInvoiceDocumentReq, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveInvScheduleRateDetails
+        /// </summary>
+        Task<global::System.Collections.Generic.List<string>> SaveInvScheduleRateDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveInvoice
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult> SaveInvoice(object saveInvoiceReq, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveInvoiceHeaderExtraInfoPromisedDate
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInvoiceHeaderExtraInfoPromisedDate(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveInvoiceMemo
+        /// </summary>
+        Task<bool> SaveInvoiceMemo(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveInvoiceSchedule
+        /// </summary>
+        Task<global::System.Collections.Generic.List<string>> SaveInvoiceSchedule(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveInvoiceTemplateByCoyId
+        /// </summary>
+        Task<object> SaveInvoiceTemplateByCoyId(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveLedgerNotes
+        /// </summary>
+        Task<global::System.Boolean> SaveLedgerNotes(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveLedgerVoucherBatch
+        /// </summary>
+        Task<string> SaveLedgerVoucherBatch(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SavePeriodDescriptionHOBInvoiceGroup
+        /// </summary>
+        Task<object> SavePeriodDescriptionHOBInvoiceGroup(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveSalesInvoice
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> SaveSalesInvoice(object saveRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveVesselBasicServiceItem
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveVesselBasicServiceItem(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveVesselSalesInvoice
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult> SaveVesselSalesInvoice(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SaveVesselSalesInvoiceTemplate
+        /// </summary>
+        Task<object> SaveVesselSalesInvoiceTemplate(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ScheduleSalesInvoice
+        /// </summary>
+        Task<global::System.Boolean> ScheduleSalesInvoice(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SearchAccountMasterCode
+        /// </summary>
+        Task<object> SearchAccountMasterCode(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SearchFixedAssetProjectPaged
+        /// </summary>
+        Task<object> SearchFixedAssetProjectPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SearchInvoiceBasicServiceItemsPaged
+        /// </summary>
+        Task<object> SearchInvoiceBasicServiceItemsPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SearchInvoicesPaged
+        /// </summary>
+        Task<object> SearchInvoicesPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SearchTransactionsByVoucher
+        /// </summary>
+        Task<object> SearchTransactionsByVoucher(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SearchVesselCompaniesPaged
+        /// </summary>
+        Task<object> SearchVesselCompaniesPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SearchVesselInvoiceBasicServiceItems
+        /// </summary>
+        Task<object> SearchVesselInvoiceBasicServiceItems(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SearchVesselSalesLedgerInvoicePaged
+        /// </summary>
+        Task<object> SearchVesselSalesLedgerInvoicePaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SetDocumentLogsForEntitySalesInvoice
+        /// </summary>
+        Task<object> SetDocumentLogsForEntitySalesInvoice(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/SetDocumentLogsForSalesInvoice
+        /// </summary>
+        Task<object> SetDocumentLogsForSalesInvoice(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UndoEntityVoucher
+        /// </summary>
+        Task<object> UndoEntityVoucher(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UndoEntityVoucherCopyDocProcess
+        /// </summary>
+        Task<string> UndoEntityVoucherCopyDocProcess(object copyRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UndoVoucher
+        /// </summary>
+        Task<object> UndoVoucher(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UnlockProcessRecord
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> UnlockProcessRecord(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UnlockVesselConsInvWithoutBatchId
+        /// </summary>
+        Task<bool> UnlockVesselConsInvWithoutBatchId(object batchList, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UnlockVesselConsInvoicesByBatchId
+        /// </summary>
+        Task<bool> UnlockVesselConsInvoicesByBatchId(object batchList, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AccountsAPI/UpdateAuxControlAccount
+        /// </summary>
+        Task<int> UpdateAuxControlAccount(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UpdateComparatorInvoiceDetail
+        /// </summary>
+        Task<bool> UpdateComparatorInvoiceDetail(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UpdateEntityComparatorInvoiceDetail
+        /// </summary>
+        Task<bool> UpdateEntityComparatorInvoiceDetail(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UpdateEntityGLTransactionState
+        /// </summary>
+        Task<object> UpdateEntityGLTransactionState(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UpdateGLTransactionState
+        /// </summary>
+        Task<object> UpdateGLTransactionState(object updGlTransactionStateReq, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UpdateGLTransactions
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateGLTransactions(object items, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UpdateInvoiceHdrDocumentId
+        /// </summary>
+        Task<bool> UpdateInvoiceHdrDocumentId(object updateInvoiceHdrReq, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UpdateMultiAllocateAccount
+        /// </summary>
+        Task<bool> UpdateMultiAllocateAccount(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/UpdateVesselInactiveInvoices
+        /// </summary>
+        Task<bool> UpdateVesselInactiveInvoices(object inactiveInvoiceResponseList, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ValidateEntityRecoveryDetails
+        /// </summary>
+        Task<object> ValidateEntityRecoveryDetails(object validateEntityRecoveryRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ValidateEntityTransactionVoucherDetails
+        /// </summary>
+        Task<object> ValidateEntityTransactionVoucherDetails(object validateEntityTransactionRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/ValidatePrepaymentRollback
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ValidatePrepaymentRollback(object prepaymentGLVoucherDetailsRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/VesselSalesInvoiceIssueBatch
+        /// </summary>
+        Task<string> VesselSalesInvoiceIssueBatch(object issueRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/VesselSalesInvoicingAttachToEmail
+        /// </summary>
+        Task<string> VesselSalesInvoicingAttachToEmail(object request, CancellationToken cancellationToken);
+    }
+}

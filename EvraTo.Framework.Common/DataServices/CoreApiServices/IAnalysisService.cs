@@ -1,0 +1,75 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the AnalysisAPI web API.
+    /// </summary>
+    public interface IAnalysisService
+    {
+        /// <summary>
+        /// GET api/v1/AnalysisAPI/GetFleetVisitationCargoVesselData
+        /// </summary>
+        Task<object> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, string userId, object getKeyValue);
+
+        /// <summary>
+        /// GET api/v1/AnalysisAPI/GetHazOccAnalysisIncClassInfo
+        /// </summary>
+        Task<object> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, string empty);
+
+        /// <summary>
+        /// GET api/v1/AnalysisAPI/GetHazOccAnalysisInfo
+        /// </summary>
+        Task<object> GetHazOccAnalysisInfo(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, string userid, string fltType);
+
+        /// <summary>
+        /// GET api/v1/AnalysisAPI/GetHazOccAnalysisPollutionInfo
+        /// </summary>
+        Task<object> GetHazOccAnalysisPollutionInfo(object incClasses);
+
+        /// <summary>
+        /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns
+        /// </summary>
+        Task<object> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, global::System.String userId, string fltType, string @value);
+
+        /// <summary>
+        /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisCauses
+        /// </summary>
+        Task<object> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, global::System.String userId, string fltType);
+
+        /// <summary>
+        /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisInfo
+        /// </summary>
+        Task<object> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, global::System.String userId, string fltType);
+
+        /// <summary>
+        /// GET api/v1/AnalysisAPI/GetInspPSCRiskAnalysis
+        /// </summary>
+        Task<object> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, object getKeyValue = null);
+
+        /// <summary>
+        /// GET api/v1/AnalysisAPI/GetInspSireAnalysisInfo
+        /// </summary>
+        Task<object> GetInspSireAnalysisInfo(global::System.DateTime fromDate, global::System.DateTime toDate, string @value, string @value2);
+
+        /// <summary>
+        /// GET api/v1/AnalysisAPI/GetInspSummaryRiskAnalysis
+        /// </summary>
+        Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, string userId, string fleetType, object identifier, string vesselId);
+
+        /// <summary>
+        /// GET api/v1/AnalysisAPI/GetInvoiceComparatorByUserId
+        /// </summary>
+        Task<object> GetInvoiceComparatorByUserId(string userId, global::System.DateTime fromDate, global::System.DateTime toDate, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AnalysisAPI/GetPurchasingInvoicesByUserId
+        /// </summary>
+        Task<object> GetPurchasingInvoicesByUserId(string userId, global::System.DateTime fromDate, global::System.DateTime toDate, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/AnalysisAPI/GetVettingRiskAnalysis
+        /// </summary>
+        Task<object> GetVettingRiskAnalysis(object vesId, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,95 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the CrewHOBAPI web API.
+    /// </summary>
+    public interface ICrewHOBService
+    {
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/DeleteHobGroupVesselDetails
+        /// </summary>
+        Task<object> DeleteHobGroupVesselDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/GetAllHobGroupReportsDetails
+        /// </summary>
+        Task<object> GetAllHobGroupReportsDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/GetAllHobReportsVesselDetails
+        /// </summary>
+        Task<object> GetAllHobReportsVesselDetails(object req, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/GetCrewDataDetails
+        /// </summary>
+        Task<object> GetCrewDataDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/GetHOBGroupVesselsLookup
+        /// </summary>
+        Task<object> GetHOBGroupVesselsLookup(object vesselFilter, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel
+        /// </summary>
+        Task<object> GetHOBGroupsTreeLevel(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewHOBAPI/GetHOBReportStatusList
+        /// </summary>
+        Task<string> GetHOBReportStatusList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/GetHOBVesselReportsDetail
+        /// </summary>
+        Task<object> GetHOBVesselReportsDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/GetHobReportCountByHOBId
+        /// </summary>
+        Task<int> GetHobReportCountByHOBId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/GetVesselCrewForHobReportData
+        /// </summary>
+        Task<bool> GetVesselCrewForHobReportData(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/GetVesselIdsForOverlapHobReport
+        /// </summary>
+        Task<object> GetVesselIdsForOverlapHobReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/RefreshUnconfirmedCrewDetails
+        /// </summary>
+        Task<bool> RefreshUnconfirmedCrewDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/ResetHobReportCrewDetails
+        /// </summary>
+        Task<bool> ResetHobReportCrewDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/SaveHobCrewReportDetails
+        /// </summary>
+        Task<object> SaveHobCrewReportDetails(object saveDataRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/SaveHobReportVesselCrewDetails
+        /// </summary>
+        Task<bool> SaveHobReportVesselCrewDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewHOBAPI/ValidateOverlappedHOBGroupReport
+        /// </summary>
+        Task<bool> ValidateOverlappedHOBGroupReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewHOBAPI/ValidateVesselManagementDetailsForInvoicing
+        /// </summary>
+        Task<string> ValidateVesselManagementDetailsForInvoicing(string welnerenId, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,25 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the CrewNotificationAPI web API.
+    /// </summary>
+    public interface ICrewNotificationService
+    {
+        /// <summary>
+        /// POST api/v1/CrewNotificationAPI/AddSeafarerNotification
+        /// </summary>
+        Task<bool> AddSeafarerNotification(object updateDetails, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewNotificationAPI/CancelRunway
+        /// </summary>
+        Task<bool> CancelRunway(object deletedSetIds, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewNotificationAPI/GetTrainingBookingSummary
+        /// </summary>
+        Task<object> GetTrainingBookingSummary(object identifier, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,70 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the CrewOnboardAPI web API.
+    /// </summary>
+    public interface ICrewOnboardAPI
+    {
+        /// <summary>
+        /// POST api/v1/CrewOnboardAPI/ApproveOnboardCashAccountHeader
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ApproveOnboardCashAccountHeader(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewOnboardAPI/GetAppraisalMaintainerForm
+        /// </summary>
+        Task<object> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewOnboardAPI/GetCrewGender
+        /// </summary>
+        Task<object> GetCrewGender(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewOnboardAPI/GetCrewMartialStatus
+        /// </summary>
+        Task<object> GetCrewMartialStatus(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewOnboardAPI/GetNationalities
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNationalities(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewOnboardAPI/GetOBCrewDocumentType
+        /// </summary>
+        Task<object> GetOBCrewDocumentType(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewOnboardAPI/GetOnboardCrewPersonalDetails
+        /// </summary>
+        Task<object> GetOnboardCrewPersonalDetails(object crewId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewOnboardAPI/GetOnboardPayrollHeaderDetails
+        /// </summary>
+        Task<object> GetOnboardPayrollHeaderDetails(object headerDetailsRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewOnboardAPI/OBSavePaymentTransaction
+        /// </summary>
+        Task<object> OBSavePaymentTransaction(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewOnboardAPI/OBSaveReceiptTransaction
+        /// </summary>
+        Task<object> OBSaveReceiptTransaction(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewOnboardAPI/ResetUserPin
+        /// </summary>
+        Task<object> ResetUserPin(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewOnboardAPI/UpdateAppraisalFormMaintainer
+        /// </summary>
+        Task<object> UpdateAppraisalFormMaintainer(object entity, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,30 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the CrewTravelAPI web API.
+    /// </summary>
+    public interface ICrewTravelAPI
+    {
+        /// <summary>
+        /// GET api/v1/CrewTravelAPI/GetDestinationCountriesForTravelCost
+        /// </summary>
+        Task<object> GetDestinationCountriesForTravelCost(string sourceCntId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewTravelAPI/GetHeaderDetailsForTravelCost
+        /// </summary>
+        Task<object> GetHeaderDetailsForTravelCost(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewTravelAPI/GetSourceCountriesForTravelCost
+        /// </summary>
+        Task<object> GetSourceCountriesForTravelCost(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/CrewTravelAPI/SaveTravelCostDetails
+        /// </summary>
+        Task<bool> SaveTravelCostDetails(object items, CancellationToken cancellationToken);
+    }
+}

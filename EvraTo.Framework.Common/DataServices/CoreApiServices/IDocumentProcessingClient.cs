@@ -1,0 +1,30 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the DocumentProcessingClient web API.
+    /// </summary>
+    public interface IDocumentProcessingClient
+    {
+        /// <summary>
+        /// GET api/v1/DocumentProcessingClient/GetAttachmentByHeaderAndDetailId
+        /// </summary>
+        Task<object> GetAttachmentByHeaderAndDetailId(string inhId, string indId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/DocumentProcessingClient/GetAttachmentByHeaderId
+        /// </summary>
+        Task<object> GetAttachmentByHeaderId(object inhId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/DocumentProcessingClient/SearchReceivedDocuments
+        /// </summary>
+        Task<object> SearchReceivedDocuments(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/DocumentProcessingClient/UploadOcrFile
+        /// </summary>
+        Task<object> UploadOcrFile(object oCRRecoveryFileImport, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,45 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the HSEQManagerDashboardAPI web API.
+    /// </summary>
+    public interface IHSEQManagerDashboardService
+    {
+        /// <summary>
+        /// GET api/v1/HSEQManagerDashboardAPI/GetCultureComplianceFleetSafety
+        /// </summary>
+        Task<object> GetCultureComplianceFleetSafety(object fleets, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/HSEQManagerDashboardAPI/GetIncidentFleetSafety
+        /// </summary>
+        Task<object> GetIncidentFleetSafety(object fleets, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/HSEQManagerDashboardAPI/GetJobSafetAnalysis
+        /// </summary>
+        Task<object> GetJobSafetAnalysis(string selectedFleetId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/HSEQManagerDashboardAPI/GetOilMajorVetting
+        /// </summary>
+        Task<object> GetOilMajorVetting(string selectedVesselId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/HSEQManagerDashboardAPI/GetPortStateControl
+        /// </summary>
+        Task<object> GetPortStateControl(string selectedVesselId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/HSEQManagerDashboardAPI/GetThirdPartyInspections
+        /// </summary>
+        Task<object> GetThirdPartyInspections(object fleets, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/HSEQManagerDashboardAPI/GetWorkAndRestVoilations
+        /// </summary>
+        Task<object> GetWorkAndRestVoilations(string selectedVesselId, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,30 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the InvoiceAPI web API.
+    /// </summary>
+    public interface IInvoiceAPI
+    {
+        /// <summary>
+        /// GET api/v1/InvoiceAPI/GetInvoiceHeaderDetails
+        /// </summary>
+        Task<object> GetInvoiceHeaderDetails(string coyId, string voucherNo, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/InvoiceAPI/GetSalesInvAwaitingApprovalCount
+        /// </summary>
+        Task<int?> GetSalesInvAwaitingApprovalCount(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/InvoiceAPI/GetSalesInvoicePaymentDetails
+        /// </summary>
+        Task<object> GetSalesInvoicePaymentDetails(string coyId, string voucherNo, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/InvoiceAPI/UpdateInactiveInvoices
+        /// </summary>
+        Task<bool> UpdateInactiveInvoices(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+    }
+}

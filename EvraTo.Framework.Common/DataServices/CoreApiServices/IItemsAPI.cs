@@ -1,0 +1,60 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the ItemsAPI web API.
+    /// </summary>
+    public interface IItemsAPI
+    {
+        /// <summary>
+        /// POST api/v1/ItemsAPI/GetEntityProductDetails
+        /// </summary>
+        Task<object> GetEntityProductDetails(object productRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ItemsAPI/SaveEntPurchaseBasket
+        /// </summary>
+        Task<bool> SaveEntPurchaseBasket(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ItemsAPI/deleteEntPurchaseBasketParts
+        /// </summary>
+        Task<bool> deleteEntPurchaseBasketParts(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ItemsAPI/deletePurchaseBasketByProductId
+        /// </summary>
+        Task<bool> deletePurchaseBasketByProductId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ItemsAPI/entProductCategoryDetail
+        /// </summary>
+        Task<object> entProductCategoryDetail(global::System.Collections.Generic.List<string> productId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ItemsAPI/getEntPurchBasketProductCategory
+        /// </summary>
+        Task<object> getEntPurchBasketProductCategory(string coyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ItemsAPI/getEntPurchaseBasketCount
+        /// </summary>
+        Task<object> getEntPurchaseBasketCount(string accountingCompanyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ItemsAPI/getEntityPurchaseBasketDetail
+        /// </summary>
+        Task<object> getEntityPurchaseBasketDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ItemsAPI/getMakerDetail
+        /// </summary>
+        Task<object> getMakerDetail(global::System.Collections.Generic.List<string> makerId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ItemsAPI/getModelDetail
+        /// </summary>
+        Task<object> getModelDetail(global::System.Collections.Generic.List<string> modelId, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,80 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the PMSLibraryAPI web API.
+    /// </summary>
+    public interface IPMSLibraryService
+    {
+        /// <summary>
+        /// POST api/v1/PMSLibraryAPI/AddEditGenericComponent
+        /// </summary>
+        Task<object> AddEditGenericComponent(object entity, bool @true, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/PMSLibraryAPI/GetGenericJobDetail
+        /// </summary>
+        Task<object> GetGenericJobDetail(string linkJobId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/PMSLibraryAPI/GetGenericJobDetailsByJobId
+        /// </summary>
+        Task<object> GetGenericJobDetailsByJobId(string jobId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/PMSLibraryAPI/GetGenericSysAreaComponentTree
+        /// </summary>
+        Task<object> GetGenericSysAreaComponentTree(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/PMSLibraryAPI/GetGenericSystemAreaTree
+        /// </summary>
+        Task<object> GetGenericSystemAreaTree(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/PMSLibraryAPI/GetMappedGenericJobForReportForm
+        /// </summary>
+        Task<object> GetMappedGenericJobForReportForm(string pjlId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/PMSLibraryAPI/GetMappedSystemAreaForReportForm
+        /// </summary>
+        Task<global::System.Collections.Generic.List<string>> GetMappedSystemAreaForReportForm(string formId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/PMSLibraryAPI/GetVesselMappingDetialsList
+        /// </summary>
+        Task<object> GetVesselMappingDetialsList(global::EvraTo.DataServices.Shared.Contracts.PagedRequest pageRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/PMSLibraryAPI/InitiateCopyToVesselJob
+        /// </summary>
+        Task<global::System.Collections.Generic.List<string>> InitiateCopyToVesselJob(object jobId, object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/PMSLibraryAPI/SaveGenericJobDetails
+        /// </summary>
+        Task<object> SaveGenericJobDetails(object entity, bool @true, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/PMSLibraryAPI/SaveGenericSpareDetail
+        /// </summary>
+        Task<object> SaveGenericSpareDetail(object entity, bool @true, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/PMSLibraryAPI/SearchGenericComponents
+        /// </summary>
+        Task<object> SearchGenericComponents(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/PMSLibraryAPI/SearchGenericJobs
+        /// </summary>
+        Task<object> SearchGenericJobs(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/PMSLibraryAPI/SearchGenericSpares
+        /// </summary>
+        Task<object> SearchGenericSpares(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,490 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the ReplicationAPI web API.
+    /// </summary>
+    public interface IReplicationCoreAPI
+    {
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/AddManualConflictRequest
+        /// </summary>
+        Task<bool> AddManualConflictRequest(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/DeleteEventLogs
+        /// </summary>
+        Task<object> DeleteEventLogs(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/ForceFailedRecordsRequest
+        /// </summary>
+        Task<global::EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> ForceFailedRecordsRequest(object failedRecordTablesInfo, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GenerateDBBackupNumber
+        /// </summary>
+        Task<object> GenerateDBBackupNumber(object @value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GenerateManualChangeLog
+        /// </summary>
+        Task<object> GenerateManualChangeLog(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GenerateMultipleDocumentRequest
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GenerateMultipleDocumentRequest(object requestDetails, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GenerateNewDocumentRequest
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GenerateNewDocumentRequest(object requestDetails, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetAllFieldsByStatus
+        /// </summary>
+        Task<object> GetAllFieldsByStatus(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetAllSites
+        /// </summary>
+        Task<object> GetAllSites(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetAllowQuickImportExpotStatus
+        /// </summary>
+        Task<bool> GetAllowQuickImportExpotStatus(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetApplicationTrackingListPaged
+        /// </summary>
+        Task<object> GetApplicationTrackingListPaged(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetAvailableTableList
+        /// </summary>
+        Task<object> GetAvailableTableList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetAvailableVesselsDetail
+        /// </summary>
+        Task<object> GetAvailableVesselsDetail(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetChangeLogTrackingDetailsList
+        /// </summary>
+        Task<object> GetChangeLogTrackingDetailsList(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetConflictRulesList
+        /// </summary>
+        Task<object> GetConflictRulesList(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetControlRoomDetail
+        /// </summary>
+        Task<object> GetControlRoomDetail(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetControlRoomRptFltrViewValue
+        /// </summary>
+        Task<decimal?> GetControlRoomRptFltrViewValue(object reportViewFilter, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetDatabaseBackupHistoryList
+        /// </summary>
+        Task<object> GetDatabaseBackupHistoryList(int? requestNumber, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetDatabaseHealthRecordList
+        /// </summary>
+        Task<object> GetDatabaseHealthRecordList(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetDocumentHistoryDetails
+        /// </summary>
+        Task<object> GetDocumentHistoryDetails(string documentId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetEventLogDetailPaged
+        /// </summary>
+        Task<object> GetEventLogDetailPaged(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetEventLogsRulesList
+        /// </summary>
+        Task<object> GetEventLogsRulesList(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetExportImportRequestList
+        /// </summary>
+        Task<object> GetExportImportRequestList(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetExportPackageListPaged
+        /// </summary>
+        Task<object> GetExportPackageListPaged(object pagedRequest, bool isRegenerate, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetFailedRecordHistory
+        /// </summary>
+        Task<object> GetFailedRecordHistory(object failedRecordsRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetFailedRecordListPaged
+        /// </summary>
+        Task<object> GetFailedRecordListPaged(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetFieldListByTableId
+        /// </summary>
+        Task<object> GetFieldListByTableId(object tableId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetFieldRelationshipListPaged
+        /// </summary>
+        Task<object> GetFieldRelationshipListPaged(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetHUBSetupDetail
+        /// </summary>
+        Task<object> GetHUBSetupDetail(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetHUBSiteId
+        /// </summary>
+        Task<object> GetHUBSiteId(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetImportExportDocumentTrackingList
+        /// </summary>
+        Task<object> GetImportExportDocumentTrackingList(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetImportPackageListPaged
+        /// </summary>
+        Task<object> GetImportPackageListPaged(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetIsArchiveApplicationExecuting
+        /// </summary>
+        Task<bool> GetIsArchiveApplicationExecuting(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetLookupTableData
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetLookupTableData(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetNewExportImportRequest
+        /// </summary>
+        Task<bool> GetNewExportImportRequest(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetNewRecordHistoryListPaged
+        /// </summary>
+        Task<object> GetNewRecordHistoryListPaged(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetPackageHistory
+        /// </summary>
+        Task<object> GetPackageHistory(object packageRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetPackageList
+        /// </summary>
+        Task<bool> GetPackageList(object filter, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetPackageListPaged
+        /// </summary>
+        Task<object> GetPackageListPaged(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetPackageTrackingListPaged
+        /// </summary>
+        Task<object> GetPackageTrackingListPaged(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetReleaseVersionHistoryList
+        /// </summary>
+        Task<object> GetReleaseVersionHistoryList(string versionNo, bool? isActive, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetReplicatingVesselDetails
+        /// </summary>
+        Task<object> GetReplicatingVesselDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetReplicationDetail
+        /// </summary>
+        Task<object> GetReplicationDetail(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetReplicationDetailForVessel
+        /// </summary>
+        Task<object> GetReplicationDetailForVessel(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetReplicationDetailsForDashboard
+        /// </summary>
+        Task<object> GetReplicationDetailsForDashboard(object parameter, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetReplicationDetailsForDashboardSummary
+        /// </summary>
+        Task<object> GetReplicationDetailsForDashboardSummary(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetRunningProcessListPaged
+        /// </summary>
+        Task<object> GetRunningProcessListPaged(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetSchedulerDetailList
+        /// </summary>
+        Task<object> GetSchedulerDetailList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetSchedulerFrequencyDetail
+        /// </summary>
+        Task<object> GetSchedulerFrequencyDetail(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetSharedPathForReplication
+        /// </summary>
+        Task<object> GetSharedPathForReplication(object dBBackup, object hostName, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetSiteDetailById
+        /// </summary>
+        Task<object> GetSiteDetailById(string vesselId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetSiteDetailBySiteId
+        /// </summary>
+        Task<object> GetSiteDetailBySiteId(int siteId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetSiteDetailListPaged
+        /// </summary>
+        Task<object> GetSiteDetailListPaged(object corepagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetSiteDetailWithCompanyListPaged
+        /// </summary>
+        Task<object> GetSiteDetailWithCompanyListPaged(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetSitePackageDetailList
+        /// </summary>
+        Task<object> GetSitePackageDetailList(object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetSupportCategories
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSupportCategories(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetSupportIssueHistory
+        /// </summary>
+        Task<object> GetSupportIssueHistory(object supportId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetSupportIssueSearch
+        /// </summary>
+        Task<object> GetSupportIssueSearch(object requestParameter, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetSupportIssueTypes
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSupportIssueTypes(int supportCategoryId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetTableAndFieldDetail
+        /// </summary>
+        Task<bool> GetTableAndFieldDetail(object selectedTableId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetTableAndFieldListPaged
+        /// </summary>
+        Task<object> GetTableAndFieldListPaged(string keyword, object pagedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetTableFieldRelation
+        /// </summary>
+        Task<object> GetTableFieldRelation(object fieldId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetTableList
+        /// </summary>
+        Task<object> GetTableList(string searchText, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetTablesWithPKForFailedRecord
+        /// </summary>
+        Task<object> GetTablesWithPKForFailedRecord(string failedRecordIds, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/GetTechnicalOfficeListPaged
+        /// </summary>
+        Task<object> GetTechnicalOfficeListPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetTransferToOfficeStatus
+        /// </summary>
+        Task<int?> GetTransferToOfficeStatus(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetVesselDatabaseHealthReport
+        /// </summary>
+        Task<object> GetVesselDatabaseHealthReport(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetVesselProfilerDetail
+        /// </summary>
+        Task<object> GetVesselProfilerDetail(object token, CancellationToken cancellationToken = default);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetVesselProfilerDetailById
+        /// </summary>
+        Task<object> GetVesselProfilerDetailById(int? selectedProfileId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetVesselReplicationDetail
+        /// </summary>
+        Task<object> GetVesselReplicationDetail(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/GetVesselReplicationSummary
+        /// </summary>
+        Task<object> GetVesselReplicationSummary(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/IgnoreDocuments
+        /// </summary>
+        Task<object> IgnoreDocuments(bool isvessel, object documentToIgnoreList, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/MarkLogsAsReviewed
+        /// </summary>
+        Task<object> MarkLogsAsReviewed(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/ReflagFailedRecord
+        /// </summary>
+        Task<bool> ReflagFailedRecord(object reflagFailedRecordList, object @value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/RegenerateOutPackagesV2
+        /// </summary>
+        Task<object> RegenerateOutPackagesV2(object regenerateOutPackagesRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/RemoveTableFieldRelation
+        /// </summary>
+        Task<object> RemoveTableFieldRelation(object selectedItems, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/RequestMisssingPackage
+        /// </summary>
+        Task<object> RequestMisssingPackage(object siteId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/ResolveSupportIssue
+        /// </summary>
+        Task<bool> ResolveSupportIssue(object supportId, string resolveRemarks, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/SaveColumnsMapping
+        /// </summary>
+        Task<bool> SaveColumnsMapping(object selectedTableId, object allMapUnmapColumns, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/SaveConflictRuleDetail
+        /// </summary>
+        Task<bool> SaveConflictRuleDetail(object data, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/SaveEventLogRuleDetail
+        /// </summary>
+        Task<bool> SaveEventLogRuleDetail(object data, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/SaveHUBSetupDetail
+        /// </summary>
+        Task<bool> SaveHUBSetupDetail(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/SavePackageGeneration
+        /// </summary>
+        Task<bool> SavePackageGeneration(long packageId, object parse, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/SaveReleaseVersionHistory
+        /// </summary>
+        Task<object> SaveReleaseVersionHistory(object data, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/SaveSiteDetail
+        /// </summary>
+        Task<object> SaveSiteDetail(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/SaveSupportIssue
+        /// </summary>
+        Task<object> SaveSupportIssue(object saveObj, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/SaveTableFieldMapping
+        /// </summary>
+        Task<object> SaveTableFieldMapping(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/SaveTableFieldRelation
+        /// </summary>
+        Task<bool> SaveTableFieldRelation(object fieldRelationshipsDetail, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/SaveVesselProfileDetail
+        /// </summary>
+        Task<object> SaveVesselProfileDetail(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/SetQuickImportExportFlag
+        /// </summary>
+        Task<bool> SetQuickImportExportFlag(bool isAllowImportExport, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/UpdateEventLogsComment
+        /// </summary>
+        Task<bool> UpdateEventLogsComment(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/UpdateFailedRecordStatus
+        /// </summary>
+        Task<global::EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> UpdateFailedRecordStatus(object updateFailedRecordInfo, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/UpdateSiteDetail
+        /// </summary>
+        Task<object> UpdateSiteDetail(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReplicationAPI/UpdateTableFieldMapping
+        /// </summary>
+        Task<object> UpdateTableFieldMapping(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/VerifyIsServer
+        /// </summary>
+        Task<bool?> VerifyIsServer(object hostName, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReplicationAPI/VerifyServerIsHUB
+        /// </summary>
+        Task<bool> VerifyServerIsHUB(CancellationToken cancellationToken);
+    }
+}

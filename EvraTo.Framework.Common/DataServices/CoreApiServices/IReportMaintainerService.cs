@@ -1,0 +1,185 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the ReportMaintainerAPI web API.
+    /// </summary>
+    public interface IReportMaintainerService
+    {
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/ActivateDeactivateReport
+        /// </summary>
+        Task<bool> ActivateDeactivateReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/AddReportToMyFavouriteList
+        /// </summary>
+        Task<bool> AddReportToMyFavouriteList(object rptId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/CheckIfReportExistsInMyFavourites
+        /// </summary>
+        Task<bool> CheckIfReportExistsInMyFavourites(object rptId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/GetAvailableExportTypeForReport
+        /// </summary>
+        Task<object> GetAvailableExportTypeForReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/GetAvailableModuleForReport
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAvailableModuleForReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/GetAvailableRoleForReport
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAvailableRoleForReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/GetMappedExportTypesForReport
+        /// </summary>
+        Task<object> GetMappedExportTypesForReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/GetMappedModuleForReport
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMappedModuleForReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/GetMappedRoleForReport
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMappedRoleForReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/GetMyFavouriteReportList
+        /// </summary>
+        Task<object> GetMyFavouriteReportList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/GetParameterDataSource
+        /// </summary>
+        Task<object> GetParameterDataSource(string rrpId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/GetReportControlList
+        /// </summary>
+        Task<object> GetReportControlList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/GetReportDetailByOffice
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.Common.ReportSetupDetail> GetReportDetailByOffice(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/GetReportDetailsById
+        /// </summary>
+        Task<object> GetReportDetailsById(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/GetReportExportTypeFiles
+        /// </summary>
+        Task<object> GetReportExportTypeFiles(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/GetReportExportTypeList
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetReportExportTypeList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/GetReportFetchImplementation
+        /// </summary>
+        Task<object> GetReportFetchImplementation(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/GetReportFilterImplementation
+        /// </summary>
+        Task<object> GetReportFilterImplementation(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/GetReportGroupList
+        /// </summary>
+        Task<object> GetReportGroupList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/GetReportLightByFilename
+        /// </summary>
+        Task<object> GetReportLightByFilename(string getKeyValue, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/GetReportLightById
+        /// </summary>
+        Task<object> GetReportLightById(string rptId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/GetReportList
+        /// </summary>
+        Task<object> GetReportList(object reportRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/GetReportLogs
+        /// </summary>
+        Task<object> GetReportLogs(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/GetReportParameterDetailsByReportId
+        /// </summary>
+        Task<object> GetReportParameterDetailsByReportId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/GetReportParameterTypeDetails
+        /// </summary>
+        Task<object> GetReportParameterTypeDetails(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/GetReportTypeList
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetReportTypeList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/GetReportsByUserRole
+        /// </summary>
+        Task<object> GetReportsByUserRole(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/MapModuleToReport
+        /// </summary>
+        Task<bool> MapModuleToReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/MapRolesToReport
+        /// </summary>
+        Task<bool> MapRolesToReport(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ReportMaintainerAPI/RemoveReportFromMyFavouriteList
+        /// </summary>
+        Task<bool> RemoveReportFromMyFavouriteList(object rptId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/SaveMultiSelectParameters
+        /// </summary>
+        Task<string> SaveMultiSelectParameters(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/SaveReportDetails
+        /// </summary>
+        Task<object> SaveReportDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/SaveReportExportTypeFiles
+        /// </summary>
+        Task<object> SaveReportExportTypeFiles(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/SaveReportGroup
+        /// </summary>
+        Task<bool> SaveReportGroup(object reportGroup, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ReportMaintainerAPI/SaveReportParameterDetails
+        /// </summary>
+        Task<bool?> SaveReportParameterDetails(object reportParameters, CancellationToken cancellationToken);
+    }
+}

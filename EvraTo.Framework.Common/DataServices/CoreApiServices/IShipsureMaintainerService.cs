@@ -1,0 +1,400 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the ShipsureMaintainerAPI web API.
+    /// </summary>
+    public interface IShipsureMaintainerService
+    {
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/AddEditCompanyNoteDetails
+        /// </summary>
+        Task<bool> AddEditCompanyNoteDetails(object request);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/CancelBankDetailsVettingRequest
+        /// </summary>
+        Task<object> CancelBankDetailsVettingRequest(object entity);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/CancelOrCloseCompanyServices
+        /// </summary>
+        Task<bool> CancelOrCloseCompanyServices(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/CompanyDetailsByCmpId
+        /// </summary>
+        Task<object> CompanyDetailsByCmpId(string destinationCompanyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/DeleteAccountPayableGroups
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteAccountPayableGroups(object entity);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/DeleteAdministrationSupplierInvoice
+        /// </summary>
+        Task<bool> DeleteAdministrationSupplierInvoice(object administrationList);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/DeleteBankDetails
+        /// </summary>
+        Task<object> DeleteBankDetails(object entity);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/DeleteCompanyDocumentsV2
+        /// </summary>
+        Task<object> DeleteCompanyDocumentsV2(string documentMetadataId);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/EditDocumentDetails
+        /// </summary>
+        Task<object> EditDocumentDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetAccountPayableGroups
+        /// </summary>
+        Task<object> GetAccountPayableGroups();
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetAccountPayableGroupsForMap
+        /// </summary>
+        Task<object> GetAccountPayableGroupsForMap(string companyId);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetAllAvailableClientCompanies
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllAvailableClientCompanies(object @value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetAllVettingCategory
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllVettingCategory(bool @false);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetApplicableDocType
+        /// </summary>
+        Task<object> GetApplicableDocType(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetApplicationList
+        /// </summary>
+        Task<object> GetApplicationList();
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetAssignedCustomerDetailsByCompanyId
+        /// </summary>
+        Task<bool> GetAssignedCustomerDetailsByCompanyId(object companyId);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetAvailableCategoriesForUser
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAvailableCategoriesForUser(string selectedUserId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetBankDetailForChildBankList
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetBankDetailForChildBankList(object request);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetBankDetailsByBadIdAndVRId
+        /// </summary>
+        Task<object> GetBankDetailsByBadIdAndVRId(object request);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetBankDetailsByCompanyId
+        /// </summary>
+        Task<object> GetBankDetailsByCompanyId(object request);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetBillingAddressByCompanyId
+        /// </summary>
+        Task<object> GetBillingAddressByCompanyId(object request);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCASApprovedDetailsByCompanyId
+        /// </summary>
+        Task<bool> GetCASApprovedDetailsByCompanyId(object companyId);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetChangeHistory
+        /// </summary>
+        Task<object> GetChangeHistory(object request);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCmpContactTypes
+        /// </summary>
+        Task<object> GetCmpContactTypes(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCmpNotesByCmpId
+        /// </summary>
+        Task<object> GetCmpNotesByCmpId(object cmpId);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanyAccountPayableGroups
+        /// </summary>
+        Task<object> GetCompanyAccountPayableGroups(string companyId);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanyAddressByCoyCmpId
+        /// </summary>
+        Task<object> GetCompanyAddressByCoyCmpId(string cmpCoyId, string companyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanyCurrencyListByCoyId
+        /// </summary>
+        Task<global::System.Collections.Generic.List<string>> GetCompanyCurrencyListByCoyId(object accountingCompanyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanyDetailsById
+        /// </summary>
+        Task<object> GetCompanyDetailsById(string cmpId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetCompanyDocumentList
+        /// </summary>
+        Task<object> GetCompanyDocumentList(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCompanyEntityDetails(object selectedSupplierId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanyPrimaryDetails
+        /// </summary>
+        Task<object> GetCompanyPrimaryDetails(string companyId);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetCompanyRejectionReasons
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCompanyRejectionReasons(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanySearchResponseById
+        /// </summary>
+        Task<object> GetCompanySearchResponseById(string id);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanyServiceAndClientsMapping
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCompanyServiceAndClientsMapping(string companyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanyServices
+        /// </summary>
+        Task<object> GetCompanyServices(string companyId, CancellationToken cancellationToken = default);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanyTypeDetailsByCompanyId
+        /// </summary>
+        Task<object> GetCompanyTypeDetailsByCompanyId(string companyId);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanyTypeList
+        /// </summary>
+        Task<object> GetCompanyTypeList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanyTypes
+        /// </summary>
+        Task<object> GetCompanyTypes();
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCompanyWithPaths
+        /// </summary>
+        Task<object> GetCompanyWithPaths(string companyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetCreditControlDetailsByCompanyId
+        /// </summary>
+        Task<object> GetCreditControlDetailsByCompanyId(object request);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCreditControlHistoryDetailsByCompanyId
+        /// </summary>
+        Task<object> GetCreditControlHistoryDetailsByCompanyId(string companyId);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetCreditControlRequestDetailsByCompanyId
+        /// </summary>
+        Task<object> GetCreditControlRequestDetailsByCompanyId(object creditControlRequestDetails);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetCrewAdministrationListByCompanyId
+        /// </summary>
+        Task<object> GetCrewAdministrationListByCompanyId(string companyId);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetDocumentCounts
+        /// </summary>
+        Task<object> GetDocumentCounts(object getAttachemnetListRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetFNCrewTypes
+        /// </summary>
+        Task<object> GetFNCrewTypes();
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetIBANDetails
+        /// </summary>
+        Task<object> GetIBANDetails(string history);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetMappedCategoriesForUser
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMappedCategoriesForUser(string selectedUserId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetOCRAssignedEmailAddressByCompanyId
+        /// </summary>
+        Task<bool> GetOCRAssignedEmailAddressByCompanyId(object companyId);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetOCRBillingCompanyEmailAddressByCompanyId
+        /// </summary>
+        Task<bool> GetOCRBillingCompanyEmailAddressByCompanyId(object companyId);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetOfficeListByType
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOfficeListByType(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum> items, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetServicesByCompanyIdV2
+        /// </summary>
+        Task<object> GetServicesByCompanyIdV2(object cmpId);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetSubAccountPayableGroups
+        /// </summary>
+        Task<object> GetSubAccountPayableGroups(string parentAccountPayableGroupId);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetTableAttributesForInvoicing
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetTableAttributesForInvoicing(int t_ACC_TEMPORARY_INV_HDR);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetTemplateListByCategoryId
+        /// </summary>
+        Task<object> GetTemplateListByCategoryId(string categoryId);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/GetVesselVersionList
+        /// </summary>
+        Task<object> GetVesselVersionList(object request);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType
+        /// </summary>
+        Task<object> GetVettingAttributeDetailsByType(string @value);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType
+        /// </summary>
+        Task<object> GetVettingAttributesByType(string @value);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetVettingCategories
+        /// </summary>
+        Task<object> GetVettingCategories();
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/GetVettingCategoryServices
+        /// </summary>
+        Task<object> GetVettingCategoryServices();
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/IsMakerAttached
+        /// </summary>
+        Task<object> IsMakerAttached(object companyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/MapCategoriesToUser
+        /// </summary>
+        Task<object> MapCategoriesToUser(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/SaveAccountPayableGroups
+        /// </summary>
+        Task<object> SaveAccountPayableGroups(object entity);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/SaveCmpSupplierClientMapping
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> SaveCmpSupplierClientMapping(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/SaveCompanyAccountPayableGroup
+        /// </summary>
+        Task<bool> SaveCompanyAccountPayableGroup(object request);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails
+        /// </summary>
+        Task<object> SaveCompanyBankDetails(object entity);
+
+        /// <summary>
+        /// GET api/v1/ShipsureMaintainerAPI/SaveCompanyPaymentTerms
+        /// </summary>
+        Task<object> SaveCompanyPaymentTerms(object companyPayment);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/SaveCompanyServicesV2
+        /// </summary>
+        Task<object> SaveCompanyServicesV2(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/SaveCreditControlDetails
+        /// </summary>
+        Task<object> SaveCreditControlDetails(object entity);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/SaveCrewAdministrationDetails
+        /// </summary>
+        Task<object> SaveCrewAdministrationDetails(object entity);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails
+        /// </summary>
+        Task<object> SaveOcrAssignedCustomerDetails(object request);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/SaveOcrCompanyEmailAddress
+        /// </summary>
+        Task<object> SaveOcrCompanyEmailAddress(object request);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/SearchCompaniesPaged
+        /// </summary>
+        Task<object> SearchCompaniesPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/SearchMultiCompaniesPaged
+        /// </summary>
+        Task<object> SearchMultiCompaniesPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/SearchRelatedCompaniesPaged
+        /// </summary>
+        Task<object> SearchRelatedCompaniesPaged(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/UploadDocument
+        /// </summary>
+        Task<object> UploadDocument(object request);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/ValidateIBANNumber
+        /// </summary>
+        Task<object> ValidateIBANNumber(object request);
+
+        /// <summary>
+        /// POST api/v1/ShipsureMaintainerAPI/ValidateIBANNumberAndUpdateSourceTable
+        /// </summary>
+        Task<object> ValidateIBANNumberAndUpdateSourceTable(object request);
+    }
+}

@@ -1,0 +1,25 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the VSSSecurityAPI web API.
+    /// </summary>
+    public interface IVSSSecurityAPI
+    {
+        /// <summary>
+        /// POST api/v1/VSSSecurityAPI/GetRoleDetails
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> GetRoleDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VSSSecurityAPI/GetUserDetails
+        /// </summary>
+        Task<object> GetUserDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VSSSecurityAPI/GetUserEmailDetails
+        /// </summary>
+        Task<object> GetUserEmailDetails(object request, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,15 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the VSecurityAPI web API.
+    /// </summary>
+    public interface IVSecurityAPI
+    {
+        /// <summary>
+        /// POST api/v1/VSecurityAPI/SyncOmniUser
+        /// </summary>
+        Task<object> SyncOmniUser(object request, CancellationToken cancellationToken);
+    }
+}

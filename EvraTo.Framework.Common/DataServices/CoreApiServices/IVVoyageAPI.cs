@@ -1,0 +1,20 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Client of the VVoyageAPI web API.
+    /// </summary>
+    public interface IVVoyageAPI
+    {
+        /// <summary>
+        /// POST api/v1/VVoyageAPI/GetNationality
+        /// </summary>
+        Task<object> GetNationality(object nationalityReq, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VVoyageAPI/SaveDigitalNoonVerificationBatchDetail
+        /// </summary>
+        Task<bool> SaveDigitalNoonVerificationBatchDetail(object request, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,25 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the InsuranceAPI web API at the address in appSettings["InsuranceAPI"].
+    /// </summary>
+    public class InsuranceAPI : WebApiService, IInsuranceAPI
+    {
+        public InsuranceAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["InsuranceAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetInsuranceAuxByCoy(object insuranceCodeReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/InsuranceAPI/GetInsuranceAuxByCoy", insuranceCodeReq, cancellationToken);
+        }
+    }
+}

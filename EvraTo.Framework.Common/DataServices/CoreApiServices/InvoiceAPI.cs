@@ -1,0 +1,40 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the InvoiceAPI web API at the address in appSettings["InvoiceAPI"].
+    /// </summary>
+    public class InvoiceAPI : WebApiService, IInvoiceAPI
+    {
+        public InvoiceAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["InvoiceAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetInvoiceHeaderDetails(string coyId, string voucherNo, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/InvoiceAPI/GetInvoiceHeaderDetails?coyId={0}&voucherNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNo));
+        }
+
+        public Task<int?> GetSalesInvAwaitingApprovalCount(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<int?, object>("api/v1/InvoiceAPI/GetSalesInvAwaitingApprovalCount", request, cancellationToken);
+        }
+
+        public Task<object> GetSalesInvoicePaymentDetails(string coyId, string voucherNo, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/InvoiceAPI/GetSalesInvoicePaymentDetails?coyId={0}&voucherNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNo));
+        }
+
+        public Task<bool> UpdateInactiveInvoices(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, global::System.Collections.Generic.List<string>>("api/v1/InvoiceAPI/UpdateInactiveInvoices", items, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the ItemsAPI web API at the address in appSettings["ItemsAPI"].
+    /// </summary>
+    public class ItemsAPI : WebApiService, IItemsAPI
+    {
+        public ItemsAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["ItemsAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetEntityProductDetails(object productRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ItemsAPI/GetEntityProductDetails", productRequest, cancellationToken);
+        }
+
+        public Task<bool> SaveEntPurchaseBasket(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ItemsAPI/SaveEntPurchaseBasket", request, cancellationToken);
+        }
+
+        public Task<bool> deleteEntPurchaseBasketParts(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ItemsAPI/deleteEntPurchaseBasketParts", request, cancellationToken);
+        }
+
+        public Task<bool> deletePurchaseBasketByProductId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ItemsAPI/deletePurchaseBasketByProductId", request, cancellationToken);
+        }
+
+        public Task<object> entProductCategoryDetail(global::System.Collections.Generic.List<string> productId, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/ItemsAPI/entProductCategoryDetail", productId, cancellationToken);
+        }
+
+        public Task<object> getEntPurchBasketProductCategory(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ItemsAPI/getEntPurchBasketProductCategory?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<object> getEntPurchaseBasketCount(string accountingCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ItemsAPI/getEntPurchaseBasketCount?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+        }
+
+        public Task<object> getEntityPurchaseBasketDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ItemsAPI/getEntityPurchaseBasketDetail", request, cancellationToken);
+        }
+
+        public Task<object> getMakerDetail(global::System.Collections.Generic.List<string> makerId, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/ItemsAPI/getMakerDetail", makerId, cancellationToken);
+        }
+
+        public Task<object> getModelDetail(global::System.Collections.Generic.List<string> modelId, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/ItemsAPI/getModelDetail", modelId, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the JSReportManagementAPI web API at the address in appSettings["JSReportManagementAPI"].
+    /// </summary>
+    public class JSReportManagementAPI : WebApiService, IJSReportManagementAPI
+    {
+        public JSReportManagementAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["JSReportManagementAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<bool> GetReportData(object reportRequest, object @null, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/JSReportManagementAPI/GetReportData?null={0}", QueryString.Value(@null)), reportRequest, cancellationToken);
+        }
+
+        public Task<string> GetReportFilePath(object reportRequest, object request)
+        {
+            return this.PostAsJSon<string, object>("api/v1/JSReportManagementAPI/GetReportFilePath", new { reportRequest, request });
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the MocAPI web API at the address in appSettings["MocAPI"].
+    /// </summary>
+    public class MocAPI : WebApiService, IMocAPI
+    {
+        public MocAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["MocAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetVesselMocCount(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/MocAPI/GetVesselMocCount", request, cancellationToken);
+        }
+
+        public Task<object> GetVesselMocDetails(object vesselDetailForSelectedMenuTypeReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/MocAPI/GetVesselMocDetails", vesselDetailForSelectedMenuTypeReq, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the NationalityAPI web API at the address in appSettings["NationalityAPI"].
+    /// </summary>
+    public class NationalityAPI : WebApiService, INationalityAPI
+    {
+        public NationalityAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["NationalityAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetNationalityDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/NationalityAPI/GetNationalityDetails", request, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the OfficeInspectionAPI web API at the address in appSettings["OfficeInspectionService"].
+    /// </summary>
+    public class OfficeInspectionService : WebApiService, IOfficeInspectionService
+    {
+        public OfficeInspectionService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["OfficeInspectionService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetMotoMocoVesselLookup(string searchText, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/OfficeInspectionAPI/GetMotoMocoVesselLookup?searchText={0}", cancellationToken, QueryString.Value(searchText));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails> GetVesselLightById(string id)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>("api/v1/OfficeInspectionAPI/GetVesselLightById?id={0}", QueryString.Value(id));
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the OfficeMOCAPI web API at the address in appSettings["OfficeMOCServiceCoreAPI"].
+    /// </summary>
+    public class OfficeMOCServiceCoreAPI : WebApiService, IOfficeMOCServiceCoreAPI
+    {
+        public OfficeMOCServiceCoreAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["OfficeMOCServiceCoreAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> AddEditOfficeMOCDetail(object entity, bool @true, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/AddEditOfficeMOCDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+        }
+
+        public Task<object> ApproveOfficeMOC(object entity, bool @true, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/ApproveOfficeMOC?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+        }
+
+        public Task<object> GetOfficeMOCTaskBreakDownDetail(string mtdId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/OfficeMOCAPI/GetOfficeMOCTaskBreakDownDetail?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
+        }
+
+        public Task<object> GetOfficeMocTaskPermits(string mtdId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/OfficeMOCAPI/GetOfficeMocTaskPermits?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
+        }
+
+        public Task<object> OfficeImplementChangeRequest(object entity, bool @true, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/OfficeImplementChangeRequest?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+        }
+
+        public Task<object> SaveOfficeMocDocument(object @value, bool @true, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/OfficeMOCAPI/SaveOfficeMocDocument?value={0}&true={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(@true));
+        }
+    }
+}

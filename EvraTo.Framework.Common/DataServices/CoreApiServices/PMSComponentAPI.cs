@@ -1,0 +1,45 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the PMSComponentAPI web API at the address in appSettings["PMSComponentAPI"].
+    /// </summary>
+    public class PMSComponentAPI : WebApiService, IPMSComponentAPI
+    {
+        public PMSComponentAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["PMSComponentAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetAlternativeNumberDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PMSComponentAPI/GetAlternativeNumberDetail", request, cancellationToken);
+        }
+
+        public Task<int> GetDefectsClosedInLast30DaysCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<int>("api/v1/PMSComponentAPI/GetDefectsClosedInLast30DaysCountForComponent?componentId={0}&vesselId={1}", cancellationToken, QueryString.Value(componentId), QueryString.Value(vesselId));
+        }
+
+        public Task<object> GetLinkedComponentDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PMSComponentAPI/GetLinkedComponentDetails", request, cancellationToken);
+        }
+
+        public Task<int> GetOpenDefectsCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<int>("api/v1/PMSComponentAPI/GetOpenDefectsCountForComponent?componentId={0}&vesselId={1}", cancellationToken, QueryString.Value(componentId), QueryString.Value(vesselId));
+        }
+
+        public Task<int> GetOpenFindingsCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<int>("api/v1/PMSComponentAPI/GetOpenFindingsCountForComponent?componentId={0}&vesselId={1}", cancellationToken, QueryString.Value(componentId), QueryString.Value(vesselId));
+        }
+    }
+}

@@ -1,0 +1,90 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the PMSLibraryAPI web API at the address in appSettings["PMSLibraryService"].
+    /// </summary>
+    public class PMSLibraryService : WebApiService, IPMSLibraryService
+    {
+        public PMSLibraryService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["PMSLibraryService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> AddEditGenericComponent(object entity, bool @true, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/AddEditGenericComponent?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+        }
+
+        public Task<object> GetGenericJobDetail(string linkJobId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/PMSLibraryAPI/GetGenericJobDetail?linkJobId={0}", cancellationToken, QueryString.Value(linkJobId));
+        }
+
+        public Task<object> GetGenericJobDetailsByJobId(string jobId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/PMSLibraryAPI/GetGenericJobDetailsByJobId?jobId={0}", cancellationToken, QueryString.Value(jobId));
+        }
+
+        public Task<object> GetGenericSysAreaComponentTree(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/GetGenericSysAreaComponentTree", request, cancellationToken);
+        }
+
+        public Task<object> GetGenericSystemAreaTree(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/GetGenericSystemAreaTree", request, cancellationToken);
+        }
+
+        public Task<object> GetMappedGenericJobForReportForm(string pjlId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/PMSLibraryAPI/GetMappedGenericJobForReportForm?pjlId={0}", cancellationToken, QueryString.Value(pjlId));
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> GetMappedSystemAreaForReportForm(string formId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/PMSLibraryAPI/GetMappedSystemAreaForReportForm?formId={0}", cancellationToken, QueryString.Value(formId));
+        }
+
+        public Task<object> GetVesselMappingDetialsList(global::EvraTo.DataServices.Shared.Contracts.PagedRequest pageRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>("api/v1/PMSLibraryAPI/GetVesselMappingDetialsList", pageRequest, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> InitiateCopyToVesselJob(object jobId, object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>(string.Format("api/v1/PMSLibraryAPI/InitiateCopyToVesselJob?jobId={0}", QueryString.Value(jobId)), request, cancellationToken);
+        }
+
+        public Task<object> SaveGenericJobDetails(object entity, bool @true, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/SaveGenericJobDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+        }
+
+        public Task<object> SaveGenericSpareDetail(object entity, bool @true, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/SaveGenericSpareDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+        }
+
+        public Task<object> SearchGenericComponents(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/SearchGenericComponents", new { searchRequest, request }, cancellationToken);
+        }
+
+        public Task<object> SearchGenericJobs(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/SearchGenericJobs", new { searchRequest, request }, cancellationToken);
+        }
+
+        public Task<object> SearchGenericSpares(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/SearchGenericSpares", new { searchRequest, request }, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the PortCallAPI web API at the address in appSettings["PortCallService"].
+    /// </summary>
+    public class PortCallService : WebApiService, IPortCallService
+    {
+        public PortCallService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["PortCallService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetPortDetailsById(string portId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/PortCallAPI/GetPortDetailsById?portId={0}", cancellationToken, QueryString.Value(portId));
+        }
+    }
+}

@@ -1,0 +1,195 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the PortPlanningAPI web API at the address in appSettings["PortPlanningService"].
+    /// </summary>
+    public class PortPlanningService : WebApiService, IPortPlanningService
+    {
+        public PortPlanningService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["PortPlanningService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteActivity(string ppaIdToDelete, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/PortPlanningAPI/DeleteActivity?ppaIdToDelete={0}", cancellationToken, QueryString.Value(ppaIdToDelete));
+        }
+
+        public Task<bool> DeletePortPlanningActivity(object ppaId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/PortPlanningAPI/DeletePortPlanningActivity?ppaId={0}", cancellationToken, QueryString.Value(ppaId));
+        }
+
+        public Task<object> GetCharterDetailsByPosId(string posId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/PortPlanningAPI/GetCharterDetailsByPosId?posId={0}", cancellationToken, QueryString.Value(posId));
+        }
+
+        public Task<object> GetCountryList(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/PortPlanningAPI/GetCountryList", cancellationToken);
+        }
+
+        public Task<object> GetCrewChangeLineup(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetCrewChangeLineup", request, cancellationToken);
+        }
+
+        public Task<object> GetCrewListByLnpId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetCrewListByLnpId", request, cancellationToken);
+        }
+
+        public Task<object> GetDefectsByPosId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetDefectsByPosId", request, cancellationToken);
+        }
+
+        public Task<object> GetInspectionPortActivities(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetInspectionPortActivities", request, cancellationToken);
+        }
+
+        public Task<object> GetPortActivities(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortActivities", request, cancellationToken);
+        }
+
+        public Task<object> GetPortActivitiesByVesselId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortActivitiesByVesselId", request, cancellationToken);
+        }
+
+        public Task<object> GetPortAlertHeaderDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortAlertHeaderDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetPortAlertPositionAcknowledgementList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortAlertPositionAcknowledgementList", request, cancellationToken);
+        }
+
+        public Task<object> GetPortCallHeaderDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortCallHeaderDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetPortHeaderDetails(string posId, string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/PortPlanningAPI/GetPortHeaderDetails?posId={0}&vesselId={1}", cancellationToken, QueryString.Value(posId), QueryString.Value(vesselId));
+        }
+
+        public Task<object> GetPortLineupCrews(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortLineupCrews", request, cancellationToken);
+        }
+
+        public Task<object> GetPortOrders(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortOrders", request, cancellationToken);
+        }
+
+        public Task<object> GetPortOtherHeaderDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortOtherHeaderDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetPortPlanningActivity(object ppaId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/PortPlanningAPI/GetPortPlanningActivity?ppaId={0}", cancellationToken, QueryString.Value(ppaId));
+        }
+
+        public Task<object> GetPortPlanningLandingFormDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortPlanningLandingFormDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetPortPlanningTemplateDetail(string templateId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/PortPlanningAPI/GetPortPlanningTemplateDetail?templateId={0}", cancellationToken, QueryString.Value(templateId));
+        }
+
+        public Task<object> GetRenewedVesselCertificates(object requestFilter, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetRenewedVesselCertificates", requestFilter, cancellationToken);
+        }
+
+        public Task<int> GetSearchTemplateCountByUser(string userId, CancellationToken cancellationToken)
+        {
+            return this.Get<int>("api/v1/PortPlanningAPI/GetSearchTemplateCountByUser?userId={0}", cancellationToken, QueryString.Value(userId));
+        }
+
+        public Task<object> GetUserPreferenceTemplate(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetUserPreferenceTemplate", request, cancellationToken);
+        }
+
+        public Task<object> PortPlanningOverviewSearch(object request, global::EvraTo.DataServices.Shared.Contracts.PagedRequest pageRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/PortPlanningOverviewSearch", new { request, pageRequest }, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> PostponeActivity(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/PostponeActivity", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCertificateStatus(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveCertificateStatus", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveDefectManagerInPortPlanning(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveDefectManagerInPortPlanning", request, cancellationToken);
+        }
+
+        public Task<object> SaveFuelChangeOverDetail(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/SaveFuelChangeOverDetail", entity, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveItemInPortPlanning(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveItemInPortPlanning", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveLandingFormDetailsStatus(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveLandingFormDetailsStatus", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SavePortActivities(object portPlanningList, bool @true, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/PortPlanningAPI/SavePortActivities?portPlanningList={0}&true={1}", cancellationToken, QueryString.Value(portPlanningList), QueryString.Value(@true));
+        }
+
+        public Task<object> SavePortPlanningActivity(object entity, bool @false, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PortPlanningAPI/SavePortPlanningActivity?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+        }
+
+        public Task<object> SaveSearchTemplate(object entity, bool @true, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PortPlanningAPI/SaveSearchTemplate?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdatePortActivityStatus(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/UpdatePortActivityStatus", request, cancellationToken);
+        }
+
+        public Task<bool> ValidateTemplateName(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/PortPlanningAPI/ValidateTemplateName", request, cancellationToken);
+        }
+    }
+}

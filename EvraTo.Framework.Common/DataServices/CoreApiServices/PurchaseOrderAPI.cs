@@ -1,0 +1,35 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the PurchaseOrderAPI web API at the address in appSettings["PurchaseOrderAPI"].
+    /// </summary>
+    public class PurchaseOrderAPI : WebApiService, IPurchaseOrderAPI
+    {
+        public PurchaseOrderAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["PurchaseOrderAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> getEntPendingOrdCount(object pendingCountRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PurchaseOrderAPI/getEntPendingOrdCount", pendingCountRequest, cancellationToken);
+        }
+
+        public Task<object> getFOAuthoriseFlag(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PurchaseOrderAPI/getFOAuthoriseFlag", request, cancellationToken);
+        }
+
+        public Task<object> getPurchaseOrders(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/PurchaseOrderAPI/getPurchaseOrders", request, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,500 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the ReplicationAPI web API at the address in appSettings["ReplicationCoreAPI"].
+    /// </summary>
+    public class ReplicationCoreAPI : WebApiService, IReplicationCoreAPI
+    {
+        public ReplicationCoreAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["ReplicationCoreAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<bool> AddManualConflictRequest(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/AddManualConflictRequest", request, cancellationToken);
+        }
+
+        public Task<object> DeleteEventLogs(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/DeleteEventLogs", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> ForceFailedRecordsRequest(object failedRecordTablesInfo, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>, object>("api/v1/ReplicationAPI/ForceFailedRecordsRequest", failedRecordTablesInfo, cancellationToken);
+        }
+
+        public Task<object> GenerateDBBackupNumber(object @value, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GenerateDBBackupNumber?value={0}", cancellationToken, QueryString.Value(@value));
+        }
+
+        public Task<object> GenerateManualChangeLog(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GenerateManualChangeLog", entity, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GenerateMultipleDocumentRequest(object requestDetails, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/ReplicationAPI/GenerateMultipleDocumentRequest", requestDetails, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GenerateNewDocumentRequest(object requestDetails, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/ReplicationAPI/GenerateNewDocumentRequest", requestDetails, cancellationToken);
+        }
+
+        public Task<object> GetAllFieldsByStatus(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetAllFieldsByStatus", request, cancellationToken);
+        }
+
+        public Task<object> GetAllSites(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetAllSites", pagedRequest, cancellationToken);
+        }
+
+        public Task<bool> GetAllowQuickImportExpotStatus(CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/ReplicationAPI/GetAllowQuickImportExpotStatus", cancellationToken);
+        }
+
+        public Task<object> GetApplicationTrackingListPaged(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetApplicationTrackingListPaged", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetAvailableTableList(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetAvailableTableList", cancellationToken);
+        }
+
+        public Task<object> GetAvailableVesselsDetail(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetAvailableVesselsDetail", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetChangeLogTrackingDetailsList(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetChangeLogTrackingDetailsList", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetConflictRulesList(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetConflictRulesList", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetControlRoomDetail(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetControlRoomDetail", pagedRequest, cancellationToken);
+        }
+
+        public Task<decimal?> GetControlRoomRptFltrViewValue(object reportViewFilter, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<decimal?, object>("api/v1/ReplicationAPI/GetControlRoomRptFltrViewValue", reportViewFilter, cancellationToken);
+        }
+
+        public Task<object> GetDatabaseBackupHistoryList(int? requestNumber, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetDatabaseBackupHistoryList?requestNumber={0}", cancellationToken, QueryString.Value(requestNumber));
+        }
+
+        public Task<object> GetDatabaseHealthRecordList(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetDatabaseHealthRecordList", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetDocumentHistoryDetails(string documentId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetDocumentHistoryDetails?documentId={0}", cancellationToken, QueryString.Value(documentId));
+        }
+
+        public Task<object> GetEventLogDetailPaged(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetEventLogDetailPaged", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetEventLogsRulesList(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetEventLogsRulesList", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetExportImportRequestList(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetExportImportRequestList", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetExportPackageListPaged(object pagedRequest, bool isRegenerate, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>(string.Format("api/v1/ReplicationAPI/GetExportPackageListPaged?isRegenerate={0}", QueryString.Value(isRegenerate)), pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetFailedRecordHistory(object failedRecordsRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetFailedRecordHistory", failedRecordsRequest, cancellationToken);
+        }
+
+        public Task<object> GetFailedRecordListPaged(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetFailedRecordListPaged", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetFieldListByTableId(object tableId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetFieldListByTableId?tableId={0}", cancellationToken, QueryString.Value(tableId));
+        }
+
+        public Task<object> GetFieldRelationshipListPaged(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetFieldRelationshipListPaged", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetHUBSetupDetail(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetHUBSetupDetail", cancellationToken);
+        }
+
+        public Task<object> GetHUBSiteId(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetHUBSiteId", cancellationToken);
+        }
+
+        public Task<object> GetImportExportDocumentTrackingList(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetImportExportDocumentTrackingList", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetImportPackageListPaged(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetImportPackageListPaged", pagedRequest, cancellationToken);
+        }
+
+        public Task<bool> GetIsArchiveApplicationExecuting(CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/ReplicationAPI/GetIsArchiveApplicationExecuting", cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetLookupTableData(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ReplicationAPI/GetLookupTableData", request, cancellationToken);
+        }
+
+        public Task<bool> GetNewExportImportRequest(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/GetNewExportImportRequest", request, cancellationToken);
+        }
+
+        public Task<object> GetNewRecordHistoryListPaged(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetNewRecordHistoryListPaged", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetPackageHistory(object packageRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetPackageHistory", packageRequest, cancellationToken);
+        }
+
+        public Task<bool> GetPackageList(object filter, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/GetPackageList", filter, cancellationToken);
+        }
+
+        public Task<object> GetPackageListPaged(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetPackageListPaged", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetPackageTrackingListPaged(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetPackageTrackingListPaged", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetReleaseVersionHistoryList(string versionNo, bool? isActive, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetReleaseVersionHistoryList?versionNo={0}&isActive={1}", cancellationToken, QueryString.Value(versionNo), QueryString.Value(isActive));
+        }
+
+        public Task<object> GetReplicatingVesselDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetReplicatingVesselDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetReplicationDetail(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetReplicationDetail", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetReplicationDetailForVessel(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetReplicationDetailForVessel", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetReplicationDetailsForDashboard(object parameter, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetReplicationDetailsForDashboard?parameter={0}", cancellationToken, QueryString.Value(parameter));
+        }
+
+        public Task<object> GetReplicationDetailsForDashboardSummary(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetReplicationDetailsForDashboardSummary", request, cancellationToken);
+        }
+
+        public Task<object> GetRunningProcessListPaged(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetRunningProcessListPaged", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetSchedulerDetailList(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetSchedulerDetailList", cancellationToken);
+        }
+
+        public Task<object> GetSchedulerFrequencyDetail(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetSchedulerFrequencyDetail", cancellationToken);
+        }
+
+        public Task<object> GetSharedPathForReplication(object dBBackup, object hostName, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetSharedPathForReplication?dBBackup={0}&hostName={1}", cancellationToken, QueryString.Value(dBBackup), QueryString.Value(hostName));
+        }
+
+        public Task<object> GetSiteDetailById(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetSiteDetailById?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<object> GetSiteDetailBySiteId(int siteId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetSiteDetailBySiteId?siteId={0}", cancellationToken, QueryString.Value(siteId));
+        }
+
+        public Task<object> GetSiteDetailListPaged(object corepagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetSiteDetailListPaged", corepagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetSiteDetailWithCompanyListPaged(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetSiteDetailWithCompanyListPaged", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetSitePackageDetailList(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetSitePackageDetailList", pagedRequest, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSupportCategories(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ReplicationAPI/GetSupportCategories", cancellationToken);
+        }
+
+        public Task<object> GetSupportIssueHistory(object supportId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetSupportIssueHistory?supportId={0}", cancellationToken, QueryString.Value(supportId));
+        }
+
+        public Task<object> GetSupportIssueSearch(object requestParameter, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetSupportIssueSearch?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSupportIssueTypes(int supportCategoryId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ReplicationAPI/GetSupportIssueTypes?supportCategoryId={0}", cancellationToken, QueryString.Value(supportCategoryId));
+        }
+
+        public Task<bool> GetTableAndFieldDetail(object selectedTableId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/ReplicationAPI/GetTableAndFieldDetail?selectedTableId={0}", cancellationToken, QueryString.Value(selectedTableId));
+        }
+
+        public Task<object> GetTableAndFieldListPaged(string keyword, object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>(string.Format("api/v1/ReplicationAPI/GetTableAndFieldListPaged?keyword={0}", QueryString.Value(keyword)), pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetTableFieldRelation(object fieldId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetTableFieldRelation?fieldId={0}", cancellationToken, QueryString.Value(fieldId));
+        }
+
+        public Task<object> GetTableList(string searchText, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetTableList?searchText={0}", cancellationToken, QueryString.Value(searchText));
+        }
+
+        public Task<object> GetTablesWithPKForFailedRecord(string failedRecordIds, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetTablesWithPKForFailedRecord?failedRecordIds={0}", cancellationToken, QueryString.Value(failedRecordIds));
+        }
+
+        public Task<object> GetTechnicalOfficeListPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetTechnicalOfficeListPaged", request, cancellationToken);
+        }
+
+        public Task<int?> GetTransferToOfficeStatus(CancellationToken cancellationToken)
+        {
+            return this.Get<int?>("api/v1/ReplicationAPI/GetTransferToOfficeStatus", cancellationToken);
+        }
+
+        public Task<object> GetVesselDatabaseHealthReport(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetVesselDatabaseHealthReport", cancellationToken);
+        }
+
+        public Task<object> GetVesselProfilerDetail(object token, CancellationToken cancellationToken = default)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetVesselProfilerDetail?token={0}", cancellationToken, QueryString.Value(token));
+        }
+
+        public Task<object> GetVesselProfilerDetailById(int? selectedProfileId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetVesselProfilerDetailById?selectedProfileId={0}", cancellationToken, QueryString.Value(selectedProfileId));
+        }
+
+        public Task<object> GetVesselReplicationDetail(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetVesselReplicationDetail", cancellationToken);
+        }
+
+        public Task<object> GetVesselReplicationSummary(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/GetVesselReplicationSummary", cancellationToken);
+        }
+
+        public Task<object> IgnoreDocuments(bool isvessel, object documentToIgnoreList, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>(string.Format("api/v1/ReplicationAPI/IgnoreDocuments?isvessel={0}", QueryString.Value(isvessel)), documentToIgnoreList, cancellationToken);
+        }
+
+        public Task<object> MarkLogsAsReviewed(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/MarkLogsAsReviewed", request, cancellationToken);
+        }
+
+        public Task<bool> ReflagFailedRecord(object reflagFailedRecordList, object @value, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/ReplicationAPI/ReflagFailedRecord?value={0}", QueryString.Value(@value)), reflagFailedRecordList, cancellationToken);
+        }
+
+        public Task<object> RegenerateOutPackagesV2(object regenerateOutPackagesRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/RegenerateOutPackagesV2", regenerateOutPackagesRequest, cancellationToken);
+        }
+
+        public Task<object> RemoveTableFieldRelation(object selectedItems, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/RemoveTableFieldRelation", selectedItems, cancellationToken);
+        }
+
+        public Task<object> RequestMisssingPackage(object siteId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReplicationAPI/RequestMisssingPackage?siteId={0}", cancellationToken, QueryString.Value(siteId));
+        }
+
+        public Task<bool> ResolveSupportIssue(object supportId, string resolveRemarks, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/ReplicationAPI/ResolveSupportIssue?supportId={0}&resolveRemarks={1}", cancellationToken, QueryString.Value(supportId), QueryString.Value(resolveRemarks));
+        }
+
+        public Task<bool> SaveColumnsMapping(object selectedTableId, object allMapUnmapColumns, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/ReplicationAPI/SaveColumnsMapping?selectedTableId={0}&allMapUnmapColumns={1}", cancellationToken, QueryString.Value(selectedTableId), QueryString.Value(allMapUnmapColumns));
+        }
+
+        public Task<bool> SaveConflictRuleDetail(object data, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/SaveConflictRuleDetail", data, cancellationToken);
+        }
+
+        public Task<bool> SaveEventLogRuleDetail(object data, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/SaveEventLogRuleDetail", data, cancellationToken);
+        }
+
+        public Task<bool> SaveHUBSetupDetail(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/SaveHUBSetupDetail", entity, cancellationToken);
+        }
+
+        public Task<bool> SavePackageGeneration(long packageId, object parse, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/ReplicationAPI/SavePackageGeneration?packageId={0}&parse={1}", cancellationToken, QueryString.Value(packageId), QueryString.Value(parse));
+        }
+
+        public Task<object> SaveReleaseVersionHistory(object data, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/SaveReleaseVersionHistory", data, cancellationToken);
+        }
+
+        public Task<object> SaveSiteDetail(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/SaveSiteDetail", entity, cancellationToken);
+        }
+
+        public Task<object> SaveSupportIssue(object saveObj, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/SaveSupportIssue", saveObj, cancellationToken);
+        }
+
+        public Task<object> SaveTableFieldMapping(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/SaveTableFieldMapping", entity, cancellationToken);
+        }
+
+        public Task<bool> SaveTableFieldRelation(object fieldRelationshipsDetail, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/SaveTableFieldRelation", fieldRelationshipsDetail, cancellationToken);
+        }
+
+        public Task<object> SaveVesselProfileDetail(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/SaveVesselProfileDetail", entity, cancellationToken);
+        }
+
+        public Task<bool> SetQuickImportExportFlag(bool isAllowImportExport, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/ReplicationAPI/SetQuickImportExportFlag?isAllowImportExport={0}", cancellationToken, QueryString.Value(isAllowImportExport));
+        }
+
+        public Task<bool> UpdateEventLogsComment(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/UpdateEventLogsComment", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> UpdateFailedRecordStatus(object updateFailedRecordInfo, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>, object>("api/v1/ReplicationAPI/UpdateFailedRecordStatus", updateFailedRecordInfo, cancellationToken);
+        }
+
+        public Task<object> UpdateSiteDetail(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/UpdateSiteDetail", entity, cancellationToken);
+        }
+
+        public Task<object> UpdateTableFieldMapping(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/UpdateTableFieldMapping", entity, cancellationToken);
+        }
+
+        public Task<bool?> VerifyIsServer(object hostName, CancellationToken cancellationToken)
+        {
+            return this.Get<bool?>("api/v1/ReplicationAPI/VerifyIsServer?hostName={0}", cancellationToken, QueryString.Value(hostName));
+        }
+
+        public Task<bool> VerifyServerIsHUB(CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/ReplicationAPI/VerifyServerIsHUB", cancellationToken);
+        }
+    }
+}

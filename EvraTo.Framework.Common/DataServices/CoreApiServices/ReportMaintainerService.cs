@@ -1,0 +1,195 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the ReportMaintainerAPI web API at the address in appSettings["ReportMaintainerService"].
+    /// </summary>
+    public class ReportMaintainerService : WebApiService, IReportMaintainerService
+    {
+        public ReportMaintainerService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["ReportMaintainerService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<bool> ActivateDeactivateReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/ActivateDeactivateReport", request, cancellationToken);
+        }
+
+        public Task<bool> AddReportToMyFavouriteList(object rptId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/ReportMaintainerAPI/AddReportToMyFavouriteList?rptId={0}", cancellationToken, QueryString.Value(rptId));
+        }
+
+        public Task<bool> CheckIfReportExistsInMyFavourites(object rptId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/ReportMaintainerAPI/CheckIfReportExistsInMyFavourites?rptId={0}", cancellationToken, QueryString.Value(rptId));
+        }
+
+        public Task<object> GetAvailableExportTypeForReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetAvailableExportTypeForReport", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAvailableModuleForReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ReportMaintainerAPI/GetAvailableModuleForReport", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAvailableRoleForReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ReportMaintainerAPI/GetAvailableRoleForReport", request, cancellationToken);
+        }
+
+        public Task<object> GetMappedExportTypesForReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetMappedExportTypesForReport", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMappedModuleForReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ReportMaintainerAPI/GetMappedModuleForReport", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMappedRoleForReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ReportMaintainerAPI/GetMappedRoleForReport", request, cancellationToken);
+        }
+
+        public Task<object> GetMyFavouriteReportList(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReportMaintainerAPI/GetMyFavouriteReportList", cancellationToken);
+        }
+
+        public Task<object> GetParameterDataSource(string rrpId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReportMaintainerAPI/GetParameterDataSource?rrpId={0}", cancellationToken, QueryString.Value(rrpId));
+        }
+
+        public Task<object> GetReportControlList(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportControlList", cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.ReportSetupDetail> GetReportDetailByOffice(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.ReportSetupDetail, object>("api/v1/ReportMaintainerAPI/GetReportDetailByOffice", request, cancellationToken);
+        }
+
+        public Task<object> GetReportDetailsById(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetReportDetailsById", request, cancellationToken);
+        }
+
+        public Task<object> GetReportExportTypeFiles(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetReportExportTypeFiles", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetReportExportTypeList(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ReportMaintainerAPI/GetReportExportTypeList", cancellationToken);
+        }
+
+        public Task<object> GetReportFetchImplementation(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportFetchImplementation", cancellationToken);
+        }
+
+        public Task<object> GetReportFilterImplementation(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportFilterImplementation", cancellationToken);
+        }
+
+        public Task<object> GetReportGroupList(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportGroupList", cancellationToken);
+        }
+
+        public Task<object> GetReportLightByFilename(string getKeyValue, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportLightByFilename?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
+        }
+
+        public Task<object> GetReportLightById(string rptId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportLightById?rptId={0}", cancellationToken, QueryString.Value(rptId));
+        }
+
+        public Task<object> GetReportList(object reportRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetReportList", reportRequest, cancellationToken);
+        }
+
+        public Task<object> GetReportLogs(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetReportLogs", request, cancellationToken);
+        }
+
+        public Task<object> GetReportParameterDetailsByReportId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetReportParameterDetailsByReportId", request, cancellationToken);
+        }
+
+        public Task<object> GetReportParameterTypeDetails(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportParameterTypeDetails", cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetReportTypeList(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ReportMaintainerAPI/GetReportTypeList", cancellationToken);
+        }
+
+        public Task<object> GetReportsByUserRole(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportsByUserRole", cancellationToken);
+        }
+
+        public Task<bool> MapModuleToReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/MapModuleToReport", request, cancellationToken);
+        }
+
+        public Task<bool> MapRolesToReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/MapRolesToReport", request, cancellationToken);
+        }
+
+        public Task<bool> RemoveReportFromMyFavouriteList(object rptId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/ReportMaintainerAPI/RemoveReportFromMyFavouriteList?rptId={0}", cancellationToken, QueryString.Value(rptId));
+        }
+
+        public Task<string> SaveMultiSelectParameters(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/ReportMaintainerAPI/SaveMultiSelectParameters", request, cancellationToken);
+        }
+
+        public Task<object> SaveReportDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/SaveReportDetails", request, cancellationToken);
+        }
+
+        public Task<object> SaveReportExportTypeFiles(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/SaveReportExportTypeFiles", request, cancellationToken);
+        }
+
+        public Task<bool> SaveReportGroup(object reportGroup, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/SaveReportGroup", reportGroup, cancellationToken);
+        }
+
+        public Task<bool?> SaveReportParameterDetails(object reportParameters, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool?, object>("api/v1/ReportMaintainerAPI/SaveReportParameterDetails", reportParameters, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the RoutingForVesselAPI web API at the address in appSettings["RoutingForVesselService"].
+    /// </summary>
+    public class RoutingForVesselService : WebApiService, IRoutingForVesselService
+    {
+        public RoutingForVesselService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["RoutingForVesselService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetAlertData(object imo = null)
+        {
+            return this.Get<object>("api/v1/RoutingForVesselAPI/GetAlertData?imo={0}", QueryString.Value(imo));
+        }
+
+        public Task<object> GetAllNoonReports(object imo)
+        {
+            return this.Get<object>("api/v1/RoutingForVesselAPI/GetAllNoonReports?imo={0}", QueryString.Value(imo));
+        }
+
+        public Task<object> GetCompleteJourney(object imo)
+        {
+            return this.Get<object>("api/v1/RoutingForVesselAPI/GetCompleteJourney?imo={0}", QueryString.Value(imo));
+        }
+
+        public Task<object> GetCurrentLocation(object imo)
+        {
+            return this.Get<object>("api/v1/RoutingForVesselAPI/GetCurrentLocation?imo={0}", QueryString.Value(imo));
+        }
+
+        public Task<object> GetCurrentLocationByDate(object imo, global::System.DateTime fromDate, global::System.DateTime dateTo)
+        {
+            return this.Get<object>("api/v1/RoutingForVesselAPI/GetCurrentLocationByDate?imo={0}&fromDate={1}&dateTo={2}", QueryString.Value(imo), QueryString.Value(fromDate), QueryString.Value(dateTo));
+        }
+
+        public Task<object> GetRemainingWeather(object imo)
+        {
+            return this.Get<object>("api/v1/RoutingForVesselAPI/GetRemainingWeather?imo={0}", QueryString.Value(imo));
+        }
+
+        public Task<bool> JourneyUpdated(object pOS_ID)
+        {
+            return this.Get<bool>("api/v1/RoutingForVesselAPI/JourneyUpdated?pOS_ID={0}", QueryString.Value(pOS_ID));
+        }
+    }
+}

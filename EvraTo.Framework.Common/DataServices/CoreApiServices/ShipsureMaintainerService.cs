@@ -1,0 +1,410 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the ShipsureMaintainerAPI web API at the address in appSettings["ShipsureMaintainerService"].
+    /// </summary>
+    public class ShipsureMaintainerService : WebApiService, IShipsureMaintainerService
+    {
+        public ShipsureMaintainerService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["ShipsureMaintainerService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<bool> AddEditCompanyNoteDetails(object request)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/AddEditCompanyNoteDetails", request);
+        }
+
+        public Task<object> CancelBankDetailsVettingRequest(object entity)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/CancelBankDetailsVettingRequest", entity);
+        }
+
+        public Task<bool> CancelOrCloseCompanyServices(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/CancelOrCloseCompanyServices", request, cancellationToken);
+        }
+
+        public Task<object> CompanyDetailsByCmpId(string destinationCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/CompanyDetailsByCmpId?destinationCompanyId={0}", cancellationToken, QueryString.Value(destinationCompanyId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteAccountPayableGroups(object entity)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/ShipsureMaintainerAPI/DeleteAccountPayableGroups", entity);
+        }
+
+        public Task<bool> DeleteAdministrationSupplierInvoice(object administrationList)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/DeleteAdministrationSupplierInvoice", administrationList);
+        }
+
+        public Task<object> DeleteBankDetails(object entity)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/DeleteBankDetails", entity);
+        }
+
+        public Task<object> DeleteCompanyDocumentsV2(string documentMetadataId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/DeleteCompanyDocumentsV2?documentMetadataId={0}", QueryString.Value(documentMetadataId));
+        }
+
+        public Task<object> EditDocumentDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/EditDocumentDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetAccountPayableGroups()
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetAccountPayableGroups");
+        }
+
+        public Task<object> GetAccountPayableGroupsForMap(string companyId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetAccountPayableGroupsForMap?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllAvailableClientCompanies(object @value, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllAvailableClientCompanies?value={0}", cancellationToken, QueryString.Value(@value));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllVettingCategory(bool @false)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllVettingCategory?false={0}", QueryString.Value(@false));
+        }
+
+        public Task<object> GetApplicableDocType(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetApplicableDocType", request, cancellationToken);
+        }
+
+        public Task<object> GetApplicationList()
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetApplicationList");
+        }
+
+        public Task<bool> GetAssignedCustomerDetailsByCompanyId(object companyId)
+        {
+            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetAssignedCustomerDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAvailableCategoriesForUser(string selectedUserId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ShipsureMaintainerAPI/GetAvailableCategoriesForUser?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetBankDetailForChildBankList(object request)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailForChildBankList", request);
+        }
+
+        public Task<object> GetBankDetailsByBadIdAndVRId(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByBadIdAndVRId", request);
+        }
+
+        public Task<object> GetBankDetailsByCompanyId(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByCompanyId", request);
+        }
+
+        public Task<object> GetBillingAddressByCompanyId(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBillingAddressByCompanyId", request);
+        }
+
+        public Task<bool> GetCASApprovedDetailsByCompanyId(object companyId)
+        {
+            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetCASApprovedDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<object> GetChangeHistory(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetChangeHistory", request);
+        }
+
+        public Task<object> GetCmpContactTypes(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCmpContactTypes", cancellationToken);
+        }
+
+        public Task<object> GetCmpNotesByCmpId(object cmpId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCmpNotesByCmpId?cmpId={0}", QueryString.Value(cmpId));
+        }
+
+        public Task<object> GetCompanyAccountPayableGroups(string companyId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyAccountPayableGroups?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<object> GetCompanyAddressByCoyCmpId(string cmpCoyId, string companyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyAddressByCoyCmpId?cmpCoyId={0}&companyId={1}", cancellationToken, QueryString.Value(cmpCoyId), QueryString.Value(companyId));
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> GetCompanyCurrencyListByCoyId(object accountingCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/ShipsureMaintainerAPI/GetCompanyCurrencyListByCoyId?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+        }
+
+        public Task<object> GetCompanyDetailsById(string cmpId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyDetailsById?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
+        }
+
+        public Task<object> GetCompanyDocumentList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCompanyDocumentList", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCompanyEntityDetails(object selectedSupplierId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails?selectedSupplierId={0}", cancellationToken, QueryString.Value(selectedSupplierId));
+        }
+
+        public Task<object> GetCompanyPrimaryDetails(string companyId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyPrimaryDetails?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCompanyRejectionReasons(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, global::System.Collections.Generic.List<string>>("api/v1/ShipsureMaintainerAPI/GetCompanyRejectionReasons", items, cancellationToken);
+        }
+
+        public Task<object> GetCompanySearchResponseById(string id)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanySearchResponseById?id={0}", QueryString.Value(id));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCompanyServiceAndClientsMapping(string companyId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ShipsureMaintainerAPI/GetCompanyServiceAndClientsMapping?companyId={0}", cancellationToken, QueryString.Value(companyId));
+        }
+
+        public Task<object> GetCompanyServices(string companyId, CancellationToken cancellationToken = default)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyServices?companyId={0}", cancellationToken, QueryString.Value(companyId));
+        }
+
+        public Task<object> GetCompanyTypeDetailsByCompanyId(string companyId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyTypeDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<object> GetCompanyTypeList(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyTypeList", cancellationToken);
+        }
+
+        public Task<object> GetCompanyTypes()
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyTypes");
+        }
+
+        public Task<object> GetCompanyWithPaths(string companyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyWithPaths?companyId={0}", cancellationToken, QueryString.Value(companyId));
+        }
+
+        public Task<object> GetCreditControlDetailsByCompanyId(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlDetailsByCompanyId", request);
+        }
+
+        public Task<object> GetCreditControlHistoryDetailsByCompanyId(string companyId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCreditControlHistoryDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<object> GetCreditControlRequestDetailsByCompanyId(object creditControlRequestDetails)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlRequestDetailsByCompanyId", creditControlRequestDetails);
+        }
+
+        public Task<object> GetCrewAdministrationListByCompanyId(string companyId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCrewAdministrationListByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<object> GetDocumentCounts(object getAttachemnetListRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetDocumentCounts", getAttachemnetListRequest, cancellationToken);
+        }
+
+        public Task<object> GetFNCrewTypes()
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetFNCrewTypes");
+        }
+
+        public Task<object> GetIBANDetails(string history)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetIBANDetails?history={0}", QueryString.Value(history));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMappedCategoriesForUser(string selectedUserId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ShipsureMaintainerAPI/GetMappedCategoriesForUser?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
+        }
+
+        public Task<bool> GetOCRAssignedEmailAddressByCompanyId(object companyId)
+        {
+            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetOCRAssignedEmailAddressByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<bool> GetOCRBillingCompanyEmailAddressByCompanyId(object companyId)
+        {
+            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetOCRBillingCompanyEmailAddressByCompanyId?companyId={0}", QueryString.Value(companyId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOfficeListByType(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum> items, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum>>("api/v1/ShipsureMaintainerAPI/GetOfficeListByType", items, cancellationToken);
+        }
+
+        public Task<object> GetServicesByCompanyIdV2(object cmpId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetServicesByCompanyIdV2?cmpId={0}", QueryString.Value(cmpId));
+        }
+
+        public Task<object> GetSubAccountPayableGroups(string parentAccountPayableGroupId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetSubAccountPayableGroups?parentAccountPayableGroupId={0}", QueryString.Value(parentAccountPayableGroupId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetTableAttributesForInvoicing(int t_ACC_TEMPORARY_INV_HDR)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>>("api/v1/ShipsureMaintainerAPI/GetTableAttributesForInvoicing?t_ACC_TEMPORARY_INV_HDR={0}", QueryString.Value(t_ACC_TEMPORARY_INV_HDR));
+        }
+
+        public Task<object> GetTemplateListByCategoryId(string categoryId)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetTemplateListByCategoryId?categoryId={0}", QueryString.Value(categoryId));
+        }
+
+        public Task<object> GetVesselVersionList(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetVesselVersionList", request);
+        }
+
+        public Task<object> GetVettingAttributeDetailsByType(string @value)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType?value={0}", QueryString.Value(@value));
+        }
+
+        public Task<object> GetVettingAttributesByType(string @value)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType?value={0}", QueryString.Value(@value));
+        }
+
+        public Task<object> GetVettingCategories()
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingCategories");
+        }
+
+        public Task<object> GetVettingCategoryServices()
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingCategoryServices");
+        }
+
+        public Task<object> IsMakerAttached(object companyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/IsMakerAttached?companyId={0}", cancellationToken, QueryString.Value(companyId));
+        }
+
+        public Task<object> MapCategoriesToUser(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/MapCategoriesToUser", request, cancellationToken);
+        }
+
+        public Task<object> SaveAccountPayableGroups(object entity)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveAccountPayableGroups", entity);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> SaveCmpSupplierClientMapping(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ShipsureMaintainerAPI/SaveCmpSupplierClientMapping", request, cancellationToken);
+        }
+
+        public Task<bool> SaveCompanyAccountPayableGroup(object request)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyAccountPayableGroup", request);
+        }
+
+        public Task<object> SaveCompanyBankDetails(object entity)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails", entity);
+        }
+
+        public Task<object> SaveCompanyPaymentTerms(object companyPayment)
+        {
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/SaveCompanyPaymentTerms?companyPayment={0}", QueryString.Value(companyPayment));
+        }
+
+        public Task<object> SaveCompanyServicesV2(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyServicesV2", request, cancellationToken);
+        }
+
+        public Task<object> SaveCreditControlDetails(object entity)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCreditControlDetails", entity);
+        }
+
+        public Task<object> SaveCrewAdministrationDetails(object entity)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCrewAdministrationDetails", entity);
+        }
+
+        public Task<object> SaveOcrAssignedCustomerDetails(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails", request);
+        }
+
+        public Task<object> SaveOcrCompanyEmailAddress(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveOcrCompanyEmailAddress", request);
+        }
+
+        public Task<object> SearchCompaniesPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SearchCompaniesPaged", request, cancellationToken);
+        }
+
+        public Task<object> SearchMultiCompaniesPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SearchMultiCompaniesPaged", request, cancellationToken);
+        }
+
+        public Task<object> SearchRelatedCompaniesPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SearchRelatedCompaniesPaged", request, cancellationToken);
+        }
+
+        public Task<object> UploadDocument(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/UploadDocument", request);
+        }
+
+        public Task<object> ValidateIBANNumber(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumber", request);
+        }
+
+        public Task<object> ValidateIBANNumberAndUpdateSourceTable(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumberAndUpdateSourceTable", request);
+        }
+    }
+}

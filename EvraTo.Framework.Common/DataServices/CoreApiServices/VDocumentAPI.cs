@@ -1,0 +1,35 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the VDocumentAPI web API at the address in appSettings["VDocumentAPI"].
+    /// </summary>
+    public class VDocumentAPI : WebApiService, IVDocumentAPI
+    {
+        public VDocumentAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["VDocumentAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetDocumentMetaData(object metaDataRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VDocumentAPI/GetDocumentMetaData", metaDataRequest, cancellationToken);
+        }
+
+        public Task<object> GetLabelDetailsByParentId(string labelTypeID, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/VDocumentAPI/GetLabelDetailsByParentId?labelTypeID={0}", cancellationToken, QueryString.Value(labelTypeID));
+        }
+
+        public Task<object> OpenSearchDocument(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VDocumentAPI/OpenSearchDocument", searchRequest, cancellationToken);
+        }
+    }
+}

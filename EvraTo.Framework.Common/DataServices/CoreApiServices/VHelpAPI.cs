@@ -1,0 +1,35 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the VHelpAPI web API at the address in appSettings["VHelpAPI"].
+    /// </summary>
+    public class VHelpAPI : WebApiService, IVHelpAPI
+    {
+        public VHelpAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["VHelpAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetHelpURL(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VHelpAPI/GetHelpURL", request);
+        }
+
+        public Task<bool> MapHelpURL(object request)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/VHelpAPI/MapHelpURL", request);
+        }
+
+        public Task<bool> UpdateHelpURL(object request)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/VHelpAPI/UpdateHelpURL", request);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the VSecurityAPI web API at the address in appSettings["VSecurityAPI"].
+    /// </summary>
+    public class VSecurityAPI : WebApiService, IVSecurityAPI
+    {
+        public VSecurityAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["VSecurityAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> SyncOmniUser(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VSecurityAPI/SyncOmniUser", request, cancellationToken);
+        }
+    }
+}

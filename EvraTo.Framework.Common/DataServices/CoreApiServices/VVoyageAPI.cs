@@ -1,0 +1,30 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the VVoyageAPI web API at the address in appSettings["VVoyageAPI"].
+    /// </summary>
+    public class VVoyageAPI : WebApiService, IVVoyageAPI
+    {
+        public VVoyageAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["VVoyageAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetNationality(object nationalityReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VVoyageAPI/GetNationality", nationalityReq, cancellationToken);
+        }
+
+        public Task<bool> SaveDigitalNoonVerificationBatchDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/VVoyageAPI/SaveDigitalNoonVerificationBatchDetail", request, cancellationToken);
+        }
+    }
+}

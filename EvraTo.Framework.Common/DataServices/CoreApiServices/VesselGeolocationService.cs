@@ -1,0 +1,25 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the VesselGeolocationAPI web API at the address in appSettings["VesselGeolocationService"].
+    /// </summary>
+    public class VesselGeolocationService : WebApiService, IVesselGeolocationService
+    {
+        public VesselGeolocationService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["VesselGeolocationService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetEcdisWaypoints(object posId)
+        {
+            return this.Get<object>("api/v1/VesselGeolocationAPI/GetEcdisWaypoints?posId={0}", QueryString.Value(posId));
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the VesselReporting web API at the address in appSettings["VesselReporting"].
+    /// </summary>
+    public class VesselReporting : WebApiService, IVesselReporting
+    {
+        public VesselReporting(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["VesselReporting"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> ExportVesselReport(object reportDetails, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VesselReporting/ExportVesselReport", reportDetails, cancellationToken);
+        }
+
+        public Task<object> ExportVesselReportForMerge(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VesselReporting/ExportVesselReportForMerge", request, cancellationToken);
+        }
+
+        public Task<object> GetReportFileParameterList(string fileName, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/VesselReporting/GetReportFileParameterList?fileName={0}", cancellationToken, QueryString.Value(fileName));
+        }
+    }
+}

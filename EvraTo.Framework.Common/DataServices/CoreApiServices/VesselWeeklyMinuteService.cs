@@ -1,0 +1,30 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the VesselWeeklyMinuteAPI web API at the address in appSettings["VesselWeeklyMinuteService"].
+    /// </summary>
+    public class VesselWeeklyMinuteService : WebApiService, IVesselWeeklyMinuteService
+    {
+        public VesselWeeklyMinuteService(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["VesselWeeklyMinuteService"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetWeeklyMinutesAuditlLogs(string wmnId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/VesselWeeklyMinuteAPI/GetWeeklyMinutesAuditlLogs?wmnId={0}", cancellationToken, QueryString.Value(wmnId));
+        }
+
+        public Task<object> SaveVesselWeeklyMinutes(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VesselWeeklyMinuteAPI/SaveVesselWeeklyMinutes", entity, cancellationToken);
+        }
+    }
+}

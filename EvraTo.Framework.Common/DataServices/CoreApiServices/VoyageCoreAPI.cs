@@ -1,0 +1,55 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServices.WebApiServices;
+
+namespace EvraTo.Framework.Common.DataServices.CoreApiServices
+{
+    /// <summary>
+    /// Calls the VoyageAPI web API at the address in appSettings["VoyageCoreAPI"].
+    /// </summary>
+    public class VoyageCoreAPI : WebApiService, IVoyageCoreAPI
+    {
+        public VoyageCoreAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["VoyageCoreAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<bool> CheckForFutureConfirmedPortCallExists(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/VoyageAPI/CheckForFutureConfirmedPortCallExists?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<object> GetAwaitingConfirmationsOnPortCallForVessel(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/VoyageAPI/GetAwaitingConfirmationsOnPortCallForVessel?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<object> GetBreakInPassagesList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VoyageAPI/GetBreakInPassagesList", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedPortCallBreakDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VoyageAPI/GetLinkedPortCallBreakDetails", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedPortCallHeaderDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VoyageAPI/GetLinkedPortCallHeaderDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetOffHireVoyageReportList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VoyageAPI/GetOffHireVoyageReportList", request, cancellationToken);
+        }
+
+        public Task<object> GetVoyageDashboardExtraInfoDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VoyageAPI/GetVoyageDashboardExtraInfoDetails", request, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Client of the SSCatalogueAPI web API.
+    /// </summary>
+    public interface ISSCatalogueAPI
+    {
+        /// <summary>
+        /// POST api/v1/SSCatalogueAPI/GetCatalogueItemDetailsPaged
+        /// </summary>
+        Task<object> GetCatalogueItemDetailsPaged(object catalogueRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCatalogueAPI/GetCatalogueMappedComponents
+        /// </summary>
+        Task<object> GetCatalogueMappedComponents(object request, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,260 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Client of the SSCrewingAPI web API.
+    /// </summary>
+    public interface ISSCrewingAPI
+    {
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/CheckCrewExpenseAccountExists
+        /// </summary>
+        Task<object> CheckCrewExpenseAccountExists(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable
+        /// </summary>
+        Task<object> CheckIsExpensePayrolCardAvailable(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/CopyComplianceTemplateDetails
+        /// </summary>
+        Task<string> CopyComplianceTemplateDetails(object getComplianceTemplateCopyRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/FetchAirportDetails
+        /// </summary>
+        Task<object> FetchAirportDetails(global::System.String portId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/FetchApsContributionGroupList
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> FetchApsContributionGroupList(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/FetchCrewMobTaskAdditionalDetails
+        /// </summary>
+        Task<object> FetchCrewMobTaskAdditionalDetails(string taskId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetAttributeGroups
+        /// </summary>
+        Task<object> GetAttributeGroups(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetAttributeTypes
+        /// </summary>
+        Task<object> GetAttributeTypes(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetBerthMappedDocumentDetails
+        /// </summary>
+        Task<object> GetBerthMappedDocumentDetails(string svlId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetCadetProgramDetails
+        /// </summary>
+        Task<object> GetCadetProgramDetails(string crewId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetCellMaintainerDetailsByType
+        /// </summary>
+        Task<object> GetCellMaintainerDetailsByType(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetComplianceTemplateDetailsById
+        /// </summary>
+        Task<object> GetComplianceTemplateDetailsById(string templateId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetComplianceTemplateExcludedVesselDetails
+        /// </summary>
+        Task<object> GetComplianceTemplateExcludedVesselDetails(string templateId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetComplianceTemplateMappedDocuments
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetComplianceTemplateMappedDocuments(string templateId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetComplianceTemplateMappingsById
+        /// </summary>
+        Task<object> GetComplianceTemplateMappingsById(string templateId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetComplianceTemplateReportingDetails
+        /// </summary>
+        Task<object> GetComplianceTemplateReportingDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetComplianceTemplateVesselDetailsById
+        /// </summary>
+        Task<object> GetComplianceTemplateVesselDetailsById(string templateId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetCrewDocumentType
+        /// </summary>
+        Task<object> GetCrewDocumentType(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetCrewExpensesUserAssignedCoyDetails
+        /// </summary>
+        Task<object> GetCrewExpensesUserAssignedCoyDetails(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetCrewPolicyDetails
+        /// </summary>
+        Task<object> GetCrewPolicyDetails(object identifier, object toInt32, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetCrewPolicyDetailsCount
+        /// </summary>
+        Task<object> GetCrewPolicyDetailsCount(object identifier, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetCrewPolicyOrBriefingRecordExists
+        /// </summary>
+        Task<object> GetCrewPolicyOrBriefingRecordExists(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetCrewPoolMappedVesselDetails
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewPoolMappedVesselDetails(string hobGroupId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetCrewProcessedExperienceAsync
+        /// </summary>
+        Task<object> GetCrewProcessedExperienceAsync(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetCrewVesselDetails
+        /// </summary>
+        Task<object> GetCrewVesselDetails(object filter, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetEmailTemplateSummary
+        /// </summary>
+        Task<object> GetEmailTemplateSummary(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetFormTemplateDetail
+        /// </summary>
+        Task<object> GetFormTemplateDetail(string cftId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeDetail
+        /// </summary>
+        Task<object> GetFormTemplateTypeDetail(string fttId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeLookup
+        /// </summary>
+        Task<object> GetFormTemplateTypeLookup(bool @true, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeSummary
+        /// </summary>
+        Task<object> GetFormTemplateTypeSummary(string fttId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetMOCrewAPSValidationDetail
+        /// </summary>
+        Task<object> GetMOCrewAPSValidationDetail(object identifier, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetMOCrewAPSValidationDetailCount
+        /// </summary>
+        Task<int> GetMOCrewAPSValidationDetailCount(object identifier, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetOnBoardMissingChecklistDetailsByPoolId
+        /// </summary>
+        Task<object> GetOnBoardMissingChecklistDetailsByPoolId(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetPayScaleHeaderItemsDetails
+        /// </summary>
+        Task<object> GetPayScaleHeaderItemsDetails(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetPayScaleHeaderRankList
+        /// </summary>
+        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayScaleHeaderRankList(string payScaleHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSCrewingAPI/GetPayScaleHeaderSeniorityRates
+        /// </summary>
+        Task<object> GetPayScaleHeaderSeniorityRates(string payScaleHeaderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetPayScaleHeaderSummaryPaged
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetPayScaleHeaderSummaryPaged(object searchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/GetPortAirportDetails
+        /// </summary>
+        Task<object> GetPortAirportDetails(object portAirportRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SaveAttributeGroupDetail
+        /// </summary>
+        Task<object> SaveAttributeGroupDetail(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SaveAttributeTypeDetail
+        /// </summary>
+        Task<object> SaveAttributeTypeDetail(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SaveComplianceTemplateDetails
+        /// </summary>
+        Task<string> SaveComplianceTemplateDetails(object details, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SaveFormTemplateDetail
+        /// </summary>
+        Task<object> SaveFormTemplateDetail(object entity, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SaveFormTemplateTypeDetail
+        /// </summary>
+        Task<object> SaveFormTemplateTypeDetail(object typeDetail, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SavePayScaleHeaderSeniorityRates
+        /// </summary>
+        Task<object> SavePayScaleHeaderSeniorityRates(object saveRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SavePortAirportMappedDetails
+        /// </summary>
+        Task<object> SavePortAirportMappedDetails(object savePortAirportMappedRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SearchCrewFormTemplates
+        /// </summary>
+        Task<object> SearchCrewFormTemplates(object searchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/SearchTrainingMatrixTemplates
+        /// </summary>
+        Task<object> SearchTrainingMatrixTemplates(object searchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/ValidateAttributeDetail
+        /// </summary>
+        Task<object> ValidateAttributeDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/ValidateAttributeGroup
+        /// </summary>
+        Task<bool> ValidateAttributeGroup(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSCrewingAPI/ValidateCrewInCompatibility
+        /// </summary>
+        Task<object> ValidateCrewInCompatibility(object incompatibilityRequestList, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,65 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Client of the SSSentinelAPI web API.
+    /// </summary>
+    public interface ISSSentinelAPI
+    {
+        /// <summary>
+        /// POST api/v1/SSSentinelAPI/GetSentinelAttributeLookup
+        /// </summary>
+        Task<object> GetSentinelAttributeLookup(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSSentinelAPI/GetSentinelCategoryHistoryGraphDetail
+        /// </summary>
+        Task<object> GetSentinelCategoryHistoryGraphDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSSentinelAPI/GetSentinelCategoryOverrideDetail
+        /// </summary>
+        Task<object> GetSentinelCategoryOverrideDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSSentinelAPI/GetSentinelDashboardDetail
+        /// </summary>
+        Task<object> GetSentinelDashboardDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSSentinelAPI/GetSentinelOfficeVesselCategoryOverride
+        /// </summary>
+        Task<object> GetSentinelOfficeVesselCategoryOverride(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSSentinelAPI/GetSentinelVesselHistoryGraphDetail
+        /// </summary>
+        Task<object> GetSentinelVesselHistoryGraphDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelChildValueDetail
+        /// </summary>
+        Task<object> GetSentinelVesselModelChildValueDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelExpertTypeFactorDetail
+        /// </summary>
+        Task<object> GetSentinelVesselModelExpertTypeFactorDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelFactorDetail
+        /// </summary>
+        Task<object> GetSentinelVesselModelFactorDetail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSSentinelAPI/GetVesselSentinelScore
+        /// </summary>
+        Task<object> GetVesselSentinelScore(global::System.Collections.Generic.List<string> vesselIds, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/SSSentinelAPI/GetVesselSentinelValueById
+        /// </summary>
+        Task<object> GetVesselSentinelValueById(string vesselId, CancellationToken cancellationToken);
+    }
+}

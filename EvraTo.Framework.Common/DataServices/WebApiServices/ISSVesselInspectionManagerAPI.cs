@@ -1,0 +1,35 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Client of the SSVesselInspectionManagerAPI web API.
+    /// </summary>
+    public interface ISSVesselInspectionManagerAPI
+    {
+        /// <summary>
+        /// POST api/v1/SSVesselInspectionManagerAPI/GetInspFindingAttachments
+        /// </summary>
+        Task<object> GetInspFindingAttachments(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSVesselInspectionManagerAPI/GetInspectionRatingHierarchy
+        /// </summary>
+        Task<object> GetInspectionRatingHierarchy(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy
+        /// </summary>
+        Task<object> GetInspectionSectionAttachmentHierarchy(object getRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSVesselInspectionManagerAPI/GetOutstandingFindings
+        /// </summary>
+        Task<object> GetOutstandingFindings(object searchRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSVesselInspectionManagerAPI/IncludeAllPhotographsInReport
+        /// </summary>
+        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> IncludeAllPhotographsInReport(object request, CancellationToken cancellationToken);
+    }
+}

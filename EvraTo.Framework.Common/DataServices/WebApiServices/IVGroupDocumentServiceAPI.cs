@@ -1,0 +1,125 @@
+using System.Threading;
+using System.Threading.Tasks;
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Client of the VGroupDocumentAPI web API.
+    /// </summary>
+    public interface IVGroupDocumentServiceAPI
+    {
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/CloudDocumentSearch
+        /// </summary>
+        Task<object> CloudDocumentSearch(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/CloudDocumentSearchFirst
+        /// </summary>
+        Task<object> CloudDocumentSearchFirst(object cloudRequest, CancellationToken cancellationToken = default);
+
+        /// <summary>
+        /// GET api/v1/VGroupDocumentAPI/DeleteDocument
+        /// </summary>
+        Task<bool> DeleteDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/DownloadCrewTemplate
+        /// </summary>
+        Task<string> DownloadCrewTemplate(object fileName, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/DownloadDocument
+        /// </summary>
+        Task<string> DownloadDocument(object request, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/DownloadDocumentAsPDF
+        /// </summary>
+        Task<string> DownloadDocumentAsPDF(object request, object queueRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId
+        /// </summary>
+        Task<string> DownloadDocumentByMatchedId(object request, object @null, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/DownloadInvoiceDocument
+        /// </summary>
+        Task<string> DownloadInvoiceDocument(object request, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/DownloadThumbnail
+        /// </summary>
+        Task<object> DownloadThumbnail(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/GetAllDocuments
+        /// </summary>
+        Task<object> GetAllDocuments(object filter, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/VGroupDocumentAPI/GetAllowedExtension
+        /// </summary>
+        Task<object> GetAllowedExtension(string etxId, string @null, CancellationToken cancellationToken = default);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/GetCloudDocumentCount
+        /// </summary>
+        Task<int> GetCloudDocumentCount(object documentRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/GetCloudDocumentData
+        /// </summary>
+        Task<object> GetCloudDocumentData(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/GetCloudDocumentSearch
+        /// </summary>
+        Task<object> GetCloudDocumentSearch(object items, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/VGroupDocumentAPI/GetCloudTableDetailByTableName
+        /// </summary>
+        Task<object> GetCloudTableDetailByTableName(string etxId, object @default, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/VGroupDocumentAPI/GetCompanyMaintainerLogo
+        /// </summary>
+        Task<object> GetCompanyMaintainerLogo(string companyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/VGroupDocumentAPI/GetCrewImage
+        /// </summary>
+        Task<global::System.Windows.Media.ImageSource> GetCrewImage(object crewId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/VGroupDocumentAPI/GetSalesInvoiceTemplateLogo
+        /// </summary>
+        Task<global::System.Windows.Media.ImageSource> GetSalesInvoiceTemplateLogo(string imageId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/VGroupDocumentAPI/GetVesselSalesInvoiceTemplateLogo
+        /// </summary>
+        Task<object> GetVesselSalesInvoiceTemplateLogo(object vtdId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/VGroupDocumentAPI/UpdateCloudDocumentMetatdata
+        /// </summary>
+        Task<bool> UpdateCloudDocumentMetatdata(object cloudFile, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/UploadCloudDocument
+        /// </summary>
+        Task<global::System.Collections.Generic.List<bool>> UploadCloudDocument(object cloudFileRequestNew, string invoiceDocumentId, object fileName, string documentDescription, bool @false, object extDetail, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/UploadCrewTemplate
+        /// </summary>
+        Task<bool> UploadCrewTemplate(object crewDocumentRequest, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VGroupDocumentAPI/UploadVesselSalesInvoiceTemplateLogo
+        /// </summary>
+        Task<object> UploadVesselSalesInvoiceTemplateLogo(object request, CancellationToken cancellationToken);
+    }
+}

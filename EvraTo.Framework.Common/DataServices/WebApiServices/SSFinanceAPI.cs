@@ -1,0 +1,709 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the SSFinanceAPI web API at the address in appSettings["SSFinanceAPI"].
+    /// </summary>
+    public class SSFinanceAPI : WebApiService, ISSFinanceAPI
+    {
+        public SSFinanceAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SSFinanceAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> AddInvLogo(object addInvLogoRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/AddInvLogo", addInvLogoRequest, cancellationToken);
+        }
+
+        public Task<string> AttachFRDocumentToVoucher(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/AttachFRDocumentToVoucher", request, cancellationToken);
+        }
+
+        public Task<object> CalculateHOBReportDetToBillingInput(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/CalculateHOBReportDetToBillingInput", req, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<string>>> ChangeConsolidatedVesSalesInvoiceAttribute(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<string>>, object>("api/v1/SSFinanceAPI/ChangeConsolidatedVesSalesInvoiceAttribute", request, cancellationToken);
+        }
+
+        public Task<object> CheckBankFileAvailableforUser(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/CheckBankFileAvailableforUser", cancellationToken);
+        }
+
+        public Task<bool> CheckIsParentVesselConsolidated(object accountingCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/SSFinanceAPI/CheckIsParentVesselConsolidated?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+        }
+
+        public Task<bool> CheckVoucherHasAlternateRates(object accountingCompanyId, object voucherId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/SSFinanceAPI/CheckVoucherHasAlternateRates?accountingCompanyId={0}&voucherId={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(voucherId));
+        }
+
+        public Task<bool> ClearHOBScheduleDate(global::System.Collections.Generic.List<string> request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, global::System.Collections.Generic.List<string>>("api/v1/SSFinanceAPI/ClearHOBScheduleDate", request, cancellationToken);
+        }
+
+        public Task<object> ConfirmSeafarerRecoveryCreditReceived(global::System.Collections.Generic.List<string> recoveryIds, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/SSFinanceAPI/ConfirmSeafarerRecoveryCreditReceived", recoveryIds, cancellationToken);
+        }
+
+        public Task<string> CopyConsolidatedPrepaymentVoucherDocProcess(object consolidatedPrepaymentVoucherDetailReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/CopyConsolidatedPrepaymentVoucherDocProcess", consolidatedPrepaymentVoucherDetailReq, cancellationToken);
+        }
+
+        public Task<string> CopyGLVoucherHeaderDocument(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/CopyGLVoucherHeaderDocument", request, cancellationToken);
+        }
+
+        public Task<string> CopyInterCoGLVoucherDocuments(object request, object tokenCopyDocs)
+        {
+            return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/CopyInterCoGLVoucherDocuments", new { request, tokenCopyDocs });
+        }
+
+        public Task<global::System.String> CreateEntRecurringJournals(object recurringJournalsRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.String, object>("api/v1/SSFinanceAPI/CreateEntRecurringJournals", recurringJournalsRequest, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> DeleteConsolidatedVesselSalesInvoices(global::System.Collections.Generic.List<string> list, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>, global::System.Collections.Generic.List<string>>("api/v1/SSFinanceAPI/DeleteConsolidatedVesselSalesInvoices", list, cancellationToken);
+        }
+
+        public Task<bool> DeleteMasterInvAuto(object hmiIds, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/SSFinanceAPI/DeleteMasterInvAuto?hmiIds={0}", cancellationToken, QueryString.Value(hmiIds));
+        }
+
+        public Task<bool?> DeleteVoucher(object coyId, object voucherId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool?>("api/v1/SSFinanceAPI/DeleteVoucher?coyId={0}&voucherId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherId));
+        }
+
+        public Task<string> DownloadFundReqReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/DownloadFundReqReport", request, cancellationToken);
+        }
+
+        public Task<string> DownloadVesselSalesInvoiceDocumentConsolidated(string invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/SSFinanceAPI/DownloadVesselSalesInvoiceDocumentConsolidated?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>>> EntityAccBalanceDetByAuxType(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>>, object>("api/v1/SSFinanceAPI/EntityAccBalanceDetByAuxType", searchRequest, cancellationToken);
+        }
+
+        public Task<object> FetchOCRSeafarerRecoveryDetailsPaged(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/FetchOCRSeafarerRecoveryDetailsPaged", searchRequest, cancellationToken);
+        }
+
+        public Task<object> FetchSeafarerRecoveryDuplicateDetails(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/FetchSeafarerRecoveryDuplicateDetails", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GenerateConsolidatedPrepaymentVouchers(object prepayment, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GenerateConsolidatedPrepaymentVouchers?prepayment={0}", cancellationToken, QueryString.Value(prepayment));
+        }
+
+        public Task<string> GenerateDocIdForPurchInv(object invoiceHdrRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/GenerateDocIdForPurchInv", invoiceHdrRequest, cancellationToken);
+        }
+
+        public Task<object> GetAPSBankFileJVDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetAPSBankFileJVDetails", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetATCTypeDetails(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSFinanceAPI/GetATCTypeDetails", cancellationToken);
+        }
+
+        public Task<object> GetAccCompanyAutoAccountDetail(string accountingCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetAccCompanyAutoAccountDetail?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+        }
+
+        public Task<object> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool @true, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetAccCompanyHierarchyDetail?accountingCompanyId={0}&true={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(@true));
+        }
+
+        public Task<object> GetAccounCodeDetailOfDetailLines(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetAccounCodeDetailOfDetailLines", request, cancellationToken);
+        }
+
+        public Task<object> GetAccountInfoByVoucher(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetAccountInfoByVoucher", request, cancellationToken);
+        }
+
+        public Task<object> GetAdditionalCloudDocsByInhId(string inhId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetAdditionalCloudDocsByInhId?inhId={0}", cancellationToken, QueryString.Value(inhId));
+        }
+
+        public Task<object> GetApproveNonPOAccountLimitDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetApproveNonPOAccountLimitDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetAtcCodeDetails(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetAtcCodeDetails", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GetCPConsolidatedPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetCPConsolidatedPendingInvCountDeptwise?menuItem={0}", cancellationToken, QueryString.Value(menuItem));
+        }
+
+        public Task<object> GetCashAccountDetailsForInvoice(object accountHeaderId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetCashAccountDetailsForInvoice?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
+        }
+
+        public Task<object> GetCashAccountHeaderDetails(string coyId, string voucherNumber, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetCashAccountHeaderDetails?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
+        }
+
+        public Task<object> GetCompleteAuxCode(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetCompleteAuxCode", request, cancellationToken);
+        }
+
+        public Task<object> GetConsInvoiceComparatorInvDetails(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetConsInvoiceComparatorInvDetails", searchRequest, cancellationToken);
+        }
+
+        public Task<bool> GetConsPurchaseLedgerInvoicesDetails(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/GetConsPurchaseLedgerInvoicesDetails", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GetConsolidatedAccountBalance(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetConsolidatedAccountBalance", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GetConsolidatedGLVoucherCount(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetConsolidatedGLVoucherCount", request, cancellationToken);
+        }
+
+        public Task<object> GetConsolidatedGLVoucherDetails(object searchFilter, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetConsolidatedGLVoucherDetails", searchFilter, cancellationToken);
+        }
+
+        public Task<object> GetConsolidatedGLVoucherMapping(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetConsolidatedGLVoucherMapping", request, cancellationToken);
+        }
+
+        public Task<int?> GetConsolidatedPrepaymentsCount(object accountingCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<int?>("api/v1/SSFinanceAPI/GetConsolidatedPrepaymentsCount?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+        }
+
+        public Task<object> GetConsolidatedSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetConsolidatedSalesInvoiceDetailByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+        }
+
+        public Task<object> GetConsolidatedVesselSalesInvoiceById(string invoiceHeaderId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetConsolidatedVesselSalesInvoiceById?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+        }
+
+        public Task<object> GetCrewServiceType(bool @true, bool @true2, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetCrewServiceType?true={0}&true2={1}", cancellationToken, QueryString.Value(@true), QueryString.Value(@true2));
+        }
+
+        public Task<object> GetDefferedIncomeMappedAcc(object supplierAccountingCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetDefferedIncomeMappedAcc?supplierAccountingCompanyId={0}", cancellationToken, QueryString.Value(supplierAccountingCompanyId));
+        }
+
+        public Task<object> GetEntAccountBalanceForAccCompany(object entAccountBalancesPagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntAccountBalanceForAccCompany", entAccountBalancesPagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetEntPurchLedgerGroup(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntPurchLedgerGroup", pagedRequest, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.PurchaseLedgerInvoiceDetail>>> GetEntPurchLedgerInvDetails(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.PurchaseLedgerInvoiceDetail>>, object>("api/v1/SSFinanceAPI/GetEntPurchLedgerInvDetails", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetEntPurchLedgerInvSupplierDetails(object crAcc_Pagedrequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntPurchLedgerInvSupplierDetails", crAcc_Pagedrequest, cancellationToken);
+        }
+
+        public Task<object> GetEntRechargeRecoveryLines(object entRechargeRecoveryLinesRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntRechargeRecoveryLines", entRechargeRecoveryLinesRequest, cancellationToken);
+        }
+
+        public Task<object> GetEntRechargeRecoverySummary(object entRechargeRecoverySummeryRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntRechargeRecoverySummary", entRechargeRecoverySummeryRequest, cancellationToken);
+        }
+
+        public Task<object> GetEntSalesInvRoutingByCoyId(string supplierAccountingCompanyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetEntSalesInvRoutingByCoyId?supplierAccountingCompanyId={0}", cancellationToken, QueryString.Value(supplierAccountingCompanyId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerGroupDetail>>> GetEntSalesLedgerGroup(object pagedReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerGroupDetail>>, object>("api/v1/SSFinanceAPI/GetEntSalesLedgerGroup", pagedReq, cancellationToken);
+        }
+
+        public Task<object> GetEntSalesLedgerInvCustomers(object salesLedgerInvPagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvCustomers", salesLedgerInvPagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetEntSalesLedgerInvoices(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvoices", req, cancellationToken);
+        }
+
+        public Task<object> GetEntityCostApprovalDetails(object costApprovalRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntityCostApprovalDetails", costApprovalRequest, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityGLRecoveryAuxDetailsByGlrId(object glrId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSFinanceAPI/GetEntityGLRecoveryAuxDetailsByGlrId?glrId={0}", cancellationToken, QueryString.Value(glrId));
+        }
+
+        public Task<object> GetEntityPurchLedgerInvoiceList(object purchaseLedgerSearchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntityPurchLedgerInvoiceList", purchaseLedgerSearchRequest, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerInvoiceDetail>>> GetEntitySalesLedgerGroupInvoices(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerInvoiceDetail>>, object>("api/v1/SSFinanceAPI/GetEntitySalesLedgerGroupInvoices", pagedRequest, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.TransactionListDetail>>> GetEntityTransactionsByAccountCode(object gLTransactionFilterPagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.TransactionListDetail>>, object>("api/v1/SSFinanceAPI/GetEntityTransactionsByAccountCode", gLTransactionFilterPagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetFMMMessages(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetFMMMessages", cancellationToken);
+        }
+
+        public Task<object> GetFRDetailsForVocuher(object frmId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetFRDetailsForVocuher?frmId={0}", cancellationToken, QueryString.Value(frmId));
+        }
+
+        public Task<object> GetFRVesselsByFrdId(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetFRVesselsByFrdId", request, cancellationToken);
+        }
+
+        public Task<object> GetFinanceBatchDetailList(object batchProcessId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetFinanceBatchDetailList?batchProcessId={0}", cancellationToken, QueryString.Value(batchProcessId));
+        }
+
+        public Task<object> GetFinanceBatchList(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetFinanceBatchList", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GetFrJournalVesselDetails(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetFrJournalVesselDetails", req, cancellationToken);
+        }
+
+        public Task<object> GetFundDetailByVoucherAndCoy(string coyId, string vouher, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetFundDetailByVoucherAndCoy?coyId={0}&vouher={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(vouher));
+        }
+
+        public Task<object> GetFundReqSelectedMemoDetails(object memoId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetFundReqSelectedMemoDetails?memoId={0}", cancellationToken, QueryString.Value(memoId));
+        }
+
+        public Task<object> GetGLConsolidatedRecentVouchers(string parentCoy, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetGLConsolidatedRecentVouchers?parentCoy={0}", cancellationToken, QueryString.Value(parentCoy));
+        }
+
+        public Task<object> GetGLVoucherMapping(object glVoucherParams, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetGLVoucherMapping?glVoucherParams={0}", cancellationToken, QueryString.Value(glVoucherParams));
+        }
+
+        public Task<object> GetGLVouchersScheduleDetails(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetGLVouchersScheduleDetails", cancellationToken);
+        }
+
+        public Task<bool> GetGenerateInvForSplitRNR(object hOBBatchProcReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/GetGenerateInvForSplitRNR", hOBBatchProcReq, cancellationToken);
+        }
+
+        public Task<object> GetGeneratedBankFileDetailsPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetGeneratedBankFileDetailsPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetHOBBatchCustomerDetails(object hOBBatchCustDetRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetHOBBatchCustomerDetails", hOBBatchCustDetRequest, cancellationToken);
+        }
+
+        public Task<object> GetHOBBatchHdrDetails(object batchSearchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetHOBBatchHdrDetails", batchSearchRequest, cancellationToken);
+        }
+
+        public Task<object> GetHOBBillingInputDetails(object hOBBillingInputDetailsReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetHOBBillingInputDetails", hOBBillingInputDetailsReq, cancellationToken);
+        }
+
+        public Task<object> GetHOBBillingInputSummary(object hOBBillingInputSummaryReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetHOBBillingInputSummary", hOBBillingInputSummaryReq, cancellationToken);
+        }
+
+        public Task<object> GetHOBBillingLinesByHBIId(object req, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetHOBBillingLinesByHBIId", req, cancellationToken);
+        }
+
+        public Task<object> GetHOBDescOrder(object identifier, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetHOBDescOrder?identifier={0}", cancellationToken, QueryString.Value(identifier));
+        }
+
+        public Task<string> GetHobCrewDetailsReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/GetHobCrewDetailsReport", request, cancellationToken);
+        }
+
+        public Task<object> GetInterCoVoucherDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetInterCoVoucherDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetInvHdrDetails(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetInvHdrDetails", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GetLedgerClosingAutoScheduleNotificationCount(bool @true, string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationCount?true={0}&coyId={1}", cancellationToken, QueryString.Value(@true), QueryString.Value(coyId));
+        }
+
+        public Task<object> GetLedgerClosingAutoScheduleNotificationDetails(object ledgerClosingAutoScheduleNotificationDetail, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationDetails", ledgerClosingAutoScheduleNotificationDetail, cancellationToken);
+        }
+
+        public Task<object> GetMasterTemplateEditFetchQuery(string hmiId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetMasterTemplateEditFetchQuery?hmiId={0}", cancellationToken, QueryString.Value(hmiId));
+        }
+
+        public Task<object> GetMasterTemplateList(object masterTemplateListRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetMasterTemplateList", masterTemplateListRequest, cancellationToken);
+        }
+
+        public Task<object> GetMissingRateDetails(string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetMissingRateDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>> GetParentAccCompanysForUser(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>, object>("api/v1/SSFinanceAPI/GetParentAccCompanysForUser", request, cancellationToken);
+        }
+
+        public Task<object> GetParentAccountingCompany(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetParentAccountingCompany", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GetRNRAndHOBDetailsPaged(object rnrHobRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetRNRAndHOBDetailsPaged", rnrHobRequest, cancellationToken);
+        }
+
+        public Task<object> GetRNRAndHOBSummaryPaged(object rnrSummaryRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetRNRAndHOBSummaryPaged", rnrSummaryRequest, cancellationToken);
+        }
+
+        public Task<object> GetRelatedAccountingCompanyDetails(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetRelatedAccountingCompanyDetails?searchRequest={0}", cancellationToken, QueryString.Value(searchRequest));
+        }
+
+        public Task<object> GetSalesGroupedInvoiceConsolidatedDetails(object searchGroupedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetSalesGroupedInvoiceConsolidatedDetails", searchGroupedRequest, cancellationToken);
+        }
+
+        public Task<int?> GetSalesInvConsAwaitingApprovalCount(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<int?, object>("api/v1/SSFinanceAPI/GetSalesInvConsAwaitingApprovalCount", request, cancellationToken);
+        }
+
+        public Task<object> GetSalesInvoiceConsolidatedDetails(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetSalesInvoiceConsolidatedDetails", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetSalesInvoiceDetail(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetSalesInvoiceDetail", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetSalesLedgerConsolidatedInvByCustomer(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetSalesLedgerConsolidatedInvByCustomer", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> GetSeafarerRecoveryAuditLogsByFcrId(string seafarerRecoveryId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetSeafarerRecoveryAuditLogsByFcrId?seafarerRecoveryId={0}", cancellationToken, QueryString.Value(seafarerRecoveryId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSeafarerRecoveryAuxDetailsByFcrId(string seafarerRecoveryId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSFinanceAPI/GetSeafarerRecoveryAuxDetailsByFcrId?seafarerRecoveryId={0}", cancellationToken, QueryString.Value(seafarerRecoveryId));
+        }
+
+        public Task<object> GetSeafarerRecoveryDetailsForConsume(string @null, object inhId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetSeafarerRecoveryDetailsForConsume?null={0}&inhId={1}", cancellationToken, QueryString.Value(@null), QueryString.Value(inhId));
+        }
+
+        public Task<object> GetSeafarerRecoverySuspenseJournals(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetSeafarerRecoverySuspenseJournals", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GetTransactionConsDetails(object filters, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetTransactionConsDetails?filters={0}", cancellationToken, QueryString.Value(filters));
+        }
+
+        public Task<object> GetVesPurLedgerGroupedInvoiceConsDetails(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetVesPurLedgerGroupedInvoiceConsDetails", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GetVesPurchLedgerConsolidatedInvoiceList(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetVesPurchLedgerConsolidatedInvoiceList", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GetVesselCashAccountDocument(object accountHeaderId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetVesselCashAccountDocument?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
+        }
+
+        public Task<object> GetVesselCashAccountOverviewDetailsPaged(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetVesselCashAccountOverviewDetailsPaged", searchRequest, cancellationToken);
+        }
+
+        public Task<object> GetVesselManagementDetails(string selectedAuxId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/GetVesselManagementDetails?selectedAuxId={0}", cancellationToken, QueryString.Value(selectedAuxId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>>> GetVouchersSummaryList(object searchFilterApi, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>>>("api/v1/SSFinanceAPI/GetVouchersSummaryList?searchFilterApi={0}", cancellationToken, QueryString.Value(searchFilterApi));
+        }
+
+        public Task<bool> IsValidForWithholdingTax(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/IsValidForWithholdingTax", request, cancellationToken);
+        }
+
+        public Task<int?> IssueVesselSalesInvoiceConsolidated(object issueRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<int?, object>("api/v1/SSFinanceAPI/IssueVesselSalesInvoiceConsolidated", issueRequest, cancellationToken);
+        }
+
+        public Task<bool> LinkSeafarerRecoveriesToInvDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/LinkSeafarerRecoveriesToInvDetails", request, cancellationToken);
+        }
+
+        public Task<bool> SaveAPSBankFileVoucherMapping(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/SaveAPSBankFileVoucherMapping", request, cancellationToken);
+        }
+
+        public Task<bool> SaveAutoMasterInvPeriodDesc(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/SaveAutoMasterInvPeriodDesc", request, cancellationToken);
+        }
+
+        public Task<object> SaveAutoMasterInvoice(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveAutoMasterInvoice", request, cancellationToken);
+        }
+
+        public Task<int?> SaveCompleteAuxCode(object responseList, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<int?, object>("api/v1/SSFinanceAPI/SaveCompleteAuxCode", responseList, cancellationToken);
+        }
+
+        public Task<object> SaveConsolidatedVesselSalesInvoice(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveConsolidatedVesselSalesInvoice", request, cancellationToken);
+        }
+
+        public Task<object> SaveDefaultHfmDetails(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveDefaultHfmDetails", entity, cancellationToken);
+        }
+
+        public Task<object> SaveDeferredIncomeGroup(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveDeferredIncomeGroup", entity, cancellationToken);
+        }
+
+        public Task<bool> SaveFRVoucherMapping(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/SaveFRVoucherMapping", request, cancellationToken);
+        }
+
+        public Task<int?> SaveHOBDescOrder(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<int?, object>("api/v1/SSFinanceAPI/SaveHOBDescOrder", request, cancellationToken);
+        }
+
+        public Task<int?> SaveHOBInputTaxCode(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<int?, object>("api/v1/SSFinanceAPI/SaveHOBInputTaxCode", request, cancellationToken);
+        }
+
+        public Task<int?> SaveHOBScheduleDate(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<int?, object>("api/v1/SSFinanceAPI/SaveHOBScheduleDate", request, cancellationToken);
+        }
+
+        public Task<string> SaveHobAttachmentProcess(string coyId, string invoiceId, global::System.Collections.Generic.List<string> hbiIds, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, global::System.Collections.Generic.List<string>>(string.Format("api/v1/SSFinanceAPI/SaveHobAttachmentProcess?coyId={0}&invoiceId={1}", QueryString.Value(coyId), QueryString.Value(invoiceId)), hbiIds, cancellationToken);
+        }
+
+        public Task<object> SaveIntercoGeneralLedgerVoucher(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveIntercoGeneralLedgerVoucher", request, cancellationToken);
+        }
+
+        public Task<object> SaveInvoiceExcludeOpexDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SaveInvoiceExcludeOpexDetails", request, cancellationToken);
+        }
+
+        public Task<bool> SaveInvoicePaymentPromisedDate(object promiseDateReq, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/SaveInvoicePaymentPromisedDate", promiseDateReq, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.Dictionary<string, string>> SaveOCRSeafarerRecoveryDetails(object saveRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.Dictionary<string, string>, object>("api/v1/SSFinanceAPI/SaveOCRSeafarerRecoveryDetails", saveRequest, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.PurchaseLedgerInvoiceDetail>>> SearchAgentPurchLedgerInvoice(object pagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.PurchaseLedgerInvoiceDetail>>, object>("api/v1/SSFinanceAPI/SearchAgentPurchLedgerInvoice", pagedRequest, cancellationToken);
+        }
+
+        public Task<object> SearchCompanies(object companySearchPagedRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/SearchCompanies", companySearchPagedRequest, cancellationToken);
+        }
+
+        public Task<bool> UpdateCloudStatusForInvoiceDocument(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/UpdateCloudStatusForInvoiceDocument", request, cancellationToken);
+        }
+
+        public Task<bool> UpdateCrewAccountHeaderVocuher(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/UpdateCrewAccountHeaderVocuher", request, cancellationToken);
+        }
+
+        public Task<object> ValidateEntityVoucherDetails(string detailAccountRequest, object coyId, object permission, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/ValidateEntityVoucherDetails?detailAccountRequest={0}&coyId={1}&permission={2}", cancellationToken, QueryString.Value(detailAccountRequest), QueryString.Value(coyId), QueryString.Value(permission));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ValidateHomeServer(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/SSFinanceAPI/ValidateHomeServer", request, cancellationToken);
+        }
+
+        public Task<object> ValidateInterCoImportVoucherDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/ValidateInterCoImportVoucherDetails", request, cancellationToken);
+        }
+
+        public Task<object> ValidateVCAInvoiceGenerationV2(string oahId, string coyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSFinanceAPI/ValidateVCAInvoiceGenerationV2?oahId={0}&coyId={1}", cancellationToken, QueryString.Value(oahId), QueryString.Value(coyId));
+        }
+
+        public Task<object> ValidateVesselVoucherDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/ValidateVesselVoucherDetails", request, cancellationToken);
+        }
+    }
+}

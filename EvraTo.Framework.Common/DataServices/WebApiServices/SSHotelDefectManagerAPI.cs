@@ -1,0 +1,24 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the SSHotelDefectManagerAPI web API at the address in appSettings["SSHotelDefectManagerAPI"].
+    /// </summary>
+    public class SSHotelDefectManagerAPI : WebApiService, ISSHotelDefectManagerAPI
+    {
+        public SSHotelDefectManagerAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SSHotelDefectManagerAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteHDMComponent(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent", request, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the SSMarineDaughterCraftAPI web API at the address in appSettings["SSMarineDaughterCraftAPI"].
+    /// </summary>
+    public class SSMarineDaughterCraftAPI : WebApiService, ISSMarineDaughterCraftAPI
+    {
+        public SSMarineDaughterCraftAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SSMarineDaughterCraftAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetAllDaughterCraftList(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineDaughterCraftAPI/GetAllDaughterCraftList", cancellationToken);
+        }
+
+        public Task<object> GetDaughterCraftDefectDashboardDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftDefectDashboardDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetDaughterCraftDetails(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<object> GetDaughterCraftHazoccOverviewActionDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftHazoccOverviewActionDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetDaughterCraftHazoccOverviewReportsDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftHazoccOverviewReportsDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetDaughterCraftInspectionFindingDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftInspectionFindingDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetDaughterCraftMovementDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftMovementDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetDaughterCraftSummaryDetails(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftSummaryDetails", cancellationToken);
+        }
+
+        public Task<object> GetDaughterCraftTreeForVessel(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftTreeForVessel", cancellationToken);
+        }
+
+        public Task<object> GetDaughterCraftWorkBasketDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetDaughterCraftWorkBasketDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetUnassignedVesselsList(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineDaughterCraftAPI/GetUnassignedVesselsList", cancellationToken);
+        }
+
+        public Task<object> GetVesselHeaderCraftDetails(object vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineDaughterCraftAPI/GetVesselHeaderCraftDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<object> GetVesselLookupForCraft(object lookupRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetVesselLookupForCraft", lookupRequest, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> MapUnassignedCraft(object getRequestToMap, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/SSMarineDaughterCraftAPI/MapUnassignedCraft?getRequestToMap={0}", cancellationToken, QueryString.Value(getRequestToMap));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> UpdateMovementDetails(object getSaveRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/SSMarineDaughterCraftAPI/UpdateMovementDetails", getSaveRequest, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the SSMarineMaintainerAPI web API at the address in appSettings["SSMarineMaintainerAPI"].
+    /// </summary>
+    public class SSMarineMaintainerAPI : WebApiService, ISSMarineMaintainerAPI
+    {
+        public SSMarineMaintainerAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SSMarineMaintainerAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> CalculateAllYearVesselRequiredCII(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineMaintainerAPI/CalculateAllYearVesselRequiredCII", request, cancellationToken);
+        }
+
+        public Task<object> GetCIIMappedVesselsPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineMaintainerAPI/GetCIIMappedVesselsPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetLinkedEPermitMaintainerDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineMaintainerAPI/GetLinkedEPermitMaintainerDetails", request, cancellationToken);
+        }
+
+        public Task<object> SaveCIIMaintainerFactorsByVesId(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineMaintainerAPI/SaveCIIMaintainerFactorsByVesId", entity, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the SSMarinePMSOrdersAPI web API at the address in appSettings["SSMarinePMSOrdersAPI"].
+    /// </summary>
+    public class SSMarinePMSOrdersAPI : WebApiService, ISSMarinePMSOrdersAPI
+    {
+        public SSMarinePMSOrdersAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SSMarinePMSOrdersAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CreateCatalogItemInventory(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSMarinePMSOrdersAPI/CreateCatalogItemInventory", request, cancellationToken);
+        }
+
+        public Task<object> GetConsumablesForOrder(object searchPartRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetConsumablesForOrder", searchPartRequest, cancellationToken);
+        }
+
+        public Task<object> GetDefaultSuppliersForOrder(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetDefaultSuppliersForOrder", request, cancellationToken);
+        }
+
+        public Task<object> GetLinkedHDMForOrder(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetLinkedHDMForOrder", request, cancellationToken);
+        }
+
+        public Task<object> GetLinkedOrdersBySlgIdAndVesId(object vesselId, object vesselCertificateLogId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarinePMSOrdersAPI/GetLinkedOrdersBySlgIdAndVesId?vesselId={0}&vesselCertificateLogId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(vesselCertificateLogId));
+        }
+
+        public Task<bool?> GetMarketPlaceFlagForVessel(string coyId, string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool?>("api/v1/SSMarinePMSOrdersAPI/GetMarketPlaceFlagForVessel?coyId={0}&vesselId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(vesselId));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMeasurementUnitList(CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSMarinePMSOrdersAPI/GetMeasurementUnitList", cancellationToken);
+        }
+
+        public Task<object> GetOrderLatestMemoMessageDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetOrderLatestMemoMessageDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetServicesForOrder(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetServicesForOrder", request, cancellationToken);
+        }
+
+        public Task<object> GetVesInventoryForEditOrder(object searchPartRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetVesInventoryForEditOrder", searchPartRequest, cancellationToken);
+        }
+
+        public Task<object> GetVesInventoryForOrder(object searchPartRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetVesInventoryForOrder", searchPartRequest, cancellationToken);
+        }
+
+        public Task<object> GetVesProcurementSetupForRequisition(object accountingCompanyId, object vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarinePMSOrdersAPI/GetVesProcurementSetupForRequisition?accountingCompanyId={0}&vesselId={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(vesselId));
+        }
+
+        public Task<bool> GetVesselOrdersPaged(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSMarinePMSOrdersAPI/GetVesselOrdersPaged", searchRequest, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the SSMarineVesselPerformanceAPI web API at the address in appSettings["SSMarineVesselPerformanceAPI"].
+    /// </summary>
+    public class SSMarineVesselPerformanceAPI : WebApiService, ISSMarineVesselPerformanceAPI
+    {
+        public SSMarineVesselPerformanceAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SSMarineVesselPerformanceAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> CheckSysAreaParamValForPerf(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/CheckSysAreaParamValForPerf", request, cancellationToken);
+        }
+
+        public Task<object> CheckSysAreaParamValForTrial(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/CheckSysAreaParamValForTrial", request, cancellationToken);
+        }
+
+        public Task<bool?> DeleteVesPerformanceTrial(object performanceTrialId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool?>("api/v1/SSMarineVesselPerformanceAPI/DeleteVesPerformanceTrial?performanceTrialId={0}", cancellationToken, QueryString.Value(performanceTrialId));
+        }
+
+        public Task<object> DeleteVesselPerformance(object performanceId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/DeleteVesselPerformance?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
+        }
+
+        public Task<object> GetGeneratorPerfTrial(object id, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerfTrial?id={0}", cancellationToken, QueryString.Value(id));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> GetGeneratorPerformance(object id, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>>("api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerformance?id={0}", cancellationToken, QueryString.Value(id));
+        }
+
+        public Task<object> GetMainEngineMonthlyPerformanceList(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineMonthlyPerformanceList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>?> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>?>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialForEdit?trailId={0}", cancellationToken, QueryString.Value(trailId));
+        }
+
+        public Task<object> GetMainEngineTrialsList(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialsList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<string> GetMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/SSMarineVesselPerformanceAPI/GetMonthlyPerformanceISOCorrected?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
+        }
+
+        public Task<object> GetOilBrandType(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetOilBrandType", cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOilGradeByBrandId(int brandId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSMarineVesselPerformanceAPI/GetOilGradeByBrandId?brandId={0}", cancellationToken, QueryString.Value(brandId));
+        }
+
+        public Task<string> GetPerformanceDetailForEdit(object performanceId, CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/SSMarineVesselPerformanceAPI/GetPerformanceDetailForEdit?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
+        }
+
+        public Task<object> GetPerformanceTrialDate(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetPerformanceTrialDate?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<object> GetTrailISOCorrected(string vptId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetTrailISOCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
+        }
+
+        public Task<object> GetVesComponentBySysAreaId(object request, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetVesComponentBySysAreaId?request={0}", cancellationToken, QueryString.Value(request));
+        }
+
+        public Task<object> GetVesPerfTrialForEdit(string generatorTrialId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetVesPerfTrialForEdit?generatorTrialId={0}", cancellationToken, QueryString.Value(generatorTrialId));
+        }
+
+        public Task<object> GetVesselSystemAreaParamDetl(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/GetVesselSystemAreaParamDetl", request, cancellationToken);
+        }
+
+        public Task<object> SaveMainEngineTrial(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/SaveMainEngineTrial", entity, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/SSMarineVesselPerformanceAPI/SaveMonthlyPerformanceISOCorrected?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>?> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>?>("api/v1/SSMarineVesselPerformanceAPI/SaveTrailISOCorrectedCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
+        }
+
+        public Task<object> SaveVesselPerformance(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformance", entity, cancellationToken);
+        }
+
+        public Task<object> SaveVesselPerformanceTrial(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformanceTrial", entity, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the SSSentinelAPI web API at the address in appSettings["SSSentinelAPI"].
+    /// </summary>
+    public class SSSentinelAPI : WebApiService, ISSSentinelAPI
+    {
+        public SSSentinelAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SSSentinelAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetSentinelAttributeLookup(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelAttributeLookup", request, cancellationToken);
+        }
+
+        public Task<object> GetSentinelCategoryHistoryGraphDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelCategoryHistoryGraphDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetSentinelCategoryOverrideDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelCategoryOverrideDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetSentinelDashboardDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelDashboardDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetSentinelOfficeVesselCategoryOverride(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelOfficeVesselCategoryOverride", request, cancellationToken);
+        }
+
+        public Task<object> GetSentinelVesselHistoryGraphDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelVesselHistoryGraphDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetSentinelVesselModelChildValueDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelVesselModelChildValueDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetSentinelVesselModelExpertTypeFactorDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelVesselModelExpertTypeFactorDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetSentinelVesselModelFactorDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelVesselModelFactorDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetVesselSentinelScore(global::System.Collections.Generic.List<string> vesselIds, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/SSSentinelAPI/GetVesselSentinelScore", vesselIds, cancellationToken);
+        }
+
+        public Task<object> GetVesselSentinelValueById(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSentinelAPI/GetVesselSentinelValueById?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+    }
+}

@@ -1,0 +1,339 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the SSSharedAPI web API at the address in appSettings["SSSharedAPI"].
+    /// </summary>
+    public class SSSharedAPI : WebApiService, ISSSharedAPI
+    {
+        public SSSharedAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SSSharedAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetActiveOfficeDepartments(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetActiveOfficeDepartments", cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllOfficeDepartments(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetAllOfficeDepartments", cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllOfficeSites(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetAllOfficeSites", cancellationToken);
+        }
+
+        public Task<object> GetAllRoleList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetAllRoleList", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllUserProfileList(CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetAllUserProfileList", cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAttributeDefKeyValue(object getCachedKey, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetAttributeDefKeyValue?getCachedKey={0}", cancellationToken, QueryString.Value(getCachedKey));
+        }
+
+        public Task<object> GetAuthorizationRights(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetAuthorizationRights", request, cancellationToken);
+        }
+
+        public Task<object> GetAvailableRoles(object empty, object isVesselView, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetAvailableRoles?empty={0}&isVesselView={1}", cancellationToken, QueryString.Value(empty), QueryString.Value(isVesselView));
+        }
+
+        public Task<object> GetAvailableRolesForUser(string selectedUserId, object isVesselView, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetAvailableRolesForUser?selectedUserId={0}&isVesselView={1}", cancellationToken, QueryString.Value(selectedUserId), QueryString.Value(isVesselView));
+        }
+
+        public Task<bool> GetControlByIdentifier(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/GetControlByIdentifier", request, cancellationToken);
+        }
+
+        public Task<object> GetControlList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetControlList", request, cancellationToken);
+        }
+
+        public Task<object> GetControlPermissionsByName(string @value, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetControlPermissionsByName?value={0}", cancellationToken, QueryString.Value(@value));
+        }
+
+        public Task<object> GetCountries(global::EvraTo.DataServices.Shared.Contracts.Common.CountryRequest @null, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Common.CountryRequest>("api/v1/SSSharedAPI/GetCountries", @null, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCountriesByActiveStatus(bool @true, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetCountriesByActiveStatus?true={0}", cancellationToken, QueryString.Value(@true));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCountriesForLookup(string empty, string empty2, bool @false, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetCountriesForLookup?empty={0}&empty2={1}&false={2}", cancellationToken, QueryString.Value(empty), QueryString.Value(empty2), QueryString.Value(@false));
+        }
+
+        public Task<object> GetCurrentSiteInfo(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetCurrentSiteInfo", cancellationToken);
+        }
+
+        public Task<object> GetCurrentVeselUser(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetCurrentVeselUser", cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDepartmentList(object deptFilter, object fetchDefaults, CancellationToken cancellationToken = default)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>(string.Format("api/v1/SSSharedAPI/GetDepartmentList?fetchDefaults={0}", QueryString.Value(fetchDefaults)), deptFilter, cancellationToken);
+        }
+
+        public Task<object> GetEmailTemplateById(object getKeyValue, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetEmailTemplateById?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> GetGlobalSettings(CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings>("api/v1/SSSharedAPI/GetGlobalSettings", cancellationToken);
+        }
+
+        public Task<string> GetGlobalSettingsValue(CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/SSSharedAPI/GetGlobalSettingsValue", cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetGlobalSite(object siteType, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetGlobalSite?siteType={0}", cancellationToken, QueryString.Value(siteType));
+        }
+
+        public Task<object> GetGlobalSiteList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetGlobalSiteList", request, cancellationToken);
+        }
+
+        public Task<object> GetMappedRolesForUser(string userId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetMappedRolesForUser?userId={0}", cancellationToken, QueryString.Value(userId));
+        }
+
+        public Task<int> GetMaxAuthLevelOfUserByWorkFlow(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<int, object>("api/v1/SSSharedAPI/GetMaxAuthLevelOfUserByWorkFlow", request, cancellationToken);
+        }
+
+        public Task<object> GetModuleDetailsByRole(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetModuleDetailsByRole", request, cancellationToken);
+        }
+
+        public Task<bool> GetModules(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/GetModules", request, cancellationToken);
+        }
+
+        public Task<object> GetPostFixtureFleets(object request)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetPostFixtureFleets", request);
+        }
+
+        public Task<object> GetRoleByIdentifier(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetRoleByIdentifier", request, cancellationToken);
+        }
+
+        public Task<object> GetRoleDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetRoleDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetRoleDetailsByControl(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetRoleDetailsByControl", request, cancellationToken);
+        }
+
+        public Task<object> GetRoleDetailsByModule(string selectedModuleIdentifier, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetRoleDetailsByModule?selectedModuleIdentifier={0}", cancellationToken, QueryString.Value(selectedModuleIdentifier));
+        }
+
+        public Task<object> GetRoleList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetRoleList", request, cancellationToken);
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetTableAttributesByName(string getKeyValue, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>>("api/v1/SSSharedAPI/GetTableAttributesByName?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
+        }
+
+        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTableAttributesForTableList(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, global::System.Collections.Generic.List<string>>("api/v1/SSSharedAPI/GetTableAttributesForTableList", items, cancellationToken);
+        }
+
+        public Task<object> GetUnMappedVesselForPFFleet(string fleetId)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetUnMappedVesselForPFFleet?fleetId={0}", QueryString.Value(fleetId));
+        }
+
+        public Task<object> GetUserAuditLogsPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetUserAuditLogsPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetUserDetail(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetUserDetail", cancellationToken);
+        }
+
+        public Task<object> GetUserDetailById(string usrId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetUserDetailById?usrId={0}", cancellationToken, QueryString.Value(usrId));
+        }
+
+        public Task<bool> GetUserDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/GetUserDetails", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails> GetUserDetailsById(object userId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>("api/v1/SSSharedAPI/GetUserDetailsById?userId={0}", cancellationToken, QueryString.Value(userId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>> GetUserDetailsPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>, object>("api/v1/SSSharedAPI/GetUserDetailsPaged", request, cancellationToken);
+        }
+
+        public Task<object> GetUserMenu(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetUserMenu", cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetUserSearchResponseById(string selectedUserId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse>("api/v1/SSSharedAPI/GetUserSearchResponseById?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
+        }
+
+        public Task<object> GetVesselUserDetailById(string selectedUserId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSSharedAPI/GetVesselUserDetailById?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
+        }
+
+        public Task<string> InitiateReportRequest(object reportRequest, CancellationToken cancellationToken)
+        {
+            return this.Get<string>("api/v1/SSSharedAPI/InitiateReportRequest?reportRequest={0}", cancellationToken, QueryString.Value(reportRequest));
+        }
+
+        public Task<string> InitiateShipsureAggregateReportRequest(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/SSSharedAPI/InitiateShipsureAggregateReportRequest", request, cancellationToken);
+        }
+
+        public Task<string> InitiateShipsureMIReportRequest(object reportRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/SSSharedAPI/InitiateShipsureMIReportRequest", reportRequest, cancellationToken);
+        }
+
+        public Task<bool> MapMenuAndControlToRole(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/MapMenuAndControlToRole", request, cancellationToken);
+        }
+
+        public Task<bool> MapRolesToUser(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/MapRolesToUser", request, cancellationToken);
+        }
+
+        public Task<bool?> ResetUserPassword(string selectedUserId, CancellationToken cancellationToken)
+        {
+            return this.Get<bool?>("api/v1/SSSharedAPI/ResetUserPassword?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
+        }
+
+        public Task<bool> SaveControl(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/SaveControl", entity, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveGlobalSettingsValue(object changedSettings, CancellationToken cancellationToken)
+        {
+            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/SSSharedAPI/SaveGlobalSettingsValue?changedSettings={0}", cancellationToken, QueryString.Value(changedSettings));
+        }
+
+        public Task<bool> SaveModule(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/SaveModule", entity, cancellationToken);
+        }
+
+        public Task<object> SaveModulesForRole(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/SaveModulesForRole", request, cancellationToken);
+        }
+
+        public Task<bool> SaveRole(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/SaveRole", request, cancellationToken);
+        }
+
+        public Task<object> SaveRolesForControl(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/SaveRolesForControl", request, cancellationToken);
+        }
+
+        public Task<bool> SaveRolesForModule(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/SaveRolesForModule", request, cancellationToken);
+        }
+
+        public Task<bool?> SaveUserDetail(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool?, object>("api/v1/SSSharedAPI/SaveUserDetail", entity, cancellationToken);
+        }
+
+        public Task<object> SaveUserDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/SaveUserDetails", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse>>> SearchUsersPaged(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse>>, object>("api/v1/SSSharedAPI/SearchUsersPaged", request, cancellationToken);
+        }
+
+        public Task<bool?> UpdateUserActiveStatus(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool?, object>("api/v1/SSSharedAPI/UpdateUserActiveStatus", request, cancellationToken);
+        }
+
+        public Task<object> UpdateUserPCNNumber(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/UpdateUserPCNNumber", request, cancellationToken);
+        }
+
+        public Task<bool?> UpdateUserSite(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool?, object>("api/v1/SSSharedAPI/UpdateUserSite", request, cancellationToken);
+        }
+    }
+}

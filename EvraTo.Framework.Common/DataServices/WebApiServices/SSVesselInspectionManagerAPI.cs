@@ -1,0 +1,44 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the SSVesselInspectionManagerAPI web API at the address in appSettings["SSVesselInspectionManagerAPI"].
+    /// </summary>
+    public class SSVesselInspectionManagerAPI : WebApiService, ISSVesselInspectionManagerAPI
+    {
+        public SSVesselInspectionManagerAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SSVesselInspectionManagerAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> GetInspFindingAttachments(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSVesselInspectionManagerAPI/GetInspFindingAttachments", request, cancellationToken);
+        }
+
+        public Task<object> GetInspectionRatingHierarchy(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSVesselInspectionManagerAPI/GetInspectionRatingHierarchy", request, cancellationToken);
+        }
+
+        public Task<object> GetInspectionSectionAttachmentHierarchy(object getRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy", getRequest, cancellationToken);
+        }
+
+        public Task<object> GetOutstandingFindings(object searchRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSVesselInspectionManagerAPI/GetOutstandingFindings", searchRequest, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> IncludeAllPhotographsInReport(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSVesselInspectionManagerAPI/IncludeAllPhotographsInReport", request, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,239 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the SSWorkPlanningAPI web API at the address in appSettings["SSWorkPlanningAPI"].
+    /// </summary>
+    public class SSWorkPlanningAPI : WebApiService, ISSWorkPlanningAPI
+    {
+        public SSWorkPlanningAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SSWorkPlanningAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<bool> AuthenticateCrewLoginPin(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSWorkPlanningAPI/AuthenticateCrewLoginPin", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CancelWorkPlanningJob(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/CancelWorkPlanningJob", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangePerformingAuthority(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/ChangePerformingAuthority", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CompleteWorkPlanningJob(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/CompleteWorkPlanningJob", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteCrewAuthorityMapping(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/DeleteCrewAuthorityMapping", request, cancellationToken);
+        }
+
+        public Task<object> GetAuthorityCrew(string vesId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetAuthorityCrew?vesId={0}", cancellationToken, QueryString.Value(vesId));
+        }
+
+        public Task<global::System.Collections.Generic.List<string>> GetCOWControlRights(string ppwId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/SSWorkPlanningAPI/GetCOWControlRights?ppwId={0}", cancellationToken, QueryString.Value(ppwId));
+        }
+
+        public Task<object> GetCOWStatusTrackerPossibleActionDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetCOWStatusTrackerPossibleActionDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetCertifiedCrewList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetCertifiedCrewList", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetLinkedWorkPlanning(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanning", request, cancellationToken);
+        }
+
+        public Task<object> GetLinkedWorkPlanningEPermit(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningEPermit?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+        }
+
+        public Task<object> GetLinkedWorkPlanningHse(string vesselId, string ppwId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningHse?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
+        }
+
+        public Task<object> GetLinkedWorkPlanningJsa(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningJsa?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+        }
+
+        public Task<object> GetLinkedWorkPlanningMoc(string vesselId, string ppwId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningMoc?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetMappedAuthorityCrewList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetMappedAuthorityCrewList", request, cancellationToken);
+        }
+
+        public Task<object> GetMappedSafetyPrecaution(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetMappedSafetyPrecaution", request, cancellationToken);
+        }
+
+        public Task<object> GetMyPlannedWorkOrders(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetMyPlannedWorkOrders", request, cancellationToken);
+        }
+
+        public Task<object> GetWorkPlannedList(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlannedList", request, cancellationToken);
+        }
+
+        public Task<object> GetWorkPlanningAuditLog(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningAuditLog", request, cancellationToken);
+        }
+
+        public Task<object> GetWorkPlanningChecklist(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningChecklist", request, cancellationToken);
+        }
+
+        public Task<object> GetWorkPlanningCrewlistAndOtherAttendees(object vesselId, object ppwId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningCrewlistAndOtherAttendees?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
+        }
+
+        public Task<object> GetWorkPlanningCurrentUserDetails(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningCurrentUserDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<object> GetWorkPlanningDashboardDetails(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDashboardDetails", request, cancellationToken);
+        }
+
+        public Task<object> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+        }
+
+        public Task<object> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetWorkPlanningDetailForWorkOrder(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder", request, cancellationToken);
+        }
+
+        public Task<object> GetWorkPlanningHeaderDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningHeaderDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+        }
+
+        public Task<object> GetWorkPlanningLocations(CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningLocations", cancellationToken);
+        }
+
+        public Task<object> GetWorkPlanningSimultaneousJobs(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningSimultaneousJobs", request, cancellationToken);
+        }
+
+        public Task<object> GetWorkPlanningStatusTrackerStepDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningStatusTrackerStepDetail", request, cancellationToken);
+        }
+
+        public Task<object> GetWorkPlanningTaskBreakdown(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningTaskBreakdown?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+        }
+
+        public Task<object> GetWorkPlanningTrackerData(string vesselId, string ppwId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningTrackerData?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
+        }
+
+        public Task<bool> RejectWorkPlanningJob(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSWorkPlanningAPI/RejectWorkPlanningJob", request, cancellationToken);
+        }
+
+        public Task<bool> ReopenWorkPlanningJob(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSWorkPlanningAPI/ReopenWorkPlanningJob", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SaveCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
+        }
+
+        public Task<object> SaveCrewAuthorityMapping(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/SaveCrewAuthorityMapping", request, cancellationToken);
+        }
+
+        public Task<object> SaveWorkPlanningDetail(object entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningDetail", entity, cancellationToken);
+        }
+
+        public Task<object> SaveWorkPlanningMappingDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveWorkPlanningReviewDetail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningReviewDetail", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SetWorkPlanningJobOnHold(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SetWorkPlanningJobOnHold", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> StartWorkPlanningJob(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/StartWorkPlanningJob", request, cancellationToken);
+        }
+
+        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> StopWorkPlanningJob(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/StopWorkPlanningJob", request, cancellationToken);
+        }
+
+        public Task<bool> UpdateWorkPlanningStatus(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/SSWorkPlanningAPI/UpdateWorkPlanningStatus", request, cancellationToken);
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using System.Configuration;
+using System.Threading;
+using System.Threading.Tasks;
+using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.Model;
+
+namespace EvraTo.Framework.Common.DataServices.WebApiServices
+{
+    /// <summary>
+    /// Calls the VGroupDocumentAPI web API at the address in appSettings["SolmeLixDocumentServiceAPI"].
+    /// </summary>
+    public class VGroupDocumentServiceAPI : WebApiService, IVGroupDocumentServiceAPI
+    {
+        public VGroupDocumentServiceAPI(LogMonitoring logger, AccessToken token)
+            : base(ConfigurationManager.AppSettings["SolmeLixDocumentServiceAPI"], requiresToken: true, token, logger)
+        {
+        }
+
+        public Task<object> CloudDocumentSearch(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/CloudDocumentSearch", request, cancellationToken);
+        }
+
+        public Task<object> CloudDocumentSearchFirst(object cloudRequest, CancellationToken cancellationToken = default)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/CloudDocumentSearchFirst", cloudRequest, cancellationToken);
+        }
+
+        public Task<bool> DeleteDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/VGroupDocumentAPI/DeleteDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
+        }
+
+        public Task<string> DownloadCrewTemplate(object fileName, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator>(string.Format("api/v1/VGroupDocumentAPI/DownloadCrewTemplate?fileName={0}&customQueue={1}", QueryString.Value(fileName), QueryString.Value(customQueue)), progressIndicator, cancellationToken);
+        }
+
+        public Task<string> DownloadDocument(object request, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
+        {
+            return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadDocument", request, cancellationToken);
+        }
+
+        public Task<string> DownloadDocumentAsPDF(object request, object queueRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadDocumentAsPDF", new { request, queueRequest }, cancellationToken);
+        }
+
+        public Task<string> DownloadDocumentByMatchedId(object request, object @null, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<string, object>(string.Format("api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId?null={0}", QueryString.Value(@null)), request, cancellationToken);
+        }
+
+        public Task<string> DownloadInvoiceDocument(object request, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
+        {
+            return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadInvoiceDocument", request, cancellationToken);
+        }
+
+        public Task<object> DownloadThumbnail(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/DownloadThumbnail", request, cancellationToken);
+        }
+
+        public Task<object> GetAllDocuments(object filter, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/GetAllDocuments", filter, cancellationToken);
+        }
+
+        public Task<object> GetAllowedExtension(string etxId, string @null, CancellationToken cancellationToken = default)
+        {
+            return this.Get<object>("api/v1/VGroupDocumentAPI/GetAllowedExtension?etxId={0}&null={1}", cancellationToken, QueryString.Value(etxId), QueryString.Value(@null));
+        }
+
+        public Task<int> GetCloudDocumentCount(object documentRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<int, object>("api/v1/VGroupDocumentAPI/GetCloudDocumentCount", documentRequest, cancellationToken);
+        }
+
+        public Task<object> GetCloudDocumentData(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/GetCloudDocumentData", request, cancellationToken);
+        }
+
+        public Task<object> GetCloudDocumentSearch(object items, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/GetCloudDocumentSearch", items, cancellationToken);
+        }
+
+        public Task<object> GetCloudTableDetailByTableName(string etxId, object @default, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/VGroupDocumentAPI/GetCloudTableDetailByTableName?etxId={0}&default={1}", cancellationToken, QueryString.Value(etxId), QueryString.Value(@default));
+        }
+
+        public Task<object> GetCompanyMaintainerLogo(string companyId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/VGroupDocumentAPI/GetCompanyMaintainerLogo?companyId={0}", cancellationToken, QueryString.Value(companyId));
+        }
+
+        public Task<global::System.Windows.Media.ImageSource> GetCrewImage(object crewId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Windows.Media.ImageSource>("api/v1/VGroupDocumentAPI/GetCrewImage?crewId={0}", cancellationToken, QueryString.Value(crewId));
+        }
+
+        public Task<global::System.Windows.Media.ImageSource> GetSalesInvoiceTemplateLogo(string imageId, CancellationToken cancellationToken)
+        {
+            return this.Get<global::System.Windows.Media.ImageSource>("api/v1/VGroupDocumentAPI/GetSalesInvoiceTemplateLogo?imageId={0}", cancellationToken, QueryString.Value(imageId));
+        }
+
+        public Task<object> GetVesselSalesInvoiceTemplateLogo(object vtdId, CancellationToken cancellationToken)
+        {
+            return this.Get<object>("api/v1/VGroupDocumentAPI/GetVesselSalesInvoiceTemplateLogo?vtdId={0}", cancellationToken, QueryString.Value(vtdId));
+        }
+
+        public Task<bool> UpdateCloudDocumentMetatdata(object cloudFile, CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/VGroupDocumentAPI/UpdateCloudDocumentMetatdata?cloudFile={0}", cancellationToken, QueryString.Value(cloudFile));
+        }
+
+        public Task<global::System.Collections.Generic.List<bool>> UploadCloudDocument(object cloudFileRequestNew, string invoiceDocumentId, object fileName, string documentDescription, bool @false, object extDetail, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<global::System.Collections.Generic.List<bool>, object>(string.Format("api/v1/VGroupDocumentAPI/UploadCloudDocument?invoiceDocumentId={0}&fileName={1}&documentDescription={2}&false={3}", QueryString.Value(invoiceDocumentId), QueryString.Value(fileName), QueryString.Value(documentDescription), QueryString.Value(@false)), new { cloudFileRequestNew, extDetail }, cancellationToken);
+        }
+
+        public Task<bool> UploadCrewTemplate(object crewDocumentRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, object>("api/v1/VGroupDocumentAPI/UploadCrewTemplate", crewDocumentRequest, cancellationToken);
+        }
+
+        public Task<object> UploadVesselSalesInvoiceTemplateLogo(object request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/UploadVesselSalesInvoiceTemplateLogo", request, cancellationToken);
+        }
+    }
+}
