@@ -1,9 +1,14 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,19 +22,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetCrewRankListForAuxPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetCrewRankListForAuxPaged(PagedRequest request, string searchText, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>(string.Format("api/v1/AccountAPI/GetCrewRankListForAuxPaged?searchText={0}", QueryString.Value(searchText)), request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, PagedRequest>(string.Format("api/v1/AccountAPI/GetCrewRankListForAuxPaged?searchText={0}", QueryString.Value(searchText)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, string seasonal, object searchText, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(PagedRequest request, string seasonal, object searchText, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>(string.Format("api/v1/AccountAPI/GetGeneralAuxListByTypePaged?seasonal={0}&searchText={1}", QueryString.Value(seasonal), QueryString.Value(searchText)), request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, PagedRequest>(string.Format("api/v1/AccountAPI/GetGeneralAuxListByTypePaged?seasonal={0}&searchText={1}", QueryString.Value(seasonal), QueryString.Value(searchText)), request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNationalityLookup(object searchText, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetNationalityLookup(object searchText, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountAPI/GetNationalityLookup?searchText={0}", cancellationToken, QueryString.Value(searchText));
+            return this.Get<List<Lookup>>("api/v1/AccountAPI/GetNationalityLookup?searchText={0}", cancellationToken, QueryString.Value(searchText));
         }
     }
 }

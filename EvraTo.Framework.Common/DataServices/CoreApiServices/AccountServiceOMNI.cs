@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/DeleteLegalEntity", request, cancellationToken);
         }
 
-        public Task<object> GetAccCompanyDetails(global::System.Collections.Generic.List<string> coyIds, CancellationToken cancellationToken)
+        public Task<object> GetAccCompanyDetails(List<string> coyIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/AccountServiceOMNI/GetAccCompanyDetails", coyIds, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/AccountServiceOMNI/GetAccCompanyDetails", coyIds, cancellationToken);
         }
 
         public Task<object> GetCoyAuxDetails(string coyId, CancellationToken cancellationToken)
@@ -57,9 +59,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountServiceOMNI/GetMappedLegalEntitiesByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<global::System.Threading.Tasks.Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetVesselAuxGeneral(object vesselAuxReq, CancellationToken cancellationToken)
+        public Task<Task<List<AuxiliaryResponse>>> GetVesselAuxGeneral(object vesselAuxReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Threading.Tasks.Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, object>("api/v1/AccountServiceOMNI/GetVesselAuxGeneral", vesselAuxReq, cancellationToken);
+            return this.PostAsJSon<Task<List<AuxiliaryResponse>>, object>("api/v1/AccountServiceOMNI/GetVesselAuxGeneral", vesselAuxReq, cancellationToken);
         }
 
         public Task<object> SaveMappedLegalEntitiesDetails(object request, CancellationToken cancellationToken)

@@ -1,9 +1,17 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -37,14 +45,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ApproveInvoicesEntity", request, cancellationToken);
         }
 
-        public Task<bool> AuthoriseComparatorInvoice(global::EvraTo.DataServices.Shared.Contracts.Accounts.UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken)
+        public Task<bool> AuthoriseComparatorInvoice(UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, global::EvraTo.DataServices.Shared.Contracts.Accounts.UpdateComparatorInvoiceRequest>("api/v1/AccountsAPI/AuthoriseComparatorInvoice", request, cancellationToken);
+            return this.PostAsJSon<bool, UpdateComparatorInvoiceRequest>("api/v1/AccountsAPI/AuthoriseComparatorInvoice", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>, object>("api/v1/AccountsAPI/AuthoriseEntityComparatorInvoice", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, object>("api/v1/AccountsAPI/AuthoriseEntityComparatorInvoice", request, cancellationToken);
         }
 
         public Task<bool> ChangeInvoiceRouting(object request, CancellationToken cancellationToken)
@@ -57,9 +65,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ChangeInvoiceRoutingForEntity", global, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ChangePartInvoiceStatus(object updatePartInvoiceReq, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> ChangePartInvoiceStatus(object updatePartInvoiceReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/AccountsAPI/ChangePartInvoiceStatus", updatePartInvoiceReq, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/AccountsAPI/ChangePartInvoiceStatus", updatePartInvoiceReq, cancellationToken);
         }
 
         public Task<object> ChangeSalesInvoiceAtrribute(object request, CancellationToken cancellationToken)
@@ -67,9 +75,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ChangeSalesInvoiceAtrribute", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<string>>> ChangeVesselSalesInvoiceAttribute(object request, CancellationToken cancellationToken)
+        public Task<Dictionary<string, List<string>>> ChangeVesselSalesInvoiceAttribute(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<string>>, object>("api/v1/AccountsAPI/ChangeVesselSalesInvoiceAttribute", request, cancellationToken);
+            return this.PostAsJSon<Dictionary<string, List<string>>, object>("api/v1/AccountsAPI/ChangeVesselSalesInvoiceAttribute", request, cancellationToken);
         }
 
         public Task<bool> CheckCreditNoteExistsForPO(object request, CancellationToken cancellationToken)
@@ -112,9 +120,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/AccountsAPI/CheckVesselShortNameExist?vccShortCode={0}", cancellationToken, QueryString.Value(vccShortCode));
         }
 
-        public Task<object> CheckVoucherExist(string coyId, string linkVoucher, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType> journalTypes, CancellationToken cancellationToken)
+        public Task<object> CheckVoucherExist(string coyId, string linkVoucher, List<JournalType> journalTypes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType>>(string.Format("api/v1/AccountsAPI/CheckVoucherExist?coyId={0}&linkVoucher={1}", QueryString.Value(coyId), QueryString.Value(linkVoucher)), journalTypes, cancellationToken);
+            return this.PostAsJSon<object, List<JournalType>>(string.Format("api/v1/AccountsAPI/CheckVoucherExist?coyId={0}&linkVoucher={1}", QueryString.Value(coyId), QueryString.Value(linkVoucher)), journalTypes, cancellationToken);
         }
 
         public Task<object> CopyCustomerHOBInvoiceGroup(object request, CancellationToken cancellationToken)
@@ -132,9 +140,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/AccountsAPI/CopyInvoiceRateSchedule", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> CopySalesInvoiceTemplate(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> CopySalesInvoiceTemplate(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/AccountsAPI/CopySalesInvoiceTemplate", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/AccountsAPI/CopySalesInvoiceTemplate", request, cancellationToken);
         }
 
         public Task<object> CreateSalesInvoiceMemo(object request, CancellationToken cancellationToken)
@@ -152,24 +160,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/DeleteBasicServiceItem", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteComparatorInvoice(object invoiceId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteComparatorInvoice(object invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/AccountsAPI/DeleteComparatorInvoice?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<UpdateResponse<bool>>("api/v1/AccountsAPI/DeleteComparatorInvoice?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<bool> DeleteCustGroupAccMapping(global::System.Collections.Generic.List<string> gchIdList, CancellationToken cancellationToken)
+        public Task<bool> DeleteCustGroupAccMapping(List<string> gchIdList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/DeleteCustGroupAccMapping", gchIdList, cancellationToken);
+            return this.PostAsJSon<bool, List<string>>("api/v1/AccountsAPI/DeleteCustGroupAccMapping", gchIdList, cancellationToken);
         }
 
-        public Task<string> DeleteDraftVoucher(global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest request, CancellationToken cancellationToken)
+        public Task<string> DeleteDraftVoucher(VoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest>("api/v1/AccountsAPI/DeleteDraftVoucher", request, cancellationToken);
+            return this.PostAsJSon<string, VoucherRequest>("api/v1/AccountsAPI/DeleteDraftVoucher", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteEntityComparatorInvoice(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteEntityComparatorInvoice(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/AccountsAPI/DeleteEntityComparatorInvoice", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/DeleteEntityComparatorInvoice", request, cancellationToken);
         }
 
         public Task<bool> DeleteIndirectInvoiceRelations(object request, CancellationToken cancellationToken)
@@ -192,9 +200,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/DeleteInvoiceComparator?accountInvoicingServicesId={0}", QueryString.Value(accountInvoicingServicesId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> DeleteInvoiceDetails(object request, CancellationToken cancellationToken)
+        public Task<GlobalSettings> DeleteInvoiceDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings, object>("api/v1/AccountsAPI/DeleteInvoiceDetails", request, cancellationToken);
+            return this.PostAsJSon<GlobalSettings, object>("api/v1/AccountsAPI/DeleteInvoiceDetails", request, cancellationToken);
         }
 
         public Task<object> DeleteInvoiceSupportingDoc(object cloudDocumentIdentifier, CancellationToken cancellationToken)
@@ -207,9 +215,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/AccountsAPI/DeleteRateSchedule?isrId={0}", cancellationToken, QueryString.Value(isrId));
         }
 
-        public Task<global::System.Collections.Generic.List<string>> DeleteSalesInvoices(object salesInvoiceList, CancellationToken cancellationToken)
+        public Task<List<string>> DeleteSalesInvoices(object salesInvoiceList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/AccountsAPI/DeleteSalesInvoices", salesInvoiceList, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/DeleteSalesInvoices", salesInvoiceList, cancellationToken);
         }
 
         public Task<object> DeleteStatementGroup(object identifier, CancellationToken cancellationToken)
@@ -227,9 +235,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/DeleteVesselBasicServiceItem", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> DeleteVesselSalesInvoices(object request1, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> DeleteVesselSalesInvoices(object request1, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>>("api/v1/AccountsAPI/DeleteVesselSalesInvoices?request1={0}", cancellationToken, QueryString.Value(request1));
+            return this.Get<UpdateResponse<List<string>>>("api/v1/AccountsAPI/DeleteVesselSalesInvoices?request1={0}", cancellationToken, QueryString.Value(request1));
         }
 
         public Task<string> DownloadCashAccountDocByVoucherAndCoy(object cashAccountHeaderReq, CancellationToken cancellationToken)
@@ -237,9 +245,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/AccountsAPI/DownloadCashAccountDocByVoucherAndCoy", cashAccountHeaderReq, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> EditSalesInvoiceDate(object request, CancellationToken cancellationToken)
+        public Task<List<string>> EditSalesInvoiceDate(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/AccountsAPI/EditSalesInvoiceDate", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/EditSalesInvoiceDate", request, cancellationToken);
         }
 
         public Task<bool> EditVesselSalesInvoiceDate(object request, CancellationToken cancellationToken)
@@ -322,19 +330,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAccountBalanceForAccCompany", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAccountCodesForVessel(object accountCodeRequest, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAccountCodesForVessel(object accountCodeRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/AccountsAPI/GetAccountCodesForVessel", accountCodeRequest, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/AccountsAPI/GetAccountCodesForVessel", accountCodeRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAccountDescription(object req, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAccountDescription(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/AccountsAPI/GetAccountDescription", req, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/AccountsAPI/GetAccountDescription", req, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAccountInfoByVoucher(string coyId, string voucherNumber, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAccountInfoByVoucher(string coyId, string voucherNumber, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetAccountInfoByVoucher?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetAccountInfoByVoucher?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
         }
 
         public Task<object> GetAccountMasterPaged(object request, CancellationToken cancellationToken)
@@ -342,9 +350,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAccountMasterPaged", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview> GetAccountingCompanyByCoyId(object request, CancellationToken cancellationToken)
+        public Task<AccountingCompanyPreview> GetAccountingCompanyByCoyId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview, object>("api/v1/AccountsAPI/GetAccountingCompanyByCoyId", request, cancellationToken);
+            return this.PostAsJSon<AccountingCompanyPreview, object>("api/v1/AccountsAPI/GetAccountingCompanyByCoyId", request, cancellationToken);
         }
 
         public Task<object> GetAccountingCompanyById(string accountingCompanyId, CancellationToken cancellationToken)
@@ -357,29 +365,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetAccountingCompanyMemoTypes", cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableAccountingCompanyPreview> GetAccountsPayableAccCompany(object request, CancellationToken cancellationToken)
+        public Task<AccountsPayableAccountingCompanyPreview> GetAccountsPayableAccCompany(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableAccountingCompanyPreview, object>("api/v1/AccountsAPI/GetAccountsPayableAccCompany", request, cancellationToken);
+            return this.PostAsJSon<AccountsPayableAccountingCompanyPreview, object>("api/v1/AccountsAPI/GetAccountsPayableAccCompany", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>> GetActiveAccCompanyByRolePaged(object req, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountingCompanyPreview>>> GetActiveAccCompanyByRolePaged(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>, object>("api/v1/AccountsAPI/GetActiveAccCompanyByRolePaged", req, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountingCompanyPreview>>, object>("api/v1/AccountsAPI/GetActiveAccCompanyByRolePaged", req, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>>> GetAgentAdvanceInvoices(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InvoiceHeader>>> GetAgentAdvanceInvoices(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>>, object>("api/v1/AccountsAPI/GetAgentAdvanceInvoices", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InvoiceHeader>>, object>("api/v1/AccountsAPI/GetAgentAdvanceInvoices", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>> GetAllEntityAccCompanyPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountingCompanyPreview>>> GetAllEntityAccCompanyPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>, object>("api/v1/AccountsAPI/GetAllEntityAccCompanyPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountingCompanyPreview>>, object>("api/v1/AccountsAPI/GetAllEntityAccCompanyPaged", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetAllPostingAccountCode(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetAllPostingAccountCode(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/AccountsAPI/GetAllPostingAccountCode", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/AccountsAPI/GetAllPostingAccountCode", request, cancellationToken);
         }
 
         public Task<object> GetApplicableAuxiliaries(string invoiceId, CancellationToken cancellationToken)
@@ -397,9 +405,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAtcCodeDetails", searchRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<int>> GetAuthLevelOfUser(CancellationToken cancellationToken)
+        public Task<List<int>> GetAuthLevelOfUser(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<int>>("api/v1/AccountsAPI/GetAuthLevelOfUser", cancellationToken);
+            return this.Get<List<int>>("api/v1/AccountsAPI/GetAuthLevelOfUser", cancellationToken);
         }
 
         public Task<object> GetAuthorisationReasons(object request, CancellationToken cancellationToken)
@@ -412,14 +420,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetAuxByGlrIDGltIDAndIdrId", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>> GetAuxDetailbyAuxType(global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxRequest, CancellationToken cancellationToken)
+        public Task<List<AccountBalanceAuxDetailResponse>> GetAuxDetailbyAuxType(AuxDetailRequest auxRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>, global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest>("api/v1/AccountsAPI/GetAuxDetailbyAuxType", auxRequest, cancellationToken);
+            return this.PostAsJSon<List<AccountBalanceAuxDetailResponse>, AuxDetailRequest>("api/v1/AccountsAPI/GetAuxDetailbyAuxType", auxRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>> GetAuxValuesByGLTransFilters(object filters, CancellationToken cancellationToken)
+        public Task<List<AuxiliaryResponse>> GetAuxValuesByGLTransFilters(object filters, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>("api/v1/AccountsAPI/GetAuxValuesByGLTransFilters?filters={0}", cancellationToken, QueryString.Value(filters));
+            return this.Get<List<AuxiliaryResponse>>("api/v1/AccountsAPI/GetAuxValuesByGLTransFilters?filters={0}", cancellationToken, QueryString.Value(filters));
         }
 
         public Task<object> GetAuxiliaryByAccountCode(object auxRequest, CancellationToken cancellationToken = default)
@@ -437,9 +445,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetAuxiliaryDetailByGltId?gltId={0}", cancellationToken, QueryString.Value(gltId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail> GetAuxiliaryDetails(object request, CancellationToken cancellationToken)
+        public Task<AuxiliaryDetail> GetAuxiliaryDetails(object request, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail>("api/v1/AccountsAPI/GetAuxiliaryDetails?request={0}", cancellationToken, QueryString.Value(request));
+            return this.Get<AuxiliaryDetail>("api/v1/AccountsAPI/GetAuxiliaryDetails?request={0}", cancellationToken, QueryString.Value(request));
         }
 
         public Task<object> GetBankDetailByCoyIdAndAccID(object request, CancellationToken cancellationToken)
@@ -447,9 +455,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetBankDetailByCoyIdAndAccID", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>> GetBankDetailByCoyIdAndPayType(object request, CancellationToken cancellationToken)
+        public Task<List<AccountingCompanyBankDetail>> GetBankDetailByCoyIdAndPayType(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>, object>("api/v1/AccountsAPI/GetBankDetailByCoyIdAndPayType", request, cancellationToken);
+            return this.PostAsJSon<List<AccountingCompanyBankDetail>, object>("api/v1/AccountsAPI/GetBankDetailByCoyIdAndPayType", request, cancellationToken);
         }
 
         public Task<object> GetBatchInvIssueDetailByTaskId(object batchId, CancellationToken cancellationToken)
@@ -462,9 +470,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetBudIdFromBgdId?budgetDetailId={0}", cancellationToken, QueryString.Value(budgetDetailId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetBudgetCrewTrainingCostItems(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetBudgetCrewTrainingCostItems(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/AccountsAPI/GetBudgetCrewTrainingCostItems", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/AccountsAPI/GetBudgetCrewTrainingCostItems", request, cancellationToken);
         }
 
         public Task<object> GetBudgetDistributionDetails(object budgetDistributionDetailRequest, CancellationToken cancellationToken)
@@ -477,14 +485,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetBudgetMasterDetailsByType", req, cancellationToken);
         }
 
-        public Task<object> GetBulkEffectiveCurrRateByDate(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.CurrencyRateRequest> distinctrequest, CancellationToken cancellationToken)
+        public Task<object> GetBulkEffectiveCurrRateByDate(List<CurrencyRateRequest> distinctrequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.CurrencyRateRequest>>("api/v1/AccountsAPI/GetBulkEffectiveCurrRateByDate", distinctrequest, cancellationToken);
+            return this.PostAsJSon<object, List<CurrencyRateRequest>>("api/v1/AccountsAPI/GetBulkEffectiveCurrRateByDate", distinctrequest, cancellationToken);
         }
 
-        public Task<object> GetCanEditGLUndoneVoucher(global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest request, CancellationToken cancellationToken)
+        public Task<object> GetCanEditGLUndoneVoucher(VoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest>("api/v1/AccountsAPI/GetCanEditGLUndoneVoucher", request, cancellationToken);
+            return this.PostAsJSon<object, VoucherRequest>("api/v1/AccountsAPI/GetCanEditGLUndoneVoucher", request, cancellationToken);
         }
 
         public Task<object> GetCashAccountDocByVoucherAndCoy(object apiRequestPayload, CancellationToken cancellationToken)
@@ -507,9 +515,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetChartHeader?chartHeaderId={0}", cancellationToken, QueryString.Value(chartHeaderId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup> GetChartHeaderForAccCompany(object request, CancellationToken cancellationToken)
+        public Task<Lookup> GetChartHeaderForAccCompany(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup, object>("api/v1/AccountsAPI/GetChartHeaderForAccCompany", request, cancellationToken);
+            return this.PostAsJSon<Lookup, object>("api/v1/AccountsAPI/GetChartHeaderForAccCompany", request, cancellationToken);
         }
 
         public Task<object> GetClientChartAccountsPaged(object corePagedRequest, CancellationToken cancellationToken)
@@ -522,14 +530,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetClientUnderfundingDetail?parameter={0}", QueryString.Value(parameter));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>> GetCompanyBankDetails(object req, CancellationToken cancellationToken)
+        public Task<List<AccountingCompanyBankDetail>> GetCompanyBankDetails(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>, object>("api/v1/AccountsAPI/GetCompanyBankDetails", req, cancellationToken);
+            return this.PostAsJSon<List<AccountingCompanyBankDetail>, object>("api/v1/AccountsAPI/GetCompanyBankDetails", req, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail> GetCompanyBankDetailsByBankID(object bankId, CancellationToken cancellationToken)
+        public Task<AccountingCompanyBankDetail> GetCompanyBankDetailsByBankID(object bankId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>("api/v1/AccountsAPI/GetCompanyBankDetailsByBankID?bankId={0}", cancellationToken, QueryString.Value(bankId));
+            return this.Get<AccountingCompanyBankDetail>("api/v1/AccountsAPI/GetCompanyBankDetailsByBankID?bankId={0}", cancellationToken, QueryString.Value(bankId));
         }
 
         public Task<string> GetCompanyEmailByCmpId(string companyId, CancellationToken cancellationToken)
@@ -542,19 +550,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetComparatorDetailForProcess?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.OrderInvoiceComparatorDetail> GetComparatorDetails(object accountingCompanyId, object orderNumber, object invoiceId, object isAccountingCompanyRateApplicable, CancellationToken cancellationToken)
+        public Task<OrderInvoiceComparatorDetail> GetComparatorDetails(object accountingCompanyId, object orderNumber, object invoiceId, object isAccountingCompanyRateApplicable, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.OrderInvoiceComparatorDetail>("api/v1/AccountsAPI/GetComparatorDetails?accountingCompanyId={0}&orderNumber={1}&invoiceId={2}&isAccountingCompanyRateApplicable={3}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber), QueryString.Value(invoiceId), QueryString.Value(isAccountingCompanyRateApplicable));
+            return this.Get<OrderInvoiceComparatorDetail>("api/v1/AccountsAPI/GetComparatorDetails?accountingCompanyId={0}&orderNumber={1}&invoiceId={2}&isAccountingCompanyRateApplicable={3}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber), QueryString.Value(invoiceId), QueryString.Value(isAccountingCompanyRateApplicable));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.EditInvoiceDetail> GetComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken)
+        public Task<EditInvoiceDetail> GetComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Purchasing.EditInvoiceDetail>("api/v1/AccountsAPI/GetComparatorInvoiceDetail?invoiceComparatorId={0}", cancellationToken, QueryString.Value(invoiceComparatorId));
+            return this.Get<EditInvoiceDetail>("api/v1/AccountsAPI/GetComparatorInvoiceDetail?invoiceComparatorId={0}", cancellationToken, QueryString.Value(invoiceComparatorId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.ComparatorInvoiceSearchResponse>>> GetComparatorInvoiceSearchList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ComparatorInvoiceSearchResponse>>> GetComparatorInvoiceSearchList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.ComparatorInvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetComparatorInvoiceSearchList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ComparatorInvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetComparatorInvoiceSearchList", request, cancellationToken);
         }
 
         public Task<object> GetCostApprovalInvoiceCountHeader(object request, CancellationToken cancellationToken)
@@ -572,24 +580,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetCrewInvoiceSearchList", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetCrewRankListForAuxPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetCrewRankListForAuxPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetCrewRankListForAuxPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetCrewRankListForAuxPaged", request, cancellationToken);
         }
 
-        public Task<object> GetCrewServiceDetailBySetIds(global::System.Collections.Generic.List<string> setIds, CancellationToken cancellationToken)
+        public Task<object> GetCrewServiceDetailBySetIds(List<string> setIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/GetCrewServiceDetailBySetIds", setIds, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/AccountsAPI/GetCrewServiceDetailBySetIds", setIds, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCurrenciesForLookup(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCurrenciesForLookup(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetCurrenciesForLookup", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetCurrenciesForLookup", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetCurrencyListForSupplier(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        public Task<List<string>> GetCurrencyListForSupplier(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/GetCurrencyListForSupplier", items, cancellationToken);
+            return this.PostAsJSon<List<string>, List<string>>("api/v1/AccountsAPI/GetCurrencyListForSupplier", items, cancellationToken);
         }
 
         public Task<object> GetCustGroupAccMappingList(object request, CancellationToken cancellationToken)
@@ -627,12 +635,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetDocumentsForRechargeRecoveryIds", request, cancellationToken);
         }
 
-        public Task<object> GetEFDBAccCompanyByUser(global::EvraTo.DataServices.Shared.Enumerations.Accounts.PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken)
+        public Task<object> GetEFDBAccCompanyByUser(PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/AccountsAPI/GetEFDBAccCompanyByUser?period={0}", cancellationToken, QueryString.Value(period));
         }
 
-        public Task<object> GetEffectiveCurrHistoryByDate(object currencyIds, global::System.DateTime now, CancellationToken cancellationToken = default)
+        public Task<object> GetEffectiveCurrHistoryByDate(object currencyIds, DateTime now, CancellationToken cancellationToken = default)
         {
             return this.Get<object>("api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate?currencyIds={0}&now={1}", cancellationToken, QueryString.Value(currencyIds), QueryString.Value(now));
         }
@@ -657,19 +665,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetEntityARInvoiceMemoList?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>> GetEntityAccCompanyByUser(object request, CancellationToken cancellationToken)
+        public Task<List<AccountingCompanyPreview>> GetEntityAccCompanyByUser(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>, object>("api/v1/AccountsAPI/GetEntityAccCompanyByUser", request, cancellationToken);
+            return this.PostAsJSon<List<AccountingCompanyPreview>, object>("api/v1/AccountsAPI/GetEntityAccCompanyByUser", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>> GetEntityAccCompanyByUserPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountingCompanyPreview>>> GetEntityAccCompanyByUserPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>, object>("api/v1/AccountsAPI/GetEntityAccCompanyByUserPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountingCompanyPreview>>, object>("api/v1/AccountsAPI/GetEntityAccCompanyByUserPaged", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetEntityAccCompanyByUserV2(object accountingCompanySearchRequestV2, CancellationToken cancellationToken)
+        public Task<List<TableAttribute>> GetEntityAccCompanyByUserV2(object accountingCompanySearchRequestV2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>, object>("api/v1/AccountsAPI/GetEntityAccCompanyByUserV2", accountingCompanySearchRequestV2, cancellationToken);
+            return this.PostAsJSon<List<TableAttribute>, object>("api/v1/AccountsAPI/GetEntityAccCompanyByUserV2", accountingCompanySearchRequestV2, cancellationToken);
         }
 
         public Task<object> GetEntityAccCompanyPaged(object corePagedRequest, CancellationToken cancellationToken)
@@ -682,9 +690,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyExtraInfoResponse> GetEntityAccountingCompanyExtraInfo(object coyId, CancellationToken cancellationToken)
+        public Task<AccountingCompanyExtraInfoResponse> GetEntityAccountingCompanyExtraInfo(object coyId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyExtraInfoResponse>("api/v1/AccountsAPI/GetEntityAccountingCompanyExtraInfo?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<AccountingCompanyExtraInfoResponse>("api/v1/AccountsAPI/GetEntityAccountingCompanyExtraInfo?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<object> GetEntityApplicableAuxPaged(object accCompanyEntityAuxDetailPagedRequest, CancellationToken cancellationToken)
@@ -702,24 +710,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetEntityAuxDetailByIdrId?idrId={0}", cancellationToken, QueryString.Value(idrId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityAuxDetailByIndId(string indId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntityAuxDetailByIndId(string indId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetEntityAuxDetailByIndId?indId={0}", cancellationToken, QueryString.Value(indId));
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetEntityAuxDetailByIndId?indId={0}", cancellationToken, QueryString.Value(indId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>> GetEntityAuxDetailbyAuxType(global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxRequest, CancellationToken cancellationToken)
+        public Task<List<AccountBalanceAuxDetailResponse>> GetEntityAuxDetailbyAuxType(AuxDetailRequest auxRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>, global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest>("api/v1/AccountsAPI/GetEntityAuxDetailbyAuxType", auxRequest, cancellationToken);
+            return this.PostAsJSon<List<AccountBalanceAuxDetailResponse>, AuxDetailRequest>("api/v1/AccountsAPI/GetEntityAuxDetailbyAuxType", auxRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail> GetEntityAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken)
+        public Task<AuxiliaryDetail> GetEntityAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail>("api/v1/AccountsAPI/GetEntityAuxiliaryDetailByGltId?gltId={0}", cancellationToken, QueryString.Value(gltId));
+            return this.Get<AuxiliaryDetail>("api/v1/AccountsAPI/GetEntityAuxiliaryDetailByGltId?gltId={0}", cancellationToken, QueryString.Value(gltId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityAuxiliaryType(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntityAuxiliaryType(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetEntityAuxiliaryType", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetEntityAuxiliaryType", cancellationToken);
         }
 
         public Task<object> GetEntityComparatorDetails(object request, CancellationToken cancellationToken)
@@ -727,14 +735,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityComparatorDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.EntityEditInvoiceDetail> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken)
+        public Task<EntityEditInvoiceDetail> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Purchasing.EntityEditInvoiceDetail>("api/v1/AccountsAPI/GetEntityComparatorInvoiceDetail?invoiceComparatorId={0}", cancellationToken, QueryString.Value(invoiceComparatorId));
+            return this.Get<EntityEditInvoiceDetail>("api/v1/AccountsAPI/GetEntityComparatorInvoiceDetail?invoiceComparatorId={0}", cancellationToken, QueryString.Value(invoiceComparatorId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityComparatorInvoiceSearchResponse>>> GetEntityComparatorInvoiceSearchList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>> GetEntityComparatorInvoiceSearchList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityComparatorInvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetEntityComparatorInvoiceSearchList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetEntityComparatorInvoiceSearchList", request, cancellationToken);
         }
 
         public Task<object> GetEntityCostApprovalSummary(object request, CancellationToken cancellationToken)
@@ -742,9 +750,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityCostApprovalSummary", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetEntityDisputeInvRecipient(string invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<UserSearchResponse> GetEntityDisputeInvRecipient(string invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse>("api/v1/AccountsAPI/GetEntityDisputeInvRecipient?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+            return this.Get<UserSearchResponse>("api/v1/AccountsAPI/GetEntityDisputeInvRecipient?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
         public Task<object> GetEntityHOBBillingDetailAuditLogs(object request, CancellationToken cancellationToken)
@@ -772,9 +780,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceComparatorListForDashboard", invoiceListRequest, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceComparatorSummary(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedItem, CancellationToken cancellationToken)
+        public Task<object> GetEntityInvoiceComparatorSummary(UserMenuItem selectedItem, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>("api/v1/AccountsAPI/GetEntityInvoiceComparatorSummary", selectedItem, cancellationToken);
+            return this.PostAsJSon<object, UserMenuItem>("api/v1/AccountsAPI/GetEntityInvoiceComparatorSummary", selectedItem, cancellationToken);
         }
 
         public Task<object> GetEntityInvoiceCreditNoteComparatorListForDashboard(object invoiceListRequest, CancellationToken cancellationToken)
@@ -802,24 +810,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetEntityInvoiceDisputeReasons", cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader> GetEntityInvoiceHeader(object request, CancellationToken cancellationToken)
+        public Task<EntityInvoiceHeader> GetEntityInvoiceHeader(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader, object>("api/v1/AccountsAPI/GetEntityInvoiceHeader", request, cancellationToken);
+            return this.PostAsJSon<EntityInvoiceHeader, object>("api/v1/AccountsAPI/GetEntityInvoiceHeader", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetEntityInvoiceMemoRecipientDetail(global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceMemoRecipientRequest request, CancellationToken cancellationToken)
+        public Task<UserSearchResponse> GetEntityInvoiceMemoRecipientDetail(InvoiceMemoRecipientRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse, global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceMemoRecipientRequest>("api/v1/AccountsAPI/GetEntityInvoiceMemoRecipientDetail", request, cancellationToken);
+            return this.PostAsJSon<UserSearchResponse, InvoiceMemoRecipientRequest>("api/v1/AccountsAPI/GetEntityInvoiceMemoRecipientDetail", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.RecoveryEditEntityResponse>> GetEntityInvoiceRecoveryLinesByIndId(string indId, CancellationToken cancellationToken)
+        public Task<List<RecoveryEditEntityResponse>> GetEntityInvoiceRecoveryLinesByIndId(string indId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.RecoveryEditEntityResponse>>("api/v1/AccountsAPI/GetEntityInvoiceRecoveryLinesByIndId?indId={0}", cancellationToken, QueryString.Value(indId));
+            return this.Get<List<RecoveryEditEntityResponse>>("api/v1/AccountsAPI/GetEntityInvoiceRecoveryLinesByIndId?indId={0}", cancellationToken, QueryString.Value(indId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceSearchResponse>>> GetEntityInvoiceSearchList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityInvoiceSearchResponse>>> GetEntityInvoiceSearchList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetEntityInvoiceSearchList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityInvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetEntityInvoiceSearchList", request, cancellationToken);
         }
 
         public Task<object> GetEntityLedgerRecoveryLines(string gltId, CancellationToken cancellationToken)
@@ -867,9 +875,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityPurchInvoicesByProjectId", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntitySalesAuxDetailByInvRowguid(global::System.Guid invDetRowGuid, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntitySalesAuxDetailByInvRowguid(Guid invDetRowGuid, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetEntitySalesAuxDetailByInvRowguid?invDetRowGuid={0}", cancellationToken, QueryString.Value(invDetRowGuid));
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetEntitySalesAuxDetailByInvRowguid?invDetRowGuid={0}", cancellationToken, QueryString.Value(invDetRowGuid));
         }
 
         public Task<object> GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged(object request, CancellationToken cancellationToken)
@@ -887,9 +895,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader> GetEntitySalesInvoiceHeaderDetail(object requestModel, CancellationToken cancellationToken)
+        public Task<EntityInvoiceHeader> GetEntitySalesInvoiceHeaderDetail(object requestModel, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader, object>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderDetail", requestModel, cancellationToken);
+            return this.PostAsJSon<EntityInvoiceHeader, object>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderDetail", requestModel, cancellationToken);
         }
 
         public Task<object> GetEntitySalesInvoiceLinesPaged(object request, CancellationToken cancellationToken)
@@ -902,29 +910,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntitySalesOrderInvoicesList", request, cancellationToken);
         }
 
-        public Task<object> GetEntityUnmatchedInvoiceSummary(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedMenu, CancellationToken cancellationToken)
+        public Task<object> GetEntityUnmatchedInvoiceSummary(UserMenuItem selectedMenu, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>("api/v1/AccountsAPI/GetEntityUnmatchedInvoiceSummary", selectedMenu, cancellationToken);
+            return this.PostAsJSon<object, UserMenuItem>("api/v1/AccountsAPI/GetEntityUnmatchedInvoiceSummary", selectedMenu, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetEntityVesselAuxListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetEntityVesselAuxListPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetEntityVesselAuxListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetEntityVesselAuxListPaged", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetFinanceAttributeByLookupCode(object request, CancellationToken cancellationToken)
+        public Task<List<TableAttribute>> GetFinanceAttributeByLookupCode(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>, object>("api/v1/AccountsAPI/GetFinanceAttributeByLookupCode", request, cancellationToken);
+            return this.PostAsJSon<List<TableAttribute>, object>("api/v1/AccountsAPI/GetFinanceAttributeByLookupCode", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFixedAssetClassList(object @null, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetFixedAssetClassList(object @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetFixedAssetClassList?null={0}", cancellationToken, QueryString.Value(@null));
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetFixedAssetClassList?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFixedAssetSubclass(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetFixedAssetSubclass(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/AccountsAPI/GetFixedAssetSubclass", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/AccountsAPI/GetFixedAssetSubclass", request, cancellationToken);
         }
 
         public Task<object> GetFundReqValidationByFleet(object fundRequest, CancellationToken cancellationToken)
@@ -932,9 +940,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetFundReqValidationByFleet", fundRequest, cancellationToken);
         }
 
-        public Task<object> GetGLTransByCoyIdAndVoucherNo(global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest requestParameters, CancellationToken cancellationToken)
+        public Task<object> GetGLTransByCoyIdAndVoucherNo(VoucherRequest requestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest>("api/v1/AccountsAPI/GetGLTransByCoyIdAndVoucherNo", requestParameters, cancellationToken);
+            return this.PostAsJSon<object, VoucherRequest>("api/v1/AccountsAPI/GetGLTransByCoyIdAndVoucherNo", requestParameters, cancellationToken);
         }
 
         public Task<object> GetGLTransactionMemoRecipient(object request, CancellationToken cancellationToken)
@@ -942,19 +950,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetGLTransactionMemoRecipient", request, cancellationToken);
         }
 
-        public Task<object> GetGLVoucherCountByStatus(object coyId, global::System.DateTime @value, object entity, CancellationToken cancellationToken)
+        public Task<object> GetGLVoucherCountByStatus(object coyId, DateTime @value, object entity, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/AccountsAPI/GetGLVoucherCountByStatus?coyId={0}&value={1}&entity={2}", cancellationToken, QueryString.Value(coyId), QueryString.Value(@value), QueryString.Value(entity));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoyageCostCenter>>> GetGLVoyBalance(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VoyageCostCenter>>> GetGLVoyBalance(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoyageCostCenter>>, object>("api/v1/AccountsAPI/GetGLVoyBalance", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VoyageCostCenter>>, object>("api/v1/AccountsAPI/GetGLVoyBalance", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetGeneralAuxListByTypePaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetGeneralAuxListByTypePaged", request, cancellationToken);
         }
 
         public Task<object> GetGeneralLedgerMemosByCoyId(object request, CancellationToken cancellationToken)
@@ -967,7 +975,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetGlTranByCoyIdVoucherNoPaged", request, cancellationToken);
         }
 
-        public Task<object> GetGltransactionAutoVoucherLineLevelDocs(string accoutingCompanyId, global::System.DateTime? transactionDate, global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType? journalType, CancellationToken cancellationToken)
+        public Task<object> GetGltransactionAutoVoucherLineLevelDocs(string accoutingCompanyId, DateTime? transactionDate, JournalType? journalType, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/AccountsAPI/GetGltransactionAutoVoucherLineLevelDocs?accoutingCompanyId={0}&transactionDate={1}&journalType={2}", cancellationToken, QueryString.Value(accoutingCompanyId), QueryString.Value(transactionDate), QueryString.Value(journalType));
         }
@@ -987,9 +995,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetHOBDefaultScheduleDateForCust?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetInsuranceClaimsByCoyIdPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetInsuranceClaimsByCoyIdPaged", request, cancellationToken);
         }
 
         public Task<object> GetInvComparatorListByMenuItem(object request, CancellationToken cancellationToken)
@@ -1017,7 +1025,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceAuditLog", request, cancellationToken);
         }
 
-        public Task<object> GetInvoiceBasicServiceItemByRowIdentifier(global::System.Guid? selectedBasicLineRowIdentifier, CancellationToken cancellationToken)
+        public Task<object> GetInvoiceBasicServiceItemByRowIdentifier(Guid? selectedBasicLineRowIdentifier, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/AccountsAPI/GetInvoiceBasicServiceItemByRowIdentifier?selectedBasicLineRowIdentifier={0}", cancellationToken, QueryString.Value(selectedBasicLineRowIdentifier));
         }
@@ -1032,19 +1040,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetInvoiceCompanyLogoDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorDetail>> GetInvoiceComparatorList(global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceListForComparatorRequest invoiceListRequest, CancellationToken cancellationToken)
+        public Task<List<InvoiceComparatorDetail>> GetInvoiceComparatorList(InvoiceListForComparatorRequest invoiceListRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorDetail>, global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceListForComparatorRequest>("api/v1/AccountsAPI/GetInvoiceComparatorList", invoiceListRequest, cancellationToken);
+            return this.PostAsJSon<List<InvoiceComparatorDetail>, InvoiceListForComparatorRequest>("api/v1/AccountsAPI/GetInvoiceComparatorList", invoiceListRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorSummary> GetInvoiceComparatorSummary(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem menuItem, CancellationToken cancellationToken)
+        public Task<InvoiceComparatorSummary> GetInvoiceComparatorSummary(UserMenuItem menuItem, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorSummary, global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>("api/v1/AccountsAPI/GetInvoiceComparatorSummary", menuItem, cancellationToken);
+            return this.PostAsJSon<InvoiceComparatorSummary, UserMenuItem>("api/v1/AccountsAPI/GetInvoiceComparatorSummary", menuItem, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceDetail> GetInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<InvoiceDetail> GetInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceDetail>("api/v1/AccountsAPI/GetInvoiceDetail?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+            return this.Get<InvoiceDetail>("api/v1/AccountsAPI/GetInvoiceDetail?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
         public Task<object> GetInvoiceDisputeReasons(CancellationToken cancellationToken)
@@ -1052,9 +1060,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetInvoiceDisputeReasons", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetInvoiceDisputedReasons(bool @false, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetInvoiceDisputedReasons(bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetInvoiceDisputedReasons?false={0}", cancellationToken, QueryString.Value(@false));
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetInvoiceDisputedReasons?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
         public Task<object> GetInvoiceDocumentById(object invoiceDocumentIdentifier, CancellationToken cancellationToken)
@@ -1062,14 +1070,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetInvoiceDocumentById?invoiceDocumentIdentifier={0}", cancellationToken, QueryString.Value(invoiceDocumentIdentifier));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableInvoice> GetInvoiceHeaderByInvoiceId(string matchingInvoiceId, CancellationToken cancellationToken)
+        public Task<AccountsPayableInvoice> GetInvoiceHeaderByInvoiceId(string matchingInvoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableInvoice>("api/v1/AccountsAPI/GetInvoiceHeaderByInvoiceId?matchingInvoiceId={0}", cancellationToken, QueryString.Value(matchingInvoiceId));
+            return this.Get<AccountsPayableInvoice>("api/v1/AccountsAPI/GetInvoiceHeaderByInvoiceId?matchingInvoiceId={0}", cancellationToken, QueryString.Value(matchingInvoiceId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader> GetInvoiceHeaderWithDetails(object accountingCompanyID, object voucherNumber, CancellationToken cancellationToken)
+        public Task<InvoiceHeader> GetInvoiceHeaderWithDetails(object accountingCompanyID, object voucherNumber, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>("api/v1/AccountsAPI/GetInvoiceHeaderWithDetails?accountingCompanyID={0}&voucherNumber={1}", cancellationToken, QueryString.Value(accountingCompanyID), QueryString.Value(voucherNumber));
+            return this.Get<InvoiceHeader>("api/v1/AccountsAPI/GetInvoiceHeaderWithDetails?accountingCompanyID={0}&voucherNumber={1}", cancellationToken, QueryString.Value(accountingCompanyID), QueryString.Value(voucherNumber));
         }
 
         public Task<object> GetInvoiceLedgerStatusCode(CancellationToken cancellationToken)
@@ -1087,9 +1095,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetInvoiceMemoByHeaderId?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetInvoiceMemoRecipientDetail(object request, CancellationToken cancellationToken)
+        public Task<UserSearchResponse> GetInvoiceMemoRecipientDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse, object>("api/v1/AccountsAPI/GetInvoiceMemoRecipientDetail", request, cancellationToken);
+            return this.PostAsJSon<UserSearchResponse, object>("api/v1/AccountsAPI/GetInvoiceMemoRecipientDetail", request, cancellationToken);
         }
 
         public Task<object> GetInvoiceReasonCategory(CancellationToken cancellationToken)
@@ -1112,14 +1120,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceSearchList", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetInvoiceStatusCodeList(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetInvoiceStatusCodeList(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetInvoiceStatusCodeList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetInvoiceStatusCodeList", cancellationToken);
         }
 
-        public Task<object> GetInvoiceSupportingDocuments(global::System.String invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<object> GetInvoiceSupportingDocuments(String invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.String>("api/v1/AccountsAPI/GetInvoiceSupportingDocuments", invoiceHeaderId, cancellationToken);
+            return this.PostAsJSon<object, String>("api/v1/AccountsAPI/GetInvoiceSupportingDocuments", invoiceHeaderId, cancellationToken);
         }
 
         public Task<object> GetInvoiceTaskBatchByCoyId(object batchSearchRequest, CancellationToken cancellationToken)
@@ -1177,14 +1185,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetLedgerTransactionDetailById?gltId={0}", cancellationToken, QueryString.Value(gltId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails>> GetLineDetailsByInvoiceDetailIds(global::System.Collections.Generic.List<string> indIds, CancellationToken cancellationToken)
+        public Task<List<EntityInvoiceDetails>> GetLineDetailsByInvoiceDetailIds(List<string> indIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails>, global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/GetLineDetailsByInvoiceDetailIds", indIds, cancellationToken);
+            return this.PostAsJSon<List<EntityInvoiceDetails>, List<string>>("api/v1/AccountsAPI/GetLineDetailsByInvoiceDetailIds", indIds, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>> GetLinkedAdvancesForAgentInvoices(object request, CancellationToken cancellationToken)
+        public Task<List<InvoiceHeader>> GetLinkedAdvancesForAgentInvoices(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>, object>("api/v1/AccountsAPI/GetLinkedAdvancesForAgentInvoices", request, cancellationToken);
+            return this.PostAsJSon<List<InvoiceHeader>, object>("api/v1/AccountsAPI/GetLinkedAdvancesForAgentInvoices", request, cancellationToken);
         }
 
         public Task<object> GetLinkedInvoicesForCreditNote(object linkedInvoiceRequest, CancellationToken cancellationToken)
@@ -1192,9 +1200,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetLinkedInvoicesForCreditNote", linkedInvoiceRequest, cancellationToken);
         }
 
-        public Task<object> GetLinkedRechargeRecoveryDocuments(global::System.String invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<object> GetLinkedRechargeRecoveryDocuments(String invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.String>("api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments", invoiceHeaderId, cancellationToken);
+            return this.PostAsJSon<object, String>("api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments", invoiceHeaderId, cancellationToken);
         }
 
         public Task<object> GetListTransactionByVoyage(object request, CancellationToken cancellationToken)
@@ -1202,9 +1210,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetListTransactionByVoyage", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetMappedPrepaymentGLVoucher(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetMappedPrepaymentGLVoucher(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/AccountsAPI/GetMappedPrepaymentGLVoucher", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/GetMappedPrepaymentGLVoucher", request, cancellationToken);
         }
 
         public Task<object> GetMultipleAuxByCodes(object request, CancellationToken cancellationToken)
@@ -1247,9 +1255,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetRechargeDetailsFromChartHdr?chhId={0}", cancellationToken, QueryString.Value(chhId));
         }
 
-        public Task<object> GetRechargeDetailsFromChartHdrs(global::System.Collections.Generic.List<string> request, CancellationToken cancellationToken)
+        public Task<object> GetRechargeDetailsFromChartHdrs(List<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/GetRechargeDetailsFromChartHdrs", request, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/AccountsAPI/GetRechargeDetailsFromChartHdrs", request, cancellationToken);
         }
 
         public Task<object> GetRecoveryLines(string indId, CancellationToken cancellationToken)
@@ -1272,9 +1280,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<decimal?>("api/v1/AccountsAPI/GetReverseInvoiceTotal?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.AmountConversionDetail> GetRoundedCurrencyExchangeAmounts(object request, CancellationToken cancellationToken)
+        public Task<AmountConversionDetail> GetRoundedCurrencyExchangeAmounts(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.AmountConversionDetail, object>("api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts", request, cancellationToken);
+            return this.PostAsJSon<AmountConversionDetail, object>("api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts", request, cancellationToken);
         }
 
         public Task<object> GetRunningBalanceUptoTransLine(object request, CancellationToken cancellationToken)
@@ -1292,14 +1300,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesInvoiceDetailPaged", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetSalesInvoiceHeaderDetail(string parentInvoiceId, CancellationToken cancellationToken)
+        public Task<List<string>> GetSalesInvoiceHeaderDetail(string parentInvoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/GetSalesInvoiceHeaderDetail?parentInvoiceId={0}", cancellationToken, QueryString.Value(parentInvoiceId));
+            return this.Get<List<string>>("api/v1/AccountsAPI/GetSalesInvoiceHeaderDetail?parentInvoiceId={0}", cancellationToken, QueryString.Value(parentInvoiceId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSalesInvoiceLogoList(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSalesInvoiceLogoList(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetSalesInvoiceLogoList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetSalesInvoiceLogoList", cancellationToken);
         }
 
         public Task<object> GetSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken)
@@ -1362,9 +1370,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetUnmatchedComparatorInvoiceDetails", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetUserIdsFromUserAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken)
+        public Task<List<string>> GetUserIdsFromUserAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/GetUserIdsFromUserAccountingCompanyByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<List<string>>("api/v1/AccountsAPI/GetUserIdsFromUserAccountingCompanyByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<decimal?> GetVesReverseInvoiceTotal(string invoiceId, CancellationToken cancellationToken)
@@ -1382,14 +1390,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesSalesInvBatchRequestByCoyId", batchSearchRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselAuxDetailByIndId(string indId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselAuxDetailByIndId(string indId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetVesselAuxDetailByIndId?indId={0}", cancellationToken, QueryString.Value(indId));
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetVesselAuxDetailByIndId?indId={0}", cancellationToken, QueryString.Value(indId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetVesselAuxListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetVesselAuxListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, object>("api/v1/AccountsAPI/GetVesselAuxListPaged", request, cancellationToken);
         }
 
         public Task<object> GetVesselBasicServiceItem(string vbsId, CancellationToken cancellationToken)
@@ -1412,9 +1420,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetVesselDetailsForNRSReport?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherDocumentCount>>> GetVesselGeneralLedgerTransactionsDocIds(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VoucherDocumentCount>>> GetVesselGeneralLedgerTransactionsDocIds(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherDocumentCount>>, object>("api/v1/AccountsAPI/GetVesselGeneralLedgerTransactionsDocIds", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VoucherDocumentCount>>, object>("api/v1/AccountsAPI/GetVesselGeneralLedgerTransactionsDocIds", request, cancellationToken);
         }
 
         public Task<object> GetVesselInvHeaderMemoByInvoiceId(object invoiceId, CancellationToken cancellationToken)
@@ -1487,9 +1495,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetViewSalesInvoiceDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>>> GetVoucherSummaryListPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VoucherSummary>>> GetVoucherSummaryListPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>>, object>("api/v1/AccountsAPI/GetVoucherSummaryListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VoucherSummary>>, object>("api/v1/AccountsAPI/GetVoucherSummaryListPaged", request, cancellationToken);
         }
 
         public Task<object> GetWebWorkerBatchDetails(object batchSearchRequest, CancellationToken cancellationToken)
@@ -1502,14 +1510,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/IncludeLinkedRechargeRecoveryDocument", request, cancellationToken);
         }
 
-        public Task<object> IsAccountingCompanyRateApplicable(global::System.Collections.Generic.List<string> distinct, CancellationToken cancellationToken)
+        public Task<object> IsAccountingCompanyRateApplicable(List<string> distinct, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/AccountsAPI/IsAccountingCompanyRateApplicable", distinct, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/AccountsAPI/IsAccountingCompanyRateApplicable", distinct, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> IsValidForWithholdingTax(object request, CancellationToken cancellationToken)
+        public Task<List<TableAttribute>> IsValidForWithholdingTax(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>, object>("api/v1/AccountsAPI/IsValidForWithholdingTax", request, cancellationToken);
+            return this.PostAsJSon<List<TableAttribute>, object>("api/v1/AccountsAPI/IsValidForWithholdingTax", request, cancellationToken);
         }
 
         public Task<bool> IssueSalesInvoiceBatch(object issueRequest, CancellationToken cancellationToken)
@@ -1567,7 +1575,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ProcessEntityInvoiceFromComparator", request, cancellationToken);
         }
 
-        public Task<string> ProcessInterCompanySettlementBatch(global::System.DateTime settleDate, bool isCommit, CancellationToken cancellationToken)
+        public Task<string> ProcessInterCompanySettlementBatch(DateTime settleDate, bool isCommit, CancellationToken cancellationToken)
         {
             return this.Get<string>("api/v1/AccountsAPI/ProcessInterCompanySettlementBatch?settleDate={0}&isCommit={1}", cancellationToken, QueryString.Value(settleDate), QueryString.Value(isCommit));
         }
@@ -1607,24 +1615,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/AccountsAPI/SaveAddEditSalesTemplateDetails", req, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult> SaveAgentAdvance(object saveInvoiceReq, CancellationToken cancellationToken)
+        public Task<PostingResult> SaveAgentAdvance(object saveInvoiceReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult, object>("api/v1/AccountsAPI/SaveAgentAdvance", saveInvoiceReq, cancellationToken);
+            return this.PostAsJSon<PostingResult, object>("api/v1/AccountsAPI/SaveAgentAdvance", saveInvoiceReq, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> SaveBasicServiceItem(object entity, CancellationToken cancellationToken)
+        public Task<List<string>> SaveBasicServiceItem(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/AccountsAPI/SaveBasicServiceItem", entity, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/SaveBasicServiceItem", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceResponse> SaveComparatorInvoice(global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken)
+        public Task<SaveInvoiceResponse> SaveComparatorInvoice(SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceResponse, global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest>("api/v1/AccountsAPI/SaveComparatorInvoice", invoiceRequest, cancellationToken);
+            return this.PostAsJSon<SaveInvoiceResponse, SaveInvoiceRequest>("api/v1/AccountsAPI/SaveComparatorInvoice", invoiceRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceResponse> SaveCreditNote(global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken)
+        public Task<SaveInvoiceResponse> SaveCreditNote(SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceResponse, global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest>("api/v1/AccountsAPI/SaveCreditNote", invoiceRequest, cancellationToken);
+            return this.PostAsJSon<SaveInvoiceResponse, SaveInvoiceRequest>("api/v1/AccountsAPI/SaveCreditNote", invoiceRequest, cancellationToken);
         }
 
         public Task<bool> SaveCustCoyGroupMappingDetails(object request, CancellationToken cancellationToken)
@@ -1632,19 +1640,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveCustCoyGroupMappingDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> SaveCustGroupAccMappingDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> SaveCustGroupAccMappingDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>, object>("api/v1/AccountsAPI/SaveCustGroupAccMappingDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<string>>, object>("api/v1/AccountsAPI/SaveCustGroupAccMappingDetails", request, cancellationToken);
         }
 
-        public Task<bool> SaveDisputedComparatorInvoice(global::EvraTo.DataServices.Shared.Contracts.Accounts.UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken)
+        public Task<bool> SaveDisputedComparatorInvoice(UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, global::EvraTo.DataServices.Shared.Contracts.Accounts.UpdateComparatorInvoiceRequest>("api/v1/AccountsAPI/SaveDisputedComparatorInvoice", request, cancellationToken);
+            return this.PostAsJSon<bool, UpdateComparatorInvoiceRequest>("api/v1/AccountsAPI/SaveDisputedComparatorInvoice", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEntityGLTransaction(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEntityGLTransaction(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/AccountsAPI/SaveEntityGLTransaction", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/SaveEntityGLTransaction", entity, cancellationToken);
         }
 
         public Task<object> SaveEntityGeneralLedgerVoucher(object entity, CancellationToken cancellationToken)
@@ -1682,19 +1690,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveInvDocument", saveInvoiceDocumentReq, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> SaveInvScheduleRateDetails(object request, CancellationToken cancellationToken)
+        public Task<List<string>> SaveInvScheduleRateDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/AccountsAPI/SaveInvScheduleRateDetails", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/SaveInvScheduleRateDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult> SaveInvoice(object saveInvoiceReq, CancellationToken cancellationToken)
+        public Task<PostingResult> SaveInvoice(object saveInvoiceReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult, object>("api/v1/AccountsAPI/SaveInvoice", saveInvoiceReq, cancellationToken);
+            return this.PostAsJSon<PostingResult, object>("api/v1/AccountsAPI/SaveInvoice", saveInvoiceReq, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInvoiceHeaderExtraInfoPromisedDate(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveInvoiceHeaderExtraInfoPromisedDate(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/AccountsAPI/SaveInvoiceHeaderExtraInfoPromisedDate", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/SaveInvoiceHeaderExtraInfoPromisedDate", entity, cancellationToken);
         }
 
         public Task<bool> SaveInvoiceMemo(object request, CancellationToken cancellationToken)
@@ -1702,9 +1710,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveInvoiceMemo", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> SaveInvoiceSchedule(object entity, CancellationToken cancellationToken)
+        public Task<List<string>> SaveInvoiceSchedule(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/AccountsAPI/SaveInvoiceSchedule", entity, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/SaveInvoiceSchedule", entity, cancellationToken);
         }
 
         public Task<object> SaveInvoiceTemplateByCoyId(object entity, CancellationToken cancellationToken)
@@ -1712,9 +1720,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveInvoiceTemplateByCoyId", entity, cancellationToken);
         }
 
-        public Task<global::System.Boolean> SaveLedgerNotes(object entity, CancellationToken cancellationToken)
+        public Task<Boolean> SaveLedgerNotes(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Boolean, object>("api/v1/AccountsAPI/SaveLedgerNotes", entity, cancellationToken);
+            return this.PostAsJSon<Boolean, object>("api/v1/AccountsAPI/SaveLedgerNotes", entity, cancellationToken);
         }
 
         public Task<string> SaveLedgerVoucherBatch(object request, CancellationToken cancellationToken)
@@ -1727,19 +1735,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SavePeriodDescriptionHOBInvoiceGroup", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> SaveSalesInvoice(object saveRequest, CancellationToken cancellationToken)
+        public Task<GlobalSettings> SaveSalesInvoice(object saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings, object>("api/v1/AccountsAPI/SaveSalesInvoice", saveRequest, cancellationToken);
+            return this.PostAsJSon<GlobalSettings, object>("api/v1/AccountsAPI/SaveSalesInvoice", saveRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveVesselBasicServiceItem(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveVesselBasicServiceItem(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/AccountsAPI/SaveVesselBasicServiceItem", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/AccountsAPI/SaveVesselBasicServiceItem", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult> SaveVesselSalesInvoice(object entity, CancellationToken cancellationToken)
+        public Task<PostingResult> SaveVesselSalesInvoice(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult, object>("api/v1/AccountsAPI/SaveVesselSalesInvoice", entity, cancellationToken);
+            return this.PostAsJSon<PostingResult, object>("api/v1/AccountsAPI/SaveVesselSalesInvoice", entity, cancellationToken);
         }
 
         public Task<object> SaveVesselSalesInvoiceTemplate(object entity, CancellationToken cancellationToken)
@@ -1747,9 +1755,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveVesselSalesInvoiceTemplate", entity, cancellationToken);
         }
 
-        public Task<global::System.Boolean> ScheduleSalesInvoice(object entity, CancellationToken cancellationToken)
+        public Task<Boolean> ScheduleSalesInvoice(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Boolean, object>("api/v1/AccountsAPI/ScheduleSalesInvoice", entity, cancellationToken);
+            return this.PostAsJSon<Boolean, object>("api/v1/AccountsAPI/ScheduleSalesInvoice", entity, cancellationToken);
         }
 
         public Task<object> SearchAccountMasterCode(object request, CancellationToken cancellationToken)
@@ -1817,9 +1825,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/UndoVoucher", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> UnlockProcessRecord(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> UnlockProcessRecord(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/AccountsAPI/UnlockProcessRecord", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/AccountsAPI/UnlockProcessRecord", request, cancellationToken);
         }
 
         public Task<bool> UnlockVesselConsInvWithoutBatchId(object batchList, CancellationToken cancellationToken)
@@ -1857,9 +1865,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/UpdateGLTransactionState", updGlTransactionStateReq, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateGLTransactions(object items, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateGLTransactions(object items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/AccountsAPI/UpdateGLTransactions", items, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/UpdateGLTransactions", items, cancellationToken);
         }
 
         public Task<bool> UpdateInvoiceHdrDocumentId(object updateInvoiceHdrReq, CancellationToken cancellationToken)
@@ -1887,9 +1895,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ValidateEntityTransactionVoucherDetails", validateEntityTransactionRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ValidatePrepaymentRollback(object prepaymentGLVoucherDetailsRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> ValidatePrepaymentRollback(object prepaymentGLVoucherDetailsRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/AccountsAPI/ValidatePrepaymentRollback", prepaymentGLVoucherDetailsRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/AccountsAPI/ValidatePrepaymentRollback", prepaymentGLVoucherDetailsRequest, cancellationToken);
         }
 
         public Task<string> VesselSalesInvoiceIssueBatch(object issueRequest, CancellationToken cancellationToken)

@@ -1,9 +1,10 @@
+using System;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,17 +18,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, string userId, object getKeyValue)
+        public Task<object> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, object getKeyValue)
         {
             return this.Get<object>("api/v1/AnalysisAPI/GetFleetVisitationCargoVesselData?fromDate={0}&toDate={1}&userId={2}&getKeyValue={3}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(getKeyValue));
         }
 
-        public Task<object> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, string empty)
+        public Task<object> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string empty)
         {
             return this.Get<object>("api/v1/AnalysisAPI/GetHazOccAnalysisIncClassInfo?fromDate={0}&toDate={1}&empty={2}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(empty));
         }
 
-        public Task<object> GetHazOccAnalysisInfo(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, string userid, string fltType)
+        public Task<object> GetHazOccAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userid, string fltType)
         {
             return this.Get<object>("api/v1/AnalysisAPI/GetHazOccAnalysisInfo?fromDate={0}&toDate={1}&userid={2}&fltType={3}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userid), QueryString.Value(fltType));
         }
@@ -37,19 +38,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AnalysisAPI/GetHazOccAnalysisPollutionInfo?incClasses={0}", QueryString.Value(incClasses));
         }
 
-        public Task<object> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, global::System.String userId, string fltType, string @value)
+        public Task<object> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType, string @value)
         {
-            return this.PostAsJSon<object, global::System.String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns?fromDate={0}&toDate={1}&fltType={2}&value={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType), QueryString.Value(@value)), userId, cancellationToken);
+            return this.PostAsJSon<object, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns?fromDate={0}&toDate={1}&fltType={2}&value={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType), QueryString.Value(@value)), userId, cancellationToken);
         }
 
-        public Task<object> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, global::System.String userId, string fltType)
+        public Task<object> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType)
         {
-            return this.PostAsJSon<object, global::System.String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisCauses?fromDate={0}&toDate={1}&fltType={2}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType)), userId, cancellationToken);
+            return this.PostAsJSon<object, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisCauses?fromDate={0}&toDate={1}&fltType={2}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType)), userId, cancellationToken);
         }
 
-        public Task<object> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, global::System.String userId, string fltType)
+        public Task<object> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType)
         {
-            return this.PostAsJSon<object, global::System.String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisInfo?fromDate={0}&toDate={1}&fltType={2}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType)), userId, cancellationToken);
+            return this.PostAsJSon<object, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisInfo?fromDate={0}&toDate={1}&fltType={2}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType)), userId, cancellationToken);
         }
 
         public Task<object> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, object getKeyValue = null)
@@ -57,22 +58,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AnalysisAPI/GetInspPSCRiskAnalysis?userId={0}&fltType={1}&getKeyValue={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fltType), QueryString.Value(getKeyValue));
         }
 
-        public Task<object> GetInspSireAnalysisInfo(global::System.DateTime fromDate, global::System.DateTime toDate, string @value, string @value2)
+        public Task<object> GetInspSireAnalysisInfo(DateTime fromDate, DateTime toDate, string @value, string @value2)
         {
             return this.Get<object>("api/v1/AnalysisAPI/GetInspSireAnalysisInfo?fromDate={0}&toDate={1}&value={2}&value2={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(@value), QueryString.Value(@value2));
         }
 
-        public Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, string userId, string fleetType, object identifier, string vesselId)
+        public Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fleetType, object identifier, string vesselId)
         {
             return this.Get<object>("api/v1/AnalysisAPI/GetInspSummaryRiskAnalysis?fromDate={0}&toDate={1}&userId={2}&fleetType={3}&identifier={4}&vesselId={5}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(fleetType), QueryString.Value(identifier), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetInvoiceComparatorByUserId(string userId, global::System.DateTime fromDate, global::System.DateTime toDate, CancellationToken cancellationToken)
+        public Task<object> GetInvoiceComparatorByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/AnalysisAPI/GetInvoiceComparatorByUserId?userId={0}&fromDate={1}&toDate={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fromDate), QueryString.Value(toDate));
         }
 
-        public Task<object> GetPurchasingInvoicesByUserId(string userId, global::System.DateTime fromDate, global::System.DateTime toDate, CancellationToken cancellationToken)
+        public Task<object> GetPurchasingInvoicesByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/AnalysisAPI/GetPurchasingInvoicesByUserId?userId={0}&fromDate={1}&toDate={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fromDate), QueryString.Value(toDate));
         }

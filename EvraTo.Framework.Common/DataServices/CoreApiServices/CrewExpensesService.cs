@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -82,12 +84,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/GetExpenseCategoryActivityMappingDetailsPaged", req, cancellationToken);
         }
 
-        public Task<object> GetExpenseDetailsPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, global::System.Collections.Generic.List<int> requestHeaderIds, CancellationToken cancellationToken)
+        public Task<object> GetExpenseDetailsPaged(PagedRequest request, List<int> requestHeaderIds, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/GetExpenseDetailsPaged", new { request, requestHeaderIds }, cancellationToken);
         }
 
-        public Task<object> GetExpenseHeadersPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object searchParameters, CancellationToken cancellationToken)
+        public Task<object> GetExpenseHeadersPaged(PagedRequest request, object searchParameters, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/GetExpenseHeadersPaged", new { request, searchParameters }, cancellationToken);
         }
@@ -97,7 +99,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewExpensesAPI/GetExpenseImagesByDetailId?expenseDetailsId={0}", cancellationToken, QueryString.Value(expenseDetailsId));
         }
 
-        public Task<object> GetExpenseLinkedCrewsPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object request2, CancellationToken cancellationToken)
+        public Task<object> GetExpenseLinkedCrewsPaged(PagedRequest request, object request2, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/CrewExpensesAPI/GetExpenseLinkedCrewsPaged", new { request, request2 }, cancellationToken);
         }
@@ -127,9 +129,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewExpensesAPI/PaidExpenses", request, cancellationToken);
         }
 
-        public Task<object> ProcessExpenseSendForPaymentAction(global::System.Collections.Generic.List<int> headerIds, CancellationToken cancellationToken)
+        public Task<object> ProcessExpenseSendForPaymentAction(List<int> headerIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<int>>("api/v1/CrewExpensesAPI/ProcessExpenseSendForPaymentAction", headerIds, cancellationToken);
+            return this.PostAsJSon<object, List<int>>("api/v1/CrewExpensesAPI/ProcessExpenseSendForPaymentAction", headerIds, cancellationToken);
         }
 
         public Task<object> RejectExpenseDetails(object request, CancellationToken cancellationToken)

@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ApproveOnboardCashAccountHeader(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> ApproveOnboardCashAccountHeader(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/CrewOnboardAPI/ApproveOnboardCashAccountHeader", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/CrewOnboardAPI/ApproveOnboardCashAccountHeader", request, cancellationToken);
         }
 
         public Task<object> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken)
@@ -37,9 +40,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewOnboardAPI/GetCrewMartialStatus", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNationalities(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetNationalities(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewOnboardAPI/GetNationalities", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewOnboardAPI/GetNationalities", cancellationToken);
         }
 
         public Task<object> GetOBCrewDocumentType(object request, CancellationToken cancellationToken)

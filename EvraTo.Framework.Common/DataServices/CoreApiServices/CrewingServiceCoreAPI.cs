@@ -1,9 +1,18 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -57,14 +66,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/CheckPrimaryDocExistsForType?docId={0}", cancellationToken, QueryString.Value(docId));
         }
 
-        public Task<bool> CheckRequirementCandidateExistByBerthId(string berthId, global::System.Collections.Generic.List<string> crewIds, CancellationToken cancellationToken)
+        public Task<bool> CheckRequirementCandidateExistByBerthId(string berthId, List<string> crewIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, global::System.Collections.Generic.List<string>>(string.Format("api/v1/CrewingAPI/CheckRequirementCandidateExistByBerthId?berthId={0}", QueryString.Value(berthId)), crewIds, cancellationToken);
+            return this.PostAsJSon<bool, List<string>>(string.Format("api/v1/CrewingAPI/CheckRequirementCandidateExistByBerthId?berthId={0}", QueryString.Value(berthId)), crewIds, cancellationToken);
         }
 
-        public Task<object> CheckUserHasEditAccess(object @null, object crewPoolId, CancellationToken cancellationToken)
+        public Task<object> CheckUserHasEditAccess(object @value, object crewPoolId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/CheckUserHasEditAccess?null={0}&crewPoolId={1}", cancellationToken, QueryString.Value(@null), QueryString.Value(crewPoolId));
+            return this.Get<object>("api/v1/CrewingAPI/CheckUserHasEditAccess?value={0}&crewPoolId={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(crewPoolId));
         }
 
         public Task<object> CopyPayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken)
@@ -122,7 +131,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetAllotmentDetailsByCrewId", request, cancellationToken);
         }
 
-        public Task<object> GetAppraisalDueOverDueDetailsByCrewPoolId(object identifier, global::EvraTo.DataServices.Shared.Enumerations.Crew.CRWMOAppraisalDueOverDueType assignmentType, CancellationToken cancellationToken)
+        public Task<object> GetAppraisalDueOverDueDetailsByCrewPoolId(object identifier, CRWMOAppraisalDueOverDueType assignmentType, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/CrewingAPI/GetAppraisalDueOverDueDetailsByCrewPoolId?identifier={0}&assignmentType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(assignmentType));
         }
@@ -142,14 +151,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetAvailablePayrollsById?crewId={0}&crewServiceId={1}", cancellationToken, QueryString.Value(crewId), QueryString.Value(crewServiceId));
         }
 
-        public Task<global::System.Collections.Generic.List<int>> GetAvailablePayscaleItemColIds(CancellationToken cancellationToken)
+        public Task<List<int>> GetAvailablePayscaleItemColIds(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<int>>("api/v1/CrewingAPI/GetAvailablePayscaleItemColIds", cancellationToken);
+            return this.Get<List<int>>("api/v1/CrewingAPI/GetAvailablePayscaleItemColIds", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.Contracts.Custom.Crew.BerthAttributeDetail>> GetBerthAttributeDetails(object @null, bool @false, CancellationToken cancellationToken)
+        public Task<List<BerthAttributeDetail>> GetBerthAttributeDetails(object @value, bool @value2, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.Contracts.Custom.Crew.BerthAttributeDetail>>("api/v1/CrewingAPI/GetBerthAttributeDetails?null={0}&false={1}", cancellationToken, QueryString.Value(@null), QueryString.Value(@false));
+            return this.Get<List<BerthAttributeDetail>>("api/v1/CrewingAPI/GetBerthAttributeDetails?value={0}&value2={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(@value2));
         }
 
         public Task<object> GetBerthListForRunOptimiser(object entity, CancellationToken cancellationToken)
@@ -157,14 +166,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetBerthListForRunOptimiser", entity, cancellationToken);
         }
 
-        public Task<object> GetBerthSummaryDetails(string vesselId, object @null, CancellationToken cancellationToken)
+        public Task<object> GetBerthSummaryDetails(string vesselId, object @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetBerthSummaryDetails?vesselId={0}&null={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(@null));
+            return this.Get<object>("api/v1/CrewingAPI/GetBerthSummaryDetails?vesselId={0}&value={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(@value));
         }
 
-        public Task<object> GetCBADocsByFkID(string contractId, object @null, CancellationToken cancellationToken)
+        public Task<object> GetCBADocsByFkID(string contractId, object @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCBADocsByFkID?contractId={0}&null={1}", cancellationToken, QueryString.Value(contractId), QueryString.Value(@null));
+            return this.Get<object>("api/v1/CrewingAPI/GetCBADocsByFkID?contractId={0}&value={1}", cancellationToken, QueryString.Value(contractId), QueryString.Value(@value));
         }
 
         public Task<object> GetCRMemoDetailsByServiceId(object serviceId, CancellationToken cancellationToken)
@@ -177,9 +186,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCellDetailsByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetCellMaintainerDetailsByType(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Crew.CrewPoolType> items, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
+        public Task<object> GetCellMaintainerDetailsByType(List<CrewPoolType> items, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Crew.CrewPoolType>>("api/v1/CrewingAPI/GetCellMaintainerDetailsByType", items, cancellationToken);
+            return this.PostAsJSon<object, List<CrewPoolType>>("api/v1/CrewingAPI/GetCellMaintainerDetailsByType", items, cancellationToken);
         }
 
         public Task<object> GetCentralisedRequestDetailsById(string fkMatchId, CancellationToken cancellationToken)
@@ -187,9 +196,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCentralisedRequestDetailsById?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
         }
 
-        public Task<object> GetClientDetailByCompanyId(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        public Task<object> GetClientDetailByCompanyId(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/CrewingAPI/GetClientDetailByCompanyId", items, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/CrewingAPI/GetClientDetailByCompanyId", items, cancellationToken);
         }
 
         public Task<object> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken)
@@ -212,12 +221,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCovidVaccineDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetCrewAllotmentBanksPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetCrewAllotmentBanksPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/CrewingAPI/GetCrewAllotmentBanksPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/CrewingAPI/GetCrewAllotmentBanksPaged", request, cancellationToken);
         }
 
-        public Task<object> GetCrewAppraisalDetailsByMobilisation(object identifier, global::EvraTo.DataServices.Shared.Enumerations.Crew.CrewAppraisalMissingType summaryType, CancellationToken cancellationToken)
+        public Task<object> GetCrewAppraisalDetailsByMobilisation(object identifier, CrewAppraisalMissingType summaryType, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/CrewingAPI/GetCrewAppraisalDetailsByMobilisation?identifier={0}&summaryType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(summaryType));
         }
@@ -242,9 +251,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<decimal>("api/v1/CrewingAPI/GetCrewBalanceLeave?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewBerthTypes(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewBerthTypes(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetCrewBerthTypes", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewBerthTypes", cancellationToken);
         }
 
         public Task<object> GetCrewBudgetActualAccountSummary(string selectedVesselId, int selectedYear, CancellationToken cancellationToken)
@@ -277,9 +286,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCrewComplianceEquivalenceDocument?documentId={0}", cancellationToken, QueryString.Value(documentId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewContractTemplates(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewContractTemplates(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/CrewingAPI/GetCrewContractTemplates", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/CrewingAPI/GetCrewContractTemplates", request, cancellationToken);
         }
 
         public Task<object> GetCrewDebriefingSummaryByCplId(object identifier, CancellationToken cancellationToken)
@@ -297,14 +306,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewDetailsPaged", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewDocTypeGroupDetails(bool @false, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewDocTypeGroupDetails(bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetCrewDocTypeGroupDetails?false={0}", cancellationToken, QueryString.Value(@false));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewDocTypeGroupDetails?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
-        public Task<object> GetCrewDocumentScannedGroups(object @null, CancellationToken cancellationToken)
+        public Task<object> GetCrewDocumentScannedGroups(object @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewDocumentScannedGroups?null={0}", cancellationToken, QueryString.Value(@null));
+            return this.Get<object>("api/v1/CrewingAPI/GetCrewDocumentScannedGroups?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
         public Task<object> GetCrewEmploymentTypeDetail(object request, CancellationToken cancellationToken)
@@ -312,14 +321,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewEmploymentTypeDetail", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewExpMatrixTypeLookups(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewExpMatrixTypeLookups(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetCrewExpMatrixTypeLookups", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewExpMatrixTypeLookups", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewExpTypeLookups(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewExpTypeLookups(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetCrewExpTypeLookups", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewExpTypeLookups", cancellationToken);
         }
 
         public Task<object> GetCrewExperience(object request, CancellationToken cancellationToken)
@@ -342,19 +351,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCrewHazardAnswerSummaryByHazardId?hazardDetailId={0}", cancellationToken, QueryString.Value(hazardDetailId));
         }
 
-        public Task<global::System.IO.Stream> GetCrewImage(object request, CancellationToken cancellationToken)
+        public Task<Stream> GetCrewImage(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.IO.Stream, object>("api/v1/CrewingAPI/GetCrewImage", request, cancellationToken);
+            return this.PostAsJSon<Stream, object>("api/v1/CrewingAPI/GetCrewImage", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewLOIRejectReason(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewLOIRejectReason(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetCrewLOIRejectReason", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewLOIRejectReason", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetCrewListDetailsForExportToKronos(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetCrewListDetailsForExportToKronos(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/CrewingAPI/GetCrewListDetailsForExportToKronos", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/CrewingAPI/GetCrewListDetailsForExportToKronos", request, cancellationToken);
         }
 
         public Task<object> GetCrewListVacancy(string vesselId, CancellationToken cancellationToken)
@@ -372,9 +381,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewMOTrainingNeedsDetails", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewMarlinsInterviewers(string searchText, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewMarlinsInterviewers(string searchText, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetCrewMarlinsInterviewers?searchText={0}", cancellationToken, QueryString.Value(searchText));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewMarlinsInterviewers?searchText={0}", cancellationToken, QueryString.Value(searchText));
         }
 
         public Task<object> GetCrewNextVesselDetails(object request, CancellationToken cancellationToken)
@@ -387,9 +396,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewObjectiveReviewerList", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewOfficesByType(object data, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewOfficesByType(object data, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/CrewingAPI/GetCrewOfficesByType", data, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/CrewingAPI/GetCrewOfficesByType", data, cancellationToken);
         }
 
         public Task<object> GetCrewOptimiserRequestLogs(string requestId, CancellationToken cancellationToken)
@@ -422,9 +431,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewPlanningShortDetails", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewPoolByType(object planningCell, bool isPlanningCellRestrict, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewPoolByType(object planningCell, bool isPlanningCellRestrict, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetCrewPoolByType?planningCell={0}&isPlanningCellRestrict={1}", cancellationToken, QueryString.Value(planningCell), QueryString.Value(isPlanningCellRestrict));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewPoolByType?planningCell={0}&isPlanningCellRestrict={1}", cancellationToken, QueryString.Value(planningCell), QueryString.Value(isPlanningCellRestrict));
         }
 
         public Task<bool> GetCrewPoolDetail(string hobGroupDetailId, CancellationToken cancellationToken)
@@ -432,9 +441,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/GetCrewPoolDetail?hobGroupDetailId={0}", cancellationToken, QueryString.Value(hobGroupDetailId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewPoolMembersByPoolID(object identifier, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewPoolMembersByPoolID(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetCrewPoolMembersByPoolID?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewPoolMembersByPoolID?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<object> GetCrewPoolType(CancellationToken cancellationToken)
@@ -447,14 +456,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCrewPoolUserDetailsByCplId?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
         }
 
-        public Task<object> GetCrewPromotionDetailsById(string fkMatchId, bool @false, CancellationToken cancellationToken)
+        public Task<object> GetCrewPromotionDetailsById(string fkMatchId, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewPromotionDetailsById?fkMatchId={0}&false={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(@false));
+            return this.Get<object>("api/v1/CrewingAPI/GetCrewPromotionDetailsById?fkMatchId={0}&value={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(@value));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewRank(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewRank(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetCrewRank", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewRank", cancellationToken);
         }
 
         public Task<object> GetCrewRankDetailsByDepartmentId(object identifier, CancellationToken cancellationToken)
@@ -467,14 +476,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewRanksByCategory", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewRanksForSeagull(string requiredSeagullRankId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewRanksForSeagull(string requiredSeagullRankId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetCrewRanksForSeagull?requiredSeagullRankId={0}", cancellationToken, QueryString.Value(requiredSeagullRankId));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewRanksForSeagull?requiredSeagullRankId={0}", cancellationToken, QueryString.Value(requiredSeagullRankId));
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetCrewRegisteredMobileUserIds(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetCrewRegisteredMobileUserIds(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/CrewingAPI/GetCrewRegisteredMobileUserIds", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/CrewingAPI/GetCrewRegisteredMobileUserIds", request, cancellationToken);
         }
 
         public Task<object> GetCrewServiceDetailForExpense(string crewId, CancellationToken cancellationToken)
@@ -487,9 +496,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCrewServiceOnboardDetail?onSignerServiceId={0}", cancellationToken, QueryString.Value(onSignerServiceId));
         }
 
-        public Task<object> GetCrewStatusColorCodes(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        public Task<object> GetCrewStatusColorCodes(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/CrewingAPI/GetCrewStatusColorCodes", items, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/CrewingAPI/GetCrewStatusColorCodes", items, cancellationToken);
         }
 
         public Task<object> GetCrewTravelCostDetail(object identifier, CancellationToken cancellationToken)
@@ -517,9 +526,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrwCombinedExpDetByTemplateId", request, cancellationToken);
         }
 
-        public Task<object> GetCrwCombinedExpTemplates(bool @true, object @null, CancellationToken cancellationToken)
+        public Task<object> GetCrwCombinedExpTemplates(bool @value, object @value2, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrwCombinedExpTemplates?true={0}&null={1}", cancellationToken, QueryString.Value(@true), QueryString.Value(@null));
+            return this.Get<object>("api/v1/CrewingAPI/GetCrwCombinedExpTemplates?value={0}&value2={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(@value2));
         }
 
         public Task<object> GetCrwReliefRulesByTemplateId(object request, CancellationToken cancellationToken)
@@ -527,9 +536,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrwReliefRulesByTemplateId", request, cancellationToken);
         }
 
-        public Task<object> GetCrwReliefRulesHdrTemplates(bool @true, object @null, CancellationToken cancellationToken)
+        public Task<object> GetCrwReliefRulesHdrTemplates(bool @value, object @value2, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrwReliefRulesHdrTemplates?true={0}&null={1}", cancellationToken, QueryString.Value(@true), QueryString.Value(@null));
+            return this.Get<object>("api/v1/CrewingAPI/GetCrwReliefRulesHdrTemplates?value={0}&value2={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(@value2));
         }
 
         public Task<object> GetDepartmentById(string departmentId, CancellationToken cancellationToken)
@@ -552,14 +561,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetEmbarkDisEmbarkSummaryById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<global::System.String> GetEngineCategoryByMmcId(string selectedType, CancellationToken cancellationToken)
+        public Task<String> GetEngineCategoryByMmcId(string selectedType, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.String>("api/v1/CrewingAPI/GetEngineCategoryByMmcId?selectedType={0}", cancellationToken, QueryString.Value(selectedType));
+            return this.Get<String>("api/v1/CrewingAPI/GetEngineCategoryByMmcId?selectedType={0}", cancellationToken, QueryString.Value(selectedType));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEngineCategoryDetails(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEngineCategoryDetails(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetEngineCategoryDetails", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetEngineCategoryDetails", cancellationToken);
         }
 
         public Task<object> GetExpectedWagesDetails(object request, CancellationToken cancellationToken)
@@ -567,9 +576,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetExpectedWagesDetails", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.Dictionary<string, string>> GetGlobalSettingsInKeyValuePair(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        public Task<Dictionary<string, string>> GetGlobalSettingsInKeyValuePair(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.Dictionary<string, string>, global::System.Collections.Generic.List<string>>("api/v1/CrewingAPI/GetGlobalSettingsInKeyValuePair", items, cancellationToken);
+            return this.PostAsJSon<Dictionary<string, string>, List<string>>("api/v1/CrewingAPI/GetGlobalSettingsInKeyValuePair", items, cancellationToken);
         }
 
         public Task<object> GetGlobalSiteOffices(object getOfficeRequest, CancellationToken cancellationToken)
@@ -587,9 +596,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetHobGroupReportDetailsById?hobReportId={0}", cancellationToken, QueryString.Value(hobReportId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetHobGroupReportStatusList(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetHobGroupReportStatusList(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetHobGroupReportStatusList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetHobGroupReportStatusList", cancellationToken);
         }
 
         public Task<object> GetHobGroupReportsList(string hobGroupId, CancellationToken cancellationToken)
@@ -607,9 +616,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetHobReportMasterRuleDetailsById?hmrId={0}", cancellationToken, QueryString.Value(hmrId));
         }
 
-        public Task<object> GetHobReportMasterRuleDetailsList(bool? @true, CancellationToken cancellationToken)
+        public Task<object> GetHobReportMasterRuleDetailsList(bool? masterRuleActiveStatus, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetHobReportMasterRuleDetailsList?true={0}", cancellationToken, QueryString.Value(@true));
+            return this.Get<object>("api/v1/CrewingAPI/GetHobReportMasterRuleDetailsList?masterRuleActiveStatus={0}", cancellationToken, QueryString.Value(masterRuleActiveStatus));
         }
 
         public Task<string> GetHobUserRolesById(string userId, CancellationToken cancellationToken)
@@ -657,9 +666,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOCrewTravelDetailsByCplId", request, cancellationToken);
         }
 
-        public Task<object> GetMODataQualitySummary(object identifier, bool @false, CancellationToken cancellationToken)
+        public Task<object> GetMODataQualitySummary(object identifier, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMODataQualitySummary?identifier={0}&false={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(@false));
+            return this.Get<object>("api/v1/CrewingAPI/GetMODataQualitySummary?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(@value));
         }
 
         public Task<object> GetMODigitalPresenceDetails(object identifier, bool fetchCrewWithMobileApp, CancellationToken cancellationToken)
@@ -752,7 +761,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOScheduledContactSummaryDetail", contactRequest, cancellationToken);
         }
 
-        public Task<object> GetMOTaskDetails(object identifier, global::EvraTo.DataServices.Shared.Enumerations.Crew.CRWMOTaskAssignmentType assignmentType, CancellationToken cancellationToken)
+        public Task<object> GetMOTaskDetails(object identifier, CRWMOTaskAssignmentType assignmentType, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/CrewingAPI/GetMOTaskDetails?identifier={0}&assignmentType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(assignmentType));
         }
@@ -782,9 +791,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMPDUnplannedBerthDetails", request, cancellationToken);
         }
 
-        public Task<object> GetMPDVesselSummaryByVesselIds(global::System.Collections.Generic.List<string> vesselIds, CancellationToken cancellationToken)
+        public Task<object> GetMPDVesselSummaryByVesselIds(List<string> vesselIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/CrewingAPI/GetMPDVesselSummaryByVesselIds", vesselIds, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/CrewingAPI/GetMPDVesselSummaryByVesselIds", vesselIds, cancellationToken);
         }
 
         public Task<object> GetMainEngineDetails(string vesselPartDesignId, CancellationToken cancellationToken)
@@ -797,9 +806,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetMemoDetailsById?fkMatchId={0}&memotype={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(memotype));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMobilisationManagersByVesselId(string vesId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetMobilisationManagersByVesselId(string vesId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetMobilisationManagersByVesselId?vesId={0}", cancellationToken, QueryString.Value(vesId));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetMobilisationManagersByVesselId?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
         public Task<object> GetMobilisationSummaryByCplId(object identifier, CancellationToken cancellationToken)
@@ -807,14 +816,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetMobilisationSummaryByCplId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNationalities(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetNationalities(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetNationalities", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetNationalities", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNationality(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetNationality(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetNationality", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetNationality", cancellationToken);
         }
 
         public Task<object> GetOfficeGenericRiskAssessment(object request, CancellationToken cancellationToken)
@@ -832,9 +841,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetOptResponseByRequestId", request, cancellationToken);
         }
 
-        public Task<object> GetOptResultCostFactorSummary(string requestId, global::System.Collections.Generic.List<string> planningCellIds, CancellationToken cancellationToken)
+        public Task<object> GetOptResultCostFactorSummary(string requestId, List<string> planningCellIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>(string.Format("api/v1/CrewingAPI/GetOptResultCostFactorSummary?requestId={0}", QueryString.Value(requestId)), planningCellIds, cancellationToken);
+            return this.PostAsJSon<object, List<string>>(string.Format("api/v1/CrewingAPI/GetOptResultCostFactorSummary?requestId={0}", QueryString.Value(requestId)), planningCellIds, cancellationToken);
         }
 
         public Task<object> GetOptResultVesselSummary(object requestId, string planningCellId, CancellationToken cancellationToken)
@@ -857,9 +866,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetOptVesselDetailByCrewpoolId", searchRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOptimiserRequestStatus(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetOptimiserRequestStatus(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetOptimiserRequestStatus", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetOptimiserRequestStatus", cancellationToken);
         }
 
         public Task<object> GetOptimiserRunDetail(object request, CancellationToken cancellationToken)
@@ -887,14 +896,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetPayrollContractDetailById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayrollContractItemNames(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPayrollContractItemNames(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetPayrollContractItemNames", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetPayrollContractItemNames", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayrollContracts(object all, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPayrollContracts(object all, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetPayrollContracts?all={0}", cancellationToken, QueryString.Value(all));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetPayrollContracts?all={0}", cancellationToken, QueryString.Value(all));
         }
 
         public Task<object> GetPayrollNavigationParameters(string payId, CancellationToken cancellationToken)
@@ -912,9 +921,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetPayscaleTemplateDetailById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayscaleTemplates(object all, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPayscaleTemplates(object all, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetPayscaleTemplates?all={0}", cancellationToken, QueryString.Value(all));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetPayscaleTemplates?all={0}", cancellationToken, QueryString.Value(all));
         }
 
         public Task<object> GetPlanningDetailsByCrewId(string crewId, CancellationToken cancellationToken)
@@ -927,9 +936,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetPortCrewChangeCostDetails?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetRankCategory(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetRankCategory(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetRankCategory", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetRankCategory", cancellationToken);
         }
 
         public Task<object> GetRecruitmentRequestMemoHeaderDetails(string fkMatchId, CancellationToken cancellationToken)
@@ -937,9 +946,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetRecruitmentRequestMemoHeaderDetails?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
         }
 
-        public Task<object> GetRecruitmentTrackingDetailsById(string fkMatchId, object @null, CancellationToken cancellationToken)
+        public Task<object> GetRecruitmentTrackingDetailsById(string fkMatchId, object @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetRecruitmentTrackingDetailsById?fkMatchId={0}&null={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(@null));
+            return this.Get<object>("api/v1/CrewingAPI/GetRecruitmentTrackingDetailsById?fkMatchId={0}&value={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(@value));
         }
 
         public Task<object> GetReliefRuleTemplateDetails(string templateId, CancellationToken cancellationToken)
@@ -962,9 +971,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetRequestParametersDetailsById?requestId={0}", cancellationToken, QueryString.Value(requestId));
         }
 
-        public Task<object> GetRequirementCrewDetailsById(string reqId, bool @true, CancellationToken cancellationToken)
+        public Task<object> GetRequirementCrewDetailsById(string reqId, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetRequirementCrewDetailsById?reqId={0}&true={1}", cancellationToken, QueryString.Value(reqId), QueryString.Value(@true));
+            return this.Get<object>("api/v1/CrewingAPI/GetRequirementCrewDetailsById?reqId={0}&value={1}", cancellationToken, QueryString.Value(reqId), QueryString.Value(@value));
         }
 
         public Task<object> GetRunOptimiserDefaultValueDetails(CancellationToken cancellationToken)
@@ -982,9 +991,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetSeniorityBandingsDetails", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetServiceContractType(bool @true, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetServiceContractType(bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetServiceContractType?true={0}", cancellationToken, QueryString.Value(@true));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetServiceContractType?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
         public Task<object> GetStaticPayscales(CancellationToken cancellationToken)
@@ -1022,9 +1031,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetTORVALIXVesselManagementDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetTechinalOfficeAndFleetDetail(bool @false, CancellationToken cancellationToken)
+        public Task<object> GetTechinalOfficeAndFleetDetail(bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetTechinalOfficeAndFleetDetail?false={0}", cancellationToken, QueryString.Value(@false));
+            return this.Get<object>("api/v1/CrewingAPI/GetTechinalOfficeAndFleetDetail?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
         public Task<object> GetTorvalixApplicableApproversDetails(string vesselId, string jsaJobDetailId, CancellationToken cancellationToken)
@@ -1047,24 +1056,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/GetUTAssignedServiceDetails?serviceId={0}", cancellationToken, QueryString.Value(serviceId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetUserMappedHobGroupList(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetUserMappedHobGroupList(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetUserMappedHobGroupList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetUserMappedHobGroupList", cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem> GetUserVesselTreeLevel(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem entity, CancellationToken cancellationToken)
+        public Task<UserMenuItem> GetUserVesselTreeLevel(UserMenuItem entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem, global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>("api/v1/CrewingAPI/GetUserVesselTreeLevel", entity, cancellationToken);
+            return this.PostAsJSon<UserMenuItem, UserMenuItem>("api/v1/CrewingAPI/GetUserVesselTreeLevel", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>>> GetUserVesselsLookup(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselDetails>>> GetUserVesselsLookup(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>>, object>("api/v1/CrewingAPI/GetUserVesselsLookup", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselDetails>>, object>("api/v1/CrewingAPI/GetUserVesselsLookup", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselActiveBerthRanks(string vesselId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselActiveBerthRanks(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetVesselActiveBerthRanks?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetVesselActiveBerthRanks?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetVesselAppraisersForRank(object request, CancellationToken cancellationToken)
@@ -1077,14 +1086,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetVesselDetailForCrewList?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselGroupsforMyGroups(object planning, object filterText, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselGroupsforMyGroups(object planning, object filterText, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetVesselGroupsforMyGroups?planning={0}&filterText={1}", cancellationToken, QueryString.Value(planning), QueryString.Value(filterText));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetVesselGroupsforMyGroups?planning={0}&filterText={1}", cancellationToken, QueryString.Value(planning), QueryString.Value(filterText));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>>> GetVesselLookupPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselDetails>>> GetVesselLookupPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>>, object>("api/v1/CrewingAPI/GetVesselLookupPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselDetails>>, object>("api/v1/CrewingAPI/GetVesselLookupPaged", request, cancellationToken);
         }
 
         public Task<object> GetVesselMappedContractTemplates(object request, CancellationToken cancellationToken)
@@ -1102,22 +1111,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetVesselPartDesignDetails", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselTypeByGenGroupType(object @null, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselTypeByGenGroupType(object @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetVesselTypeByGenGroupType?null={0}", cancellationToken, QueryString.Value(@null));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetVesselTypeByGenGroupType?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselWageGroupTypes(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselWageGroupTypes(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetVesselWageGroupTypes", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetVesselWageGroupTypes", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWageAgreementTypes(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetWageAgreementTypes(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/CrewingAPI/GetWageAgreementTypes", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetWageAgreementTypes", cancellationToken);
         }
 
-        public Task<object> GetWorkingListCount(global::EvraTo.DataServices.Shared.Enumerations.Crew.CrewWorkingListType? selectedCrew, CancellationToken cancellationToken)
+        public Task<object> GetWorkingListCount(CrewWorkingListType? selectedCrew, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/CrewingAPI/GetWorkingListCount?selectedCrew={0}", cancellationToken, QueryString.Value(selectedCrew));
         }
@@ -1137,14 +1146,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/ReOpenedTorvalixJobDetails", request, cancellationToken);
         }
 
-        public Task<bool> ReleasedCrewAcknowledgement(global::System.Collections.Generic.List<string> cphIds, CancellationToken cancellationToken)
+        public Task<bool> ReleasedCrewAcknowledgement(List<string> cphIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, global::System.Collections.Generic.List<string>>("api/v1/CrewingAPI/ReleasedCrewAcknowledgement", cphIds, cancellationToken);
+            return this.PostAsJSon<bool, List<string>>("api/v1/CrewingAPI/ReleasedCrewAcknowledgement", cphIds, cancellationToken);
         }
 
-        public Task<object> RemoveCrewFromWorkingList(global::System.Collections.Generic.List<string> crewToDeleteFromWorkingList, bool flag, CancellationToken cancellationToken)
+        public Task<object> RemoveCrewFromWorkingList(List<string> crewToDeleteFromWorkingList, bool flag, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>(string.Format("api/v1/CrewingAPI/RemoveCrewFromWorkingList?flag={0}", QueryString.Value(flag)), crewToDeleteFromWorkingList, cancellationToken);
+            return this.PostAsJSon<object, List<string>>(string.Format("api/v1/CrewingAPI/RemoveCrewFromWorkingList?flag={0}", QueryString.Value(flag)), crewToDeleteFromWorkingList, cancellationToken);
         }
 
         public Task<object> RunPlanningOptimisation(object tempResult, CancellationToken cancellationToken)
@@ -1212,9 +1221,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewContact", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewContractDetails(object crewContractDetail, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveCrewContractDetails(object crewContractDetail, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewContractDetails?false={0}", QueryString.Value(@false)), crewContractDetail, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewContractDetails?value={0}", QueryString.Value(@value)), crewContractDetail, cancellationToken);
         }
 
         public Task<object> SaveCrewContractTemplateDetail(object entity, CancellationToken cancellationToken)
@@ -1227,9 +1236,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewDispensationDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDocument(object entity, bool? @null, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveCrewDocument(object entity, bool? archiveExpiredDocuments, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewDocument?null={0}&false={1}", QueryString.Value(@null), QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewDocument?archiveExpiredDocuments={0}&value={1}", QueryString.Value(archiveExpiredDocuments), QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveCrewDocumentType(object entity, CancellationToken cancellationToken)
@@ -1257,9 +1266,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewInterviewDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewLOIDetail(object listUpdateLoiDetailsRequest, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveCrewLOIDetail(object listUpdateLoiDetailsRequest, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/SaveCrewLOIDetail?listUpdateLoiDetailsRequest={0}&false={1}", cancellationToken, QueryString.Value(listUpdateLoiDetailsRequest), QueryString.Value(@false));
+            return this.Get<object>("api/v1/CrewingAPI/SaveCrewLOIDetail?listUpdateLoiDetailsRequest={0}&value={1}", cancellationToken, QueryString.Value(listUpdateLoiDetailsRequest), QueryString.Value(@value));
         }
 
         public Task<string> SaveCrewLineup(object entity, CancellationToken cancellationToken)
@@ -1317,9 +1326,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewSeagullTest", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveCrewServiceDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveCrewServiceDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/CrewingAPI/SaveCrewServiceDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/CrewingAPI/SaveCrewServiceDetail", entity, cancellationToken);
         }
 
         public Task<object> SaveCrewServiceEvent(object crewServiceEventMain, CancellationToken cancellationToken)
@@ -1382,9 +1391,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/SaveFleetDetail?saveFleet={0}", cancellationToken, QueryString.Value(saveFleet));
         }
 
-        public Task<object> SaveForCrewDetail(object entity, object @null, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveForCrewDetail(object entity, object @value, bool @value2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveForCrewDetail?null={0}&true={1}", QueryString.Value(@null), QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveForCrewDetail?value={0}&value2={1}", QueryString.Value(@value), QueryString.Value(@value2)), entity, cancellationToken);
         }
 
         public Task<bool> SaveForCrewNextOfKin(object entity, CancellationToken cancellationToken)
@@ -1392,9 +1401,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveForCrewNextOfKin", entity, cancellationToken);
         }
 
-        public Task<object> SaveForeignDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveForeignDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveForeignDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveForeignDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveHobGroupDetails(object crewPoolDetail, CancellationToken cancellationToken)

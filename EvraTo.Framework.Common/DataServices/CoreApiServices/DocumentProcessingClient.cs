@@ -1,9 +1,10 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -27,7 +28,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/DocumentProcessingClient/GetAttachmentByHeaderId?inhId={0}", cancellationToken, QueryString.Value(inhId));
         }
 
-        public Task<object> SearchReceivedDocuments(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> SearchReceivedDocuments(object searchRequest, PagedRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/DocumentProcessingClient/SearchReceivedDocuments", new { searchRequest, request }, cancellationToken);
         }

@@ -1,9 +1,14 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Media;
+using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +22,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> CloudDocumentSearch(object @null, global::System.Collections.Generic.List<string> items, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory> items2, CancellationToken cancellationToken)
+        public Task<object> CloudDocumentSearch(object @value, List<string> items, List<DocumentCategory> items2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/DocumentAPI/CloudDocumentSearch?null={0}", QueryString.Value(@null)), new { items, items2 }, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/DocumentAPI/CloudDocumentSearch?value={0}", QueryString.Value(@value)), new { items, items2 }, cancellationToken);
         }
 
         public Task<object> DeleteCloudEntityDocument(object request, CancellationToken cancellationToken)
@@ -27,9 +32,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/DocumentAPI/DeleteCloudEntityDocument", request, cancellationToken);
         }
 
-        public Task<string> DownloadCloudDocument(string ettId, string @null, object category, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progress, CancellationToken cancellationToken)
+        public Task<string> DownloadCloudDocument(string ettId, string datId, object category, ProgressIndicator progress, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator>(string.Format("api/v1/DocumentAPI/DownloadCloudDocument?ettId={0}&null={1}&category={2}", QueryString.Value(ettId), QueryString.Value(@null), QueryString.Value(category)), progress, cancellationToken);
+            return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/DocumentAPI/DownloadCloudDocument?ettId={0}&datId={1}&category={2}", QueryString.Value(ettId), QueryString.Value(datId), QueryString.Value(category)), progress, cancellationToken);
         }
 
         public Task<object> DownloadDocumentsFromCloud(object documentDownloadParameters)
@@ -37,7 +42,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/DocumentAPI/DownloadDocumentsFromCloud", documentDownloadParameters);
         }
 
-        public Task<string> DownloadMOCCloudDocument(object ettId, object datId, global::EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressIndicator, CancellationToken cancellationToken, object request)
+        public Task<string> DownloadMOCCloudDocument(object ettId, object datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, object request)
         {
             return this.PostAsJSon<string, object>(string.Format("api/v1/DocumentAPI/DownloadMOCCloudDocument?ettId={0}&datId={1}&documentCategory={2}", QueryString.Value(ettId), QueryString.Value(datId), QueryString.Value(documentCategory)), new { progressIndicator, request }, cancellationToken);
         }
@@ -47,19 +52,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/DocumentAPI/GetCloudDocumentData", request, cancellationToken);
         }
 
-        public Task<string> GetCloudDocumentDownloadedPath(object downloadRequest, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken)
+        public Task<string> GetCloudDocumentDownloadedPath(object downloadRequest, ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<string, object>(string.Format("api/v1/DocumentAPI/GetCloudDocumentDownloadedPath?customQueue={0}", QueryString.Value(customQueue)), new { downloadRequest, progressIndicator }, cancellationToken);
         }
 
-        public Task<string> GetCloudEntityDocument(object request, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progress, CancellationToken cancellationToken)
+        public Task<string> GetCloudEntityDocument(object request, ProgressIndicator progress, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<string, object>("api/v1/DocumentAPI/GetCloudEntityDocument", new { request, progress }, cancellationToken);
         }
 
-        public Task<global::System.Windows.Media.ImageSource> GetCloudImageEntityDocument(object request, CancellationToken cancellationToken)
+        public Task<ImageSource> GetCloudImageEntityDocument(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Windows.Media.ImageSource, object>("api/v1/DocumentAPI/GetCloudImageEntityDocument", request, cancellationToken);
+            return this.PostAsJSon<ImageSource, object>("api/v1/DocumentAPI/GetCloudImageEntityDocument", request, cancellationToken);
         }
 
         public Task<string> GetCompanyDocument(string ettId, object empty, object progress, CancellationToken cancellationToken)
@@ -67,27 +72,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/DocumentAPI/GetCompanyDocument?ettId={0}&empty={1}&progress={2}", cancellationToken, QueryString.Value(ettId), QueryString.Value(empty), QueryString.Value(progress));
         }
 
-        public Task<global::System.String> GetDefectWorkOrderDocument(object empty, object dwdId, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progress, CancellationToken cancellationToken)
+        public Task<String> GetDefectWorkOrderDocument(object empty, object dwdId, ProgressIndicator progress, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.String, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetDefectWorkOrderDocument?empty={0}&dwdId={1}", QueryString.Value(empty), QueryString.Value(dwdId)), progress, cancellationToken);
+            return this.PostAsJSon<String, ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetDefectWorkOrderDocument?empty={0}&dwdId={1}", QueryString.Value(empty), QueryString.Value(dwdId)), progress, cancellationToken);
         }
 
-        public Task<global::System.Windows.Media.ImageSource> GetRenteviaEquipmentImage(string renteViaEquipmentDetailID, CancellationToken cancellationToken)
+        public Task<ImageSource> GetRenteviaEquipmentImage(string renteViaEquipmentDetailID, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Windows.Media.ImageSource>("api/v1/DocumentAPI/GetRenteviaEquipmentImage?renteViaEquipmentDetailID={0}", cancellationToken, QueryString.Value(renteViaEquipmentDetailID));
+            return this.Get<ImageSource>("api/v1/DocumentAPI/GetRenteviaEquipmentImage?renteViaEquipmentDetailID={0}", cancellationToken, QueryString.Value(renteViaEquipmentDetailID));
         }
 
-        public Task<global::System.Windows.Media.ImageSource> GetSparePartImage(object vivId, CancellationToken cancellationToken)
+        public Task<ImageSource> GetSparePartImage(object vivId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Windows.Media.ImageSource>("api/v1/DocumentAPI/GetSparePartImage?vivId={0}", cancellationToken, QueryString.Value(vivId));
+            return this.Get<ImageSource>("api/v1/DocumentAPI/GetSparePartImage?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
-        public Task<string> GetTechnicalDocument(object documentIdentifier, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progress, CancellationToken cancellationToken)
+        public Task<string> GetTechnicalDocument(object documentIdentifier, ProgressIndicator progress, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetTechnicalDocument?documentIdentifier={0}", QueryString.Value(documentIdentifier)), progress, cancellationToken);
+            return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetTechnicalDocument?documentIdentifier={0}", QueryString.Value(documentIdentifier)), progress, cancellationToken);
         }
 
-        public Task<string> ProcessDocumentDownload(object response, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressIndicator, object request)
+        public Task<string> ProcessDocumentDownload(object response, ProgressIndicator progressIndicator, object request)
         {
             return this.PostAsJSon<string, object>("api/v1/DocumentAPI/ProcessDocumentDownload", new { response, progressIndicator, request });
         }
@@ -102,14 +107,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/DocumentAPI/UploadQrCodes", qrCodes, cancellationToken);
         }
 
-        public Task<bool> UploadRenteviaEquipmentImage(object rENTEVIAEquipmentDetailID, object filePath, object getFileName, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressBar, CancellationToken cancellationToken)
+        public Task<bool> UploadRenteviaEquipmentImage(object rENTEVIAEquipmentDetailID, object filePath, object getFileName, ProgressIndicator progressBar, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadRenteviaEquipmentImage?rENTEVIAEquipmentDetailID={0}&filePath={1}&getFileName={2}", QueryString.Value(rENTEVIAEquipmentDetailID), QueryString.Value(filePath), QueryString.Value(getFileName)), progressBar, cancellationToken);
+            return this.PostAsJSon<bool, ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadRenteviaEquipmentImage?rENTEVIAEquipmentDetailID={0}&filePath={1}&getFileName={2}", QueryString.Value(rENTEVIAEquipmentDetailID), QueryString.Value(filePath), QueryString.Value(getFileName)), progressBar, cancellationToken);
         }
 
-        public Task<object> UploadReportFile(string reportId, string filePath, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressIndicator, CancellationToken cancellationToken)
+        public Task<object> UploadReportFile(string reportId, string filePath, ProgressIndicator progressIndicator, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadReportFile?reportId={0}&filePath={1}", QueryString.Value(reportId), QueryString.Value(filePath)), progressIndicator, cancellationToken);
+            return this.PostAsJSon<object, ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadReportFile?reportId={0}&filePath={1}", QueryString.Value(reportId), QueryString.Value(filePath)), progressIndicator, cancellationToken);
         }
     }
 }

@@ -1,9 +1,10 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> GetGlobalSetting(CancellationToken cancellationToken)
+        public Task<GlobalSettings> GetGlobalSetting(CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings>("api/v1/GlobalSettingAPI/GetGlobalSetting", cancellationToken);
+            return this.Get<GlobalSettings>("api/v1/GlobalSettingAPI/GetGlobalSetting", cancellationToken);
         }
     }
 }

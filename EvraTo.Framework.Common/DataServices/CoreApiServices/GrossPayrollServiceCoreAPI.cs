@@ -1,9 +1,17 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
+using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,19 +25,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> AddEditCrewAccumulators(object entityList, bool @false, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
+        public Task<bool> AddEditCrewAccumulators(object entityList, bool @value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators?false={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(@false), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(@value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
         }
 
-        public Task<object> AddEditCrewAccumulators_MV(object entityList, bool @false, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
+        public Task<object> AddEditCrewAccumulators_MV(object entityList, bool @value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators_MV?false={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(@false), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators_MV?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(@value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
         }
 
-        public Task<object> ApprovePeriodTransaction(global::System.Collections.Generic.List<string> requestedPayIds, CancellationToken cancellationToken)
+        public Task<object> ApprovePeriodTransaction(List<string> requestedPayIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/GrossPayrollAPI/ApprovePeriodTransaction", requestedPayIds, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/GrossPayrollAPI/ApprovePeriodTransaction", requestedPayIds, cancellationToken);
         }
 
         public Task<bool> ApprovedPayrollCrewFromValidationProcess(object @value, CancellationToken cancellationToken)
@@ -57,19 +65,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/CheckPreviousPayPeriodClosed?payIds={0}", cancellationToken, QueryString.Value(payIds));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> ClosePayrollPeriodsBatch(object closeRequest, bool @false, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ClosePayrollPeriodsBatch(object closeRequest, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch?false={0}", QueryString.Value(@false)), closeRequest, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch?value={0}", QueryString.Value(@value)), closeRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> ClosePayrollPeriodsBatch_MV(object closeRequest, bool @false, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ClosePayrollPeriodsBatch_MV(object closeRequest, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch_MV?false={0}", QueryString.Value(@false)), closeRequest, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch_MV?value={0}", QueryString.Value(@value)), closeRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ContributionSave(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ContributionSave(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/ContributionSave", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/ContributionSave", entity, cancellationToken);
         }
 
         public Task<object> CreateFundRequestsProcess(object fundRequests, CancellationToken cancellationToken)
@@ -82,29 +90,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/CreateInvoiceFromCrewAllotments", request, cancellationToken);
         }
 
-        public Task<object> DeleteCrewFromTimesheet(global::System.Collections.Generic.List<string> timesheetIds, CancellationToken cancellationToken)
+        public Task<object> DeleteCrewFromTimesheet(List<string> timesheetIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/GrossPayrollAPI/DeleteCrewFromTimesheet", timesheetIds, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/GrossPayrollAPI/DeleteCrewFromTimesheet", timesheetIds, cancellationToken);
         }
 
-        public Task<bool> DeleteFundRequestDetail(global::System.Collections.Generic.List<string> ptaIdsList, CancellationToken cancellationToken)
+        public Task<bool> DeleteFundRequestDetail(List<string> ptaIdsList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, global::System.Collections.Generic.List<string>>("api/v1/GrossPayrollAPI/DeleteFundRequestDetail", ptaIdsList, cancellationToken);
+            return this.PostAsJSon<bool, List<string>>("api/v1/GrossPayrollAPI/DeleteFundRequestDetail", ptaIdsList, cancellationToken);
         }
 
-        public Task<string> DownloadMultiplePayslipsInZip(global::System.Collections.Generic.List<string> payEttIds, CancellationToken cancellationToken)
+        public Task<string> DownloadMultiplePayslipsInZip(List<string> payEttIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, global::System.Collections.Generic.List<string>>("api/v1/GrossPayrollAPI/DownloadMultiplePayslipsInZip", payEttIds, cancellationToken);
+            return this.PostAsJSon<string, List<string>>("api/v1/GrossPayrollAPI/DownloadMultiplePayslipsInZip", payEttIds, cancellationToken);
         }
 
-        public Task<global::System.String> ExportCALNEVIOSeniorityRateFileTemplateBatch(object payId, CancellationToken cancellationToken)
+        public Task<String> ExportCALNEVIOSeniorityRateFileTemplateBatch(object payId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.String>("api/v1/GrossPayrollAPI/ExportCALNEVIOSeniorityRateFileTemplateBatch?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<String>("api/v1/GrossPayrollAPI/ExportCALNEVIOSeniorityRateFileTemplateBatch?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> ExportInitialPayrollBalanceBatch(global::System.Collections.Generic.List<string> requestedPayids, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ExportInitialPayrollBalanceBatch(List<string> requestedPayids, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, global::System.Collections.Generic.List<string>>("api/v1/GrossPayrollAPI/ExportInitialPayrollBalanceBatch", requestedPayids, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, List<string>>("api/v1/GrossPayrollAPI/ExportInitialPayrollBalanceBatch", requestedPayids, cancellationToken);
         }
 
         public Task<string> ExportPayrollBulkAdjustmentMultiTypeTemplateBatch(object payId, CancellationToken cancellationToken)
@@ -137,19 +145,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/GrossPayrollAPI/GenerateGuernseyReport?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GeneratePaySlip(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GeneratePaySlip(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/GrossPayrollAPI/GeneratePaySlip", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/GrossPayrollAPI/GeneratePaySlip", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GeneratePaySlip_MV(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GeneratePaySlip_MV(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/GrossPayrollAPI/GeneratePaySlip_MV", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/GrossPayrollAPI/GeneratePaySlip_MV", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GeneratePayrollAllotmentsExcelBatch(object allotmentRequests, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GeneratePayrollAllotmentsExcelBatch(object allotmentRequests, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/GrossPayrollAPI/GeneratePayrollAllotmentsExcelBatch", allotmentRequests, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/GrossPayrollAPI/GeneratePayrollAllotmentsExcelBatch", allotmentRequests, cancellationToken);
         }
 
         public Task<string> GeneratePayrollExcelTemplateBatch(object payrollExcelRequest, CancellationToken cancellationToken)
@@ -157,14 +165,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/GeneratePayrollExcelTemplateBatch", payrollExcelRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GeneratePayrollPortageExcelBatch(object payrollExcelRequest, bool sendToMaster, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GeneratePayrollPortageExcelBatch(object payrollExcelRequest, bool sendToMaster, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch?sendToMaster={0}", QueryString.Value(sendToMaster)), payrollExcelRequest, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch?sendToMaster={0}", QueryString.Value(sendToMaster)), payrollExcelRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GeneratePayrollPortageExcelBatch_MV(object payrollExcelRequest, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GeneratePayrollPortageExcelBatch_MV(object payrollExcelRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch_MV", payrollExcelRequest, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch_MV", payrollExcelRequest, cancellationToken);
         }
 
         public Task<string> GeneratePayrollSummaryReport_MV(object payId, CancellationToken cancellationToken)
@@ -207,24 +215,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetAccumulatorHistoryForCrew_MV", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetActivityScheduleTemplate(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetActivityScheduleTemplate(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetActivityScheduleTemplate", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetActivityScheduleTemplate", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAdjustmentPayscaleItems(object empty, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAdjustmentPayscaleItems(object empty, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems?empty={0}", cancellationToken, QueryString.Value(empty));
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems?empty={0}", cancellationToken, QueryString.Value(empty));
         }
 
-        public Task<object> GetAdjustmentsByClientId(string clientId, bool @true, CancellationToken cancellationToken)
+        public Task<object> GetAdjustmentsByClientId(string clientId, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetAdjustmentsByClientId?clientId={0}&true={1}", cancellationToken, QueryString.Value(clientId), QueryString.Value(@true));
+            return this.Get<object>("api/v1/GrossPayrollAPI/GetAdjustmentsByClientId?clientId={0}&value={1}", cancellationToken, QueryString.Value(clientId), QueryString.Value(@value));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>>> GetAllVesselsLookup(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselDetails>>> GetAllVesselsLookup(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>>, object>("api/v1/GrossPayrollAPI/GetAllVesselsLookup", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselDetails>>, object>("api/v1/GrossPayrollAPI/GetAllVesselsLookup", searchRequest, cancellationToken);
         }
 
         public Task<object> GetAllotmentDetailsForPayCenter(object corePagedRequest, CancellationToken cancellationToken)
@@ -232,14 +240,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetAllotmentDetailsForPayCenter", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetAllotmentDetailsForPost(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, string payId, CancellationToken cancellationToken)
+        public Task<object> GetAllotmentDetailsForPost(PagedRequest request, string payId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>(string.Format("api/v1/GrossPayrollAPI/GetAllotmentDetailsForPost?payId={0}", QueryString.Value(payId)), request, cancellationToken);
+            return this.PostAsJSon<object, PagedRequest>(string.Format("api/v1/GrossPayrollAPI/GetAllotmentDetailsForPost?payId={0}", QueryString.Value(payId)), request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllowancePayScaleLookup(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAllowancePayScaleLookup(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetAllowancePayScaleLookup", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetAllowancePayScaleLookup", cancellationToken);
         }
 
         public Task<object> GetAllowanceTemplateDetailsByAlhId(string allowanceHeaderId, CancellationToken cancellationToken)
@@ -247,9 +255,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetAllowanceTemplateDetailsByAlhId?allowanceHeaderId={0}", cancellationToken, QueryString.Value(allowanceHeaderId));
         }
 
-        public Task<object> GetAllowanceTemplateHeader(string allowanceDescription, global::EvraTo.DataServices.Shared.Enumerations.Crew.StatusFilter? fetchStatus, string @null, CancellationToken cancellationToken)
+        public Task<object> GetAllowanceTemplateHeader(string allowanceDescription, StatusFilter? fetchStatus, string allowanceHeaderIdForEdit, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetAllowanceTemplateHeader?allowanceDescription={0}&fetchStatus={1}&null={2}", cancellationToken, QueryString.Value(allowanceDescription), QueryString.Value(fetchStatus), QueryString.Value(@null));
+            return this.Get<object>("api/v1/GrossPayrollAPI/GetAllowanceTemplateHeader?allowanceDescription={0}&fetchStatus={1}&allowanceHeaderIdForEdit={2}", cancellationToken, QueryString.Value(allowanceDescription), QueryString.Value(fetchStatus), QueryString.Value(allowanceHeaderIdForEdit));
         }
 
         public Task<object> GetAvailableSigningCompaniesDetail(CancellationToken cancellationToken)
@@ -287,9 +295,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetClientContributionDetails?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetClientSetUpDetail(string clientIdentifier, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetClientSetUpDetail(string clientIdentifier, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetClientSetUpDetail?clientIdentifier={0}", cancellationToken, QueryString.Value(clientIdentifier));
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetClientSetUpDetail?clientIdentifier={0}", cancellationToken, QueryString.Value(clientIdentifier));
         }
 
         public Task<object> GetClientSetUpListPaged(object request, CancellationToken cancellationToken)
@@ -347,9 +355,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetCrewAllotmentDetail?ptaId={0}", cancellationToken, QueryString.Value(ptaId));
         }
 
-        public Task<object> GetCrewAllotmentDetailList(global::System.Collections.Generic.List<string> allotmentIds, CancellationToken cancellationToken)
+        public Task<object> GetCrewAllotmentDetailList(List<string> allotmentIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/GrossPayrollAPI/GetCrewAllotmentDetailList", allotmentIds, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/GrossPayrollAPI/GetCrewAllotmentDetailList", allotmentIds, cancellationToken);
         }
 
         public Task<object> GetCrewAllotmentHeaderDetails(object request, CancellationToken cancellationToken)
@@ -587,9 +595,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetExtraCrewTransactionById_MV", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFrequency(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetFrequency(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetFrequency", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetFrequency", cancellationToken);
         }
 
         public Task<object> GetFundRequestStatuses(CancellationToken cancellationToken)
@@ -617,9 +625,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetMappedSigningCompaniesDetail?cenId={0}", cancellationToken, QueryString.Value(cenId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetMappedVesselsByUserIdPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetMappedVesselsByUserIdPaged(PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>("api/v1/GrossPayrollAPI/GetMappedVesselsByUserIdPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, PagedRequest>("api/v1/GrossPayrollAPI/GetMappedVesselsByUserIdPaged", request, cancellationToken);
         }
 
         public Task<object> GetMismatchedCrewDetails(object request, CancellationToken cancellationToken)
@@ -637,19 +645,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_NS", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMovementTypes(bool isActiveOnly, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetMovementTypes(bool isActiveOnly, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetMovementTypes?isActiveOnly={0}", cancellationToken, QueryString.Value(isActiveOnly));
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetMovementTypes?isActiveOnly={0}", cancellationToken, QueryString.Value(isActiveOnly));
         }
 
-        public Task<object> GetNonApprovedCrewDetails(object payId, global::System.Collections.Generic.List<string> crewList, CancellationToken cancellationToken)
+        public Task<object> GetNonApprovedCrewDetails(object payId, List<string> crewList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>(string.Format("api/v1/GrossPayrollAPI/GetNonApprovedCrewDetails?payId={0}", QueryString.Value(payId)), crewList, cancellationToken);
+            return this.PostAsJSon<object, List<string>>(string.Format("api/v1/GrossPayrollAPI/GetNonApprovedCrewDetails?payId={0}", QueryString.Value(payId)), crewList, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetObAttributeType(object transactionType, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetObAttributeType(object transactionType, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetObAttributeType?transactionType={0}", cancellationToken, QueryString.Value(transactionType));
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetObAttributeType?transactionType={0}", cancellationToken, QueryString.Value(transactionType));
         }
 
         public Task<object> GetOffSignerCrewListPaged(object searchRequest, CancellationToken cancellationToken)
@@ -657,7 +665,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetOffSignerCrewListPaged", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetOnboardTransactionsList(object selectedMenu, object selectedMonth, global::EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken)
+        public Task<object> GetOnboardTransactionsList(object selectedMenu, object selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/GrossPayrollAPI/GetOnboardTransactionsList?selectedMenu={0}&selectedMonth={1}&selectedTransactionStatus={2}", cancellationToken, QueryString.Value(selectedMenu), QueryString.Value(selectedMonth), QueryString.Value(selectedTransactionStatus));
         }
@@ -682,34 +690,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetOpenPayrollPeriod?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetOverallPayCenterAllotmentCount(object selectedMenu, global::System.DateTime selectedMonth, CancellationToken cancellationToken)
+        public Task<object> GetOverallPayCenterAllotmentCount(object selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentCount?selectedMenu={0}&selectedMonth={1}", cancellationToken, QueryString.Value(selectedMenu), QueryString.Value(selectedMonth));
         }
 
-        public Task<object> GetOverallPayCenterAllotmentDetails(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object payrollMenuHierarchyItem, object fromDate, string fundRequestStatus, CancellationToken cancellationToken)
+        public Task<object> GetOverallPayCenterAllotmentDetails(PagedRequest request, object payrollMenuHierarchyItem, object fromDate, string fundRequestStatus, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentDetails?fromDate={0}&fundRequestStatus={1}", QueryString.Value(fromDate), QueryString.Value(fundRequestStatus)), new { request, payrollMenuHierarchyItem }, cancellationToken);
         }
 
-        public Task<object> GetOverallPayrollStatusVesselCount(object selectedMenu, global::System.DateTime seletedMonth, CancellationToken cancellationToken)
+        public Task<object> GetOverallPayrollStatusVesselCount(object selectedMenu, DateTime seletedMonth, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/GrossPayrollAPI/GetOverallPayrollStatusVesselCount?selectedMenu={0}&seletedMonth={1}", cancellationToken, QueryString.Value(selectedMenu), QueryString.Value(seletedMonth));
         }
 
-        public Task<object> GetOverallShipManOfficeAllotmentCount(object selectedMenu, global::System.DateTime selectedMonth, CancellationToken cancellationToken)
+        public Task<object> GetOverallShipManOfficeAllotmentCount(object selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentCount?selectedMenu={0}&selectedMonth={1}", cancellationToken, QueryString.Value(selectedMenu), QueryString.Value(selectedMonth));
         }
 
-        public Task<object> GetOverallShipManOfficeAllotmentDetails(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object payrollMenuHierarchyItem, object fromDate, global::EvraTo.DataServices.Shared.Enumerations.GrossPayroll.DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken)
+        public Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, object payrollMenuHierarchyItem, object fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentDetails?fromDate={0}&allotmentStage={1}", QueryString.Value(fromDate), QueryString.Value(allotmentStage)), new { request, payrollMenuHierarchyItem }, cancellationToken);
         }
 
-        public Task<global::EvraTo.Framework.Common.Model.CustomQueueResponse> GetOverdueContractDetails(object payIdsRequestObject, CancellationToken cancellationToken)
+        public Task<CustomQueueResponse> GetOverdueContractDetails(object payIdsRequestObject, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.Framework.Common.Model.CustomQueueResponse>("api/v1/GrossPayrollAPI/GetOverdueContractDetails?payIdsRequestObject={0}", cancellationToken, QueryString.Value(payIdsRequestObject));
+            return this.Get<CustomQueueResponse>("api/v1/GrossPayrollAPI/GetOverdueContractDetails?payIdsRequestObject={0}", cancellationToken, QueryString.Value(payIdsRequestObject));
         }
 
         public Task<object> GetPRIncludeExcludeCrewList(object request, CancellationToken cancellationToken)
@@ -717,9 +725,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetPRIncludeExcludeCrewList_MV(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetPRIncludeExcludeCrewList_MV(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList_MV", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList_MV", request, cancellationToken);
         }
 
         public Task<object> GetPRIncludeExcludeCrewSummary(object countRequest, CancellationToken cancellationToken)
@@ -732,9 +740,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary_NS", countRequest, cancellationToken);
         }
 
-        public Task<object> GetPRIncludeExcludePpcIdList(string payId, bool? @null, CancellationToken cancellationToken)
+        public Task<object> GetPRIncludeExcludePpcIdList(string payId, bool? @default, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPRIncludeExcludePpcIdList?payId={0}&null={1}", cancellationToken, QueryString.Value(payId), QueryString.Value(@null));
+            return this.Get<object>("api/v1/GrossPayrollAPI/GetPRIncludeExcludePpcIdList?payId={0}&default={1}", cancellationToken, QueryString.Value(payId), QueryString.Value(@default));
         }
 
         public Task<object> GetPRLIncludeExcludeCrewSummary_MV(object payId, CancellationToken cancellationToken)
@@ -757,19 +765,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayPeriodDetails", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetPayScaleFormulaItems(CancellationToken cancellationToken)
+        public Task<List<string>> GetPayScaleFormulaItems(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/GrossPayrollAPI/GetPayScaleFormulaItems", cancellationToken);
+            return this.Get<List<string>>("api/v1/GrossPayrollAPI/GetPayScaleFormulaItems", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayScaleItems(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPayScaleItems(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetPayScaleItems", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetPayScaleItems", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayScaleItemsBySearch(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPayScaleItemsBySearch(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/GrossPayrollAPI/GetPayScaleItemsBySearch", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/GrossPayrollAPI/GetPayScaleItemsBySearch", request, cancellationToken);
         }
 
         public Task<object> GetPayScalesForAccountMapping(CancellationToken cancellationToken)
@@ -782,9 +790,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollAuditLogById", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayrollBankTemplate(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPayrollBankTemplate(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetPayrollBankTemplate", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetPayrollBankTemplate", cancellationToken);
         }
 
         public Task<object> GetPayrollBulkAdjustmentExcelConfiguration(string clientId, CancellationToken cancellationToken)
@@ -837,7 +845,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollClientPagedList", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollClientVessels(object filter, global::EvraTo.DataServices.Shared.Contracts.PagedRequest pageRequest, CancellationToken cancellationToken)
+        public Task<object> GetPayrollClientVessels(object filter, PagedRequest pageRequest, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollClientVessels", new { filter, pageRequest }, cancellationToken);
         }
@@ -847,9 +855,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollColumnHeaders", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayrollConfigurableStatuses(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPayrollConfigurableStatuses(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetPayrollConfigurableStatuses", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetPayrollConfigurableStatuses", cancellationToken);
         }
 
         public Task<object> GetPayrollCrewAllotmentSummary(string ppcId, CancellationToken cancellationToken)
@@ -897,7 +905,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetPayrollExportTemplateDetails(global::EvraTo.DataServices.Shared.Enumerations.GrossPayroll.ExportTemplateTypes exportTemplateType, CancellationToken cancellationToken)
+        public Task<object> GetPayrollExportTemplateDetails(ExportTemplateTypes exportTemplateType, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollExportTemplateDetails?exportTemplateType={0}", cancellationToken, QueryString.Value(exportTemplateType));
         }
@@ -912,9 +920,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPayrollOnboardPendingTransactionPaged", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<int>> GetPayrollPeriodHeader(string clientId, object year, CancellationToken cancellationToken)
+        public Task<List<int>> GetPayrollPeriodHeader(string clientId, object year, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<int>>("api/v1/GrossPayrollAPI/GetPayrollPeriodHeader?clientId={0}&year={1}", cancellationToken, QueryString.Value(clientId), QueryString.Value(year));
+            return this.Get<List<int>>("api/v1/GrossPayrollAPI/GetPayrollPeriodHeader?clientId={0}&year={1}", cancellationToken, QueryString.Value(clientId), QueryString.Value(year));
         }
 
         public Task<object> GetPayrollProcessHistory(string payId, CancellationToken cancellationToken)
@@ -922,7 +930,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollProcessHistory?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<object> GetPayrollStatusOffSignerCount(object selectedMenu, global::System.DateTime selectedMonth, CancellationToken cancellationToken)
+        public Task<object> GetPayrollStatusOffSignerCount(object selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollStatusOffSignerCount?selectedMenu={0}&selectedMonth={1}", cancellationToken, QueryString.Value(selectedMenu), QueryString.Value(selectedMonth));
         }
@@ -947,9 +955,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollValidations?cliId={0}", cancellationToken, QueryString.Value(cliId));
         }
 
-        public Task<global::System.Collections.Generic.List<int>> GetPayrollYearsById(string clientId, CancellationToken cancellationToken)
+        public Task<List<int>> GetPayrollYearsById(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<int>>("api/v1/GrossPayrollAPI/GetPayrollYearsById?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<List<int>>("api/v1/GrossPayrollAPI/GetPayrollYearsById?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
         public Task<object> GetPayscaleAccountCodeMapping(object request, CancellationToken cancellationToken)
@@ -1002,9 +1010,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetPermanentEmploymentPayrollListPaged", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPortageTemplate(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPortageTemplate(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetPortageTemplate", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetPortageTemplate", cancellationToken);
         }
 
         public Task<object> GetPreviewPayslipDetailsPaged(object pagedRequest, CancellationToken cancellationToken)
@@ -1017,14 +1025,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetPreviewPayslipHeader?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPrlAttributeDefinition(object payScaleItemAvailableAttributes, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPrlAttributeDefinition(object payScaleItemAvailableAttributes, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetPrlAttributeDefinition?payScaleItemAvailableAttributes={0}", cancellationToken, QueryString.Value(payScaleItemAvailableAttributes));
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetPrlAttributeDefinition?payScaleItemAvailableAttributes={0}", cancellationToken, QueryString.Value(payScaleItemAvailableAttributes));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPrlAttributeLookupTypeList(object emailFeatureLookup, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPrlAttributeLookupTypeList(object emailFeatureLookup, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetPrlAttributeLookupTypeList?emailFeatureLookup={0}", cancellationToken, QueryString.Value(emailFeatureLookup));
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetPrlAttributeLookupTypeList?emailFeatureLookup={0}", cancellationToken, QueryString.Value(emailFeatureLookup));
         }
 
         public Task<object> GetPrlClientDetailsByInhId(string invoiceHeaderId, CancellationToken cancellationToken)
@@ -1047,7 +1055,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetServiceValidationErrorCount", request, cancellationToken);
         }
 
-        public Task<object> GetServiceValidationErrors(object validationRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> GetServiceValidationErrors(object validationRequest, PagedRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetServiceValidationErrors", new { validationRequest, request }, cancellationToken);
         }
@@ -1112,9 +1120,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/GetVesselMasterAndSignedDate?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselNamesByAllowanceId(object allowanceHeaderId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselNamesByAllowanceId(object allowanceHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetVesselNamesByAllowanceId?allowanceHeaderId={0}", cancellationToken, QueryString.Value(allowanceHeaderId));
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetVesselNamesByAllowanceId?allowanceHeaderId={0}", cancellationToken, QueryString.Value(allowanceHeaderId));
         }
 
         public Task<string> ImportCALNEVIOSeniorityRateFileTemplateBatch(object importFile, CancellationToken cancellationToken)
@@ -1182,29 +1190,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/OpenPayrollPeriod_MV", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> PostToAccount(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Lookup>> PostToAccount(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/GrossPayrollAPI/PostToAccount", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Lookup>, object>("api/v1/GrossPayrollAPI/PostToAccount", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> PreviewBankFileBatch(object request, CancellationToken cancellationToken)
+        public Task<List<string>> PreviewBankFileBatch(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/GrossPayrollAPI/PreviewBankFileBatch", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/GrossPayrollAPI/PreviewBankFileBatch", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> ProcessPayrollBatch(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ProcessPayrollBatch(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/GrossPayrollAPI/ProcessPayrollBatch", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/GrossPayrollAPI/ProcessPayrollBatch", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> ProcessPayrollBatch_MV(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ProcessPayrollBatch_MV(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/GrossPayrollAPI/ProcessPayrollBatch_MV", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/GrossPayrollAPI/ProcessPayrollBatch_MV", request, cancellationToken);
         }
 
-        public Task<string> PushAllotmentToAPSBatch(global::System.Collections.Generic.List<string> ptaIdsList, CancellationToken cancellationToken)
+        public Task<string> PushAllotmentToAPSBatch(List<string> ptaIdsList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, global::System.Collections.Generic.List<string>>("api/v1/GrossPayrollAPI/PushAllotmentToAPSBatch", ptaIdsList, cancellationToken);
+            return this.PostAsJSon<string, List<string>>("api/v1/GrossPayrollAPI/PushAllotmentToAPSBatch", ptaIdsList, cancellationToken);
         }
 
         public Task<object> RemoveExtraCrewFromPayroll(object ppcId, CancellationToken cancellationToken)
@@ -1222,19 +1230,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/GrossPayrollAPI/RequestForRevisionOfCrewAllowances?requests={0}", cancellationToken, QueryString.Value(requests));
         }
 
-        public Task<string> ResetCrewInPayrollBatch(object payId, object crewList, global::System.Collections.Generic.List<string> excludeCrewPpcIdList, object resetPayPeriod, CancellationToken cancellationToken)
+        public Task<string> ResetCrewInPayrollBatch(object payId, object crewList, List<string> excludeCrewPpcIdList, object resetPayPeriod, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<string, object>(string.Format("api/v1/GrossPayrollAPI/ResetCrewInPayrollBatch?payId={0}&resetPayPeriod={1}", QueryString.Value(payId), QueryString.Value(resetPayPeriod)), new { crewList, excludeCrewPpcIdList }, cancellationToken);
         }
 
-        public Task<object> RollBackCrewByTranHeaderId(global::System.String offsignerPpcId, CancellationToken cancellationToken)
+        public Task<object> RollBackCrewByTranHeaderId(String offsignerPpcId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.String>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderId", offsignerPpcId, cancellationToken);
+            return this.PostAsJSon<object, String>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderId", offsignerPpcId, cancellationToken);
         }
 
-        public Task<object> RollBackCrewByTranHeaderIds_MV(global::System.Collections.Generic.List<string> offsignerPPCIds, CancellationToken cancellationToken)
+        public Task<object> RollBackCrewByTranHeaderIds_MV(List<string> offsignerPPCIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderIds_MV", offsignerPPCIds, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderIds_MV", offsignerPPCIds, cancellationToken);
         }
 
         public Task<object> RollbackTimesheet(object ptkId, CancellationToken cancellationToken)
@@ -1242,14 +1250,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/RollbackTimesheet?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
         }
 
-        public Task<object> SaveClientSetUpDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveClientSetUpDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SaveClientSetUpDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SaveClientSetUpDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveClientVesselDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveClientVesselDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SaveClientVesselDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SaveClientVesselDetail", request, cancellationToken);
         }
 
         public Task<object> SaveCrewAdjustments(object request, CancellationToken cancellationToken)
@@ -1267,7 +1275,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/GrossPayrollAPI/SaveCrewAllotmentDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveCrewAllowanceTrackingDetails(object crewdetails, global::EvraTo.DataServices.Shared.Enumerations.GrossPayroll.AllowanceTrackerType selectedTab, CancellationToken cancellationToken)
+        public Task<object> SaveCrewAllowanceTrackingDetails(object crewdetails, AllowanceTrackerType selectedTab, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SaveCrewAllowanceTrackingDetails?selectedTab={0}", QueryString.Value(selectedTab)), crewdetails, cancellationToken);
         }
@@ -1282,14 +1290,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/GrossPayrollAPI/SaveCrewInitialBalanceList", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCrewOpeningBalance(object crewList, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCrewOpeningBalance(object crewList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SaveCrewOpeningBalance", crewList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SaveCrewOpeningBalance", crewList, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCrewOpeningBalanceAtCrewLevel(object crewList, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCrewOpeningBalanceAtCrewLevel(object crewList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SaveCrewOpeningBalanceAtCrewLevel", crewList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SaveCrewOpeningBalanceAtCrewLevel", crewList, cancellationToken);
         }
 
         public Task<object> SaveCrewTimesheetTrackerDetails(object list, CancellationToken cancellationToken)
@@ -1322,19 +1330,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SaveExtraCrewInputs_MV", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SaveExtraCrewStaticInputs_MV?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SaveExtraCrewStaticInputs_MV?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SavePRIncludeExcludeCrewList(object includeExcludeCrewList, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePRIncludeExcludeCrewList(object includeExcludeCrewList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SavePRIncludeExcludeCrewList", includeExcludeCrewList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SavePRIncludeExcludeCrewList", includeExcludeCrewList, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SavePRLPermanentExcludeCrewList(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePRLPermanentExcludeCrewList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SavePRLPermanentExcludeCrewList", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SavePRLPermanentExcludeCrewList", request, cancellationToken);
         }
 
         public Task<bool> SavePayAllowanceTemplateDetails(object allowanceDetail, CancellationToken cancellationToken)
@@ -1347,19 +1355,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SavePayAllowanceTemplateHeader", entity, cancellationToken);
         }
 
-        public Task<object> SavePayCenterDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SavePayCenterDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SavePayCenterDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SavePayCenterDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SavePayrollStaticInputs(object crewList, object clientIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePayrollStaticInputs(object crewList, object clientIdentifier, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SavePayrollStaticInputs?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SavePayrollStaticInputs?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SavePayrollStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePayrollStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SavePayrollStaticInputs_MV?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SavePayrollStaticInputs_MV?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
         }
 
         public Task<object> SavePayscaleAccountMappingDetails(object entityList, CancellationToken cancellationToken)
@@ -1367,14 +1375,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SavePayscaleAccountMappingDetails", entityList, cancellationToken);
         }
 
-        public Task<object> SavePayscaleItemDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SavePayscaleItemDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SavePayscaleItemDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SavePayscaleItemDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveSigningCompanyDetail(object companiesForSave, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveSigningCompanyDetail(object companiesForSave, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/GrossPayrollAPI/SaveSigningCompanyDetail?companiesForSave={0}", cancellationToken, QueryString.Value(companiesForSave));
+            return this.Get<UpdateResponse<bool>>("api/v1/GrossPayrollAPI/SaveSigningCompanyDetail?companiesForSave={0}", cancellationToken, QueryString.Value(companiesForSave));
         }
 
         public Task<bool> SaveTimesheetRequestForRevision(object requests, CancellationToken cancellationToken)
@@ -1392,9 +1400,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/SyncCrewDataToPayrollBatch_MV", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.Framework.Common.Model.CustomQueueResponse> SyncCrewDataToPayrollForMultiplePayPeriods(object inputPayids, CancellationToken cancellationToken)
+        public Task<CustomQueueResponse> SyncCrewDataToPayrollForMultiplePayPeriods(object inputPayids, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.Framework.Common.Model.CustomQueueResponse>("api/v1/GrossPayrollAPI/SyncCrewDataToPayrollForMultiplePayPeriods?inputPayids={0}", cancellationToken, QueryString.Value(inputPayids));
+            return this.Get<CustomQueueResponse>("api/v1/GrossPayrollAPI/SyncCrewDataToPayrollForMultiplePayPeriods?inputPayids={0}", cancellationToken, QueryString.Value(inputPayids));
         }
 
         public Task<string> SyncInvalidAllotmentsForPayId(string payId, CancellationToken cancellationToken)
@@ -1422,9 +1430,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/GrossPayrollAPI/SyncTransactionsToPayroll", request, cancellationToken);
         }
 
-        public Task<object> UnlockPayrollPeriods(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup> requestedPayIds, CancellationToken cancellationToken)
+        public Task<object> UnlockPayrollPeriods(List<Lookup> requestedPayIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/UnlockPayrollPeriods", requestedPayIds, cancellationToken);
+            return this.PostAsJSon<object, List<Lookup>>("api/v1/GrossPayrollAPI/UnlockPayrollPeriods", requestedPayIds, cancellationToken);
         }
 
         public Task<object> ValidateCrewSalaryPaymentModes(object closePayrollRequest, CancellationToken cancellationToken)
@@ -1447,7 +1455,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/ValidatePayrollBulkAdjustments", request, cancellationToken);
         }
 
-        public Task<object> ValidatePayrollBulkAdjustmentsPaged_MV(object adjustmentRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> ValidatePayrollBulkAdjustmentsPaged_MV(object adjustmentRequest, PagedRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/ValidatePayrollBulkAdjustmentsPaged_MV", new { adjustmentRequest, request }, cancellationToken);
         }
@@ -1462,7 +1470,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/ValidateZENNOZAMultiTypeBulkAdjustment", request, cancellationToken);
         }
 
-        public Task<object> ValidationForApproveCrewTimesheetTrackerDetails(global::System.DateTime fromDate, global::System.DateTime todate, object selectedCrew, CancellationToken cancellationToken)
+        public Task<object> ValidationForApproveCrewTimesheetTrackerDetails(DateTime fromDate, DateTime todate, object selectedCrew, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/GrossPayrollAPI/ValidationForApproveCrewTimesheetTrackerDetails?fromDate={0}&todate={1}&selectedCrew={2}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(todate), QueryString.Value(selectedCrew));
         }

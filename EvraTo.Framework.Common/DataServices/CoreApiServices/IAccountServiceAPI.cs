@@ -1,5 +1,11 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,16 +16,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountAPI/GetCrewRankListForAuxPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetCrewRankListForAuxPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetCrewRankListForAuxPaged(PagedRequest request, string searchText, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountAPI/GetGeneralAuxListByTypePaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, string seasonal, object searchText, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(PagedRequest request, string seasonal, object searchText, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountAPI/GetNationalityLookup
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNationalityLookup(object searchText, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetNationalityLookup(object searchText, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -15,7 +18,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/GetAccCompanyDetails
         /// </summary>
-        Task<object> GetAccCompanyDetails(global::System.Collections.Generic.List<string> coyIds, CancellationToken cancellationToken);
+        Task<object> GetAccCompanyDetails(List<string> coyIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountServiceOMNI/GetCoyAuxDetails
@@ -50,7 +53,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/GetVesselAuxGeneral
         /// </summary>
-        Task<global::System.Threading.Tasks.Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetVesselAuxGeneral(object vesselAuxReq, CancellationToken cancellationToken);
+        Task<Task<List<AuxiliaryResponse>>> GetVesselAuxGeneral(object vesselAuxReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/SaveMappedLegalEntitiesDetails

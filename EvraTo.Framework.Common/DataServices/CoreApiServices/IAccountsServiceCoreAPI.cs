@@ -1,5 +1,14 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -30,12 +39,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/AuthoriseComparatorInvoice
         /// </summary>
-        Task<bool> AuthoriseComparatorInvoice(global::EvraTo.DataServices.Shared.Contracts.Accounts.UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken);
+        Task<bool> AuthoriseComparatorInvoice(UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/AuthoriseEntityComparatorInvoice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangeInvoiceRouting
@@ -50,7 +59,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangePartInvoiceStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ChangePartInvoiceStatus(object updatePartInvoiceReq, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> ChangePartInvoiceStatus(object updatePartInvoiceReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangeSalesInvoiceAtrribute
@@ -60,7 +69,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangeVesselSalesInvoiceAttribute
         /// </summary>
-        Task<global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<string>>> ChangeVesselSalesInvoiceAttribute(object request, CancellationToken cancellationToken);
+        Task<Dictionary<string, List<string>>> ChangeVesselSalesInvoiceAttribute(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CheckCreditNoteExistsForPO
@@ -105,7 +114,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/CheckVoucherExist
         /// </summary>
-        Task<object> CheckVoucherExist(string coyId, string linkVoucher, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType> journalTypes, CancellationToken cancellationToken);
+        Task<object> CheckVoucherExist(string coyId, string linkVoucher, List<JournalType> journalTypes, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CopyCustomerHOBInvoiceGroup
@@ -125,7 +134,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/CopySalesInvoiceTemplate
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> CopySalesInvoiceTemplate(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> CopySalesInvoiceTemplate(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CreateSalesInvoiceMemo
@@ -145,22 +154,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteComparatorInvoice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteComparatorInvoice(object invoiceId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteComparatorInvoice(object invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteCustGroupAccMapping
         /// </summary>
-        Task<bool> DeleteCustGroupAccMapping(global::System.Collections.Generic.List<string> gchIdList, CancellationToken cancellationToken);
+        Task<bool> DeleteCustGroupAccMapping(List<string> gchIdList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteDraftVoucher
         /// </summary>
-        Task<string> DeleteDraftVoucher(global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest request, CancellationToken cancellationToken);
+        Task<string> DeleteDraftVoucher(VoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteEntityComparatorInvoice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteEntityComparatorInvoice(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteEntityComparatorInvoice(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteIndirectInvoiceRelations
@@ -185,7 +194,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteInvoiceDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> DeleteInvoiceDetails(object request, CancellationToken cancellationToken);
+        Task<GlobalSettings> DeleteInvoiceDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteInvoiceSupportingDoc
@@ -200,7 +209,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteSalesInvoices
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> DeleteSalesInvoices(object salesInvoiceList, CancellationToken cancellationToken);
+        Task<List<string>> DeleteSalesInvoices(object salesInvoiceList, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteStatementGroup
@@ -220,7 +229,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteVesselSalesInvoices
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> DeleteVesselSalesInvoices(object request1, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> DeleteVesselSalesInvoices(object request1, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DownloadCashAccountDocByVoucherAndCoy
@@ -230,7 +239,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/EditSalesInvoiceDate
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> EditSalesInvoiceDate(object request, CancellationToken cancellationToken);
+        Task<List<string>> EditSalesInvoiceDate(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/EditVesselSalesInvoiceDate
@@ -315,17 +324,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountCodesForVessel
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAccountCodesForVessel(object accountCodeRequest, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAccountCodesForVessel(object accountCodeRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountDescription
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAccountDescription(object req, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAccountDescription(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAccountInfoByVoucher
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAccountInfoByVoucher(string coyId, string voucherNumber, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAccountInfoByVoucher(string coyId, string voucherNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountMasterPaged
@@ -335,7 +344,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountingCompanyByCoyId
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview> GetAccountingCompanyByCoyId(object request, CancellationToken cancellationToken);
+        Task<AccountingCompanyPreview> GetAccountingCompanyByCoyId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAccountingCompanyById
@@ -350,27 +359,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountsPayableAccCompany
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableAccountingCompanyPreview> GetAccountsPayableAccCompany(object request, CancellationToken cancellationToken);
+        Task<AccountsPayableAccountingCompanyPreview> GetAccountsPayableAccCompany(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetActiveAccCompanyByRolePaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>> GetActiveAccCompanyByRolePaged(object req, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountingCompanyPreview>>> GetActiveAccCompanyByRolePaged(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAgentAdvanceInvoices
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>>> GetAgentAdvanceInvoices(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InvoiceHeader>>> GetAgentAdvanceInvoices(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAllEntityAccCompanyPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>> GetAllEntityAccCompanyPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountingCompanyPreview>>> GetAllEntityAccCompanyPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAllPostingAccountCode
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetAllPostingAccountCode(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetAllPostingAccountCode(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetApplicableAuxiliaries
@@ -390,7 +399,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAuthLevelOfUser
         /// </summary>
-        Task<global::System.Collections.Generic.List<int>> GetAuthLevelOfUser(CancellationToken cancellationToken);
+        Task<List<int>> GetAuthLevelOfUser(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAuthorisationReasons
@@ -405,12 +414,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAuxDetailbyAuxType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>> GetAuxDetailbyAuxType(global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxRequest, CancellationToken cancellationToken);
+        Task<List<AccountBalanceAuxDetailResponse>> GetAuxDetailbyAuxType(AuxDetailRequest auxRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAuxValuesByGLTransFilters
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>> GetAuxValuesByGLTransFilters(object filters, CancellationToken cancellationToken);
+        Task<List<AuxiliaryResponse>> GetAuxValuesByGLTransFilters(object filters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAuxiliaryByAccountCode
@@ -430,7 +439,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAuxiliaryDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail> GetAuxiliaryDetails(object request, CancellationToken cancellationToken);
+        Task<AuxiliaryDetail> GetAuxiliaryDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBankDetailByCoyIdAndAccID
@@ -440,7 +449,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBankDetailByCoyIdAndPayType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>> GetBankDetailByCoyIdAndPayType(object request, CancellationToken cancellationToken);
+        Task<List<AccountingCompanyBankDetail>> GetBankDetailByCoyIdAndPayType(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetBatchInvIssueDetailByTaskId
@@ -455,7 +464,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBudgetCrewTrainingCostItems
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetBudgetCrewTrainingCostItems(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetBudgetCrewTrainingCostItems(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBudgetDistributionDetails
@@ -470,12 +479,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBulkEffectiveCurrRateByDate
         /// </summary>
-        Task<object> GetBulkEffectiveCurrRateByDate(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.CurrencyRateRequest> distinctrequest, CancellationToken cancellationToken);
+        Task<object> GetBulkEffectiveCurrRateByDate(List<CurrencyRateRequest> distinctrequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCanEditGLUndoneVoucher
         /// </summary>
-        Task<object> GetCanEditGLUndoneVoucher(global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest request, CancellationToken cancellationToken);
+        Task<object> GetCanEditGLUndoneVoucher(VoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCashAccountDocByVoucherAndCoy
@@ -500,7 +509,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetChartHeaderForAccCompany
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup> GetChartHeaderForAccCompany(object request, CancellationToken cancellationToken);
+        Task<Lookup> GetChartHeaderForAccCompany(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetClientChartAccountsPaged
@@ -515,12 +524,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCompanyBankDetails
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail>> GetCompanyBankDetails(object req, CancellationToken cancellationToken);
+        Task<List<AccountingCompanyBankDetail>> GetCompanyBankDetails(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetCompanyBankDetailsByBankID
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail> GetCompanyBankDetailsByBankID(object bankId, CancellationToken cancellationToken);
+        Task<AccountingCompanyBankDetail> GetCompanyBankDetailsByBankID(object bankId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetCompanyEmailByCmpId
@@ -535,17 +544,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetComparatorDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.OrderInvoiceComparatorDetail> GetComparatorDetails(object accountingCompanyId, object orderNumber, object invoiceId, object isAccountingCompanyRateApplicable, CancellationToken cancellationToken);
+        Task<OrderInvoiceComparatorDetail> GetComparatorDetails(object accountingCompanyId, object orderNumber, object invoiceId, object isAccountingCompanyRateApplicable, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetComparatorInvoiceDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.EditInvoiceDetail> GetComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken);
+        Task<EditInvoiceDetail> GetComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetComparatorInvoiceSearchList
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.ComparatorInvoiceSearchResponse>>> GetComparatorInvoiceSearchList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ComparatorInvoiceSearchResponse>>> GetComparatorInvoiceSearchList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCostApprovalInvoiceCountHeader
@@ -565,22 +574,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCrewRankListForAuxPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetCrewRankListForAuxPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetCrewRankListForAuxPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCrewServiceDetailBySetIds
         /// </summary>
-        Task<object> GetCrewServiceDetailBySetIds(global::System.Collections.Generic.List<string> setIds, CancellationToken cancellationToken);
+        Task<object> GetCrewServiceDetailBySetIds(List<string> setIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetCurrenciesForLookup
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCurrenciesForLookup(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCurrenciesForLookup(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCurrencyListForSupplier
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetCurrencyListForSupplier(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+        Task<List<string>> GetCurrencyListForSupplier(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCustGroupAccMappingList
@@ -620,12 +629,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEFDBAccCompanyByUser
         /// </summary>
-        Task<object> GetEFDBAccCompanyByUser(global::EvraTo.DataServices.Shared.Enumerations.Accounts.PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken);
+        Task<object> GetEFDBAccCompanyByUser(PeriodEndProcessOverviewPeriod period, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate
         /// </summary>
-        Task<object> GetEffectiveCurrHistoryByDate(object currencyIds, global::System.DateTime now, CancellationToken cancellationToken = default);
+        Task<object> GetEffectiveCurrHistoryByDate(object currencyIds, DateTime now, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntInvRecoveryLinesByIedId
@@ -650,17 +659,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityAccCompanyByUser
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>> GetEntityAccCompanyByUser(object request, CancellationToken cancellationToken);
+        Task<List<AccountingCompanyPreview>> GetEntityAccCompanyByUser(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityAccCompanyByUserPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>>> GetEntityAccCompanyByUserPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountingCompanyPreview>>> GetEntityAccCompanyByUserPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityAccCompanyByUserV2
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetEntityAccCompanyByUserV2(object accountingCompanySearchRequestV2, CancellationToken cancellationToken);
+        Task<List<TableAttribute>> GetEntityAccCompanyByUserV2(object accountingCompanySearchRequestV2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityAccCompanyPaged
@@ -675,7 +684,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAccountingCompanyExtraInfo
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyExtraInfoResponse> GetEntityAccountingCompanyExtraInfo(object coyId, CancellationToken cancellationToken);
+        Task<AccountingCompanyExtraInfoResponse> GetEntityAccountingCompanyExtraInfo(object coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityApplicableAuxPaged
@@ -695,22 +704,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAuxDetailByIndId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityAuxDetailByIndId(string indId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntityAuxDetailByIndId(string indId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityAuxDetailbyAuxType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>> GetEntityAuxDetailbyAuxType(global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxRequest, CancellationToken cancellationToken);
+        Task<List<AccountBalanceAuxDetailResponse>> GetEntityAuxDetailbyAuxType(AuxDetailRequest auxRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAuxiliaryDetailByGltId
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryDetail> GetEntityAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken);
+        Task<AuxiliaryDetail> GetEntityAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAuxiliaryType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityAuxiliaryType(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntityAuxiliaryType(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityComparatorDetails
@@ -720,12 +729,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityComparatorInvoiceDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.EntityEditInvoiceDetail> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken);
+        Task<EntityEditInvoiceDetail> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityComparatorInvoiceSearchList
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityComparatorInvoiceSearchResponse>>> GetEntityComparatorInvoiceSearchList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>> GetEntityComparatorInvoiceSearchList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityCostApprovalSummary
@@ -735,7 +744,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityDisputeInvRecipient
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetEntityDisputeInvRecipient(string invoiceHeaderId, CancellationToken cancellationToken);
+        Task<UserSearchResponse> GetEntityDisputeInvRecipient(string invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityHOBBillingDetailAuditLogs
@@ -765,7 +774,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceComparatorSummary
         /// </summary>
-        Task<object> GetEntityInvoiceComparatorSummary(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedItem, CancellationToken cancellationToken);
+        Task<object> GetEntityInvoiceComparatorSummary(UserMenuItem selectedItem, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceCreditNoteComparatorListForDashboard
@@ -795,22 +804,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceHeader
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader> GetEntityInvoiceHeader(object request, CancellationToken cancellationToken);
+        Task<EntityInvoiceHeader> GetEntityInvoiceHeader(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceMemoRecipientDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetEntityInvoiceMemoRecipientDetail(global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceMemoRecipientRequest request, CancellationToken cancellationToken);
+        Task<UserSearchResponse> GetEntityInvoiceMemoRecipientDetail(InvoiceMemoRecipientRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityInvoiceRecoveryLinesByIndId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.RecoveryEditEntityResponse>> GetEntityInvoiceRecoveryLinesByIndId(string indId, CancellationToken cancellationToken);
+        Task<List<RecoveryEditEntityResponse>> GetEntityInvoiceRecoveryLinesByIndId(string indId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceSearchList
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceSearchResponse>>> GetEntityInvoiceSearchList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityInvoiceSearchResponse>>> GetEntityInvoiceSearchList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityLedgerRecoveryLines
@@ -860,7 +869,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntitySalesAuxDetailByInvRowguid
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntitySalesAuxDetailByInvRowguid(global::System.Guid invDetRowGuid, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntitySalesAuxDetailByInvRowguid(Guid invDetRowGuid, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged
@@ -880,7 +889,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceHeader> GetEntitySalesInvoiceHeaderDetail(object requestModel, CancellationToken cancellationToken);
+        Task<EntityInvoiceHeader> GetEntitySalesInvoiceHeaderDetail(object requestModel, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntitySalesInvoiceLinesPaged
@@ -895,27 +904,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityUnmatchedInvoiceSummary
         /// </summary>
-        Task<object> GetEntityUnmatchedInvoiceSummary(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedMenu, CancellationToken cancellationToken);
+        Task<object> GetEntityUnmatchedInvoiceSummary(UserMenuItem selectedMenu, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityVesselAuxListPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetEntityVesselAuxListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetEntityVesselAuxListPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetFinanceAttributeByLookupCode
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetFinanceAttributeByLookupCode(object request, CancellationToken cancellationToken);
+        Task<List<TableAttribute>> GetFinanceAttributeByLookupCode(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetFixedAssetClassList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFixedAssetClassList(object @null, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetFixedAssetClassList(object @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetFixedAssetSubclass
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFixedAssetSubclass(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetFixedAssetSubclass(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetFundReqValidationByFleet
@@ -925,7 +934,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGLTransByCoyIdAndVoucherNo
         /// </summary>
-        Task<object> GetGLTransByCoyIdAndVoucherNo(global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherRequest requestParameters, CancellationToken cancellationToken);
+        Task<object> GetGLTransByCoyIdAndVoucherNo(VoucherRequest requestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGLTransactionMemoRecipient
@@ -935,17 +944,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetGLVoucherCountByStatus
         /// </summary>
-        Task<object> GetGLVoucherCountByStatus(object coyId, global::System.DateTime @value, object entity, CancellationToken cancellationToken);
+        Task<object> GetGLVoucherCountByStatus(object coyId, DateTime @value, object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGLVoyBalance
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoyageCostCenter>>> GetGLVoyBalance(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VoyageCostCenter>>> GetGLVoyBalance(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGeneralAuxListByTypePaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetGeneralAuxListByTypePaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGeneralLedgerMemosByCoyId
@@ -960,7 +969,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetGltransactionAutoVoucherLineLevelDocs
         /// </summary>
-        Task<object> GetGltransactionAutoVoucherLineLevelDocs(string accoutingCompanyId, global::System.DateTime? transactionDate, global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType? journalType, CancellationToken cancellationToken);
+        Task<object> GetGltransactionAutoVoucherLineLevelDocs(string accoutingCompanyId, DateTime? transactionDate, JournalType? journalType, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetGltransactionLineLevelDoc
@@ -980,7 +989,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInsuranceClaimsByCoyIdPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvComparatorListByMenuItem
@@ -1010,7 +1019,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceBasicServiceItemByRowIdentifier
         /// </summary>
-        Task<object> GetInvoiceBasicServiceItemByRowIdentifier(global::System.Guid? selectedBasicLineRowIdentifier, CancellationToken cancellationToken);
+        Task<object> GetInvoiceBasicServiceItemByRowIdentifier(Guid? selectedBasicLineRowIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceByCoyAndVoucher
@@ -1025,17 +1034,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceComparatorList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorDetail>> GetInvoiceComparatorList(global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceListForComparatorRequest invoiceListRequest, CancellationToken cancellationToken);
+        Task<List<InvoiceComparatorDetail>> GetInvoiceComparatorList(InvoiceListForComparatorRequest invoiceListRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceComparatorSummary
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorSummary> GetInvoiceComparatorSummary(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem menuItem, CancellationToken cancellationToken);
+        Task<InvoiceComparatorSummary> GetInvoiceComparatorSummary(UserMenuItem menuItem, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceDetail> GetInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken);
+        Task<InvoiceDetail> GetInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceDisputeReasons
@@ -1045,7 +1054,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceDisputedReasons
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetInvoiceDisputedReasons(bool @false, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetInvoiceDisputedReasons(bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceDocumentById
@@ -1055,12 +1064,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceHeaderByInvoiceId
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableInvoice> GetInvoiceHeaderByInvoiceId(string matchingInvoiceId, CancellationToken cancellationToken);
+        Task<AccountsPayableInvoice> GetInvoiceHeaderByInvoiceId(string matchingInvoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceHeaderWithDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader> GetInvoiceHeaderWithDetails(object accountingCompanyID, object voucherNumber, CancellationToken cancellationToken);
+        Task<InvoiceHeader> GetInvoiceHeaderWithDetails(object accountingCompanyID, object voucherNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceLedgerStatusCode
@@ -1080,7 +1089,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceMemoRecipientDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetInvoiceMemoRecipientDetail(object request, CancellationToken cancellationToken);
+        Task<UserSearchResponse> GetInvoiceMemoRecipientDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceReasonCategory
@@ -1105,12 +1114,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceStatusCodeList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetInvoiceStatusCodeList(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetInvoiceStatusCodeList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceSupportingDocuments
         /// </summary>
-        Task<object> GetInvoiceSupportingDocuments(global::System.String invoiceHeaderId, CancellationToken cancellationToken);
+        Task<object> GetInvoiceSupportingDocuments(String invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceTaskBatchByCoyId
@@ -1170,12 +1179,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLineDetailsByInvoiceDetailIds
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails>> GetLineDetailsByInvoiceDetailIds(global::System.Collections.Generic.List<string> indIds, CancellationToken cancellationToken);
+        Task<List<EntityInvoiceDetails>> GetLineDetailsByInvoiceDetailIds(List<string> indIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLinkedAdvancesForAgentInvoices
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceHeader>> GetLinkedAdvancesForAgentInvoices(object request, CancellationToken cancellationToken);
+        Task<List<InvoiceHeader>> GetLinkedAdvancesForAgentInvoices(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLinkedInvoicesForCreditNote
@@ -1185,7 +1194,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments
         /// </summary>
-        Task<object> GetLinkedRechargeRecoveryDocuments(global::System.String invoiceHeaderId, CancellationToken cancellationToken);
+        Task<object> GetLinkedRechargeRecoveryDocuments(String invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetListTransactionByVoyage
@@ -1195,7 +1204,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetMappedPrepaymentGLVoucher
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetMappedPrepaymentGLVoucher(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetMappedPrepaymentGLVoucher(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetMultipleAuxByCodes
@@ -1240,7 +1249,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetRechargeDetailsFromChartHdrs
         /// </summary>
-        Task<object> GetRechargeDetailsFromChartHdrs(global::System.Collections.Generic.List<string> request, CancellationToken cancellationToken);
+        Task<object> GetRechargeDetailsFromChartHdrs(List<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetRecoveryLines
@@ -1265,7 +1274,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.AmountConversionDetail> GetRoundedCurrencyExchangeAmounts(object request, CancellationToken cancellationToken);
+        Task<AmountConversionDetail> GetRoundedCurrencyExchangeAmounts(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetRunningBalanceUptoTransLine
@@ -1285,12 +1294,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetSalesInvoiceHeaderDetail
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetSalesInvoiceHeaderDetail(string parentInvoiceId, CancellationToken cancellationToken);
+        Task<List<string>> GetSalesInvoiceHeaderDetail(string parentInvoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetSalesInvoiceLogoList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSalesInvoiceLogoList(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSalesInvoiceLogoList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetSalesInvoiceMemoRecipient
@@ -1355,7 +1364,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetUserIdsFromUserAccountingCompanyByCoyId
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetUserIdsFromUserAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken);
+        Task<List<string>> GetUserIdsFromUserAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesReverseInvoiceTotal
@@ -1375,12 +1384,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselAuxDetailByIndId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselAuxDetailByIndId(string indId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselAuxDetailByIndId(string indId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselAuxListPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetVesselAuxListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselBasicServiceItem
@@ -1405,7 +1414,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselGeneralLedgerTransactionsDocIds
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherDocumentCount>>> GetVesselGeneralLedgerTransactionsDocIds(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VoucherDocumentCount>>> GetVesselGeneralLedgerTransactionsDocIds(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselInvHeaderMemoByInvoiceId
@@ -1480,7 +1489,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVoucherSummaryListPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>>> GetVoucherSummaryListPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VoucherSummary>>> GetVoucherSummaryListPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetWebWorkerBatchDetails
@@ -1495,12 +1504,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/IsAccountingCompanyRateApplicable
         /// </summary>
-        Task<object> IsAccountingCompanyRateApplicable(global::System.Collections.Generic.List<string> distinct, CancellationToken cancellationToken);
+        Task<object> IsAccountingCompanyRateApplicable(List<string> distinct, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/IsValidForWithholdingTax
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> IsValidForWithholdingTax(object request, CancellationToken cancellationToken);
+        Task<List<TableAttribute>> IsValidForWithholdingTax(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/IssueSalesInvoiceBatch
@@ -1560,7 +1569,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/ProcessInterCompanySettlementBatch
         /// </summary>
-        Task<string> ProcessInterCompanySettlementBatch(global::System.DateTime settleDate, bool isCommit, CancellationToken cancellationToken);
+        Task<string> ProcessInterCompanySettlementBatch(DateTime settleDate, bool isCommit, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ProcessInvoiceFromComparator
@@ -1600,22 +1609,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveAgentAdvance
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult> SaveAgentAdvance(object saveInvoiceReq, CancellationToken cancellationToken);
+        Task<PostingResult> SaveAgentAdvance(object saveInvoiceReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveBasicServiceItem
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> SaveBasicServiceItem(object entity, CancellationToken cancellationToken);
+        Task<List<string>> SaveBasicServiceItem(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveComparatorInvoice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceResponse> SaveComparatorInvoice(global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken);
+        Task<SaveInvoiceResponse> SaveComparatorInvoice(SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveCreditNote
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceResponse> SaveCreditNote(global::EvraTo.DataServices.Shared.Contracts.Accounts.SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken);
+        Task<SaveInvoiceResponse> SaveCreditNote(SaveInvoiceRequest invoiceRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveCustCoyGroupMappingDetails
@@ -1625,17 +1634,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveCustGroupAccMappingDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> SaveCustGroupAccMappingDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> SaveCustGroupAccMappingDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveDisputedComparatorInvoice
         /// </summary>
-        Task<bool> SaveDisputedComparatorInvoice(global::EvraTo.DataServices.Shared.Contracts.Accounts.UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken);
+        Task<bool> SaveDisputedComparatorInvoice(UpdateComparatorInvoiceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveEntityGLTransaction
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEntityGLTransaction(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEntityGLTransaction(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveEntityGeneralLedgerVoucher
@@ -1675,17 +1684,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvScheduleRateDetails
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> SaveInvScheduleRateDetails(object request, CancellationToken cancellationToken);
+        Task<List<string>> SaveInvScheduleRateDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvoice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult> SaveInvoice(object saveInvoiceReq, CancellationToken cancellationToken);
+        Task<PostingResult> SaveInvoice(object saveInvoiceReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvoiceHeaderExtraInfoPromisedDate
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInvoiceHeaderExtraInfoPromisedDate(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveInvoiceHeaderExtraInfoPromisedDate(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvoiceMemo
@@ -1695,7 +1704,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvoiceSchedule
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> SaveInvoiceSchedule(object entity, CancellationToken cancellationToken);
+        Task<List<string>> SaveInvoiceSchedule(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvoiceTemplateByCoyId
@@ -1705,7 +1714,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveLedgerNotes
         /// </summary>
-        Task<global::System.Boolean> SaveLedgerNotes(object entity, CancellationToken cancellationToken);
+        Task<Boolean> SaveLedgerNotes(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveLedgerVoucherBatch
@@ -1720,17 +1729,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveSalesInvoice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> SaveSalesInvoice(object saveRequest, CancellationToken cancellationToken);
+        Task<GlobalSettings> SaveSalesInvoice(object saveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveVesselBasicServiceItem
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveVesselBasicServiceItem(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveVesselBasicServiceItem(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveVesselSalesInvoice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Accounts.PostingResult> SaveVesselSalesInvoice(object entity, CancellationToken cancellationToken);
+        Task<PostingResult> SaveVesselSalesInvoice(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveVesselSalesInvoiceTemplate
@@ -1740,7 +1749,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ScheduleSalesInvoice
         /// </summary>
-        Task<global::System.Boolean> ScheduleSalesInvoice(object entity, CancellationToken cancellationToken);
+        Task<Boolean> ScheduleSalesInvoice(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchAccountMasterCode
@@ -1810,7 +1819,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/UnlockProcessRecord
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> UnlockProcessRecord(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> UnlockProcessRecord(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UnlockVesselConsInvWithoutBatchId
@@ -1850,7 +1859,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateGLTransactions
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateGLTransactions(object items, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateGLTransactions(object items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateInvoiceHdrDocumentId
@@ -1880,7 +1889,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ValidatePrepaymentRollback
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ValidatePrepaymentRollback(object prepaymentGLVoucherDetailsRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> ValidatePrepaymentRollback(object prepaymentGLVoucherDetailsRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/VesselSalesInvoiceIssueBatch

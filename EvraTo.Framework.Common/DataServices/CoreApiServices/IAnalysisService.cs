@@ -1,5 +1,7 @@
+using System;
 using System.Threading;
 using System.Threading.Tasks;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,17 +12,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetFleetVisitationCargoVesselData
         /// </summary>
-        Task<object> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, string userId, object getKeyValue);
+        Task<object> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, object getKeyValue);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetHazOccAnalysisIncClassInfo
         /// </summary>
-        Task<object> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, string empty);
+        Task<object> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string empty);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetHazOccAnalysisInfo
         /// </summary>
-        Task<object> GetHazOccAnalysisInfo(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, string userid, string fltType);
+        Task<object> GetHazOccAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userid, string fltType);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetHazOccAnalysisPollutionInfo
@@ -30,17 +32,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns
         /// </summary>
-        Task<object> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, global::System.String userId, string fltType, string @value);
+        Task<object> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType, string @value);
 
         /// <summary>
         /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisCauses
         /// </summary>
-        Task<object> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, global::System.String userId, string fltType);
+        Task<object> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType);
 
         /// <summary>
         /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisInfo
         /// </summary>
-        Task<object> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, global::System.String userId, string fltType);
+        Task<object> GetInspPSCAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspPSCRiskAnalysis
@@ -50,22 +52,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspSireAnalysisInfo
         /// </summary>
-        Task<object> GetInspSireAnalysisInfo(global::System.DateTime fromDate, global::System.DateTime toDate, string @value, string @value2);
+        Task<object> GetInspSireAnalysisInfo(DateTime fromDate, DateTime toDate, string @value, string @value2);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspSummaryRiskAnalysis
         /// </summary>
-        Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, global::System.DateTime fromDate, global::System.DateTime toDate, string userId, string fleetType, object identifier, string vesselId);
+        Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fleetType, object identifier, string vesselId);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInvoiceComparatorByUserId
         /// </summary>
-        Task<object> GetInvoiceComparatorByUserId(string userId, global::System.DateTime fromDate, global::System.DateTime toDate, CancellationToken cancellationToken);
+        Task<object> GetInvoiceComparatorByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetPurchasingInvoicesByUserId
         /// </summary>
-        Task<object> GetPurchasingInvoicesByUserId(string userId, global::System.DateTime fromDate, global::System.DateTime toDate, CancellationToken cancellationToken);
+        Task<object> GetPurchasingInvoicesByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetVettingRiskAnalysis

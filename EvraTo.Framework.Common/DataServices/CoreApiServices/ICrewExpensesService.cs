@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -75,12 +78,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/GetExpenseDetailsPaged
         /// </summary>
-        Task<object> GetExpenseDetailsPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, global::System.Collections.Generic.List<int> requestHeaderIds, CancellationToken cancellationToken);
+        Task<object> GetExpenseDetailsPaged(PagedRequest request, List<int> requestHeaderIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/GetExpenseHeadersPaged
         /// </summary>
-        Task<object> GetExpenseHeadersPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object searchParameters, CancellationToken cancellationToken);
+        Task<object> GetExpenseHeadersPaged(PagedRequest request, object searchParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpenseImagesByDetailId
@@ -90,7 +93,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/GetExpenseLinkedCrewsPaged
         /// </summary>
-        Task<object> GetExpenseLinkedCrewsPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object request2, CancellationToken cancellationToken);
+        Task<object> GetExpenseLinkedCrewsPaged(PagedRequest request, object request2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpenseStatus
@@ -120,7 +123,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/ProcessExpenseSendForPaymentAction
         /// </summary>
-        Task<object> ProcessExpenseSendForPaymentAction(global::System.Collections.Generic.List<int> headerIds, CancellationToken cancellationToken);
+        Task<object> ProcessExpenseSendForPaymentAction(List<int> headerIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/RejectExpenseDetails

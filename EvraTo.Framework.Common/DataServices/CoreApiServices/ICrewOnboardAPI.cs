@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/ApproveOnboardCashAccountHeader
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ApproveOnboardCashAccountHeader(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> ApproveOnboardCashAccountHeader(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetAppraisalMaintainerForm
@@ -30,7 +34,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetNationalities
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNationalities(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetNationalities(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewOnboardAPI/GetOBCrewDocumentType

@@ -1,5 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -50,12 +60,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/CheckRequirementCandidateExistByBerthId
         /// </summary>
-        Task<bool> CheckRequirementCandidateExistByBerthId(string berthId, global::System.Collections.Generic.List<string> crewIds, CancellationToken cancellationToken);
+        Task<bool> CheckRequirementCandidateExistByBerthId(string berthId, List<string> crewIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/CheckUserHasEditAccess
         /// </summary>
-        Task<object> CheckUserHasEditAccess(object @null, object crewPoolId, CancellationToken cancellationToken);
+        Task<object> CheckUserHasEditAccess(object @value, object crewPoolId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/CopyPayscaleRankEquivalentDetails
@@ -115,7 +125,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetAppraisalDueOverDueDetailsByCrewPoolId
         /// </summary>
-        Task<object> GetAppraisalDueOverDueDetailsByCrewPoolId(object identifier, global::EvraTo.DataServices.Shared.Enumerations.Crew.CRWMOAppraisalDueOverDueType assignmentType, CancellationToken cancellationToken);
+        Task<object> GetAppraisalDueOverDueDetailsByCrewPoolId(object identifier, CRWMOAppraisalDueOverDueType assignmentType, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetAppraisalFormMappedQuestionLibrary
@@ -135,12 +145,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetAvailablePayscaleItemColIds
         /// </summary>
-        Task<global::System.Collections.Generic.List<int>> GetAvailablePayscaleItemColIds(CancellationToken cancellationToken);
+        Task<List<int>> GetAvailablePayscaleItemColIds(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetBerthAttributeDetails
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.Contracts.Custom.Crew.BerthAttributeDetail>> GetBerthAttributeDetails(object @null, bool @false, CancellationToken cancellationToken);
+        Task<List<BerthAttributeDetail>> GetBerthAttributeDetails(object @value, bool @value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetBerthListForRunOptimiser
@@ -150,12 +160,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetBerthSummaryDetails
         /// </summary>
-        Task<object> GetBerthSummaryDetails(string vesselId, object @null, CancellationToken cancellationToken);
+        Task<object> GetBerthSummaryDetails(string vesselId, object @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCBADocsByFkID
         /// </summary>
-        Task<object> GetCBADocsByFkID(string contractId, object @null, CancellationToken cancellationToken);
+        Task<object> GetCBADocsByFkID(string contractId, object @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCRMemoDetailsByServiceId
@@ -170,7 +180,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCellMaintainerDetailsByType
         /// </summary>
-        Task<object> GetCellMaintainerDetailsByType(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Crew.CrewPoolType> items, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
+        Task<object> GetCellMaintainerDetailsByType(List<CrewPoolType> items, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCentralisedRequestDetailsById
@@ -180,7 +190,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetClientDetailByCompanyId
         /// </summary>
-        Task<object> GetClientDetailByCompanyId(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+        Task<object> GetClientDetailByCompanyId(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCombineExpTemplateDetails
@@ -205,12 +215,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewAllotmentBanksPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetCrewAllotmentBanksPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetCrewAllotmentBanksPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewAppraisalDetailsByMobilisation
         /// </summary>
-        Task<object> GetCrewAppraisalDetailsByMobilisation(object identifier, global::EvraTo.DataServices.Shared.Enumerations.Crew.CrewAppraisalMissingType summaryType, CancellationToken cancellationToken);
+        Task<object> GetCrewAppraisalDetailsByMobilisation(object identifier, CrewAppraisalMissingType summaryType, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewAppraisalQuestionsByRnk
@@ -235,7 +245,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewBerthTypes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewBerthTypes(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewBerthTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewBudgetActualAccountSummary
@@ -270,7 +280,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewContractTemplates
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewContractTemplates(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewContractTemplates(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewDebriefingSummaryByCplId
@@ -290,12 +300,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewDocTypeGroupDetails
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewDocTypeGroupDetails(bool @false, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewDocTypeGroupDetails(bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewDocumentScannedGroups
         /// </summary>
-        Task<object> GetCrewDocumentScannedGroups(object @null, CancellationToken cancellationToken);
+        Task<object> GetCrewDocumentScannedGroups(object @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewEmploymentTypeDetail
@@ -305,12 +315,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewExpMatrixTypeLookups
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewExpMatrixTypeLookups(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewExpMatrixTypeLookups(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewExpTypeLookups
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewExpTypeLookups(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewExpTypeLookups(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewExperience
@@ -335,17 +345,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewImage
         /// </summary>
-        Task<global::System.IO.Stream> GetCrewImage(object request, CancellationToken cancellationToken);
+        Task<Stream> GetCrewImage(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewLOIRejectReason
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewLOIRejectReason(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewLOIRejectReason(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewListDetailsForExportToKronos
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetCrewListDetailsForExportToKronos(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetCrewListDetailsForExportToKronos(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewListVacancy
@@ -365,7 +375,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewMarlinsInterviewers
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewMarlinsInterviewers(string searchText, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewMarlinsInterviewers(string searchText, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewNextVesselDetails
@@ -380,7 +390,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewOfficesByType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewOfficesByType(object data, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewOfficesByType(object data, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewOptimiserRequestLogs
@@ -415,7 +425,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolByType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewPoolByType(object planningCell, bool isPlanningCellRestrict, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewPoolByType(object planningCell, bool isPlanningCellRestrict, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolDetail
@@ -425,7 +435,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolMembersByPoolID
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewPoolMembersByPoolID(object identifier, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewPoolMembersByPoolID(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolType
@@ -440,12 +450,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPromotionDetailsById
         /// </summary>
-        Task<object> GetCrewPromotionDetailsById(string fkMatchId, bool @false, CancellationToken cancellationToken);
+        Task<object> GetCrewPromotionDetailsById(string fkMatchId, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewRank
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewRank(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewRank(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewRankDetailsByDepartmentId
@@ -460,12 +470,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewRanksForSeagull
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewRanksForSeagull(string requiredSeagullRankId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewRanksForSeagull(string requiredSeagullRankId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewRegisteredMobileUserIds
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetCrewRegisteredMobileUserIds(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetCrewRegisteredMobileUserIds(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewServiceDetailForExpense
@@ -480,7 +490,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewStatusColorCodes
         /// </summary>
-        Task<object> GetCrewStatusColorCodes(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+        Task<object> GetCrewStatusColorCodes(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewTravelCostDetail
@@ -510,7 +520,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrwCombinedExpTemplates
         /// </summary>
-        Task<object> GetCrwCombinedExpTemplates(bool @true, object @null, CancellationToken cancellationToken);
+        Task<object> GetCrwCombinedExpTemplates(bool @value, object @value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrwReliefRulesByTemplateId
@@ -520,7 +530,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrwReliefRulesHdrTemplates
         /// </summary>
-        Task<object> GetCrwReliefRulesHdrTemplates(bool @true, object @null, CancellationToken cancellationToken);
+        Task<object> GetCrwReliefRulesHdrTemplates(bool @value, object @value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetDepartmentById
@@ -545,12 +555,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetEngineCategoryByMmcId
         /// </summary>
-        Task<global::System.String> GetEngineCategoryByMmcId(string selectedType, CancellationToken cancellationToken);
+        Task<String> GetEngineCategoryByMmcId(string selectedType, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetEngineCategoryDetails
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEngineCategoryDetails(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEngineCategoryDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetExpectedWagesDetails
@@ -560,7 +570,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetGlobalSettingsInKeyValuePair
         /// </summary>
-        Task<global::System.Collections.Generic.Dictionary<string, string>> GetGlobalSettingsInKeyValuePair(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+        Task<Dictionary<string, string>> GetGlobalSettingsInKeyValuePair(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetGlobalSiteOffices
@@ -580,7 +590,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupReportStatusList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetHobGroupReportStatusList(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetHobGroupReportStatusList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupReportsList
@@ -600,7 +610,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobReportMasterRuleDetailsList
         /// </summary>
-        Task<object> GetHobReportMasterRuleDetailsList(bool? @true, CancellationToken cancellationToken);
+        Task<object> GetHobReportMasterRuleDetailsList(bool? masterRuleActiveStatus, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobUserRolesById
@@ -650,7 +660,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMODataQualitySummary
         /// </summary>
-        Task<object> GetMODataQualitySummary(object identifier, bool @false, CancellationToken cancellationToken);
+        Task<object> GetMODataQualitySummary(object identifier, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMODigitalPresenceDetails
@@ -745,7 +755,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOTaskDetails
         /// </summary>
-        Task<object> GetMOTaskDetails(object identifier, global::EvraTo.DataServices.Shared.Enumerations.Crew.CRWMOTaskAssignmentType assignmentType, CancellationToken cancellationToken);
+        Task<object> GetMOTaskDetails(object identifier, CRWMOTaskAssignmentType assignmentType, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOTasksSummary
@@ -775,7 +785,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMPDVesselSummaryByVesselIds
         /// </summary>
-        Task<object> GetMPDVesselSummaryByVesselIds(global::System.Collections.Generic.List<string> vesselIds, CancellationToken cancellationToken);
+        Task<object> GetMPDVesselSummaryByVesselIds(List<string> vesselIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMainEngineDetails
@@ -790,7 +800,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMobilisationManagersByVesselId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMobilisationManagersByVesselId(string vesId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetMobilisationManagersByVesselId(string vesId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMobilisationSummaryByCplId
@@ -800,12 +810,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetNationalities
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNationalities(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetNationalities(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetNationality
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNationality(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetNationality(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetOfficeGenericRiskAssessment
@@ -825,7 +835,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetOptResultCostFactorSummary
         /// </summary>
-        Task<object> GetOptResultCostFactorSummary(string requestId, global::System.Collections.Generic.List<string> planningCellIds, CancellationToken cancellationToken);
+        Task<object> GetOptResultCostFactorSummary(string requestId, List<string> planningCellIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetOptResultVesselSummary
@@ -850,7 +860,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetOptimiserRequestStatus
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOptimiserRequestStatus(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetOptimiserRequestStatus(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetOptimiserRunDetail
@@ -880,12 +890,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayrollContractItemNames
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayrollContractItemNames(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPayrollContractItemNames(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayrollContracts
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayrollContracts(object all, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPayrollContracts(object all, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayrollNavigationParameters
@@ -905,7 +915,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayscaleTemplates
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayscaleTemplates(object all, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPayscaleTemplates(object all, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPlanningDetailsByCrewId
@@ -920,7 +930,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRankCategory
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetRankCategory(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetRankCategory(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRecruitmentRequestMemoHeaderDetails
@@ -930,7 +940,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRecruitmentTrackingDetailsById
         /// </summary>
-        Task<object> GetRecruitmentTrackingDetailsById(string fkMatchId, object @null, CancellationToken cancellationToken);
+        Task<object> GetRecruitmentTrackingDetailsById(string fkMatchId, object @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetReliefRuleTemplateDetails
@@ -955,7 +965,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRequirementCrewDetailsById
         /// </summary>
-        Task<object> GetRequirementCrewDetailsById(string reqId, bool @true, CancellationToken cancellationToken);
+        Task<object> GetRequirementCrewDetailsById(string reqId, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRunOptimiserDefaultValueDetails
@@ -975,7 +985,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetServiceContractType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetServiceContractType(bool @true, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetServiceContractType(bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetStaticPayscales
@@ -1015,7 +1025,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTechinalOfficeAndFleetDetail
         /// </summary>
-        Task<object> GetTechinalOfficeAndFleetDetail(bool @false, CancellationToken cancellationToken);
+        Task<object> GetTechinalOfficeAndFleetDetail(bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTorvalixApplicableApproversDetails
@@ -1040,22 +1050,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetUserMappedHobGroupList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetUserMappedHobGroupList(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetUserMappedHobGroupList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetUserVesselTreeLevel
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem> GetUserVesselTreeLevel(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem entity, CancellationToken cancellationToken);
+        Task<UserMenuItem> GetUserVesselTreeLevel(UserMenuItem entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetUserVesselsLookup
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>>> GetUserVesselsLookup(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselDetails>>> GetUserVesselsLookup(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselActiveBerthRanks
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselActiveBerthRanks(string vesselId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselActiveBerthRanks(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetVesselAppraisersForRank
@@ -1070,12 +1080,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselGroupsforMyGroups
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselGroupsforMyGroups(object planning, object filterText, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselGroupsforMyGroups(object planning, object filterText, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetVesselLookupPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>>> GetVesselLookupPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselDetails>>> GetVesselLookupPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetVesselMappedContractTemplates
@@ -1095,22 +1105,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselTypeByGenGroupType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselTypeByGenGroupType(object @null, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselTypeByGenGroupType(object @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselWageGroupTypes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselWageGroupTypes(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselWageGroupTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetWageAgreementTypes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWageAgreementTypes(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetWageAgreementTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetWorkingListCount
         /// </summary>
-        Task<object> GetWorkingListCount(global::EvraTo.DataServices.Shared.Enumerations.Crew.CrewWorkingListType? selectedCrew, CancellationToken cancellationToken);
+        Task<object> GetWorkingListCount(CrewWorkingListType? selectedCrew, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/MarkHobGroupReportActiveInactive
@@ -1130,12 +1140,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/ReleasedCrewAcknowledgement
         /// </summary>
-        Task<bool> ReleasedCrewAcknowledgement(global::System.Collections.Generic.List<string> cphIds, CancellationToken cancellationToken);
+        Task<bool> ReleasedCrewAcknowledgement(List<string> cphIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/RemoveCrewFromWorkingList
         /// </summary>
-        Task<object> RemoveCrewFromWorkingList(global::System.Collections.Generic.List<string> crewToDeleteFromWorkingList, bool flag, CancellationToken cancellationToken);
+        Task<object> RemoveCrewFromWorkingList(List<string> crewToDeleteFromWorkingList, bool flag, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/RunPlanningOptimisation
@@ -1205,7 +1215,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewContractDetails
         /// </summary>
-        Task<object> SaveCrewContractDetails(object crewContractDetail, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveCrewContractDetails(object crewContractDetail, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewContractTemplateDetail
@@ -1220,7 +1230,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocument
         /// </summary>
-        Task<object> SaveCrewDocument(object entity, bool? @null, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveCrewDocument(object entity, bool? archiveExpiredDocuments, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocumentType
@@ -1250,7 +1260,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/SaveCrewLOIDetail
         /// </summary>
-        Task<object> SaveCrewLOIDetail(object listUpdateLoiDetailsRequest, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveCrewLOIDetail(object listUpdateLoiDetailsRequest, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewLineup
@@ -1310,7 +1320,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveCrewServiceDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveCrewServiceDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/SaveCrewServiceEvent
@@ -1375,7 +1385,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveForCrewDetail
         /// </summary>
-        Task<object> SaveForCrewDetail(object entity, object @null, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveForCrewDetail(object entity, object @value, bool @value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveForCrewNextOfKin
@@ -1385,7 +1395,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveForeignDetails
         /// </summary>
-        Task<object> SaveForeignDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveForeignDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveHobGroupDetails

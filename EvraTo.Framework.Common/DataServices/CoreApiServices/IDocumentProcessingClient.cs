@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -20,7 +22,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentProcessingClient/SearchReceivedDocuments
         /// </summary>
-        Task<object> SearchReceivedDocuments(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> SearchReceivedDocuments(object searchRequest, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentProcessingClient/UploadOcrFile

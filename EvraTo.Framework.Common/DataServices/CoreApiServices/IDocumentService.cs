@@ -1,5 +1,11 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Media;
+using EvraTo.DataServices.Shared.Enumerations.Document;
+using EvraTo.Framework.Common.ViewModel;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,7 +16,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/CloudDocumentSearch
         /// </summary>
-        Task<object> CloudDocumentSearch(object @null, global::System.Collections.Generic.List<string> items, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory> items2, CancellationToken cancellationToken);
+        Task<object> CloudDocumentSearch(object @value, List<string> items, List<DocumentCategory> items2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/DeleteCloudEntityDocument
@@ -20,7 +26,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/DownloadCloudDocument
         /// </summary>
-        Task<string> DownloadCloudDocument(string ettId, string @null, object category, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progress, CancellationToken cancellationToken);
+        Task<string> DownloadCloudDocument(string ettId, string datId, object category, ProgressIndicator progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/DownloadDocumentsFromCloud
@@ -30,7 +36,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/DownloadMOCCloudDocument
         /// </summary>
-        Task<string> DownloadMOCCloudDocument(object ettId, object datId, global::EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressIndicator, CancellationToken cancellationToken, object request);
+        Task<string> DownloadMOCCloudDocument(object ettId, object datId, DocumentCategory documentCategory, ProgressIndicator progressIndicator, CancellationToken cancellationToken, object request);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/GetCloudDocumentData
@@ -40,17 +46,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/GetCloudDocumentDownloadedPath
         /// </summary>
-        Task<string> GetCloudDocumentDownloadedPath(object downloadRequest, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken);
+        Task<string> GetCloudDocumentDownloadedPath(object downloadRequest, ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/GetCloudEntityDocument
         /// </summary>
-        Task<string> GetCloudEntityDocument(object request, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progress, CancellationToken cancellationToken);
+        Task<string> GetCloudEntityDocument(object request, ProgressIndicator progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/GetCloudImageEntityDocument
         /// </summary>
-        Task<global::System.Windows.Media.ImageSource> GetCloudImageEntityDocument(object request, CancellationToken cancellationToken);
+        Task<ImageSource> GetCloudImageEntityDocument(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentAPI/GetCompanyDocument
@@ -60,27 +66,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/GetDefectWorkOrderDocument
         /// </summary>
-        Task<global::System.String> GetDefectWorkOrderDocument(object empty, object dwdId, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progress, CancellationToken cancellationToken);
+        Task<String> GetDefectWorkOrderDocument(object empty, object dwdId, ProgressIndicator progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentAPI/GetRenteviaEquipmentImage
         /// </summary>
-        Task<global::System.Windows.Media.ImageSource> GetRenteviaEquipmentImage(string renteViaEquipmentDetailID, CancellationToken cancellationToken);
+        Task<ImageSource> GetRenteviaEquipmentImage(string renteViaEquipmentDetailID, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentAPI/GetSparePartImage
         /// </summary>
-        Task<global::System.Windows.Media.ImageSource> GetSparePartImage(object vivId, CancellationToken cancellationToken);
+        Task<ImageSource> GetSparePartImage(object vivId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/GetTechnicalDocument
         /// </summary>
-        Task<string> GetTechnicalDocument(object documentIdentifier, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progress, CancellationToken cancellationToken);
+        Task<string> GetTechnicalDocument(object documentIdentifier, ProgressIndicator progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/ProcessDocumentDownload
         /// </summary>
-        Task<string> ProcessDocumentDownload(object response, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressIndicator, object request);
+        Task<string> ProcessDocumentDownload(object response, ProgressIndicator progressIndicator, object request);
 
         /// <summary>
         /// GET api/v1/DocumentAPI/UploadCompanyMaintainerLogo
@@ -95,11 +101,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/UploadRenteviaEquipmentImage
         /// </summary>
-        Task<bool> UploadRenteviaEquipmentImage(object rENTEVIAEquipmentDetailID, object filePath, object getFileName, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressBar, CancellationToken cancellationToken);
+        Task<bool> UploadRenteviaEquipmentImage(object rENTEVIAEquipmentDetailID, object filePath, object getFileName, ProgressIndicator progressBar, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/UploadReportFile
         /// </summary>
-        Task<object> UploadReportFile(string reportId, string filePath, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressIndicator, CancellationToken cancellationToken);
+        Task<object> UploadReportFile(string reportId, string filePath, ProgressIndicator progressIndicator, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,6 +12,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GlobalSettingAPI/GetGlobalSetting
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> GetGlobalSetting(CancellationToken cancellationToken);
+        Task<GlobalSettings> GetGlobalSetting(CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,14 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
+using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,17 +19,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/AddEditCrewAccumulators
         /// </summary>
-        Task<bool> AddEditCrewAccumulators(object entityList, bool @false, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
+        Task<bool> AddEditCrewAccumulators(object entityList, bool @value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/AddEditCrewAccumulators_MV
         /// </summary>
-        Task<object> AddEditCrewAccumulators_MV(object entityList, bool @false, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
+        Task<object> AddEditCrewAccumulators_MV(object entityList, bool @value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ApprovePeriodTransaction
         /// </summary>
-        Task<object> ApprovePeriodTransaction(global::System.Collections.Generic.List<string> requestedPayIds, CancellationToken cancellationToken);
+        Task<object> ApprovePeriodTransaction(List<string> requestedPayIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ApprovedPayrollCrewFromValidationProcess
@@ -50,17 +59,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> ClosePayrollPeriodsBatch(object closeRequest, bool @false, CancellationToken cancellationToken);
+        Task<List<Lookup>> ClosePayrollPeriodsBatch(object closeRequest, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch_MV
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> ClosePayrollPeriodsBatch_MV(object closeRequest, bool @false, CancellationToken cancellationToken);
+        Task<List<Lookup>> ClosePayrollPeriodsBatch_MV(object closeRequest, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ContributionSave
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ContributionSave(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ContributionSave(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/CreateFundRequestsProcess
@@ -75,27 +84,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/DeleteCrewFromTimesheet
         /// </summary>
-        Task<object> DeleteCrewFromTimesheet(global::System.Collections.Generic.List<string> timesheetIds, CancellationToken cancellationToken);
+        Task<object> DeleteCrewFromTimesheet(List<string> timesheetIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/DeleteFundRequestDetail
         /// </summary>
-        Task<bool> DeleteFundRequestDetail(global::System.Collections.Generic.List<string> ptaIdsList, CancellationToken cancellationToken);
+        Task<bool> DeleteFundRequestDetail(List<string> ptaIdsList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/DownloadMultiplePayslipsInZip
         /// </summary>
-        Task<string> DownloadMultiplePayslipsInZip(global::System.Collections.Generic.List<string> payEttIds, CancellationToken cancellationToken);
+        Task<string> DownloadMultiplePayslipsInZip(List<string> payEttIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ExportCALNEVIOSeniorityRateFileTemplateBatch
         /// </summary>
-        Task<global::System.String> ExportCALNEVIOSeniorityRateFileTemplateBatch(object payId, CancellationToken cancellationToken);
+        Task<String> ExportCALNEVIOSeniorityRateFileTemplateBatch(object payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ExportInitialPayrollBalanceBatch
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> ExportInitialPayrollBalanceBatch(global::System.Collections.Generic.List<string> requestedPayids, CancellationToken cancellationToken);
+        Task<List<Lookup>> ExportInitialPayrollBalanceBatch(List<string> requestedPayids, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ExportPayrollBulkAdjustmentMultiTypeTemplateBatch
@@ -130,17 +139,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePaySlip
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GeneratePaySlip(object request, CancellationToken cancellationToken);
+        Task<List<string>> GeneratePaySlip(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePaySlip_MV
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GeneratePaySlip_MV(object request, CancellationToken cancellationToken);
+        Task<List<string>> GeneratePaySlip_MV(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollAllotmentsExcelBatch
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GeneratePayrollAllotmentsExcelBatch(object allotmentRequests, CancellationToken cancellationToken);
+        Task<List<Lookup>> GeneratePayrollAllotmentsExcelBatch(object allotmentRequests, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollExcelTemplateBatch
@@ -150,12 +159,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GeneratePayrollPortageExcelBatch(object payrollExcelRequest, bool sendToMaster, CancellationToken cancellationToken);
+        Task<List<Lookup>> GeneratePayrollPortageExcelBatch(object payrollExcelRequest, bool sendToMaster, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch_MV
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GeneratePayrollPortageExcelBatch_MV(object payrollExcelRequest, CancellationToken cancellationToken);
+        Task<List<Lookup>> GeneratePayrollPortageExcelBatch_MV(object payrollExcelRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GeneratePayrollSummaryReport_MV
@@ -200,22 +209,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetActivityScheduleTemplate
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetActivityScheduleTemplate(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetActivityScheduleTemplate(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAdjustmentPayscaleItems(object empty, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAdjustmentPayscaleItems(object empty, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAdjustmentsByClientId
         /// </summary>
-        Task<object> GetAdjustmentsByClientId(string clientId, bool @true, CancellationToken cancellationToken);
+        Task<object> GetAdjustmentsByClientId(string clientId, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetAllVesselsLookup
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>>> GetAllVesselsLookup(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselDetails>>> GetAllVesselsLookup(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetAllotmentDetailsForPayCenter
@@ -225,12 +234,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetAllotmentDetailsForPost
         /// </summary>
-        Task<object> GetAllotmentDetailsForPost(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, string payId, CancellationToken cancellationToken);
+        Task<object> GetAllotmentDetailsForPost(PagedRequest request, string payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAllowancePayScaleLookup
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllowancePayScaleLookup(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAllowancePayScaleLookup(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAllowanceTemplateDetailsByAlhId
@@ -240,7 +249,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAllowanceTemplateHeader
         /// </summary>
-        Task<object> GetAllowanceTemplateHeader(string allowanceDescription, global::EvraTo.DataServices.Shared.Enumerations.Crew.StatusFilter? fetchStatus, string @null, CancellationToken cancellationToken);
+        Task<object> GetAllowanceTemplateHeader(string allowanceDescription, StatusFilter? fetchStatus, string allowanceHeaderIdForEdit, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAvailableSigningCompaniesDetail
@@ -280,7 +289,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetClientSetUpDetail
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetClientSetUpDetail(string clientIdentifier, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetClientSetUpDetail(string clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetClientSetUpListPaged
@@ -340,7 +349,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllotmentDetailList
         /// </summary>
-        Task<object> GetCrewAllotmentDetailList(global::System.Collections.Generic.List<string> allotmentIds, CancellationToken cancellationToken);
+        Task<object> GetCrewAllotmentDetailList(List<string> allotmentIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllotmentHeaderDetails
@@ -580,7 +589,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetFrequency
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFrequency(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetFrequency(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetFundRequestStatuses
@@ -610,7 +619,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetMappedVesselsByUserIdPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetMappedVesselsByUserIdPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetMappedVesselsByUserIdPaged(PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetMismatchedCrewDetails
@@ -630,17 +639,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetMovementTypes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMovementTypes(bool isActiveOnly, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetMovementTypes(bool isActiveOnly, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetNonApprovedCrewDetails
         /// </summary>
-        Task<object> GetNonApprovedCrewDetails(object payId, global::System.Collections.Generic.List<string> crewList, CancellationToken cancellationToken);
+        Task<object> GetNonApprovedCrewDetails(object payId, List<string> crewList, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetObAttributeType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetObAttributeType(object transactionType, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetObAttributeType(object transactionType, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOffSignerCrewListPaged
@@ -650,7 +659,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetOnboardTransactionsList
         /// </summary>
-        Task<object> GetOnboardTransactionsList(object selectedMenu, object selectedMonth, global::EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken);
+        Task<object> GetOnboardTransactionsList(object selectedMenu, object selectedMonth, PayrollOBTransactionStatus? selectedTransactionStatus, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummaryPaged
@@ -675,32 +684,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentCount
         /// </summary>
-        Task<object> GetOverallPayCenterAllotmentCount(object selectedMenu, global::System.DateTime selectedMonth, CancellationToken cancellationToken);
+        Task<object> GetOverallPayCenterAllotmentCount(object selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentDetails
         /// </summary>
-        Task<object> GetOverallPayCenterAllotmentDetails(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object payrollMenuHierarchyItem, object fromDate, string fundRequestStatus, CancellationToken cancellationToken);
+        Task<object> GetOverallPayCenterAllotmentDetails(PagedRequest request, object payrollMenuHierarchyItem, object fromDate, string fundRequestStatus, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetOverallPayrollStatusVesselCount
         /// </summary>
-        Task<object> GetOverallPayrollStatusVesselCount(object selectedMenu, global::System.DateTime seletedMonth, CancellationToken cancellationToken);
+        Task<object> GetOverallPayrollStatusVesselCount(object selectedMenu, DateTime seletedMonth, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentCount
         /// </summary>
-        Task<object> GetOverallShipManOfficeAllotmentCount(object selectedMenu, global::System.DateTime selectedMonth, CancellationToken cancellationToken);
+        Task<object> GetOverallShipManOfficeAllotmentCount(object selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentDetails
         /// </summary>
-        Task<object> GetOverallShipManOfficeAllotmentDetails(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object payrollMenuHierarchyItem, object fromDate, global::EvraTo.DataServices.Shared.Enumerations.GrossPayroll.DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken);
+        Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, object payrollMenuHierarchyItem, object fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetOverdueContractDetails
         /// </summary>
-        Task<global::EvraTo.Framework.Common.Model.CustomQueueResponse> GetOverdueContractDetails(object payIdsRequestObject, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.CustomQueueResponse> GetOverdueContractDetails(object payIdsRequestObject, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList
@@ -710,7 +719,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList_MV
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetPRIncludeExcludeCrewList_MV(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetPRIncludeExcludeCrewList_MV(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary
@@ -725,7 +734,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPRIncludeExcludePpcIdList
         /// </summary>
-        Task<object> GetPRIncludeExcludePpcIdList(string payId, bool? @null, CancellationToken cancellationToken);
+        Task<object> GetPRIncludeExcludePpcIdList(string payId, bool? @default, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPRLIncludeExcludeCrewSummary_MV
@@ -750,17 +759,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayScaleFormulaItems
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetPayScaleFormulaItems(CancellationToken cancellationToken);
+        Task<List<string>> GetPayScaleFormulaItems(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayScaleItems
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayScaleItems(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPayScaleItems(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayScaleItemsBySearch
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayScaleItemsBySearch(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPayScaleItemsBySearch(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayScalesForAccountMapping
@@ -775,7 +784,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollBankTemplate
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayrollBankTemplate(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPayrollBankTemplate(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentExcelConfiguration
@@ -830,7 +839,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollClientVessels
         /// </summary>
-        Task<object> GetPayrollClientVessels(object filter, global::EvraTo.DataServices.Shared.Contracts.PagedRequest pageRequest, CancellationToken cancellationToken);
+        Task<object> GetPayrollClientVessels(object filter, PagedRequest pageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollColumnHeaders
@@ -840,7 +849,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollConfigurableStatuses
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayrollConfigurableStatuses(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPayrollConfigurableStatuses(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollCrewAllotmentSummary
@@ -890,7 +899,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollExportTemplateDetails
         /// </summary>
-        Task<object> GetPayrollExportTemplateDetails(global::EvraTo.DataServices.Shared.Enumerations.GrossPayroll.ExportTemplateTypes exportTemplateType, CancellationToken cancellationToken);
+        Task<object> GetPayrollExportTemplateDetails(ExportTemplateTypes exportTemplateType, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollMenuTree
@@ -905,7 +914,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollPeriodHeader
         /// </summary>
-        Task<global::System.Collections.Generic.List<int>> GetPayrollPeriodHeader(string clientId, object year, CancellationToken cancellationToken);
+        Task<List<int>> GetPayrollPeriodHeader(string clientId, object year, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollProcessHistory
@@ -915,7 +924,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollStatusOffSignerCount
         /// </summary>
-        Task<object> GetPayrollStatusOffSignerCount(object selectedMenu, global::System.DateTime selectedMonth, CancellationToken cancellationToken);
+        Task<object> GetPayrollStatusOffSignerCount(object selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollSummaryPagedList
@@ -940,7 +949,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollYearsById
         /// </summary>
-        Task<global::System.Collections.Generic.List<int>> GetPayrollYearsById(string clientId, CancellationToken cancellationToken);
+        Task<List<int>> GetPayrollYearsById(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayscaleAccountCodeMapping
@@ -995,7 +1004,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPortageTemplate
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPortageTemplate(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPortageTemplate(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPreviewPayslipDetailsPaged
@@ -1010,12 +1019,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPrlAttributeDefinition
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPrlAttributeDefinition(object payScaleItemAvailableAttributes, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPrlAttributeDefinition(object payScaleItemAvailableAttributes, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPrlAttributeLookupTypeList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPrlAttributeLookupTypeList(object emailFeatureLookup, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPrlAttributeLookupTypeList(object emailFeatureLookup, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPrlClientDetailsByInhId
@@ -1040,7 +1049,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetServiceValidationErrors
         /// </summary>
-        Task<object> GetServiceValidationErrors(object validationRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> GetServiceValidationErrors(object validationRequest, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetSummaryOfAccountsList
@@ -1105,7 +1114,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesselNamesByAllowanceId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselNamesByAllowanceId(object allowanceHeaderId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselNamesByAllowanceId(object allowanceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ImportCALNEVIOSeniorityRateFileTemplateBatch
@@ -1175,27 +1184,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/PostToAccount
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> PostToAccount(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<Lookup>> PostToAccount(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/PreviewBankFileBatch
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> PreviewBankFileBatch(object request, CancellationToken cancellationToken);
+        Task<List<string>> PreviewBankFileBatch(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ProcessPayrollBatch
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> ProcessPayrollBatch(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> ProcessPayrollBatch(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ProcessPayrollBatch_MV
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> ProcessPayrollBatch_MV(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> ProcessPayrollBatch_MV(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/PushAllotmentToAPSBatch
         /// </summary>
-        Task<string> PushAllotmentToAPSBatch(global::System.Collections.Generic.List<string> ptaIdsList, CancellationToken cancellationToken);
+        Task<string> PushAllotmentToAPSBatch(List<string> ptaIdsList, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/RemoveExtraCrewFromPayroll
@@ -1215,17 +1224,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ResetCrewInPayrollBatch
         /// </summary>
-        Task<string> ResetCrewInPayrollBatch(object payId, object crewList, global::System.Collections.Generic.List<string> excludeCrewPpcIdList, object resetPayPeriod, CancellationToken cancellationToken);
+        Task<string> ResetCrewInPayrollBatch(object payId, object crewList, List<string> excludeCrewPpcIdList, object resetPayPeriod, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderId
         /// </summary>
-        Task<object> RollBackCrewByTranHeaderId(global::System.String offsignerPpcId, CancellationToken cancellationToken);
+        Task<object> RollBackCrewByTranHeaderId(String offsignerPpcId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderIds_MV
         /// </summary>
-        Task<object> RollBackCrewByTranHeaderIds_MV(global::System.Collections.Generic.List<string> offsignerPPCIds, CancellationToken cancellationToken);
+        Task<object> RollBackCrewByTranHeaderIds_MV(List<string> offsignerPPCIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/RollbackTimesheet
@@ -1235,12 +1244,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveClientSetUpDetail
         /// </summary>
-        Task<object> SaveClientSetUpDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveClientSetUpDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveClientVesselDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveClientVesselDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveClientVesselDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewAdjustments
@@ -1260,7 +1269,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewAllowanceTrackingDetails
         /// </summary>
-        Task<object> SaveCrewAllowanceTrackingDetails(object crewdetails, global::EvraTo.DataServices.Shared.Enumerations.GrossPayroll.AllowanceTrackerType selectedTab, CancellationToken cancellationToken);
+        Task<object> SaveCrewAllowanceTrackingDetails(object crewdetails, AllowanceTrackerType selectedTab, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewInitialBalanceAtCrewLevelList
@@ -1275,12 +1284,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewOpeningBalance
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCrewOpeningBalance(object crewList, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCrewOpeningBalance(object crewList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewOpeningBalanceAtCrewLevel
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCrewOpeningBalanceAtCrewLevel(object crewList, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCrewOpeningBalanceAtCrewLevel(object crewList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewTimesheetTrackerDetails
@@ -1315,17 +1324,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewStaticInputs_MV
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePRIncludeExcludeCrewList
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SavePRIncludeExcludeCrewList(object includeExcludeCrewList, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePRIncludeExcludeCrewList(object includeExcludeCrewList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePRLPermanentExcludeCrewList
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SavePRLPermanentExcludeCrewList(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePRLPermanentExcludeCrewList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayAllowanceTemplateDetails
@@ -1340,17 +1349,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayCenterDetail
         /// </summary>
-        Task<object> SavePayCenterDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SavePayCenterDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayrollStaticInputs
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SavePayrollStaticInputs(object crewList, object clientIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePayrollStaticInputs(object crewList, object clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayrollStaticInputs_MV
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SavePayrollStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePayrollStaticInputs_MV(object crewList, object clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayscaleAccountMappingDetails
@@ -1360,12 +1369,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayscaleItemDetail
         /// </summary>
-        Task<object> SavePayscaleItemDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SavePayscaleItemDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/SaveSigningCompanyDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveSigningCompanyDetail(object companiesForSave, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveSigningCompanyDetail(object companiesForSave, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/SaveTimesheetRequestForRevision
@@ -1385,7 +1394,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/SyncCrewDataToPayrollForMultiplePayPeriods
         /// </summary>
-        Task<global::EvraTo.Framework.Common.Model.CustomQueueResponse> SyncCrewDataToPayrollForMultiplePayPeriods(object inputPayids, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.CustomQueueResponse> SyncCrewDataToPayrollForMultiplePayPeriods(object inputPayids, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/SyncInvalidAllotmentsForPayId
@@ -1415,7 +1424,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/UnlockPayrollPeriods
         /// </summary>
-        Task<object> UnlockPayrollPeriods(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup> requestedPayIds, CancellationToken cancellationToken);
+        Task<object> UnlockPayrollPeriods(List<Lookup> requestedPayIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ValidateCrewSalaryPaymentModes
@@ -1440,7 +1449,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ValidatePayrollBulkAdjustmentsPaged_MV
         /// </summary>
-        Task<object> ValidatePayrollBulkAdjustmentsPaged_MV(object adjustmentRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> ValidatePayrollBulkAdjustmentsPaged_MV(object adjustmentRequest, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ValidatePayrollPeriodForReset
@@ -1455,6 +1464,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ValidationForApproveCrewTimesheetTrackerDetails
         /// </summary>
-        Task<object> ValidationForApproveCrewTimesheetTrackerDetails(global::System.DateTime fromDate, global::System.DateTime todate, object selectedCrew, CancellationToken cancellationToken);
+        Task<object> ValidationForApproveCrewTimesheetTrackerDetails(DateTime fromDate, DateTime todate, object selectedCrew, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -65,7 +67,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/ReopenInspectionFinding
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenInspectionFinding(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenInspectionFinding(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/SaveInspectionCloseFinding
@@ -75,7 +77,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/SaveInspectionDetentionDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInspectionDetentionDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveInspectionDetentionDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/SaveInspectionFindingDetail

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -25,6 +27,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InvoiceAPI/UpdateInactiveInvoices
         /// </summary>
-        Task<bool> UpdateInactiveInvoices(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+        Task<bool> UpdateInactiveInvoices(List<string> items, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -30,7 +32,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ItemsAPI/entProductCategoryDetail
         /// </summary>
-        Task<object> entProductCategoryDetail(global::System.Collections.Generic.List<string> productId, CancellationToken cancellationToken);
+        Task<object> entProductCategoryDetail(List<string> productId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ItemsAPI/getEntPurchBasketProductCategory
@@ -50,11 +52,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ItemsAPI/getMakerDetail
         /// </summary>
-        Task<object> getMakerDetail(global::System.Collections.Generic.List<string> makerId, CancellationToken cancellationToken);
+        Task<object> getMakerDetail(List<string> makerId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ItemsAPI/getModelDetail
         /// </summary>
-        Task<object> getModelDetail(global::System.Collections.Generic.List<string> modelId, CancellationToken cancellationToken);
+        Task<object> getModelDetail(List<string> modelId, CancellationToken cancellationToken);
     }
 }

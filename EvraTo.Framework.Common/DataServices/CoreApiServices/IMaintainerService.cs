@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -40,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetAnswerLibrary
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAnswerLibrary(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAnswerLibrary(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetAnswerTypeByQalId
@@ -175,7 +179,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetOfficeStakeholdersSetupList
         /// </summary>
-        Task<object> GetOfficeStakeholdersSetupList(bool? isAssigned, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> GetOfficeStakeholdersSetupList(bool? isAssigned, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetPortAgentsByPortId
@@ -220,7 +224,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetQuestionLibrary
         /// </summary>
-        Task<object> GetQuestionLibrary(object entity, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> GetQuestionLibrary(object entity, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetQuestionLibraryToMapAppraisalForm
@@ -240,12 +244,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetTechnicalVesselListPaged
         /// </summary>
-        Task<object> GetTechnicalVesselListPaged(string searchText, string searchText2, bool @true, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> GetTechnicalVesselListPaged(string searchText, string searchText2, bool @value, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetTopLevelVesselModuleNodeTree
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetTopLevelVesselModuleNodeTree(CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetTopLevelVesselModuleNodeTree(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetUnitOfMeasure
@@ -275,12 +279,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetVesselInsuranceDetailsPaged
         /// </summary>
-        Task<object> GetVesselInsuranceDetailsPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object insuranceDetailRequest, CancellationToken cancellationToken);
+        Task<object> GetVesselInsuranceDetailsPaged(PagedRequest request, object insuranceDetailRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetVesselsForInsurancePaged
         /// </summary>
-        Task<object> GetVesselsForInsurancePaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object searchDetails, CancellationToken cancellationToken);
+        Task<object> GetVesselsForInsurancePaged(PagedRequest request, object searchDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetYardDetail
@@ -295,12 +299,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveAppraisalAnswerListLibrary
         /// </summary>
-        Task<object> SaveAppraisalAnswerListLibrary(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveAppraisalAnswerListLibrary(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveAppraisalQuestionLibrary
         /// </summary>
-        Task<object> SaveAppraisalQuestionLibrary(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveAppraisalQuestionLibrary(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveCOWChecklistMaintainerDetail
@@ -325,27 +329,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveInspectionTemplateDetail
         /// </summary>
-        Task<object> SaveInspectionTemplateDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveInspectionTemplateDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveInspectionTypeMaintainer
         /// </summary>
-        Task<object> SaveInspectionTypeMaintainer(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveInspectionTypeMaintainer(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveInsuranceMaintainerDetails
         /// </summary>
-        Task<object> SaveInsuranceMaintainerDetails(object details, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveInsuranceMaintainerDetails(object details, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveMakerDetail
         /// </summary>
-        Task<object> SaveMakerDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveMakerDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveModelDetail
         /// </summary>
-        Task<object> SaveModelDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveModelDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveOfficeKeyUsers
@@ -365,17 +369,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveQuestionLibrary
         /// </summary>
-        Task<object> SaveQuestionLibrary(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveQuestionLibrary(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveUserDefinedList
         /// </summary>
-        Task<object> SaveUserDefinedList(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveUserDefinedList(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveWorkFlowDetails
         /// </summary>
-        Task<object> SaveWorkFlowDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveWorkFlowDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveYardDetail

@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -15,6 +17,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/OfficeInspectionAPI/GetVesselLightById
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails> GetVesselLightById(string id);
+        Task<VesselDetails> GetVesselLightById(string id);
     }
 }

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,7 +13,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/AddEditGenericComponent
         /// </summary>
-        Task<object> AddEditGenericComponent(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> AddEditGenericComponent(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PMSLibraryAPI/GetGenericJobDetail
@@ -40,41 +43,41 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PMSLibraryAPI/GetMappedSystemAreaForReportForm
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetMappedSystemAreaForReportForm(string formId, CancellationToken cancellationToken);
+        Task<List<string>> GetMappedSystemAreaForReportForm(string formId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/GetVesselMappingDetialsList
         /// </summary>
-        Task<object> GetVesselMappingDetialsList(global::EvraTo.DataServices.Shared.Contracts.PagedRequest pageRequest, CancellationToken cancellationToken);
+        Task<object> GetVesselMappingDetialsList(PagedRequest pageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/InitiateCopyToVesselJob
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> InitiateCopyToVesselJob(object jobId, object request, CancellationToken cancellationToken);
+        Task<List<string>> InitiateCopyToVesselJob(object jobId, object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SaveGenericJobDetails
         /// </summary>
-        Task<object> SaveGenericJobDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveGenericJobDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SaveGenericSpareDetail
         /// </summary>
-        Task<object> SaveGenericSpareDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveGenericSpareDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SearchGenericComponents
         /// </summary>
-        Task<object> SearchGenericComponents(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> SearchGenericComponents(object searchRequest, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SearchGenericJobs
         /// </summary>
-        Task<object> SearchGenericJobs(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> SearchGenericJobs(object searchRequest, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SearchGenericSpares
         /// </summary>
-        Task<object> SearchGenericSpares(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> SearchGenericSpares(object searchRequest, PagedRequest request, CancellationToken cancellationToken);
     }
 }

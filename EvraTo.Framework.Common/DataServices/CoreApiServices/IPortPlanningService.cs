@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,7 +12,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PortPlanningAPI/DeleteActivity
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteActivity(string ppaIdToDelete, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteActivity(string ppaIdToDelete, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PortPlanningAPI/DeletePortPlanningActivity
@@ -125,22 +127,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/PortPlanningOverviewSearch
         /// </summary>
-        Task<object> PortPlanningOverviewSearch(object request, global::EvraTo.DataServices.Shared.Contracts.PagedRequest pageRequest, CancellationToken cancellationToken);
+        Task<object> PortPlanningOverviewSearch(object request, PagedRequest pageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/PostponeActivity
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> PostponeActivity(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> PostponeActivity(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveCertificateStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCertificateStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCertificateStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveDefectManagerInPortPlanning
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveDefectManagerInPortPlanning(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveDefectManagerInPortPlanning(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveFuelChangeOverDetail
@@ -150,32 +152,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveItemInPortPlanning
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveItemInPortPlanning(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveItemInPortPlanning(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveLandingFormDetailsStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveLandingFormDetailsStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveLandingFormDetailsStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PortPlanningAPI/SavePortActivities
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SavePortActivities(object portPlanningList, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePortActivities(object portPlanningList, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SavePortPlanningActivity
         /// </summary>
-        Task<object> SavePortPlanningActivity(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SavePortPlanningActivity(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveSearchTemplate
         /// </summary>
-        Task<object> SaveSearchTemplate(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveSearchTemplate(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/UpdatePortActivityStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdatePortActivityStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdatePortActivityStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/ValidateTemplateName

@@ -1,5 +1,10 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ProcurementAPI/GetComponentsForOrderLookup
         /// </summary>
-        Task<object> GetComponentsForOrderLookup(object requestComponent, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> GetComponentsForOrderLookup(object requestComponent, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ProcurementAPI/GetManagementVesselLookup
@@ -25,6 +30,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ProcurementAPI/GetVesselAuxListPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetVesselAuxListPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object searchText, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(PagedRequest request, object searchText, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,14 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.ProcurementTOM;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -15,27 +24,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/AddEditRequisitionDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateRequisitionRequest>> AddEditRequisitionDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CreateRequisitionRequest>> AddEditRequisitionDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/AuthoriseRequisition
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> AuthoriseRequisition(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> AuthoriseRequisition(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CancelPLOrder
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CancelPLOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CancelPLOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/ChangeAccruals
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.OrderAccrualDetail> ChangeAccruals(global::EvraTo.DataServices.Shared.Contracts.Purchasing.ChangeAccrualRequest accrualDetails, CancellationToken cancellationToken);
+        Task<OrderAccrualDetail> ChangeAccruals(ChangeAccrualRequest accrualDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/ChangeEntityAccruals
         /// </summary>
-        Task<object> ChangeEntityAccruals(global::EvraTo.DataServices.Shared.Contracts.Purchasing.ChangeEntityAccrualRequest entity, CancellationToken cancellationToken);
+        Task<object> ChangeEntityAccruals(ChangeEntityAccrualRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckCatalogueNameExists
@@ -60,12 +69,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckMarketPlaceForOrder
         /// </summary>
-        Task<bool> CheckMarketPlaceForOrder(global::EvraTo.DataServices.Shared.Contracts.Purchasing.PurchaseOrderIdentifier purchaseOrderIdentifier, CancellationToken cancellationToken);
+        Task<bool> CheckMarketPlaceForOrder(PurchaseOrderIdentifier purchaseOrderIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckOrderAuthorisationPending
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.PendingOrderAuthorisationDetail> CheckOrderAuthorisationPending(object request, CancellationToken cancellationToken);
+        Task<PendingOrderAuthorisationDetail> CheckOrderAuthorisationPending(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckOrderCertificatesReceived
@@ -145,12 +154,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteCompanyRelation
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteCompanyRelation(string identifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteCompanyRelation(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteComparatorExceptionInvoice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteComparatorExceptionInvoice(object incId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteComparatorExceptionInvoice(object incId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteContactByContactId
@@ -165,7 +174,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/DeleteEntityOrderTrackingDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteEntityOrderTrackingDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteEntityOrderTrackingDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteEntityTechnicalDocument
@@ -185,7 +194,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/DisputeEntityComparatorInvoice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> DisputeEntityComparatorInvoice(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> DisputeEntityComparatorInvoice(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/EntPurchGetSearchOrderPaged
@@ -210,7 +219,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAuditLogs
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.AuditLogDetail>> GetAuditLogs(object request, CancellationToken cancellationToken);
+        Task<List<AuditLogDetail>> GetAuditLogs(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAuthorisePendingOrderByCoy
@@ -245,17 +254,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAvailableUserForTOMRole
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>> GetAvailableUserForTOMRole(object getUnmappedCrewToRoleRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<UserDetails>>> GetAvailableUserForTOMRole(object getUnmappedCrewToRoleRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatIdsFromComponentIds
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetCatIdsFromComponentIds(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetCatIdsFromComponentIds(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogItemDetail
         /// </summary>
-        Task<object> GetCatalogItemDetail(global::System.String catalogItemId, CancellationToken cancellationToken);
+        Task<object> GetCatalogItemDetail(String catalogItemId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogSuppliersOfferForOrder
@@ -300,7 +309,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCmpPrimaryCategory
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup> GetCmpPrimaryCategory(string companyId, CancellationToken cancellationToken);
+        Task<Lookup> GetCmpPrimaryCategory(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCommoditiesByCompanyId
@@ -360,7 +369,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetComponentAccountCode
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup> GetComponentAccountCode(object request, CancellationToken cancellationToken);
+        Task<Lookup> GetComponentAccountCode(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetComponentsForOrder
@@ -370,7 +379,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetConsumablesCatalogue
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetConsumablesCatalogue(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetConsumablesCatalogue(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetContactByContactId
@@ -385,7 +394,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetContractSupplierTypes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetContractSupplierTypes(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetContractSupplierTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetContractsByCompanyId
@@ -435,7 +444,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntCategoryDetails
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntCategoryDetails(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntCategoryDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntCompRecoveryAuxDetailByErdId
@@ -465,7 +474,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByEolId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityAuxiliaryDetailByEolId(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntityAuxiliaryDetailByEolId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByIedId
@@ -490,7 +499,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityOrderDetailsToCreateInvoice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateEntityInvoiceOrderDetails> GetEntityOrderDetailsToCreateInvoice(object request, CancellationToken cancellationToken);
+        Task<CreateEntityInvoiceOrderDetails> GetEntityOrderDetailsToCreateInvoice(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityOrderHeaderDetail
@@ -500,7 +509,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityOrderNoteTypes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityOrderNoteTypes(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntityOrderNoteTypes(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityOrderNotes
@@ -540,7 +549,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetExceptionInvoiceDetailPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetExceptionInvoiceDetailPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetExceptionInvoiceDetailPaged(object corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetExpectedOrderCount
@@ -560,7 +569,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetFilesExportedImported
         /// </summary>
-        Task<object> GetFilesExportedImported(bool includeDate, bool includeRFQSent, bool includeFreightSent, bool includeQuotesReceived, bool includeFreightReceived, global::System.DateTime date, string filename, string coy_id, string orderno, CancellationToken cancellationToken);
+        Task<object> GetFilesExportedImported(bool includeDate, bool includeRFQSent, bool includeFreightSent, bool includeQuotesReceived, bool includeFreightReceived, DateTime date, string filename, string coy_id, string orderno, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetFreightOrderCargoInfoDetails
@@ -590,7 +599,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetLandingEntityComparatorInvoiceList
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityComparatorInvoiceSearchResponse>>> GetLandingEntityComparatorInvoiceList(object coreRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>> GetLandingEntityComparatorInvoiceList(object coreRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetLastFreightFileExported
@@ -630,7 +639,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetLinkedOrderLinesDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedOrderLinesDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedOrderLinesDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetLinkedOrders
@@ -670,7 +679,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetMappedUserForTOMRole
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>> GetMappedUserForTOMRole(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<UserDetails>>> GetMappedUserForTOMRole(object corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMemoDetailById
@@ -680,12 +689,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMemoNoteTypeList
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.MemoRecipientDetail> GetMemoNoteTypeList(object isReplied, CancellationToken cancellationToken);
+        Task<MemoRecipientDetail> GetMemoNoteTypeList(object isReplied, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetMemoRecipientDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.MemoRecipientDetail> GetMemoRecipientDetails(object request, CancellationToken cancellationToken);
+        Task<MemoRecipientDetail> GetMemoRecipientDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOfficeDetailByOrder
@@ -715,7 +724,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderDetailsToCreateInvoice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateInvoiceOrderDetails> GetOrderDetailsToCreateInvoice(object request, CancellationToken cancellationToken);
+        Task<CreateInvoiceOrderDetails> GetOrderDetailsToCreateInvoice(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderFreightHeader
@@ -735,7 +744,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineAttachments
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetOrderLineAttachments(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetOrderLineAttachments(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineDetail
@@ -765,7 +774,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineSerialNoAttachments
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetOrderLineSerialNoAttachments(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetOrderLineSerialNoAttachments(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineSerialNumberDetail
@@ -825,17 +834,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPOSummaryDeliveryDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.PurchaseOrderSummaryDeliveryDetail> GetPOSummaryDeliveryDetail(object getPOSummaryDeliveryDetail, CancellationToken cancellationToken);
+        Task<PurchaseOrderSummaryDeliveryDetail> GetPOSummaryDeliveryDetail(object getPOSummaryDeliveryDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPTOMPartListById
         /// </summary>
-        Task<object> GetPTOMPartListById(global::System.Collections.Generic.List<string> inventoryIdList, CancellationToken cancellationToken);
+        Task<object> GetPTOMPartListById(List<string> inventoryIdList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPTOMSystemAreaListForLookup
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPTOMSystemAreaListForLookup(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPTOMSystemAreaListForLookup(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPendingCertOrderLine
@@ -885,7 +894,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPickUpFromDetailsByOrder
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.OrderPickUpFromDetails> GetPickUpFromDetailsByOrder(object request, CancellationToken cancellationToken);
+        Task<OrderPickUpFromDetails> GetPickUpFromDetailsByOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetPurchAttributeByLookupCode
@@ -915,7 +924,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetRoleNameForEntityOrderAuthorization
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetRoleNameForEntityOrderAuthorization(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetRoleNameForEntityOrderAuthorization(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetSalesLinkedPODetails
@@ -940,7 +949,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSparePartDetails
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSparePartDetails(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSparePartDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSparePartTypeByOrdTypes
@@ -955,12 +964,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.SummaryPurchaseOrderFreightCargo> GetSummaryPoDetails(object request, CancellationToken cancellationToken);
+        Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoFreightCargo
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightCargo(object request, CancellationToken cancellationToken);
+        Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightCargo(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoFreightDetails
@@ -980,12 +989,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetSupplierCategory
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSupplierCategory(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSupplierCategory(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetSupplierCommodityTypes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSupplierCommodityTypes(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSupplierCommodityTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierDetailById
@@ -1030,7 +1039,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSystemAreaListForTree
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.ProcurementTOM.PTOMPPMVesselComponentMappingDetail>> GetSystemAreaListForTree(object request, CancellationToken cancellationToken);
+        Task<List<PTOMPPMVesselComponentMappingDetail>> GetSystemAreaListForTree(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetTOMCategoryList
@@ -1060,7 +1069,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetTaxCodesByCoyId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTaxCodesByCoyId(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetTaxCodesByCoyId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetTechnicalDocumentsByCompanyAndOrder
@@ -1080,17 +1089,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetTransportModes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTransportModes(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetTransportModes(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetUserEmailForEntityOrderAuthorization
         /// </summary>
-        Task<object> GetUserEmailForEntityOrderAuthorization(global::EvraTo.DataServices.Shared.Contracts.Purchasing.EntityOrderAuthorizationDetail authorizationDetail, CancellationToken cancellationToken);
+        Task<object> GetUserEmailForEntityOrderAuthorization(EntityOrderAuthorizationDetail authorizationDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetVesselAccountCompanyInfo
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetVesselAccountCompanyInfo(string vesselId, CancellationToken cancellationToken = default);
+        Task<UpdateResponse<bool>> GetVesselAccountCompanyInfo(string vesselId, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselInventoryLocation
@@ -1120,17 +1129,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselRequisitionForCopy
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateRequisitionRequest> GetVesselRequisitionForCopy(object request, CancellationToken cancellationToken);
+        Task<CreateRequisitionRequest> GetVesselRequisitionForCopy(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselRequisitionForEdit
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateRequisitionRequest> GetVesselRequisitionForEdit(object request, CancellationToken cancellationToken);
+        Task<CreateRequisitionRequest> GetVesselRequisitionForEdit(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetWarehousesByVessel
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.WarehouseDetails>> GetWarehousesByVessel(object request, CancellationToken cancellationToken);
+        Task<List<WarehouseDetails>> GetWarehousesByVessel(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/InitiateFlightItineraryEmail
@@ -1240,7 +1249,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyDetails
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> SaveCompanyDetails(object entity, CancellationToken cancellationToken);
+        Task<List<Lookup>> SaveCompanyDetails(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyDiscount
@@ -1315,12 +1324,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/SaveMemoOrderNote
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.MemoRecipientDetail> SaveMemoOrderNote(object memo, CancellationToken cancellationToken);
+        Task<MemoRecipientDetail> SaveMemoOrderNote(object memo, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveOrderHeaderDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveOrderHeaderDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveOrderHeaderDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveOrderMemoDetail
@@ -1360,7 +1369,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveTechnicalDocumentDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::EvraTo.DataServices.Shared.Contracts.Purchasing.TechnicalDocument>> SaveTechnicalDocumentDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<TechnicalDocument>> SaveTechnicalDocumentDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SearchEntityComponentPaged
@@ -1385,7 +1394,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SearchProjectsByDescription
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> SearchProjectsByDescription(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> SearchProjectsByDescription(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SearchPurchaseOrdersPaged

@@ -1,5 +1,11 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.ViewModel.Menu;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -20,7 +26,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/ForceFailedRecordsRequest
         /// </summary>
-        Task<global::EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> ForceFailedRecordsRequest(object failedRecordTablesInfo, CancellationToken cancellationToken);
+        Task<SpecialisedObservableCollection<MenuItem>> ForceFailedRecordsRequest(object failedRecordTablesInfo, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GenerateDBBackupNumber
@@ -35,12 +41,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GenerateMultipleDocumentRequest
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GenerateMultipleDocumentRequest(object requestDetails, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GenerateMultipleDocumentRequest(object requestDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GenerateNewDocumentRequest
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GenerateNewDocumentRequest(object requestDetails, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GenerateNewDocumentRequest(object requestDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetAllFieldsByStatus
@@ -175,7 +181,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetLookupTableData
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetLookupTableData(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetLookupTableData(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetNewExportImportRequest
@@ -285,7 +291,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSupportCategories
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSupportCategories(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSupportCategories(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSupportIssueHistory
@@ -300,7 +306,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSupportIssueTypes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSupportIssueTypes(int supportCategoryId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSupportIssueTypes(int supportCategoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetTableAndFieldDetail
@@ -465,7 +471,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/UpdateFailedRecordStatus
         /// </summary>
-        Task<global::EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> UpdateFailedRecordStatus(object updateFailedRecordInfo, CancellationToken cancellationToken);
+        Task<SpecialisedObservableCollection<MenuItem>> UpdateFailedRecordStatus(object updateFailedRecordInfo, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/UpdateSiteDetail

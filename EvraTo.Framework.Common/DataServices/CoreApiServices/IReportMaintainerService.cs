@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -30,12 +33,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetAvailableModuleForReport
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAvailableModuleForReport(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAvailableModuleForReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetAvailableRoleForReport
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAvailableRoleForReport(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAvailableRoleForReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetMappedExportTypesForReport
@@ -45,12 +48,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetMappedModuleForReport
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMappedModuleForReport(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetMappedModuleForReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetMappedRoleForReport
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMappedRoleForReport(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetMappedRoleForReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetMyFavouriteReportList
@@ -70,7 +73,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportDetailByOffice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.ReportSetupDetail> GetReportDetailByOffice(object request, CancellationToken cancellationToken);
+        Task<ReportSetupDetail> GetReportDetailByOffice(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportDetailsById
@@ -85,7 +88,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportExportTypeList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetReportExportTypeList(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetReportExportTypeList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportFetchImplementation
@@ -135,7 +138,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportTypeList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetReportTypeList(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetReportTypeList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportsByUserRole

@@ -1,5 +1,7 @@
+using System;
 using System.Threading;
 using System.Threading.Tasks;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -30,7 +32,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetCurrentLocationByDate
         /// </summary>
-        Task<object> GetCurrentLocationByDate(object imo, global::System.DateTime fromDate, global::System.DateTime dateTo);
+        Task<object> GetCurrentLocationByDate(object imo, DateTime fromDate, DateTime dateTo);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetRemainingWeather

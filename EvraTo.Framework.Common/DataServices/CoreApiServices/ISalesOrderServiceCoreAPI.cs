@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/ConvertSalesQuoteToOrder
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ConvertSalesQuoteToOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ConvertSalesQuoteToOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/CopySalesOrder
@@ -45,7 +49,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntityProjectByCoyAndCode
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetEntityProjectByCoyAndCode(object request, CancellationToken cancellationToken);
+        Task<List<TableAttribute>> GetEntityProjectByCoyAndCode(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetEntityProjectDetailsById
@@ -85,7 +89,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsGroupInfo
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.GroupedItemSummary>> GetEntitySalesOrderPreviewsGroupInfo(object request, CancellationToken cancellationToken);
+        Task<List<GroupedItemSummary>> GetEntitySalesOrderPreviewsGroupInfo(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsPaged
@@ -100,7 +104,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSaleOrderLineDetails
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSaleOrderLineDetails(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSaleOrderLineDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderCustomerDetail
@@ -125,7 +129,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSalesOrderMemoType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSalesOrderMemoType(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSalesOrderMemoType(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderStageStausMapDetails
@@ -180,7 +184,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/LinkedUnlinkedSalesPO
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> LinkedUnlinkedSalesPO(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> LinkedUnlinkedSalesPO(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/SalesShipmentLines
@@ -190,12 +194,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/SaveConfirmShipmentDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveConfirmShipmentDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveConfirmShipmentDetails(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/SaveCustomerPoNumber
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCustomerPoNumber(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCustomerPoNumber(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/SaveSalesEntityOrderNotes
@@ -210,12 +214,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/SaveSalesOrderMemo
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveSalesOrderMemo(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveSalesOrderMemo(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/UpdateSalesOrderStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateSalesOrderStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateSalesOrderStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/ValidateCreateRequisition

@@ -1,5 +1,10 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -30,7 +35,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/DeleteAccountPayableGroups
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteAccountPayableGroups(object entity);
+        Task<UpdateResponse<bool>> DeleteAccountPayableGroups(object entity);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/DeleteAdministrationSupplierInvoice
@@ -65,12 +70,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAllAvailableClientCompanies
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllAvailableClientCompanies(object @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAllAvailableClientCompanies(object @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAllVettingCategory
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllVettingCategory(bool @false);
+        Task<List<Lookup>> GetAllVettingCategory(bool @value);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetApplicableDocType
@@ -90,12 +95,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAvailableCategoriesForUser
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAvailableCategoriesForUser(string selectedUserId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAvailableCategoriesForUser(string selectedUserId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetBankDetailForChildBankList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetBankDetailForChildBankList(object request);
+        Task<List<Lookup>> GetBankDetailForChildBankList(object request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetBankDetailsByBadIdAndVRId
@@ -145,7 +150,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyCurrencyListByCoyId
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetCompanyCurrencyListByCoyId(object accountingCompanyId, CancellationToken cancellationToken);
+        Task<List<string>> GetCompanyCurrencyListByCoyId(object accountingCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyDetailsById
@@ -160,7 +165,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCompanyEntityDetails(object selectedSupplierId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCompanyEntityDetails(object selectedSupplierId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyPrimaryDetails
@@ -170,7 +175,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetCompanyRejectionReasons
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCompanyRejectionReasons(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCompanyRejectionReasons(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanySearchResponseById
@@ -180,7 +185,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyServiceAndClientsMapping
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCompanyServiceAndClientsMapping(string companyId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCompanyServiceAndClientsMapping(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyServices
@@ -245,7 +250,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetMappedCategoriesForUser
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMappedCategoriesForUser(string selectedUserId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetMappedCategoriesForUser(string selectedUserId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetOCRAssignedEmailAddressByCompanyId
@@ -260,7 +265,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetOfficeListByType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOfficeListByType(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum> items, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetOfficeListByType(List<CompanyTypeEnum> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetServicesByCompanyIdV2
@@ -275,7 +280,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetTableAttributesForInvoicing
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetTableAttributesForInvoicing(int t_ACC_TEMPORARY_INV_HDR);
+        Task<List<TableAttribute>> GetTableAttributesForInvoicing(int t_ACC_TEMPORARY_INV_HDR);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetTemplateListByCategoryId
@@ -325,7 +330,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCmpSupplierClientMapping
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> SaveCmpSupplierClientMapping(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> SaveCmpSupplierClientMapping(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCompanyAccountPayableGroup

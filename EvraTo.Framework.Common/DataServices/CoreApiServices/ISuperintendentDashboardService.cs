@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -70,7 +73,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetDashboardVesselDetail
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDashboardVesselDetail(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<List<Lookup>> GetDashboardVesselDetail(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// POST api/v1/SuperintendentDashboardAPI/GetDrillAndCampaignOverViewCount
@@ -155,12 +158,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails
         /// </summary>
-        Task<object> GetUnderperformanceFuelDetails(object getTypeId, bool @false, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
+        Task<object> GetUnderperformanceFuelDetails(object getTypeId, bool @value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails
         /// </summary>
-        Task<object> GetUnderperformanceSpeedDetails(object getTypeId, bool @true, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
+        Task<object> GetUnderperformanceSpeedDetails(object getTypeId, bool @value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetVesselIds

@@ -1,5 +1,7 @@
+using System;
 using System.Threading;
 using System.Threading.Tasks;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,7 +12,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/TechnicalManagerDashboardAPI/GetLastRefreshedDate
         /// </summary>
-        Task<global::System.DateTime?> GetLastRefreshedDate(CancellationToken cancellationToken);
+        Task<DateTime?> GetLastRefreshedDate(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/TechnicalManagerDashboardAPI/GetOfficeSummaryData

@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>

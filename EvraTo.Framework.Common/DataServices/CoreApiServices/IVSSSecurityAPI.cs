@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,7 +12,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VSSSecurityAPI/GetRoleDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> GetRoleDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> GetRoleDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VSSSecurityAPI/GetUserDetails

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,22 +13,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignDetail
         /// </summary>
-        Task<object> AddEditDrillCampaignDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> AddEditDrillCampaignDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignMaintainer
         /// </summary>
-        Task<object> AddEditDrillCampaignMaintainer(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> AddEditDrillCampaignMaintainer(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/GetAllVesselTreeNodeSubLevel
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>> GetAllVesselTreeNodeSubLevel(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem menuItem, CancellationToken cancellationToken);
+        Task<List<UserMenuItem>> GetAllVesselTreeNodeSubLevel(UserMenuItem menuItem, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselDrillAndCampaignAPI/GetDCTopLevelVesselNodeTree
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>> GetDCTopLevelVesselNodeTree(CancellationToken cancellationToken);
+        Task<List<UserMenuItem>> GetDCTopLevelVesselNodeTree(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselDrillAndCampaignAPI/GetDCVesselReportedHistoryDetail
@@ -40,7 +43,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignCategory
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDrillCampaignCategory(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetDrillCampaignCategory(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignParticipents
@@ -60,17 +63,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselDrillAndCampaignAPI/GetMenuStructureByDcdId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>> GetMenuStructureByDcdId(string dcdId, CancellationToken cancellationToken);
+        Task<List<UserMenuItem>> GetMenuStructureByDcdId(string dcdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/GetVesselTreeNodeSubLevel
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>> GetVesselTreeNodeSubLevel(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenu, CancellationToken cancellationToken);
+        Task<List<UserMenuItem>> GetVesselTreeNodeSubLevel(UserMenuItem userMenu, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign
         /// </summary>
-        Task<object> ReportDrillCampaign(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> ReportDrillCampaign(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/RescheduleDrill

@@ -1,5 +1,10 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,27 +15,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalGarbageLogbook
         /// </summary>
-        Task<object> ApproveEnvironmentalGarbageLogbook(object request, bool @true, CancellationToken cancellationToken);
+        Task<object> ApproveEnvironmentalGarbageLogbook(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalODSLogbook
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartALogbook
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ApproveEnvironmentalORBPartALogbook(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartALogbook(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartBLogbook
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ApproveEnvironmentalORBPartBLogbook(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartBLogbook(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> ApproveEnvironmentalSewageLogbook(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> ApproveEnvironmentalSewageLogbook(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/CheckEquipmentAlreadyHasODS
@@ -40,7 +45,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/CheckRequisitionMappedAgainstODSSupplyLog
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CheckRequisitionMappedAgainstODSSupplyLog(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CheckRequisitionMappedAgainstODSSupplyLog(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/DeleteUserDefinedList
@@ -65,7 +70,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetAttributesByItemCodeId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAttributesByItemCodeId(string enoId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAttributesByItemCodeId(string enoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetBallastTankDetail
@@ -145,22 +150,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentMinimumOpenEventDate
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEnvironmentMinimumOpenEventDate(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentMinimumOpenEventDate(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentODSLogbookReport
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEnvironmentODSLogbookReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentODSLogbookReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentORBPartALogbookReport
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEnvironmentORBPartALogbookReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentORBPartALogbookReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentORBPartBLogbookReport
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEnvironmentORBPartBLogbookReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentORBPartBLogbookReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentOfficeLogbookSetupDetail
@@ -175,7 +180,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentSewageLogbookReport
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> GetEnvironmentSewageLogbookReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> GetEnvironmentSewageLogbookReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentVesselApplicableLogbookDetail
@@ -185,12 +190,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentWaterBallastLogbookReport
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEnvironmentWaterBallastLogbookReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentWaterBallastLogbookReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentalLogbookLockDate
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEnvironmentalLogbookLockDate(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEnvironmentalLogbookLockDate(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentalManagerAttributeLookup
@@ -230,7 +235,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetFailureOfMonitoringControlDetail
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFailureOfMonitoringControlDetail(string wasteDischargeId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetFailureOfMonitoringControlDetail(string wasteDischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetInternalTransferTemplateDetails
@@ -245,7 +250,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetLastWeeklyEventReportedDate
         /// </summary>
-        Task<global::System.DateTime?> GetLastWeeklyEventReportedDate(object request, CancellationToken cancellationToken);
+        Task<DateTime?> GetLastWeeklyEventReportedDate(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetLoadingAndBallastingTemplateDetails
@@ -295,7 +300,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetPreviousWeeklyROBDetail
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPreviousWeeklyROBDetail(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPreviousWeeklyROBDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetSeaRuleRegionwithCoordinates
@@ -305,7 +310,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetSeaWasteCategories
         /// </summary>
-        Task<object> GetSeaWasteCategories(object @null, CancellationToken cancellationToken);
+        Task<object> GetSeaWasteCategories(object @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetSeaWasteDischargeType
@@ -340,7 +345,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetUniqueSerialNumberSearch
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetUniqueSerialNumberSearch(string vesselId, CancellationToken cancellationToken);
+        Task<List<string>> GetUniqueSerialNumberSearch(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetUserDefinedListLibrary
@@ -360,12 +365,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetVoyageWeeklyROBReportDetail
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVoyageWeeklyROBReportDetail(string dischargeId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVoyageWeeklyROBReportDetail(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetWasteROBTankDetail
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWasteROBTankDetail(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetWasteROBTankDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetWasteTankDetails
@@ -375,127 +380,127 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookGarbage
         /// </summary>
-        Task<object> ReopenEnvLogbookGarbage(object request, bool @true, CancellationToken cancellationToken);
+        Task<object> ReopenEnvLogbookGarbage(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookODS
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenEnvLogbookODS(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenEnvLogbookODS(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartA
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenEnvLogbookORBPartA(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartA(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartB
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenEnvLogbookORBPartB(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartB(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookSewage
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> ReopenEnvLogbookSewage(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> ReopenEnvLogbookSewage(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAccidentallyOilDischargeTemplateDetails
         /// </summary>
-        Task<object> SaveAccidentallyOilDischargeTemplateDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveAccidentallyOilDischargeTemplateDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAdditionalOperationalGeneralRemark
         /// </summary>
-        Task<object> SaveAdditionalOperationalGeneralRemark(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveAdditionalOperationalGeneralRemark(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAdditionalOperationalProcedureTemplateDetails
         /// </summary>
-        Task<object> SaveAdditionalOperationalProcedureTemplateDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveAdditionalOperationalProcedureTemplateDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveBallastingCleaningFuelTankDetail
         /// </summary>
-        Task<object> SaveBallastingCleaningFuelTankDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveBallastingCleaningFuelTankDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveBallastingDedicatedCleanBallastTankDetail
         /// </summary>
-        Task<object> SaveBallastingDedicatedCleanBallastTankDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveBallastingDedicatedCleanBallastTankDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveCleaningTankAndDischargeBallastDetail
         /// </summary>
-        Task<object> SaveCleaningTankAndDischargeBallastDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveCleaningTankAndDischargeBallastDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeBallastDedicatedCleanTankTemplateDetails
         /// </summary>
-        Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeOfDirtyBallast
         /// </summary>
-        Task<object> SaveDischargeOfDirtyBallast(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveDischargeOfDirtyBallast(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeToAtmosphereDetail
         /// </summary>
-        Task<object> SaveDischargeToAtmosphereDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveDischargeToAtmosphereDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail
         /// </summary>
-        Task<object> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEnvironmentOfficeLogbookSetup
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(object requestList, bool @false, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(object requestList, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEquipmentContainingODSDetail
         /// </summary>
-        Task<object> SaveEquipmentContainingODSDetail(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveEquipmentContainingODSDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEquipmentMaintenanceLogDetail
         /// </summary>
-        Task<object> SaveEquipmentMaintenanceLogDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveEquipmentMaintenanceLogDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEquipmentRechargeRepairLogDetail
         /// </summary>
-        Task<object> SaveEquipmentRechargeRepairLogDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveEquipmentRechargeRepairLogDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveFailureOfMonitoringControlDetail
         /// </summary>
-        Task<object> SaveFailureOfMonitoringControlDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveFailureOfMonitoringControlDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveInternalTransferTemplateDetails
         /// </summary>
-        Task<object> SaveInternalTransferTemplateDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveInternalTransferTemplateDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveLoadingAndBallastingTemplateDetails
         /// </summary>
-        Task<object> SaveLoadingAndBallastingTemplateDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveLoadingAndBallastingTemplateDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveODSGasLandingLogDetail
         /// </summary>
-        Task<object> SaveODSGasLandingLogDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveODSGasLandingLogDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveODSGasSupplyLogDetail
         /// </summary>
-        Task<object> SaveODSGasSupplyLogDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveODSGasSupplyLogDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveSewageBlackGreyWaterDetail
         /// </summary>
-        Task<object> SaveSewageBlackGreyWaterDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveSewageBlackGreyWaterDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveUserDefinedList
@@ -505,37 +510,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail
         /// </summary>
-        Task<object> SaveVoyageWeeklyROBReportDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVoyageWeeklyROBReportDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook
         /// </summary>
-        Task<object> SignOffEnvironmentalGarbageLogbook(object request, bool @true, CancellationToken cancellationToken);
+        Task<object> SignOffEnvironmentalGarbageLogbook(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalODSLogbook
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartALogbook
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SignOffEnvironmentalORBPartALogbook(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartALogbook(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartBLogbook
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SignOffEnvironmentalORBPartBLogbook(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartBLogbook(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> SignOffEnvironmentalSewageLogbook(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> SignOffEnvironmentalSewageLogbook(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ValidateDischargeEventType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> ValidateDischargeEventType(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> ValidateDischargeEventType(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ValidateLogbookSignOffVerification

@@ -1,5 +1,10 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -15,12 +20,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/DeleteEUMRVReport
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteEUMRVReport(object evhId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteEUMRVReport(object evhId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVAttributeLookup
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetEUMRVAttributeLookup(object items, CancellationToken cancellationToken);
+        Task<List<TableAttribute>> GetEUMRVAttributeLookup(object items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVDashboardDetail
@@ -40,17 +45,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetEUMRVReportComment
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEUMRVReportComment(string evhId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEUMRVReportComment(string evhId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVVoyageDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEUMRVVoyageDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEUMRVVoyageDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetEUMRVVoyageSummary
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEUMRVVoyageSummary(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetEUMRVVoyageSummary(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetEmissionSources
@@ -75,17 +80,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetMeasuringEquipmentBySource
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetMeasuringEquipmentBySource(object request, CancellationToken cancellationToken);
+        Task<List<TableAttribute>> GetMeasuringEquipmentBySource(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetMonitoringPlanFuelTank
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetMonitoringPlanFuelTank(string vesselId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetMonitoringPlanFuelTank(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetProcedures
         /// </summary>
-        Task<object> GetProcedures(global::System.String vesselId, object lookupCodes, CancellationToken cancellationToken);
+        Task<object> GetProcedures(String vesselId, object lookupCodes, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/GetVerifierAndMonitoringInfo
@@ -105,17 +110,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveEUMRVReportComment
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEUMRVReportComment(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEUMRVReportComment(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveEUMRVVoyageDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEUMRVVoyageDetails(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEUMRVVoyageDetails(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveEmissionSources
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEmissionSources(object equipmentDetails, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEmissionSources(object equipmentDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveFuelTypeAndEmissionFactor
@@ -130,16 +135,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveMonitoringPlanFuelTank
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveMonitoringPlanFuelTank(string vesselId, object fuelTankList, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMonitoringPlanFuelTank(string vesselId, object fuelTankList, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/SaveProcedures
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveProcedures(string vesselId, object procedures, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveProcedures(string vesselId, object procedures, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveVerifierAndMonitoringInfo
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveVerifierAndMonitoringInfo(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveVerifierAndMonitoringInfo(object entity, CancellationToken cancellationToken);
     }
 }

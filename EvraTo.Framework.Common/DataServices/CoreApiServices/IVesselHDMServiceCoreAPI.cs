@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,12 +14,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/AddEditHotelDefectWorkOrder
         /// </summary>
-        Task<object> AddEditHotelDefectWorkOrder(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> AddEditHotelDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/AssignResponsibilityToDefect
         /// </summary>
-        Task<object> AssignResponsibilityToDefect(object assignResponsibilityList, bool @true, CancellationToken cancellationToken);
+        Task<object> AssignResponsibilityToDefect(object assignResponsibilityList, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/CanCopyHMMComponentDetails
@@ -30,12 +34,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/DeleteHotelDefect
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteHotelDefect(object entity, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteHotelDefect(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/DeleteHotelDefectJob
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteHotelDefectJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteHotelDefectJob(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetAutoAssignDepartment
@@ -50,7 +54,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetCompletedHMMWorkOrder
         /// </summary>
-        Task<object> GetCompletedHMMWorkOrder(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, CancellationToken cancellationToken);
+        Task<object> GetCompletedHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetComponentsBySection
@@ -155,7 +159,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHierarchyByCabinId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetHierarchyByCabinId(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetHierarchyByCabinId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetHotelDefectAttribute
@@ -275,7 +279,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetRescheduleHMMWorkOrder
         /// </summary>
-        Task<object> GetRescheduleHMMWorkOrder(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, CancellationToken cancellationToken);
+        Task<object> GetRescheduleHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetRescheduleHistoryByHrwId
@@ -305,57 +309,57 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/RejectHotelDefect
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RejectHotelDefect(object entity, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RejectHotelDefect(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportHDMWorkOrder
         /// </summary>
-        Task<object> ReportHDMWorkOrder(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> ReportHDMWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder
         /// </summary>
-        Task<object> ReportHotelDefectWorkOrder(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> ReportHotelDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportRoundHotelWO
         /// </summary>
-        Task<object> ReportRoundHotelWO(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> ReportRoundHotelWO(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/RescheduleHMMWorkOrder
         /// </summary>
-        Task<object> RescheduleHMMWorkOrder(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> RescheduleHMMWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHDMComponent
         /// </summary>
-        Task<object> SaveHDMComponent(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveHDMComponent(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHDMStandingWorkOrder
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveHDMStandingWorkOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveHDMStandingWorkOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHMMVesselJobDescription
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveHMMVesselJobDescription(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveHMMVesselJobDescription(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHMMWorkOrderRequiredSpares
         /// </summary>
-        Task<object> SaveHMMWorkOrderRequiredSpares(object request, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveHMMWorkOrderRequiredSpares(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHMMWorkOrderResponsibility
         /// </summary>
-        Task<object> SaveHMMWorkOrderResponsibility(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveHMMWorkOrderResponsibility(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHotelDefectJob
         /// </summary>
-        Task<object> SaveHotelDefectJob(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveHotelDefectJob(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SearchHDMComponents
@@ -365,17 +369,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/UpdateHMMReportedRoundWO
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateHMMReportedRoundWO(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateHMMReportedRoundWO(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/UpdateHotelWOStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateHotelWOStatus(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateHotelWOStatus(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/UpdateRescheduleHMMWorkOrder
         /// </summary>
-        Task<object> UpdateRescheduleHMMWorkOrder(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> UpdateRescheduleHMMWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ValidateRescheduleHMMWorkOrder

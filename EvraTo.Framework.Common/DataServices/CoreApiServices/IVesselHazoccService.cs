@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,12 +14,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/CloseHazoccActions
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CloseHazoccActions(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CloseHazoccActions(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/CompleteHazOccReport
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CompleteHazOccReport(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CompleteHazOccReport(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/CopyParentReportToChildReport
@@ -25,12 +29,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/DeleteHazoccAction
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteHazoccAction(object iaeId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteHazoccAction(object iaeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/DeleteIncident
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteIncident(object identifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteIncident(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetAccidentEventDetails
@@ -65,12 +69,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetFilteredIncidentPreviewGroupInfo
         /// </summary>
-        Task<object> GetFilteredIncidentPreviewGroupInfo(object incidentFilter, global::EvraTo.DataServices.Shared.Contracts.Common.GroupInfo item, CancellationToken cancellationToken);
+        Task<object> GetFilteredIncidentPreviewGroupInfo(object incidentFilter, GroupInfo item, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazOccControlRights
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetHazOccControlRights(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<List<string>> GetHazOccControlRights(PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccDirectCauses
@@ -100,7 +104,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazOccPreviewPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetHazOccPreviewPaged(object requestParameter, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetHazOccPreviewPaged(object requestParameter, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccQuestionnaires
@@ -110,12 +114,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccReportDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetHazOccReportDetail(string reportId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetHazOccReportDetail(string reportId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazOccReports
         /// </summary>
-        Task<object> GetHazOccReports(object request, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request2, CancellationToken cancellationToken);
+        Task<object> GetHazOccReports(object request, PagedRequest request2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccRootCauses
@@ -125,7 +129,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccStatLookup
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetHazOccStatLookup(object hazOccCode, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetHazOccStatLookup(object hazOccCode, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccStatistics
@@ -200,7 +204,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentByVesselIds
         /// </summary>
-        Task<object> GetIncidentByVesselIds(global::System.Collections.Generic.List<string> items, object date, object addHours, object @null, CancellationToken cancellationToken);
+        Task<object> GetIncidentByVesselIds(List<string> items, object date, object addHours, object @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentClassificationDescription
@@ -210,17 +214,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentClassificationFiltered
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentClassificationFiltered(string reportTypeId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetIncidentClassificationFiltered(string reportTypeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentClassificationLookups
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentClassificationLookups(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetIncidentClassificationLookups(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentDataLightPaged
         /// </summary>
-        Task<object> GetIncidentDataLightPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object incidentFilter, CancellationToken cancellationToken);
+        Task<object> GetIncidentDataLightPaged(PagedRequest request, object incidentFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentDetPerAccById
@@ -270,7 +274,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentPreviewsPaged
         /// </summary>
-        Task<object> GetIncidentPreviewsPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object filter, CancellationToken cancellationToken);
+        Task<object> GetIncidentPreviewsPaged(PagedRequest request, object filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentSeverityDescription
@@ -280,12 +284,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentSeverityLookups
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentSeverityLookups(object token, CancellationToken cancellationToken = default);
+        Task<List<Lookup>> GetIncidentSeverityLookups(object token, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentStatCodes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentStatCodes(object getKeyValue, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetIncidentStatCodes(object getKeyValue, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentStatementById
@@ -300,12 +304,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentStatusByTypeLookups
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentStatusByTypeLookups(string reportTypeId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetIncidentStatusByTypeLookups(string reportTypeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentStatusLookups
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentStatusLookups(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetIncidentStatusLookups(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentSummary
@@ -315,7 +319,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentTypeLookups
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentTypeLookups(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetIncidentTypeLookups(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentTypes
@@ -410,7 +414,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/LinkHazoccSave
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> LinkHazoccSave(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> LinkHazoccSave(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/MapParentHazOccReport
@@ -420,17 +424,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/MapUnmapHazOccDefect
         /// </summary>
-        Task<object> MapUnmapHazOccDefect(object request, bool @true, CancellationToken cancellationToken);
+        Task<object> MapUnmapHazOccDefect(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/ReopenHazOccReport
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenHazOccReport(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenHazOccReport(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/RestoreHazOccReport
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RestoreHazOccReport(object identifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RestoreHazOccReport(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveAccidentEventDetail
@@ -445,22 +449,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewAccidentDetail
         /// </summary>
-        Task<object> SaveCrewAccidentDetail(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveCrewAccidentDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewDoctorsReport
         /// </summary>
-        Task<object> SaveCrewDoctorsReport(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveCrewDoctorsReport(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewIllnessDetail
         /// </summary>
-        Task<object> SaveCrewIllnessDetail(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveCrewIllnessDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewTreatmentDetail
         /// </summary>
-        Task<object> SaveCrewTreatmentDetail(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveCrewTreatmentDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccDirectCauses
@@ -500,7 +504,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazoccReportedOnJob
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveHazoccReportedOnJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveHazoccReportedOnJob(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIllnessReport
@@ -675,22 +679,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SavePassengerAccidentDetail
         /// </summary>
-        Task<object> SavePassengerAccidentDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SavePassengerAccidentDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SavePassengerTreatmentDetail
         /// </summary>
-        Task<object> SavePassengerTreatmentDetail(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SavePassengerTreatmentDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveThirdPartyAccidentDetail
         /// </summary>
-        Task<object> SaveThirdPartyAccidentDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveThirdPartyAccidentDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/SendHazOccReportForReview
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SendHazOccReportForReview(object identifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SendHazOccReportForReview(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/UnMapParentHazOccReport
@@ -700,7 +704,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/UpdateHazocccReportClosureComments
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateHazocccReportClosureComments(object updateClosureCommentRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateHazocccReportClosureComments(object updateClosureCommentRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/ValidateClosedIncident

@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -15,32 +19,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/AddEditFurtherControlMeasure
         /// </summary>
-        Task<object> AddEditFurtherControlMeasure(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> AddEditFurtherControlMeasure(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/ApproveJSA
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ApproveJSA(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveJSA(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/ChangeJSAOfficeComments
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangeJSAOfficeComments(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ChangeJSAOfficeComments(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/ChangeJSAStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangeJSAStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ChangeJSAStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/CheckEpermitApplicableOnVessel
         /// </summary>
-        Task<global::System.String> CheckEpermitApplicableOnVessel(object request, CancellationToken cancellationToken);
+        Task<String> CheckEpermitApplicableOnVessel(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/DeleteJSA
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteJSA(object jobId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteJSA(object jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetCrewForJob
@@ -60,7 +64,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSAControlRights
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetJSAControlRights(string jobId, CancellationToken cancellationToken);
+        Task<List<string>> GetJSAControlRights(string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSACrewDetail
@@ -75,7 +79,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSAHazardAdditionalDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetJSAHazardAdditionalDetail(string hazardId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetJSAHazardAdditionalDetail(string hazardId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSAJobDetailById
@@ -85,12 +89,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJSALibrarySystemAreaDetails
         /// </summary>
-        Task<object> GetJSALibrarySystemAreaDetails(global::System.Collections.Generic.List<string> vesselTypes, CancellationToken cancellationToken);
+        Task<object> GetJSALibrarySystemAreaDetails(List<string> vesselTypes, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSARiskAssessmentSummary
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetJSARiskAssessmentSummary(object jobId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetJSARiskAssessmentSummary(object jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSASummary
@@ -125,7 +129,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJsaJobDetailPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetJsaJobDetailPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetJsaJobDetailPaged(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJsaLibraryDetailsByJobId
@@ -150,7 +154,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJsaSearchResult
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetJsaSearchResult(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetJsaSearchResult(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJsaSimultaneousJobs
@@ -195,12 +199,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetVesselEPermits
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetVesselEPermits(object vesselEPermitRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetVesselEPermits(object vesselEPermitRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/JSACloseJob
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> JSACloseJob(object closeRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> JSACloseJob(object closeRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/JSAMapRiskAssessment
@@ -210,17 +214,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselJSAAPI/JSARemoveRiskAssessment
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> JSARemoveRiskAssessment(object jRaId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> JSARemoveRiskAssessment(object jRaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/JSASubmitForApproval
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> JSASubmitForApproval(object jobId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> JSASubmitForApproval(object jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/RemoveAdditionalHazard
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RemoveAdditionalHazard(object jahId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RemoveAdditionalHazard(object jahId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/SaveJSAJobDetail
@@ -230,7 +234,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/SaveJSATaskBreakdownCompletionDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveJSATaskBreakdownCompletionDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveJSATaskBreakdownCompletionDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/SaveJsaCrewDetail
@@ -240,21 +244,21 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselJSAAPI/SaveJsaDocument
         /// </summary>
-        Task<object> SaveJsaDocument(object newDocuments, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveJsaDocument(object newDocuments, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/SendJSAToOffice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SendJSAToOffice(object jobId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SendJSAToOffice(object jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/UpdateJSAHazardStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateJSAHazardStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateJSAHazardStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/UpdateJSAJobDetail
         /// </summary>
-        Task<object> UpdateJSAJobDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> UpdateJSAJobDetail(object entity, bool @value, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/AddAppraisalFormMaintainer
         /// </summary>
-        Task<object> AddAppraisalFormMaintainer(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> AddAppraisalFormMaintainer(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/CheckDefaultAppraisalFormExist
@@ -25,7 +29,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/DeleteAppraisalForm
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteAppraisalForm(object afmId, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteAppraisalForm(object afmId, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetAccountTransactionDetail
@@ -40,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetAppraisalAttributeLookup
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAppraisalAttributeLookup(object commentType, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAppraisalAttributeLookup(object commentType, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetAppraisalFormList
@@ -105,7 +109,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetScaleFactorHeader
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetScaleFactorHeader(string formId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetScaleFactorHeader(string formId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetTransactionExtraInfo
@@ -135,7 +139,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/MapClientToAppraisalForm
         /// </summary>
-        Task<object> MapClientToAppraisalForm(object mappedClientList, bool @true, CancellationToken cancellationToken);
+        Task<object> MapClientToAppraisalForm(object mappedClientList, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveCrewPhysicalDetails
@@ -145,36 +149,36 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveOBCrewAllotmentDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveOBCrewAllotmentDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveOBCrewAllotmentDetails(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveSlopchestSaleDetails
         /// </summary>
-        Task<object> SaveSlopchestSaleDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveSlopchestSaleDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveVesselCashAccountCodeMappingDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> SaveVesselCashAccountCodeMappingDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> SaveVesselCashAccountCodeMappingDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/SubmitAppraisalFormForApproval
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SubmitAppraisalFormForApproval(string formId, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SubmitAppraisalFormForApproval(string formId, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SubmitEarningDeductionDetail
         /// </summary>
-        Task<bool> SubmitEarningDeductionDetail(object entity, bool @false, CancellationToken cancellationToken);
+        Task<bool> SubmitEarningDeductionDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/UpdateAppraisalFormMaintainer
         /// </summary>
-        Task<object> UpdateAppraisalFormMaintainer(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> UpdateAppraisalFormMaintainer(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/UpdateAppraisalScaleFactor
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateAppraisalScaleFactor(object @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateAppraisalScaleFactor(object @value, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,11 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -25,12 +31,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ApproveMonthlyLubeOilReport
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> ApproveMonthlyLubeOilReport(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> ApproveMonthlyLubeOilReport(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/CalculateSparesConsumptionRate
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CalculateSparesConsumptionRate(object identifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CalculateSparesConsumptionRate(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CalibrateComponentCounter
@@ -55,7 +61,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CancelPendingWorkOrderRescheduleRequest
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CancelPendingWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CancelPendingWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CheckAvailableMarketPlaceOffersForPort
@@ -80,7 +86,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CheckConsumableGradeMapped
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CheckConsumableGradeMapped(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CheckConsumableGradeMapped(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CheckWorkOrderHistoryMappedAgainstODS
@@ -105,7 +111,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/DeletePurchaseBasketByCompId
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeletePurchaseBasketByCompId(string componentId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeletePurchaseBasketByCompId(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/DeletePurchaseBasketInventory
@@ -115,7 +121,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/DeleteSpareSerialNumber
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteSpareSerialNumber(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteSpareSerialNumber(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetAdhocJobsForCopy
@@ -165,7 +171,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetCOWClosureDetails
@@ -210,7 +216,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWMappedRelatedJobsDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCOWMappedRelatedJobsDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetCOWMappedRelatedJobsDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingJsaApprovalDetail
@@ -240,7 +246,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWRelatedJobsForMapping
@@ -260,7 +266,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWRiskFactorRules
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCOWRiskFactorRules(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetCOWRiskFactorRules(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetCOWStatusFilter
@@ -310,7 +316,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentCounterForGraph
         /// </summary>
-        Task<object> GetComponentCounterForGraph(string componentRunTimeId, global::System.DateTime minDate, object toDateTime, CancellationToken cancellationToken);
+        Task<object> GetComponentCounterForGraph(string componentRunTimeId, DateTime minDate, object toDateTime, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetComponentCountersForUpdate
@@ -330,12 +336,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentList
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetComponentList(string vesselId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetComponentList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetComponentParameterDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetComponentParameterDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetComponentParameterDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentRotationSystemAreas
@@ -355,7 +361,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetConsumableGradeDetailByVivId
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetConsumableGradeDetailByVivId(object vivId, object identifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetConsumableGradeDetailByVivId(object vivId, object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetCounterComponentTree
@@ -475,7 +481,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetJobRequestControlRights
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetJobRequestControlRights(string requestId, CancellationToken cancellationToken);
+        Task<List<string>> GetJobRequestControlRights(string requestId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetJobRequestLogs
@@ -490,7 +496,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetJobTechnicalApprovalControlRights
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetJobTechnicalApprovalControlRights(string jobId, CancellationToken cancellationToken);
+        Task<List<string>> GetJobTechnicalApprovalControlRights(string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetJobtechnicalApprovalStatistics
@@ -570,7 +576,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLatestWorkOrderAndRescheduleDataFromOffice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLatestWorkOrderAndRescheduleDataFromOffice(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLatestWorkOrderAndRescheduleDataFromOffice(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLinkedCertificateDefectCOCDetails
@@ -580,7 +586,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedHazoccDefectDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedHazoccDefectDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedHazoccDefectDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedHazoccForComponent
@@ -650,7 +656,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeDetailsPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLubeOilGradeDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLubeOilGradeDetailsPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeSupplyData
@@ -675,12 +681,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLubeOilMappedComponents
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLubeOilMappedComponents(string vesselId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLubeOilMappedComponents(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLubeOilSetupStatistics
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetMaintenanceAttributesBySearchParam
@@ -730,7 +736,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetParentCOWDetailForNavigation
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetParentCOWDetailForNavigation(string workPlanningId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetParentCOWDetailForNavigation(string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetParentComponentFuelTypes
@@ -1080,7 +1086,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/MapBelvitoCatalogueItemAndInventory
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> MapBelvitoCatalogueItemAndInventory(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> MapBelvitoCatalogueItemAndInventory(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/MapComponentsToJobs
@@ -1090,12 +1096,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/MergePurchaseBasketItem
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> MergePurchaseBasketItem(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> MergePurchaseBasketItem(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/PostponeBulkWorkOrder
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> PostponeBulkWorkOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> PostponeBulkWorkOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/RejectLanding
@@ -1105,22 +1111,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/RemoveComponentLubeOilMapping
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RemoveComponentLubeOilMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RemoveComponentLubeOilMapping(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/RemoveConsumableGradeMapping
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RemoveConsumableGradeMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RemoveConsumableGradeMapping(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ReportPerformanceRangeWorkOrder
         /// </summary>
-        Task<object> ReportPerformanceRangeWorkOrder(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> ReportPerformanceRangeWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ReportRoundWorkOrder
         /// </summary>
-        Task<object> ReportRoundWorkOrder(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> ReportRoundWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveBlockedSpareDetails
@@ -1130,22 +1136,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveCOWClosureDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCOWClosureDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCOWClosureDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveCOWPendingToInformDutyOfficerDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/SaveCheckListAndVesselMapping
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCheckListAndVesselMapping(object response, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCheckListAndVesselMapping(object response, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveDefectLinkedSpares
         /// </summary>
-        Task<object> SaveDefectLinkedSpares(object request, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveDefectLinkedSpares(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveFormDetail
@@ -1155,57 +1161,57 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveJobDetail
         /// </summary>
-        Task<object> SaveJobDetail(object request, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveJobDetail(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveLandingBasket
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveLandingBasket(object landingItems, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveLandingBasket(object landingItems, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveLubeOilComponentGradeMapping
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveLubeOilComponentGradeMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveLubeOilComponentGradeMapping(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveLubeOilOpeningStock
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveLubeOilOpeningStock(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveLubeOilOpeningStock(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveLubeOilRobAndConsumption
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveLubeOilRobAndConsumption(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveLubeOilRobAndConsumption(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveMeterBrokenAndReplacementReading
         /// </summary>
-        Task<object> SaveMeterBrokenAndReplacementReading(object counterDetail, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveMeterBrokenAndReplacementReading(object counterDetail, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveRoundWOPlannedForDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveRoundWOPlannedForDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveRoundWOPlannedForDetails(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveRoundWorkOrderRanks
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveRoundWorkOrderRanks(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveRoundWorkOrderRanks(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveSpareUniqueIdentifierDetails
         /// </summary>
-        Task<object> SaveSpareUniqueIdentifierDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveSpareUniqueIdentifierDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveSpareValidationFromMarketplaceLog
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveSpareValidationFromMarketplaceLog(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveSpareValidationFromMarketplaceLog(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveVesParticularExtraInfoDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveVesParticularExtraInfoDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveVesParticularExtraInfoDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ScrapLandedComponent
@@ -1225,22 +1231,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchDesignerPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> SearchDesignerPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> SearchDesignerPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchMakerPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> SearchMakerPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> SearchMakerPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchModelPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> SearchModelPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> SearchModelPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchOilGradeTypePaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> SearchOilGradeTypePaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> SearchOilGradeTypePaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchSparePartList
@@ -1260,47 +1266,47 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SubmitMonthlyLubeOilReportForApproval
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SubmitMonthlyLubeOilReportForApproval(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SubmitMonthlyLubeOilReportForApproval(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UnlinkRelatedJobFromCOW
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UnlinkRelatedJobFromCOW(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UnlinkRelatedJobFromCOW(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateComponentCode
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateComponentCode(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateComponentCode(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateDefectCOCDetails
         /// </summary>
-        Task<object> UpdateDefectCOCDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> UpdateDefectCOCDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateHistoricalCounterReading
         /// </summary>
-        Task<global::System.String> UpdateHistoricalCounterReading(object entity, CancellationToken cancellationToken);
+        Task<String> UpdateHistoricalCounterReading(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateLandingFormCompanyDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateLandingFormCompanyDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateLandingFormCompanyDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateRangeWOReportedPerformanceStatus
         /// </summary>
-        Task<object> UpdateRangeWOReportedPerformanceStatus(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> UpdateRangeWOReportedPerformanceStatus(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateReportedRoundWO
         /// </summary>
-        Task<object> UpdateReportedRoundWO(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> UpdateReportedRoundWO(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/UpdateVesCompCounterReading
         /// </summary>
-        Task<object> UpdateVesCompCounterReading(object counterComponent, bool @false, CancellationToken cancellationToken);
+        Task<object> UpdateVesCompCounterReading(object counterComponent, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/ValidateEditClosedWorkOrder

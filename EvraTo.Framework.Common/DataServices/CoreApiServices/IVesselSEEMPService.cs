@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -15,12 +18,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/DeleteSeemp
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteSeemp(object sphId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteSeemp(object sphId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/GetSEEMPControlRights
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetSEEMPControlRights(object sphId, CancellationToken cancellationToken);
+        Task<List<string>> GetSEEMPControlRights(object sphId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/GetSeempAttributeLookup
@@ -80,17 +83,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/SaveSeempVesselMasterComments
         /// </summary>
-        Task<object> SaveSeempVesselMasterComments(object comments, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveSeempVesselMasterComments(object comments, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempVesselParameters
         /// </summary>
-        Task<object> SaveSeempVesselParameters(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveSeempVesselParameters(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempVoyageMissingDetails
         /// </summary>
-        Task<object> SaveSeempVoyageMissingDetails(object seempVoyageDetails, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveSeempVoyageMissingDetails(object seempVoyageDetails, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempWithoutVoyageDetails
@@ -100,6 +103,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/UpdateSeempStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateSeempStatus(object request, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateSeempStatus(object request, bool @value, CancellationToken cancellationToken);
     }
 }

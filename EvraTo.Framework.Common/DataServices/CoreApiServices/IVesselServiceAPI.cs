@@ -1,5 +1,10 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -10,11 +15,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInsuranceClaimsByCoyIdPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, string accountingCompanyId, object searchText, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(PagedRequest request, string accountingCompanyId, object searchText, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchPortsPaged
         /// </summary>
-        Task<object> SearchPortsPaged(string searchText, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> SearchPortsPaged(string searchText, PagedRequest request, CancellationToken cancellationToken);
     }
 }

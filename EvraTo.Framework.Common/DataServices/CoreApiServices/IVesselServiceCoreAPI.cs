@@ -1,5 +1,15 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.ViewModel.Menu;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -15,12 +25,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/ActivateVesselInspectionTemplate
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ActivateVesselInspectionTemplate(object issId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ActivateVesselInspectionTemplate(object issId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/AddEditDefectTask
         /// </summary>
-        Task<object> AddEditDefectTask(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> AddEditDefectTask(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/AddEditDefectWorkOrder
@@ -35,7 +45,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/AddEditRAOfficeReview
         /// </summary>
-        Task<object> AddEditRAOfficeReview(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> AddEditRAOfficeReview(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/AddRENTEVIAEquipmentDetail
@@ -50,12 +60,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/ApproveCrewMemberDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> ApproveCrewMemberDetail(object approveHours, bool @false, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> ApproveCrewMemberDetail(object approveHours, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ApproveWasteDischarge
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ApproveWasteDischarge(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveWasteDischarge(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CalculateChangeOverHour
@@ -70,27 +80,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CancelWorkOrderRescheduleRequest
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CancelWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CancelWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ChangeEnvNotificationStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangeEnvNotificationStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ChangeEnvNotificationStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ChangeSpareLocation
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangeSpareLocation(object getMoveSpareRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ChangeSpareLocation(object getMoveSpareRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ChangeVesselRegime
         /// </summary>
-        Task<object> ChangeVesselRegime(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> ChangeVesselRegime(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ChangeWasteDischargeStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangeWasteDischargeStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ChangeWasteDischargeStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckCanCreateUserFleet
@@ -175,12 +185,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ClearCrewHoursAfterSignOff
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ClearCrewHoursAfterSignOff(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ClearCrewHoursAfterSignOff(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CloseDefectWorkOrder
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CloseDefectWorkOrder(object entity, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CloseDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CloseDeleteWorkOrderRequest
@@ -200,7 +210,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/CommitCrewDailyHours
         /// </summary>
-        Task<object> CommitCrewDailyHours(object dayComments, bool @false, CancellationToken cancellationToken);
+        Task<object> CommitCrewDailyHours(object dayComments, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CommitCrewMonthHistory
@@ -220,7 +230,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CopyPreviousInspectionDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CopyPreviousInspectionDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CopyPreviousInspectionDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/CreateUpdateEform
@@ -230,7 +240,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeactivateNonTradingPeriod
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeactivateNonTradingPeriod(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeactivateNonTradingPeriod(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteAdvancedNotification
@@ -240,12 +250,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteCoverPhotograph
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteCoverPhotograph(object coverPhotographDetails, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteCoverPhotograph(object coverPhotographDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteDefectTask
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteDefectTask(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteDefectTask(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteEformById
@@ -285,22 +295,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteJob
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteJob(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteLocations
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteLocations(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteLocations(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteMappedTaskWorkOrder
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteMappedTaskWorkOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteMappedTaskWorkOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeletePcInventoryById
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeletePcInventoryById(object pciId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeletePcInventoryById(object pciId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeletePortInadequacyrecord
@@ -310,7 +320,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/DeletePosActivity
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeletePosActivity(object posId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeletePosActivity(object posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteRAOfficeReview
@@ -320,32 +330,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteRENTEVIA
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteRENTEVIA(object rENTEVIADetailId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteRENTEVIA(object rENTEVIADetailId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteSpare
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteSpare(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteSpare(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteVesModuleAssociationLink
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteVesModuleAssociationLink(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteVesModuleAssociationLink(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteVesselAgreement
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteVesselAgreement(object vitId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteVesselAgreement(object vitId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteVesselContractSupplier
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteVesselContractSupplier(object vcsId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteVesselContractSupplier(object vcsId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteVesselInspectionTemplate
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteVesselInspectionTemplate(object issId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteVesselInspectionTemplate(object issId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteVesselManagementDetails
@@ -365,12 +375,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteWasteDischargeRecord
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteWasteDischargeRecord(object deleteRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteWasteDischargeRecord(object deleteRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ExcludeSectionFromInspection
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ExcludeSectionFromInspection(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ExcludeSectionFromInspection(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/FindSparePartPaged
@@ -485,7 +495,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetAnnexureType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAnnexureType(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAnnexureType(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetAssociatedJobsToReschedule
@@ -580,7 +590,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCBMTaskTemplate
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCBMTaskTemplate(string cbtId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCBMTaskTemplate(string cbtId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCBMTasks
@@ -600,17 +610,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCargoTypesForVesselPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetCargoTypesForVesselPaged(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetCargoTypesForVesselPaged(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCargoWasteDetail
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCargoWasteDetail(string cargoDischargeId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCargoWasteDetail(string cargoDischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCargoWasteType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCargoWasteType(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCargoWasteType(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCatalogueSectionDetail
@@ -635,7 +645,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCbmThresholdByTask
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCbmThresholdByTask(string jobClassId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCbmThresholdByTask(string jobClassId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCertficateWODetailForReport
@@ -690,7 +700,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentByVesIdAndName
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.ComponentDetail> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken);
+        Task<ComponentDetail> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentDetailByPtrId
@@ -810,7 +820,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewClearHoursDate
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCrewClearHoursDate(object crewClearHoursRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetCrewClearHoursDate(object crewClearHoursRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewDailyHoursDetail
@@ -835,7 +845,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewMemberFromHistory
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewMemberFromHistory(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewMemberFromHistory(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewMonthHistory
@@ -845,7 +855,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCrewRanks
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewRanks(string responsibleDepartmentId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewRanks(string responsibleDepartmentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewSignOffDetail
@@ -880,12 +890,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetDangerousGoodsType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDangerousGoodsType(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetDangerousGoodsType(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDangerousGoodsTypeWithParentId
         /// </summary>
-        Task<object> GetDangerousGoodsTypeWithParentId(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+        Task<object> GetDangerousGoodsTypeWithParentId(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefaultRiskAssesmentDetail
@@ -995,7 +1005,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefectWorkOrderForEdit
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDefectWorkOrderForEdit(string defectWorkOrderId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetDefectWorkOrderForEdit(string defectWorkOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDeleteWorkOrderRequestDetails
@@ -1065,7 +1075,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetDuplicateSpareDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetDuplicateSpareDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetDuplicateSpareDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBAuditLogs
@@ -1145,7 +1155,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetElbMeasurementUnitList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetElbMeasurementUnitList(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetElbMeasurementUnitList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEmissionDetails
@@ -1215,7 +1225,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetEnvManagerControlRights
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetEnvManagerControlRights(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetEnvManagerControlRights(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEnvironmentAuditLogs
@@ -1275,7 +1285,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetAvailableVessels
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFleetAvailableVessels(object identifier, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetFleetAvailableVessels(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetById
@@ -1295,17 +1305,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetFleetLookup
         /// </summary>
-        Task<global::System.Collections.Generic.IEnumerable<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFleetLookup(object searchRequest, CancellationToken cancellationToken);
+        Task<IEnumerable<Lookup>> GetFleetLookup(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetTypes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFleetTypes(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetFleetTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetFleetsBySiteAndType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFleetsBySiteAndType(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetFleetsBySiteAndType(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetFleetsByTypeAndDept
@@ -1315,7 +1325,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetFluidAnalysisCompanies
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFluidAnalysisCompanies(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetFluidAnalysisCompanies(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFluidAnalysisDetails
@@ -1350,7 +1360,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetGenericHazardAnswerTypes
         /// </summary>
-        Task<object> GetGenericHazardAnswerTypes(bool @false, CancellationToken cancellationToken);
+        Task<object> GetGenericHazardAnswerTypes(bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetGroupsVisibilityByTabId
@@ -1710,7 +1720,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInventoryLocationById
         /// </summary>
-        Task<object> GetInventoryLocationById(global::System.String locationId, CancellationToken cancellationToken);
+        Task<object> GetInventoryLocationById(String locationId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInventoryMasterSysAreaComponentTree
@@ -1770,7 +1780,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobDescriptionGuideline
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetJobDescriptionGuideline(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetJobDescriptionGuideline(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobDetailForEdit
@@ -1790,7 +1800,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobIntervalTypes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetJobIntervalTypes(bool @true, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetJobIntervalTypes(bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobRightPanelDetail
@@ -1805,7 +1815,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetJobType(object @null, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetJobType(object planned, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetJsaDetailForWorkOrder
@@ -1820,7 +1830,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetLeftManagmentReasons
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetLeftManagmentReasons(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetLeftManagmentReasons(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedDefectForRequisition
@@ -1845,7 +1855,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedEFormDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedEFormDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedEFormDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedInspectionFindingDetails
@@ -1895,7 +1905,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetLubeOilGradeTypeSpecs
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetLubeOilGradeTypeSpecs(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetLubeOilGradeTypeSpecs(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetMachineryWasteDetail
@@ -1910,7 +1920,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetMaintenanceAttributes
         /// </summary>
-        Task<object> GetMaintenanceAttributes(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode> items, CancellationToken cancellationToken);
+        Task<object> GetMaintenanceAttributes(List<MaintenanceAttributeLookupCode> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetMakerDetailsById
@@ -1940,7 +1950,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetManagementVesselLookup
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> GetManagementVesselLookup(object vesselFilter, CancellationToken cancellationToken);
+        Task<List<MenuItem>> GetManagementVesselLookup(object vesselFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedDefectDetail
@@ -1955,12 +1965,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedInventoryIds
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetMappedInventoryIds(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetMappedInventoryIds(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetMappedJobIdForComponent
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetMappedJobIdForComponent(string componentId, CancellationToken cancellationToken);
+        Task<List<string>> GetMappedJobIdForComponent(string componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetMappedJobsForComponent
@@ -1990,7 +2000,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedUsersForFleet
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>> GetMappedUsersForFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<UserDetails>>> GetMappedUsersForFleet(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedVesselForUserFleet
@@ -2020,7 +2030,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetMarineFleetLookupPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetMarineFleetLookupPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetMarineFleetLookupPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMasterSysAreaComponentTree
@@ -2045,12 +2055,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetNavigationTreeLevel
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem> GetNavigationTreeLevel(object request, CancellationToken cancellationToken);
+        Task<UserMenuItem> GetNavigationTreeLevel(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetNavigationTreeTopLevel
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>> GetNavigationTreeTopLevel(object request, CancellationToken cancellationToken);
+        Task<List<UserMenuItem>> GetNavigationTreeTopLevel(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetNextDryDockIWSDetail
@@ -2075,12 +2085,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetNoonCommentCategoryReasons
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNoonCommentCategoryReasons(string commentCategoryId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetNoonCommentCategoryReasons(string commentCategoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetOMVInspectionActionType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOMVInspectionActionType(bool @true, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetOMVInspectionActionType(bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetOfficeFleets
@@ -2090,17 +2100,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetOilGradeType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOilGradeType(object oilCategory, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetOilGradeType(object oilCategory, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetOilGradeTypes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOilGradeTypes(string robTypeId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetOilGradeTypes(string robTypeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetOilItemSubCode
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOilItemSubCode(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetOilItemSubCode(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetOnboardCrewDetailById
@@ -2125,7 +2135,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetOnboardDepartmentDetail
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOnboardDepartmentDetail(string vesselId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetOnboardDepartmentDetail(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetOutstandingFindingsByVesselIds
@@ -2155,7 +2165,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetPCInventoryAntivirusSoftwares
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPCInventoryAntivirusSoftwares(object antiVirusSoftware, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPCInventoryAntivirusSoftwares(object antiVirusSoftware, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPCInventoryListByVesselsPaged
@@ -2230,7 +2240,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetPhotograhsToDownload
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetPhotograhsToDownload(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetPhotograhsToDownload(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPortAgentDetail
@@ -2280,12 +2290,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetPosAttributeLookup
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPosAttributeLookup(object items, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPosAttributeLookup(object items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPosTradeTypeForVoyage
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPosTradeTypeForVoyage(string vesselId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPosTradeTypeForVoyage(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPostponeWorkOrderDetail
@@ -2325,7 +2335,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetPurchaseHistoryGroupInfo
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.GroupedItemSummary>> GetPurchaseHistoryGroupInfo(object request, CancellationToken cancellationToken);
+        Task<List<GroupedItemSummary>> GetPurchaseHistoryGroupInfo(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetQRCodeSummaryStats
@@ -2335,12 +2345,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetQuestionUserListDetails
         /// </summary>
-        Task<object> GetQuestionUserListDetails(global::System.Guid parse, object navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken);
+        Task<object> GetQuestionUserListDetails(Guid parse, object navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRALookupList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetRALookupList(object items, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetRALookupList(object items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRENTEVIADetailById
@@ -2350,7 +2360,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRENTEVIADetailsPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetRENTEVIADetailsPaged(object coreRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetRENTEVIADetailsPaged(object coreRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRENTEVIAEquimentDetail
@@ -2365,7 +2375,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRankDefaultHourDetail
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetRankDefaultHourDetail(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetRankDefaultHourDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRatingFindingList
@@ -2405,7 +2415,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetRegimes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetRegimes(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetRegimes(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRelatedJobDetailForDefect
@@ -2415,7 +2425,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetRenteviaRegion
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetRenteviaRegion(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetRenteviaRegion(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRenteviaRegionCoordinates
@@ -2560,7 +2570,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRoundWorkOrdersToPostpone
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetRoundWorkOrdersToPostpone(object getRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetRoundWorkOrdersToPostpone(object getRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetScheduleTaskByComponent
@@ -2615,7 +2625,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSectionHierarchyList
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetSectionHierarchyList(string reportRatingId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetSectionHierarchyList(string reportRatingId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSectionImageDetail
@@ -2630,7 +2640,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetServicesByVesselPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.PartSearchResponse>>> GetServicesByVesselPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PartSearchResponse>>> GetServicesByVesselPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSettings
@@ -2715,7 +2725,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSubSystemArea
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSubSystemArea(string systemAreaId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSubSystemArea(string systemAreaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSubstandardActs
@@ -2760,17 +2770,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSystemArea
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSystemArea(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSystemArea(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSystemAreaDetail
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSystemAreaDetail(string vesselId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSystemAreaDetail(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSystemAreaForReportForm
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetSystemAreaForReportForm(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetSystemAreaForReportForm(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSystemAreaHierarchy
@@ -2830,17 +2840,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetTankCargoType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTankCargoType(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetTankCargoType(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTankHeatType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTankHeatType(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetTankHeatType(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTankLocation
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTankLocation(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetTankLocation(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTankTypeByRENTEVIADetailId
@@ -2955,7 +2965,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetUserFleetVessels
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>> GetUserFleetVessels(CancellationToken cancellationToken = default);
+        Task<List<VesselDetails>> GetUserFleetVessels(CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetUserFleets
@@ -2970,12 +2980,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetUserListValues
         /// </summary>
-        Task<object> GetUserListValues(global::System.Guid parse, object navigationContext, CancellationToken cancellationToken);
+        Task<object> GetUserListValues(Guid parse, object navigationContext, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVIRControlRights
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetVIRControlRights(object inspectionId, CancellationToken cancellationToken);
+        Task<List<string>> GetVIRControlRights(object inspectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesAccomodationAndCategory
@@ -2985,7 +2995,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesAttributeLookUp
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesAttributeLookUp(global::EvraTo.DataServices.Shared.Enumerations.Vessel.VesselAttributeLookup engineLogBookTestCategories, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesAttributeLookUp(VesselAttributeLookup engineLogBookTestCategories, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesAttributeLookupDetails
@@ -3015,7 +3025,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesPosListRangePaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselPosition>>> GetVesPosListRangePaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselPosition>>> GetVesPosListRangePaged(object corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesPositionForRequisition
@@ -3035,7 +3045,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselAgreementType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselAgreementType(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselAgreementType(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselAgreements
@@ -3090,7 +3100,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselClientOwner
         /// </summary>
-        Task<object> GetVesselClientOwner(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> GetVesselClientOwner(PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselClientPortfolio
@@ -3125,17 +3135,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCrewRanks
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselCrewRanks(string vesselId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselCrewRanks(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCrewRanksForHazOcc
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselCrewRanksForHazOcc(string vesselId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselCrewRanksForHazOcc(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCrewServiceCompany
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselCrewServiceCompany(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselCrewServiceCompany(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCrewTabDetail
@@ -3145,7 +3155,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselCurrentPositions
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselPosition>> GetVesselCurrentPositions(object @string, CancellationToken cancellationToken);
+        Task<List<VesselPosition>> GetVesselCurrentPositions(object @string, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselDischargeDetailsPaged
@@ -3155,7 +3165,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselDischargeTanks
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselDischargeTanks(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselDischargeTanks(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselDryDockIwsdetail
@@ -3180,7 +3190,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselEthnicGroup
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselEthnicGroup(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselEthnicGroup(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselGenericRiskAssessment
@@ -3200,7 +3210,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselHullType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselHullType(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselHullType(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselInsepctionTemplateList
@@ -3215,12 +3225,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail
         /// </summary>
-        Task<object> GetVesselInspectionOfficeReviewerDetail(global::System.String inspectionId, CancellationToken cancellationToken);
+        Task<object> GetVesselInspectionOfficeReviewerDetail(String inspectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselInventoryLocations
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetVesselInventoryLocations(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetVesselInventoryLocations(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselJobDescription
@@ -3235,7 +3245,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselLightById
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails> GetVesselLightById(string id, CancellationToken cancellationToken = default);
+        Task<VesselDetails> GetVesselLightById(string id, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselList
@@ -3245,7 +3255,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselListPaged
         /// </summary>
-        Task<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem> GetVesselListPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<MenuItem> GetVesselListPaged(object corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselMEPropulsionType
@@ -3270,7 +3280,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselManagementDetailById
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail> GetVesselManagementDetailById(string welnerenId, CancellationToken cancellationToken);
+        Task<VesselManagementDetail> GetVesselManagementDetailById(string welnerenId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselManagementDetails
@@ -3320,7 +3330,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselPropulsionType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselPropulsionType(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselPropulsionType(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselRegimeLog
@@ -3355,7 +3365,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSpecificAttributes
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselSpecificAttributes(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselSpecificAttributes(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSpecificAttributesV2
@@ -3365,7 +3375,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselStatus
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselStatus(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselStatus(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSysAreaComponentTree
@@ -3390,12 +3400,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselType(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselType(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselTypeGroups
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselTypeGroups(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselTypeGroups(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselVoyageDetailByDate
@@ -3440,7 +3450,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageReportingControlRights
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetVoyageReportingControlRights(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetVoyageReportingControlRights(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWODetailForReportDefect
@@ -3480,7 +3490,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetWavePositionLookup
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWavePositionLookup(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetWavePositionLookup(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWindForceLookup
@@ -3490,7 +3500,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderConditions
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWorkOrderConditions(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetWorkOrderConditions(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderDetail
@@ -3530,12 +3540,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderReasons
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWorkOrderReasons(bool canIncludeDefectReschedule, CancellationToken cancellationToken = default);
+        Task<List<Lookup>> GetWorkOrderReasons(bool canIncludeDefectReschedule, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderRecommendedPermit
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetWorkOrderRecommendedPermit(string workOrderId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetWorkOrderRecommendedPermit(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderRequiredParts
@@ -3560,17 +3570,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderStatusList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWorkOrderStatusList(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetWorkOrderStatusList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderSymptoms
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWorkOrderSymptoms(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetWorkOrderSymptoms(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GuaranteeClaimApprovalStatus
         /// </summary>
-        Task<object> GuaranteeClaimApprovalStatus(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> GuaranteeClaimApprovalStatus(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/ImportSpareParts
@@ -3585,7 +3595,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/IncludeSectionForInspection
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> IncludeSectionForInspection(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> IncludeSectionForInspection(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/IsProjectCargoRequired
@@ -3600,37 +3610,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/MapInventoryLocations
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> MapInventoryLocations(object request, bool @false, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> MapInventoryLocations(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/MapReportFormsToSystemArea
         /// </summary>
-        Task<object> MapReportFormsToSystemArea(object reportFormParentMapping, bool @false, CancellationToken cancellationToken);
+        Task<object> MapReportFormsToSystemArea(object reportFormParentMapping, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapRequisitionToDefect
         /// </summary>
-        Task<object> MapRequisitionToDefect(object request, bool @false, CancellationToken cancellationToken);
+        Task<object> MapRequisitionToDefect(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapSpareComponent
         /// </summary>
-        Task<object> MapSpareComponent(object request, bool @false, CancellationToken cancellationToken);
+        Task<object> MapSpareComponent(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapTaskWorkOrder
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> MapTaskWorkOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> MapTaskWorkOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapUsersToFleet
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> MapUsersToFleet(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> MapUsersToFleet(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapWorkOrderWithJSA
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> MapWorkOrderWithJSA(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> MapWorkOrderWithJSA(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/MigrateJobLayoutToReportForm
@@ -3645,32 +3655,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/MoveReportForm
         /// </summary>
-        Task<object> MoveReportForm(object request, bool @false, CancellationToken cancellationToken);
+        Task<object> MoveReportForm(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/PlannedForWorkOrder
         /// </summary>
-        Task<object> PlannedForWorkOrder(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> PlannedForWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/PostponeRoundWorkorder
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> PostponeRoundWorkorder(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> PostponeRoundWorkorder(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/PostponeWorkorder
         /// </summary>
-        Task<object> PostponeWorkorder(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> PostponeWorkorder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ProcessEditWorkRequest
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ProcessEditWorkRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ProcessEditWorkRequest(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ReactivatePostponedWorkOrders
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReactivatePostponedWorkOrders(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReactivatePostponedWorkOrders(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/RemoveVesselFromFleet
@@ -3695,37 +3705,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ReopenVesselInspectionReport
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenVesselInspectionReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenVesselInspectionReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ReportCertificateWorkOrder
         /// </summary>
-        Task<object> ReportCertificateWorkOrder(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> ReportCertificateWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ReportWorkOrder
         /// </summary>
-        Task<object> ReportWorkOrder(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> ReportWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/RescheduleDefectWorkOrder
         /// </summary>
-        Task<object> RescheduleDefectWorkOrder(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> RescheduleDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/RescheduleWorkOrder
         /// </summary>
-        Task<object> RescheduleWorkOrder(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> RescheduleWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/RetrieveComponent
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RetrieveComponent(object componentId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RetrieveComponent(object componentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/RetrieveJob
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RetrieveJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RetrieveJob(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/RetrieveSireInspectionAndFindingsImportLogs
@@ -3755,7 +3765,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveAdvancedNotificationDetail
         /// </summary>
-        Task<object> SaveAdvancedNotificationDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveAdvancedNotificationDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveBreakInPassage
@@ -3765,22 +3775,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCIICorrectionDetail
         /// </summary>
-        Task<object> SaveCIICorrectionDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveCIICorrectionDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoEventDetail
         /// </summary>
-        Task<object> SaveCargoEventDetail(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveCargoEventDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoType
         /// </summary>
-        Task<object> SaveCargoType(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveCargoType(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoWasteDetail
         /// </summary>
-        Task<object> SaveCargoWasteDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveCargoWasteDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveChangeInDestination
@@ -3790,12 +3800,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveChangeOverHoursDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.String>> SaveChangeOverHoursDetail(object renteviaDetail, CancellationToken cancellationToken);
+        Task<UpdateResponse<String>> SaveChangeOverHoursDetail(object renteviaDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCharterCruiseDetail
         /// </summary>
-        Task<object> SaveCharterCruiseDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveCharterCruiseDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveClientFleet
@@ -3805,22 +3815,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveComponentCounterReading
         /// </summary>
-        Task<object> SaveComponentCounterReading(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveComponentCounterReading(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveComponentDetail
         /// </summary>
-        Task<object> SaveComponentDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveComponentDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveComponentRotation
         /// </summary>
-        Task<object> SaveComponentRotation(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveComponentRotation(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCoverPhotograph
         /// </summary>
-        Task<global::EvraTo.Framework.Common.Model.FileDialogParameters> SaveCoverPhotograph(object getRequest, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.FileDialogParameters> SaveCoverPhotograph(object getRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewDailyHours
@@ -3830,7 +3840,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewMemberDetail
         /// </summary>
-        Task<object> SaveCrewMemberDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveCrewMemberDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveCrewMonthHistory
@@ -3845,12 +3855,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/SaveCrewServiceDetail
         /// </summary>
-        Task<object> SaveCrewServiceDetail(object selectedCrewMembers, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveCrewServiceDetail(object selectedCrewMembers, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveCrewSignOffDetail
         /// </summary>
-        Task<object> SaveCrewSignOffDetail(object selectedCrew, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveCrewSignOffDetail(object selectedCrew, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveDefectInvestigationFinding
@@ -3860,7 +3870,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveDeleteWorkOrderRequest
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveDeleteWorkOrderRequest(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveDeleteWorkOrderRequest(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveELBVesselParameter
@@ -3870,12 +3880,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEditComponentRequest
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEditComponentRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEditComponentRequest(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEditWorkOrderRequest
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEditWorkOrderRequest(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEditWorkOrderRequest(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEngineLogBook
@@ -3895,7 +3905,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEnvironmentDocument
         /// </summary>
-        Task<object> SaveEnvironmentDocument(object docList, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveEnvironmentDocument(object docList, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveErrorComments
@@ -3910,7 +3920,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveFaopDetail
         /// </summary>
-        Task<object> SaveFaopDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveFaopDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveFindingAction
@@ -3930,17 +3940,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGarbageDischargeDetail
         /// </summary>
-        Task<object> SaveGarbageDischargeDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveGarbageDischargeDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGarbageDischargeInBulk
         /// </summary>
-        Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool @true, CancellationToken cancellationToken);
+        Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGenericActivity
         /// </summary>
-        Task<object> SaveGenericActivity(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveGenericActivity(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveInspectionAuditLog
@@ -3950,7 +3960,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/SaveInspectionComponentMapping
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInspectionComponentMapping(object mappedComponents, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveInspectionComponentMapping(object mappedComponents, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveInspectionFinding
@@ -3970,37 +3980,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInspectionRatingComment
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInspectionRatingComment(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveInspectionRatingComment(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInspectionRatingDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInspectionRatingDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveInspectionRatingDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInspectionRatingImageDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveInspectionRatingImageDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveInspectionRatingImageDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInspectionReportExecutiveSummary
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInspectionReportExecutiveSummary(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveInspectionReportExecutiveSummary(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInsuranceClaim
         /// </summary>
-        Task<object> SaveInsuranceClaim(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveInsuranceClaim(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveInsuranceClaimAction
         /// </summary>
-        Task<object> SaveInsuranceClaimAction(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveInsuranceClaimAction(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveMachineryWasteDetail
         /// </summary>
-        Task<object> SaveMachineryWasteDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveMachineryWasteDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveManagementFleet
@@ -4010,22 +4020,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveMappedSafetyPrecaution
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveMappedSafetyPrecaution(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMappedSafetyPrecaution(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveNoonReportDetails
         /// </summary>
-        Task<object> SaveNoonReportDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveNoonReportDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOfficeFleet
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> SaveOfficeFleet(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> SaveOfficeFleet(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOzoneDischargeDetail
         /// </summary>
-        Task<object> SaveOzoneDischargeDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveOzoneDischargeDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePayrollFleet
@@ -4035,32 +4045,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SavePcInventoryDetails
         /// </summary>
-        Task<object> SavePcInventoryDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SavePcInventoryDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortCallLocationDetail
         /// </summary>
-        Task<object> SavePortCallLocationDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SavePortCallLocationDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortEvent
         /// </summary>
-        Task<object> SavePortEvent(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SavePortEvent(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortEventAndRobDetails
         /// </summary>
-        Task<object> SavePortEventAndRobDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SavePortEventAndRobDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortInadequaciesDetails
         /// </summary>
-        Task<object> SavePortInadequaciesDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SavePortInadequaciesDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveRAGeneralDetail
         /// </summary>
-        Task<object> SaveRAGeneralDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveRAGeneralDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveRankDefaultHourDetail
@@ -4070,7 +4080,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/SaveRiskAssessmentDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveRiskAssessmentDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveRiskAssessmentDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSTSparePartDetail
@@ -4080,17 +4090,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSeaPassageActivity
         /// </summary>
-        Task<object> SaveSeaPassageActivity(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveSeaPassageActivity(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSewageDischargeDetail
         /// </summary>
-        Task<object> SaveSewageDischargeDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveSewageDischargeDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveShipsureVesselCertificateDetail
         /// </summary>
-        Task<object> SaveShipsureVesselCertificateDetail(object request, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveShipsureVesselCertificateDetail(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveSireInspection
@@ -4100,22 +4110,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSparePartDetail
         /// </summary>
-        Task<object> SaveSparePartDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveSparePartDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSparePurchaseBasket
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveSparePurchaseBasket(object request, bool @false, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveSparePurchaseBasket(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveStageWiseChangeOverDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveStageWiseChangeOverDetail(object renteviaChangeOverDetail, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveStageWiseChangeOverDetail(object renteviaChangeOverDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveStandingWorkOrder
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveStandingWorkOrder(object getSelectedStandingWO, bool @true, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveStandingWorkOrder(object getSelectedStandingWO, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSupportingNotes
@@ -4135,7 +4145,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveUnplannedWorkOrder
         /// </summary>
-        Task<object> SaveUnplannedWorkOrder(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveUnplannedWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveUserFleet
@@ -4145,37 +4155,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesInventoryStockDetails
         /// </summary>
-        Task<object> SaveVesInventoryStockDetails(object request, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveVesInventoryStockDetails(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselAgreement
         /// </summary>
-        Task<object> SaveVesselAgreement(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveVesselAgreement(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselAssessment
         /// </summary>
-        Task<object> SaveVesselAssessment(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselAssessment(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCargoCraneDetail
         /// </summary>
-        Task<object> SaveVesselCargoCraneDetail(object craneDetailsCollection, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveVesselCargoCraneDetail(object craneDetailsCollection, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCargoDetail
         /// </summary>
-        Task<object> SaveVesselCargoDetail(object cargoDetails, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveVesselCargoDetail(object cargoDetails, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveVesselCargoHoldDetail
         /// </summary>
-        Task<object> SaveVesselCargoHoldDetail(object carDeckLoadAndDeckAreaCollection, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveVesselCargoHoldDetail(object carDeckLoadAndDeckAreaCollection, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCargoTankDetail
         /// </summary>
-        Task<object> SaveVesselCargoTankDetail(object cargoTankCollection, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveVesselCargoTankDetail(object cargoTankCollection, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselConfigurationDetails
@@ -4185,22 +4195,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselContractSupplierDetail
         /// </summary>
-        Task<object> SaveVesselContractSupplierDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselContractSupplierDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCrewTabDetail
         /// </summary>
-        Task<object> SaveVesselCrewTabDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselCrewTabDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselDetail
         /// </summary>
-        Task<object> SaveVesselDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveVesselDocument
         /// </summary>
-        Task<object> SaveVesselDocument(object newDocuments, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselDocument(object newDocuments, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselDryDockIwsdetail
@@ -4210,17 +4220,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselInspectionTemplate
         /// </summary>
-        Task<object> SaveVesselInspectionTemplate(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveVesselInspectionTemplate(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselInventoryLocation
         /// </summary>
-        Task<object> SaveVesselInventoryLocation(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselInventoryLocation(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselJobDescription
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveVesselJobDescription(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveVesselJobDescription(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselMETypeByVesselId
@@ -4230,67 +4240,67 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselManagementDetails
         /// </summary>
-        Task<object> SaveVesselManagementDetails(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselManagementDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselNonTradingPeriodDetail
         /// </summary>
-        Task<object> SaveVesselNonTradingPeriodDetail(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselNonTradingPeriodDetail(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPerformance
         /// </summary>
-        Task<object> SaveVesselPerformance(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselPerformance(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPerformanceTrial
         /// </summary>
-        Task<object> SaveVesselPerformanceTrial(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveVesselPerformanceTrial(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPropellerPitch
         /// </summary>
-        Task<object> SaveVesselPropellerPitch(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveVesselPropellerPitch(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselService
         /// </summary>
-        Task<object> SaveVesselService(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselService(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSewageHoldingTank
         /// </summary>
-        Task<object> SaveVesselSewageHoldingTank(object items, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveVesselSewageHoldingTank(object items, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributeDetail
         /// </summary>
-        Task<object> SaveVesselSpecificAttributeDetail(object attributeList, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselSpecificAttributeDetail(object attributeList, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributes
         /// </summary>
-        Task<object> SaveVesselSpecificAttributes(object specificsList, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselSpecificAttributes(object specificsList, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributesV2
         /// </summary>
-        Task<object> SaveVesselSpecificAttributesV2(object saveRequest, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVesselSpecificAttributesV2(object saveRequest, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVoyage
         /// </summary>
-        Task<object> SaveVoyage(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> SaveVoyage(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVoyageSetupDetails
         /// </summary>
-        Task<object> SaveVoyageSetupDetails(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> SaveVoyageSetupDetails(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveWorkOrderResponsibility
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveWorkOrderResponsibility(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveWorkOrderResponsibility(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchCertificates
@@ -4365,37 +4375,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/TransferManagementOfficeService
         /// </summary>
-        Task<object> TransferManagementOfficeService(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> TransferManagementOfficeService(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/UnapproveCrewMemberDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> UnapproveCrewMemberDetail(object unApproveHours, bool @false, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> UnapproveCrewMemberDetail(object unApproveHours, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UnmapReportForm
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UnmapReportForm(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UnmapReportForm(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UnmapWorkOrderFromJsa
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UnmapWorkOrderFromJsa(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UnmapWorkOrderFromJsa(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateAddEditComponentRequest
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateAddEditComponentRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateAddEditComponentRequest(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateAddEditJobRequest
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateAddEditJobRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateAddEditJobRequest(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateDefectDueDate
         /// </summary>
-        Task<object> UpdateDefectDueDate(object entity, bool @false, CancellationToken cancellationToken);
+        Task<object> UpdateDefectDueDate(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateFutureEventsForPortCall
@@ -4410,17 +4420,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateRescheduleDefectWO
         /// </summary>
-        Task<object> UpdateRescheduleDefectWO(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> UpdateRescheduleDefectWO(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateWORescheduleStatus
         /// </summary>
-        Task<object> UpdateWORescheduleStatus(object entity, bool @true, CancellationToken cancellationToken);
+        Task<object> UpdateWORescheduleStatus(object entity, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateWorkOrderStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateWorkOrderStatus(object request, bool @false, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateWorkOrderStatus(object request, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/ValidateCanDeleteFinding
@@ -4460,16 +4470,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/VesselMEMaker
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> VesselMEMaker(CancellationToken cancellationToken);
+        Task<List<Lookup>> VesselMEMaker(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/VesselMEPowerUnit
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> VesselMEPowerUnit(CancellationToken cancellationToken);
+        Task<List<Lookup>> VesselMEPowerUnit(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/VesselMEType
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> VesselMEType(string selectedMaker, CancellationToken cancellationToken);
+        Task<List<Lookup>> VesselMEType(string selectedMaker, CancellationToken cancellationToken);
     }
 }

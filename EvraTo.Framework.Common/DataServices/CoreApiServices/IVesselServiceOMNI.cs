@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -20,6 +22,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselServiceOMNI/GetVesselReponsibility2
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> GetVesselReponsibility2(object request, CancellationToken cancellationToken);
+        Task<GlobalSettings> GetVesselReponsibility2(object request, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
     /// <summary>
@@ -25,12 +27,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VoyageAPI/GetLinkedPortCallBreakDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedPortCallBreakDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedPortCallBreakDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VoyageAPI/GetLinkedPortCallHeaderDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedPortCallHeaderDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedPortCallHeaderDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VoyageAPI/GetOffHireVoyageReportList

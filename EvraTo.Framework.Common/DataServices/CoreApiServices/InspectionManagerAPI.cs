@@ -1,9 +1,10 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -72,9 +73,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/InspectionManagerAPI/GetOutstandingFindingByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenInspectionFinding(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenInspectionFinding(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/InspectionManagerAPI/ReopenInspectionFinding", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/InspectionManagerAPI/ReopenInspectionFinding", request, cancellationToken);
         }
 
         public Task<object> SaveInspectionCloseFinding(object request, CancellationToken cancellationToken)
@@ -82,9 +83,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/SaveInspectionCloseFinding", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInspectionDetentionDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveInspectionDetentionDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/InspectionManagerAPI/SaveInspectionDetentionDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/InspectionManagerAPI/SaveInspectionDetentionDetail", request, cancellationToken);
         }
 
         public Task<object> SaveInspectionFindingDetail(object request, CancellationToken cancellationToken)

@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -32,9 +33,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/InvoiceAPI/GetSalesInvoicePaymentDetails?coyId={0}&voucherNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNo));
         }
 
-        public Task<bool> UpdateInactiveInvoices(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        public Task<bool> UpdateInactiveInvoices(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, global::System.Collections.Generic.List<string>>("api/v1/InvoiceAPI/UpdateInactiveInvoices", items, cancellationToken);
+            return this.PostAsJSon<bool, List<string>>("api/v1/InvoiceAPI/UpdateInactiveInvoices", items, cancellationToken);
         }
     }
 }

@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -37,9 +38,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ItemsAPI/deletePurchaseBasketByProductId", request, cancellationToken);
         }
 
-        public Task<object> entProductCategoryDetail(global::System.Collections.Generic.List<string> productId, CancellationToken cancellationToken)
+        public Task<object> entProductCategoryDetail(List<string> productId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/ItemsAPI/entProductCategoryDetail", productId, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/ItemsAPI/entProductCategoryDetail", productId, cancellationToken);
         }
 
         public Task<object> getEntPurchBasketProductCategory(string coyId, CancellationToken cancellationToken)
@@ -57,14 +58,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ItemsAPI/getEntityPurchaseBasketDetail", request, cancellationToken);
         }
 
-        public Task<object> getMakerDetail(global::System.Collections.Generic.List<string> makerId, CancellationToken cancellationToken)
+        public Task<object> getMakerDetail(List<string> makerId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/ItemsAPI/getMakerDetail", makerId, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/ItemsAPI/getMakerDetail", makerId, cancellationToken);
         }
 
-        public Task<object> getModelDetail(global::System.Collections.Generic.List<string> modelId, CancellationToken cancellationToken)
+        public Task<object> getModelDetail(List<string> modelId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/ItemsAPI/getModelDetail", modelId, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/ItemsAPI/getModelDetail", modelId, cancellationToken);
         }
     }
 }

@@ -2,8 +2,8 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +17,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> GetReportData(object reportRequest, object @null, CancellationToken cancellationToken)
+        public Task<bool> GetReportData(object reportRequest, object @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/JSReportManagementAPI/GetReportData?null={0}", QueryString.Value(@null)), reportRequest, cancellationToken);
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/JSReportManagementAPI/GetReportData?value={0}", QueryString.Value(@value)), reportRequest, cancellationToken);
         }
 
         public Task<string> GetReportFilePath(object reportRequest, object request)

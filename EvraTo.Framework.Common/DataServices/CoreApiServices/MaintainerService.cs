@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -47,9 +50,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/MaintainerAPI/DeleteUserDefinedList?qalId={0}", cancellationToken, QueryString.Value(qalId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAnswerLibrary(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAnswerLibrary(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/MaintainerAPI/GetAnswerLibrary", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/MaintainerAPI/GetAnswerLibrary", cancellationToken);
         }
 
         public Task<object> GetAnswerTypeByQalId(object qalId, CancellationToken cancellationToken)
@@ -182,9 +185,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/MaintainerAPI/GetOfficeKeyUsersAuditLogsByCmpId?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
-        public Task<object> GetOfficeStakeholdersSetupList(bool? isAssigned, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> GetOfficeStakeholdersSetupList(bool? isAssigned, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>(string.Format("api/v1/MaintainerAPI/GetOfficeStakeholdersSetupList?isAssigned={0}", QueryString.Value(isAssigned)), request, cancellationToken);
+            return this.PostAsJSon<object, PagedRequest>(string.Format("api/v1/MaintainerAPI/GetOfficeStakeholdersSetupList?isAssigned={0}", QueryString.Value(isAssigned)), request, cancellationToken);
         }
 
         public Task<object> GetPortAgentsByPortId(object parameter, CancellationToken cancellationToken)
@@ -227,7 +230,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/MaintainerAPI/GetQuestionById?questionId={0}", cancellationToken, QueryString.Value(questionId));
         }
 
-        public Task<object> GetQuestionLibrary(object entity, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> GetQuestionLibrary(object entity, PagedRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetQuestionLibrary", new { entity, request }, cancellationToken);
         }
@@ -247,14 +250,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetShipyardCompanies", companySearchRequest, cancellationToken);
         }
 
-        public Task<object> GetTechnicalVesselListPaged(string searchText, string searchText2, bool @true, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> GetTechnicalVesselListPaged(string searchText, string searchText2, bool @value, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>(string.Format("api/v1/MaintainerAPI/GetTechnicalVesselListPaged?searchText={0}&searchText2={1}&true={2}", QueryString.Value(searchText), QueryString.Value(searchText2), QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<object, PagedRequest>(string.Format("api/v1/MaintainerAPI/GetTechnicalVesselListPaged?searchText={0}&searchText2={1}&value={2}", QueryString.Value(searchText), QueryString.Value(searchText2), QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetTopLevelVesselModuleNodeTree(CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetTopLevelVesselModuleNodeTree(CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/MaintainerAPI/GetTopLevelVesselModuleNodeTree", cancellationToken);
+            return this.Get<UpdateResponse<bool>>("api/v1/MaintainerAPI/GetTopLevelVesselModuleNodeTree", cancellationToken);
         }
 
         public Task<object> GetUnitOfMeasure(object request, CancellationToken cancellationToken)
@@ -282,12 +285,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/MaintainerAPI/GetUserDefinedListValuesBySectionId?ratingId={0}&sectionId={1}", cancellationToken, QueryString.Value(ratingId), QueryString.Value(sectionId));
         }
 
-        public Task<object> GetVesselInsuranceDetailsPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object insuranceDetailRequest, CancellationToken cancellationToken)
+        public Task<object> GetVesselInsuranceDetailsPaged(PagedRequest request, object insuranceDetailRequest, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetVesselInsuranceDetailsPaged", new { request, insuranceDetailRequest }, cancellationToken);
         }
 
-        public Task<object> GetVesselsForInsurancePaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object searchDetails, CancellationToken cancellationToken)
+        public Task<object> GetVesselsForInsurancePaged(PagedRequest request, object searchDetails, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetVesselsForInsurancePaged", new { request, searchDetails }, cancellationToken);
         }
@@ -302,14 +305,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SaveAlertDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveAppraisalAnswerListLibrary(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveAppraisalAnswerListLibrary(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveAppraisalAnswerListLibrary?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveAppraisalAnswerListLibrary?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveAppraisalQuestionLibrary(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveAppraisalQuestionLibrary(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveAppraisalQuestionLibrary?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveAppraisalQuestionLibrary?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveCOWChecklistMaintainerDetail(object entity, CancellationToken cancellationToken)
@@ -332,29 +335,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SaveEPermitMaintainerDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveInspectionTemplateDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveInspectionTemplateDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInspectionTemplateDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInspectionTemplateDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveInspectionTypeMaintainer(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveInspectionTypeMaintainer(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInspectionTypeMaintainer?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInspectionTypeMaintainer?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveInsuranceMaintainerDetails(object details, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveInsuranceMaintainerDetails(object details, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInsuranceMaintainerDetails?true={0}", QueryString.Value(@true)), details, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInsuranceMaintainerDetails?value={0}", QueryString.Value(@value)), details, cancellationToken);
         }
 
-        public Task<object> SaveMakerDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveMakerDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveMakerDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveMakerDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveModelDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveModelDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveModelDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveModelDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveOfficeKeyUsers(object request, CancellationToken cancellationToken)
@@ -372,19 +375,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SavePrimaryCharterDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveQuestionLibrary(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveQuestionLibrary(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveQuestionLibrary?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveQuestionLibrary?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveUserDefinedList(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveUserDefinedList(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveUserDefinedList?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveUserDefinedList?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveWorkFlowDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveWorkFlowDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveWorkFlowDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveWorkFlowDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveYardDetail(object request, CancellationToken cancellationToken)

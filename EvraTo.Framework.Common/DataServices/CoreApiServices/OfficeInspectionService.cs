@@ -1,9 +1,10 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,9 +23,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/OfficeInspectionAPI/GetMotoMocoVesselLookup?searchText={0}", cancellationToken, QueryString.Value(searchText));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails> GetVesselLightById(string id)
+        public Task<VesselDetails> GetVesselLightById(string id)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>("api/v1/OfficeInspectionAPI/GetVesselLightById?id={0}", QueryString.Value(id));
+            return this.Get<VesselDetails>("api/v1/OfficeInspectionAPI/GetVesselLightById?id={0}", QueryString.Value(id));
         }
     }
 }

@@ -2,8 +2,8 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,14 +17,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditOfficeMOCDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> AddEditOfficeMOCDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/AddEditOfficeMOCDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/AddEditOfficeMOCDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> ApproveOfficeMOC(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> ApproveOfficeMOC(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/ApproveOfficeMOC?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/ApproveOfficeMOC?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> GetOfficeMOCTaskBreakDownDetail(string mtdId, CancellationToken cancellationToken)
@@ -37,14 +37,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/OfficeMOCAPI/GetOfficeMocTaskPermits?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
         }
 
-        public Task<object> OfficeImplementChangeRequest(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> OfficeImplementChangeRequest(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/OfficeImplementChangeRequest?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/OfficeImplementChangeRequest?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeMocDocument(object @value, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveOfficeMocDocument(object @value, bool @value2, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/OfficeMOCAPI/SaveOfficeMocDocument?value={0}&true={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(@true));
+            return this.Get<object>("api/v1/OfficeMOCAPI/SaveOfficeMocDocument?value={0}&value2={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(@value2));
         }
     }
 }

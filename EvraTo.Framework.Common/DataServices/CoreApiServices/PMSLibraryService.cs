@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditGenericComponent(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> AddEditGenericComponent(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/AddEditGenericComponent?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/AddEditGenericComponent?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> GetGenericJobDetail(string linkJobId, CancellationToken cancellationToken)
@@ -47,42 +49,42 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PMSLibraryAPI/GetMappedGenericJobForReportForm?pjlId={0}", cancellationToken, QueryString.Value(pjlId));
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetMappedSystemAreaForReportForm(string formId, CancellationToken cancellationToken)
+        public Task<List<string>> GetMappedSystemAreaForReportForm(string formId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/PMSLibraryAPI/GetMappedSystemAreaForReportForm?formId={0}", cancellationToken, QueryString.Value(formId));
+            return this.Get<List<string>>("api/v1/PMSLibraryAPI/GetMappedSystemAreaForReportForm?formId={0}", cancellationToken, QueryString.Value(formId));
         }
 
-        public Task<object> GetVesselMappingDetialsList(global::EvraTo.DataServices.Shared.Contracts.PagedRequest pageRequest, CancellationToken cancellationToken)
+        public Task<object> GetVesselMappingDetialsList(PagedRequest pageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>("api/v1/PMSLibraryAPI/GetVesselMappingDetialsList", pageRequest, cancellationToken);
+            return this.PostAsJSon<object, PagedRequest>("api/v1/PMSLibraryAPI/GetVesselMappingDetialsList", pageRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> InitiateCopyToVesselJob(object jobId, object request, CancellationToken cancellationToken)
+        public Task<List<string>> InitiateCopyToVesselJob(object jobId, object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>(string.Format("api/v1/PMSLibraryAPI/InitiateCopyToVesselJob?jobId={0}", QueryString.Value(jobId)), request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>(string.Format("api/v1/PMSLibraryAPI/InitiateCopyToVesselJob?jobId={0}", QueryString.Value(jobId)), request, cancellationToken);
         }
 
-        public Task<object> SaveGenericJobDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveGenericJobDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/SaveGenericJobDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/SaveGenericJobDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveGenericSpareDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveGenericSpareDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/SaveGenericSpareDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/SaveGenericSpareDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SearchGenericComponents(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> SearchGenericComponents(object searchRequest, PagedRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/SearchGenericComponents", new { searchRequest, request }, cancellationToken);
         }
 
-        public Task<object> SearchGenericJobs(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> SearchGenericJobs(object searchRequest, PagedRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/SearchGenericJobs", new { searchRequest, request }, cancellationToken);
         }
 
-        public Task<object> SearchGenericSpares(object searchRequest, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> SearchGenericSpares(object searchRequest, PagedRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/PMSLibraryAPI/SearchGenericSpares", new { searchRequest, request }, cancellationToken);
         }

@@ -1,9 +1,10 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteActivity(string ppaIdToDelete, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteActivity(string ppaIdToDelete, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/PortPlanningAPI/DeleteActivity?ppaIdToDelete={0}", cancellationToken, QueryString.Value(ppaIdToDelete));
+            return this.Get<UpdateResponse<bool>>("api/v1/PortPlanningAPI/DeleteActivity?ppaIdToDelete={0}", cancellationToken, QueryString.Value(ppaIdToDelete));
         }
 
         public Task<bool> DeletePortPlanningActivity(object ppaId, CancellationToken cancellationToken)
@@ -132,24 +133,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetUserPreferenceTemplate", request, cancellationToken);
         }
 
-        public Task<object> PortPlanningOverviewSearch(object request, global::EvraTo.DataServices.Shared.Contracts.PagedRequest pageRequest, CancellationToken cancellationToken)
+        public Task<object> PortPlanningOverviewSearch(object request, PagedRequest pageRequest, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/PortPlanningOverviewSearch", new { request, pageRequest }, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> PostponeActivity(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> PostponeActivity(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/PostponeActivity", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/PostponeActivity", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCertificateStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCertificateStatus(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveCertificateStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveCertificateStatus", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveDefectManagerInPortPlanning(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveDefectManagerInPortPlanning(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveDefectManagerInPortPlanning", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveDefectManagerInPortPlanning", request, cancellationToken);
         }
 
         public Task<object> SaveFuelChangeOverDetail(object entity, CancellationToken cancellationToken)
@@ -157,34 +158,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/SaveFuelChangeOverDetail", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveItemInPortPlanning(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveItemInPortPlanning(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveItemInPortPlanning", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveItemInPortPlanning", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveLandingFormDetailsStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveLandingFormDetailsStatus(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveLandingFormDetailsStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveLandingFormDetailsStatus", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SavePortActivities(object portPlanningList, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePortActivities(object portPlanningList, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/PortPlanningAPI/SavePortActivities?portPlanningList={0}&true={1}", cancellationToken, QueryString.Value(portPlanningList), QueryString.Value(@true));
+            return this.Get<UpdateResponse<bool>>("api/v1/PortPlanningAPI/SavePortActivities?portPlanningList={0}&value={1}", cancellationToken, QueryString.Value(portPlanningList), QueryString.Value(@value));
         }
 
-        public Task<object> SavePortPlanningActivity(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SavePortPlanningActivity(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PortPlanningAPI/SavePortPlanningActivity?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PortPlanningAPI/SavePortPlanningActivity?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveSearchTemplate(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveSearchTemplate(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PortPlanningAPI/SaveSearchTemplate?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PortPlanningAPI/SaveSearchTemplate?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdatePortActivityStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdatePortActivityStatus(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/UpdatePortActivityStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/UpdatePortActivityStatus", request, cancellationToken);
         }
 
         public Task<bool> ValidateTemplateName(object request, CancellationToken cancellationToken)

@@ -1,9 +1,13 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetComponentsForOrderLookup(object requestComponent, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> GetComponentsForOrderLookup(object requestComponent, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>(string.Format("api/v1/ProcurementAPI/GetComponentsForOrderLookup?requestComponent={0}", QueryString.Value(requestComponent)), request, cancellationToken);
+            return this.PostAsJSon<object, PagedRequest>(string.Format("api/v1/ProcurementAPI/GetComponentsForOrderLookup?requestComponent={0}", QueryString.Value(requestComponent)), request, cancellationToken);
         }
 
         public Task<object> GetManagementVesselLookup(object vesselFilter, CancellationToken cancellationToken)
@@ -32,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ProcurementAPI/GetProjectLookupSearch", searchRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetVesselAuxListPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object searchText, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(PagedRequest request, object searchText, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>(string.Format("api/v1/ProcurementAPI/GetVesselAuxListPaged?searchText={0}", QueryString.Value(searchText)), request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, PagedRequest>(string.Format("api/v1/ProcurementAPI/GetVesselAuxListPaged?searchText={0}", QueryString.Value(searchText)), request, cancellationToken);
         }
     }
 }

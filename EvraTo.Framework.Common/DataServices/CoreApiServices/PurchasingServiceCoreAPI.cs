@@ -1,9 +1,17 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.ProcurementTOM;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,29 +30,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/AddEditPOTextDetails", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateRequisitionRequest>> AddEditRequisitionDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CreateRequisitionRequest>> AddEditRequisitionDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateRequisitionRequest>, object>("api/v1/PurchasingAPI/AddEditRequisitionDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CreateRequisitionRequest>, object>("api/v1/PurchasingAPI/AddEditRequisitionDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> AuthoriseRequisition(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> AuthoriseRequisition(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PurchasingAPI/AuthoriseRequisition", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/AuthoriseRequisition", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CancelPLOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CancelPLOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PurchasingAPI/CancelPLOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/CancelPLOrder", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.OrderAccrualDetail> ChangeAccruals(global::EvraTo.DataServices.Shared.Contracts.Purchasing.ChangeAccrualRequest accrualDetails, CancellationToken cancellationToken)
+        public Task<OrderAccrualDetail> ChangeAccruals(ChangeAccrualRequest accrualDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Purchasing.OrderAccrualDetail, global::EvraTo.DataServices.Shared.Contracts.Purchasing.ChangeAccrualRequest>("api/v1/PurchasingAPI/ChangeAccruals", accrualDetails, cancellationToken);
+            return this.PostAsJSon<OrderAccrualDetail, ChangeAccrualRequest>("api/v1/PurchasingAPI/ChangeAccruals", accrualDetails, cancellationToken);
         }
 
-        public Task<object> ChangeEntityAccruals(global::EvraTo.DataServices.Shared.Contracts.Purchasing.ChangeEntityAccrualRequest entity, CancellationToken cancellationToken)
+        public Task<object> ChangeEntityAccruals(ChangeEntityAccrualRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Purchasing.ChangeEntityAccrualRequest>("api/v1/PurchasingAPI/ChangeEntityAccruals", entity, cancellationToken);
+            return this.PostAsJSon<object, ChangeEntityAccrualRequest>("api/v1/PurchasingAPI/ChangeEntityAccruals", entity, cancellationToken);
         }
 
         public Task<object> CheckCatalogueNameExists(object request, CancellationToken cancellationToken)
@@ -67,14 +75,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PurchasingAPI/CheckEntityInventoryPartExist?part={0}", cancellationToken, QueryString.Value(part));
         }
 
-        public Task<bool> CheckMarketPlaceForOrder(global::EvraTo.DataServices.Shared.Contracts.Purchasing.PurchaseOrderIdentifier purchaseOrderIdentifier, CancellationToken cancellationToken)
+        public Task<bool> CheckMarketPlaceForOrder(PurchaseOrderIdentifier purchaseOrderIdentifier, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, global::EvraTo.DataServices.Shared.Contracts.Purchasing.PurchaseOrderIdentifier>("api/v1/PurchasingAPI/CheckMarketPlaceForOrder", purchaseOrderIdentifier, cancellationToken);
+            return this.PostAsJSon<bool, PurchaseOrderIdentifier>("api/v1/PurchasingAPI/CheckMarketPlaceForOrder", purchaseOrderIdentifier, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.PendingOrderAuthorisationDetail> CheckOrderAuthorisationPending(object request, CancellationToken cancellationToken)
+        public Task<PendingOrderAuthorisationDetail> CheckOrderAuthorisationPending(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Purchasing.PendingOrderAuthorisationDetail, object>("api/v1/PurchasingAPI/CheckOrderAuthorisationPending", request, cancellationToken);
+            return this.PostAsJSon<PendingOrderAuthorisationDetail, object>("api/v1/PurchasingAPI/CheckOrderAuthorisationPending", request, cancellationToken);
         }
 
         public Task<bool> CheckOrderCertificatesReceived(object request, CancellationToken cancellationToken)
@@ -152,14 +160,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PurchasingAPI/DeleteCompanyGroupAssociate?cgaId={0}", cancellationToken, QueryString.Value(cgaId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteCompanyRelation(string identifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteCompanyRelation(string identifier, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/PurchasingAPI/DeleteCompanyRelation?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<UpdateResponse<bool>>("api/v1/PurchasingAPI/DeleteCompanyRelation?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteComparatorExceptionInvoice(object incId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteComparatorExceptionInvoice(object incId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/PurchasingAPI/DeleteComparatorExceptionInvoice?incId={0}", cancellationToken, QueryString.Value(incId));
+            return this.Get<UpdateResponse<bool>>("api/v1/PurchasingAPI/DeleteComparatorExceptionInvoice?incId={0}", cancellationToken, QueryString.Value(incId));
         }
 
         public Task<object> DeleteContactByContactId(object companyContactId, CancellationToken cancellationToken)
@@ -172,9 +180,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PurchasingAPI/DeleteDeliveryAddress?deaId={0}", cancellationToken, QueryString.Value(deaId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteEntityOrderTrackingDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteEntityOrderTrackingDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PurchasingAPI/DeleteEntityOrderTrackingDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/DeleteEntityOrderTrackingDetail", request, cancellationToken);
         }
 
         public Task<bool> DeleteEntityTechnicalDocument(object technicalDocumentId, CancellationToken cancellationToken)
@@ -192,9 +200,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/DeleteTechnicalDocumentDetails?documentIdentifier={0}", cancellationToken, QueryString.Value(documentIdentifier));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> DisputeEntityComparatorInvoice(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> DisputeEntityComparatorInvoice(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>, object>("api/v1/PurchasingAPI/DisputeEntityComparatorInvoice", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, object>("api/v1/PurchasingAPI/DisputeEntityComparatorInvoice", request, cancellationToken);
         }
 
         public Task<object> EntPurchGetSearchOrderPaged(object coreRequest, CancellationToken cancellationToken)
@@ -217,9 +225,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetAttachableRelatedSuppliers", attachCompanySearchRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.AuditLogDetail>> GetAuditLogs(object request, CancellationToken cancellationToken)
+        public Task<List<AuditLogDetail>> GetAuditLogs(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.AuditLogDetail>, object>("api/v1/PurchasingAPI/GetAuditLogs", request, cancellationToken);
+            return this.PostAsJSon<List<AuditLogDetail>, object>("api/v1/PurchasingAPI/GetAuditLogs", request, cancellationToken);
         }
 
         public Task<object> GetAuthorisePendingOrderByCoy(object request, CancellationToken cancellationToken)
@@ -252,19 +260,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetAvailableTOMRoleForCategory?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>> GetAvailableUserForTOMRole(object getUnmappedCrewToRoleRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<UserDetails>>> GetAvailableUserForTOMRole(object getUnmappedCrewToRoleRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>, object>("api/v1/PurchasingAPI/GetAvailableUserForTOMRole", getUnmappedCrewToRoleRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<UserDetails>>, object>("api/v1/PurchasingAPI/GetAvailableUserForTOMRole", getUnmappedCrewToRoleRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetCatIdsFromComponentIds(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetCatIdsFromComponentIds(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/PurchasingAPI/GetCatIdsFromComponentIds", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/PurchasingAPI/GetCatIdsFromComponentIds", request, cancellationToken);
         }
 
-        public Task<object> GetCatalogItemDetail(global::System.String catalogItemId, CancellationToken cancellationToken)
+        public Task<object> GetCatalogItemDetail(String catalogItemId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.String>("api/v1/PurchasingAPI/GetCatalogItemDetail", catalogItemId, cancellationToken);
+            return this.PostAsJSon<object, String>("api/v1/PurchasingAPI/GetCatalogItemDetail", catalogItemId, cancellationToken);
         }
 
         public Task<object> GetCatalogSuppliersOfferForOrder(object request, CancellationToken cancellationToken)
@@ -307,9 +315,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetCategoryRoles?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup> GetCmpPrimaryCategory(string companyId, CancellationToken cancellationToken)
+        public Task<Lookup> GetCmpPrimaryCategory(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>("api/v1/PurchasingAPI/GetCmpPrimaryCategory?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<Lookup>("api/v1/PurchasingAPI/GetCmpPrimaryCategory?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
         public Task<object> GetCommoditiesByCompanyId(object request, CancellationToken cancellationToken)
@@ -367,9 +375,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetCompanyProcurementStatsById", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup> GetComponentAccountCode(object request, CancellationToken cancellationToken)
+        public Task<Lookup> GetComponentAccountCode(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup, object>("api/v1/PurchasingAPI/GetComponentAccountCode", request, cancellationToken);
+            return this.PostAsJSon<Lookup, object>("api/v1/PurchasingAPI/GetComponentAccountCode", request, cancellationToken);
         }
 
         public Task<object> GetComponentsForOrder(object corePagedrequest, CancellationToken cancellationToken)
@@ -377,9 +385,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetComponentsForOrder", corePagedrequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetConsumablesCatalogue(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetConsumablesCatalogue(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/PurchasingAPI/GetConsumablesCatalogue", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/PurchasingAPI/GetConsumablesCatalogue", request, cancellationToken);
         }
 
         public Task<object> GetContactByContactId(object ccoId, CancellationToken cancellationToken)
@@ -392,9 +400,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetContactListByCompanyId?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetContractSupplierTypes(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetContractSupplierTypes(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/PurchasingAPI/GetContractSupplierTypes", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/PurchasingAPI/GetContractSupplierTypes", cancellationToken);
         }
 
         public Task<object> GetContractsByCompanyId(object request, CancellationToken cancellationToken)
@@ -442,9 +450,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntCatalogueDetailsPaged", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntCategoryDetails(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntCategoryDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/PurchasingAPI/GetEntCategoryDetails", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetEntCategoryDetails", request, cancellationToken);
         }
 
         public Task<object> GetEntCompRecoveryAuxDetailByErdId(object request, CancellationToken cancellationToken)
@@ -472,9 +480,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntSupDetailsForQuoteAuth", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityAuxiliaryDetailByEolId(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntityAuxiliaryDetailByEolId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByEolId", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByEolId", request, cancellationToken);
         }
 
         public Task<object> GetEntityAuxiliaryDetailByIedId(object request, CancellationToken cancellationToken)
@@ -497,9 +505,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntityComponentTree", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateEntityInvoiceOrderDetails> GetEntityOrderDetailsToCreateInvoice(object request, CancellationToken cancellationToken)
+        public Task<CreateEntityInvoiceOrderDetails> GetEntityOrderDetailsToCreateInvoice(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateEntityInvoiceOrderDetails, object>("api/v1/PurchasingAPI/GetEntityOrderDetailsToCreateInvoice", request, cancellationToken);
+            return this.PostAsJSon<CreateEntityInvoiceOrderDetails, object>("api/v1/PurchasingAPI/GetEntityOrderDetailsToCreateInvoice", request, cancellationToken);
         }
 
         public Task<object> GetEntityOrderHeaderDetail(object request, CancellationToken cancellationToken)
@@ -507,9 +515,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntityOrderHeaderDetail", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityOrderNoteTypes(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntityOrderNoteTypes(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/PurchasingAPI/GetEntityOrderNoteTypes", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetEntityOrderNoteTypes", request, cancellationToken);
         }
 
         public Task<object> GetEntityOrderNotes(object request, CancellationToken cancellationToken)
@@ -547,9 +555,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetEntityUnmatchedDetailForEdit?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetExceptionInvoiceDetailPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetExceptionInvoiceDetailPaged(object corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetExceptionInvoiceDetailPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetExceptionInvoiceDetailPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<int> GetExpectedOrderCount(object request, CancellationToken cancellationToken)
@@ -567,7 +575,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetExpectedOrdersByPosition?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<object> GetFilesExportedImported(bool includeDate, bool includeRFQSent, bool includeFreightSent, bool includeQuotesReceived, bool includeFreightReceived, global::System.DateTime date, string filename, string coy_id, string orderno, CancellationToken cancellationToken)
+        public Task<object> GetFilesExportedImported(bool includeDate, bool includeRFQSent, bool includeFreightSent, bool includeQuotesReceived, bool includeFreightReceived, DateTime date, string filename, string coy_id, string orderno, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/PurchasingAPI/GetFilesExportedImported?includeDate={0}&includeRFQSent={1}&includeFreightSent={2}&includeQuotesReceived={3}&includeFreightReceived={4}&date={5}&filename={6}&coy_id={7}&orderno={8}", cancellationToken, QueryString.Value(includeDate), QueryString.Value(includeRFQSent), QueryString.Value(includeFreightSent), QueryString.Value(includeQuotesReceived), QueryString.Value(includeFreightReceived), QueryString.Value(date), QueryString.Value(filename), QueryString.Value(coy_id), QueryString.Value(orderno));
         }
@@ -597,9 +605,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetInvoiceDetailsByEicId?eicId={0}", cancellationToken, QueryString.Value(eicId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityComparatorInvoiceSearchResponse>>> GetLandingEntityComparatorInvoiceList(object coreRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>> GetLandingEntityComparatorInvoiceList(object coreRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.EntityComparatorInvoiceSearchResponse>>, object>("api/v1/PurchasingAPI/GetLandingEntityComparatorInvoiceList", coreRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>, object>("api/v1/PurchasingAPI/GetLandingEntityComparatorInvoiceList", coreRequest, cancellationToken);
         }
 
         public Task<object> GetLastFreightFileExported(CancellationToken cancellationToken)
@@ -637,9 +645,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetLinkedDefectsByOrderId", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedOrderLinesDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedOrderLinesDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetLinkedOrderLinesDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetLinkedOrderLinesDetail", request, cancellationToken);
         }
 
         public Task<object> GetLinkedOrders(object request, CancellationToken cancellationToken)
@@ -677,9 +685,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetMappedTOMRoleForCategory?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>> GetMappedUserForTOMRole(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<UserDetails>>> GetMappedUserForTOMRole(object corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>, object>("api/v1/PurchasingAPI/GetMappedUserForTOMRole", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<UserDetails>>, object>("api/v1/PurchasingAPI/GetMappedUserForTOMRole", corePagedRequest, cancellationToken);
         }
 
         public Task<object> GetMemoDetailById(object morId, CancellationToken cancellationToken)
@@ -687,14 +695,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetMemoDetailById?morId={0}", cancellationToken, QueryString.Value(morId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.MemoRecipientDetail> GetMemoNoteTypeList(object isReplied, CancellationToken cancellationToken)
+        public Task<MemoRecipientDetail> GetMemoNoteTypeList(object isReplied, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Purchasing.MemoRecipientDetail>("api/v1/PurchasingAPI/GetMemoNoteTypeList?isReplied={0}", cancellationToken, QueryString.Value(isReplied));
+            return this.Get<MemoRecipientDetail>("api/v1/PurchasingAPI/GetMemoNoteTypeList?isReplied={0}", cancellationToken, QueryString.Value(isReplied));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.MemoRecipientDetail> GetMemoRecipientDetails(object request, CancellationToken cancellationToken)
+        public Task<MemoRecipientDetail> GetMemoRecipientDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Purchasing.MemoRecipientDetail, object>("api/v1/PurchasingAPI/GetMemoRecipientDetails", request, cancellationToken);
+            return this.PostAsJSon<MemoRecipientDetail, object>("api/v1/PurchasingAPI/GetMemoRecipientDetails", request, cancellationToken);
         }
 
         public Task<object> GetOfficeDetailByOrder(object request, CancellationToken cancellationToken)
@@ -722,9 +730,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderDeliveryHistory", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateInvoiceOrderDetails> GetOrderDetailsToCreateInvoice(object request, CancellationToken cancellationToken)
+        public Task<CreateInvoiceOrderDetails> GetOrderDetailsToCreateInvoice(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateInvoiceOrderDetails, object>("api/v1/PurchasingAPI/GetOrderDetailsToCreateInvoice", request, cancellationToken);
+            return this.PostAsJSon<CreateInvoiceOrderDetails, object>("api/v1/PurchasingAPI/GetOrderDetailsToCreateInvoice", request, cancellationToken);
         }
 
         public Task<object> GetOrderFreightHeader(object request, CancellationToken cancellationToken)
@@ -742,9 +750,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderLineAttachmentList", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetOrderLineAttachments(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetOrderLineAttachments(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetOrderLineAttachments", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetOrderLineAttachments", request, cancellationToken);
         }
 
         public Task<object> GetOrderLineDetail(object request, CancellationToken cancellationToken)
@@ -772,9 +780,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderLineList", corePagedRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetOrderLineSerialNoAttachments(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetOrderLineSerialNoAttachments(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetOrderLineSerialNoAttachments", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/GetOrderLineSerialNoAttachments", request, cancellationToken);
         }
 
         public Task<object> GetOrderLineSerialNumberDetail(object request, CancellationToken cancellationToken)
@@ -832,19 +840,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetOutstandingPurchaseOrders?vesselPartId={0}", cancellationToken, QueryString.Value(vesselPartId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.PurchaseOrderSummaryDeliveryDetail> GetPOSummaryDeliveryDetail(object getPOSummaryDeliveryDetail, CancellationToken cancellationToken)
+        public Task<PurchaseOrderSummaryDeliveryDetail> GetPOSummaryDeliveryDetail(object getPOSummaryDeliveryDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Purchasing.PurchaseOrderSummaryDeliveryDetail, object>("api/v1/PurchasingAPI/GetPOSummaryDeliveryDetail", getPOSummaryDeliveryDetail, cancellationToken);
+            return this.PostAsJSon<PurchaseOrderSummaryDeliveryDetail, object>("api/v1/PurchasingAPI/GetPOSummaryDeliveryDetail", getPOSummaryDeliveryDetail, cancellationToken);
         }
 
-        public Task<object> GetPTOMPartListById(global::System.Collections.Generic.List<string> inventoryIdList, CancellationToken cancellationToken)
+        public Task<object> GetPTOMPartListById(List<string> inventoryIdList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/PurchasingAPI/GetPTOMPartListById", inventoryIdList, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/PurchasingAPI/GetPTOMPartListById", inventoryIdList, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPTOMSystemAreaListForLookup(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPTOMSystemAreaListForLookup(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/PurchasingAPI/GetPTOMSystemAreaListForLookup", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetPTOMSystemAreaListForLookup", request, cancellationToken);
         }
 
         public Task<object> GetPendingCertOrderLine(object corePageRequest, CancellationToken cancellationToken)
@@ -892,9 +900,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetPendingOrdersUsingCoyAndEpiId", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.OrderPickUpFromDetails> GetPickUpFromDetailsByOrder(object request, CancellationToken cancellationToken)
+        public Task<OrderPickUpFromDetails> GetPickUpFromDetailsByOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Purchasing.OrderPickUpFromDetails, object>("api/v1/PurchasingAPI/GetPickUpFromDetailsByOrder", request, cancellationToken);
+            return this.PostAsJSon<OrderPickUpFromDetails, object>("api/v1/PurchasingAPI/GetPickUpFromDetailsByOrder", request, cancellationToken);
         }
 
         public Task<object> GetPurchAttributeByLookupCode(object request, CancellationToken cancellationToken)
@@ -922,9 +930,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetRelatedCompanies?selectedCompanyId={0}", cancellationToken, QueryString.Value(selectedCompanyId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetRoleNameForEntityOrderAuthorization(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetRoleNameForEntityOrderAuthorization(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/PurchasingAPI/GetRoleNameForEntityOrderAuthorization", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/PurchasingAPI/GetRoleNameForEntityOrderAuthorization", cancellationToken);
         }
 
         public Task<object> GetSalesLinkedPODetails(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)
@@ -947,9 +955,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetServiceHeaderDetailByVivId", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSparePartDetails(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSparePartDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/PurchasingAPI/GetSparePartDetails", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetSparePartDetails", request, cancellationToken);
         }
 
         public Task<object> GetSparePartTypeByOrdTypes(object request, CancellationToken cancellationToken)
@@ -962,14 +970,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetSparePartTypes", cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.SummaryPurchaseOrderFreightCargo> GetSummaryPoDetails(object request, CancellationToken cancellationToken)
+        public Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Purchasing.SummaryPurchaseOrderFreightCargo, object>("api/v1/PurchasingAPI/GetSummaryPoDetails", request, cancellationToken);
+            return this.PostAsJSon<SummaryPurchaseOrderFreightCargo, object>("api/v1/PurchasingAPI/GetSummaryPoDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightCargo(object request, CancellationToken cancellationToken)
+        public Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightCargo(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Purchasing.SummaryPurchaseOrderFreightCargo, object>("api/v1/PurchasingAPI/GetSummaryPoFreightCargo", request, cancellationToken);
+            return this.PostAsJSon<SummaryPurchaseOrderFreightCargo, object>("api/v1/PurchasingAPI/GetSummaryPoFreightCargo", request, cancellationToken);
         }
 
         public Task<object> GetSummaryPoFreightDetails(object request, CancellationToken cancellationToken)
@@ -987,14 +995,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetSupplierAssessmentDetail?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSupplierCategory(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSupplierCategory(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/PurchasingAPI/GetSupplierCategory", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/PurchasingAPI/GetSupplierCategory", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSupplierCommodityTypes(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSupplierCommodityTypes(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/PurchasingAPI/GetSupplierCommodityTypes", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/PurchasingAPI/GetSupplierCommodityTypes", cancellationToken);
         }
 
         public Task<object> GetSupplierDetailById(object request, CancellationToken cancellationToken)
@@ -1037,9 +1045,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetSupplierVesselDeliveryFeedbackPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.ProcurementTOM.PTOMPPMVesselComponentMappingDetail>> GetSystemAreaListForTree(object request, CancellationToken cancellationToken)
+        public Task<List<PTOMPPMVesselComponentMappingDetail>> GetSystemAreaListForTree(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.ProcurementTOM.PTOMPPMVesselComponentMappingDetail>, object>("api/v1/PurchasingAPI/GetSystemAreaListForTree", request, cancellationToken);
+            return this.PostAsJSon<List<PTOMPPMVesselComponentMappingDetail>, object>("api/v1/PurchasingAPI/GetSystemAreaListForTree", request, cancellationToken);
         }
 
         public Task<object> GetTOMCategoryList(object filter, CancellationToken cancellationToken)
@@ -1067,9 +1075,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetTOMTypeList", req, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTaxCodesByCoyId(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetTaxCodesByCoyId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/PurchasingAPI/GetTaxCodesByCoyId", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/GetTaxCodesByCoyId", request, cancellationToken);
         }
 
         public Task<object> GetTechnicalDocumentsByCompanyAndOrder(object filter, CancellationToken cancellationToken)
@@ -1087,19 +1095,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetTrackedOrderByCoy", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTransportModes(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetTransportModes(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/PurchasingAPI/GetTransportModes", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/PurchasingAPI/GetTransportModes", cancellationToken);
         }
 
-        public Task<object> GetUserEmailForEntityOrderAuthorization(global::EvraTo.DataServices.Shared.Contracts.Purchasing.EntityOrderAuthorizationDetail authorizationDetail, CancellationToken cancellationToken)
+        public Task<object> GetUserEmailForEntityOrderAuthorization(EntityOrderAuthorizationDetail authorizationDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Purchasing.EntityOrderAuthorizationDetail>("api/v1/PurchasingAPI/GetUserEmailForEntityOrderAuthorization", authorizationDetail, cancellationToken);
+            return this.PostAsJSon<object, EntityOrderAuthorizationDetail>("api/v1/PurchasingAPI/GetUserEmailForEntityOrderAuthorization", authorizationDetail, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetVesselAccountCompanyInfo(string vesselId, CancellationToken cancellationToken = default)
+        public Task<UpdateResponse<bool>> GetVesselAccountCompanyInfo(string vesselId, CancellationToken cancellationToken = default)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/PurchasingAPI/GetVesselAccountCompanyInfo?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<UpdateResponse<bool>>("api/v1/PurchasingAPI/GetVesselAccountCompanyInfo?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetVesselInventoryLocation(object request, CancellationToken cancellationToken)
@@ -1127,19 +1135,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetVesselPartDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateRequisitionRequest> GetVesselRequisitionForCopy(object request, CancellationToken cancellationToken)
+        public Task<CreateRequisitionRequest> GetVesselRequisitionForCopy(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateRequisitionRequest, object>("api/v1/PurchasingAPI/GetVesselRequisitionForCopy", request, cancellationToken);
+            return this.PostAsJSon<CreateRequisitionRequest, object>("api/v1/PurchasingAPI/GetVesselRequisitionForCopy", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateRequisitionRequest> GetVesselRequisitionForEdit(object request, CancellationToken cancellationToken)
+        public Task<CreateRequisitionRequest> GetVesselRequisitionForEdit(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Purchasing.CreateRequisitionRequest, object>("api/v1/PurchasingAPI/GetVesselRequisitionForEdit", request, cancellationToken);
+            return this.PostAsJSon<CreateRequisitionRequest, object>("api/v1/PurchasingAPI/GetVesselRequisitionForEdit", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.WarehouseDetails>> GetWarehousesByVessel(object request, CancellationToken cancellationToken)
+        public Task<List<WarehouseDetails>> GetWarehousesByVessel(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.WarehouseDetails>, object>("api/v1/PurchasingAPI/GetWarehousesByVessel", request, cancellationToken);
+            return this.PostAsJSon<List<WarehouseDetails>, object>("api/v1/PurchasingAPI/GetWarehousesByVessel", request, cancellationToken);
         }
 
         public Task<object> InitiateFlightItineraryEmail(object parameters, CancellationToken cancellationToken)
@@ -1247,9 +1255,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/SaveCompanyCurrency", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> SaveCompanyDetails(object entity, CancellationToken cancellationToken)
+        public Task<List<Lookup>> SaveCompanyDetails(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/PurchasingAPI/SaveCompanyDetails", entity, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/SaveCompanyDetails", entity, cancellationToken);
         }
 
         public Task<object> SaveCompanyDiscount(object req, CancellationToken cancellationToken)
@@ -1322,14 +1330,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveInvoiceAddress", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.MemoRecipientDetail> SaveMemoOrderNote(object memo, CancellationToken cancellationToken)
+        public Task<MemoRecipientDetail> SaveMemoOrderNote(object memo, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Purchasing.MemoRecipientDetail>("api/v1/PurchasingAPI/SaveMemoOrderNote?memo={0}", cancellationToken, QueryString.Value(memo));
+            return this.Get<MemoRecipientDetail>("api/v1/PurchasingAPI/SaveMemoOrderNote?memo={0}", cancellationToken, QueryString.Value(memo));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveOrderHeaderDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveOrderHeaderDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/PurchasingAPI/SaveOrderHeaderDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/SaveOrderHeaderDetail", entity, cancellationToken);
         }
 
         public Task<object> SaveOrderMemoDetail(object request, CancellationToken cancellationToken)
@@ -1367,9 +1375,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveTechnicalDocument", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::EvraTo.DataServices.Shared.Contracts.Purchasing.TechnicalDocument>> SaveTechnicalDocumentDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<TechnicalDocument>> SaveTechnicalDocumentDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::EvraTo.DataServices.Shared.Contracts.Purchasing.TechnicalDocument>, object>("api/v1/PurchasingAPI/SaveTechnicalDocumentDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<TechnicalDocument>, object>("api/v1/PurchasingAPI/SaveTechnicalDocumentDetails", request, cancellationToken);
         }
 
         public Task<object> SearchEntityComponentPaged(object corePagedRequest, CancellationToken cancellationToken)
@@ -1392,9 +1400,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/SearchPTOMPartList?requestObject={0}", cancellationToken, QueryString.Value(requestObject));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> SearchProjectsByDescription(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> SearchProjectsByDescription(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/PurchasingAPI/SearchProjectsByDescription", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/SearchProjectsByDescription", request, cancellationToken);
         }
 
         public Task<object> SearchPurchaseOrdersPaged(object corePagedRequest, CancellationToken cancellationToken)

@@ -1,9 +1,14 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -27,9 +32,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/DeleteEventLogs", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> ForceFailedRecordsRequest(object failedRecordTablesInfo, CancellationToken cancellationToken)
+        public Task<SpecialisedObservableCollection<MenuItem>> ForceFailedRecordsRequest(object failedRecordTablesInfo, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>, object>("api/v1/ReplicationAPI/ForceFailedRecordsRequest", failedRecordTablesInfo, cancellationToken);
+            return this.PostAsJSon<SpecialisedObservableCollection<MenuItem>, object>("api/v1/ReplicationAPI/ForceFailedRecordsRequest", failedRecordTablesInfo, cancellationToken);
         }
 
         public Task<object> GenerateDBBackupNumber(object @value, CancellationToken cancellationToken)
@@ -42,14 +47,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GenerateManualChangeLog", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GenerateMultipleDocumentRequest(object requestDetails, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GenerateMultipleDocumentRequest(object requestDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/ReplicationAPI/GenerateMultipleDocumentRequest", requestDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ReplicationAPI/GenerateMultipleDocumentRequest", requestDetails, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GenerateNewDocumentRequest(object requestDetails, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GenerateNewDocumentRequest(object requestDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/ReplicationAPI/GenerateNewDocumentRequest", requestDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ReplicationAPI/GenerateNewDocumentRequest", requestDetails, cancellationToken);
         }
 
         public Task<object> GetAllFieldsByStatus(object request, CancellationToken cancellationToken)
@@ -182,9 +187,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ReplicationAPI/GetIsArchiveApplicationExecuting", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetLookupTableData(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetLookupTableData(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ReplicationAPI/GetLookupTableData", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/ReplicationAPI/GetLookupTableData", request, cancellationToken);
         }
 
         public Task<bool> GetNewExportImportRequest(object request, CancellationToken cancellationToken)
@@ -292,9 +297,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetSitePackageDetailList", pagedRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSupportCategories(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSupportCategories(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ReplicationAPI/GetSupportCategories", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/ReplicationAPI/GetSupportCategories", cancellationToken);
         }
 
         public Task<object> GetSupportIssueHistory(object supportId, CancellationToken cancellationToken)
@@ -307,9 +312,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ReplicationAPI/GetSupportIssueSearch?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSupportIssueTypes(int supportCategoryId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSupportIssueTypes(int supportCategoryId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ReplicationAPI/GetSupportIssueTypes?supportCategoryId={0}", cancellationToken, QueryString.Value(supportCategoryId));
+            return this.Get<List<Lookup>>("api/v1/ReplicationAPI/GetSupportIssueTypes?supportCategoryId={0}", cancellationToken, QueryString.Value(supportCategoryId));
         }
 
         public Task<bool> GetTableAndFieldDetail(object selectedTableId, CancellationToken cancellationToken)
@@ -472,9 +477,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/UpdateEventLogsComment", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> UpdateFailedRecordStatus(object updateFailedRecordInfo, CancellationToken cancellationToken)
+        public Task<SpecialisedObservableCollection<MenuItem>> UpdateFailedRecordStatus(object updateFailedRecordInfo, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>, object>("api/v1/ReplicationAPI/UpdateFailedRecordStatus", updateFailedRecordInfo, cancellationToken);
+            return this.PostAsJSon<SpecialisedObservableCollection<MenuItem>, object>("api/v1/ReplicationAPI/UpdateFailedRecordStatus", updateFailedRecordInfo, cancellationToken);
         }
 
         public Task<object> UpdateSiteDetail(object entity, CancellationToken cancellationToken)

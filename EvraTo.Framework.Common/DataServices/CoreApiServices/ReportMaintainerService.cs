@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -37,14 +39,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetAvailableExportTypeForReport", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAvailableModuleForReport(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAvailableModuleForReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ReportMaintainerAPI/GetAvailableModuleForReport", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/ReportMaintainerAPI/GetAvailableModuleForReport", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAvailableRoleForReport(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAvailableRoleForReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ReportMaintainerAPI/GetAvailableRoleForReport", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/ReportMaintainerAPI/GetAvailableRoleForReport", request, cancellationToken);
         }
 
         public Task<object> GetMappedExportTypesForReport(object request, CancellationToken cancellationToken)
@@ -52,14 +54,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetMappedExportTypesForReport", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMappedModuleForReport(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetMappedModuleForReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ReportMaintainerAPI/GetMappedModuleForReport", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/ReportMaintainerAPI/GetMappedModuleForReport", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMappedRoleForReport(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetMappedRoleForReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ReportMaintainerAPI/GetMappedRoleForReport", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/ReportMaintainerAPI/GetMappedRoleForReport", request, cancellationToken);
         }
 
         public Task<object> GetMyFavouriteReportList(CancellationToken cancellationToken)
@@ -77,9 +79,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportControlList", cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.ReportSetupDetail> GetReportDetailByOffice(object request, CancellationToken cancellationToken)
+        public Task<ReportSetupDetail> GetReportDetailByOffice(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.ReportSetupDetail, object>("api/v1/ReportMaintainerAPI/GetReportDetailByOffice", request, cancellationToken);
+            return this.PostAsJSon<ReportSetupDetail, object>("api/v1/ReportMaintainerAPI/GetReportDetailByOffice", request, cancellationToken);
         }
 
         public Task<object> GetReportDetailsById(object request, CancellationToken cancellationToken)
@@ -92,9 +94,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetReportExportTypeFiles", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetReportExportTypeList(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetReportExportTypeList(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ReportMaintainerAPI/GetReportExportTypeList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/ReportMaintainerAPI/GetReportExportTypeList", cancellationToken);
         }
 
         public Task<object> GetReportFetchImplementation(CancellationToken cancellationToken)
@@ -142,9 +144,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportParameterTypeDetails", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetReportTypeList(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetReportTypeList(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ReportMaintainerAPI/GetReportTypeList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/ReportMaintainerAPI/GetReportTypeList", cancellationToken);
         }
 
         public Task<object> GetReportsByUserRole(CancellationToken cancellationToken)

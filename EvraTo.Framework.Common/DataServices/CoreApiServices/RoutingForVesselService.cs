@@ -1,9 +1,10 @@
+using System;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -37,7 +38,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/RoutingForVesselAPI/GetCurrentLocation?imo={0}", QueryString.Value(imo));
         }
 
-        public Task<object> GetCurrentLocationByDate(object imo, global::System.DateTime fromDate, global::System.DateTime dateTo)
+        public Task<object> GetCurrentLocationByDate(object imo, DateTime fromDate, DateTime dateTo)
         {
             return this.Get<object>("api/v1/RoutingForVesselAPI/GetCurrentLocationByDate?imo={0}&fromDate={1}&dateTo={2}", QueryString.Value(imo), QueryString.Value(fromDate), QueryString.Value(dateTo));
         }

@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ConvertSalesQuoteToOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ConvertSalesQuoteToOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SalesOrderAPI/ConvertSalesQuoteToOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SalesOrderAPI/ConvertSalesQuoteToOrder", request, cancellationToken);
         }
 
         public Task<object> CopySalesOrder(object entity, CancellationToken cancellationToken)
@@ -52,9 +55,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetEntityProjectAuditEventLogs", req, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetEntityProjectByCoyAndCode(object request, CancellationToken cancellationToken)
+        public Task<List<TableAttribute>> GetEntityProjectByCoyAndCode(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>, object>("api/v1/SalesOrderAPI/GetEntityProjectByCoyAndCode", request, cancellationToken);
+            return this.PostAsJSon<List<TableAttribute>, object>("api/v1/SalesOrderAPI/GetEntityProjectByCoyAndCode", request, cancellationToken);
         }
 
         public Task<object> GetEntityProjectDetailsById(string projectId, CancellationToken cancellationToken)
@@ -92,9 +95,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SalesOrderAPI/GetEntitySalesOrderMemoList?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.GroupedItemSummary>> GetEntitySalesOrderPreviewsGroupInfo(object request, CancellationToken cancellationToken)
+        public Task<List<GroupedItemSummary>> GetEntitySalesOrderPreviewsGroupInfo(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.GroupedItemSummary>, object>("api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsGroupInfo", request, cancellationToken);
+            return this.PostAsJSon<List<GroupedItemSummary>, object>("api/v1/SalesOrderAPI/GetEntitySalesOrderPreviewsGroupInfo", request, cancellationToken);
         }
 
         public Task<object> GetEntitySalesOrderPreviewsPaged(object request, CancellationToken cancellationToken)
@@ -107,9 +110,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetProjectDetailsForEntityPaged", projectRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSaleOrderLineDetails(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSaleOrderLineDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/SalesOrderAPI/GetSaleOrderLineDetails", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/SalesOrderAPI/GetSaleOrderLineDetails", request, cancellationToken);
         }
 
         public Task<object> GetSalesOrderCustomerDetail(string coyId, string orderNo, CancellationToken cancellationToken)
@@ -132,9 +135,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SalesOrderAPI/GetSalesOrderGeneralDetail?coyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(orderNumber));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSalesOrderMemoType(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSalesOrderMemoType(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/SalesOrderAPI/GetSalesOrderMemoType", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/SalesOrderAPI/GetSalesOrderMemoType", request, cancellationToken);
         }
 
         public Task<object> GetSalesOrderStageStausMapDetails(CancellationToken cancellationToken)
@@ -187,9 +190,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/SalesOrderAPI/IsSalesOrderLineAvailable?loc={0}", cancellationToken, QueryString.Value(loc));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> LinkedUnlinkedSalesPO(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> LinkedUnlinkedSalesPO(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/SalesOrderAPI/LinkedUnlinkedSalesPO", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/SalesOrderAPI/LinkedUnlinkedSalesPO", request, cancellationToken);
         }
 
         public Task<object> SalesShipmentLines(string identifier, CancellationToken cancellationToken)
@@ -197,14 +200,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SalesOrderAPI/SalesShipmentLines?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveConfirmShipmentDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveConfirmShipmentDetails(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/SalesOrderAPI/SaveConfirmShipmentDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/SalesOrderAPI/SaveConfirmShipmentDetails", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCustomerPoNumber(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCustomerPoNumber(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SalesOrderAPI/SaveCustomerPoNumber", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SalesOrderAPI/SaveCustomerPoNumber", request, cancellationToken);
         }
 
         public Task<object> SaveSalesEntityOrderNotes(object request, CancellationToken cancellationToken)
@@ -217,14 +220,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/SaveSalesOrderLines", req, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveSalesOrderMemo(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveSalesOrderMemo(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/SalesOrderAPI/SaveSalesOrderMemo", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/SalesOrderAPI/SaveSalesOrderMemo", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateSalesOrderStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateSalesOrderStatus(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SalesOrderAPI/UpdateSalesOrderStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SalesOrderAPI/UpdateSalesOrderStatus", request, cancellationToken);
         }
 
         public Task<object> ValidateCreateRequisition(object req, CancellationToken cancellationToken)

@@ -1,9 +1,13 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -37,9 +41,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/CompanyDetailsByCmpId?destinationCompanyId={0}", cancellationToken, QueryString.Value(destinationCompanyId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteAccountPayableGroups(object entity)
+        public Task<UpdateResponse<bool>> DeleteAccountPayableGroups(object entity)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/ShipsureMaintainerAPI/DeleteAccountPayableGroups", entity);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ShipsureMaintainerAPI/DeleteAccountPayableGroups", entity);
         }
 
         public Task<bool> DeleteAdministrationSupplierInvoice(object administrationList)
@@ -72,14 +76,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetAccountPayableGroupsForMap?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllAvailableClientCompanies(object @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAllAvailableClientCompanies(object @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllAvailableClientCompanies?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllAvailableClientCompanies?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllVettingCategory(bool @false)
+        public Task<List<Lookup>> GetAllVettingCategory(bool @value)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllVettingCategory?false={0}", QueryString.Value(@false));
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllVettingCategory?value={0}", QueryString.Value(@value));
         }
 
         public Task<object> GetApplicableDocType(object request, CancellationToken cancellationToken)
@@ -97,14 +101,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetAssignedCustomerDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAvailableCategoriesForUser(string selectedUserId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAvailableCategoriesForUser(string selectedUserId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ShipsureMaintainerAPI/GetAvailableCategoriesForUser?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAvailableCategoriesForUser?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetBankDetailForChildBankList(object request)
+        public Task<List<Lookup>> GetBankDetailForChildBankList(object request)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailForChildBankList", request);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailForChildBankList", request);
         }
 
         public Task<object> GetBankDetailsByBadIdAndVRId(object request)
@@ -152,9 +156,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyAddressByCoyCmpId?cmpCoyId={0}&companyId={1}", cancellationToken, QueryString.Value(cmpCoyId), QueryString.Value(companyId));
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetCompanyCurrencyListByCoyId(object accountingCompanyId, CancellationToken cancellationToken)
+        public Task<List<string>> GetCompanyCurrencyListByCoyId(object accountingCompanyId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/ShipsureMaintainerAPI/GetCompanyCurrencyListByCoyId?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+            return this.Get<List<string>>("api/v1/ShipsureMaintainerAPI/GetCompanyCurrencyListByCoyId?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
         public Task<object> GetCompanyDetailsById(string cmpId, CancellationToken cancellationToken)
@@ -167,9 +171,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetCompanyDocumentList", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCompanyEntityDetails(object selectedSupplierId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCompanyEntityDetails(object selectedSupplierId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails?selectedSupplierId={0}", cancellationToken, QueryString.Value(selectedSupplierId));
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails?selectedSupplierId={0}", cancellationToken, QueryString.Value(selectedSupplierId));
         }
 
         public Task<object> GetCompanyPrimaryDetails(string companyId)
@@ -177,9 +181,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyPrimaryDetails?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCompanyRejectionReasons(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCompanyRejectionReasons(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, global::System.Collections.Generic.List<string>>("api/v1/ShipsureMaintainerAPI/GetCompanyRejectionReasons", items, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, List<string>>("api/v1/ShipsureMaintainerAPI/GetCompanyRejectionReasons", items, cancellationToken);
         }
 
         public Task<object> GetCompanySearchResponseById(string id)
@@ -187,9 +191,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanySearchResponseById?id={0}", QueryString.Value(id));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCompanyServiceAndClientsMapping(string companyId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCompanyServiceAndClientsMapping(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ShipsureMaintainerAPI/GetCompanyServiceAndClientsMapping?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetCompanyServiceAndClientsMapping?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
         public Task<object> GetCompanyServices(string companyId, CancellationToken cancellationToken = default)
@@ -252,9 +256,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetIBANDetails?history={0}", QueryString.Value(history));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMappedCategoriesForUser(string selectedUserId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetMappedCategoriesForUser(string selectedUserId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/ShipsureMaintainerAPI/GetMappedCategoriesForUser?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetMappedCategoriesForUser?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
         }
 
         public Task<bool> GetOCRAssignedEmailAddressByCompanyId(object companyId)
@@ -267,9 +271,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetOCRBillingCompanyEmailAddressByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOfficeListByType(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum> items, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetOfficeListByType(List<CompanyTypeEnum> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum>>("api/v1/ShipsureMaintainerAPI/GetOfficeListByType", items, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, List<CompanyTypeEnum>>("api/v1/ShipsureMaintainerAPI/GetOfficeListByType", items, cancellationToken);
         }
 
         public Task<object> GetServicesByCompanyIdV2(object cmpId)
@@ -282,9 +286,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetSubAccountPayableGroups?parentAccountPayableGroupId={0}", QueryString.Value(parentAccountPayableGroupId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetTableAttributesForInvoicing(int t_ACC_TEMPORARY_INV_HDR)
+        public Task<List<TableAttribute>> GetTableAttributesForInvoicing(int t_ACC_TEMPORARY_INV_HDR)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>>("api/v1/ShipsureMaintainerAPI/GetTableAttributesForInvoicing?t_ACC_TEMPORARY_INV_HDR={0}", QueryString.Value(t_ACC_TEMPORARY_INV_HDR));
+            return this.Get<List<TableAttribute>>("api/v1/ShipsureMaintainerAPI/GetTableAttributesForInvoicing?t_ACC_TEMPORARY_INV_HDR={0}", QueryString.Value(t_ACC_TEMPORARY_INV_HDR));
         }
 
         public Task<object> GetTemplateListByCategoryId(string categoryId)
@@ -332,9 +336,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveAccountPayableGroups", entity);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> SaveCmpSupplierClientMapping(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> SaveCmpSupplierClientMapping(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/ShipsureMaintainerAPI/SaveCmpSupplierClientMapping", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/ShipsureMaintainerAPI/SaveCmpSupplierClientMapping", request, cancellationToken);
         }
 
         public Task<bool> SaveCompanyAccountPayableGroup(object request)

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -77,9 +79,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/SuperintendentDashboardAPI/GetDashboardVessel?isEnteringMgmt={0}&isLeftMgmt={1}&isLeavingMgmt={2}&selectedId={3}", QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId)), getTypeIdInput);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDashboardVesselDetail(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<List<Lookup>> GetDashboardVesselDetail(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SuperintendentDashboardAPI/GetDashboardVesselDetail?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+            return this.Get<List<Lookup>>("api/v1/SuperintendentDashboardAPI/GetDashboardVesselDetail?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
         public Task<object> GetDrillAndCampaignOverViewCount(object request)
@@ -162,14 +164,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetPortPlanningDetails?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetUnderperformanceFuelDetails(object getTypeId, bool @false, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
+        public Task<object> GetUnderperformanceFuelDetails(object getTypeId, bool @value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails?getTypeId={0}&false={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(getTypeId), QueryString.Value(@false), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
+            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails?getTypeId={0}&value={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(getTypeId), QueryString.Value(@value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
         }
 
-        public Task<object> GetUnderperformanceSpeedDetails(object getTypeId, bool @true, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
+        public Task<object> GetUnderperformanceSpeedDetails(object getTypeId, bool @value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails?getTypeId={0}&true={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(getTypeId), QueryString.Value(@true), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
+            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails?getTypeId={0}&value={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(getTypeId), QueryString.Value(@value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
         }
 
         public Task<object> GetVesselIds(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)

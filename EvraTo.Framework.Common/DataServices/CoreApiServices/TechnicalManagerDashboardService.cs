@@ -1,9 +1,10 @@
+using System;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<global::System.DateTime?> GetLastRefreshedDate(CancellationToken cancellationToken)
+        public Task<DateTime?> GetLastRefreshedDate(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.DateTime?>("api/v1/TechnicalManagerDashboardAPI/GetLastRefreshedDate", cancellationToken);
+            return this.Get<DateTime?>("api/v1/TechnicalManagerDashboardAPI/GetLastRefreshedDate", cancellationToken);
         }
 
         public Task<object> GetOfficeSummaryData(CancellationToken cancellationToken)

@@ -1,9 +1,10 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> GetRoleDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> GetRoleDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/VSSSecurityAPI/GetRoleDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/VSSSecurityAPI/GetRoleDetails", request, cancellationToken);
         }
 
         public Task<object> GetUserDetails(object request, CancellationToken cancellationToken)

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,24 +19,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditDrillCampaignDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> AddEditDrillCampaignDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> AddEditDrillCampaignMaintainer(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> AddEditDrillCampaignMaintainer(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignMaintainer?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignMaintainer?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>> GetAllVesselTreeNodeSubLevel(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem menuItem, CancellationToken cancellationToken)
+        public Task<List<UserMenuItem>> GetAllVesselTreeNodeSubLevel(UserMenuItem menuItem, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>, global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>("api/v1/VesselDrillAndCampaignAPI/GetAllVesselTreeNodeSubLevel", menuItem, cancellationToken);
+            return this.PostAsJSon<List<UserMenuItem>, UserMenuItem>("api/v1/VesselDrillAndCampaignAPI/GetAllVesselTreeNodeSubLevel", menuItem, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>> GetDCTopLevelVesselNodeTree(CancellationToken cancellationToken)
+        public Task<List<UserMenuItem>> GetDCTopLevelVesselNodeTree(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>>("api/v1/VesselDrillAndCampaignAPI/GetDCTopLevelVesselNodeTree", cancellationToken);
+            return this.Get<List<UserMenuItem>>("api/v1/VesselDrillAndCampaignAPI/GetDCTopLevelVesselNodeTree", cancellationToken);
         }
 
         public Task<object> GetDCVesselReportedHistoryDetail(object drillHistoryId, CancellationToken cancellationToken)
@@ -47,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselDrillAndCampaignAPI/GetDCVesselsByMenuType", pagedRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDrillCampaignCategory(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetDrillCampaignCategory(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignCategory", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignCategory", request, cancellationToken);
         }
 
         public Task<object> GetDrillCampaignParticipents(object drillHistoryId, CancellationToken cancellationToken)
@@ -67,19 +69,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselDrillAndCampaignAPI/GetLinkedDrillCampaignDetails", linkedModuleRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>> GetMenuStructureByDcdId(string dcdId, CancellationToken cancellationToken)
+        public Task<List<UserMenuItem>> GetMenuStructureByDcdId(string dcdId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>>("api/v1/VesselDrillAndCampaignAPI/GetMenuStructureByDcdId?dcdId={0}", cancellationToken, QueryString.Value(dcdId));
+            return this.Get<List<UserMenuItem>>("api/v1/VesselDrillAndCampaignAPI/GetMenuStructureByDcdId?dcdId={0}", cancellationToken, QueryString.Value(dcdId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>> GetVesselTreeNodeSubLevel(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenu, CancellationToken cancellationToken)
+        public Task<List<UserMenuItem>> GetVesselTreeNodeSubLevel(UserMenuItem userMenu, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>, global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>("api/v1/VesselDrillAndCampaignAPI/GetVesselTreeNodeSubLevel", userMenu, cancellationToken);
+            return this.PostAsJSon<List<UserMenuItem>, UserMenuItem>("api/v1/VesselDrillAndCampaignAPI/GetVesselTreeNodeSubLevel", userMenu, cancellationToken);
         }
 
-        public Task<object> ReportDrillCampaign(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> ReportDrillCampaign(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> RescheduleDrill(object saveRequest, CancellationToken cancellationToken)

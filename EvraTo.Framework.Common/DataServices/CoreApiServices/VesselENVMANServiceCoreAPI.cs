@@ -1,9 +1,13 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,29 +21,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> ApproveEnvironmentalGarbageLogbook(object request, bool @true, CancellationToken cancellationToken)
+        public Task<object> ApproveEnvironmentalGarbageLogbook(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalGarbageLogbook?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalGarbageLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalODSLogbook?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalODSLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ApproveEnvironmentalORBPartALogbook(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartALogbook(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartALogbook?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartALogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ApproveEnvironmentalORBPartBLogbook(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartBLogbook(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartBLogbook?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartBLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> ApproveEnvironmentalSewageLogbook(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> ApproveEnvironmentalSewageLogbook(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
         public Task<object> CheckEquipmentAlreadyHasODS(string componentId, CancellationToken cancellationToken)
@@ -47,9 +51,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselENVMANAPI/CheckEquipmentAlreadyHasODS?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CheckRequisitionMappedAgainstODSSupplyLog(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CheckRequisitionMappedAgainstODSSupplyLog(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/CheckRequisitionMappedAgainstODSSupplyLog", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/CheckRequisitionMappedAgainstODSSupplyLog", request, cancellationToken);
         }
 
         public Task<object> DeleteUserDefinedList(object ellId, CancellationToken cancellationToken)
@@ -72,9 +76,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselENVMANAPI/GetAdditionalOperationalProcedureTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAttributesByItemCodeId(string enoId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAttributesByItemCodeId(string enoId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselENVMANAPI/GetAttributesByItemCodeId?enoId={0}", cancellationToken, QueryString.Value(enoId));
+            return this.Get<List<Lookup>>("api/v1/VesselENVMANAPI/GetAttributesByItemCodeId?enoId={0}", cancellationToken, QueryString.Value(enoId));
         }
 
         public Task<object> GetBallastTankDetail(object request, CancellationToken cancellationToken)
@@ -152,24 +156,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookStatistics", statisticRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEnvironmentMinimumOpenEventDate(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentMinimumOpenEventDate(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentMinimumOpenEventDate", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentMinimumOpenEventDate", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEnvironmentODSLogbookReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentODSLogbookReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentODSLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentODSLogbookReport", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEnvironmentORBPartALogbookReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentORBPartALogbookReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentORBPartALogbookReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentORBPartALogbookReport", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEnvironmentORBPartBLogbookReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentORBPartBLogbookReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentORBPartBLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentORBPartBLogbookReport", request, cancellationToken);
         }
 
         public Task<object> GetEnvironmentOfficeLogbookSetupDetail(object request, CancellationToken cancellationToken)
@@ -182,9 +186,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentOverviewLogbookDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> GetEnvironmentSewageLogbookReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> GetEnvironmentSewageLogbookReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>, object>("api/v1/VesselENVMANAPI/GetEnvironmentSewageLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, object>("api/v1/VesselENVMANAPI/GetEnvironmentSewageLogbookReport", request, cancellationToken);
         }
 
         public Task<object> GetEnvironmentVesselApplicableLogbookDetail(object request, CancellationToken cancellationToken)
@@ -192,14 +196,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentVesselApplicableLogbookDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEnvironmentWaterBallastLogbookReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentWaterBallastLogbookReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentWaterBallastLogbookReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentWaterBallastLogbookReport", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEnvironmentalLogbookLockDate(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEnvironmentalLogbookLockDate(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentalLogbookLockDate", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/GetEnvironmentalLogbookLockDate", request, cancellationToken);
         }
 
         public Task<object> GetEnvironmentalManagerAttributeLookup(object items, CancellationToken cancellationToken)
@@ -237,9 +241,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetFailureEventDetail", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFailureOfMonitoringControlDetail(string wasteDischargeId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetFailureOfMonitoringControlDetail(string wasteDischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselENVMANAPI/GetFailureOfMonitoringControlDetail?wasteDischargeId={0}", cancellationToken, QueryString.Value(wasteDischargeId));
+            return this.Get<List<Lookup>>("api/v1/VesselENVMANAPI/GetFailureOfMonitoringControlDetail?wasteDischargeId={0}", cancellationToken, QueryString.Value(wasteDischargeId));
         }
 
         public Task<bool> GetInternalTransferTemplateDetails(string dischargeId, CancellationToken cancellationToken)
@@ -252,9 +256,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetLandedInventoryItemDetailForODS", request, cancellationToken);
         }
 
-        public Task<global::System.DateTime?> GetLastWeeklyEventReportedDate(object request, CancellationToken cancellationToken)
+        public Task<DateTime?> GetLastWeeklyEventReportedDate(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.DateTime?, object>("api/v1/VesselENVMANAPI/GetLastWeeklyEventReportedDate", request, cancellationToken);
+            return this.PostAsJSon<DateTime?, object>("api/v1/VesselENVMANAPI/GetLastWeeklyEventReportedDate", request, cancellationToken);
         }
 
         public Task<object> GetLoadingAndBallastingTemplateDetails(string dischargeId, CancellationToken cancellationToken)
@@ -302,9 +306,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselENVMANAPI/GetOrderLineInventoryLocationDetail?rodId={0}", cancellationToken, QueryString.Value(rodId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPreviousWeeklyROBDetail(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPreviousWeeklyROBDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselENVMANAPI/GetPreviousWeeklyROBDetail", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselENVMANAPI/GetPreviousWeeklyROBDetail", request, cancellationToken);
         }
 
         public Task<object> GetSeaRuleRegionwithCoordinates(object request, CancellationToken cancellationToken)
@@ -312,9 +316,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetSeaRuleRegionwithCoordinates", request, cancellationToken);
         }
 
-        public Task<object> GetSeaWasteCategories(object @null, CancellationToken cancellationToken)
+        public Task<object> GetSeaWasteCategories(object @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetSeaWasteCategories?null={0}", cancellationToken, QueryString.Value(@null));
+            return this.Get<object>("api/v1/VesselENVMANAPI/GetSeaWasteCategories?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
         public Task<object> GetSeaWasteDischargeType(object request, CancellationToken cancellationToken)
@@ -347,9 +351,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetUniqueIdentifierSerialNumberDetailToLink", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetUniqueSerialNumberSearch(string vesselId, CancellationToken cancellationToken)
+        public Task<List<string>> GetUniqueSerialNumberSearch(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/VesselENVMANAPI/GetUniqueSerialNumberSearch?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<string>>("api/v1/VesselENVMANAPI/GetUniqueSerialNumberSearch?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetUserDefinedListLibrary(object request, CancellationToken cancellationToken)
@@ -367,14 +371,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<decimal?>("api/v1/VesselENVMANAPI/GetVesselOWSValue?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVoyageWeeklyROBReportDetail(string dischargeId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVoyageWeeklyROBReportDetail(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselENVMANAPI/GetVoyageWeeklyROBReportDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<List<Lookup>>("api/v1/VesselENVMANAPI/GetVoyageWeeklyROBReportDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWasteROBTankDetail(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetWasteROBTankDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselENVMANAPI/GetWasteROBTankDetail", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselENVMANAPI/GetWasteROBTankDetail", request, cancellationToken);
         }
 
         public Task<bool> GetWasteTankDetails(object request, CancellationToken cancellationToken)
@@ -382,129 +386,129 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselENVMANAPI/GetWasteTankDetails", request, cancellationToken);
         }
 
-        public Task<object> ReopenEnvLogbookGarbage(object request, bool @true, CancellationToken cancellationToken)
+        public Task<object> ReopenEnvLogbookGarbage(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookGarbage?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookGarbage?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenEnvLogbookODS(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenEnvLogbookODS(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookODS?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookODS?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenEnvLogbookORBPartA(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartA(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartA?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartA?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenEnvLogbookORBPartB(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartB(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartB?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartB?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> ReopenEnvLogbookSewage(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> ReopenEnvLogbookSewage(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookSewage?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookSewage?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<object> SaveAccidentallyOilDischargeTemplateDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveAccidentallyOilDischargeTemplateDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAccidentallyOilDischargeTemplateDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAccidentallyOilDischargeTemplateDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveAdditionalOperationalGeneralRemark(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveAdditionalOperationalGeneralRemark(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAdditionalOperationalGeneralRemark?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAdditionalOperationalGeneralRemark?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveAdditionalOperationalProcedureTemplateDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveAdditionalOperationalProcedureTemplateDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAdditionalOperationalProcedureTemplateDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAdditionalOperationalProcedureTemplateDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveBallastingCleaningFuelTankDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveBallastingCleaningFuelTankDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveBallastingCleaningFuelTankDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveBallastingCleaningFuelTankDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveBallastingDedicatedCleanBallastTankDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveBallastingDedicatedCleanBallastTankDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveBallastingDedicatedCleanBallastTankDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveBallastingDedicatedCleanBallastTankDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCleaningTankAndDischargeBallastDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveCleaningTankAndDischargeBallastDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveCleaningTankAndDischargeBallastDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveCleaningTankAndDischargeBallastDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeBallastDedicatedCleanTankTemplateDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeBallastDedicatedCleanTankTemplateDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveDischargeOfDirtyBallast(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveDischargeOfDirtyBallast(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeOfDirtyBallast?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeOfDirtyBallast?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveDischargeToAtmosphereDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveDischargeToAtmosphereDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeToAtmosphereDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeToAtmosphereDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail?true={0}", QueryString.Value(@true)), setupDetails, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail?value={0}", QueryString.Value(@value)), setupDetails, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(object requestList, bool @false, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(object requestList, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentOfficeLogbookSetup?false={0}", QueryString.Value(@false)), requestList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentOfficeLogbookSetup?value={0}", QueryString.Value(@value)), requestList, cancellationToken);
         }
 
-        public Task<object> SaveEquipmentContainingODSDetail(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveEquipmentContainingODSDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentContainingODSDetail?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentContainingODSDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveEquipmentMaintenanceLogDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveEquipmentMaintenanceLogDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentMaintenanceLogDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentMaintenanceLogDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveEquipmentRechargeRepairLogDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveEquipmentRechargeRepairLogDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentRechargeRepairLogDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentRechargeRepairLogDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveFailureOfMonitoringControlDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveFailureOfMonitoringControlDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveFailureOfMonitoringControlDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveFailureOfMonitoringControlDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveInternalTransferTemplateDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveInternalTransferTemplateDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveInternalTransferTemplateDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveInternalTransferTemplateDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveLoadingAndBallastingTemplateDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveLoadingAndBallastingTemplateDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveLoadingAndBallastingTemplateDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveLoadingAndBallastingTemplateDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveODSGasLandingLogDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveODSGasLandingLogDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveODSGasLandingLogDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveODSGasLandingLogDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveODSGasSupplyLogDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveODSGasSupplyLogDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveODSGasSupplyLogDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveODSGasSupplyLogDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveSewageBlackGreyWaterDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveSewageBlackGreyWaterDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveSewageBlackGreyWaterDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveSewageBlackGreyWaterDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveUserDefinedList(object request, CancellationToken cancellationToken)
@@ -512,39 +516,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/SaveUserDefinedList", request, cancellationToken);
         }
 
-        public Task<object> SaveVoyageWeeklyROBReportDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVoyageWeeklyROBReportDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SignOffEnvironmentalGarbageLogbook(object request, bool @true, CancellationToken cancellationToken)
+        public Task<object> SignOffEnvironmentalGarbageLogbook(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalODSLogbook?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalODSLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SignOffEnvironmentalORBPartALogbook(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartALogbook(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartALogbook?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartALogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SignOffEnvironmentalORBPartBLogbook(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartBLogbook(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartBLogbook?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartBLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> SignOffEnvironmentalSewageLogbook(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> SignOffEnvironmentalSewageLogbook(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> ValidateDischargeEventType(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ValidateDischargeEventType(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselENVMANAPI/ValidateDischargeEventType", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselENVMANAPI/ValidateDischargeEventType", request, cancellationToken);
         }
 
         public Task<bool> ValidateLogbookSignOffVerification(object entity, CancellationToken cancellationToken)

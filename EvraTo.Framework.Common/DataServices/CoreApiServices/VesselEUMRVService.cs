@@ -1,9 +1,13 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,14 +26,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselEUMRVAPI/CheckEUMRVReportExists", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteEUMRVReport(object evhId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteEUMRVReport(object evhId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/DeleteEUMRVReport?evhId={0}", cancellationToken, QueryString.Value(evhId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/DeleteEUMRVReport?evhId={0}", cancellationToken, QueryString.Value(evhId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetEUMRVAttributeLookup(object items, CancellationToken cancellationToken)
+        public Task<List<TableAttribute>> GetEUMRVAttributeLookup(object items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>, object>("api/v1/VesselEUMRVAPI/GetEUMRVAttributeLookup", items, cancellationToken);
+            return this.PostAsJSon<List<TableAttribute>, object>("api/v1/VesselEUMRVAPI/GetEUMRVAttributeLookup", items, cancellationToken);
         }
 
         public Task<object> GetEUMRVDashboardDetail(object request, CancellationToken cancellationToken)
@@ -47,19 +51,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselEUMRVAPI/GetEUMRVPerformanceDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEUMRVReportComment(string evhId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEUMRVReportComment(string evhId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/GetEUMRVReportComment?evhId={0}", cancellationToken, QueryString.Value(evhId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/GetEUMRVReportComment?evhId={0}", cancellationToken, QueryString.Value(evhId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEUMRVVoyageDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEUMRVVoyageDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/GetEUMRVVoyageDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/GetEUMRVVoyageDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetEUMRVVoyageSummary(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetEUMRVVoyageSummary(object request, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/GetEUMRVVoyageSummary?request={0}", cancellationToken, QueryString.Value(request));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/GetEUMRVVoyageSummary?request={0}", cancellationToken, QueryString.Value(request));
         }
 
         public Task<object> GetEmissionSources(string vesseld, CancellationToken cancellationToken)
@@ -82,19 +86,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselEUMRVAPI/GetMeasuringEquipment?vesseld={0}", cancellationToken, QueryString.Value(vesseld));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetMeasuringEquipmentBySource(object request, CancellationToken cancellationToken)
+        public Task<List<TableAttribute>> GetMeasuringEquipmentBySource(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>, object>("api/v1/VesselEUMRVAPI/GetMeasuringEquipmentBySource", request, cancellationToken);
+            return this.PostAsJSon<List<TableAttribute>, object>("api/v1/VesselEUMRVAPI/GetMeasuringEquipmentBySource", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetMonitoringPlanFuelTank(string vesselId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetMonitoringPlanFuelTank(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/GetMonitoringPlanFuelTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/GetMonitoringPlanFuelTank?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetProcedures(global::System.String vesselId, object lookupCodes, CancellationToken cancellationToken)
+        public Task<object> GetProcedures(String vesselId, object lookupCodes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.String>(string.Format("api/v1/VesselEUMRVAPI/GetProcedures?lookupCodes={0}", QueryString.Value(lookupCodes)), vesselId, cancellationToken);
+            return this.PostAsJSon<object, String>(string.Format("api/v1/VesselEUMRVAPI/GetProcedures?lookupCodes={0}", QueryString.Value(lookupCodes)), vesselId, cancellationToken);
         }
 
         public Task<object> GetVerifierAndMonitoringInfo(string vesselId, CancellationToken cancellationToken)
@@ -112,19 +116,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselEUMRVAPI/GetVesselFuelTanks?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEUMRVReportComment(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEUMRVReportComment(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveEUMRVReportComment", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveEUMRVReportComment", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEUMRVVoyageDetails(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEUMRVVoyageDetails(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselEUMRVAPI/SaveEUMRVVoyageDetails?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselEUMRVAPI/SaveEUMRVVoyageDetails?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEmissionSources(object equipmentDetails, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEmissionSources(object equipmentDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveEmissionSources", equipmentDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveEmissionSources", equipmentDetails, cancellationToken);
         }
 
         public Task<object> SaveFuelTypeAndEmissionFactor(object entity, CancellationToken cancellationToken)
@@ -137,19 +141,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselEUMRVAPI/SaveMeasuringEquipment", equipmentDetails, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveMonitoringPlanFuelTank(string vesselId, object fuelTankList, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMonitoringPlanFuelTank(string vesselId, object fuelTankList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselEUMRVAPI/SaveMonitoringPlanFuelTank?vesselId={0}", QueryString.Value(vesselId)), fuelTankList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselEUMRVAPI/SaveMonitoringPlanFuelTank?vesselId={0}", QueryString.Value(vesselId)), fuelTankList, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveProcedures(string vesselId, object procedures, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveProcedures(string vesselId, object procedures, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/SaveProcedures?vesselId={0}&procedures={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(procedures));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselEUMRVAPI/SaveProcedures?vesselId={0}&procedures={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(procedures));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveVerifierAndMonitoringInfo(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveVerifierAndMonitoringInfo(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveVerifierAndMonitoringInfo", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveVerifierAndMonitoringInfo", entity, cancellationToken);
         }
     }
 }

@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,14 +20,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditHotelDefectWorkOrder(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> AddEditHotelDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/AddEditHotelDefectWorkOrder?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/AddEditHotelDefectWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> AssignResponsibilityToDefect(object assignResponsibilityList, bool @true, CancellationToken cancellationToken)
+        public Task<object> AssignResponsibilityToDefect(object assignResponsibilityList, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/AssignResponsibilityToDefect?true={0}", QueryString.Value(@true)), assignResponsibilityList, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/AssignResponsibilityToDefect?value={0}", QueryString.Value(@value)), assignResponsibilityList, cancellationToken);
         }
 
         public Task<object> CanCopyHMMComponentDetails(string componentId, CancellationToken cancellationToken)
@@ -37,14 +40,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/CopyHMMComponentDetails", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteHotelDefect(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteHotelDefect(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/DeleteHotelDefect?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/DeleteHotelDefect?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteHotelDefectJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteHotelDefectJob(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselHDMAPI/DeleteHotelDefectJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHDMAPI/DeleteHotelDefectJob", request, cancellationToken);
         }
 
         public Task<string> GetAutoAssignDepartment(object request, CancellationToken cancellationToken)
@@ -57,9 +60,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetCabins", request, cancellationToken);
         }
 
-        public Task<object> GetCompletedHMMWorkOrder(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, CancellationToken cancellationToken)
+        public Task<object> GetCompletedHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>("api/v1/VesselHDMAPI/GetCompletedHMMWorkOrder", selectedVessel, cancellationToken);
+            return this.PostAsJSon<object, UserMenuItem>("api/v1/VesselHDMAPI/GetCompletedHMMWorkOrder", selectedVessel, cancellationToken);
         }
 
         public Task<object> GetComponentsBySection(object request, CancellationToken cancellationToken)
@@ -162,9 +165,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetHMMWorkOrderRescheduleLog", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetHierarchyByCabinId(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetHierarchyByCabinId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselHDMAPI/GetHierarchyByCabinId", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselHDMAPI/GetHierarchyByCabinId", request, cancellationToken);
         }
 
         public Task<object> GetHotelDefectAttribute(object lookupCodes, CancellationToken cancellationToken)
@@ -282,9 +285,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetRescheduleHMMWOHistory", request, cancellationToken);
         }
 
-        public Task<object> GetRescheduleHMMWorkOrder(global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, CancellationToken cancellationToken)
+        public Task<object> GetRescheduleHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>("api/v1/VesselHDMAPI/GetRescheduleHMMWorkOrder", selectedVessel, cancellationToken);
+            return this.PostAsJSon<object, UserMenuItem>("api/v1/VesselHDMAPI/GetRescheduleHMMWorkOrder", selectedVessel, cancellationToken);
         }
 
         public Task<object> GetRescheduleHistoryByHrwId(string workOrderHistoryId, CancellationToken cancellationToken)
@@ -312,59 +315,59 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RejectHotelDefect(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RejectHotelDefect(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/RejectHotelDefect?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/RejectHotelDefect?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportHDMWorkOrder(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> ReportHDMWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportHDMWorkOrder?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportHDMWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportHotelDefectWorkOrder(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> ReportHotelDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportRoundHotelWO(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> ReportRoundHotelWO(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportRoundHotelWO?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportRoundHotelWO?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> RescheduleHMMWorkOrder(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> RescheduleHMMWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/RescheduleHMMWorkOrder?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/RescheduleHMMWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHDMComponent(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveHDMComponent(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHDMComponent?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHDMComponent?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveHDMStandingWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveHDMStandingWorkOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/VesselHDMAPI/SaveHDMStandingWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/VesselHDMAPI/SaveHDMStandingWorkOrder", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveHMMVesselJobDescription(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveHMMVesselJobDescription(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/VesselHDMAPI/SaveHMMVesselJobDescription", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/VesselHDMAPI/SaveHMMVesselJobDescription", request, cancellationToken);
         }
 
-        public Task<object> SaveHMMWorkOrderRequiredSpares(object request, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveHMMWorkOrderRequiredSpares(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderRequiredSpares?false={0}", QueryString.Value(@false)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderRequiredSpares?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<object> SaveHMMWorkOrderResponsibility(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveHMMWorkOrderResponsibility(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderResponsibility?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderResponsibility?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHotelDefectJob(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveHotelDefectJob(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHotelDefectJob?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHotelDefectJob?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SearchHDMComponents(object request, CancellationToken cancellationToken)
@@ -372,19 +375,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/SearchHDMComponents", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateHMMReportedRoundWO(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateHMMReportedRoundWO(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselHDMAPI/UpdateHMMReportedRoundWO", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHDMAPI/UpdateHMMReportedRoundWO", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateHotelWOStatus(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateHotelWOStatus(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/UpdateHotelWOStatus?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/UpdateHotelWOStatus?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<object> UpdateRescheduleHMMWorkOrder(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> UpdateRescheduleHMMWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/UpdateRescheduleHMMWorkOrder?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/UpdateRescheduleHMMWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<bool> ValidateRescheduleHMMWorkOrder(object request, CancellationToken cancellationToken)

@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,14 +20,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CloseHazoccActions(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CloseHazoccActions(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/CloseHazoccActions", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/CloseHazoccActions", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CompleteHazOccReport(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CompleteHazOccReport(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/CompleteHazOccReport", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/CompleteHazOccReport", entity, cancellationToken);
         }
 
         public Task<object> CopyParentReportToChildReport(object request, CancellationToken cancellationToken)
@@ -32,14 +35,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/CopyParentReportToChildReport", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteHazoccAction(object iaeId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteHazoccAction(object iaeId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselHazoccAPI/DeleteHazoccAction?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/DeleteHazoccAction?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteIncident(object identifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteIncident(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselHazoccAPI/DeleteIncident?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/DeleteIncident?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<object> GetAccidentEventDetails(string incidentId, CancellationToken cancellationToken)
@@ -72,14 +75,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetCrewTreatmentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetFilteredIncidentPreviewGroupInfo(object incidentFilter, global::EvraTo.DataServices.Shared.Contracts.Common.GroupInfo item, CancellationToken cancellationToken)
+        public Task<object> GetFilteredIncidentPreviewGroupInfo(object incidentFilter, GroupInfo item, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetFilteredIncidentPreviewGroupInfo", new { incidentFilter, item }, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetHazOccControlRights(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<List<string>> GetHazOccControlRights(PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>("api/v1/VesselHazoccAPI/GetHazOccControlRights", request, cancellationToken);
+            return this.PostAsJSon<List<string>, PagedRequest>("api/v1/VesselHazoccAPI/GetHazOccControlRights", request, cancellationToken);
         }
 
         public Task<object> GetHazOccDirectCauses(object identifier, object getLookupCodes, CancellationToken cancellationToken)
@@ -107,9 +110,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazOccLinkPaged", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetHazOccPreviewPaged(object requestParameter, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetHazOccPreviewPaged(object requestParameter, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>(string.Format("api/v1/VesselHazoccAPI/GetHazOccPreviewPaged?requestParameter={0}", QueryString.Value(requestParameter)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, PagedRequest>(string.Format("api/v1/VesselHazoccAPI/GetHazOccPreviewPaged?requestParameter={0}", QueryString.Value(requestParameter)), request, cancellationToken);
         }
 
         public Task<object> GetHazOccQuestionnaires(object identifier, object getLookupCodes, CancellationToken cancellationToken)
@@ -117,12 +120,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccQuestionnaires?identifier={0}&getLookupCodes={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(getLookupCodes));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetHazOccReportDetail(string reportId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetHazOccReportDetail(string reportId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselHazoccAPI/GetHazOccReportDetail?reportId={0}", cancellationToken, QueryString.Value(reportId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/GetHazOccReportDetail?reportId={0}", cancellationToken, QueryString.Value(reportId));
         }
 
-        public Task<object> GetHazOccReports(object request, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request2, CancellationToken cancellationToken)
+        public Task<object> GetHazOccReports(object request, PagedRequest request2, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazOccReports", new { request, request2 }, cancellationToken);
         }
@@ -132,9 +135,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccRootCauses?identifier={0}&getLookupCodes={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(getLookupCodes));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetHazOccStatLookup(object hazOccCode, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetHazOccStatLookup(object hazOccCode, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselHazoccAPI/GetHazOccStatLookup?hazOccCode={0}", cancellationToken, QueryString.Value(hazOccCode));
+            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetHazOccStatLookup?hazOccCode={0}", cancellationToken, QueryString.Value(hazOccCode));
         }
 
         public Task<object> GetHazOccStatistics(object vesselId, CancellationToken cancellationToken)
@@ -207,9 +210,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentById?reportId={0}", cancellationToken, QueryString.Value(reportId));
         }
 
-        public Task<object> GetIncidentByVesselIds(global::System.Collections.Generic.List<string> items, object date, object addHours, object @null, CancellationToken cancellationToken)
+        public Task<object> GetIncidentByVesselIds(List<string> items, object date, object addHours, object @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>(string.Format("api/v1/VesselHazoccAPI/GetIncidentByVesselIds?date={0}&addHours={1}&null={2}", QueryString.Value(date), QueryString.Value(addHours), QueryString.Value(@null)), items, cancellationToken);
+            return this.PostAsJSon<object, List<string>>(string.Format("api/v1/VesselHazoccAPI/GetIncidentByVesselIds?date={0}&addHours={1}&value={2}", QueryString.Value(date), QueryString.Value(addHours), QueryString.Value(@value)), items, cancellationToken);
         }
 
         public Task<object> GetIncidentClassificationDescription(string classificationId, CancellationToken cancellationToken)
@@ -217,17 +220,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentClassificationDescription?classificationId={0}", cancellationToken, QueryString.Value(classificationId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentClassificationFiltered(string reportTypeId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetIncidentClassificationFiltered(string reportTypeId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselHazoccAPI/GetIncidentClassificationFiltered?reportTypeId={0}", cancellationToken, QueryString.Value(reportTypeId));
+            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentClassificationFiltered?reportTypeId={0}", cancellationToken, QueryString.Value(reportTypeId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentClassificationLookups(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetIncidentClassificationLookups(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselHazoccAPI/GetIncidentClassificationLookups", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentClassificationLookups", cancellationToken);
         }
 
-        public Task<object> GetIncidentDataLightPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object incidentFilter, CancellationToken cancellationToken)
+        public Task<object> GetIncidentDataLightPaged(PagedRequest request, object incidentFilter, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetIncidentDataLightPaged", new { request, incidentFilter }, cancellationToken);
         }
@@ -277,7 +280,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/GetIncidentPreviewsForParent?reportID={0}", QueryString.Value(reportID)), hazOccFilter, cancellationToken);
         }
 
-        public Task<object> GetIncidentPreviewsPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, object filter, CancellationToken cancellationToken)
+        public Task<object> GetIncidentPreviewsPaged(PagedRequest request, object filter, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetIncidentPreviewsPaged", new { request, filter }, cancellationToken);
         }
@@ -287,14 +290,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselHazoccAPI/GetIncidentSeverityDescription?potentialSeverity={0}", cancellationToken, QueryString.Value(potentialSeverity));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentSeverityLookups(object token, CancellationToken cancellationToken = default)
+        public Task<List<Lookup>> GetIncidentSeverityLookups(object token, CancellationToken cancellationToken = default)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselHazoccAPI/GetIncidentSeverityLookups?token={0}", cancellationToken, QueryString.Value(token));
+            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentSeverityLookups?token={0}", cancellationToken, QueryString.Value(token));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentStatCodes(object getKeyValue, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetIncidentStatCodes(object getKeyValue, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselHazoccAPI/GetIncidentStatCodes?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
+            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentStatCodes?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
         }
 
         public Task<object> GetIncidentStatementById(string statementId, CancellationToken cancellationToken)
@@ -307,14 +310,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentStatements?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentStatusByTypeLookups(string reportTypeId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetIncidentStatusByTypeLookups(string reportTypeId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselHazoccAPI/GetIncidentStatusByTypeLookups?reportTypeId={0}", cancellationToken, QueryString.Value(reportTypeId));
+            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentStatusByTypeLookups?reportTypeId={0}", cancellationToken, QueryString.Value(reportTypeId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentStatusLookups(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetIncidentStatusLookups(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselHazoccAPI/GetIncidentStatusLookups", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentStatusLookups", cancellationToken);
         }
 
         public Task<object> GetIncidentSummary(string incidentId, CancellationToken cancellationToken)
@@ -322,9 +325,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentSummary?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetIncidentTypeLookups(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetIncidentTypeLookups(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselHazoccAPI/GetIncidentTypeLookups", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentTypeLookups", cancellationToken);
         }
 
         public Task<object> GetIncidentTypes(CancellationToken cancellationToken)
@@ -417,9 +420,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetThirdPartyAccidentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> LinkHazoccSave(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> LinkHazoccSave(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/LinkHazoccSave", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/LinkHazoccSave", request, cancellationToken);
         }
 
         public Task<object> MapParentHazOccReport(string incidentId, string parentIncidentId, CancellationToken cancellationToken)
@@ -427,19 +430,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/MapParentHazOccReport?incidentId={0}&parentIncidentId={1}", cancellationToken, QueryString.Value(incidentId), QueryString.Value(parentIncidentId));
         }
 
-        public Task<object> MapUnmapHazOccDefect(object request, bool @true, CancellationToken cancellationToken)
+        public Task<object> MapUnmapHazOccDefect(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/MapUnmapHazOccDefect?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/MapUnmapHazOccDefect?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenHazOccReport(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenHazOccReport(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/ReopenHazOccReport", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/ReopenHazOccReport", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RestoreHazOccReport(object identifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RestoreHazOccReport(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselHazoccAPI/RestoreHazOccReport?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/RestoreHazOccReport?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<object> SaveAccidentEventDetail(object entity, CancellationToken cancellationToken)
@@ -452,24 +455,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveAccidentSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewAccidentDetail(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveCrewAccidentDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewAccidentDetail?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewAccidentDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDoctorsReport(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveCrewDoctorsReport(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewDoctorsReport?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewDoctorsReport?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewIllnessDetail(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveCrewIllnessDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewIllnessDetail?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewIllnessDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewTreatmentDetail(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveCrewTreatmentDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewTreatmentDetail?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewTreatmentDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveHazOccDirectCauses(string incidentId, object entity, CancellationToken cancellationToken)
@@ -507,9 +510,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveHazoccAction", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveHazoccReportedOnJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveHazoccReportedOnJob(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/SaveHazoccReportedOnJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/SaveHazoccReportedOnJob", request, cancellationToken);
         }
 
         public Task<object> SaveIllnessReport(object entity, CancellationToken cancellationToken)
@@ -682,24 +685,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeUserTreatmentDetail", entity, cancellationToken);
         }
 
-        public Task<object> SavePassengerAccidentDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SavePassengerAccidentDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SavePassengerAccidentDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SavePassengerAccidentDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePassengerTreatmentDetail(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SavePassengerTreatmentDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SavePassengerTreatmentDetail?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SavePassengerTreatmentDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveThirdPartyAccidentDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveThirdPartyAccidentDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveThirdPartyAccidentDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveThirdPartyAccidentDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SendHazOccReportForReview(object identifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SendHazOccReportForReview(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselHazoccAPI/SendHazOccReportForReview?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/SendHazOccReportForReview?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<object> UnMapParentHazOccReport(string identifier, CancellationToken cancellationToken)
@@ -707,9 +710,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/UnMapParentHazOccReport?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateHazocccReportClosureComments(object updateClosureCommentRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateHazocccReportClosureComments(object updateClosureCommentRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/UpdateHazocccReportClosureComments", updateClosureCommentRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/UpdateHazocccReportClosureComments", updateClosureCommentRequest, cancellationToken);
         }
 
         public Task<bool> ValidateClosedIncident(object identifier, CancellationToken cancellationToken)

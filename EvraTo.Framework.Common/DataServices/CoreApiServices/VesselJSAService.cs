@@ -1,9 +1,12 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,34 +25,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/AddEditAdditionalHazard", entity, cancellationToken);
         }
 
-        public Task<object> AddEditFurtherControlMeasure(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> AddEditFurtherControlMeasure(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselJSAAPI/AddEditFurtherControlMeasure?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselJSAAPI/AddEditFurtherControlMeasure?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ApproveJSA(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveJSA(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/ApproveJSA", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/ApproveJSA", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangeJSAOfficeComments(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ChangeJSAOfficeComments(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/ChangeJSAOfficeComments", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/ChangeJSAOfficeComments", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangeJSAStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ChangeJSAStatus(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/ChangeJSAStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/ChangeJSAStatus", request, cancellationToken);
         }
 
-        public Task<global::System.String> CheckEpermitApplicableOnVessel(object request, CancellationToken cancellationToken)
+        public Task<String> CheckEpermitApplicableOnVessel(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.String, object>("api/v1/VesselJSAAPI/CheckEpermitApplicableOnVessel", request, cancellationToken);
+            return this.PostAsJSon<String, object>("api/v1/VesselJSAAPI/CheckEpermitApplicableOnVessel", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteJSA(object jobId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteJSA(object jobId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselJSAAPI/DeleteJSA?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/DeleteJSA?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
         public Task<object> GetCrewForJob(object request, CancellationToken cancellationToken)
@@ -67,9 +70,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselJSAAPI/GetJSAAttributeLookup", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetJSAControlRights(string jobId, CancellationToken cancellationToken)
+        public Task<List<string>> GetJSAControlRights(string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/VesselJSAAPI/GetJSAControlRights?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<List<string>>("api/v1/VesselJSAAPI/GetJSAControlRights?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
         public Task<object> GetJSACrewDetail(string jobId, CancellationToken cancellationToken)
@@ -82,9 +85,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetJSADashboardDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetJSAHazardAdditionalDetail(string hazardId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetJSAHazardAdditionalDetail(string hazardId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselJSAAPI/GetJSAHazardAdditionalDetail?hazardId={0}", cancellationToken, QueryString.Value(hazardId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/GetJSAHazardAdditionalDetail?hazardId={0}", cancellationToken, QueryString.Value(hazardId));
         }
 
         public Task<object> GetJSAJobDetailById(string jobId, CancellationToken cancellationToken)
@@ -92,14 +95,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselJSAAPI/GetJSAJobDetailById?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetJSALibrarySystemAreaDetails(global::System.Collections.Generic.List<string> vesselTypes, CancellationToken cancellationToken)
+        public Task<object> GetJSALibrarySystemAreaDetails(List<string> vesselTypes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/VesselJSAAPI/GetJSALibrarySystemAreaDetails", vesselTypes, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/VesselJSAAPI/GetJSALibrarySystemAreaDetails", vesselTypes, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetJSARiskAssessmentSummary(object jobId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetJSARiskAssessmentSummary(object jobId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselJSAAPI/GetJSARiskAssessmentSummary?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/GetJSARiskAssessmentSummary?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
         public Task<object> GetJSASummary(string jobId, CancellationToken cancellationToken)
@@ -132,9 +135,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselJSAAPI/GetJsaJobById?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetJsaJobDetailPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetJsaJobDetailPaged(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/GetJsaJobDetailPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/GetJsaJobDetailPaged", pagedRequest, cancellationToken);
         }
 
         public Task<object> GetJsaLibraryDetailsByJobId(string jsaLibraryJobId, CancellationToken cancellationToken)
@@ -157,9 +160,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselJSAAPI/GetJsaPermitList?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetJsaSearchResult(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetJsaSearchResult(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/GetJsaSearchResult", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/GetJsaSearchResult", request, cancellationToken);
         }
 
         public Task<object> GetJsaSimultaneousJobs(object request, CancellationToken cancellationToken)
@@ -202,14 +205,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/GetVesselEPermitListing", corePagedRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetVesselEPermits(object vesselEPermitRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetVesselEPermits(object vesselEPermitRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/GetVesselEPermits", vesselEPermitRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/GetVesselEPermits", vesselEPermitRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> JSACloseJob(object closeRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> JSACloseJob(object closeRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/JSACloseJob", closeRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/JSACloseJob", closeRequest, cancellationToken);
         }
 
         public Task<object> JSAMapRiskAssessment(object entity, CancellationToken cancellationToken)
@@ -217,19 +220,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/JSAMapRiskAssessment", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> JSARemoveRiskAssessment(object jRaId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> JSARemoveRiskAssessment(object jRaId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselJSAAPI/JSARemoveRiskAssessment?jRaId={0}", cancellationToken, QueryString.Value(jRaId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/JSARemoveRiskAssessment?jRaId={0}", cancellationToken, QueryString.Value(jRaId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> JSASubmitForApproval(object jobId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> JSASubmitForApproval(object jobId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselJSAAPI/JSASubmitForApproval?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/JSASubmitForApproval?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RemoveAdditionalHazard(object jahId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RemoveAdditionalHazard(object jahId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselJSAAPI/RemoveAdditionalHazard?jahId={0}", cancellationToken, QueryString.Value(jahId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/RemoveAdditionalHazard?jahId={0}", cancellationToken, QueryString.Value(jahId));
         }
 
         public Task<object> SaveJSAJobDetail(object request, CancellationToken cancellationToken)
@@ -237,9 +240,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/SaveJSAJobDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveJSATaskBreakdownCompletionDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveJSATaskBreakdownCompletionDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/SaveJSATaskBreakdownCompletionDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/SaveJSATaskBreakdownCompletionDetails", request, cancellationToken);
         }
 
         public Task<object> SaveJsaCrewDetail(object request, CancellationToken cancellationToken)
@@ -247,24 +250,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/SaveJsaCrewDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveJsaDocument(object newDocuments, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveJsaDocument(object newDocuments, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/SaveJsaDocument?newDocuments={0}&true={1}", cancellationToken, QueryString.Value(newDocuments), QueryString.Value(@true));
+            return this.Get<object>("api/v1/VesselJSAAPI/SaveJsaDocument?newDocuments={0}&value={1}", cancellationToken, QueryString.Value(newDocuments), QueryString.Value(@value));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SendJSAToOffice(object jobId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SendJSAToOffice(object jobId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselJSAAPI/SendJSAToOffice?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/SendJSAToOffice?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateJSAHazardStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateJSAHazardStatus(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/UpdateJSAHazardStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/UpdateJSAHazardStatus", request, cancellationToken);
         }
 
-        public Task<object> UpdateJSAJobDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> UpdateJSAJobDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselJSAAPI/UpdateJSAJobDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselJSAAPI/UpdateJSAJobDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
     }
 }

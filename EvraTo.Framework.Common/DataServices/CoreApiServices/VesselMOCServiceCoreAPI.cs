@@ -2,8 +2,8 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,14 +17,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditMOCDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> AddEditMOCDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/AddEditMOCDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/AddEditMOCDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> ApproveMOC(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> ApproveMOC(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/ApproveMOC?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/ApproveMOC?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> GetLinkedDefectWorkOrdersForMOC(object request, CancellationToken cancellationToken)
@@ -57,14 +57,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselMOCAPI/GetMocTaskPermits?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
         }
 
-        public Task<object> ImplementChangeRequest(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> ImplementChangeRequest(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/ImplementChangeRequest?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/ImplementChangeRequest?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveMocDocument(object items, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveMocDocument(object items, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/SaveMocDocument?true={0}", QueryString.Value(@true)), items, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/SaveMocDocument?value={0}", QueryString.Value(@value)), items, cancellationToken);
         }
 
         public Task<object> UpdateRescheduleWorkOrderMocOnRwd(object request, CancellationToken cancellationToken)

@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddAppraisalFormMaintainer(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> AddAppraisalFormMaintainer(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/AddAppraisalFormMaintainer?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/AddAppraisalFormMaintainer?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<bool> CheckDefaultAppraisalFormExist(object afmId, CancellationToken cancellationToken)
@@ -32,9 +35,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselOnboardCrewAPI/CopyVesselCashMappedAccountCodes", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteAppraisalForm(object afmId, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteAppraisalForm(object afmId, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/DeleteAppraisalForm?afmId={0}&true={1}", cancellationToken, QueryString.Value(afmId), QueryString.Value(@true));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/DeleteAppraisalForm?afmId={0}&value={1}", cancellationToken, QueryString.Value(afmId), QueryString.Value(@value));
         }
 
         public Task<object> GetAccountTransactionDetail(string accountHeaderId, CancellationToken cancellationToken)
@@ -47,9 +50,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetAccountTransactionMappingForSummary", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAppraisalAttributeLookup(object commentType, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAppraisalAttributeLookup(object commentType, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselOnboardCrewAPI/GetAppraisalAttributeLookup?commentType={0}", cancellationToken, QueryString.Value(commentType));
+            return this.Get<List<Lookup>>("api/v1/VesselOnboardCrewAPI/GetAppraisalAttributeLookup?commentType={0}", cancellationToken, QueryString.Value(commentType));
         }
 
         public Task<object> GetAppraisalFormList(CancellationToken cancellationToken)
@@ -112,9 +115,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetResponsibilityDetailsBasedOnSvlId", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetScaleFactorHeader(string formId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetScaleFactorHeader(string formId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/GetScaleFactorHeader?formId={0}", cancellationToken, QueryString.Value(formId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/GetScaleFactorHeader?formId={0}", cancellationToken, QueryString.Value(formId));
         }
 
         public Task<object> GetTransactionExtraInfo(object obaId, CancellationToken cancellationToken)
@@ -142,9 +145,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselOnboardCrewAPI/IsClientExistForAppraisalForm?formId={0}", cancellationToken, QueryString.Value(formId));
         }
 
-        public Task<object> MapClientToAppraisalForm(object mappedClientList, bool @true, CancellationToken cancellationToken)
+        public Task<object> MapClientToAppraisalForm(object mappedClientList, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/MapClientToAppraisalForm?true={0}", QueryString.Value(@true)), mappedClientList, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/MapClientToAppraisalForm?value={0}", QueryString.Value(@value)), mappedClientList, cancellationToken);
         }
 
         public Task<bool> SaveCrewPhysicalDetails(object entity, CancellationToken cancellationToken)
@@ -152,39 +155,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselOnboardCrewAPI/SaveCrewPhysicalDetails", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveOBCrewAllotmentDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveOBCrewAllotmentDetails(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselOnboardCrewAPI/SaveOBCrewAllotmentDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselOnboardCrewAPI/SaveOBCrewAllotmentDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveSlopchestSaleDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveSlopchestSaleDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/SaveSlopchestSaleDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/SaveSlopchestSaleDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> SaveVesselCashAccountCodeMappingDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> SaveVesselCashAccountCodeMappingDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>, object>("api/v1/VesselOnboardCrewAPI/SaveVesselCashAccountCodeMappingDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<string>>, object>("api/v1/VesselOnboardCrewAPI/SaveVesselCashAccountCodeMappingDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SubmitAppraisalFormForApproval(string formId, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SubmitAppraisalFormForApproval(string formId, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/SubmitAppraisalFormForApproval?formId={0}&true={1}", cancellationToken, QueryString.Value(formId), QueryString.Value(@true));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/SubmitAppraisalFormForApproval?formId={0}&value={1}", cancellationToken, QueryString.Value(formId), QueryString.Value(@value));
         }
 
-        public Task<bool> SubmitEarningDeductionDetail(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<bool> SubmitEarningDeductionDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselOnboardCrewAPI/SubmitEarningDeductionDetail?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselOnboardCrewAPI/SubmitEarningDeductionDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateAppraisalFormMaintainer(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> UpdateAppraisalFormMaintainer(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/UpdateAppraisalFormMaintainer?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/UpdateAppraisalFormMaintainer?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateAppraisalScaleFactor(object @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateAppraisalScaleFactor(object @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/UpdateAppraisalScaleFactor?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/UpdateAppraisalScaleFactor?value={0}", cancellationToken, QueryString.Value(@value));
         }
     }
 }

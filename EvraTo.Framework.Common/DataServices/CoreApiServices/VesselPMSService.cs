@@ -1,9 +1,14 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -32,14 +37,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/AddEditReceiveLandingFormDetail", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>> ApproveMonthlyLubeOilReport(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> ApproveMonthlyLubeOilReport(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Boolean>, object>("api/v1/VesselPMSAPI/ApproveMonthlyLubeOilReport", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, object>("api/v1/VesselPMSAPI/ApproveMonthlyLubeOilReport", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CalculateSparesConsumptionRate(object identifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CalculateSparesConsumptionRate(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselPMSAPI/CalculateSparesConsumptionRate?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/CalculateSparesConsumptionRate?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<object> CalibrateComponentCounter(object calibrateCounterRequest, CancellationToken cancellationToken)
@@ -62,9 +67,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/CancelLandingForm", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CancelPendingWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CancelPendingWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/CancelPendingWorkOrderRescheduleRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/CancelPendingWorkOrderRescheduleRequest", request, cancellationToken);
         }
 
         public Task<bool> CheckAvailableMarketPlaceOffersForPort(object request, CancellationToken cancellationToken)
@@ -87,9 +92,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselPMSAPI/CheckComponentExistsByAlternativeNumber", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CheckConsumableGradeMapped(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CheckConsumableGradeMapped(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/CheckConsumableGradeMapped", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/CheckConsumableGradeMapped", request, cancellationToken);
         }
 
         public Task<bool> CheckWorkOrderHistoryMappedAgainstODS(object request, CancellationToken cancellationToken)
@@ -112,9 +117,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/CopySparesFromAnotherComponent", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeletePurchaseBasketByCompId(string componentId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeletePurchaseBasketByCompId(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselPMSAPI/DeletePurchaseBasketByCompId?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/DeletePurchaseBasketByCompId?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
         public Task<bool?> DeletePurchaseBasketInventory(object request, CancellationToken cancellationToken)
@@ -122,9 +127,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool?, object>("api/v1/VesselPMSAPI/DeletePurchaseBasketInventory", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteSpareSerialNumber(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteSpareSerialNumber(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/DeleteSpareSerialNumber", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/DeleteSpareSerialNumber", entity, cancellationToken);
         }
 
         public Task<object> GetAdhocJobsForCopy(object request, CancellationToken cancellationToken)
@@ -172,9 +177,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int, object>("api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalCount", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
         }
 
         public Task<object> GetCOWClosureDetails(CancellationToken cancellationToken)
@@ -217,9 +222,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWJobToolboxTalkLogDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCOWMappedRelatedJobsDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetCOWMappedRelatedJobsDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWMappedRelatedJobsDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWMappedRelatedJobsDetail", request, cancellationToken);
         }
 
         public Task<object> GetCOWPendingJsaApprovalDetail(object request, CancellationToken cancellationToken)
@@ -247,9 +252,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int, object>("api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerCount", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
         }
 
         public Task<object> GetCOWRelatedJobsForMapping(object request, CancellationToken cancellationToken)
@@ -267,9 +272,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWRequiredLinkSummary", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCOWRiskFactorRules(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetCOWRiskFactorRules(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWRiskFactorRules", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWRiskFactorRules", request, cancellationToken);
         }
 
         public Task<object> GetCOWStatusFilter(CancellationToken cancellationToken)
@@ -317,7 +322,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetComponentCounterDetailById?componentRunTimeId={0}", cancellationToken, QueryString.Value(componentRunTimeId));
         }
 
-        public Task<object> GetComponentCounterForGraph(string componentRunTimeId, global::System.DateTime minDate, object toDateTime, CancellationToken cancellationToken)
+        public Task<object> GetComponentCounterForGraph(string componentRunTimeId, DateTime minDate, object toDateTime, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/VesselPMSAPI/GetComponentCounterForGraph?componentRunTimeId={0}&minDate={1}&toDateTime={2}", cancellationToken, QueryString.Value(componentRunTimeId), QueryString.Value(minDate), QueryString.Value(toDateTime));
         }
@@ -337,14 +342,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetComponentHeaderInfo?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetComponentList(string vesselId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetComponentList(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetComponentList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetComponentList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetComponentParameterDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetComponentParameterDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetComponentParameterDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetComponentParameterDetails", request, cancellationToken);
         }
 
         public Task<object> GetComponentRotationSystemAreas(CancellationToken cancellationToken)
@@ -362,9 +367,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetComponentWorkOrders", pagedRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetConsumableGradeDetailByVivId(object vivId, object identifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetConsumableGradeDetailByVivId(object vivId, object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetConsumableGradeDetailByVivId?vivId={0}&identifier={1}", cancellationToken, QueryString.Value(vivId), QueryString.Value(identifier));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetConsumableGradeDetailByVivId?vivId={0}&identifier={1}", cancellationToken, QueryString.Value(vivId), QueryString.Value(identifier));
         }
 
         public Task<object> GetCounterComponentTree(object searchParameter, CancellationToken cancellationToken)
@@ -482,9 +487,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetJobIntervalsAndComponentIds?pjbId={0}", cancellationToken, QueryString.Value(pjbId));
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetJobRequestControlRights(string requestId, CancellationToken cancellationToken)
+        public Task<List<string>> GetJobRequestControlRights(string requestId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/VesselPMSAPI/GetJobRequestControlRights?requestId={0}", cancellationToken, QueryString.Value(requestId));
+            return this.Get<List<string>>("api/v1/VesselPMSAPI/GetJobRequestControlRights?requestId={0}", cancellationToken, QueryString.Value(requestId));
         }
 
         public Task<object> GetJobRequestLogs(object request, CancellationToken cancellationToken)
@@ -497,9 +502,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetJobRequestPossibleScenarios", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetJobTechnicalApprovalControlRights(string jobId, CancellationToken cancellationToken)
+        public Task<List<string>> GetJobTechnicalApprovalControlRights(string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/VesselPMSAPI/GetJobTechnicalApprovalControlRights?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<List<string>>("api/v1/VesselPMSAPI/GetJobTechnicalApprovalControlRights?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
         public Task<object> GetJobtechnicalApprovalStatistics(object request, CancellationToken cancellationToken)
@@ -577,9 +582,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLatestWorkOrderAndRescheduleDataFromOffice(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLatestWorkOrderAndRescheduleDataFromOffice(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetLatestWorkOrderAndRescheduleDataFromOffice", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetLatestWorkOrderAndRescheduleDataFromOffice", request, cancellationToken);
         }
 
         public Task<object> GetLinkedCertificateDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken)
@@ -587,9 +592,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetLinkedCertificateDefectCOCDetails?dwoId={0}&vesselId={1}", cancellationToken, QueryString.Value(dwoId), QueryString.Value(vesselId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedHazoccDefectDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedHazoccDefectDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetLinkedHazoccDefectDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetLinkedHazoccDefectDetails", request, cancellationToken);
         }
 
         public Task<object> GetLinkedHazoccForComponent(object request, CancellationToken cancellationToken)
@@ -657,9 +662,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetLubeOilGradeConsumptionData", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLubeOilGradeDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLubeOilGradeDetailsPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeDetailsPaged", request, cancellationToken);
         }
 
         public Task<object> GetLubeOilGradeSupplyData(object request, CancellationToken cancellationToken)
@@ -682,14 +687,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int?>("api/v1/VesselPMSAPI/GetLubeOilMappedComponentCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLubeOilMappedComponents(string vesselId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLubeOilMappedComponents(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetLubeOilMappedComponents?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetLubeOilMappedComponents?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetLubeOilSetupStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetLubeOilSetupStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetMaintenanceAttributesBySearchParam(object request, CancellationToken cancellationToken)
@@ -737,9 +742,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetParentCOWDetailForEditReview", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetParentCOWDetailForNavigation(string workPlanningId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetParentCOWDetailForNavigation(string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetParentCOWDetailForNavigation?workPlanningId={0}", cancellationToken, QueryString.Value(workPlanningId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetParentCOWDetailForNavigation?workPlanningId={0}", cancellationToken, QueryString.Value(workPlanningId));
         }
 
         public Task<object> GetParentComponentFuelTypes(string vesselId, string componentId, CancellationToken cancellationToken)
@@ -1087,9 +1092,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselPMSAPI/IsVesselLubeOilSetupCompleted?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> MapBelvitoCatalogueItemAndInventory(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> MapBelvitoCatalogueItemAndInventory(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/MapBelvitoCatalogueItemAndInventory", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/MapBelvitoCatalogueItemAndInventory", request, cancellationToken);
         }
 
         public Task<object> MapComponentsToJobs(object request, CancellationToken cancellationToken)
@@ -1097,14 +1102,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/MapComponentsToJobs", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> MergePurchaseBasketItem(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> MergePurchaseBasketItem(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/MergePurchaseBasketItem", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/MergePurchaseBasketItem", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> PostponeBulkWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> PostponeBulkWorkOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/PostponeBulkWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/PostponeBulkWorkOrder", request, cancellationToken);
         }
 
         public Task<object> RejectLanding(object entity, CancellationToken cancellationToken)
@@ -1112,24 +1117,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/RejectLanding", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RemoveComponentLubeOilMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RemoveComponentLubeOilMapping(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/RemoveComponentLubeOilMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/RemoveComponentLubeOilMapping", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RemoveConsumableGradeMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RemoveConsumableGradeMapping(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/RemoveConsumableGradeMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/RemoveConsumableGradeMapping", request, cancellationToken);
         }
 
-        public Task<object> ReportPerformanceRangeWorkOrder(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> ReportPerformanceRangeWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/ReportPerformanceRangeWorkOrder?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/ReportPerformanceRangeWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportRoundWorkOrder(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> ReportRoundWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/ReportRoundWorkOrder?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/ReportRoundWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveBlockedSpareDetails(object request, CancellationToken cancellationToken)
@@ -1137,24 +1142,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/SaveBlockedSpareDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCOWClosureDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCOWClosureDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveCOWClosureDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveCOWClosureDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCheckListAndVesselMapping(object response, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCheckListAndVesselMapping(object response, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselPMSAPI/SaveCheckListAndVesselMapping?response={0}", cancellationToken, QueryString.Value(response));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/SaveCheckListAndVesselMapping?response={0}", cancellationToken, QueryString.Value(response));
         }
 
-        public Task<object> SaveDefectLinkedSpares(object request, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveDefectLinkedSpares(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveDefectLinkedSpares?false={0}", QueryString.Value(@false)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveDefectLinkedSpares?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
         public Task<object> SaveFormDetail(object request, CancellationToken cancellationToken)
@@ -1162,59 +1167,59 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/SaveFormDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveJobDetail(object request, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveJobDetail(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveJobDetail?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveJobDetail?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveLandingBasket(object landingItems, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveLandingBasket(object landingItems, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselPMSAPI/SaveLandingBasket?true={0}", QueryString.Value(@true)), landingItems, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselPMSAPI/SaveLandingBasket?value={0}", QueryString.Value(@value)), landingItems, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveLubeOilComponentGradeMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveLubeOilComponentGradeMapping(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveLubeOilComponentGradeMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveLubeOilComponentGradeMapping", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveLubeOilOpeningStock(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveLubeOilOpeningStock(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveLubeOilOpeningStock", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveLubeOilOpeningStock", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveLubeOilRobAndConsumption(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveLubeOilRobAndConsumption(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveLubeOilRobAndConsumption", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveLubeOilRobAndConsumption", request, cancellationToken);
         }
 
-        public Task<object> SaveMeterBrokenAndReplacementReading(object counterDetail, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveMeterBrokenAndReplacementReading(object counterDetail, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveMeterBrokenAndReplacementReading?false={0}", QueryString.Value(@false)), counterDetail, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveMeterBrokenAndReplacementReading?value={0}", QueryString.Value(@value)), counterDetail, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveRoundWOPlannedForDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveRoundWOPlannedForDetails(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveRoundWOPlannedForDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveRoundWOPlannedForDetails", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveRoundWorkOrderRanks(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveRoundWorkOrderRanks(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveRoundWorkOrderRanks", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveRoundWorkOrderRanks", request, cancellationToken);
         }
 
-        public Task<object> SaveSpareUniqueIdentifierDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveSpareUniqueIdentifierDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveSpareUniqueIdentifierDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveSpareUniqueIdentifierDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveSpareValidationFromMarketplaceLog(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveSpareValidationFromMarketplaceLog(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveSpareValidationFromMarketplaceLog", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveSpareValidationFromMarketplaceLog", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveVesParticularExtraInfoDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveVesParticularExtraInfoDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveVesParticularExtraInfoDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveVesParticularExtraInfoDetails", request, cancellationToken);
         }
 
         public Task<object> ScrapLandedComponent(object itemDetail, CancellationToken cancellationToken)
@@ -1232,24 +1237,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/SearchComponentCounterDetails", pagedRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> SearchDesignerPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> SearchDesignerPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/VesselPMSAPI/SearchDesignerPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselPMSAPI/SearchDesignerPaged", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> SearchMakerPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> SearchMakerPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/VesselPMSAPI/SearchMakerPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselPMSAPI/SearchMakerPaged", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> SearchModelPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> SearchModelPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/VesselPMSAPI/SearchModelPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselPMSAPI/SearchModelPaged", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> SearchOilGradeTypePaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> SearchOilGradeTypePaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/VesselPMSAPI/SearchOilGradeTypePaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselPMSAPI/SearchOilGradeTypePaged", request, cancellationToken);
         }
 
         public Task<object> SearchSparePartList(object pagedRequest, CancellationToken cancellationToken)
@@ -1267,49 +1272,49 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/SearchSparesForLanding", pagedRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SubmitMonthlyLubeOilReportForApproval(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SubmitMonthlyLubeOilReportForApproval(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SubmitMonthlyLubeOilReportForApproval", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SubmitMonthlyLubeOilReportForApproval", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UnlinkRelatedJobFromCOW(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UnlinkRelatedJobFromCOW(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UnlinkRelatedJobFromCOW", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UnlinkRelatedJobFromCOW", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateComponentCode(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateComponentCode(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UpdateComponentCode", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UpdateComponentCode", request, cancellationToken);
         }
 
-        public Task<object> UpdateDefectCOCDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> UpdateDefectCOCDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateDefectCOCDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateDefectCOCDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::System.String> UpdateHistoricalCounterReading(object entity, CancellationToken cancellationToken)
+        public Task<String> UpdateHistoricalCounterReading(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.String, object>("api/v1/VesselPMSAPI/UpdateHistoricalCounterReading", entity, cancellationToken);
+            return this.PostAsJSon<String, object>("api/v1/VesselPMSAPI/UpdateHistoricalCounterReading", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateLandingFormCompanyDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateLandingFormCompanyDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UpdateLandingFormCompanyDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UpdateLandingFormCompanyDetails", request, cancellationToken);
         }
 
-        public Task<object> UpdateRangeWOReportedPerformanceStatus(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> UpdateRangeWOReportedPerformanceStatus(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateRangeWOReportedPerformanceStatus?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateRangeWOReportedPerformanceStatus?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateReportedRoundWO(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> UpdateReportedRoundWO(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateReportedRoundWO?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateReportedRoundWO?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateVesCompCounterReading(object counterComponent, bool @false, CancellationToken cancellationToken)
+        public Task<object> UpdateVesCompCounterReading(object counterComponent, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/UpdateVesCompCounterReading?counterComponent={0}&false={1}", cancellationToken, QueryString.Value(counterComponent), QueryString.Value(@false));
+            return this.Get<object>("api/v1/VesselPMSAPI/UpdateVesCompCounterReading?counterComponent={0}&value={1}", cancellationToken, QueryString.Value(counterComponent), QueryString.Value(@value));
         }
 
         public Task<bool> ValidateEditClosedWorkOrder(object workOrderId, object workOrderHistoryId, CancellationToken cancellationToken)

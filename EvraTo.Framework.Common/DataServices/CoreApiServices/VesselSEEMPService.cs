@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,14 +24,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselSEEMPAPI/CheckSeempCommentExists?sphId={0}", cancellationToken, QueryString.Value(sphId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteSeemp(object sphId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteSeemp(object sphId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselSEEMPAPI/DeleteSeemp?sphId={0}", cancellationToken, QueryString.Value(sphId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselSEEMPAPI/DeleteSeemp?sphId={0}", cancellationToken, QueryString.Value(sphId));
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetSEEMPControlRights(object sphId, CancellationToken cancellationToken)
+        public Task<List<string>> GetSEEMPControlRights(object sphId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/VesselSEEMPAPI/GetSEEMPControlRights?sphId={0}", cancellationToken, QueryString.Value(sphId));
+            return this.Get<List<string>>("api/v1/VesselSEEMPAPI/GetSEEMPControlRights?sphId={0}", cancellationToken, QueryString.Value(sphId));
         }
 
         public Task<bool> GetSeempAttributeLookup(object lookupCodes, CancellationToken cancellationToken)
@@ -87,19 +89,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselSEEMPAPI/SaveSeempDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveSeempVesselMasterComments(object comments, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveSeempVesselMasterComments(object comments, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselSEEMPAPI/SaveSeempVesselMasterComments?comments={0}&true={1}", cancellationToken, QueryString.Value(comments), QueryString.Value(@true));
+            return this.Get<object>("api/v1/VesselSEEMPAPI/SaveSeempVesselMasterComments?comments={0}&value={1}", cancellationToken, QueryString.Value(comments), QueryString.Value(@value));
         }
 
-        public Task<object> SaveSeempVesselParameters(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveSeempVesselParameters(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVesselParameters?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVesselParameters?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveSeempVoyageMissingDetails(object seempVoyageDetails, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveSeempVoyageMissingDetails(object seempVoyageDetails, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVoyageMissingDetails?true={0}", QueryString.Value(@true)), seempVoyageDetails, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVoyageMissingDetails?value={0}", QueryString.Value(@value)), seempVoyageDetails, cancellationToken);
         }
 
         public Task<object> SaveSeempWithoutVoyageDetails(object request, CancellationToken cancellationToken)
@@ -107,9 +109,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselSEEMPAPI/SaveSeempWithoutVoyageDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateSeempStatus(object request, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateSeempStatus(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselSEEMPAPI/UpdateSeempStatus?true={0}", QueryString.Value(@true)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselSEEMPAPI/UpdateSeempStatus?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
     }
 }

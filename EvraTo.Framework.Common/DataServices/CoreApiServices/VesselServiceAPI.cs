@@ -1,9 +1,13 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,14 +21,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, string accountingCompanyId, object searchText, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AuxiliaryResponse>>> GetInsuranceClaimsByCoyIdPaged(PagedRequest request, string accountingCompanyId, object searchText, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AuxiliaryResponse>>, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>(string.Format("api/v1/VesselAPI/GetInsuranceClaimsByCoyIdPaged?accountingCompanyId={0}&searchText={1}", QueryString.Value(accountingCompanyId), QueryString.Value(searchText)), request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, PagedRequest>(string.Format("api/v1/VesselAPI/GetInsuranceClaimsByCoyIdPaged?accountingCompanyId={0}&searchText={1}", QueryString.Value(accountingCompanyId), QueryString.Value(searchText)), request, cancellationToken);
         }
 
-        public Task<object> SearchPortsPaged(string searchText, global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> SearchPortsPaged(string searchText, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>(string.Format("api/v1/VesselAPI/SearchPortsPaged?searchText={0}", QueryString.Value(searchText)), request, cancellationToken);
+            return this.PostAsJSon<object, PagedRequest>(string.Format("api/v1/VesselAPI/SearchPortsPaged?searchText={0}", QueryString.Value(searchText)), request, cancellationToken);
         }
     }
 }

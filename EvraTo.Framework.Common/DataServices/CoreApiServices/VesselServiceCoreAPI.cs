@@ -1,9 +1,18 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,14 +31,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/AcknowledgeWorkOrderRescheduleRequest", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ActivateVesselInspectionTemplate(object issId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ActivateVesselInspectionTemplate(object issId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/ActivateVesselInspectionTemplate?issId={0}", cancellationToken, QueryString.Value(issId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/ActivateVesselInspectionTemplate?issId={0}", cancellationToken, QueryString.Value(issId));
         }
 
-        public Task<object> AddEditDefectTask(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> AddEditDefectTask(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/AddEditDefectTask?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/AddEditDefectTask?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> AddEditDefectWorkOrder(object entity, bool sendNotification, CancellationToken cancellationToken)
@@ -42,9 +51,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/AddEditDocManSubscription", request, cancellationToken);
         }
 
-        public Task<object> AddEditRAOfficeReview(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> AddEditRAOfficeReview(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/AddEditRAOfficeReview?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/AddEditRAOfficeReview?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> AddRENTEVIAEquipmentDetail(object equipmentList, CancellationToken cancellationToken)
@@ -57,14 +66,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/ApproveAdvancedNotification?ennId={0}", cancellationToken, QueryString.Value(ennId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> ApproveCrewMemberDetail(object approveHours, bool @false, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> ApproveCrewMemberDetail(object approveHours, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>>("api/v1/VesselAPI/ApproveCrewMemberDetail?approveHours={0}&false={1}", cancellationToken, QueryString.Value(approveHours), QueryString.Value(@false));
+            return this.Get<UpdateResponse<List<string>>>("api/v1/VesselAPI/ApproveCrewMemberDetail?approveHours={0}&value={1}", cancellationToken, QueryString.Value(approveHours), QueryString.Value(@value));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ApproveWasteDischarge(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveWasteDischarge(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/ApproveWasteDischarge", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ApproveWasteDischarge", request, cancellationToken);
         }
 
         public Task<object> CalculateChangeOverHour(object renteviaDetail, CancellationToken cancellationToken)
@@ -77,29 +86,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/CanCreatePortCallEvent", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CancelWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CancelWorkOrderRescheduleRequest(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/CancelWorkOrderRescheduleRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/CancelWorkOrderRescheduleRequest", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangeEnvNotificationStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ChangeEnvNotificationStatus(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/ChangeEnvNotificationStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ChangeEnvNotificationStatus", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangeSpareLocation(object getMoveSpareRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ChangeSpareLocation(object getMoveSpareRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/ChangeSpareLocation", getMoveSpareRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ChangeSpareLocation", getMoveSpareRequest, cancellationToken);
         }
 
-        public Task<object> ChangeVesselRegime(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> ChangeVesselRegime(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ChangeVesselRegime?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ChangeVesselRegime?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangeWasteDischargeStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ChangeWasteDischargeStatus(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/ChangeWasteDischargeStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ChangeWasteDischargeStatus", request, cancellationToken);
         }
 
         public Task<bool> CheckCanCreateUserFleet(object entity, CancellationToken cancellationToken)
@@ -182,14 +191,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CheckWorkOrderHasActiveDeleteRequest", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ClearCrewHoursAfterSignOff(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ClearCrewHoursAfterSignOff(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/ClearCrewHoursAfterSignOff", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ClearCrewHoursAfterSignOff", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CloseDefectWorkOrder(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CloseDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/CloseDefectWorkOrder?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/CloseDefectWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> CloseDeleteWorkOrderRequest(object entity, CancellationToken cancellationToken)
@@ -207,9 +216,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/CombineCrewWithOnBoard?refetchParameter={0}", QueryString.Value(refetchParameter)), crewDetail, cancellationToken);
         }
 
-        public Task<object> CommitCrewDailyHours(object dayComments, bool @false, CancellationToken cancellationToken)
+        public Task<object> CommitCrewDailyHours(object dayComments, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/CommitCrewDailyHours?dayComments={0}&false={1}", cancellationToken, QueryString.Value(dayComments), QueryString.Value(@false));
+            return this.Get<object>("api/v1/VesselAPI/CommitCrewDailyHours?dayComments={0}&value={1}", cancellationToken, QueryString.Value(dayComments), QueryString.Value(@value));
         }
 
         public Task<object> CommitCrewMonthHistory(object crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken)
@@ -227,9 +236,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/CopyEformHistory", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CopyPreviousInspectionDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CopyPreviousInspectionDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/CopyPreviousInspectionDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/CopyPreviousInspectionDetails", request, cancellationToken);
         }
 
         public Task<object> CreateUpdateEform(object eformHistory, CancellationToken cancellationToken)
@@ -237,9 +246,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/CreateUpdateEform?eformHistory={0}", cancellationToken, QueryString.Value(eformHistory));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeactivateNonTradingPeriod(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeactivateNonTradingPeriod(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/DeactivateNonTradingPeriod", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeactivateNonTradingPeriod", entity, cancellationToken);
         }
 
         public Task<object> DeleteAdvancedNotification(string ennId, CancellationToken cancellationToken)
@@ -247,14 +256,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/DeleteAdvancedNotification?ennId={0}", cancellationToken, QueryString.Value(ennId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteCoverPhotograph(object coverPhotographDetails, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteCoverPhotograph(object coverPhotographDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteCoverPhotograph", coverPhotographDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteCoverPhotograph", coverPhotographDetails, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteDefectTask(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteDefectTask(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteDefectTask", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteDefectTask", request, cancellationToken);
         }
 
         public Task<object> DeleteEformById(object request, CancellationToken cancellationToken)
@@ -292,24 +301,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselAPI/DeleteInsuranceClaimAction?deleteInsuranceAction={0}", cancellationToken, QueryString.Value(deleteInsuranceAction));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteJob(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteJob", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteLocations(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteLocations(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteLocations", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteLocations", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteMappedTaskWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteMappedTaskWorkOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteMappedTaskWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteMappedTaskWorkOrder", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeletePcInventoryById(object pciId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeletePcInventoryById(object pciId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/DeletePcInventoryById?pciId={0}", cancellationToken, QueryString.Value(pciId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeletePcInventoryById?pciId={0}", cancellationToken, QueryString.Value(pciId));
         }
 
         public Task<object> DeletePortInadequacyrecord(string enpId, CancellationToken cancellationToken)
@@ -317,9 +326,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/DeletePortInadequacyrecord?enpId={0}", cancellationToken, QueryString.Value(enpId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeletePosActivity(object posId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeletePosActivity(object posId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/DeletePosActivity?posId={0}", cancellationToken, QueryString.Value(posId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeletePosActivity?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
         public Task<object> DeleteRAOfficeReview(object raaId, CancellationToken cancellationToken)
@@ -327,34 +336,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/DeleteRAOfficeReview?raaId={0}", cancellationToken, QueryString.Value(raaId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteRENTEVIA(object rENTEVIADetailId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteRENTEVIA(object rENTEVIADetailId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/DeleteRENTEVIA?rENTEVIADetailId={0}", cancellationToken, QueryString.Value(rENTEVIADetailId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeleteRENTEVIA?rENTEVIADetailId={0}", cancellationToken, QueryString.Value(rENTEVIADetailId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteSpare(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteSpare(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteSpare", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteSpare", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteVesModuleAssociationLink(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteVesModuleAssociationLink(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteVesModuleAssociationLink", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteVesModuleAssociationLink", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteVesselAgreement(object vitId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteVesselAgreement(object vitId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/DeleteVesselAgreement?vitId={0}", cancellationToken, QueryString.Value(vitId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeleteVesselAgreement?vitId={0}", cancellationToken, QueryString.Value(vitId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteVesselContractSupplier(object vcsId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteVesselContractSupplier(object vcsId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/DeleteVesselContractSupplier?vcsId={0}", cancellationToken, QueryString.Value(vcsId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeleteVesselContractSupplier?vcsId={0}", cancellationToken, QueryString.Value(vcsId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteVesselInspectionTemplate(object issId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteVesselInspectionTemplate(object issId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/DeleteVesselInspectionTemplate?issId={0}", cancellationToken, QueryString.Value(issId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeleteVesselInspectionTemplate?issId={0}", cancellationToken, QueryString.Value(issId));
         }
 
         public Task<object> DeleteVesselManagementDetails(object entity, CancellationToken cancellationToken)
@@ -372,14 +381,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/DeleteWasteDischarge", deleteRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteWasteDischargeRecord(object deleteRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteWasteDischargeRecord(object deleteRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteWasteDischargeRecord", deleteRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteWasteDischargeRecord", deleteRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ExcludeSectionFromInspection(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ExcludeSectionFromInspection(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/ExcludeSectionFromInspection", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ExcludeSectionFromInspection", request, cancellationToken);
         }
 
         public Task<object> FindSparePartPaged(object corePagedRequest, CancellationToken cancellationToken)
@@ -492,9 +501,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetAllregs4ShipsFeed", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAnnexureType(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAnnexureType(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetAnnexureType", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetAnnexureType", cancellationToken);
         }
 
         public Task<object> GetAssociatedJobsToReschedule(object request, CancellationToken cancellationToken)
@@ -587,9 +596,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetCBMTaskParamByScheduleTask?pstId={0}", cancellationToken, QueryString.Value(pstId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCBMTaskTemplate(string cbtId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCBMTaskTemplate(string cbtId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetCBMTaskTemplate?cbtId={0}", cancellationToken, QueryString.Value(cbtId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetCBMTaskTemplate?cbtId={0}", cancellationToken, QueryString.Value(cbtId));
         }
 
         public Task<object> GetCBMTasks(CancellationToken cancellationToken)
@@ -607,19 +616,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetCargoHoldVentilationType", cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetCargoTypesForVesselPaged(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetCargoTypesForVesselPaged(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/VesselAPI/GetCargoTypesForVesselPaged", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselAPI/GetCargoTypesForVesselPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCargoWasteDetail(string cargoDischargeId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCargoWasteDetail(string cargoDischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetCargoWasteDetail?cargoDischargeId={0}", cancellationToken, QueryString.Value(cargoDischargeId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetCargoWasteDetail?cargoDischargeId={0}", cancellationToken, QueryString.Value(cargoDischargeId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCargoWasteType(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCargoWasteType(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselAPI/GetCargoWasteType", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetCargoWasteType", request, cancellationToken);
         }
 
         public Task<object> GetCatalogueSectionDetail(string catalogueId, CancellationToken cancellationToken)
@@ -642,9 +651,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetCbmTaskConditions?cbmTaskId={0}", cancellationToken, QueryString.Value(cbmTaskId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCbmThresholdByTask(string jobClassId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCbmThresholdByTask(string jobClassId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetCbmThresholdByTask?jobClassId={0}", cancellationToken, QueryString.Value(jobClassId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetCbmThresholdByTask?jobClassId={0}", cancellationToken, QueryString.Value(jobClassId));
         }
 
         public Task<object> GetCertficateWODetailForReport(object request, CancellationToken cancellationToken)
@@ -697,9 +706,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetComponentBreadcrumb", treeRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.ComponentDetail> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken)
+        public Task<ComponentDetail> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Purchasing.ComponentDetail, object>("api/v1/VesselAPI/GetComponentByVesIdAndName", request, cancellationToken);
+            return this.PostAsJSon<ComponentDetail, object>("api/v1/VesselAPI/GetComponentByVesIdAndName", request, cancellationToken);
         }
 
         public Task<object> GetComponentDetailByPtrId(string componentId, CancellationToken cancellationToken)
@@ -817,9 +826,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCoverPhotographDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCrewClearHoursDate(object crewClearHoursRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetCrewClearHoursDate(object crewClearHoursRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/GetCrewClearHoursDate", crewClearHoursRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetCrewClearHoursDate", crewClearHoursRequest, cancellationToken);
         }
 
         public Task<object> GetCrewDailyHoursDetail(object corePageRequest, CancellationToken cancellationToken)
@@ -842,9 +851,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetCrewMemberForEdit?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewMemberFromHistory(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewMemberFromHistory(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselAPI/GetCrewMemberFromHistory", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetCrewMemberFromHistory", request, cancellationToken);
         }
 
         public Task<object> GetCrewMonthHistory(object request, CancellationToken cancellationToken)
@@ -852,9 +861,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCrewMonthHistory", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewRanks(string responsibleDepartmentId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewRanks(string responsibleDepartmentId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetCrewRanks?responsibleDepartmentId={0}", cancellationToken, QueryString.Value(responsibleDepartmentId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetCrewRanks?responsibleDepartmentId={0}", cancellationToken, QueryString.Value(responsibleDepartmentId));
         }
 
         public Task<object> GetCrewSignOffDetail(object request, CancellationToken cancellationToken)
@@ -887,14 +896,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetCustomerContactDetails", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDangerousGoodsType(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetDangerousGoodsType(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetDangerousGoodsType", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetDangerousGoodsType", cancellationToken);
         }
 
-        public Task<object> GetDangerousGoodsTypeWithParentId(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        public Task<object> GetDangerousGoodsTypeWithParentId(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/VesselAPI/GetDangerousGoodsTypeWithParentId", items, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/VesselAPI/GetDangerousGoodsTypeWithParentId", items, cancellationToken);
         }
 
         public Task<object> GetDefaultRiskAssesmentDetail(object request, CancellationToken cancellationToken)
@@ -1002,9 +1011,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDefectWorkOrderDocument", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDefectWorkOrderForEdit(string defectWorkOrderId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetDefectWorkOrderForEdit(string defectWorkOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetDefectWorkOrderForEdit?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetDefectWorkOrderForEdit?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
         }
 
         public Task<object> GetDeleteWorkOrderRequestDetails(object request, CancellationToken cancellationToken)
@@ -1072,9 +1081,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDueInspectionsByVesselIds", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetDuplicateSpareDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetDuplicateSpareDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/GetDuplicateSpareDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetDuplicateSpareDetail", request, cancellationToken);
         }
 
         public Task<object> GetELBAuditLogs(object request, CancellationToken cancellationToken)
@@ -1152,9 +1161,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEformTypes", eformTypeReq, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetElbMeasurementUnitList(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetElbMeasurementUnitList(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetElbMeasurementUnitList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetElbMeasurementUnitList", cancellationToken);
         }
 
         public Task<object> GetEmissionDetails(object request, CancellationToken cancellationToken)
@@ -1222,9 +1231,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetEngineLogbookReportedTest", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetEnvManagerControlRights(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetEnvManagerControlRights(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/VesselAPI/GetEnvManagerControlRights", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/VesselAPI/GetEnvManagerControlRights", request, cancellationToken);
         }
 
         public Task<object> GetEnvironmentAuditLogs(object request, CancellationToken cancellationToken)
@@ -1282,9 +1291,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/VesselAPI/GetFindingVesselReference", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFleetAvailableVessels(object identifier, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetFleetAvailableVessels(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetFleetAvailableVessels?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetFleetAvailableVessels?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<object> GetFleetById(string selectedFleetId, CancellationToken cancellationToken)
@@ -1302,19 +1311,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetFleetList", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.IEnumerable<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFleetLookup(object searchRequest, CancellationToken cancellationToken)
+        public Task<IEnumerable<Lookup>> GetFleetLookup(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.IEnumerable<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselAPI/GetFleetLookup", searchRequest, cancellationToken);
+            return this.PostAsJSon<IEnumerable<Lookup>, object>("api/v1/VesselAPI/GetFleetLookup", searchRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFleetTypes(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetFleetTypes(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetFleetTypes", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetFleetTypes", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFleetsBySiteAndType(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetFleetsBySiteAndType(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselAPI/GetFleetsBySiteAndType", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetFleetsBySiteAndType", request, cancellationToken);
         }
 
         public Task<object> GetFleetsByTypeAndDept(object request, CancellationToken cancellationToken)
@@ -1322,9 +1331,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetFleetsByTypeAndDept", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetFluidAnalysisCompanies(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetFluidAnalysisCompanies(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetFluidAnalysisCompanies", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetFluidAnalysisCompanies", cancellationToken);
         }
 
         public Task<object> GetFluidAnalysisDetails(string pstId, CancellationToken cancellationToken)
@@ -1357,9 +1366,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetGarbageDischargeDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetGenericHazardAnswerTypes(bool @false, CancellationToken cancellationToken)
+        public Task<object> GetGenericHazardAnswerTypes(bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetGenericHazardAnswerTypes?false={0}", cancellationToken, QueryString.Value(@false));
+            return this.Get<object>("api/v1/VesselAPI/GetGenericHazardAnswerTypes?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
         public Task<object> GetGroupsVisibilityByTabId(object request, CancellationToken cancellationToken)
@@ -1717,9 +1726,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetInventoryForLocation", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetInventoryLocationById(global::System.String locationId, CancellationToken cancellationToken)
+        public Task<object> GetInventoryLocationById(String locationId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.String>("api/v1/VesselAPI/GetInventoryLocationById", locationId, cancellationToken);
+            return this.PostAsJSon<object, String>("api/v1/VesselAPI/GetInventoryLocationById", locationId, cancellationToken);
         }
 
         public Task<object> GetInventoryMasterSysAreaComponentTree(object request, CancellationToken cancellationToken)
@@ -1777,9 +1786,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetJobDescription", cpRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetJobDescriptionGuideline(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetJobDescriptionGuideline(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetJobDescriptionGuideline", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetJobDescriptionGuideline", cancellationToken);
         }
 
         public Task<object> GetJobDetailForEdit(string jobId, CancellationToken cancellationToken)
@@ -1797,9 +1806,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetJobFactors", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetJobIntervalTypes(bool @true, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetJobIntervalTypes(bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetJobIntervalTypes?true={0}", cancellationToken, QueryString.Value(@true));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetJobIntervalTypes?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
         public Task<object> GetJobRightPanelDetail(object jobId, CancellationToken cancellationToken)
@@ -1812,9 +1821,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetJobSafetyAnalysisLookup", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetJobType(object @null, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetJobType(object planned, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetJobType?null={0}", cancellationToken, QueryString.Value(@null));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetJobType?planned={0}", cancellationToken, QueryString.Value(planned));
         }
 
         public Task<object> GetJsaDetailForWorkOrder(object request, CancellationToken cancellationToken)
@@ -1827,9 +1836,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLatestEformHistoriesPaged", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetLeftManagmentReasons(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetLeftManagmentReasons(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetLeftManagmentReasons", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetLeftManagmentReasons", cancellationToken);
         }
 
         public Task<object> GetLinkedDefectForRequisition(object request, CancellationToken cancellationToken)
@@ -1852,9 +1861,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetLinkedDryDockDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedEFormDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedEFormDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/GetLinkedEFormDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetLinkedEFormDetails", request, cancellationToken);
         }
 
         public Task<object> GetLinkedInspectionFindingDetails(object linkedModuleRequest, CancellationToken cancellationToken)
@@ -1902,9 +1911,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetLoggedInCrewDetail", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetLubeOilGradeTypeSpecs(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetLubeOilGradeTypeSpecs(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetLubeOilGradeTypeSpecs", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetLubeOilGradeTypeSpecs", cancellationToken);
         }
 
         public Task<object> GetMachineryWasteDetail(string dischargeId, CancellationToken cancellationToken)
@@ -1917,9 +1926,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMachineryWasteType", request, cancellationToken);
         }
 
-        public Task<object> GetMaintenanceAttributes(global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode> items, CancellationToken cancellationToken)
+        public Task<object> GetMaintenanceAttributes(List<MaintenanceAttributeLookupCode> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode>>("api/v1/VesselAPI/GetMaintenanceAttributes", items, cancellationToken);
+            return this.PostAsJSon<object, List<MaintenanceAttributeLookupCode>>("api/v1/VesselAPI/GetMaintenanceAttributes", items, cancellationToken);
         }
 
         public Task<object> GetMakerDetailsById(string cmpId, CancellationToken cancellationToken)
@@ -1947,9 +1956,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetManagementType", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> GetManagementVesselLookup(object vesselFilter, CancellationToken cancellationToken)
+        public Task<List<MenuItem>> GetManagementVesselLookup(object vesselFilter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>, object>("api/v1/VesselAPI/GetManagementVesselLookup", vesselFilter, cancellationToken);
+            return this.PostAsJSon<List<MenuItem>, object>("api/v1/VesselAPI/GetManagementVesselLookup", vesselFilter, cancellationToken);
         }
 
         public Task<object> GetMappedDefectDetail(object request, CancellationToken cancellationToken)
@@ -1962,14 +1971,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMappedFleetsForManagement", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetMappedInventoryIds(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetMappedInventoryIds(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/VesselAPI/GetMappedInventoryIds", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/VesselAPI/GetMappedInventoryIds", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetMappedJobIdForComponent(string componentId, CancellationToken cancellationToken)
+        public Task<List<string>> GetMappedJobIdForComponent(string componentId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/VesselAPI/GetMappedJobIdForComponent?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<List<string>>("api/v1/VesselAPI/GetMappedJobIdForComponent?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
         public Task<object> GetMappedJobsForComponent(string componentId, CancellationToken cancellationToken)
@@ -1997,9 +2006,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMappedSparesForComponent", pagedSearchRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>> GetMappedUsersForFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<UserDetails>>> GetMappedUsersForFleet(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>, object>("api/v1/VesselAPI/GetMappedUsersForFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<UserDetails>>, object>("api/v1/VesselAPI/GetMappedUsersForFleet", request, cancellationToken);
         }
 
         public Task<object> GetMappedVesselForUserFleet(object request, CancellationToken cancellationToken)
@@ -2027,9 +2036,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetMappedVesselsForTechFleet", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetMarineFleetLookupPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetMarineFleetLookupPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/VesselAPI/GetMarineFleetLookupPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselAPI/GetMarineFleetLookupPaged", request, cancellationToken);
         }
 
         public Task<object> GetMasterSysAreaComponentTree(object request, CancellationToken cancellationToken)
@@ -2052,14 +2061,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetMyResponsibleVessels", cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem> GetNavigationTreeLevel(object request, CancellationToken cancellationToken)
+        public Task<UserMenuItem> GetNavigationTreeLevel(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem, object>("api/v1/VesselAPI/GetNavigationTreeLevel", request, cancellationToken);
+            return this.PostAsJSon<UserMenuItem, object>("api/v1/VesselAPI/GetNavigationTreeLevel", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>> GetNavigationTreeTopLevel(object request, CancellationToken cancellationToken)
+        public Task<List<UserMenuItem>> GetNavigationTreeTopLevel(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem>, object>("api/v1/VesselAPI/GetNavigationTreeTopLevel", request, cancellationToken);
+            return this.PostAsJSon<List<UserMenuItem>, object>("api/v1/VesselAPI/GetNavigationTreeTopLevel", request, cancellationToken);
         }
 
         public Task<object> GetNextDryDockIWSDetail(object request, CancellationToken cancellationToken)
@@ -2082,14 +2091,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetNonUpdatedCounterComponent", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNoonCommentCategoryReasons(string commentCategoryId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetNoonCommentCategoryReasons(string commentCategoryId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetNoonCommentCategoryReasons?commentCategoryId={0}", cancellationToken, QueryString.Value(commentCategoryId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetNoonCommentCategoryReasons?commentCategoryId={0}", cancellationToken, QueryString.Value(commentCategoryId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOMVInspectionActionType(bool @true, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetOMVInspectionActionType(bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetOMVInspectionActionType?true={0}", cancellationToken, QueryString.Value(@true));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetOMVInspectionActionType?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
         public Task<object> GetOfficeFleets(object request, CancellationToken cancellationToken)
@@ -2097,19 +2106,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetOfficeFleets", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOilGradeType(object oilCategory, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetOilGradeType(object oilCategory, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetOilGradeType?oilCategory={0}", cancellationToken, QueryString.Value(oilCategory));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetOilGradeType?oilCategory={0}", cancellationToken, QueryString.Value(oilCategory));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOilGradeTypes(string robTypeId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetOilGradeTypes(string robTypeId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetOilGradeTypes?robTypeId={0}", cancellationToken, QueryString.Value(robTypeId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetOilGradeTypes?robTypeId={0}", cancellationToken, QueryString.Value(robTypeId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOilItemSubCode(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetOilItemSubCode(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselAPI/GetOilItemSubCode", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetOilItemSubCode", request, cancellationToken);
         }
 
         public Task<object> GetOnboardCrewDetailById(object request, CancellationToken cancellationToken)
@@ -2132,9 +2141,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetOnboardCrewMembers?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOnboardDepartmentDetail(string vesselId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetOnboardDepartmentDetail(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetOnboardDepartmentDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetOnboardDepartmentDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetOutstandingFindingsByVesselIds(object request, CancellationToken cancellationToken)
@@ -2162,9 +2171,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetOzoneDischargeDetail?ozoneDischargeId={0}", cancellationToken, QueryString.Value(ozoneDischargeId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPCInventoryAntivirusSoftwares(object antiVirusSoftware, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPCInventoryAntivirusSoftwares(object antiVirusSoftware, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetPCInventoryAntivirusSoftwares?antiVirusSoftware={0}", cancellationToken, QueryString.Value(antiVirusSoftware));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetPCInventoryAntivirusSoftwares?antiVirusSoftware={0}", cancellationToken, QueryString.Value(antiVirusSoftware));
         }
 
         public Task<object> GetPCInventoryListByVesselsPaged(object corePagedRequest, CancellationToken cancellationToken)
@@ -2237,9 +2246,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPerformanceDataForCompare", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetPhotograhsToDownload(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetPhotograhsToDownload(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/GetPhotograhsToDownload", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetPhotograhsToDownload", request, cancellationToken);
         }
 
         public Task<object> GetPortAgentDetail(string posId, CancellationToken cancellationToken)
@@ -2287,14 +2296,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetPosActivityType?portCall={0}", cancellationToken, QueryString.Value(portCall));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPosAttributeLookup(object items, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPosAttributeLookup(object items, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetPosAttributeLookup?items={0}", cancellationToken, QueryString.Value(items));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetPosAttributeLookup?items={0}", cancellationToken, QueryString.Value(items));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPosTradeTypeForVoyage(string vesselId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPosTradeTypeForVoyage(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetPosTradeTypeForVoyage?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetPosTradeTypeForVoyage?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetPostponeWorkOrderDetail(object request, CancellationToken cancellationToken)
@@ -2332,9 +2341,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPurchaseHistoryByPtrId", corePagedRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.GroupedItemSummary>> GetPurchaseHistoryGroupInfo(object request, CancellationToken cancellationToken)
+        public Task<List<GroupedItemSummary>> GetPurchaseHistoryGroupInfo(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.GroupedItemSummary>, object>("api/v1/VesselAPI/GetPurchaseHistoryGroupInfo", request, cancellationToken);
+            return this.PostAsJSon<List<GroupedItemSummary>, object>("api/v1/VesselAPI/GetPurchaseHistoryGroupInfo", request, cancellationToken);
         }
 
         public Task<object> GetQRCodeSummaryStats(object request, CancellationToken cancellationToken)
@@ -2342,14 +2351,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetQRCodeSummaryStats", request, cancellationToken);
         }
 
-        public Task<object> GetQuestionUserListDetails(global::System.Guid parse, object navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken)
+        public Task<object> GetQuestionUserListDetails(Guid parse, object navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/VesselAPI/GetQuestionUserListDetails?parse={0}&navigationContext={1}&userDefinedListDetail_SaveExecuted={2}", cancellationToken, QueryString.Value(parse), QueryString.Value(navigationContext), QueryString.Value(userDefinedListDetail_SaveExecuted));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetRALookupList(object items, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetRALookupList(object items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselAPI/GetRALookupList", items, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetRALookupList", items, cancellationToken);
         }
 
         public Task<object> GetRENTEVIADetailById(string renteviaId, CancellationToken cancellationToken)
@@ -2357,9 +2366,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetRENTEVIADetailById?renteviaId={0}", cancellationToken, QueryString.Value(renteviaId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetRENTEVIADetailsPaged(object coreRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetRENTEVIADetailsPaged(object coreRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/GetRENTEVIADetailsPaged", coreRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetRENTEVIADetailsPaged", coreRequest, cancellationToken);
         }
 
         public Task<object> GetRENTEVIAEquimentDetail(string vesselId, CancellationToken cancellationToken)
@@ -2372,9 +2381,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRENTEVIAFuelChangeOverDetail", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetRankDefaultHourDetail(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetRankDefaultHourDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselAPI/GetRankDefaultHourDetail", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetRankDefaultHourDetail", request, cancellationToken);
         }
 
         public Task<object> GetRatingFindingList(object request, CancellationToken cancellationToken)
@@ -2412,9 +2421,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetRegimeDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetRegimes(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetRegimes(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetRegimes", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetRegimes", cancellationToken);
         }
 
         public Task<object> GetRelatedJobDetailForDefect(string defectWorkOrderId, CancellationToken cancellationToken)
@@ -2422,9 +2431,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetRelatedJobDetailForDefect?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetRenteviaRegion(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetRenteviaRegion(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetRenteviaRegion", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetRenteviaRegion", cancellationToken);
         }
 
         public Task<object> GetRenteviaRegionCoordinates(CancellationToken cancellationToken)
@@ -2567,9 +2576,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRoundScheduleTaskHistoryDetail", corePagedRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetRoundWorkOrdersToPostpone(object getRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetRoundWorkOrdersToPostpone(object getRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/GetRoundWorkOrdersToPostpone", getRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetRoundWorkOrdersToPostpone", getRequest, cancellationToken);
         }
 
         public Task<object> GetScheduleTaskByComponent(object request, CancellationToken cancellationToken)
@@ -2622,9 +2631,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSectionDetailForEditVesselTemplate", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetSectionHierarchyList(string reportRatingId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetSectionHierarchyList(string reportRatingId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/GetSectionHierarchyList?reportRatingId={0}", cancellationToken, QueryString.Value(reportRatingId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/GetSectionHierarchyList?reportRatingId={0}", cancellationToken, QueryString.Value(reportRatingId));
         }
 
         public Task<object> GetSectionImageDetail(object request, CancellationToken cancellationToken)
@@ -2637,9 +2646,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetSelectedPortCallDetail?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.PartSearchResponse>>> GetServicesByVesselPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PartSearchResponse>>> GetServicesByVesselPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.PartSearchResponse>>, object>("api/v1/VesselAPI/GetServicesByVesselPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PartSearchResponse>>, object>("api/v1/VesselAPI/GetServicesByVesselPaged", request, cancellationToken);
         }
 
         public Task<object> GetSettings(CancellationToken cancellationToken)
@@ -2722,9 +2731,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetSubComponents", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSubSystemArea(string systemAreaId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSubSystemArea(string systemAreaId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetSubSystemArea?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetSubSystemArea?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
         }
 
         public Task<object> GetSubstandardActs(CancellationToken cancellationToken)
@@ -2767,19 +2776,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetSwellLengthLookup", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSystemArea(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSystemArea(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetSystemArea", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetSystemArea", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSystemAreaDetail(string vesselId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSystemAreaDetail(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetSystemAreaDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetSystemAreaDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetSystemAreaForReportForm(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetSystemAreaForReportForm(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/VesselAPI/GetSystemAreaForReportForm", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/VesselAPI/GetSystemAreaForReportForm", request, cancellationToken);
         }
 
         public Task<object> GetSystemAreaHierarchy(object systemAreaId, CancellationToken cancellationToken)
@@ -2837,19 +2846,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTMDBVesselCountPMSAndTechnical", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTankCargoType(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetTankCargoType(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetTankCargoType", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetTankCargoType", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTankHeatType(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetTankHeatType(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetTankHeatType", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetTankHeatType", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTankLocation(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetTankLocation(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetTankLocation", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetTankLocation", cancellationToken);
         }
 
         public Task<object> GetTankTypeByRENTEVIADetailId(string renteviaDetailID, CancellationToken cancellationToken)
@@ -2962,9 +2971,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetUpcomingPorts?parameter={0}", cancellationToken, QueryString.Value(parameter));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>> GetUserFleetVessels(CancellationToken cancellationToken = default)
+        public Task<List<VesselDetails>> GetUserFleetVessels(CancellationToken cancellationToken = default)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>>("api/v1/VesselAPI/GetUserFleetVessels", cancellationToken);
+            return this.Get<List<VesselDetails>>("api/v1/VesselAPI/GetUserFleetVessels", cancellationToken);
         }
 
         public Task<object> GetUserFleets(object request, CancellationToken cancellationToken)
@@ -2977,14 +2986,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetUserFleetsForDashboard?value={0}", QueryString.Value(@value));
         }
 
-        public Task<object> GetUserListValues(global::System.Guid parse, object navigationContext, CancellationToken cancellationToken)
+        public Task<object> GetUserListValues(Guid parse, object navigationContext, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/VesselAPI/GetUserListValues?parse={0}&navigationContext={1}", cancellationToken, QueryString.Value(parse), QueryString.Value(navigationContext));
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetVIRControlRights(object inspectionId, CancellationToken cancellationToken)
+        public Task<List<string>> GetVIRControlRights(object inspectionId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/VesselAPI/GetVIRControlRights?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
+            return this.Get<List<string>>("api/v1/VesselAPI/GetVIRControlRights?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
         public Task<object> GetVesAccomodationAndCategory(object id, CancellationToken cancellationToken)
@@ -2992,9 +3001,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetVesAccomodationAndCategory?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesAttributeLookUp(global::EvraTo.DataServices.Shared.Enumerations.Vessel.VesselAttributeLookup engineLogBookTestCategories, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesAttributeLookUp(VesselAttributeLookup engineLogBookTestCategories, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetVesAttributeLookUp?engineLogBookTestCategories={0}", cancellationToken, QueryString.Value(engineLogBookTestCategories));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesAttributeLookUp?engineLogBookTestCategories={0}", cancellationToken, QueryString.Value(engineLogBookTestCategories));
         }
 
         public Task<object> GetVesAttributeLookupDetails(object request, CancellationToken cancellationToken)
@@ -3022,9 +3031,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetVesPerformanceTrialForRpt?trailId={0}", cancellationToken, QueryString.Value(trailId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselPosition>>> GetVesPosListRangePaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselPosition>>> GetVesPosListRangePaged(object corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselPosition>>, object>("api/v1/VesselAPI/GetVesPosListRangePaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselPosition>>, object>("api/v1/VesselAPI/GetVesPosListRangePaged", corePagedRequest, cancellationToken);
         }
 
         public Task<object> GetVesPositionForRequisition(object request, CancellationToken cancellationToken)
@@ -3042,9 +3051,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselAgentsByPositionList", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselAgreementType(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselAgreementType(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetVesselAgreementType", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselAgreementType", cancellationToken);
         }
 
         public Task<object> GetVesselAgreements(string vesselId, CancellationToken cancellationToken)
@@ -3097,9 +3106,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselCertificatesPaged", corepageRequest, cancellationToken);
         }
 
-        public Task<object> GetVesselClientOwner(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> GetVesselClientOwner(PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>("api/v1/VesselAPI/GetVesselClientOwner", request, cancellationToken);
+            return this.PostAsJSon<object, PagedRequest>("api/v1/VesselAPI/GetVesselClientOwner", request, cancellationToken);
         }
 
         public Task<string> GetVesselClientPortfolio(string managementId, CancellationToken cancellationToken)
@@ -3132,19 +3141,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetVesselCrewMembers?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselCrewRanks(string vesselId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselCrewRanks(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetVesselCrewRanks?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselCrewRanks?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselCrewRanksForHazOcc(string vesselId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselCrewRanksForHazOcc(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetVesselCrewRanksForHazOcc?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselCrewRanksForHazOcc?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselCrewServiceCompany(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselCrewServiceCompany(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetVesselCrewServiceCompany", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselCrewServiceCompany", cancellationToken);
         }
 
         public Task<object> GetVesselCrewTabDetail(object id, CancellationToken cancellationToken)
@@ -3152,9 +3161,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetVesselCrewTabDetail?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselPosition>> GetVesselCurrentPositions(object @string, CancellationToken cancellationToken)
+        public Task<List<VesselPosition>> GetVesselCurrentPositions(object @string, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselPosition>, object>("api/v1/VesselAPI/GetVesselCurrentPositions", @string, cancellationToken);
+            return this.PostAsJSon<List<VesselPosition>, object>("api/v1/VesselAPI/GetVesselCurrentPositions", @string, cancellationToken);
         }
 
         public Task<object> GetVesselDischargeDetailsPaged(object corePageRequest, CancellationToken cancellationToken)
@@ -3162,9 +3171,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselDischargeDetailsPaged", corePageRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselDischargeTanks(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselDischargeTanks(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselAPI/GetVesselDischargeTanks", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetVesselDischargeTanks", request, cancellationToken);
         }
 
         public Task<object> GetVesselDryDockIwsdetail(string vesselId, CancellationToken cancellationToken)
@@ -3187,9 +3196,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselEquipmentListByPgrId", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselEthnicGroup(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselEthnicGroup(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetVesselEthnicGroup", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselEthnicGroup", cancellationToken);
         }
 
         public Task<object> GetVesselGenericRiskAssessment(object request, CancellationToken cancellationToken)
@@ -3207,9 +3216,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetVesselHeaderDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselHullType(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselHullType(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetVesselHullType", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselHullType", cancellationToken);
         }
 
         public Task<object> GetVesselInsepctionTemplateList(string vesselId, CancellationToken cancellationToken)
@@ -3222,14 +3231,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselInspectionDetailList", request, cancellationToken);
         }
 
-        public Task<object> GetVesselInspectionOfficeReviewerDetail(global::System.String inspectionId, CancellationToken cancellationToken)
+        public Task<object> GetVesselInspectionOfficeReviewerDetail(String inspectionId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.String>("api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail", inspectionId, cancellationToken);
+            return this.PostAsJSon<object, String>("api/v1/VesselAPI/GetVesselInspectionOfficeReviewerDetail", inspectionId, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetVesselInventoryLocations(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetVesselInventoryLocations(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/VesselAPI/GetVesselInventoryLocations", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/VesselAPI/GetVesselInventoryLocations", pagedRequest, cancellationToken);
         }
 
         public Task<string> GetVesselJobDescription(string jobId, CancellationToken cancellationToken)
@@ -3242,9 +3251,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetVesselLastPosition?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails> GetVesselLightById(string id, CancellationToken cancellationToken = default)
+        public Task<VesselDetails> GetVesselLightById(string id, CancellationToken cancellationToken = default)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselDetails>("api/v1/VesselAPI/GetVesselLightById?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<VesselDetails>("api/v1/VesselAPI/GetVesselLightById?id={0}", cancellationToken, QueryString.Value(id));
         }
 
         public Task<object> GetVesselList(object request, CancellationToken cancellationToken)
@@ -3252,9 +3261,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselList", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem> GetVesselListPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<MenuItem> GetVesselListPaged(object corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem, object>("api/v1/VesselAPI/GetVesselListPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<MenuItem, object>("api/v1/VesselAPI/GetVesselListPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<string> GetVesselMEPropulsionType(string vesselId, CancellationToken cancellationToken)
@@ -3277,9 +3286,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselManagementDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail> GetVesselManagementDetailById(string welnerenId, CancellationToken cancellationToken)
+        public Task<VesselManagementDetail> GetVesselManagementDetailById(string welnerenId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail>("api/v1/VesselAPI/GetVesselManagementDetailById?welnerenId={0}", cancellationToken, QueryString.Value(welnerenId));
+            return this.Get<VesselManagementDetail>("api/v1/VesselAPI/GetVesselManagementDetailById?welnerenId={0}", cancellationToken, QueryString.Value(welnerenId));
         }
 
         public Task<object> GetVesselManagementDetails(string vesselManagementId, CancellationToken cancellationToken)
@@ -3327,9 +3336,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetVesselPropellerPitch?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselPropulsionType(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselPropulsionType(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetVesselPropulsionType", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselPropulsionType", cancellationToken);
         }
 
         public Task<object> GetVesselRegimeLog(string vesselId, CancellationToken cancellationToken)
@@ -3362,9 +3371,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselSpecificAttributeValues", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselSpecificAttributes(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselSpecificAttributes(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselAPI/GetVesselSpecificAttributes", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetVesselSpecificAttributes", request, cancellationToken);
         }
 
         public Task<object> GetVesselSpecificAttributesV2(object request, CancellationToken cancellationToken)
@@ -3372,9 +3381,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselSpecificAttributesV2", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselStatus(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselStatus(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetVesselStatus", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselStatus", cancellationToken);
         }
 
         public Task<object> GetVesselSysAreaComponentTree(object request, CancellationToken cancellationToken)
@@ -3397,14 +3406,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselTechnicalOffice", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselType(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselType(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetVesselType", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselType", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetVesselTypeGroups(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselTypeGroups(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetVesselTypeGroups", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselTypeGroups", cancellationToken);
         }
 
         public Task<object> GetVesselVoyageDetailByDate(object request, CancellationToken cancellationToken)
@@ -3447,9 +3456,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVoyageLandingPageDetail", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetVoyageReportingControlRights(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetVoyageReportingControlRights(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/VesselAPI/GetVoyageReportingControlRights", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/VesselAPI/GetVoyageReportingControlRights", request, cancellationToken);
         }
 
         public Task<object> GetWODetailForReportDefect(string defectWorkOrderId, CancellationToken cancellationToken)
@@ -3487,9 +3496,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetWasteDischarge", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWavePositionLookup(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetWavePositionLookup(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetWavePositionLookup", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetWavePositionLookup", cancellationToken);
         }
 
         public Task<object> GetWindForceLookup(CancellationToken cancellationToken)
@@ -3497,9 +3506,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetWindForceLookup", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWorkOrderConditions(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetWorkOrderConditions(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetWorkOrderConditions", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetWorkOrderConditions", cancellationToken);
         }
 
         public Task<object> GetWorkOrderDetail(string workOrderId, CancellationToken cancellationToken)
@@ -3537,14 +3546,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool?, object>("api/v1/VesselAPI/GetWorkOrderPlannedForRules", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWorkOrderReasons(bool canIncludeDefectReschedule, CancellationToken cancellationToken = default)
+        public Task<List<Lookup>> GetWorkOrderReasons(bool canIncludeDefectReschedule, CancellationToken cancellationToken = default)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetWorkOrderReasons?canIncludeDefectReschedule={0}", cancellationToken, QueryString.Value(canIncludeDefectReschedule));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetWorkOrderReasons?canIncludeDefectReschedule={0}", cancellationToken, QueryString.Value(canIncludeDefectReschedule));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetWorkOrderRecommendedPermit(string workOrderId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetWorkOrderRecommendedPermit(string workOrderId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/GetWorkOrderRecommendedPermit?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/GetWorkOrderRecommendedPermit?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
         public Task<object> GetWorkOrderRequiredParts(string scheduleTaskId, CancellationToken cancellationToken)
@@ -3567,19 +3576,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/GetWorkOrderSpecification?workOrderId={0}", QueryString.Value(workOrderId)), cancel);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWorkOrderStatusList(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetWorkOrderStatusList(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetWorkOrderStatusList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetWorkOrderStatusList", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetWorkOrderSymptoms(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetWorkOrderSymptoms(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/GetWorkOrderSymptoms", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetWorkOrderSymptoms", cancellationToken);
         }
 
-        public Task<object> GuaranteeClaimApprovalStatus(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> GuaranteeClaimApprovalStatus(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/GuaranteeClaimApprovalStatus?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/GuaranteeClaimApprovalStatus?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<string> ImportSpareParts(object bulkSpares, CancellationToken cancellationToken)
@@ -3592,9 +3601,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/IncludeAttachmentInReport", getRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> IncludeSectionForInspection(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> IncludeSectionForInspection(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/IncludeSectionForInspection", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/IncludeSectionForInspection", request, cancellationToken);
         }
 
         public Task<bool?> IsProjectCargoRequired(string vesselId, CancellationToken cancellationToken)
@@ -3607,39 +3616,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/LinkedWorkHistoryListing", getWorkHistoryRequest);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> MapInventoryLocations(object request, bool @false, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> MapInventoryLocations(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>, object>(string.Format("api/v1/VesselAPI/MapInventoryLocations?false={0}", QueryString.Value(@false)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<string>>, object>(string.Format("api/v1/VesselAPI/MapInventoryLocations?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<object> MapReportFormsToSystemArea(object reportFormParentMapping, bool @false, CancellationToken cancellationToken)
+        public Task<object> MapReportFormsToSystemArea(object reportFormParentMapping, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/MapReportFormsToSystemArea?reportFormParentMapping={0}&false={1}", cancellationToken, QueryString.Value(reportFormParentMapping), QueryString.Value(@false));
+            return this.Get<object>("api/v1/VesselAPI/MapReportFormsToSystemArea?reportFormParentMapping={0}&value={1}", cancellationToken, QueryString.Value(reportFormParentMapping), QueryString.Value(@value));
         }
 
-        public Task<object> MapRequisitionToDefect(object request, bool @false, CancellationToken cancellationToken)
+        public Task<object> MapRequisitionToDefect(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MapRequisitionToDefect?false={0}", QueryString.Value(@false)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MapRequisitionToDefect?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<object> MapSpareComponent(object request, bool @false, CancellationToken cancellationToken)
+        public Task<object> MapSpareComponent(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MapSpareComponent?false={0}", QueryString.Value(@false)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MapSpareComponent?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> MapTaskWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> MapTaskWorkOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/MapTaskWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/MapTaskWorkOrder", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> MapUsersToFleet(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> MapUsersToFleet(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselAPI/MapUsersToFleet", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/MapUsersToFleet", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> MapWorkOrderWithJSA(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> MapWorkOrderWithJSA(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/MapWorkOrderWithJSA", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/MapWorkOrderWithJSA", request, cancellationToken);
         }
 
         public Task<string> MigrateJobLayoutToReportForm(string jobLayoutId, CancellationToken cancellationToken)
@@ -3652,34 +3661,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/MigrateWorkHistoryReportForms?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<object> MoveReportForm(object request, bool @false, CancellationToken cancellationToken)
+        public Task<object> MoveReportForm(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MoveReportForm?false={0}", QueryString.Value(@false)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MoveReportForm?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<object> PlannedForWorkOrder(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> PlannedForWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/PlannedForWorkOrder?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/PlannedForWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> PostponeRoundWorkorder(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> PostponeRoundWorkorder(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/PostponeRoundWorkorder", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/PostponeRoundWorkorder", entity, cancellationToken);
         }
 
-        public Task<object> PostponeWorkorder(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> PostponeWorkorder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/PostponeWorkorder?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/PostponeWorkorder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ProcessEditWorkRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ProcessEditWorkRequest(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/ProcessEditWorkRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ProcessEditWorkRequest", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReactivatePostponedWorkOrders(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReactivatePostponedWorkOrders(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/ReactivatePostponedWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ReactivatePostponedWorkOrders", request, cancellationToken);
         }
 
         public Task<object> RemoveVesselFromFleet(object exisitingFleetVessel, CancellationToken cancellationToken)
@@ -3702,39 +3711,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/ReopenFindingAction", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenVesselInspectionReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenVesselInspectionReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/ReopenVesselInspectionReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ReopenVesselInspectionReport", request, cancellationToken);
         }
 
-        public Task<object> ReportCertificateWorkOrder(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> ReportCertificateWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ReportCertificateWorkOrder?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ReportCertificateWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportWorkOrder(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> ReportWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ReportWorkOrder?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ReportWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> RescheduleDefectWorkOrder(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> RescheduleDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/RescheduleDefectWorkOrder?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/RescheduleDefectWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> RescheduleWorkOrder(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> RescheduleWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/RescheduleWorkOrder?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/RescheduleWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RetrieveComponent(object componentId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RetrieveComponent(object componentId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/RetrieveComponent?componentId={0}", cancellationToken, QueryString.Value(componentId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/RetrieveComponent?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> RetrieveJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RetrieveJob(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/RetrieveJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/RetrieveJob", request, cancellationToken);
         }
 
         public Task<object> RetrieveSireInspectionAndFindingsImportLogs(object request, CancellationToken cancellationToken)
@@ -3762,9 +3771,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveAccountsFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveAdvancedNotificationDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveAdvancedNotificationDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveAdvancedNotificationDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveAdvancedNotificationDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveBreakInPassage(object entity, CancellationToken cancellationToken)
@@ -3772,24 +3781,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveBreakInPassage", entity, cancellationToken);
         }
 
-        public Task<object> SaveCIICorrectionDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveCIICorrectionDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCIICorrectionDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCIICorrectionDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCargoEventDetail(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveCargoEventDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoEventDetail?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoEventDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCargoType(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveCargoType(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoType?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoType?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCargoWasteDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveCargoWasteDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoWasteDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoWasteDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveChangeInDestination(object entity, CancellationToken cancellationToken)
@@ -3797,14 +3806,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveChangeInDestination", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.String>> SaveChangeOverHoursDetail(object renteviaDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<String>> SaveChangeOverHoursDetail(object renteviaDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.String>, object>("api/v1/VesselAPI/SaveChangeOverHoursDetail", renteviaDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<String>, object>("api/v1/VesselAPI/SaveChangeOverHoursDetail", renteviaDetail, cancellationToken);
         }
 
-        public Task<object> SaveCharterCruiseDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveCharterCruiseDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCharterCruiseDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCharterCruiseDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveClientFleet(object request, CancellationToken cancellationToken)
@@ -3812,24 +3821,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveClientFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveComponentCounterReading(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveComponentCounterReading(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentCounterReading?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentCounterReading?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveComponentDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveComponentDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveComponentRotation(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveComponentRotation(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentRotation?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentRotation?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.Framework.Common.Model.FileDialogParameters> SaveCoverPhotograph(object getRequest, CancellationToken cancellationToken)
+        public Task<FileDialogParameters> SaveCoverPhotograph(object getRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.Framework.Common.Model.FileDialogParameters, object>("api/v1/VesselAPI/SaveCoverPhotograph", getRequest, cancellationToken);
+            return this.PostAsJSon<FileDialogParameters, object>("api/v1/VesselAPI/SaveCoverPhotograph", getRequest, cancellationToken);
         }
 
         public Task<object> SaveCrewDailyHours(object batchlist, bool refetchParameter, CancellationToken cancellationToken)
@@ -3837,9 +3846,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCrewDailyHours?refetchParameter={0}", QueryString.Value(refetchParameter)), batchlist, cancellationToken);
         }
 
-        public Task<object> SaveCrewMemberDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveCrewMemberDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCrewMemberDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCrewMemberDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveCrewMonthHistory(object crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken)
@@ -3852,14 +3861,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCrewScheduleDetail?refetchParameter={0}", QueryString.Value(refetchParameter)), crewScheduleRecord, cancellationToken);
         }
 
-        public Task<object> SaveCrewServiceDetail(object selectedCrewMembers, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveCrewServiceDetail(object selectedCrewMembers, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveCrewServiceDetail?selectedCrewMembers={0}&false={1}", cancellationToken, QueryString.Value(selectedCrewMembers), QueryString.Value(@false));
+            return this.Get<object>("api/v1/VesselAPI/SaveCrewServiceDetail?selectedCrewMembers={0}&value={1}", cancellationToken, QueryString.Value(selectedCrewMembers), QueryString.Value(@value));
         }
 
-        public Task<object> SaveCrewSignOffDetail(object selectedCrew, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveCrewSignOffDetail(object selectedCrew, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveCrewSignOffDetail?selectedCrew={0}&false={1}", cancellationToken, QueryString.Value(selectedCrew), QueryString.Value(@false));
+            return this.Get<object>("api/v1/VesselAPI/SaveCrewSignOffDetail?selectedCrew={0}&value={1}", cancellationToken, QueryString.Value(selectedCrew), QueryString.Value(@value));
         }
 
         public Task<object> SaveDefectInvestigationFinding(object request, CancellationToken cancellationToken)
@@ -3867,9 +3876,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveDefectInvestigationFinding", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveDeleteWorkOrderRequest(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveDeleteWorkOrderRequest(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveDeleteWorkOrderRequest", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveDeleteWorkOrderRequest", entity, cancellationToken);
         }
 
         public Task<bool> SaveELBVesselParameter(object vesselParametersToSave, CancellationToken cancellationToken)
@@ -3877,14 +3886,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselAPI/SaveELBVesselParameter?vesselParametersToSave={0}", cancellationToken, QueryString.Value(vesselParametersToSave));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEditComponentRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEditComponentRequest(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveEditComponentRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveEditComponentRequest", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveEditWorkOrderRequest(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEditWorkOrderRequest(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveEditWorkOrderRequest", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveEditWorkOrderRequest", entity, cancellationToken);
         }
 
         public Task<object> SaveEngineLogBook(object listOfEngineLogBook, CancellationToken cancellationToken)
@@ -3902,9 +3911,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveEngineLogBookSetup", entityCollectionToSave, cancellationToken);
         }
 
-        public Task<object> SaveEnvironmentDocument(object docList, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveEnvironmentDocument(object docList, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveEnvironmentDocument?true={0}", QueryString.Value(@true)), docList, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveEnvironmentDocument?value={0}", QueryString.Value(@value)), docList, cancellationToken);
         }
 
         public Task<object> SaveErrorComments(object commentlist, bool refetchParameter, CancellationToken cancellationToken)
@@ -3917,9 +3926,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveFairplayVesselDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveFaopDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveFaopDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveFaopDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveFaopDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveFindingAction(object action, CancellationToken cancellationToken)
@@ -3937,19 +3946,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveFleetMaintenance", request, cancellationToken);
         }
 
-        public Task<object> SaveGarbageDischargeDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveGarbageDischargeDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool @true, CancellationToken cancellationToken)
+        public Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeInBulk?true={0}", QueryString.Value(@true)), garbageDischargeList, cancellationToken);
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeInBulk?value={0}", QueryString.Value(@value)), garbageDischargeList, cancellationToken);
         }
 
-        public Task<object> SaveGenericActivity(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveGenericActivity(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveGenericActivity?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveGenericActivity?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<bool> SaveInspectionAuditLog(object log, CancellationToken cancellationToken)
@@ -3957,9 +3966,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselAPI/SaveInspectionAuditLog?log={0}", cancellationToken, QueryString.Value(log));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInspectionComponentMapping(object mappedComponents, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveInspectionComponentMapping(object mappedComponents, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/SaveInspectionComponentMapping?mappedComponents={0}&true={1}", cancellationToken, QueryString.Value(mappedComponents), QueryString.Value(@true));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveInspectionComponentMapping?mappedComponents={0}&value={1}", cancellationToken, QueryString.Value(mappedComponents), QueryString.Value(@value));
         }
 
         public Task<object> SaveInspectionFinding(object findingEntity, CancellationToken cancellationToken)
@@ -3977,39 +3986,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/SaveInspectionOmvScreening?screening={0}", cancellationToken, QueryString.Value(screening));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInspectionRatingComment(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveInspectionRatingComment(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveInspectionRatingComment", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveInspectionRatingComment", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInspectionRatingDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveInspectionRatingDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveInspectionRatingDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveInspectionRatingDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveInspectionRatingImageDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveInspectionRatingImageDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/VesselAPI/SaveInspectionRatingImageDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/VesselAPI/SaveInspectionRatingImageDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveInspectionReportExecutiveSummary(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveInspectionReportExecutiveSummary(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveInspectionReportExecutiveSummary", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveInspectionReportExecutiveSummary", request, cancellationToken);
         }
 
-        public Task<object> SaveInsuranceClaim(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveInsuranceClaim(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveInsuranceClaim?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveInsuranceClaim?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveInsuranceClaimAction(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveInsuranceClaimAction(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveInsuranceClaimAction?entity={0}&false={1}", cancellationToken, QueryString.Value(entity), QueryString.Value(@false));
+            return this.Get<object>("api/v1/VesselAPI/SaveInsuranceClaimAction?entity={0}&value={1}", cancellationToken, QueryString.Value(entity), QueryString.Value(@value));
         }
 
-        public Task<object> SaveMachineryWasteDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveMachineryWasteDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveMachineryWasteDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveMachineryWasteDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<bool> SaveManagementFleet(object requestList, CancellationToken cancellationToken)
@@ -4017,24 +4026,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveManagementFleet", requestList, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveMappedSafetyPrecaution(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMappedSafetyPrecaution(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveMappedSafetyPrecaution", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveMappedSafetyPrecaution", request, cancellationToken);
         }
 
-        public Task<object> SaveNoonReportDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveNoonReportDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveNoonReportDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveNoonReportDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> SaveOfficeFleet(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> SaveOfficeFleet(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>("api/v1/VesselAPI/SaveOfficeFleet", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/SaveOfficeFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveOzoneDischargeDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveOzoneDischargeDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveOzoneDischargeDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveOzoneDischargeDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SavePayrollFleet(object request, CancellationToken cancellationToken)
@@ -4042,34 +4051,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SavePayrollFleet", request, cancellationToken);
         }
 
-        public Task<object> SavePcInventoryDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SavePcInventoryDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePcInventoryDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePcInventoryDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortCallLocationDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SavePortCallLocationDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortCallLocationDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortCallLocationDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortEvent(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SavePortEvent(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEvent?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEvent?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortEventAndRobDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SavePortEventAndRobDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEventAndRobDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEventAndRobDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortInadequaciesDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SavePortInadequaciesDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortInadequaciesDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortInadequaciesDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveRAGeneralDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveRAGeneralDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveRAGeneralDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveRAGeneralDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveRankDefaultHourDetail(object workAndRestDetailsList, bool refetchParameter, CancellationToken cancellationToken)
@@ -4077,9 +4086,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveRankDefaultHourDetail?refetchParameter={0}", QueryString.Value(refetchParameter)), workAndRestDetailsList, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveRiskAssessmentDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveRiskAssessmentDetail(object request, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/SaveRiskAssessmentDetail?request={0}", cancellationToken, QueryString.Value(request));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveRiskAssessmentDetail?request={0}", cancellationToken, QueryString.Value(request));
         }
 
         public Task<object> SaveSTSparePartDetail(object request, object _cancelationToken, CancellationToken cancellationToken = default)
@@ -4087,19 +4096,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSTSparePartDetail?_cancelationToken={0}", QueryString.Value(_cancelationToken)), request, cancellationToken);
         }
 
-        public Task<object> SaveSeaPassageActivity(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveSeaPassageActivity(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSeaPassageActivity?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSeaPassageActivity?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveSewageDischargeDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveSewageDischargeDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSewageDischargeDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSewageDischargeDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveShipsureVesselCertificateDetail(object request, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveShipsureVesselCertificateDetail(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveShipsureVesselCertificateDetail?false={0}", QueryString.Value(@false)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveShipsureVesselCertificateDetail?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
         public Task<object> SaveSireInspection(object inspection, CancellationToken cancellationToken)
@@ -4107,24 +4116,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/SaveSireInspection?inspection={0}", cancellationToken, QueryString.Value(inspection));
         }
 
-        public Task<object> SaveSparePartDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveSparePartDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSparePartDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSparePartDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveSparePurchaseBasket(object request, bool @false, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveSparePurchaseBasket(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/SaveSparePurchaseBasket?false={0}", QueryString.Value(@false)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/SaveSparePurchaseBasket?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveStageWiseChangeOverDetail(object renteviaChangeOverDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveStageWiseChangeOverDetail(object renteviaChangeOverDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/VesselAPI/SaveStageWiseChangeOverDetail", renteviaChangeOverDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/VesselAPI/SaveStageWiseChangeOverDetail", renteviaChangeOverDetail, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveStandingWorkOrder(object getSelectedStandingWO, bool @true, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveStandingWorkOrder(object getSelectedStandingWO, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/VesselAPI/SaveStandingWorkOrder?getSelectedStandingWO={0}&true={1}", cancellationToken, QueryString.Value(getSelectedStandingWO), QueryString.Value(@true));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveStandingWorkOrder?getSelectedStandingWO={0}&value={1}", cancellationToken, QueryString.Value(getSelectedStandingWO), QueryString.Value(@value));
         }
 
         public Task<object> SaveSupportingNotes(object entity, object @default, CancellationToken cancellationToken)
@@ -4142,9 +4151,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/SaveTransactionComment?comment={0}&refetchParameter={1}", cancellationToken, QueryString.Value(comment), QueryString.Value(refetchParameter));
         }
 
-        public Task<object> SaveUnplannedWorkOrder(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveUnplannedWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveUnplannedWorkOrder?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveUnplannedWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<object> SaveUserFleet(object request, CancellationToken cancellationToken)
@@ -4152,39 +4161,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveUserFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveVesInventoryStockDetails(object request, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveVesInventoryStockDetails(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesInventoryStockDetails?false={0}", QueryString.Value(@false)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesInventoryStockDetails?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
-        public Task<object> SaveVesselAgreement(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveVesselAgreement(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselAgreement?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselAgreement?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselAssessment(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselAssessment(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselAssessment?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselAssessment?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselCargoCraneDetail(object craneDetailsCollection, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveVesselCargoCraneDetail(object craneDetailsCollection, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoCraneDetail?false={0}", QueryString.Value(@false)), craneDetailsCollection, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoCraneDetail?value={0}", QueryString.Value(@value)), craneDetailsCollection, cancellationToken);
         }
 
-        public Task<object> SaveVesselCargoDetail(object cargoDetails, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveVesselCargoDetail(object cargoDetails, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoDetail?false={0}", QueryString.Value(@false)), cargoDetails, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoDetail?value={0}", QueryString.Value(@value)), cargoDetails, cancellationToken);
         }
 
-        public Task<object> SaveVesselCargoHoldDetail(object carDeckLoadAndDeckAreaCollection, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveVesselCargoHoldDetail(object carDeckLoadAndDeckAreaCollection, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveVesselCargoHoldDetail?carDeckLoadAndDeckAreaCollection={0}&false={1}", cancellationToken, QueryString.Value(carDeckLoadAndDeckAreaCollection), QueryString.Value(@false));
+            return this.Get<object>("api/v1/VesselAPI/SaveVesselCargoHoldDetail?carDeckLoadAndDeckAreaCollection={0}&value={1}", cancellationToken, QueryString.Value(carDeckLoadAndDeckAreaCollection), QueryString.Value(@value));
         }
 
-        public Task<object> SaveVesselCargoTankDetail(object cargoTankCollection, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveVesselCargoTankDetail(object cargoTankCollection, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoTankDetail?false={0}", QueryString.Value(@false)), cargoTankCollection, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoTankDetail?value={0}", QueryString.Value(@value)), cargoTankCollection, cancellationToken);
         }
 
         public Task<object> SaveVesselConfigurationDetails(object entity, CancellationToken cancellationToken)
@@ -4192,24 +4201,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveVesselConfigurationDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselContractSupplierDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselContractSupplierDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselContractSupplierDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselContractSupplierDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselCrewTabDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselCrewTabDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCrewTabDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCrewTabDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselDocument(object newDocuments, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselDocument(object newDocuments, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveVesselDocument?newDocuments={0}&true={1}", cancellationToken, QueryString.Value(newDocuments), QueryString.Value(@true));
+            return this.Get<object>("api/v1/VesselAPI/SaveVesselDocument?newDocuments={0}&value={1}", cancellationToken, QueryString.Value(newDocuments), QueryString.Value(@value));
         }
 
         public Task<object> SaveVesselDryDockIwsdetail(object request, CancellationToken cancellationToken)
@@ -4217,19 +4226,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveVesselDryDockIwsdetail", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselInspectionTemplate(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveVesselInspectionTemplate(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselInspectionTemplate?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselInspectionTemplate?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselInventoryLocation(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselInventoryLocation(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselInventoryLocation?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselInventoryLocation?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveVesselJobDescription(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveVesselJobDescription(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveVesselJobDescription", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveVesselJobDescription", request, cancellationToken);
         }
 
         public Task<bool> SaveVesselMETypeByVesselId(object request, CancellationToken cancellationToken)
@@ -4237,69 +4246,69 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveVesselMETypeByVesselId", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselManagementDetails(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselManagementDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselManagementDetails?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselManagementDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselNonTradingPeriodDetail(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselNonTradingPeriodDetail(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselNonTradingPeriodDetail?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselNonTradingPeriodDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselPerformance(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselPerformance(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPerformance?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPerformance?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselPerformanceTrial(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveVesselPerformanceTrial(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPerformanceTrial?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPerformanceTrial?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselPropellerPitch(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveVesselPropellerPitch(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPropellerPitch?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPropellerPitch?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselService(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselService(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselService?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselService?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselSewageHoldingTank(object items, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveVesselSewageHoldingTank(object items, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSewageHoldingTank?false={0}", QueryString.Value(@false)), items, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSewageHoldingTank?value={0}", QueryString.Value(@value)), items, cancellationToken);
         }
 
-        public Task<object> SaveVesselSpecificAttributeDetail(object attributeList, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselSpecificAttributeDetail(object attributeList, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributeDetail?true={0}", QueryString.Value(@true)), attributeList, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributeDetail?value={0}", QueryString.Value(@value)), attributeList, cancellationToken);
         }
 
-        public Task<object> SaveVesselSpecificAttributes(object specificsList, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselSpecificAttributes(object specificsList, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributes?true={0}", QueryString.Value(@true)), specificsList, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributes?value={0}", QueryString.Value(@value)), specificsList, cancellationToken);
         }
 
-        public Task<object> SaveVesselSpecificAttributesV2(object saveRequest, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVesselSpecificAttributesV2(object saveRequest, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributesV2?true={0}", QueryString.Value(@true)), saveRequest, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributesV2?value={0}", QueryString.Value(@value)), saveRequest, cancellationToken);
         }
 
-        public Task<object> SaveVoyage(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> SaveVoyage(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVoyage?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVoyage?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVoyageSetupDetails(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> SaveVoyageSetupDetails(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVoyageSetupDetails?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVoyageSetupDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveWorkOrderResponsibility(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveWorkOrderResponsibility(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveWorkOrderResponsibility", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveWorkOrderResponsibility", entity, cancellationToken);
         }
 
         public Task<object> SearchCertificates(object request, CancellationToken cancellationToken)
@@ -4372,39 +4381,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SubmitEngineLogBook", request, cancellationToken);
         }
 
-        public Task<object> TransferManagementOfficeService(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> TransferManagementOfficeService(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/TransferManagementOfficeService?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/TransferManagementOfficeService?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> UnapproveCrewMemberDetail(object unApproveHours, bool @false, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> UnapproveCrewMemberDetail(object unApproveHours, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>>("api/v1/VesselAPI/UnapproveCrewMemberDetail?unApproveHours={0}&false={1}", cancellationToken, QueryString.Value(unApproveHours), QueryString.Value(@false));
+            return this.Get<UpdateResponse<List<string>>>("api/v1/VesselAPI/UnapproveCrewMemberDetail?unApproveHours={0}&value={1}", cancellationToken, QueryString.Value(unApproveHours), QueryString.Value(@value));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UnmapReportForm(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UnmapReportForm(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/UnmapReportForm", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/UnmapReportForm", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UnmapWorkOrderFromJsa(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UnmapWorkOrderFromJsa(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/UnmapWorkOrderFromJsa", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/UnmapWorkOrderFromJsa", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateAddEditComponentRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateAddEditComponentRequest(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/UpdateAddEditComponentRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/UpdateAddEditComponentRequest", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateAddEditJobRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateAddEditJobRequest(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VesselAPI/UpdateAddEditJobRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/UpdateAddEditJobRequest", request, cancellationToken);
         }
 
-        public Task<object> UpdateDefectDueDate(object entity, bool @false, CancellationToken cancellationToken)
+        public Task<object> UpdateDefectDueDate(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateDefectDueDate?false={0}", QueryString.Value(@false)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateDefectDueDate?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
         public Task<bool> UpdateFutureEventsForPortCall(object request, CancellationToken cancellationToken)
@@ -4417,19 +4426,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/UpdateJobSystemArea", request, cancellationToken);
         }
 
-        public Task<object> UpdateRescheduleDefectWO(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> UpdateRescheduleDefectWO(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateRescheduleDefectWO?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateRescheduleDefectWO?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateWORescheduleStatus(object entity, bool @true, CancellationToken cancellationToken)
+        public Task<object> UpdateWORescheduleStatus(object entity, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateWORescheduleStatus?true={0}", QueryString.Value(@true)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateWORescheduleStatus?value={0}", QueryString.Value(@value)), entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateWorkOrderStatus(object request, bool @false, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateWorkOrderStatus(object request, bool @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/UpdateWorkOrderStatus?false={0}", QueryString.Value(@false)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/UpdateWorkOrderStatus?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
         public Task<bool> ValidateCanDeleteFinding(string selectedfindingId, CancellationToken cancellationToken)
@@ -4467,19 +4476,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/ValidateVesselInspectionReport", reportRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> VesselMEMaker(CancellationToken cancellationToken)
+        public Task<List<Lookup>> VesselMEMaker(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/VesselMEMaker", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/VesselMEMaker", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> VesselMEPowerUnit(CancellationToken cancellationToken)
+        public Task<List<Lookup>> VesselMEPowerUnit(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/VesselMEPowerUnit", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/VesselMEPowerUnit", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> VesselMEType(string selectedMaker, CancellationToken cancellationToken)
+        public Task<List<Lookup>> VesselMEType(string selectedMaker, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/VesselAPI/VesselMEType?selectedMaker={0}", cancellationToken, QueryString.Value(selectedMaker));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/VesselMEType?selectedMaker={0}", cancellationToken, QueryString.Value(selectedMaker));
         }
     }
 }

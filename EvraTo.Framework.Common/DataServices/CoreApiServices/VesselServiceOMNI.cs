@@ -1,9 +1,10 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -27,9 +28,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselServiceOMNI/GetVesselDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> GetVesselReponsibility2(object request, CancellationToken cancellationToken)
+        public Task<GlobalSettings> GetVesselReponsibility2(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings, object>("api/v1/VesselServiceOMNI/GetVesselReponsibility2", request, cancellationToken);
+            return this.PostAsJSon<GlobalSettings, object>("api/v1/VesselServiceOMNI/GetVesselReponsibility2", request, cancellationToken);
         }
     }
 }

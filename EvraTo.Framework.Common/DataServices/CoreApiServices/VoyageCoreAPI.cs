@@ -1,9 +1,10 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
-using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -32,14 +33,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VoyageAPI/GetBreakInPassagesList", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedPortCallBreakDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedPortCallBreakDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VoyageAPI/GetLinkedPortCallBreakDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VoyageAPI/GetLinkedPortCallBreakDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedPortCallHeaderDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedPortCallHeaderDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/VoyageAPI/GetLinkedPortCallHeaderDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VoyageAPI/GetLinkedPortCallHeaderDetails", request, cancellationToken);
         }
 
         public Task<object> GetOffHireVoyageReportList(object request, CancellationToken cancellationToken)

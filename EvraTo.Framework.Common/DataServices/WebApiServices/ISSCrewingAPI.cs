@@ -1,5 +1,10 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -25,12 +30,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/FetchAirportDetails
         /// </summary>
-        Task<object> FetchAirportDetails(global::System.String portId, CancellationToken cancellationToken);
+        Task<object> FetchAirportDetails(String portId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/FetchApsContributionGroupList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> FetchApsContributionGroupList(CancellationToken cancellationToken);
+        Task<List<Lookup>> FetchApsContributionGroupList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/FetchCrewMobTaskAdditionalDetails
@@ -75,7 +80,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetComplianceTemplateMappedDocuments
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetComplianceTemplateMappedDocuments(string templateId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetComplianceTemplateMappedDocuments(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetComplianceTemplateMappingsById
@@ -115,12 +120,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCrewPolicyOrBriefingRecordExists
         /// </summary>
-        Task<object> GetCrewPolicyOrBriefingRecordExists(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+        Task<object> GetCrewPolicyOrBriefingRecordExists(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetCrewPoolMappedVesselDetails
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewPoolMappedVesselDetails(string hobGroupId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewPoolMappedVesselDetails(string hobGroupId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCrewProcessedExperienceAsync
@@ -150,7 +155,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeLookup
         /// </summary>
-        Task<object> GetFormTemplateTypeLookup(bool @true, CancellationToken cancellationToken);
+        Task<object> GetFormTemplateTypeLookup(bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeSummary
@@ -180,7 +185,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetPayScaleHeaderRankList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayScaleHeaderRankList(string payScaleHeaderId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPayScaleHeaderRankList(string payScaleHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetPayScaleHeaderSeniorityRates
@@ -190,7 +195,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetPayScaleHeaderSummaryPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetPayScaleHeaderSummaryPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<Lookup>>> GetPayScaleHeaderSummaryPaged(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetPortAirportDetails

@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -15,7 +19,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetDefectApproveRescheduleControlRights
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetDefectApproveRescheduleControlRights(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetDefectApproveRescheduleControlRights(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetDefectCorrectiveActionLinkedRequisitionDetails
@@ -40,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetDefectWorkOrderDetailsForHistoryId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDefectWorkOrderDetailsForHistoryId(object conditionSourceId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetDefectWorkOrderDetailsForHistoryId(object conditionSourceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetDefectWorkOrderStatistics
@@ -55,7 +59,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetLinkedDefectIdsForInsurance
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetLinkedDefectIdsForInsurance(string vesselId, CancellationToken cancellationToken);
+        Task<List<string>> GetLinkedDefectIdsForInsurance(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetLinkedInspectionDefectDetails
@@ -80,7 +84,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/ReopenReportedDefectWorkOrder
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenReportedDefectWorkOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenReportedDefectWorkOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/SetRequireCOCApprovalForDefect

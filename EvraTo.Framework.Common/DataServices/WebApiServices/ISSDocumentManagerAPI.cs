@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -55,7 +57,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetFileVesselMappings
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetFileVesselMappings(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetFileVesselMappings(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetFolderStructureForOfficeByFolderId
@@ -95,7 +97,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/LogFileRequest
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> LogFileRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> LogFileRequest(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/SaveDocumentManagerFileDetails
@@ -115,12 +117,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/SaveFolderVesselMappingsToFiles
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveFolderVesselMappingsToFiles(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveFolderVesselMappingsToFiles(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/SaveVesselMappingToInheritedChildren
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveVesselMappingToInheritedChildren(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveVesselMappingToInheritedChildren(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/UpdateDocumentManagerFileDetails

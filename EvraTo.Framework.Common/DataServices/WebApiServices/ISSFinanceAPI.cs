@@ -1,5 +1,12 @@
+using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -25,7 +32,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ChangeConsolidatedVesSalesInvoiceAttribute
         /// </summary>
-        Task<global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<string>>> ChangeConsolidatedVesSalesInvoiceAttribute(object request, CancellationToken cancellationToken);
+        Task<Dictionary<string, List<string>>> ChangeConsolidatedVesSalesInvoiceAttribute(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/CheckBankFileAvailableforUser
@@ -45,12 +52,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ClearHOBScheduleDate
         /// </summary>
-        Task<bool> ClearHOBScheduleDate(global::System.Collections.Generic.List<string> request, CancellationToken cancellationToken);
+        Task<bool> ClearHOBScheduleDate(List<string> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ConfirmSeafarerRecoveryCreditReceived
         /// </summary>
-        Task<object> ConfirmSeafarerRecoveryCreditReceived(global::System.Collections.Generic.List<string> recoveryIds, CancellationToken cancellationToken);
+        Task<object> ConfirmSeafarerRecoveryCreditReceived(List<string> recoveryIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/CopyConsolidatedPrepaymentVoucherDocProcess
@@ -70,12 +77,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/CreateEntRecurringJournals
         /// </summary>
-        Task<global::System.String> CreateEntRecurringJournals(object recurringJournalsRequest, CancellationToken cancellationToken);
+        Task<String> CreateEntRecurringJournals(object recurringJournalsRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/DeleteConsolidatedVesselSalesInvoices
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> DeleteConsolidatedVesselSalesInvoices(global::System.Collections.Generic.List<string> list, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> DeleteConsolidatedVesselSalesInvoices(List<string> list, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/DeleteMasterInvAuto
@@ -100,7 +107,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/EntityAccBalanceDetByAuxType
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>>> EntityAccBalanceDetByAuxType(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountBalanceAuxDetailResponse>>> EntityAccBalanceDetByAuxType(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/FetchOCRSeafarerRecoveryDetailsPaged
@@ -130,7 +137,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetATCTypeDetails
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetATCTypeDetails(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetATCTypeDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetAccCompanyAutoAccountDetail
@@ -140,7 +147,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetAccCompanyHierarchyDetail
         /// </summary>
-        Task<object> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool @true, CancellationToken cancellationToken);
+        Task<object> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetAccounCodeDetailOfDetailLines
@@ -235,7 +242,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetCrewServiceType
         /// </summary>
-        Task<object> GetCrewServiceType(bool @true, bool @true2, CancellationToken cancellationToken);
+        Task<object> GetCrewServiceType(bool @value, bool @value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetDefferedIncomeMappedAcc
@@ -255,7 +262,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntPurchLedgerInvDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.PurchaseLedgerInvoiceDetail>>> GetEntPurchLedgerInvDetails(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PurchaseLedgerInvoiceDetail>>> GetEntPurchLedgerInvDetails(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntPurchLedgerInvSupplierDetails
@@ -280,7 +287,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntSalesLedgerGroup
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerGroupDetail>>> GetEntSalesLedgerGroup(object pagedReq, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesLedgerGroupDetail>>> GetEntSalesLedgerGroup(object pagedReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntSalesLedgerInvCustomers
@@ -300,7 +307,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetEntityGLRecoveryAuxDetailsByGlrId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityGLRecoveryAuxDetailsByGlrId(object glrId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntityGLRecoveryAuxDetailsByGlrId(object glrId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntityPurchLedgerInvoiceList
@@ -310,12 +317,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntitySalesLedgerGroupInvoices
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerInvoiceDetail>>> GetEntitySalesLedgerGroupInvoices(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesLedgerInvoiceDetail>>> GetEntitySalesLedgerGroupInvoices(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntityTransactionsByAccountCode
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.TransactionListDetail>>> GetEntityTransactionsByAccountCode(object gLTransactionFilterPagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<TransactionListDetail>>> GetEntityTransactionsByAccountCode(object gLTransactionFilterPagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFMMMessages
@@ -430,7 +437,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationCount
         /// </summary>
-        Task<object> GetLedgerClosingAutoScheduleNotificationCount(bool @true, string coyId, CancellationToken cancellationToken);
+        Task<object> GetLedgerClosingAutoScheduleNotificationCount(bool @value, string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationDetails
@@ -455,7 +462,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetParentAccCompanysForUser
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>> GetParentAccCompanysForUser(object request, CancellationToken cancellationToken);
+        Task<List<AccountingCompanyPreview>> GetParentAccCompanysForUser(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetParentAccountingCompany
@@ -510,12 +517,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetSeafarerRecoveryAuxDetailsByFcrId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSeafarerRecoveryAuxDetailsByFcrId(string seafarerRecoveryId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetSeafarerRecoveryAuxDetailsByFcrId(string seafarerRecoveryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetSeafarerRecoveryDetailsForConsume
         /// </summary>
-        Task<object> GetSeafarerRecoveryDetailsForConsume(string @null, object inhId, CancellationToken cancellationToken);
+        Task<object> GetSeafarerRecoveryDetailsForConsume(string indId, object inhId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetSeafarerRecoverySuspenseJournals
@@ -555,7 +562,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetVouchersSummaryList
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>>> GetVouchersSummaryList(object searchFilterApi, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VoucherSummary>>> GetVouchersSummaryList(object searchFilterApi, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/IsValidForWithholdingTax
@@ -630,7 +637,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveHobAttachmentProcess
         /// </summary>
-        Task<string> SaveHobAttachmentProcess(string coyId, string invoiceId, global::System.Collections.Generic.List<string> hbiIds, CancellationToken cancellationToken);
+        Task<string> SaveHobAttachmentProcess(string coyId, string invoiceId, List<string> hbiIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveIntercoGeneralLedgerVoucher
@@ -650,12 +657,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveOCRSeafarerRecoveryDetails
         /// </summary>
-        Task<global::System.Collections.Generic.Dictionary<string, string>> SaveOCRSeafarerRecoveryDetails(object saveRequest, CancellationToken cancellationToken);
+        Task<Dictionary<string, string>> SaveOCRSeafarerRecoveryDetails(object saveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SearchAgentPurchLedgerInvoice
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.PurchaseLedgerInvoiceDetail>>> SearchAgentPurchLedgerInvoice(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PurchaseLedgerInvoiceDetail>>> SearchAgentPurchLedgerInvoice(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SearchCompanies
@@ -680,7 +687,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ValidateHomeServer
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ValidateHomeServer(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> ValidateHomeServer(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ValidateInterCoImportVoucherDetails

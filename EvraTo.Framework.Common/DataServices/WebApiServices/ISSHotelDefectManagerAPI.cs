@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -10,6 +12,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteHDMComponent(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteHDMComponent(object request, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,10 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
+using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -10,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/CancelTechnicalDefect
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CancelTechnicalDefect(string hdwId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CancelTechnicalDefect(string hdwId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/CheckIfItemAlreadyAssociatedInModule
@@ -35,12 +40,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/DeleteBunkeringFuel
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteBunkeringFuel(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteBunkeringFuel(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/DeleteInspectionTemplateSectionDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteInspectionTemplateSectionDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteInspectionTemplateSectionDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/DeleteSupportingDocument
@@ -50,7 +55,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/DeleteVesselEPermits
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteVesselEPermits(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteVesselEPermits(PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/DetachVesselContractSupplier
@@ -150,12 +155,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHotelDefectAttribute
         /// </summary>
-        Task<object> GetHotelDefectAttribute(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+        Task<object> GetHotelDefectAttribute(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHotelDefectDashboardDetail
         /// </summary>
-        Task<object> GetHotelDefectDashboardDetail(global::EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter request, CancellationToken cancellationToken);
+        Task<object> GetHotelDefectDashboardDetail(HotelDefectManagerStartParameter request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetHotelDefectDetailById
@@ -185,7 +190,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetJsaAttributeDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetJsaAttributeDetail(global::System.Collections.Generic.List<string> lookupcodes, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetJsaAttributeDetail(List<string> lookupcodes, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetJsaLinkedWoDetail
@@ -210,7 +215,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedBreakInPassageDetails(global::EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetLinkedBreakInPassageDetails(DefectManagerStartParameter request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedDefectWorkOrders
@@ -260,12 +265,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMaintenanceAttributeDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetMaintenanceAttributeDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetMaintenanceAttributeDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetMappedRolesAndRanksByInspectionTypeId
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetMappedRolesAndRanksByInspectionTypeId(string inspectiontypeId, CancellationToken cancellationToken);
+        Task<List<string>> GetMappedRolesAndRanksByInspectionTypeId(string inspectiontypeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMappedVesselListPaged
@@ -305,7 +310,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetSeaPassageHeaderDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetSeaPassageHeaderDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetSeaPassageHeaderDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetSecRoles
@@ -330,7 +335,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselAttributeLookup
         /// </summary>
-        Task<object> GetVesselAttributeLookup(global::System.Collections.Generic.List<string> enumList, CancellationToken cancellationToken = default);
+        Task<object> GetVesselAttributeLookup(List<string> enumList, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselBilgeTank
@@ -495,12 +500,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/RemoveComponentsAcrossCabinArea
         /// </summary>
-        Task<object> RemoveComponentsAcrossCabinArea(global::System.Collections.Generic.List<string> selectedComponentId, CancellationToken cancellationToken);
+        Task<object> RemoveComponentsAcrossCabinArea(List<string> selectedComponentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveApplicableBunkerFuelTypes
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveApplicableBunkerFuelTypes(object attributeList, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveApplicableBunkerFuelTypes(object attributeList, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/SaveAuthorizeVesContractSupplierDetail
@@ -535,7 +540,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveMaintainerRiskAssessmentDetail(object getSaveRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMaintainerRiskAssessmentDetail(object getSaveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveMarineCausationDetail
@@ -545,7 +550,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveSparesBarcodeDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveSparesBarcodeDetail(object req, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveSparesBarcodeDetail(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesContractSupplierDetail
@@ -595,7 +600,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselModuleAssociationMapping
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveVesselModuleAssociationMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveVesselModuleAssociationMapping(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselSludgeOilTank
@@ -615,7 +620,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselTypeMapping
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveVesselTypeMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveVesselTypeMapping(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVoiRating
@@ -625,7 +630,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/UpdateVesselEPermitStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateVesselEPermitStatus(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateVesselEPermitStatus(PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/ValidateHotelDefectReportWorkDone

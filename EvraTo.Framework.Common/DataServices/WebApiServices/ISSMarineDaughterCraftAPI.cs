@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -75,11 +77,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineDaughterCraftAPI/MapUnassignedCraft
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> MapUnassignedCraft(object getRequestToMap, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> MapUnassignedCraft(object getRequestToMap, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDaughterCraftAPI/UpdateMovementDetails
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> UpdateMovementDetails(object getSaveRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> UpdateMovementDetails(object getSaveRequest, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -40,6 +43,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineDocumentAPI/UpdateCloudTransferToOfficeStatus
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateCloudTransferToOfficeStatus(global::System.Collections.Generic.List<string> requestEttId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateCloudTransferToOfficeStatus(List<string> requestEttId, CancellationToken cancellationToken);
     }
 }

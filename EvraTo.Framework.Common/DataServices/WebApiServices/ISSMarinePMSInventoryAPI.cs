@@ -1,5 +1,7 @@
+using System;
 using System.Threading;
 using System.Threading.Tasks;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -10,7 +12,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetInventoryConsumptionData
         /// </summary>
-        Task<object> GetInventoryConsumptionData(global::System.String vesselInventoryId);
+        Task<object> GetInventoryConsumptionData(String vesselInventoryId);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetInventoryLocationGroupTree

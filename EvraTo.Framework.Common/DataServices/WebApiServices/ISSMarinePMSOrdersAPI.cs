@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -10,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/CreateCatalogItemInventory
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CreateCatalogItemInventory(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CreateCatalogItemInventory(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetConsumablesForOrder
@@ -40,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarinePMSOrdersAPI/GetMeasurementUnitList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMeasurementUnitList(CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
+        Task<List<Lookup>> GetMeasurementUnitList(CancellationToken cancellationToken, CancellationToken cancellationToken2 = default);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetOrderLatestMemoMessageDetail

@@ -1,5 +1,10 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.ViewModel.Menu;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -35,7 +40,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerformance
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> GetGeneratorPerformance(object id, CancellationToken cancellationToken);
+        Task<List<MenuItem>> GetGeneratorPerformance(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMainEngineMonthlyPerformanceList
@@ -45,7 +50,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialForEdit
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>?> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>?> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialsList
@@ -65,7 +70,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetOilGradeByBrandId
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOilGradeByBrandId(int brandId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetOilGradeByBrandId(int brandId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetPerformanceDetailForEdit
@@ -105,12 +110,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/SaveMonthlyPerformanceISOCorrected
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/SaveTrailISOCorrectedCorrected
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>?> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>?> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformance

@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -25,7 +27,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/SaveImportDrill
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveImportDrill(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveImportDrill(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkAndRestAPI/SaveMedicalLeave
@@ -35,6 +37,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineWorkAndRestAPI/SaveRemovedDrillHoursWithReason
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveRemovedDrillHoursWithReason(object requests, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveRemovedDrillHoursWithReason(object requests, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -55,7 +57,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetVesselWorkBasketDetail
         /// </summary>
-        Task<object> GetVesselWorkBasketDetail(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken);
+        Task<object> GetVesselWorkBasketDetail(PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkBasketAPI/GetWorkBasketOverdueCountForComponent

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -55,7 +57,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetVesselSentinelScore
         /// </summary>
-        Task<object> GetVesselSentinelScore(global::System.Collections.Generic.List<string> vesselIds, CancellationToken cancellationToken);
+        Task<object> GetVesselSentinelScore(List<string> vesselIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSentinelAPI/GetVesselSentinelValueById

@@ -1,5 +1,11 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -10,17 +16,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetActiveOfficeDepartments
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetActiveOfficeDepartments(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetActiveOfficeDepartments(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAllOfficeDepartments
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllOfficeDepartments(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAllOfficeDepartments(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAllOfficeSites
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllOfficeSites(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAllOfficeSites(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetAllRoleList
@@ -30,12 +36,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAllUserProfileList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllUserProfileList(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAllUserProfileList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAttributeDefKeyValue
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAttributeDefKeyValue(object getCachedKey, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAttributeDefKeyValue(object getCachedKey, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetAuthorizationRights
@@ -70,17 +76,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetCountries
         /// </summary>
-        Task<object> GetCountries(global::EvraTo.DataServices.Shared.Contracts.Common.CountryRequest @null, CancellationToken cancellationToken);
+        Task<object> GetCountries(CountryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetCountriesByActiveStatus
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCountriesByActiveStatus(bool @true, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCountriesByActiveStatus(bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetCountriesForLookup
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCountriesForLookup(string empty, string empty2, bool @false, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCountriesForLookup(string empty, string empty2, bool @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetCurrentSiteInfo
@@ -95,7 +101,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetDepartmentList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDepartmentList(object deptFilter, object fetchDefaults, CancellationToken cancellationToken = default);
+        Task<List<Lookup>> GetDepartmentList(object deptFilter, object fetchDefaults, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetEmailTemplateById
@@ -105,7 +111,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetGlobalSettings
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> GetGlobalSettings(CancellationToken cancellationToken);
+        Task<GlobalSettings> GetGlobalSettings(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetGlobalSettingsValue
@@ -115,7 +121,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetGlobalSite
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetGlobalSite(object siteType, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetGlobalSite(object siteType, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetGlobalSiteList
@@ -175,12 +181,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetTableAttributesByName
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetTableAttributesByName(string getKeyValue, CancellationToken cancellationToken);
+        Task<List<TableAttribute>> GetTableAttributesByName(string getKeyValue, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetTableAttributesForTableList
         /// </summary>
-        Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTableAttributesForTableList(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetTableAttributesForTableList(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetUnMappedVesselForPFFleet
@@ -210,12 +216,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetUserDetailsById
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails> GetUserDetailsById(object userId, CancellationToken cancellationToken);
+        Task<UserDetails> GetUserDetailsById(object userId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetUserDetailsPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>> GetUserDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<UserDetails>>> GetUserDetailsPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetUserMenu
@@ -225,7 +231,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetUserSearchResponseById
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetUserSearchResponseById(string selectedUserId, CancellationToken cancellationToken);
+        Task<UserSearchResponse> GetUserSearchResponseById(string selectedUserId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetVesselUserDetailById
@@ -270,7 +276,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/SaveGlobalSettingsValue
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveGlobalSettingsValue(object changedSettings, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveGlobalSettingsValue(object changedSettings, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveModule
@@ -310,7 +316,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/SearchUsersPaged
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse>>> SearchUsersPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<UserSearchResponse>>> SearchUsersPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/UpdateUserActiveStatus

@@ -1,5 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -30,6 +32,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSVesselInspectionManagerAPI/IncludeAllPhotographsInReport
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> IncludeAllPhotographsInReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> IncludeAllPhotographsInReport(object request, CancellationToken cancellationToken);
     }
 }

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -15,22 +18,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/CancelWorkPlanningJob
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CancelWorkPlanningJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CancelWorkPlanningJob(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/ChangePerformingAuthority
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangePerformingAuthority(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ChangePerformingAuthority(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/CompleteWorkPlanningJob
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CompleteWorkPlanningJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CompleteWorkPlanningJob(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/DeleteCrewAuthorityMapping
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteCrewAuthorityMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteCrewAuthorityMapping(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetAuthorityCrew
@@ -40,7 +43,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetCOWControlRights
         /// </summary>
-        Task<global::System.Collections.Generic.List<string>> GetCOWControlRights(string ppwId, CancellationToken cancellationToken);
+        Task<List<string>> GetCOWControlRights(string ppwId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetCOWStatusTrackerPossibleActionDetail
@@ -55,7 +58,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanning
@@ -85,7 +88,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetMappedAuthorityCrewList
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetMappedAuthorityCrewList(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetMappedAuthorityCrewList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetMappedSafetyPrecaution
@@ -140,7 +143,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetWorkPlanningDetailForWorkOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetWorkPlanningDetailForWorkOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningHeaderDetail
@@ -185,7 +188,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveCOWAwaitingAreaAuthorityApprovalDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveCrewAuthorityMapping
@@ -205,22 +208,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningReviewDetail
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveWorkPlanningReviewDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveWorkPlanningReviewDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SetWorkPlanningJobOnHold
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SetWorkPlanningJobOnHold(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SetWorkPlanningJobOnHold(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/StartWorkPlanningJob
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> StartWorkPlanningJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> StartWorkPlanningJob(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/StopWorkPlanningJob
         /// </summary>
-        Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> StopWorkPlanningJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> StopWorkPlanningJob(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/UpdateWorkPlanningStatus

@@ -1,5 +1,9 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Media;
+using EvraTo.Framework.Common.ViewModel;
+
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
     /// <summary>
@@ -25,7 +29,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadCrewTemplate
         /// </summary>
-        Task<string> DownloadCrewTemplate(object fileName, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken);
+        Task<string> DownloadCrewTemplate(object fileName, ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadDocument
@@ -40,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId
         /// </summary>
-        Task<string> DownloadDocumentByMatchedId(object request, object @null, CancellationToken cancellationToken);
+        Task<string> DownloadDocumentByMatchedId(object request, object @value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadInvoiceDocument
@@ -90,12 +94,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetCrewImage
         /// </summary>
-        Task<global::System.Windows.Media.ImageSource> GetCrewImage(object crewId, CancellationToken cancellationToken);
+        Task<ImageSource> GetCrewImage(object crewId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetSalesInvoiceTemplateLogo
         /// </summary>
-        Task<global::System.Windows.Media.ImageSource> GetSalesInvoiceTemplateLogo(string imageId, CancellationToken cancellationToken);
+        Task<ImageSource> GetSalesInvoiceTemplateLogo(string imageId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetVesselSalesInvoiceTemplateLogo
@@ -110,7 +114,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/UploadCloudDocument
         /// </summary>
-        Task<global::System.Collections.Generic.List<bool>> UploadCloudDocument(object cloudFileRequestNew, string invoiceDocumentId, object fileName, string documentDescription, bool @false, object extDetail, CancellationToken cancellationToken);
+        Task<List<bool>> UploadCloudDocument(object cloudFileRequestNew, string invoiceDocumentId, object fileName, string documentDescription, bool requiredToSync, object extDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/UploadCrewTemplate

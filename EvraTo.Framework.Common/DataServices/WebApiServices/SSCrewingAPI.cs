@@ -1,6 +1,10 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -31,14 +35,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, object>("api/v1/SSCrewingAPI/CopyComplianceTemplateDetails", getComplianceTemplateCopyRequest, cancellationToken);
         }
 
-        public Task<object> FetchAirportDetails(global::System.String portId, CancellationToken cancellationToken)
+        public Task<object> FetchAirportDetails(String portId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.String>("api/v1/SSCrewingAPI/FetchAirportDetails", portId, cancellationToken);
+            return this.PostAsJSon<object, String>("api/v1/SSCrewingAPI/FetchAirportDetails", portId, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> FetchApsContributionGroupList(CancellationToken cancellationToken)
+        public Task<List<Lookup>> FetchApsContributionGroupList(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSCrewingAPI/FetchApsContributionGroupList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/SSCrewingAPI/FetchApsContributionGroupList", cancellationToken);
         }
 
         public Task<object> FetchCrewMobTaskAdditionalDetails(string taskId, CancellationToken cancellationToken)
@@ -81,9 +85,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSCrewingAPI/GetComplianceTemplateExcludedVesselDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetComplianceTemplateMappedDocuments(string templateId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetComplianceTemplateMappedDocuments(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSCrewingAPI/GetComplianceTemplateMappedDocuments?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<List<Lookup>>("api/v1/SSCrewingAPI/GetComplianceTemplateMappedDocuments?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
         public Task<object> GetComplianceTemplateMappingsById(string templateId, CancellationToken cancellationToken)
@@ -121,14 +125,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSCrewingAPI/GetCrewPolicyDetailsCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetCrewPolicyOrBriefingRecordExists(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        public Task<object> GetCrewPolicyOrBriefingRecordExists(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/SSCrewingAPI/GetCrewPolicyOrBriefingRecordExists", items, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/SSCrewingAPI/GetCrewPolicyOrBriefingRecordExists", items, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCrewPoolMappedVesselDetails(string hobGroupId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewPoolMappedVesselDetails(string hobGroupId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSCrewingAPI/GetCrewPoolMappedVesselDetails?hobGroupId={0}", cancellationToken, QueryString.Value(hobGroupId));
+            return this.Get<List<Lookup>>("api/v1/SSCrewingAPI/GetCrewPoolMappedVesselDetails?hobGroupId={0}", cancellationToken, QueryString.Value(hobGroupId));
         }
 
         public Task<object> GetCrewProcessedExperienceAsync(object request, CancellationToken cancellationToken)
@@ -156,9 +160,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSCrewingAPI/GetFormTemplateTypeDetail?fttId={0}", cancellationToken, QueryString.Value(fttId));
         }
 
-        public Task<object> GetFormTemplateTypeLookup(bool @true, CancellationToken cancellationToken)
+        public Task<object> GetFormTemplateTypeLookup(bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetFormTemplateTypeLookup?true={0}", cancellationToken, QueryString.Value(@true));
+            return this.Get<object>("api/v1/SSCrewingAPI/GetFormTemplateTypeLookup?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
         public Task<object> GetFormTemplateTypeSummary(string fttId, CancellationToken cancellationToken)
@@ -186,9 +190,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetPayScaleHeaderItemsDetails", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayScaleHeaderRankList(string payScaleHeaderId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPayScaleHeaderRankList(string payScaleHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSCrewingAPI/GetPayScaleHeaderRankList?payScaleHeaderId={0}", cancellationToken, QueryString.Value(payScaleHeaderId));
+            return this.Get<List<Lookup>>("api/v1/SSCrewingAPI/GetPayScaleHeaderRankList?payScaleHeaderId={0}", cancellationToken, QueryString.Value(payScaleHeaderId));
         }
 
         public Task<object> GetPayScaleHeaderSeniorityRates(string payScaleHeaderId, CancellationToken cancellationToken)
@@ -196,9 +200,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSCrewingAPI/GetPayScaleHeaderSeniorityRates?payScaleHeaderId={0}", cancellationToken, QueryString.Value(payScaleHeaderId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>> GetPayScaleHeaderSummaryPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<Lookup>>> GetPayScaleHeaderSummaryPaged(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>, object>("api/v1/SSCrewingAPI/GetPayScaleHeaderSummaryPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<Lookup>>, object>("api/v1/SSCrewingAPI/GetPayScaleHeaderSummaryPaged", searchRequest, cancellationToken);
         }
 
         public Task<object> GetPortAirportDetails(object portAirportRequest, CancellationToken cancellationToken)

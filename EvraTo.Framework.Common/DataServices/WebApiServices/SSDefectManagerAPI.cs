@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -21,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/DeleteDefectWorkOrder", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetDefectApproveRescheduleControlRights(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetDefectApproveRescheduleControlRights(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<string>, object>("api/v1/SSDefectManagerAPI/GetDefectApproveRescheduleControlRights", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/SSDefectManagerAPI/GetDefectApproveRescheduleControlRights", request, cancellationToken);
         }
 
         public Task<object> GetDefectCorrectiveActionLinkedRequisitionDetails(string dwoId, CancellationToken cancellationToken)
@@ -46,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/GetDefectRescheduleRules", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDefectWorkOrderDetailsForHistoryId(object conditionSourceId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetDefectWorkOrderDetailsForHistoryId(object conditionSourceId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSDefectManagerAPI/GetDefectWorkOrderDetailsForHistoryId?conditionSourceId={0}", cancellationToken, QueryString.Value(conditionSourceId));
+            return this.Get<List<Lookup>>("api/v1/SSDefectManagerAPI/GetDefectWorkOrderDetailsForHistoryId?conditionSourceId={0}", cancellationToken, QueryString.Value(conditionSourceId));
         }
 
         public Task<object> GetDefectWorkOrderStatistics(string vesselId, CancellationToken cancellationToken)
@@ -61,9 +64,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/GetLinkedDefectCorrectiveActionDetails", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetLinkedDefectIdsForInsurance(string vesselId, CancellationToken cancellationToken)
+        public Task<List<string>> GetLinkedDefectIdsForInsurance(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/SSDefectManagerAPI/GetLinkedDefectIdsForInsurance?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<string>>("api/v1/SSDefectManagerAPI/GetLinkedDefectIdsForInsurance?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<object> GetLinkedInspectionDefectDetails(object request, CancellationToken cancellationToken)
@@ -86,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSDefectManagerAPI/GetReportWorkDoneLastReopenDetail?vesselId={0}&dwoId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(dwoId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ReopenReportedDefectWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenReportedDefectWorkOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSDefectManagerAPI/ReopenReportedDefectWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDefectManagerAPI/ReopenReportedDefectWorkOrder", request, cancellationToken);
         }
 
         public Task<object> SetRequireCOCApprovalForDefect(object request, CancellationToken cancellationToken)

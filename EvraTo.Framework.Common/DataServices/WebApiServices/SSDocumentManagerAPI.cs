@@ -1,6 +1,7 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -61,9 +62,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/GetDocumentManagerFolderHierarchyDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetFileVesselMappings(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetFileVesselMappings(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/GetFileVesselMappings", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/GetFileVesselMappings", request, cancellationToken);
         }
 
         public Task<object> GetFolderStructureForOfficeByFolderId(object searchRequest, CancellationToken cancellationToken)
@@ -101,9 +102,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/LogFileDownload", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> LogFileRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> LogFileRequest(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/LogFileRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/LogFileRequest", request, cancellationToken);
         }
 
         public Task<object> SaveDocumentManagerFileDetails(object entity, CancellationToken cancellationToken)
@@ -121,14 +122,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDocumentManagerAPI/SaveDocumentManagerVersionDetails", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveFolderVesselMappingsToFiles(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveFolderVesselMappingsToFiles(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/SaveFolderVesselMappingsToFiles", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/SaveFolderVesselMappingsToFiles", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveVesselMappingToInheritedChildren(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveVesselMappingToInheritedChildren(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/SaveVesselMappingToInheritedChildren", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/SaveVesselMappingToInheritedChildren", request, cancellationToken);
         }
 
         public Task<object> UpdateDocumentManagerFileDetails(object entity, CancellationToken cancellationToken)

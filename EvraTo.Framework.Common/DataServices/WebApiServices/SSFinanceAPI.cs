@@ -1,6 +1,12 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -31,9 +37,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/CalculateHOBReportDetToBillingInput", req, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<string>>> ChangeConsolidatedVesSalesInvoiceAttribute(object request, CancellationToken cancellationToken)
+        public Task<Dictionary<string, List<string>>> ChangeConsolidatedVesSalesInvoiceAttribute(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<string>>, object>("api/v1/SSFinanceAPI/ChangeConsolidatedVesSalesInvoiceAttribute", request, cancellationToken);
+            return this.PostAsJSon<Dictionary<string, List<string>>, object>("api/v1/SSFinanceAPI/ChangeConsolidatedVesSalesInvoiceAttribute", request, cancellationToken);
         }
 
         public Task<object> CheckBankFileAvailableforUser(CancellationToken cancellationToken)
@@ -51,14 +57,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool>("api/v1/SSFinanceAPI/CheckVoucherHasAlternateRates?accountingCompanyId={0}&voucherId={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(voucherId));
         }
 
-        public Task<bool> ClearHOBScheduleDate(global::System.Collections.Generic.List<string> request, CancellationToken cancellationToken)
+        public Task<bool> ClearHOBScheduleDate(List<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, global::System.Collections.Generic.List<string>>("api/v1/SSFinanceAPI/ClearHOBScheduleDate", request, cancellationToken);
+            return this.PostAsJSon<bool, List<string>>("api/v1/SSFinanceAPI/ClearHOBScheduleDate", request, cancellationToken);
         }
 
-        public Task<object> ConfirmSeafarerRecoveryCreditReceived(global::System.Collections.Generic.List<string> recoveryIds, CancellationToken cancellationToken)
+        public Task<object> ConfirmSeafarerRecoveryCreditReceived(List<string> recoveryIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/SSFinanceAPI/ConfirmSeafarerRecoveryCreditReceived", recoveryIds, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/SSFinanceAPI/ConfirmSeafarerRecoveryCreditReceived", recoveryIds, cancellationToken);
         }
 
         public Task<string> CopyConsolidatedPrepaymentVoucherDocProcess(object consolidatedPrepaymentVoucherDetailReq, CancellationToken cancellationToken)
@@ -76,14 +82,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/CopyInterCoGLVoucherDocuments", new { request, tokenCopyDocs });
         }
 
-        public Task<global::System.String> CreateEntRecurringJournals(object recurringJournalsRequest, CancellationToken cancellationToken)
+        public Task<String> CreateEntRecurringJournals(object recurringJournalsRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.String, object>("api/v1/SSFinanceAPI/CreateEntRecurringJournals", recurringJournalsRequest, cancellationToken);
+            return this.PostAsJSon<String, object>("api/v1/SSFinanceAPI/CreateEntRecurringJournals", recurringJournalsRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>> DeleteConsolidatedVesselSalesInvoices(global::System.Collections.Generic.List<string> list, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> DeleteConsolidatedVesselSalesInvoices(List<string> list, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<global::System.Collections.Generic.List<string>>, global::System.Collections.Generic.List<string>>("api/v1/SSFinanceAPI/DeleteConsolidatedVesselSalesInvoices", list, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<string>>, List<string>>("api/v1/SSFinanceAPI/DeleteConsolidatedVesselSalesInvoices", list, cancellationToken);
         }
 
         public Task<bool> DeleteMasterInvAuto(object hmiIds, CancellationToken cancellationToken)
@@ -106,9 +112,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<string>("api/v1/SSFinanceAPI/DownloadVesselSalesInvoiceDocumentConsolidated?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>>> EntityAccBalanceDetByAuxType(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountBalanceAuxDetailResponse>>> EntityAccBalanceDetByAuxType(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountBalanceAuxDetailResponse>>, object>("api/v1/SSFinanceAPI/EntityAccBalanceDetByAuxType", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountBalanceAuxDetailResponse>>, object>("api/v1/SSFinanceAPI/EntityAccBalanceDetByAuxType", searchRequest, cancellationToken);
         }
 
         public Task<object> FetchOCRSeafarerRecoveryDetailsPaged(object searchRequest, CancellationToken cancellationToken)
@@ -136,9 +142,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetAPSBankFileJVDetails", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetATCTypeDetails(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetATCTypeDetails(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSFinanceAPI/GetATCTypeDetails", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/SSFinanceAPI/GetATCTypeDetails", cancellationToken);
         }
 
         public Task<object> GetAccCompanyAutoAccountDetail(string accountingCompanyId, CancellationToken cancellationToken)
@@ -146,9 +152,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetAccCompanyAutoAccountDetail?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
-        public Task<object> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool @true, CancellationToken cancellationToken)
+        public Task<object> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetAccCompanyHierarchyDetail?accountingCompanyId={0}&true={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(@true));
+            return this.Get<object>("api/v1/SSFinanceAPI/GetAccCompanyHierarchyDetail?accountingCompanyId={0}&value={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(@value));
         }
 
         public Task<object> GetAccounCodeDetailOfDetailLines(object request, CancellationToken cancellationToken)
@@ -241,9 +247,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetConsolidatedVesselSalesInvoiceById?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
-        public Task<object> GetCrewServiceType(bool @true, bool @true2, CancellationToken cancellationToken)
+        public Task<object> GetCrewServiceType(bool @value, bool @value2, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetCrewServiceType?true={0}&true2={1}", cancellationToken, QueryString.Value(@true), QueryString.Value(@true2));
+            return this.Get<object>("api/v1/SSFinanceAPI/GetCrewServiceType?value={0}&value2={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(@value2));
         }
 
         public Task<object> GetDefferedIncomeMappedAcc(object supplierAccountingCompanyId, CancellationToken cancellationToken)
@@ -261,9 +267,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntPurchLedgerGroup", pagedRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.PurchaseLedgerInvoiceDetail>>> GetEntPurchLedgerInvDetails(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PurchaseLedgerInvoiceDetail>>> GetEntPurchLedgerInvDetails(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.PurchaseLedgerInvoiceDetail>>, object>("api/v1/SSFinanceAPI/GetEntPurchLedgerInvDetails", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PurchaseLedgerInvoiceDetail>>, object>("api/v1/SSFinanceAPI/GetEntPurchLedgerInvDetails", pagedRequest, cancellationToken);
         }
 
         public Task<object> GetEntPurchLedgerInvSupplierDetails(object crAcc_Pagedrequest, CancellationToken cancellationToken)
@@ -286,9 +292,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetEntSalesInvRoutingByCoyId?supplierAccountingCompanyId={0}", cancellationToken, QueryString.Value(supplierAccountingCompanyId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerGroupDetail>>> GetEntSalesLedgerGroup(object pagedReq, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesLedgerGroupDetail>>> GetEntSalesLedgerGroup(object pagedReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerGroupDetail>>, object>("api/v1/SSFinanceAPI/GetEntSalesLedgerGroup", pagedReq, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesLedgerGroupDetail>>, object>("api/v1/SSFinanceAPI/GetEntSalesLedgerGroup", pagedReq, cancellationToken);
         }
 
         public Task<object> GetEntSalesLedgerInvCustomers(object salesLedgerInvPagedRequest, CancellationToken cancellationToken)
@@ -306,9 +312,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntityCostApprovalDetails", costApprovalRequest, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetEntityGLRecoveryAuxDetailsByGlrId(object glrId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntityGLRecoveryAuxDetailsByGlrId(object glrId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSFinanceAPI/GetEntityGLRecoveryAuxDetailsByGlrId?glrId={0}", cancellationToken, QueryString.Value(glrId));
+            return this.Get<List<Lookup>>("api/v1/SSFinanceAPI/GetEntityGLRecoveryAuxDetailsByGlrId?glrId={0}", cancellationToken, QueryString.Value(glrId));
         }
 
         public Task<object> GetEntityPurchLedgerInvoiceList(object purchaseLedgerSearchRequest, CancellationToken cancellationToken)
@@ -316,14 +322,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntityPurchLedgerInvoiceList", purchaseLedgerSearchRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerInvoiceDetail>>> GetEntitySalesLedgerGroupInvoices(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesLedgerInvoiceDetail>>> GetEntitySalesLedgerGroupInvoices(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerInvoiceDetail>>, object>("api/v1/SSFinanceAPI/GetEntitySalesLedgerGroupInvoices", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesLedgerInvoiceDetail>>, object>("api/v1/SSFinanceAPI/GetEntitySalesLedgerGroupInvoices", pagedRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.TransactionListDetail>>> GetEntityTransactionsByAccountCode(object gLTransactionFilterPagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<TransactionListDetail>>> GetEntityTransactionsByAccountCode(object gLTransactionFilterPagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.TransactionListDetail>>, object>("api/v1/SSFinanceAPI/GetEntityTransactionsByAccountCode", gLTransactionFilterPagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<TransactionListDetail>>, object>("api/v1/SSFinanceAPI/GetEntityTransactionsByAccountCode", gLTransactionFilterPagedRequest, cancellationToken);
         }
 
         public Task<object> GetFMMMessages(CancellationToken cancellationToken)
@@ -436,9 +442,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetInvHdrDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetLedgerClosingAutoScheduleNotificationCount(bool @true, string coyId, CancellationToken cancellationToken)
+        public Task<object> GetLedgerClosingAutoScheduleNotificationCount(bool @value, string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationCount?true={0}&coyId={1}", cancellationToken, QueryString.Value(@true), QueryString.Value(coyId));
+            return this.Get<object>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationCount?value={0}&coyId={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(coyId));
         }
 
         public Task<object> GetLedgerClosingAutoScheduleNotificationDetails(object ledgerClosingAutoScheduleNotificationDetail, CancellationToken cancellationToken)
@@ -461,9 +467,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetMissingRateDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>> GetParentAccCompanysForUser(object request, CancellationToken cancellationToken)
+        public Task<List<AccountingCompanyPreview>> GetParentAccCompanysForUser(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview>, object>("api/v1/SSFinanceAPI/GetParentAccCompanysForUser", request, cancellationToken);
+            return this.PostAsJSon<List<AccountingCompanyPreview>, object>("api/v1/SSFinanceAPI/GetParentAccCompanysForUser", request, cancellationToken);
         }
 
         public Task<object> GetParentAccountingCompany(object searchRequest, CancellationToken cancellationToken)
@@ -516,14 +522,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetSeafarerRecoveryAuditLogsByFcrId?seafarerRecoveryId={0}", cancellationToken, QueryString.Value(seafarerRecoveryId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetSeafarerRecoveryAuxDetailsByFcrId(string seafarerRecoveryId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetSeafarerRecoveryAuxDetailsByFcrId(string seafarerRecoveryId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSFinanceAPI/GetSeafarerRecoveryAuxDetailsByFcrId?seafarerRecoveryId={0}", cancellationToken, QueryString.Value(seafarerRecoveryId));
+            return this.Get<List<Lookup>>("api/v1/SSFinanceAPI/GetSeafarerRecoveryAuxDetailsByFcrId?seafarerRecoveryId={0}", cancellationToken, QueryString.Value(seafarerRecoveryId));
         }
 
-        public Task<object> GetSeafarerRecoveryDetailsForConsume(string @null, object inhId, CancellationToken cancellationToken)
+        public Task<object> GetSeafarerRecoveryDetailsForConsume(string indId, object inhId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetSeafarerRecoveryDetailsForConsume?null={0}&inhId={1}", cancellationToken, QueryString.Value(@null), QueryString.Value(inhId));
+            return this.Get<object>("api/v1/SSFinanceAPI/GetSeafarerRecoveryDetailsForConsume?indId={0}&inhId={1}", cancellationToken, QueryString.Value(indId), QueryString.Value(inhId));
         }
 
         public Task<object> GetSeafarerRecoverySuspenseJournals(object searchRequest, CancellationToken cancellationToken)
@@ -561,9 +567,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetVesselManagementDetails?selectedAuxId={0}", cancellationToken, QueryString.Value(selectedAuxId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>>> GetVouchersSummaryList(object searchFilterApi, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VoucherSummary>>> GetVouchersSummaryList(object searchFilterApi, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>>>("api/v1/SSFinanceAPI/GetVouchersSummaryList?searchFilterApi={0}", cancellationToken, QueryString.Value(searchFilterApi));
+            return this.Get<PagedResponse<List<VoucherSummary>>>("api/v1/SSFinanceAPI/GetVouchersSummaryList?searchFilterApi={0}", cancellationToken, QueryString.Value(searchFilterApi));
         }
 
         public Task<bool> IsValidForWithholdingTax(object request, CancellationToken cancellationToken)
@@ -636,9 +642,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<int?, object>("api/v1/SSFinanceAPI/SaveHOBScheduleDate", request, cancellationToken);
         }
 
-        public Task<string> SaveHobAttachmentProcess(string coyId, string invoiceId, global::System.Collections.Generic.List<string> hbiIds, CancellationToken cancellationToken)
+        public Task<string> SaveHobAttachmentProcess(string coyId, string invoiceId, List<string> hbiIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, global::System.Collections.Generic.List<string>>(string.Format("api/v1/SSFinanceAPI/SaveHobAttachmentProcess?coyId={0}&invoiceId={1}", QueryString.Value(coyId), QueryString.Value(invoiceId)), hbiIds, cancellationToken);
+            return this.PostAsJSon<string, List<string>>(string.Format("api/v1/SSFinanceAPI/SaveHobAttachmentProcess?coyId={0}&invoiceId={1}", QueryString.Value(coyId), QueryString.Value(invoiceId)), hbiIds, cancellationToken);
         }
 
         public Task<object> SaveIntercoGeneralLedgerVoucher(object request, CancellationToken cancellationToken)
@@ -656,14 +662,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/SaveInvoicePaymentPromisedDate", promiseDateReq, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.Dictionary<string, string>> SaveOCRSeafarerRecoveryDetails(object saveRequest, CancellationToken cancellationToken)
+        public Task<Dictionary<string, string>> SaveOCRSeafarerRecoveryDetails(object saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.Dictionary<string, string>, object>("api/v1/SSFinanceAPI/SaveOCRSeafarerRecoveryDetails", saveRequest, cancellationToken);
+            return this.PostAsJSon<Dictionary<string, string>, object>("api/v1/SSFinanceAPI/SaveOCRSeafarerRecoveryDetails", saveRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.PurchaseLedgerInvoiceDetail>>> SearchAgentPurchLedgerInvoice(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PurchaseLedgerInvoiceDetail>>> SearchAgentPurchLedgerInvoice(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Accounts.PurchaseLedgerInvoiceDetail>>, object>("api/v1/SSFinanceAPI/SearchAgentPurchLedgerInvoice", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PurchaseLedgerInvoiceDetail>>, object>("api/v1/SSFinanceAPI/SearchAgentPurchLedgerInvoice", pagedRequest, cancellationToken);
         }
 
         public Task<object> SearchCompanies(object companySearchPagedRequest, CancellationToken cancellationToken)
@@ -686,9 +692,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/ValidateEntityVoucherDetails?detailAccountRequest={0}&coyId={1}&permission={2}", cancellationToken, QueryString.Value(detailAccountRequest), QueryString.Value(coyId), QueryString.Value(permission));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> ValidateHomeServer(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> ValidateHomeServer(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/SSFinanceAPI/ValidateHomeServer", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/SSFinanceAPI/ValidateHomeServer", request, cancellationToken);
         }
 
         public Task<object> ValidateInterCoImportVoucherDetails(object request, CancellationToken cancellationToken)

@@ -1,6 +1,7 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -16,9 +17,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteHDMComponent(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteHDMComponent(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent", request, cancellationToken);
         }
     }
 }

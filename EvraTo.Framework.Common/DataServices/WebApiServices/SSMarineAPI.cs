@@ -1,8 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
+using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -16,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CancelTechnicalDefect(string hdwId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CancelTechnicalDefect(string hdwId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/SSMarineAPI/CancelTechnicalDefect?hdwId={0}", cancellationToken, QueryString.Value(hdwId));
+            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineAPI/CancelTechnicalDefect?hdwId={0}", cancellationToken, QueryString.Value(hdwId));
         }
 
         public Task<bool?> CheckIfItemAlreadyAssociatedInModule(object request, CancellationToken cancellationToken)
@@ -41,14 +45,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/CopyMultipleComponentsAcrossCabins", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteBunkeringFuel(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteBunkeringFuel(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSMarineAPI/DeleteBunkeringFuel", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/DeleteBunkeringFuel", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteInspectionTemplateSectionDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteInspectionTemplateSectionDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSMarineAPI/DeleteInspectionTemplateSectionDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/DeleteInspectionTemplateSectionDetail", request, cancellationToken);
         }
 
         public Task<object> DeleteSupportingDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken)
@@ -56,9 +60,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineAPI/DeleteSupportingDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteVesselEPermits(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteVesselEPermits(PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>("api/v1/SSMarineAPI/DeleteVesselEPermits", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, PagedRequest>("api/v1/SSMarineAPI/DeleteVesselEPermits", request, cancellationToken);
         }
 
         public Task<object> DetachVesselContractSupplier(object vcsId, CancellationToken cancellationToken)
@@ -156,14 +160,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetHazoccLastTwelveMonthSummary", request, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectAttribute(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        public Task<object> GetHotelDefectAttribute(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/SSMarineAPI/GetHotelDefectAttribute", items, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/SSMarineAPI/GetHotelDefectAttribute", items, cancellationToken);
         }
 
-        public Task<object> GetHotelDefectDashboardDetail(global::EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter request, CancellationToken cancellationToken)
+        public Task<object> GetHotelDefectDashboardDetail(HotelDefectManagerStartParameter request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter>("api/v1/SSMarineAPI/GetHotelDefectDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<object, HotelDefectManagerStartParameter>("api/v1/SSMarineAPI/GetHotelDefectDashboardDetail", request, cancellationToken);
         }
 
         public Task<object> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken)
@@ -191,9 +195,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetJSALinkedWorkOrders", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetJsaAttributeDetail(global::System.Collections.Generic.List<string> lookupcodes, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetJsaAttributeDetail(List<string> lookupcodes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, global::System.Collections.Generic.List<string>>("api/v1/SSMarineAPI/GetJsaAttributeDetail", lookupcodes, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<string>>("api/v1/SSMarineAPI/GetJsaAttributeDetail", lookupcodes, cancellationToken);
         }
 
         public Task<object> GetJsaLinkedWoDetail(object request, CancellationToken cancellationToken)
@@ -216,9 +220,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<int, object>("api/v1/SSMarineAPI/GetLinkOrdersTotalCount", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetLinkedBreakInPassageDetails(global::EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetLinkedBreakInPassageDetails(DefectManagerStartParameter request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, global::EvraTo.Framework.Common.ModuleNavigation.DefectManager.DefectManagerStartParameter>("api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DefectManagerStartParameter>("api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails", request, cancellationToken);
         }
 
         public Task<object> GetLinkedDefectWorkOrders(object request, CancellationToken cancellationToken)
@@ -266,14 +270,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetMaintainerMappedRiskAssessmentDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetMaintenanceAttributeDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetMaintenanceAttributeDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSMarineAPI/GetMaintenanceAttributeDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/GetMaintenanceAttributeDetail", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetMappedRolesAndRanksByInspectionTypeId(string inspectiontypeId, CancellationToken cancellationToken)
+        public Task<List<string>> GetMappedRolesAndRanksByInspectionTypeId(string inspectiontypeId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/SSMarineAPI/GetMappedRolesAndRanksByInspectionTypeId?inspectiontypeId={0}", cancellationToken, QueryString.Value(inspectiontypeId));
+            return this.Get<List<string>>("api/v1/SSMarineAPI/GetMappedRolesAndRanksByInspectionTypeId?inspectiontypeId={0}", cancellationToken, QueryString.Value(inspectiontypeId));
         }
 
         public Task<object> GetMappedVesselListPaged(object searchRequest, CancellationToken cancellationToken)
@@ -311,9 +315,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetMyTasksStatisticsHeader", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetSeaPassageHeaderDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetSeaPassageHeaderDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSMarineAPI/GetSeaPassageHeaderDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/GetSeaPassageHeaderDetails", request, cancellationToken);
         }
 
         public Task<bool> GetSecRoles(object request, CancellationToken cancellationToken)
@@ -336,9 +340,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineAPI/GetVRulesList", cancellationToken);
         }
 
-        public Task<object> GetVesselAttributeLookup(global::System.Collections.Generic.List<string> enumList, CancellationToken cancellationToken = default)
+        public Task<object> GetVesselAttributeLookup(List<string> enumList, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/SSMarineAPI/GetVesselAttributeLookup", enumList, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/SSMarineAPI/GetVesselAttributeLookup", enumList, cancellationToken);
         }
 
         public Task<object> GetVesselBilgeTank(string vesselId, CancellationToken cancellationToken)
@@ -501,14 +505,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineAPI/GetVoiRatings", cancellationToken);
         }
 
-        public Task<object> RemoveComponentsAcrossCabinArea(global::System.Collections.Generic.List<string> selectedComponentId, CancellationToken cancellationToken)
+        public Task<object> RemoveComponentsAcrossCabinArea(List<string> selectedComponentId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/SSMarineAPI/RemoveComponentsAcrossCabinArea", selectedComponentId, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/SSMarineAPI/RemoveComponentsAcrossCabinArea", selectedComponentId, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveApplicableBunkerFuelTypes(object attributeList, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveApplicableBunkerFuelTypes(object attributeList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveApplicableBunkerFuelTypes", attributeList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveApplicableBunkerFuelTypes", attributeList, cancellationToken);
         }
 
         public Task<bool> SaveAuthorizeVesContractSupplierDetail(object authorise, CancellationToken cancellationToken)
@@ -541,9 +545,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveMOCLibraryDetail", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveMaintainerRiskAssessmentDetail(object getSaveRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMaintainerRiskAssessmentDetail(object getSaveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail", getSaveRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail", getSaveRequest, cancellationToken);
         }
 
         public Task<object> SaveMarineCausationDetail(object request, CancellationToken cancellationToken)
@@ -551,9 +555,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveMarineCausationDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveSparesBarcodeDetail(object req, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveSparesBarcodeDetail(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveSparesBarcodeDetail", req, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveSparesBarcodeDetail", req, cancellationToken);
         }
 
         public Task<object> SaveVesContractSupplierDetail(object request, CancellationToken cancellationToken)
@@ -601,9 +605,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselManagementDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveVesselModuleAssociationMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveVesselModuleAssociationMapping(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveVesselModuleAssociationMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveVesselModuleAssociationMapping", request, cancellationToken);
         }
 
         public Task<object> SaveVesselSludgeOilTank(object request, CancellationToken cancellationToken)
@@ -621,9 +625,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVesselTankLubeOil", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveVesselTypeMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveVesselTypeMapping(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveVesselTypeMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveVesselTypeMapping", request, cancellationToken);
         }
 
         public Task<object> SaveVoiRating(object voiRatingDetail, CancellationToken cancellationToken)
@@ -631,9 +635,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveVoiRating", voiRatingDetail, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateVesselEPermitStatus(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateVesselEPermitStatus(PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>("api/v1/SSMarineAPI/UpdateVesselEPermitStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, PagedRequest>("api/v1/SSMarineAPI/UpdateVesselEPermitStatus", request, cancellationToken);
         }
 
         public Task<bool> ValidateHotelDefectReportWorkDone(object hdwId, CancellationToken cancellationToken)

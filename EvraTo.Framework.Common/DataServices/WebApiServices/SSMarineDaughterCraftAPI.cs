@@ -1,6 +1,7 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -81,14 +82,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetVesselLookupForCraft", lookupRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> MapUnassignedCraft(object getRequestToMap, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> MapUnassignedCraft(object getRequestToMap, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/SSMarineDaughterCraftAPI/MapUnassignedCraft?getRequestToMap={0}", cancellationToken, QueryString.Value(getRequestToMap));
+            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineDaughterCraftAPI/MapUnassignedCraft?getRequestToMap={0}", cancellationToken, QueryString.Value(getRequestToMap));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> UpdateMovementDetails(object getSaveRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> UpdateMovementDetails(object getSaveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, object>("api/v1/SSMarineDaughterCraftAPI/UpdateMovementDetails", getSaveRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/SSMarineDaughterCraftAPI/UpdateMovementDetails", getSaveRequest, cancellationToken);
         }
     }
 }

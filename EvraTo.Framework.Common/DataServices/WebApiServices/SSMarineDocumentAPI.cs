@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -46,9 +48,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineDocumentAPI/SaveDocumentDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> UpdateCloudTransferToOfficeStatus(global::System.Collections.Generic.List<string> requestEttId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateCloudTransferToOfficeStatus(List<string> requestEttId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, global::System.Collections.Generic.List<string>>("api/v1/SSMarineDocumentAPI/UpdateCloudTransferToOfficeStatus", requestEttId, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<string>>("api/v1/SSMarineDocumentAPI/UpdateCloudTransferToOfficeStatus", requestEttId, cancellationToken);
         }
     }
 }

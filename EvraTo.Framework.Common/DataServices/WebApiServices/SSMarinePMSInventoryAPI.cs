@@ -1,3 +1,4 @@
+using System;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
@@ -16,9 +17,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetInventoryConsumptionData(global::System.String vesselInventoryId)
+        public Task<object> GetInventoryConsumptionData(String vesselInventoryId)
         {
-            return this.PostAsJSon<object, global::System.String>("api/v1/SSMarinePMSInventoryAPI/GetInventoryConsumptionData", vesselInventoryId);
+            return this.PostAsJSon<object, String>("api/v1/SSMarinePMSInventoryAPI/GetInventoryConsumptionData", vesselInventoryId);
         }
 
         public Task<object> GetInventoryLocationGroupTree(object request, CancellationToken cancellationToken = default)

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -16,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CreateCatalogItemInventory(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CreateCatalogItemInventory(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSMarinePMSOrdersAPI/CreateCatalogItemInventory", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarinePMSOrdersAPI/CreateCatalogItemInventory", request, cancellationToken);
         }
 
         public Task<object> GetConsumablesForOrder(object searchPartRequest, CancellationToken cancellationToken)
@@ -46,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool?>("api/v1/SSMarinePMSOrdersAPI/GetMarketPlaceFlagForVessel?coyId={0}&vesselId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(vesselId));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetMeasurementUnitList(CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
+        public Task<List<Lookup>> GetMeasurementUnitList(CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSMarinePMSOrdersAPI/GetMeasurementUnitList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/SSMarinePMSOrdersAPI/GetMeasurementUnitList", cancellationToken);
         }
 
         public Task<object> GetOrderLatestMemoMessageDetail(object request, CancellationToken cancellationToken)

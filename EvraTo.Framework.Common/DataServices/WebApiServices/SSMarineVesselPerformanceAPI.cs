@@ -1,8 +1,12 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -41,9 +45,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerfTrial?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>> GetGeneratorPerformance(object id, CancellationToken cancellationToken)
+        public Task<List<MenuItem>> GetGeneratorPerformance(object id, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.Framework.Common.ViewModel.Menu.MenuItem>>("api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerformance?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<List<MenuItem>>("api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerformance?id={0}", cancellationToken, QueryString.Value(id));
         }
 
         public Task<object> GetMainEngineMonthlyPerformanceList(string vesselId, CancellationToken cancellationToken)
@@ -51,9 +55,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineMonthlyPerformanceList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>?> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>?> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>?>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialForEdit?trailId={0}", cancellationToken, QueryString.Value(trailId));
+            return this.Get<UpdateResponse<bool>?>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialForEdit?trailId={0}", cancellationToken, QueryString.Value(trailId));
         }
 
         public Task<object> GetMainEngineTrialsList(string vesselId, CancellationToken cancellationToken)
@@ -71,9 +75,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetOilBrandType", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetOilGradeByBrandId(int brandId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetOilGradeByBrandId(int brandId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSMarineVesselPerformanceAPI/GetOilGradeByBrandId?brandId={0}", cancellationToken, QueryString.Value(brandId));
+            return this.Get<List<Lookup>>("api/v1/SSMarineVesselPerformanceAPI/GetOilGradeByBrandId?brandId={0}", cancellationToken, QueryString.Value(brandId));
         }
 
         public Task<string> GetPerformanceDetailForEdit(object performanceId, CancellationToken cancellationToken)
@@ -111,14 +115,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineVesselPerformanceAPI/SaveMainEngineTrial", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/SSMarineVesselPerformanceAPI/SaveMonthlyPerformanceISOCorrected?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
+            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineVesselPerformanceAPI/SaveMonthlyPerformanceISOCorrected?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>?> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>?> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>?>("api/v1/SSMarineVesselPerformanceAPI/SaveTrailISOCorrectedCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
+            return this.Get<UpdateResponse<bool>?>("api/v1/SSMarineVesselPerformanceAPI/SaveTrailISOCorrectedCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
         }
 
         public Task<object> SaveVesselPerformance(object entity, CancellationToken cancellationToken)

@@ -1,6 +1,7 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -31,9 +32,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineWorkAndRestAPI/GetIllnessReports", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveImportDrill(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveImportDrill(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSMarineWorkAndRestAPI/SaveImportDrill", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineWorkAndRestAPI/SaveImportDrill", request, cancellationToken);
         }
 
         public Task<object> SaveMedicalLeave(object request, CancellationToken cancellationToken)
@@ -41,9 +42,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineWorkAndRestAPI/SaveMedicalLeave", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveRemovedDrillHoursWithReason(object requests, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveRemovedDrillHoursWithReason(object requests, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/SSMarineWorkAndRestAPI/SaveRemovedDrillHoursWithReason?requests={0}", cancellationToken, QueryString.Value(requests));
+            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineWorkAndRestAPI/SaveRemovedDrillHoursWithReason?requests={0}", cancellationToken, QueryString.Value(requests));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -61,9 +62,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineWorkBasketAPI/GetTriggeredWorkOrders?workOrderHistoryId={0}&pwoId={1}", cancellationToken, QueryString.Value(workOrderHistoryId), QueryString.Value(pwoId));
         }
 
-        public Task<object> GetVesselWorkBasketDetail(global::EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> GetVesselWorkBasketDetail(PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.PagedRequest>("api/v1/SSMarineWorkBasketAPI/GetVesselWorkBasketDetail", request, cancellationToken);
+            return this.PostAsJSon<object, PagedRequest>("api/v1/SSMarineWorkBasketAPI/GetVesselWorkBasketDetail", request, cancellationToken);
         }
 
         public Task<int> GetWorkBasketOverdueCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
@@ -61,9 +62,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelVesselModelFactorDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselSentinelScore(global::System.Collections.Generic.List<string> vesselIds, CancellationToken cancellationToken)
+        public Task<object> GetVesselSentinelScore(List<string> vesselIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::System.Collections.Generic.List<string>>("api/v1/SSSentinelAPI/GetVesselSentinelScore", vesselIds, cancellationToken);
+            return this.PostAsJSon<object, List<string>>("api/v1/SSSentinelAPI/GetVesselSentinelScore", vesselIds, cancellationToken);
         }
 
         public Task<object> GetVesselSentinelValueById(string vesselId, CancellationToken cancellationToken)

@@ -1,6 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -16,19 +21,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetActiveOfficeDepartments(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetActiveOfficeDepartments(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetActiveOfficeDepartments", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetActiveOfficeDepartments", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllOfficeDepartments(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAllOfficeDepartments(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetAllOfficeDepartments", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetAllOfficeDepartments", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllOfficeSites(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAllOfficeSites(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetAllOfficeSites", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetAllOfficeSites", cancellationToken);
         }
 
         public Task<object> GetAllRoleList(object request, CancellationToken cancellationToken)
@@ -36,14 +41,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetAllRoleList", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAllUserProfileList(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAllUserProfileList(CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetAllUserProfileList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetAllUserProfileList", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetAttributeDefKeyValue(object getCachedKey, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAttributeDefKeyValue(object getCachedKey, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetAttributeDefKeyValue?getCachedKey={0}", cancellationToken, QueryString.Value(getCachedKey));
+            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetAttributeDefKeyValue?getCachedKey={0}", cancellationToken, QueryString.Value(getCachedKey));
         }
 
         public Task<object> GetAuthorizationRights(object request, CancellationToken cancellationToken)
@@ -76,19 +81,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSSharedAPI/GetControlPermissionsByName?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
-        public Task<object> GetCountries(global::EvraTo.DataServices.Shared.Contracts.Common.CountryRequest @null, CancellationToken cancellationToken)
+        public Task<object> GetCountries(CountryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, global::EvraTo.DataServices.Shared.Contracts.Common.CountryRequest>("api/v1/SSSharedAPI/GetCountries", @null, cancellationToken);
+            return this.PostAsJSon<object, CountryRequest>("api/v1/SSSharedAPI/GetCountries", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCountriesByActiveStatus(bool @true, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCountriesByActiveStatus(bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetCountriesByActiveStatus?true={0}", cancellationToken, QueryString.Value(@true));
+            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetCountriesByActiveStatus?value={0}", cancellationToken, QueryString.Value(@value));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetCountriesForLookup(string empty, string empty2, bool @false, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCountriesForLookup(string empty, string empty2, bool @value, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetCountriesForLookup?empty={0}&empty2={1}&false={2}", cancellationToken, QueryString.Value(empty), QueryString.Value(empty2), QueryString.Value(@false));
+            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetCountriesForLookup?empty={0}&empty2={1}&value={2}", cancellationToken, QueryString.Value(empty), QueryString.Value(empty2), QueryString.Value(@value));
         }
 
         public Task<object> GetCurrentSiteInfo(CancellationToken cancellationToken)
@@ -101,9 +106,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSSharedAPI/GetCurrentVeselUser", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetDepartmentList(object deptFilter, object fetchDefaults, CancellationToken cancellationToken = default)
+        public Task<List<Lookup>> GetDepartmentList(object deptFilter, object fetchDefaults, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, object>(string.Format("api/v1/SSSharedAPI/GetDepartmentList?fetchDefaults={0}", QueryString.Value(fetchDefaults)), deptFilter, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/SSSharedAPI/GetDepartmentList?fetchDefaults={0}", QueryString.Value(fetchDefaults)), deptFilter, cancellationToken);
         }
 
         public Task<object> GetEmailTemplateById(object getKeyValue, CancellationToken cancellationToken)
@@ -111,9 +116,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSSharedAPI/GetEmailTemplateById?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings> GetGlobalSettings(CancellationToken cancellationToken)
+        public Task<GlobalSettings> GetGlobalSettings(CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings>("api/v1/SSSharedAPI/GetGlobalSettings", cancellationToken);
+            return this.Get<GlobalSettings>("api/v1/SSSharedAPI/GetGlobalSettings", cancellationToken);
         }
 
         public Task<string> GetGlobalSettingsValue(CancellationToken cancellationToken)
@@ -121,9 +126,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<string>("api/v1/SSSharedAPI/GetGlobalSettingsValue", cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetGlobalSite(object siteType, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetGlobalSite(object siteType, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SSSharedAPI/GetGlobalSite?siteType={0}", cancellationToken, QueryString.Value(siteType));
+            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetGlobalSite?siteType={0}", cancellationToken, QueryString.Value(siteType));
         }
 
         public Task<object> GetGlobalSiteList(object request, CancellationToken cancellationToken)
@@ -181,14 +186,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetRoleList", request, cancellationToken);
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>> GetTableAttributesByName(string getKeyValue, CancellationToken cancellationToken)
+        public Task<List<TableAttribute>> GetTableAttributesByName(string getKeyValue, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.TableAttribute>>("api/v1/SSSharedAPI/GetTableAttributesByName?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
+            return this.Get<List<TableAttribute>>("api/v1/SSSharedAPI/GetTableAttributesByName?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
         }
 
-        public Task<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetTableAttributesForTableList(global::System.Collections.Generic.List<string> items, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetTableAttributesForTableList(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.Lookup>, global::System.Collections.Generic.List<string>>("api/v1/SSSharedAPI/GetTableAttributesForTableList", items, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, List<string>>("api/v1/SSSharedAPI/GetTableAttributesForTableList", items, cancellationToken);
         }
 
         public Task<object> GetUnMappedVesselForPFFleet(string fleetId)
@@ -216,14 +221,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/GetUserDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails> GetUserDetailsById(object userId, CancellationToken cancellationToken)
+        public Task<UserDetails> GetUserDetailsById(object userId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>("api/v1/SSSharedAPI/GetUserDetailsById?userId={0}", cancellationToken, QueryString.Value(userId));
+            return this.Get<UserDetails>("api/v1/SSSharedAPI/GetUserDetailsById?userId={0}", cancellationToken, QueryString.Value(userId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>> GetUserDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<UserDetails>>> GetUserDetailsPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Purchasing.UserDetails>>, object>("api/v1/SSSharedAPI/GetUserDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<UserDetails>>, object>("api/v1/SSSharedAPI/GetUserDetailsPaged", request, cancellationToken);
         }
 
         public Task<object> GetUserMenu(CancellationToken cancellationToken)
@@ -231,9 +236,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSSharedAPI/GetUserMenu", cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetUserSearchResponseById(string selectedUserId, CancellationToken cancellationToken)
+        public Task<UserSearchResponse> GetUserSearchResponseById(string selectedUserId, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse>("api/v1/SSSharedAPI/GetUserSearchResponseById?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
+            return this.Get<UserSearchResponse>("api/v1/SSSharedAPI/GetUserSearchResponseById?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
         }
 
         public Task<object> GetVesselUserDetailById(string selectedUserId, CancellationToken cancellationToken)
@@ -276,9 +281,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/SaveControl", entity, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveGlobalSettingsValue(object changedSettings, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveGlobalSettingsValue(object changedSettings, CancellationToken cancellationToken)
         {
-            return this.Get<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>>("api/v1/SSSharedAPI/SaveGlobalSettingsValue?changedSettings={0}", cancellationToken, QueryString.Value(changedSettings));
+            return this.Get<UpdateResponse<bool>>("api/v1/SSSharedAPI/SaveGlobalSettingsValue?changedSettings={0}", cancellationToken, QueryString.Value(changedSettings));
         }
 
         public Task<bool> SaveModule(object entity, CancellationToken cancellationToken)
@@ -316,9 +321,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/SaveUserDetails", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse>>> SearchUsersPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<UserSearchResponse>>> SearchUsersPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.PagedResponse<global::System.Collections.Generic.List<global::EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse>>, object>("api/v1/SSSharedAPI/SearchUsersPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<UserSearchResponse>>, object>("api/v1/SSSharedAPI/SearchUsersPaged", request, cancellationToken);
         }
 
         public Task<bool?> UpdateUserActiveStatus(object request, CancellationToken cancellationToken)

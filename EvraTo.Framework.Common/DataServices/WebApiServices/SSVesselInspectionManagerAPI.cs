@@ -1,6 +1,7 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -36,9 +37,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSVesselInspectionManagerAPI/GetOutstandingFindings", searchRequest, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> IncludeAllPhotographsInReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> IncludeAllPhotographsInReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSVesselInspectionManagerAPI/IncludeAllPhotographsInReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSVesselInspectionManagerAPI/IncludeAllPhotographsInReport", request, cancellationToken);
         }
     }
 }

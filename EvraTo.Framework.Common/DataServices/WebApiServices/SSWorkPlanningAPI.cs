@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -21,24 +23,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSWorkPlanningAPI/AuthenticateCrewLoginPin", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CancelWorkPlanningJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CancelWorkPlanningJob(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/CancelWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/CancelWorkPlanningJob", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> ChangePerformingAuthority(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ChangePerformingAuthority(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/ChangePerformingAuthority", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/ChangePerformingAuthority", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> CompleteWorkPlanningJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CompleteWorkPlanningJob(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/CompleteWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/CompleteWorkPlanningJob", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> DeleteCrewAuthorityMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteCrewAuthorityMapping(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/DeleteCrewAuthorityMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/DeleteCrewAuthorityMapping", request, cancellationToken);
         }
 
         public Task<object> GetAuthorityCrew(string vesId, CancellationToken cancellationToken)
@@ -46,9 +48,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSWorkPlanningAPI/GetAuthorityCrew?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
-        public Task<global::System.Collections.Generic.List<string>> GetCOWControlRights(string ppwId, CancellationToken cancellationToken)
+        public Task<List<string>> GetCOWControlRights(string ppwId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Collections.Generic.List<string>>("api/v1/SSWorkPlanningAPI/GetCOWControlRights?ppwId={0}", cancellationToken, QueryString.Value(ppwId));
+            return this.Get<List<string>>("api/v1/SSWorkPlanningAPI/GetCOWControlRights?ppwId={0}", cancellationToken, QueryString.Value(ppwId));
         }
 
         public Task<object> GetCOWStatusTrackerPossibleActionDetail(object request, CancellationToken cancellationToken)
@@ -61,9 +63,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/GetCertifiedCrewList", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail", request, cancellationToken);
         }
 
         public Task<object> GetLinkedWorkPlanning(object request, CancellationToken cancellationToken)
@@ -91,9 +93,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanningMoc?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetMappedAuthorityCrewList(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetMappedAuthorityCrewList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetMappedAuthorityCrewList", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetMappedAuthorityCrewList", request, cancellationToken);
         }
 
         public Task<object> GetMappedSafetyPrecaution(object request, CancellationToken cancellationToken)
@@ -146,9 +148,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> GetWorkPlanningDetailForWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetWorkPlanningDetailForWorkOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder", request, cancellationToken);
         }
 
         public Task<object> GetWorkPlanningHeaderDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
@@ -191,9 +193,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSWorkPlanningAPI/ReopenWorkPlanningJob", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SaveCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SaveCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
         }
 
         public Task<object> SaveCrewAuthorityMapping(object request, CancellationToken cancellationToken)
@@ -211,24 +213,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SaveWorkPlanningReviewDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveWorkPlanningReviewDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningReviewDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningReviewDetail", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> SetWorkPlanningJobOnHold(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SetWorkPlanningJobOnHold(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SetWorkPlanningJobOnHold", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SetWorkPlanningJobOnHold", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> StartWorkPlanningJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> StartWorkPlanningJob(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/StartWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/StartWorkPlanningJob", request, cancellationToken);
         }
 
-        public Task<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>> StopWorkPlanningJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> StopWorkPlanningJob(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/StopWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/StopWorkPlanningJob", request, cancellationToken);
         }
 
         public Task<bool> UpdateWorkPlanningStatus(object request, CancellationToken cancellationToken)

@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Media;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -31,9 +34,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool>("api/v1/VGroupDocumentAPI/DeleteDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
         }
 
-        public Task<string> DownloadCrewTemplate(object fileName, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken)
+        public Task<string> DownloadCrewTemplate(object fileName, ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, global::EvraTo.Framework.Common.ViewModel.ProgressIndicator>(string.Format("api/v1/VGroupDocumentAPI/DownloadCrewTemplate?fileName={0}&customQueue={1}", QueryString.Value(fileName), QueryString.Value(customQueue)), progressIndicator, cancellationToken);
+            return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/VGroupDocumentAPI/DownloadCrewTemplate?fileName={0}&customQueue={1}", QueryString.Value(fileName), QueryString.Value(customQueue)), progressIndicator, cancellationToken);
         }
 
         public Task<string> DownloadDocument(object request, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
@@ -46,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadDocumentAsPDF", new { request, queueRequest }, cancellationToken);
         }
 
-        public Task<string> DownloadDocumentByMatchedId(object request, object @null, CancellationToken cancellationToken)
+        public Task<string> DownloadDocumentByMatchedId(object request, object @value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>(string.Format("api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId?null={0}", QueryString.Value(@null)), request, cancellationToken);
+            return this.PostAsJSon<string, object>(string.Format("api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId?value={0}", QueryString.Value(@value)), request, cancellationToken);
         }
 
         public Task<string> DownloadInvoiceDocument(object request, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
@@ -96,14 +99,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/VGroupDocumentAPI/GetCompanyMaintainerLogo?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<global::System.Windows.Media.ImageSource> GetCrewImage(object crewId, CancellationToken cancellationToken)
+        public Task<ImageSource> GetCrewImage(object crewId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Windows.Media.ImageSource>("api/v1/VGroupDocumentAPI/GetCrewImage?crewId={0}", cancellationToken, QueryString.Value(crewId));
+            return this.Get<ImageSource>("api/v1/VGroupDocumentAPI/GetCrewImage?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<global::System.Windows.Media.ImageSource> GetSalesInvoiceTemplateLogo(string imageId, CancellationToken cancellationToken)
+        public Task<ImageSource> GetSalesInvoiceTemplateLogo(string imageId, CancellationToken cancellationToken)
         {
-            return this.Get<global::System.Windows.Media.ImageSource>("api/v1/VGroupDocumentAPI/GetSalesInvoiceTemplateLogo?imageId={0}", cancellationToken, QueryString.Value(imageId));
+            return this.Get<ImageSource>("api/v1/VGroupDocumentAPI/GetSalesInvoiceTemplateLogo?imageId={0}", cancellationToken, QueryString.Value(imageId));
         }
 
         public Task<object> GetVesselSalesInvoiceTemplateLogo(object vtdId, CancellationToken cancellationToken)
@@ -116,9 +119,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool>("api/v1/VGroupDocumentAPI/UpdateCloudDocumentMetatdata?cloudFile={0}", cancellationToken, QueryString.Value(cloudFile));
         }
 
-        public Task<global::System.Collections.Generic.List<bool>> UploadCloudDocument(object cloudFileRequestNew, string invoiceDocumentId, object fileName, string documentDescription, bool @false, object extDetail, CancellationToken cancellationToken)
+        public Task<List<bool>> UploadCloudDocument(object cloudFileRequestNew, string invoiceDocumentId, object fileName, string documentDescription, bool requiredToSync, object extDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<global::System.Collections.Generic.List<bool>, object>(string.Format("api/v1/VGroupDocumentAPI/UploadCloudDocument?invoiceDocumentId={0}&fileName={1}&documentDescription={2}&false={3}", QueryString.Value(invoiceDocumentId), QueryString.Value(fileName), QueryString.Value(documentDescription), QueryString.Value(@false)), new { cloudFileRequestNew, extDetail }, cancellationToken);
+            return this.PostAsJSon<List<bool>, object>(string.Format("api/v1/VGroupDocumentAPI/UploadCloudDocument?invoiceDocumentId={0}&fileName={1}&documentDescription={2}&requiredToSync={3}", QueryString.Value(invoiceDocumentId), QueryString.Value(fileName), QueryString.Value(documentDescription), QueryString.Value(requiredToSync)), new { cloudFileRequestNew, extDetail }, cancellationToken);
         }
 
         public Task<bool> UploadCrewTemplate(object crewDocumentRequest, CancellationToken cancellationToken)
