@@ -925,9 +925,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<TableAttribute>, object>("api/v1/AccountsAPI/GetFinanceAttributeByLookupCode", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetFixedAssetClassList(object @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetFixedAssetClassList(object value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetFixedAssetClassList?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetFixedAssetClassList?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<List<Lookup>> GetFixedAssetSubclass(object request, CancellationToken cancellationToken)
@@ -950,9 +950,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetGLTransactionMemoRecipient", request, cancellationToken);
         }
 
-        public Task<object> GetGLVoucherCountByStatus(object coyId, DateTime @value, object entity, CancellationToken cancellationToken)
+        public Task<object> GetGLVoucherCountByStatus(object coyId, DateTime value, object entity, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetGLVoucherCountByStatus?coyId={0}&value={1}&entity={2}", cancellationToken, QueryString.Value(coyId), QueryString.Value(@value), QueryString.Value(entity));
+            return this.Get<object>("api/v1/AccountsAPI/GetGLVoucherCountByStatus?coyId={0}&value={1}&entity={2}", cancellationToken, QueryString.Value(coyId), QueryString.Value(value), QueryString.Value(entity));
         }
 
         public Task<PagedResponse<List<VoyageCostCenter>>> GetGLVoyBalance(object request, CancellationToken cancellationToken)
@@ -1060,9 +1060,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetInvoiceDisputeReasons", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetInvoiceDisputedReasons(bool @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetInvoiceDisputedReasons(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetInvoiceDisputedReasons?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetInvoiceDisputedReasons?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetInvoiceDocumentById(object invoiceDocumentIdentifier, CancellationToken cancellationToken)
@@ -1415,9 +1415,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselChartInfoByFleet", request, cancellationToken);
         }
 
-        public Task<object> GetVesselDetailsForNRSReport(string @value, CancellationToken cancellationToken)
+        public Task<object> GetVesselDetailsForNRSReport(string value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetVesselDetailsForNRSReport?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<object>("api/v1/AccountsAPI/GetVesselDetailsForNRSReport?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<PagedResponse<List<VoucherDocumentCount>>> GetVesselGeneralLedgerTransactionsDocIds(object request, CancellationToken cancellationToken)

@@ -18,14 +18,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, object getKeyValue)
+        public Task<object> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, object value)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetFleetVisitationCargoVesselData?fromDate={0}&toDate={1}&userId={2}&getKeyValue={3}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(getKeyValue));
+            return this.Get<object>("api/v1/AnalysisAPI/GetFleetVisitationCargoVesselData?fromDate={0}&toDate={1}&userId={2}&value={3}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(value));
         }
 
-        public Task<object> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string empty)
+        public Task<object> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string value)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetHazOccAnalysisIncClassInfo?fromDate={0}&toDate={1}&empty={2}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(empty));
+            return this.Get<object>("api/v1/AnalysisAPI/GetHazOccAnalysisIncClassInfo?fromDate={0}&toDate={1}&value={2}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(value));
         }
 
         public Task<object> GetHazOccAnalysisInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userid, string fltType)
@@ -38,9 +38,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AnalysisAPI/GetHazOccAnalysisPollutionInfo?incClasses={0}", QueryString.Value(incClasses));
         }
 
-        public Task<object> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType, string @value)
+        public Task<object> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType, string value)
         {
-            return this.PostAsJSon<object, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns?fromDate={0}&toDate={1}&fltType={2}&value={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType), QueryString.Value(@value)), userId, cancellationToken);
+            return this.PostAsJSon<object, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns?fromDate={0}&toDate={1}&fltType={2}&value={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType), QueryString.Value(value)), userId, cancellationToken);
         }
 
         public Task<object> GetInspPSCAnalysisCauses(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType)
@@ -53,14 +53,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, String>(string.Format("api/v1/AnalysisAPI/GetInspPSCAnalysisInfo?fromDate={0}&toDate={1}&fltType={2}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(fltType)), userId, cancellationToken);
         }
 
-        public Task<object> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, object getKeyValue = null)
+        public Task<object> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, object value = null)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetInspPSCRiskAnalysis?userId={0}&fltType={1}&getKeyValue={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fltType), QueryString.Value(getKeyValue));
+            return this.Get<object>("api/v1/AnalysisAPI/GetInspPSCRiskAnalysis?userId={0}&fltType={1}&value={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fltType), QueryString.Value(value));
         }
 
-        public Task<object> GetInspSireAnalysisInfo(DateTime fromDate, DateTime toDate, string @value, string @value2)
+        public Task<object> GetInspSireAnalysisInfo(DateTime fromDate, DateTime toDate, string value, string value2)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetInspSireAnalysisInfo?fromDate={0}&toDate={1}&value={2}&value2={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(@value), QueryString.Value(@value2));
+            return this.Get<object>("api/v1/AnalysisAPI/GetInspSireAnalysisInfo?fromDate={0}&toDate={1}&value={2}&value2={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(value), QueryString.Value(value2));
         }
 
         public Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fleetType, object identifier, string vesselId)

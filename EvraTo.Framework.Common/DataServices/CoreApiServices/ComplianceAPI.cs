@@ -17,9 +17,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<string> CopyTemplateDetails(object getComplianceTemplateCopyRequest, CancellationToken cancellationToken)
+        public Task<string> CopyTemplateDetails(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/ComplianceAPI/CopyTemplateDetails", getComplianceTemplateCopyRequest, cancellationToken);
+            return this.Get<string>("api/v1/ComplianceAPI/CopyTemplateDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetActiveRules(object isGrouped, object token, CancellationToken cancellationToken = default)
@@ -57,9 +57,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ComplianceAPI/GetTemplatesByIds", templateRequest, cancellationToken);
         }
 
-        public Task<object> SaveRule(object getSetSaveRuleRequest, CancellationToken cancellationToken)
+        public Task<object> SaveRule(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ComplianceAPI/SaveRule", getSetSaveRuleRequest, cancellationToken);
+            return this.Get<object>("api/v1/ComplianceAPI/SaveRule?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> SaveSubstitutions(object request, CancellationToken cancellationToken)

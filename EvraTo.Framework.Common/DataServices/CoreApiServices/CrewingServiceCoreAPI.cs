@@ -71,9 +71,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<string>>(string.Format("api/v1/CrewingAPI/CheckRequirementCandidateExistByBerthId?berthId={0}", QueryString.Value(berthId)), crewIds, cancellationToken);
         }
 
-        public Task<object> CheckUserHasEditAccess(object @value, object crewPoolId, CancellationToken cancellationToken)
+        public Task<object> CheckUserHasEditAccess(object value, object crewPoolId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/CheckUserHasEditAccess?value={0}&crewPoolId={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(crewPoolId));
+            return this.Get<object>("api/v1/CrewingAPI/CheckUserHasEditAccess?value={0}&crewPoolId={1}", cancellationToken, QueryString.Value(value), QueryString.Value(crewPoolId));
         }
 
         public Task<object> CopyPayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken)
@@ -156,9 +156,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<int>>("api/v1/CrewingAPI/GetAvailablePayscaleItemColIds", cancellationToken);
         }
 
-        public Task<List<BerthAttributeDetail>> GetBerthAttributeDetails(object @value, bool @value2, CancellationToken cancellationToken)
+        public Task<List<BerthAttributeDetail>> GetBerthAttributeDetails(object value, bool value2, CancellationToken cancellationToken)
         {
-            return this.Get<List<BerthAttributeDetail>>("api/v1/CrewingAPI/GetBerthAttributeDetails?value={0}&value2={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(@value2));
+            return this.Get<List<BerthAttributeDetail>>("api/v1/CrewingAPI/GetBerthAttributeDetails?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
         public Task<object> GetBerthListForRunOptimiser(object entity, CancellationToken cancellationToken)
@@ -166,14 +166,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetBerthListForRunOptimiser", entity, cancellationToken);
         }
 
-        public Task<object> GetBerthSummaryDetails(string vesselId, object @value, CancellationToken cancellationToken)
+        public Task<object> GetBerthSummaryDetails(string vesselId, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetBerthSummaryDetails?vesselId={0}&value={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(@value));
+            return this.Get<object>("api/v1/CrewingAPI/GetBerthSummaryDetails?vesselId={0}&value={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(value));
         }
 
-        public Task<object> GetCBADocsByFkID(string contractId, object @value, CancellationToken cancellationToken)
+        public Task<object> GetCBADocsByFkID(string contractId, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCBADocsByFkID?contractId={0}&value={1}", cancellationToken, QueryString.Value(contractId), QueryString.Value(@value));
+            return this.Get<object>("api/v1/CrewingAPI/GetCBADocsByFkID?contractId={0}&value={1}", cancellationToken, QueryString.Value(contractId), QueryString.Value(value));
         }
 
         public Task<object> GetCRMemoDetailsByServiceId(object serviceId, CancellationToken cancellationToken)
@@ -206,9 +206,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCombineExpTemplateDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetContractFormFields(string empty, CancellationToken cancellationToken)
+        public Task<object> GetContractFormFields(string searchText, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetContractFormFields?empty={0}", cancellationToken, QueryString.Value(empty));
+            return this.Get<object>("api/v1/CrewingAPI/GetContractFormFields?searchText={0}", cancellationToken, QueryString.Value(searchText));
         }
 
         public Task<object> GetContractTemplateDetailsById(string templateId, CancellationToken cancellationToken)
@@ -306,14 +306,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrewDetailsPaged", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetCrewDocTypeGroupDetails(bool @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCrewDocTypeGroupDetails(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewDocTypeGroupDetails?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewDocTypeGroupDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetCrewDocumentScannedGroups(object @value, CancellationToken cancellationToken)
+        public Task<object> GetCrewDocumentScannedGroups(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewDocumentScannedGroups?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<object>("api/v1/CrewingAPI/GetCrewDocumentScannedGroups?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetCrewEmploymentTypeDetail(object request, CancellationToken cancellationToken)
@@ -456,9 +456,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCrewPoolUserDetailsByCplId?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
         }
 
-        public Task<object> GetCrewPromotionDetailsById(string fkMatchId, bool @value, CancellationToken cancellationToken)
+        public Task<object> GetCrewPromotionDetailsById(string fkMatchId, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewPromotionDetailsById?fkMatchId={0}&value={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(@value));
+            return this.Get<object>("api/v1/CrewingAPI/GetCrewPromotionDetailsById?fkMatchId={0}&value={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(value));
         }
 
         public Task<List<Lookup>> GetCrewRank(CancellationToken cancellationToken)
@@ -526,9 +526,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrwCombinedExpDetByTemplateId", request, cancellationToken);
         }
 
-        public Task<object> GetCrwCombinedExpTemplates(bool @value, object @value2, CancellationToken cancellationToken)
+        public Task<object> GetCrwCombinedExpTemplates(bool value, object value2, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrwCombinedExpTemplates?value={0}&value2={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(@value2));
+            return this.Get<object>("api/v1/CrewingAPI/GetCrwCombinedExpTemplates?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
         public Task<object> GetCrwReliefRulesByTemplateId(object request, CancellationToken cancellationToken)
@@ -536,9 +536,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetCrwReliefRulesByTemplateId", request, cancellationToken);
         }
 
-        public Task<object> GetCrwReliefRulesHdrTemplates(bool @value, object @value2, CancellationToken cancellationToken)
+        public Task<object> GetCrwReliefRulesHdrTemplates(bool value, object value2, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrwReliefRulesHdrTemplates?value={0}&value2={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(@value2));
+            return this.Get<object>("api/v1/CrewingAPI/GetCrwReliefRulesHdrTemplates?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
         public Task<object> GetDepartmentById(string departmentId, CancellationToken cancellationToken)
@@ -581,9 +581,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<Dictionary<string, string>, List<string>>("api/v1/CrewingAPI/GetGlobalSettingsInKeyValuePair", items, cancellationToken);
         }
 
-        public Task<object> GetGlobalSiteOffices(object getOfficeRequest, CancellationToken cancellationToken)
+        public Task<object> GetGlobalSiteOffices(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetGlobalSiteOffices", getOfficeRequest, cancellationToken);
+            return this.Get<object>("api/v1/CrewingAPI/GetGlobalSiteOffices?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetHobGroupNationalitiesByCplId(object crewPoolId, CancellationToken cancellationToken)
@@ -666,9 +666,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOCrewTravelDetailsByCplId", request, cancellationToken);
         }
 
-        public Task<object> GetMODataQualitySummary(object identifier, bool @value, CancellationToken cancellationToken)
+        public Task<object> GetMODataQualitySummary(object identifier, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMODataQualitySummary?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(@value));
+            return this.Get<object>("api/v1/CrewingAPI/GetMODataQualitySummary?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
         }
 
         public Task<object> GetMODigitalPresenceDetails(object identifier, bool fetchCrewWithMobileApp, CancellationToken cancellationToken)
@@ -706,9 +706,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetMOManFactorSummaryByPoolId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMOMissingCrewDataQualityDetails(object identifier, bool isActiveCrew, object toInt32, CancellationToken cancellationToken)
+        public Task<object> GetMOMissingCrewDataQualityDetails(object identifier, bool isActiveCrew, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOMissingCrewDataQualityDetails?identifier={0}&isActiveCrew={1}&toInt32={2}", cancellationToken, QueryString.Value(identifier), QueryString.Value(isActiveCrew), QueryString.Value(toInt32));
+            return this.Get<object>("api/v1/CrewingAPI/GetMOMissingCrewDataQualityDetails?identifier={0}&isActiveCrew={1}&value={2}", cancellationToken, QueryString.Value(identifier), QueryString.Value(isActiveCrew), QueryString.Value(value));
         }
 
         public Task<object> GetMOMissingNOKCrewDetails(object identifier, bool isActiveCrew, CancellationToken cancellationToken)
@@ -946,9 +946,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetRecruitmentRequestMemoHeaderDetails?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
         }
 
-        public Task<object> GetRecruitmentTrackingDetailsById(string fkMatchId, object @value, CancellationToken cancellationToken)
+        public Task<object> GetRecruitmentTrackingDetailsById(string fkMatchId, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetRecruitmentTrackingDetailsById?fkMatchId={0}&value={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(@value));
+            return this.Get<object>("api/v1/CrewingAPI/GetRecruitmentTrackingDetailsById?fkMatchId={0}&value={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(value));
         }
 
         public Task<object> GetReliefRuleTemplateDetails(string templateId, CancellationToken cancellationToken)
@@ -971,9 +971,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetRequestParametersDetailsById?requestId={0}", cancellationToken, QueryString.Value(requestId));
         }
 
-        public Task<object> GetRequirementCrewDetailsById(string reqId, bool @value, CancellationToken cancellationToken)
+        public Task<object> GetRequirementCrewDetailsById(string reqId, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetRequirementCrewDetailsById?reqId={0}&value={1}", cancellationToken, QueryString.Value(reqId), QueryString.Value(@value));
+            return this.Get<object>("api/v1/CrewingAPI/GetRequirementCrewDetailsById?reqId={0}&value={1}", cancellationToken, QueryString.Value(reqId), QueryString.Value(value));
         }
 
         public Task<object> GetRunOptimiserDefaultValueDetails(CancellationToken cancellationToken)
@@ -991,9 +991,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetSeniorityBandingsDetails", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetServiceContractType(bool @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetServiceContractType(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetServiceContractType?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetServiceContractType?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetStaticPayscales(CancellationToken cancellationToken)
@@ -1031,9 +1031,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetTORVALIXVesselManagementDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetTechinalOfficeAndFleetDetail(bool @value, CancellationToken cancellationToken)
+        public Task<object> GetTechinalOfficeAndFleetDetail(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetTechinalOfficeAndFleetDetail?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<object>("api/v1/CrewingAPI/GetTechinalOfficeAndFleetDetail?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetTorvalixApplicableApproversDetails(string vesselId, string jsaJobDetailId, CancellationToken cancellationToken)
@@ -1101,9 +1101,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetVesselMappedContractTemplates", request, cancellationToken);
         }
 
-        public Task<object> GetVesselMobilisationCells(object vesselId, object toInt32, CancellationToken cancellationToken)
+        public Task<object> GetVesselMobilisationCells(object vesselId, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetVesselMobilisationCells?vesselId={0}&toInt32={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(toInt32));
+            return this.Get<object>("api/v1/CrewingAPI/GetVesselMobilisationCells?vesselId={0}&value={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(value));
         }
 
         public Task<object> GetVesselPartDesignDetails(CancellationToken cancellationToken)
@@ -1111,9 +1111,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetVesselPartDesignDetails", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetVesselTypeByGenGroupType(object @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselTypeByGenGroupType(object value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetVesselTypeByGenGroupType?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetVesselTypeByGenGroupType?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<List<Lookup>> GetVesselWageGroupTypes(CancellationToken cancellationToken)
@@ -1221,9 +1221,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewContact", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewContractDetails(object crewContractDetail, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewContractDetails(object crewContractDetail, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewContractDetails?value={0}", QueryString.Value(@value)), crewContractDetail, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewContractDetails?value={0}", QueryString.Value(value)), crewContractDetail, cancellationToken);
         }
 
         public Task<object> SaveCrewContractTemplateDetail(object entity, CancellationToken cancellationToken)
@@ -1236,9 +1236,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewDispensationDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDocument(object entity, bool? archiveExpiredDocuments, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewDocument(object entity, bool? archiveExpiredDocuments, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewDocument?archiveExpiredDocuments={0}&value={1}", QueryString.Value(archiveExpiredDocuments), QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewDocument?archiveExpiredDocuments={0}&value={1}", QueryString.Value(archiveExpiredDocuments), QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveCrewDocumentType(object entity, CancellationToken cancellationToken)
@@ -1266,9 +1266,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewInterviewDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewLOIDetail(object listUpdateLoiDetailsRequest, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewLOIDetail(object listUpdateLoiDetailsRequest, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/SaveCrewLOIDetail?listUpdateLoiDetailsRequest={0}&value={1}", cancellationToken, QueryString.Value(listUpdateLoiDetailsRequest), QueryString.Value(@value));
+            return this.Get<object>("api/v1/CrewingAPI/SaveCrewLOIDetail?listUpdateLoiDetailsRequest={0}&value={1}", cancellationToken, QueryString.Value(listUpdateLoiDetailsRequest), QueryString.Value(value));
         }
 
         public Task<string> SaveCrewLineup(object entity, CancellationToken cancellationToken)
@@ -1391,9 +1391,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/SaveFleetDetail?saveFleet={0}", cancellationToken, QueryString.Value(saveFleet));
         }
 
-        public Task<object> SaveForCrewDetail(object entity, object @value, bool @value2, CancellationToken cancellationToken)
+        public Task<object> SaveForCrewDetail(object entity, object value, bool value2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveForCrewDetail?value={0}&value2={1}", QueryString.Value(@value), QueryString.Value(@value2)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveForCrewDetail?value={0}&value2={1}", QueryString.Value(value), QueryString.Value(value2)), entity, cancellationToken);
         }
 
         public Task<bool> SaveForCrewNextOfKin(object entity, CancellationToken cancellationToken)
@@ -1401,9 +1401,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveForCrewNextOfKin", entity, cancellationToken);
         }
 
-        public Task<object> SaveForeignDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveForeignDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveForeignDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveForeignDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveHobGroupDetails(object crewPoolDetail, CancellationToken cancellationToken)

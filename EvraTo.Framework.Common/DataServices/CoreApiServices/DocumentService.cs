@@ -22,9 +22,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> CloudDocumentSearch(object @value, List<string> items, List<DocumentCategory> items2, CancellationToken cancellationToken)
+        public Task<object> CloudDocumentSearch(object value, List<string> items, List<DocumentCategory> items2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/DocumentAPI/CloudDocumentSearch?value={0}", QueryString.Value(@value)), new { items, items2 }, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/DocumentAPI/CloudDocumentSearch?value={0}", QueryString.Value(value)), new { items, items2 }, cancellationToken);
         }
 
         public Task<object> DeleteCloudEntityDocument(object request, CancellationToken cancellationToken)
@@ -67,14 +67,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ImageSource, object>("api/v1/DocumentAPI/GetCloudImageEntityDocument", request, cancellationToken);
         }
 
-        public Task<string> GetCompanyDocument(string ettId, object empty, object progress, CancellationToken cancellationToken)
+        public Task<string> GetCompanyDocument(string ettId, object value, object progress, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/DocumentAPI/GetCompanyDocument?ettId={0}&empty={1}&progress={2}", cancellationToken, QueryString.Value(ettId), QueryString.Value(empty), QueryString.Value(progress));
+            return this.Get<string>("api/v1/DocumentAPI/GetCompanyDocument?ettId={0}&value={1}&progress={2}", cancellationToken, QueryString.Value(ettId), QueryString.Value(value), QueryString.Value(progress));
         }
 
-        public Task<String> GetDefectWorkOrderDocument(object empty, object dwdId, ProgressIndicator progress, CancellationToken cancellationToken)
+        public Task<String> GetDefectWorkOrderDocument(object value, object dwdId, ProgressIndicator progress, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<String, ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetDefectWorkOrderDocument?empty={0}&dwdId={1}", QueryString.Value(empty), QueryString.Value(dwdId)), progress, cancellationToken);
+            return this.PostAsJSon<String, ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetDefectWorkOrderDocument?value={0}&dwdId={1}", QueryString.Value(value), QueryString.Value(dwdId)), progress, cancellationToken);
         }
 
         public Task<ImageSource> GetRenteviaEquipmentImage(string renteViaEquipmentDetailID, CancellationToken cancellationToken)
@@ -97,9 +97,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/DocumentAPI/ProcessDocumentDownload", new { response, progressIndicator, request });
         }
 
-        public Task<bool> UploadCompanyMaintainerLogo(string companyId, string logoFilePath, object getFileName, object progressBar, CancellationToken cancellationToken)
+        public Task<bool> UploadCompanyMaintainerLogo(string companyId, string logoFilePath, object value, object progressBar, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/DocumentAPI/UploadCompanyMaintainerLogo?companyId={0}&logoFilePath={1}&getFileName={2}&progressBar={3}", cancellationToken, QueryString.Value(companyId), QueryString.Value(logoFilePath), QueryString.Value(getFileName), QueryString.Value(progressBar));
+            return this.Get<bool>("api/v1/DocumentAPI/UploadCompanyMaintainerLogo?companyId={0}&logoFilePath={1}&value={2}&progressBar={3}", cancellationToken, QueryString.Value(companyId), QueryString.Value(logoFilePath), QueryString.Value(value), QueryString.Value(progressBar));
         }
 
         public Task<bool> UploadQrCodes(object qrCodes, CancellationToken cancellationToken)
@@ -107,9 +107,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/DocumentAPI/UploadQrCodes", qrCodes, cancellationToken);
         }
 
-        public Task<bool> UploadRenteviaEquipmentImage(object rENTEVIAEquipmentDetailID, object filePath, object getFileName, ProgressIndicator progressBar, CancellationToken cancellationToken)
+        public Task<bool> UploadRenteviaEquipmentImage(object rENTEVIAEquipmentDetailID, object filePath, object value, ProgressIndicator progressBar, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadRenteviaEquipmentImage?rENTEVIAEquipmentDetailID={0}&filePath={1}&getFileName={2}", QueryString.Value(rENTEVIAEquipmentDetailID), QueryString.Value(filePath), QueryString.Value(getFileName)), progressBar, cancellationToken);
+            return this.PostAsJSon<bool, ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadRenteviaEquipmentImage?rENTEVIAEquipmentDetailID={0}&filePath={1}&value={2}", QueryString.Value(rENTEVIAEquipmentDetailID), QueryString.Value(filePath), QueryString.Value(value)), progressBar, cancellationToken);
         }
 
         public Task<object> UploadReportFile(string reportId, string filePath, ProgressIndicator progressIndicator, CancellationToken cancellationToken)

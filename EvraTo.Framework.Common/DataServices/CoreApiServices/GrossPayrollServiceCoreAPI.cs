@@ -25,14 +25,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> AddEditCrewAccumulators(object entityList, bool @value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
+        public Task<bool> AddEditCrewAccumulators(object entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(@value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
         }
 
-        public Task<object> AddEditCrewAccumulators_MV(object entityList, bool @value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
+        public Task<object> AddEditCrewAccumulators_MV(object entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators_MV?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(@value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators_MV?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
         }
 
         public Task<object> ApprovePeriodTransaction(List<string> requestedPayIds, CancellationToken cancellationToken)
@@ -40,9 +40,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<string>>("api/v1/GrossPayrollAPI/ApprovePeriodTransaction", requestedPayIds, cancellationToken);
         }
 
-        public Task<bool> ApprovedPayrollCrewFromValidationProcess(object @value, CancellationToken cancellationToken)
+        public Task<bool> ApprovedPayrollCrewFromValidationProcess(object value, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/GrossPayrollAPI/ApprovedPayrollCrewFromValidationProcess?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<bool>("api/v1/GrossPayrollAPI/ApprovedPayrollCrewFromValidationProcess?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> CheckCanSaveClientSetup(object entity, CancellationToken cancellationToken)
@@ -65,14 +65,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/CheckPreviousPayPeriodClosed?payIds={0}", cancellationToken, QueryString.Value(payIds));
         }
 
-        public Task<List<Lookup>> ClosePayrollPeriodsBatch(object closeRequest, bool @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ClosePayrollPeriodsBatch(object closeRequest, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch?value={0}", QueryString.Value(@value)), closeRequest, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch?value={0}", QueryString.Value(value)), closeRequest, cancellationToken);
         }
 
-        public Task<List<Lookup>> ClosePayrollPeriodsBatch_MV(object closeRequest, bool @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> ClosePayrollPeriodsBatch_MV(object closeRequest, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch_MV?value={0}", QueryString.Value(@value)), closeRequest, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch_MV?value={0}", QueryString.Value(value)), closeRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ContributionSave(object entity, CancellationToken cancellationToken)
@@ -225,9 +225,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems?empty={0}", cancellationToken, QueryString.Value(empty));
         }
 
-        public Task<object> GetAdjustmentsByClientId(string clientId, bool @value, CancellationToken cancellationToken)
+        public Task<object> GetAdjustmentsByClientId(string clientId, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetAdjustmentsByClientId?clientId={0}&value={1}", cancellationToken, QueryString.Value(clientId), QueryString.Value(@value));
+            return this.Get<object>("api/v1/GrossPayrollAPI/GetAdjustmentsByClientId?clientId={0}&value={1}", cancellationToken, QueryString.Value(clientId), QueryString.Value(value));
         }
 
         public Task<PagedResponse<List<VesselDetails>>> GetAllVesselsLookup(object searchRequest, CancellationToken cancellationToken)
@@ -1250,9 +1250,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/GrossPayrollAPI/RollbackTimesheet?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
         }
 
-        public Task<object> SaveClientSetUpDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveClientSetUpDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SaveClientSetUpDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SaveClientSetUpDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveClientVesselDetail(object request, CancellationToken cancellationToken)
@@ -1355,9 +1355,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SavePayAllowanceTemplateHeader", entity, cancellationToken);
         }
 
-        public Task<object> SavePayCenterDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SavePayCenterDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SavePayCenterDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SavePayCenterDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SavePayrollStaticInputs(object crewList, object clientIdentifier, CancellationToken cancellationToken)
@@ -1375,9 +1375,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SavePayscaleAccountMappingDetails", entityList, cancellationToken);
         }
 
-        public Task<object> SavePayscaleItemDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SavePayscaleItemDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SavePayscaleItemDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SavePayscaleItemDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveSigningCompanyDetail(object companiesForSave, CancellationToken cancellationToken)

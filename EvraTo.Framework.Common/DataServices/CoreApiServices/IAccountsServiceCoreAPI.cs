@@ -919,7 +919,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetFixedAssetClassList
         /// </summary>
-        Task<List<Lookup>> GetFixedAssetClassList(object @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetFixedAssetClassList(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetFixedAssetSubclass
@@ -944,7 +944,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetGLVoucherCountByStatus
         /// </summary>
-        Task<object> GetGLVoucherCountByStatus(object coyId, DateTime @value, object entity, CancellationToken cancellationToken);
+        Task<object> GetGLVoucherCountByStatus(object coyId, DateTime value, object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGLVoyBalance
@@ -1054,7 +1054,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceDisputedReasons
         /// </summary>
-        Task<List<Lookup>> GetInvoiceDisputedReasons(bool @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetInvoiceDisputedReasons(bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceDocumentById
@@ -1409,7 +1409,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselDetailsForNRSReport
         /// </summary>
-        Task<object> GetVesselDetailsForNRSReport(string @value, CancellationToken cancellationToken);
+        Task<object> GetVesselDetailsForNRSReport(string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselGeneralLedgerTransactionsDocIds

@@ -12,12 +12,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetFleetVisitationCargoVesselData
         /// </summary>
-        Task<object> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, object getKeyValue);
+        Task<object> GetFleetVisitationCargoVesselData(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, object value);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetHazOccAnalysisIncClassInfo
         /// </summary>
-        Task<object> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string empty);
+        Task<object> GetHazOccAnalysisIncClassInfo(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string value);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetHazOccAnalysisInfo
@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisBreakdowns
         /// </summary>
-        Task<object> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType, string @value);
+        Task<object> GetInspPSCAnalysisBreakdowns(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, String userId, string fltType, string value);
 
         /// <summary>
         /// POST api/v1/AnalysisAPI/GetInspPSCAnalysisCauses
@@ -47,12 +47,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspPSCRiskAnalysis
         /// </summary>
-        Task<object> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, object getKeyValue = null);
+        Task<object> GetInspPSCRiskAnalysis(CancellationToken cancellationToken, string userId, string fltType, object value = null);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspSireAnalysisInfo
         /// </summary>
-        Task<object> GetInspSireAnalysisInfo(DateTime fromDate, DateTime toDate, string @value, string @value2);
+        Task<object> GetInspSireAnalysisInfo(DateTime fromDate, DateTime toDate, string value, string value2);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspSummaryRiskAnalysis

@@ -9,9 +9,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
     public interface IComplianceAPI
     {
         /// <summary>
-        /// POST api/v1/ComplianceAPI/CopyTemplateDetails
+        /// GET api/v1/ComplianceAPI/CopyTemplateDetails
         /// </summary>
-        Task<string> CopyTemplateDetails(object getComplianceTemplateCopyRequest, CancellationToken cancellationToken);
+        Task<string> CopyTemplateDetails(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetActiveRules
@@ -49,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetTemplatesByIds(object templateRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/ComplianceAPI/SaveRule
+        /// GET api/v1/ComplianceAPI/SaveRule
         /// </summary>
-        Task<object> SaveRule(object getSetSaveRuleRequest, CancellationToken cancellationToken);
+        Task<object> SaveRule(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ComplianceAPI/SaveSubstitutions

@@ -65,7 +65,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/CheckUserHasEditAccess
         /// </summary>
-        Task<object> CheckUserHasEditAccess(object @value, object crewPoolId, CancellationToken cancellationToken);
+        Task<object> CheckUserHasEditAccess(object value, object crewPoolId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/CopyPayscaleRankEquivalentDetails
@@ -150,7 +150,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetBerthAttributeDetails
         /// </summary>
-        Task<List<BerthAttributeDetail>> GetBerthAttributeDetails(object @value, bool @value2, CancellationToken cancellationToken);
+        Task<List<BerthAttributeDetail>> GetBerthAttributeDetails(object value, bool value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetBerthListForRunOptimiser
@@ -160,12 +160,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetBerthSummaryDetails
         /// </summary>
-        Task<object> GetBerthSummaryDetails(string vesselId, object @value, CancellationToken cancellationToken);
+        Task<object> GetBerthSummaryDetails(string vesselId, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCBADocsByFkID
         /// </summary>
-        Task<object> GetCBADocsByFkID(string contractId, object @value, CancellationToken cancellationToken);
+        Task<object> GetCBADocsByFkID(string contractId, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCRMemoDetailsByServiceId
@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetContractFormFields
         /// </summary>
-        Task<object> GetContractFormFields(string empty, CancellationToken cancellationToken);
+        Task<object> GetContractFormFields(string searchText, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetContractTemplateDetailsById
@@ -300,12 +300,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewDocTypeGroupDetails
         /// </summary>
-        Task<List<Lookup>> GetCrewDocTypeGroupDetails(bool @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCrewDocTypeGroupDetails(bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewDocumentScannedGroups
         /// </summary>
-        Task<object> GetCrewDocumentScannedGroups(object @value, CancellationToken cancellationToken);
+        Task<object> GetCrewDocumentScannedGroups(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewEmploymentTypeDetail
@@ -450,7 +450,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPromotionDetailsById
         /// </summary>
-        Task<object> GetCrewPromotionDetailsById(string fkMatchId, bool @value, CancellationToken cancellationToken);
+        Task<object> GetCrewPromotionDetailsById(string fkMatchId, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewRank
@@ -520,7 +520,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrwCombinedExpTemplates
         /// </summary>
-        Task<object> GetCrwCombinedExpTemplates(bool @value, object @value2, CancellationToken cancellationToken);
+        Task<object> GetCrwCombinedExpTemplates(bool value, object value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrwReliefRulesByTemplateId
@@ -530,7 +530,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrwReliefRulesHdrTemplates
         /// </summary>
-        Task<object> GetCrwReliefRulesHdrTemplates(bool @value, object @value2, CancellationToken cancellationToken);
+        Task<object> GetCrwReliefRulesHdrTemplates(bool value, object value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetDepartmentById
@@ -573,9 +573,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<Dictionary<string, string>> GetGlobalSettingsInKeyValuePair(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/CrewingAPI/GetGlobalSiteOffices
+        /// GET api/v1/CrewingAPI/GetGlobalSiteOffices
         /// </summary>
-        Task<object> GetGlobalSiteOffices(object getOfficeRequest, CancellationToken cancellationToken);
+        Task<object> GetGlobalSiteOffices(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupNationalitiesByCplId
@@ -660,7 +660,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMODataQualitySummary
         /// </summary>
-        Task<object> GetMODataQualitySummary(object identifier, bool @value, CancellationToken cancellationToken);
+        Task<object> GetMODataQualitySummary(object identifier, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMODigitalPresenceDetails
@@ -700,7 +700,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOMissingCrewDataQualityDetails
         /// </summary>
-        Task<object> GetMOMissingCrewDataQualityDetails(object identifier, bool isActiveCrew, object toInt32, CancellationToken cancellationToken);
+        Task<object> GetMOMissingCrewDataQualityDetails(object identifier, bool isActiveCrew, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOMissingNOKCrewDetails
@@ -940,7 +940,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRecruitmentTrackingDetailsById
         /// </summary>
-        Task<object> GetRecruitmentTrackingDetailsById(string fkMatchId, object @value, CancellationToken cancellationToken);
+        Task<object> GetRecruitmentTrackingDetailsById(string fkMatchId, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetReliefRuleTemplateDetails
@@ -965,7 +965,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRequirementCrewDetailsById
         /// </summary>
-        Task<object> GetRequirementCrewDetailsById(string reqId, bool @value, CancellationToken cancellationToken);
+        Task<object> GetRequirementCrewDetailsById(string reqId, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRunOptimiserDefaultValueDetails
@@ -985,7 +985,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetServiceContractType
         /// </summary>
-        Task<List<Lookup>> GetServiceContractType(bool @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetServiceContractType(bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetStaticPayscales
@@ -1025,7 +1025,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTechinalOfficeAndFleetDetail
         /// </summary>
-        Task<object> GetTechinalOfficeAndFleetDetail(bool @value, CancellationToken cancellationToken);
+        Task<object> GetTechinalOfficeAndFleetDetail(bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTorvalixApplicableApproversDetails
@@ -1095,7 +1095,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselMobilisationCells
         /// </summary>
-        Task<object> GetVesselMobilisationCells(object vesselId, object toInt32, CancellationToken cancellationToken);
+        Task<object> GetVesselMobilisationCells(object vesselId, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselPartDesignDetails
@@ -1105,7 +1105,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselTypeByGenGroupType
         /// </summary>
-        Task<List<Lookup>> GetVesselTypeByGenGroupType(object @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselTypeByGenGroupType(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselWageGroupTypes
@@ -1215,7 +1215,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewContractDetails
         /// </summary>
-        Task<object> SaveCrewContractDetails(object crewContractDetail, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCrewContractDetails(object crewContractDetail, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewContractTemplateDetail
@@ -1230,7 +1230,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocument
         /// </summary>
-        Task<object> SaveCrewDocument(object entity, bool? archiveExpiredDocuments, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCrewDocument(object entity, bool? archiveExpiredDocuments, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocumentType
@@ -1260,7 +1260,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/SaveCrewLOIDetail
         /// </summary>
-        Task<object> SaveCrewLOIDetail(object listUpdateLoiDetailsRequest, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCrewLOIDetail(object listUpdateLoiDetailsRequest, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewLineup
@@ -1385,7 +1385,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveForCrewDetail
         /// </summary>
-        Task<object> SaveForCrewDetail(object entity, object @value, bool @value2, CancellationToken cancellationToken);
+        Task<object> SaveForCrewDetail(object entity, object value, bool value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveForCrewNextOfKin
@@ -1395,7 +1395,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveForeignDetails
         /// </summary>
-        Task<object> SaveForeignDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveForeignDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveHobGroupDetails

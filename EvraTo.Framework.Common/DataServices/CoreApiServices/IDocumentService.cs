@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/CloudDocumentSearch
         /// </summary>
-        Task<object> CloudDocumentSearch(object @value, List<string> items, List<DocumentCategory> items2, CancellationToken cancellationToken);
+        Task<object> CloudDocumentSearch(object value, List<string> items, List<DocumentCategory> items2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/DeleteCloudEntityDocument
@@ -61,12 +61,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/DocumentAPI/GetCompanyDocument
         /// </summary>
-        Task<string> GetCompanyDocument(string ettId, object empty, object progress, CancellationToken cancellationToken);
+        Task<string> GetCompanyDocument(string ettId, object value, object progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/GetDefectWorkOrderDocument
         /// </summary>
-        Task<String> GetDefectWorkOrderDocument(object empty, object dwdId, ProgressIndicator progress, CancellationToken cancellationToken);
+        Task<String> GetDefectWorkOrderDocument(object value, object dwdId, ProgressIndicator progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentAPI/GetRenteviaEquipmentImage
@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/DocumentAPI/UploadCompanyMaintainerLogo
         /// </summary>
-        Task<bool> UploadCompanyMaintainerLogo(string companyId, string logoFilePath, object getFileName, object progressBar, CancellationToken cancellationToken);
+        Task<bool> UploadCompanyMaintainerLogo(string companyId, string logoFilePath, object value, object progressBar, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/UploadQrCodes
@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/UploadRenteviaEquipmentImage
         /// </summary>
-        Task<bool> UploadRenteviaEquipmentImage(object rENTEVIAEquipmentDetailID, object filePath, object getFileName, ProgressIndicator progressBar, CancellationToken cancellationToken);
+        Task<bool> UploadRenteviaEquipmentImage(object rENTEVIAEquipmentDetailID, object filePath, object value, ProgressIndicator progressBar, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/UploadReportFile

@@ -19,12 +19,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/AddEditCrewAccumulators
         /// </summary>
-        Task<bool> AddEditCrewAccumulators(object entityList, bool @value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
+        Task<bool> AddEditCrewAccumulators(object entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/AddEditCrewAccumulators_MV
         /// </summary>
-        Task<object> AddEditCrewAccumulators_MV(object entityList, bool @value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
+        Task<object> AddEditCrewAccumulators_MV(object entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ApprovePeriodTransaction
@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ApprovedPayrollCrewFromValidationProcess
         /// </summary>
-        Task<bool> ApprovedPayrollCrewFromValidationProcess(object @value, CancellationToken cancellationToken);
+        Task<bool> ApprovedPayrollCrewFromValidationProcess(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/CheckCanSaveClientSetup
@@ -59,12 +59,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch
         /// </summary>
-        Task<List<Lookup>> ClosePayrollPeriodsBatch(object closeRequest, bool @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> ClosePayrollPeriodsBatch(object closeRequest, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ClosePayrollPeriodsBatch_MV
         /// </summary>
-        Task<List<Lookup>> ClosePayrollPeriodsBatch_MV(object closeRequest, bool @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> ClosePayrollPeriodsBatch_MV(object closeRequest, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ContributionSave
@@ -219,7 +219,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAdjustmentsByClientId
         /// </summary>
-        Task<object> GetAdjustmentsByClientId(string clientId, bool @value, CancellationToken cancellationToken);
+        Task<object> GetAdjustmentsByClientId(string clientId, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetAllVesselsLookup
@@ -1244,7 +1244,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveClientSetUpDetail
         /// </summary>
-        Task<object> SaveClientSetUpDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveClientSetUpDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveClientVesselDetail
@@ -1349,7 +1349,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayCenterDetail
         /// </summary>
-        Task<object> SavePayCenterDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SavePayCenterDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayrollStaticInputs
@@ -1369,7 +1369,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayscaleItemDetail
         /// </summary>
-        Task<object> SavePayscaleItemDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SavePayscaleItemDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/SaveSigningCompanyDetail

@@ -27,6 +27,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InvoiceAPI/UpdateInactiveInvoices
         /// </summary>
-        Task<bool> UpdateInactiveInvoices(List<string> items, CancellationToken cancellationToken);
+        Task<bool> UpdateInactiveInvoices(List<string> request, CancellationToken cancellationToken);
     }
 }

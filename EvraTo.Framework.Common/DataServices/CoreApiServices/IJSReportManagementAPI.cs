@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/JSReportManagementAPI/GetReportData
         /// </summary>
-        Task<bool> GetReportData(object reportRequest, object @value, CancellationToken cancellationToken);
+        Task<bool> GetReportData(object reportRequest, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/JSReportManagementAPI/GetReportFilePath

@@ -147,9 +147,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetInsuranceMaintainerPreview(string vesId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/MaintainerAPI/GetMappedCompanyDetailByport
+        /// GET api/v1/MaintainerAPI/GetMappedCompanyDetailByport
         /// </summary>
-        Task<object> GetMappedCompanyDetailByport(object getRequest, CancellationToken cancellationToken);
+        Task<object> GetMappedCompanyDetailByport(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetMappedQuestionToAnswerDetail
@@ -244,7 +244,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetTechnicalVesselListPaged
         /// </summary>
-        Task<object> GetTechnicalVesselListPaged(string searchText, string searchText2, bool @value, PagedRequest request, CancellationToken cancellationToken);
+        Task<object> GetTechnicalVesselListPaged(string searchText, string searchText2, bool value, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetTopLevelVesselModuleNodeTree
@@ -299,12 +299,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveAppraisalAnswerListLibrary
         /// </summary>
-        Task<object> SaveAppraisalAnswerListLibrary(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveAppraisalAnswerListLibrary(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveAppraisalQuestionLibrary
         /// </summary>
-        Task<object> SaveAppraisalQuestionLibrary(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveAppraisalQuestionLibrary(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveCOWChecklistMaintainerDetail
@@ -329,27 +329,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveInspectionTemplateDetail
         /// </summary>
-        Task<object> SaveInspectionTemplateDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveInspectionTemplateDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveInspectionTypeMaintainer
         /// </summary>
-        Task<object> SaveInspectionTypeMaintainer(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveInspectionTypeMaintainer(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveInsuranceMaintainerDetails
         /// </summary>
-        Task<object> SaveInsuranceMaintainerDetails(object details, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveInsuranceMaintainerDetails(object details, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveMakerDetail
         /// </summary>
-        Task<object> SaveMakerDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveMakerDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveModelDetail
         /// </summary>
-        Task<object> SaveModelDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveModelDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveOfficeKeyUsers
@@ -369,17 +369,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveQuestionLibrary
         /// </summary>
-        Task<object> SaveQuestionLibrary(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveQuestionLibrary(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveUserDefinedList
         /// </summary>
-        Task<object> SaveUserDefinedList(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveUserDefinedList(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveWorkFlowDetails
         /// </summary>
-        Task<object> SaveWorkFlowDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveWorkFlowDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveYardDetail

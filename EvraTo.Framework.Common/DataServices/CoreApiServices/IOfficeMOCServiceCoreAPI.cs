@@ -11,12 +11,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/OfficeMOCAPI/AddEditOfficeMOCDetail
         /// </summary>
-        Task<object> AddEditOfficeMOCDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> AddEditOfficeMOCDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/OfficeMOCAPI/ApproveOfficeMOC
         /// </summary>
-        Task<object> ApproveOfficeMOC(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> ApproveOfficeMOC(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/OfficeMOCAPI/GetOfficeMOCTaskBreakDownDetail
@@ -31,11 +31,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/OfficeMOCAPI/OfficeImplementChangeRequest
         /// </summary>
-        Task<object> OfficeImplementChangeRequest(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> OfficeImplementChangeRequest(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/OfficeMOCAPI/SaveOfficeMocDocument
         /// </summary>
-        Task<object> SaveOfficeMocDocument(object @value, bool @value2, CancellationToken cancellationToken);
+        Task<object> SaveOfficeMocDocument(object value, bool value2, CancellationToken cancellationToken);
     }
 }

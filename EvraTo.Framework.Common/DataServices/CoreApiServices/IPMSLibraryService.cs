@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/AddEditGenericComponent
         /// </summary>
-        Task<object> AddEditGenericComponent(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> AddEditGenericComponent(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PMSLibraryAPI/GetGenericJobDetail
@@ -58,12 +58,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SaveGenericJobDetails
         /// </summary>
-        Task<object> SaveGenericJobDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveGenericJobDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SaveGenericSpareDetail
         /// </summary>
-        Task<object> SaveGenericSpareDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveGenericSpareDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/SearchGenericComponents

@@ -162,17 +162,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PortPlanningAPI/SavePortActivities
         /// </summary>
-        Task<UpdateResponse<bool>> SavePortActivities(object portPlanningList, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePortActivities(object portPlanningList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SavePortPlanningActivity
         /// </summary>
-        Task<object> SavePortPlanningActivity(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SavePortPlanningActivity(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveSearchTemplate
         /// </summary>
-        Task<object> SaveSearchTemplate(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveSearchTemplate(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/UpdatePortActivityStatus

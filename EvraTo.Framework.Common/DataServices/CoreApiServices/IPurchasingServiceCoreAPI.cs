@@ -324,7 +324,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyCertificateForEdit
         /// </summary>
-        Task<object> GetCompanyCertificateForEdit(string @value, CancellationToken cancellationToken);
+        Task<object> GetCompanyCertificateForEdit(string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyCertificateList
@@ -1414,7 +1414,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice
         /// </summary>
-        Task<object> UpdateEntInvUnmatchedInvoice(object prepareDataForSave, CancellationToken cancellationToken);
+        Task<object> UpdateEntInvUnmatchedInvoice(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateEntityDeliverySummary

@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GenerateDBBackupNumber
         /// </summary>
-        Task<object> GenerateDBBackupNumber(object @value, CancellationToken cancellationToken);
+        Task<object> GenerateDBBackupNumber(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GenerateManualChangeLog
@@ -381,7 +381,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/ReflagFailedRecord
         /// </summary>
-        Task<bool> ReflagFailedRecord(object reflagFailedRecordList, object @value, CancellationToken cancellationToken);
+        Task<bool> ReflagFailedRecord(object reflagFailedRecordList, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/RegenerateOutPackagesV2
@@ -426,7 +426,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/SavePackageGeneration
         /// </summary>
-        Task<bool> SavePackageGeneration(long packageId, object parse, CancellationToken cancellationToken);
+        Task<bool> SavePackageGeneration(long packageId, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveReleaseVersionHistory

@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportLightByFilename
         /// </summary>
-        Task<object> GetReportLightByFilename(string getKeyValue, CancellationToken cancellationToken);
+        Task<object> GetReportLightByFilename(string reportName, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportLightById

@@ -70,12 +70,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAllAvailableClientCompanies
         /// </summary>
-        Task<List<Lookup>> GetAllAvailableClientCompanies(object @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAllAvailableClientCompanies(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAllVettingCategory
         /// </summary>
-        Task<List<Lookup>> GetAllVettingCategory(bool @value);
+        Task<List<Lookup>> GetAllVettingCategory(bool value);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetApplicableDocType
@@ -233,9 +233,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetCrewAdministrationListByCompanyId(string companyId);
 
         /// <summary>
-        /// POST api/v1/ShipsureMaintainerAPI/GetDocumentCounts
+        /// GET api/v1/ShipsureMaintainerAPI/GetDocumentCounts
         /// </summary>
-        Task<object> GetDocumentCounts(object getAttachemnetListRequest, CancellationToken cancellationToken);
+        Task<object> GetDocumentCounts(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetFNCrewTypes
@@ -295,12 +295,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType
         /// </summary>
-        Task<object> GetVettingAttributeDetailsByType(string @value);
+        Task<object> GetVettingAttributeDetailsByType(string value);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType
         /// </summary>
-        Task<object> GetVettingAttributesByType(string @value);
+        Task<object> GetVettingAttributesByType(string value);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingCategories

@@ -11,9 +11,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
     public interface ISuperintendentDashboardService
     {
         /// <summary>
-        /// POST api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCountCrew
+        /// GET api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCountCrew
         /// </summary>
-        Task<int> GetActivitiesOverviewCountCrew(object getTypeIdInput, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<int> GetActivitiesOverviewCountCrew(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCrew
@@ -36,14 +36,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetCertificatesDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
 
         /// <summary>
-        /// POST api/v1/SuperintendentDashboardAPI/GetCountForPerformanceOverview
+        /// GET api/v1/SuperintendentDashboardAPI/GetCountForPerformanceOverview
         /// </summary>
-        Task<object> GetCountForPerformanceOverview(object getTypeIdInput, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier);
+        Task<object> GetCountForPerformanceOverview(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier);
 
         /// <summary>
-        /// POST api/v1/SuperintendentDashboardAPI/GetCrewAppraisalCountSummary
+        /// GET api/v1/SuperintendentDashboardAPI/GetCrewAppraisalCountSummary
         /// </summary>
-        Task<int> GetCrewAppraisalCountSummary(object getTypeIdInput, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, string coyId);
+        Task<int> GetCrewAppraisalCountSummary(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, string coyId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetCrewAppraisalDetailsResponseSummary
@@ -66,9 +66,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetCrewPendingApprovalDetails(object approvalsRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/SuperintendentDashboardAPI/GetDashboardVessel
+        /// GET api/v1/SuperintendentDashboardAPI/GetDashboardVessel
         /// </summary>
-        Task<object> GetDashboardVessel(object getTypeIdInput, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<object> GetDashboardVessel(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetDashboardVesselDetail
@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetails
         /// </summary>
-        Task<object> GetJobSafetyDashboardOverviewDetails(object typeId, int @value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<object> GetJobSafetyDashboardOverviewDetails(object typeId, int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetailsV2
@@ -158,12 +158,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails
         /// </summary>
-        Task<object> GetUnderperformanceFuelDetails(object getTypeId, bool @value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
+        Task<object> GetUnderperformanceFuelDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails
         /// </summary>
-        Task<object> GetUnderperformanceSpeedDetails(object getTypeId, bool @value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
+        Task<object> GetUnderperformanceSpeedDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetVesselIds
@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetVesselOffHireDetails
         /// </summary>
-        Task<object> GetVesselOffHireDetails(object getTypeId, object identifier, object @null, bool isTechBreakDownOffHire, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt);
+        Task<object> GetVesselOffHireDetails(object value, object identifier, object @null, bool isTechBreakDownOffHire, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetVesselReplicationDetailsHSEQManager
@@ -193,6 +193,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetWorkRestViolationCount
         /// </summary>
-        Task<int> GetWorkRestViolationCount(object getTypeIdInput, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<int> GetWorkRestViolationCount(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
     }
 }

@@ -13,12 +13,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignDetail
         /// </summary>
-        Task<object> AddEditDrillCampaignDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> AddEditDrillCampaignDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignMaintainer
         /// </summary>
-        Task<object> AddEditDrillCampaignMaintainer(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> AddEditDrillCampaignMaintainer(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/GetAllVesselTreeNodeSubLevel
@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign
         /// </summary>
-        Task<object> ReportDrillCampaign(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> ReportDrillCampaign(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/RescheduleDrill

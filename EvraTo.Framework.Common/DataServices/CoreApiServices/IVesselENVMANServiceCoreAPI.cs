@@ -15,27 +15,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalGarbageLogbook
         /// </summary>
-        Task<object> ApproveEnvironmentalGarbageLogbook(object request, bool @value, CancellationToken cancellationToken);
+        Task<object> ApproveEnvironmentalGarbageLogbook(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalODSLogbook
         /// </summary>
-        Task<UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartALogbook
         /// </summary>
-        Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartALogbook(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartALogbook(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartBLogbook
         /// </summary>
-        Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartBLogbook(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartBLogbook(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook
         /// </summary>
-        Task<UpdateResponse<Boolean>> ApproveEnvironmentalSewageLogbook(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> ApproveEnvironmentalSewageLogbook(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/CheckEquipmentAlreadyHasODS
@@ -310,7 +310,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetSeaWasteCategories
         /// </summary>
-        Task<object> GetSeaWasteCategories(object @value, CancellationToken cancellationToken);
+        Task<object> GetSeaWasteCategories(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetSeaWasteDischargeType
@@ -380,127 +380,127 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookGarbage
         /// </summary>
-        Task<object> ReopenEnvLogbookGarbage(object request, bool @value, CancellationToken cancellationToken);
+        Task<object> ReopenEnvLogbookGarbage(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookODS
         /// </summary>
-        Task<UpdateResponse<bool>> ReopenEnvLogbookODS(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenEnvLogbookODS(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartA
         /// </summary>
-        Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartA(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartA(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartB
         /// </summary>
-        Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartB(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartB(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ReopenEnvLogbookSewage
         /// </summary>
-        Task<UpdateResponse<Boolean>> ReopenEnvLogbookSewage(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> ReopenEnvLogbookSewage(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAccidentallyOilDischargeTemplateDetails
         /// </summary>
-        Task<object> SaveAccidentallyOilDischargeTemplateDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveAccidentallyOilDischargeTemplateDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAdditionalOperationalGeneralRemark
         /// </summary>
-        Task<object> SaveAdditionalOperationalGeneralRemark(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveAdditionalOperationalGeneralRemark(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAdditionalOperationalProcedureTemplateDetails
         /// </summary>
-        Task<object> SaveAdditionalOperationalProcedureTemplateDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveAdditionalOperationalProcedureTemplateDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveBallastingCleaningFuelTankDetail
         /// </summary>
-        Task<object> SaveBallastingCleaningFuelTankDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveBallastingCleaningFuelTankDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveBallastingDedicatedCleanBallastTankDetail
         /// </summary>
-        Task<object> SaveBallastingDedicatedCleanBallastTankDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveBallastingDedicatedCleanBallastTankDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveCleaningTankAndDischargeBallastDetail
         /// </summary>
-        Task<object> SaveCleaningTankAndDischargeBallastDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCleaningTankAndDischargeBallastDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeBallastDedicatedCleanTankTemplateDetails
         /// </summary>
-        Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeOfDirtyBallast
         /// </summary>
-        Task<object> SaveDischargeOfDirtyBallast(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveDischargeOfDirtyBallast(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeToAtmosphereDetail
         /// </summary>
-        Task<object> SaveDischargeToAtmosphereDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveDischargeToAtmosphereDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail
         /// </summary>
-        Task<object> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEnvironmentOfficeLogbookSetup
         /// </summary>
-        Task<UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(object requestList, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(object requestList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEquipmentContainingODSDetail
         /// </summary>
-        Task<object> SaveEquipmentContainingODSDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveEquipmentContainingODSDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEquipmentMaintenanceLogDetail
         /// </summary>
-        Task<object> SaveEquipmentMaintenanceLogDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveEquipmentMaintenanceLogDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEquipmentRechargeRepairLogDetail
         /// </summary>
-        Task<object> SaveEquipmentRechargeRepairLogDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveEquipmentRechargeRepairLogDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveFailureOfMonitoringControlDetail
         /// </summary>
-        Task<object> SaveFailureOfMonitoringControlDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveFailureOfMonitoringControlDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveInternalTransferTemplateDetails
         /// </summary>
-        Task<object> SaveInternalTransferTemplateDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveInternalTransferTemplateDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveLoadingAndBallastingTemplateDetails
         /// </summary>
-        Task<object> SaveLoadingAndBallastingTemplateDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveLoadingAndBallastingTemplateDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveODSGasLandingLogDetail
         /// </summary>
-        Task<object> SaveODSGasLandingLogDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveODSGasLandingLogDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveODSGasSupplyLogDetail
         /// </summary>
-        Task<object> SaveODSGasSupplyLogDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveODSGasSupplyLogDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveSewageBlackGreyWaterDetail
         /// </summary>
-        Task<object> SaveSewageBlackGreyWaterDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveSewageBlackGreyWaterDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveUserDefinedList
@@ -510,32 +510,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail
         /// </summary>
-        Task<object> SaveVoyageWeeklyROBReportDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVoyageWeeklyROBReportDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook
         /// </summary>
-        Task<object> SignOffEnvironmentalGarbageLogbook(object request, bool @value, CancellationToken cancellationToken);
+        Task<object> SignOffEnvironmentalGarbageLogbook(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalODSLogbook
         /// </summary>
-        Task<UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartALogbook
         /// </summary>
-        Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartALogbook(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartALogbook(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartBLogbook
         /// </summary>
-        Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartBLogbook(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartBLogbook(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook
         /// </summary>
-        Task<UpdateResponse<Boolean>> SignOffEnvironmentalSewageLogbook(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<Boolean>> SignOffEnvironmentalSewageLogbook(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/ValidateDischargeEventType

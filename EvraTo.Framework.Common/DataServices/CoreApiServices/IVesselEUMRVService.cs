@@ -115,7 +115,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveEUMRVVoyageDetails
         /// </summary>
-        Task<UpdateResponse<bool>> SaveEUMRVVoyageDetails(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEUMRVVoyageDetails(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveEmissionSources

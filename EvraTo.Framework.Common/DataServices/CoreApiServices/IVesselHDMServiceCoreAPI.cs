@@ -14,12 +14,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/AddEditHotelDefectWorkOrder
         /// </summary>
-        Task<object> AddEditHotelDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> AddEditHotelDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/AssignResponsibilityToDefect
         /// </summary>
-        Task<object> AssignResponsibilityToDefect(object assignResponsibilityList, bool @value, CancellationToken cancellationToken);
+        Task<object> AssignResponsibilityToDefect(object assignResponsibilityList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/CanCopyHMMComponentDetails
@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/DeleteHotelDefect
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteHotelDefect(object entity, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteHotelDefect(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/DeleteHotelDefectJob
@@ -304,37 +304,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId
         /// </summary>
-        Task<object> GetWorkOrderDocumentsByHdwId(object @value, CancellationToken cancellationToken);
+        Task<object> GetWorkOrderDocumentsByHdwId(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/RejectHotelDefect
         /// </summary>
-        Task<UpdateResponse<bool>> RejectHotelDefect(object entity, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RejectHotelDefect(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportHDMWorkOrder
         /// </summary>
-        Task<object> ReportHDMWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> ReportHDMWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder
         /// </summary>
-        Task<object> ReportHotelDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> ReportHotelDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportRoundHotelWO
         /// </summary>
-        Task<object> ReportRoundHotelWO(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> ReportRoundHotelWO(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/RescheduleHMMWorkOrder
         /// </summary>
-        Task<object> RescheduleHMMWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> RescheduleHMMWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHDMComponent
         /// </summary>
-        Task<object> SaveHDMComponent(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveHDMComponent(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHDMStandingWorkOrder
@@ -349,17 +349,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHMMWorkOrderRequiredSpares
         /// </summary>
-        Task<object> SaveHMMWorkOrderRequiredSpares(object request, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveHMMWorkOrderRequiredSpares(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHMMWorkOrderResponsibility
         /// </summary>
-        Task<object> SaveHMMWorkOrderResponsibility(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveHMMWorkOrderResponsibility(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHotelDefectJob
         /// </summary>
-        Task<object> SaveHotelDefectJob(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveHotelDefectJob(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SearchHDMComponents
@@ -374,12 +374,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/UpdateHotelWOStatus
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateHotelWOStatus(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateHotelWOStatus(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/UpdateRescheduleHMMWorkOrder
         /// </summary>
-        Task<object> UpdateRescheduleHMMWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> UpdateRescheduleHMMWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ValidateRescheduleHMMWorkOrder

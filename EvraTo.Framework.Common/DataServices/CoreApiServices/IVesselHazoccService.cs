@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccDirectCauses
         /// </summary>
-        Task<object> GetHazOccDirectCauses(object identifier, object getLookupCodes, CancellationToken cancellationToken);
+        Task<object> GetHazOccDirectCauses(object identifier, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccEnvironmentDetails
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccQuestionnaires
         /// </summary>
-        Task<object> GetHazOccQuestionnaires(object identifier, object getLookupCodes, CancellationToken cancellationToken);
+        Task<object> GetHazOccQuestionnaires(object identifier, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccReportDetail
@@ -124,7 +124,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccRootCauses
         /// </summary>
-        Task<object> GetHazOccRootCauses(object identifier, object getLookupCodes, CancellationToken cancellationToken);
+        Task<object> GetHazOccRootCauses(object identifier, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccStatLookup
@@ -172,9 +172,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob
+        /// GET api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob
         /// </summary>
-        Task<object> GetHazoccDetailsReportedOnJob(object getHazoccReportedOnJobDetailsRequest, CancellationToken cancellationToken);
+        Task<object> GetHazoccDetailsReportedOnJob(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccLookupDetail
@@ -204,7 +204,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentByVesselIds
         /// </summary>
-        Task<object> GetIncidentByVesselIds(List<string> items, object date, object addHours, object @value, CancellationToken cancellationToken);
+        Task<object> GetIncidentByVesselIds(List<string> items, object date, object value, object value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentClassificationDescription
@@ -289,7 +289,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentStatCodes
         /// </summary>
-        Task<List<Lookup>> GetIncidentStatCodes(object getKeyValue, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetIncidentStatCodes(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentStatementById
@@ -329,7 +329,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentTypesFiltered
         /// </summary>
-        Task<object> GetIncidentTypesFiltered(string getKeyValue, CancellationToken cancellationToken);
+        Task<object> GetIncidentTypesFiltered(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentWitnessById
@@ -424,7 +424,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/MapUnmapHazOccDefect
         /// </summary>
-        Task<object> MapUnmapHazOccDefect(object request, bool @value, CancellationToken cancellationToken);
+        Task<object> MapUnmapHazOccDefect(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/ReopenHazOccReport
@@ -449,22 +449,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewAccidentDetail
         /// </summary>
-        Task<object> SaveCrewAccidentDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCrewAccidentDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewDoctorsReport
         /// </summary>
-        Task<object> SaveCrewDoctorsReport(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCrewDoctorsReport(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewIllnessDetail
         /// </summary>
-        Task<object> SaveCrewIllnessDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCrewIllnessDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewTreatmentDetail
         /// </summary>
-        Task<object> SaveCrewTreatmentDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCrewTreatmentDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccDirectCauses
@@ -679,17 +679,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SavePassengerAccidentDetail
         /// </summary>
-        Task<object> SavePassengerAccidentDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SavePassengerAccidentDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SavePassengerTreatmentDetail
         /// </summary>
-        Task<object> SavePassengerTreatmentDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SavePassengerTreatmentDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveThirdPartyAccidentDetail
         /// </summary>
-        Task<object> SaveThirdPartyAccidentDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveThirdPartyAccidentDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/SendHazOccReportForReview

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/AddEditFurtherControlMeasure
         /// </summary>
-        Task<object> AddEditFurtherControlMeasure(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> AddEditFurtherControlMeasure(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/ApproveJSA
@@ -244,7 +244,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselJSAAPI/SaveJsaDocument
         /// </summary>
-        Task<object> SaveJsaDocument(object newDocuments, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveJsaDocument(object newDocuments, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/SendJSAToOffice
@@ -259,6 +259,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/UpdateJSAJobDetail
         /// </summary>
-        Task<object> UpdateJSAJobDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> UpdateJSAJobDetail(object entity, bool value, CancellationToken cancellationToken);
     }
 }

@@ -11,12 +11,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselMOCAPI/AddEditMOCDetail
         /// </summary>
-        Task<object> AddEditMOCDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> AddEditMOCDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/ApproveMOC
         /// </summary>
-        Task<object> ApproveMOC(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> ApproveMOC(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/GetLinkedDefectWorkOrdersForMOC
@@ -51,12 +51,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselMOCAPI/ImplementChangeRequest
         /// </summary>
-        Task<object> ImplementChangeRequest(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> ImplementChangeRequest(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/SaveMocDocument
         /// </summary>
-        Task<object> SaveMocDocument(object items, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveMocDocument(object items, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/UpdateRescheduleWorkOrderMocOnRwd

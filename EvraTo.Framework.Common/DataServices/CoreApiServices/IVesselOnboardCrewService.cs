@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/AddAppraisalFormMaintainer
         /// </summary>
-        Task<object> AddAppraisalFormMaintainer(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> AddAppraisalFormMaintainer(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/CheckDefaultAppraisalFormExist
@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/DeleteAppraisalForm
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteAppraisalForm(object afmId, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteAppraisalForm(object afmId, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/GetAccountTransactionDetail
@@ -139,7 +139,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/MapClientToAppraisalForm
         /// </summary>
-        Task<object> MapClientToAppraisalForm(object mappedClientList, bool @value, CancellationToken cancellationToken);
+        Task<object> MapClientToAppraisalForm(object mappedClientList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveCrewPhysicalDetails
@@ -154,7 +154,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveSlopchestSaleDetails
         /// </summary>
-        Task<object> SaveSlopchestSaleDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveSlopchestSaleDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SaveVesselCashAccountCodeMappingDetails
@@ -164,21 +164,21 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/SubmitAppraisalFormForApproval
         /// </summary>
-        Task<UpdateResponse<bool>> SubmitAppraisalFormForApproval(string formId, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SubmitAppraisalFormForApproval(string formId, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/SubmitEarningDeductionDetail
         /// </summary>
-        Task<bool> SubmitEarningDeductionDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<bool> SubmitEarningDeductionDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/UpdateAppraisalFormMaintainer
         /// </summary>
-        Task<object> UpdateAppraisalFormMaintainer(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> UpdateAppraisalFormMaintainer(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselOnboardCrewAPI/UpdateAppraisalScaleFactor
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateAppraisalScaleFactor(object @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateAppraisalScaleFactor(object value, CancellationToken cancellationToken);
     }
 }

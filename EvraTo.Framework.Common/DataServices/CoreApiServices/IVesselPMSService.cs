@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/CheckCanExecuteDefectAction
         /// </summary>
-        Task<string> CheckCanExecuteDefectAction(object getKeyValue, object dwoId, string vesselId, CancellationToken cancellationToken);
+        Task<string> CheckCanExecuteDefectAction(object value, object dwoId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/CheckCanReportCOWJob
@@ -316,7 +316,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentCounterForGraph
         /// </summary>
-        Task<object> GetComponentCounterForGraph(string componentRunTimeId, DateTime minDate, object toDateTime, CancellationToken cancellationToken);
+        Task<object> GetComponentCounterForGraph(string componentRunTimeId, DateTime minDate, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetComponentCountersForUpdate
@@ -844,9 +844,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetReviseRescheduleHistory(object porRequestId, object pwoId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/VesselPMSAPI/GetRoundWOPlannedForDetails
+        /// GET api/v1/VesselPMSAPI/GetRoundWOPlannedForDetails
         /// </summary>
-        Task<object> GetRoundWOPlannedForDetails(object getRequest, CancellationToken cancellationToken);
+        Task<object> GetRoundWOPlannedForDetails(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRoundsWODetailForReport
@@ -1121,12 +1121,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ReportPerformanceRangeWorkOrder
         /// </summary>
-        Task<object> ReportPerformanceRangeWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> ReportPerformanceRangeWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ReportRoundWorkOrder
         /// </summary>
-        Task<object> ReportRoundWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> ReportRoundWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveBlockedSpareDetails
@@ -1151,7 +1151,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveDefectLinkedSpares
         /// </summary>
-        Task<object> SaveDefectLinkedSpares(object request, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveDefectLinkedSpares(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveFormDetail
@@ -1161,12 +1161,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveJobDetail
         /// </summary>
-        Task<object> SaveJobDetail(object request, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveJobDetail(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveLandingBasket
         /// </summary>
-        Task<UpdateResponse<bool>> SaveLandingBasket(object landingItems, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveLandingBasket(object landingItems, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveLubeOilComponentGradeMapping
@@ -1186,7 +1186,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveMeterBrokenAndReplacementReading
         /// </summary>
-        Task<object> SaveMeterBrokenAndReplacementReading(object counterDetail, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveMeterBrokenAndReplacementReading(object counterDetail, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveRoundWOPlannedForDetails
@@ -1201,7 +1201,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveSpareUniqueIdentifierDetails
         /// </summary>
-        Task<object> SaveSpareUniqueIdentifierDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveSpareUniqueIdentifierDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SaveSpareValidationFromMarketplaceLog
@@ -1281,7 +1281,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateDefectCOCDetails
         /// </summary>
-        Task<object> UpdateDefectCOCDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> UpdateDefectCOCDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateHistoricalCounterReading
@@ -1296,17 +1296,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateRangeWOReportedPerformanceStatus
         /// </summary>
-        Task<object> UpdateRangeWOReportedPerformanceStatus(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> UpdateRangeWOReportedPerformanceStatus(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateReportedRoundWO
         /// </summary>
-        Task<object> UpdateReportedRoundWO(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> UpdateReportedRoundWO(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/UpdateVesCompCounterReading
         /// </summary>
-        Task<object> UpdateVesCompCounterReading(object counterComponent, bool @value, CancellationToken cancellationToken);
+        Task<object> UpdateVesCompCounterReading(object counterComponent, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/ValidateEditClosedWorkOrder

@@ -83,17 +83,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/SaveSeempVesselMasterComments
         /// </summary>
-        Task<object> SaveSeempVesselMasterComments(object comments, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveSeempVesselMasterComments(object comments, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempVesselParameters
         /// </summary>
-        Task<object> SaveSeempVesselParameters(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveSeempVesselParameters(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempVoyageMissingDetails
         /// </summary>
-        Task<object> SaveSeempVoyageMissingDetails(object seempVoyageDetails, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveSeempVoyageMissingDetails(object seempVoyageDetails, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempWithoutVoyageDetails
@@ -103,6 +103,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/UpdateSeempStatus
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateSeempStatus(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateSeempStatus(object request, bool value, CancellationToken cancellationToken);
     }
 }

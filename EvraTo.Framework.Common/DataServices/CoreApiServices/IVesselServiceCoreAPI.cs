@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/AddEditDefectTask
         /// </summary>
-        Task<object> AddEditDefectTask(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> AddEditDefectTask(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/AddEditDefectWorkOrder
@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/AddEditRAOfficeReview
         /// </summary>
-        Task<object> AddEditRAOfficeReview(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> AddEditRAOfficeReview(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/AddRENTEVIAEquipmentDetail
@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/ApproveCrewMemberDetail
         /// </summary>
-        Task<UpdateResponse<List<string>>> ApproveCrewMemberDetail(object approveHours, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> ApproveCrewMemberDetail(object approveHours, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ApproveWasteDischarge
@@ -88,14 +88,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<bool>> ChangeEnvNotificationStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/VesselAPI/ChangeSpareLocation
+        /// GET api/v1/VesselAPI/ChangeSpareLocation
         /// </summary>
-        Task<UpdateResponse<bool>> ChangeSpareLocation(object getMoveSpareRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ChangeSpareLocation(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ChangeVesselRegime
         /// </summary>
-        Task<object> ChangeVesselRegime(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> ChangeVesselRegime(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ChangeWasteDischargeStatus
@@ -190,7 +190,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CloseDefectWorkOrder
         /// </summary>
-        Task<UpdateResponse<bool>> CloseDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CloseDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CloseDeleteWorkOrderRequest
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/CommitCrewDailyHours
         /// </summary>
-        Task<object> CommitCrewDailyHours(object dayComments, bool @value, CancellationToken cancellationToken);
+        Task<object> CommitCrewDailyHours(object dayComments, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CommitCrewMonthHistory
@@ -690,7 +690,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCompletedDefectWorkOrder
         /// </summary>
-        Task<object> GetCompletedDefectWorkOrder(object getGenericVessel, CancellationToken cancellationToken);
+        Task<object> GetCompletedDefectWorkOrder(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentBreadcrumb
@@ -1360,7 +1360,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetGenericHazardAnswerTypes
         /// </summary>
-        Task<object> GetGenericHazardAnswerTypes(bool @value, CancellationToken cancellationToken);
+        Task<object> GetGenericHazardAnswerTypes(bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetGroupsVisibilityByTabId
@@ -1800,7 +1800,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobIntervalTypes
         /// </summary>
-        Task<List<Lookup>> GetJobIntervalTypes(bool @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetJobIntervalTypes(bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetJobRightPanelDetail
@@ -2090,7 +2090,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetOMVInspectionActionType
         /// </summary>
-        Task<List<Lookup>> GetOMVInspectionActionType(bool @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetOMVInspectionActionType(bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetOfficeFleets
@@ -2303,9 +2303,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetPostponeWorkOrderDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/VesselAPI/GetPostponementSetupDetails
+        /// GET api/v1/VesselAPI/GetPostponementSetupDetails
         /// </summary>
-        Task<bool?> GetPostponementSetupDetails(object getPostponeSetupRequest, CancellationToken cancellationToken);
+        Task<bool?> GetPostponementSetupDetails(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPreviousInspectionsForSelectedTemplateSection
@@ -2345,7 +2345,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetQuestionUserListDetails
         /// </summary>
-        Task<object> GetQuestionUserListDetails(Guid parse, object navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken);
+        Task<object> GetQuestionUserListDetails(Guid value, object navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRALookupList
@@ -2520,7 +2520,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetRescheduledDefectWorkOrder
         /// </summary>
-        Task<object> GetRescheduledDefectWorkOrder(object getGenericVessel, CancellationToken cancellationToken);
+        Task<object> GetRescheduledDefectWorkOrder(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRiskAssessmentAreas
@@ -2568,9 +2568,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetRoundScheduleTaskHistoryDetail(object corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/VesselAPI/GetRoundWorkOrdersToPostpone
+        /// GET api/v1/VesselAPI/GetRoundWorkOrdersToPostpone
         /// </summary>
-        Task<UpdateResponse<bool>> GetRoundWorkOrdersToPostpone(object getRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> GetRoundWorkOrdersToPostpone(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetScheduleTaskByComponent
@@ -2975,12 +2975,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetUserFleetsForDashboard
         /// </summary>
-        Task<object> GetUserFleetsForDashboard(string @value);
+        Task<object> GetUserFleetsForDashboard(string value);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetUserListValues
         /// </summary>
-        Task<object> GetUserListValues(Guid parse, object navigationContext, CancellationToken cancellationToken);
+        Task<object> GetUserListValues(Guid value, object navigationContext, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVIRControlRights
@@ -3125,7 +3125,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselContractSupplierDetailForEdit
         /// </summary>
-        Task<object> GetVesselContractSupplierDetailForEdit(string convert, CancellationToken cancellationToken);
+        Task<object> GetVesselContractSupplierDetailForEdit(string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCrewMembers
@@ -3580,7 +3580,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GuaranteeClaimApprovalStatus
         /// </summary>
-        Task<object> GuaranteeClaimApprovalStatus(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> GuaranteeClaimApprovalStatus(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/ImportSpareParts
@@ -3588,9 +3588,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<string> ImportSpareParts(object bulkSpares, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/VesselAPI/IncludeAttachmentInReport
+        /// GET api/v1/VesselAPI/IncludeAttachmentInReport
         /// </summary>
-        Task<object> IncludeAttachmentInReport(object getRequest, CancellationToken cancellationToken);
+        Task<object> IncludeAttachmentInReport(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/IncludeSectionForInspection
@@ -3603,29 +3603,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<bool?> IsProjectCargoRequired(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/VesselAPI/LinkedWorkHistoryListing
+        /// GET api/v1/VesselAPI/LinkedWorkHistoryListing
         /// </summary>
-        Task<object> LinkedWorkHistoryListing(object getWorkHistoryRequest);
+        Task<object> LinkedWorkHistoryListing(object value);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapInventoryLocations
         /// </summary>
-        Task<UpdateResponse<List<string>>> MapInventoryLocations(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> MapInventoryLocations(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/MapReportFormsToSystemArea
         /// </summary>
-        Task<object> MapReportFormsToSystemArea(object reportFormParentMapping, bool @value, CancellationToken cancellationToken);
+        Task<object> MapReportFormsToSystemArea(object reportFormParentMapping, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapRequisitionToDefect
         /// </summary>
-        Task<object> MapRequisitionToDefect(object request, bool @value, CancellationToken cancellationToken);
+        Task<object> MapRequisitionToDefect(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapSpareComponent
         /// </summary>
-        Task<object> MapSpareComponent(object request, bool @value, CancellationToken cancellationToken);
+        Task<object> MapSpareComponent(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapTaskWorkOrder
@@ -3655,12 +3655,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/MoveReportForm
         /// </summary>
-        Task<object> MoveReportForm(object request, bool @value, CancellationToken cancellationToken);
+        Task<object> MoveReportForm(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/PlannedForWorkOrder
         /// </summary>
-        Task<object> PlannedForWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> PlannedForWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/PostponeRoundWorkorder
@@ -3670,7 +3670,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/PostponeWorkorder
         /// </summary>
-        Task<object> PostponeWorkorder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> PostponeWorkorder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ProcessEditWorkRequest
@@ -3710,22 +3710,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ReportCertificateWorkOrder
         /// </summary>
-        Task<object> ReportCertificateWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> ReportCertificateWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ReportWorkOrder
         /// </summary>
-        Task<object> ReportWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> ReportWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/RescheduleDefectWorkOrder
         /// </summary>
-        Task<object> RescheduleDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> RescheduleDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/RescheduleWorkOrder
         /// </summary>
-        Task<object> RescheduleWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> RescheduleWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/RetrieveComponent
@@ -3765,7 +3765,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveAdvancedNotificationDetail
         /// </summary>
-        Task<object> SaveAdvancedNotificationDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveAdvancedNotificationDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveBreakInPassage
@@ -3775,22 +3775,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCIICorrectionDetail
         /// </summary>
-        Task<object> SaveCIICorrectionDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCIICorrectionDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoEventDetail
         /// </summary>
-        Task<object> SaveCargoEventDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCargoEventDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoType
         /// </summary>
-        Task<object> SaveCargoType(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCargoType(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoWasteDetail
         /// </summary>
-        Task<object> SaveCargoWasteDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCargoWasteDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveChangeInDestination
@@ -3805,7 +3805,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCharterCruiseDetail
         /// </summary>
-        Task<object> SaveCharterCruiseDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCharterCruiseDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveClientFleet
@@ -3815,22 +3815,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveComponentCounterReading
         /// </summary>
-        Task<object> SaveComponentCounterReading(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveComponentCounterReading(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveComponentDetail
         /// </summary>
-        Task<object> SaveComponentDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveComponentDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveComponentRotation
         /// </summary>
-        Task<object> SaveComponentRotation(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveComponentRotation(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCoverPhotograph
         /// </summary>
-        Task<EvraTo.Framework.Common.Model.FileDialogParameters> SaveCoverPhotograph(object getRequest, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.FileDialogParameters> SaveCoverPhotograph(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewDailyHours
@@ -3840,7 +3840,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCrewMemberDetail
         /// </summary>
-        Task<object> SaveCrewMemberDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCrewMemberDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveCrewMonthHistory
@@ -3855,12 +3855,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/SaveCrewServiceDetail
         /// </summary>
-        Task<object> SaveCrewServiceDetail(object selectedCrewMembers, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCrewServiceDetail(object selectedCrewMembers, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveCrewSignOffDetail
         /// </summary>
-        Task<object> SaveCrewSignOffDetail(object selectedCrew, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveCrewSignOffDetail(object selectedCrew, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveDefectInvestigationFinding
@@ -3905,7 +3905,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEnvironmentDocument
         /// </summary>
-        Task<object> SaveEnvironmentDocument(object docList, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveEnvironmentDocument(object docList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveErrorComments
@@ -3920,7 +3920,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveFaopDetail
         /// </summary>
-        Task<object> SaveFaopDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveFaopDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveFindingAction
@@ -3940,17 +3940,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGarbageDischargeDetail
         /// </summary>
-        Task<object> SaveGarbageDischargeDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveGarbageDischargeDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGarbageDischargeInBulk
         /// </summary>
-        Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool @value, CancellationToken cancellationToken);
+        Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGenericActivity
         /// </summary>
-        Task<object> SaveGenericActivity(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveGenericActivity(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveInspectionAuditLog
@@ -3960,7 +3960,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/SaveInspectionComponentMapping
         /// </summary>
-        Task<UpdateResponse<bool>> SaveInspectionComponentMapping(object mappedComponents, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveInspectionComponentMapping(object mappedComponents, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveInspectionFinding
@@ -4000,17 +4000,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInsuranceClaim
         /// </summary>
-        Task<object> SaveInsuranceClaim(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveInsuranceClaim(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveInsuranceClaimAction
         /// </summary>
-        Task<object> SaveInsuranceClaimAction(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveInsuranceClaimAction(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveMachineryWasteDetail
         /// </summary>
-        Task<object> SaveMachineryWasteDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveMachineryWasteDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveManagementFleet
@@ -4025,7 +4025,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveNoonReportDetails
         /// </summary>
-        Task<object> SaveNoonReportDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveNoonReportDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOfficeFleet
@@ -4035,7 +4035,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOzoneDischargeDetail
         /// </summary>
-        Task<object> SaveOzoneDischargeDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveOzoneDischargeDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePayrollFleet
@@ -4045,32 +4045,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SavePcInventoryDetails
         /// </summary>
-        Task<object> SavePcInventoryDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SavePcInventoryDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortCallLocationDetail
         /// </summary>
-        Task<object> SavePortCallLocationDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SavePortCallLocationDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortEvent
         /// </summary>
-        Task<object> SavePortEvent(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SavePortEvent(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortEventAndRobDetails
         /// </summary>
-        Task<object> SavePortEventAndRobDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SavePortEventAndRobDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortInadequaciesDetails
         /// </summary>
-        Task<object> SavePortInadequaciesDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SavePortInadequaciesDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveRAGeneralDetail
         /// </summary>
-        Task<object> SaveRAGeneralDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveRAGeneralDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveRankDefaultHourDetail
@@ -4090,17 +4090,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSeaPassageActivity
         /// </summary>
-        Task<object> SaveSeaPassageActivity(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveSeaPassageActivity(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSewageDischargeDetail
         /// </summary>
-        Task<object> SaveSewageDischargeDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveSewageDischargeDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveShipsureVesselCertificateDetail
         /// </summary>
-        Task<object> SaveShipsureVesselCertificateDetail(object request, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveShipsureVesselCertificateDetail(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveSireInspection
@@ -4110,12 +4110,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSparePartDetail
         /// </summary>
-        Task<object> SaveSparePartDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveSparePartDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSparePurchaseBasket
         /// </summary>
-        Task<UpdateResponse<bool>> SaveSparePurchaseBasket(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveSparePurchaseBasket(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveStageWiseChangeOverDetail
@@ -4125,12 +4125,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/SaveStandingWorkOrder
         /// </summary>
-        Task<UpdateResponse<bool>> SaveStandingWorkOrder(object getSelectedStandingWO, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveStandingWorkOrder(object value, bool value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSupportingNotes
         /// </summary>
-        Task<object> SaveSupportingNotes(object entity, object @default, CancellationToken cancellationToken);
+        Task<object> SaveSupportingNotes(object entity, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveTechnicalFleet
@@ -4145,7 +4145,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveUnplannedWorkOrder
         /// </summary>
-        Task<object> SaveUnplannedWorkOrder(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveUnplannedWorkOrder(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveUserFleet
@@ -4155,37 +4155,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesInventoryStockDetails
         /// </summary>
-        Task<object> SaveVesInventoryStockDetails(object request, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesInventoryStockDetails(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselAgreement
         /// </summary>
-        Task<object> SaveVesselAgreement(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselAgreement(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselAssessment
         /// </summary>
-        Task<object> SaveVesselAssessment(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselAssessment(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCargoCraneDetail
         /// </summary>
-        Task<object> SaveVesselCargoCraneDetail(object craneDetailsCollection, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselCargoCraneDetail(object craneDetailsCollection, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCargoDetail
         /// </summary>
-        Task<object> SaveVesselCargoDetail(object cargoDetails, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselCargoDetail(object cargoDetails, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveVesselCargoHoldDetail
         /// </summary>
-        Task<object> SaveVesselCargoHoldDetail(object carDeckLoadAndDeckAreaCollection, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselCargoHoldDetail(object carDeckLoadAndDeckAreaCollection, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCargoTankDetail
         /// </summary>
-        Task<object> SaveVesselCargoTankDetail(object cargoTankCollection, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselCargoTankDetail(object cargoTankCollection, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselConfigurationDetails
@@ -4195,22 +4195,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselContractSupplierDetail
         /// </summary>
-        Task<object> SaveVesselContractSupplierDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselContractSupplierDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselCrewTabDetail
         /// </summary>
-        Task<object> SaveVesselCrewTabDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselCrewTabDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselDetail
         /// </summary>
-        Task<object> SaveVesselDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveVesselDocument
         /// </summary>
-        Task<object> SaveVesselDocument(object newDocuments, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselDocument(object newDocuments, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselDryDockIwsdetail
@@ -4220,12 +4220,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselInspectionTemplate
         /// </summary>
-        Task<object> SaveVesselInspectionTemplate(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselInspectionTemplate(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselInventoryLocation
         /// </summary>
-        Task<object> SaveVesselInventoryLocation(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselInventoryLocation(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselJobDescription
@@ -4240,62 +4240,62 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselManagementDetails
         /// </summary>
-        Task<object> SaveVesselManagementDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselManagementDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselNonTradingPeriodDetail
         /// </summary>
-        Task<object> SaveVesselNonTradingPeriodDetail(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselNonTradingPeriodDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPerformance
         /// </summary>
-        Task<object> SaveVesselPerformance(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselPerformance(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPerformanceTrial
         /// </summary>
-        Task<object> SaveVesselPerformanceTrial(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselPerformanceTrial(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPropellerPitch
         /// </summary>
-        Task<object> SaveVesselPropellerPitch(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselPropellerPitch(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselService
         /// </summary>
-        Task<object> SaveVesselService(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselService(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSewageHoldingTank
         /// </summary>
-        Task<object> SaveVesselSewageHoldingTank(object items, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselSewageHoldingTank(object items, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributeDetail
         /// </summary>
-        Task<object> SaveVesselSpecificAttributeDetail(object attributeList, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselSpecificAttributeDetail(object attributeList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributes
         /// </summary>
-        Task<object> SaveVesselSpecificAttributes(object specificsList, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselSpecificAttributes(object specificsList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributesV2
         /// </summary>
-        Task<object> SaveVesselSpecificAttributesV2(object saveRequest, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVesselSpecificAttributesV2(object saveRequest, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVoyage
         /// </summary>
-        Task<object> SaveVoyage(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVoyage(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVoyageSetupDetails
         /// </summary>
-        Task<object> SaveVoyageSetupDetails(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> SaveVoyageSetupDetails(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveWorkOrderResponsibility
@@ -4375,12 +4375,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/TransferManagementOfficeService
         /// </summary>
-        Task<object> TransferManagementOfficeService(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> TransferManagementOfficeService(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/UnapproveCrewMemberDetail
         /// </summary>
-        Task<UpdateResponse<List<string>>> UnapproveCrewMemberDetail(object unApproveHours, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> UnapproveCrewMemberDetail(object unApproveHours, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UnmapReportForm
@@ -4405,7 +4405,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateDefectDueDate
         /// </summary>
-        Task<object> UpdateDefectDueDate(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> UpdateDefectDueDate(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateFutureEventsForPortCall
@@ -4420,17 +4420,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateRescheduleDefectWO
         /// </summary>
-        Task<object> UpdateRescheduleDefectWO(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> UpdateRescheduleDefectWO(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateWORescheduleStatus
         /// </summary>
-        Task<object> UpdateWORescheduleStatus(object entity, bool @value, CancellationToken cancellationToken);
+        Task<object> UpdateWORescheduleStatus(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UpdateWorkOrderStatus
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateWorkOrderStatus(object request, bool @value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateWorkOrderStatus(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/ValidateCanDeleteFinding

@@ -33,9 +33,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/InvoiceAPI/GetSalesInvoicePaymentDetails?coyId={0}&voucherNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNo));
         }
 
-        public Task<bool> UpdateInactiveInvoices(List<string> items, CancellationToken cancellationToken)
+        public Task<bool> UpdateInactiveInvoices(List<string> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, List<string>>("api/v1/InvoiceAPI/UpdateInactiveInvoices", items, cancellationToken);
+            return this.PostAsJSon<bool, List<string>>("api/v1/InvoiceAPI/UpdateInactiveInvoices", request, cancellationToken);
         }
     }
 }

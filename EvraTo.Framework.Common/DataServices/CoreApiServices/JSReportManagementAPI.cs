@@ -17,9 +17,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> GetReportData(object reportRequest, object @value, CancellationToken cancellationToken)
+        public Task<bool> GetReportData(object reportRequest, object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/JSReportManagementAPI/GetReportData?value={0}", QueryString.Value(@value)), reportRequest, cancellationToken);
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/JSReportManagementAPI/GetReportData?value={0}", QueryString.Value(value)), reportRequest, cancellationToken);
         }
 
         public Task<string> GetReportFilePath(object reportRequest, object request)

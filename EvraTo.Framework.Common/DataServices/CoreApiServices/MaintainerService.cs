@@ -155,9 +155,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/MaintainerAPI/GetInsuranceMaintainerPreview?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
-        public Task<object> GetMappedCompanyDetailByport(object getRequest, CancellationToken cancellationToken)
+        public Task<object> GetMappedCompanyDetailByport(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetMappedCompanyDetailByport", getRequest, cancellationToken);
+            return this.Get<object>("api/v1/MaintainerAPI/GetMappedCompanyDetailByport?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetMappedQuestionToAnswerDetail(string answerId, CancellationToken cancellationToken)
@@ -250,9 +250,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetShipyardCompanies", companySearchRequest, cancellationToken);
         }
 
-        public Task<object> GetTechnicalVesselListPaged(string searchText, string searchText2, bool @value, PagedRequest request, CancellationToken cancellationToken)
+        public Task<object> GetTechnicalVesselListPaged(string searchText, string searchText2, bool value, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PagedRequest>(string.Format("api/v1/MaintainerAPI/GetTechnicalVesselListPaged?searchText={0}&searchText2={1}&value={2}", QueryString.Value(searchText), QueryString.Value(searchText2), QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, PagedRequest>(string.Format("api/v1/MaintainerAPI/GetTechnicalVesselListPaged?searchText={0}&searchText2={1}&value={2}", QueryString.Value(searchText), QueryString.Value(searchText2), QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetTopLevelVesselModuleNodeTree(CancellationToken cancellationToken)
@@ -305,14 +305,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SaveAlertDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveAppraisalAnswerListLibrary(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveAppraisalAnswerListLibrary(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveAppraisalAnswerListLibrary?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveAppraisalAnswerListLibrary?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveAppraisalQuestionLibrary(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveAppraisalQuestionLibrary(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveAppraisalQuestionLibrary?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveAppraisalQuestionLibrary?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveCOWChecklistMaintainerDetail(object entity, CancellationToken cancellationToken)
@@ -335,29 +335,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SaveEPermitMaintainerDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveInspectionTemplateDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveInspectionTemplateDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInspectionTemplateDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInspectionTemplateDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveInspectionTypeMaintainer(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveInspectionTypeMaintainer(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInspectionTypeMaintainer?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInspectionTypeMaintainer?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveInsuranceMaintainerDetails(object details, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveInsuranceMaintainerDetails(object details, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInsuranceMaintainerDetails?value={0}", QueryString.Value(@value)), details, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveInsuranceMaintainerDetails?value={0}", QueryString.Value(value)), details, cancellationToken);
         }
 
-        public Task<object> SaveMakerDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveMakerDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveMakerDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveMakerDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveModelDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveModelDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveModelDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveModelDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveOfficeKeyUsers(object request, CancellationToken cancellationToken)
@@ -375,19 +375,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/SavePrimaryCharterDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveQuestionLibrary(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveQuestionLibrary(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveQuestionLibrary?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveQuestionLibrary?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveUserDefinedList(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveUserDefinedList(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveUserDefinedList?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveUserDefinedList?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveWorkFlowDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveWorkFlowDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveWorkFlowDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveWorkFlowDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveYardDetail(object request, CancellationToken cancellationToken)

@@ -17,14 +17,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditOfficeMOCDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> AddEditOfficeMOCDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/AddEditOfficeMOCDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/AddEditOfficeMOCDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ApproveOfficeMOC(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> ApproveOfficeMOC(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/ApproveOfficeMOC?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/ApproveOfficeMOC?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> GetOfficeMOCTaskBreakDownDetail(string mtdId, CancellationToken cancellationToken)
@@ -37,14 +37,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/OfficeMOCAPI/GetOfficeMocTaskPermits?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
         }
 
-        public Task<object> OfficeImplementChangeRequest(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> OfficeImplementChangeRequest(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/OfficeImplementChangeRequest?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/OfficeMOCAPI/OfficeImplementChangeRequest?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeMocDocument(object @value, bool @value2, CancellationToken cancellationToken)
+        public Task<object> SaveOfficeMocDocument(object value, bool value2, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/OfficeMOCAPI/SaveOfficeMocDocument?value={0}&value2={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(@value2));
+            return this.Get<object>("api/v1/OfficeMOCAPI/SaveOfficeMocDocument?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
     }
 }

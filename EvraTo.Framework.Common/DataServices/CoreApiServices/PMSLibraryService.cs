@@ -19,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditGenericComponent(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> AddEditGenericComponent(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/AddEditGenericComponent?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/AddEditGenericComponent?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> GetGenericJobDetail(string linkJobId, CancellationToken cancellationToken)
@@ -64,14 +64,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, object>(string.Format("api/v1/PMSLibraryAPI/InitiateCopyToVesselJob?jobId={0}", QueryString.Value(jobId)), request, cancellationToken);
         }
 
-        public Task<object> SaveGenericJobDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveGenericJobDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/SaveGenericJobDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/SaveGenericJobDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveGenericSpareDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveGenericSpareDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/SaveGenericSpareDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PMSLibraryAPI/SaveGenericSpareDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SearchGenericComponents(object searchRequest, PagedRequest request, CancellationToken cancellationToken)

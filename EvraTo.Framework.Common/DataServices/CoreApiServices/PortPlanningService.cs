@@ -168,19 +168,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveLandingFormDetailsStatus", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SavePortActivities(object portPlanningList, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePortActivities(object portPlanningList, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/PortPlanningAPI/SavePortActivities?portPlanningList={0}&value={1}", cancellationToken, QueryString.Value(portPlanningList), QueryString.Value(@value));
+            return this.Get<UpdateResponse<bool>>("api/v1/PortPlanningAPI/SavePortActivities?portPlanningList={0}&value={1}", cancellationToken, QueryString.Value(portPlanningList), QueryString.Value(value));
         }
 
-        public Task<object> SavePortPlanningActivity(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SavePortPlanningActivity(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PortPlanningAPI/SavePortPlanningActivity?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PortPlanningAPI/SavePortPlanningActivity?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveSearchTemplate(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveSearchTemplate(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/PortPlanningAPI/SaveSearchTemplate?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/PortPlanningAPI/SaveSearchTemplate?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> UpdatePortActivityStatus(object request, CancellationToken cancellationToken)

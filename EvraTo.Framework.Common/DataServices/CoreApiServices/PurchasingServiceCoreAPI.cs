@@ -330,9 +330,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetCompanyAuditLogs?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCompanyCertificateForEdit(string @value, CancellationToken cancellationToken)
+        public Task<object> GetCompanyCertificateForEdit(string value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCompanyCertificateForEdit?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<object>("api/v1/PurchasingAPI/GetCompanyCertificateForEdit?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetCompanyCertificateList(string companyId, CancellationToken cancellationToken)
@@ -1420,9 +1420,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/UpdateEntInvComparatorDetail", invoiceRequest, cancellationToken);
         }
 
-        public Task<object> UpdateEntInvUnmatchedInvoice(object prepareDataForSave, CancellationToken cancellationToken)
+        public Task<object> UpdateEntInvUnmatchedInvoice(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice?prepareDataForSave={0}", cancellationToken, QueryString.Value(prepareDataForSave));
+            return this.Get<object>("api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> UpdateEntityDeliverySummary(object entity, CancellationToken cancellationToken)

@@ -37,9 +37,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SpecialisedObservableCollection<MenuItem>, object>("api/v1/ReplicationAPI/ForceFailedRecordsRequest", failedRecordTablesInfo, cancellationToken);
         }
 
-        public Task<object> GenerateDBBackupNumber(object @value, CancellationToken cancellationToken)
+        public Task<object> GenerateDBBackupNumber(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GenerateDBBackupNumber?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<object>("api/v1/ReplicationAPI/GenerateDBBackupNumber?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GenerateManualChangeLog(object entity, CancellationToken cancellationToken)
@@ -387,9 +387,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/MarkLogsAsReviewed", request, cancellationToken);
         }
 
-        public Task<bool> ReflagFailedRecord(object reflagFailedRecordList, object @value, CancellationToken cancellationToken)
+        public Task<bool> ReflagFailedRecord(object reflagFailedRecordList, object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/ReplicationAPI/ReflagFailedRecord?value={0}", QueryString.Value(@value)), reflagFailedRecordList, cancellationToken);
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/ReplicationAPI/ReflagFailedRecord?value={0}", QueryString.Value(value)), reflagFailedRecordList, cancellationToken);
         }
 
         public Task<object> RegenerateOutPackagesV2(object regenerateOutPackagesRequest, CancellationToken cancellationToken)
@@ -432,9 +432,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/SaveHUBSetupDetail", entity, cancellationToken);
         }
 
-        public Task<bool> SavePackageGeneration(long packageId, object parse, CancellationToken cancellationToken)
+        public Task<bool> SavePackageGeneration(long packageId, object value, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/ReplicationAPI/SavePackageGeneration?packageId={0}&parse={1}", cancellationToken, QueryString.Value(packageId), QueryString.Value(parse));
+            return this.Get<bool>("api/v1/ReplicationAPI/SavePackageGeneration?packageId={0}&value={1}", cancellationToken, QueryString.Value(packageId), QueryString.Value(value));
         }
 
         public Task<object> SaveReleaseVersionHistory(object data, CancellationToken cancellationToken)

@@ -114,9 +114,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportGroupList", cancellationToken);
         }
 
-        public Task<object> GetReportLightByFilename(string getKeyValue, CancellationToken cancellationToken)
+        public Task<object> GetReportLightByFilename(string reportName, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportLightByFilename?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
+            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportLightByFilename?reportName={0}", cancellationToken, QueryString.Value(reportName));
         }
 
         public Task<object> GetReportLightById(string rptId, CancellationToken cancellationToken)

@@ -76,14 +76,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetAccountPayableGroupsForMap?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<List<Lookup>> GetAllAvailableClientCompanies(object @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAllAvailableClientCompanies(object value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllAvailableClientCompanies?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllAvailableClientCompanies?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<List<Lookup>> GetAllVettingCategory(bool @value)
+        public Task<List<Lookup>> GetAllVettingCategory(bool value)
         {
-            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllVettingCategory?value={0}", QueryString.Value(@value));
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllVettingCategory?value={0}", QueryString.Value(value));
         }
 
         public Task<object> GetApplicableDocType(object request, CancellationToken cancellationToken)
@@ -241,9 +241,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCrewAdministrationListByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<object> GetDocumentCounts(object getAttachemnetListRequest, CancellationToken cancellationToken)
+        public Task<object> GetDocumentCounts(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetDocumentCounts", getAttachemnetListRequest, cancellationToken);
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetDocumentCounts?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetFNCrewTypes()
@@ -301,14 +301,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetVesselVersionList", request);
         }
 
-        public Task<object> GetVettingAttributeDetailsByType(string @value)
+        public Task<object> GetVettingAttributeDetailsByType(string value)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType?value={0}", QueryString.Value(@value));
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType?value={0}", QueryString.Value(value));
         }
 
-        public Task<object> GetVettingAttributesByType(string @value)
+        public Task<object> GetVettingAttributesByType(string value)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType?value={0}", QueryString.Value(@value));
+            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType?value={0}", QueryString.Value(value));
         }
 
         public Task<object> GetVettingCategories()

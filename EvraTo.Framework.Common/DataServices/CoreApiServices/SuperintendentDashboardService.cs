@@ -19,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<int> GetActivitiesOverviewCountCrew(object getTypeIdInput, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<int> GetActivitiesOverviewCountCrew(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
-            return this.PostAsJSon<int, object>(string.Format("api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCountCrew?isEnteringMgmt={0}&isLeftMgmt={1}&isLeavingMgmt={2}&selectedId={3}", QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId)), getTypeIdInput);
+            return this.Get<int>("api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCountCrew?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
         public Task<object> GetActivitiesOverviewCrew(object typeId, bool isEnteringMgmt = default, bool isLeftMgmt = default, bool isLeavingMgmt = default, string selectedId = null)
@@ -44,14 +44,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetCertificatesDetailsHSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedFleetId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedFleetId));
         }
 
-        public Task<object> GetCountForPerformanceOverview(object getTypeIdInput, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier)
+        public Task<object> GetCountForPerformanceOverview(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/SuperintendentDashboardAPI/GetCountForPerformanceOverview?isEnteringMgmt={0}&isLeftMgmt={1}&isLeavingMgmt={2}&identifier={3}", QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier)), getTypeIdInput);
+            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetCountForPerformanceOverview?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&identifier={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier));
         }
 
-        public Task<int> GetCrewAppraisalCountSummary(object getTypeIdInput, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, string coyId)
+        public Task<int> GetCrewAppraisalCountSummary(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId, string coyId)
         {
-            return this.PostAsJSon<int, object>(string.Format("api/v1/SuperintendentDashboardAPI/GetCrewAppraisalCountSummary?isEnteringMgmt={0}&isLeftMgmt={1}&isLeavingMgmt={2}&selectedId={3}&coyId={4}", QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId), QueryString.Value(coyId)), getTypeIdInput);
+            return this.Get<int>("api/v1/SuperintendentDashboardAPI/GetCrewAppraisalCountSummary?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}&coyId={5}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId), QueryString.Value(coyId));
         }
 
         public Task<object> GetCrewAppraisalDetailsResponseSummary(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string identifier, string coyId)
@@ -74,9 +74,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalDetails", approvalsRequest, cancellationToken);
         }
 
-        public Task<object> GetDashboardVessel(object getTypeIdInput, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<object> GetDashboardVessel(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/SuperintendentDashboardAPI/GetDashboardVessel?isEnteringMgmt={0}&isLeftMgmt={1}&isLeavingMgmt={2}&selectedId={3}", QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId)), getTypeIdInput);
+            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetDashboardVessel?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
         public Task<List<Lookup>> GetDashboardVesselDetail(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
@@ -119,9 +119,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardCountV2HSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", cancellationToken, QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetJobSafetyDashboardOverviewDetails(object typeId, int @value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<object> GetJobSafetyDashboardOverviewDetails(object typeId, int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetails?typeId={0}&value={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&selectedId={5}", QueryString.Value(typeId), QueryString.Value(@value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetJobSafetyDashboardOverviewDetails?typeId={0}&value={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&selectedId={5}", QueryString.Value(typeId), QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
         public Task<object> GetJobSafetyDashboardOverviewDetailsV2(CancellationToken cancellationToken, int typeId, int riskType, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId)
@@ -164,14 +164,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetPortPlanningDetails?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetUnderperformanceFuelDetails(object getTypeId, bool @value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
+        public Task<object> GetUnderperformanceFuelDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails?getTypeId={0}&value={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(getTypeId), QueryString.Value(@value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
+            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceFuelDetails?value={0}&value2={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(value), QueryString.Value(value2), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
         }
 
-        public Task<object> GetUnderperformanceSpeedDetails(object getTypeId, bool @value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
+        public Task<object> GetUnderperformanceSpeedDetails(object value, bool value2, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, object identifier, object @null)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails?getTypeId={0}&value={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(getTypeId), QueryString.Value(@value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
+            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetUnderperformanceSpeedDetails?value={0}&value2={1}&isEnteringMgmt={2}&isLeftMgmt={3}&isLeavingMgmt={4}&identifier={5}&null={6}", QueryString.Value(value), QueryString.Value(value2), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(@null));
         }
 
         public Task<object> GetVesselIds(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
@@ -179,9 +179,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetVesselIds?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
-        public Task<object> GetVesselOffHireDetails(object getTypeId, object identifier, object @null, bool isTechBreakDownOffHire, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt)
+        public Task<object> GetVesselOffHireDetails(object value, object identifier, object @null, bool isTechBreakDownOffHire, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetVesselOffHireDetails?getTypeId={0}&identifier={1}&null={2}&isTechBreakDownOffHire={3}&isEnteringMgmt={4}&isLeftMgmt={5}&isLeavingMgmt={6}", QueryString.Value(getTypeId), QueryString.Value(identifier), QueryString.Value(@null), QueryString.Value(isTechBreakDownOffHire), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt));
+            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetVesselOffHireDetails?value={0}&identifier={1}&null={2}&isTechBreakDownOffHire={3}&isEnteringMgmt={4}&isLeftMgmt={5}&isLeavingMgmt={6}", QueryString.Value(value), QueryString.Value(identifier), QueryString.Value(@null), QueryString.Value(isTechBreakDownOffHire), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt));
         }
 
         public Task<object> GetVesselReplicationDetailsHSEQManager(string selectedFleetId)
@@ -199,9 +199,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetWorkAndRestVoilationDetailsList?requestParameter={0}", QueryString.Value(requestParameter));
         }
 
-        public Task<int> GetWorkRestViolationCount(object getTypeIdInput, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<int> GetWorkRestViolationCount(object value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
-            return this.Get<int>("api/v1/SuperintendentDashboardAPI/GetWorkRestViolationCount?getTypeIdInput={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(getTypeIdInput), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+            return this.Get<int>("api/v1/SuperintendentDashboardAPI/GetWorkRestViolationCount?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
     }
 }

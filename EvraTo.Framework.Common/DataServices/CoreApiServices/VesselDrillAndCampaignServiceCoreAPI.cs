@@ -19,14 +19,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditDrillCampaignDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> AddEditDrillCampaignDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> AddEditDrillCampaignMaintainer(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> AddEditDrillCampaignMaintainer(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignMaintainer?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignMaintainer?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<List<UserMenuItem>> GetAllVesselTreeNodeSubLevel(UserMenuItem menuItem, CancellationToken cancellationToken)
@@ -79,9 +79,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<UserMenuItem>, UserMenuItem>("api/v1/VesselDrillAndCampaignAPI/GetVesselTreeNodeSubLevel", userMenu, cancellationToken);
         }
 
-        public Task<object> ReportDrillCampaign(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> ReportDrillCampaign(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> RescheduleDrill(object saveRequest, CancellationToken cancellationToken)

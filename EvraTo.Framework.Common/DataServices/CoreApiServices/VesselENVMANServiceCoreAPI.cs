@@ -21,29 +21,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> ApproveEnvironmentalGarbageLogbook(object request, bool @value, CancellationToken cancellationToken)
+        public Task<object> ApproveEnvironmentalGarbageLogbook(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalGarbageLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalGarbageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveEnvironmentalODSLogbook(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalODSLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalODSLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartALogbook(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartALogbook(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartALogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartALogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartBLogbook(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveEnvironmentalORBPartBLogbook(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartBLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalORBPartBLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> ApproveEnvironmentalSewageLogbook(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> ApproveEnvironmentalSewageLogbook(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/ApproveEnvironmentalSewageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<object> CheckEquipmentAlreadyHasODS(string componentId, CancellationToken cancellationToken)
@@ -316,9 +316,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetSeaRuleRegionwithCoordinates", request, cancellationToken);
         }
 
-        public Task<object> GetSeaWasteCategories(object @value, CancellationToken cancellationToken)
+        public Task<object> GetSeaWasteCategories(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetSeaWasteCategories?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselENVMANAPI/GetSeaWasteCategories?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetSeaWasteDischargeType(object request, CancellationToken cancellationToken)
@@ -386,129 +386,129 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselENVMANAPI/GetWasteTankDetails", request, cancellationToken);
         }
 
-        public Task<object> ReopenEnvLogbookGarbage(object request, bool @value, CancellationToken cancellationToken)
+        public Task<object> ReopenEnvLogbookGarbage(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookGarbage?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookGarbage?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ReopenEnvLogbookODS(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenEnvLogbookODS(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookODS?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookODS?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartA(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartA(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartA?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartA?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartB(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenEnvLogbookORBPartB(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartB?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookORBPartB?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> ReopenEnvLogbookSewage(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> ReopenEnvLogbookSewage(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookSewage?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/ReopenEnvLogbookSewage?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> SaveAccidentallyOilDischargeTemplateDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveAccidentallyOilDischargeTemplateDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAccidentallyOilDischargeTemplateDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAccidentallyOilDischargeTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveAdditionalOperationalGeneralRemark(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveAdditionalOperationalGeneralRemark(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAdditionalOperationalGeneralRemark?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAdditionalOperationalGeneralRemark?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveAdditionalOperationalProcedureTemplateDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveAdditionalOperationalProcedureTemplateDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAdditionalOperationalProcedureTemplateDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveAdditionalOperationalProcedureTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveBallastingCleaningFuelTankDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveBallastingCleaningFuelTankDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveBallastingCleaningFuelTankDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveBallastingCleaningFuelTankDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveBallastingDedicatedCleanBallastTankDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveBallastingDedicatedCleanBallastTankDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveBallastingDedicatedCleanBallastTankDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveBallastingDedicatedCleanBallastTankDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCleaningTankAndDischargeBallastDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCleaningTankAndDischargeBallastDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveCleaningTankAndDischargeBallastDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveCleaningTankAndDischargeBallastDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeBallastDedicatedCleanTankTemplateDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeBallastDedicatedCleanTankTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveDischargeOfDirtyBallast(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveDischargeOfDirtyBallast(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeOfDirtyBallast?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeOfDirtyBallast?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveDischargeToAtmosphereDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveDischargeToAtmosphereDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeToAtmosphereDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeToAtmosphereDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail?value={0}", QueryString.Value(@value)), setupDetails, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail?value={0}", QueryString.Value(value)), setupDetails, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(object requestList, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(object requestList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentOfficeLogbookSetup?value={0}", QueryString.Value(@value)), requestList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentOfficeLogbookSetup?value={0}", QueryString.Value(value)), requestList, cancellationToken);
         }
 
-        public Task<object> SaveEquipmentContainingODSDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveEquipmentContainingODSDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentContainingODSDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentContainingODSDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveEquipmentMaintenanceLogDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveEquipmentMaintenanceLogDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentMaintenanceLogDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentMaintenanceLogDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveEquipmentRechargeRepairLogDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveEquipmentRechargeRepairLogDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentRechargeRepairLogDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveEquipmentRechargeRepairLogDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveFailureOfMonitoringControlDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveFailureOfMonitoringControlDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveFailureOfMonitoringControlDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveFailureOfMonitoringControlDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveInternalTransferTemplateDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveInternalTransferTemplateDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveInternalTransferTemplateDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveInternalTransferTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveLoadingAndBallastingTemplateDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveLoadingAndBallastingTemplateDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveLoadingAndBallastingTemplateDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveLoadingAndBallastingTemplateDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveODSGasLandingLogDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveODSGasLandingLogDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveODSGasLandingLogDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveODSGasLandingLogDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveODSGasSupplyLogDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveODSGasSupplyLogDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveODSGasSupplyLogDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveODSGasSupplyLogDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveSewageBlackGreyWaterDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveSewageBlackGreyWaterDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveSewageBlackGreyWaterDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveSewageBlackGreyWaterDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveUserDefinedList(object request, CancellationToken cancellationToken)
@@ -516,34 +516,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/SaveUserDefinedList", request, cancellationToken);
         }
 
-        public Task<object> SaveVoyageWeeklyROBReportDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVoyageWeeklyROBReportDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SignOffEnvironmentalGarbageLogbook(object request, bool @value, CancellationToken cancellationToken)
+        public Task<object> SignOffEnvironmentalGarbageLogbook(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SignOffEnvironmentalODSLogbook(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalODSLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalODSLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartALogbook(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartALogbook(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartALogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartALogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartBLogbook(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SignOffEnvironmentalORBPartBLogbook(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartBLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalORBPartBLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Boolean>> SignOffEnvironmentalSewageLogbook(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Boolean>> SignOffEnvironmentalSewageLogbook(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Boolean>, object>(string.Format("api/v1/VesselENVMANAPI/SignOffEnvironmentalSewageLogbook?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<List<Lookup>> ValidateDischargeEventType(object request, CancellationToken cancellationToken)

@@ -121,9 +121,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveEUMRVReportComment", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveEUMRVVoyageDetails(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEUMRVVoyageDetails(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselEUMRVAPI/SaveEUMRVVoyageDetails?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselEUMRVAPI/SaveEUMRVVoyageDetails?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveEmissionSources(object equipmentDetails, CancellationToken cancellationToken)

@@ -20,14 +20,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditHotelDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> AddEditHotelDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/AddEditHotelDefectWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/AddEditHotelDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> AssignResponsibilityToDefect(object assignResponsibilityList, bool @value, CancellationToken cancellationToken)
+        public Task<object> AssignResponsibilityToDefect(object assignResponsibilityList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/AssignResponsibilityToDefect?value={0}", QueryString.Value(@value)), assignResponsibilityList, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/AssignResponsibilityToDefect?value={0}", QueryString.Value(value)), assignResponsibilityList, cancellationToken);
         }
 
         public Task<object> CanCopyHMMComponentDetails(string componentId, CancellationToken cancellationToken)
@@ -40,9 +40,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/CopyHMMComponentDetails", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteHotelDefect(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteHotelDefect(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/DeleteHotelDefect?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/DeleteHotelDefect?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteHotelDefectJob(object request, CancellationToken cancellationToken)
@@ -310,39 +310,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/GetScheduledHotelWODetail", request, cancellationToken);
         }
 
-        public Task<object> GetWorkOrderDocumentsByHdwId(object @value, CancellationToken cancellationToken)
+        public Task<object> GetWorkOrderDocumentsByHdwId(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<UpdateResponse<bool>> RejectHotelDefect(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RejectHotelDefect(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/RejectHotelDefect?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/RejectHotelDefect?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportHDMWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> ReportHDMWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportHDMWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportHDMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportHotelDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> ReportHotelDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportRoundHotelWO(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> ReportRoundHotelWO(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportRoundHotelWO?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/ReportRoundHotelWO?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> RescheduleHMMWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> RescheduleHMMWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/RescheduleHMMWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/RescheduleHMMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHDMComponent(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveHDMComponent(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHDMComponent?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHDMComponent?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> SaveHDMStandingWorkOrder(object request, CancellationToken cancellationToken)
@@ -355,19 +355,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/VesselHDMAPI/SaveHMMVesselJobDescription", request, cancellationToken);
         }
 
-        public Task<object> SaveHMMWorkOrderRequiredSpares(object request, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveHMMWorkOrderRequiredSpares(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderRequiredSpares?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderRequiredSpares?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> SaveHMMWorkOrderResponsibility(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveHMMWorkOrderResponsibility(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderResponsibility?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderResponsibility?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHotelDefectJob(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveHotelDefectJob(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHotelDefectJob?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/SaveHotelDefectJob?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SearchHDMComponents(object request, CancellationToken cancellationToken)
@@ -380,14 +380,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHDMAPI/UpdateHMMReportedRoundWO", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateHotelWOStatus(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateHotelWOStatus(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/UpdateHotelWOStatus?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/UpdateHotelWOStatus?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> UpdateRescheduleHMMWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> UpdateRescheduleHMMWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/UpdateRescheduleHMMWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHDMAPI/UpdateRescheduleHMMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<bool> ValidateRescheduleHMMWorkOrder(object request, CancellationToken cancellationToken)

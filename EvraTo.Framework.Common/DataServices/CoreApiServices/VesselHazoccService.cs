@@ -85,9 +85,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, PagedRequest>("api/v1/VesselHazoccAPI/GetHazOccControlRights", request, cancellationToken);
         }
 
-        public Task<object> GetHazOccDirectCauses(object identifier, object getLookupCodes, CancellationToken cancellationToken)
+        public Task<object> GetHazOccDirectCauses(object identifier, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccDirectCauses?identifier={0}&getLookupCodes={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(getLookupCodes));
+            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccDirectCauses?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
         }
 
         public Task<object> GetHazOccEnvironmentDetails(string vesselId, string incidentId, CancellationToken cancellationToken)
@@ -115,9 +115,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, PagedRequest>(string.Format("api/v1/VesselHazoccAPI/GetHazOccPreviewPaged?requestParameter={0}", QueryString.Value(requestParameter)), request, cancellationToken);
         }
 
-        public Task<object> GetHazOccQuestionnaires(object identifier, object getLookupCodes, CancellationToken cancellationToken)
+        public Task<object> GetHazOccQuestionnaires(object identifier, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccQuestionnaires?identifier={0}&getLookupCodes={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(getLookupCodes));
+            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccQuestionnaires?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
         }
 
         public Task<UpdateResponse<bool>> GetHazOccReportDetail(string reportId, CancellationToken cancellationToken)
@@ -130,9 +130,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazOccReports", new { request, request2 }, cancellationToken);
         }
 
-        public Task<object> GetHazOccRootCauses(object identifier, object getLookupCodes, CancellationToken cancellationToken)
+        public Task<object> GetHazOccRootCauses(object identifier, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccRootCauses?identifier={0}&getLookupCodes={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(getLookupCodes));
+            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccRootCauses?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
         }
 
         public Task<List<Lookup>> GetHazOccStatLookup(object hazOccCode, CancellationToken cancellationToken)
@@ -180,9 +180,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
         }
 
-        public Task<object> GetHazoccDetailsReportedOnJob(object getHazoccReportedOnJobDetailsRequest, CancellationToken cancellationToken)
+        public Task<object> GetHazoccDetailsReportedOnJob(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob", getHazoccReportedOnJobDetailsRequest, cancellationToken);
+            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetHazoccLookupDetail(object request, CancellationToken cancellationToken)
@@ -210,9 +210,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentById?reportId={0}", cancellationToken, QueryString.Value(reportId));
         }
 
-        public Task<object> GetIncidentByVesselIds(List<string> items, object date, object addHours, object @value, CancellationToken cancellationToken)
+        public Task<object> GetIncidentByVesselIds(List<string> items, object date, object value, object value2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>(string.Format("api/v1/VesselHazoccAPI/GetIncidentByVesselIds?date={0}&addHours={1}&value={2}", QueryString.Value(date), QueryString.Value(addHours), QueryString.Value(@value)), items, cancellationToken);
+            return this.PostAsJSon<object, List<string>>(string.Format("api/v1/VesselHazoccAPI/GetIncidentByVesselIds?date={0}&value={1}&value2={2}", QueryString.Value(date), QueryString.Value(value), QueryString.Value(value2)), items, cancellationToken);
         }
 
         public Task<object> GetIncidentClassificationDescription(string classificationId, CancellationToken cancellationToken)
@@ -295,9 +295,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentSeverityLookups?token={0}", cancellationToken, QueryString.Value(token));
         }
 
-        public Task<List<Lookup>> GetIncidentStatCodes(object getKeyValue, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetIncidentStatCodes(object value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentStatCodes?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
+            return this.Get<List<Lookup>>("api/v1/VesselHazoccAPI/GetIncidentStatCodes?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetIncidentStatementById(string statementId, CancellationToken cancellationToken)
@@ -335,9 +335,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentTypes", cancellationToken);
         }
 
-        public Task<object> GetIncidentTypesFiltered(string getKeyValue, CancellationToken cancellationToken)
+        public Task<object> GetIncidentTypesFiltered(string identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentTypesFiltered?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
+            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentTypesFiltered?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<object> GetIncidentWitnessById(string statementId, CancellationToken cancellationToken)
@@ -430,9 +430,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/MapParentHazOccReport?incidentId={0}&parentIncidentId={1}", cancellationToken, QueryString.Value(incidentId), QueryString.Value(parentIncidentId));
         }
 
-        public Task<object> MapUnmapHazOccDefect(object request, bool @value, CancellationToken cancellationToken)
+        public Task<object> MapUnmapHazOccDefect(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/MapUnmapHazOccDefect?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/MapUnmapHazOccDefect?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ReopenHazOccReport(object entity, CancellationToken cancellationToken)
@@ -455,24 +455,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveAccidentSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewAccidentDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewAccidentDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewAccidentDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDoctorsReport(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewDoctorsReport(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewDoctorsReport?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewDoctorsReport?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewIllnessDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewIllnessDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewIllnessDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewIllnessDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewTreatmentDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewTreatmentDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewTreatmentDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveCrewTreatmentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveHazOccDirectCauses(string incidentId, object entity, CancellationToken cancellationToken)
@@ -685,19 +685,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/SaveOfficeUserTreatmentDetail", entity, cancellationToken);
         }
 
-        public Task<object> SavePassengerAccidentDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SavePassengerAccidentDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SavePassengerAccidentDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SavePassengerAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePassengerTreatmentDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SavePassengerTreatmentDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SavePassengerTreatmentDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SavePassengerTreatmentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveThirdPartyAccidentDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveThirdPartyAccidentDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveThirdPartyAccidentDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselHazoccAPI/SaveThirdPartyAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SendHazOccReportForReview(object identifier, CancellationToken cancellationToken)

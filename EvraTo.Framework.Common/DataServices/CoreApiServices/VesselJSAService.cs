@@ -25,9 +25,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/AddEditAdditionalHazard", entity, cancellationToken);
         }
 
-        public Task<object> AddEditFurtherControlMeasure(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> AddEditFurtherControlMeasure(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselJSAAPI/AddEditFurtherControlMeasure?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselJSAAPI/AddEditFurtherControlMeasure?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ApproveJSA(object request, CancellationToken cancellationToken)
@@ -250,9 +250,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselJSAAPI/SaveJsaCrewDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveJsaDocument(object newDocuments, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveJsaDocument(object newDocuments, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/SaveJsaDocument?newDocuments={0}&value={1}", cancellationToken, QueryString.Value(newDocuments), QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselJSAAPI/SaveJsaDocument?newDocuments={0}&value={1}", cancellationToken, QueryString.Value(newDocuments), QueryString.Value(value));
         }
 
         public Task<UpdateResponse<bool>> SendJSAToOffice(object jobId, CancellationToken cancellationToken)
@@ -265,9 +265,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselJSAAPI/UpdateJSAHazardStatus", request, cancellationToken);
         }
 
-        public Task<object> UpdateJSAJobDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> UpdateJSAJobDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselJSAAPI/UpdateJSAJobDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselJSAAPI/UpdateJSAJobDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
     }
 }

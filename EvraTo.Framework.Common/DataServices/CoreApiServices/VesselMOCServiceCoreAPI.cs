@@ -17,14 +17,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditMOCDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> AddEditMOCDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/AddEditMOCDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/AddEditMOCDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ApproveMOC(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> ApproveMOC(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/ApproveMOC?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/ApproveMOC?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> GetLinkedDefectWorkOrdersForMOC(object request, CancellationToken cancellationToken)
@@ -57,14 +57,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselMOCAPI/GetMocTaskPermits?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
         }
 
-        public Task<object> ImplementChangeRequest(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> ImplementChangeRequest(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/ImplementChangeRequest?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/ImplementChangeRequest?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveMocDocument(object items, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveMocDocument(object items, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/SaveMocDocument?value={0}", QueryString.Value(@value)), items, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselMOCAPI/SaveMocDocument?value={0}", QueryString.Value(value)), items, cancellationToken);
         }
 
         public Task<object> UpdateRescheduleWorkOrderMocOnRwd(object request, CancellationToken cancellationToken)

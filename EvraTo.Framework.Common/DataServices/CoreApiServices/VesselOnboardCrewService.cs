@@ -20,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddAppraisalFormMaintainer(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> AddAppraisalFormMaintainer(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/AddAppraisalFormMaintainer?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/AddAppraisalFormMaintainer?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<bool> CheckDefaultAppraisalFormExist(object afmId, CancellationToken cancellationToken)
@@ -35,9 +35,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselOnboardCrewAPI/CopyVesselCashMappedAccountCodes", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteAppraisalForm(object afmId, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteAppraisalForm(object afmId, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/DeleteAppraisalForm?afmId={0}&value={1}", cancellationToken, QueryString.Value(afmId), QueryString.Value(@value));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/DeleteAppraisalForm?afmId={0}&value={1}", cancellationToken, QueryString.Value(afmId), QueryString.Value(value));
         }
 
         public Task<object> GetAccountTransactionDetail(string accountHeaderId, CancellationToken cancellationToken)
@@ -145,9 +145,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselOnboardCrewAPI/IsClientExistForAppraisalForm?formId={0}", cancellationToken, QueryString.Value(formId));
         }
 
-        public Task<object> MapClientToAppraisalForm(object mappedClientList, bool @value, CancellationToken cancellationToken)
+        public Task<object> MapClientToAppraisalForm(object mappedClientList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/MapClientToAppraisalForm?value={0}", QueryString.Value(@value)), mappedClientList, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/MapClientToAppraisalForm?value={0}", QueryString.Value(value)), mappedClientList, cancellationToken);
         }
 
         public Task<bool> SaveCrewPhysicalDetails(object entity, CancellationToken cancellationToken)
@@ -160,9 +160,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselOnboardCrewAPI/SaveOBCrewAllotmentDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveSlopchestSaleDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveSlopchestSaleDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/SaveSlopchestSaleDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/SaveSlopchestSaleDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<List<string>>> SaveVesselCashAccountCodeMappingDetails(object request, CancellationToken cancellationToken)
@@ -170,24 +170,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<string>>, object>("api/v1/VesselOnboardCrewAPI/SaveVesselCashAccountCodeMappingDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SubmitAppraisalFormForApproval(string formId, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SubmitAppraisalFormForApproval(string formId, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/SubmitAppraisalFormForApproval?formId={0}&value={1}", cancellationToken, QueryString.Value(formId), QueryString.Value(@value));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/SubmitAppraisalFormForApproval?formId={0}&value={1}", cancellationToken, QueryString.Value(formId), QueryString.Value(value));
         }
 
-        public Task<bool> SubmitEarningDeductionDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<bool> SubmitEarningDeductionDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselOnboardCrewAPI/SubmitEarningDeductionDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselOnboardCrewAPI/SubmitEarningDeductionDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateAppraisalFormMaintainer(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> UpdateAppraisalFormMaintainer(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/UpdateAppraisalFormMaintainer?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselOnboardCrewAPI/UpdateAppraisalFormMaintainer?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateAppraisalScaleFactor(object @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateAppraisalScaleFactor(object value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/UpdateAppraisalScaleFactor?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselOnboardCrewAPI/UpdateAppraisalScaleFactor?value={0}", cancellationToken, QueryString.Value(value));
         }
     }
 }

@@ -77,9 +77,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselPMSAPI/CheckAvailableMarketPlaceOffersForPort", request, cancellationToken);
         }
 
-        public Task<string> CheckCanExecuteDefectAction(object getKeyValue, object dwoId, string vesselId, CancellationToken cancellationToken)
+        public Task<string> CheckCanExecuteDefectAction(object value, object dwoId, string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/VesselPMSAPI/CheckCanExecuteDefectAction?getKeyValue={0}&dwoId={1}&vesselId={2}", cancellationToken, QueryString.Value(getKeyValue), QueryString.Value(dwoId), QueryString.Value(vesselId));
+            return this.Get<string>("api/v1/VesselPMSAPI/CheckCanExecuteDefectAction?value={0}&dwoId={1}&vesselId={2}", cancellationToken, QueryString.Value(value), QueryString.Value(dwoId), QueryString.Value(vesselId));
         }
 
         public Task<string> CheckCanReportCOWJob(string workPlanningId, CancellationToken cancellationToken)
@@ -322,9 +322,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetComponentCounterDetailById?componentRunTimeId={0}", cancellationToken, QueryString.Value(componentRunTimeId));
         }
 
-        public Task<object> GetComponentCounterForGraph(string componentRunTimeId, DateTime minDate, object toDateTime, CancellationToken cancellationToken)
+        public Task<object> GetComponentCounterForGraph(string componentRunTimeId, DateTime minDate, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetComponentCounterForGraph?componentRunTimeId={0}&minDate={1}&toDateTime={2}", cancellationToken, QueryString.Value(componentRunTimeId), QueryString.Value(minDate), QueryString.Value(toDateTime));
+            return this.Get<object>("api/v1/VesselPMSAPI/GetComponentCounterForGraph?componentRunTimeId={0}&minDate={1}&value={2}", cancellationToken, QueryString.Value(componentRunTimeId), QueryString.Value(minDate), QueryString.Value(value));
         }
 
         public Task<object> GetComponentCountersForUpdate(object request, CancellationToken cancellationToken)
@@ -852,9 +852,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetReviseRescheduleHistory?porRequestId={0}&pwoId={1}", cancellationToken, QueryString.Value(porRequestId), QueryString.Value(pwoId));
         }
 
-        public Task<object> GetRoundWOPlannedForDetails(object getRequest, CancellationToken cancellationToken)
+        public Task<object> GetRoundWOPlannedForDetails(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetRoundWOPlannedForDetails", getRequest, cancellationToken);
+            return this.Get<object>("api/v1/VesselPMSAPI/GetRoundWOPlannedForDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetRoundsWODetailForReport(string vesselId, string workOrderId, CancellationToken cancellationToken)
@@ -1127,14 +1127,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/RemoveConsumableGradeMapping", request, cancellationToken);
         }
 
-        public Task<object> ReportPerformanceRangeWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> ReportPerformanceRangeWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/ReportPerformanceRangeWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/ReportPerformanceRangeWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportRoundWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> ReportRoundWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/ReportRoundWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/ReportRoundWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveBlockedSpareDetails(object request, CancellationToken cancellationToken)
@@ -1157,9 +1157,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/SaveCheckListAndVesselMapping?response={0}", cancellationToken, QueryString.Value(response));
         }
 
-        public Task<object> SaveDefectLinkedSpares(object request, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveDefectLinkedSpares(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveDefectLinkedSpares?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveDefectLinkedSpares?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<object> SaveFormDetail(object request, CancellationToken cancellationToken)
@@ -1167,14 +1167,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/SaveFormDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveJobDetail(object request, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveJobDetail(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveJobDetail?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveJobDetail?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveLandingBasket(object landingItems, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveLandingBasket(object landingItems, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselPMSAPI/SaveLandingBasket?value={0}", QueryString.Value(@value)), landingItems, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselPMSAPI/SaveLandingBasket?value={0}", QueryString.Value(value)), landingItems, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveLubeOilComponentGradeMapping(object request, CancellationToken cancellationToken)
@@ -1192,9 +1192,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveLubeOilRobAndConsumption", request, cancellationToken);
         }
 
-        public Task<object> SaveMeterBrokenAndReplacementReading(object counterDetail, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveMeterBrokenAndReplacementReading(object counterDetail, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveMeterBrokenAndReplacementReading?value={0}", QueryString.Value(@value)), counterDetail, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveMeterBrokenAndReplacementReading?value={0}", QueryString.Value(value)), counterDetail, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveRoundWOPlannedForDetails(object entity, CancellationToken cancellationToken)
@@ -1207,9 +1207,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SaveRoundWorkOrderRanks", request, cancellationToken);
         }
 
-        public Task<object> SaveSpareUniqueIdentifierDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveSpareUniqueIdentifierDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveSpareUniqueIdentifierDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/SaveSpareUniqueIdentifierDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveSpareValidationFromMarketplaceLog(object request, CancellationToken cancellationToken)
@@ -1287,9 +1287,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UpdateComponentCode", request, cancellationToken);
         }
 
-        public Task<object> UpdateDefectCOCDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> UpdateDefectCOCDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateDefectCOCDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateDefectCOCDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<String> UpdateHistoricalCounterReading(object entity, CancellationToken cancellationToken)
@@ -1302,19 +1302,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UpdateLandingFormCompanyDetails", request, cancellationToken);
         }
 
-        public Task<object> UpdateRangeWOReportedPerformanceStatus(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> UpdateRangeWOReportedPerformanceStatus(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateRangeWOReportedPerformanceStatus?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateRangeWOReportedPerformanceStatus?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateReportedRoundWO(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> UpdateReportedRoundWO(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateReportedRoundWO?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateReportedRoundWO?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateVesCompCounterReading(object counterComponent, bool @value, CancellationToken cancellationToken)
+        public Task<object> UpdateVesCompCounterReading(object counterComponent, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/UpdateVesCompCounterReading?counterComponent={0}&value={1}", cancellationToken, QueryString.Value(counterComponent), QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselPMSAPI/UpdateVesCompCounterReading?counterComponent={0}&value={1}", cancellationToken, QueryString.Value(counterComponent), QueryString.Value(value));
         }
 
         public Task<bool> ValidateEditClosedWorkOrder(object workOrderId, object workOrderHistoryId, CancellationToken cancellationToken)

@@ -89,19 +89,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselSEEMPAPI/SaveSeempDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveSeempVesselMasterComments(object comments, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveSeempVesselMasterComments(object comments, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselSEEMPAPI/SaveSeempVesselMasterComments?comments={0}&value={1}", cancellationToken, QueryString.Value(comments), QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselSEEMPAPI/SaveSeempVesselMasterComments?comments={0}&value={1}", cancellationToken, QueryString.Value(comments), QueryString.Value(value));
         }
 
-        public Task<object> SaveSeempVesselParameters(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveSeempVesselParameters(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVesselParameters?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVesselParameters?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveSeempVoyageMissingDetails(object seempVoyageDetails, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveSeempVoyageMissingDetails(object seempVoyageDetails, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVoyageMissingDetails?value={0}", QueryString.Value(@value)), seempVoyageDetails, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVoyageMissingDetails?value={0}", QueryString.Value(value)), seempVoyageDetails, cancellationToken);
         }
 
         public Task<object> SaveSeempWithoutVoyageDetails(object request, CancellationToken cancellationToken)
@@ -109,9 +109,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselSEEMPAPI/SaveSeempWithoutVoyageDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateSeempStatus(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateSeempStatus(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselSEEMPAPI/UpdateSeempStatus?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselSEEMPAPI/UpdateSeempStatus?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
     }
 }

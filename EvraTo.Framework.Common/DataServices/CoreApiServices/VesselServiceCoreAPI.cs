@@ -36,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/ActivateVesselInspectionTemplate?issId={0}", cancellationToken, QueryString.Value(issId));
         }
 
-        public Task<object> AddEditDefectTask(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> AddEditDefectTask(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/AddEditDefectTask?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/AddEditDefectTask?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> AddEditDefectWorkOrder(object entity, bool sendNotification, CancellationToken cancellationToken)
@@ -51,9 +51,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/AddEditDocManSubscription", request, cancellationToken);
         }
 
-        public Task<object> AddEditRAOfficeReview(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> AddEditRAOfficeReview(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/AddEditRAOfficeReview?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/AddEditRAOfficeReview?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> AddRENTEVIAEquipmentDetail(object equipmentList, CancellationToken cancellationToken)
@@ -66,9 +66,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/ApproveAdvancedNotification?ennId={0}", cancellationToken, QueryString.Value(ennId));
         }
 
-        public Task<UpdateResponse<List<string>>> ApproveCrewMemberDetail(object approveHours, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> ApproveCrewMemberDetail(object approveHours, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<List<string>>>("api/v1/VesselAPI/ApproveCrewMemberDetail?approveHours={0}&value={1}", cancellationToken, QueryString.Value(approveHours), QueryString.Value(@value));
+            return this.Get<UpdateResponse<List<string>>>("api/v1/VesselAPI/ApproveCrewMemberDetail?approveHours={0}&value={1}", cancellationToken, QueryString.Value(approveHours), QueryString.Value(value));
         }
 
         public Task<UpdateResponse<bool>> ApproveWasteDischarge(object request, CancellationToken cancellationToken)
@@ -96,14 +96,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ChangeEnvNotificationStatus", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ChangeSpareLocation(object getMoveSpareRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ChangeSpareLocation(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ChangeSpareLocation", getMoveSpareRequest, cancellationToken);
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/ChangeSpareLocation?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> ChangeVesselRegime(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> ChangeVesselRegime(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ChangeVesselRegime?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ChangeVesselRegime?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ChangeWasteDischargeStatus(object request, CancellationToken cancellationToken)
@@ -196,9 +196,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ClearCrewHoursAfterSignOff", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> CloseDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CloseDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/CloseDefectWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/CloseDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> CloseDeleteWorkOrderRequest(object entity, CancellationToken cancellationToken)
@@ -216,9 +216,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/CombineCrewWithOnBoard?refetchParameter={0}", QueryString.Value(refetchParameter)), crewDetail, cancellationToken);
         }
 
-        public Task<object> CommitCrewDailyHours(object dayComments, bool @value, CancellationToken cancellationToken)
+        public Task<object> CommitCrewDailyHours(object dayComments, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/CommitCrewDailyHours?dayComments={0}&value={1}", cancellationToken, QueryString.Value(dayComments), QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselAPI/CommitCrewDailyHours?dayComments={0}&value={1}", cancellationToken, QueryString.Value(dayComments), QueryString.Value(value));
         }
 
         public Task<object> CommitCrewMonthHistory(object crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken)
@@ -696,9 +696,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetClientFleets", request, cancellationToken);
         }
 
-        public Task<object> GetCompletedDefectWorkOrder(object getGenericVessel, CancellationToken cancellationToken)
+        public Task<object> GetCompletedDefectWorkOrder(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCompletedDefectWorkOrder?getGenericVessel={0}", cancellationToken, QueryString.Value(getGenericVessel));
+            return this.Get<object>("api/v1/VesselAPI/GetCompletedDefectWorkOrder?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetComponentBreadcrumb(object treeRequest, CancellationToken cancellationToken)
@@ -1366,9 +1366,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetGarbageDischargeDetail?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetGenericHazardAnswerTypes(bool @value, CancellationToken cancellationToken)
+        public Task<object> GetGenericHazardAnswerTypes(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetGenericHazardAnswerTypes?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselAPI/GetGenericHazardAnswerTypes?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetGroupsVisibilityByTabId(object request, CancellationToken cancellationToken)
@@ -1806,9 +1806,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetJobFactors", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetJobIntervalTypes(bool @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetJobIntervalTypes(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetJobIntervalTypes?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetJobIntervalTypes?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetJobRightPanelDetail(object jobId, CancellationToken cancellationToken)
@@ -2096,9 +2096,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetNoonCommentCategoryReasons?commentCategoryId={0}", cancellationToken, QueryString.Value(commentCategoryId));
         }
 
-        public Task<List<Lookup>> GetOMVInspectionActionType(bool @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetOMVInspectionActionType(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetOMVInspectionActionType?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetOMVInspectionActionType?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetOfficeFleets(object request, CancellationToken cancellationToken)
@@ -2311,9 +2311,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetPostponeWorkOrderDetail", request, cancellationToken);
         }
 
-        public Task<bool?> GetPostponementSetupDetails(object getPostponeSetupRequest, CancellationToken cancellationToken)
+        public Task<bool?> GetPostponementSetupDetails(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, object>("api/v1/VesselAPI/GetPostponementSetupDetails", getPostponeSetupRequest, cancellationToken);
+            return this.Get<bool?>("api/v1/VesselAPI/GetPostponementSetupDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetPreviousInspectionsForSelectedTemplateSection(object request, CancellationToken cancellationToken)
@@ -2351,9 +2351,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetQRCodeSummaryStats", request, cancellationToken);
         }
 
-        public Task<object> GetQuestionUserListDetails(Guid parse, object navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken)
+        public Task<object> GetQuestionUserListDetails(Guid value, object navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetQuestionUserListDetails?parse={0}&navigationContext={1}&userDefinedListDetail_SaveExecuted={2}", cancellationToken, QueryString.Value(parse), QueryString.Value(navigationContext), QueryString.Value(userDefinedListDetail_SaveExecuted));
+            return this.Get<object>("api/v1/VesselAPI/GetQuestionUserListDetails?value={0}&navigationContext={1}&userDefinedListDetail_SaveExecuted={2}", cancellationToken, QueryString.Value(value), QueryString.Value(navigationContext), QueryString.Value(userDefinedListDetail_SaveExecuted));
         }
 
         public Task<List<Lookup>> GetRALookupList(object items, CancellationToken cancellationToken)
@@ -2526,9 +2526,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool?, object>("api/v1/VesselAPI/GetRescheduleWorkOrderRules", request, cancellationToken);
         }
 
-        public Task<object> GetRescheduledDefectWorkOrder(object getGenericVessel, CancellationToken cancellationToken)
+        public Task<object> GetRescheduledDefectWorkOrder(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRescheduledDefectWorkOrder?getGenericVessel={0}", cancellationToken, QueryString.Value(getGenericVessel));
+            return this.Get<object>("api/v1/VesselAPI/GetRescheduledDefectWorkOrder?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetRiskAssessmentAreas(string vesselId, CancellationToken cancellationToken)
@@ -2576,9 +2576,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRoundScheduleTaskHistoryDetail", corePagedRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetRoundWorkOrdersToPostpone(object getRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> GetRoundWorkOrdersToPostpone(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetRoundWorkOrdersToPostpone", getRequest, cancellationToken);
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/GetRoundWorkOrdersToPostpone?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetScheduleTaskByComponent(object request, CancellationToken cancellationToken)
@@ -2981,14 +2981,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetUserFleets", request, cancellationToken);
         }
 
-        public Task<object> GetUserFleetsForDashboard(string @value)
+        public Task<object> GetUserFleetsForDashboard(string value)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetUserFleetsForDashboard?value={0}", QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselAPI/GetUserFleetsForDashboard?value={0}", QueryString.Value(value));
         }
 
-        public Task<object> GetUserListValues(Guid parse, object navigationContext, CancellationToken cancellationToken)
+        public Task<object> GetUserListValues(Guid value, object navigationContext, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetUserListValues?parse={0}&navigationContext={1}", cancellationToken, QueryString.Value(parse), QueryString.Value(navigationContext));
+            return this.Get<object>("api/v1/VesselAPI/GetUserListValues?value={0}&navigationContext={1}", cancellationToken, QueryString.Value(value), QueryString.Value(navigationContext));
         }
 
         public Task<List<string>> GetVIRControlRights(object inspectionId, CancellationToken cancellationToken)
@@ -3131,9 +3131,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselContractSupplierDetail", request, cancellationToken);
         }
 
-        public Task<object> GetVesselContractSupplierDetailForEdit(string convert, CancellationToken cancellationToken)
+        public Task<object> GetVesselContractSupplierDetailForEdit(string value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselContractSupplierDetailForEdit?convert={0}", cancellationToken, QueryString.Value(convert));
+            return this.Get<object>("api/v1/VesselAPI/GetVesselContractSupplierDetailForEdit?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetVesselCrewMembers(string vesselId, CancellationToken cancellationToken)
@@ -3586,9 +3586,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetWorkOrderSymptoms", cancellationToken);
         }
 
-        public Task<object> GuaranteeClaimApprovalStatus(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> GuaranteeClaimApprovalStatus(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/GuaranteeClaimApprovalStatus?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/GuaranteeClaimApprovalStatus?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<string> ImportSpareParts(object bulkSpares, CancellationToken cancellationToken)
@@ -3596,9 +3596,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselAPI/ImportSpareParts?bulkSpares={0}", cancellationToken, QueryString.Value(bulkSpares));
         }
 
-        public Task<object> IncludeAttachmentInReport(object getRequest, CancellationToken cancellationToken)
+        public Task<object> IncludeAttachmentInReport(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/IncludeAttachmentInReport", getRequest, cancellationToken);
+            return this.Get<object>("api/v1/VesselAPI/IncludeAttachmentInReport?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<UpdateResponse<bool>> IncludeSectionForInspection(object request, CancellationToken cancellationToken)
@@ -3611,29 +3611,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool?>("api/v1/VesselAPI/IsProjectCargoRequired?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> LinkedWorkHistoryListing(object getWorkHistoryRequest)
+        public Task<object> LinkedWorkHistoryListing(object value)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/LinkedWorkHistoryListing", getWorkHistoryRequest);
+            return this.Get<object>("api/v1/VesselAPI/LinkedWorkHistoryListing?value={0}", QueryString.Value(value));
         }
 
-        public Task<UpdateResponse<List<string>>> MapInventoryLocations(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> MapInventoryLocations(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<List<string>>, object>(string.Format("api/v1/VesselAPI/MapInventoryLocations?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<string>>, object>(string.Format("api/v1/VesselAPI/MapInventoryLocations?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> MapReportFormsToSystemArea(object reportFormParentMapping, bool @value, CancellationToken cancellationToken)
+        public Task<object> MapReportFormsToSystemArea(object reportFormParentMapping, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/MapReportFormsToSystemArea?reportFormParentMapping={0}&value={1}", cancellationToken, QueryString.Value(reportFormParentMapping), QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselAPI/MapReportFormsToSystemArea?reportFormParentMapping={0}&value={1}", cancellationToken, QueryString.Value(reportFormParentMapping), QueryString.Value(value));
         }
 
-        public Task<object> MapRequisitionToDefect(object request, bool @value, CancellationToken cancellationToken)
+        public Task<object> MapRequisitionToDefect(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MapRequisitionToDefect?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MapRequisitionToDefect?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> MapSpareComponent(object request, bool @value, CancellationToken cancellationToken)
+        public Task<object> MapSpareComponent(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MapSpareComponent?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MapSpareComponent?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> MapTaskWorkOrder(object request, CancellationToken cancellationToken)
@@ -3661,14 +3661,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/MigrateWorkHistoryReportForms?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<object> MoveReportForm(object request, bool @value, CancellationToken cancellationToken)
+        public Task<object> MoveReportForm(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MoveReportForm?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MoveReportForm?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> PlannedForWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> PlannedForWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/PlannedForWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/PlannedForWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> PostponeRoundWorkorder(object entity, CancellationToken cancellationToken)
@@ -3676,9 +3676,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/PostponeRoundWorkorder", entity, cancellationToken);
         }
 
-        public Task<object> PostponeWorkorder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> PostponeWorkorder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/PostponeWorkorder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/PostponeWorkorder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ProcessEditWorkRequest(object request, CancellationToken cancellationToken)
@@ -3716,24 +3716,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ReopenVesselInspectionReport", request, cancellationToken);
         }
 
-        public Task<object> ReportCertificateWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> ReportCertificateWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ReportCertificateWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ReportCertificateWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> ReportWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ReportWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/ReportWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> RescheduleDefectWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> RescheduleDefectWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/RescheduleDefectWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/RescheduleDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> RescheduleWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> RescheduleWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/RescheduleWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/RescheduleWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> RetrieveComponent(object componentId, CancellationToken cancellationToken)
@@ -3771,9 +3771,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveAccountsFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveAdvancedNotificationDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveAdvancedNotificationDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveAdvancedNotificationDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveAdvancedNotificationDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveBreakInPassage(object entity, CancellationToken cancellationToken)
@@ -3781,24 +3781,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveBreakInPassage", entity, cancellationToken);
         }
 
-        public Task<object> SaveCIICorrectionDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCIICorrectionDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCIICorrectionDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCIICorrectionDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCargoEventDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCargoEventDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoEventDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoEventDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCargoType(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCargoType(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoType?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoType?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCargoWasteDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCargoWasteDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoWasteDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCargoWasteDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveChangeInDestination(object entity, CancellationToken cancellationToken)
@@ -3811,9 +3811,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<String>, object>("api/v1/VesselAPI/SaveChangeOverHoursDetail", renteviaDetail, cancellationToken);
         }
 
-        public Task<object> SaveCharterCruiseDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCharterCruiseDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCharterCruiseDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCharterCruiseDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveClientFleet(object request, CancellationToken cancellationToken)
@@ -3821,24 +3821,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveClientFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveComponentCounterReading(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveComponentCounterReading(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentCounterReading?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentCounterReading?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveComponentDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveComponentDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveComponentRotation(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveComponentRotation(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentRotation?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveComponentRotation?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<FileDialogParameters> SaveCoverPhotograph(object getRequest, CancellationToken cancellationToken)
+        public Task<FileDialogParameters> SaveCoverPhotograph(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<FileDialogParameters, object>("api/v1/VesselAPI/SaveCoverPhotograph", getRequest, cancellationToken);
+            return this.PostAsJSon<FileDialogParameters, object>("api/v1/VesselAPI/SaveCoverPhotograph", request, cancellationToken);
         }
 
         public Task<object> SaveCrewDailyHours(object batchlist, bool refetchParameter, CancellationToken cancellationToken)
@@ -3846,9 +3846,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCrewDailyHours?refetchParameter={0}", QueryString.Value(refetchParameter)), batchlist, cancellationToken);
         }
 
-        public Task<object> SaveCrewMemberDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewMemberDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCrewMemberDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCrewMemberDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveCrewMonthHistory(object crewHorsDetailsList, object refetchParameter, CancellationToken cancellationToken)
@@ -3861,14 +3861,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCrewScheduleDetail?refetchParameter={0}", QueryString.Value(refetchParameter)), crewScheduleRecord, cancellationToken);
         }
 
-        public Task<object> SaveCrewServiceDetail(object selectedCrewMembers, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewServiceDetail(object selectedCrewMembers, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveCrewServiceDetail?selectedCrewMembers={0}&value={1}", cancellationToken, QueryString.Value(selectedCrewMembers), QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselAPI/SaveCrewServiceDetail?selectedCrewMembers={0}&value={1}", cancellationToken, QueryString.Value(selectedCrewMembers), QueryString.Value(value));
         }
 
-        public Task<object> SaveCrewSignOffDetail(object selectedCrew, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveCrewSignOffDetail(object selectedCrew, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveCrewSignOffDetail?selectedCrew={0}&value={1}", cancellationToken, QueryString.Value(selectedCrew), QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselAPI/SaveCrewSignOffDetail?selectedCrew={0}&value={1}", cancellationToken, QueryString.Value(selectedCrew), QueryString.Value(value));
         }
 
         public Task<object> SaveDefectInvestigationFinding(object request, CancellationToken cancellationToken)
@@ -3911,9 +3911,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveEngineLogBookSetup", entityCollectionToSave, cancellationToken);
         }
 
-        public Task<object> SaveEnvironmentDocument(object docList, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveEnvironmentDocument(object docList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveEnvironmentDocument?value={0}", QueryString.Value(@value)), docList, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveEnvironmentDocument?value={0}", QueryString.Value(value)), docList, cancellationToken);
         }
 
         public Task<object> SaveErrorComments(object commentlist, bool refetchParameter, CancellationToken cancellationToken)
@@ -3926,9 +3926,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveFairplayVesselDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveFaopDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveFaopDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveFaopDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveFaopDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveFindingAction(object action, CancellationToken cancellationToken)
@@ -3946,19 +3946,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveFleetMaintenance", request, cancellationToken);
         }
 
-        public Task<object> SaveGarbageDischargeDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveGarbageDischargeDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool @value, CancellationToken cancellationToken)
+        public Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeInBulk?value={0}", QueryString.Value(@value)), garbageDischargeList, cancellationToken);
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeInBulk?value={0}", QueryString.Value(value)), garbageDischargeList, cancellationToken);
         }
 
-        public Task<object> SaveGenericActivity(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveGenericActivity(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveGenericActivity?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveGenericActivity?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<bool> SaveInspectionAuditLog(object log, CancellationToken cancellationToken)
@@ -3966,9 +3966,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselAPI/SaveInspectionAuditLog?log={0}", cancellationToken, QueryString.Value(log));
         }
 
-        public Task<UpdateResponse<bool>> SaveInspectionComponentMapping(object mappedComponents, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveInspectionComponentMapping(object mappedComponents, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveInspectionComponentMapping?mappedComponents={0}&value={1}", cancellationToken, QueryString.Value(mappedComponents), QueryString.Value(@value));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveInspectionComponentMapping?mappedComponents={0}&value={1}", cancellationToken, QueryString.Value(mappedComponents), QueryString.Value(value));
         }
 
         public Task<object> SaveInspectionFinding(object findingEntity, CancellationToken cancellationToken)
@@ -4006,19 +4006,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveInspectionReportExecutiveSummary", request, cancellationToken);
         }
 
-        public Task<object> SaveInsuranceClaim(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveInsuranceClaim(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveInsuranceClaim?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveInsuranceClaim?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveInsuranceClaimAction(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveInsuranceClaimAction(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveInsuranceClaimAction?entity={0}&value={1}", cancellationToken, QueryString.Value(entity), QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselAPI/SaveInsuranceClaimAction?entity={0}&value={1}", cancellationToken, QueryString.Value(entity), QueryString.Value(value));
         }
 
-        public Task<object> SaveMachineryWasteDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveMachineryWasteDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveMachineryWasteDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveMachineryWasteDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<bool> SaveManagementFleet(object requestList, CancellationToken cancellationToken)
@@ -4031,9 +4031,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveMappedSafetyPrecaution", request, cancellationToken);
         }
 
-        public Task<object> SaveNoonReportDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveNoonReportDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveNoonReportDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveNoonReportDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<List<Lookup>> SaveOfficeFleet(object request, CancellationToken cancellationToken)
@@ -4041,9 +4041,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/SaveOfficeFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveOzoneDischargeDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveOzoneDischargeDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveOzoneDischargeDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveOzoneDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SavePayrollFleet(object request, CancellationToken cancellationToken)
@@ -4051,34 +4051,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SavePayrollFleet", request, cancellationToken);
         }
 
-        public Task<object> SavePcInventoryDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SavePcInventoryDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePcInventoryDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePcInventoryDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortCallLocationDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SavePortCallLocationDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortCallLocationDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortCallLocationDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortEvent(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SavePortEvent(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEvent?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEvent?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortEventAndRobDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SavePortEventAndRobDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEventAndRobDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEventAndRobDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortInadequaciesDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SavePortInadequaciesDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortInadequaciesDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortInadequaciesDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveRAGeneralDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveRAGeneralDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveRAGeneralDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveRAGeneralDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveRankDefaultHourDetail(object workAndRestDetailsList, bool refetchParameter, CancellationToken cancellationToken)
@@ -4096,19 +4096,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSTSparePartDetail?_cancelationToken={0}", QueryString.Value(_cancelationToken)), request, cancellationToken);
         }
 
-        public Task<object> SaveSeaPassageActivity(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveSeaPassageActivity(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSeaPassageActivity?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSeaPassageActivity?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveSewageDischargeDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveSewageDischargeDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSewageDischargeDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSewageDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveShipsureVesselCertificateDetail(object request, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveShipsureVesselCertificateDetail(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveShipsureVesselCertificateDetail?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveShipsureVesselCertificateDetail?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<object> SaveSireInspection(object inspection, CancellationToken cancellationToken)
@@ -4116,14 +4116,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/SaveSireInspection?inspection={0}", cancellationToken, QueryString.Value(inspection));
         }
 
-        public Task<object> SaveSparePartDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveSparePartDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSparePartDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSparePartDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveSparePurchaseBasket(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveSparePurchaseBasket(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/SaveSparePurchaseBasket?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/SaveSparePurchaseBasket?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> SaveStageWiseChangeOverDetail(object renteviaChangeOverDetail, CancellationToken cancellationToken)
@@ -4131,14 +4131,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/VesselAPI/SaveStageWiseChangeOverDetail", renteviaChangeOverDetail, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveStandingWorkOrder(object getSelectedStandingWO, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveStandingWorkOrder(object value, bool value2, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveStandingWorkOrder?getSelectedStandingWO={0}&value={1}", cancellationToken, QueryString.Value(getSelectedStandingWO), QueryString.Value(@value));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveStandingWorkOrder?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
-        public Task<object> SaveSupportingNotes(object entity, object @default, CancellationToken cancellationToken)
+        public Task<object> SaveSupportingNotes(object entity, object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSupportingNotes?default={0}", QueryString.Value(@default)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSupportingNotes?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveTechnicalFleet(object request, CancellationToken cancellationToken)
@@ -4151,9 +4151,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/SaveTransactionComment?comment={0}&refetchParameter={1}", cancellationToken, QueryString.Value(comment), QueryString.Value(refetchParameter));
         }
 
-        public Task<object> SaveUnplannedWorkOrder(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveUnplannedWorkOrder(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveUnplannedWorkOrder?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveUnplannedWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> SaveUserFleet(object request, CancellationToken cancellationToken)
@@ -4161,39 +4161,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveUserFleet", request, cancellationToken);
         }
 
-        public Task<object> SaveVesInventoryStockDetails(object request, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesInventoryStockDetails(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesInventoryStockDetails?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesInventoryStockDetails?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> SaveVesselAgreement(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselAgreement(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselAgreement?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselAgreement?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselAssessment(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselAssessment(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselAssessment?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselAssessment?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselCargoCraneDetail(object craneDetailsCollection, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselCargoCraneDetail(object craneDetailsCollection, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoCraneDetail?value={0}", QueryString.Value(@value)), craneDetailsCollection, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoCraneDetail?value={0}", QueryString.Value(value)), craneDetailsCollection, cancellationToken);
         }
 
-        public Task<object> SaveVesselCargoDetail(object cargoDetails, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselCargoDetail(object cargoDetails, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoDetail?value={0}", QueryString.Value(@value)), cargoDetails, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoDetail?value={0}", QueryString.Value(value)), cargoDetails, cancellationToken);
         }
 
-        public Task<object> SaveVesselCargoHoldDetail(object carDeckLoadAndDeckAreaCollection, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselCargoHoldDetail(object carDeckLoadAndDeckAreaCollection, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveVesselCargoHoldDetail?carDeckLoadAndDeckAreaCollection={0}&value={1}", cancellationToken, QueryString.Value(carDeckLoadAndDeckAreaCollection), QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselAPI/SaveVesselCargoHoldDetail?carDeckLoadAndDeckAreaCollection={0}&value={1}", cancellationToken, QueryString.Value(carDeckLoadAndDeckAreaCollection), QueryString.Value(value));
         }
 
-        public Task<object> SaveVesselCargoTankDetail(object cargoTankCollection, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselCargoTankDetail(object cargoTankCollection, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoTankDetail?value={0}", QueryString.Value(@value)), cargoTankCollection, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCargoTankDetail?value={0}", QueryString.Value(value)), cargoTankCollection, cancellationToken);
         }
 
         public Task<object> SaveVesselConfigurationDetails(object entity, CancellationToken cancellationToken)
@@ -4201,24 +4201,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveVesselConfigurationDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselContractSupplierDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselContractSupplierDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselContractSupplierDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselContractSupplierDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselCrewTabDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselCrewTabDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCrewTabDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselCrewTabDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselDocument(object newDocuments, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselDocument(object newDocuments, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveVesselDocument?newDocuments={0}&value={1}", cancellationToken, QueryString.Value(newDocuments), QueryString.Value(@value));
+            return this.Get<object>("api/v1/VesselAPI/SaveVesselDocument?newDocuments={0}&value={1}", cancellationToken, QueryString.Value(newDocuments), QueryString.Value(value));
         }
 
         public Task<object> SaveVesselDryDockIwsdetail(object request, CancellationToken cancellationToken)
@@ -4226,14 +4226,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveVesselDryDockIwsdetail", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselInspectionTemplate(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselInspectionTemplate(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselInspectionTemplate?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselInspectionTemplate?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselInventoryLocation(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselInventoryLocation(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselInventoryLocation?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselInventoryLocation?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveVesselJobDescription(object request, CancellationToken cancellationToken)
@@ -4246,64 +4246,64 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveVesselMETypeByVesselId", request, cancellationToken);
         }
 
-        public Task<object> SaveVesselManagementDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselManagementDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselManagementDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselManagementDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselNonTradingPeriodDetail(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselNonTradingPeriodDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselNonTradingPeriodDetail?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselNonTradingPeriodDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselPerformance(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselPerformance(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPerformance?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPerformance?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselPerformanceTrial(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselPerformanceTrial(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPerformanceTrial?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPerformanceTrial?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselPropellerPitch(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselPropellerPitch(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPropellerPitch?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselPropellerPitch?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselService(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselService(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselService?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselService?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselSewageHoldingTank(object items, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselSewageHoldingTank(object items, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSewageHoldingTank?value={0}", QueryString.Value(@value)), items, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSewageHoldingTank?value={0}", QueryString.Value(value)), items, cancellationToken);
         }
 
-        public Task<object> SaveVesselSpecificAttributeDetail(object attributeList, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselSpecificAttributeDetail(object attributeList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributeDetail?value={0}", QueryString.Value(@value)), attributeList, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributeDetail?value={0}", QueryString.Value(value)), attributeList, cancellationToken);
         }
 
-        public Task<object> SaveVesselSpecificAttributes(object specificsList, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselSpecificAttributes(object specificsList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributes?value={0}", QueryString.Value(@value)), specificsList, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributes?value={0}", QueryString.Value(value)), specificsList, cancellationToken);
         }
 
-        public Task<object> SaveVesselSpecificAttributesV2(object saveRequest, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVesselSpecificAttributesV2(object saveRequest, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributesV2?value={0}", QueryString.Value(@value)), saveRequest, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributesV2?value={0}", QueryString.Value(value)), saveRequest, cancellationToken);
         }
 
-        public Task<object> SaveVoyage(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVoyage(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVoyage?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVoyage?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVoyageSetupDetails(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> SaveVoyageSetupDetails(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVoyageSetupDetails?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVoyageSetupDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveWorkOrderResponsibility(object entity, CancellationToken cancellationToken)
@@ -4381,14 +4381,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SubmitEngineLogBook", request, cancellationToken);
         }
 
-        public Task<object> TransferManagementOfficeService(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> TransferManagementOfficeService(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/TransferManagementOfficeService?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/TransferManagementOfficeService?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<List<string>>> UnapproveCrewMemberDetail(object unApproveHours, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> UnapproveCrewMemberDetail(object unApproveHours, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<List<string>>>("api/v1/VesselAPI/UnapproveCrewMemberDetail?unApproveHours={0}&value={1}", cancellationToken, QueryString.Value(unApproveHours), QueryString.Value(@value));
+            return this.Get<UpdateResponse<List<string>>>("api/v1/VesselAPI/UnapproveCrewMemberDetail?unApproveHours={0}&value={1}", cancellationToken, QueryString.Value(unApproveHours), QueryString.Value(value));
         }
 
         public Task<UpdateResponse<bool>> UnmapReportForm(object request, CancellationToken cancellationToken)
@@ -4411,9 +4411,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/UpdateAddEditJobRequest", request, cancellationToken);
         }
 
-        public Task<object> UpdateDefectDueDate(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> UpdateDefectDueDate(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateDefectDueDate?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateDefectDueDate?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<bool> UpdateFutureEventsForPortCall(object request, CancellationToken cancellationToken)
@@ -4426,19 +4426,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/UpdateJobSystemArea", request, cancellationToken);
         }
 
-        public Task<object> UpdateRescheduleDefectWO(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> UpdateRescheduleDefectWO(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateRescheduleDefectWO?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateRescheduleDefectWO?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateWORescheduleStatus(object entity, bool @value, CancellationToken cancellationToken)
+        public Task<object> UpdateWORescheduleStatus(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateWORescheduleStatus?value={0}", QueryString.Value(@value)), entity, cancellationToken);
+            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/UpdateWORescheduleStatus?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateWorkOrderStatus(object request, bool @value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateWorkOrderStatus(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/UpdateWorkOrderStatus?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/UpdateWorkOrderStatus?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<bool> ValidateCanDeleteFinding(string selectedfindingId, CancellationToken cancellationToken)

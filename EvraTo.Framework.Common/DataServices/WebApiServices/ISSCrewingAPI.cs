@@ -23,9 +23,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<object> CheckIsExpensePayrolCardAvailable(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/SSCrewingAPI/CopyComplianceTemplateDetails
+        /// GET api/v1/SSCrewingAPI/CopyComplianceTemplateDetails
         /// </summary>
-        Task<string> CopyComplianceTemplateDetails(object getComplianceTemplateCopyRequest, CancellationToken cancellationToken);
+        Task<string> CopyComplianceTemplateDetails(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/FetchAirportDetails
@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetCrewPolicyDetails
         /// </summary>
-        Task<object> GetCrewPolicyDetails(object identifier, object toInt32, CancellationToken cancellationToken);
+        Task<object> GetCrewPolicyDetails(object identifier, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetCrewPolicyDetailsCount
@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeLookup
         /// </summary>
-        Task<object> GetFormTemplateTypeLookup(bool @value, CancellationToken cancellationToken);
+        Task<object> GetFormTemplateTypeLookup(bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeSummary

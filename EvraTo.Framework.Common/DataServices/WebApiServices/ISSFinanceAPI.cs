@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetAccCompanyHierarchyDetail
         /// </summary>
-        Task<object> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool @value, CancellationToken cancellationToken);
+        Task<object> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetAccounCodeDetailOfDetailLines
@@ -242,7 +242,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetCrewServiceType
         /// </summary>
-        Task<object> GetCrewServiceType(bool @value, bool @value2, CancellationToken cancellationToken);
+        Task<object> GetCrewServiceType(bool value, bool value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetDefferedIncomeMappedAcc
@@ -437,7 +437,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationCount
         /// </summary>
-        Task<object> GetLedgerClosingAutoScheduleNotificationCount(bool @value, string coyId, CancellationToken cancellationToken);
+        Task<object> GetLedgerClosingAutoScheduleNotificationCount(bool value, string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationDetails

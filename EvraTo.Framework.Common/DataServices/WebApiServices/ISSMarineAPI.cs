@@ -538,9 +538,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<object> SaveMOCLibraryDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail
+        /// GET api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveMaintainerRiskAssessmentDetail(object getSaveRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMaintainerRiskAssessmentDetail(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveMarineCausationDetail

@@ -77,11 +77,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineDaughterCraftAPI/MapUnassignedCraft
         /// </summary>
-        Task<UpdateResponse<bool>> MapUnassignedCraft(object getRequestToMap, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> MapUnassignedCraft(object value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/SSMarineDaughterCraftAPI/UpdateMovementDetails
+        /// GET api/v1/SSMarineDaughterCraftAPI/UpdateMovementDetails
         /// </summary>
-        Task<UpdateResponse<string>> UpdateMovementDetails(object getSaveRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> UpdateMovementDetails(object value, CancellationToken cancellationToken);
     }
 }

@@ -30,9 +30,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<object> GetLinkedPartDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount
+        /// GET api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount
         /// </summary>
-        Task<object> GetLocationInventoryCount(object getRequest, CancellationToken cancellationToken);
+        Task<object> GetLocationInventoryCount(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetLocationQRDetailPaged

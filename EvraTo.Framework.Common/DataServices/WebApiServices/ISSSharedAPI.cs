@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAttributeDefKeyValue
         /// </summary>
-        Task<List<Lookup>> GetAttributeDefKeyValue(object getCachedKey, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAttributeDefKeyValue(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetAuthorizationRights
@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetControlPermissionsByName
         /// </summary>
-        Task<object> GetControlPermissionsByName(string @value, CancellationToken cancellationToken);
+        Task<object> GetControlPermissionsByName(string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetCountries
@@ -81,12 +81,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetCountriesByActiveStatus
         /// </summary>
-        Task<List<Lookup>> GetCountriesByActiveStatus(bool @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCountriesByActiveStatus(bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetCountriesForLookup
         /// </summary>
-        Task<List<Lookup>> GetCountriesForLookup(string empty, string empty2, bool @value, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCountriesForLookup(string value, string value2, bool value3, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetCurrentSiteInfo
@@ -106,7 +106,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetEmailTemplateById
         /// </summary>
-        Task<object> GetEmailTemplateById(object getKeyValue, CancellationToken cancellationToken);
+        Task<object> GetEmailTemplateById(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetGlobalSettings
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetTableAttributesByName
         /// </summary>
-        Task<List<TableAttribute>> GetTableAttributesByName(string getKeyValue, CancellationToken cancellationToken);
+        Task<List<TableAttribute>> GetTableAttributesByName(string invoiceHeader, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetTableAttributesForTableList

@@ -20,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<object> GetInspectionRatingHierarchy(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy
+        /// GET api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy
         /// </summary>
-        Task<object> GetInspectionSectionAttachmentHierarchy(object getRequest, CancellationToken cancellationToken);
+        Task<object> GetInspectionSectionAttachmentHierarchy(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSVesselInspectionManagerAPI/GetOutstandingFindings

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId
         /// </summary>
-        Task<string> DownloadDocumentByMatchedId(object request, object @value, CancellationToken cancellationToken);
+        Task<string> DownloadDocumentByMatchedId(object request, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/DownloadInvoiceDocument
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetCloudTableDetailByTableName
         /// </summary>
-        Task<object> GetCloudTableDetailByTableName(string etxId, object @default, CancellationToken cancellationToken);
+        Task<object> GetCloudTableDetailByTableName(string etxId, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetCompanyMaintainerLogo

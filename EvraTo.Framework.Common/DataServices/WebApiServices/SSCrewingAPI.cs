@@ -30,9 +30,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable", request, cancellationToken);
         }
 
-        public Task<string> CopyComplianceTemplateDetails(object getComplianceTemplateCopyRequest, CancellationToken cancellationToken)
+        public Task<string> CopyComplianceTemplateDetails(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/SSCrewingAPI/CopyComplianceTemplateDetails", getComplianceTemplateCopyRequest, cancellationToken);
+            return this.Get<string>("api/v1/SSCrewingAPI/CopyComplianceTemplateDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> FetchAirportDetails(String portId, CancellationToken cancellationToken)
@@ -115,9 +115,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSCrewingAPI/GetCrewExpensesUserAssignedCoyDetails", cancellationToken);
         }
 
-        public Task<object> GetCrewPolicyDetails(object identifier, object toInt32, CancellationToken cancellationToken)
+        public Task<object> GetCrewPolicyDetails(object identifier, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetCrewPolicyDetails?identifier={0}&toInt32={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(toInt32));
+            return this.Get<object>("api/v1/SSCrewingAPI/GetCrewPolicyDetails?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
         }
 
         public Task<object> GetCrewPolicyDetailsCount(object identifier, CancellationToken cancellationToken)
@@ -160,9 +160,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSCrewingAPI/GetFormTemplateTypeDetail?fttId={0}", cancellationToken, QueryString.Value(fttId));
         }
 
-        public Task<object> GetFormTemplateTypeLookup(bool @value, CancellationToken cancellationToken)
+        public Task<object> GetFormTemplateTypeLookup(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetFormTemplateTypeLookup?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<object>("api/v1/SSCrewingAPI/GetFormTemplateTypeLookup?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetFormTemplateTypeSummary(string fttId, CancellationToken cancellationToken)

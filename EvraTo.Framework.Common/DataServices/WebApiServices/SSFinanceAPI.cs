@@ -152,9 +152,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetAccCompanyAutoAccountDetail?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
-        public Task<object> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool @value, CancellationToken cancellationToken)
+        public Task<object> GetAccCompanyHierarchyDetail(string accountingCompanyId, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetAccCompanyHierarchyDetail?accountingCompanyId={0}&value={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(@value));
+            return this.Get<object>("api/v1/SSFinanceAPI/GetAccCompanyHierarchyDetail?accountingCompanyId={0}&value={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(value));
         }
 
         public Task<object> GetAccounCodeDetailOfDetailLines(object request, CancellationToken cancellationToken)
@@ -247,9 +247,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetConsolidatedVesselSalesInvoiceById?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
-        public Task<object> GetCrewServiceType(bool @value, bool @value2, CancellationToken cancellationToken)
+        public Task<object> GetCrewServiceType(bool value, bool value2, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetCrewServiceType?value={0}&value2={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(@value2));
+            return this.Get<object>("api/v1/SSFinanceAPI/GetCrewServiceType?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
         public Task<object> GetDefferedIncomeMappedAcc(object supplierAccountingCompanyId, CancellationToken cancellationToken)
@@ -442,9 +442,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetInvHdrDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetLedgerClosingAutoScheduleNotificationCount(bool @value, string coyId, CancellationToken cancellationToken)
+        public Task<object> GetLedgerClosingAutoScheduleNotificationCount(bool value, string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationCount?value={0}&coyId={1}", cancellationToken, QueryString.Value(@value), QueryString.Value(coyId));
+            return this.Get<object>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationCount?value={0}&coyId={1}", cancellationToken, QueryString.Value(value), QueryString.Value(coyId));
         }
 
         public Task<object> GetLedgerClosingAutoScheduleNotificationDetails(object ledgerClosingAutoScheduleNotificationDetail, CancellationToken cancellationToken)

@@ -545,9 +545,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveMOCLibraryDetail", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveMaintainerRiskAssessmentDetail(object getSaveRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMaintainerRiskAssessmentDetail(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail", getSaveRequest, cancellationToken);
+            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> SaveMarineCausationDetail(object request, CancellationToken cancellationToken)

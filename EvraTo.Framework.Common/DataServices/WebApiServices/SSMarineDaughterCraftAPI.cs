@@ -82,14 +82,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineDaughterCraftAPI/GetVesselLookupForCraft", lookupRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> MapUnassignedCraft(object getRequestToMap, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> MapUnassignedCraft(object value, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineDaughterCraftAPI/MapUnassignedCraft?getRequestToMap={0}", cancellationToken, QueryString.Value(getRequestToMap));
+            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineDaughterCraftAPI/MapUnassignedCraft?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<UpdateResponse<string>> UpdateMovementDetails(object getSaveRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> UpdateMovementDetails(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/SSMarineDaughterCraftAPI/UpdateMovementDetails", getSaveRequest, cancellationToken);
+            return this.Get<UpdateResponse<string>>("api/v1/SSMarineDaughterCraftAPI/UpdateMovementDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
     }
 }

@@ -37,9 +37,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/GetLinkedPartDetails", request, cancellationToken);
         }
 
-        public Task<object> GetLocationInventoryCount(object getRequest, CancellationToken cancellationToken)
+        public Task<object> GetLocationInventoryCount(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount", getRequest, cancellationToken);
+            return this.Get<object>("api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetLocationQRDetailPaged(object request, CancellationToken cancellationToken)

@@ -46,9 +46,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetAllUserProfileList", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetAttributeDefKeyValue(object getCachedKey, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAttributeDefKeyValue(object value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetAttributeDefKeyValue?getCachedKey={0}", cancellationToken, QueryString.Value(getCachedKey));
+            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetAttributeDefKeyValue?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetAuthorizationRights(object request, CancellationToken cancellationToken)
@@ -76,9 +76,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetControlList", request, cancellationToken);
         }
 
-        public Task<object> GetControlPermissionsByName(string @value, CancellationToken cancellationToken)
+        public Task<object> GetControlPermissionsByName(string value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetControlPermissionsByName?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<object>("api/v1/SSSharedAPI/GetControlPermissionsByName?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetCountries(CountryRequest request, CancellationToken cancellationToken)
@@ -86,14 +86,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, CountryRequest>("api/v1/SSSharedAPI/GetCountries", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetCountriesByActiveStatus(bool @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCountriesByActiveStatus(bool value, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetCountriesByActiveStatus?value={0}", cancellationToken, QueryString.Value(@value));
+            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetCountriesByActiveStatus?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<List<Lookup>> GetCountriesForLookup(string empty, string empty2, bool @value, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCountriesForLookup(string value, string value2, bool value3, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetCountriesForLookup?empty={0}&empty2={1}&value={2}", cancellationToken, QueryString.Value(empty), QueryString.Value(empty2), QueryString.Value(@value));
+            return this.Get<List<Lookup>>("api/v1/SSSharedAPI/GetCountriesForLookup?value={0}&value2={1}&value3={2}", cancellationToken, QueryString.Value(value), QueryString.Value(value2), QueryString.Value(value3));
         }
 
         public Task<object> GetCurrentSiteInfo(CancellationToken cancellationToken)
@@ -111,9 +111,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<Lookup>, object>(string.Format("api/v1/SSSharedAPI/GetDepartmentList?fetchDefaults={0}", QueryString.Value(fetchDefaults)), deptFilter, cancellationToken);
         }
 
-        public Task<object> GetEmailTemplateById(object getKeyValue, CancellationToken cancellationToken)
+        public Task<object> GetEmailTemplateById(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetEmailTemplateById?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
+            return this.Get<object>("api/v1/SSSharedAPI/GetEmailTemplateById?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<GlobalSettings> GetGlobalSettings(CancellationToken cancellationToken)
@@ -186,9 +186,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetRoleList", request, cancellationToken);
         }
 
-        public Task<List<TableAttribute>> GetTableAttributesByName(string getKeyValue, CancellationToken cancellationToken)
+        public Task<List<TableAttribute>> GetTableAttributesByName(string invoiceHeader, CancellationToken cancellationToken)
         {
-            return this.Get<List<TableAttribute>>("api/v1/SSSharedAPI/GetTableAttributesByName?getKeyValue={0}", cancellationToken, QueryString.Value(getKeyValue));
+            return this.Get<List<TableAttribute>>("api/v1/SSSharedAPI/GetTableAttributesByName?invoiceHeader={0}", cancellationToken, QueryString.Value(invoiceHeader));
         }
 
         public Task<List<Lookup>> GetTableAttributesForTableList(List<string> items, CancellationToken cancellationToken)

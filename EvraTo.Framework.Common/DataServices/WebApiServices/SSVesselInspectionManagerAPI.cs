@@ -27,9 +27,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSVesselInspectionManagerAPI/GetInspectionRatingHierarchy", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionSectionAttachmentHierarchy(object getRequest, CancellationToken cancellationToken)
+        public Task<object> GetInspectionSectionAttachmentHierarchy(object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy", getRequest, cancellationToken);
+            return this.Get<object>("api/v1/SSVesselInspectionManagerAPI/GetInspectionSectionAttachmentHierarchy?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<object> GetOutstandingFindings(object searchRequest, CancellationToken cancellationToken)

@@ -49,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, object>("api/v1/VGroupDocumentAPI/DownloadDocumentAsPDF", new { request, queueRequest }, cancellationToken);
         }
 
-        public Task<string> DownloadDocumentByMatchedId(object request, object @value, CancellationToken cancellationToken)
+        public Task<string> DownloadDocumentByMatchedId(object request, object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>(string.Format("api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId?value={0}", QueryString.Value(@value)), request, cancellationToken);
+            return this.PostAsJSon<string, object>(string.Format("api/v1/VGroupDocumentAPI/DownloadDocumentByMatchedId?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<string> DownloadInvoiceDocument(object request, CancellationToken cancellationToken, CancellationToken cancellationToken2 = default)
@@ -89,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/GetCloudDocumentSearch", items, cancellationToken);
         }
 
-        public Task<object> GetCloudTableDetailByTableName(string etxId, object @default, CancellationToken cancellationToken)
+        public Task<object> GetCloudTableDetailByTableName(string etxId, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VGroupDocumentAPI/GetCloudTableDetailByTableName?etxId={0}&default={1}", cancellationToken, QueryString.Value(etxId), QueryString.Value(@default));
+            return this.Get<object>("api/v1/VGroupDocumentAPI/GetCloudTableDetailByTableName?etxId={0}&value={1}", cancellationToken, QueryString.Value(etxId), QueryString.Value(value));
         }
 
         public Task<object> GetCompanyMaintainerLogo(string companyId, CancellationToken cancellationToken)
