@@ -59,9 +59,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountServiceOMNI/GetMappedLegalEntitiesByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<Task<List<AuxiliaryResponse>>> GetVesselAuxGeneral(object vesselAuxReq, CancellationToken cancellationToken)
+        public Task<List<AuxiliaryResponse>> GetVesselAuxGeneral(object vesselAuxReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Task<List<AuxiliaryResponse>>, object>("api/v1/AccountServiceOMNI/GetVesselAuxGeneral", vesselAuxReq, cancellationToken);
+            return this.PostAsJSon<List<AuxiliaryResponse>, object>("api/v1/AccountServiceOMNI/GetVesselAuxGeneral", vesselAuxReq, cancellationToken);
         }
 
         public Task<object> SaveMappedLegalEntitiesDetails(object request, CancellationToken cancellationToken)

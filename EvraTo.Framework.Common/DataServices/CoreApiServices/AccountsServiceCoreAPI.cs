@@ -60,9 +60,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/ChangeInvoiceRouting", request, cancellationToken);
         }
 
-        public Task<object> ChangeInvoiceRoutingForEntity(object global, CancellationToken cancellationToken)
+        public Task<bool> ChangeInvoiceRoutingForEntity(object global, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ChangeInvoiceRoutingForEntity", global, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/ChangeInvoiceRoutingForEntity", global, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> ChangePartInvoiceStatus(object updatePartInvoiceReq, CancellationToken cancellationToken)
@@ -190,9 +190,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/DeleteInvSchRateDetByRowGuID", invSchRateDetReq, cancellationToken);
         }
 
-        public Task<object> DeleteInvScheduleRateDetail(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteInvScheduleRateDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/DeleteInvScheduleRateDetail", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/DeleteInvScheduleRateDetail", request, cancellationToken);
         }
 
         public Task<object> DeleteInvoiceComparator(object accountInvoicingServicesId)
@@ -200,14 +200,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/DeleteInvoiceComparator?accountInvoicingServicesId={0}", QueryString.Value(accountInvoicingServicesId));
         }
 
-        public Task<GlobalSettings> DeleteInvoiceDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteInvoiceDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<GlobalSettings, object>("api/v1/AccountsAPI/DeleteInvoiceDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/DeleteInvoiceDetails", request, cancellationToken);
         }
 
-        public Task<object> DeleteInvoiceSupportingDoc(object cloudDocumentIdentifier, CancellationToken cancellationToken)
+        public Task<bool> DeleteInvoiceSupportingDoc(string cloudDocumentIdentifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/DeleteInvoiceSupportingDoc?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
+            return this.Get<bool>("api/v1/AccountsAPI/DeleteInvoiceSupportingDoc?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
         }
 
         public Task<bool> DeleteRateSchedule(object isrId, CancellationToken cancellationToken)
@@ -230,9 +230,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/DeleteUnmatchedPoInvoice?umiId={0}", cancellationToken, QueryString.Value(umiId));
         }
 
-        public Task<object> DeleteVesselBasicServiceItem(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteVesselBasicServiceItem(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/DeleteVesselBasicServiceItem", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/DeleteVesselBasicServiceItem", request, cancellationToken);
         }
 
         public Task<UpdateResponse<List<string>>> DeleteVesselSalesInvoices(object request1, CancellationToken cancellationToken)
@@ -685,9 +685,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityAccCompanyPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken)
+        public Task<AccountingCompanyPreview> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<AccountingCompanyPreview>("api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<AccountingCompanyExtraInfoResponse> GetEntityAccountingCompanyExtraInfo(object coyId, CancellationToken cancellationToken)
@@ -1030,9 +1030,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetInvoiceBasicServiceItemByRowIdentifier?selectedBasicLineRowIdentifier={0}", cancellationToken, QueryString.Value(selectedBasicLineRowIdentifier));
         }
 
-        public Task<object> GetInvoiceByCoyAndVoucher(string accountingCompanyId, string voucherNumber, CancellationToken cancellationToken)
+        public Task<PurchaseLedgerInvoiceDetail> GetInvoiceByCoyAndVoucher(string accountingCompanyId, string voucherNumber, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceByCoyAndVoucher?accountingCompanyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(voucherNumber));
+            return this.Get<PurchaseLedgerInvoiceDetail>("api/v1/AccountsAPI/GetInvoiceByCoyAndVoucher?accountingCompanyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(voucherNumber));
         }
 
         public Task<object> GetInvoiceCompanyLogoDetails(string coyId, CancellationToken cancellationToken)
@@ -1115,9 +1115,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceScheduleRateDetails", request, cancellationToken);
         }
 
-        public Task<object> GetInvoiceSearchList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InvoiceSearchResponse>>> GetInvoiceSearchList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvoiceSearchList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InvoiceSearchResponse>>, object>("api/v1/AccountsAPI/GetInvoiceSearchList", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetInvoiceStatusCodeList(CancellationToken cancellationToken)
@@ -1505,9 +1505,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetWebWorkerBatchDetails", batchSearchRequest, cancellationToken);
         }
 
-        public Task<object> IncludeLinkedRechargeRecoveryDocument(object request, CancellationToken cancellationToken)
+        public Task<bool> IncludeLinkedRechargeRecoveryDocument(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/IncludeLinkedRechargeRecoveryDocument", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/IncludeLinkedRechargeRecoveryDocument", request, cancellationToken);
         }
 
         public Task<object> IsAccountingCompanyRateApplicable(List<string> distinct, CancellationToken cancellationToken)
@@ -1665,9 +1665,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveEntityInvoice", entity, cancellationToken);
         }
 
-        public Task<object> SaveGeneralLedgerMemo(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveGeneralLedgerMemo(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveGeneralLedgerMemo", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/SaveGeneralLedgerMemo", request, cancellationToken);
         }
 
         public Task<object> SaveGeneralLedgerVoucher(object entity, CancellationToken cancellationToken)
@@ -1715,9 +1715,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/SaveInvoiceSchedule", entity, cancellationToken);
         }
 
-        public Task<object> SaveInvoiceTemplateByCoyId(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveInvoiceTemplateByCoyId(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveInvoiceTemplateByCoyId", entity, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/SaveInvoiceTemplateByCoyId", entity, cancellationToken);
         }
 
         public Task<Boolean> SaveLedgerNotes(object entity, CancellationToken cancellationToken)
@@ -1805,9 +1805,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SetDocumentLogsForEntitySalesInvoice", request, cancellationToken);
         }
 
-        public Task<object> SetDocumentLogsForSalesInvoice(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SetDocumentLogsForSalesInvoice(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SetDocumentLogsForSalesInvoice", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/SetDocumentLogsForSalesInvoice", request, cancellationToken);
         }
 
         public Task<object> UndoEntityVoucher(object request, CancellationToken cancellationToken)
@@ -1860,9 +1860,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/UpdateEntityGLTransactionState", request, cancellationToken);
         }
 
-        public Task<object> UpdateGLTransactionState(object updGlTransactionStateReq, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateGLTransactionState(object updGlTransactionStateReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/UpdateGLTransactionState", updGlTransactionStateReq, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/UpdateGLTransactionState", updGlTransactionStateReq, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> UpdateGLTransactions(object items, CancellationToken cancellationToken)

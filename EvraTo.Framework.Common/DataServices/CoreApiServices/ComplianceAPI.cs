@@ -62,9 +62,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ComplianceAPI/SaveRule?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> SaveSubstitutions(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveSubstitutions(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ComplianceAPI/SaveSubstitutions", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/ComplianceAPI/SaveSubstitutions", request, cancellationToken);
         }
 
         public Task<string> SaveTemplateAsync(object details, CancellationToken cancellationToken)

@@ -26,14 +26,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddCrewInWorkingList(object crewWList, CancellationToken cancellationToken)
+        public Task<bool> AddCrewInWorkingList(object crewWList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/AddCrewInWorkingList", crewWList, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/AddCrewInWorkingList", crewWList, cancellationToken);
         }
 
-        public Task<object> CanPublishOptimiser(object optimiserResultRequest, CancellationToken cancellationToken)
+        public Task<bool> CanPublishOptimiser(object optimiserResultRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/CanPublishOptimiser", optimiserResultRequest, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/CanPublishOptimiser", optimiserResultRequest, cancellationToken);
         }
 
         public Task<bool> CheckContractDescriptionExists(object request, CancellationToken cancellationToken)
@@ -76,9 +76,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/CheckUserHasEditAccess?value={0}&crewPoolId={1}", cancellationToken, QueryString.Value(value), QueryString.Value(crewPoolId));
         }
 
-        public Task<object> CopyPayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> CopyPayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/CopyPayscaleRankEquivalentDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/CopyPayscaleRankEquivalentDetails", request, cancellationToken);
         }
 
         public Task<object> DeleteCrewAttributeValue(object attributeValueId, CancellationToken cancellationToken)
@@ -91,9 +91,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/DeleteCrewBankAllotment?allotmentId={0}", cancellationToken, QueryString.Value(allotmentId));
         }
 
-        public Task<object> DeleteCrewDocumentScanned(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteCrewDocumentScanned(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/DeleteCrewDocumentScanned", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/DeleteCrewDocumentScanned", request, cancellationToken);
         }
 
         public Task<bool> DeleteCrewFormalWarning(object formalWarningId, CancellationToken cancellationToken)
@@ -101,9 +101,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/DeleteCrewFormalWarning?formalWarningId={0}", cancellationToken, QueryString.Value(formalWarningId));
         }
 
-        public Task<object> DeleteCrewMarlinsTestDetail(object marlinsId, CancellationToken cancellationToken)
+        public Task<bool> DeleteCrewMarlinsTestDetail(object marlinsId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/DeleteCrewMarlinsTestDetail?marlinsId={0}", cancellationToken, QueryString.Value(marlinsId));
+            return this.Get<bool>("api/v1/CrewingAPI/DeleteCrewMarlinsTestDetail?marlinsId={0}", cancellationToken, QueryString.Value(marlinsId));
         }
 
         public Task<object> DeleteScheduledContact(object scheduledActivityList, CancellationToken cancellationToken)
@@ -121,9 +121,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/DeleteTravelDetail?travelId={0}", cancellationToken, QueryString.Value(travelId));
         }
 
-        public Task<object> DiscardOptimiserResult(object optimiserResultRequest, CancellationToken cancellationToken)
+        public Task<bool> DiscardOptimiserResult(object optimiserResultRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/DiscardOptimiserResult", optimiserResultRequest, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/DiscardOptimiserResult", optimiserResultRequest, cancellationToken);
         }
 
         public Task<object> GetAllotmentDetailsByCrewId(object request, CancellationToken cancellationToken)
@@ -1136,9 +1136,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/CrewingAPI/MarkHobGroupReportActiveInactive", request, cancellationToken);
         }
 
-        public Task<object> PublishOptimiserResult(object optimiserResultRequest, CancellationToken cancellationToken)
+        public Task<bool> PublishOptimiserResult(object optimiserResultRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/PublishOptimiserResult", optimiserResultRequest, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/PublishOptimiserResult", optimiserResultRequest, cancellationToken);
         }
 
         public Task<bool> ReOpenedTorvalixJobDetails(object request, CancellationToken cancellationToken)
@@ -1156,9 +1156,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<string>>(string.Format("api/v1/CrewingAPI/RemoveCrewFromWorkingList?flag={0}", QueryString.Value(flag)), crewToDeleteFromWorkingList, cancellationToken);
         }
 
-        public Task<object> RunPlanningOptimisation(object tempResult, CancellationToken cancellationToken)
+        public Task<string> RunPlanningOptimisation(object tempResult, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/RunPlanningOptimisation?tempResult={0}", cancellationToken, QueryString.Value(tempResult));
+            return this.Get<string>("api/v1/CrewingAPI/RunPlanningOptimisation?tempResult={0}", cancellationToken, QueryString.Value(tempResult));
         }
 
         public Task<object> SaveApprovedTorvalixDetail(object torvalixJobApproverDetails, CancellationToken cancellationToken)
@@ -1211,9 +1211,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/SaveCrewCentralisedRequestDetail?entityForSave={0}", cancellationToken, QueryString.Value(entityForSave));
         }
 
-        public Task<object> SaveCrewCloudDocumentDetailForLineup(object documentForLineupDetail, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewCloudDocumentDetailForLineup(object documentForLineupDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewCloudDocumentDetailForLineup", documentForLineupDetail, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveCrewCloudDocumentDetailForLineup", documentForLineupDetail, cancellationToken);
         }
 
         public Task<object> SaveCrewContact(object entity, CancellationToken cancellationToken)
@@ -1276,14 +1276,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/CrewingAPI/SaveCrewLineup", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewMarlinsTestDetails(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewMarlinsTestDetails(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewMarlinsTestDetails", entity, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveCrewMarlinsTestDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewMedicalHistoryDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCrewMedicalHistoryDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewMedicalHistoryDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/CrewingAPI/SaveCrewMedicalHistoryDetail", entity, cancellationToken);
         }
 
         public Task<bool> SaveCrewMemoDetails(object saveRequest, CancellationToken cancellationToken)
@@ -1341,9 +1341,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewServiceNotes", request, cancellationToken);
         }
 
-        public Task<object> SaveCrewServiceOnboardDetail(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewServiceOnboardDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewServiceOnboardDetail", entity, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveCrewServiceOnboardDetail", entity, cancellationToken);
         }
 
         public Task<object> SaveCrewServicePlannedDetail(object items, object recruitmentCellId, CancellationToken cancellationToken)
@@ -1351,9 +1351,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/CrewingAPI/SaveCrewServicePlannedDetail?recruitmentCellId={0}", QueryString.Value(recruitmentCellId)), items, cancellationToken);
         }
 
-        public Task<object> SaveCrewTrainingNeedDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCrewTrainingNeedDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewTrainingNeedDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/CrewingAPI/SaveCrewTrainingNeedDetail", entity, cancellationToken);
         }
 
         public Task<bool> SaveCrewTravelCostDetails(object changedCrewTravelCosts, CancellationToken cancellationToken)
@@ -1451,9 +1451,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SavePayscaleTemplateDetails", entity, cancellationToken);
         }
 
-        public Task<object> SavePortCrewChangeCostDetails(object changedPortCrewCosts, CancellationToken cancellationToken)
+        public Task<bool> SavePortCrewChangeCostDetails(object changedPortCrewCosts, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/SavePortCrewChangeCostDetails?changedPortCrewCosts={0}", cancellationToken, QueryString.Value(changedPortCrewCosts));
+            return this.Get<bool>("api/v1/CrewingAPI/SavePortCrewChangeCostDetails?changedPortCrewCosts={0}", cancellationToken, QueryString.Value(changedPortCrewCosts));
         }
 
         public Task<bool> SaveReliefRuleTemplateDetails(object entity, CancellationToken cancellationToken)
@@ -1461,14 +1461,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveReliefRuleTemplateDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveRunOptimiserDefaultValueDetails(object defaultValueDetails, CancellationToken cancellationToken)
+        public Task<bool> SaveRunOptimiserDefaultValueDetails(object defaultValueDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveRunOptimiserDefaultValueDetails", defaultValueDetails, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveRunOptimiserDefaultValueDetails", defaultValueDetails, cancellationToken);
         }
 
-        public Task<object> SaveSeniorityBandingDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveSeniorityBandingDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveSeniorityBandingDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveSeniorityBandingDetails", request, cancellationToken);
         }
 
         public Task<object> SaveTORVALIXRiskAssessmentDetails(object torvalixJobDetail, CancellationToken cancellationToken)
@@ -1486,9 +1486,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveUTRecipientNote", entity, cancellationToken);
         }
 
-        public Task<object> SaveWagescaleHeaderAndPayItemDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveWagescaleHeaderAndPayItemDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveWagescaleHeaderAndPayItemDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveWagescaleHeaderAndPayItemDetails", request, cancellationToken);
         }
 
         public Task<object> SearchAirportsPaged(object request, CancellationToken cancellationToken)

@@ -30,14 +30,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
         }
 
-        public Task<object> AddEditCrewAccumulators_MV(object entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
+        public Task<bool> AddEditCrewAccumulators_MV(object entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators_MV?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/GrossPayrollAPI/AddEditCrewAccumulators_MV?value={0}&isFromCrewOffsignerScreen={1}", QueryString.Value(value), QueryString.Value(isFromCrewOffsignerScreen)), entityList, cancellationToken);
         }
 
-        public Task<object> ApprovePeriodTransaction(List<string> requestedPayIds, CancellationToken cancellationToken)
+        public Task<bool> ApprovePeriodTransaction(List<string> requestedPayIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/GrossPayrollAPI/ApprovePeriodTransaction", requestedPayIds, cancellationToken);
+            return this.PostAsJSon<bool, List<string>>("api/v1/GrossPayrollAPI/ApprovePeriodTransaction", requestedPayIds, cancellationToken);
         }
 
         public Task<bool> ApprovedPayrollCrewFromValidationProcess(object value, CancellationToken cancellationToken)
@@ -45,9 +45,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/GrossPayrollAPI/ApprovedPayrollCrewFromValidationProcess?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> CheckCanSaveClientSetup(object entity, CancellationToken cancellationToken)
+        public Task<bool> CheckCanSaveClientSetup(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/CheckCanSaveClientSetup", entity, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/GrossPayrollAPI/CheckCanSaveClientSetup", entity, cancellationToken);
         }
 
         public Task<bool> CheckIfAllotmentFileImported(string fileIdentifier, string payrollPeriodId, CancellationToken cancellationToken)
@@ -125,9 +125,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/GrossPayrollAPI/ExportPayrollBulkAdjustmentMultiTypeTemplateBatch_MV?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<object> ExportPayrollBulkAdjustmentTemplateBatch(string payId, object payScaleItemId, CancellationToken cancellationToken)
+        public Task<string> ExportPayrollBulkAdjustmentTemplateBatch(string payId, object payScaleItemId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/ExportPayrollBulkAdjustmentTemplateBatch?payId={0}&payScaleItemId={1}", cancellationToken, QueryString.Value(payId), QueryString.Value(payScaleItemId));
+            return this.Get<string>("api/v1/GrossPayrollAPI/ExportPayrollBulkAdjustmentTemplateBatch?payId={0}&payScaleItemId={1}", cancellationToken, QueryString.Value(payId), QueryString.Value(payScaleItemId));
         }
 
         public Task<string> ExportPayrollBulkAdjustmentTemplateBatch_MV(string payId, object payScaleItemId, CancellationToken cancellationToken)

@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/GetVesselAuxGeneral
         /// </summary>
-        Task<Task<List<AuxiliaryResponse>>> GetVesselAuxGeneral(object vesselAuxReq, CancellationToken cancellationToken);
+        Task<List<AuxiliaryResponse>> GetVesselAuxGeneral(object vesselAuxReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/SaveMappedLegalEntitiesDetails

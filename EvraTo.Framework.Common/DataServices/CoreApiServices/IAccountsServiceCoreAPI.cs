@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangeInvoiceRoutingForEntity
         /// </summary>
-        Task<object> ChangeInvoiceRoutingForEntity(object global, CancellationToken cancellationToken);
+        Task<bool> ChangeInvoiceRoutingForEntity(object global, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangePartInvoiceStatus
@@ -184,7 +184,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteInvScheduleRateDetail
         /// </summary>
-        Task<object> DeleteInvScheduleRateDetail(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteInvScheduleRateDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteInvoiceComparator
@@ -194,12 +194,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteInvoiceDetails
         /// </summary>
-        Task<GlobalSettings> DeleteInvoiceDetails(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteInvoiceDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteInvoiceSupportingDoc
         /// </summary>
-        Task<object> DeleteInvoiceSupportingDoc(object cloudDocumentIdentifier, CancellationToken cancellationToken);
+        Task<bool> DeleteInvoiceSupportingDoc(string cloudDocumentIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteRateSchedule
@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteVesselBasicServiceItem
         /// </summary>
-        Task<object> DeleteVesselBasicServiceItem(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteVesselBasicServiceItem(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteVesselSalesInvoices
@@ -679,7 +679,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId
         /// </summary>
-        Task<object> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken);
+        Task<AccountingCompanyPreview> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAccountingCompanyExtraInfo
@@ -1024,7 +1024,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceByCoyAndVoucher
         /// </summary>
-        Task<object> GetInvoiceByCoyAndVoucher(string accountingCompanyId, string voucherNumber, CancellationToken cancellationToken);
+        Task<PurchaseLedgerInvoiceDetail> GetInvoiceByCoyAndVoucher(string accountingCompanyId, string voucherNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceCompanyLogoDetails
@@ -1109,7 +1109,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoiceSearchList
         /// </summary>
-        Task<object> GetInvoiceSearchList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InvoiceSearchResponse>>> GetInvoiceSearchList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceStatusCodeList
@@ -1499,7 +1499,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/IncludeLinkedRechargeRecoveryDocument
         /// </summary>
-        Task<object> IncludeLinkedRechargeRecoveryDocument(object request, CancellationToken cancellationToken);
+        Task<bool> IncludeLinkedRechargeRecoveryDocument(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/IsAccountingCompanyRateApplicable
@@ -1659,7 +1659,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveGeneralLedgerMemo
         /// </summary>
-        Task<object> SaveGeneralLedgerMemo(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveGeneralLedgerMemo(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveGeneralLedgerVoucher
@@ -1709,7 +1709,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvoiceTemplateByCoyId
         /// </summary>
-        Task<object> SaveInvoiceTemplateByCoyId(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveInvoiceTemplateByCoyId(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveLedgerNotes
@@ -1799,7 +1799,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SetDocumentLogsForSalesInvoice
         /// </summary>
-        Task<object> SetDocumentLogsForSalesInvoice(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SetDocumentLogsForSalesInvoice(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UndoEntityVoucher
@@ -1854,7 +1854,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateGLTransactionState
         /// </summary>
-        Task<object> UpdateGLTransactionState(object updGlTransactionStateReq, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateGLTransactionState(object updGlTransactionStateReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateGLTransactions

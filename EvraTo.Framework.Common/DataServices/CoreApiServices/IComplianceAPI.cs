@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ComplianceAPI/SaveSubstitutions
         /// </summary>
-        Task<object> SaveSubstitutions(object request, CancellationToken cancellationToken);
+        Task<bool> SaveSubstitutions(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ComplianceAPI/SaveTemplateAsync

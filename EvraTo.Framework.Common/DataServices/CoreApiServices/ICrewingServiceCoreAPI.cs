@@ -20,12 +20,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/AddCrewInWorkingList
         /// </summary>
-        Task<object> AddCrewInWorkingList(object crewWList, CancellationToken cancellationToken);
+        Task<bool> AddCrewInWorkingList(object crewWList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/CanPublishOptimiser
         /// </summary>
-        Task<object> CanPublishOptimiser(object optimiserResultRequest, CancellationToken cancellationToken);
+        Task<bool> CanPublishOptimiser(object optimiserResultRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/CheckContractDescriptionExists
@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/CopyPayscaleRankEquivalentDetails
         /// </summary>
-        Task<object> CopyPayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken);
+        Task<bool> CopyPayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/DeleteCrewAttributeValue
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/DeleteCrewDocumentScanned
         /// </summary>
-        Task<object> DeleteCrewDocumentScanned(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteCrewDocumentScanned(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/DeleteCrewFormalWarning
@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/DeleteCrewMarlinsTestDetail
         /// </summary>
-        Task<object> DeleteCrewMarlinsTestDetail(object marlinsId, CancellationToken cancellationToken);
+        Task<bool> DeleteCrewMarlinsTestDetail(object marlinsId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/DeleteScheduledContact
@@ -115,7 +115,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/DiscardOptimiserResult
         /// </summary>
-        Task<object> DiscardOptimiserResult(object optimiserResultRequest, CancellationToken cancellationToken);
+        Task<bool> DiscardOptimiserResult(object optimiserResultRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetAllotmentDetailsByCrewId
@@ -1130,7 +1130,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/PublishOptimiserResult
         /// </summary>
-        Task<object> PublishOptimiserResult(object optimiserResultRequest, CancellationToken cancellationToken);
+        Task<bool> PublishOptimiserResult(object optimiserResultRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/ReOpenedTorvalixJobDetails
@@ -1150,7 +1150,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/RunPlanningOptimisation
         /// </summary>
-        Task<object> RunPlanningOptimisation(object tempResult, CancellationToken cancellationToken);
+        Task<string> RunPlanningOptimisation(object tempResult, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveApprovedTorvalixDetail
@@ -1205,7 +1205,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewCloudDocumentDetailForLineup
         /// </summary>
-        Task<object> SaveCrewCloudDocumentDetailForLineup(object documentForLineupDetail, CancellationToken cancellationToken);
+        Task<bool> SaveCrewCloudDocumentDetailForLineup(object documentForLineupDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewContact
@@ -1270,12 +1270,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewMarlinsTestDetails
         /// </summary>
-        Task<object> SaveCrewMarlinsTestDetails(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewMarlinsTestDetails(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewMedicalHistoryDetail
         /// </summary>
-        Task<object> SaveCrewMedicalHistoryDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCrewMedicalHistoryDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewMemoDetails
@@ -1335,7 +1335,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceOnboardDetail
         /// </summary>
-        Task<object> SaveCrewServiceOnboardDetail(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewServiceOnboardDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServicePlannedDetail
@@ -1345,7 +1345,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewTrainingNeedDetail
         /// </summary>
-        Task<object> SaveCrewTrainingNeedDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCrewTrainingNeedDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/SaveCrewTravelCostDetails
@@ -1445,7 +1445,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/SavePortCrewChangeCostDetails
         /// </summary>
-        Task<object> SavePortCrewChangeCostDetails(object changedPortCrewCosts, CancellationToken cancellationToken);
+        Task<bool> SavePortCrewChangeCostDetails(object changedPortCrewCosts, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveReliefRuleTemplateDetails
@@ -1455,12 +1455,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveRunOptimiserDefaultValueDetails
         /// </summary>
-        Task<object> SaveRunOptimiserDefaultValueDetails(object defaultValueDetails, CancellationToken cancellationToken);
+        Task<bool> SaveRunOptimiserDefaultValueDetails(object defaultValueDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveSeniorityBandingDetails
         /// </summary>
-        Task<object> SaveSeniorityBandingDetails(object request, CancellationToken cancellationToken);
+        Task<bool> SaveSeniorityBandingDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveTORVALIXRiskAssessmentDetails
@@ -1480,7 +1480,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveWagescaleHeaderAndPayItemDetails
         /// </summary>
-        Task<object> SaveWagescaleHeaderAndPayItemDetails(object request, CancellationToken cancellationToken);
+        Task<bool> SaveWagescaleHeaderAndPayItemDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchAirportsPaged

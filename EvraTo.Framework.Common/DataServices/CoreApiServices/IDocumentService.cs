@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/GetDefectWorkOrderDocument
         /// </summary>
-        Task<String> GetDefectWorkOrderDocument(object value, object dwdId, ProgressIndicator progress, CancellationToken cancellationToken);
+        Task<String> GetDefectWorkOrderDocument(object value, string dwdId, ProgressIndicator progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentAPI/GetRenteviaEquipmentImage

@@ -24,12 +24,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/AddEditCrewAccumulators_MV
         /// </summary>
-        Task<object> AddEditCrewAccumulators_MV(object entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
+        Task<bool> AddEditCrewAccumulators_MV(object entityList, bool value, bool isFromCrewOffsignerScreen, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ApprovePeriodTransaction
         /// </summary>
-        Task<object> ApprovePeriodTransaction(List<string> requestedPayIds, CancellationToken cancellationToken);
+        Task<bool> ApprovePeriodTransaction(List<string> requestedPayIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ApprovedPayrollCrewFromValidationProcess
@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/CheckCanSaveClientSetup
         /// </summary>
-        Task<object> CheckCanSaveClientSetup(object entity, CancellationToken cancellationToken);
+        Task<bool> CheckCanSaveClientSetup(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/CheckIfAllotmentFileImported
@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ExportPayrollBulkAdjustmentTemplateBatch
         /// </summary>
-        Task<object> ExportPayrollBulkAdjustmentTemplateBatch(string payId, object payScaleItemId, CancellationToken cancellationToken);
+        Task<string> ExportPayrollBulkAdjustmentTemplateBatch(string payId, object payScaleItemId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ExportPayrollBulkAdjustmentTemplateBatch_MV

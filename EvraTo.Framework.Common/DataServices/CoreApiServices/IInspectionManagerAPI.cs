@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/DeleteInspectionFindingDetail
         /// </summary>
-        Task<object> DeleteInspectionFindingDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteInspectionFindingDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetFindingActionReopenDetail

@@ -14,12 +14,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/DeleteAppraisalAnswerDetail
         /// </summary>
-        Task<object> DeleteAppraisalAnswerDetail(object qalId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteAppraisalAnswerDetail(object qalId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/DeleteAppraisalQuestionDetail
         /// </summary>
-        Task<object> DeleteAppraisalQuestionDetail(object aqlId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteAppraisalQuestionDetail(object aqlId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/DeleteInsuranceHullMachinery
@@ -34,12 +34,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/DeleteQuestion
         /// </summary>
-        Task<object> DeleteQuestion(object qudId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteQuestion(object qudId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/DeleteUserDefinedList
         /// </summary>
-        Task<object> DeleteUserDefinedList(object qalId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteUserDefinedList(object qalId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetAnswerLibrary
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetAppraisalQuestionLibraryForEdit(string questionId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/MaintainerAPI/GetCompaniesAtPortByPortId
+        /// POST api/v1/MaintainerAPI/GetCompaniesAtPortByPortId
         /// </summary>
         Task<object> GetCompaniesAtPortByPortId(object parameter, CancellationToken cancellationToken);
 
@@ -182,7 +182,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetOfficeStakeholdersSetupList(bool? isAssigned, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/MaintainerAPI/GetPortAgentsByPortId
+        /// POST api/v1/MaintainerAPI/GetPortAgentsByPortId
         /// </summary>
         Task<object> GetPortAgentsByPortId(object parameter, CancellationToken cancellationToken);
 
@@ -212,7 +212,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetPortPositionAcknowledgedAlert(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/MaintainerAPI/GetPortServicesByPortId
+        /// POST api/v1/MaintainerAPI/GetPortServicesByPortId
         /// </summary>
         Task<object> GetPortServicesByPortId(object parameter, CancellationToken cancellationToken);
 

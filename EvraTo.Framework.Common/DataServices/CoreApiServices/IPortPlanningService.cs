@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PortPlanningAPI/GetPortHeaderDetails
         /// </summary>
-        Task<object> GetPortHeaderDetails(string posId, string vesselId, CancellationToken cancellationToken);
+        Task<string> GetPortHeaderDetails(string posId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortLineupCrews

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/ChangeEntityAccruals
         /// </summary>
-        Task<object> ChangeEntityAccruals(ChangeEntityAccrualRequest entity, CancellationToken cancellationToken);
+        Task<bool> ChangeEntityAccruals(ChangeEntityAccrualRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckCatalogueNameExists
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteCompanyCertificate
         /// </summary>
-        Task<object> DeleteCompanyCertificate(object cceId, CancellationToken cancellationToken);
+        Task<bool> DeleteCompanyCertificate(object cceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteCompanyGroupAssociate
@@ -164,7 +164,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteContactByContactId
         /// </summary>
-        Task<object> DeleteContactByContactId(object companyContactId, CancellationToken cancellationToken);
+        Task<bool> DeleteContactByContactId(object companyContactId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteDeliveryAddress
@@ -189,7 +189,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteTechnicalDocumentDetails
         /// </summary>
-        Task<object> DeleteTechnicalDocumentDetails(object documentIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteTechnicalDocumentDetails(object documentIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/DisputeEntityComparatorInvoice
@@ -689,7 +689,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMemoNoteTypeList
         /// </summary>
-        Task<MemoRecipientDetail> GetMemoNoteTypeList(object isReplied, CancellationToken cancellationToken);
+        Task<bool> GetMemoNoteTypeList(object isReplied, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetMemoRecipientDetails
@@ -699,7 +699,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOfficeDetailByOrder
         /// </summary>
-        Task<object> GetOfficeDetailByOrder(object request, CancellationToken cancellationToken);
+        Task<PurchaseOrderAccrual> GetOfficeDetailByOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderAccountCodeDescription
@@ -759,7 +759,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineHistory
         /// </summary>
-        Task<object> GetOrderLineHistory(object request, CancellationToken cancellationToken);
+        Task<List<OrderLineHistory>> GetOrderLineHistory(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineHistoryByInvId
@@ -1204,7 +1204,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/RequestAdditionalInfo
         /// </summary>
-        Task<object> RequestAdditionalInfo(object req, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RequestAdditionalInfo(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCategoryDetail
@@ -1234,7 +1234,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyContact
         /// </summary>
-        Task<object> SaveCompanyContact(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveCompanyContact(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyContracts
@@ -1324,7 +1324,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/SaveMemoOrderNote
         /// </summary>
-        Task<MemoRecipientDetail> SaveMemoOrderNote(object memo, CancellationToken cancellationToken);
+        Task<bool> SaveMemoOrderNote(object memo, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveOrderHeaderDetail
@@ -1409,7 +1409,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateEntInvComparatorDetail
         /// </summary>
-        Task<object> UpdateEntInvComparatorDetail(object invoiceRequest, CancellationToken cancellationToken);
+        Task<bool> UpdateEntInvComparatorDetail(object invoiceRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/DeleteEventLogs
         /// </summary>
-        Task<object> DeleteEventLogs(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteEventLogs(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/ForceFailedRecordsRequest
@@ -371,12 +371,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/IgnoreDocuments
         /// </summary>
-        Task<object> IgnoreDocuments(bool isvessel, object documentToIgnoreList, CancellationToken cancellationToken);
+        Task<bool> IgnoreDocuments(bool isvessel, object documentToIgnoreList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/MarkLogsAsReviewed
         /// </summary>
-        Task<object> MarkLogsAsReviewed(object request, CancellationToken cancellationToken);
+        Task<bool> MarkLogsAsReviewed(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/ReflagFailedRecord
@@ -386,12 +386,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/RegenerateOutPackagesV2
         /// </summary>
-        Task<object> RegenerateOutPackagesV2(object regenerateOutPackagesRequest, CancellationToken cancellationToken);
+        Task<bool> RegenerateOutPackagesV2(object regenerateOutPackagesRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/RemoveTableFieldRelation
         /// </summary>
-        Task<object> RemoveTableFieldRelation(object selectedItems, CancellationToken cancellationToken);
+        Task<bool> RemoveTableFieldRelation(object selectedItems, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/RequestMisssingPackage

@@ -173,7 +173,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/SaveReportExportTypeFiles
         /// </summary>
-        Task<object> SaveReportExportTypeFiles(object request, CancellationToken cancellationToken);
+        Task<bool> SaveReportExportTypeFiles(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/SaveReportGroup

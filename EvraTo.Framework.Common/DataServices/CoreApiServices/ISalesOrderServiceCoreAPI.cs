@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetEntityProjectDetailsById
         /// </summary>
-        Task<object> GetEntityProjectDetailsById(string projectId, CancellationToken cancellationToken);
+        Task<object> GetEntityProjectDetailsById(object projectId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntityProjectLookupSearch
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderCustomerDetail
         /// </summary>
-        Task<object> GetSalesOrderCustomerDetail(string coyId, string orderNo, CancellationToken cancellationToken);
+        Task<object> GetSalesOrderCustomerDetail(string coyId, object orderNo, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderDeliveryDetail
@@ -124,7 +124,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesOrderGeneralDetail
         /// </summary>
-        Task<object> GetSalesOrderGeneralDetail(string coyId, string orderNumber, CancellationToken cancellationToken);
+        Task<object> GetSalesOrderGeneralDetail(string coyId, object orderNumber, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSalesOrderMemoType

@@ -190,7 +190,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyServices
         /// </summary>
-        Task<object> GetCompanyServices(string companyId, CancellationToken cancellationToken = default);
+        Task<object> GetCompanyServices(object companyId, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyTypeDetailsByCompanyId
@@ -320,7 +320,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/MapCategoriesToUser
         /// </summary>
-        Task<object> MapCategoriesToUser(object request, CancellationToken cancellationToken);
+        Task<bool> MapCategoriesToUser(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveAccountPayableGroups
@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCompanyServicesV2
         /// </summary>
-        Task<object> SaveCompanyServicesV2(object request, CancellationToken cancellationToken);
+        Task<bool> SaveCompanyServicesV2(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCreditControlDetails

@@ -88,12 +88,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetHazOcsReportsForMaxView
         /// </summary>
-        Task<object> GetHazOcsReportsForMaxView(object type, object isEnteringMgmt, object isLeftMgmt, object isLeavingMgmt, string selectedVesselId);
+        Task<object> GetHazOcsReportsForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMaxView
         /// </summary>
-        Task<object> GetHazOcsSummaryForMaxView(object type, object isEnteringMgmt, object isLeftMgmt, object isLeavingMgmt, string selectedVesselId);
+        Task<object> GetHazOcsSummaryForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMinViewNew

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -50,12 +51,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/DeleteUserDefinedList
         /// </summary>
-        Task<object> DeleteUserDefinedList(object ellId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteUserDefinedList(object ellId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetAccidentallyOilDischargeTemplateDetails
         /// </summary>
-        Task<object> GetAccidentallyOilDischargeTemplateDetails(string dischargeId, CancellationToken cancellationToken);
+        Task<bool> GetAccidentallyOilDischargeTemplateDetails(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetAdditionalOperationalGeneralRemark
@@ -65,7 +66,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetAdditionalOperationalProcedureTemplateDetails
         /// </summary>
-        Task<object> GetAdditionalOperationalProcedureTemplateDetails(string dischargeId, CancellationToken cancellationToken);
+        Task<bool> GetAdditionalOperationalProcedureTemplateDetails(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetAttributesByItemCodeId
@@ -95,7 +96,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetDischargeBallastDedicatedCleanTankTemplateDetails
         /// </summary>
-        Task<object> GetDischargeBallastDedicatedCleanTankTemplateDetails(string dischargeId, CancellationToken cancellationToken);
+        Task<bool> GetDischargeBallastDedicatedCleanTankTemplateDetails(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetDischargeOfDirtyBallast
@@ -205,7 +206,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEquipmentContainingODSDetail
         /// </summary>
-        Task<object> GetEquipmentContainingODSDetail(object request, CancellationToken cancellationToken);
+        Task<PMSNavigationParameter> GetEquipmentContainingODSDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetEquipmentContainingODSDetailByVessel

@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/CheckEUMRVReportExists
         /// </summary>
-        Task<object> CheckEUMRVReportExists(object request, CancellationToken cancellationToken);
+        Task<bool> CheckEUMRVReportExists(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselEUMRVAPI/DeleteEUMRVReport
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveMeasuringEquipment
         /// </summary>
-        Task<object> SaveMeasuringEquipment(object equipmentDetails, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMeasuringEquipment(object equipmentDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveMonitoringPlanFuelTank

@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/CopyHMMComponentDetails
         /// </summary>
-        Task<object> CopyHMMComponentDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CopyHMMComponentDetails(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/DeleteHotelDefect

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Belvito;
 using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -151,7 +152,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetBelvitoProductOffers
         /// </summary>
-        Task<object> GetBelvitoProductOffers(object request, CancellationToken cancellationToken);
+        Task<List<BelvitoSupplierDetail>> GetBelvitoProductOffers(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetBelvitoProducts
@@ -541,7 +542,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLandingFormItemAvailableLocation
         /// </summary>
-        Task<object> GetLandingFormItemAvailableLocation(object vivId, CancellationToken cancellationToken);
+        Task<object> GetLandingFormItemAvailableLocation(string vivId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLandingFormItems

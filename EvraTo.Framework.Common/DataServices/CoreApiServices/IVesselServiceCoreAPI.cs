@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -110,7 +111,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CheckClientFleetDoesNotExists
         /// </summary>
-        Task<object> CheckClientFleetDoesNotExists(object entity, CancellationToken cancellationToken);
+        Task<bool> CheckClientFleetDoesNotExists(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEngineLogBookCompleted
@@ -165,7 +166,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CheckVesselCommunicationExists
         /// </summary>
-        Task<object> CheckVesselCommunicationExists(object request, CancellationToken cancellationToken);
+        Task<bool> CheckVesselCommunicationExists(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckVesselImoExists
@@ -200,12 +201,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CombineCrewWithOffice
         /// </summary>
-        Task<object> CombineCrewWithOffice(object crewDetail, object refetchParameter, CancellationToken cancellationToken);
+        Task<object> CombineCrewWithOffice(object crewDetail, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CombineCrewWithOnBoard
         /// </summary>
-        Task<object> CombineCrewWithOnBoard(object crewDetail, object refetchParameter, CancellationToken cancellationToken);
+        Task<object> CombineCrewWithOnBoard(object crewDetail, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/CommitCrewDailyHours
@@ -225,7 +226,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CopyEformHistory
         /// </summary>
-        Task<object> CopyEformHistory(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CopyEformHistory(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CopyPreviousInspectionDetails
@@ -235,7 +236,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/CreateUpdateEform
         /// </summary>
-        Task<object> CreateUpdateEform(object eformHistory, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CreateUpdateEform(object eformHistory, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeactivateNonTradingPeriod
@@ -260,12 +261,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteEformById
         /// </summary>
-        Task<object> DeleteEformById(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteEformById(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteFindingAction
         /// </summary>
-        Task<object> DeleteFindingAction(object selectedAction, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteFindingAction(object selectedAction, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteInspection
@@ -275,7 +276,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteInspectionFinding
         /// </summary>
-        Task<object> DeleteInspectionFinding(object findingEntity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteInspectionFinding(object findingEntity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteInspectionOmvScreening
@@ -620,7 +621,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCargoWasteType
         /// </summary>
-        Task<List<Lookup>> GetCargoWasteType(object request, CancellationToken cancellationToken);
+        Task<bool> GetCargoWasteType(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCatalogueSectionDetail
@@ -985,7 +986,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectWorkBasket
         /// </summary>
-        Task<object> GetDefectWorkBasket(object corePagedRequest, CancellationToken cancellationToken);
+        Task<bool> GetDefectWorkBasket(object corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectWorkOrderAttribute
@@ -2110,7 +2111,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetOilItemSubCode
         /// </summary>
-        Task<List<Lookup>> GetOilItemSubCode(object request, CancellationToken cancellationToken);
+        Task<bool> GetOilItemSubCode(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetOnboardCrewDetailById
@@ -2343,9 +2344,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetQRCodeSummaryStats(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetQuestionUserListDetails
+        /// POST api/v1/VesselAPI/GetQuestionUserListDetails
         /// </summary>
-        Task<object> GetQuestionUserListDetails(Guid value, object navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken);
+        Task<object> GetQuestionUserListDetails(Guid value, INavigationContext navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRALookupList
@@ -2978,9 +2979,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetUserFleetsForDashboard(string value);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetUserListValues
+        /// POST api/v1/VesselAPI/GetUserListValues
         /// </summary>
-        Task<object> GetUserListValues(Guid value, object navigationContext, CancellationToken cancellationToken);
+        Task<object> GetUserListValues(Guid value, INavigationContext navigationContext, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVIRControlRights
@@ -3625,7 +3626,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/MapSpareComponent
         /// </summary>
-        Task<object> MapSpareComponent(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> MapSpareComponent(object request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapTaskWorkOrder
@@ -3635,7 +3636,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/MapUsersToFleet
         /// </summary>
-        Task<List<Lookup>> MapUsersToFleet(object request, CancellationToken cancellationToken);
+        Task<bool> MapUsersToFleet(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapWorkOrderWithJSA
@@ -3700,7 +3701,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ReopenFindingAction
         /// </summary>
-        Task<object> ReopenFindingAction(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenFindingAction(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ReopenVesselInspectionReport
@@ -3760,7 +3761,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveAccountsFleet
         /// </summary>
-        Task<object> SaveAccountsFleet(object request, CancellationToken cancellationToken);
+        Task<bool> SaveAccountsFleet(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveAdvancedNotificationDetail
@@ -3810,7 +3811,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveClientFleet
         /// </summary>
-        Task<object> SaveClientFleet(object request, CancellationToken cancellationToken);
+        Task<bool> SaveClientFleet(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveComponentCounterReading
@@ -3905,7 +3906,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEnvironmentDocument
         /// </summary>
-        Task<object> SaveEnvironmentDocument(object docList, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEnvironmentDocument(object docList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveErrorComments
@@ -3925,7 +3926,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/SaveFindingAction
         /// </summary>
-        Task<object> SaveFindingAction(object action, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveFindingAction(object action, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveFleetDetails
@@ -3965,7 +3966,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/SaveInspectionFinding
         /// </summary>
-        Task<object> SaveInspectionFinding(object findingEntity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveInspectionFinding(object findingEntity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveInspectionNew
@@ -3975,7 +3976,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/SaveInspectionOmvScreening
         /// </summary>
-        Task<object> SaveInspectionOmvScreening(object screening, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveInspectionOmvScreening(object screening, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveInspectionRatingComment
@@ -4010,7 +4011,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveMachineryWasteDetail
         /// </summary>
-        Task<object> SaveMachineryWasteDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMachineryWasteDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveManagementFleet
@@ -4040,7 +4041,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SavePayrollFleet
         /// </summary>
-        Task<object> SavePayrollFleet(object request, CancellationToken cancellationToken);
+        Task<bool> SavePayrollFleet(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePcInventoryDetails
@@ -4135,7 +4136,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveTechnicalFleet
         /// </summary>
-        Task<object> SaveTechnicalFleet(object request, CancellationToken cancellationToken);
+        Task<bool> SaveTechnicalFleet(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveTransactionComment

@@ -18,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> DeleteInspectionFindingDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteInspectionFindingDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/DeleteInspectionFindingDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/InspectionManagerAPI/DeleteInspectionFindingDetail", request, cancellationToken);
         }
 
         public Task<object> GetFindingActionReopenDetail(object request, CancellationToken cancellationToken)

@@ -20,14 +20,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> DeleteAppraisalAnswerDetail(object qalId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteAppraisalAnswerDetail(object qalId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/DeleteAppraisalAnswerDetail?qalId={0}", cancellationToken, QueryString.Value(qalId));
+            return this.Get<UpdateResponse<bool>>("api/v1/MaintainerAPI/DeleteAppraisalAnswerDetail?qalId={0}", cancellationToken, QueryString.Value(qalId));
         }
 
-        public Task<object> DeleteAppraisalQuestionDetail(object aqlId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteAppraisalQuestionDetail(object aqlId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/DeleteAppraisalQuestionDetail?aqlId={0}", cancellationToken, QueryString.Value(aqlId));
+            return this.Get<UpdateResponse<bool>>("api/v1/MaintainerAPI/DeleteAppraisalQuestionDetail?aqlId={0}", cancellationToken, QueryString.Value(aqlId));
         }
 
         public Task<bool> DeleteInsuranceHullMachinery(string hmId, CancellationToken cancellationToken)
@@ -40,14 +40,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/MaintainerAPI/DeleteInsurancePIClub?piClubId={0}", cancellationToken, QueryString.Value(piClubId));
         }
 
-        public Task<object> DeleteQuestion(object qudId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteQuestion(object qudId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/DeleteQuestion?qudId={0}", cancellationToken, QueryString.Value(qudId));
+            return this.Get<UpdateResponse<bool>>("api/v1/MaintainerAPI/DeleteQuestion?qudId={0}", cancellationToken, QueryString.Value(qudId));
         }
 
-        public Task<object> DeleteUserDefinedList(object qalId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteUserDefinedList(object qalId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/DeleteUserDefinedList?qalId={0}", cancellationToken, QueryString.Value(qalId));
+            return this.Get<UpdateResponse<bool>>("api/v1/MaintainerAPI/DeleteUserDefinedList?qalId={0}", cancellationToken, QueryString.Value(qalId));
         }
 
         public Task<List<Lookup>> GetAnswerLibrary(CancellationToken cancellationToken)
@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<object> GetCompaniesAtPortByPortId(object parameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetCompaniesAtPortByPortId?parameter={0}", cancellationToken, QueryString.Value(parameter));
+            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetCompaniesAtPortByPortId", parameter, cancellationToken);
         }
 
         public Task<object> GetCrewMeetingGuidelines(CancellationToken cancellationToken)
@@ -192,7 +192,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<object> GetPortAgentsByPortId(object parameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetPortAgentsByPortId?parameter={0}", cancellationToken, QueryString.Value(parameter));
+            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetPortAgentsByPortId", parameter, cancellationToken);
         }
 
         public Task<object> GetPortAlertLogs(object request, CancellationToken cancellationToken)
@@ -222,7 +222,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 
         public Task<object> GetPortServicesByPortId(object parameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetPortServicesByPortId?parameter={0}", cancellationToken, QueryString.Value(parameter));
+            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetPortServicesByPortId", parameter, cancellationToken);
         }
 
         public Task<object> GetQuestionById(string questionId, CancellationToken cancellationToken)

@@ -83,9 +83,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortCallHeaderDetails", request, cancellationToken);
         }
 
-        public Task<object> GetPortHeaderDetails(string posId, string vesselId, CancellationToken cancellationToken)
+        public Task<string> GetPortHeaderDetails(string posId, string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PortPlanningAPI/GetPortHeaderDetails?posId={0}&vesselId={1}", cancellationToken, QueryString.Value(posId), QueryString.Value(vesselId));
+            return this.Get<string>("api/v1/PortPlanningAPI/GetPortHeaderDetails?posId={0}&vesselId={1}", cancellationToken, QueryString.Value(posId), QueryString.Value(vesselId));
         }
 
         public Task<object> GetPortLineupCrews(object request, CancellationToken cancellationToken)

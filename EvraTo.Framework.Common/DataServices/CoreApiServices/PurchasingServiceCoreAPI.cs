@@ -50,9 +50,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<OrderAccrualDetail, ChangeAccrualRequest>("api/v1/PurchasingAPI/ChangeAccruals", accrualDetails, cancellationToken);
         }
 
-        public Task<object> ChangeEntityAccruals(ChangeEntityAccrualRequest entity, CancellationToken cancellationToken)
+        public Task<bool> ChangeEntityAccruals(ChangeEntityAccrualRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ChangeEntityAccrualRequest>("api/v1/PurchasingAPI/ChangeEntityAccruals", entity, cancellationToken);
+            return this.PostAsJSon<bool, ChangeEntityAccrualRequest>("api/v1/PurchasingAPI/ChangeEntityAccruals", entity, cancellationToken);
         }
 
         public Task<object> CheckCatalogueNameExists(object request, CancellationToken cancellationToken)
@@ -150,9 +150,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/CreateEntitySericeRequisition", request, cancellationToken);
         }
 
-        public Task<object> DeleteCompanyCertificate(object cceId, CancellationToken cancellationToken)
+        public Task<bool> DeleteCompanyCertificate(object cceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/DeleteCompanyCertificate?cceId={0}", cancellationToken, QueryString.Value(cceId));
+            return this.Get<bool>("api/v1/PurchasingAPI/DeleteCompanyCertificate?cceId={0}", cancellationToken, QueryString.Value(cceId));
         }
 
         public Task<bool> DeleteCompanyGroupAssociate(object cgaId, CancellationToken cancellationToken)
@@ -170,9 +170,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/PurchasingAPI/DeleteComparatorExceptionInvoice?incId={0}", cancellationToken, QueryString.Value(incId));
         }
 
-        public Task<object> DeleteContactByContactId(object companyContactId, CancellationToken cancellationToken)
+        public Task<bool> DeleteContactByContactId(object companyContactId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/DeleteContactByContactId?companyContactId={0}", cancellationToken, QueryString.Value(companyContactId));
+            return this.Get<bool>("api/v1/PurchasingAPI/DeleteContactByContactId?companyContactId={0}", cancellationToken, QueryString.Value(companyContactId));
         }
 
         public Task<bool> DeleteDeliveryAddress(object deaId, CancellationToken cancellationToken)
@@ -195,9 +195,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PurchasingAPI/DeleteTechnicalDocument?docId={0}", cancellationToken, QueryString.Value(docId));
         }
 
-        public Task<object> DeleteTechnicalDocumentDetails(object documentIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteTechnicalDocumentDetails(object documentIdentifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/DeleteTechnicalDocumentDetails?documentIdentifier={0}", cancellationToken, QueryString.Value(documentIdentifier));
+            return this.Get<UpdateResponse<bool>>("api/v1/PurchasingAPI/DeleteTechnicalDocumentDetails?documentIdentifier={0}", cancellationToken, QueryString.Value(documentIdentifier));
         }
 
         public Task<UpdateResponse<Boolean>> DisputeEntityComparatorInvoice(object request, CancellationToken cancellationToken)
@@ -695,9 +695,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetMemoDetailById?morId={0}", cancellationToken, QueryString.Value(morId));
         }
 
-        public Task<MemoRecipientDetail> GetMemoNoteTypeList(object isReplied, CancellationToken cancellationToken)
+        public Task<bool> GetMemoNoteTypeList(object isReplied, CancellationToken cancellationToken)
         {
-            return this.Get<MemoRecipientDetail>("api/v1/PurchasingAPI/GetMemoNoteTypeList?isReplied={0}", cancellationToken, QueryString.Value(isReplied));
+            return this.Get<bool>("api/v1/PurchasingAPI/GetMemoNoteTypeList?isReplied={0}", cancellationToken, QueryString.Value(isReplied));
         }
 
         public Task<MemoRecipientDetail> GetMemoRecipientDetails(object request, CancellationToken cancellationToken)
@@ -705,9 +705,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<MemoRecipientDetail, object>("api/v1/PurchasingAPI/GetMemoRecipientDetails", request, cancellationToken);
         }
 
-        public Task<object> GetOfficeDetailByOrder(object request, CancellationToken cancellationToken)
+        public Task<PurchaseOrderAccrual> GetOfficeDetailByOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOfficeDetailByOrder", request, cancellationToken);
+            return this.PostAsJSon<PurchaseOrderAccrual, object>("api/v1/PurchasingAPI/GetOfficeDetailByOrder", request, cancellationToken);
         }
 
         public Task<string> GetOrderAccountCodeDescription(object request, CancellationToken cancellationToken)
@@ -765,9 +765,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderLineDetailsForPOInvoice", request, cancellationToken);
         }
 
-        public Task<object> GetOrderLineHistory(object request, CancellationToken cancellationToken)
+        public Task<List<OrderLineHistory>> GetOrderLineHistory(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderLineHistory", request, cancellationToken);
+            return this.PostAsJSon<List<OrderLineHistory>, object>("api/v1/PurchasingAPI/GetOrderLineHistory", request, cancellationToken);
         }
 
         public Task<object> GetOrderLineHistoryByInvId(object request, CancellationToken cancellationToken)
@@ -1210,9 +1210,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/RemoveOrderLineItems", request, cancellationToken);
         }
 
-        public Task<object> RequestAdditionalInfo(object req, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RequestAdditionalInfo(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/RequestAdditionalInfo", req, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/RequestAdditionalInfo", req, cancellationToken);
         }
 
         public Task<string> SaveCategoryDetail(object request, CancellationToken cancellationToken)
@@ -1240,9 +1240,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveCompanyCompliance", request, cancellationToken);
         }
 
-        public Task<object> SaveCompanyContact(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCompanyContact(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveCompanyContact", entity, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/SaveCompanyContact", entity, cancellationToken);
         }
 
         public Task<bool> SaveCompanyContracts(object request, CancellationToken cancellationToken)
@@ -1330,9 +1330,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveInvoiceAddress", request, cancellationToken);
         }
 
-        public Task<MemoRecipientDetail> SaveMemoOrderNote(object memo, CancellationToken cancellationToken)
+        public Task<bool> SaveMemoOrderNote(object memo, CancellationToken cancellationToken)
         {
-            return this.Get<MemoRecipientDetail>("api/v1/PurchasingAPI/SaveMemoOrderNote?memo={0}", cancellationToken, QueryString.Value(memo));
+            return this.Get<bool>("api/v1/PurchasingAPI/SaveMemoOrderNote?memo={0}", cancellationToken, QueryString.Value(memo));
         }
 
         public Task<UpdateResponse<bool>> SaveOrderHeaderDetail(object entity, CancellationToken cancellationToken)
@@ -1415,9 +1415,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/UpdateDeliverySummary", entity, cancellationToken);
         }
 
-        public Task<object> UpdateEntInvComparatorDetail(object invoiceRequest, CancellationToken cancellationToken)
+        public Task<bool> UpdateEntInvComparatorDetail(object invoiceRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/UpdateEntInvComparatorDetail", invoiceRequest, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/UpdateEntInvComparatorDetail", invoiceRequest, cancellationToken);
         }
 
         public Task<object> UpdateEntInvUnmatchedInvoice(object value, CancellationToken cancellationToken)

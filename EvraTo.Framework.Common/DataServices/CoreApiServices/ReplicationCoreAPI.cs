@@ -27,9 +27,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/AddManualConflictRequest", request, cancellationToken);
         }
 
-        public Task<object> DeleteEventLogs(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteEventLogs(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/DeleteEventLogs", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/DeleteEventLogs", request, cancellationToken);
         }
 
         public Task<SpecialisedObservableCollection<MenuItem>> ForceFailedRecordsRequest(object failedRecordTablesInfo, CancellationToken cancellationToken)
@@ -377,14 +377,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ReplicationAPI/GetVesselReplicationSummary", cancellationToken);
         }
 
-        public Task<object> IgnoreDocuments(bool isvessel, object documentToIgnoreList, CancellationToken cancellationToken)
+        public Task<bool> IgnoreDocuments(bool isvessel, object documentToIgnoreList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/ReplicationAPI/IgnoreDocuments?isvessel={0}", QueryString.Value(isvessel)), documentToIgnoreList, cancellationToken);
+            return this.PostAsJSon<bool, object>(string.Format("api/v1/ReplicationAPI/IgnoreDocuments?isvessel={0}", QueryString.Value(isvessel)), documentToIgnoreList, cancellationToken);
         }
 
-        public Task<object> MarkLogsAsReviewed(object request, CancellationToken cancellationToken)
+        public Task<bool> MarkLogsAsReviewed(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/MarkLogsAsReviewed", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/MarkLogsAsReviewed", request, cancellationToken);
         }
 
         public Task<bool> ReflagFailedRecord(object reflagFailedRecordList, object value, CancellationToken cancellationToken)
@@ -392,14 +392,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>(string.Format("api/v1/ReplicationAPI/ReflagFailedRecord?value={0}", QueryString.Value(value)), reflagFailedRecordList, cancellationToken);
         }
 
-        public Task<object> RegenerateOutPackagesV2(object regenerateOutPackagesRequest, CancellationToken cancellationToken)
+        public Task<bool> RegenerateOutPackagesV2(object regenerateOutPackagesRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/RegenerateOutPackagesV2", regenerateOutPackagesRequest, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/RegenerateOutPackagesV2", regenerateOutPackagesRequest, cancellationToken);
         }
 
-        public Task<object> RemoveTableFieldRelation(object selectedItems, CancellationToken cancellationToken)
+        public Task<bool> RemoveTableFieldRelation(object selectedItems, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/RemoveTableFieldRelation", selectedItems, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/RemoveTableFieldRelation", selectedItems, cancellationToken);
         }
 
         public Task<object> RequestMisssingPackage(object siteId, CancellationToken cancellationToken)

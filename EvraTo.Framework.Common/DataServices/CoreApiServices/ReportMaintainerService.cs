@@ -179,9 +179,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/SaveReportDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveReportExportTypeFiles(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveReportExportTypeFiles(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/SaveReportExportTypeFiles", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/SaveReportExportTypeFiles", request, cancellationToken);
         }
 
         public Task<bool> SaveReportGroup(object reportGroup, CancellationToken cancellationToken)

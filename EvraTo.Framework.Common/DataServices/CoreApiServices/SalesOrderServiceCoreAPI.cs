@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<TableAttribute>, object>("api/v1/SalesOrderAPI/GetEntityProjectByCoyAndCode", request, cancellationToken);
         }
 
-        public Task<object> GetEntityProjectDetailsById(string projectId, CancellationToken cancellationToken)
+        public Task<object> GetEntityProjectDetailsById(object projectId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/SalesOrderAPI/GetEntityProjectDetailsById?projectId={0}", cancellationToken, QueryString.Value(projectId));
         }
@@ -115,7 +115,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/SalesOrderAPI/GetSaleOrderLineDetails", request, cancellationToken);
         }
 
-        public Task<object> GetSalesOrderCustomerDetail(string coyId, string orderNo, CancellationToken cancellationToken)
+        public Task<object> GetSalesOrderCustomerDetail(string coyId, object orderNo, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/SalesOrderAPI/GetSalesOrderCustomerDetail?coyId={0}&orderNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(orderNo));
         }
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/GetSalesOrderDetails", request, cancellationToken);
         }
 
-        public Task<object> GetSalesOrderGeneralDetail(string coyId, string orderNumber, CancellationToken cancellationToken)
+        public Task<object> GetSalesOrderGeneralDetail(string coyId, object orderNumber, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/SalesOrderAPI/GetSalesOrderGeneralDetail?coyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(orderNumber));
         }

@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetCompanyServiceAndClientsMapping?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCompanyServices(string companyId, CancellationToken cancellationToken = default)
+        public Task<object> GetCompanyServices(object companyId, CancellationToken cancellationToken = default)
         {
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyServices?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
@@ -326,9 +326,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/IsMakerAttached?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> MapCategoriesToUser(object request, CancellationToken cancellationToken)
+        public Task<bool> MapCategoriesToUser(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/MapCategoriesToUser", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/MapCategoriesToUser", request, cancellationToken);
         }
 
         public Task<object> SaveAccountPayableGroups(object entity)
@@ -356,9 +356,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/SaveCompanyPaymentTerms?companyPayment={0}", QueryString.Value(companyPayment));
         }
 
-        public Task<object> SaveCompanyServicesV2(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveCompanyServicesV2(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyServicesV2", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyServicesV2", request, cancellationToken);
         }
 
         public Task<object> SaveCreditControlDetails(object entity)

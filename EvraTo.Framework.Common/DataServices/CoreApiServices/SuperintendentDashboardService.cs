@@ -94,12 +94,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/SuperintendentDashboardAPI/GetFleetIdBySiteId?identifier={0}", QueryString.Value(identifier));
         }
 
-        public Task<object> GetHazOcsReportsForMaxView(object type, object isEnteringMgmt, object isLeftMgmt, object isLeavingMgmt, string selectedVesselId)
+        public Task<object> GetHazOcsReportsForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId)
         {
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetHazOcsReportsForMaxView?type={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedVesselId={4}", QueryString.Value(type), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedVesselId));
         }
 
-        public Task<object> GetHazOcsSummaryForMaxView(object type, object isEnteringMgmt, object isLeftMgmt, object isLeavingMgmt, string selectedVesselId)
+        public Task<object> GetHazOcsSummaryForMaxView(int type, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedVesselId)
         {
             return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetHazOcsSummaryForMaxView?type={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedVesselId={4}", QueryString.Value(type), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedVesselId));
         }

@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -56,14 +57,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselENVMANAPI/CheckRequisitionMappedAgainstODSSupplyLog", request, cancellationToken);
         }
 
-        public Task<object> DeleteUserDefinedList(object ellId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteUserDefinedList(object ellId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/DeleteUserDefinedList?ellId={0}", cancellationToken, QueryString.Value(ellId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselENVMANAPI/DeleteUserDefinedList?ellId={0}", cancellationToken, QueryString.Value(ellId));
         }
 
-        public Task<object> GetAccidentallyOilDischargeTemplateDetails(string dischargeId, CancellationToken cancellationToken)
+        public Task<bool> GetAccidentallyOilDischargeTemplateDetails(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetAccidentallyOilDischargeTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<bool>("api/v1/VesselENVMANAPI/GetAccidentallyOilDischargeTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<object> GetAdditionalOperationalGeneralRemark(string dischargeId, CancellationToken cancellationToken)
@@ -71,9 +72,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselENVMANAPI/GetAdditionalOperationalGeneralRemark?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
-        public Task<object> GetAdditionalOperationalProcedureTemplateDetails(string dischargeId, CancellationToken cancellationToken)
+        public Task<bool> GetAdditionalOperationalProcedureTemplateDetails(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetAdditionalOperationalProcedureTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<bool>("api/v1/VesselENVMANAPI/GetAdditionalOperationalProcedureTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<List<Lookup>> GetAttributesByItemCodeId(string enoId, CancellationToken cancellationToken)
@@ -101,9 +102,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselENVMANAPI/GetCleaningTankAndDischargeBallastDetail?wasteDischargeId={0}", cancellationToken, QueryString.Value(wasteDischargeId));
         }
 
-        public Task<object> GetDischargeBallastDedicatedCleanTankTemplateDetails(string dischargeId, CancellationToken cancellationToken)
+        public Task<bool> GetDischargeBallastDedicatedCleanTankTemplateDetails(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselENVMANAPI/GetDischargeBallastDedicatedCleanTankTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<bool>("api/v1/VesselENVMANAPI/GetDischargeBallastDedicatedCleanTankTemplateDetails?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<object> GetDischargeOfDirtyBallast(string dischargeId, CancellationToken cancellationToken)
@@ -211,9 +212,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEnvironmentalManagerAttributeLookup", items, cancellationToken);
         }
 
-        public Task<object> GetEquipmentContainingODSDetail(object request, CancellationToken cancellationToken)
+        public Task<PMSNavigationParameter> GetEquipmentContainingODSDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselENVMANAPI/GetEquipmentContainingODSDetail", request, cancellationToken);
+            return this.PostAsJSon<PMSNavigationParameter, object>("api/v1/VesselENVMANAPI/GetEquipmentContainingODSDetail", request, cancellationToken);
         }
 
         public Task<object> GetEquipmentContainingODSDetailByVessel(object id, CancellationToken cancellationToken)

@@ -21,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> CheckEUMRVReportExists(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckEUMRVReportExists(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselEUMRVAPI/CheckEUMRVReportExists", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/VesselEUMRVAPI/CheckEUMRVReportExists", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteEUMRVReport(object evhId, CancellationToken cancellationToken)
@@ -136,9 +136,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselEUMRVAPI/SaveFuelTypeAndEmissionFactor", entity, cancellationToken);
         }
 
-        public Task<object> SaveMeasuringEquipment(object equipmentDetails, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMeasuringEquipment(object equipmentDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselEUMRVAPI/SaveMeasuringEquipment", equipmentDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveMeasuringEquipment", equipmentDetails, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveMonitoringPlanFuelTank(string vesselId, object fuelTankList, CancellationToken cancellationToken)

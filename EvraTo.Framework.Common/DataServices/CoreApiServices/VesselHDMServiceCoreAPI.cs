@@ -35,9 +35,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHDMAPI/CanCopyHMMComponentDetails?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<object> CopyHMMComponentDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CopyHMMComponentDetails(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHDMAPI/CopyHMMComponentDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHDMAPI/CopyHMMComponentDetails", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteHotelDefect(object entity, bool value, CancellationToken cancellationToken)

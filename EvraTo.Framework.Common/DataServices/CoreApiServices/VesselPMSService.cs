@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Belvito;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
@@ -157,9 +158,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetBelvitoCategories", request, cancellationToken);
         }
 
-        public Task<object> GetBelvitoProductOffers(object request, CancellationToken cancellationToken)
+        public Task<List<BelvitoSupplierDetail>> GetBelvitoProductOffers(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetBelvitoProductOffers", request, cancellationToken);
+            return this.PostAsJSon<List<BelvitoSupplierDetail>, object>("api/v1/VesselPMSAPI/GetBelvitoProductOffers", request, cancellationToken);
         }
 
         public Task<object> GetBelvitoProducts(object request, CancellationToken cancellationToken)
@@ -547,7 +548,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselPMSAPI/GetLandingFormDetail?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
         }
 
-        public Task<object> GetLandingFormItemAvailableLocation(object vivId, CancellationToken cancellationToken)
+        public Task<object> GetLandingFormItemAvailableLocation(string vivId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/VesselPMSAPI/GetLandingFormItemAvailableLocation?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }

@@ -12,6 +12,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -116,9 +117,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CheckCanCreateUserFleet", entity, cancellationToken);
         }
 
-        public Task<object> CheckClientFleetDoesNotExists(object entity, CancellationToken cancellationToken)
+        public Task<bool> CheckClientFleetDoesNotExists(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/CheckClientFleetDoesNotExists", entity, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CheckClientFleetDoesNotExists", entity, cancellationToken);
         }
 
         public Task<object> CheckEngineLogBookCompleted(object request, CancellationToken cancellationToken)
@@ -171,9 +172,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselAPI/CheckRootAndDirectCauseExistsForFinding?findingId={0}", cancellationToken, QueryString.Value(findingId));
         }
 
-        public Task<object> CheckVesselCommunicationExists(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckVesselCommunicationExists(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/CheckVesselCommunicationExists", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CheckVesselCommunicationExists", request, cancellationToken);
         }
 
         public Task<object> CheckVesselImoExists(object request, CancellationToken cancellationToken)
@@ -206,12 +207,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/CloseDeleteWorkOrderRequest", entity, cancellationToken);
         }
 
-        public Task<object> CombineCrewWithOffice(object crewDetail, object refetchParameter, CancellationToken cancellationToken)
+        public Task<object> CombineCrewWithOffice(object crewDetail, bool refetchParameter, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/CombineCrewWithOffice?refetchParameter={0}", QueryString.Value(refetchParameter)), crewDetail, cancellationToken);
         }
 
-        public Task<object> CombineCrewWithOnBoard(object crewDetail, object refetchParameter, CancellationToken cancellationToken)
+        public Task<object> CombineCrewWithOnBoard(object crewDetail, bool refetchParameter, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/CombineCrewWithOnBoard?refetchParameter={0}", QueryString.Value(refetchParameter)), crewDetail, cancellationToken);
         }
@@ -231,9 +232,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CompleteEngineLogBook", request, cancellationToken);
         }
 
-        public Task<object> CopyEformHistory(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CopyEformHistory(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/CopyEformHistory", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/CopyEformHistory", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> CopyPreviousInspectionDetails(object request, CancellationToken cancellationToken)
@@ -241,9 +242,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/CopyPreviousInspectionDetails", request, cancellationToken);
         }
 
-        public Task<object> CreateUpdateEform(object eformHistory, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CreateUpdateEform(object eformHistory, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/CreateUpdateEform?eformHistory={0}", cancellationToken, QueryString.Value(eformHistory));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/CreateUpdateEform?eformHistory={0}", cancellationToken, QueryString.Value(eformHistory));
         }
 
         public Task<UpdateResponse<bool>> DeactivateNonTradingPeriod(object entity, CancellationToken cancellationToken)
@@ -266,14 +267,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteDefectTask", request, cancellationToken);
         }
 
-        public Task<object> DeleteEformById(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteEformById(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/DeleteEformById", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteEformById", request, cancellationToken);
         }
 
-        public Task<object> DeleteFindingAction(object selectedAction, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteFindingAction(object selectedAction, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/DeleteFindingAction?selectedAction={0}", cancellationToken, QueryString.Value(selectedAction));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeleteFindingAction?selectedAction={0}", cancellationToken, QueryString.Value(selectedAction));
         }
 
         public Task<object> DeleteInspection(object entity, CancellationToken cancellationToken)
@@ -281,9 +282,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/DeleteInspection", entity, cancellationToken);
         }
 
-        public Task<object> DeleteInspectionFinding(object findingEntity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteInspectionFinding(object findingEntity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/DeleteInspectionFinding", findingEntity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteInspectionFinding", findingEntity, cancellationToken);
         }
 
         public Task<object> DeleteInspectionOmvScreening(object selectedScreening, CancellationToken cancellationToken)
@@ -626,9 +627,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetCargoWasteDetail?cargoDischargeId={0}", cancellationToken, QueryString.Value(cargoDischargeId));
         }
 
-        public Task<List<Lookup>> GetCargoWasteType(object request, CancellationToken cancellationToken)
+        public Task<bool> GetCargoWasteType(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetCargoWasteType", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetCargoWasteType", request, cancellationToken);
         }
 
         public Task<object> GetCatalogueSectionDetail(string catalogueId, CancellationToken cancellationToken)
@@ -991,9 +992,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetDefectWithOutstandingOrder?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetDefectWorkBasket(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<bool> GetDefectWorkBasket(object corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetDefectWorkBasket", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetDefectWorkBasket", corePagedRequest, cancellationToken);
         }
 
         public Task<object> GetDefectWorkOrderAttribute(object filterRequest, CancellationToken cancellationToken)
@@ -2116,9 +2117,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetOilGradeTypes?robTypeId={0}", cancellationToken, QueryString.Value(robTypeId));
         }
 
-        public Task<List<Lookup>> GetOilItemSubCode(object request, CancellationToken cancellationToken)
+        public Task<bool> GetOilItemSubCode(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetOilItemSubCode", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetOilItemSubCode", request, cancellationToken);
         }
 
         public Task<object> GetOnboardCrewDetailById(object request, CancellationToken cancellationToken)
@@ -2351,9 +2352,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetQRCodeSummaryStats", request, cancellationToken);
         }
 
-        public Task<object> GetQuestionUserListDetails(Guid value, object navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken)
+        public Task<object> GetQuestionUserListDetails(Guid value, INavigationContext navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetQuestionUserListDetails?value={0}&navigationContext={1}&userDefinedListDetail_SaveExecuted={2}", cancellationToken, QueryString.Value(value), QueryString.Value(navigationContext), QueryString.Value(userDefinedListDetail_SaveExecuted));
+            return this.PostAsJSon<object, INavigationContext>(string.Format("api/v1/VesselAPI/GetQuestionUserListDetails?value={0}&userDefinedListDetail_SaveExecuted={1}", QueryString.Value(value), QueryString.Value(userDefinedListDetail_SaveExecuted)), navigationContext, cancellationToken);
         }
 
         public Task<List<Lookup>> GetRALookupList(object items, CancellationToken cancellationToken)
@@ -2986,9 +2987,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/GetUserFleetsForDashboard?value={0}", QueryString.Value(value));
         }
 
-        public Task<object> GetUserListValues(Guid value, object navigationContext, CancellationToken cancellationToken)
+        public Task<object> GetUserListValues(Guid value, INavigationContext navigationContext, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetUserListValues?value={0}&navigationContext={1}", cancellationToken, QueryString.Value(value), QueryString.Value(navigationContext));
+            return this.PostAsJSon<object, INavigationContext>(string.Format("api/v1/VesselAPI/GetUserListValues?value={0}", QueryString.Value(value)), navigationContext, cancellationToken);
         }
 
         public Task<List<string>> GetVIRControlRights(object inspectionId, CancellationToken cancellationToken)
@@ -3631,9 +3632,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MapRequisitionToDefect?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> MapSpareComponent(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> MapSpareComponent(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/MapSpareComponent?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/MapSpareComponent?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> MapTaskWorkOrder(object request, CancellationToken cancellationToken)
@@ -3641,9 +3642,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/MapTaskWorkOrder", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> MapUsersToFleet(object request, CancellationToken cancellationToken)
+        public Task<bool> MapUsersToFleet(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/MapUsersToFleet", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/MapUsersToFleet", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> MapWorkOrderWithJSA(object request, CancellationToken cancellationToken)
@@ -3706,9 +3707,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/RenteviaSetupAuditLog?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> ReopenFindingAction(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenFindingAction(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/ReopenFindingAction", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ReopenFindingAction", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ReopenVesselInspectionReport(object request, CancellationToken cancellationToken)
@@ -3766,9 +3767,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/RollBackSireInspection?inspection={0}", cancellationToken, QueryString.Value(inspection));
         }
 
-        public Task<object> SaveAccountsFleet(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveAccountsFleet(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveAccountsFleet", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveAccountsFleet", request, cancellationToken);
         }
 
         public Task<object> SaveAdvancedNotificationDetail(object entity, bool value, CancellationToken cancellationToken)
@@ -3816,9 +3817,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveCharterCruiseDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveClientFleet(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveClientFleet(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveClientFleet", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveClientFleet", request, cancellationToken);
         }
 
         public Task<object> SaveComponentCounterReading(object entity, bool value, CancellationToken cancellationToken)
@@ -3911,9 +3912,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveEngineLogBookSetup", entityCollectionToSave, cancellationToken);
         }
 
-        public Task<object> SaveEnvironmentDocument(object docList, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEnvironmentDocument(object docList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveEnvironmentDocument?value={0}", QueryString.Value(value)), docList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/SaveEnvironmentDocument?value={0}", QueryString.Value(value)), docList, cancellationToken);
         }
 
         public Task<object> SaveErrorComments(object commentlist, bool refetchParameter, CancellationToken cancellationToken)
@@ -3931,9 +3932,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveFaopDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveFindingAction(object action, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveFindingAction(object action, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveFindingAction?action={0}", cancellationToken, QueryString.Value(action));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveFindingAction?action={0}", cancellationToken, QueryString.Value(action));
         }
 
         public Task<bool> SaveFleetDetails(object request, CancellationToken cancellationToken)
@@ -3971,9 +3972,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveInspectionComponentMapping?mappedComponents={0}&value={1}", cancellationToken, QueryString.Value(mappedComponents), QueryString.Value(value));
         }
 
-        public Task<object> SaveInspectionFinding(object findingEntity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveInspectionFinding(object findingEntity, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveInspectionFinding?findingEntity={0}", cancellationToken, QueryString.Value(findingEntity));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveInspectionFinding?findingEntity={0}", cancellationToken, QueryString.Value(findingEntity));
         }
 
         public Task<object> SaveInspectionNew(object entity, CancellationToken cancellationToken)
@@ -3981,9 +3982,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/SaveInspectionNew?entity={0}", cancellationToken, QueryString.Value(entity));
         }
 
-        public Task<object> SaveInspectionOmvScreening(object screening, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveInspectionOmvScreening(object screening, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveInspectionOmvScreening?screening={0}", cancellationToken, QueryString.Value(screening));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/SaveInspectionOmvScreening?screening={0}", cancellationToken, QueryString.Value(screening));
         }
 
         public Task<UpdateResponse<bool>> SaveInspectionRatingComment(object request, CancellationToken cancellationToken)
@@ -4016,9 +4017,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselAPI/SaveInsuranceClaimAction?entity={0}&value={1}", cancellationToken, QueryString.Value(entity), QueryString.Value(value));
         }
 
-        public Task<object> SaveMachineryWasteDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMachineryWasteDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveMachineryWasteDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/SaveMachineryWasteDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<bool> SaveManagementFleet(object requestList, CancellationToken cancellationToken)
@@ -4046,9 +4047,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveOzoneDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePayrollFleet(object request, CancellationToken cancellationToken)
+        public Task<bool> SavePayrollFleet(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SavePayrollFleet", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SavePayrollFleet", request, cancellationToken);
         }
 
         public Task<object> SavePcInventoryDetails(object entity, bool value, CancellationToken cancellationToken)
@@ -4141,9 +4142,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveSupportingNotes?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveTechnicalFleet(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveTechnicalFleet(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/SaveTechnicalFleet", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/SaveTechnicalFleet", request, cancellationToken);
         }
 
         public Task<object> SaveTransactionComment(object comment, bool refetchParameter, CancellationToken cancellationToken)

@@ -230,12 +230,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SavePayScaleHeaderSeniorityRates
         /// </summary>
-        Task<object> SavePayScaleHeaderSeniorityRates(object saveRequest, CancellationToken cancellationToken);
+        Task<bool> SavePayScaleHeaderSeniorityRates(object saveRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SavePortAirportMappedDetails
         /// </summary>
-        Task<object> SavePortAirportMappedDetails(object savePortAirportMappedRequest, CancellationToken cancellationToken);
+        Task<bool> SavePortAirportMappedDetails(object savePortAirportMappedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SearchCrewFormTemplates
@@ -250,7 +250,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/ValidateAttributeDetail
         /// </summary>
-        Task<object> ValidateAttributeDetail(object request, CancellationToken cancellationToken);
+        Task<bool> ValidateAttributeDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/ValidateAttributeGroup

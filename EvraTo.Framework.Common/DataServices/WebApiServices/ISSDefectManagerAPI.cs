@@ -99,6 +99,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/ValidateRequireCOCApprovalRequest
         /// </summary>
-        Task<object> ValidateRequireCOCApprovalRequest(object request, CancellationToken cancellationToken);
+        Task<bool> ValidateRequireCOCApprovalRequest(object request, CancellationToken cancellationToken);
     }
 }

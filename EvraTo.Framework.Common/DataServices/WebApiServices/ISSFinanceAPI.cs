@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/CalculateHOBReportDetToBillingInput
         /// </summary>
-        Task<object> CalculateHOBReportDetToBillingInput(object req, CancellationToken cancellationToken);
+        Task<bool> CalculateHOBReportDetToBillingInput(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ChangeConsolidatedVesSalesInvoiceAttribute
@@ -282,7 +282,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetEntSalesInvRoutingByCoyId
         /// </summary>
-        Task<object> GetEntSalesInvRoutingByCoyId(string supplierAccountingCompanyId, CancellationToken cancellationToken);
+        Task<object> GetEntSalesInvRoutingByCoyId(object supplierAccountingCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntSalesLedgerGroup
@@ -307,7 +307,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetEntityGLRecoveryAuxDetailsByGlrId
         /// </summary>
-        Task<List<Lookup>> GetEntityGLRecoveryAuxDetailsByGlrId(object glrId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntityGLRecoveryAuxDetailsByGlrId(string glrId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntityPurchLedgerInvoiceList

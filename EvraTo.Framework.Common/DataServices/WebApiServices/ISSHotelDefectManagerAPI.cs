@@ -1,6 +1,5 @@
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -12,6 +11,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteHDMComponent(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteHDMComponent(object request, CancellationToken cancellationToken);
     }
 }

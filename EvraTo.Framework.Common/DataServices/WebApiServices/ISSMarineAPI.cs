@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/CopyMultipleComponentsAcrossCabins
         /// </summary>
-        Task<object> CopyMultipleComponentsAcrossCabins(object request, CancellationToken cancellationToken);
+        Task<bool> CopyMultipleComponentsAcrossCabins(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/DeleteBunkeringFuel
@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/DeleteSupportingDocument
         /// </summary>
-        Task<object> DeleteSupportingDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteSupportingDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/DeleteVesselEPermits
@@ -500,7 +500,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/RemoveComponentsAcrossCabinArea
         /// </summary>
-        Task<object> RemoveComponentsAcrossCabinArea(List<string> selectedComponentId, CancellationToken cancellationToken);
+        Task<bool> RemoveComponentsAcrossCabinArea(List<string> selectedComponentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveApplicableBunkerFuelTypes

@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialForEdit
         /// </summary>
-        Task<UpdateResponse<bool>?> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken);
+        Task<bool> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialsList
@@ -115,7 +115,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/SaveTrailISOCorrectedCorrected
         /// </summary>
-        Task<UpdateResponse<bool>?> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken);
+        Task<bool> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformance

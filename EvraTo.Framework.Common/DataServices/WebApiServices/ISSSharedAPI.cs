@@ -51,12 +51,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAvailableRoles
         /// </summary>
-        Task<object> GetAvailableRoles(object empty, object isVesselView, CancellationToken cancellationToken);
+        Task<object> GetAvailableRoles(object empty, bool isVesselView, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetAvailableRolesForUser
         /// </summary>
-        Task<object> GetAvailableRolesForUser(string selectedUserId, object isVesselView, CancellationToken cancellationToken);
+        Task<object> GetAvailableRolesForUser(string selectedUserId, bool isVesselView, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetControlByIdentifier

@@ -235,14 +235,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/SaveFormTemplateTypeDetail", typeDetail, cancellationToken);
         }
 
-        public Task<object> SavePayScaleHeaderSeniorityRates(object saveRequest, CancellationToken cancellationToken)
+        public Task<bool> SavePayScaleHeaderSeniorityRates(object saveRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/SavePayScaleHeaderSeniorityRates", saveRequest, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/SSCrewingAPI/SavePayScaleHeaderSeniorityRates", saveRequest, cancellationToken);
         }
 
-        public Task<object> SavePortAirportMappedDetails(object savePortAirportMappedRequest, CancellationToken cancellationToken)
+        public Task<bool> SavePortAirportMappedDetails(object savePortAirportMappedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/SavePortAirportMappedDetails", savePortAirportMappedRequest, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/SSCrewingAPI/SavePortAirportMappedDetails", savePortAirportMappedRequest, cancellationToken);
         }
 
         public Task<object> SearchCrewFormTemplates(object searchRequest, CancellationToken cancellationToken)
@@ -255,9 +255,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/SearchTrainingMatrixTemplates", searchRequest, cancellationToken);
         }
 
-        public Task<object> ValidateAttributeDetail(object request, CancellationToken cancellationToken)
+        public Task<bool> ValidateAttributeDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/ValidateAttributeDetail", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/SSCrewingAPI/ValidateAttributeDetail", request, cancellationToken);
         }
 
         public Task<bool> ValidateAttributeGroup(object request, CancellationToken cancellationToken)

@@ -104,9 +104,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/ValidateDefectCorrectiveAction", request, cancellationToken);
         }
 
-        public Task<object> ValidateRequireCOCApprovalRequest(object request, CancellationToken cancellationToken)
+        public Task<bool> ValidateRequireCOCApprovalRequest(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/ValidateRequireCOCApprovalRequest", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/SSDefectManagerAPI/ValidateRequireCOCApprovalRequest", request, cancellationToken);
         }
     }
 }

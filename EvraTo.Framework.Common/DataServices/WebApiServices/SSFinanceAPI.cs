@@ -32,9 +32,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/AttachFRDocumentToVoucher", request, cancellationToken);
         }
 
-        public Task<object> CalculateHOBReportDetToBillingInput(object req, CancellationToken cancellationToken)
+        public Task<bool> CalculateHOBReportDetToBillingInput(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/CalculateHOBReportDetToBillingInput", req, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/CalculateHOBReportDetToBillingInput", req, cancellationToken);
         }
 
         public Task<Dictionary<string, List<string>>> ChangeConsolidatedVesSalesInvoiceAttribute(object request, CancellationToken cancellationToken)
@@ -287,7 +287,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntRechargeRecoverySummary", entRechargeRecoverySummeryRequest, cancellationToken);
         }
 
-        public Task<object> GetEntSalesInvRoutingByCoyId(string supplierAccountingCompanyId, CancellationToken cancellationToken)
+        public Task<object> GetEntSalesInvRoutingByCoyId(object supplierAccountingCompanyId, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/SSFinanceAPI/GetEntSalesInvRoutingByCoyId?supplierAccountingCompanyId={0}", cancellationToken, QueryString.Value(supplierAccountingCompanyId));
         }
@@ -312,7 +312,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntityCostApprovalDetails", costApprovalRequest, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetEntityGLRecoveryAuxDetailsByGlrId(object glrId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntityGLRecoveryAuxDetailsByGlrId(string glrId, CancellationToken cancellationToken)
         {
             return this.Get<List<Lookup>>("api/v1/SSFinanceAPI/GetEntityGLRecoveryAuxDetailsByGlrId?glrId={0}", cancellationToken, QueryString.Value(glrId));
         }

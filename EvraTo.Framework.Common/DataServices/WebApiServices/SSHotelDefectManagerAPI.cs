@@ -1,7 +1,6 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 
@@ -17,9 +16,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<UpdateResponse<bool>> DeleteHDMComponent(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteHDMComponent(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent", request, cancellationToken);
         }
     }
 }

@@ -40,9 +40,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSMarineAPI/CopyComponentsAcrossCabinArea", request, cancellationToken);
         }
 
-        public Task<object> CopyMultipleComponentsAcrossCabins(object request, CancellationToken cancellationToken)
+        public Task<bool> CopyMultipleComponentsAcrossCabins(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/CopyMultipleComponentsAcrossCabins", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/SSMarineAPI/CopyMultipleComponentsAcrossCabins", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteBunkeringFuel(object request, CancellationToken cancellationToken)
@@ -55,9 +55,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/DeleteInspectionTemplateSectionDetail", request, cancellationToken);
         }
 
-        public Task<object> DeleteSupportingDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteSupportingDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/DeleteSupportingDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
+            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineAPI/DeleteSupportingDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
         }
 
         public Task<UpdateResponse<bool>> DeleteVesselEPermits(PagedRequest request, CancellationToken cancellationToken)
@@ -505,9 +505,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineAPI/GetVoiRatings", cancellationToken);
         }
 
-        public Task<object> RemoveComponentsAcrossCabinArea(List<string> selectedComponentId, CancellationToken cancellationToken)
+        public Task<bool> RemoveComponentsAcrossCabinArea(List<string> selectedComponentId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/SSMarineAPI/RemoveComponentsAcrossCabinArea", selectedComponentId, cancellationToken);
+            return this.PostAsJSon<bool, List<string>>("api/v1/SSMarineAPI/RemoveComponentsAcrossCabinArea", selectedComponentId, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveApplicableBunkerFuelTypes(object attributeList, CancellationToken cancellationToken)

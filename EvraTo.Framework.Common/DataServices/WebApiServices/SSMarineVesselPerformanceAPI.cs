@@ -55,9 +55,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineMonthlyPerformanceList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<UpdateResponse<bool>?> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken)
+        public Task<bool> GetMainEngineTrialForEdit(string trailId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>?>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialForEdit?trailId={0}", cancellationToken, QueryString.Value(trailId));
+            return this.Get<bool>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialForEdit?trailId={0}", cancellationToken, QueryString.Value(trailId));
         }
 
         public Task<object> GetMainEngineTrialsList(string vesselId, CancellationToken cancellationToken)
@@ -120,9 +120,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/SSMarineVesselPerformanceAPI/SaveMonthlyPerformanceISOCorrected?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
         }
 
-        public Task<UpdateResponse<bool>?> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken)
+        public Task<bool> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>?>("api/v1/SSMarineVesselPerformanceAPI/SaveTrailISOCorrectedCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
+            return this.Get<bool>("api/v1/SSMarineVesselPerformanceAPI/SaveTrailISOCorrectedCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
         }
 
         public Task<object> SaveVesselPerformance(object entity, CancellationToken cancellationToken)

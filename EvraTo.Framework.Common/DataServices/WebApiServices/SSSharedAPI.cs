@@ -56,12 +56,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetAuthorizationRights", request, cancellationToken);
         }
 
-        public Task<object> GetAvailableRoles(object empty, object isVesselView, CancellationToken cancellationToken)
+        public Task<object> GetAvailableRoles(object empty, bool isVesselView, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/SSSharedAPI/GetAvailableRoles?empty={0}&isVesselView={1}", cancellationToken, QueryString.Value(empty), QueryString.Value(isVesselView));
         }
 
-        public Task<object> GetAvailableRolesForUser(string selectedUserId, object isVesselView, CancellationToken cancellationToken)
+        public Task<object> GetAvailableRolesForUser(string selectedUserId, bool isVesselView, CancellationToken cancellationToken)
         {
             return this.Get<object>("api/v1/SSSharedAPI/GetAvailableRolesForUser?selectedUserId={0}&isVesselView={1}", cancellationToken, QueryString.Value(selectedUserId), QueryString.Value(isVesselView));
         }

@@ -29,9 +29,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/CloudDocumentSearchFirst", cloudRequest, cancellationToken);
         }
 
-        public Task<bool> DeleteDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken)
+        public Task<bool?> DeleteDocument(object cloudDocumentIdentifier, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VGroupDocumentAPI/DeleteDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
+            return this.Get<bool?>("api/v1/VGroupDocumentAPI/DeleteDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
         }
 
         public Task<string> DownloadCrewTemplate(object fileName, ProgressIndicator progressIndicator, object customQueue, CancellationToken cancellationToken)
