@@ -45,6 +45,7 @@ using EvraTo.Framework.Common.ViewModel.Common;
 using EvraTo.Framework.Common.ViewModel.ManagementOfChange;
 using EvraTo.Framework.Common.ViewModel.Shared;
 using EvraTo.Framework.Resource;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -732,7 +733,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             InitialiseJSAList();
             var request = new LinkedModuleDetailRequest
             {
-                AssociationTypeId = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationType.MOC),
+                AssociationTypeId = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.MOC),
                 RelatedToName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.JSA_JobDetail),
                 SourceId = MtdId,
                 SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.VESMOC_TaskBreakDown),

@@ -33,12 +33,13 @@ using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EnvironmentLogbookStatisticResponse = EvraTo.Framework.Common.Model.Marine.VesselDashboard.EnvironmentLogbookStatisticResponse;
 
 #endregion
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
-    public partial class VesselDischargeResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.VesselDischargeResponse>
+    public partial class VesselDischargeResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.EnvironmentManager.VesselDischargeResponse>
     {
         #region [ ACTION ]
 

@@ -19,6 +19,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
 {
@@ -315,7 +316,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
         {
             VesselModuleAssociationRequest request = new VesselModuleAssociationRequest();
             request.SourcePkId = Parameter.DischargeId;
-            request.DischargeType = EvraTo.Framework.Common.Model.Marine.Common.DischargeType.ServiceMonitoringControlFailure;
+            request.DischargeType = EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.ServiceMonitoringControlFailure;
 
             // Only association rows whose RelatedId matches the selected defect's DwoId are sent.
             // If none match, the request stays empty and nothing is saved.

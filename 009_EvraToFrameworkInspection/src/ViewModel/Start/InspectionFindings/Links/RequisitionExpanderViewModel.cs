@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using LinkedOrderRequisitionDetail = EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings.Links
 {
@@ -267,7 +268,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings.Links
 
         private Dictionary<string, object> GetRequisitionParameters()
         {
-            EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail findingRequisitionDetail = new EvraTo.Contracts.Custom.Common.VesModuleAssociationDetail()
+            EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail findingRequisitionDetail = new EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail()
             {
                 SourceId = _findingId,
                 SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.InsFinding),

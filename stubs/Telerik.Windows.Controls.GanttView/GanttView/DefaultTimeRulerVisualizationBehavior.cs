@@ -1,0 +1,13 @@
+// Stand-in for Telerik UI for WPF's DefaultTimeRulerVisualizationBehavior: yields the items of the time ruler (the stand-in draws no default ticks).
+using System.Collections;
+
+namespace Telerik.Windows.Controls.GanttView
+{
+    public class DefaultTimeRulerVisualizationBehavior
+    {
+        public virtual IEnumerable GetVisibleItems(TimeRulerVisualizationState state)
+        {
+            return new object[0];
+        }
+    }
+}
